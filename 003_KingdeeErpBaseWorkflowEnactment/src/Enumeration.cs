@@ -1,0 +1,115 @@
+using Kingdee.Erp.Base.Workflow.Model;
+
+namespace Kingdee.Erp.Base.Workflow.Enactment
+{
+	/// <summary>
+	/// Members take implicit values from zero in declaration order, so reordering or inserting
+	/// members changes the numbers behind existing values.
+	/// </summary>
+	public enum AssignmentStatus
+	{
+		Assigned,
+		Accepted,
+		Completed,
+		Delegated,
+		Canceled,
+		Rejected
+	}
+
+
+	/// <summary>
+	/// Implicit values follow declaration order; add new event kinds at the end to keep existing
+	/// numbers stable.
+	/// </summary>
+	public enum EventType
+	{
+		ProcessCreated,
+		ProcessStateChanged,
+		ProcessContextChanged,
+		ActivityStateChanged,
+		ActivityContextChanged,
+		ActivityResultChanged,
+		ActivityAssigmentChanged,
+		ProcessException
+	}
+
+
+	public enum HowClosedType
+	{
+		Completed,
+		Terminated,
+		Aborted
+	}
+
+
+	/// <summary>
+	/// Receives the workflow context rather than a single audit record.
+	/// </summary>
+	public interface IWfEventHandler
+	{
+		void ReceiveEvent(WfContext context);
+	}
+
+
+	/// <summary>
+	/// Performers holds the processes this requester is linked to, and HowManyPerformer reports
+	/// their count.
+	/// </summary>
+	public interface IWfRequester
+	{
+
+		int HowManyPerformer
+		{
+			get;
+		}
+
+
+		WfProcessCollection Performers
+		{
+			get;
+		}
+
+
+		bool IsMemberOfPerformer(WfProcess process);
+
+
+		void ReceiveEvent(WfEventAudit evt);
+	}
+
+
+	/// <summary>
+	/// The prams array passes call arguments through to the tool unchanged.
+	/// </summary>
+	public interface IWfTool
+	{
+		void Run(Tool tool, WfContext context, object[] prams);
+	}
+
+
+	public enum WfProcessMgrState
+	{
+		Enabled,
+		Disabled
+	}
+
+
+	public enum WhileOpenType
+	{
+		NotRunning,
+		Running
+	}
+
+
+	public enum WhyNotRunningType
+	{
+		NotStarted,
+		Suspended
+	}
+
+
+	public enum WorkflowState
+	{
+		Open,
+		Closed
+	}
+}

@@ -1,0 +1,212 @@
+using System;
+using System.Data;
+using System.Text;
+
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using Kingdee.HR.Base;
+using Kingdee.ERP.Web.UI.WebControls;
+using Kingdee.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Xml;
+using Kingdee.ERP.HRMS.SystemFrameworks;
+using Kingdee.ERP.HRMS.Data;
+
+namespace HrWebUIV92.CMPManage
+{
+    /// <summary>
+    /// Lists every pair of required and actual level for the competencies named in the "ids" query
+    /// string, with the match rule stored for each pair if one exists.
+    /// </summary>
+    public class CompetencyRuleSet : KDBasePage 
+    {
+        protected HRMSUIV92.UserControls.framebase MyBanner1;
+        protected KDXGrid KDXGrid1;
+        protected System.Web.UI.WebControls.Literal ltscript;
+        protected System.Web.UI.WebControls.LinkButton lbSure;
+
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            base.PrepareResources(typeof(CompetencyRuleSet));
+            this.MyBanner1.text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("符合度规则设置列表", "009039048190");
+
+            if (!IsPostBack)
+            {
+                KDXGrid1.Headers[0].Columns[0].Caption = Kingdee.ERP.HRMS.Common.HRResource.GetResource("选择", "009039045747");
+                KDXGrid1.Headers[0].Columns[0].Param = Kingdee.ERP.HRMS.Common.HRResource.GetResource("是|,否", "009039046628");
+                KDXGrid1.Headers[0].Columns[1].Caption = Kingdee.ERP.HRMS.Common.HRResource.GetResource("序号", "009039046769");
+                KDXGrid1.Headers[0].Columns[2].Caption = Kingdee.ERP.HRMS.Common.HRResource.GetResource("素质指标编号", "009039048191");
+                KDXGrid1.Headers[0].Columns[3].Caption = Kingdee.ERP.HRMS.Common.HRResource.GetResource("素质指标", "009039048192");
+                KDXGrid1.Headers[0].Columns[4].Caption = Kingdee.ERP.HRMS.Common.HRResource.GetResource("职位要求级别", "009039048193");
+                KDXGrid1.Headers[0].Columns[5].Caption = Kingdee.ERP.HRMS.Common.HRResource.GetResource("级别说明", "009039048089");
+                KDXGrid1.Headers[0].Columns[6].Caption = Kingdee.ERP.HRMS.Common.HRResource.GetResource("职员实际级别", "009039048194");
+                KDXGrid1.Headers[0].Columns[7].Caption = Kingdee.ERP.HRMS.Common.HRResource.GetResource("符合程度", "009039048195");
+
+                Bind_XGrid1();
+            }
+        }
+
+        #region Function
+        /// <summary>
+        /// Builds the grid XML by hand; each ROW must carry eight CELLs in the same order as the
+        /// eight captions set in Page_Load.
+        /// </summary>
+        void Bind_XGrid1()
+        {
+            DataTable dt = GetDataSource();
+            String data = @"<DATA>
+				<ROWGROUP>
+					@@rows
+   				</ROWGROUP>
+				<FUNCGROUP>		
+				</FUNCGROUP>
+			</DATA>
+			";
+            StringBuilder buff = new StringBuilder();
+            string competencyLevelName, realLevelName, id, code, content, competencyID, levelID1, levelID2, LevelDescription, isNull, matchID, matchingName;
+            for (int i = 0; i < dt.Rows.Count; i++)
+            {
+                id = dt.Rows[i]["id"].ToString();
+                code = dt.Rows[i]["code"].ToString();
+                content = dt.Rows[i]["content"].ToString();
+                competencyID = dt.Rows[i]["competencyID"].ToString();
+                competencyLevelName = dt.Rows[i]["competencyLevelName"].ToString();
+                realLevelName = dt.Rows[i]["realLevelName"].ToString();
+                levelID1 = dt.Rows[i]["LevelID1"].ToString();
+                levelID2 = dt.Rows[i]["LevelID2"].ToString();
+                LevelDescription = dt.Rows[i]["LevelDescription"].ToString();
+                isNull = dt.Rows[i]["isNull"].ToString();
+                matchID = dt.Rows[i]["matchID"].ToString();
+                matchingName = dt.Rows[i]["matchingName"].ToString();
+
+                // The first cell's tag holds the rule ID, which is a fresh newid() for pairs that
+                // have no stored rule yet.
+                buff.Append("<ROW>" + "<CELL text='' value='0' tag='" + id + "'></CELL>");
+                buff.Append("<CELL text='" + (i + 1).ToString() + "' value='0' tag=''></CELL>");
+                buff.Append("<CELL text='" + XmlUtils.ConvertXmlTag(code) + "' value='0' tag=''></CELL>");
+                buff.Append("<CELL text='" + XmlUtils.ConvertXmlTag(content) + "' value='" + XmlUtils.ConvertXmlTag(competencyID) + "' tag=''></CELL>");
+                buff.Append("<CELL text='" + XmlUtils.ConvertXmlTag(competencyLevelName) + "' value='" + XmlUtils.ConvertXmlTag(levelID1) + "' tag=''></CELL>");
+                buff.Append("<CELL text='" + XmlUtils.ConvertXmlTag(LevelDescription) + "' value='' tag=''></CELL>");
+                // The tag carries the IsNull flag: "1" when a rule row exists for this pair, "0"
+                // when the ID above was generated by the query.
+                buff.Append("<CELL text='" + XmlUtils.ConvertXmlTag(realLevelName) + "' value='" + XmlUtils.ConvertXmlTag(levelID2) + "' tag='" + isNull + "'></CELL>");
+                buff.Append("<CELL text='" + XmlUtils.ConvertXmlTag(matchingName) + "' value='" + XmlUtils.ConvertXmlTag(matchID) + "' tag=''></CELL>");
+                buff.Append("</ROW>");
+            }
+            // Replace swaps in every row at once; with no rows the ROWGROUP is left empty and the
+            // grid shows nothing.
+            data = data.Replace("@@rows", buff.ToString());
+            this.KDXGrid1.DataXml = data;
+        }
+        string GetSqlString()
+        {
+            string strSql;
+            string[] ids = GetRequestedIds();
+            StringBuilder strIds = new StringBuilder();
+            for (int i = 0; i < ids.Length; i++)
+            {
+                if (i > 0)
+                {
+                    strIds.Append(",");
+                }
+                strIds.Append("@id" + i.ToString());
+            }
+            // Self-joining the standard table on CompetencyID crosses every required level with
+            // every actual level of the same competency, so three levels give nine rows; the left
+            // join to the rule table keeps pairs with no rule.
+            strSql =
+                @"select a.CompetencyID,
+                            f.code,f.content,
+                            a.levelID as LevelID1,
+                            a.LevelDescription,
+                            d.name as CompetencyLevelName,
+                            c.levelID as levelID2,                            
+                            e.name as RealLevelName,
+                            'ID' = 
+	                            CASE 
+	                                    WHEN b.ID is null THEN newid()
+	                                    WHEN b.ID is not null THEN b.ID
+	                            END,
+                            'IsNull' = 
+                                CASE 
+                                WHEN b.ID is null THEN '0'
+                                WHEN b.ID is not null THEN '1'
+                                            END,
+                            b.MatchID,
+                            g.name as MatchingName 
+                            from HR_CMP_CompetencyStandard a	
+	                            join HR_CMP_CompetencyStandard c on a.CompetencyID = c.CompetencyID
+	                            left join HR_CMP_CompetencyRule b on a.CompetencyID = b.CompetencyID and a.levelID=b.CompetencyLevelID and c.levelID =realLevelID
+	                            join HR_CMP_CompetencyLevel d on a.LevelID = d.ID
+	                            join HR_CMP_CompetencyLevel e on c.levelID = e.ID
+	                            join HR_CMP_Competency f on a.CompetencyID = f.ID
+                                left join HR_CMP_Match g on b.MatchID = g.id";
+            // With no ids the query has no where clause and returns every competency.
+            if (ids.Length > 0)
+            {
+                strSql = strSql + " where a.CompetencyId in (" + strIds.ToString() + ")";
+            }
+            // Sort by competency code, then required level order, then actual level order, so row
+            // numbers follow the level sequence.
+            strSql += " order by f.code,d.Index_,e.Index_";
+            return strSql;
+            
+        }
+
+        DataTable GetDataSource()
+        {
+            DataTable dt;
+            // GetRequestedIds is read again here, so the parameter list lines up one to one with
+            // the placeholders built in GetSqlString.
+            string[] ids = GetRequestedIds();
+            IDbDataParameter[] parameters = new IDbDataParameter[ids.Length];
+            for (int i = 0; i < ids.Length; i++)
+            {
+                parameters[i] = new SqlParameter("@id" + i.ToString(), ids[i]);
+            }
+            DbUtils.RunSelectCommand(GetSqlString(), out dt, parameters);
+            return dt;
+        }
+
+        /// <summary>
+        /// An empty or missing "ids" gives an empty array; duplicate or blank entries from Split
+        /// are passed on as they are.
+        /// </summary>
+        private string[] GetRequestedIds()
+        {
+            string strIds = this.Request.QueryString["ids"];
+            if (string.IsNullOrEmpty(strIds))
+            {
+                return new string[0];
+            }
+            return strIds.Split(',');
+        }
+        #endregion
+        #region Web 窗体设计器生成的代码
+        override protected void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+        
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {    
+            this.Load += new System.EventHandler(this.Page_Load);
+
+        }
+
+        #endregion
+
+    }
+}

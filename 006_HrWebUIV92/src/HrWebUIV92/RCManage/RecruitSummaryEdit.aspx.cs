@@ -1,0 +1,241 @@
+namespace HrWebUIV92.RCManage
+{
+    using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+    using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
+    using Kingdee.ERP.HRMS.Common;
+    using Kingdee.ERP.HRMS.SystemFrameworks;
+    using Kingdee.ERP.HRMS.WebUI;
+    using Kingdee.ERP.Web.UI.WebControls;
+    using System;
+    using System.Data;
+    using System.Security;
+    using System.Text;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+    using System.Xml;
+
+    public class RecruitSummaryEdit : Kingdee.HR.Base.KDBasePage
+    {
+        protected KDErpButton btnOK;
+        protected HtmlInputHidden hasCompleted;
+        protected HtmlInputHidden hdEndDate;
+        protected HtmlInputHidden hdStartDate;
+        protected HtmlInputHidden hid;
+        protected HRMSUIV92.UserControls.framebase MyBanner1;
+        protected string planid;
+        protected HtmlInputHidden rangecodes = null;
+        protected RangeValidator rangv;
+        protected KDErpButton imgCancel;
+        protected TextBox txtName;
+        protected TextBox txtOrganizingDept;
+        protected TextBox txtOrganizingPrincipal;
+        protected TextBox txtPlanNum;
+        protected TextBox txtPosition;
+        protected TextBox txtRealNum;
+        protected TextBox txtremark;
+        protected TextBox txtappraise;
+        protected TextBox txtsuccessrate;
+        protected RegularExpressionValidator Fee_REV;
+        protected HtmlInputHidden logid;
+        protected HtmlInputHidden SaveSuccess;
+        protected Literal ltscript;
+        protected KDXGrid KDXGrid1;
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if ((this.hdStartDate.Value == "") || (this.hdEndDate.Value == ""))
+                {
+                    this.ltscript.Text = "alert('" + HRResource.GetResource("对不起，日期为空值，请重新选择日期！", "009039044266") + "');";
+                    return;
+                }
+                if (DateTime.Parse(this.hdStartDate.Value) > DateTime.Parse(this.hdEndDate.Value))
+                {
+                    this.ltscript.Text = "alert('" + HRResource.GetResource("实际开始时间不能大于实际结束时间！", "009039047455") + "');";
+                    return;
+                }
+                RunInTransaction transaction = new RunInTransaction();
+                RunInTransactionDelegate method = new RunInTransactionDelegate(this.save);
+                transaction.Run(method);
+            }
+            catch (Exception)
+            {
+                this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", HRResource.GetResource("保存失败！", "009039047456"), HRResource.GetResource("可能是由于输入的文字太多！", "009039047457")));
+                return;
+            }
+            base.Response.Redirect("RecruitSummaryList.aspx");
+        }
+
+        private void InitializeComponent()
+        {
+            this.btnOK.Click += new EventHandler(this.btnOK_Click);
+            base.Load += new EventHandler(this.Page_Load);
+            this.imgCancel.Text = HRResource.GetResource("取消", "009039044262");
+            this.btnOK.Text = HRResource.GetResource("确定", "009039044261");
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            this.InitializeComponent();
+            base.OnInit(e);
+        }
+
+        private void Page_Load(object sender, EventArgs e)
+        {
+            base.PrepareResources(typeof(RecruitSummaryEdit), true);
+            this.MyBanner1.text = HRResource.GetResource("招聘总结", "009039047438");
+            this.ltscript.Text = "";
+            this.rangv.ErrorMessage = HRResource.GetResource("成功率必须在0到100之间!", "009039047454");
+            string[] permissionCode = WebUtils.GetPermissionCode(new Guid("653685c0-d925-4241-a1d3-ea1bf678c8b4"));
+            string str = string.Empty;
+            foreach (string str2 in permissionCode)
+            {
+                if (str != string.Empty)
+                {
+                    str = str + ",";
+                }
+                str = str + str2;
+            }
+            this.rangecodes.Value = str;
+            string str3 = "";
+            this.planid = base.Request["planid"];
+            if (!base.IsPostBack)
+            {
+                this.hid.Value = base.Request["planid"];
+                if ((this.planid != "") && (this.planid != string.Empty))
+                {
+                    RecruitPlan plan = new RecruitPlan(new Guid(this.planid.ToString()));
+                    DataTable reqPosition = RecruitPlan.GetReqPosition(this.planid.ToString());
+                    for (int i = 0; i < reqPosition.Rows.Count; i++)
+                    {
+                        string str4 = str3;
+                        str3 = str4 + reqPosition.Rows[i]["positionname"].ToString() + "(" + reqPosition.Rows[i]["applicantname"].ToString() + ")\r";
+                    }
+                    this.txtName.Text = plan.Name;
+                    this.txtPosition.Text = str3;
+                    this.txtPlanNum.Text = RecruitPlan.GetPlanNumber(this.planid).ToString();
+                    this.txtRealNum.Text = RecruitPlan.GetRealNumber(this.planid).ToString();
+                    this.hdStartDate.Value = plan.StartDate.ToString();
+                    this.hdEndDate.Value = plan.EndDate.ToString();
+                    if (Employee.IsExists(plan.PrincipalID))
+                    {
+                        Employee employee = new Employee(plan.PrincipalID);
+                        this.txtOrganizingPrincipal.Text = employee.Name;
+                    }
+                    OrganizationalUnit organizationalUnit = OrganizationalUnit.GetOrganizationalUnit(plan.PrincipalUnit);
+                    this.txtOrganizingDept.Text = organizationalUnit.Name;
+                    if (RecruitPlan.GetPlanNumber(this.planid) != 0)
+                    {
+                        decimal num2 = (100M * ((decimal) RecruitPlan.GetRealNumber(this.planid))) / ((decimal) RecruitPlan.GetPlanNumber(this.planid));
+                        this.txtsuccessrate.Text = num2.ToString("F");
+                    }
+                    if (RecruitPlan.IsHasSummary(this.planid.ToString()))
+                    {
+                        RecruitSummary summary = RecruitPlan.GetSummary(this.planid.ToString());
+                        this.txtremark.Text = summary.Remark.ToString();
+                        this.txtappraise.Text = summary.Opinion.ToString();
+                        this.hdStartDate.Value = summary.RealStartDate.ToString();
+                        this.hdEndDate.Value = summary.RealEndDate.ToString();
+                        decimal num3 = summary.SuccessRate * 100M;
+                        this.txtsuccessrate.Text = num3.ToString("F");
+                    }
+                }
+                this.Bind_XGrid();
+            }
+        }
+
+        private void save()
+        {
+            string dataXml = this.KDXGrid1.DataXml;
+            XmlDocument document = new XmlDocument();
+            document.LoadXml(dataXml);
+            XmlNodeList childNodes = document.SelectSingleNode("DATA/ROWGROUP").ChildNodes;
+            decimal num = 0M;
+            decimal d = new decimal(0);
+            float num3 = 0f;
+            foreach (XmlNode node2 in childNodes)
+            {
+                d = new decimal(0);
+                XmlNodeList list2 = node2.ChildNodes;
+                string uidA = list2[0].Attributes["tag"].Value;
+                string str2 = list2[2].Attributes["text"].Value;
+                if (str2.Trim() != "")
+                {
+                    num3 += float.Parse(str2);
+                    d = decimal.Parse(str2);
+                }
+                RecruitActivity activity = new RecruitActivity(new Guid(uidA)) {
+                    RealCost = decimal.Parse(d.ToString("0.00")),
+                    RunStatus = 2
+                };
+                activity.Save();
+            }
+            if (this.txtsuccessrate.Text.Trim() != "")
+            {
+                num = decimal.Parse(this.txtsuccessrate.Text);
+            }
+            if (RecruitPlan.IsHasSummary(this.hid.Value.ToString()))
+            {
+                RecruitSummary summary = RecruitPlan.GetSummary(this.hid.Value.ToString());
+                summary.RealStartDate = DateTime.Parse(this.hdStartDate.Value);
+                summary.RealEndDate = DateTime.Parse(this.hdEndDate.Value);
+                summary.CreateDate = DateTime.Now;
+                summary.Remark = this.txtremark.Text;
+                summary.Opinion = this.txtappraise.Text;
+                summary.RealCost = decimal.Parse(num3.ToString("0.00"));
+                summary.RealReqNumber = int.Parse(this.txtRealNum.Text);
+                summary.PlanReqNumber = int.Parse(this.txtPlanNum.Text);
+                summary.SuccessRate = decimal.Parse(num.ToString("0.00")) / 100M;
+                summary.Save();
+            }
+            else
+            {
+                RecruitSummary summary2 = new RecruitSummary {
+                    ID = Guid.NewGuid(),
+                    RecruitPlanID = new Guid(this.hid.Value.ToString()),
+                    PlanReqNumber = int.Parse(this.txtPlanNum.Text),
+                    RealReqNumber = int.Parse(this.txtRealNum.Text),
+                    RealStartDate = DateTime.Parse(this.hdStartDate.Value),
+                    RealEndDate = DateTime.Parse(this.hdEndDate.Value),
+                    Remark = this.txtremark.Text,
+                    Opinion = this.txtappraise.Text,
+                    CreateDate = DateTime.Now,
+                    RealCost = decimal.Parse(num3.ToString("0.00")),
+                    SuccessRate = decimal.Parse(num.ToString("0.00")) / 100M
+                };
+                summary2.Save();
+            }
+        }
+
+        private void Bind_XGrid()
+        {
+            DataTable itemList = RecruitActivity.GetItemList(new Guid(this.planid.ToString()));
+            string str = "<DATA>\r\n\t\t\t\t<ROWGROUP>\r\n\t\t\t\t\t@@rows\r\n   \t\t\t\t</ROWGROUP>\r\n\t\t\t\t<FUNCGROUP>\t\t\r\n\t\t\t\t</FUNCGROUP>\r\n\t\t\t</DATA>\r\n\t\t\t";
+            StringBuilder builder = new StringBuilder();
+            float num = 0f;
+            for (int i = 0; i < itemList.Rows.Count; i++)
+            {
+                string str3 = itemList.Rows[i]["ID"].ToString();
+                string str4 = SecurityElement.Escape(itemList.Rows[i]["Name"].ToString());
+                if (itemList.Rows[i]["realcost"] is DBNull)
+                {
+                    num = 0f;
+                }
+                else
+                {
+                    num = float.Parse(itemList.Rows[i]["realcost"].ToString());
+                }
+                builder.Append("<ROW><CELL text='" + (i + 1) + "' value='" + i + "' tag='" + str3 + "'></CELL>");
+                builder.Append("<CELL text='" + str4 + "' value='' tag=''></CELL>");
+                builder.Append("<CELL text='" + num + "' value='" + num + "' tag=''></CELL>");
+                builder.Append("</ROW>");
+            }
+            str = str.Replace("@@rows", builder.ToString());
+            this.KDXGrid1.Headers[0].Columns[0].Caption = HRResource.GetResource("序号", "009039045601");
+            this.KDXGrid1.Headers[0].Columns[1].Caption = HRResource.GetResource("招聘活动名称", "009039047443");
+            this.KDXGrid1.Headers[0].Columns[2].Caption = HRResource.GetResource("实际费用", "009039047444") + "(" + HRResource.GetResource("元", "009039047445") + ")";
+            this.KDXGrid1.DataXml = str;
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using Kingdee.ERP.HRMS.BusinessFacade;
+using Kingdee.ERP.HRMS.BusinessFacade.TRSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.Personnel;
+using Kingdee.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
+
+namespace HrWebUIV92.TRManage
+{
+	/// <summary>
+	/// TrainExamStat 的摘要说明。
+	/// </summary>
+    public class TrainExamStat : Kingdee.HR.Base.KDBasePage
+	{
+	
+        #region Web 窗体设计器生成的代码
+		
+		protected override void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			// 在此处放置用户代码以初始化页面
+            PrepareResources(typeof(TrainExamStat));
+		}
+	}
+}

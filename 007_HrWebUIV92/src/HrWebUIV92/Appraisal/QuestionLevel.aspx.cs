@@ -1,0 +1,46 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using Kingdee.ERP.HRMS.Common;
+
+namespace HrWebUIV92.Appraisal
+{
+	/// <summary>
+	/// Summary description for QuestionLevel.
+	/// </summary>
+    public partial class QuestionLevel : Kingdee.HR.Base.KDBasePage
+    {
+        protected HRMSUIV92.UserControls.framebase MyBanner1;
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            base.PrepareResources(typeof(QuestionLevel));
+            // Only sets the localized banner; the page has no data binding in this code-behind.
+            MyBanner1.text = HRResource.GetResource("360度评分等级", "009036043458");
+	
+        }
+
+        #region Web 窗体设计器生成的代码
+        override protected void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+		
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {    
+            this.Load += new System.EventHandler(this.Page_Load);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using Kingdee.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.BusinessFacade.MyHRWork;
+using Kingdee.ERP.HRMS.BusinessFacade;
+using Kingdee.ERP.HRMS.Entity.MyWork;
+namespace HrWebUIV92.MyPlan
+{
+    /// <summary>
+    /// 功能描述：个人工作计划――新增、编辑、查阅――帮助
+    /// </summary>
+    public partial class MyPlanhelp : Kingdee.HR.Base.KDBasePage
+    {
+        protected Kingdee.ERP.Web.UI.WebControls.KDErpButton btn_close;
+
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            base.PrepareResources(typeof(HrWebUIV92.MyPlan.MyPlanhelp));
+
+        }
+
+        #region Web 窗体设计器生成的代码
+        override protected void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.Load += new System.EventHandler(this.Page_Load);
+            this.btn_close.Text = HRResource.GetResource("关闭", "009036039599");
+
+        }
+        #endregion
+    }
+}

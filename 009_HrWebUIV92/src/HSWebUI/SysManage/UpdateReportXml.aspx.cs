@@ -1,0 +1,56 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+
+using Kingdee.ERP.HRMS.WebForms;
+using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
+using Kingdee.HR.Base;
+using Kingdee.ERP.HRMS.SystemFrameworks;
+using Kingdee.ERP.HRMS.Web.Utils;
+
+using Kingdee.ERP.HRMS.BusinessFacade.SystemSetting;
+
+
+
+namespace HSWebUI.SysManage
+{
+    /// <summary>
+    /// UpdateReportXml 的摘要说明。
+    /// </summary>
+    public class UpdateReportXml : KDBasePage
+    {
+        protected System.Web.UI.WebControls.Literal ltscript;
+        /// <summary>
+        /// Only loads the page resources. No other server-side work happens on load.
+        /// </summary>
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            PrepareResources(typeof(UpdateReportXml));
+        }
+
+        #region Web 窗体设计器生成的代码
+        override protected void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.Load += new System.EventHandler(this.Page_Load);
+
+        }
+        #endregion
+    }
+}

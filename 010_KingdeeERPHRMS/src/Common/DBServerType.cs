@@ -1,0 +1,14 @@
+namespace Kingdee.ERP.HRMS.Common
+{
+     /// <summary>
+    /// 数据库的类型.
+    /// </summary>
+    public enum DbServerType
+    {
+        /// <summary>
+        /// Chooses which SQL dialect is used.
+        /// </summary>
+        SqlServer,
+        Oracle
+    }
+}

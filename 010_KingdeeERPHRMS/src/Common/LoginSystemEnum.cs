@@ -1,0 +1,16 @@
+namespace Kingdee.ERP.HRMS.Common
+{
+    /// <summary>
+    /// 登录系统
+    /// </summary>
+    public enum LoginSystemEnum
+    {
+        /// <summary>
+        /// Identifies which system the login comes from.
+        /// </summary>
+        LoginHR,
+        LoginCRM,
+        LoginEBOS,
+        LoginESRM
+    }
+}

@@ -1,0 +1,7 @@
+namespace Kingdee.ERP.HRMS.Common
+{
+    public class Pair
+    {
+        
+    }
+}

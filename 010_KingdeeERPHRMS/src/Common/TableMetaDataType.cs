@@ -1,0 +1,17 @@
+namespace Kingdee.ERP.HRMS.Common
+{
+    /// <summary>
+    /// 表数据的类型
+    /// </summary>
+    public enum TableMetaDataType
+    {
+        /// <summary>
+        /// A table shipped with the product, as opposed to Custom.
+        /// </summary>
+        BuildIn,
+        /// <summary>
+        /// 用户自定义表
+        /// </summary>
+        Custom
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Data.SqlClient;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
+{
+
+	/// <summary>
+	/// HRInitCmtCollection 的集合类。
+	/// </summary>
+	public class HRInitCmtCollection : ICollection
+	{
+		private ArrayList _arrayList;
+
+		#region constructors
+
+		//基于IDataReader的构造函数
+		public HRInitCmtCollection(IDataReader datareader)
+		{
+			if (datareader == null)
+			{
+				throw new ArgumentNullException("datareader");
+			}
+
+			_arrayList = new ArrayList();
+			
+			while(datareader.Read())
+			{
+				// Column 0 must be a Guid FID, and each item runs its own load query.
+				System.Guid id = datareader.GetGuid(0);
+				Add( new HRInitCmt(id));	
+				
+			}
+			
+			// The reader is closed only when every row loads; an exception leaves it open.
+			datareader.Close();
+		}
+
+
+		public HRInitCmtCollection()
+		{
+			_arrayList = new ArrayList();
+		}
+
+		/// <summary>
+		/// 基于DataTable的构造函数
+		/// </summary>
+		/// <param name="dataTable"></param>
+		public HRInitCmtCollection(DataTable dataTable)
+		{
+			if (dataTable == null)
+			{
+				throw new ArgumentNullException("dataTable");
+			}
+
+			_arrayList = new ArrayList(dataTable.Rows.Count);
+			Guid id;
+			for (int i = 0; i < dataTable.Rows.Count; i++)
+			{
+				// Column 0 must hold a Guid; a DBNull fails the cast.
+				id = (Guid)dataTable.Rows[i][0];
+				Add(new HRInitCmt(id));
+			}
+		}
+
+		#endregion
+
+		#region ICollection Members
+
+		public int Count
+		{
+			get {return _arrayList.Count;}
+		}
+
+		public bool IsSynchronized
+		{
+			get {return _arrayList.IsSynchronized;}
+		}
+
+		public object SyncRoot
+		{
+			get {return _arrayList.SyncRoot;}
+		}
+
+		public void CopyTo(System.Array array, int index)
+		{
+			_arrayList.CopyTo(array,index);
+		}
+		
+		#endregion // IICollection Members
+
+		#region IEnumerable
+
+		public IEnumerator GetEnumerator()
+		{
+			return _arrayList.GetEnumerator();
+		}
+
+		#endregion // end IEnumerable
+
+		#region operator propertys
+
+		public HRInitCmt this[int index]
+		{
+			get {return (HRInitCmt)_arrayList[index];}
+		}
+
+		#endregion
+		#region operator methods
+
+		/// <summary>
+		/// Duplicates are allowed; Remove drops only the first matching reference.
+		/// </summary>
+		public int Add(HRInitCmt item)
+		{
+			return _arrayList.Add(item);
+		}
+
+		public void RemoveAt(int index)
+		{
+			_arrayList.RemoveAt(index);
+		}
+
+		public void Remove(HRInitCmt item)
+		{
+			_arrayList.Remove(item);
+		}
+
+		#endregion
+
+	}
+}

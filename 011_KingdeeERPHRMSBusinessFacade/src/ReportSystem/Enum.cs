@@ -1,0 +1,86 @@
+namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
+{
+    /// <summary>
+    /// 字段引用类型
+    /// </summary>
+    public enum DataRefEnum
+    {
+        /// <summary>
+        /// 显示
+        /// </summary>
+        Display = 1,
+        /// <summary>
+        /// 条件
+        /// </summary>
+        Condition = 2,
+        /// <summary>
+        /// 排序
+        /// </summary>
+        Sort = 4,
+        /// <summary>
+        /// 统计
+        /// </summary>
+        Statistic = 8
+    }
+
+    /// <summary>
+    /// 字段替换方式
+    /// </summary>
+    public enum FieldReplaceMode
+    {
+        /// <summary>
+        /// 忽略
+        /// </summary>
+        Ignore = 0,
+        /// <summary>
+        /// 覆盖
+        /// </summary>
+        Override = 1
+    }
+
+    /// <summary>
+    /// 过滤方案类型
+    /// </summary>
+    public enum FilterSchemeType
+    {
+        /// <summary>
+        /// 系统默认方案
+        /// </summary>
+        SystemDefaultScheme = 1,
+        /// <summary>
+        /// 个人默认方案
+        /// </summary>
+        PersonalDefaultScheme = 2,
+        /// <summary>
+        /// 个人方案
+        /// </summary>
+        PersonalScheme = 0,
+        /// <summary>
+        /// 个人直接方案
+        /// </summary>
+        PersonalStraightScheme = 3
+    }
+
+    /// <summary>
+    /// 方案所有者类型
+    /// </summary>
+    public enum SchemaOwnerEnum
+    {
+        /// <summary>
+        /// 职员
+        /// </summary>
+        Employee = 0,
+        /// <summary>
+        /// 职位
+        /// </summary>
+        Position = 1,
+        /// <summary>
+        /// 组织单元
+        /// </summary>
+        OrgUnit = 2,
+        /// <summary>
+        /// 负责人职位
+        /// </summary>
+        PrincipalPosition = 3
+    }
+}

@@ -1,0 +1,6 @@
+namespace Kingdee.ERP.HRMS.WebControls
+{
+    public class Report
+    {
+    }
+}

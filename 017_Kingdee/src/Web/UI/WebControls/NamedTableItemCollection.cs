@@ -1,0 +1,14 @@
+namespace Kingdee.Web.UI.WebControls
+{
+    /// <summary>
+    /// Holds no members or state.
+    /// </summary>
+    public class NamedTableItemCollection
+    {
+        public NamedTableItemCollection()
+        {
+
+        }
+
+    }
+}
