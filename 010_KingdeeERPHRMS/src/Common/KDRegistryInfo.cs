@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Win32;
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.Interface;
 
 namespace Kingdee.ERP.HRMS.Common
 {

@@ -4,6 +4,7 @@ using System.Collections;
 namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager 
 {
 	/// <summary>
+	/// 将.Net Framework中集合类的操作方法重载后的代理类
 	/// Minimal ICollection over a private ArrayList; derived classes reach it through List and add
 	/// their own typed access.
 	/// </summary>
@@ -11,7 +12,11 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
 	{
 		ArrayList list;
 		
+		/// <summary>
+		/// 用类型句柄创建ArrayList对象
+		/// </summary>
 		public InternalCollectionBase()
+			: base()
 		{
 			list = new ArrayList();
 		}

@@ -8,7 +8,6 @@ using System.Text;
 using System.Web;
 using ADODB;
 using System.Collections.Generic;
-using Kingdee.ERP.PDM.Hrms.Service.Charge.Function;
 
 namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
 {
@@ -76,6 +75,7 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
         }
     }
 
+#if LOGINLIB_ACCOUNT // Account.cs holds the fuller account class (ID, number, name, connect string) that GetAllAccts fills.
     /// <summary>
     /// 账套信息类
     /// </summary>
@@ -139,6 +139,8 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
         }
         #endregion
     }
+
+#endif
 
     /// <summary>
     /// 账套信息集合

@@ -3,7 +3,6 @@ using System.Collections;
 using System.ServiceProcess ;
 
 using Kingdee.ERP.HRMS.Data ;
-using Kingdee.ERP.HRMS.Common.Util ;
 
 namespace Kingdee.ERP.HRMS.Common.Schedule
 {

@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Installs what the program needs from Debian's packages: Mono (runs the net48 build and its
+# tests), PostgreSQL (the database), and nginx with Mono's FastCGI server (the web host).
+set -euo pipefail
+need=()
+command -v mono >/dev/null || need+=(mono-complete)
+command -v fastcgi-mono-server4 >/dev/null || need+=(mono-fastcgi-server4)
+command -v nginx >/dev/null || need+=(nginx)
+[ -x /usr/lib/postgresql/15/bin/initdb ] || need+=(postgresql)
+if [ ${#need[@]} -gt 0 ]; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
+fi
