@@ -1,5 +1,9 @@
 #!/usr/bin/env bash
-# Runs every test project of the solution under Mono.
+# Runs every test project of the solution under Mono, with the program's PostgreSQL database
+# (scripts/db.sh) started for them and stopped afterwards; the tests read HR_DB_CONNECTION.
 set -euo pipefail
 cd "$(dirname "$0")/.."
+eval "$(bash scripts/db.sh start)"
+trap 'bash scripts/db.sh stop' EXIT
+export HR_DB_CONNECTION
 dotnet test HR.slnx -c Release

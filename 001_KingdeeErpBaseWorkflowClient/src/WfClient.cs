@@ -401,7 +401,7 @@ namespace Kingdee.Erp.Base.Workflow.Client
                     }
                     return _assemblyClient;
 
-                case InvokeType.Remote:
+                case InvokeType.Remoting:
                     throw new Exception("NOT SUPPORT");
 
                 case InvokeType.WebService:

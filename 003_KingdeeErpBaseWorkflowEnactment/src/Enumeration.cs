@@ -13,7 +13,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 		Completed,
 		Delegated,
 		Canceled,
-		Rejected
+		Rejected,
+		/// <summary>待处理：已分配、尚未接受</summary>
+		Pending = Assigned
 	}
 
 
@@ -111,5 +113,28 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 	{
 		Open,
 		Closed
+	}
+
+
+	/// <summary>
+	/// 审批意见（流程变量 @ApproveOpinion）：0 为打回，-1 为非审批操作
+	/// </summary>
+	public enum ApproveOpinionType
+	{
+		Approved = 1,
+		AgreeFinish = 2
+	}
+
+
+	/// <summary>
+	/// 流程自动发起的规则：每天某时、每月某日、每周某日、每年某月某日、每隔若干年
+	/// </summary>
+	public enum AutoCreateRuleType
+	{
+		Time,
+		Day,
+		Week,
+		Year,
+		CycleYear
 	}
 }

@@ -721,7 +721,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 			ParticipantCollection rightParticipantDefList = GetParticipant(participantDefList);
 			
 			WfProcess wfProcess = this.Container;
-			WfManager wfManager = wfProcess.Manager;
+			WfProcessMgr wfManager = wfProcess.Manager;
 			if(participantDefListCount != 0) //是否有员工
 			{
                 bool isPrvoiusFlowstart = false;
@@ -988,7 +988,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 		        ExecutionMode mode = subFlowDefinition.ExecutionMode;
 				// Any child found is aborted together with this activity.
 				WfProcess childProcess = WfFactory.GetWfProcessByParentActivityId(this.Key);
-				if (childProcess.WorkflowState == WorkflowStates.Root)
+				if (childProcess.WorkflowState == WorkflowState.Open)
 				{
 					childProcess.Abort();
 				}
@@ -1024,7 +1024,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				Subflow subFlowDefinition = (Subflow)this.Definition;
 				ExecutionMode mode = subFlowDefinition.ExecutionMode;
 				WfProcess childProcess = WfFactory.GetWfProcessByParentActivityId(this.Key);
-				if (childProcess.WorkflowState == WorkflowStates.Root)
+				if (childProcess.WorkflowState == WorkflowState.Open)
 				{
 					childProcess.Terminate();
 				}
@@ -1053,7 +1053,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				WfProcess childProcess = WfFactory.GetWfProcessByParentActivityId(this.Key);
 				// Only a root-state child that is still running is suspended; one already
 				// suspended or closed is skipped.
-				if (childProcess.WorkflowState == WorkflowStates.Root
+				if (childProcess.WorkflowState == WorkflowState.Open
 					&& childProcess.State == "open.running")
 				{
 					childProcess.Suspend();

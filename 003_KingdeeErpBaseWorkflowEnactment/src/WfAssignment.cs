@@ -661,18 +661,18 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 			
 			if (this.Status == AssignmentStatus.Canceled) 
 			{
-				throw new WfException(LocalUtils.FormatResourceString("assignment already canceled.") + 
-					LocalUtils.FormatResourceString("can not reassign."));
+				throw new WfException(WfEnactmentRuntime.FormatResourceString("assignment already canceled.") + 
+					WfEnactmentRuntime.FormatResourceString("can not reassign."));
 			} 
 			else if (this.Status == AssignmentStatus.Completed) 
 			{
-				throw new WfException(LocalUtils.FormatResourceString("assignment already completed.") +
-					LocalUtils.FormatResourceString("can not reassign."));
+				throw new WfException(WfEnactmentRuntime.FormatResourceString("assignment already completed.") +
+					WfEnactmentRuntime.FormatResourceString("can not reassign."));
 			} 
 			else if (this.Status == AssignmentStatus.Delegated) 
 			{
-                throw new WfException(LocalUtils.FormatResourceString("assignment already delegated.") + 
-					LocalUtils.FormatResourceString("can not reassign.")); 
+                throw new WfException(WfEnactmentRuntime.FormatResourceString("assignment already delegated.") + 
+					WfEnactmentRuntime.FormatResourceString("can not reassign.")); 
 			}
 
 
@@ -706,8 +706,8 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				DbUtils.MakeNVarCharInParam("", resource.Name, 50),
 				DbUtils.MakeDateTimeInParam("",DateTime.Now), 
 				DbUtils.MakeNVarCharInParam("", this.Url, 2000), 
-				DbUtils.MakeVarCharInParam("", this._id, 36) ,
-                DbUtils.MakeVarCharInParam("", resource.ResourcePostionId, 36)
+                DbUtils.MakeVarCharInParam("", resource.ResourcePostionId, 36),
+				DbUtils.MakeVarCharInParam("", this._id, 36)
                 );
 
 			//发送小气泡提示消息

@@ -572,7 +572,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 						Activity implementationActivity = t.ToActivity;
 						if (implementationActivity is Subflow)
 						{
-							Process subProcessDef = this.DefinitionManager.GetProcessDefinition(processDef.Package.Id, ((Subflow)(implementationActivity)).SubProcessId);
+							Process subProcessDef = DefinitionManager.GetProcessDefinition(processDef.Package.Id, ((Subflow)(implementationActivity)).SubProcessId);
 							if (subProcessDef.GetActivity(startImplementationAction) == null)
 							{
 								continue;
@@ -656,7 +656,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 						Activity implementationActivity = t.ToActivity;
 						if (implementationActivity is Subflow)
 						{
-							Process subProcessDef = this.DefinitionManager.GetProcessDefinition(processDef.Package.Id, ((Subflow)(implementationActivity)).SubProcessId);
+							Process subProcessDef = DefinitionManager.GetProcessDefinition(processDef.Package.Id, ((Subflow)(implementationActivity)).SubProcessId);
 							if (subProcessDef.GetActivity(startImplementationAction) == null)
 							{
 								continue;
@@ -1139,7 +1139,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 									return;
 								}
 								int xpdlHashCode = process.XpdlDocumentHashCode;
-								string xpdlDocumentContent = this.DefinitionManager.GetXpdlDocumentContent(xpdlHashCode);
+								string xpdlDocumentContent = DefinitionManager.GetXpdlDocumentContent(xpdlHashCode);
 								XmlDocument xpdl = new XmlDocument();
 								// External resolution is turned off before the stored XPDL is
 								// parsed.

@@ -1,8 +1,6 @@
 using System;
 using Kingdee.K3.HR.BusinessFacade.Interface ;
 using Kingdee.K3.HR.DataAccess;
-using Kingdee.K3.HR.DataAccess.Interface;
-using Kingdee.K3.HR.Common.Model.OrgnizationalUnitTree;
 using Kingdee.K3.HR.Common.Model;
 
 namespace Kingdee.K3.HR.BusinessFacade 

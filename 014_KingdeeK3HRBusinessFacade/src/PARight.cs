@@ -3,6 +3,7 @@ using System.Security.Cryptography;
 using Kingdee.K3.HR.BusinessFacade.Interface;
 using Kingdee.K3.HR.Common.Model.DynamicMaintainScheme;
 using Kingdee.K3.HR.DataAccess;
+using Kingdee.K3.PUBLIC.CommonService;
 
 namespace Kingdee.K3.HR.BusinessFacade
 {

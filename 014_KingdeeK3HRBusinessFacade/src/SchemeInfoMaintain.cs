@@ -1,5 +1,4 @@
 using System;
-using Kingdee.K3.HR.ServerCommon.ExceptionHandle;
 using System.Data;
 using Kingdee.K3.HR.BusinessFacade.Interface;
 using Kingdee.K3.HR.Common.Model.DynamicMaintainScheme;

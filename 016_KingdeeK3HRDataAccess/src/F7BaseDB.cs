@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Kingdee.K3.HR.Common.Model;
-using Kingdee.K3.HR.Common.Utils;
 using Kingdee.K3.HR.ServerCommon.Data;
 
 namespace Kingdee.K3.HR.DataAccess

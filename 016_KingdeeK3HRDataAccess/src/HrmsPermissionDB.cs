@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using Kingdee.K3.HR.ServerCommon;
 using Kingdee.K3.HR.ServerCommon.Data;
+using Kingdee.K3.HR.Common.Resource;
 
 namespace Kingdee.K3.HR.DataAccess
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using Kingdee.K3.HR.ServerCommon.Data;
-using Kingdee.K3.HR.Common.Enums.EnumConst;
 using Kingdee.K3.HR.Common.Resource;
 
 namespace Kingdee.K3.HR.DataAccess

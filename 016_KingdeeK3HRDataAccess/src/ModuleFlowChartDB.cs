@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 
 using Kingdee.K3.HR.ServerCommon.Data;
 using Kingdee.K3.HR.Common.Model;
-using Kingdee.K3.HR.ServerCommon.Object;
 using Kingdee.K3.HR.Common.Resource;
 namespace Kingdee.K3.HR.DataAccess
 {

@@ -6,10 +6,6 @@ using Kingdee.K3.HR.ServerCommon.Data;
 using Kingdee.K3.HR.Common.Model;
 using Kingdee.K3.HR.Common.Cache;
 using Kingdee.K3.HR.Common.Model.PAMaintainScheme;
-using Kingdee.K3.HR.ServerCommon.Business.PAMaintainScheme;
-using Kingdee.K3.HR.Common.Enums.EnumConst;
-using Kingdee.K3.HR.ServerCommon.Business.HRPublic;
-using Kingdee.K3.HR.Common.Model.HRPublic;
 
 
 namespace Kingdee.K3.HR.DataAccess

@@ -5,7 +5,6 @@ using Kingdee.K3.HR.ServerCommon.Data;
 using Kingdee.K3.HR.Common.Model;
 using Kingdee.K3.HR.Common.Cache;
 using Kingdee.K3.HR.Common.Model.PAMaintainScheme;
-using Kingdee.K3.HR.Common.Enums.EnumConst;
 
 namespace Kingdee.K3.HR.DataAccess
 {

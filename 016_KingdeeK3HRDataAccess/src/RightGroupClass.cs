@@ -1,6 +1,3 @@
-using Kingdee.K3.HR.Common.Controller;
-using Kingdee.K3.HR.Common.Controller.ParamModel;
-using Kingdee.K3.HR.Common.Enums;
 using Kingdee.K3.HR.ServerCommon.Data;
 using Kingdee.K3.HR.Common.Model;
 namespace Kingdee.K3.HR.DataAccess

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Kingdee.K3.HR.Common.Model.EntityManage;
 
 namespace Kingdee.K3.HR.DataAccess
 {
@@ -33,7 +32,7 @@ namespace Kingdee.K3.HR.DataAccess
 
             EntityMetaData md = MetaDataManager.GetMetaData(entityType);
             string[] where = new string[md.PrimaryKeys.Length];
-            Common.Model.EntityManage.ParamField[] paramFields = new Common.Model.EntityManage.ParamField[md.PrimaryKeys.Length];
+            ParamField[] paramFields = new ParamField[md.PrimaryKeys.Length];
             // Each primary key property maps to a column and gets a "Table.Column=@Column" clause.
             // For example, keys A and B give "T.A=@A AND T.B=@B".
             for (int i = 0; i < md.PrimaryKeys.Length; i++)
@@ -43,7 +42,7 @@ namespace Kingdee.K3.HR.DataAccess
                 where[i] = new StringBuilder().Append(md.MapTable).Append(".").Append(columnName).Append("=@").Append(columnName).ToString();
                 // The ParamField links the property name to its parameter, so the caller can read
                 // the value off the entity.
-                paramFields[i] = new Common.Model.EntityManage.ParamField(proName, "@" + columnName);
+                paramFields[i] = new ParamField(proName, "@" + columnName);
             }
 
             StringBuilder sqlBuilder = new StringBuilder(sql);
@@ -62,7 +61,7 @@ namespace Kingdee.K3.HR.DataAccess
             // table prefix. This only works if the property and column names match.
             string where = column + "=@" + column;
 
-            Common.Model.EntityManage.ParamField[] paramFields = new Common.Model.EntityManage.ParamField[] { new Common.Model.EntityManage.ParamField(forignKey, "@" + column) };
+            ParamField[] paramFields = new ParamField[] { new ParamField(forignKey, "@" + column) };
             StringBuilder sqlBuilder = new StringBuilder(sqlHead);
             sqlBuilder.Append(" WHERE ");
             sqlBuilder.Append(where);

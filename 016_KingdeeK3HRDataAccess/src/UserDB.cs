@@ -6,7 +6,6 @@ using System.Text;
 using System.Data;
 using Kingdee.K3.HR.ServerCommon.Data;
 using Kingdee.K3.HR.Common.Resource;
-using Kingdee.K3.HR.Common.Resource.Enums;
 
 #endregion
 

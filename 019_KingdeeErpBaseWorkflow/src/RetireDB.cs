@@ -1,6 +1,5 @@
 using System;
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.Util.Query;
 
 namespace Kingdee.Erp.Base.Workflow
 {
@@ -48,7 +47,7 @@ namespace Kingdee.Erp.Base.Workflow
             string emStr = "select top 1 retiredate from Wf_biz_RetireInfo where em_id=? order by retiredate desc";
             // Read-uncommitted isolation lets this lookup see rows other transactions have not
             // committed yet.
-            result = DbUtils.RunScalarCommand(emStr, Isolation.ReadUncommitted, DbUtils.MakeGuidInParam("", emid));
+            result = DbUtils.RunScalarCommand(emStr, Isolation.READUNCOMMITTED, DbUtils.MakeGuidInParam("", emid));
             if (result != null)
             {
                 return Convert.ToDateTime(result);

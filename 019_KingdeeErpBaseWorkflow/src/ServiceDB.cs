@@ -270,7 +270,7 @@ namespace Kingdee.Erp.Base.Workflow
 						where processid='{4}' and (aa.isallowchange=1 or aa.FIsNeedBinded=0) and cc.DataType <> 13
 						)) and a.Name not like '@@%' and (b.formid=? or b.formid is null)";
             sql = string.Format(sql, EscapeSql(processId), notNeedMapping, lang, lang, EscapeSql(processId));
-            DbUtils.RunSelectCommand(sql, Isolation.ReadUncommitted, out dt, DbUtils.MakeGuidInParam("", formId));
+            DbUtils.RunSelectCommand(sql, Isolation.READUNCOMMITTED, out dt, DbUtils.MakeGuidInParam("", formId));
             if (dt != null && dt.Rows.Count > 0)
             {
 

@@ -1,5 +1,4 @@
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.Util.Query;
 
 namespace Kingdee.Erp.Base.Workflow
 {

@@ -1,8 +1,12 @@
 // Stand-in for the COM middleware HrmsSystem (sign-in, licence, payroll bridge, SMS), which cannot
 // be had here. Plain stand-in: only the members that the program calls. Every licence question is
-// answered "no licence", and nothing passes that check.
+// answered "no licence", and nothing passes that check. The account sets it lists are the one
+// database that the connection setting names (the environment variable HR_DB_CONNECTION, else
+// appSettings "ConnectionString" of the web root's Web.config).
 using System;
+using System.Configuration;
 using System.Data;
+using System.Data.Common;
 using ADODB;
 
 namespace HrmsSystem
@@ -44,7 +48,43 @@ namespace HrmsSystem
         public long LoginCRMSSO(string systemID, string databaseID, string workstation, object data, string userName, string password, ref string connection) { return NoLicence; }
         public bool Logout(string systemID, string databaseID, string workstation) { return true; }
 
-        public Recordset GetDBLists(string companyNumber, string password) { return new Recordset(); }
+        /// <summary>
+        /// The account sets: one row, account set 1, for the database of the connection setting
+        /// (none when the setting is empty). Columns as the program reads them: FAcctID, FAcctNumber,
+        /// FAcctName, the connection string at index 5, FIsPort.
+        /// </summary>
+        public Recordset GetDBLists(string companyNumber, string password)
+        {
+            DataTable table = new DataTable("AccountSets");
+            table.Columns.Add("FAcctID", typeof(int));
+            table.Columns.Add("FAcctNumber", typeof(string));
+            table.Columns.Add("FAcctName", typeof(string));
+            table.Columns.Add("FDBName", typeof(string));
+            table.Columns.Add("FServer", typeof(string));
+            table.Columns.Add("FConnectString", typeof(string));
+            table.Columns.Add("FIsPort", typeof(int));
+            string connection = ConnectionSetting();
+            if (connection.Length > 0)
+            {
+                DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+                builder.ConnectionString = connection;
+                string database = builder.ContainsKey("Initial Catalog") ? builder["Initial Catalog"].ToString() : "";
+                string server = builder.ContainsKey("Data Source") ? builder["Data Source"].ToString() : "";
+                table.Rows.Add(1, "01", database, database, server, connection, 0);
+            }
+            return new Recordset(table);
+        }
+
+        private static string ConnectionSetting()
+        {
+            string connection = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            if (string.IsNullOrEmpty(connection))
+            {
+                connection = ConfigurationManager.AppSettings["ConnectionString"];
+            }
+            return connection ?? "";
+        }
+
         public Recordset GetHRSerciveAcctList() { return new Recordset(); }
 
         public int GetLicenseNumber(string newSysKey) { return 0; }

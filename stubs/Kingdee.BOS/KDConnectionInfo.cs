@@ -9,5 +9,14 @@ namespace Kingdee.BOS.SystemFramework
         public string ConnectionString { get; set; }
 
         public CultureInfo CurrentCultureInfo { get; set; } = CultureInfo.CurrentCulture;
+
+        /// <summary>The database kind of this connection.</summary>
+        public DB DataBaseType { get; set; }
+
+        /// <summary>The connection of the metadata repository.</summary>
+        public KDConnectionInfo RepositoryConnInfo { get; set; }
+
+        /// <summary>The signed-in user of this connection.</summary>
+        public string UserID { get; set; }
     }
 }

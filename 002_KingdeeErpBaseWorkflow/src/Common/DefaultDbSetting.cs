@@ -187,6 +187,13 @@ namespace Kingdee.Erp.Base.Workflow.Common
         SqlServer = 0,
         Oracle = 1,
         Sybase = 2,
-        DB2 = 3
+        DB2 = 3,
+        // 客户端(WfClient)与适配器(BOSAdapter)所用的名称
+        MSSQL2000 = SqlServer,
+        MsSql = SqlServer,
+        MSSQL2005 = 4,
+        MySQL5 = 5,
+        MySql = MySQL5,
+        Postgresql = 6
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using Kingdee.BOS.SystemFramework.ClientProxy;
 using Kingdee.BOS.SystemFramework;
 using System.Collections;
 

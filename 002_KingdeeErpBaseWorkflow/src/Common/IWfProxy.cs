@@ -1,4 +1,3 @@
-using Kingdee.BOS.TaskService;
 
 namespace Kingdee.Erp.Base.Workflow.Common
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Kingdee.Erp.Base.Workflow.Enactment;
 using Kingdee.Erp.Base.Workflow.Model;
-using Kingdee.Erp.Base.Workflow.Model.Par;
 
 namespace Kingdee.Erp.Base.Workflow.Enactment.Tools
 {
@@ -43,7 +42,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.Tools
 
 		public void Run(Kingdee.Erp.Base.Workflow.Model.Tool tool, WfContext context, object[] prams)
 		{
-			WfActivityInstance ai = context.ActivityInstance;
+			WfActivity ai = context.ActivityInstance;
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Kingdee.ERP.HRMS.Common.CommandBuilder
 	/// </summary>
 	public class OleDbCommandBuilder : ICommandBuilder ,IDisposable
 	{
-		private System.Data.OleDb.OleDbCommandBuilder  m_commandBuilder ;
+		private Stubs.OleDb.OleDbCommandBuilder  m_commandBuilder ;
 		/// <summary>
 		/// Accepts only an OleDbDataAdapter and throws ArgumentException for any other adapter,
 		/// including a SqlDataAdapter.
@@ -21,7 +21,7 @@ namespace Kingdee.ERP.HRMS.Common.CommandBuilder
 			{
 				throw new ArgumentException();
 			}
-			m_commandBuilder = new System.Data.OleDb.OleDbCommandBuilder(sqlAdapter);
+			m_commandBuilder = new Stubs.OleDb.OleDbCommandBuilder(sqlAdapter);
 		}
 
 		/// <summary>
@@ -29,7 +29,7 @@ namespace Kingdee.ERP.HRMS.Common.CommandBuilder
 		/// </summary>
 		public OleDbCommandBuilder()
 		{
-			m_commandBuilder = new System.Data.OleDb.OleDbCommandBuilder();
+			m_commandBuilder = new Stubs.OleDb.OleDbCommandBuilder();
 		}
 
 		#region ICommandBuilder 成员
@@ -82,7 +82,7 @@ namespace Kingdee.ERP.HRMS.Common.CommandBuilder
 		public void DeriveParameters(IDbCommand command)
 		{
 			OleDbCommand comm = this.CheckType(command);
-			System.Data.OleDb.OleDbCommandBuilder.DeriveParameters(comm);
+			Stubs.OleDb.OleDbCommandBuilder.DeriveParameters(comm);
 		}
 
 		/// <summary>

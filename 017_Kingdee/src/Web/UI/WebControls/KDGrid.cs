@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Collections.Specialized;
 using System.Drawing;
 using System.Data;
+using Pair = System.Web.UI.Pair;
 using Kingdee.ERP.HRMS.Data;
 
 using Kingdee.ERP.HRMS.Common;
@@ -1329,7 +1330,7 @@ namespace Kingdee.Web.UI.WebControls
 
 		private DataTable GetDataSourceByExeSql()
 		{
-			System.Data.OleDb.OleDbParameter execsql_param = new System.Data.OleDb.OleDbParameter("@ExecSql", System.Data.OleDb.OleDbType.VarWChar);
+			Stubs.OleDb.OleDbParameter execsql_param = new Stubs.OleDb.OleDbParameter("@ExecSql", System.Data.OleDb.OleDbType.VarWChar);
 			execsql_param.Direction		= ParameterDirection.Input;
 			execsql_param.Value				= this.DataSourceExeSql;
 
@@ -1346,23 +1347,23 @@ namespace Kingdee.Web.UI.WebControls
                 else
                     this.KDGridCurrentPageIndex = page;
             }
-			System.Data.OleDb.OleDbParameter currentPage_Param = new System.Data.OleDb.OleDbParameter("@CurrentPage", System.Data.OleDb.OleDbType.Integer);
+			Stubs.OleDb.OleDbParameter currentPage_Param = new Stubs.OleDb.OleDbParameter("@CurrentPage", System.Data.OleDb.OleDbType.Integer);
 			currentPage_Param.Direction		= ParameterDirection.Input;
 			currentPage_Param.Value			= this.KDGridCurrentPageIndex + 1;
 
-			System.Data.OleDb.OleDbParameter pageSize_Param = new System.Data.OleDb.OleDbParameter("@PageSize", System.Data.OleDb.OleDbType.Integer);
+			Stubs.OleDb.OleDbParameter pageSize_Param = new Stubs.OleDb.OleDbParameter("@PageSize", System.Data.OleDb.OleDbType.Integer);
 			pageSize_Param.Direction		= ParameterDirection.Input;
 			pageSize_Param.Value			= this.PageSize;
 
-			System.Data.OleDb.OleDbParameter pageCount_Param = new System.Data.OleDb.OleDbParameter("@PageCount", System.Data.OleDb.OleDbType.Integer);
+			Stubs.OleDb.OleDbParameter pageCount_Param = new Stubs.OleDb.OleDbParameter("@PageCount", System.Data.OleDb.OleDbType.Integer);
 			pageCount_Param.Direction		= ParameterDirection.Output;
 
-			System.Data.OleDb.OleDbParameter pageRowCount_Param = new System.Data.OleDb.OleDbParameter("@PageRowCount", System.Data.OleDb.OleDbType.Integer);
+			Stubs.OleDb.OleDbParameter pageRowCount_Param = new Stubs.OleDb.OleDbParameter("@PageRowCount", System.Data.OleDb.OleDbType.Integer);
 			pageRowCount_Param.Direction		= ParameterDirection.Output;
 
-			System.Data.OleDb.OleDbDataAdapter adpter	= null;
+			Stubs.OleDb.OleDbDataAdapter adpter	= null;
 			DataSet ds									= null;
-			using(System.Data.OleDb.OleDbConnection conn = DbUtils.GetConnection(Isolation.ReadCommitted))
+			using(Stubs.OleDb.OleDbConnection conn = DbUtils.GetConnection(Isolation.ReadCommitted))
 			{
 				try
 				{
@@ -1378,7 +1379,7 @@ namespace Kingdee.Web.UI.WebControls
 					command.Parameters.Add(pageSize_Param);
 					command.Parameters.Add(pageCount_Param);
 					command.Parameters.Add(pageRowCount_Param);
-					adpter									= new System.Data.OleDb.OleDbDataAdapter((System.Data.OleDb.OleDbCommand)command);
+					adpter									= new Stubs.OleDb.OleDbDataAdapter((Stubs.OleDb.OleDbCommand)command);
 					adpter.Fill(ds);
 					adpter.Dispose();
 					command.Dispose();

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.Design;
 using System.Drawing.Design;
 using System.Web;
-using Kingdee.Web.UI.WebControls.Design;
 
 namespace Kingdee.Web.UI.WebControls
 {

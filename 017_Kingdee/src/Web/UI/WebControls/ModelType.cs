@@ -1,6 +1,5 @@
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Kingdee.Web.Resources.PelbeRels2007;
 namespace Kingdee.Web.UI.WebControls
 {
     /// <summary>

@@ -1,11 +1,7 @@
 using Kingdee.ERP.HRMS.Data;
 using System;
 using Kingdee.BOS;
-using Kingdee.BOS.Log;
 using Kingdee.BOS.SystemFramework;
-using Kingdee.BOS.BusinessEntity;
-using Kingdee.BOS.Util;
-using Kingdee.BOS.SystemFramework.BusinessEvent;
 
 
 namespace Kingdee.ERP.HRMS.Base.Workflow

@@ -1,0 +1,8 @@
+// Points the name that part 015 uses for the K3 version at the enum that stands in part 010
+// (Kingdee.ERP.HRMS.Data.K3Version).
+global using K3Version = Kingdee.ERP.HRMS.Data.K3Version;
+// Part 015 names the resource text helpers from Kingdee.K3.HR.Common; they stand in
+// Kingdee.K3.HR.Common.Resource, where parts 014 and 016 name them.
+global using ResManager = Kingdee.K3.HR.Common.Resource.ResManager;
+global using SubSystemType = Kingdee.K3.HR.Common.Resource.SubSystemType;
+global using ResourceProxy = Kingdee.K3.HR.Common.Resource.ResourceProxy;

@@ -1,0 +1,75 @@
+using System;
+using System.Collections;
+using System.Data;
+using Kingdee.K3.HR.Common.Model;
+
+namespace Kingdee.K3.HR.BusinessFacade.Interface
+{
+    /// <summary>基础设置服务</summary>
+    public interface IBaseSetting
+    {
+        void TestConnect();
+        DateTime GetServerDateTime();
+        LoginSession AddDog(LoginSession session);
+        bool RemoveDog(LoginSession session);
+        void RegisterClient(Client client);
+        void UnRegisterClient(Guid identity);
+        bool IsCurrentVersion(string connString, Kingdee.ERP.HRMS.Data.K3Version k3Version);
+        DataSet GetCompanyList(string language);
+        DataSet GetAccountList(string language, string company, string password);
+        string GetLicenseCompany(string language);
+        bool DBHasBeenUsed();
+        Hashtable GetFontSet();
+        int Verify(string passport);
+        User GetK3User(string connString, string userName);
+        string GetPortServerAddress(string language);
+        CtrlLayouts GetFormCtrlLayout(string nameSpaceName, string formName, Guid userID);
+        void SaveCtrlLayout(CtrlLayouts layouts);
+        void GetCtrlWithoutLayout(string nameSpace, string formName, out bool isFormHasLayout, out Hashtable noLayoutCtrlIDs);
+        event ServerTerminatedEventHandler OnServerTerminated;
+    }
+    /// <summary>基础代码服务</summary>
+    public interface IBaseCodeProvider { }
+    /// <summary>职员信息服务</summary>
+    public interface IEmployeeProvider { }
+    /// <summary>F7查询服务</summary>
+    public interface IF7Search { }
+    /// <summary>HR表单服务</summary>
+    public interface IHrFormProvider { }
+    /// <summary>HR系统参数服务</summary>
+    public interface IHrSystemProfile { }
+    /// <summary>面试信息服务</summary>
+    public interface IInterViewMaintain { }
+    /// <summary>模块流程图服务</summary>
+    public interface IModuleFlowChart { }
+    /// <summary>组织单元服务</summary>
+    public interface IOrgnizationalUnitMaintain { }
+    /// <summary>档案浮动项目权限服务</summary>
+    public interface IPARight { }
+    /// <summary>计划任务服务</summary>
+    public interface IScheduleSetting { }
+    /// <summary>维护方案服务</summary>
+    public interface ISchemeInfoMaintain { }
+    /// <summary>系统设置服务</summary>
+    public interface ISystemSetting { }
+    /// <summary>表信息服务</summary>
+    public interface ITableInfo { }
+    /// <summary>用户服务</summary>
+    public interface IUserMaintain
+    {
+        void CheckUserPwdAvailabled(string userAccount, string userPassword);
+        void CheckUserPwdAvailabled(string userAccount, string userPassword, bool isNormalLogin, string actPassword, bool fromOtherSystem);
+        Employee GetLoginUserInfo(string userAccount, string userPassword);
+        int GetFUserIDByTUser(Guid userID);
+        int[] CheckPwdExpiryStatus(string userAccount, string userPassword);
+    }
+}
+
+namespace Kingdee.K3.HR.BusinessFacade.Interface
+{
+    /// <summary>服务器终止时通知客户端</summary>
+    public delegate void ServerTerminatedEventHandler(object sender, EventArgs e);
+
+    /// <summary>定时向客户端发送服务器时间</summary>
+    public delegate void ServerDateTimedEventHandler(DateTime serverDateTime);
+}

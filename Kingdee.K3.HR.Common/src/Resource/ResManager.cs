@@ -1,0 +1,75 @@
+using System;
+
+namespace Kingdee.K3.HR.Common.Resource
+{
+    /// <summary>
+    /// 子系统类型(多语言资源的分类)
+    /// </summary>
+    public enum SubSystemType
+    {
+        HR,
+        BaseHR,
+        K3ENT,
+        BOS,
+        BDS,
+        FORM,
+        PM,
+        STANDARD
+    }
+
+    /// <summary>
+    /// 当前语言
+    /// </summary>
+    public static class ResourceProxy
+    {
+        [ThreadStatic]
+        private static string language;
+
+        /// <summary>
+        /// 当前线程的语言(CHS/CHT/EN)，未设置时为CHS
+        /// </summary>
+        public static string Language
+        {
+            get { return language ?? "CHS"; }
+            set { language = value; }
+        }
+    }
+
+    /// <summary>
+    /// 多语言文本：没有资源文件时返回调用处给出的中文文本
+    /// </summary>
+    public static class ResManager
+    {
+        /// <summary>
+        /// 给出参数时按 string.Format 填入文本
+        /// </summary>
+        public static string LoadKDString(string text, string resourceID, string language, SubSystemType subSystem, params object[] args)
+        {
+            return args == null || args.Length == 0 ? text : string.Format(text, args);
+        }
+
+        /// <summary>
+        /// 当前语言的文本
+        /// </summary>
+        public static string LoadKDString(string text, string resourceID)
+        {
+            return text;
+        }
+
+        /// <summary>
+        /// 指定语言的文本
+        /// </summary>
+        public static string LoadKDString(string text, string resourceID, string language)
+        {
+            return text;
+        }
+
+        /// <summary>
+        /// 当前语言的文本
+        /// </summary>
+        public static string LoadKDString(string text, string resourceID, SubSystemType subSystem, params object[] args)
+        {
+            return LoadKDString(text, resourceID, ResourceProxy.Language, subSystem, args);
+        }
+    }
+}

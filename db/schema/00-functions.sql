@@ -1,0 +1,89 @@
+-- T-SQL built-ins that the program's SQL calls, written as PostgreSQL functions and operators.
+-- The replacement for OLE DB (stubs/OleDb) passes the given SQL through with only the changes
+-- that can't be functions (see stubs/OleDb/TSqlTranslator.cs); everything here is plain SQL.
+
+-- Result-column names in the case the schema files write them; filled by scripts/db.sh.
+create table sys_identifier_case (lname text primary key, name text not null);
+
+create function getdate() returns timestamp language sql volatile as $$ select localtimestamp(3) $$;
+create function newid() returns uuid language sql volatile as $$ select gen_random_uuid() $$;
+
+-- len ignores trailing blanks, as in T-SQL.
+create function len(s text) returns int language sql immutable as $$ select length(rtrim(s)) $$;
+create function charindex(sub text, s text) returns int language sql immutable as $$ select strpos(s, sub) $$;
+create function charindex(sub text, s text, start int) returns int language sql immutable as $$
+  select case when strpos(substr(s, greatest(start, 1)), sub) = 0 then 0
+              else strpos(substr(s, greatest(start, 1)), sub) + greatest(start, 1) - 1 end $$;
+
+create function year(d timestamp) returns int language sql immutable as $$ select extract(year from d)::int $$;
+create function month(d timestamp) returns int language sql immutable as $$ select extract(month from d)::int $$;
+create function day(d timestamp) returns int language sql immutable as $$ select extract(day from d)::int $$;
+
+-- Date parts as T-SQL names them (the translator passes the part as a string).
+create function tsql_datepart_unit(part text) returns text language sql immutable as $$
+  select case lower(part)
+    when 'year' then 'year' when 'yy' then 'year' when 'yyyy' then 'year'
+    when 'quarter' then 'quarter' when 'qq' then 'quarter' when 'q' then 'quarter'
+    when 'month' then 'month' when 'mm' then 'month' when 'm' then 'month'
+    when 'dayofyear' then 'day' when 'dy' then 'day' when 'y' then 'day'
+    when 'day' then 'day' when 'dd' then 'day' when 'd' then 'day'
+    when 'week' then 'week' when 'wk' then 'week' when 'ww' then 'week'
+    when 'hour' then 'hour' when 'hh' then 'hour'
+    when 'minute' then 'minute' when 'mi' then 'minute' when 'n' then 'minute'
+    when 'second' then 'second' when 'ss' then 'second' when 's' then 'second'
+    else null end $$;
+
+-- datediff counts the boundaries crossed between the two dates, as T-SQL does.
+create function datediff(part text, a timestamp, b timestamp) returns int language plpgsql immutable as $$
+declare u text := tsql_datepart_unit(part);
+begin
+  if u is null then raise exception 'datediff: unknown date part %', part; end if;
+  return case u
+    when 'year' then extract(year from b) - extract(year from a)
+    when 'quarter' then (extract(year from b) - extract(year from a)) * 4 + extract(quarter from b) - extract(quarter from a)
+    when 'month' then (extract(year from b) - extract(year from a)) * 12 + extract(month from b) - extract(month from a)
+    when 'day' then b::date - a::date
+    when 'week' then (date_trunc('week', b + interval '1 day')::date - date_trunc('week', a + interval '1 day')::date) / 7
+    when 'hour' then floor(extract(epoch from date_trunc('hour', b) - date_trunc('hour', a)) / 3600)
+    when 'minute' then floor(extract(epoch from date_trunc('minute', b) - date_trunc('minute', a)) / 60)
+    else floor(extract(epoch from date_trunc('second', b) - date_trunc('second', a))) end;
+end $$;
+
+create function dateadd(part text, n numeric, d timestamp) returns timestamp language plpgsql immutable as $$
+declare u text := tsql_datepart_unit(part);
+begin
+  if u is null then raise exception 'dateadd: unknown date part %', part; end if;
+  if u = 'quarter' then return d + make_interval(months => 3 * trunc(n)::int); end if;
+  if u = 'week' then return d + make_interval(days => 7 * trunc(n)::int); end if;
+  return d + (trunc(n)::text || ' ' || u)::interval;
+end $$;
+
+create function datepart(part text, d timestamp) returns int language sql immutable as $$
+  select date_part(tsql_datepart_unit(part), d)::int $$;
+
+-- convert(varchar(n), value, style): the date styles the program uses.
+create function tsql_style(d timestamp, style int) returns text language sql immutable as $$
+  select case style
+    when 20 then to_char(d, 'YYYY-MM-DD HH24:MI:SS') when 120 then to_char(d, 'YYYY-MM-DD HH24:MI:SS')
+    when 21 then to_char(d, 'YYYY-MM-DD HH24:MI:SS.MS') when 121 then to_char(d, 'YYYY-MM-DD HH24:MI:SS.MS')
+    when 23 then to_char(d, 'YYYY-MM-DD') when 126 then to_char(d, 'YYYY-MM-DD"T"HH24:MI:SS.MS')
+    when 108 then to_char(d, 'HH24:MI:SS') when 111 then to_char(d, 'YYYY/MM/DD')
+    when 112 then to_char(d, 'YYYYMMDD') when 102 then to_char(d, 'YYYY.MM.DD')
+    else to_char(d, 'YYYY-MM-DD HH24:MI:SS') end $$;
+create function tsql_style(s text, style int) returns text language sql immutable as $$ select s $$;
+
+-- + joins strings, as in T-SQL (NULL when either side is NULL).
+create function tsql_concat(a text, b text) returns text language sql immutable strict as $$ select a || b $$;
+create operator + (leftarg = text, rightarg = text, function = tsql_concat);
+
+-- bit columns are boolean; T-SQL compares and assigns them with 0 and 1.
+create function tsql_bool_eq_int(a boolean, b int) returns boolean language sql immutable as $$ select a = (b <> 0) $$;
+create function tsql_bool_ne_int(a boolean, b int) returns boolean language sql immutable as $$ select a <> (b <> 0) $$;
+create function tsql_int_eq_bool(a int, b boolean) returns boolean language sql immutable as $$ select (a <> 0) = b $$;
+create function tsql_int_ne_bool(a int, b boolean) returns boolean language sql immutable as $$ select (a <> 0) <> b $$;
+create operator = (leftarg = boolean, rightarg = int, function = tsql_bool_eq_int, commutator = =, negator = <>);
+create operator <> (leftarg = boolean, rightarg = int, function = tsql_bool_ne_int, commutator = <>, negator = =);
+create operator = (leftarg = int, rightarg = boolean, function = tsql_int_eq_bool, commutator = =, negator = <>);
+create operator <> (leftarg = int, rightarg = boolean, function = tsql_int_ne_bool, commutator = <>, negator = =);
+-- insert/update of 0 or 1 into a bit column.
+update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and casttarget = 'bool'::regtype;

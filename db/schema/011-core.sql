@@ -1,0 +1,269 @@
+-- Tables of the business facade (part 011) and its data access (DataAccess/, assembly
+-- Kingdee.ERP.HRMS.DataAccess), from the columns the facade reads and writes and the given SQL.
+-- T-SQL types: uniqueidentifier = uuid, datetime = timestamp, bit = boolean, nvarchar = varchar,
+-- ntext = text, image = bytea.
+
+-- Event logs (EventLogSystem: EventLog, EventLogNew, EventLogEntry, EventLogFactory).
+create table HRMS_EventLogs (
+  ID uuid primary key,
+  Name varchar(50) not null unique,
+  LogType int not null default 0,
+  Source varchar(255)
+);
+-- The facade's three standard logs (EventLogNew: LogType Application, Permission, System).
+insert into HRMS_EventLogs (ID, Name, LogType, Source) values
+  ('A1BABAC3-DE14-4883-85F8-DF4C98CF8F79', 'Application', 0, ''),
+  ('B71744FD-C504-4040-9783-3399BEBD6876', 'Permission', 0, ''),
+  ('4DDB15E8-580F-491C-8D1B-A09A2C460E27', 'System', 0, '');
+
+-- Entries; readers take the columns in this order.
+create table HRMS_EventLogEntries (
+  ID uuid primary key,
+  UserAccount varchar(50),
+  EventLogID uuid not null references HRMS_EventLogs (ID),
+  Category varchar(50),
+  EntryType int not null default 0,
+  Message text,
+  Source varchar(255),
+  TimeGenerated timestamp,
+  TimeWritten timestamp
+);
+
+-- Group users and query sites (UserSystem: CCAccount, CCWebSite, CCAccoutRight).
+create table HRMS_CCAccount (
+  FID uuid primary key,
+  FAccount varchar(50) not null,
+  FName varchar(100),
+  FRemark varchar(255)
+);
+create table HRMS_CCWebSite (
+  FID uuid primary key,
+  FCode varchar(50) not null,
+  FName varchar(100),
+  FURL varchar(255),
+  FAccountCode varchar(50),
+  FAccountName varchar(100),
+  FRemark varchar(255)
+);
+create table HRMS_CCAccountRight (
+  FID uuid primary key,
+  FAccountID uuid not null references HRMS_CCAccount (FID),
+  FWebSiteID uuid not null references HRMS_CCWebSite (FID)
+);
+
+-- Password history (UserSystem: PasswordLog).
+create table HRMS_PasswordLog (
+  FID uuid primary key,
+  FUserID uuid,
+  FActorId uuid,
+  FPWDUpdateTime timestamp,
+  FPasswordHashValue bytea
+);
+
+-- System parameters (BaseSystem: BaseInfo); shared with the K3 parts, so only where absent.
+create table if not exists t_SystemProfile (
+  FCategory varchar(30) not null,
+  FKey varchar(30) not null,
+  FValue varchar(255),
+  FDescription varchar(255),
+  primary key (FCategory, FKey)
+);
+create table if not exists t_UserDataFlowProfile (
+  FUserID int,
+  FName varchar(50),
+  FValue varchar(255)
+);
+create table HRMS_MenuHelpUrl (
+  FMenuID varchar(50) primary key,
+  FHelpUrl varchar(500)
+);
+
+-- Public codes and their categories (BaseSystem: BasePublicCode).
+create table HR_Base_PublicCodeCategory (
+  FID uuid primary key,
+  FName varchar(100) not null
+);
+create table HR_Base_PublicCode (
+  FID uuid primary key,
+  FCategoryTypeID uuid,
+  FNumber varchar(50),
+  FName varchar(100),
+  FName_EN varchar(100),
+  FName_CHT varchar(100),
+  FRemark varchar(255),
+  FIndex int,
+  FEnum int,
+  FIsFixed int
+);
+
+-- Long parameters (BaseSystem: HugeParam) and temporary values (BaseSystem: PubTmpDataStore).
+create table HR_Base_HugeParam (
+  FID uuid primary key,
+  FCategory varchar(50),
+  FKey varchar(100),
+  FDescription varchar(255),
+  FValue text,
+  FValue_CHT text,
+  FValue_EN text
+);
+create table HR_Base_PubTmpDataStore (
+  FID uuid primary key,
+  FType varchar(50),
+  FSourceID varchar(50),
+  FName varchar(100),
+  FValue text
+);
+
+-- Folders and files (FileSystem: Directory, File); the root folder has no parent.
+create table HRMS_Directories (
+  ID uuid primary key,
+  Name varchar(255) not null,
+  ParentID uuid references HRMS_Directories (ID)
+);
+insert into HRMS_Directories (ID, Name, ParentID) values ('5E0C3F0C-2D7B-4C3E-9B6A-7A0E3B1C9D01', 'Root', null);
+create table HRMS_Files (
+  ID uuid primary key,
+  Name varchar(255) not null,
+  DirectoryID uuid references HRMS_Directories (ID),
+  RealPath varchar(500)
+);
+
+-- Module flow charts (FlowChart: ModuleFlowChart); FStatus 1 = released.
+create table if not exists t_Base_ModuleChart (
+  FID serial primary key,
+  FChartID uuid not null,
+  FCode varchar(50),
+  FMenuID uuid,
+  FName varchar(100),
+  FChartContent text,
+  FModuleCategory int default 0,
+  FStatus int default 0,
+  FChartType int default 0,
+  FDescription varchar(255),
+  FCreatorID uuid,
+  FCreateTime timestamp,
+  FUserID int,
+  FSysLanguage int default 0
+);
+
+-- Formulas (Library: Formula).
+create table HR_PUB_Formula (
+  ID uuid primary key,
+  Name varchar(100) not null,
+  Content text,
+  Type int not null default 0,
+  FRefObjectNameIDXml text,
+  FDesc varchar(500)
+);
+
+-- How a business change is written to history (HistorySystem: HistoryRelation, HistoryRelationDetail).
+create table if not exists HR_HIS_Relation (
+  FID uuid primary key,
+  FHisTypeID uuid,
+  FBusiTypeID uuid,
+  FHisTableID uuid,
+  FBusiTableID uuid,
+  FHisWhere varchar(1000),
+  FBusiWhere varchar(1000),
+  FOperType int,
+  FIsUsed int,
+  FRemark varchar(255)
+);
+create table if not exists HR_HIS_RelationDetail (
+  FID uuid primary key,
+  FRelationID uuid,
+  FHisFieldID uuid,
+  FBusiFieldID uuid,
+  FRemark varchar(255)
+);
+
+-- Users (UserSystem: User, LoginInfo, PasswordLog; WebUtils); the columns that the facade's rows
+-- and SQL name. Built_In, SysUser and Deleted are bits; the other flags are ints.
+create table if not exists HRMS_Users (
+  ID uuid primary key,
+  Account varchar(50) not null,
+  FUserID int,
+  FSID varchar(255),
+  FUserName varchar(100),
+  FEmpID uuid,
+  Deleted boolean not null default false,
+  NTAccount varchar(100),
+  PasswordHashValue bytea,
+  FOpenPwd varchar(255),
+  LastLoginDateTime timestamp,
+  Built_In boolean not null default false,
+  SysUser boolean not null default false,
+  Description varchar(255),
+  FIsSecurityCtrl int default 0,
+  IsUsePeriod int default 0,
+  IsStop int default 0,
+  IsEditPassword int default 0,
+  Frequency int default 0,
+  FrequencyValue int default 0,
+  PasswordEditDate timestamp,
+  PasswordDeadDate timestamp,
+  IsAdmin int default 0,
+  MobileAuthen int default 0,
+  FLoginMustEditPWD int default 0,
+  FLockTime timestamp,
+  FSafeMode smallint default 0,
+  FisAllowLoginExpired int default 0
+);
+
+-- Employees' contracts (HumanSystem: ContractProcess) and who a contract type applies to
+-- (HumanSystem: ContractTypeOwners).
+create table if not exists HM_EM_Contracts (
+  ID uuid primary key,
+  EM_ID uuid,
+  ContractID uuid,
+  ContractCategoryID uuid,
+  ContractStatus uuid,
+  ContractFile uuid,
+  SourceID uuid,
+  SerialNo varchar(100),
+  A_UnitID uuid,
+  A_DelegatePerson uuid,
+  A_Address varchar(255),
+  B_Address varchar(255),
+  B_CardID varchar(50),
+  SignatureDate timestamp,
+  BeginDate timestamp,
+  EndDate timestamp,
+  TerminateDate timestamp,
+  Expiration int,
+  IsCurrentStatus int,
+  ChangeReason varchar(500),
+  ContinueReason varchar(500),
+  EndReason varchar(500),
+  Remark varchar(500),
+  IsDefaultSingletonValue boolean default false
+);
+create table if not exists HM_EM_ContractsType_Owners (
+  ID uuid primary key,
+  ItemID uuid,
+  OwnerID uuid,
+  OwnerType varchar(50)
+);
+
+-- Employee guides per company (HumanSystem: EmployeeGuide).
+create table HM_EmployeeGuide (
+  ID uuid primary key,
+  HRCompanyID uuid,
+  Title varchar(200),
+  FileName varchar(255),
+  CreateTime timestamp
+);
+
+-- Alert rules: the units a rule covers (MessageSystem: PreviseRuleOwner) and the tables a custom
+-- rule relates (MessageSystem: PresiveCustomTables).
+create table if not exists MS_Previse_OwnerUnitCode (
+  ID uuid primary key,
+  PreviseID uuid,
+  OwnerUnitCode varchar(255)
+);
+create table MS_Previse_CustomTables (
+  ID uuid primary key,
+  RelationTableID uuid,
+  RelationFieldID uuid,
+  RelationType int
+);

@@ -1,0 +1,199 @@
+set client_min_messages = warning;
+
+-- Tables of the desktop-client libraries (parts 016 Kingdee.K3.HR.DataAccess, 014
+-- Kingdee.K3.HR.BusinessFacade), from the columns their SQL and readers name. Several tables are
+-- shared with the web program, so each is created only when no earlier schema file made it, and
+-- the columns these parts need are added to it when missing.
+-- T-SQL types: uniqueidentifier = uuid, datetime = timestamp, bit = boolean, nvarchar = varchar,
+-- ntext = text, image = bytea.
+
+-- Organisation units (OrgnizationalUnitDB, F7UnitDB, F7EmployeeDB, HrmsPermissionDB).
+create table if not exists ORG_Unit (ID uuid primary key);
+alter table ORG_Unit
+  add column if not exists Code varchar(400),
+  add column if not exists Name varchar(200),
+  add column if not exists FullName varchar(1600),
+  add column if not exists SelfCode varchar(80),
+  add column if not exists OrderCode varchar(400),
+  add column if not exists K3UnitCode varchar(80),
+  add column if not exists CategoryID int default 0,
+  add column if not exists StatusID int default 1,
+  add column if not exists UnitLevel uuid,
+  add column if not exists FrameworkID uuid,
+  add column if not exists JobSystemID uuid,
+  add column if not exists CreateTime timestamp default getdate(),
+  add column if not exists EndTime timestamp;
+
+-- Jobs and job classes (F7EmployeeDB joins).
+create table if not exists ORG_Job (ID uuid primary key);
+alter table ORG_Job
+  add column if not exists Name varchar(200),
+  add column if not exists IsDelete int default 0;
+create table if not exists Org_JobGrade (ID uuid primary key);
+alter table Org_JobGrade add column if not exists IsDelete int default 0;
+create table if not exists Org_JobClass (ID uuid primary key);
+alter table Org_JobClass
+  add column if not exists GradeID uuid,
+  add column if not exists IsDeleted int default 0;
+
+-- Positions and who holds them (PositionMaintainDB, UserDB.GetPosUnitInfobyAccount, EmployeeDB).
+create table if not exists ORG_Position (ID uuid primary key);
+alter table ORG_Position
+  add column if not exists Code varchar(400),
+  add column if not exists Name varchar(200),
+  add column if not exists UnitID uuid,
+  add column if not exists JobID uuid,
+  add column if not exists ParentID uuid,
+  add column if not exists Type uuid,
+  add column if not exists Number_ int default 0,
+  add column if not exists IsDelete int default 0;
+create table if not exists ORG_Position_Employee (ID uuid primary key default newid());
+alter table ORG_Position_Employee
+  add column if not exists EmID uuid,
+  add column if not exists PositionID uuid,
+  add column if not exists IsPrimary int default 1;
+
+-- Employees (EmployeeDB, F7EmployeeDB).
+create table if not exists HM_Employees (EM_ID uuid primary key);
+alter table HM_Employees
+  add column if not exists Code varchar(80),
+  add column if not exists Name varchar(50),
+  add column if not exists Sex int default 0,
+  add column if not exists Status int default 1,
+  add column if not exists Birthday timestamp,
+  add column if not exists EMail varchar(100),
+  add column if not exists IDCardID varchar(50),
+  add column if not exists PastportNum varchar(50),
+  add column if not exists UniqueCertificateClass int default 1;
+create table if not exists HM_EM_Sex_Code (ID int primary key);
+alter table HM_EM_Sex_Code add column if not exists SexType varchar(20);
+create table if not exists HM_EM_WorkType (ID uuid primary key);
+create table if not exists HM_Em_WorkInfo (EM_ID uuid primary key);
+alter table HM_Em_WorkInfo
+  add column if not exists Type_ uuid,
+  add column if not exists GradeID uuid;
+create table if not exists HR_ATS_BaseInfo (FEmpID uuid primary key);
+alter table HR_ATS_BaseInfo
+  add column if not exists FCardID varchar(50),
+  add column if not exists FLeaderID uuid,
+  add column if not exists FIsLeader int default 0;
+
+-- HR users, their K3 data rights and K3 user groups (UserDB, UserMaintain.GetLoginUserInfo).
+create table if not exists HRMS_Users (ID uuid primary key);
+alter table HRMS_Users
+  add column if not exists Account varchar(100),
+  add column if not exists FUserID int,
+  add column if not exists FEmpID uuid,
+  add column if not exists IsAdmin int default 0,
+  add column if not exists IsStop int default 1,
+  add column if not exists FLockTime timestamp;
+create table if not exists hrms_k3dataright (
+  FUserID int not null,
+  FUnitID uuid not null
+);
+create table if not exists t_Group (
+  FGroupID int not null,
+  FUserID int not null
+);
+
+-- Maintenance schemes and each user's default scheme (SchemeInfoDB, SchemeDefaultDB).
+create table if not exists HR_Base_SchemeInfo (
+  FID uuid primary key,
+  FName varchar(100),
+  FTypeID uuid,
+  FIsInit int default 0,
+  FIsPublic int default 0,
+  FHasLayoutEdited int default 0,
+  FCreatorID uuid,
+  FCreateTime timestamp default getdate(),
+  FSchemeXml text
+);
+create table if not exists HR_Base_SchemeDefault (
+  FID uuid primary key,
+  FUserID uuid,
+  FSchemeID uuid,
+  FTypeID uuid,
+  FSource int
+);
+
+-- Control layouts a user saved per form, and the controls that keep no layout (CtrlLayoutDB).
+create table if not exists HR_BASE_CtrlLayout (
+  FID serial primary key,
+  FUserID uuid,
+  FNameSpaceName varchar(50),
+  FFormName varchar(50),
+  FCtrlID varchar(50),
+  FLayout bytea
+);
+create table if not exists HR_BASE_WithOutLayout (
+  FNameSpaceName varchar(50),
+  FFormName varchar(50),
+  FCtrlID varchar(50),
+  -- 0: every form of the namespace, 1: the form, 2: any form.
+  FType int not null default 0
+);
+
+-- Scheduled tasks (ScheduleDB, ScheduleSetting).
+create table if not exists HR_Base_Schedule (
+  FScheduleID serial primary key,
+  FType uuid,
+  FBusinessID int,
+  FStatus int not null default 0,
+  FExecuteType int default 1,
+  FExecuteDay int default 1,
+  FExecuteWeekDay int default 1,
+  FExecuteTime timestamp,
+  FBeginDate timestamp,
+  FEndDate timestamp
+);
+
+-- Pay items and the users' rights on them (PAItemSchemeInitInfoDB, PARightDB).
+create table if not exists t_PAItem (
+  FItemID int primary key,
+  FItemName varchar(80),
+  FItemName_CHT varchar(80),
+  FItemName_EN varchar(80),
+  Fattrib int default 0,
+  FSno int default 0,
+  FCurrencyID int default 0,
+  FEmpField varchar(80),
+  FIsPayRollData int default 0,
+  Fweisu int default 0,
+  FDataType int default 0,
+  FFieldType int default 1,
+  FFieldSize int default 0,
+  FIsEDit int default 0,
+  FIsRedeployData int default 0,
+  FIsManagerVisable int default 0
+);
+create table if not exists t_PaItemRight (
+  FItemID int not null,
+  FUserID int not null,
+  -- 0: view, 3: view and change.
+  FType int not null default 0
+);
+
+-- Pay item values of a batch of changes and the item layout the batch was made with
+-- (PAItemAffairDB, PAItemHistoryDB).
+create table if not exists HR_PA_ItemTempData (
+  FID uuid primary key default newid(),
+  FBatchID uuid,
+  FAffairID uuid,
+  FAffairType int,
+  EM_ID uuid,
+  FClsID int,
+  FEmpField varchar(80),
+  FItemValue varchar(4000)
+);
+create table if not exists HR_PA_ItemHistory (
+  FID uuid primary key default newid(),
+  FBatchID uuid,
+  FItemID int,
+  FEmpField varchar(80),
+  FIsPayRollData int default 0,
+  FDataType int default 0,
+  FFieldType int default 0,
+  FFiledSize int default 0,
+  FWeisu int default 0,
+  FIsEdit int default 0
+);

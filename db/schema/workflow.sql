@@ -1,0 +1,239 @@
+-- Tables of the workflow engine (parts 001-004 and 019: Kingdee.Erp.Base.Workflow.*), from the
+-- columns their SQL and readers name. Ids are kept as text (the engine binds them as varchar);
+-- process contexts and results are serialized objects (bytea).
+
+-- Loaded definition documents (Enactment/DefinitionManager).
+create table T_WF_RunXpdlDocument (
+  FId varchar(36) primary key,
+  FHashCode int not null,
+  FPackageId varchar(36),
+  FPackageName varchar(50),
+  FContent text,
+  FProcessCount int default 0
+);
+create index IX_WF_RunXpdlDocument_FHashCode on T_WF_RunXpdlDocument (FHashCode);
+
+create table T_WF_RunPackageDef (
+  FUniqueId varchar(36) primary key,
+  FPackageId varchar(36),
+  FPackageName varchar(50),
+  FPackageDesc varchar(500),
+  FPackageXml text,
+  FCreationTime timestamp
+);
+
+create table T_WF_RunProcessDef (
+  FUniqueId varchar(36) primary key,
+  FDocumentId varchar(36),
+  FDocumentHashCode int,
+  FPackageId varchar(36),
+  FPackageName varchar(50),
+  FProcessId varchar(36),
+  FProcessVersion int default 0,
+  FProcessName varchar(50),
+  FProcessDesc varchar(500),
+  FActivityCount int default 0,
+  FTransitionCount int default 0,
+  FInstCount int default 0,
+  FPubStatus int,
+  FPublishStatus int,
+  FCreationDate timestamp,
+  FAuthor varchar(50),
+  FValidFromDate timestamp,
+  FValidToDate timestamp,
+  FProcessType varchar(50),
+  FProcessVerDesc varchar(50)
+);
+
+create table T_WF_RunActivityDef (
+  FUniqueId varchar(36) primary key,
+  FActivityDefId varchar(36),
+  FActivityName varchar(50),
+  FActivityDesc varchar(500),
+  FProcDefUniqueId varchar(36),
+  FDocumentId varchar(36),
+  FDocumentHashCode int,
+  FPackageId varchar(36),
+  FPackageName varchar(50),
+  FProcessId varchar(36),
+  FProcessVersion int,
+  FProcessName varchar(50),
+  FSubProcessId varchar(36),
+  FActivityDefType varchar(50)
+);
+
+-- Definitions saved by the designer (process id, document, automatic start rule).
+create table t_Wf_DefProcess (
+  FProcessID varchar(36) primary key,
+  FPackageId varchar(36),
+  FProcessXml text,
+  BuiltIn int default 0,
+  FIsAutoCreate int default 0,
+  FAutoCreateRule varchar(50),
+  FAutoCreateDate varchar(50)
+);
+
+-- Process and activity instances (FObjectType 'WfProcess' / 'WfActivity').
+create table T_WF_RunObject (
+  FKey varchar(36) primary key,
+  FName varchar(500),
+  FDescription varchar(500),
+  FPriority int default 0,
+  FObjectType varchar(50),
+  FState varchar(500),
+  FLastStateTime timestamp,
+  FCreationTime timestamp,
+  FCompleteDateTime timestamp,
+  FContextData bytea,
+  FResultData bytea,
+  FPackageId varchar(36),
+  FPackageName varchar(50),
+  FProcessDefId varchar(36),
+  FProcessDefName varchar(50),
+  FProcessUniqueId varchar(36),
+  FProcessDefType varchar(50),
+  FDocHashCode int,
+  FProcessInstId varchar(36),
+  FProcessInstName varchar(100),
+  FActivityDefId varchar(36),
+  FActivityDefName varchar(50),
+  FParentActivityKey varchar(36),
+  FPageUrl varchar(500),
+  FTransitionId varchar(720),
+  FInitiatorId varchar(36),
+  FInitiatorName varchar(50),
+  FIsAutoCreate int default 0,
+  FLimit int default 0,
+  FDurationUnit varchar(10),
+  FServiceID varchar(36),
+  FTopClassID varchar(36)
+);
+create index IX_WF_RunObject_FProcessInstId on T_WF_RunObject (FProcessInstId);
+
+-- Work items (Enactment/WfAssignment, WfAssignmentManager). FStatus: AssignmentStatus value.
+create table T_WF_RunAssignment (
+  FID varchar(36) primary key,
+  FNodeInstID varchar(36),
+  FProcessInstID varchar(36),
+  FResourceId varchar(36),
+  FResourceName varchar(50),
+  FResourcePositionID varchar(36),
+  FProcessDefId varchar(36),
+  FProcessDefName varchar(50),
+  FActivityDefId varchar(36),
+  FActivityDefName varchar(50),
+  FPackageId varchar(36),
+  FPackageName varchar(50),
+  FDocHashCode int,
+  FCreationDateTime timestamp,
+  FFromDateTime timestamp,
+  FCompleteDateTime timestamp,
+  FStatus int default 0,
+  FSubject varchar(200),
+  FUrl varchar(2000),
+  FPriority int default 0,
+  FSenderId varchar(36),
+  FSenderName varchar(50),
+  FReaded boolean default false,
+  FOperate varchar(50),
+  FBOName varchar(100),
+  FDescription varchar(500)
+);
+create index IX_WF_RunAssignment_FNodeInstID on T_WF_RunAssignment (FNodeInstID);
+create index IX_WF_RunAssignment_FResourceId on T_WF_RunAssignment (FResourceId);
+
+-- Transitions that reached an AND join (Enactment/WfFactory).
+create table T_WF_RunTransitionBox (
+  FProcessInstId varchar(36),
+  FToActivityDefId varchar(36),
+  FTransitionDefId varchar(36),
+  FTransiteDateTime timestamp
+);
+
+create table T_WF_RunResource (
+  FKey varchar(36) primary key,
+  FName varchar(50),
+  FDescription varchar(500),
+  FType varchar(50),
+  FStatus varchar(50),
+  FResourcePositionID varchar(36)
+);
+
+-- Event audit (Enactment/WfEventAuditManager).
+create table T_WF_RunEventLog (
+  FId varchar(36) primary key,
+  FTimeStamp timestamp,
+  FEventType varchar(50),
+  FActivityKey varchar(36),
+  FActivityName varchar(50),
+  FProcessKey varchar(36),
+  FProcessName varchar(50),
+  FProcMgrName varchar(50),
+  FProcMgrVersion varchar(50),
+  FPActivityKey varchar(36),
+  FPProcessKey varchar(36),
+  FPProcessName varchar(50),
+  FPProcMgrName varchar(50),
+  FPProcMgrVersion varchar(50),
+  FOldState varchar(500),
+  FNewState varchar(500),
+  FOldData bytea,
+  FNewData bytea,
+  FOldResourceKey varchar(36),
+  FOldResourceName varchar(50),
+  FNewResourceKey varchar(36),
+  FNewResourceName varchar(50)
+);
+
+-- Registered event handlers (Enactment/WfEventHandlerRegister, WfEventHandlerLoader).
+create table T_WF_RunEventHanlder (
+  FId varchar(36) primary key,
+  FFullName varchar(200),
+  FAssemblyName varchar(100),
+  FProcessDefHashCode int,
+  FProcessDefId varchar(36),
+  FActivityDefId varchar(36),
+  FEventType varchar(50),
+  FCreationTime timestamp
+);
+
+-- Business objects bound to processes and work items (Enactment/WfBusinessManager).
+create table T_WF_RunBusinessInfo (
+  FProcInstId varchar(36),
+  FInitiatorId varchar(36),
+  FInitiatorName varchar(50),
+  FBOInstId varchar(36),
+  FBOName varchar(50)
+);
+
+create table T_WF_RefBusinessObject (
+  FID serial primary key,
+  FBOId varchar(36),
+  FBOName varchar(50),
+  FAssignmentId varchar(36),
+  FProcInstId varchar(36)
+);
+
+create table T_WF_RunBizObjProc (
+  FPackageId varchar(36),
+  FProcDefId varchar(36),
+  FActDefId varchar(36),
+  FBizObjName varchar(36),
+  FOperation varchar(50),
+  FPerformerID varchar(36),
+  FPerformerType varchar(50)
+);
+
+-- Compiled condition scripts (Enactment/ConditionHost/CodeProvider).
+create table t_WfRunScript (
+  FContainerId varchar(36) primary key,
+  FProjectName varchar(50),
+  FProjectText text,
+  FSourceName varchar(50),
+  FConditionSource text,
+  FDllName varchar(50),
+  FDllBinary bytea,
+  FPdbName varchar(50),
+  FPdbBinary bytea,
+  FIsDirty int default 0
+);

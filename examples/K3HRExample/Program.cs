@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using Kingdee.K3.HR.BusinessFacade;
+using Kingdee.K3.HR.ClientCommon.UserControls;
+using Kingdee.K3.HR.Common.Model;
+using Kingdee.K3.HR.Common.Model.DynamicMaintainScheme;
+using Kingdee.K3.HR.LoginAccess;
+using Kingdee.K3.HR.ServerCommon.Data;
+
+namespace K3HRExample
+{
+    /// <summary>
+    /// Runs one job of the desktop-client libraries the way their server does: a user signs in and
+    /// is registered as the current client, the user's default scheme for new employees is loaded
+    /// with its groups and fields, and employees are filtered by name through the F7 search within
+    /// the user's data rights; with a display, part 015's lookup editor is shown with the first
+    /// name found.
+    /// Usage: K3HRExample [account] [name filter]   (defaults: zhangwei, 张)
+    /// </summary>
+    public static class Program
+    {
+        // 新增员工方案类型
+        private static readonly Guid NewEmployeeSchemeType = new Guid("F335F7DB-BBBC-42D3-B0F4-6296C039B63A");
+
+        public static int Main(string[] args)
+        {
+            string account = args.Length > 0 ? args[0] : "zhangwei";
+            string nameFilter = args.Length > 1 ? args[1] : "张";
+
+            // Sign-in: the user's employee, unit and the units the user may see.
+            UserMaintain userMaintain = new UserMaintain();
+            Employee hrUser = userMaintain.GetLoginUserInfo(account, string.Empty);
+            Client client = new Client();
+            client.Session = new LoginSession { UserName = account, Language = "CHS", WorkStation = System.Environment.MachineName };
+            client.User = new User { UserID = hrUser.UserID, UserName = account, ConnectionString = ConnectionString.SqlConnectionString };
+            client.HRUser = hrUser;
+            new BaseSetting().RegisterClient(client);
+            HRLoginAccess.HRLoginInfo = account;
+            Console.WriteLine("Signed in: {0} {1} ({2}), unit {3}", hrUser.Code, hrUser.Name, HRLoginAccess.HRLoginInfo, hrUser.FullUnitName);
+            Console.WriteLine("Data rights: {0}", string.Join(", ", hrUser.PermissionUnitCodes));
+
+            // The user's default scheme for new employees: its groups and fields.
+            Guid schemeID = new SchemeDefaultMaintain().GetDefaultSchemeID(hrUser.HRUserID, NewEmployeeSchemeType, CallFromType.FromPM);
+            SchemeInfo scheme = new SchemeInfoMaintain().GetSchemeInfo(schemeID);
+            Console.WriteLine("Scheme: {0}", scheme.Name);
+            foreach (SchemeSingleGroup group in scheme.SchemeSingleGroupList)
+            {
+                Console.WriteLine("  group {0}", group.GroupName);
+                foreach (SchemeSingleDetail detail in group.SchemeSingleDetailList)
+                {
+                    Console.WriteLine("    field {0} sequence {1}{2}", detail.FieldID, detail.Sequence, detail.AllowNull ? "" : " required");
+                }
+            }
+
+            // Employees whose name matches, as the F7 employee search gives them.
+            F7FieldCondition byName = new F7FieldCondition("HM_Employees", "Name", "like", "string");
+            byName.FieldValue = nameFilter;
+            DataTable employees = new F7Search().GetDetailData("employee", new List<F7FieldCondition> { byName });
+            Console.WriteLine("Employees named like '{0}': {1}", nameFilter, employees.Rows.Count);
+            foreach (DataRow row in employees.Rows)
+            {
+                Console.WriteLine("  {0}  {1}  {2}  {3}  {4}", row["EMPLOYEECODE"], row["NAME"], row["SEX"], row["POSITIONNAME"], row["UNITFULLNAME"]);
+            }
+
+            // Part 015's lookup-and-button editor, shown in a window when a display is there
+            // (run.sh starts one with Xvfb): the name typed into its button editor reaches its
+            // lookup editor.
+            if (!string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("DISPLAY")) && employees.Rows.Count > 0)
+            {
+                using (Form form = new Form())
+                {
+                    LookupButtonEdit editor = new LookupButtonEdit();
+                    form.Text = "K3HRExample";
+                    form.Controls.Add(editor);
+                    form.Show();
+                    editor.ButtonEdit.Text = Convert.ToString(employees.Rows[0]["NAME"]);
+                    Application.DoEvents();
+                    Console.WriteLine("Shown: {0} with lookup text '{1}'", editor.GetType().Name, editor.LookUpEdit.Text);
+                    form.Close();
+                }
+            }
+            return 0;
+        }
+    }
+}

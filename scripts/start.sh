@@ -1,0 +1,68 @@
+#!/usr/bin/env bash
+# Starts the program on this machine: the database (scripts/db.sh: PostgreSQL on 127.0.0.1 with
+# db/schema/*.sql), the build, the web root laid out in a temporary folder (web/'s markup and
+# Web.config with the connection setting, bin/ with the program's assemblies and stand-ins), and
+# Mono's FastCGI server behind nginx on 127.0.0.1. Prints the address and serves until stopped
+# (Ctrl-C, or kill of the printed pid).
+# Settings (environment): HR_HTTP_PORT (default 8080), HR_FCGI_PORT (default 9001), and those of
+# scripts/db.sh.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+HTTP_PORT="${HR_HTTP_PORT:-8080}"
+FCGI_PORT="${HR_FCGI_PORT:-9001}"
+
+bash scripts/install.sh
+eval "$(bash scripts/db.sh start)"
+dotnet build HR.slnx -c Release -nologo -v q
+
+RUN="$(mktemp -d /tmp/hr-web.XXXXXX)"
+WEBROOT="$RUN/webroot"
+mkdir -p "$WEBROOT/bin" "$RUN/nginx"
+# Markup and settings from web/; the code-behinds are compiled into bin/.
+(cd web && find . \( -name '*.aspx' -o -name '*.ascx' -o -name '*.asmx' -o -name 'Web.config' \) \
+  -not -path './bin/*' -not -path './obj/*' -exec cp --parents {} "$WEBROOT/" \;)
+sed -i "s|<add key=\"ConnectionString\" value=\"\" />|<add key=\"ConnectionString\" value=\"$HR_DB_CONNECTION\" />|" "$WEBROOT/Web.config"
+# The assemblies of every project in the solution (tests aside), with what they reference.
+for proj in $(dotnet sln HR.slnx list | grep '\.csproj$' | grep -v '^tests/'); do
+  out="$(dirname "$proj")/bin/Release"
+  if [ -d "$out" ]; then find "$out" -maxdepth 1 -name '*.dll' -exec cp -n {} "$WEBROOT/bin/" \; ; fi
+done
+
+cat > "$RUN/nginx/nginx.conf" <<CONF
+worker_processes 1;
+pid $RUN/nginx/nginx.pid;
+error_log $RUN/nginx/error.log;
+events { worker_connections 64; }
+http {
+  access_log $RUN/nginx/access.log;
+  client_body_temp_path $RUN/nginx/body;
+  fastcgi_temp_path $RUN/nginx/fastcgi;
+  proxy_temp_path $RUN/nginx/proxy;
+  uwsgi_temp_path $RUN/nginx/uwsgi;
+  scgi_temp_path $RUN/nginx/scgi;
+  server {
+    listen 127.0.0.1:$HTTP_PORT;
+    root $WEBROOT;
+    index Default.aspx;
+    location / {
+      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param PATH_INFO "";
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+    }
+  }
+}
+CONF
+
+fastcgi-mono-server4 /applications=/:"$WEBROOT"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" >"$RUN/fastcgi.log" 2>&1 &
+FCGI_PID=$!
+nginx -c "$RUN/nginx/nginx.conf"
+stop() {
+  nginx -c "$RUN/nginx/nginx.conf" -s stop 2>/dev/null || true
+  kill "$FCGI_PID" 2>/dev/null || true
+  bash scripts/db.sh stop
+}
+trap stop EXIT INT TERM
+
+echo "HR web program: http://127.0.0.1:$HTTP_PORT/login.aspx (web root $WEBROOT, logs in $RUN, pid $$)"
+wait "$FCGI_PID"

@@ -1,0 +1,491 @@
+// Part of the stand-in for System.Data.OleDb (see OleDbConnection.cs): turns the T-SQL that the
+// program sends into PostgreSQL. Only what cannot be a function in db/schema/00-functions.sql is
+// rewritten here: ? markers, [names], top n, isnull, convert, cast types, date parts, #temp
+// tables, @@identity, SET TRANSACTION, dbo. prefixes and statements of a batch without ';'.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+
+namespace Stubs.OleDb
+{
+    internal enum TokenKind { Space, Word, Name, Text, Number, Marker, Punct }
+
+    internal sealed class Token
+    {
+        public TokenKind Kind;
+        public string Value;
+        public Token(TokenKind kind, string value) { Kind = kind; Value = value; }
+        public bool Is(string word) { return Kind == TokenKind.Word && string.Equals(Value, word, StringComparison.OrdinalIgnoreCase); }
+        public bool IsPunct(string p) { return Kind == TokenKind.Punct && Value == p; }
+        public override string ToString() { return Value; }
+    }
+
+    internal sealed class TranslatedSql
+    {
+        public string Text;
+        /// <summary>Number of ? markers, bound in order as @p1, @p2 ...</summary>
+        public int MarkerCount;
+        /// <summary>Identifiers as the SQL writes them, keyed by lower case (result column names).</summary>
+        public Dictionary<string, string> Names = new Dictionary<string, string>();
+    }
+
+    internal static class TSqlTranslator
+    {
+        public const string MarkerPrefix = "p";
+
+        static readonly HashSet<string> StatementStarts = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+            { "insert", "update", "delete", "create", "drop", "truncate", "alter", "select", "set" };
+
+        static readonly Dictionary<string, string> TypeNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "nvarchar", "varchar" }, { "nchar", "char" }, { "ntext", "text" }, { "datetime", "timestamp" },
+            { "smalldatetime", "timestamp" }, { "bit", "boolean" }, { "money", "numeric" }, { "smallmoney", "numeric" },
+            { "tinyint", "smallint" }, { "uniqueidentifier", "uuid" }, { "image", "bytea" }, { "varbinary", "bytea" },
+            { "float", "float8" }, { "sysname", "varchar" },
+        };
+
+        public static TranslatedSql Translate(string sql)
+        {
+            TranslatedSql result = new TranslatedSql();
+            List<Token> tokens = Tokenize(sql ?? string.Empty, result);
+            SplitStatements(tokens);
+            Rewrite(tokens, result);
+            MoveTopToLimit(tokens);
+            SelectAssignments(tokens);
+            StringBuilder sb = new StringBuilder(sql == null ? 16 : sql.Length + 32);
+            foreach (Token t in tokens) sb.Append(t.Value);
+            result.Text = sb.ToString();
+            return result;
+        }
+
+        #region tokens
+        static List<Token> Tokenize(string s, TranslatedSql result)
+        {
+            List<Token> list = new List<Token>();
+            int i = 0, n = s.Length;
+            while (i < n)
+            {
+                char c = s[i];
+                int start = i;
+                if (char.IsWhiteSpace(c))
+                {
+                    while (i < n && char.IsWhiteSpace(s[i])) i++;
+                    list.Add(new Token(TokenKind.Space, s.Substring(start, i - start)));
+                }
+                else if (c == '-' && i + 1 < n && s[i + 1] == '-')
+                {
+                    while (i < n && s[i] != '\n') i++;
+                    list.Add(new Token(TokenKind.Space, s.Substring(start, i - start)));
+                }
+                else if (c == '/' && i + 1 < n && s[i + 1] == '*')
+                {
+                    int end = s.IndexOf("*/", i + 2, StringComparison.Ordinal);
+                    i = end < 0 ? n : end + 2;
+                    list.Add(new Token(TokenKind.Space, s.Substring(start, i - start)));
+                }
+                else if (c == '\'' || ((c == 'N' || c == 'n') && i + 1 < n && s[i + 1] == '\''))
+                {
+                    i = c == '\'' ? i + 1 : i + 2;
+                    while (i < n)
+                    {
+                        if (s[i] == '\'' && i + 1 < n && s[i + 1] == '\'') { i += 2; continue; }
+                        if (s[i] == '\'') { i++; break; }
+                        i++;
+                    }
+                    // PostgreSQL reads N'...' too; the prefix is dropped so the literal stays untyped.
+                    string lit = s.Substring(start, i - start);
+                    if (lit[0] != '\'') lit = lit.Substring(1);
+                    list.Add(new Token(TokenKind.Text, lit));
+                }
+                else if (c == '[')
+                {
+                    int end = s.IndexOf(']', i + 1);
+                    if (end < 0) end = n;
+                    string name = s.Substring(i + 1, end - i - 1);
+                    i = Math.Min(end + 1, n);
+                    Remember(result, name);
+                    // [Name] is the unquoted Name, which PostgreSQL folds to lower case.
+                    list.Add(new Token(TokenKind.Name, "\"" + name.ToLowerInvariant().Replace("\"", "\"\"") + "\""));
+                }
+                else if (c == '"')
+                {
+                    int end = s.IndexOf('"', i + 1);
+                    i = end < 0 ? n : end + 1;
+                    list.Add(new Token(TokenKind.Name, s.Substring(start, i - start)));
+                }
+                else if (char.IsLetter(c) || c == '_' || c == '#' || c == '@')
+                {
+                    i++;
+                    while (i < n && (char.IsLetterOrDigit(s[i]) || s[i] == '_' || s[i] == '#' || s[i] == '@' || s[i] == '$')) i++;
+                    string word = s.Substring(start, i - start);
+                    Remember(result, word);
+                    list.Add(new Token(TokenKind.Word, word));
+                }
+                else if (char.IsDigit(c) || (c == '.' && i + 1 < n && char.IsDigit(s[i + 1])))
+                {
+                    while (i < n && (char.IsDigit(s[i]) || s[i] == '.')) i++;
+                    list.Add(new Token(TokenKind.Number, s.Substring(start, i - start)));
+                }
+                else if (c == '?')
+                {
+                    i++;
+                    result.MarkerCount++;
+                    list.Add(new Token(TokenKind.Marker, "@" + MarkerPrefix + result.MarkerCount.ToString(CultureInfo.InvariantCulture)));
+                }
+                else
+                {
+                    i++;
+                    if (i < n && ((c == '<' && (s[i] == '=' || s[i] == '>')) || ((c == '>' || c == '!') && s[i] == '=')))
+                        i++;
+                    list.Add(new Token(TokenKind.Punct, s.Substring(start, i - start)));
+                }
+            }
+            return list;
+        }
+
+        static void Remember(TranslatedSql result, string word)
+        {
+            string key = word.ToLowerInvariant();
+            if (!result.Names.ContainsKey(key)) result.Names.Add(key, word);
+        }
+
+        static int NextSignificant(List<Token> t, int i)
+        {
+            for (int k = i + 1; k < t.Count; k++) if (t[k].Kind != TokenKind.Space) return k;
+            return -1;
+        }
+
+        static int PrevSignificant(List<Token> t, int i)
+        {
+            for (int k = i - 1; k >= 0; k--) if (t[k].Kind != TokenKind.Space) return k;
+            return -1;
+        }
+
+        /// <summary>Index of the ')' that closes the '(' at open, or -1.</summary>
+        static int Close(List<Token> t, int open)
+        {
+            int depth = 0;
+            for (int k = open; k < t.Count; k++)
+            {
+                if (t[k].IsPunct("(")) depth++;
+                else if (t[k].IsPunct(")") && --depth == 0) return k;
+            }
+            return -1;
+        }
+        #endregion
+
+        /// <summary>
+        /// T-SQL runs the statements of a batch one after the other without ';' between them;
+        /// PostgreSQL needs it. A ';' goes before a statement keyword at the outer level that does
+        /// not continue the statement before it.
+        /// </summary>
+        static void SplitStatements(List<Token> t)
+        {
+            int depth = 0;
+            string first = null;
+            bool values = false, selected = false;
+            for (int i = 0; i < t.Count; i++)
+            {
+                Token tok = t[i];
+                if (tok.IsPunct("(")) { depth++; continue; }
+                if (tok.IsPunct(")")) { depth--; continue; }
+                if (tok.IsPunct(";")) { if (depth == 0) first = null; continue; }
+                if (tok.Kind == TokenKind.Space || depth != 0) continue;
+                if (first == null) { first = tok.Kind == TokenKind.Word ? tok.Value.ToLowerInvariant() : ""; values = false; selected = false; continue; }
+                if (tok.Is("values")) values = true;
+                if (tok.Kind != TokenKind.Word || !StatementStarts.Contains(tok.Value)) continue;
+                int p = PrevSignificant(t, i);
+                Token prev = p < 0 ? null : t[p];
+                string w = tok.Value.ToLowerInvariant();
+                bool continues =
+                    (w == "select" && (((first == "insert" || first == "with") && !values && !selected) || (prev != null && (prev.Is("union") || prev.Is("all") || prev.Is("except") || prev.Is("intersect") || prev.Is("as")))))
+                    || (w == "set" && (first == "update" || (prev != null && (prev.Is("null") || prev.Is("default") || prev.Is("on")))))
+                    || ((w == "delete" || w == "update") && prev != null && (prev.Is("on") || prev.Is("for")))
+                    || (w == "select" && first == "set" && prev != null && prev.IsPunct("="))
+                    || (first == "set" && prev != null && (prev.Is("level") || prev.Is("transaction")));
+                if (w == "select") selected = true;
+                if (continues) continue;
+                t.Insert(i, new Token(TokenKind.Punct, ";"));
+                i++;
+                first = w;
+                values = false;
+            }
+        }
+
+        static void Rewrite(List<Token> t, TranslatedSql result)
+        {
+            // For each open '(': 'c' in cast(...), 't' around the columns of create table, else ' '.
+            Stack<char> parens = new Stack<char>();
+            for (int i = 0; i < t.Count; i++)
+            {
+                Token tok = t[i];
+                if (tok.IsPunct("("))
+                {
+                    int p = PrevSignificant(t, i);
+                    int pp = p < 0 ? -1 : PrevSignificant(t, p);
+                    int ppp = pp < 0 ? -1 : PrevSignificant(t, pp);
+                    bool ddl = pp >= 0 && t[pp].Is("table") && ppp >= 0 && (t[ppp].Is("create") || t[ppp].Value.Trim().Equals("temp", StringComparison.OrdinalIgnoreCase));
+                    parens.Push(p >= 0 && t[p].Is("cast") ? 'c' : ddl ? 't' : ' ');
+                    continue;
+                }
+                if (tok.IsPunct(")")) { if (parens.Count > 0) parens.Pop(); continue; }
+                int next = NextSignificant(t, i);
+                if ((tok.Is("dbo") || (tok.Kind == TokenKind.Name && tok.Value == "\"dbo\"")) && next >= 0 && t[next].IsPunct("."))
+                {
+                    // Tables live in PostgreSQL's default schema; the owner prefix is dropped.
+                    t.RemoveRange(i, next - i + 1);
+                    i--;
+                    continue;
+                }
+                if (tok.Kind == TokenKind.Text)
+                {
+                    // select ... as 'Alias': a column alias written as a string.
+                    int p = PrevSignificant(t, i);
+                    if (p >= 0 && t[p].Is("as") && (parens.Count == 0 || parens.Peek() != 'c'))
+                    {
+                        tok.Kind = TokenKind.Name;
+                        tok.Value = "\"" + tok.Value.Substring(1, tok.Value.Length - 2).Replace("''", "'").Replace("\"", "\"\"") + "\"";
+                    }
+                    continue;
+                }
+                if (tok.Kind != TokenKind.Word) continue;
+
+                bool call = next >= 0 && t[next].IsPunct("(");
+                string w = tok.Value.ToLowerInvariant();
+
+                if (w == "isnull" && call) { tok.Value = "coalesce"; continue; }
+                if (w == "delete" && next >= 0 && !t[next].Is("from") && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name))
+                {
+                    RewriteDelete(t, i, next);
+                    continue;
+                }
+                if (w == "@@identity") { tok.Value = "lastval()"; continue; }
+                if (w.StartsWith("#", StringComparison.Ordinal))
+                {
+                    // #temp tables: a temporary table of the session, named with its '#'.
+                    tok.Kind = TokenKind.Name;
+                    tok.Value = "\"" + w + "\"";
+                    int p = PrevSignificant(t, i);
+                    if (p >= 0 && t[p].Is("table"))
+                    {
+                        int pp = PrevSignificant(t, p);
+                        if (pp >= 0 && t[pp].Is("create")) t.Insert(p, new Token(TokenKind.Word, "temp "));
+                    }
+                    else if (p >= 0 && t[p].Is("into"))
+                    {
+                        int pp = PrevSignificant(t, p);
+                        if (pp < 0 || !t[pp].Is("insert")) t.Insert(i, new Token(TokenKind.Word, "temp "));
+                    }
+                    continue;
+                }
+                if (w == "set" && next >= 0 && t[next].Is("nocount"))
+                {
+                    // SET NOCOUNT has no meaning here: the counts are not sent as results.
+                    int onOff = NextSignificant(t, next);
+                    int to = onOff >= 0 && (t[onOff].Is("on") || t[onOff].Is("off")) ? onOff : next;
+                    int semi = NextSignificant(t, to);
+                    if (semi >= 0 && t[semi].IsPunct(";")) to = semi;
+                    t.RemoveRange(i, to - i + 1);
+                    i--;
+                    continue;
+                }
+                if (w == "set" && next >= 0 && t[next].Is("transaction"))
+                {
+                    // SET TRANSACTION outside a transaction is the session's level in T-SQL.
+                    t.Insert(next, new Token(TokenKind.Word, "session characteristics as "));
+                    continue;
+                }
+                if ((w == "datediff" || w == "dateadd" || w == "datepart" || w == "datename") && call)
+                {
+                    int part = NextSignificant(t, next);
+                    if (part >= 0 && t[part].Kind == TokenKind.Word)
+                    {
+                        t[part].Kind = TokenKind.Text;
+                        t[part].Value = "'" + t[part].Value + "'";
+                    }
+                    continue;
+                }
+                if (w == "convert" && call)
+                {
+                    RewriteConvert(t, i, next);
+                    continue;
+                }
+                if (parens.Count > 0 && parens.Peek() != ' ' && TypeNames.ContainsKey(w))
+                {
+                    // The type of a cast, or of a column (the word after the column's name).
+                    int p = PrevSignificant(t, i);
+                    if (p >= 0 && (parens.Peek() == 'c' ? t[p].Is("as") : (t[p].Kind == TokenKind.Word || t[p].Kind == TokenKind.Name)))
+                        tok.Value = TypeNames[w];
+                }
+            }
+        }
+
+        /// <summary>convert(type, value[, style]) becomes cast(value as type), dates formatted by style.</summary>
+        static void RewriteConvert(List<Token> t, int at, int open)
+        {
+            int close = Close(t, open);
+            if (close < 0) return;
+            List<int> commas = new List<int>();
+            int depth = 0;
+            for (int k = open + 1; k < close; k++)
+            {
+                if (t[k].IsPunct("(")) depth++;
+                else if (t[k].IsPunct(")")) depth--;
+                else if (depth == 0 && t[k].IsPunct(",")) commas.Add(k);
+            }
+            if (commas.Count == 0) return;
+            StringBuilder type = new StringBuilder();
+            for (int k = open + 1; k < commas[0]; k++) type.Append(t[k].Value);
+            string typeText = type.ToString().Trim();
+            string baseType = typeText.Split('(')[0].Trim();
+            string mapped;
+            if (TypeNames.TryGetValue(baseType, out mapped)) typeText = mapped + typeText.Substring(baseType.Length);
+            bool textType = mapped == "varchar" || mapped == "char" || baseType.Equals("varchar", StringComparison.OrdinalIgnoreCase)
+                || baseType.Equals("char", StringComparison.OrdinalIgnoreCase);
+            int valueEnd = commas.Count > 1 ? commas[1] : close;
+
+            List<Token> repl = new List<Token>();
+            repl.Add(new Token(TokenKind.Word, "cast"));
+            repl.Add(new Token(TokenKind.Punct, "("));
+            bool styled = commas.Count > 1 && textType;
+            if (styled)
+            {
+                repl.Add(new Token(TokenKind.Word, "tsql_style"));
+                repl.Add(new Token(TokenKind.Punct, "("));
+            }
+            for (int k = commas[0] + 1; k < valueEnd; k++) repl.Add(t[k]);
+            if (styled)
+            {
+                for (int k = valueEnd; k < close; k++) repl.Add(t[k]);
+                repl.Add(new Token(TokenKind.Punct, ")"));
+            }
+            repl.Add(new Token(TokenKind.Space, " "));
+            repl.Add(new Token(TokenKind.Word, "as"));
+            repl.Add(new Token(TokenKind.Space, " "));
+            repl.Add(new Token(TokenKind.Word, typeText));
+            repl.Add(new Token(TokenKind.Punct, ")"));
+            t.RemoveRange(at, close - at + 1);
+            t.InsertRange(at, repl);
+        }
+
+        /// <summary>
+        /// delete T where ... becomes delete from T where ...; delete T from S ... where ... becomes
+        /// delete from T using S ... where ... (S not naming T again).
+        /// </summary>
+        static void RewriteDelete(List<Token> t, int at, int target)
+        {
+            int prev = PrevSignificant(t, at);
+            if (prev >= 0 && t[prev].Is("on")) return;
+            string name = t[target].Value;
+            t.Insert(target, new Token(TokenKind.Word, "from "));
+            target++;
+            int k = NextSignificant(t, target);
+            if (k >= 0 && t[k].IsPunct("."))
+            {
+                name = t[NextSignificant(t, k)].Value;
+                k = NextSignificant(t, NextSignificant(t, k));
+            }
+            if (k < 0 || !t[k].Is("from")) return;
+            // delete T from T A join ...: T again among the sources would make PostgreSQL delete every
+            // row of T; that form is left as it is (and fails).
+            int source = NextSignificant(t, k);
+            if (source >= 0 && string.Equals(t[source].Value.Trim('"'), name.Trim('"'), StringComparison.OrdinalIgnoreCase)) return;
+            t[k].Value = "using";
+        }
+
+        /// <summary>select Alias = expression, ... becomes select expression as Alias, ...</summary>
+        static void SelectAssignments(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("select")) continue;
+                int start = NextSignificant(t, i);
+                if (start >= 0 && (t[start].Is("distinct") || t[start].Is("all"))) start = NextSignificant(t, start);
+                while (start >= 0)
+                {
+                    // One item of the select list: up to ',' or the end of the list at this level.
+                    int depth = 0, end = -1;
+                    for (int m = start; m < t.Count; m++)
+                    {
+                        Token x = t[m];
+                        if (x.IsPunct("(")) depth++;
+                        else if (x.IsPunct(")")) { if (depth == 0) { end = m; break; } depth--; }
+                        else if (depth == 0 && (x.IsPunct(",") || x.IsPunct(";") || x.Is("from") || x.Is("into") || x.Is("where")
+                            || x.Is("union") || x.Is("order") || x.Is("group") || x.Is("having") || x.Is("limit"))) { end = m; break; }
+                    }
+                    if (end < 0) end = t.Count;
+                    int eq = NextSignificant(t, start);
+                    if ((t[start].Kind == TokenKind.Word || t[start].Kind == TokenKind.Name) && !t[start].Value.StartsWith("@", StringComparison.Ordinal)
+                        && eq >= 0 && eq < end && t[eq].IsPunct("="))
+                    {
+                        Token alias = t[start];
+                        int exprStart = eq + 1;
+                        List<Token> tail = new List<Token>();
+                        tail.Add(new Token(TokenKind.Space, " "));
+                        tail.Add(new Token(TokenKind.Word, "as"));
+                        tail.Add(new Token(TokenKind.Space, " "));
+                        tail.Add(alias);
+                        tail.Add(new Token(TokenKind.Space, " "));
+                        t.InsertRange(end, tail);
+                        t.RemoveRange(start, exprStart - start);
+                        end += tail.Count - (exprStart - start);
+                    }
+                    if (end >= t.Count || !t[end].IsPunct(",")) break;
+                    start = NextSignificant(t, end);
+                }
+            }
+        }
+
+        /// <summary>select [distinct] top n ... becomes select [distinct] ... limit n.</summary>
+        static void MoveTopToLimit(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (!t[i].Is("select")) continue;
+                int k = NextSignificant(t, i);
+                if (k >= 0 && (t[k].Is("distinct") || t[k].Is("all"))) k = NextSignificant(t, k);
+                if (k < 0 || !t[k].Is("top")) continue;
+                int from = k;
+                int n = NextSignificant(t, k);
+                if (n < 0) continue;
+                List<Token> count = new List<Token>();
+                int last;
+                if (t[n].IsPunct("("))
+                {
+                    last = Close(t, n);
+                    if (last < 0) continue;
+                    for (int m = n; m <= last; m++) count.Add(t[m]);
+                }
+                else
+                {
+                    last = n;
+                    count.Add(t[n]);
+                }
+                int after = NextSignificant(t, last);
+                if (after >= 0 && t[after].Is("percent"))
+                {
+                    // top 100 percent: every row.
+                    t.RemoveRange(from, after - from + 1);
+                    continue;
+                }
+                t.RemoveRange(from, last - from + 1);
+                // The end of this select: a ')' or ';' at its own level, or the end of the text.
+                int depth = 0, end = t.Count;
+                for (int m = from; m < t.Count; m++)
+                {
+                    if (t[m].IsPunct("(")) depth++;
+                    else if (t[m].IsPunct(")")) { if (depth == 0) { end = m; break; } depth--; }
+                    else if (t[m].IsPunct(";") && depth == 0) { end = m; break; }
+                }
+                List<Token> limit = new List<Token>();
+                limit.Add(new Token(TokenKind.Space, " "));
+                limit.Add(new Token(TokenKind.Word, "limit"));
+                limit.Add(new Token(TokenKind.Space, " "));
+                limit.AddRange(count);
+                limit.Add(new Token(TokenKind.Space, " "));
+                t.InsertRange(end, limit);
+            }
+        }
+    }
+}

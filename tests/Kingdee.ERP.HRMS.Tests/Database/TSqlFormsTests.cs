@@ -1,0 +1,73 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace Kingdee.ERP.HRMS.Tests.Database
+{
+    /// <summary>The T-SQL forms the program sends, run through DbUtils on PostgreSQL.</summary>
+    [Collection(TestDatabase.Collection)]
+    public class TSqlFormsTests
+    {
+        [Fact]
+        public void BuiltInFunctionsAndConvertGiveSqlServerResults()
+        {
+            TestDatabase.Connect();
+            DataTable dt;
+            DbUtils.RunSelectCommand(@"select isnull(null, 'x') as A, len('ab  ') as B, charindex('c', 'abcabc', 4) as C,
+                    'a' + N'中' + ? as D, convert(varchar(10), convert(datetime, '2007-06-12 17:43:50', 120), 120) as E,
+                    convert(nvarchar(30), CONVERT(DATETIME, '2007-06-12 17:43:50', 120), 108) as F,
+                    datediff(dd, '2024-01-31', '2024-03-01') as G, DATEADD(Month, 1, '2024-01-31') as H,
+                    DATEDIFF(year, '2023-12-31', '2024-01-01') as I, year(getdate()) - year(dateadd(yyyy, -1, getdate())) as J,
+                    len(convert(nvarchar(200), newid())) as K",
+                out dt, DbUtils.MakeNVarCharInParam("D", "b", 10));
+            DataRow r = dt.Rows[0];
+            Assert.Equal("x", r["A"]);
+            Assert.Equal(2, r["B"]);
+            Assert.Equal(6, r["C"]);
+            Assert.Equal("a中b", r["D"]);
+            Assert.Equal("2007-06-12", r["E"]);
+            Assert.Equal("17:43:50", r["F"]);
+            Assert.Equal(30, r["G"]);
+            Assert.Equal(new DateTime(2024, 2, 29), r["H"]);
+            Assert.Equal(1, r["I"]);
+            Assert.Equal(1, r["J"]);
+            Assert.Equal(36, r["K"]);
+        }
+
+        [Fact]
+        public void TopBracketsBitsAndTempTablesRunInOneBatch()
+        {
+            TestDatabase.Connect();
+            Guid a = Guid.NewGuid(), b = Guid.NewGuid();
+            DbUtils.RunCommand(@"insert into hrms_tables (ID, Name, IsView, TableType) values (?, 'T1', 0, 5)
+                                insert into [dbo].[hrms_tables] ([ID], [Name], [IsView], [TableType]) values (?, 'T2', 1, 5)",
+                DbUtils.MakeGuidInParam("a", a), DbUtils.MakeGuidInParam("b", b));
+
+            DataTable dt;
+            DbUtils.RunSelectCommand("select top 1 [Name], IsView from dbo.hrms_tables where TableType = 5 and IsView = 1 order by Name", out dt);
+            Assert.Equal(1, dt.Rows.Count);
+            Assert.Equal("T2", dt.Rows[0]["Name"]);
+            Assert.Equal(true, dt.Rows[0]["IsView"]);
+
+            object views = DbUtils.RunScalarCommand(@"
+                SET NOCOUNT ON
+                create table #t (ID uniqueidentifier, Name nvarchar(20))
+                insert into #t select ID, Name from hrms_tables where ID in (?, ?)
+                select ID into #v from #T where Name = (select top 1 Name from hrms_tables where TableType = 5 order by Name desc)
+                select count(*) from #t inner join #v on #v.ID = #t.ID",
+                DbUtils.MakeGuidInParam("a", a), DbUtils.MakeGuidInParam("b", b));
+            Assert.Equal(1, views);
+
+            DbUtils.RunSelectCommand("select TOP 100 PERCENT Kind = TableType + 1, Name as '名称' from hrms_tables where ID = ?", out dt,
+                DbUtils.MakeGuidInParam("a", a));
+            Assert.Equal(6, dt.Rows[0]["Kind"]);
+            Assert.Equal("T1", dt.Rows[0]["名称"]);
+
+            int deleted;
+            DbUtils.RunCommand("delete hrms_tables where TableType = 5 and ID in (?, ?)", out deleted,
+                DbUtils.MakeGuidInParam("a", a), DbUtils.MakeGuidInParam("b", b));
+            Assert.Equal(2, deleted);
+        }
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using System.Linq;
+using Kingdee.Erp.Base.Workflow.Client;
+using Kingdee.Erp.Base.Workflow.Common;
+using Xunit;
+
+namespace Workflow.Tests
+{
+    /// <summary>
+    /// Runs processes through the client API (WfClient.GetClient, as the pages get it) on
+    /// PostgreSQL: load a definition, start an instance, complete work items.
+    /// </summary>
+    public class ProcessRunTests
+    {
+        private const string ApplicationsAndParticipants = @"
+  <Applications>
+    <Application Id='app-leave' Name='Leave bill'><ExtendedAttributes>
+      <ExtendedAttribute Name='Url'>Leave/LeaveBill.aspx</ExtendedAttribute>
+      <ExtendedAttribute Name='Operate'>Approve</ExtendedAttribute>
+      <ExtendedAttribute Name='BOName'>LeaveBill</ExtendedAttribute></ExtendedAttributes></Application>
+  </Applications>
+  <Participants>
+    <Participant Id='p-manager' Name='Manager'><ParticipantType Type='Employee'/>
+      <ExtendedAttributes><ExtendedAttribute Name='ParterId'>emp-manager</ExtendedAttribute></ExtendedAttributes></Participant>
+    <Participant Id='p-director' Name='Director'><ParticipantType Type='Employee'/>
+      <ExtendedAttributes><ExtendedAttribute Name='ParterId'>emp-director</ExtendedAttribute></ExtendedAttributes></Participant>
+  </Participants>";
+
+        /// <summary>Start, the manager, the director, end.</summary>
+        private const string Activities = @"
+      <Activities>
+        <Activity Id='a-start' Name='Start' Type='start'/>
+        <Activity Id='a-manager' Name='Manager approves' Type='manpower'><Implementation><Tool Id='app-leave' Type='APPLICATION'/></Implementation><Performer>p-manager</Performer></Activity>
+        <Activity Id='a-director' Name='Director approves' Type='manpower'><Implementation><Tool Id='app-leave' Type='APPLICATION'/></Implementation><Performer>p-director</Performer></Activity>
+        <Activity Id='a-end' Name='End' Type='end'/>
+      </Activities>";
+
+        /// <summary>The activities one after the other.</summary>
+        private const string TwoStepProcess = @"<Package Id='pkg-two-step' Name='Two steps'>" + ApplicationsAndParticipants + @"
+  <WorkflowProcesses>
+    <WorkflowProcess Id='proc-two-step' Name='Two steps'>
+      <ProcessHeader><Description>Two approvals</Description></ProcessHeader>
+" + Activities + @"
+      <Transitions>
+        <Transition Id='t-1' From='a-start' To='a-manager'/>
+        <Transition Id='t-2' From='a-manager' To='a-director'/>
+        <Transition Id='t-3' From='a-director' To='a-end'/>
+      </Transitions>
+      <ExtendedAttributes><ExtendedAttribute Name='StartActivity'>a-start</ExtendedAttribute></ExtendedAttributes>
+    </WorkflowProcess>
+  </WorkflowProcesses>
+</Package>";
+
+        /// <summary>After the manager, more than three days go to the director, otherwise to the end.</summary>
+        private const string RoutedProcess = @"<Package Id='pkg-routed' Name='Routed'>" + ApplicationsAndParticipants + @"
+  <WorkflowProcesses>
+    <WorkflowProcess Id='proc-routed' Name='Leave'>
+      <ProcessHeader><Description>Leave request</Description></ProcessHeader>
+      <DataFields>
+        <DataField Id='Days' Name='Days'><DataType><BasicType Type='INTEGER'/></DataType></DataField>
+      </DataFields>
+" + Activities + @"
+      <Transitions>
+        <Transition Id='t-1' From='a-start' To='a-manager'/>
+        <Transition Id='t-long' From='a-manager' To='a-director'><Condition Type='CONDITION'>Days &gt; 3</Condition></Transition>
+        <Transition Id='t-short' From='a-manager' To='a-end'><Condition Type='OTHERWISE'/></Transition>
+        <Transition Id='t-3' From='a-director' To='a-end'/>
+      </Transitions>
+      <ExtendedAttributes><ExtendedAttribute Name='StartActivity'>a-start</ExtendedAttribute></ExtendedAttributes>
+    </WorkflowProcess>
+  </WorkflowProcesses>
+</Package>";
+
+        private static WorkItem[] OpenItems(WfClient client, string procInstId)
+        {
+            return client.GetWorkItemListByProcInst(procInstId)
+                .Where(w => w.Status == AssignmentStatus.Assigned.ToString() || w.Status == AssignmentStatus.Accepted.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void CompletingTheFirstWorkItemAssignsTheSecondActivity()
+        {
+            TestAdapter adapter = WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            client.LoadXpdlDocument(TwoStepProcess);
+
+            ProcessInstance instance = client.CreateProcessInstance("pkg-two-step", "proc-two-step");
+            client.StartProcessInstance(instance.Id);
+
+            WorkItem[] first = OpenItems(client, instance.Id);
+            Assert.Single(first);
+            Assert.Equal("emp-manager", first[0].ResourceId);
+            Assert.Equal("a-manager", first[0].ActivityDefinitionId);
+
+            first[0].Complete();
+
+            WorkItem[] second = OpenItems(client, instance.Id);
+            Assert.Single(second);
+            Assert.Equal("emp-director", second[0].ResourceId);
+            Assert.Equal("a-director", second[0].ActivityDefinitionId);
+            Assert.Equal(AssignmentStatus.Completed.ToString(), client.GetWorkItem(first[0].Id).Status);
+            Assert.Contains("emp-director", adapter.PushedTo);
+        }
+
+        [Fact]
+        public void TheTransitionConditionRoutesTheProcess()
+        {
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            client.LoadXpdlDocument(RoutedProcess);
+
+            ProcessInstance longLeave = client.CreateProcessInstance("pkg-routed", "proc-routed");
+            client.SetProcessInstanceContextItemValue(longLeave.Id, "Days", 5);
+            client.StartProcessInstance(longLeave.Id);
+            client.CompleteAssignment(OpenItems(client, longLeave.Id).Single().Id);
+
+            ProcessInstance shortLeave = client.CreateProcessInstance("pkg-routed", "proc-routed");
+            client.SetProcessInstanceContextItemValue(shortLeave.Id, "Days", 2);
+            client.StartProcessInstance(shortLeave.Id);
+            client.CompleteAssignment(OpenItems(client, shortLeave.Id).Single().Id);
+
+            Assert.Equal("emp-director", OpenItems(client, longLeave.Id).Single().ResourceId);
+            Assert.Empty(OpenItems(client, shortLeave.Id));
+            Assert.Equal("closed.completed", client.GetProcessInstance(shortLeave.Id).State);
+        }
+
+        [Fact]
+        public void AReassignedWorkItemGoesToTheNewResourceAndCannotBeReassignedAgain()
+        {
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            client.LoadXpdlDocument(TwoStepProcess);
+            ProcessInstance instance = client.CreateProcessInstance("pkg-two-step", "proc-two-step");
+            client.StartProcessInstance(instance.Id);
+            WorkItem managers = OpenItems(client, instance.Id).Single();
+
+            string clerksId = client.ReassignWorkItem(managers.Id, "emp-clerk");
+
+            WorkItem clerks = OpenItems(client, instance.Id).Single();
+            Assert.Equal(clerksId, clerks.Id);
+            Assert.Equal("emp-clerk", clerks.ResourceId);
+            Assert.Equal(AssignmentStatus.Canceled.ToString(), client.GetWorkItem(managers.Id).Status);
+            Assert.Throws<Kingdee.Erp.Base.Workflow.WfException>(() => client.ReassignWorkItem(managers.Id, "emp-director"));
+        }
+    }
+}

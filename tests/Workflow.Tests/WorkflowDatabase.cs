@@ -1,0 +1,81 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using Kingdee.Erp.Base.Workflow.Common;
+
+namespace Workflow.Tests
+{
+    /// <summary>
+    /// Points the workflow runtime at the PostgreSQL database that scripts/test.sh starts
+    /// (scripts/db.sh, HR_DB_CONNECTION), and hands it the organisation of the tests' processes.
+    /// The program hands in the HR adapter (BOSAssemblyAdapter, part 004), which waits for the
+    /// business facade (part 011); until then the tests hand in this one.
+    /// </summary>
+    internal static class WorkflowDatabase
+    {
+        public static TestAdapter Connect()
+        {
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            if (string.IsNullOrEmpty(cs))
+                throw new InvalidOperationException("HR_DB_CONNECTION is not set: run the tests with scripts/test.sh, which starts the database.");
+            WorkflowRuntime.DbSetting = new DefaultDbSetting(cs, DbServerType.SqlServer);
+            TestAdapter adapter = new TestAdapter();
+            WorkflowRuntime.Adapter = adapter;
+            return adapter;
+        }
+    }
+
+    /// <summary>The people of the tests' organisation; messages are kept to be looked at.</summary>
+    internal class TestAdapter : IAdapter
+    {
+        public readonly Dictionary<string, string> People = new Dictionary<string, string>
+        {
+            { "emp-clerk", "Clerk" }, { "emp-manager", "Manager" }, { "emp-director", "Director" }
+        };
+
+        public readonly List<string> PushedTo = new List<string>();
+
+        public Person GetPerson(string resourceId)
+        {
+            string name;
+            return People.TryGetValue(resourceId, out name) ? new Person(resourceId, name, null, null, null) : null;
+        }
+
+        public void PushMessage(string messageId, string senderId, string receiverId, int priority, string subject, string url, string desc, int sourceStatus, DateTime receiveDate)
+        {
+            PushedTo.Add(receiverId);
+        }
+
+        public void SendMessage(string receiverId, string subject, string content, int priority) { }
+        public void OnChangeAssignmentStatus(string assignmentId, int assignmentStatus) { }
+        public void DeleteMessages(string sourceIds) { }
+
+        public object[] InvokeBusinessObjMethod(InvokedBussinessObjectInfo businessInfo) { throw new NotSupportedException(); }
+        public object[] GetBusinessObjFieldValue(InvokedBussinessObjectInfo businessInfo) { throw new NotSupportedException(); }
+        public object[] GetBusinessObjFieldValue(InvokedBussinessObjectInfo businessInfo, object businessObject) { throw new NotSupportedException(); }
+        public object[] GetBusinessObjFieldValue(InvokedBussinessObjectInfo businessInfo, string bizObjName, string bizObjId, out string tabName, out string primaryId) { throw new NotSupportedException(); }
+        public FieldInfo[] GetBusinessObjFieldListById(string objectId) { throw new NotSupportedException(); }
+        public FieldInfo[] GetBusinessObjFieldListByName(string objectName, string cultureName) { throw new NotSupportedException(); }
+        public string GetOCMFieldsXmlStringByName(string objectName) { throw new NotSupportedException(); }
+        public string GetPackagesXmlString(bool bCache) { throw new NotSupportedException(); }
+        public string GetOperateXmlStringById(string operateId, bool bCache) { throw new NotSupportedException(); }
+        public object GetBusinessObjProperty(object businessObject, string propName) { throw new NotSupportedException(); }
+        public Person[] GetRelationTargetPersonList(string refEmployeeId, string relationType) { throw new NotSupportedException(); }
+        public Person[] GetRelationTargetPersonListByPos(string refPosId, string relationType) { throw new NotSupportedException(); }
+        public Person[] GetPersonByJob(string jobId) { throw new NotSupportedException(); }
+        public Person[] GetPositionHolders(string positionId) { throw new NotSupportedException(); }
+        public Person[] GetOrgMembers(string orgUnitId, bool includeSubMember) { throw new NotSupportedException(); }
+        public Person[] GetOrgPrincipal(string orgUnitId) { throw new NotSupportedException(); }
+        public string GetOrgIdOfEmployee(string employeeId) { throw new NotSupportedException(); }
+        public string GetOrgNameOfEmployee(string employeeId) { throw new NotSupportedException(); }
+        public void HandleServiceData(string processId, string bizObjId, bool bPassed, string initiatorId) { }
+        public void HandleServiceDataOnTerminate(string processId, string bizObjId, string initiatorId) { }
+        public string GetHandlerEmployee(string processId, string bizObjId, out string employeeUnitName, out string employeePositionName) { throw new NotSupportedException(); }
+        public bool ExpressionCheck(string sExpression, Hashtable listParams) { throw new NotSupportedException(); }
+        public object Eval(string expression, Hashtable context) { throw new NotSupportedException(); }
+        public void GetEmployeeInfo(string userId, out string employeeName, out string orgUnitName, out string positionName) { throw new NotSupportedException(); }
+        public bool HasSentMessageForOneBizObject(string processInstId, string activityDefId, string recieverID, string assignmentID) { throw new NotSupportedException(); }
+        public string GetUserID(string empID) { throw new NotSupportedException(); }
+    }
+}
