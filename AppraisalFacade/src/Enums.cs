@@ -5,7 +5,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     // 绩效考核的枚举：值取自页面的用法（同义的成员取同一个值）。
 
     /// <summary>
-    /// 考核对象类型：0 员工，1 组织单元，2 职位（页面以 ExamType "0"/"1"/"2" 判别）；单体与多人考核另计。
+    /// 考核对象类型：0 员工（单个考核对象），1 组织单元，2 职位（页面以 ExamType "0"/"1"/"2" 判别）；3 多个考核对象。
     /// </summary>
     public enum ExamTypeEnum
     {
@@ -23,6 +23,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         EXAMTYPEAPPRASIEE = 0,
         empType = 0,
         Normal = 0,
+        SinglePerformer = 0,
+        Monomer = 0,
         /// <summary>组织考核</summary>
         OrgExam = 1,
         OrgUnit = 1,
@@ -33,9 +35,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         UnitMethod = 1,
         UnitPrincipal = 1,
         unitType = 1,
-        /// <summary>单体（单个考核对象）</summary>
-        SinglePerformer = 2,
-        Monomer = 2,
         /// <summary>多个考核对象</summary>
         Performers = 3,
         /// <summary>指标考核</summary>
@@ -428,20 +427,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     }
 
     /// <summary>
-    /// 修改周期总分的方式（SolutionCreate_Step4：1 允许负分，2 强制处理负分，3 指定低于总分范围）。
+    /// 修订考核总分的方式（SolutionModify：不限、指定范围 EditMin..EditMax、按比例 EditRange）。
     /// </summary>
     public enum EditPeriodScoreType
     {
-        /// <summary>不限</summary>
+        /// <summary>禁止修订</summary>
         DENY = 0,
-        Free = 0,
-        /// <summary>允许负分</summary>
+        /// <summary>不限（允许负分）</summary>
         ALL = 1,
-        /// <summary>强制处理负分（EditMin..EditMax）</summary>
+        Free = 1,
+        /// <summary>指定范围（EditMin..EditMax）</summary>
         VALIDRANGE = 2,
-        Rate = 2,
-        /// <summary>指定低于总分范围（EditRange）</summary>
-        Range = 3
+        Range = 2,
+        /// <summary>总分上下一定比例（EditRange）</summary>
+        Rate = 3
     }
 
     /// <summary>
@@ -554,7 +553,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     public enum ObjectiveTypeEnum
     {
         /// <summary>管理类</summary>
-        Managerial = 0
+        Managerial = 1
     }
 
     /// <summary>

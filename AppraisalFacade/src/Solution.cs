@@ -182,6 +182,66 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 是否允许修订考核总分。
+        /// </summary>
+        public bool IsEditTotalScore
+        {
+            get { return DbUtils.GetBooleanValue(_row["IsEditTotalScore"], false); }
+            set { _row["IsEditTotalScore"] = value; }
+        }
+
+        /// <summary>
+        /// 修订考核总分的方式。
+        /// </summary>
+        public EditPeriodScoreType EditTotalScoreType
+        {
+            get { return (EditPeriodScoreType)DbUtils.GetInt32Value(_row["EditTotalScoreType"], 0); }
+            set { _row["EditTotalScoreType"] = (int)value; }
+        }
+
+        public decimal EditMin
+        {
+            get { return DbUtils.GetDecimalValue(_row["EditMin"], 0); }
+            set { _row["EditMin"] = value; }
+        }
+
+        public decimal EditMax
+        {
+            get { return DbUtils.GetDecimalValue(_row["EditMax"], 0); }
+            set { _row["EditMax"] = value; }
+        }
+
+        /// <summary>
+        /// 按比例修订时，修订分可偏离总分的比例（0.1 即满分的 10%）。
+        /// </summary>
+        public decimal EditRange
+        {
+            get { return DbUtils.GetDecimalValue(_row["EditRange"], 0); }
+            set { _row["EditRange"] = value; }
+        }
+
+        public AppraiseLevelInputModeEnum AppraiseLevelInputMode
+        {
+            get { return (AppraiseLevelInputModeEnum)DbUtils.GetInt32Value(_row["AppraiseLevelInputMode"], 0); }
+            set { _row["AppraiseLevelInputMode"] = (int)value; }
+        }
+
+        public AppraiseLevelConfirmModeEnum AppraiseLevelConfirmMode
+        {
+            get { return (AppraiseLevelConfirmModeEnum)DbUtils.GetInt32Value(_row["AppraiseLevelConfirmMode"], 0); }
+            set { _row["AppraiseLevelConfirmMode"] = (int)value; }
+        }
+
+        /// <summary>
+        /// 考核等级所用的等级分组。
+        /// </summary>
+        public Guid AppraiseLevelGroupId
+        {
+            get { return DbUtils.GetGuidValue(_row["AppraiseLevelGroupId"]); }
+            set { _row["AppraiseLevelGroupId"] = value; }
+        }
+
+        /// <summary>
         /// 方案下的考核周期（Period 的 ArrayList）。
         /// </summary>
         public ArrayList Periods

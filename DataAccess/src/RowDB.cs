@@ -13,6 +13,13 @@ namespace Kingdee.ERP.HRMS.DataAccess
 		protected readonly Guid m_id;
 		protected DataRow m_row;
 
+		/// <summary>
+		/// 只有静态成员的子类（不读行）。
+		/// </summary>
+		protected RowDB()
+		{
+		}
+
 		protected RowDB(Guid id, string sql)
 		{
 			m_id = id;
@@ -67,6 +74,31 @@ namespace Kingdee.ERP.HRMS.DataAccess
 			DataTable table;
 			DbUtils.RunSelectCommand(sql, out table, prams);
 			return table;
+		}
+
+		/// <summary>
+		/// 把给定的列还原为 byte：T-SQL 中为 tinyint 的列在 PostgreSQL 中为 smallint，门面按 (byte) 取值。
+		/// </summary>
+		public static DataTable ByteColumns(DataTable table, params string[] names)
+		{
+			DataTable result = table.Clone();
+			foreach (string name in names)
+			{
+				if (result.Columns.Contains(name) && result.Columns[name].DataType != typeof(byte))
+					result.Columns[name].DataType = typeof(byte);
+			}
+			foreach (DataRow row in table.Rows)
+			{
+				DataRow copy = result.NewRow();
+				for (int i = 0; i < table.Columns.Count; i++)
+				{
+					object value = row[i];
+					copy[i] = value is DBNull || result.Columns[i].DataType != typeof(byte) ? value : Convert.ToByte(value);
+				}
+				result.Rows.Add(copy);
+			}
+			result.AcceptChanges();
+			return result;
 		}
 
 		protected static int Count(string sql, params IDbDataParameter[] prams)

@@ -2,12 +2,16 @@
 // be had here. Plain stand-in: only the members that the program calls. Every licence question is
 // answered "no licence", and nothing passes that check. The account sets it lists are the one
 // database that the connection setting names (the environment variable HR_DB_CONNECTION, else
-// appSettings "ConnectionString" of the web root's Web.config).
+// appSettings "ConnectionString" of the web root's Web.config). Sign-in checks the account's
+// password against the program's own user table (HRMS_Users), then finds no licence.
 using System;
 using System.Configuration;
 using System.Data;
 using System.Data.Common;
+using System.Security.Cryptography;
+using System.Text;
 using ADODB;
+using Stubs.OleDb;
 
 namespace HrmsSystem
 {
@@ -43,7 +47,46 @@ namespace HrmsSystem
         public int LogStart(string funcName) { return ++lastLogID; }
         public void LogEnd(int funcID, int status) { }
 
-        public long Login(string systemID, string databaseID, string workstation, object data, string userName, string password, ref string connection) { return NoLicence; }
+        /// <summary>The sign-in middleware's code for "the sign-in record does not exist".</summary>
+        public const long NoRecord = -6;
+
+        /// <summary>
+        /// Signs in to the account set's database that connection names: an account whose password
+        /// does not match HRMS_Users is refused (NoRecord); a matching one gets the licence answer,
+        /// which is always NoLicence.
+        /// </summary>
+        public long Login(string systemID, string databaseID, string workstation, object data, string userName, string password, ref string connection)
+        {
+            if (!PasswordMatches(connection, userName, password))
+            {
+                return NoRecord;
+            }
+            return NoLicence;
+        }
+
+        /// <summary>
+        /// Whether HRMS_Users holds the account with this password (PasswordHashValue: the MD5
+        /// digest of the password's UTF-16LE text).
+        /// </summary>
+        private static bool PasswordMatches(string connection, string userName, string password)
+        {
+            DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+            builder.ConnectionString = connection;
+            builder.Remove("Language");
+            byte[] hash;
+            using (MD5 md5 = MD5.Create())
+            {
+                hash = md5.ComputeHash(Encoding.Unicode.GetBytes(password ?? ""));
+            }
+            using (OleDbConnection conn = new OleDbConnection(builder.ConnectionString))
+            using (OleDbCommand cmd = new OleDbCommand("SELECT count(1) FROM HRMS_Users WHERE Account = ? AND PasswordHashValue = ?", conn))
+            {
+                cmd.Parameters.Add(new OleDbParameter("Account", userName ?? ""));
+                cmd.Parameters.Add(new OleDbParameter("PasswordHashValue", hash));
+                conn.Open();
+                return Convert.ToInt32(cmd.ExecuteScalar()) == 1;
+            }
+        }
         public long LoginCRM(string systemID, string databaseID, string workstation, object data, string userName, string password, ref string connection) { return NoLicence; }
         public long LoginCRMSSO(string systemID, string databaseID, string workstation, object data, string userName, string password, ref string connection) { return NoLicence; }
         public bool Logout(string systemID, string databaseID, string workstation) { return true; }

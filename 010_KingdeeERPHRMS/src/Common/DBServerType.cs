@@ -9,6 +9,10 @@ namespace Kingdee.ERP.HRMS.Common
         /// Chooses which SQL dialect is used.
         /// </summary>
         SqlServer,
-        Oracle
+        Oracle,
+        /// <summary>
+        /// The name part 011 uses for SqlServer.
+        /// </summary>
+        Sql = SqlServer
     }
 }

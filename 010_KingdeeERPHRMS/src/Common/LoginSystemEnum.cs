@@ -11,6 +11,12 @@ namespace Kingdee.ERP.HRMS.Common
         LoginHR,
         LoginCRM,
         LoginEBOS,
-        LoginESRM
+        LoginESRM,
+        /// <summary>
+        /// Self-service logins (manager, employee) and the complaint site, as the message list filters them (part 011).
+        /// </summary>
+        MSS,
+        ESS,
+        EmployeeComplain
     }
 }

@@ -17,5 +17,11 @@ namespace Kingdee.ERP.HRMS.Data
         ///  个人网络版
         /// </summary>
         KUE= 3,
+        /// <summary>
+        /// Further versions that the facade's menu and right filters test for (part 011).
+        /// </summary>
+        Yunnan = 4,
+        legacy = 5,
+        Feven = 6,
     }
 }

@@ -7,6 +7,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
+using Triplet = System.Web.UI.Triplet;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 {

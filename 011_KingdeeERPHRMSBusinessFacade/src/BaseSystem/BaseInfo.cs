@@ -541,7 +541,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
         {
             Minute,
             Hour,
-            Day
+            Day,
+            Second
         }
 
     }

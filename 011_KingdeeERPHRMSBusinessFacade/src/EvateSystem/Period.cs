@@ -101,7 +101,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
             {
                 return Common.HRResource.GetResource( "已完成", "009004025414" );
             }
-            else if(status == PeriodStatus.NotStarted)
+            else if(status == PeriodStatus.Inactive)
             {
                 return Common.HRResource.GetResource( "未启动", "009004027481" );
             }

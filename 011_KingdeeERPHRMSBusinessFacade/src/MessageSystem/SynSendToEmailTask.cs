@@ -529,7 +529,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 	                    {
 	                        if (!string.IsNullOrEmpty(FileFullName[i]))
 	                        {
-	                            message.Attachments.Add(new Attachment(FileFullName[i]));
+	                            message.Attachments.Add(new System.Net.Mail.Attachment(FileFullName[i]));
 	                        }
 	                    }
 

@@ -80,9 +80,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		private void Initialize(DataRow row)
 		{
 					_freviewexamid = Kingdee.ERP.HRMS.Data.DbUtils.GetGuidValue(row["FReviewExamID"]);
-					// The column name FCerrificateID is spelled this way and must match the table
-					// exactly.
-					_fcerrificateid = Kingdee.ERP.HRMS.Data.DbUtils.GetGuidValue(row["FCerrificateID"]);
+					_fcerrificateid = Kingdee.ERP.HRMS.Data.DbUtils.GetGuidValue(row["FCertificateID"]);
 					
 
 		}
@@ -243,7 +241,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			}
 				    
 					row["FReviewExamID"]=Kingdee.ERP.HRMS.Data.DbUtils.GetNullValue(FReviewExamID);  
-					row["FCerrificateID"]=Kingdee.ERP.HRMS.Data.DbUtils.GetNullValue(FCerrificateID);  
+					row["FCertificateID"]=Kingdee.ERP.HRMS.Data.DbUtils.GetNullValue(FCerrificateID);  
 					
 
 		}

@@ -88,7 +88,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             RunInTransaction transaction = new RunInTransaction();
             RunInTransactionDelegate theDelegate = new RunInTransactionDelegate(this.DoDelete);
             transaction.Run(theDelegate);
-            ((ServicedComponent) transaction).Dispose();
+            transaction.Dispose();
         }
 
         /// <summary>
@@ -318,7 +318,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
                 theDelegate = new RunInTransactionDelegate(this.DoUpdate);
             }
             transaction.Run(theDelegate);
-            ((ServicedComponent) transaction).Dispose();
+            transaction.Dispose();
         }
 
         public Guid FID

@@ -96,7 +96,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             RunInTransaction transaction = new RunInTransaction();
             RunInTransactionDelegate theDelegate = new RunInTransactionDelegate(this.DoDelete);
             transaction.Run(theDelegate);
-            ((ServicedComponent) transaction).Dispose();
+            transaction.Dispose();
         }
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
                 theDelegate = new RunInTransactionDelegate(this.DoUpdate);
             }
             transaction.Run(theDelegate);
-            ((ServicedComponent) transaction).Dispose();
+            transaction.Dispose();
         }
 
         public Guid FAppraiserID

@@ -358,9 +358,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 StringBuilder result = new StringBuilder();
                 string conditions = this.Conditions;
                 string temp;
-                foreach (string field in conditions.Split('~'))
+                foreach (string @field in conditions.Split('~'))
                 {
-                    string[] values = field.Split(',');
+                    string[] values = @field.Split(',');
 
                     // This check runs before the length test, so in the dictionary filter position
                     // 1 is taken as the table name and position 2 as the field name. That holds
@@ -467,9 +467,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 StringBuilder result = new StringBuilder();
                 string sorts = this.Sorts;														//<Default squence="" table="联系人称呼" field="name" fieldName="姓名" sort="0"></Default>
                 string temp;
-                foreach (string field in sorts.Split('~'))
+                foreach (string @field in sorts.Split('~'))
                 {
-                    string[] values = field.Split(',');
+                    string[] values = @field.Split(',');
 
                     // For sort entries, table and field sit in positions 1 and 2, after the
                     // sequence number. This matches the condition layout and differs from the

@@ -266,7 +266,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>
         /// 成本中心埋单
         /// </summary>
-        CCUser = 3
+        CCUser = 3,
+        /// <summary>
+        /// 运维用户（管理范围固定为集团）
+        /// </summary>
+        Operation = 4
     }
     #endregion
 }

@@ -14,6 +14,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
     using System.Text;
     using Kingdee.K3.HR.Common.Log;
     using System.Data.OleDb;
+    using OleDbParameter = Stubs.OleDb.OleDbParameter;
     #endregion
     #region User
     [Serializable]

@@ -275,3 +275,526 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
 
     #endregion
 }
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    #region 汇总周期 AP_GatherPeriods
+
+    /// <summary>
+    /// 汇总周期（AP_GatherPeriods）：考核周期按它归并（AP_Periods.FGatherPeriodID）；
+    /// 时间跨度取自 AP_GatherPeriodTimeSpan（FName, FName_CHT, FName_EN）。
+    /// </summary>
+    public class GatherPeriodsDB : EntityDB
+    {
+        public static readonly GatherPeriodsDB Instance = new GatherPeriodsDB();
+
+        private GatherPeriodsDB() : base("AP_GatherPeriods", "FID")
+        {
+        }
+
+        /// <summary>
+        /// 全部汇总周期及其时间跨度名称（GatherPeriodTimeSpanName、_CHT、_EN），按编码、开始日期排序。
+        /// </summary>
+        public static DataTable GetAll()
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT A.*, B.FName AS GatherPeriodTimeSpanName, B.FName_CHT AS GatherPeriodTimeSpanName_CHT, B.FName_EN AS GatherPeriodTimeSpanName_EN"
+                + " FROM AP_GatherPeriods A LEFT JOIN AP_GatherPeriodTimeSpan B ON B.FID = A.FTimeSpan ORDER BY A.FCode, A.FStartDate", out dataTable);
+            return dataTable;
+        }
+
+        public static DataTable GetAllTimeSpan()
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT FID, FName, FName_CHT, FName_EN FROM AP_GatherPeriodTimeSpan ORDER BY FIndex", out dataTable);
+            return dataTable;
+        }
+
+        /// <summary>
+        /// 除 exceptId 外，是否已有开始、结束日期都相同的汇总周期。
+        /// </summary>
+        public static bool ExistSameDates(DateTime startDate, DateTime endDate, Guid exceptId)
+        {
+            return DbUtils.GetInt32Value(DbUtils.RunScalarCommand(
+                "SELECT COUNT(*) FROM AP_GatherPeriods WHERE FStartDate = ? AND FEndDate = ? AND FID <> ?",
+                DbUtils.MakeDateTimeInParam("FStartDate", startDate),
+                DbUtils.MakeDateTimeInParam("FEndDate", endDate),
+                DbUtils.MakeGuidInParam("FID", exceptId))) > 0;
+        }
+
+        /// <summary>
+        /// 是否有考核周期归入该汇总周期。
+        /// </summary>
+        public static bool IsReferenced(Guid id)
+        {
+            return DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM AP_Periods WHERE FGatherPeriodID = ?",
+                DbUtils.MakeGuidInParam("FGatherPeriodID", id))) > 0;
+        }
+    }
+
+    #endregion
+}
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    #region 评价分组 AP_PeriodKPICategoryGroup / AP_GroupPerformer
+
+    /// <summary>
+    /// 考核周期内的评价分组（AP_PeriodKPICategoryGroup）；每个周期有一个默认分组（DefaultFlag = 1）。
+    /// </summary>
+    public class PeriodKPICategoryGroupDB : EntityDB
+    {
+        public static readonly PeriodKPICategoryGroupDB Instance = new PeriodKPICategoryGroupDB();
+
+        private PeriodKPICategoryGroupDB() : base("AP_PeriodKPICategoryGroup", "ID")
+        {
+        }
+
+        /// <summary>
+        /// 周期内的分组，默认分组在前。
+        /// </summary>
+        public static DataTable GetByPeriod(Guid periodId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM AP_PeriodKPICategoryGroup WHERE PeriodId = ? ORDER BY DefaultFlag DESC, Name", out dataTable,
+                DbUtils.MakeGuidInParam("PeriodId", periodId));
+            return dataTable;
+        }
+
+        /// <summary>
+        /// 考核对象在周期内所在分组的 ID；不在任何分组时为 Guid.Empty。
+        /// </summary>
+        public static Guid GetGroupOfPerformer(Guid periodId, Guid performerId)
+        {
+            return DbUtils.GetGuidValue(DbUtils.RunScalarCommand(
+                "SELECT G.ID FROM AP_PeriodKPICategoryGroup G INNER JOIN AP_GroupPerformer P ON P.FGroupID = G.ID WHERE G.PeriodId = ? AND P.FPerformerID = ?",
+                DbUtils.MakeGuidInParam("PeriodId", periodId),
+                DbUtils.MakeGuidInParam("FPerformerID", performerId)));
+        }
+
+        /// <summary>
+        /// 周期内除 exceptId 外是否已有同名分组。
+        /// </summary>
+        public static bool ExistName(Guid periodId, Guid exceptId, string name)
+        {
+            return DbUtils.GetInt32Value(DbUtils.RunScalarCommand(
+                "SELECT COUNT(*) FROM AP_PeriodKPICategoryGroup WHERE PeriodId = ? AND ID <> ? AND Name = ?",
+                DbUtils.MakeGuidInParam("PeriodId", periodId),
+                DbUtils.MakeGuidInParam("ID", exceptId),
+                DbUtils.MakeNVarCharInParam("Name", name, 100))) > 0;
+        }
+
+        /// <summary>
+        /// 删除分组及其成员。
+        /// </summary>
+        public static void Drop(Guid id)
+        {
+            DbUtils.RunCommand("DELETE FROM AP_GroupPerformer WHERE FGroupID = ?", DbUtils.MakeGuidInParam("FGroupID", id));
+            DbUtils.RunCommand("DELETE FROM AP_PeriodKPICategoryGroup WHERE ID = ?", DbUtils.MakeGuidInParam("ID", id));
+        }
+    }
+
+    /// <summary>
+    /// 评价分组的成员（AP_GroupPerformer：FGroupID 分组，FPerformerID 考核对象，FObjectType 0 员工、2 组织）。
+    /// </summary>
+    public class GroupPerformerDB : EntityDB
+    {
+        public static readonly GroupPerformerDB Instance = new GroupPerformerDB();
+
+        private GroupPerformerDB() : base("AP_GroupPerformer", "FId")
+        {
+        }
+    }
+
+    #endregion
+}
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    #region 过程管理期间 HM_EM_PlanPeriod / HM_EM_PlanInterval
+
+    /// <summary>
+    /// 过程管理（我的计划）期间（HM_EM_PlanPeriod），按过程管理频度（HM_EM_PlanInterval）划分。
+    /// </summary>
+    public class MyPlanPeriodDB : EntityDB
+    {
+        public static readonly MyPlanPeriodDB Instance = new MyPlanPeriodDB();
+
+        private MyPlanPeriodDB() : base("HM_EM_PlanPeriod", "FID")
+        {
+        }
+
+        /// <summary>
+        /// 过程管理频度：FID、FName、FName_CHT、FName_EN、FIntervalType（0 周，1 半月，2 月，3 季，4 半年，5 年）。
+        /// </summary>
+        public static DataTable GetIntervals()
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM HM_EM_PlanInterval ORDER BY FIntervalType", out dataTable);
+            return dataTable;
+        }
+
+        public static DataTable GetInterval(Guid id)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM HM_EM_PlanInterval WHERE FID = ?", out dataTable,
+                DbUtils.MakeGuidInParam("FID", id));
+            return dataTable;
+        }
+
+        public static DataTable GetByInterval(Guid intervalId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM HM_EM_PlanPeriod WHERE FWeekPlanInterval = ? ORDER BY FStartTime", out dataTable,
+                DbUtils.MakeGuidInParam("FWeekPlanInterval", intervalId));
+            return dataTable;
+        }
+
+        /// <summary>
+        /// 含某日的期间（可限定频度），按开始日期。
+        /// </summary>
+        public static DataTable GetContaining(DateTime date, Guid intervalId)
+        {
+            DataTable dataTable;
+            if (intervalId == Guid.Empty)
+            {
+                DbUtils.RunSelectCommand("SELECT * FROM HM_EM_PlanPeriod WHERE FStartTime <= ? AND FEndTime >= ? ORDER BY FStartTime", out dataTable,
+                    DbUtils.MakeDateTimeInParam("FStartTime", date),
+                    DbUtils.MakeDateTimeInParam("FEndTime", date));
+            }
+            else
+            {
+                DbUtils.RunSelectCommand("SELECT * FROM HM_EM_PlanPeriod WHERE FStartTime <= ? AND FEndTime >= ? AND FWeekPlanInterval = ? ORDER BY FStartTime", out dataTable,
+                    DbUtils.MakeDateTimeInParam("FStartTime", date),
+                    DbUtils.MakeDateTimeInParam("FEndTime", date),
+                    DbUtils.MakeGuidInParam("FWeekPlanInterval", intervalId));
+            }
+            return dataTable;
+        }
+
+        /// <summary>
+        /// 是否已有与 startDate..endDate 重叠的期间。
+        /// </summary>
+        public static bool ExistOverlap(DateTime startDate, DateTime endDate)
+        {
+            return DbUtils.GetInt32Value(DbUtils.RunScalarCommand(
+                "SELECT COUNT(*) FROM HM_EM_PlanPeriod WHERE FStartTime <= ? AND FEndTime >= ?",
+                DbUtils.MakeDateTimeInParam("FStartTime", endDate),
+                DbUtils.MakeDateTimeInParam("FEndTime", startDate))) > 0;
+        }
+    }
+
+    #endregion
+}
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    #region 历史考核记录 APD_Objective / APD_ObjectiveActivities / APD_ObjectiveDetail
+
+    /// <summary>
+    /// 历史考核目标（APD_Objective：EM_ID 考核对象，PeriodID 考核周期，Weight 权重，Point 得分）。
+    /// </summary>
+    public class HistoryObjectiveDB : EntityDB
+    {
+        public static readonly HistoryObjectiveDB Instance = new HistoryObjectiveDB();
+
+        private HistoryObjectiveDB() : base("APD_Objective", "ID")
+        {
+        }
+
+        public static DataTable GetObjectives(Guid performerId, Guid periodId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM APD_Objective WHERE EM_ID = ? AND PeriodID = ? ORDER BY Code", out dataTable,
+                DbUtils.MakeGuidInParam("EM_ID", performerId),
+                DbUtils.MakeGuidInParam("PeriodID", periodId));
+            return dataTable;
+        }
+
+        public static decimal GetTotalWeight(Guid performerId, Guid periodId)
+        {
+            return DbUtils.GetDecimalValue(DbUtils.RunScalarCommand("SELECT SUM(Weight) FROM APD_Objective WHERE EM_ID = ? AND PeriodID = ?",
+                DbUtils.MakeGuidInParam("EM_ID", performerId),
+                DbUtils.MakeGuidInParam("PeriodID", periodId)), 0);
+        }
+    }
+
+    /// <summary>
+    /// 历史考核的评估活动（APD_ObjectiveActivities：评估人、评估人权重、点评），
+    /// 及其对各目标的评分（APD_ObjectiveDetail：Point 分数，LevelScoreID 等级）。
+    /// </summary>
+    public class HistoryObjectiveActivityDB : EntityDB
+    {
+        public static readonly HistoryObjectiveActivityDB Instance = new HistoryObjectiveActivityDB();
+
+        private HistoryObjectiveActivityDB() : base("APD_ObjectiveActivities", "ID")
+        {
+        }
+
+        public static DataTable GetActivities(Guid performerId, Guid periodId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM APD_ObjectiveActivities WHERE EM_ID = ? AND PeriodId = ? ORDER BY Sequence", out dataTable,
+                DbUtils.MakeGuidInParam("EM_ID", performerId),
+                DbUtils.MakeGuidInParam("PeriodId", periodId));
+            return dataTable;
+        }
+
+        public static DataTable GetDetail(Guid activityId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM APD_ObjectiveDetail WHERE ActivityID = ?", out dataTable,
+                DbUtils.MakeGuidInParam("ActivityID", activityId));
+            return dataTable;
+        }
+
+        /// <summary>
+        /// 写入活动对目标的评分（分数或等级），没有明细时新建。
+        /// </summary>
+        public static void SetDetail(Guid activityId, Guid objectiveId, IDbDataParameter point, IDbDataParameter levelScoreId)
+        {
+            IDbDataParameter[] keys = { DbUtils.MakeGuidInParam("ActivityID", activityId), DbUtils.MakeGuidInParam("ObjectiveID", objectiveId) };
+            int count = DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM APD_ObjectiveDetail WHERE ActivityID = ? AND ObjectiveID = ?", keys));
+            if (count == 0)
+            {
+                DbUtils.RunCommand("INSERT INTO APD_ObjectiveDetail (ID, ActivityID, ObjectiveID, Point, LevelScoreID) VALUES (?, ?, ?, ?, ?)",
+                    DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
+                    DbUtils.MakeGuidInParam("ActivityID", activityId),
+                    DbUtils.MakeGuidInParam("ObjectiveID", objectiveId),
+                    point, levelScoreId);
+            }
+            else
+            {
+                DbUtils.RunCommand("UPDATE APD_ObjectiveDetail SET Point = ?, LevelScoreID = ? WHERE ActivityID = ? AND ObjectiveID = ?",
+                    point, levelScoreId,
+                    DbUtils.MakeGuidInParam("ActivityID", activityId),
+                    DbUtils.MakeGuidInParam("ObjectiveID", objectiveId));
+            }
+        }
+    }
+
+    #endregion
+}
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    /// <summary>
+    /// 历史考核周期（APD_SolutionPeriod，以 PeriodID 为键）。
+    /// </summary>
+    public class HistoryPeriodDB : EntityDB
+    {
+        public static readonly HistoryPeriodDB Instance = new HistoryPeriodDB();
+
+        private HistoryPeriodDB() : base("APD_SolutionPeriod", "PeriodID")
+        {
+        }
+    }
+}
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    #region 等级 AP_LevelScoreGroup / AP_LevelScore
+
+    /// <summary>
+    /// 等级分组（AP_LevelScoreGroup）。
+    /// </summary>
+    public class LevelScoreGroupDB : EntityDB
+    {
+        public static readonly LevelScoreGroupDB Instance = new LevelScoreGroupDB();
+
+        private LevelScoreGroupDB() : base("AP_LevelScoreGroup", "ID")
+        {
+        }
+
+        public static DataTable GetByType(int type)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM AP_LevelScoreGroup WHERE Type = ? ORDER BY Code", out dataTable,
+                DbUtils.MakeInt32InParam("Type", type));
+            return dataTable;
+        }
+    }
+
+    /// <summary>
+    /// 等级（AP_LevelScore：GroupId 所属分组，FValue 分值）。
+    /// </summary>
+    public class LevelScoreDB : EntityDB
+    {
+        public static readonly LevelScoreDB Instance = new LevelScoreDB();
+
+        private LevelScoreDB() : base("AP_LevelScore", "ID")
+        {
+        }
+
+        public static DataTable GetByGroup(Guid groupId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM AP_LevelScore WHERE GroupId = ? ORDER BY Code", out dataTable,
+                DbUtils.MakeGuidInParam("GroupId", groupId));
+            return dataTable;
+        }
+
+        public static decimal GetMaxValue(Guid groupId)
+        {
+            return DbUtils.GetDecimalValue(DbUtils.RunScalarCommand("SELECT MAX(FValue) FROM AP_LevelScore WHERE GroupId = ?",
+                DbUtils.MakeGuidInParam("GroupId", groupId)), 0);
+        }
+    }
+
+    #endregion
+}
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    #region 指标类别 AP_KPICategory / AP_PeriodKPICategory
+
+    /// <summary>
+    /// 指标类别（AP_KPICategory，ParentId 为上级）。
+    /// </summary>
+    public class KPICategoryDB : EntityDB
+    {
+        public static readonly KPICategoryDB Instance = new KPICategoryDB();
+
+        private KPICategoryDB() : base("AP_KPICategory", "ID")
+        {
+        }
+
+        public static DataTable GetAll()
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM AP_KPICategory ORDER BY Code", out dataTable);
+            return dataTable;
+        }
+
+        public static DataTable GetChildren(Guid parentId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT ID FROM AP_KPICategory WHERE ParentId = ? ORDER BY Code", out dataTable,
+                DbUtils.MakeGuidInParam("ParentId", parentId));
+            return dataTable;
+        }
+    }
+
+    /// <summary>
+    /// 评价分组中的指标类别及其权重（AP_PeriodKPICategory；Weight -1 为未设）。
+    /// </summary>
+    public class PeriodKPICategoryDB : EntityDB
+    {
+        public static readonly PeriodKPICategoryDB Instance = new PeriodKPICategoryDB();
+
+        private PeriodKPICategoryDB() : base("AP_PeriodKPICategory", "ID")
+        {
+        }
+
+        private const string SelectWithCategory = "SELECT A.*, B.Code, B.Name, B.FullName, B.ParentId FROM AP_PeriodKPICategory A"
+            + " LEFT JOIN AP_KPICategory B ON B.ID = A.KPICategoryID ";
+
+        public static DataTable GetByGroup(Guid groupId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand(SelectWithCategory + "WHERE A.GroupID = ? ORDER BY B.Code", out dataTable,
+                DbUtils.MakeGuidInParam("GroupID", groupId));
+            return dataTable;
+        }
+
+        public static DataTable GetByPeriod(Guid periodId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand(SelectWithCategory + "INNER JOIN AP_PeriodKPICategoryGroup G ON G.ID = A.GroupID WHERE G.PeriodId = ? ORDER BY B.Code", out dataTable,
+                DbUtils.MakeGuidInParam("PeriodId", periodId));
+            return dataTable;
+        }
+
+        public static DataTable GetByGroupAndCategory(Guid groupId, Guid kpiCategoryId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT ID FROM AP_PeriodKPICategory WHERE GroupID = ? AND KPICategoryID = ?", out dataTable,
+                DbUtils.MakeGuidInParam("GroupID", groupId),
+                DbUtils.MakeGuidInParam("KPICategoryID", kpiCategoryId));
+            return dataTable;
+        }
+    }
+
+    #endregion
+}
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    #region 申诉 AP_AppealSolution / AP_Appeal
+
+    /// <summary>
+    /// 考核方案的申诉流程设置（AP_AppealSolution）。
+    /// </summary>
+    public class AppealSolutionDB : EntityDB
+    {
+        public static readonly AppealSolutionDB Instance = new AppealSolutionDB();
+
+        private AppealSolutionDB() : base("AP_AppealSolution", "FId")
+        {
+        }
+
+        /// <summary>
+        /// 按 FSolutionID 或 FProcessID 取设置的 FId；没有时为 Guid.Empty。
+        /// </summary>
+        public static Guid GetIdBy(string field, Guid value)
+        {
+            if (field != "FSolutionID" && field != "FProcessID")
+                throw new ArgumentException("field");
+            return DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT FId FROM AP_AppealSolution WHERE " + field + " = ?",
+                DbUtils.MakeGuidInParam(field, value)));
+        }
+    }
+
+    /// <summary>
+    /// 绩效申诉（AP_Appeal）。
+    /// </summary>
+    public class AppealDB : EntityDB
+    {
+        public static readonly AppealDB Instance = new AppealDB();
+
+        private AppealDB() : base("AP_Appeal", "FId")
+        {
+        }
+
+        public static DataTable GetAppeal(Guid solutionId, Guid performerId, Guid periodId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT A.FId FROM AP_Appeal A INNER JOIN AP_AppealSolution S ON S.FId = A.FAppealID"
+                + " WHERE S.FSolutionID = ? AND A.FPerformerID = ? AND A.FPeriodID = ? ORDER BY A.FSubmitDate DESC", out dataTable,
+                DbUtils.MakeGuidInParam("FSolutionID", solutionId),
+                DbUtils.MakeGuidInParam("FPerformerID", performerId),
+                DbUtils.MakeGuidInParam("FPeriodID", periodId));
+            return dataTable;
+        }
+    }
+
+    #endregion
+}
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    /// <summary>
+    /// 目标变更日志（AP_ObjectiveChangeLog）。
+    /// </summary>
+    public class ObjectiveChangeLogDB : EntityDB
+    {
+        public static readonly ObjectiveChangeLogDB Instance = new ObjectiveChangeLogDB();
+
+        private ObjectiveChangeLogDB() : base("AP_ObjectiveChangeLog", "ID")
+        {
+        }
+
+        /// <summary>
+        /// 按 ObjectiveID 或 PerformerID 取日志，按时间。
+        /// </summary>
+        public static DataTable GetBy(string field, Guid value)
+        {
+            if (field != "ObjectiveID" && field != "PerformerID")
+                throw new ArgumentException("field");
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM AP_ObjectiveChangeLog WHERE " + field + " = ? ORDER BY LogTime", out dataTable,
+                DbUtils.MakeGuidInParam(field, value));
+            return dataTable;
+        }
+    }
+}

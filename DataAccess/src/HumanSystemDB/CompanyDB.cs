@@ -6,11 +6,15 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 {
 	/// <summary>
 	/// 公司（ORG_Unit 中 CategoryID = 2 的单元，及其公司资料 ORG_Company）。
-	/// PositionSystemKey 为公司的职务体系；AllowReferrence 为真时引用上级公司的职务体系。
+	/// PositionSystemKey 为公司的职务体系；IsReferrence_PS 为 1 时引用上级的职务体系。
 	/// </summary>
 	public class CompanyDB : RowDB
 	{
 		public CompanyDB(Guid id) : base(id, "SELECT U.*, C.* FROM ORG_Unit U LEFT OUTER JOIN ORG_Company C ON C.UnitID = U.ID WHERE U.ID = ?")
+		{
+		}
+
+		protected CompanyDB(Guid id, string sql) : base(id, sql)
 		{
 		}
 
@@ -33,15 +37,15 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		/// </summary>
 		public bool PositionSystemKeyIsRef
 		{
-			get { return GetInt32("AllowReferrence") != 0 || PositionSystemKey == Guid.Empty; }
+			get { return GetInt32("IsReferrence_PS") != 0 || PositionSystemKey == Guid.Empty; }
 		}
 
 		public bool AllowReferrence
 		{
-			get { return GetInt32("AllowReferrence") != 0; }
+			get { return GetInt32("IsReferrence_PS") != 0; }
 			set
 			{
-				DbUtils.RunCommand("UPDATE ORG_Company SET AllowReferrence = ? WHERE UnitID = ?", P("AllowReferrence", value ? 1 : 0), P("UnitID", m_id));
+				DbUtils.RunCommand("UPDATE ORG_Company SET IsReferrence_PS = ? WHERE UnitID = ?", P("IsReferrence_PS", value ? 1 : 0), P("UnitID", m_id));
 				m_row = null;
 			}
 		}
@@ -105,22 +109,23 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 
 		public DataTable GetGradeIDs(Guid positionSystemKey)
 		{
-			return Select("SELECT ID FROM ORG_JobGrade WHERE JobGradeSystemID = ? AND IsDelete = 0 ORDER BY Code", P("JobGradeSystemID", positionSystemKey));
+			return Select(@"SELECT A.ID FROM ORG_JobGrade A INNER JOIN ORG_JobGradeSystem B ON A.GradeSystemID = B.GradeSystemID
+					WHERE A.IsDelete = 0 AND B.PositionSystemKey = ? ORDER BY A.Index_", P("PositionSystemKey", positionSystemKey));
 		}
 
 		public DataTable GetSkillIDs(Guid positionSystemKey)
 		{
-			return Select("SELECT ID FROM ORG_Skill WHERE JobGradeSystemID = ? ORDER BY Name", P("JobGradeSystemID", positionSystemKey));
+			return Select("SELECT ID FROM ORG_Skill WHERE PositionSystemKey = ? AND IsDelete = 0 ORDER BY Name", P("PositionSystemKey", positionSystemKey));
 		}
 
 		public DataTable GetSkillCategoryIDs(Guid positionSystemKey)
 		{
-			return Select("SELECT ID FROM ORG_SkillCategory WHERE JobGradeSystemID = ? ORDER BY Name", P("JobGradeSystemID", positionSystemKey));
+			return Select("SELECT ID FROM ORG_SkillCategory WHERE PositionSystemKey = ? AND IsDelete = 0 ORDER BY Name", P("PositionSystemKey", positionSystemKey));
 		}
 
 		public DataTable GetJobCategoryIDs(Guid positionSystemKey)
 		{
-			return Select("SELECT ID FROM ORG_JobCategory WHERE JobGradeSystemID = ? ORDER BY Name", P("JobGradeSystemID", positionSystemKey));
+			return Select("SELECT ID FROM ORG_JobCategory WHERE PositionSystemKey = ? AND IsDelete = 0 ORDER BY Index_", P("PositionSystemKey", positionSystemKey));
 		}
 
 		/// <summary>
@@ -128,49 +133,58 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		/// </summary>
 		public void SetPositionSystemIsReferrence()
 		{
-			DbUtils.RunCommand("UPDATE ORG_Company SET PositionSystemKey = NULL, AllowReferrence = 1 WHERE UnitID = ?", P("UnitID", m_id));
+			DbUtils.RunCommand("UPDATE ORG_Company SET PositionSystemKey = NULL, IsReferrence_PS = 1 WHERE UnitID = ?", P("UnitID", m_id));
 			m_row = null;
 		}
 
 		/// <summary>
-		/// 公司建立自己的职务体系，返回体系的ID。
+		/// 公司建立自己的职务体系（及其职等体系），返回体系的键。
 		/// </summary>
 		public Guid CreatePositionSystem()
 		{
 			Guid key = Guid.NewGuid();
-			DbUtils.RunCommand("INSERT INTO ORG_JobGradeSystem (ID, Name) VALUES (?, ?)", P("ID", key), P("Name", GetString("Name")));
-			DbUtils.RunCommand("UPDATE ORG_Company SET PositionSystemKey = ?, AllowReferrence = 0 WHERE UnitID = ?", P("PositionSystemKey", key), P("UnitID", m_id));
+			GradeDB.CreateGradeSystem(key);
+			DbUtils.RunCommand("UPDATE ORG_Company SET PositionSystemKey = ?, IsReferrence_PS = 0 WHERE UnitID = ?", P("PositionSystemKey", key), P("UnitID", m_id));
 			m_row = null;
 			return key;
 		}
 
 		/// <summary>
-		/// 以给定职务体系的副本（职务等级、技能类别、技能、职能类别）作为公司的职务体系。
+		/// 以给定职务体系的副本（职务类别、技能类别、技能、职等）作为公司的职务体系。
 		/// </summary>
 		public void CopyPositionSystem(Guid sourceKey)
 		{
 			Guid key = CreatePositionSystem();
-			foreach (string table in new string[] { "ORG_JobGrade", "ORG_SkillCategory", "ORG_Skill", "ORG_JobCategory" })
+			foreach (string table in new string[] { "ORG_JobCategory", "ORG_SkillCategory", "ORG_Skill" })
 			{
-				DataTable rows = Select("SELECT * FROM " + table + " WHERE JobGradeSystemID = ?", P("JobGradeSystemID", sourceKey));
-				foreach (DataRow row in rows.Rows)
+				CopyRows(table, "PositionSystemKey", sourceKey, key);
+			}
+			object sourceGradeSystem = DbUtils.RunScalarCommand("SELECT GradeSystemID FROM ORG_JobGradeSystem WHERE PositionSystemKey = ?", P("Key", sourceKey));
+			object gradeSystem = DbUtils.RunScalarCommand("SELECT GradeSystemID FROM ORG_JobGradeSystem WHERE PositionSystemKey = ?", P("Key", key));
+			if (sourceGradeSystem != null && !(sourceGradeSystem is DBNull))
+				CopyRows("ORG_JobGrade", "GradeSystemID", (Guid)sourceGradeSystem, (Guid)gradeSystem);
+		}
+
+		/// <summary>
+		/// 把 keyColumn = source 的行复制为 keyColumn = target 的新行（新ID）。
+		/// </summary>
+		private static void CopyRows(string table, string keyColumn, Guid source, Guid target)
+		{
+			DataTable rows = Select("SELECT * FROM " + table + " WHERE " + keyColumn + " = ?", P("Key", source));
+			foreach (DataRow row in rows.Rows)
+			{
+				row["ID"] = Guid.NewGuid();
+				row[keyColumn] = target;
+				System.Text.StringBuilder names = new System.Text.StringBuilder();
+				System.Text.StringBuilder marks = new System.Text.StringBuilder();
+				IDbDataParameter[] prams = new IDbDataParameter[rows.Columns.Count];
+				for (int i = 0; i < rows.Columns.Count; i++)
 				{
-					row["ID"] = Guid.NewGuid();
-					row["JobGradeSystemID"] = key;
+					names.Append(i == 0 ? "" : ", ").Append(rows.Columns[i].ColumnName);
+					marks.Append(i == 0 ? "?" : ", ?");
+					prams[i] = EntityDB.MakeParam(rows.Columns[i].ColumnName, row[i], rows.Columns[i].DataType);
 				}
-				foreach (DataRow row in rows.Rows)
-				{
-					System.Text.StringBuilder names = new System.Text.StringBuilder();
-					System.Text.StringBuilder marks = new System.Text.StringBuilder();
-					IDbDataParameter[] prams = new IDbDataParameter[rows.Columns.Count];
-					for (int i = 0; i < rows.Columns.Count; i++)
-					{
-						names.Append(i == 0 ? "" : ", ").Append(rows.Columns[i].ColumnName);
-						marks.Append(i == 0 ? "?" : ", ?");
-						prams[i] = EntityDB.MakeParam(rows.Columns[i].ColumnName, row[i], rows.Columns[i].DataType);
-					}
-					DbUtils.RunCommand("INSERT INTO " + table + " (" + names + ") VALUES (" + marks + ")", prams);
-				}
+				DbUtils.RunCommand("INSERT INTO " + table + " (" + names + ") VALUES (" + marks + ")", prams);
 			}
 		}
 
@@ -196,12 +210,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		{
 			Guid id = OrganizationalUnitDB.CreateUnit(parentid, name, createtime, selfCode, unitLevelId, 2);
 			DbUtils.RunCommand(@"INSERT INTO ORG_Company (UnitID, PrincipalID, Corporator, WorkScope, Description, TradeID, EconomyCategoryID,
-					Telephone, Fax, Address, PostCode, Email, Homepage, PositionSystemKey, AllowReferrence)
+					Telephone, Fax, Address, PostCode, Email, Homepage, PositionSystemKey, IsReferrence_PS)
 					VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
 				P("UnitID", id), P("PrincipalID", principalid), P("Corporator", corporator), P("WorkScope", workScope),
 				P("Description", description), P("TradeID", tradeId), P("EconomyCategoryID", economyCategoryId),
 				P("Telephone", telephone), P("Fax", fax), P("Address", address), P("PostCode", postCode), P("Email", email),
-				P("Homepage", homepage), P("PositionSystemKey", psID), P("AllowReferrence", psID == Guid.Empty ? 1 : 0));
+				P("Homepage", homepage), P("PositionSystemKey", psID), P("IsReferrence_PS", psID == Guid.Empty ? 1 : 0));
 			if (ppName != null && ppName.Length > 0)
 				PositionDB.CreateWithDescription(ppName, id, ppJobID, positionNumber, psParentId, positionCode, createTime, endTime, 1, positionTypeId == Guid.Empty ? null : positionTypeId.ToString());
 			return id;

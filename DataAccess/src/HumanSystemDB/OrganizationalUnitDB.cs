@@ -70,18 +70,50 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 				P("Code", Code + ".%"), P("FrameworkID", FrameworkID), P("CategoryID", categoryID));
 		}
 
-		/// <summary>直接下级部门</summary>
-		public DataTable SubDepartments { get { return NextUnits(4); } }
-		/// <summary>直接下级团队</summary>
-		public DataTable SubTeams { get { return NextUnits(3); } }
+		/// <summary>所有下级部门</summary>
+		public DataTable SubDepartments { get { return AllSubUnits(4); } }
 		/// <summary>所有下级团队</summary>
-		public DataTable NextTeams { get { return AllSubUnits(3); } }
-		/// <summary>直接下级公司</summary>
-		public DataTable SubCompanies { get { return NextUnits(2); } }
-		/// <summary>直接下级非部门虚拟单位</summary>
-		public DataTable SubUnitIDs { get { return NextUnits(5); } }
+		public DataTable SubTeams { get { return AllSubUnits(3); } }
+		/// <summary>直接下级团队</summary>
+		public DataTable NextTeams { get { return NextUnits(3); } }
+		/// <summary>直接下级部门</summary>
+		public DataTable NextDepartments { get { return NextUnits(4); } }
+		/// <summary>所有下级公司</summary>
+		public DataTable SubCompanies { get { return AllSubUnits(2); } }
+		/// <summary>直接下级单元（各类别）</summary>
+		public DataTable NextUnitIDs
+		{
+			get
+			{
+				return Select(@"SELECT ID FROM ORG_Unit WHERE Code LIKE ? AND Code NOT LIKE ? AND FrameworkID = ? AND StatusID = 1 ORDER BY Code",
+					P("Code", Code + ".%"), P("Code2", Code + ".%.%"), P("FrameworkID", FrameworkID));
+			}
+		}
+
+		/// <summary>
+		/// 组织架构中编码为 code 的单元ID；没有时为 Guid.Empty。
+		/// </summary>
+		public static Guid GetUnitID(Guid frameworkID, string code)
+		{
+			return DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT ID FROM ORG_Unit WHERE FrameworkID = ? AND Code = ?",
+				P("FrameworkID", frameworkID), P("Code", code)));
+		}
+
+		/// <summary>
+		/// 集团：行政组织中 CategoryID = 1 的单元；没有时为 Guid.Empty。
+		/// </summary>
+		public static Guid BusinessGroupID
+		{
+			get
+			{
+				return DbUtils.GetGuidValue(DbUtils.RunScalarCommand(
+					"SELECT ID FROM ORG_Unit WHERE CategoryID = 1 AND StatusID = 1 AND FrameworkID = ? ORDER BY Code", P("FrameworkID", AdminFrameworkID)));
+			}
+		}
 		/// <summary>所有下级非部门虚拟单位</summary>
-		public DataTable NextUnknows { get { return AllSubUnits(5); } }
+		public DataTable SubUnitIDs { get { return AllSubUnits(5); } }
+		/// <summary>直接下级非部门虚拟单位</summary>
+		public DataTable NextUnknows { get { return NextUnits(5); } }
 
 		/// <summary>
 		/// 单元及其所有下级中的岗位（ID 列）。

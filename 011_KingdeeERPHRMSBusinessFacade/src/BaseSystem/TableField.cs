@@ -1,0 +1,193 @@
+namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
+{
+	using System;
+	using System.Data;
+	using Kingdee.ERP.HRMS.DataAccess.BaseSystemDB;
+
+	/// <summary>
+	/// 台帐表的字段（HRMS_Fields）：名称、物理列名、类型、参照字段与录入方式。
+	/// </summary>
+	[Serializable]
+	public class TableField
+	{
+		private Guid m_id;
+		private DataRow m_dataRow;
+		/// <summary>
+		/// 参照的字段（外键所指的字段）
+		/// </summary>
+		public Guid m_reffieldid;
+		/// <summary>
+		/// 参照时显示的字段
+		/// </summary>
+		public Guid m_ref_display_field_id;
+
+		/// <summary>
+		/// 由字段的元数据行（列 ID、Name、SysName、DataType、DataLength、TableID、RefFieldID、RefShowFieldID、InputType ...）生成
+		/// </summary>
+		public TableField(DataRow dataRow)
+		{
+			m_dataRow = dataRow;
+			m_id = (Guid)dataRow["ID"];
+			m_reffieldid = Data.DbUtils.GetGuidValue(dataRow["RefFieldID"]);
+			m_ref_display_field_id = Data.DbUtils.GetGuidValue(dataRow["RefShowFieldID"]);
+		}
+
+		public static TableField GetTableField(Guid fieldid)
+		{
+			DataRow row = TableDB.GetField(fieldid);
+			if (row == null)
+			{
+				return null;
+			}
+			return new TableField(row);
+		}
+
+		/// <summary>
+		/// 在表中新建字段（物理列名同字段名）
+		/// </summary>
+		public static TableField CreateField(Table table, string fieldname, SqlDbType datatype, int length)
+		{
+			return CreateField(table, fieldname, fieldname, datatype, length);
+		}
+
+		public static TableField CreateField(Table table, string fieldname, string fieldsysname, SqlDbType datatype, int length)
+		{
+			return CreateField(Guid.NewGuid(), table.ID, fieldname, fieldsysname, datatype.ToString(), length, "", true, 0, -1, "");
+		}
+
+		public static TableField CreateField(Guid fieldid, Guid tableid, string fieldname, string sysfieldname, string fielddatatype, int fieldlength,
+			string defaultexpress, bool allownull, int fWeiSu, int sequence, string remark)
+		{
+			TableDB.CreateField(fieldid, tableid, fieldname, sysfieldname, fielddatatype, fieldlength, defaultexpress, allownull, fWeiSu, sequence, remark);
+			return GetTableField(fieldid);
+		}
+
+		public Guid ID
+		{
+			get { return m_id; }
+		}
+
+		public string Name
+		{
+			get { return m_dataRow["Name"].ToString(); }
+		}
+
+		/// <summary>
+		/// 物理列名
+		/// </summary>
+		public string SysName
+		{
+			get { return m_dataRow["SysName"].ToString(); }
+		}
+
+		/// <summary>
+		/// 类型（存为 SqlDbType 的名称或数值）
+		/// </summary>
+		public SqlDbType DataType
+		{
+			get
+			{
+				string type = m_dataRow["DataType"].ToString();
+				int number;
+				if (int.TryParse(type, out number))
+				{
+					return (SqlDbType)number;
+				}
+				return (SqlDbType)Enum.Parse(typeof(SqlDbType), type, true);
+			}
+		}
+
+		/// <summary>
+		/// 录入方式（InputType，空为 0）
+		/// </summary>
+		public int InputControlType
+		{
+			get { return Data.DbUtils.GetInt32Value(m_dataRow["InputType"], 0); }
+		}
+	}
+
+	/// <summary>
+	/// 表的类别
+	/// </summary>
+	[Serializable]
+	public class TableCategory
+	{
+		private Guid m_id;
+
+		public TableCategory(Guid id)
+		{
+			m_id = id;
+		}
+
+		public Guid ID
+		{
+			get { return m_id; }
+		}
+
+		/// <summary>
+		/// 类别中的表
+		/// </summary>
+		public TableCollection Tables
+		{
+			get { return new TableCollection(TableCategoryDB.GetMemberTableList(m_id)); }
+		}
+	}
+
+	/// <summary>
+	/// 字段的类别（HRMS_FieldCategoryMembers：CategoryID、FieldID）
+	/// </summary>
+	[Serializable]
+	public class TableFieldCategory
+	{
+		private Guid m_id;
+
+		public TableFieldCategory(Guid id)
+		{
+			m_id = id;
+		}
+
+		public Guid ID
+		{
+			get { return m_id; }
+		}
+
+		/// <summary>
+		/// 表中属于这一类别的字段
+		/// </summary>
+		public TableFieldCollection GetFields(Table table)
+		{
+			return new TableFieldCollection(TableDB.GetFieldsOfCategory(table.ID, m_id), true);
+		}
+	}
+
+	/// <summary>
+	/// 按物理名称找表与字段
+	/// </summary>
+	public class TableFactory
+	{
+		public Guid GetFieldID_By_TableSysName_And_FiledSysName(string tableSysName, string fieldSysName)
+		{
+			Guid tableID = TableDB.GetTableIDBySysName(tableSysName);
+			return TableDB.GetTableFieldBySysName(tableID, fieldSysName);
+		}
+	}
+
+	/// <summary>
+	/// 基础资料类别（HR_Base_ItemClass）
+	/// </summary>
+	[Serializable]
+	public class HRBaseItemClass
+	{
+		private Guid m_id;
+
+		public HRBaseItemClass(Guid id)
+		{
+			m_id = id;
+		}
+
+		public Guid ID
+		{
+			get { return m_id; }
+		}
+	}
+}

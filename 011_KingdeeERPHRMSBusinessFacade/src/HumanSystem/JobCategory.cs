@@ -1,0 +1,71 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.DataAccess.HumanSystemDB;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
+{
+    /// <summary>
+    /// 职能类别（职务体系中职务的分类）
+    /// </summary>
+    [Serializable]
+    public class JobCategory
+    {
+        private Guid m_id;
+        private DataRow RowCache;
+
+        public JobCategory(Guid id)
+        {
+            m_id = id;
+            RowCache = JobCategoryDB.GetJobCategory(id);
+        }
+
+        public Guid ID
+        {
+            get { return m_id; }
+        }
+
+        public string Name
+        {
+            get { return RowCache == null ? null : RowCache["Name"].ToString(); }
+        }
+
+        public int Index
+        {
+            get { return RowCache == null ? -1 : Convert.ToInt32(RowCache["Index_"]); }
+        }
+
+        /// <summary>
+        /// 所属的职务体系
+        /// </summary>
+        public Guid PositionSystemKey
+        {
+            get { return RowCache == null ? Guid.Empty : (Guid)RowCache["PositionSystemKey"]; }
+        }
+
+        /// <summary>
+        /// 类别下未撤销的职务
+        /// </summary>
+        public JobCollection Jobs
+        {
+            get { return new JobCollection(JobDB.List(m_id)); }
+        }
+
+        public void Update(string name, int index)
+        {
+            JobCategoryDB.Update(m_id, name, index);
+        }
+
+        public static Guid Create(Guid positionSystemKey, string name, int index)
+        {
+            return JobCategoryDB.Create(positionSystemKey, name, index);
+        }
+
+        /// <summary>
+        /// 职务体系的职能类别，按序号
+        /// </summary>
+        public static JobCategoryCollection List(Guid positionSystemKey)
+        {
+            return new JobCategoryCollection(JobCategoryDB.List(positionSystemKey));
+        }
+    }
+}

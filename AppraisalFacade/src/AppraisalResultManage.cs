@@ -1,0 +1,241 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
+{
+    /// <summary>
+    /// 考核结果管理：一条考核结果汇总（AP_Gather）连同其周期、方案的修订规则；
+    /// 可修订总分与考核等级（EditScore），审核（Audit）与反审核（AntiAudit）。
+    /// </summary>
+    public class AppraisalResultManage
+    {
+        #region 字段
+
+        private readonly EntityRow _entity;
+        private readonly Period _period;
+        private readonly Solution _solution;
+
+        private DataRow Row
+        {
+            get { return _entity.Row; }
+        }
+
+        #endregion
+
+        #region 构造
+
+        /// <summary>
+        /// 按汇总 ID 取考核结果；不存在时抛出异常。
+        /// </summary>
+        public AppraisalResultManage(Guid gatherId)
+        {
+            _entity = EntityRow.Load(AppraiseGatherDB.Instance, gatherId);
+            _period = Period.GetPeriod(DbUtils.GetGuidValue(Row["PeriodID"]));
+            _solution = _period.Solution;
+        }
+
+        public AppraisalResultManage(string gatherId)
+            : this(new Guid(gatherId))
+        {
+        }
+
+        /// <summary>
+        /// 考核对象在周期内的考核结果；尚未汇总时为 null。
+        /// </summary>
+        public static AppraisalResultManage GetAppraisalResultManage(Guid periodId, Guid performerId)
+        {
+            string gatherId = AppraiseGather.GetGatherId(performerId, periodId);
+            return gatherId == string.Empty ? null : new AppraisalResultManage(new Guid(gatherId));
+        }
+
+        /// <summary>
+        /// 考核对象在周期内的考核结果是否已审核（1 已审核）。
+        /// </summary>
+        public static int GetIsAuditing(Guid periodId, Guid performerId)
+        {
+            AppraisalResultManage result = GetAppraisalResultManage(periodId, performerId);
+            return result == null ? 0 : result.IsAuditing;
+        }
+
+        #endregion
+
+        #region 属性
+
+        /// <summary>
+        /// 考核对象的 ID。
+        /// </summary>
+        public Guid EM_ID
+        {
+            get { return DbUtils.GetGuidValue(Row["EmpID"]); }
+        }
+
+        public string PeriodName
+        {
+            get { return _period.Name; }
+        }
+
+        public string SolutionName
+        {
+            get { return _solution.Name; }
+        }
+
+        public decimal TotalScore
+        {
+            get { return DbUtils.GetDecimalValue(Row["TotalScore"], 0); }
+        }
+
+        /// <summary>
+        /// 修订后的总分；未修订时为 0。
+        /// </summary>
+        public decimal TotalEditScore
+        {
+            get { return DbUtils.GetDecimalValue(Row["TotalEditScore"], 0); }
+        }
+
+        public string EditReason
+        {
+            get { return DbUtils.GetStringValue(Row["EditReason"]); }
+        }
+
+        /// <summary>
+        /// 考核等级（换算结果）。
+        /// </summary>
+        public string ConvertResult
+        {
+            get { return DbUtils.GetStringValue(Row["AppraiseLevel"]); }
+        }
+
+        /// <summary>
+        /// 考核等级的 ID（字符串）；未选等级时为空串。
+        /// </summary>
+        public string levelSourceID
+        {
+            get { return Row["AppraiseLevelId"] == DBNull.Value ? string.Empty : Row["AppraiseLevelId"].ToString(); }
+        }
+
+        /// <summary>
+        /// 修订人姓名；未修订时为空串。
+        /// </summary>
+        public string Editor
+        {
+            get { return DbUtils.GetStringValue(Row["Editor"]); }
+        }
+
+        /// <summary>
+        /// 修订日期（短日期字符串）；未修订时为空串。
+        /// </summary>
+        public string EditDate
+        {
+            get { return Row["EditDate"] == DBNull.Value ? string.Empty : DbUtils.GetDateTimeValue(Row["EditDate"]).ToShortDateString(); }
+        }
+
+        /// <summary>
+        /// 1 为已审核。
+        /// </summary>
+        public int IsAuditing
+        {
+            get { return DbUtils.GetInt32Value(Row["IsAuditing"], 0); }
+        }
+
+        public decimal MaxScore
+        {
+            get { return _solution.MaxScore; }
+        }
+
+        public bool IsEditTotalScore
+        {
+            get { return _solution.IsEditTotalScore; }
+        }
+
+        public EditPeriodScoreType EditTotalScoreType
+        {
+            get { return _solution.EditTotalScoreType; }
+        }
+
+        public decimal EditMin
+        {
+            get { return _solution.EditMin; }
+        }
+
+        public decimal EditMax
+        {
+            get { return _solution.EditMax; }
+        }
+
+        public decimal EditRange
+        {
+            get { return _solution.EditRange; }
+        }
+
+        public AppraiseLevelInputModeEnum AppraiseLevelInputMode
+        {
+            get { return _solution.AppraiseLevelInputMode; }
+        }
+
+        public Guid AppraiseLevelGroupId
+        {
+            get { return _solution.AppraiseLevelGroupId; }
+        }
+
+        #endregion
+
+        #region 方法
+
+        /// <summary>
+        /// 修订总分并记下考核等级（手工录入的等级）、原因、修订人与日期。
+        /// </summary>
+        public void EditScore(decimal totalEditScore, string reason, string convertResult, Guid editorId, string editorName,
+            string editorPosition, string editorOrgUnit, DateTime editDate)
+        {
+            EditScore(totalEditScore, reason, convertResult, editorId, editorName, editorPosition, editorOrgUnit, editDate, Guid.Empty);
+        }
+
+        /// <summary>
+        /// 修订总分并记下所选的考核等级（convertId 为等级 ID）、原因、修订人与日期。
+        /// </summary>
+        public void EditScore(decimal totalEditScore, string reason, string convertResult, Guid editorId, string editorName,
+            string editorPosition, string editorOrgUnit, DateTime editDate, Guid convertId)
+        {
+            Row["TotalEditScore"] = totalEditScore;
+            Row["EditReason"] = reason;
+            Row["AppraiseLevel"] = convertResult;
+            Row["AppraiseLevelId"] = convertId == Guid.Empty ? (object)DBNull.Value : convertId;
+            Row["EditorID"] = editorId;
+            Row["Editor"] = editorName;
+            Row["EditorPosition"] = editorPosition;
+            Row["EditorOrgUnit"] = editorOrgUnit;
+            Row["EditDate"] = editDate;
+            _entity.Save();
+        }
+
+        /// <summary>
+        /// 审核考核结果，记下审核人与日期。
+        /// </summary>
+        public void Audit(string auditorName, string auditorPosition, string auditorOrgUnit)
+        {
+            Row["IsAuditing"] = 1;
+            Row["Auditor"] = auditorName;
+            Row["AuditorPosition"] = auditorPosition;
+            Row["AuditorOrgUnit"] = auditorOrgUnit;
+            Row["AuditDate"] = DateTime.Now;
+            _entity.Save();
+        }
+
+        /// <summary>
+        /// 反审核考核结果。
+        /// </summary>
+        public void AntiAudit()
+        {
+            Row["IsAuditing"] = 0;
+            Row["Auditor"] = DBNull.Value;
+            Row["AuditorPosition"] = DBNull.Value;
+            Row["AuditorOrgUnit"] = DBNull.Value;
+            Row["AuditDate"] = DBNull.Value;
+            _entity.Save();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
+{
+    /// <summary>
+    /// 一组至多六个值（页面用来在列表中携带一行的几项数据）。
+    /// </summary>
+    public class MyTriplet
+    {
+        public object First;
+        public object Second;
+        public object Four;
+        public object Five;
+        public object Six;
+    }
+}

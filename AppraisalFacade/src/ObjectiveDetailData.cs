@@ -1,0 +1,97 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
+{
+    /// <summary>
+    /// 评分节点对每个目标的评分明细（分数 Point；等级考核时的等级分 LevelScore 与节点配置）。
+    /// </summary>
+    public class ObjectiveDetailData
+    {
+        /// <summary>
+        /// 打开评分节点时为目标建一条空明细。
+        /// </summary>
+        public static void CreateObjectiveDetailData(Guid activityInstId, Guid objectiveId)
+        {
+            Create(activityInstId, objectiveId, DBNull.Value);
+        }
+
+        /// <summary>
+        /// 打开评分节点时为有计算公式的目标建明细，分数为公式的结果。
+        /// </summary>
+        public static void CreateObjectiveDetailData(Guid activityInstId, Guid objectiveId, decimal point)
+        {
+            Create(activityInstId, objectiveId, point);
+        }
+
+        /// <summary>
+        /// 只记下评分节点对目标的说明（没有明细时新建，分数不动）。
+        /// </summary>
+        public static void UpdateObjectiveDetailData(Guid activityInstId, Guid objectiveId, string remark)
+        {
+            DataTable table = ObjectiveDetailDataDB.GetDetail(activityInstId, objectiveId);
+            if (table.Rows.Count == 0)
+            {
+                Create(activityInstId, objectiveId, DBNull.Value);
+                table = ObjectiveDetailDataDB.GetDetail(activityInstId, objectiveId);
+            }
+            table.TableName = "AP_Objective_DetailData";
+            table.Rows[0]["Remark"] = remark;
+            ObjectiveDetailDataDB.Instance.Save(table);
+        }
+
+        /// <summary>
+        /// 记下评分节点对目标的分数和说明（没有明细时新建）。
+        /// </summary>
+        public static void UpdateObjectiveDetailData(Guid activityInstId, Guid objectiveId, string remark, decimal score)
+        {
+            UpdateObjectiveDetailData(activityInstId, objectiveId, remark, score, Guid.Empty, Guid.Empty);
+        }
+
+        /// <summary>
+        /// 按等级（节点配置 nodeConfigId）或按指标类别（kpiCategoryId，分组下达时）记下评分：
+        /// 分数同时作为等级分。
+        /// </summary>
+        public static void UpdateObjectiveDetailData(Guid activityInstId, Guid objectiveId, string remark, decimal score,
+            Guid nodeConfigId, Guid kpiCategoryId)
+        {
+            DataTable table = ObjectiveDetailDataDB.GetDetail(activityInstId, objectiveId);
+            table.TableName = "AP_Objective_DetailData";
+            if (table.Rows.Count == 0)
+            {
+                Create(activityInstId, objectiveId, DBNull.Value);
+                table = ObjectiveDetailDataDB.GetDetail(activityInstId, objectiveId);
+                table.TableName = "AP_Objective_DetailData";
+            }
+            DataRow row = table.Rows[0];
+            row["Remark"] = remark;
+            row["Point"] = score;
+            if (nodeConfigId != Guid.Empty || kpiCategoryId != Guid.Empty)
+            {
+                row["LevelScore"] = score;
+                row["NodeConfigID"] = nodeConfigId;
+                row["KPICategoryID"] = kpiCategoryId;
+            }
+            ObjectiveDetailDataDB.Instance.Save(table);
+        }
+
+        private static void Create(Guid activityInstId, Guid objectiveId, object point)
+        {
+            Objective objective = Objective.GetObjective(objectiveId);
+            DataTable table = ObjectiveDetailDataDB.Instance.EmptyTable;
+            DataRow row = table.NewRow();
+            row["ID"] = Guid.NewGuid();
+            row["ActivityInstID"] = activityInstId;
+            row["ObjectiveID"] = objectiveId;
+            row["Point"] = point;
+            if (objective != null && objective.FormulaID != Guid.Empty)
+            {
+                row["FormulaID"] = objective.FormulaID;
+            }
+            table.Rows.Add(row);
+            ObjectiveDetailDataDB.Instance.Save(table);
+        }
+    }
+}

@@ -1,0 +1,216 @@
+using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
+using Kingdee.ERP.HRMS.BusinessFacade.Appraisal.Enums;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
+{
+    /// <summary>
+    /// 目标考核流程实例：一个考核对象在一个考核周期内的目标考核（周期启动时建立），
+    /// 其下各评分节点为 ObjectiveActivityInsts。
+    /// </summary>
+    public class ObjectiveProcInsts
+    {
+        #region 字段
+
+        private DataRow _row;
+
+        #endregion
+
+        #region 构造
+
+        private ObjectiveProcInsts(DataRow row)
+        {
+            _row = row;
+        }
+
+        /// <summary>
+        /// 按流程实例 ID 取；不存在时为 null。
+        /// </summary>
+        public static ObjectiveProcInsts GetObjectiveProcInsts(Guid id)
+        {
+            DataTable table = ObjectiveProcInstsDB.Instance.GetEntityData(id.ToString());
+            return table.Rows.Count == 0 ? null : new ObjectiveProcInsts(table.Rows[0]);
+        }
+
+        /// <summary>
+        /// 按考核对象和周期取；不存在时为 null。
+        /// </summary>
+        public static ObjectiveProcInsts GetObjectiveProcInsts(Guid performerId, Guid periodId)
+        {
+            DataTable table = ObjectiveProcInstsDB.GetByPerformer(performerId, periodId);
+            return table.Rows.Count == 0 ? null : new ObjectiveProcInsts(table.Rows[0]);
+        }
+
+        /// <summary>
+        /// 删除流程实例及其活动实例和目标明细（重启目标流程时）。
+        /// </summary>
+        public static void DropObjectiveProcInsts(Guid id)
+        {
+            ObjectiveProcInstsDB.Drop(id);
+        }
+
+        #endregion
+
+        #region 属性
+
+        public Guid Id
+        {
+            get { return DbUtils.GetGuidValue(_row["ID"]); }
+        }
+
+        /// <summary>
+        /// 考核对象的 ID。
+        /// </summary>
+        public Guid PerformerId
+        {
+            get { return DbUtils.GetGuidValue(_row["EmpID"]); }
+        }
+
+        public Period Period
+        {
+            get { return Period.GetPeriod(DbUtils.GetGuidValue(_row["PeriodID"])); }
+        }
+
+        public ExamTypeEnum ExamineType
+        {
+            get { return (ExamTypeEnum)DbUtils.GetInt32Value(_row["ExamType"], 0); }
+        }
+
+        /// <summary>
+        /// 工作流的流程实例 ID。
+        /// </summary>
+        public Guid WfProcInstID
+        {
+            get { return DbUtils.GetGuidValue(_row["WfProcInstID"]); }
+        }
+
+        /// <summary>
+        /// 状态；赋值即保存。
+        /// </summary>
+        public ObjectiveProcInstsType Status
+        {
+            get { return (ObjectiveProcInstsType)DbUtils.GetInt32Value(_row["Status"], 0); }
+            set
+            {
+                _row["Status"] = (int)value;
+                ObjectiveProcInstsDB.UpdateField(Id, "Status", DbUtils.MakeInt32InParam("Status", (int)value));
+            }
+        }
+
+        /// <summary>
+        /// 目标考核得分；赋值即保存，并写入考核结果汇总的目标得分、重算总分。
+        /// </summary>
+        public decimal Score
+        {
+            get { return DbUtils.GetDecimalValue(_row["Score"], 0); }
+            set
+            {
+                _row["Score"] = value;
+                ObjectiveProcInstsDB.UpdateField(Id, "Score", DbUtils.MakeDecimalInParam("Score", value));
+                AppraiseGatherDB.UpdateObjectiveScore(DbUtils.GetGuidValue(_row["PeriodID"]), PerformerId, value);
+            }
+        }
+
+        /// <summary>
+        /// 考核对象在本周期的目标（Objective 的 ArrayList）。
+        /// </summary>
+        public ArrayList ObjectiveCollection
+        {
+            get { return Objective.GetObjectiveList(PerformerId, DbUtils.GetGuidValue(_row["PeriodID"])); }
+        }
+
+        /// <summary>
+        /// 本流程实例的评分节点（ObjectiveActivityInsts 的 ArrayList，按先后）。
+        /// </summary>
+        public ArrayList ObjectiveActivityInstsCollection
+        {
+            get
+            {
+                ArrayList list = new ArrayList();
+                foreach (DataRow row in ObjectiveActivityInstsDB.GetByProcInst(Id).Rows)
+                {
+                    list.Add(new ObjectiveActivityInsts(row));
+                }
+                return list;
+            }
+        }
+
+        #endregion
+
+        #region 方法
+
+        /// <summary>
+        /// 记下工作流的流程实例 ID。
+        /// </summary>
+        public void SetProcInstsId(Guid wfProcInstId)
+        {
+            _row["WfProcInstID"] = wfProcInstId;
+            ObjectiveProcInstsDB.UpdateField(Id, "WfProcInstID", DbUtils.MakeGuidInParam("WfProcInstID", wfProcInstId));
+        }
+
+        /// <summary>
+        /// 目标考核总分：各评分节点的目标得分之和乘节点权重 / 10 的合计（节点权重以 10 为满）。
+        /// 节点的目标得分为各目标的分数（等级考核且无公式时为等级分）之和；按权重考核时每项乘目标权重 / 100。
+        /// 打回的节点不计。
+        /// </summary>
+        public static decimal CalculateTotalScore(ObjectiveProcInsts procInsts)
+        {
+            Solution solution = procInsts.Period.Solution;
+            ArrayList objectives = procInsts.ObjectiveCollection;
+            decimal total = 0;
+            foreach (ObjectiveActivityInsts activity in procInsts.ObjectiveActivityInstsCollection)
+            {
+                if (activity.Status == ObjectiveActivityType.Reject)
+                {
+                    continue;
+                }
+                total += ComputeActivityScore(activity.DetailData, objectives, solution.ObjectiveWeightType, solution.LevelScoreType)
+                    * activity.ActivityWeight / 10;
+            }
+            return Math.Round(total, 2);
+        }
+
+        /// <summary>
+        /// 一个评分节点的目标得分（明细中没有的目标不计）。
+        /// </summary>
+        internal static decimal ComputeActivityScore(DataTable detail, ArrayList objectives,
+            ObjectiveWeightEnum weightType, LevelScoreTypeEnum levelScoreType)
+        {
+            decimal sum = 0;
+            if (detail == null)
+            {
+                return sum;
+            }
+            foreach (Objective objective in objectives)
+            {
+                DataRow[] rows = detail.Select("ObjectiveID='" + objective.Id.ToString() + "'");
+                if (rows.Length == 0)
+                {
+                    continue;
+                }
+                DataRow row = rows[0];
+                object value = row["Point"];
+                if (levelScoreType == LevelScoreTypeEnum.LevelScore && row["FormulaID"] == DBNull.Value)
+                {
+                    value = row["LevelScore"];
+                }
+                if (value == DBNull.Value)
+                {
+                    continue;
+                }
+                decimal point = Convert.ToDecimal(value);
+                if (weightType == ObjectiveWeightEnum.Weight)
+                {
+                    point = point * objective.Weight / 100;
+                }
+                sum += point;
+            }
+            return sum;
+        }
+
+        #endregion
+    }
+}

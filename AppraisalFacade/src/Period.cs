@@ -1,0 +1,305 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
+using Kingdee.ERP.HRMS.BusinessFacade.Appraisal.Enums;
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
+{
+    /// <summary>
+    /// 考核周期：属于一个考核方案；启动后为每个有目标的考核对象建立目标考核流程实例和考核结果汇总。
+    /// </summary>
+    public class Period
+    {
+        #region 字段
+
+        private DataRow _row;
+
+        #endregion
+
+        #region 构造
+
+        internal Period(DataRow row)
+        {
+            _row = row;
+        }
+
+        /// <summary>
+        /// 按周期 ID 取周期；不存在时为 null。
+        /// </summary>
+        public static Period GetPeriod(Guid periodId)
+        {
+            DataTable table = PeriodDB.Instance.GetEntityData(periodId.ToString());
+            if (table.Rows.Count == 0)
+            {
+                return null;
+            }
+            return new Period(table.Rows[0]);
+        }
+
+        /// <summary>
+        /// 周期所属方案的 ID（字符串）；周期不存在时为空串。
+        /// </summary>
+        public static string GetSolutionId(Guid periodId)
+        {
+            Period period = GetPeriod(periodId);
+            return period == null ? string.Empty : period.SolutionId.ToString();
+        }
+
+        #endregion
+
+        #region 属性
+
+        public Guid Id
+        {
+            get { return DbUtils.GetGuidValue(_row["ID"]); }
+        }
+
+        internal Guid SolutionId
+        {
+            get { return DbUtils.GetGuidValue(_row["SolutionID"]); }
+        }
+
+        public Solution Solution
+        {
+            get { return Solution.GetSolution(SolutionId); }
+        }
+
+        public string Name
+        {
+            get { return DbUtils.GetStringValue(_row["Name"]); }
+            set { _row["Name"] = value; }
+        }
+
+        public string Description
+        {
+            get { return DbUtils.GetStringValue(_row["Description"]); }
+            set { _row["Description"] = value; }
+        }
+
+        public int Sequence
+        {
+            get { return DbUtils.GetInt32Value(_row["Sequence"], 0); }
+            set { _row["Sequence"] = value; }
+        }
+
+        public DateTime ValidFrom
+        {
+            get { return DbUtils.GetDateTimeValue(_row["ValidFrom"], DateTime.MinValue); }
+            set { _row["ValidFrom"] = value; }
+        }
+
+        public DateTime ValidTo
+        {
+            get { return DbUtils.GetDateTimeValue(_row["ValidTo"], DateTime.MinValue); }
+            set { _row["ValidTo"] = value; }
+        }
+
+        /// <summary>
+        /// 考核操作期间的开始日期（operate_from）。
+        /// </summary>
+        public DateTime OperationFromDate
+        {
+            get { return DbUtils.GetDateTimeValue(_row["operate_from"], DateTime.MinValue); }
+            set { _row["operate_from"] = value; }
+        }
+
+        /// <summary>
+        /// 考核操作期间的截止日期（operate_to）。
+        /// </summary>
+        public DateTime OperationToDate
+        {
+            get { return DbUtils.GetDateTimeValue(_row["operate_to"], DateTime.MinValue); }
+            set { _row["operate_to"] = value; }
+        }
+
+        public PeriodStatus Status
+        {
+            get { return (PeriodStatus)DbUtils.GetInt32Value(_row["Status"], 0); }
+            set { _row["Status"] = (int)value; }
+        }
+
+        /// <summary>
+        /// 所属汇总周期（FGatherPeriodID）。
+        /// </summary>
+        public Guid GatherPeriodID
+        {
+            get { return DbUtils.GetGuidValue(_row["FGatherPeriodID"]); }
+            set { _row["FGatherPeriodID"] = value; }
+        }
+
+        public string FTitle
+        {
+            get { return DbUtils.GetStringValue(_row["FTitle"]); }
+            set { _row["FTitle"] = value; }
+        }
+
+        public string TaskTitleName
+        {
+            get { return DbUtils.GetStringValue(_row["TaskTitleName"]); }
+            set { _row["TaskTitleName"] = value; }
+        }
+
+        /// <summary>
+        /// 考核表方式：0 标准表，1 自定义表（ObjectiveAppraisalCustomForm）。
+        /// </summary>
+        public int ObjectiveFormMode
+        {
+            get { return DbUtils.GetInt32Value(_row["ObjectiveFormMode"], 0); }
+            set { _row["ObjectiveFormMode"] = value; }
+        }
+
+        public int FIsAllowScore
+        {
+            get { return DbUtils.GetInt32Value(_row["FIsAllowScore"], 0); }
+            set { _row["FIsAllowScore"] = value; }
+        }
+
+        public PeriodStartMode StartMode
+        {
+            get { return (PeriodStartMode)DbUtils.GetInt32Value(_row["StartMode"], 0); }
+            set { _row["StartMode"] = (int)value; }
+        }
+
+        public DateTime StartTime
+        {
+            get { return DbUtils.GetDateTimeValue(_row["StartTime"], DateTime.MinValue); }
+            set { _row["StartTime"] = value == DateTime.MinValue ? (object)DBNull.Value : value; }
+        }
+
+        public PeriodSendDownType SendDownType
+        {
+            get { return (PeriodSendDownType)DbUtils.GetInt32Value(_row["SendDownType"], 0); }
+            set { _row["SendDownType"] = (int)value; }
+        }
+
+        #endregion
+
+        #region 方法
+
+        /// <summary>
+        /// 保存对属性的修改。
+        /// </summary>
+        public void Update()
+        {
+            PeriodDB.Instance.Save(_row.Table);
+        }
+
+        /// <summary>
+        /// 修改周期的设置并保存（PeriodModify）。
+        /// </summary>
+        public void Update(string name, DateTime validFrom, DateTime validTo, DateTime operationFrom, DateTime operationTo,
+            string title, Guid gatherPeriodId, string taskTitleName, int objectiveFormMode, int isAllowScore,
+            Guid configureItemSchemeId, PeriodStartMode startMode, DateTime startTime)
+        {
+            Name = name;
+            ValidFrom = validFrom;
+            ValidTo = validTo;
+            OperationFromDate = operationFrom;
+            OperationToDate = operationTo;
+            FTitle = title;
+            GatherPeriodID = gatherPeriodId;
+            TaskTitleName = taskTitleName;
+            ObjectiveFormMode = objectiveFormMode;
+            FIsAllowScore = isAllowScore;
+            _row["FConfigureItemSchemeID"] = configureItemSchemeId;
+            StartMode = startMode;
+            StartTime = startTime;
+            Update();
+        }
+
+        /// <summary>
+        /// 周期能否启动；不能时 result 为原因。
+        /// 周期须未启动、须有考核对象；按权重考核时每个考核对象第一级目标的权重合计须为 100
+        /// （方案允许超过时不少于 100），按分值考核时须等于方案满分。
+        /// </summary>
+        public bool CanStart(ref string result)
+        {
+            if (Status != PeriodStatus.Inactive && Status != PeriodStatus.Ready)
+            {
+                result = "考核周期“" + Name + "”已启动或已结束，不能再启动！";
+                return false;
+            }
+            DataTable performers = ObjectiveDB.GetPerformers(Id);
+            if (performers.Rows.Count == 0)
+            {
+                result = "考核周期“" + Name + "”没有考核对象的目标，不能启动！";
+                return false;
+            }
+            Solution solution = Solution;
+            foreach (DataRow row in performers.Rows)
+            {
+                decimal total = ObjectiveDB.GetTopLevelWeight(DbUtils.GetGuidValue(row["PerformerID"]), Id);
+                if (!Objective.IsTotalWeightValid(solution, total))
+                {
+                    result = "考核周期“" + Name + "”中有考核对象的目标权重（分值）合计为 " + total.ToString("0.00")
+                        + "，不符合考核方案的要求，不能启动！";
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 启动考核周期：状态改为已启动，为每个有目标的考核对象建立目标考核流程实例（进行中）
+        /// 和考核结果汇总（目标、调查权重取自方案）。已有的不重建。
+        /// </summary>
+        public static void StartPeriod(Guid periodId)
+        {
+            Period period = GetPeriod(periodId);
+            if (period == null)
+            {
+                throw new ArgumentException("Period " + periodId + " does not exist", "periodId");
+            }
+            string reason = string.Empty;
+            if (!period.CanStart(ref reason))
+            {
+                throw new InvalidOperationException(reason);
+            }
+            Solution solution = period.Solution;
+            foreach (DataRow row in ObjectiveDB.GetPerformers(periodId).Rows)
+            {
+                Guid performerId = DbUtils.GetGuidValue(row["PerformerID"]);
+                if (ObjectiveProcInstsDB.GetByPerformer(performerId, periodId).Rows.Count == 0)
+                {
+                    DataTable procInsts = ObjectiveProcInstsDB.Instance.EmptyTable;
+                    DataRow procInst = procInsts.NewRow();
+                    procInst["ID"] = Guid.NewGuid();
+                    procInst["EmpID"] = performerId;
+                    procInst["PeriodID"] = periodId;
+                    procInst["Status"] = (int)ObjectiveProcInstsType.Doing;
+                    procInst["Score"] = 0m;
+                    procInst["ExamType"] = DbUtils.GetInt32Value(row["ExamType"], 0);
+                    procInsts.Rows.Add(procInst);
+                    ObjectiveProcInstsDB.Instance.Save(procInsts);
+                }
+                if (AppraiseGatherDB.GetGather(periodId, performerId).Rows.Count == 0)
+                {
+                    DataTable gathers = AppraiseGatherDB.Instance.EmptyTable;
+                    DataRow gather = gathers.NewRow();
+                    gather["ID"] = Guid.NewGuid();
+                    gather["EmpID"] = performerId;
+                    gather["PeriodID"] = periodId;
+                    gather["ObjectiveWeight"] = solution.GetAppraiseMethodWeight(AppraiseMethod.Objective);
+                    gather["SurveyWeight"] = solution.GetAppraiseMethodWeight(AppraiseMethod.Survey);
+                    gather["ObjectiveScore"] = 0m;
+                    gather["SurveyScore"] = 0m;
+                    gather["TotalScore"] = 0m;
+                    gathers.Rows.Add(gather);
+                    AppraiseGatherDB.Instance.Save(gathers);
+                }
+            }
+            PeriodDB.UpdateStatus(periodId, (int)PeriodStatus.Started);
+        }
+
+        /// <summary>
+        /// 结束考核周期。
+        /// </summary>
+        public static void StopPeriod(Guid periodId)
+        {
+            PeriodDB.UpdateStatus(periodId, (int)PeriodStatus.Completed);
+        }
+
+        #endregion
+    }
+}

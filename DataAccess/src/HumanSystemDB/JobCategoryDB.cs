@@ -1,0 +1,41 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
+{
+	/// <summary>
+	/// 职能类别（ORG_JobCategory：Name、Index_、PositionSystemKey、IsDelete）。
+	/// </summary>
+	public class JobCategoryDB : RowDB
+	{
+		private JobCategoryDB()
+		{
+		}
+
+		public static DataRow GetJobCategory(Guid id)
+		{
+			DataTable table = Select("SELECT * FROM ORG_JobCategory WHERE ID = ?", P("ID", id));
+			return table.Rows.Count > 0 ? table.Rows[0] : null;
+		}
+
+		public static Guid Create(Guid positionSystemKey, string name, int index)
+		{
+			Guid id = Guid.NewGuid();
+			DbUtils.RunCommand("INSERT INTO ORG_JobCategory (ID, Name, Index_, PositionSystemKey, IsDelete) VALUES (?, ?, ?, ?, 0)",
+				P("ID", id), P("Name", name), P("Index_", index), P("PositionSystemKey", positionSystemKey));
+			return id;
+		}
+
+		public static void Update(Guid id, string name, int index)
+		{
+			DbUtils.RunCommand("UPDATE ORG_JobCategory SET Name = ?, Index_ = ? WHERE ID = ?", P("Name", name), P("Index_", index), P("ID", id));
+		}
+
+		/// <summary>职务体系中未撤销的职能类别（ID 列），按序号</summary>
+		public static DataTable List(Guid positionSystemKey)
+		{
+			return Select("SELECT ID FROM ORG_JobCategory WHERE PositionSystemKey = ? AND IsDelete = 0 ORDER BY Index_", P("PositionSystemKey", positionSystemKey));
+		}
+	}
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
+{
+	/// <summary>
+	/// 计划的课程（HR_TR_TrainPlanClass：ID, TrainPlanID, ClassID, ClassName, ClassType, PlanHours, PlanStartDate, PlanEndDate,
+	/// AverageCost, Remark, IsObjSaved, ExecuteTimes, ExecuteStatus, CreateDate）。ExecuteTimes 为被培训活动引用（执行）的次数，
+	/// ExecuteStatus 1 为已执行。
+	/// </summary>
+	public class TrainPlanClassDB : BaseDB
+	{
+		private static TrainPlanClassDB s_instance;
+
+		private TrainPlanClassDB() : base("HR_TR_TrainPlanClass")
+		{
+		}
+
+		public static TrainPlanClassDB Instance
+		{
+			get
+			{
+				if (s_instance == null)
+					s_instance = new TrainPlanClassDB();
+				return s_instance;
+			}
+		}
+
+		private const string ListSql = @"SELECT HR_TR_TrainPlanClass.*, HR_TR_TrainClass.Name AS TrainClassName, HR_TR_TrainClass.Code AS ClassCode
+				FROM HR_TR_TrainPlanClass LEFT OUTER JOIN HR_TR_TrainClass ON HR_TR_TrainClass.ID = HR_TR_TrainPlanClass.ClassID
+				WHERE HR_TR_TrainPlanClass.TrainPlanID = ?";
+
+		public static DataTable GetItemList(string planId, string conditions)
+		{
+			return Select(ListSql + ConditionAndSort(conditions, null, "HR_TR_TrainPlanClass.PlanStartDate"), G("TrainPlanID", planId));
+		}
+
+		public static DataTable GetItemList(Guid planId)
+		{
+			return Select(ListSql + " ORDER BY HR_TR_TrainPlanClass.PlanStartDate", P("TrainPlanID", planId));
+		}
+
+		/// <summary>计划的课程的 ID（ClassID）。</summary>
+		public static DataTable GetClassIDs(Guid planId)
+		{
+			return Select("SELECT DISTINCT ClassID FROM HR_TR_TrainPlanClass WHERE TrainPlanID = ?", P("TrainPlanID", planId));
+		}
+
+		/// <summary>计划的课程行的 ID。</summary>
+		public static DataTable GetPlanClassIDs(Guid planId)
+		{
+			return Select("SELECT ID FROM HR_TR_TrainPlanClass WHERE TrainPlanID = ? ORDER BY PlanStartDate", P("TrainPlanID", planId));
+		}
+
+		/// <summary>参训人已保存。</summary>
+		public static void UpdateObjSaved(Guid id)
+		{
+			Run("UPDATE HR_TR_TrainPlanClass SET IsObjSaved = 1 WHERE ID = ?", P("ID", id));
+		}
+
+		/// <summary>活动发布时，所引用的计划课程（ID 以逗号分隔）执行次数加一，状态为已执行。</summary>
+		public static void UpdateExecuteStatus(string ids)
+		{
+			foreach (string id in Split(ids))
+				Run("UPDATE HR_TR_TrainPlanClass SET ExecuteTimes = COALESCE(ExecuteTimes, 0) + 1, ExecuteStatus = 1 WHERE ID = ?", G("ID", id));
+		}
+
+		/// <summary>撤销发布：执行次数减一，减到零时状态回到未执行。</summary>
+		public static void UndoUpdateExecuteStatus(string ids)
+		{
+			foreach (string id in Split(ids))
+				Run(@"UPDATE HR_TR_TrainPlanClass SET ExecuteTimes = CASE WHEN COALESCE(ExecuteTimes, 0) > 0 THEN ExecuteTimes - 1 ELSE 0 END,
+						ExecuteStatus = CASE WHEN COALESCE(ExecuteTimes, 0) > 1 THEN 1 ELSE 0 END WHERE ID = ?", G("ID", id));
+		}
+
+		private static string[] Split(string ids)
+		{
+			ArrayList list = new ArrayList();
+			foreach (string id in (ids ?? "").Split(new char[] { (char)44 }))
+				if (id.Trim().Length > 0)
+					list.Add(id.Trim().Trim((char)39));
+			return (string[])list.ToArray(typeof(string));
+		}
+	}
+}

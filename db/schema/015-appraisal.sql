@@ -1,0 +1,375 @@
+-- Tables of the appraisal facade (AppraisalFacade/, assembly Kingdee.ERP.HRMS.BusinessFacade.Appraisal),
+-- from the columns the facade reads and writes and the SQL the appraisal pages give
+-- (AP_Periods.operate_to and FGatherPeriodID, AP_Objective.FParentID, AP_Objective_ProcInsts.EmpID,
+-- AP_Objective_Activities.ProcInstID and Nodeid, AP_Gather.PeriodID and EmpID).
+-- T-SQL types: uniqueidentifier = uuid, datetime = timestamp, bit = boolean, nvarchar = varchar.
+-- EntityDB.Save writes every column, so an unset value arrives as NULL; the facade reads NULL as
+-- the default written here.
+
+-- Appraisal schemes (Solution).
+create table AP_Solutions (
+  ID uuid primary key,
+  Name varchar(100) not null,
+  Description varchar(500),
+  Sequence int default 0,
+  Status int default 0,
+  AppraiseMethod int default 0,
+  ExamType int default 0,
+  ObjectiveWeightType int default 0,
+  ScoreOverrun int default 0,
+  WeightOver int default 0,
+  MiniScore numeric(18, 4) default 0,
+  MaxScore numeric(18, 4) default 100,
+  -- Shares of the objective and survey parts in the total (0.6 = 60 %).
+  ObjectiveWeight numeric(18, 4) default 1,
+  SurveyWeight numeric(18, 4) default 0,
+  ValidFrom timestamp,
+  ValidTo timestamp,
+  IsUseEssentiality boolean default false,
+  EssentialityGroupId uuid,
+  KPICategoryAndSendType int default 0,
+  LevelScoreType int default 0,
+  LevelScoreGroupId uuid,
+  WorkflowControlType int default 0,
+  SubmitMode int default 0,
+  -- Revising the gathered total (EditPeriodScoreType: 0 deny, 1 free, 2 EditMin..EditMax, 3 EditRange).
+  IsEditTotalScore boolean default false,
+  EditTotalScoreType int default 0,
+  EditMin numeric(18, 4) default 0,
+  EditMax numeric(18, 4) default 0,
+  EditRange numeric(18, 4) default 0,
+  AppraiseLevelInputMode int default 0,
+  AppraiseLevelConfirmMode int default 0,
+  AppraiseLevelGroupId uuid
+);
+
+-- Appraisal periods of a scheme (Period).
+create table AP_Periods (
+  ID uuid primary key,
+  SolutionID uuid not null references AP_Solutions (ID),
+  Name varchar(100),
+  Description varchar(500),
+  Sequence int default 0,
+  ValidFrom timestamp,
+  ValidTo timestamp,
+  operate_from timestamp,
+  operate_to timestamp,
+  -- PeriodStatus: 0 inactive, 1 ready, 2 started, 3 completed, 4 archived.
+  Status int default 0,
+  FGatherPeriodID uuid,
+  FTitle varchar(100),
+  TaskTitleName varchar(100),
+  ObjectiveFormMode int default 0,
+  FIsAllowScore int default 0,
+  FConfigureItemSchemeID uuid,
+  StartMode int default 0,
+  StartTime timestamp,
+  SendDownType int default 0
+);
+
+-- Objectives of a performer (employee, unit or position) in a period, with their weights (Objective).
+create table AP_Objective (
+  ID uuid primary key,
+  Code varchar(50),
+  Content varchar(500),
+  Comment varchar(2000),
+  Remark varchar(2000),
+  Appraiser varchar(255),
+  ValidFrom timestamp,
+  ValidTo timestamp,
+  KPICategoryID uuid,
+  Weight numeric(18, 4) default 0,
+  CreatorID uuid,
+  PerformerID uuid not null,
+  IsSendDown boolean default false,
+  PeriodID uuid not null references AP_Periods (ID),
+  SendDownPerformerID uuid,
+  DutyID uuid,
+  KPIID uuid,
+  CompetencyID uuid,
+  EBBSObjectiveID uuid,
+  Examed boolean default false,
+  ExamType int default 0,
+  RefObjID uuid,
+  FParentID uuid,
+  FLevel int default 1,
+  FormulaID uuid
+);
+create index IX_AP_Objective_Performer on AP_Objective (PerformerID, PeriodID);
+
+-- One objective appraisal (process instance) per performer and period (ObjectiveProcInsts).
+create table AP_Objective_ProcInsts (
+  ID uuid primary key,
+  EmpID uuid not null,
+  PeriodID uuid not null references AP_Periods (ID),
+  Status int default 0,
+  Score numeric(18, 4) default 0,
+  ExamType int default 0,
+  WfProcInstID uuid,
+  unique (EmpID, PeriodID)
+);
+
+-- The scoring steps of an objective appraisal; Nodeid is the workflow activity instance (ObjectiveActivityInsts).
+create table AP_Objective_Activities (
+  ID uuid primary key,
+  ProcInstID uuid not null references AP_Objective_ProcInsts (ID),
+  Nodeid uuid not null,
+  ActorID uuid,
+  Status int default 0,
+  -- Step weight, 10 = the whole.
+  ActivityWeight numeric(18, 4) default 10,
+  Score numeric(18, 4),
+  Comment varchar(2000),
+  Feedback varchar(2000),
+  IsBatch boolean default false,
+  LocationIndex int default 0
+);
+
+-- What a scoring step gives each objective (ObjectiveDetailData).
+create table AP_Objective_DetailData (
+  ID uuid primary key,
+  ActivityInstID uuid not null references AP_Objective_Activities (ID),
+  ObjectiveID uuid not null,
+  Remark varchar(2000),
+  Point numeric(18, 4),
+  LevelScore numeric(18, 4),
+  NodeConfigID uuid,
+  KPICategoryID uuid,
+  FormulaID uuid
+);
+
+-- The gathered result of a performer in a period (AppraiseGather):
+-- TotalScore = ObjectiveWeight * ObjectiveScore + SurveyWeight * SurveyScore.
+create table AP_Gather (
+  ID uuid primary key,
+  PeriodID uuid not null references AP_Periods (ID),
+  EmpID uuid not null,
+  ObjectiveWeight numeric(18, 4) not null default 1,
+  SurveyWeight numeric(18, 4) not null default 0,
+  ObjectiveScore numeric(18, 4) not null default 0,
+  SurveyScore numeric(18, 4) not null default 0,
+  TotalScore numeric(18, 4) not null default 0,
+  AppraiseLevel varchar(50),
+  AppraiseLevelId uuid,
+  -- Revision of the total (AppraisalResultManage.EditScore) and its audit.
+  TotalEditScore numeric(18, 4),
+  EditReason varchar(2000),
+  EditorID uuid,
+  Editor varchar(100),
+  EditorPosition varchar(100),
+  EditorOrgUnit varchar(255),
+  EditDate timestamp,
+  IsAuditing int default 0,
+  Auditor varchar(100),
+  AuditorPosition varchar(100),
+  AuditorOrgUnit varchar(255),
+  AuditDate timestamp,
+  unique (PeriodID, EmpID)
+);
+
+-- Gather periods (GatherPeriods) that appraisal periods belong to (AP_Periods.FGatherPeriodID),
+-- and the time spans they are measured in.
+create table AP_GatherPeriodTimeSpan (
+  FID uuid primary key,
+  FIndex int default 0,
+  FName varchar(50) not null,
+  FName_CHT varchar(50),
+  FName_EN varchar(50)
+);
+insert into AP_GatherPeriodTimeSpan (FID, FIndex, FName, FName_CHT, FName_EN) values
+  ('3F1C2A10-5E2B-4C1D-9A11-000000000001', 1, '月度', '月度', 'Month'),
+  ('3F1C2A10-5E2B-4C1D-9A11-000000000002', 2, '季度', '季度', 'Quarter'),
+  ('3F1C2A10-5E2B-4C1D-9A11-000000000003', 3, '半年度', '半年度', 'Half year'),
+  ('3F1C2A10-5E2B-4C1D-9A11-000000000004', 4, '年度', '年度', 'Year');
+create table AP_GatherPeriods (
+  FID uuid primary key,
+  FCode varchar(50),
+  FName varchar(100) not null,
+  FDescription varchar(500),
+  FStartDate timestamp,
+  FEndDate timestamp,
+  FTimeSpan uuid
+);
+
+-- Evaluation groups of a period (PeriodKPICategoryGroup; DefaultFlag 1 = the period's default group)
+-- and their members (GroupPerformer; FObjectType 0 employee, 2 unit).
+create table AP_PeriodKPICategoryGroup (
+  ID uuid primary key,
+  PeriodId uuid not null references AP_Periods (ID),
+  Name varchar(100) not null,
+  DefaultFlag int default 0,
+  Remark varchar(500)
+);
+create table AP_GroupPerformer (
+  FId uuid primary key,
+  FGroupID uuid not null references AP_PeriodKPICategoryGroup (ID),
+  FPerformerID uuid not null,
+  FObjectType int default 0
+);
+
+-- Process-management (my plan) intervals and periods (MyPlan.MyPlanPeriod). FIntervalType:
+-- 0 week (Monday to Sunday), 1 half month, 2 month, 3 quarter, 4 half year, 5 year. The week
+-- interval is the one MyPlanView.aspx falls back to (BCDB85DC-B784-409B-998B-FBA8B506F9C2).
+create table HM_EM_PlanInterval (
+  FID uuid primary key,
+  FIntervalType int not null,
+  FName varchar(50) not null,
+  FName_CHT varchar(50),
+  FName_EN varchar(50)
+);
+insert into HM_EM_PlanInterval (FID, FIntervalType, FName, FName_CHT, FName_EN) values
+  ('BCDB85DC-B784-409B-998B-FBA8B506F9C2', 0, '周', '周', 'Week'),
+  ('BCDB85DC-B784-409B-998B-FBA8B506F9C3', 1, '半月', '半月', 'Half month'),
+  ('BCDB85DC-B784-409B-998B-FBA8B506F9C4', 2, '月', '月', 'Month'),
+  ('BCDB85DC-B784-409B-998B-FBA8B506F9C5', 3, '季', '季', 'Quarter'),
+  ('BCDB85DC-B784-409B-998B-FBA8B506F9C6', 4, '半年', '半年', 'Half year'),
+  ('BCDB85DC-B784-409B-998B-FBA8B506F9C7', 5, '年', '年', 'Year');
+create table HM_EM_PlanPeriod (
+  FID uuid primary key,
+  FCode varchar(50),
+  FPlanName varchar(100),
+  FSequence int default 0,
+  FStartTime timestamp not null,
+  FEndTime timestamp not null,
+  FState int default 0,
+  FWeekPlanInterval uuid references HM_EM_PlanInterval (FID),
+  FIsWritePlan int default 1
+);
+
+-- History records of appraisals (HistoryObjective, HistoryObjectiveActivity): objectives with
+-- weights and points, the appraisers with their weights and comments, what each gave each
+-- objective, and the gathered result (APD_Gather, updated by ClientGetData.aspx's given SQL).
+create table APD_Objective (
+  ID uuid primary key,
+  EM_ID uuid not null,
+  PeriodID uuid not null,
+  Code varchar(50),
+  Content varchar(500),
+  Weight numeric(18, 4) default 0,
+  Point numeric(18, 4),
+  FormulaID uuid
+);
+create table APD_ObjectiveActivities (
+  ID uuid primary key,
+  EM_ID uuid not null,
+  PeriodId uuid not null,
+  Sequence int default 0,
+  ActivityName varchar(100),
+  AppraiserName varchar(100),
+  AppraiserPosition varchar(100),
+  AppraiserWeight numeric(18, 4) default 0,
+  Comment varchar(2000)
+);
+create table APD_ObjectiveDetail (
+  ID uuid primary key,
+  ActivityID uuid not null references APD_ObjectiveActivities (ID),
+  ObjectiveID uuid not null references APD_Objective (ID),
+  Point numeric(18, 4),
+  LevelScoreID uuid,
+  FCompetencyLevelId uuid
+);
+create table APD_Gather (
+  ID uuid primary key,
+  EM_ID uuid not null,
+  PeriodID uuid not null,
+  ObjectiveWeight numeric(18, 4) not null default 1,
+  SurveyWeight numeric(18, 4) not null default 0,
+  ObjectiveScore numeric(18, 4) not null default 0,
+  SurveyScore numeric(18, 4) not null default 0,
+  TotalScore numeric(18, 4) not null default 0
+);
+
+-- Archived periods with the settings of their scheme (HistoryPeriod; the pages' given SQL reads
+-- PeriodID, PeriodName, PeriodFrom, PeriodTo, SolutionID, SolutionName, FGatherPeriodId, ExamType).
+create table APD_SolutionPeriod (
+  PeriodID uuid primary key,
+  PeriodName varchar(100),
+  PeriodFrom timestamp,
+  PeriodTo timestamp,
+  SolutionID uuid,
+  SolutionName varchar(100),
+  SolutionCreateDate timestamp,
+  FGatherPeriodId uuid,
+  ExamType int default 0,
+  ObjectiveWeightType int default 0,
+  ScoreOverrun int default 0,
+  IsUseEssentiality boolean default false,
+  KPICategoryAndSendType int default 0,
+  LevelScoreType int default 0,
+  LevelScoreGroupId uuid,
+  MiniScore numeric(18, 4) default 0,
+  MaxScore numeric(18, 4) default 100,
+  SolutionScoreMax numeric(18, 4) default 100,
+  ObjectiveFormMode int default 0,
+  FConfigureItemSchemeID uuid,
+  AppraiseGuide text
+);
+
+-- Level groups (LevelScoreGroup: Type = what the group is for, LevelScoreMetric = the top of its
+-- scale) and their levels (LevelScore: FValue = the level's score).
+create table AP_LevelScoreGroup (
+  ID uuid primary key,
+  Name varchar(100) not null,
+  Code varchar(50),
+  IsDefault int default 0,
+  LevelScoreMetric numeric(18, 4) default 100,
+  Type int default 0
+);
+create table AP_LevelScore (
+  ID uuid primary key,
+  GroupId uuid not null references AP_LevelScoreGroup (ID),
+  Name varchar(100) not null,
+  Code varchar(50),
+  FValue numeric(18, 4) default 0,
+  Description varchar(500)
+);
+
+-- Indicator categories (KPICategory, a tree) and the categories an evaluation group uses with
+-- their weights (PeriodKPICategory; Weight -1 = not set, shares the parent category's weight).
+create table AP_KPICategory (
+  ID uuid primary key,
+  Code varchar(50),
+  Name varchar(100) not null,
+  FullName varchar(500),
+  ParentId uuid,
+  FLevel int default 1
+);
+create table AP_PeriodKPICategory (
+  ID uuid primary key,
+  GroupID uuid not null references AP_PeriodKPICategoryGroup (ID),
+  KPICategoryID uuid not null references AP_KPICategory (ID),
+  Weight numeric(18, 4) default -1,
+  Status int default 0
+);
+
+-- Appeals: the appeal process a scheme uses (AppealSolution) and the appeals raised against a
+-- period's result (Appeal).
+create table AP_AppealSolution (
+  FId uuid primary key,
+  FSolutionID uuid not null,
+  FProcessID uuid
+);
+create table AP_Appeal (
+  FId uuid primary key,
+  FAppealID uuid references AP_AppealSolution (FId),
+  FPerformerID uuid not null,
+  FPeriodID uuid not null,
+  FExamType int default 0,
+  FSubmiterID uuid,
+  FSubmitDate timestamp,
+  FEvent varchar(2000),
+  FReason varchar(2000),
+  FAdvice varchar(2000),
+  FIsSubmitProcess boolean default false
+);
+
+-- The log of changes to objectives (ObjectiveChangeEventAudit).
+create table AP_ObjectiveChangeLog (
+  ID uuid primary key,
+  ObjectiveID uuid not null,
+  PerformerID uuid,
+  OperatorID uuid,
+  Action varchar(100),
+  Content varchar(500),
+  LogTime timestamp
+);

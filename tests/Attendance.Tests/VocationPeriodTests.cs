@@ -1,0 +1,76 @@
+using System;
+using System.Data;
+using System.Linq;
+using Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem;
+using Xunit;
+
+namespace Attendance.Tests
+{
+    [Collection(TestDatabase.Collection)]
+    public class VocationPeriodTests
+    {
+        public VocationPeriodTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        private static VocationPeriod Find(string name)
+        {
+            DataRow row = VocationPeriod.VocationPeriodList().Rows.Cast<DataRow>().Single(r => (string)r["PeriodName"] == name);
+            return VocationPeriod.GetVocationPeriod((Guid)row["ID"]);
+        }
+
+        // A leave period is created (VocationPeriodSet), listed and read back, found by a date in
+        // it, reported when it holds quota data, and deleted (DeleteVocationPeriod).
+        [Fact]
+        public void Leave_period_is_created_listed_found_by_date_and_deleted()
+        {
+            string name = TestDatabase.Unique("Y");
+            VocationPeriod.CreateVocationPeriod(name, "2031-01-01", "2031-12-31", "year");
+            VocationPeriod period = Find(name);
+            Assert.Equal(new DateTime(2031, 12, 31).ToShortDateString(), period.EndDate);
+            Assert.Equal("year", period.Content);
+            Assert.Equal(name, VocationPeriod.VocationPeriodListByIds("'" + period.ID + "'").Rows[0]["PeriodName"]);
+
+            Assert.Equal(period.ID, VocationPeriod.DateInVocationPeriod("2031-06-15").ID);
+            Assert.Null(VocationPeriod.DateInVocationPeriod("2032-01-01"));
+
+            string ids = "'" + period.ID + "'";
+            Assert.Equal(0, VocationPeriod.HasDataVocationPeriods(ids).Rows.Count);
+            VocationManagement.CreateVocationManagement(Guid.NewGuid(), Guid.NewGuid(), "5", "5", "2031-01-01", "2031-12-31");
+            Assert.Equal(name, VocationPeriod.HasDataVocationPeriods(ids).Rows[0]["PeriodName"]);
+
+            VocationPeriod.DeleteVocationPeriod(ids);
+            Assert.Null(VocationPeriod.GetVocationPeriod(period.ID));
+        }
+
+        // Names are unique (an edited period may keep its own); periods that contain one another
+        // are reported; a leave that starts and ends in different periods is told apart.
+        [Fact]
+        public void Leave_period_rules_names_containment_and_spanning()
+        {
+            string first = TestDatabase.Unique("H1"), second = TestDatabase.Unique("H2");
+            VocationPeriod.CreateVocationPeriod(first, "2033-01-01", "2033-06-30", "");
+            VocationPeriod.CreateVocationPeriod(second, "2033-07-01", "2033-12-31", "");
+            VocationPeriod a = Find(first), b = Find(second);
+            try
+            {
+                Assert.True(VocationPeriod.IsVocationPeriodNameExist(first));
+                Assert.False(VocationPeriod.IsVocationPeriodNameExist(first, a.ID));
+                Assert.True(VocationPeriod.IsVocationPeriodNameExist(second, a.ID));
+
+                string contained = VocationPeriod.PeriodInVocationPeriod("2032-12-01", "2033-07-31");
+                Assert.Contains(first + "[", contained);
+                Assert.DoesNotContain(second, contained);
+                Assert.Equal("", VocationPeriod.PeriodInVocationPeriod("2033-01-01", "2033-06-30", a.ID));
+
+                Assert.False(VocationPeriod.DateInDiffVocationPeriod("2033-02-01", "2033-02-03", "Annual"));
+                Assert.True(VocationPeriod.DateInDiffVocationPeriod("2033-06-29", "2033-07-02", "Annual"));
+            }
+            finally
+            {
+                VocationPeriod.DeleteVocationPeriod(a.ID + "," + b.ID);
+            }
+        }
+    }
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace Evaluation.Tests
+{
+    /// <summary>
+    /// The HR statistics pages' jobs through HRStaticTarget, against PostgreSQL. Targets and their
+    /// parameter definitions are shipped rows, so the tests insert them.
+    /// </summary>
+    [Collection(TestDatabase.Collection)]
+    public class StaticTargetTests
+    {
+        private static readonly string[] Parameters = { "ORG_UNIT", "In_Position_Type", "STATIC_START_TIME", "STATIC_END_TIME", "DATABUILD_START_TIME", "DATABUILD_END_TIME" };
+
+        public StaticTargetTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        private static Guid AddUnit(string code)
+        {
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name) VALUES (?, ?, ?)",
+                DbUtils.MakeGuidInParam("ID", id), DbUtils.MakeNVarCharInParam("Code", code, 80), DbUtils.MakeNVarCharInParam("Name", code, 80));
+            return id;
+        }
+
+        /// <summary>A dimission-rate target with its six parameters.</summary>
+        private static Guid AddTarget()
+        {
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HR_TS_Target (Target_ID, Name, Code, ReportName, IsDefault, OrderNumber) VALUES (?, ?, ?, ?, 1, 1)",
+                DbUtils.MakeGuidInParam("Target_ID", id), DbUtils.MakeNVarCharInParam("Name", "Dimission rate", 50),
+                DbUtils.MakeNVarCharInParam("Code", "DimissionRate", 50), DbUtils.MakeNVarCharInParam("ReportName", "DimissionRate", 50));
+            foreach (string code in Parameters)
+                DbUtils.RunCommand("INSERT INTO HR_TS_ParameterInfo (ID, Target_ID, Code, Name) VALUES (?, ?, ?, ?)",
+                    DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("Target_ID", id),
+                    DbUtils.MakeNVarCharInParam("Code", code, 80), DbUtils.MakeNVarCharInParam("Name", code, 80));
+            return id;
+        }
+
+        private static ParameterBindSchema AddSchema(Guid targetID, string unitCode)
+        {
+            ParameterBindSchema schema = new ParameterBindSchema();
+            schema.Target_ID = targetID;
+            schema.SchemaName = "Schema " + unitCode;
+            schema.SetParameter("ORG_UNIT", unitCode);
+            schema.SetParameter("In_Position_Type", "1");
+            schema.SetParameter("STATIC_START_TIME", "2026-01-01");
+            schema.SetParameter("STATIC_END_TIME", "2026-01-31");
+            schema.SetParameter("DATABUILD_START_TIME", "2026-02-01");
+            schema.SetParameter("DATABUILD_END_TIME", "2026-03-01");
+            schema.SaveWithTrans();
+            return schema;
+        }
+
+        [Fact]
+        public void A_bound_schema_keeps_its_parameter_values_and_answers_with_the_stored_result()
+        {
+            string unitCode = "U" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid unitID = AddUnit(unitCode);
+            Guid targetID = AddTarget();
+            ParameterBindSchema schema = AddSchema(targetID, unitCode);
+
+            ParameterBindSchema loaded = new ParameterBindSchema(schema.Schema_ID);
+            Assert.Equal(targetID, loaded.Target_ID);
+            Assert.Equal(6, loaded.Parameters.Count);
+            Assert.Equal(unitCode, loaded.GetParameter("ORG_UNIT").Value);
+            Assert.Single(ParameterBindSchema.GetSchemaByTarget(targetID));
+
+            // Only a result built inside the data-build window and for the schema's unit counts.
+            foreach (object[] row in new[] {
+                new object[] { unitID, new DateTime(2026, 2, 10), 12.5m },
+                new object[] { unitID, new DateTime(2026, 3, 10), 99m },
+                new object[] { Guid.NewGuid(), new DateTime(2026, 2, 10), 77m } })
+                DbUtils.RunCommand(@"INSERT INTO HR_TS_StaticData (ID, Unit_ID, Target_ID, StaticStartTime, StaticEndTime, DataBuildTime, InPositionType, Result)
+                    VALUES (?, ?, ?, ?, ?, ?, 1, ?)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("Unit_ID", (Guid)row[0]),
+                    DbUtils.MakeGuidInParam("Target_ID", targetID), DbUtils.MakeDateTimeInParam("S", new DateTime(2026, 1, 1)),
+                    DbUtils.MakeDateTimeInParam("E", new DateTime(2026, 1, 31)), DbUtils.MakeDateTimeInParam("B", (DateTime)row[1]),
+                    DbUtils.MakeDecimalInParam("Result", (decimal)row[2]));
+            Assert.Equal(12.5f, loaded.GetCalculateResult());
+
+            loaded.SetParameter("ORG_UNIT", "nowhere");
+            loaded.SaveWithTrans();
+            Assert.Equal("nowhere", new ParameterBindSchema(schema.Schema_ID).GetParameter("ORG_UNIT").Value);
+            Assert.Equal(0f, new ParameterBindSchema(schema.Schema_ID).GetCalculateResult());
+
+            loaded.Delete();
+            // No rows read as null.
+            Assert.Null(ParameterBindSchema.GetSchemaByTarget(targetID));
+            Assert.Null(ParameterValue.GetParameterValue(schema.Schema_ID));
+        }
+
+        [Fact]
+        public void Granting_a_schema_gives_its_unit_and_chart_once_and_revoking_takes_them_away()
+        {
+            string unitCode = "U" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid unitID = AddUnit(unitCode);
+            Guid targetID = AddTarget();
+            ParameterBindSchema schema = AddSchema(targetID, unitCode);
+
+            TargetCategory category = new TargetCategory();
+            category.CategoryName = "Category " + unitCode;
+            category.SerialCode = unitCode;
+            category.CiteBindSchema(schema.Schema_ID);
+            category.SaveWithTrans();
+            Assert.Single(new TargetCategory(category.Category_ID).GetAllCitedBindSchema());
+
+            Guid emID = Guid.NewGuid();
+            UserGrantManager.GrantBindSchema(emID, category.Category_ID, schema.Schema_ID, 1);
+            Assert.True(EmpUnitSetting.ExistUnitSetting(emID, category.Category_ID, schema.Schema_ID));
+            Assert.True(EmpTargetSetting.ExistTargetSetting(emID, category.Category_ID, schema.Schema_ID));
+            Assert.Equal(1, EmpTargetSetting.GetMaxSerial(emID));
+            Assert.Single(UserGrantManager.GetUserAllGrantedSchema(emID));
+
+            // A second grant of the same schema adds no second unit or chart.
+            UserGrantManager.GrantBindSchema(emID, category.Category_ID, schema.Schema_ID, 0);
+            Assert.Equal(1, EmpTargetSetting.GetMaxSerial(emID));
+            Assert.Single(UserGrantManager.GetUserAllGrantedSchema(emID));
+
+            UserGrantManager.RevokeUserGrantedBindSchema(emID, category.Category_ID, schema.Schema_ID);
+            Assert.False(EmpUnitSetting.ExistUnitSetting(emID, category.Category_ID, schema.Schema_ID));
+            Assert.Equal(0, EmpTargetSetting.GetMaxSerial(emID));
+            Assert.Null(UserGrantManager.GetUserAllGrantedSchema(emID));
+
+            TargetCategory.DeleteCategory(category.Category_ID);
+            Assert.False(TargetCategory.Exist("Category_ID", category.Category_ID.ToString()));
+            schema.Delete();
+        }
+
+        [Fact]
+        public void A_target_is_read_listed_and_computed_by_the_calculator_named_by_its_code()
+        {
+            Guid targetID = AddTarget();
+            Target target = new Target(targetID);
+            Assert.Equal("Dimission rate", target.Name);
+            Assert.Contains(Target.List().ToArray(), t => ((Target)t).Target_ID == targetID);
+
+            DateTime start, end;
+            target.GetStaticStartAndEndTime(out start, out end);
+            DateTime monthFirstDay = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            Assert.Equal(monthFirstDay.AddMonths(-1), start);
+            Assert.Equal(monthFirstDay.AddDays(-1), end);
+
+            Hashtable query = new Hashtable();
+            query["ORG_UNIT"] = "nowhere";
+            query["In_Position_Type"] = "1";
+            query["STATIC_START_TIME"] = "2026-01-01";
+            query["STATIC_END_TIME"] = "2026-01-31";
+            query["DATABUILD_START_TIME"] = "2026-02-01";
+            query["DATABUILD_END_TIME"] = "2026-03-01";
+            Assert.Equal(0f, target.QueryResult(query));
+
+            DbUtils.RunCommand("UPDATE HR_TS_Target SET Code = 'NoSuchCalculator' WHERE Target_ID = ?", DbUtils.MakeGuidInParam("Target_ID", targetID));
+            Assert.ThrowsAny<Exception>(() => new Target(targetID).QueryResult(query));
+            Assert.Throws<ArgumentNullException>(() => new Target(Guid.NewGuid()));
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Linq;
+using Kingdee.ERP.HRMS.BusinessFacade.TRSystem;
+using Xunit;
+
+namespace Training.Tests
+{
+    [Collection(TestDatabase.Collection)]
+    public class QuestionnaireTests
+    {
+        public QuestionnaireTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        // A questionnaire is built with items and answered by employees in an activity: the items
+        // come back in their order, answers are counted per item and answer, and an activity's
+        // unfinished answer sheets are found for the employees asked about.
+        [Fact]
+        public void A_questionnaire_is_answered_and_its_answers_counted()
+        {
+            Questionnaire questionnaire = new Questionnaire();
+            questionnaire.ID = Guid.NewGuid();
+            questionnaire.Name = TestDatabase.Unique("Survey");
+            questionnaire.CreateDate = DateTime.Now;
+            questionnaire.Save();
+            Guid[] items = new Guid[2];
+            for (int i = 1; i >= 0; i--)
+            {
+                QuestionnaireItem item = new QuestionnaireItem();
+                item.ID = items[i] = Guid.NewGuid();
+                item.QnID = questionnaire.ID;
+                item.Number = i + 1;
+                item.Name = "Q" + (i + 1);
+                item.Save();
+            }
+            ArrayList read = Questionnaire.GetItemList(questionnaire.ID);
+            Assert.Equal(new[] { "Q1", "Q2" }, read.Cast<QuestionnaireItem>().Select(q => q.Name));
+
+            Guid activity = Guid.NewGuid(), course = Guid.NewGuid(), instance = Guid.NewGuid();
+            ActivityQuestionnaire given = new ActivityQuestionnaire();
+            given.ID = Guid.NewGuid();
+            given.ActivityID = activity;
+            given.SourceID = course;
+            given.QuestionnaireID = questionnaire.ID;
+            given.QnInstanceID = instance;
+            given.Save();
+            Assert.Equal(questionnaire.ID, ActivityQuestionnaire.GetActivityQuestionnaireID(activity, course));
+            Assert.True(ActivityQuestionnaire.IsHasQuestionnaire(activity));
+            Assert.False(ActivityQuestionnaire.IsHasQuestionnaire(activity, Guid.NewGuid()));
+
+            Guid done = Guid.NewGuid(), open = Guid.NewGuid();
+            foreach (Guid employee in new[] { done, open })
+            {
+                QuestionnaireLog log = new QuestionnaireLog();
+                log.ID = Guid.NewGuid();
+                log.QInstanceID = instance;
+                log.EmpID = employee;
+                log.Status = employee == done ? 1 : 0;
+                log.Save();
+                QuestionEmpReply reply = new QuestionEmpReply();
+                reply.ID = Guid.NewGuid();
+                reply.QnLogID = log.ID;
+                reply.QnItemID = items[0];
+                reply.Evalute = "good";
+                reply.Save();
+            }
+            Assert.Equal(done, QuestionnaireLog.GetQuestionnaireLog(instance, done).EmpID);
+            Assert.Null(QuestionnaireLog.GetQuestionnaireLog(instance, Guid.NewGuid()));
+
+            DataRow sum = QuestionEmpReply.GetEvaluteListSumByEmp(instance.ToString()).Rows.Cast<DataRow>().Single();
+            Assert.Equal("good", (string)sum["Evalute"]);
+            Assert.Equal(2, Convert.ToInt32(sum["EmpCount"]));
+            Assert.Single(QuestionEmpReply.GetEmpReplyRecord(open, items[0], instance).Rows.Cast<DataRow>());
+
+            Assert.True(QuestionnaireLog.IsEmployeeExistQuestionnaire(activity, course, done + "," + open));
+            Assert.False(QuestionnaireLog.IsEmployeeExistQuestionnaire(activity, course, done.ToString()));
+
+            QuestionEmpReply.DeleteEmpReplyByLogID(QuestionnaireLog.GetQuestionnaireLog(instance, open).ID, items[0]);
+            Assert.Empty(QuestionEmpReply.GetEmpReplyRecord(open, instance).Rows.Cast<DataRow>());
+            new Questionnaire(questionnaire.ID).Delete();
+            Assert.ThrowsAny<Exception>(() => new Questionnaire(questionnaire.ID));
+        }
+    }
+}
