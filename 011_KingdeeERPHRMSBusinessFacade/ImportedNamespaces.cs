@@ -6,6 +6,7 @@ namespace Kingdee.ERP.HRMS.BusinessDomain.BaseSystem { }
 namespace Kingdee.ERP.HRMS.BusinessRules { }
 namespace Kingdee.ERP.HRMS.BusinessRules.HumanSystem { }
 namespace Kingdee.ERP.HRMS.BusinessRules.UserSystem { }
+namespace Kingdee.ERP.HRMS.BusinessRules.AccessControl { }
 namespace Kingdee.ERP.HRMS.BusinessRules.Setup { }
 namespace Kingdee.ERP.HRMS.Security { }
 namespace Kingdee.ERP.HRMS.SystemManager { }

@@ -11,6 +11,15 @@ cd "$(dirname "$0")/.."
 HTTP_PORT="${HR_HTTP_PORT:-8080}"
 FCGI_PORT="${HR_FCGI_PORT:-9001}"
 
+RUN=""
+FCGI_PID=""
+stop() {
+  if [ -n "$RUN" ]; then nginx -c "$RUN/nginx/nginx.conf" -s stop 2>/dev/null || true; fi
+  if [ -n "$FCGI_PID" ]; then kill "$FCGI_PID" 2>/dev/null || true; fi
+  bash scripts/db.sh stop
+}
+trap stop EXIT INT TERM
+
 bash scripts/install.sh
 eval "$(bash scripts/db.sh start)"
 dotnet build HR.slnx -c Release -nologo -v q
@@ -57,12 +66,6 @@ CONF
 fastcgi-mono-server4 /applications=/:"$WEBROOT"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" >"$RUN/fastcgi.log" 2>&1 &
 FCGI_PID=$!
 nginx -c "$RUN/nginx/nginx.conf"
-stop() {
-  nginx -c "$RUN/nginx/nginx.conf" -s stop 2>/dev/null || true
-  kill "$FCGI_PID" 2>/dev/null || true
-  bash scripts/db.sh stop
-}
-trap stop EXIT INT TERM
 
 echo "HR web program: http://127.0.0.1:$HTTP_PORT/login.aspx (web root $WEBROOT, logs in $RUN, pid $$)"
 wait "$FCGI_PID"

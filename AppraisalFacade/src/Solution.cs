@@ -322,6 +322,35 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 关闭方案（不再使用）。
+        /// </summary>
+        public void Close()
+        {
+            Status = SolutionStatus.Closed;
+            SaveChanges();
+        }
+
+        /// <summary>
+        /// 删除方案下的一个周期，连同其评价分组（成员、指标类别）和目标；已启动的周期有考核数据，删除失败。
+        /// </summary>
+        public void DeletePeriod(Guid periodId)
+        {
+            PeriodDB.Drop(periodId);
+        }
+
+        /// <summary>
+        /// 删除方案及其全部周期。
+        /// </summary>
+        public void Delete()
+        {
+            foreach (DataRow row in PeriodDB.GetPeriodsBySolution(Id).Rows)
+            {
+                PeriodDB.Drop(DbUtils.GetGuidValue(row["ID"]));
+            }
+            SolutionDB.Instance.Delete(Id.ToString());
+        }
+
+        /// <summary>
         /// 保存对属性的修改。
         /// </summary>
         public void SaveChanges()

@@ -486,3 +486,7 @@ create table if not exists HR_TR_NoticeProcess (
   Num int default 0,
   SubmitDate timestamp
 );
+
+-- Notices sent for training activities and their SMS receivers (an employee, position or unit).
+create table if not exists HR_TR_ActivityMsg (ID uuid primary key, Subject varchar(500), Content text, SMSFlag int default 0, SendFlag boolean default false);
+create table if not exists HR_TR_ActivityMsgReceiver (ID uuid primary key, MsgID uuid, ReceiverID uuid, Type int default 0);

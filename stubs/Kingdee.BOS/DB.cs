@@ -14,6 +14,7 @@ namespace Kingdee.BOS.SystemFramework
         MySQL5 = 6,
         Mssql = Sqlserver,
         Mysql = MySQL5,
-        Pgsql = 7
+        Pgsql = 7,
+        MsServer = Sqlserver
     }
 }

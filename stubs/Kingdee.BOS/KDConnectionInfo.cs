@@ -18,5 +18,20 @@ namespace Kingdee.BOS.SystemFramework
 
         /// <summary>The signed-in user of this connection.</summary>
         public string UserID { get; set; }
+
+        /// <summary>The signed-in user's name.</summary>
+        public string UserName { get; set; }
+
+        /// <summary>The organisation (the application's folder) of this connection.</summary>
+        public string OrgID { get; set; }
+
+        /// <summary>The employee behind the signed-in user.</summary>
+        public EmployeeDistributeInfo EmployeeOrgInfo { get; set; }
+    }
+
+    /// <summary>The employee a connection acts for.</summary>
+    public class EmployeeDistributeInfo
+    {
+        public string EmployeeID { get; set; }
     }
 }

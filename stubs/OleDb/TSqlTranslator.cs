@@ -255,6 +255,7 @@ namespace Stubs.OleDb
                 string w = tok.Value.ToLowerInvariant();
 
                 if (w == "isnull" && call) { tok.Value = "coalesce"; continue; }
+                if (w == "insert" && next >= 0 && !t[next].Is("into") && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name)) { t.Insert(next, new Token(TokenKind.Word, "into ")); continue; }
                 if (w == "delete" && next >= 0 && !t[next].Is("from") && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name))
                 {
                     RewriteDelete(t, i, next);

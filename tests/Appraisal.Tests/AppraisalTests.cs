@@ -180,8 +180,17 @@ namespace Appraisal.Tests
             AddObjective(byScore, performer, "S02", 50);
             Assert.True(byScore.CanStart(ref reason));
 
-            Period empty = NewPeriod(NewSolution(ObjectiveWeightEnum.Weight, 100, 0));
+            Solution unused = NewSolution(ObjectiveWeightEnum.Weight, 100, 0);
+            Period empty = NewPeriod(unused);
             Assert.False(empty.CanStart(ref reason));
+
+            // A scheme that never started is deleted with its periods and objectives (SolutionDrop.aspx).
+            byWeight.Solution.DeletePeriod(byWeight.Id);
+            Assert.Null(Period.GetPeriod(byWeight.Id));
+            Assert.Empty(Objective.GetObjectiveList(performer, byWeight.Id));
+            unused.Delete();
+            Assert.Null(Solution.GetSolution(unused.Id));
+            Assert.Null(Period.GetPeriod(empty.Id));
         }
 
         // The scoring rule: by score the points add up as given, a step that sends the form back

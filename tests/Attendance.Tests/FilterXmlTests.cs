@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.DPASystem;
 using Kingdee.ERP.HRMS.BusinessFacade.INSSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.SLSystem;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
 
@@ -63,6 +64,18 @@ namespace Attendance.Tests
             Assert.NotNull(report.SelectSingleNode("Project/Variable[@table='HR_INS_Reason' and @field='Code']"));
             Assert.Equal("../INSSystem/INSReportFilter.aspx?INSType=INSTypeMonthRecRPT",
                 new INSFilterXml().GetXmlDoc("INSTypeMonthRecRPT").SelectSingleNode("/ReportList/Report/HighLevel/Url").InnerText);
+        }
+
+        // The salary grade filter (its pieces now one partial class) offers the grade employee
+        // view's fields and the advanced page of its type.
+        [Fact]
+        public void Salary_grade_filter_offers_the_grade_fields_and_its_advanced_page()
+        {
+            XmlNode report = new SLFilterXml().GetXmlDoc("SalaryPointGradeFilter").SelectSingleNode("/ReportList/Report");
+            Assert.Equal("SalaryPointGradeFilter", report.SelectSingleNode("Name").InnerText);
+            Assert.Equal("../SLSystem/SLGradeSchemeAdvance.aspx", report.SelectSingleNode("HighLevel/Url").InnerText);
+            Assert.NotNull(report.SelectSingleNode("Condition/Variable[@table='HR_V_SLDefGradeCalc_EmployeeInfo' and @field='PositionID']"));
+            Assert.Null(report.SelectSingleNode("StatisticMode"));
         }
     }
 }

@@ -26,18 +26,19 @@ namespace Attendance.Tests
         public void Leave_period_is_created_listed_found_by_date_and_deleted()
         {
             string name = TestDatabase.Unique("Y");
-            VocationPeriod.CreateVocationPeriod(name, "2031-01-01", "2031-12-31", "year");
+            int y = new Random().Next(2200, 2900);
+            VocationPeriod.CreateVocationPeriod(name, y + "-01-01", y + "-12-31", "year");
             VocationPeriod period = Find(name);
-            Assert.Equal(new DateTime(2031, 12, 31).ToShortDateString(), period.EndDate);
+            Assert.Equal(new DateTime(y, 12, 31).ToShortDateString(), period.EndDate);
             Assert.Equal("year", period.Content);
             Assert.Equal(name, VocationPeriod.VocationPeriodListByIds("'" + period.ID + "'").Rows[0]["PeriodName"]);
 
-            Assert.Equal(period.ID, VocationPeriod.DateInVocationPeriod("2031-06-15").ID);
-            Assert.Null(VocationPeriod.DateInVocationPeriod("2032-01-01"));
+            Assert.Equal(period.ID, VocationPeriod.DateInVocationPeriod(y + "-06-15").ID);
+            Assert.Null(VocationPeriod.DateInVocationPeriod((y + 1) + "-01-01"));
 
             string ids = "'" + period.ID + "'";
             Assert.Equal(0, VocationPeriod.HasDataVocationPeriods(ids).Rows.Count);
-            VocationManagement.CreateVocationManagement(Guid.NewGuid(), Guid.NewGuid(), "5", "5", "2031-01-01", "2031-12-31");
+            VocationManagement.CreateVocationManagement(Guid.NewGuid(), Guid.NewGuid(), "5", "5", y + "-01-01", y + "-12-31");
             Assert.Equal(name, VocationPeriod.HasDataVocationPeriods(ids).Rows[0]["PeriodName"]);
 
             VocationPeriod.DeleteVocationPeriod(ids);

@@ -18,6 +18,9 @@ namespace BusinessFacade.Tests
             if (string.IsNullOrEmpty(cs))
                 throw new InvalidOperationException("HR_DB_CONNECTION is not set: run the tests with scripts/test.sh, which starts the database.");
             Thread.SetData(Thread.GetNamedDataSlot("ConnectionString"), cs);
+            // As the web program hands it in at start: the log settings of the web root.
+            Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem.LogApp.LogSetting = new Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem.LogSettingFile(
+                System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LogSetting.xml"));
         }
     }
 }

@@ -120,8 +120,8 @@ namespace Evaluation.Tests
             CompetencyLevel low = AddLevel("L" + code, 1);
             CompetencyLevel high = AddLevel("H" + code, 2);
             Competency competency = AddCompetency(category.ID, "C1");
-            AddStandard(competency.ID, high.ID);
-            AddStandard(competency.ID, low.ID);
+            CompetencyStandard highStandard = AddStandard(competency.ID, high.ID);
+            CompetencyStandard lowStandard = AddStandard(competency.ID, low.ID);
 
             Assert.Equal("content C1", competency.Content);
             Assert.True(CompetencyCategory.IsExistCompRef(category.ID));
@@ -130,6 +130,10 @@ namespace Evaluation.Tests
             Assert.Equal(new[] { "L" + code, "H" + code }, levels.Rows.Cast<DataRow>().Select(r => (string)r["LevelName"]).ToArray());
             Assert.Equal(2, CompetencyStandard.List(competency.ID).Count);
             Assert.Equal("L" + code, ((CompetencyStandard)CompetencyStandard.List(competency.ID)[0]).LevelName);
+            // The selection page hands back the chosen standards as a comma-separated list.
+            DataTable chosen = Competency.GetList(highStandard.ID + "," + lowStandard.ID);
+            Assert.Equal(new[] { "L" + code, "H" + code }, chosen.Rows.Cast<DataRow>().Select(r => (string)r["LevelName"]).ToArray());
+            Assert.Equal("content C1", chosen.Rows[0]["Content"]);
 
             // A code is unique within its category; the competency's own code does not count.
             Assert.True(Competency.IsExistCode("C1", category.ID, Guid.Empty));

@@ -111,6 +111,10 @@ namespace Training.Tests
             Assert.Equal(channel.ID, (Guid)ClassChannel.GetChannelListByClass(course.ID.ToString()).Rows[0]["ID"]);
             Assert.Equal(material.ID, (Guid)ClassMaterial.GetMaterialListByClass(course.ID.ToString()).Rows[0]["ID"]);
             Assert.Contains(TrainClass.GetListByType(type.ID.ToString(), false).Rows.Cast<DataRow>(), r => (Guid)r["ID"] == course.ID);
+            // An employee sees the course when named or holding a named position; others do not, as it is not public.
+            Assert.Contains(TrainClass.GetListByType(type.ID.ToString(), holder).Rows.Cast<DataRow>(), r => (Guid)r["ID"] == course.ID);
+            Assert.Contains(TrainClass.GetListByType(type.ID.ToString(), direct).Rows.Cast<DataRow>(), r => (Guid)r["ID"] == course.ID);
+            Assert.Empty(TrainClass.GetListByType(type.ID.ToString(), Guid.NewGuid()).Rows);
 
             // A material that a course uses cannot be deleted.
             Assert.ThrowsAny<Exception>(() => new TrainMaterial(material.ID).Delete());

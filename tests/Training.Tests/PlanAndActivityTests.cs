@@ -119,11 +119,14 @@ namespace Training.Tests
             Assert.Equal(1, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT NoteStatus FROM HR_TR_EmpTrainNote WHERE ID = ?", DbUtils.MakeGuidInParam("ID", note))));
             Assert.Contains(TrainActivity.GetActivityListByStatus(new[] { code }, 4).Rows.Cast<DataRow>(), r => (Guid)r["ID"] == activity.ID);
 
-            // The summary's cost is checked against the activity's budget; classes without a class
-            // summary keep the activity from being fully summarized.
-            Assert.True(ActivitySummary.IsCostReasonable(activity.ID.ToString(), 500));
-            Assert.False(ActivitySummary.IsCostReasonable(activity.ID.ToString(), 501));
+            // A class without a class summary keeps the activity from being fully summarized; the
+            // activity's real cost may not be below the sum of its classes' real costs.
             Assert.False(ActivitySummary.IsAllSummaried(activity.ID.ToString()));
+            DbUtils.RunCommand("INSERT INTO HR_TR_ClassSummary (ID, ActivityClassID, RealCost) VALUES (?, ?, 300)",
+                DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("ActivityClassID", activityClass));
+            Assert.True(ActivitySummary.IsAllSummaried(activity.ID.ToString()));
+            Assert.True(ActivitySummary.IsCostReasonable(activity.ID.ToString(), 300));
+            Assert.False(ActivitySummary.IsCostReasonable(activity.ID.ToString(), 299));
 
             TrainActivity.DeleteAllAboutActivity(activity.ID);
             Assert.ThrowsAny<Exception>(() => new TrainActivity(activity.ID));

@@ -83,5 +83,34 @@ namespace Training.Tests
             new Questionnaire(questionnaire.ID).Delete();
             Assert.ThrowsAny<Exception>(() => new Questionnaire(questionnaire.ID));
         }
+
+        // An activity notice keeps its SMS receivers: they are listed by name, cleared when the
+        // receivers are chosen again and removed with the notice; sent notices are listed apart.
+        [Fact]
+        public void An_activity_notice_keeps_its_receivers_until_it_is_deleted()
+        {
+            Guid employee = Guid.NewGuid();
+            Kingdee.ERP.HRMS.Data.DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, ?, 1)",
+                Kingdee.ERP.HRMS.Data.DbUtils.MakeGuidInParam("EM_ID", employee),
+                Kingdee.ERP.HRMS.Data.DbUtils.MakeNVarCharInParam("Code", TestDatabase.Unique("E"), 20),
+                Kingdee.ERP.HRMS.Data.DbUtils.MakeNVarCharInParam("Name", "Reader", 20));
+            ActivityMsg msg = new ActivityMsg();
+            msg.ID = Guid.NewGuid();
+            msg.Subject = TestDatabase.Unique("Start");
+            msg.Content = "Room 2";
+            msg.SendFlag = true;
+            msg.Save();
+
+            ActivityMsg.AddSMSReceiver(msg.ID, employee, 0);
+            Assert.Equal("Reader", (string)ActivityMsg.GetSMSReceiverList(msg.ID).Rows.Cast<DataRow>().Single()["Name"]);
+            Assert.Contains(ActivityMsg.GetList(" SendFlag = 1 ", "").Rows.Cast<DataRow>(), r => (Guid)r["ID"] == msg.ID);
+            ActivityMsg.ClearAllReceiver(msg.ID);
+            Assert.Empty(ActivityMsg.GetSMSReceiverList(msg.ID).Rows.Cast<DataRow>());
+
+            ActivityMsg.AddSMSReceiver(msg.ID, employee, 0);
+            new ActivityMsg(msg.ID).Delete();
+            Assert.Empty(ActivityMsg.GetSMSReceiverList(msg.ID).Rows.Cast<DataRow>());
+            Assert.ThrowsAny<Exception>(() => new ActivityMsg(msg.ID));
+        }
     }
 }

@@ -69,8 +69,17 @@ namespace Training.Tests
             Assert.Equal(7, DbUtils.GetInt32Value(classRow["PartNum"]));
             Assert.Empty(ClassParticipator.GetEmployeeListByRequirement(requirement.ID.ToString()).Rows.Cast<DataRow>());
 
-            // Submitting all of a notice's requirements moves the unsubmitted ones to status 1.
+            // Submitting all of a notice's requirements moves the unsubmitted ones to status 1, and
+            // the unit's handling of the notice records the status and head count it reported.
+            NoticeProcess process = new NoticeProcess();
+            process.ID = Guid.NewGuid();
+            process.NoticeID = notice;
+            process.Save();
             TrainRequirement.SubmitAll(Guid.NewGuid().ToString(), notice.ToString());
+            NoticeProcess.UpdateStatus(notice.ToString(), process.ID.ToString(), 1, 7);
+            DataRow handled = NoticeProcess.GetList("", "", notice.ToString()).Rows.Cast<DataRow>().Single();
+            Assert.Equal(1, DbUtils.GetInt32Value(handled["Status"]));
+            Assert.Equal(7, DbUtils.GetInt32Value(handled["Num"]));
             Assert.Equal(1, new TrainRequirement(requirement.ID).Status);
             Assert.Single(TrainRequirement.GetListByNotice("", "", notice.ToString()).Rows.Cast<DataRow>());
 

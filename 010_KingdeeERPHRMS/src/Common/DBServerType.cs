@@ -13,6 +13,10 @@ namespace Kingdee.ERP.HRMS.Common
         /// <summary>
         /// The name part 011 uses for SqlServer.
         /// </summary>
-        Sql = SqlServer
+        Sql = SqlServer,
+        /// <summary>
+        /// The name part 011's sign-in (LoginInfo) keeps in the session for SqlServer.
+        /// </summary>
+        DtSqlServer = SqlServer
     }
 }

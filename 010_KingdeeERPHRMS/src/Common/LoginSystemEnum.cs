@@ -17,6 +17,10 @@ namespace Kingdee.ERP.HRMS.Common
         /// </summary>
         MSS,
         ESS,
-        EmployeeComplain
+        EmployeeComplain,
+        /// <summary>
+        /// The name part 011's sign-in (LoginInfo) uses for LoginHR.
+        /// </summary>
+        HRMS = LoginHR
     }
 }

@@ -170,6 +170,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 			Guid tableID = TableDB.GetTableIDBySysName(tableSysName);
 			return TableDB.GetTableFieldBySysName(tableID, fieldSysName);
 		}
+
+		/// <summary>
+		/// 字段的录入选项（FieldValue、Text_）
+		/// </summary>
+		public DataTable GetOptions(Guid fieldID)
+		{
+			return TableDB.GetFieldOptions(fieldID);
+		}
 	}
 
 	/// <summary>

@@ -15,7 +15,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>
         /// 移动端密码登录
         /// </summary>
-        MobilePwd=1
+        MobilePwd=1,
+        /// <summary>
+        /// 普通（PC端密码）登录
+        /// </summary>
+        Normal = AccountPwd
     }
 
     /// <summary>
@@ -270,7 +274,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>
         /// 运维用户（管理范围固定为集团）
         /// </summary>
-        Operation = 4
+        Operation = 4,
+        /// <summary>
+        /// 普通用户（即员工用户）
+        /// </summary>
+        Common = EmployeeUser
     }
     #endregion
 }

@@ -1623,15 +1623,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 				case "loginuserpwd":
 					return(PwdCheckModeEnum.SimplePassword);
 				case "loginrandompwd":
-					return(Kingdee.ERP.HRMS.Common.PwdCheckModeEnum.ActiveCardPassword);
+					return(PwdCheckModeEnum.ActiveCardPassword);
 				case "loginbothpwd":
-					return(Kingdee.ERP.HRMS.Common.PwdCheckModeEnum.BothSimplyAndActive);
+					return(PwdCheckModeEnum.BothSimplyAndActive);
 				case "loginstraight":
-					return(Kingdee.ERP.HRMS.Common.PwdCheckModeEnum.OnlyAccount);
+					return(PwdCheckModeEnum.OnlyAccount);
 				case "":
-					return(Kingdee.ERP.HRMS.Common.PwdCheckModeEnum.OnlyAccount);
+					return(PwdCheckModeEnum.OnlyAccount);
 				default:
-					return(Kingdee.ERP.HRMS.Common.PwdCheckModeEnum.SimplePassword);
+					return(PwdCheckModeEnum.SimplePassword);
 			}
 
 		}

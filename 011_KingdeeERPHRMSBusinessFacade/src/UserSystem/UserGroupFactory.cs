@@ -52,7 +52,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 						WHERE (Id = ?)
 				";
 			// The argument is matched against the Id column of HRMS_UserGroups.
-			object objGroupName = new Data.DbInfo().RunScalarCommand(strSQL, new Data.IDbDataParameter[]{Data.DbUtils.MakeGuidInParam("Id", userId)});
+			object objGroupName = new Data.DbInfo().RunScalarCommand(strSQL, new IDbDataParameter[]{Data.DbUtils.MakeGuidInParam("Id", userId)});
 			return Data.DbUtils.GetStringValue(objGroupName);
 		}
 
@@ -74,7 +74,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 							Where ID = ?
 						";
 			DataTable dt;
-			new Data.DbInfo().RunSelectCommand(strSQL, out dt, new Data.IDbDataParameter[]{Data.DbUtils.MakeGuidInParam("@ID", groupId)});
+			new Data.DbInfo().RunSelectCommand(strSQL, out dt, new IDbDataParameter[]{Data.DbUtils.MakeGuidInParam("@ID", groupId)});
 			// Only the first matching row is used; when nothing matches, the caller gets null
 			// rather than an exception.
 			if (dt != null && dt.Rows.Count > 0)

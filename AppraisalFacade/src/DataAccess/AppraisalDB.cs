@@ -48,6 +48,19 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             return dataTable;
         }
 
+        /// <summary>
+        /// 删除周期及其评价分组（成员、指标类别）和目标。
+        /// </summary>
+        public static void Drop(Guid periodId)
+        {
+            string groups = "(SELECT ID FROM AP_PeriodKPICategoryGroup WHERE PeriodId = ?)";
+            DbUtils.RunCommand("DELETE FROM AP_GroupPerformer WHERE FGroupID IN " + groups, DbUtils.MakeGuidInParam("PeriodId", periodId));
+            DbUtils.RunCommand("DELETE FROM AP_PeriodKPICategory WHERE GroupID IN " + groups, DbUtils.MakeGuidInParam("PeriodId", periodId));
+            DbUtils.RunCommand("DELETE FROM AP_PeriodKPICategoryGroup WHERE PeriodId = ?", DbUtils.MakeGuidInParam("PeriodId", periodId));
+            DbUtils.RunCommand("DELETE FROM AP_Objective WHERE PeriodID = ?", DbUtils.MakeGuidInParam("PeriodID", periodId));
+            DbUtils.RunCommand("DELETE FROM AP_Periods WHERE ID = ?", DbUtils.MakeGuidInParam("ID", periodId));
+        }
+
         public static void UpdateStatus(Guid periodId, int status)
         {
             DbUtils.RunCommand("UPDATE AP_Periods SET Status = ? WHERE ID = ?",

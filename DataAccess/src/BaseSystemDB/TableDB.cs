@@ -323,6 +323,24 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 				EntityDB.MakeParam("V", value, value == null || value is DBNull ? typeof(string) : value.GetType()));
 		}
 
+		/// <summary>
+		/// 参照表的选项（ID 为值列、Name 为显示列）。表名可带“!类别”：基础资料表按类别（FItemClassID）筛选。
+		/// </summary>
+		public static DataTable GetRefFieldDataTable(string tableSysName, string displayFieldSysName, string valueFieldSysName)
+		{
+			string[] parts = tableSysName.Split('!');
+			string sql = "SELECT " + valueFieldSysName + " AS ID, " + displayFieldSysName + " AS Name FROM " + parts[0];
+			if (parts.Length > 1 && parts[1].Length > 0)
+				return Select(sql + " WHERE FItemClassID = ? ORDER BY 2", P("FItemClassID", parts[1]));
+			return Select(sql + " ORDER BY 2");
+		}
+
+		/// <summary>字段的录入选项（HRMS_FieldInputOptions：FieldID、FieldValue、Text_、Sequence_）</summary>
+		public static DataTable GetFieldOptions(Guid fieldID)
+		{
+			return Select("SELECT FieldValue, Text_ FROM HRMS_FieldInputOptions WHERE FieldID = ? ORDER BY Sequence_", P("FieldID", fieldID));
+		}
+
 		public static DataTable GetDataWithoutFilter(Guid tableID, Guid[] fieldIDs)
 		{
 			return Select("SELECT " + Columns(fieldIDs) + " FROM " + GetTableSysName(tableID));

@@ -121,13 +121,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.CompetencySystemDB
 		}
 
 		/// <summary>
-		/// 以逗号分隔的胜任力标准 ID：标准、胜任力内容、类别全称与等级名称。
+		/// 以逗号分隔的胜任力标准 ID：标准（描述、备注 LevelComment）、胜任力内容、类别全称与等级名称。
 		/// </summary>
 		public DataTable GetList(string competencyStandardIds)
 		{
 			ArrayList prams = new ArrayList();
 			string marks = InList(competencyStandardIds, prams);
-			return Select(@"SELECT S.ID AS CompetencyStandardID, S.CompetencyID, S.LevelID, S.LevelDescription,
+			return Select(@"SELECT S.ID AS CompetencyStandardID, S.CompetencyID, S.LevelID, S.LevelDescription, S.Comment AS LevelComment,
 					C.Code, C.Content, K.FullName, L.Name AS LevelName, L.Index_
 				FROM HR_CMP_CompetencyStandard S INNER JOIN HR_CMP_Competency C ON C.ID = S.CompetencyID
 				INNER JOIN HR_CMP_CompetencyCategory K ON K.ID = C.CategoryID

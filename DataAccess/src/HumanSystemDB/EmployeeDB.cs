@@ -84,8 +84,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		/// <summary>职员的基本信息与工作信息（一行）</summary>
 		public DataTable GetEmployeeBaseInfo()
 		{
-			return RowDB.ByteColumns(Select(@"SELECT E.*, W.ProcessStatus, W.ReInPosType FROM HM_Employees E
-					LEFT OUTER JOIN HM_Em_WorkInfo W ON W.EM_ID = E.EM_ID WHERE E.EM_ID = ?", P("EM_ID", m_id)), s_byteColumns);
+			return RowDB.ByteColumns(Select("SELECT * FROM HM_Employees WHERE EM_ID = ?", P("EM_ID", m_id)), s_byteColumns);
 		}
 
 		/// <summary>
@@ -387,8 +386,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			Guid newTypeID, int empType, DateTime enterGroupDate, DateTime enterCompDate, DateTime enterDeptDate, DateTime reJoinGroupDate,
 			DateTime inJobDate, DateTime inJobLevelDate)
 		{
-			DbUtils.RunCommand("UPDATE HM_Employees SET Status = 1, IDCardID = ?, PastportNum = ? WHERE EM_ID = ?",
-				P("IDCardID", IDCard), P("PastportNum", passport), P("EM_ID", empID));
+			DbUtils.RunCommand("UPDATE HM_Employees SET Status = 1, IDCardID = ?, PastportNum = ?, ReInPosType = ? WHERE EM_ID = ?",
+				P("IDCardID", IDCard), P("PastportNum", passport), P("ReInPosType", type), P("EM_ID", empID));
 			DbUtils.RunCommand(@"UPDATE HM_Em_WorkInfo SET ReInPosType = ?, EmpTypeID = ?, Type_ = ?, InPositionDate = ?, EnterGroupDate = ?,
 					EnterCompDate = ?, EnterDeptDate = ?, ReJoinGroupDate = ?, InJobDate = ?, FInJobLevelDate = ?, DimissionDate = NULL WHERE EM_ID = ?",
 				P("ReInPosType", type), P("EmpTypeID", newTypeID), P("Type_", empType), P("InPositionDate", inpostDate),

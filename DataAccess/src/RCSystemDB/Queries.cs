@@ -177,12 +177,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 				RCSql.S("Name", name), RCSql.G("ID1", id), RCSql.G("ID2", id)) > 0;
 		}
 
-		/// <summary>没有应聘者来自其中任一渠道时才能删除。</summary>
+		/// <summary>没有应聘者来自其中任一渠道时才能删除（REC_BaseInfo.ChannelID 存渠道 ID 的文本）。</summary>
 		public static bool CanBeDelete(string ids)
 		{
 			ArrayList prams = new ArrayList();
 			string list = RCSql.InIds(ids, prams);
-			return RCSql.Count("SELECT COUNT(*) FROM REC_BaseInfo WHERE ChannelID IN (" + list + ")",
+			return RCSql.Count("SELECT COUNT(*) FROM REC_BaseInfo WHERE lower(ChannelID) IN (SELECT lower(CAST(ID AS varchar(50))) FROM REC_RecruitChannel WHERE ID IN (" + list + "))",
 				(IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter))) == 0;
 		}
 

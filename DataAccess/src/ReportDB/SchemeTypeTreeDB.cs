@@ -186,8 +186,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.ReportDB
 
 		private static Guid OwnerRoot(Guid ownerid, string rootName)
 		{
-			DataTable dt = Select("SELECT ID FROM PUB_SchemeCategory WHERE OwnerID = ? AND Type = 2 AND ParentID = ? AND Name = ?",
-				DbUtils.MakeGuidInParam("OwnerID", ownerid), DbUtils.MakeGuidInParam("ParentID", Guid.Empty), NameParam(rootName));
+			DataTable dt = Select("SELECT ID FROM PUB_SchemeCategory WHERE OwnerID = ? AND Type = 2 AND LEN(Code) = 4 AND Name = ?",
+				DbUtils.MakeGuidInParam("OwnerID", ownerid), NameParam(rootName));
 			if (dt.Rows.Count > 0)
 				return DbUtils.GetGuidValue(dt.Rows[0]["ID"]);
 			return InsertRow(Guid.Empty, null, rootName, 2, ownerid);
@@ -197,8 +197,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.ReportDB
 		{
 			return Select(@"SELECT A.* FROM PUB_SchemeCategory A INNER JOIN PUB_SchemeCategory R
 					ON (A.Code = R.Code OR A.Code LIKE R.Code + '.%') AND A.OwnerID = R.OwnerID
-					WHERE R.OwnerID = ? AND R.Type = 2 AND R.ParentID = ? AND R.Name = ? ORDER BY A.Code",
-				DbUtils.MakeGuidInParam("OwnerID", ownerid), DbUtils.MakeGuidInParam("ParentID", Guid.Empty), NameParam(rootName));
+					WHERE R.OwnerID = ? AND R.Type = 2 AND LEN(R.Code) = 4 AND R.Name = ? ORDER BY A.Code",
+				DbUtils.MakeGuidInParam("OwnerID", ownerid), NameParam(rootName));
 		}
 
 		private static DataRow RequireRow(Guid id)
@@ -219,7 +219,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.ReportDB
 		}
 
 		/// <summary>
-		/// 以上级编码下的下一个四位编号新建一行（parentCode 为空时为顶级）。
+		/// 以上级编码下的下一个四位编号新建一行（parentCode 为空时为顶级，其 ParentID 为空 Guid）。
 		/// </summary>
 		private static Guid InsertRow(Guid parentId, string parentCode, string name, int type, Guid ownerid)
 		{
@@ -229,7 +229,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.ReportDB
 			string last = DbUtils.GetStringValue(max, string.Empty);
 			int next = last.Length == 0 ? 1 : int.Parse(last.Substring(last.Length - 4)) + 1;
 			Guid id = Guid.NewGuid();
-			DbUtils.RunCommand("INSERT INTO PUB_SchemeCategory (ID, Code, Name, ParentID, Type, OwnerID) VALUES (?, ?, ?, ?, ?, ?)",
+			DbUtils.RunCommand("INSERT INTO PUB_SchemeCategory (ID, Code, Name, ParentID, Type, OwnerID) VALUES (?, ?, ?, COALESCE(?, '" + Guid.Empty + "'), ?, ?)",
 				DbUtils.MakeGuidInParam("ID", id), CodeParam(prefix + next.ToString("0000")), NameParam(name),
 				DbUtils.MakeGuidInParam("ParentID", parentId), DbUtils.MakeInt32InParam("Type", type), DbUtils.MakeGuidInParam("OwnerID", ownerid));
 			return id;

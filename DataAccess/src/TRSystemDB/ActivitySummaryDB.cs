@@ -43,10 +43,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 				+ RangeCondition("ORG_Unit.Code", codes, prams) + ConditionAndSort(condition, sort, "HR_TR_ActivitySummary.CreateDate DESC"), prams);
 		}
 
-		/// <summary>实际费用不超过活动的预算。</summary>
+		/// <summary>活动的实际费用不低于其各班级总结的实际费用之和。</summary>
 		public static bool IsCostReasonable(string activityId, decimal cost)
 		{
-			return Count("SELECT COUNT(*) FROM HR_TR_TrainActivity WHERE ID = ? AND COALESCE(Budget, 0) >= ?", G("ID", activityId), P("Cost", cost)) > 0;
+			object sum = DbUtils.RunScalarCommand(@"SELECT COALESCE(SUM(S.RealCost), 0) FROM HR_TR_ClassSummary S
+					INNER JOIN HR_TR_TrainActivityClass AC ON AC.ID = S.ActivityClassID WHERE AC.ActivityID = ?", G("ActivityID", activityId));
+			return cost >= DbUtils.GetDecimalValue(sum);
 		}
 
 		/// <summary>活动的每个班级都已有班级总结。</summary>

@@ -78,6 +78,23 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		}
 
 		/// <summary>
+		/// 以逗号分隔（可带单引号）的 ID 列表：每个 ID 加一个参数，返回对应的"?, ?"；列表为空时返回空串。
+		/// </summary>
+		protected static string InList(string ids, ArrayList prams)
+		{
+			StringBuilder marks = new StringBuilder();
+			foreach (string id in (ids ?? "").Split(','))
+			{
+				string trimmed = id.Trim().Trim('\'');
+				if (trimmed.Length == 0)
+					continue;
+				marks.Append(marks.Length == 0 ? "?" : ", ?");
+				prams.Add(G("ID" + prams.Count, trimmed));
+			}
+			return marks.ToString();
+		}
+
+		/// <summary>
 		/// 页面查询给出的条件与排序（SQL 片段）接在语句后："AND (条件)"，"ORDER BY 排序"。
 		/// </summary>
 		protected static string ConditionAndSort(string condition, string sort, string defaultSort)

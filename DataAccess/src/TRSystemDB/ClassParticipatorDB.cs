@@ -125,14 +125,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		public static DataTable GetDistinctEmployeeListByActivityClassID(string activityClassIds)
 		{
 			ArrayList prams = new ArrayList();
-			System.Text.StringBuilder marks = new System.Text.StringBuilder();
-			foreach (string id in (activityClassIds ?? "").Split(','))
-			{
-				if (id.Trim().Length == 0)
-					continue;
-				marks.Append(marks.Length == 0 ? "?" : ", ?");
-				prams.Add(G("SourceID" + prams.Count, id.Trim()));
-			}
+			string marks = InList(activityClassIds, prams);
 			if (prams.Count == 0)
 				return Select(EmployeeSql + " AND 1 = 0");
 			return Select(@"SELECT DISTINCT E.EM_ID AS EmployeeID, E.Code AS EmployeeCode, E.Name AS EmployeeName FROM HR_TR_ClassParticipator P

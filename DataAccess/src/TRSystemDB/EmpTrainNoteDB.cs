@@ -55,15 +55,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		public static DataTable GetEmpTrainBatchNote(string noteids)
 		{
 			ArrayList prams = new ArrayList();
-			System.Text.StringBuilder marks = new System.Text.StringBuilder();
-			foreach (string id in (noteids ?? "").Split((char)44))
-			{
-				string trimmed = id.Trim().Trim((char)39);
-				if (trimmed.Length == 0)
-					continue;
-				marks.Append(marks.Length == 0 ? "?" : ", ?");
-				prams.Add(G("ID" + prams.Count, trimmed));
-			}
+			string marks = InList(noteids, prams);
 			if (prams.Count == 0)
 				return Select(ListSql + " AND 1 = 0");
 			return Select(ListSql + " AND N.ID IN (" + marks + ") ORDER BY E.Code", prams);

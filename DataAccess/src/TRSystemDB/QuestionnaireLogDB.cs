@@ -45,15 +45,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			ArrayList prams = new ArrayList();
 			prams.Add(P("ActivityID", activityId));
 			prams.Add(P("SourceID", classId));
-			System.Text.StringBuilder marks = new System.Text.StringBuilder();
-			foreach (string id in (empids ?? "").Split((char)44))
-			{
-				string trimmed = id.Trim().Trim((char)39);
-				if (trimmed.Length == 0)
-					continue;
-				marks.Append(marks.Length == 0 ? "?" : ", ?");
-				prams.Add(G("EmpID" + prams.Count, trimmed));
-			}
+			string marks = InList(empids, prams);
 			if (marks.Length == 0)
 				return false;
 			return Count(@"SELECT COUNT(*) FROM HR_TR_QuestionnaireLog L INNER JOIN HR_TR_ActivityQuestionnaire AQ ON AQ.QnInstanceID = L.QInstanceID

@@ -55,9 +55,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 
 		private static void DeleteIn(string applicantId, string ids)
 		{
-			foreach (string id in (ids ?? "").Split((char)44))
-				if (id.Trim().Length > 0)
-					Run("DELETE FROM HR_TR_RequirementClass WHERE ApplicantID = ? AND ID = ?", G("ApplicantID", applicantId), G("ID", id.Trim()));
+			ArrayList prams = new ArrayList();
+			prams.Add(G("ApplicantID", applicantId));
+			string marks = InList(ids, prams);
+			if (marks.Length > 0)
+				Run("DELETE FROM HR_TR_RequirementClass WHERE ApplicantID = ? AND ID IN (" + marks + ")", (IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
 		}
 
 		public static void DeleteClassByApplication(string applicationId)

@@ -18,9 +18,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 				LEFT OUTER JOIN HR_TR_TrainClassType ON HR_TR_TrainClassType.ID = HR_TR_TrainClass.ClassTypeID
 				LEFT OUTER JOIN ORG_Unit ON ORG_Unit.ID = HR_TR_TrainClass.UnitID WHERE HR_TR_TrainClass.ClassTypeID = ?";
 
-		/// <summary>员工本人或其岗位被指定参训的课程。</summary>
-		private const string ParticipatorCondition = @" AND HR_TR_TrainClass.ID IN (SELECT SourceID FROM HR_TR_ClassParticipator
-				WHERE SourceType = 0 AND ((ParticipatorType = 0 AND Participator = ?) OR (ParticipatorType = 1 AND Participator = ?)))";
+		/// <summary>公开课程，或员工本人、其岗位被指定参训的课程。</summary>
+		private const string ParticipatorCondition = @" AND (HR_TR_TrainClass.IsPublic = 1 OR HR_TR_TrainClass.ID IN (SELECT SourceID FROM HR_TR_ClassParticipator
+				WHERE SourceType = 0 AND ((ParticipatorType = 0 AND Participator = ?) OR (ParticipatorType = 1 AND Participator = ?))))";
+
+		/// <summary>公开课程，或员工本人、其任职的岗位被指定参训的课程。</summary>
+		private const string EmployeeCondition = @" AND (HR_TR_TrainClass.IsPublic = 1 OR HR_TR_TrainClass.ID IN (SELECT SourceID FROM HR_TR_ClassParticipator
+				WHERE SourceType = 0 AND ((ParticipatorType = 0 AND Participator = ?)
+				OR (ParticipatorType = 1 AND Participator IN (SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ?)))))";
 
 		private TrainClassDB() : base("HR_TR_TrainClass")
 		{
@@ -64,7 +69,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 				+ " AND HR_TR_TrainClass.IsPublic = 1 ORDER BY HR_TR_TrainClass.Code", prams);
 		}
 
-		/// <summary>类别下、单位范围内、员工或其岗位被指定参训的课程。</summary>
+		/// <summary>类别下、单位范围内、公开的或员工及其岗位被指定参训的课程。</summary>
 		public static DataTable GetListByType(string code, string typeId, Guid emid, Guid positionid)
 		{
 			ArrayList prams = new ArrayList();
@@ -75,11 +80,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return Select(ListSql + range + ParticipatorCondition + " ORDER BY HR_TR_TrainClass.Code", prams);
 		}
 
-		/// <summary>类别下、员工被指定参训的课程。</summary>
+		/// <summary>类别下、公开的或员工被指定参训的课程。</summary>
 		public static DataTable GetListByType(string typeId, Guid emid)
 		{
-			return Select(ListSql + ParticipatorCondition + " ORDER BY HR_TR_TrainClass.Code",
-				G("ClassTypeID", typeId), P("EmID", emid), P("PositionID", emid));
+			return Select(ListSql + EmployeeCondition + " ORDER BY HR_TR_TrainClass.Code",
+				G("ClassTypeID", typeId), P("EmID", emid), P("EmID2", emid));
 		}
 
 		public static DataTable GetListByType(string typeId, Guid emid, string code)
@@ -88,8 +93,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			prams.Add(G("ClassTypeID", typeId));
 			string range = RangeCondition("ORG_Unit.Code", new string[] { code }, prams);
 			prams.Add(P("EmID", emid));
-			prams.Add(P("PositionID", emid));
-			return Select(ListSql + range + ParticipatorCondition + " ORDER BY HR_TR_TrainClass.Code", prams);
+			prams.Add(P("EmID2", emid));
+			return Select(ListSql + range + EmployeeCondition + " ORDER BY HR_TR_TrainClass.Code", prams);
 		}
 
 		/// <summary>课程性质（ID, Name）。</summary>

@@ -63,25 +63,22 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		/// <summary>活动发布时，所引用的计划课程（ID 以逗号分隔）执行次数加一，状态为已执行。</summary>
 		public static void UpdateExecuteStatus(string ids)
 		{
-			foreach (string id in Split(ids))
-				Run("UPDATE HR_TR_TrainPlanClass SET ExecuteTimes = COALESCE(ExecuteTimes, 0) + 1, ExecuteStatus = 1 WHERE ID = ?", G("ID", id));
+			ArrayList prams = new ArrayList();
+			string marks = InList(ids, prams);
+			if (marks.Length > 0)
+				Run("UPDATE HR_TR_TrainPlanClass SET ExecuteTimes = COALESCE(ExecuteTimes, 0) + 1, ExecuteStatus = 1 WHERE ID IN (" + marks + ")",
+					(IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
 		}
 
 		/// <summary>撤销发布：执行次数减一，减到零时状态回到未执行。</summary>
 		public static void UndoUpdateExecuteStatus(string ids)
 		{
-			foreach (string id in Split(ids))
+			ArrayList prams = new ArrayList();
+			string marks = InList(ids, prams);
+			if (marks.Length > 0)
 				Run(@"UPDATE HR_TR_TrainPlanClass SET ExecuteTimes = CASE WHEN COALESCE(ExecuteTimes, 0) > 0 THEN ExecuteTimes - 1 ELSE 0 END,
-						ExecuteStatus = CASE WHEN COALESCE(ExecuteTimes, 0) > 1 THEN 1 ELSE 0 END WHERE ID = ?", G("ID", id));
-		}
-
-		private static string[] Split(string ids)
-		{
-			ArrayList list = new ArrayList();
-			foreach (string id in (ids ?? "").Split(new char[] { (char)44 }))
-				if (id.Trim().Length > 0)
-					list.Add(id.Trim().Trim((char)39));
-			return (string[])list.ToArray(typeof(string));
+						ExecuteStatus = CASE WHEN COALESCE(ExecuteTimes, 0) > 1 THEN 1 ELSE 0 END WHERE ID IN (" + marks + ")",
+					(IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
 		}
 	}
 }

@@ -22,6 +22,14 @@ namespace Kingdee.K3.HR.Common.Log
             threadContext[name] = value;
         }
 
+        /// <summary>
+        /// 上下文属性取值的文本（如会话中保存的值）
+        /// </summary>
+        public static void SetThreadContextProperties(string name, object value)
+        {
+            SetThreadContextProperties(name, Convert.ToString(value));
+        }
+
         private static void Output(string level, string message)
         {
             StringBuilder line = new StringBuilder();

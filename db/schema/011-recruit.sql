@@ -1,0 +1,697 @@
+-- Tables of the recruitment subsystems (part 011: RCSystem, RecruitSystem) and their data access
+-- (DataAccess/src/RCSystemDB, DataAccess/src/RecruitSystemDB), from the columns the facade reads and writes
+-- and the given SQL. T-SQL types: uniqueidentifier = uuid, datetime = timestamp, bit = boolean,
+-- tinyint = smallint (RecruitSystemDB.ApplicantDB hands those columns on as byte).
+
+-- RCSystem: one table per business entity (RCSystemDB.XxxDB : EntityDB).
+-- 应聘者的家庭成员（FamilyRelation, FamilyRelationDB）
+create table if not exists REC_FamilyRelation (
+  FID uuid primary key,
+  FApplicantID uuid,
+  FDegreeID uuid,
+  FPhone varchar(255),
+  FTitle varchar(255),
+  FName varchar(255),
+  FWorkPlace varchar(255),
+  FAge int
+);
+-- 人力资源部面试意见所附证件（按面试意见 FReviewExamID 成组）（HRCertificate, HRCertificateDB）
+create table if not exists REC_HRCertificate (
+  FReviewExamID uuid,
+  FCertificateID uuid,
+  FID uuid
+);
+-- 人力资源初试评语（HRInitCmt, HRInitCmtDB）
+create table if not exists REC_HRInitCmt (
+  FID uuid primary key,
+  FName varchar(255)
+);
+-- 总经理审批意见（IOCEOApprove, IOCEOApproveDB）
+create table if not exists rec_interviewopinion_ceoapprove (
+  FID uuid primary key,
+  FApplicantID uuid,
+  FInterviewID uuid,
+  FOpinionID uuid,
+  FAppraiserName varchar(255),
+  FAppraiserID uuid,
+  FOpinionReason text,
+  FAppraiseUnitName varchar(255),
+  FAppraiserPositionName varchar(255),
+  FAppraiseDate timestamp
+);
+-- 人力资源部面试意见（IOHRDept, IOHRDeptDB）
+create table if not exists REC_InterviewOpinion_HRDept (
+  FID uuid primary key,
+  FContractTypeID uuid,
+  FAppraiserID uuid,
+  FApplicantID uuid,
+  FOpinionID uuid,
+  FAppraiseUnitName varchar(255),
+  FAppraiserName varchar(255),
+  FAppraiserPositionName varchar(255),
+  FOpinionReason text,
+  FSurveyResult varchar(255),
+  FOther text,
+  FProbationPeriod int,
+  FContractPeriod int,
+  FPositionSalary decimal(18,4),
+  FPerformanceSalary decimal(18,4),
+  FTrafficFee decimal(18,4),
+  FPlanRegisterDate timestamp,
+  FAppraiseDate timestamp,
+  FInterviewID uuid,
+  FContractName varchar(255)
+);
+-- 人力资源初试意见（IOHRInit, IOHRInitDB）
+create table if not exists REC_InterviewOpinion_HRInit (
+  FID uuid primary key,
+  FAppraiserID uuid,
+  FApplicantID uuid,
+  FOpinionID uuid,
+  FAppraiserName varchar(255),
+  FOpinionReason text,
+  FAppraiseUnitName varchar(255),
+  FAppraiserPositionName varchar(255),
+  FAppraiseDate timestamp,
+  FInterviewID uuid
+);
+-- 办公室主任意见（IOOfficeDrt, IOOfficeDrtDB）
+create table if not exists REC_InterviewOpinion_OfficeDrt (
+  FID uuid primary key,
+  FAppraiserID uuid,
+  FApplicantID uuid,
+  FOpinionID uuid,
+  FAppraiserName varchar(255),
+  FOpinionReason text,
+  FAppraiseUnitName varchar(255),
+  FAppraiserPositionName varchar(255),
+  FAppraiseDate timestamp,
+  FInterviewID uuid
+);
+-- 报到意见（IORegister, IORegisterDB）
+create table if not exists REC_InterviewOpinion_Register (
+  FID uuid primary key,
+  FContractTypeID uuid,
+  FMentorID uuid,
+  FAppraiserID uuid,
+  FApplicantID uuid,
+  FRegisterPositionID uuid,
+  FAppraiseUnitName varchar(255),
+  FAppraiserPositionName varchar(255),
+  FAppraiserName varchar(255),
+  FContractPeriod int,
+  FHasMentorContract int,
+  FRegisterDate timestamp,
+  FInterviewID uuid,
+  FAppraiseDate timestamp,
+  FContractName varchar(255)
+);
+-- 相关部门意见（IORelateDept, IORelateDeptDB）
+create table if not exists REC_InterviewOpinion_RelateDept (
+  FID uuid primary key,
+  FAppraiserID uuid,
+  FApplicantID uuid,
+  FOpinionID uuid,
+  FAppraiserName varchar(255),
+  FOpinionReason text,
+  FAppraiseUnitName varchar(255),
+  FAppraiserPositionName varchar(255),
+  FAppraiseDate timestamp,
+  FInterviewID uuid
+);
+-- 用人部门意见（RecruitActivityData, IOUserDeptDB）
+create table if not exists REC_InterviewOpinion_UserDept (
+  FID uuid primary key,
+  FPlanPositionID uuid,
+  FAppraiserID uuid,
+  FApplicantID uuid,
+  FOpinionID uuid,
+  FAppraiserPositionName varchar(255),
+  FAppraiserName varchar(255),
+  FOpinionReason text,
+  FOther text,
+  FAppraiseUnitName varchar(255),
+  FPlanRegisterDate timestamp,
+  FAppraiseDate timestamp,
+  FInterviewID uuid
+);
+-- 招聘总结（RecruitSummary, RecruitSummaryDB）
+create table if not exists REC_RecruitSummary (
+  ID uuid primary key,
+  RecruitPlanID uuid,
+  Remark text,
+  Opinion text,
+  PlanReqNumber int,
+  RealReqNumber int,
+  RealCost decimal(18,4),
+  SuccessRate decimal(18,4),
+  RealStartDate timestamp,
+  RealEndDate timestamp,
+  CreateDate timestamp
+);
+-- 录用审批表（ReviewExam, ReviewExamDB）
+create table if not exists REC_ReviewExam (
+  FID uuid primary key,
+  FTeacher uuid,
+  FRegisterDept uuid,
+  FRegisterPos uuid,
+  FRegisterContact uuid,
+  FHRSigner uuid,
+  FOfficeSigner uuid,
+  FCEOSigner uuid,
+  FRelaDeptSigner uuid,
+  FHRExplor uuid,
+  FHRContactType uuid,
+  FHRInitReasonSigner uuid,
+  FUseDeptPos uuid,
+  FUseDeptSigner uuid,
+  FApplicantID uuid,
+  FHRInitComt uuid,
+  FCEOComment text,
+  FHRHireCommnet varchar(255),
+  FHROther text,
+  FOfficeComment text,
+  FUseDeptOther text,
+  FRelaDeptCmt text,
+  FHRExplorResult text,
+  FCode varchar(255),
+  FHRInitReason text,
+  FUseDeptComt text,
+  FTeachProtocol int,
+  FHRProbationPeriod int,
+  FHRContactPeriod int,
+  FRegContPeriod int,
+  FHRPosSalary decimal(18,4),
+  FHRExamSalary decimal(18,4),
+  FHRTranStay decimal(18,4),
+  FOfficeSignDate timestamp,
+  FCEOSignDate timestamp,
+  FRegisterDate timestamp,
+  FRelaDeptSignDate timestamp,
+  FHRDate timestamp,
+  FHRSignDate timestamp,
+  FHRInitReasonSignDate timestamp,
+  FUseDeptDate timestamp,
+  FUseDeptSignDate timestamp
+);
+-- 招聘需求申请（ReqApplication, ReqApplicationDB）
+create table if not exists REC_ReqApplication (
+  ID uuid primary key,
+  UnitID uuid,
+  NoticeID uuid,
+  Name varchar(255),
+  Remark text,
+  AppType int,
+  Status int,
+  ApproveDate timestamp,
+  CreateDate timestamp,
+  SubmitDate timestamp,
+  FCode varchar(255),
+  FEnrollDate varchar(255),
+  FAppReason text,
+  FAppEmpID uuid,
+  FAppEmpName varchar(255)
+);
+-- 人力资源计划（HRPlan, HRPlanDB）
+create table if not exists REC_HRPlan (
+  ID uuid primary key,
+  UnitID uuid,
+  Name varchar(255),
+  Remark text,
+  ApproveStatus int,
+  ApproveDate timestamp,
+  ExecutionDate timestamp,
+  CreateDate timestamp,
+  SubmitDate timestamp
+);
+-- 人力资源计划的岗位（HRPlanPosition, HRPlanPositionDB）
+create table if not exists REC_HRPlanPosition (
+  ID uuid primary key,
+  PositionID uuid,
+  HRPlanID uuid,
+  UnitID uuid,
+  PositionName varchar(255),
+  Reason text,
+  PositionDesc varchar(255),
+  ApproveStatus int,
+  UpdateStatus int,
+  PlanOrigin int,
+  PlanNumber int,
+  PlanEmpNumber int,
+  PlanTempEmpNumber int,
+  EnableDate timestamp,
+  CreateDate timestamp,
+  PlanType int,
+  ReqID uuid,
+  IsPricipalPos int
+);
+-- 应聘者的面试（应聘职位）（InterView, InterViewDB）
+create table if not exists REC_InterView (
+  ID uuid primary key,
+  ApplicantID uuid,
+  PositionID uuid,
+  HRID uuid,
+  OrgUnitID uuid,
+  Status int,
+  StartDate timestamp,
+  ViewTime timestamp,
+  ViewPlace varchar(255),
+  CloseDate timestamp,
+  ToPositionDate timestamp,
+  ApplicantName varchar(255),
+  PositionName varchar(255),
+  UnitName varchar(255),
+  Sex varchar(255),
+  Email varchar(255),
+  UnitID uuid,
+  Age int,
+  SourceType int,
+  ActivityID uuid,
+  ApplicantDate timestamp,
+  HireDate timestamp,
+  IdentityTypeCode int,
+  PersonalCategory int,
+  PenScore decimal(18,4),
+  InterviewScore decimal(18,4),
+  InterviewAppraise uuid,
+  synappraise varchar(255),
+  FIsDelete boolean,
+  FEmploymentWorkflowStatus int,
+  Mobile varchar(255)
+);
+-- 招聘活动（RecruitActivity, RecruitActivityDB）
+create table if not exists REC_RecruitActivity (
+  ID uuid primary key,
+  RecruitPlanID uuid,
+  RecruitTargetID uuid,
+  Name varchar(255),
+  Place varchar(255),
+  Remark text,
+  RealCost decimal(18,4),
+  RunStatus int,
+  StartDate timestamp,
+  EndDate timestamp,
+  CreateDate timestamp
+);
+-- 招聘渠道（RecruitChannel, RecruitChannelDB）
+create table if not exists REC_RecruitChannel (
+  ID uuid primary key,
+  Remark text,
+  City varchar(255),
+  Contact varchar(255),
+  BaseInfo text,
+  Name varchar(255),
+  ViableMode varchar(255),
+  Province varchar(255),
+  CreateDate timestamp,
+  ChannelTypeID uuid,
+  ChannelTypeName varchar(255)
+);
+-- 招聘计划（RecruitPlan, RecruitPlanDB）
+create table if not exists REC_RecruitPlan (
+  ID uuid primary key,
+  PrincipalUnit uuid,
+  UnitID uuid,
+  PrincipalID uuid,
+  Name varchar(255),
+  CoverArea varchar(255),
+  Remark text,
+  ApproveStatus int,
+  Budget decimal(18,4),
+  CreateDate timestamp,
+  StartDate timestamp,
+  EndDate timestamp,
+  ApproveDate timestamp,
+  SubmitDate timestamp
+);
+-- 招聘职位（RecruitPosition, RecruitPositionDB）
+create table if not exists REC_RecruitPosition (
+  ID uuid primary key,
+  PositionID uuid,
+  ActivityID uuid,
+  UnitID uuid,
+  WorkArea varchar(255),
+  PositionDesc varchar(255),
+  PositionDuty text,
+  ReqTempNumber int,
+  AnnouceStatus int,
+  AnnouceType int,
+  ReqNumber int,
+  ValidDate timestamp,
+  AnnouceDate timestamp,
+  CreateDate timestamp,
+  UnitName varchar(255),
+  UnitCode varchar(255),
+  PositionName varchar(255),
+  AnnouceTypeDesc varchar(255),
+  ActivityName varchar(255)
+);
+-- 需求职位（ReqPosition, ReqPositionDB）
+create table if not exists REC_ReqPosition (
+  ID uuid primary key,
+  PositionID uuid,
+  PositionName varchar(255),
+  ReqAppID uuid,
+  UnitID uuid,
+  Reason text,
+  PositionDesc varchar(255),
+  ApproveStatus int,
+  UpdateStatus int,
+  ReqType int,
+  ReqNumber int,
+  ReqEmpNumber int,
+  ReqTempEmpNumber int,
+  EnableDate timestamp,
+  CreateDate timestamp,
+  IsPricipalPos int
+);
+-- 招聘需求任务（ReqRecruit, ReqRecruitDB）
+create table if not exists REC_ReqRecruit (
+  ID uuid primary key,
+  UnitID uuid,
+  Name varchar(255),
+  Content text,
+  SendStatus int,
+  CreateDate timestamp,
+  StartDate timestamp,
+  EndDate timestamp,
+  SendDate timestamp
+);
+
+-- 招聘需求通知发到的单元（ReqRecruitNoticeDB）。
+create table if not exists REC_ReqRecruitNotice (
+  ReqRecruitID uuid not null,
+  UnitID uuid not null,
+  ReplyStatus int not null default 0,
+  primary key (ReqRecruitID, UnitID)
+);
+-- 渠道类型、招聘对象、发布方式、录用设置（RecruitChannelDB, RecruitActivityDB, RecruitPositionDB, EmploySettingDB）。
+create table if not exists REC_RecruitChannelType (ID uuid primary key, Name varchar(100), Index_ int default 0);
+create table if not exists REC_Code_RecruitTarget (ID uuid primary key, Name varchar(100), Index_ int default 0);
+create table if not exists REC_Code_AnnouceType (Code int primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_EmploySetting (ID uuid primary key, Name varchar(100), IsShow int default 0, Index_ int default 0);
+-- 应聘者在职位上的阶段（高级人才，ApplicantDBUpdate.AddApplicantToHighType, PositionPhaseDBUpdate）。
+create table if not exists REC_TRM_PositionPhase (
+  ID uuid primary key,
+  ApplicantID uuid,
+  PositionID uuid,
+  PhaseTypeID int,
+  Status int default 0,
+  FinishDate timestamp,
+  CreateDate timestamp
+);
+-- 面试状态说明（InterViewStatus 的值）。
+create table if not exists REC_Code_InterviewStatus (Code int primary key, Description varchar(100));
+insert into REC_Code_InterviewStatus (Code, Description) values
+  (0, '初始化阶段'), (1, '筛选阶段'), (2, '笔试面试确认阶段'), (3, '淘汰'), (4, '不需面试'), (5, '阶段已经确认，无计划'),
+  (6, '过程中'), (7, '未通过'), (8, '已通过不准备录用'), (9, '已经入职'), (10, '当即建员工')
+  on conflict do nothing;
+alter table REC_InterView
+  add column if not exists CanBeViewed int default 0;
+-- 人才库：应聘者基本信息（ApplicantDB，列的顺序见 ApplicantDB.BaseInfoFields）与简历各表。
+create table if not exists REC_BaseInfo (
+  ApplicantID uuid primary key,
+  ApplicantName varchar(100), IDCardID varchar(50), Mobile varchar(50), ContactAddress varchar(255), Email varchar(100),
+  SexType varchar(20), Birthday varchar(30), NationalityCode varchar(50), MarriedStatusCode varchar(50),
+  CurrentYearSalaryCode varchar(50), HomePlaceCode varchar(50), WorkPeriodCode varchar(50), CensusCode varchar(50),
+  HealthStatusCode varchar(50), ChannelID varchar(50), PersonalCategory int default 0, EverName varchar(100),
+  NativePlace varchar(255), BirthPlace varchar(255), PostalCode varchar(20), PoliticsStatusCode varchar(50),
+  FamilyOriginCode varchar(50), PersonalIngredientCode varchar(50), OriginCPositionType varchar(100), AttendWorkDate timestamp,
+  ContinueWorkTime int, NowWorkSpeciality varchar(255), Nation varchar(50), OfficeTel varchar(50), HomeTel varchar(50),
+  Age int, PassportID varchar(50), OriginCPTitle varchar(100), EnglishName varchar(100), TradeSimilarity uuid,
+  PositionSimilarity uuid, Hobby varchar(255), recommender varchar(100), bloodtype uuid, Remark varchar(255),
+  UniqueNumber varchar(50), remark1 varchar(255), remark2 uuid, ChannelTypeID varchar(50), FRecommenderPhone varchar(50),
+  FRecommenderPlace varchar(255), FRecommenderRelation varchar(100), FNowAbode varchar(255), FStature varchar(20),
+  FWeight varchar(20), FGetCPTime varchar(30), FFilePlace varchar(255), FMerit varchar(255), FHobby varchar(255),
+  FApplyReason varchar(255), FFoodTypeID varchar(50), FPledge int, FOtherApplyPos varchar(255), FApplyDate varchar(30),
+  FBDDate varchar(30), OriginPosition varchar(255), AllInfor text, CertificateInfo text, LanguageInfo text,
+  ProjectInfo text, SkillInfo text, TrainingInfo text, EducourseInfo text, WorkCourseInfo text, ConnectDate timestamp,
+  MainDiplomaCode int, GraduateSchool varchar(255), DiplomaCode varchar(50), SpecialityName varchar(255),
+  EmployeeID uuid, CreateDate timestamp
+);
+create table if not exists rec_app_resume (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, Content text);
+create table if not exists rec_app_workcourse (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, StartDate timestamp, EndDate timestamp, Company varchar(255), Position varchar(255), Remark text);
+create table if not exists rec_app_prjexperience (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, StartDate timestamp, EndDate timestamp, ProjectName varchar(255), Remark text);
+create table if not exists rec_app_educourse (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, StartDate timestamp, EndDate timestamp, School varchar(255), DiplomaCode int, SpecialityCode varchar(50));
+create table if not exists rec_app_trainingcourse (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, StartDate timestamp, EndDate timestamp, Course varchar(255), Remark text);
+create table if not exists rec_app_certificate (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, Name varchar(255), GetDate timestamp);
+create table if not exists rec_app_languageability (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, LanguageCode varchar(50), AbilityCode varchar(50));
+create table if not exists rec_app_itskill (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, SkillCode varchar(50), GradeCode varchar(50));
+create table if not exists rec_app_attach (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, FileName varchar(255), Content bytea);
+-- 求职意向（ApplicantDBUpdate.ApplicantSaveJobWill：ApplicantJobWillEdit 页的顺序）。
+create table if not exists REC_App_JobWill (
+  ApplicantID uuid primary key, WorkKindCode varchar(50), SalaryCode varchar(50), Trades text, TradeCodes text, Functions text,
+  FunctionCodes text, Places text, PlaceCodes text, Kinds text, KindCodes text, SelfRemark text, WorkKindName varchar(100),
+  SalaryName varchar(100), SalaryPay varchar(50)
+);
+-- 招聘阶段与结论（PhaseType, TRMConclusion：index_ 为排序）。
+create table if not exists REC_TRM_PhaseType (ID int primary key, Name varchar(100), Description varchar(255), index_ int default 0);
+create table if not exists REC_TRM_Conclusion (ID int primary key, Name varchar(100), Description varchar(255), index_ int default 0);
+-- 证件（IOHRInit, IORegister 的 given SQL）。
+create table if not exists REC_HRInitCertificate (FID uuid, FReviewExamID uuid, FCertificateID varchar(255));
+create table if not exists REC_RegisterCertificate (FID uuid, FReviewExamID uuid, FCertificateID varchar(255));
+
+-- RecruitSystem: one table per entity, read and written field by field (RecruitSystemDB.XxxDBInfo / XxxDBUpdate : ColumnDB).
+create table if not exists RC_RecruitPlan (
+  ID uuid primary key,
+  Name varchar(255),
+  CompanyCode varchar(255),
+  RecruitTarget uuid,
+  RecruitType uuid,
+  Budget decimal(18,4),
+  CoverArea varchar(255),
+  ExecuteDepartment uuid,
+  ExecutePerson uuid,
+  StartDate timestamp,
+  EndDate timestamp,
+  Remark text,
+  SubmitStatus int,
+  PassDate timestamp,
+  RealCost decimal(18,4),
+  RealStartTime timestamp,
+  RealEndTime timestamp,
+  SummaryMemo text,
+  UpMean varchar(255),
+  IsCopy int,
+  CreateDate timestamp
+);
+create table if not exists RC_RecruitActivity (
+  ID uuid primary key,
+  RecruitPlan_ID uuid,
+  RecruitActivityName varchar(255),
+  Place varchar(255),
+  StartDate timestamp,
+  EndDate timestamp,
+  ActivityStatus int,
+  RecruitTarget uuid,
+  Remark text,
+  IsCopy int,
+  CreateDate timestamp
+);
+create table if not exists RC_RecruitUnit (
+  ID uuid primary key,
+  Dept_ID uuid,
+  Position_ID uuid,
+  WorkArea varchar(255),
+  RecuitTarget uuid,
+  ValidDate timestamp,
+  PositionDescription text,
+  PositionDuty text,
+  AnnouceStatus boolean,
+  EnableStatus int,
+  AnnouceDate timestamp,
+  RecruitUnitType int,
+  NeedingNumber int,
+  RecruitActivity_ID uuid,
+  CompanyCode varchar(255),
+  IsCopy int,
+  CreateDate timestamp
+);
+create table if not exists RC_PositionRequirementUnit (
+  ID uuid primary key,
+  Position uuid,
+  PositionName varchar(255),
+  AppID uuid,
+  Department uuid,
+  Reason text,
+  PositionDescription text,
+  NeedingPersonNumber int,
+  EnableDate timestamp,
+  Status int,
+  ConfirmStatus int,
+  BelongApplication uuid,
+  RequirementType int,
+  UpdateLog int,
+  CreateDate timestamp
+);
+create table if not exists RC_ComPositionRm (
+  ID uuid primary key,
+  Position uuid,
+  PositionName varchar(255),
+  Department uuid,
+  Reason text,
+  PositionDescription text,
+  NeedingPersonNumber int,
+  EnableDate timestamp,
+  Status int,
+  ConfirmStatus int,
+  ComeFrom int,
+  UpdateLog int,
+  BelongApplication uuid,
+  RequirementType int,
+  CApp_ID uuid,
+  CreateDate timestamp
+);
+create table if not exists RC_CompanyPersonelRequirement (
+  ID uuid primary key,
+  Name varchar(255),
+  SubmitDate timestamp,
+  PassDate timestamp,
+  RemindDate timestamp,
+  Remark text,
+  Status int,
+  CompanyCode varchar(255),
+  CreateDate timestamp
+);
+create table if not exists RC_DeptPersonelRequirement (
+  ID uuid primary key,
+  DeptID uuid,
+  PassDate timestamp,
+  CreateDate timestamp
+);
+create table if not exists RC_DeptPersonelRequirementNotice (
+  ID uuid primary key,
+  Name varchar(255),
+  Content text,
+  Startdate timestamp,
+  EndDate timestamp,
+  SendDate timestamp,
+  SubmitStatus boolean,
+  DeptStatus int,
+  Company_Code varchar(255),
+  CreateDate timestamp
+);
+create table if not exists RC_RequirementApplication (
+  ID uuid primary key,
+  Name varchar(255),
+  Notice uuid,
+  Department uuid,
+  ApplyDate timestamp,
+  PassDate timestamp,
+  Status int,
+  AppType int,
+  Remark text,
+  CompanyCode varchar(255),
+  CreateDate timestamp
+);
+create table if not exists RC_RecruitTarget (
+  ID uuid primary key,
+  Remark text,
+  RecruitTargetName varchar(255),
+  CreateDate timestamp
+);
+create table if not exists RC_RecruitType (
+  ID uuid primary key,
+  RecruitTypeName varchar(255),
+  Remark text,
+  CreateDate timestamp
+);
+create table if not exists RC_RecruitInstrument (
+  ID uuid primary key,
+  InstrumentName varchar(255),
+  UsingAt varchar(255),
+  Province varchar(255),
+  City varchar(255),
+  ContactMethod varchar(255),
+  BaseInfo text,
+  Remark text,
+  CompanyCode varchar(255),
+  CreateDate timestamp
+);
+create table if not exists RC_InterView (
+  ID uuid primary key,
+  InterViewTime timestamp,
+  InterViewPlace varchar(255),
+  ContactPerson varchar(255),
+  ContactPhone varchar(255),
+  ConfirmStatus int,
+  ReplyDeadline timestamp,
+  InterViewResult int,
+  InterViewStatus int,
+  ReplyResult varchar(255),
+  LatestWorkDate timestamp,
+  LowestSalary int,
+  Applicant_ID uuid,
+  CreateDate timestamp
+);
+create table if not exists RC_NoticeSettings (
+  ID uuid primary key,
+  Company_ID uuid,
+  MailSMTP varchar(255),
+  NoticeSubject varchar(255),
+  NoticeContent text,
+  NoticeFormat varchar(255),
+  NoticeSender varchar(255),
+  NoticeFooter varchar(255),
+  ContactPerson varchar(255),
+  ContactPhone varchar(255),
+  CompanyCode varchar(255),
+  CreateDate timestamp
+);
+
+-- 邮件服务器设置（NoticeSettingsDB, MailSetting：唯一一行）。
+create table if not exists RC_MailSetting (
+  ID uuid primary key,
+  SMTPAddress varchar(255), AuthenAccount varchar(100), AuthenPassword varchar(100), AdminEmail varchar(100),
+  IsAuthen boolean default false, IsSenderAuthen boolean default false, IsISOTitle boolean default false,
+  IsSendEmail boolean default false, IsSendSms boolean default false, IsUseAdminMail boolean default false
+);
+-- 用人需求通知发到的部门（DeptPersonelRequirementNoticeDB*）。
+create table if not exists RC_DPR_NoticeDept (
+  Notice_ID uuid not null,
+  Dept_ID uuid not null,
+  DeptStatus int not null default 0,
+  primary key (Notice_ID, Dept_ID)
+);
+-- 应聘者（RecruitSystemDB.ApplicantDB，列的顺序见 ApplicantDB.Fields）与简历各表。
+create table if not exists RC_Applicant (
+  ID uuid primary key,
+  name varchar(100), EverName varchar(100), Sex smallint, IDCardID varchar(50), Birthday timestamp, NativePlace varchar(255),
+  BirthPlace varchar(255), Nationality varchar(50), Telphone varchar(50), Address varchar(255), Postalcode varchar(20),
+  EMail varchar(100), Health varchar(50), MarriedStatus smallint, FamilyOrigin varchar(50), PersonalIngredient varchar(50),
+  StartWordTime timestamp, ContinueWorkTime smallint, EmploymentType varchar(50), NowWorkSpeciality varchar(255),
+  IDCardAddress varchar(255), PoliticsStatus varchar(50), Status smallint, Stature int, BloodType varchar(20),
+  CurrentSalary int, CurrenPlace varchar(255), OfficeTel varchar(50), MobilePhone varchar(50), Pager varchar(50),
+  ComeFrom int, PositionID uuid, AppLanguage text, AppEducation text, AppTraining text, AppCert text, AppWork text,
+  InnerEmployee varchar(10), CompanyCode varchar(80), DeptID uuid, CreateDate timestamp
+);
+create table if not exists RC_AppResume (ID uuid primary key, Applicant_ID uuid, StartTime timestamp, EndTime timestamp, Corp varchar(255), DoWork varchar(255), Prover varchar(100));
+create table if not exists RC_AppFamilyRelation (ID uuid primary key, Applicant_ID uuid, Name varchar(100), Self_Relation varchar(50), BirthDay timestamp, WorkCompany varchar(255), PoliticsStatus varchar(50));
+create table if not exists RC_AppDiploma (ID uuid primary key, Applicant_ID uuid, Diploma varchar(50), Speciality varchar(100), EnrollmentTime timestamp, StudyModality varchar(50), SchoolingLength int, GraduateTime timestamp, GraduateSchool varchar(255), Degree varchar(50), DegreeTime timestamp, DegreeState varchar(50), DegreeUnit varchar(255));
+create table if not exists RC_AppLanguageAbility (ID uuid primary key, Applicant_ID uuid, LanguageType varchar(50), Skill varchar(50));
+-- 面试流程数据与评分（InterView: given SQL on RC_InterviewDatas and v_Rc_InterView）。
+create table if not exists RC_InterviewDatas (
+  ID uuid primary key, ApplicantID uuid, HREmployeeID uuid, ProcInstID uuid, Result int default 0, Exam_Grade varchar(50), CreateDate timestamp
+);
+create table if not exists RC_InterviewScores (
+  ID uuid primary key, DataID uuid, NodeID uuid, ExaminerID uuid, Comment varchar(1000), Score int, Sequence int
+);
+create or replace view v_Rc_InterView as
+  select D.ApplicantID, D.ProcInstID, D.Result, D.Exam_Grade, S.ID as ScoreID, S.NodeID, S.ExaminerID, S.Comment, S.Score, S.Sequence
+  from RC_InterviewDatas D inner join RC_InterviewScores S on S.DataID = D.ID;
+
+-- 面试流程的各轮（RCSystem.InterViewProcess, RCSystemDB.InterViewProcessDB）与评价等级（CodeClass, InterViewProcess.GetGradeID）。
+create table if not exists REC_InterViewProcess (
+  ID uuid primary key,
+  InterviewID uuid not null,
+  Sequence int not null default 1,
+  Interviewer uuid,
+  InterviewDate timestamp,
+  Score decimal(18,4) default 0,
+  InterviewScore decimal(18,4) default 0,
+  GradeID uuid,
+  Grade int default 0,
+  Remark text,
+  Status int default 0
+);
+create table if not exists rec_code_appraisegrade (ID uuid primary key, Name varchar(100), index_ int default 0);

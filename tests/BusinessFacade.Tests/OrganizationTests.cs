@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using Xunit;
+
+namespace BusinessFacade.Tests
+{
+    [Collection(TestDatabase.Collection)]
+    public class OrganizationTests
+    {
+        public OrganizationTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        private static readonly DateTime Today = DateTime.Today;
+
+        private static Guid CreatePosition(string suffix, out Guid department)
+        {
+            Guid group = BusinessGroup.Create("集团" + suffix, Today, "G" + suffix, Guid.Empty, Guid.Empty, "", "", "", "", Guid.Empty, Today, Today);
+            Guid company = Company.Create(group, "公司", Today, "C1", Guid.Empty, Guid.Empty, "", "", "", Guid.Empty, Guid.Empty,
+                "", "", "", "", "", "", Guid.Empty, "", Guid.Empty, Today, Today, Guid.Empty);
+            department = Department.Create(company, "人事部", Today, Guid.Empty, "招聘", "", "D1", Guid.Empty, "", "", "", "",
+                Guid.Empty, Today, Today, Guid.Empty);
+            return Position.CreateWithDescription("专员", department, Guid.Empty, 1, Guid.Empty);
+        }
+
+        // As the organisation and personnel pages do it: a group, a company and a department are set up, a position is
+        // made in the department, an employee is hired into it with a user account, signs in, and the position is quashed.
+        [Fact]
+        public void An_employee_is_hired_into_a_new_department_and_signs_in()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid department;
+            Guid position = CreatePosition(suffix, out department);
+            Department dept = (Department)OrganizationalUnit.GetOrganizationalUnit(department);
+            Assert.Equal("人事部", dept.Name);
+            Assert.Equal("G" + suffix + ".C1.D1", dept.Code);
+            Assert.Equal(OrganizationalUnitCategory.Company, dept.Company.Category);
+            Assert.Contains(dept.Company.SubDepartments.Cast<Department>(), d => d.ID == department);
+
+            string account = "u" + suffix;
+            Guid emid = Employee.Create(account, Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue("secret"),
+                new object[] { "Name", "张三", "Code", "E" + suffix }, 1, 3, Today, Today.AddMonths(3), Today, position, Guid.Empty,
+                Today, Today, Today, Today, Today, Today);
+
+            Employee employee = new Employee(emid);
+            Assert.Equal("张三", employee.Name);
+            Assert.Equal(position, employee.PrimaryPosition.ID);
+            Assert.Equal(1, dept.EmployeeNum);
+            Assert.Equal(1, new Position(position).Holders.Count);
+            Assert.Equal(account, User.GetUserbyEmpid(emid).Single().Account);
+
+            Assert.Equal("", User.Login(account, "secret", "", "", "", "zh-CHS"));
+            Assert.NotEqual("", User.Login(account, "wrong", "", "", "", "zh-CHS"));
+
+            new Position(position).Quash();
+            Assert.DoesNotContain(Position.List().Cast<Position>(), p => p.ID == position);
+        }
+
+        // The headcount rule a page asks before adding someone to a position: a full position refuses an employee type
+        // that counts toward headcount, and lets one that does not count (type 3, temporary) in.
+        [Fact]
+        public void A_full_position_refuses_one_more_counted_employee()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid department;
+            Guid position = CreatePosition(suffix, out department);
+            Assert.Equal("", Position.IsEnableToAddEmp(position, "", "1", ""));
+
+            Employee.Create(null, null, new object[] { "Name", "李四", "Code", "F" + suffix }, 1, 0, Today, Today, Today, position,
+                Guid.Empty, Today, Today, Today, Today, Today, Today);
+            Assert.NotEqual("", Position.IsEnableToAddEmp(position, "", "1", ""));
+            Assert.Equal("", Position.IsEnableToAddEmp(position, "", "3", ""));
+        }
+    }
+}
