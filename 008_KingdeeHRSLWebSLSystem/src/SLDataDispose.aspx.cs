@@ -12,7 +12,7 @@ using Kingdee.HR_SLBF;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using Kingdee.ERP.HRMS.Common;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.HR_SLBF;

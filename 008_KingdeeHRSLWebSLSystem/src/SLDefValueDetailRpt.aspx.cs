@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.WebUI;
 using System.Xml;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.HR_SLBF;

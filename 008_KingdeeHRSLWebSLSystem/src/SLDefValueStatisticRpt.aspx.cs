@@ -12,7 +12,7 @@ using System.Data.SqlClient;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using System.Xml;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.HR_SLBF;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.SystemFrameworks;

@@ -14,7 +14,7 @@ using HRMSUIV92.UserControls;
 using Kingdee.HR.Base;
 using Kingdee.HR_SLBF;
 using Kingdee.ERP.HRMS.BusinessFacade.Library;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.ERP.HRMS.HrModel.Library;
 using Kingdee.ERP.HRMS.HrModel;
 

@@ -10,7 +10,7 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 
 using Kingdee.ERP.HRMS.Common;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.HR_SLBF;
 namespace Kingdee.HR_SLWeb.SLSystem

@@ -8,7 +8,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.ERP.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.BudgetSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
@@ -67,7 +67,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
 		{
 			DataTable dtResult = null;
 			string strResult = "";
-			Zalvolia.ERP.HRMS.Common.DataDispose.LedgerDataDispose objData = new Zalvolia.ERP.HRMS.Common.DataDispose.LedgerDataDispose();
+			Kingdee.ERP.HRMS.Common.DataDispose.LedgerDataDispose objData = new Kingdee.ERP.HRMS.Common.DataDispose.LedgerDataDispose();
             ISLBFObject objSLBF = SLBF.Instance.GetTypeObject(typeof(SalaryPointItem));
 			try
 			{

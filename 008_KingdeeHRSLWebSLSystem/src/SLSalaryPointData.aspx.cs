@@ -6,7 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.HR.Base;
 using Kingdee.HR_SLBF;
 namespace Kingdee.HR_SLWeb.SLSystem

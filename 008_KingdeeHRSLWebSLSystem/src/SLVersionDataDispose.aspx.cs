@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.HR.Base;
 using System.Xml;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem;

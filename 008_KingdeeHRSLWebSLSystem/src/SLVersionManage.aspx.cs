@@ -8,12 +8,12 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.HrSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem;
-using Zalvolia.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR_SLBF;
 using Kingdee.HR;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 
 namespace Kingdee.HR_SLWeb.SLSystem
 {

@@ -1,5 +1,5 @@
--- The rows the first sign-in needs (web/login.aspx through LoginInfo): the administrator account and
--- the database's version. Applied after the other schema files; the user table's columns that the
+-- The rows the first sign-in needs (web/login.aspx through LoginInfo): the administrator account,
+-- the database's version and the log of failed sign-ins. Applied after the other schema files; the user table's columns that the
 -- sign-in reads (User.GetUser, LoginInfo) are added where another file has not made them.
 set client_min_messages = warning;
 
@@ -51,3 +51,8 @@ create table if not exists t_SystemProfile (
 insert into t_SystemProfile (FCategory, FKey, FValue, FDescription)
 values ('Base', 'ServicePack', '3.0.0.09', 'database version')
 on conflict (FCategory, FKey) do nothing;
+
+-- The log of failed sign-ins (LogApp, LogType.LoginErrorLog), which a wrong password writes to.
+insert into HRMS_EventLogs (ID, Name, LogType, Source)
+values ('FF1FDC24-4B91-48BD-820D-411D82BDA783', 'LoginError', 0, '')
+on conflict (ID) do nothing;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Web;
 using System.Web.SessionState;
+using Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem;
 using Xunit;
 
 // One test at a time: Mono (6.8) crashes now and then when several test threads load types at once.
@@ -24,6 +25,8 @@ namespace Web.Tests
             // that LoginLib uses) read.
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            // As the web program hands it in at start (Global.Application_Start): the log settings.
+            LogApp.LogSetting = new LogSettingFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LogSetting.xml"));
             HttpContext context = new HttpContext(
                 new HttpRequest("login.aspx", "http://127.0.0.1/login.aspx", ""),
                 new HttpResponse(new StringWriter()));

@@ -9,7 +9,7 @@ using Base.Workflow.Enactment;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.Common;
-using Zalvolia.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Common;
 
 namespace HRWebUI.WorkflowEnactment
 {

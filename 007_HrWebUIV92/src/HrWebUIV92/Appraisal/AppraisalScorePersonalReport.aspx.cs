@@ -11,7 +11,7 @@ using System.Web.UI.HtmlControls;
 using System.Xml;
 using Kingdee.ERP.HRMS.Common ;
 using Kingdee.ERP.HRMS.Common.HRBusinessServices;
-using Zalvolia.ERP.HRMS.Common.DataDispose;
+using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.ERP.HRMS.Common.ResManager;
 using Kingdee.ERP.HRMS.BusinessFacade.DataDisposes;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;

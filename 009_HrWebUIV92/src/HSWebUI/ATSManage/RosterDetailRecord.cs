@@ -8,7 +8,7 @@ namespace HSWebUI.ATSManage
     using Kingdee.ERP.HRMS.Data;
     using Kingdee.HR.Base;
     using Kingdee.ERP.HRMS.Common;
-    using Zalvolia.ERP.HRMS.Common;
+    using Kingdee.ERP.HRMS.Common;
     using HRMSUIV92.UserControls;
     using Kingdee.Web.UI.WebControls;
 

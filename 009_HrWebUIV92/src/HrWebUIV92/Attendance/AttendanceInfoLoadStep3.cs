@@ -13,7 +13,7 @@ namespace HrWebUIV92.Attendance
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Xml;
-    using Zalvolia.ERP.HRMS.Common;
+    using Kingdee.ERP.HRMS.Common;
 
     public class AttendanceInfoLoadStep3 : KDBasePage
     {

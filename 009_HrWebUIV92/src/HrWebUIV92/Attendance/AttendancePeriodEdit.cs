@@ -9,7 +9,7 @@ namespace HrWebUIV92.Attendance
     using System.Globalization;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
-    using Zalvolia.ERP.HRMS.Common;
+    using Kingdee.ERP.HRMS.Common;
     using HRMSUIV92.UserControls;
 
     public class AttendancePeriodEdit : KDBasePage

@@ -14,7 +14,7 @@ using System;
 using System.Data;
 using System.Web;
 using System.Web.UI.WebControls;
-using Zalvolia.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Common;
 
 namespace HrWebUIV92.HumanManage
 {

@@ -3,7 +3,7 @@ using System;
 using System.Data;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Zalvolia.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.DataAccess.RCSystemDB;

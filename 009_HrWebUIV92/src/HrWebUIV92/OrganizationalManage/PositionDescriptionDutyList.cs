@@ -9,7 +9,7 @@ using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common;
-using Zalvolia.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
 
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;

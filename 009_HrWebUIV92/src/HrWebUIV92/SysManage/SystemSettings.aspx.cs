@@ -9,7 +9,7 @@ using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
-using Zalvolia.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.Common;
 
 namespace HrWebUIV92.SysManage
 {

@@ -10,7 +10,7 @@ using Base.Workflow.Common;
 
 using Kingdee.HR.Base;
 using Kingdee.ERP.Web.UI.WebControls;
-using Zalvolia.ERP.HRMS.Common.Configuration;
+using Kingdee.ERP.HRMS.Common.Configuration;
 
 using Kingdee.ERP.HRMS.BusinessFacade.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade.Common;

@@ -5,7 +5,7 @@ using System.Xml.Xsl;
 using System.Web.SessionState;
 
 using Kingdee.ERP.BusinessEntity.Message;
-using Zalvolia.HR.Base;
+using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 

@@ -12,7 +12,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using System.Web.Security;
 using Kingdee.BOS.SystemFramework;
 using Kingdee.BF.Base.Security;
-using Zalvolia.ERP.HRMS.Common.Configuration;
+using Kingdee.ERP.HRMS.Common.Configuration;
 using Kingdee.ERP.HRMS.BFDA.Workflow;
 using Kingdee.BOS.DBCommon;
 using Kingdee.ERP.HRMS.BusinessFacade;

@@ -7,7 +7,7 @@ namespace Kingdee.ERP.HRMS.WebUI.SysManage
     using System.Web.UI.HtmlControls;
     using Kingdee.HR.Base;
     using Kingdee.ERP.HRMS.Common;
-    using Zalvolia.ERP.HRMS.Common;
+    using Kingdee.ERP.HRMS.Common;
 
     public class UserInfoModifyErr : KDBasePage
     {
