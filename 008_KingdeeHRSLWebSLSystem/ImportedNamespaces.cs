@@ -22,5 +22,4 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.Web { }
 namespace Kingdee.ERP.HRMS.Web.UI { }
 namespace Kingdee.ERP.HRMS.WebUI.UserControls.Tree { }
 namespace Kingdee.ERP.HRMS.WebUI.WebUI { }
-namespace Kingdee.HR_SLBF { }
 namespace Kingdee.HR_SLBF.SLSystemBF { }

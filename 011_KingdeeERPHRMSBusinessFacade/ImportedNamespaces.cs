@@ -5,6 +5,9 @@ namespace Kingdee.ERP.Facade { }
 namespace Kingdee.ERP.HRMS.BusinessDomain.BaseSystem { }
 namespace Kingdee.ERP.HRMS.BusinessRules { }
 namespace Kingdee.ERP.HRMS.BusinessRules.HumanSystem { }
+namespace Kingdee.ERP.HRMS.BusinessRules.MessageSystem { }
+namespace Kingdee.ERP.HRMS.BusinessRules.RCSystem { }
+namespace Kingdee.ERP.HRMS.BusinessRules.SystemManager { }
 namespace Kingdee.ERP.HRMS.BusinessRules.UserSystem { }
 namespace Kingdee.ERP.HRMS.BusinessRules.AccessControl { }
 namespace Kingdee.ERP.HRMS.BusinessRules.Setup { }
@@ -63,6 +66,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.OutOfPosition { }
 namespace Kingdee.ERP.HRMS.DataAccess.SearchManager { }
 namespace Kingdee.ERP.HRMS.DataAccess.Sys { }
 namespace Kingdee.ERP.HRMS.DataAccess.SystemMgrDB { }
+namespace Kingdee.ERP.HRMS.DataAccess.ReportSystemDB { }
+namespace Kingdee.ERP.HRMS.DataAccess.SelectorCommon { }
 namespace Kingdee.ERP.HRMS.DataAccess.UserSystem { }
 namespace Kingdee.ERP.HRMS.DataAccess.ReserveSystemDB { }
 namespace Kingdee.ERP.HRMS.DataAccess.AppBaseDB.TxManager { }
@@ -95,6 +100,8 @@ namespace Kingdee.K3.HR.Common.Utils { }
 namespace Kingdee.K3.HR.Common.Const { }
 namespace Kingdee.K3.HR.Common.BusinessEntity { }
 namespace Kingdee.K3.ClientRunTime { }
+namespace Kingdee.K3.ClientRunTime.Culture { }
+namespace Kingdee.K3.HR.Serv { }
 namespace Kingdee.ERP.HRMS.BusinessRules.Interface { }
 namespace Kingdee.ERP.HRMS.Common.Configuration { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.RuleGroupHandle { }
@@ -118,3 +125,6 @@ namespace Kingdee.ERP.HRMS.Web.Utils.Common { }
 namespace Kingdee.ERP.HRMS.WebUtils.ReportSystem { }
 namespace Operator.KDEAS { }
 namespace Kingdee.ERP.HRMS.DataAccess.ReportSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.HRSystem { }
+namespace Kingdee.ERP.HRMS.DataAccess.HRSystemDB { }
+namespace Kingdee.ERP.HRMS.DataAccess.HumenResourceDB { }

@@ -307,7 +307,7 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
             }
             else
             {
-                if (employee.Status != Status.Effective)
+                if (employee.Status != Status.Accession)
                     return null;
             }
             return GetPerson(employee);

@@ -42,8 +42,8 @@ namespace Kingdee.K3.HR.ClientCommon
                 cs.UserCtrlLayout = clientLayout;
                 // A New entry stays New so the server still inserts it, and only an entry loaded
                 // as Original is marked Modified; entries already Modified keep that state.
-                if (cs.LayoutStatus == (int)LayoutState.LayoutStatus.Original)
-                    cs.LayoutStatus = (int)LayoutState.LayoutStatus.Modified;
+                if (cs.LayoutStatus == LayoutActionStatus.Unchange)
+                    cs.LayoutStatus = LayoutActionStatus.Update;
             }
             else
             {
@@ -53,7 +53,7 @@ namespace Kingdee.K3.HR.ClientCommon
                 ctrlLayout.UserID = ClientInfo.HRUser.HRUserID;
                 ctrlLayout.FormName = formName;
                 ctrlLayout.CtrlID = ctrlID;
-                ctrlLayout.LayoutStatus = (int)LayoutState.LayoutStatus.New;
+                ctrlLayout.LayoutStatus = LayoutActionStatus.Add;
                 _clientLayouts.Add(ctrlLayout);
             }
 

@@ -8,7 +8,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 汇总周期（如“2026 年上半年”）：有开始、结束日期和时间跨度；考核周期按它归并。
     /// </summary>
-    public class GatherPeriods
+    public partial class GatherPeriods
     {
         #region 字段
 

@@ -112,11 +112,78 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 新增类别（KPICategoryCreate、指标导入）：全名为上级类别的全名加“.”再加本名，返回其 ID。
+        /// </summary>
+        public Guid Insert(string name, string code, string description, decimal weight, int level, Guid parentId)
+        {
+            KPICategory parent = parentId == Guid.Empty ? null : GetKPICategory(parentId);
+            Name = name;
+            Code = code;
+            Row["Description"] = description;
+            Row["Weight"] = weight;
+            Level = level;
+            Row["ParentId"] = parent == null ? (object)DBNull.Value : parentId;
+            FullName = parent == null ? name : parent.FullName + "." + name;
+            _entity.Save();
+            return ID;
+        }
+
+        /// <summary>
         /// 全部类别（ID、Code、Name、FullName、ParentId、FLevel），按编码。
         /// </summary>
         public static DataTable DataTableList()
         {
             return KPICategoryDB.GetAll();
+        }
+
+        /// <summary>
+        /// 类别下的第一级指标（见 KPI.List）。
+        /// </summary>
+        public static DataTable GetKPIList(Guid categoryId)
+        {
+            return KPI.List(categoryId);
+        }
+
+        public static bool IsExistKPICategory(string code)
+        {
+            return KPICategoryDB.Instance.Exist("Code", code);
+        }
+
+        /// <summary>
+        /// 编码对应的类别 ID；没有时为 Guid.Empty。
+        /// </summary>
+        public static Guid GetKPICategoryId(string code)
+        {
+            return KPICategoryDB.GetIdByCode(code);
+        }
+
+        /// <summary>
+        /// 类别下是否已有指标。
+        /// </summary>
+        public static bool IsExistKPIMember(Guid categoryId)
+        {
+            return KPIDB.Instance.Exist("CategoryID", categoryId);
+        }
+
+        /// <summary>
+        /// 是否有考核周期的评价分组引用了该类别。
+        /// </summary>
+        public static bool IsExistPeriodRef(Guid id)
+        {
+            return PeriodKPICategoryDB.Instance.Exist("KPICategoryID", id);
+        }
+
+        /// <summary>
+        /// 是否有目标归在该类别。
+        /// </summary>
+        public static bool IsExistObjectiveRef(Guid id)
+        {
+            return ObjectiveDB.Instance.Exist("ObjectiveCategoryID", id);
+        }
+
+        public static void Delete(Guid id)
+        {
+            KPICategoryDB.Instance.Delete(id.ToString());
         }
 
         public static bool IsExistChildCategory(Guid id)

@@ -98,9 +98,30 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         /// <summary>
         /// 某用途的分组（ID、Name、Code、IsDefault、LevelScoreMetric、Type），按编码。
         /// </summary>
+        /// <summary>
+        /// 删除分组及其等级。
+        /// </summary>
+        public void Delete()
+        {
+            LevelScoreGroupDB.Drop(ID);
+        }
+
+        /// <summary>
+        /// 问卷各题所用等级分组中最大的满分（LevelScoreMetric）；没有按等级评分的题目时为 0。
+        /// </summary>
+        public static decimal GetMaxGroupScoreMetric(Guid questionaryId)
+        {
+            return LevelScoreGroupDB.GetMaxMetricOfQuestionary(questionaryId);
+        }
+
         public static DataTable List(int type)
         {
             return LevelScoreGroupDB.GetByType(type);
+        }
+
+        public static DataTable List(LevelColType type)
+        {
+            return List((int)type);
         }
 
         public static bool ExistGroupName(string name, int type)
@@ -238,6 +259,27 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         /// <summary>
         /// 分组下的等级（ID、Name、Code、FValue、Description），按编码。
         /// </summary>
+        public void Delete()
+        {
+            LevelScoreDB.Instance.Delete(ID.ToString());
+        }
+
+        /// <summary>
+        /// 以逗号分隔的等级 ID 对应的名称，以逗号连接。
+        /// </summary>
+        public static string GetNameByIds(string ids)
+        {
+            string names = string.Empty;
+            foreach (string id in ids.Split(','))
+            {
+                if (id.Trim().Length > 0)
+                {
+                    names += (names.Length == 0 ? string.Empty : ",") + new LevelScore(new Guid(id.Trim())).Name;
+                }
+            }
+            return names;
+        }
+
         public static DataTable List(Guid groupId)
         {
             return LevelScoreDB.GetByGroup(groupId);

@@ -9,7 +9,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 考核目标：考核对象在考核周期内的一项目标，带权重（按权重考核时为百分比，按分值考核时为分值）。
     /// </summary>
-    public class Objective
+    public partial class Objective
     {
         #region 字段
 
@@ -56,7 +56,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             row["Code"] = code;
             row["ValidFrom"] = validFrom == DateTime.MinValue ? (object)DBNull.Value : validFrom;
             row["ValidTo"] = validTo == DateTime.MinValue ? (object)DBNull.Value : validTo;
-            row["KPICategoryID"] = categoryId;
+            row["ObjectiveCategoryID"] = categoryId;
             row["Weight"] = weight;
             row["Content"] = content;
             row["Comment"] = comment;
@@ -69,7 +69,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             row["KPIID"] = kpiId;
             row["CompetencyID"] = competencyId;
             row["EBBSObjectiveID"] = ebbsObjectiveId;
-            row["Examed"] = examed;
+            row["IsAppraisal"] = examed;
             row["ExamType"] = examType;
             row["RefObjID"] = refObjectiveId;
             row["FParentID"] = parentId;
@@ -166,8 +166,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
 
         public Guid ObjectiveCategoryID
         {
-            get { return DbUtils.GetGuidValue(_row["KPICategoryID"]); }
-            set { _row["KPICategoryID"] = value; }
+            get { return DbUtils.GetGuidValue(_row["ObjectiveCategoryID"]); }
+            set { _row["ObjectiveCategoryID"] = value; }
         }
 
         public Guid PeriodID
@@ -264,7 +264,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             row["Code"] = code;
             row["ValidFrom"] = validFrom == DateTime.MinValue ? (object)DBNull.Value : validFrom;
             row["ValidTo"] = validTo == DateTime.MinValue ? (object)DBNull.Value : validTo;
-            row["KPICategoryID"] = categoryId;
+            row["ObjectiveCategoryID"] = categoryId;
             row["Weight"] = weight;
             row["Content"] = content;
             row["Comment"] = comment;

@@ -45,6 +45,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 周期中的目标考核流程实例（ObjectiveProcInsts 的 ArrayList）。
+        /// </summary>
+        public static ArrayList GetObjectiveProcInstsList(Guid periodId)
+        {
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in ObjectiveProcInstsDB.GetByPeriod(periodId).Rows)
+            {
+                list.Add(new ObjectiveProcInsts(row));
+            }
+            return list;
+        }
+
+        /// <summary>
         /// 删除流程实例及其活动实例和目标明细（重启目标流程时）。
         /// </summary>
         public static void DropObjectiveProcInsts(Guid id)
@@ -64,6 +77,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         /// <summary>
         /// 考核对象的 ID。
         /// </summary>
+        /// <summary>
+        /// 考核对象（员工）；不存在时为 null。
+        /// </summary>
+        public Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee Performer
+        {
+            get { return Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployee(PerformerId); }
+        }
+
         public Guid PerformerId
         {
             get { return DbUtils.GetGuidValue(_row["EmpID"]); }

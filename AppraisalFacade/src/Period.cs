@@ -9,7 +9,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 考核周期：属于一个考核方案；启动后为每个有目标的考核对象建立目标考核流程实例和考核结果汇总。
     /// </summary>
-    public class Period
+    public partial class Period
     {
         #region 字段
 

@@ -64,6 +64,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public Guid ID
         {
             get { return DbUtils.GetGuidValue(Row["ID"]); }
+            set { Row["ID"] = value; }
         }
 
         public Guid PeriodId
@@ -87,6 +88,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         /// <summary>
         /// 1 为周期的默认分组。
         /// </summary>
+        /// <summary>
+        /// 分组的指标是否已设权重（1 已设）。
+        /// </summary>
+        public int SetWeightFlag
+        {
+            get { return DbUtils.GetInt32Value(Row["SetWeightFlag"], 0); }
+            set { Row["SetWeightFlag"] = value; }
+        }
+
         public int DefaultFlag
         {
             get { return DbUtils.GetInt32Value(Row["DefaultFlag"], 0); }

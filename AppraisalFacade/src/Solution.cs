@@ -9,7 +9,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 考核方案：分值范围、目标权重方式、考核方式及其权重；下设考核周期。
     /// </summary>
-    public class Solution
+    public partial class Solution
     {
         #region 字段
 
@@ -339,7 +339,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 删除方案及其全部周期。
+        /// 删除方案及其全部周期、考核对象和评价方案。
         /// </summary>
         public void Delete()
         {
@@ -347,6 +347,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             {
                 PeriodDB.Drop(DbUtils.GetGuidValue(row["ID"]));
             }
+            SolutionPerformerDB.DropBySolution(Id);
+            SurveyGroupDB.DropBySolution(Id);
             SolutionDB.Instance.Delete(Id.ToString());
         }
 

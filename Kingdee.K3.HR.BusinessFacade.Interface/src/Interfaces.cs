@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using Kingdee.K3.HR.Common.Model;
 
@@ -23,17 +24,33 @@ namespace Kingdee.K3.HR.BusinessFacade.Interface
         int Verify(string passport);
         User GetK3User(string connString, string userName);
         string GetPortServerAddress(string language);
+        string ShowHELP(string language, string projectid, int curHwnd, string key, int lngMode, string strSub, int lngType);
         CtrlLayouts GetFormCtrlLayout(string nameSpaceName, string formName, Guid userID);
         void SaveCtrlLayout(CtrlLayouts layouts);
         void GetCtrlWithoutLayout(string nameSpace, string formName, out bool isFormHasLayout, out Hashtable noLayoutCtrlIDs);
         event ServerTerminatedEventHandler OnServerTerminated;
     }
+    /// <summary>基础数据服务：按SQL取数、分页取数</summary>
+    public interface IBaseProvider
+    {
+        DataTable GetInfoBySQL(string sql);
+        PageData GetPageDataByStringBuilder(Kingdee.K3.HR.Common.SqlBuilder.SqlBuildFacotry sqlBuild);
+    }
     /// <summary>基础代码服务</summary>
     public interface IBaseCodeProvider { }
     /// <summary>职员信息服务</summary>
-    public interface IEmployeeProvider { }
+    public interface IEmployeeProvider
+    {
+        /// <summary>菜单权限范围内的组织条件(SQL片段)</summary>
+        string GetUnitCodeSQL(object[] args);
+    }
     /// <summary>F7查询服务</summary>
-    public interface IF7Search { }
+    public interface IF7Search
+    {
+        F7Parameter GetF7Parameter(string f7Type, params object[] businessCondition);
+        DataTable GetDetailData(string f7Type, List<F7FieldCondition> conditionList, params object[] businessCondition);
+        DataTable GetDetailData(string f7Type, List<F7FieldCondition> conditionList, string rangeCondition, params object[] businessCondition);
+    }
     /// <summary>HR表单服务</summary>
     public interface IHrFormProvider { }
     /// <summary>HR系统参数服务</summary>
@@ -53,7 +70,38 @@ namespace Kingdee.K3.HR.BusinessFacade.Interface
     /// <summary>系统设置服务</summary>
     public interface ISystemSetting { }
     /// <summary>表信息服务</summary>
-    public interface ITableInfo { }
+    public interface ITableInfo
+    {
+        DataTable GetHRMSFieldInfo(Guid tableID);
+        DataTable GetHRMSFieldInfo(string tableName);
+        DataTable GetHRMSFieldInfo(List<Guid> tableID, List<Guid> excludeField, List<Guid> includeField);
+        DataTable GetReportFieldInfo(string reportName);
+        DataTable GetFieldInfoByID(string ids);
+        string GetFieldNameByID(string ids);
+    }
+    /// <summary>安全(权限)服务</summary>
+    public interface ISecurityService
+    {
+        bool IsAdmin();
+        bool IsAdmin(int userID);
+        bool AccessCheck(Kingdee.K3.HR.Common.ObjectType objectType, int objectID, int accessMask);
+        bool AccessCheck(int objectType, int objectID, int accessMask);
+        bool HasWebPermission(Guid permissionMenuID);
+        /// <summary>用户在菜单下的组织范围(SQL子查询)</summary>
+        string GetUserPermissionRangesAsSubSql(Guid permissionMenuID);
+    }
+    /// <summary>报表过滤方案服务</summary>
+    public interface IConditionOfSelect
+    {
+        /// <summary>报表的过滤方案(MyDefaultID 非空的是用户的默认方案)</summary>
+        DataTable GetPUBFilterSchemaDT(string reportName, Guid userID);
+        /// <summary>一个过滤方案</summary>
+        DataTable GetPuBFilterSchema(Guid schemaID);
+        /// <summary>假期类型下拉数据(Value、Text)</summary>
+        DataTable GetHolidayType(string valueField, string textField);
+        /// <summary>参照表下拉数据(Value、Text)</summary>
+        DataTable GetFiltrateCtrlSource(string tableName, string valueField, string textField, string where);
+    }
     /// <summary>用户服务</summary>
     public interface IUserMaintain
     {

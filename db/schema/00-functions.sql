@@ -5,6 +5,9 @@
 -- Result-column names in the case the schema files write them; filled by scripts/db.sh.
 create table sys_identifier_case (lname text primary key, name text not null);
 
+-- T-SQL tinyint: the replacement for OLE DB reads columns of this domain back as byte.
+create domain tinyint as smallint check (value between 0 and 255);
+
 create function getdate() returns timestamp language sql volatile as $$ select localtimestamp(3) $$;
 create function newid() returns uuid language sql volatile as $$ select gen_random_uuid() $$;
 

@@ -114,3 +114,169 @@ alter table HR_Base_Parameter
   add column if not exists FSysName varchar(128),
   add column if not exists FName varchar(255),
   add column if not exists FDataType int default 0;
+
+-- Attendance workflow bills (ATSSystem: WfATSHolodayBF, WfATSTripsBF, WfATSOverTimesBF, WfATSEmpAttendBF, ATSSubjectInfo,
+-- ATSFlowObjBF; DataAccess/src/ATSSystemDB). Service types: 1 leave, 2 business trip, 3 overtime, 4 card correction.
+-- A bill (FBillID) groups one row per employee; its header is the subject row in HR_ATS_BillSubject.
+-- FStatus of a row: 0 saved, 1 submitted, 2 in the workflow, 5 approved.
+create table if not exists HR_ATS_Service (FServiceID uuid primary key, FServiceType int, FName varchar(100));
+insert into HR_ATS_Service (FServiceID, FServiceType, FName) values
+  ('51B0029C-391B-43C1-BAB9-141BA9EA9DB9', 1, '休假'), ('29C816CC-658A-4E89-B19D-2B212FA7280D', 2, '出差'),
+  ('EFBC1D1D-8B93-494F-8D29-354D885996BC', 3, '加班'), ('D460DDC9-7C88-4B2E-B6B3-3FDD969CD13F', 4, '补签卡')
+  on conflict do nothing;
+create table if not exists HR_ATS_BillSubject (
+  FID serial primary key,
+  FBillID uuid,
+  FSubject varchar(500),
+  FEmpID uuid,
+  FCreateTime timestamp,
+  FServiceID uuid,
+  FProcessID uuid,
+  FStatus int default 0,
+  FSumOption int default 0
+);
+-- The sub-bill (workflow business object) of each bill row, by service type and row id.
+create table if not exists HR_ATS_SubBill (FServiceType int, FMainID int, FSubBillID uuid, primary key (FServiceType, FMainID));
+-- Workflow messages bound to the sub-bills they carry (ATSWfInfoDB.BindBizDataToMsg).
+create table if not exists HR_ATS_MsgBizData (FMsgID uuid, FSubBillID uuid, primary key (FMsgID, FSubBillID));
+
+-- Shifts and each employee's roster; FType marks rest days and legal holidays, FShiftID '1000' is the default shift.
+create table if not exists HR_ATS_ShiftInfo (FShiftID varchar(50) primary key);
+alter table HR_ATS_ShiftInfo
+  add column if not exists FName varchar(100),
+  add column if not exists FType varchar(36),
+  add column if not exists FCheckIn1 timestamp, add column if not exists FCheckOut1 timestamp,
+  add column if not exists FCheckIn2 timestamp, add column if not exists FCheckOut2 timestamp,
+  add column if not exists FCheckIn3 timestamp, add column if not exists FCheckOut3 timestamp,
+  add column if not exists FCheckIn4 timestamp, add column if not exists FCheckOut4 timestamp,
+  add column if not exists FCheckIn5 timestamp, add column if not exists FCheckOut5 timestamp,
+  add column if not exists FLaborHour numeric(18, 2) default 0,
+  add column if not exists FCardTimeFrom timestamp,
+  add column if not exists FCardTimeTo timestamp;
+insert into HR_ATS_ShiftInfo (FShiftID, FName, FCheckIn1, FCheckOut1, FCheckIn2, FCheckOut2, FLaborHour)
+  values ('1000', '默认班次', '1900-01-01 08:00', '1900-01-01 12:00', '1900-01-01 13:00', '1900-01-01 17:00', 8)
+  on conflict do nothing;
+create table if not exists HR_ATS_EmpRoster (FEmpID uuid, FDate timestamp, FShiftID varchar(50), primary key (FEmpID, FDate));
+
+-- Leave types, leave quotas and leave bills with their per-day details.
+create table if not exists HR_ATS_HolidayType (FID int primary key);
+alter table HR_ATS_HolidayType
+  add column if not exists FCode varchar(50),
+  add column if not exists FName varchar(100),
+  add column if not exists FUnit uuid,
+  add column if not exists FIsFixed int default 0,
+  add column if not exists FIsIncludeLegal boolean default false,
+  add column if not exists FIsIncludeRest boolean default false,
+  add column if not exists FIsFillHoliday boolean default false,
+  add column if not exists FFillUnit uuid,
+  add column if not exists FFillAmount int default 0,
+  add column if not exists FIsOver boolean default false,
+  add column if not exists FStatus int default 1;
+create table if not exists HR_ATS_HolidayLimit (FID serial primary key);
+alter table HR_ATS_HolidayLimit
+  add column if not exists FEmpID uuid,
+  add column if not exists FHolidayTypeID int,
+  add column if not exists FStartDate timestamp,
+  add column if not exists FEndDate timestamp,
+  add column if not exists FDelayDate timestamp,
+  add column if not exists FCanCount numeric(18, 2) default 0,
+  add column if not exists FAddCount numeric(18, 2) default 0,
+  add column if not exists FUsedCount numeric(18, 2) default 0,
+  add column if not exists FCanTime int default 0,
+  add column if not exists FAddTimes int default 0,
+  add column if not exists FUsedTime int default 0,
+  add column if not exists FStatus int default 1;
+create table if not exists HR_ATS_Holiday (FHolidayID serial primary key);
+alter table HR_ATS_Holiday
+  add column if not exists FOperatorIP varchar(50), add column if not exists FEmpID uuid, add column if not exists FBillID uuid,
+  add column if not exists FUnit uuid, add column if not exists FLeaveReason uuid, add column if not exists FCheckUser uuid,
+  add column if not exists FOperator uuid, add column if not exists FSheetNo varchar(50), add column if not exists FAgreeUser varchar(255),
+  add column if not exists FRemark varchar(500), add column if not exists FOperatorHost varchar(100),
+  add column if not exists FHolidayTypeID int, add column if not exists FStatus int default 0,
+  add column if not exists FLeaveLength numeric(18, 2) default 0, add column if not exists FRefLength numeric(18, 2) default 0,
+  add column if not exists FContinueTime numeric(18, 2) default 0,
+  add column if not exists FLeaveDate timestamp, add column if not exists FStartTime timestamp, add column if not exists FEndTime timestamp,
+  add column if not exists FSubmitDate timestamp, add column if not exists FCheckTime timestamp, add column if not exists FOperateTime timestamp,
+  add column if not exists FIsContinue boolean default false, add column if not exists FIsAgree boolean default false,
+  add column if not exists FIsFullDay boolean default false, add column if not exists FIsHarfDay boolean default false,
+  add column if not exists FSplit int default 0;
+create table if not exists HR_ATS_HolidayDetail (FID serial primary key);
+alter table HR_ATS_HolidayDetail
+  add column if not exists FHolidayID int, add column if not exists FLeaveDate timestamp,
+  add column if not exists FStartTime timestamp, add column if not exists FEndTime timestamp,
+  add column if not exists FLength numeric(18, 2) default 0, add column if not exists FDayLength numeric(18, 4) default 0,
+  add column if not exists FIsFullDay boolean default false, add column if not exists FIsBalance boolean default false,
+  add column if not exists FBalanceLength numeric(18, 2) default 0;
+
+-- Business trip bills and their per-day details.
+create table if not exists HR_ATS_Trip (FTripID serial primary key);
+alter table HR_ATS_Trip
+  add column if not exists FOperatorIP varchar(50), add column if not exists FEmpID uuid, add column if not exists FBillID uuid,
+  add column if not exists FUnit uuid, add column if not exists FReason uuid, add column if not exists FCheckUser uuid,
+  add column if not exists FOperator uuid, add column if not exists FSheetNo varchar(50), add column if not exists FAgreeUser varchar(255),
+  add column if not exists FRemark varchar(500), add column if not exists FOperatorHost varchar(100),
+  add column if not exists FStartAddress varchar(255), add column if not exists FEndAddress varchar(255),
+  add column if not exists FStatus int default 0, add column if not exists FTripLength numeric(18, 2) default 0,
+  add column if not exists FRefLength numeric(18, 2) default 0,
+  add column if not exists FTripDate timestamp, add column if not exists FStartTime timestamp, add column if not exists FEndTime timestamp,
+  add column if not exists FCheckDate timestamp, add column if not exists FOperateTime timestamp,
+  add column if not exists FIsAgree boolean default false, add column if not exists FIsFullDay boolean default false,
+  add column if not exists FIsHarfDay boolean default false,
+  add column if not exists FIsIncludeLegal boolean default false, add column if not exists FIsIncludeRest boolean default false;
+create table if not exists HR_ATS_TripDetail (FID serial primary key);
+alter table HR_ATS_TripDetail
+  add column if not exists FTripID int, add column if not exists FTripDate timestamp,
+  add column if not exists FStartTime timestamp, add column if not exists FEndTime timestamp,
+  add column if not exists FLength numeric(18, 2) default 0, add column if not exists FDayLength numeric(18, 4) default 0,
+  add column if not exists FIsFullDay boolean default false, add column if not exists FIsBalance boolean default false,
+  add column if not exists FBalanceLength numeric(18, 2) default 0;
+
+-- Overtime bills.
+create table if not exists HR_ATS_OverTimeInfo (FOverTimeID serial primary key);
+alter table HR_ATS_OverTimeInfo
+  add column if not exists FSheetNo varchar(50), add column if not exists FOperatorIP varchar(50), add column if not exists FEmpID uuid,
+  add column if not exists FBillID uuid, add column if not exists FAuditUser uuid, add column if not exists FOperator uuid,
+  add column if not exists FReason uuid, add column if not exists FAgreeUser varchar(255), add column if not exists FRemark varchar(500),
+  add column if not exists FOperatorHost varchar(100), add column if not exists FStatus int default 0, add column if not exists FRestTime int default 0,
+  add column if not exists FHours numeric(18, 2) default 0, add column if not exists FFactHours numeric(18, 2) default 0,
+  add column if not exists FDateTime timestamp, add column if not exists FStartTime timestamp, add column if not exists FEndTime timestamp,
+  add column if not exists FAuditTime timestamp, add column if not exists FOperateTime timestamp, add column if not exists FSubmitDate timestamp,
+  add column if not exists FIsAgree boolean default false, add column if not exists FType uuid;
+
+-- Card corrections (补签卡); reasons are public codes.
+create table if not exists HR_ATS_EmpEditAttend (FID serial primary key);
+alter table HR_ATS_EmpEditAttend
+  add column if not exists FEmpID uuid, add column if not exists FSheetNo varchar(50), add column if not exists FReason uuid,
+  add column if not exists FAttendDay timestamp,
+  add column if not exists FTempFrom1 timestamp, add column if not exists FTempTo1 timestamp,
+  add column if not exists FTempFrom2 timestamp, add column if not exists FTempTo2 timestamp,
+  add column if not exists FDutyFrom1 timestamp, add column if not exists FDutyTo1 timestamp,
+  add column if not exists FDutyFrom2 timestamp, add column if not exists FDutyTo2 timestamp,
+  add column if not exists FDutyFrom3 timestamp, add column if not exists FDutyTo3 timestamp,
+  add column if not exists FDutyFrom4 timestamp, add column if not exists FDutyTo4 timestamp,
+  add column if not exists FDutyFrom5 timestamp, add column if not exists FDutyTo5 timestamp,
+  add column if not exists FCheckUser uuid, add column if not exists FCheckTime timestamp, add column if not exists FStatus int default 0,
+  add column if not exists FIsBalance boolean default false, add column if not exists FRemark varchar(500), add column if not exists FBillID uuid,
+  add column if not exists FIsAgree boolean default false, add column if not exists FOperator uuid, add column if not exists FOperatorIP varchar(50),
+  add column if not exists FOperateTime timestamp, add column if not exists FOperatorHost varchar(100);
+
+-- Daily attendance totals and the period leave quotas read by the attendance statistics (ATSCollect).
+create table if not exists HR_ATS_EmpAttendTotal (FID serial primary key);
+alter table HR_ATS_EmpAttendTotal
+  add column if not exists FEmpID uuid, add column if not exists FAttendDay timestamp, add column if not exists FStatus int default 0,
+  add column if not exists FWorkHours numeric(18, 2) default 0, add column if not exists FLateTimes int default 0;
+create table if not exists HR_ATS_EmpCalcAttend (FID serial primary key);
+alter table HR_ATS_EmpCalcAttend
+  add column if not exists FEmpID uuid, add column if not exists FAttendDay timestamp,
+  add column if not exists FOT1 numeric(18, 2) default 0, add column if not exists FOT2 numeric(18, 2) default 0,
+  add column if not exists FOT3 numeric(18, 2) default 0, add column if not exists FOT4 numeric(18, 2) default 0;
+create table if not exists HR_ATS_PeriodHolidayLimit (FID serial primary key);
+alter table HR_ATS_PeriodHolidayLimit
+  add column if not exists FEmpID uuid, add column if not exists FPeriodYear int, add column if not exists FPeriod int,
+  add column if not exists FStartTime timestamp, add column if not exists FEndTime timestamp,
+  add column if not exists FBeginCount numeric(18, 2) default 0, add column if not exists FCount numeric(18, 2) default 0,
+  add column if not exists FAddCount numeric(18, 2) default 0, add column if not exists FUsedCount numeric(18, 2) default 0,
+  add column if not exists FCanTimes int default 0, add column if not exists FUsedTimes int default 0,
+  add column if not exists FNextMinusCount numeric(18, 2) default 0, add column if not exists FStatus int default 0,
+  add column if not exists FOperatorHost varchar(100), add column if not exists FOperatorIP varchar(50),
+  add column if not exists FOperateTime timestamp, add column if not exists FOperator uuid;

@@ -267,3 +267,126 @@ create table MS_Previse_CustomTables (
   RelationFieldID uuid,
   RelationType int
 );
+
+-- F7 custom data dictionary (BaseSystem: FItem, FItemClass; F7Search: F7Item).
+create table if not exists HR_F7_ItemClass (
+  FItemClassID uuid primary key,
+  FItemClassKey varchar(80),
+  FName varchar(255)
+);
+create table if not exists HR_F7_Item (
+  FItemID uuid primary key,
+  FItemClassID uuid,
+  FItemOwnerID uuid,
+  FNumber varchar(80),
+  FName varchar(255),
+  FFullName varchar(1000),
+  FParentID varchar(50),
+  FLevel int default 1,
+  FDetail int default 1,
+  FDeleted int default 0,
+  FRemark varchar(500)
+);
+
+-- Integrated functions on a user's desktop (Library: MyK3Function, MyK3FunctionFactory, MyK3FunctionRuleService).
+create table if not exists PUB_MyK3_FunctionsInfo (
+  FFunctionID int primary key,
+  FSubSystem int,
+  FName varchar(255),
+  FName_Cht varchar(255),
+  FName_En varchar(255),
+  FCode varchar(255),
+  FLevel int,
+  FParentID int,
+  FDefaultIcon varchar(255),
+  FUrl varchar(500),
+  FDesc varchar(500)
+);
+create table if not exists PUB_MyK3_FunctionsInfo_Child (
+  FItemID uuid primary key,
+  FUserID uuid,
+  FFunctionID int,
+  FName varchar(255),
+  FCode varchar(255),
+  FIcon varchar(255),
+  FUrl varchar(500),
+  FUserDefined int default 0,
+  FRow int,
+  FCol int
+);
+create table if not exists HR_Base_MenuModuleMapping (
+  FID uuid primary key,
+  FMenuID varchar(100),
+  FModuleID varchar(100)
+);
+
+-- Objects assigned to a scheme (Library: ObjectAssign): FBusinessType 1 applies to, 2 owner;
+-- FObjectType 0 employee, 1 position, 2 organizational unit.
+create table if not exists HR_PUB_ObjectAssign (
+  FID uuid primary key,
+  FBusinessType int,
+  FBusinessID uuid,
+  FObjectType int,
+  FObjectID uuid
+);
+
+-- Input options of a field (BaseSystem: TableField.InputOptions, TableFactory.GetOptions; the given SQL of
+-- Table, DataRightScheme and BaseOutOfPosition joins this table).
+create table if not exists HRMS_Fields_InputOptions (
+  ID uuid primary key,
+  FieldID uuid,
+  FieldValue varchar(200),
+  Text_ varchar(200),
+  Sequence_ int default 0
+);
+
+-- Table and field metadata (BaseSystem: Table, TableField, TableDB; ReportSystem: ReportXmlDoc, DictReport):
+-- hrms_tables/hrms_fields are created by 010-core.sql; the columns the facade reads are added here.
+alter table HRMS_Tables
+  add column if not exists Name_CHT varchar(200), add column if not exists Name_En varchar(200),
+  add column if not exists Built_in int default 0, add column if not exists Category varchar(100),
+  add column if not exists Description varchar(500), add column if not exists FSequence int default 0,
+  add column if not exists IsLocked int default 0;
+alter table HRMS_Fields
+  add column if not exists DefaultExpress varchar(255), add column if not exists Remark varchar(500),
+  add column if not exists Status int default 1, add column if not exists Built_in int default 0,
+  add column if not exists Category varchar(100), add column if not exists Alias varchar(200),
+  add column if not exists IsLocked int default 0;
+create table if not exists HRMS_TableCategories (ID uuid primary key, Name varchar(100));
+alter table HRMS_TableCategories
+  add column if not exists Name_CHT varchar(100), add column if not exists Name_EN varchar(100);
+create table if not exists HRMS_TableCategoryMembers (TableID uuid, CategoryID uuid);
+
+-- The data dictionary of the dictionary reports (ReportSystem: DictReport): the whole XML per language
+-- (one row), each table's XML, and the K3 data dictionary the tables are synchronised to.
+create table if not exists HRMS_WebReportXml (
+  HrdbXml text,
+  HrdbXml_CHT text,
+  HrdbXml_EN text,
+  Changed boolean default false,
+  FMakeXmlTime timestamp
+);
+create table if not exists HRMS_WebReportTableXml (
+  FTableID uuid primary key,
+  FHrdbXml text,
+  FHrdbXml_CHT text,
+  FHrdbXml_EN text,
+  FChanged int default 0
+);
+create table if not exists t_TableDescription (
+  FTableID int primary key,
+  FTableName varchar(128),
+  FDescription varchar(255),
+  FDescription_CHT varchar(255),
+  FDescription_EN varchar(255),
+  FSubSystemID int,
+  FHRTableID uuid
+);
+create table if not exists t_FieldDescription (
+  FTableID int,
+  FFieldName varchar(128),
+  FDescription varchar(255),
+  FDescription_CHT varchar(255),
+  FDescription_EN varchar(255),
+  FDataType varchar(50)
+);

@@ -199,14 +199,15 @@ create table if not exists BM_Period (
 
 -- Democracy appraisal: the appraisal, its target periods, the appraisees (check objects), the
 -- papers an appraisee is judged with (Weight 0-10), the feedback and who is to give it
--- (SubmitStatus 0/1, RightStatus -1 cancelled).
+-- (SubmitStatus 0/1, RightStatus -1 cancelled). The appraisal's weight is a whole number of
+-- tenths (shown as "4：6").
 create table if not exists BM_D_Appraised (
   ID uuid primary key,
   CompanyID uuid,
   CheckName varchar(100),
   CheckUnitID uuid,
   PaperID uuid,
-  WeightPrecent numeric(18, 2) not null default 0,
+  WeightPrecent numeric(18, 0) not null default 0,
   StartTime timestamp,
   StopTime timestamp,
   CreateDate timestamp

@@ -1,7 +1,7 @@
 -- Tables of the personnel, organisation, user-right and message subsystems of the business facade (part 011) and their
 -- data access (DataAccess/: HumanSystemDB, UserSystemDB, MessageSystemDB, BaseSystemDB.TableDB, Security.UserRule), from the
 -- columns the facade reads and writes and the given SQL. Several tables are shared with the desktop-client parts (k3hr.sql),
--- so each is created only where absent and its columns added where missing. T-SQL tinyint columns are smallint here.
+-- so each is created only where absent and its columns added where missing. T-SQL tinyint columns are the domain tinyint.
 set client_min_messages = warning;
 
 -- Organisation units: the code of a unit is its parent's code, ".", and its own code. CategoryID 1 group, 2 company,
@@ -96,20 +96,20 @@ create table if not exists ORG_SkillCategory (ID uuid primary key, Name varchar(
 create table if not exists HM_Employees (EM_ID uuid primary key);
 alter table HM_Employees
   add column if not exists Code varchar(80), add column if not exists Name varchar(50), add column if not exists EverName varchar(50),
-  add column if not exists Sex smallint default 0, add column if not exists IDCardID varchar(50),
+  add column if not exists Sex tinyint default 0, add column if not exists IDCardID varchar(50),
   add column if not exists PastportNum varchar(50), add column if not exists Birthday timestamp,
   add column if not exists NativePlace varchar(100), add column if not exists BirthPlace varchar(100),
   add column if not exists Nationality varchar(50), add column if not exists Telphone varchar(50),
   add column if not exists Address varchar(255), add column if not exists Postalcode varchar(20),
   add column if not exists EMail varchar(100), add column if not exists FSmtpAccount varchar(100),
   add column if not exists FSmtpPassword varchar(255), add column if not exists Health varchar(50),
-  add column if not exists MarriedStatus smallint default 0, add column if not exists FamilyOrigin varchar(50),
+  add column if not exists MarriedStatus tinyint default 0, add column if not exists FamilyOrigin varchar(50),
   add column if not exists PersonalIngredient varchar(50), add column if not exists StartWordTime timestamp,
-  add column if not exists ContinueWorkTime smallint default 0, add column if not exists WorkTerm smallint default 0,
-  add column if not exists EngagerType smallint default 0, add column if not exists ContractType smallint default 0,
+  add column if not exists ContinueWorkTime tinyint default 0, add column if not exists WorkTerm tinyint default 0,
+  add column if not exists EngagerType tinyint default 0, add column if not exists ContractType tinyint default 0,
   add column if not exists EmploymentType varchar(50), add column if not exists NowWorkSpeciality varchar(100),
   add column if not exists IDCardAddress varchar(255), add column if not exists IDAddress varchar(255),
-  add column if not exists PoliticsStatus varchar(50), add column if not exists Status smallint default 1,
+  add column if not exists PoliticsStatus varchar(50), add column if not exists Status tinyint default 1,
   add column if not exists UniqueCertificateClass int default 1, add column if not exists Mobile varchar(50),
   add column if not exists Height numeric(9, 2) default 0, add column if not exists BloodType varchar(10),
   add column if not exists BankName varchar(100), add column if not exists BankAccountNum varchar(100),
@@ -126,7 +126,7 @@ insert into HM_EM_WorkType (ID, Name, InPositionNumber) values (1, '正式', 1),
   on conflict (ID) do nothing;
 create table if not exists HM_Em_WorkInfo (EM_ID uuid primary key);
 alter table HM_Em_WorkInfo
-  add column if not exists Type_ smallint, add column if not exists EmpTypeID uuid, add column if not exists ProbationTerm smallint,
+  add column if not exists Type_ tinyint, add column if not exists EmpTypeID uuid, add column if not exists ProbationTerm tinyint,
   add column if not exists EnterDate timestamp, add column if not exists InDueDate timestamp,
   add column if not exists InPositionDate timestamp, add column if not exists GradeID uuid,
   add column if not exists EnterGroupDate timestamp, add column if not exists EnterCompDate timestamp,
@@ -205,7 +205,7 @@ alter table MS_Message
   add column if not exists Body text, add column if not exists UrlPath varchar(1000), add column if not exists MsgType int default 0,
   add column if not exists RecDate timestamp, add column if not exists DealType int default 0, add column if not exists SourceID uuid,
   add column if not exists IsRead int default 0, add column if not exists IsDeal int default 0,
-  add column if not exists IsAttach int default 0, add column if not exists Attach bytea, add column if not exists Attachment_id uuid,
+  add column if not exists IsAttach boolean default false, add column if not exists Attach bytea, add column if not exists Attachment_id uuid,
   add column if not exists important int default 0;
 create table if not exists MS_PersonalFolders (ID uuid primary key, UserID uuid);
 create table if not exists MS_MessageFolders (ID uuid primary key, ParentID uuid, Name varchar(100), DisplayName varchar(100));
@@ -235,3 +235,68 @@ alter table HR_MothballManpower add column if not exists EM_ID uuid, add column 
 create table if not exists HM_EM_OutOfPositionManageUnit (ID uuid primary key, EM_ID uuid, UnitID uuid,
   OutOfPositionType varchar(50), BeginDate timestamp, EndDate timestamp, IsCurStatus int default 1, ProcessID uuid,
   Description varchar(500));
+
+-- Workflow business services (Kingdee.ERP.HRMS.Human: Service, ServiceFactory). IsUseWorkflow 0 without workflow, 1 only
+-- through the workflow, 2 both; HandlerID 1-7 personnel services, 0 built-in or custom form, < 0 outside handler.
+-- HRMS_ServiceProcesses: who owns a process (OwnerType 13 employee, 14 position, 15 unit, 16 job).
+create table if not exists HRMS_Services (ID uuid primary key, Name varchar(100), Description varchar(500), TableID uuid,
+  IsUseWorkflow int default 0, IsBuildIn int default 0, HandlerID int default 0, FTopClassID int default 0);
+create table if not exists HRMS_ServiceProcesses (ProcessId varchar(36), OwnerId varchar(36), OwnerType int);
+
+-- History records (HistorySystem: DefaultRecoder and its recorders; RecoderDB). Type 1 employee, 2 position, 3 organisation
+-- unit, 4 job level; Description holds the record's XML (or "@@@n" for a headcount change); PlanStatus the HR planning status.
+create table if not exists ORG_Record_Info (ID uuid primary key, Type int, SourceID uuid, SourceName varchar(1000),
+  Description text, CreateDate timestamp, Operator uuid, PlanStatus int default 0);
+alter table HM_EM_PositionHistory add column if not exists EmployeeName varchar(50),
+  add column if not exists PositionName varchar(800), add column if not exists PlanEnableStatus int default 0;
+
+-- Part-time posts, position property history, yearly headcount per position, organisation levels (HumanSystem:
+-- PositionParttime, PositionPropertyHistory, PositionSettingHistory, OrganizationalUnitLevel).
+create table if not exists HM_EM_PartTime (ID uuid primary key default newid(), EM_ID uuid, UnitID uuid, PositionID uuid,
+  JobID varchar(50), JobGradeID timestamp, BeginDate timestamp, EndDate timestamp, IsIncludedInPositionSetting int default 1,
+  IsIncludedInUnitCount int default 1, IsDefaultSingletonValue boolean default true);
+create table if not exists HR_EM_PositionPropertyHistory (ID uuid primary key default newid(), EM_ID uuid, FPositionID uuid,
+  FPositionName varchar(800), FPositionPropertyID uuid, FUnitID uuid, FUnitFullName varchar(1600), FRemark varchar(500),
+  FBeginDate timestamp, FEndDate timestamp, FRecordSource uuid, IsDefaultSingletonValue boolean default true);
+create table if not exists ORG_PositionSettingHistory (ID uuid primary key default newid(), PositionID uuid, Year int,
+  Jan int, Feb int, Mar int, Apr int, May int, Jun int, Jul int, Aug int, Sep int, Oct int, Nov int, Dec int);
+create table if not exists ORG_UnitLevel (ID uuid primary key, Code varchar(400), Name varchar(100));
+insert into ORG_UnitLevel (ID, Code, Name) values ('6C1C5D5A-0F52-4D6B-9E1A-1B4E0B0D2A01', '00001', '机构级次')
+  on conflict (ID) do nothing;
+
+-- Contracts (templates) an employee's contract is made from (HumanSystem: ContractInfo; ContractNameDB); CategoryID is the
+-- contract type (HR_Base_Item.FItemID).
+create table if not exists HM_EM_ContractInfo (ContractID uuid primary key, CategoryID uuid, Name varchar(200),
+  Expiration int default 0, ContentType varchar(100), Template bytea, Remark varchar(500), IsEmploymentContract boolean default false);
+
+-- The record order of a ledger table (BaseSystem TableFactory.GetSequenceField, F7Item): Order_ 1 ascending, else descending.
+create table if not exists HRMS_TableRecordSequence (ID uuid primary key default newid(), TableID uuid, FieldID uuid, Order_ int default 1,
+  Index_ int default 0);
+
+-- Employees' contracts (HumanSystem: Contract; ContractDB): the end/break details and the attachments.
+alter table HM_EM_Contracts add column if not exists FIsWorkContract int default 0, add column if not exists FIsEconomyRepair boolean,
+  add column if not exists FEconomyRepairTime timestamp, add column if not exists FEconomyRepairFee numeric(18, 2),
+  add column if not exists FEndWorkContractReason uuid, add column if not exists FIsReceiveEndCredence boolean;
+create table if not exists hm_em_contractaccessory (id uuid primary key, contractid uuid, content bytea, contenttype varchar(100),
+  createdate timestamp, filename varchar(100));
+
+-- User-defined specialities (HumanSystem: CustomSpeciality): a child's code starts with its parent's.
+create table if not exists HM_EM_Custom_Speciality (Code varchar(50) primary key, Title varchar(200), Description varchar(500));
+
+-- Saved personnel queries and tree query schemes (HumanSystem: Query; QueryDB, QueryDBUpdate).
+create table if not exists HM_Query (ID uuid primary key, Name varchar(100), UserID uuid, SelectedTableIDs text, ShowTableIDs text,
+  Conditions text, CreateTime timestamp);
+create table if not exists HM_TreeQueryScheme (ID uuid primary key, UserID uuid, Name varchar(100), SchemeType varchar(50),
+  IsDefault varchar(1) default '0', Tables text, Fields text, CreateTime timestamp);
+
+-- Code tables of the employee's base information (HumanSystem: CodeConverter; HumanSystemDB.CodeTableDB): HM_Employees keeps
+-- the code's ID (Nationality, Health, FamilyOrigin, PersonalIngredient, PoliticsStatus; MarriedStatus and Sex as numbers).
+create table if not exists HM_EM_Nation_Code (ID varchar(50) primary key, NationName varchar(100));
+create table if not exists HM_EM_Health_Code (ID varchar(50) primary key, Health varchar(100));
+create table if not exists HM_EM_FamilyOrigin_Code (ID varchar(50) primary key, FamilyOrigin varchar(100));
+create table if not exists HM_EM_PersonIngredient_Code (ID varchar(50) primary key, PersonalIngredient varchar(100));
+create table if not exists HM_EM_PoliticsStatus_Code (ID varchar(50) primary key, PoliticsStatus varchar(100));
+create table if not exists HM_EM_Speciality_Code (ID varchar(50) primary key, Name varchar(200));
+create table if not exists HM_EM_MarriedStatus_Code (ID int primary key, MarridStatus varchar(50));
+create table if not exists HM_EM_FamilyRelation_Code (ID varchar(50) primary key, Name varchar(100));
+create table if not exists REC_App_Language (Code varchar(50) primary key, Description varchar(100));

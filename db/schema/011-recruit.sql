@@ -695,3 +695,14 @@ create table if not exists REC_InterViewProcess (
   Status int default 0
 );
 create table if not exists rec_code_appraisegrade (ID uuid primary key, Name varchar(100), index_ int default 0);
+
+-- The applicant's resume attachments: a multi-row info set registered under the fixed table and
+-- field ids that ApplicantAccessoryEdit.aspx and RCSystem/Applicant.LoadResumeAccessory name
+-- (table 9B262E37…, its applicant field 2A1AF9A3…).
+create table if not exists RC_AppAccessory (ID uuid primary key, Applicant_ID uuid, Name varchar(255), FileName varchar(255));
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
+  select '9B262E37-B055-4C74-8665-BA570919B5A9', '简历附件', 2, 'RC_AppAccessory'
+  where not exists (select 1 from HRMS_Tables where ID = '9B262E37-B055-4C74-8665-BA570919B5A9');
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_)
+  select '2A1AF9A3-A5FA-4485-894F-F2F222194222', '9B262E37-B055-4C74-8665-BA570919B5A9', '应聘者ID', 'Applicant_ID', 'UniqueIdentifier', 1
+  where not exists (select 1 from HRMS_Fields where ID = '2A1AF9A3-A5FA-4485-894F-F2F222194222');

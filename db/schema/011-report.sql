@@ -119,3 +119,21 @@ create table if not exists HRIndex_SendDate (
   MailSettingID uuid,
   SendDate timestamp
 );
+
+-- Administrator reports (ReportSystem: WebReport, DictReport). A published report is also a right
+-- (HRMS_Permissions row with the same ID, IsReport = 1) under the menu it was published to.
+create table if not exists HRMS_WebReport (
+  ID uuid primary key,
+  Name varchar(255),
+  ReportType int default 0,
+  ReportCode varchar(255),
+  OwnerID uuid,
+  Contents text,
+  Category int default 0,
+  IsDefault int default 0,
+  LanguageType int default 0,
+  IsSaved int default 1,
+  IsIssued int default 0,
+  CreateTime timestamp,
+  IssueFailedInfo varchar(1000)
+);

@@ -490,3 +490,122 @@ create table if not exists HR_TR_NoticeProcess (
 -- Notices sent for training activities and their SMS receivers (an employee, position or unit).
 create table if not exists HR_TR_ActivityMsg (ID uuid primary key, Subject varchar(500), Content text, SMSFlag int default 0, SendFlag boolean default false);
 create table if not exists HR_TR_ActivityMsgReceiver (ID uuid primary key, MsgID uuid, ReceiverID uuid, Type int default 0);
+
+-- ---------------------------------------------------------------------------------------------
+-- TrainingSystem (data access DataAccess/src/TrainingSystemDB): each business object holds its ID
+-- and reads/writes one column per property. The column order of TR_TrainingProgram,
+-- TR_TrainingProgramActivity, TR_TrainingPlanActivity, TR_PersonalApply and
+-- TR_TrainingRequirementActivity follows the given `Insert Into ... Select` copies of ActivityBase.
+
+-- Training projects (ActivityBase) with the positions and employees they are meant for.
+create table if not exists TR_ActivityBase (ID uuid primary key, Subject varchar(500), Category uuid, Content text, Purpose text, CompanyCode varchar(200));
+create table if not exists TR_ProjectPosition (ID uuid primary key, ActivityBaseID uuid, PositionID uuid);
+create table if not exists TR_ProjectEmployee (ID uuid primary key, ActivityBaseID uuid, EmployeeID uuid);
+-- Project categories (Type 0) and book categories (Type 1).
+create table if not exists TR_ProjectCategory (ID uuid primary key, Category varchar(200), CompanyCode varchar(200), Type smallint default 0);
+
+-- Training programs (implementation plans) and their activities.
+create table if not exists TR_TrainingProgram (ID uuid primary key, StartTime timestamp, EndTime timestamp, Status smallint default 0,
+    AcceptTime timestamp, CompanyCode varchar(200), IsCopy int default 0);
+create table if not exists TR_TrainingProgramActivity (ID uuid primary key, TrainingProgramID uuid, ActivityBaseID uuid, StartTime timestamp,
+    PlanHours int default 0, AlertTime timestamp, Status smallint default 0, FromSource smallint default 0, Memo varchar(2000),
+    UpdateLog int default 0, IsCopy int default 0);
+
+-- Training plan activities, their attendees and feedback.
+create table if not exists TR_TrainingPlanActivity (ID uuid primary key, ActivityBaseID uuid, StartTime timestamp, EndTime timestamp,
+    Duration int default 0, budget numeric(18, 2) default 0, Cost numeric(18, 2) default 0, Address varchar(500), Organ varchar(500),
+    Instructor varchar(500), HasCertificate smallint default 0, HasContract smallint default 0, FromSource smallint default 0,
+    OrganizingDept uuid, OrganizingPrincipal uuid, Summarys text, SummarizedTime timestamp, UpPoint smallint default 0, UpMean varchar(2000),
+    Memo varchar(2000), Status smallint default 0, CompanyCode varchar(200), HasSendEmp smallint default 0, UpdateLog int default 0,
+    IsCopy int default 0);
+create table if not exists TR_Attendee (ID uuid primary key, TrainingPlanActivityID uuid, EmpID uuid, HasLeave smallint default 0,
+    AttendRecord varchar(2000), AttendMemo varchar(2000), Memo varchar(2000), Note text, NoteLogTime timestamp);
+create table if not exists TR_Feedback (ID uuid primary key, TrainingPlanActivityID uuid, RationalityOpinion smallint default 0,
+    TechingModeOpinion smallint default 0, TrainingTimeOpinion smallint default 0, InstructorUnderstandLevel smallint default 0,
+    InstructorExpressLevel smallint default 0, InstructorControlLevel smallint default 0, InstructorResultOpinion smallint default 0,
+    ContentForMe smallint default 0, OrganizedLevel smallint default 0, ResultOpinion smallint default 0, Suggestion varchar(2000));
+
+-- Personal applications and requirement activities, requirement notices, the departments they go to and their feedback.
+create table if not exists TR_PersonalApply (ID uuid primary key, ActivityBaseID uuid, StartTime timestamp, EndTime timestamp,
+    PlanHours int default 0, Cost numeric(18, 2) default 0, Address varchar(500), Organ varchar(500), ContactMode varchar(500),
+    Applicant uuid, ApplyTime timestamp, Memo varchar(2000), Status smallint default 0, UpdateLog int default 0, IsCopy int default 0);
+create table if not exists TR_TrainingRequirementActivity (ID uuid primary key, ActivityBaseID uuid, InformID uuid,
+    SuggestLecturer varchar(500), SuggestOrgan varchar(500), ContactMode varchar(500), ForDept uuid, StartTime timestamp,
+    RequirementType smallint default 0, ApplyTime timestamp, Memo varchar(2000), Status smallint default 0, UpdateLog int default 0,
+    IsCopy int default 0);
+create table if not exists TR_RequirementInform (ID uuid primary key, Name varchar(500), Content text, StartTime timestamp, EndTime timestamp,
+    StopTime timestamp, FromDept uuid, Sender uuid, Status smallint default 0, CompanyCode varchar(200), FromInformID uuid);
+create table if not exists TR_RequirementInformDept (ID uuid primary key, InformID uuid, DeptID uuid);
+create table if not exists TR_RequirementFeedback (ID uuid primary key, InformID uuid, DeptID uuid, SubmitTime timestamp,
+    FeedbackStatus smallint default 0);
+
+-- Training systems (a project recommended per company).
+create table if not exists TR_TrainingSystem (ID uuid primary key, ActivityBaseID uuid, CompanyCode varchar(200), RecommendInfo text, Memo varchar(2000));
+
+-- Papers (IsCheck 1: appraisal forms), their questions, and online exams taken on them.
+create table if not exists TR_Paper (ID uuid primary key, Name varchar(500), CompanyCode varchar(200), CompanyCodeForCheck varchar(200),
+    FromCompanyCode varchar(200), Types int default 0, IsCheck int default 0, LogTime timestamp);
+create table if not exists TR_Question (ID uuid primary key, PaperID uuid, Number smallint default 0, Content text, Answer text, Point smallint default 0);
+create table if not exists TR_OnlineExam (ID uuid primary key, PaperID uuid, EmployeeID uuid, AttendeeID uuid, ReadMode smallint default 0,
+    ReadEmpID uuid, IssueTime timestamp, StopTime timestamp, TotalScore smallint default 0, Status smallint default 0);
+
+-- Questionnaires handed to employees (on a paper) and their members.
+create table if not exists TR_EmpQuestionnaire (ID uuid primary key, PaperID uuid, QName varchar(500), StartTime timestamp, EndTime timestamp);
+create table if not exists TR_EmpMember (ID uuid primary key, EmpQuestionnaireID uuid, EmpID uuid, Type int default 0, SubmitStatus int default 0);
+
+-- Appraisal checks and their details.
+create table if not exists TR_Check (ID uuid primary key, ApplicantID uuid, AppTime timestamp, Location varchar(500), Status int default 0, ProcInstId uuid);
+create table if not exists TR_CheckDetail (ID uuid primary key, CheckID uuid);
+
+-- Books and their loans, channels, suggestions, training information and training institutions.
+create table if not exists TR_Books (ID uuid primary key, BookName varchar(500), Code varchar(200), Content text, CategoryID uuid,
+    PublishRoom varchar(500), PublishTime timestamp, Author varchar(200), Price numeric(18, 2) default 0, Quantity int default 0,
+    CompanyCode varchar(200));
+create table if not exists TR_BookLender (ID uuid primary key, BookID uuid, EmpID uuid, LendTime timestamp, Number int default 0);
+create table if not exists TR_Channel (ID uuid primary key, Title varchar(500), Category uuid, Content text, UrlPath varchar(500),
+    PublishTime timestamp, CompanyCode varchar(200));
+create table if not exists TR_Suggestion (ID uuid primary key, Title varchar(500), Content text, SuggestiveEmpID uuid, SuggestiveTime timestamp,
+    CompanyCode varchar(200));
+create table if not exists TR_TrainingInfo (ID uuid primary key, Title varchar(500), Content text, PublishTime timestamp, Status smallint default 0,
+    BarID uuid, CompanyCode varchar(200));
+create table if not exists TR_TrainingInstrument (ID uuid primary key, Name varchar(500), Organization varchar(500), Province varchar(200),
+    City varchar(200), ContactMode varchar(500), Introduction text, Memo varchar(2000), CompanyCode varchar(200));
+
+-- ---------------------------------------------------------------------------------------------
+-- TRSystem exams, notices and questionnaire instances (ExamPaperInstanceDB, OnLineExamDB, TrainNoticeDB,
+-- QuestionnaireInstanceDB, ClassSummaryDB, TrainApprivalDB).
+
+-- Exam paper instances (one exam on a paper), the employees' online exams (Status 0 not submitted,
+-- 1 submitted, 2 appraised; ScoreSort the rank) and the grade bands of an instance (ID = the instance).
+create table if not exists HR_TR_ExamPaperInstance (ID uuid primary key, Name varchar(200), PaperID uuid, EndDate timestamp,
+    CreateDate timestamp, IsActivity int default 0);
+create table if not exists HR_TR_OnLineExam (ID uuid primary key, PaperInstanceID uuid, PaperID uuid, ExamClassID uuid, EmpID uuid,
+    AppriaserID uuid, AppriaserType int default 0, Mark numeric(18, 2), GradeCode varchar(10), ScoreSort int, Status int default 0,
+    EndDate timestamp, CreateDate timestamp);
+create table if not exists HR_TR_PaperExamGrade (ID uuid, UpScore numeric(18, 2), DownScore numeric(18, 2), GradeCode varchar(10));
+-- Score grades (code table): 000 excellent, 001 good, 002 pass, 003 fail.
+create table if not exists HR_TR_Code_ScoreGrade (ID uuid primary key, Code varchar(10), GradeCode varchar(10), Description varchar(200), Index_ int default 0);
+insert into HR_TR_Code_ScoreGrade (ID, Code, GradeCode, Description, Index_)
+select v.id::uuid, v.code, v.code, v.description, v.idx from (values
+    ('5d1b7a00-0000-4000-8000-000000000000', '000', '优秀', 0), ('5d1b7a00-0000-4000-8000-000000000001', '001', '良好', 1),
+    ('5d1b7a00-0000-4000-8000-000000000002', '002', '合格', 2), ('5d1b7a00-0000-4000-8000-000000000003', '003', '不合格', 3)) v(id, code, description, idx)
+where not exists (select 1 from HR_TR_Code_ScoreGrade g where g.Code = v.code);
+
+-- Training requirement notices (Status 0 not sent, 1 sent, 2 completed).
+create table if not exists HR_TR_TrainNotice (ID uuid primary key, Content text, FromOrgUnit uuid, Sender uuid, Status int default 0,
+    Startdate timestamp, EndDate timestamp, DeadLine timestamp, FParticularize text);
+
+-- Questionnaire instances (one survey with a questionnaire; QnName and QnTotalScore follow QnID) and
+-- the grades set for an instance.
+create table if not exists HR_TR_QuestionnaireInstance (ID uuid primary key, Name varchar(200), QnID uuid, StartDate timestamp,
+    EndDate timestamp, IsActivity int default 0, QnName varchar(200), QnTotalScore numeric(18, 2));
+create or replace function hr_tr_questionnaireinstance_qn() returns trigger language plpgsql as $$
+begin
+    select Name, TotalScore into new.QnName, new.QnTotalScore from HR_TR_Questionnaire where ID = new.QnID;
+    return new;
+end $$;
+drop trigger if exists hr_tr_questionnaireinstance_qn on HR_TR_QuestionnaireInstance;
+create trigger hr_tr_questionnaireinstance_qn before insert or update on HR_TR_QuestionnaireInstance
+    for each row execute function hr_tr_questionnaireinstance_qn();
+create table if not exists HR_TR_QuestionnaireGradeSet (ID uuid primary key default gen_random_uuid(), Name varchar(200),
+    UpScore numeric(18, 2), DownScore numeric(18, 2), QnInstanceID uuid);

@@ -77,7 +77,8 @@ create table AP_Objective (
   Appraiser varchar(255),
   ValidFrom timestamp,
   ValidTo timestamp,
-  KPICategoryID uuid,
+  -- The objective's indicator category (AP_KPICategory), named as the given SQL of 011 F7Search reads it.
+  ObjectiveCategoryID uuid,
   Weight numeric(18, 4) default 0,
   CreatorID uuid,
   PerformerID uuid not null,
@@ -88,7 +89,8 @@ create table AP_Objective (
   KPIID uuid,
   CompetencyID uuid,
   EBBSObjectiveID uuid,
-  Examed boolean default false,
+  -- Whether the objective has been appraised, named as the pages' given SQL reads it (AP_Objective.IsAppraisal).
+  IsAppraisal boolean default false,
   ExamType int default 0,
   RefObjID uuid,
   FParentID uuid,
@@ -372,4 +374,277 @@ create table AP_ObjectiveChangeLog (
   Action varchar(100),
   Content varchar(500),
   LogTime timestamp
+);
+
+-- Columns of the scheme that the pages set when they create it (Solution.CreateSolution).
+alter table AP_Solutions add column if not exists ObjectiveCreateMode int default 0;
+alter table AP_Solutions add column if not exists OrgUnitID uuid;
+alter table AP_Solutions add column if not exists FWeekPlanIntervalID uuid;
+
+-- The performers of a scheme (Solution.AddPerformer): position_id holds the employee, position or
+-- unit ID, FObjectType its kind (0 employee, 1 position, 2 unit; the pages' SQL joins 2 to ORG_Unit).
+create table AP_Solution_Performers (
+  id uuid primary key,
+  solution_id uuid not null references AP_Solutions (ID),
+  position_id uuid not null,
+  FObjectType int default 0
+);
+
+-- The indicator library (KPI; user fields registered in HRMS_Fields are further columns of AP_KPI),
+-- the indicators an evaluation group uses (PeriodKPI; Weight in percent, -1 = not set) and the
+-- essentiality levels whose values share out the weights of a category (Essentiality).
+create table AP_KPI (
+  ID uuid primary key,
+  CategoryID uuid,
+  Code varchar(50),
+  Content varchar(500),
+  Standard varchar(2000),
+  FParentID uuid,
+  FLevel int default 1
+);
+create table AP_EssentialityGroup (
+  ID uuid primary key,
+  Name varchar(100) not null,
+  Code varchar(50),
+  IsDefault int default 0
+);
+create table AP_Essentiality (
+  ID uuid primary key,
+  GroupId uuid references AP_EssentialityGroup (ID),
+  Name varchar(100) not null,
+  Code varchar(50),
+  Value int default 0,
+  Description varchar(500)
+);
+create table AP_PeriodKPI (
+  ID uuid primary key,
+  PeriodKPICategoryID uuid not null references AP_PeriodKPICategory (ID),
+  TargetID uuid,
+  Flag int default 0,
+  Code varchar(200),
+  FParentID uuid,
+  FLevel int default 1,
+  Weight numeric(18, 4) default -1,
+  EssentialityID uuid,
+  FormulaID uuid
+);
+alter table AP_Objective add column if not exists EssentialityId uuid;
+
+-- Business types and item types of the actual performance details (BusiType, ItemType); the items
+-- (AP_Item: a registered field of AP_ActualDetail in an item type) and the items of a business type
+-- (AP_BusiItem), as the report SQL of part 011 joins them.
+create table AP_BusiType (
+  ID uuid primary key,
+  Code varchar(50),
+  Name varchar(100) not null,
+  Description varchar(500),
+  IsForbid int default 0,
+  ObjType int default 0
+);
+create table AP_ItemType (
+  ID uuid primary key,
+  Code varchar(50),
+  Name varchar(100) not null,
+  Description varchar(500),
+  ParentId uuid
+);
+create table AP_Item (
+  ID uuid primary key,
+  ItemTypeID uuid references AP_ItemType (ID),
+  FieldID uuid,
+  Code varchar(50),
+  Name varchar(100)
+);
+create table AP_BusiItem (
+  ID uuid primary key,
+  BusiTypeID uuid references AP_BusiType (ID),
+  ItemID uuid references AP_Item (ID)
+);
+
+-- Questionnaires (Questionary), their questions (AP_Questions.number is the question number, as
+-- the report SQL reads it) and each checker's score per question (AP_Survey_Score).
+create table AP_Questionary (
+  ID uuid primary key,
+  Name varchar(100) not null,
+  CompanyID uuid,
+  PointFrom int default 0,
+  PointTo int default 100,
+  CreateDate timestamp
+);
+create table AP_Questions (
+  ID uuid primary key,
+  QuestionaryId uuid not null references AP_Questionary (ID),
+  number int not null,
+  Content varchar(2000),
+  Description varchar(2000),
+  Weight numeric(18, 4) default 0,
+  InputType int default 0,
+  LevelGroupId uuid,
+  LevelScoreId uuid
+);
+
+-- Survey methods of a scheme (SurveyGroup), one survey per checker kind (AP_Survey.Sequence; the
+-- kinds 3-7 and 12-16 take the checkers the appraised person names, AP_SurveyAssigner), the
+-- performers assigned to a method (AP_SurveyGroupEmployee).
+create table AP_SurveyGroup (
+  ID uuid primary key,
+  SolutionID uuid not null references AP_Solutions (ID),
+  Name varchar(100) not null,
+  DefaultFlag int default 0
+);
+create table AP_Survey (
+  ID uuid primary key,
+  GroupID uuid not null references AP_SurveyGroup (ID),
+  Sequence int not null,
+  QuestionaryID uuid references AP_Questionary (ID),
+  -- Share of this survey in the survey score (0.3 = 30 %).
+  Weight numeric(18, 4) default 0,
+  IsViewSummarize int default 0,
+  IsViewPlanProcess int default 0
+);
+create table AP_SurveyAssigner (
+  SurveyID uuid not null references AP_Survey (ID),
+  EmpID uuid not null
+);
+create table AP_SurveyGroupEmployee (
+  ID uuid primary key,
+  GroupID uuid not null references AP_SurveyGroup (ID),
+  EmpID uuid not null,
+  ExamType int default 0
+);
+
+-- The surveyed performers of a period (SurveyEmployee: AP_Survey_EmpMain), one detail per survey
+-- (CheckType 1 superior, 2 peer, 3 subordinate, 4 named, 5 indirect superior, 6 all subordinates,
+-- 7 unit superior, as the pages pass them) and one row per checker (Status 0 untreated, 2 in
+-- progress, 1 done, as the pages' SQL reads it).
+create table AP_Survey_EmpMain (
+  ID uuid primary key,
+  PeriodID uuid not null references AP_Periods (ID),
+  EmpID uuid not null,
+  ExamType int default 0,
+  TotalScore numeric(18, 4) default 0,
+  PatchedType boolean default false
+);
+create table AP_Survey_EmpDetail (
+  ID uuid primary key,
+  MainID uuid not null references AP_Survey_EmpMain (ID),
+  SurveyID uuid not null references AP_Survey (ID),
+  CheckType int not null
+);
+create table AP_Survey_EmpCheckMain (
+  ID uuid primary key,
+  EmpDetailID uuid not null references AP_Survey_EmpDetail (ID),
+  CheckerID uuid not null,
+  Status int default 0,
+  Score numeric(18, 4),
+  Description varchar(4000)
+);
+create table AP_Survey_Score (
+  CheckMainID uuid not null references AP_Survey_EmpCheckMain (ID),
+  QuestionID uuid not null references AP_Questions (ID),
+  Score numeric(18, 4) default 0
+);
+
+-- Checker kinds (SurveyType): the tabs of ProcessControl_QIndividual_Frame name 1-7; the named
+-- checkers are 9-18 under 4 (SurveyTypeModify selects ID > 8 AND ID < 19, the pages "fparentid=4"),
+-- matched to the surveys of sequence 3-7 and 12-16 (SurveyGroupCreate) through FSequence, as the
+-- report SQL joins AP_SurveyType.FSequence to AP_Survey.Sequence. The sequence of the fixed kinds is
+-- not known. Rows with FPeriodID keep a period's kinds.
+create table AP_SurveyType (
+  ID int not null,
+  FParentID int default 0,
+  Description varchar(100),
+  Description_CHT varchar(100),
+  Description_EN varchar(100),
+  FSequence int,
+  FPeriodID uuid
+);
+insert into AP_SurveyType (ID, FParentID, Description) values
+  (1, 0, '直接上级'), (2, 0, '同级评价'), (3, 0, '直接下级'), (4, 0, '指定人'),
+  (5, 0, '间接上级'), (6, 0, '所有下级'), (7, 0, '部门负责人');
+insert into AP_SurveyType (ID, FParentID, Description, FSequence) values
+  (9, 4, '指定人1', 3), (10, 4, '指定人2', 4), (11, 4, '指定人3', 5), (12, 4, '指定人4', 6), (13, 4, '指定人5', 7),
+  (14, 4, '指定人6', 12), (15, 4, '指定人7', 13), (16, 4, '指定人8', 14), (17, 4, '指定人9', 15), (18, 4, '指定人10', 16);
+
+-- Result ranking schemes (SortSolution) of a unit in a gather period.
+create table AP_SortSolution (
+  FID uuid primary key,
+  Code varchar(50),
+  ExamType int default 0,
+  FOrderBy varchar(200),
+  FSortName varchar(200),
+  FSortType int default 0,
+  FUnitID uuid,
+  FPeriodID uuid
+);
+
+-- Further scheme and evaluation-group settings the pages read and set.
+alter table AP_Solutions add column if not exists FSendSurveyMode int default 0;
+alter table AP_Solutions add column if not exists SurveyMustMark int default 0;
+alter table AP_Solutions add column if not exists FCustomSequence int default 0;
+alter table AP_Solutions add column if not exists SolutionScoreMax numeric(18, 4) default 100;
+alter table AP_PeriodKPICategoryGroup add column if not exists SetWeightFlag int default 0;
+
+-- Periods of the actual performance details (ActualPeriod) and the details (AP_ActualDetail, whose
+-- value columns are the registered item fields, as the pages' given SQL joins AP_ActualDetail.ID).
+create table AP_ActualPeriod (
+  ID uuid primary key,
+  Name varchar(100) not null,
+  ValidFrom timestamp,
+  ValidTo timestamp
+);
+create table AP_ActualDetail (
+  ID uuid primary key,
+  PeriodID uuid references AP_ActualPeriod (ID),
+  EmpID uuid,
+  BusiTypeID uuid references AP_BusiType (ID),
+  ExamType int default 0
+);
+alter table AP_KPICategory add column if not exists Description varchar(500);
+alter table AP_KPICategory add column if not exists Weight numeric(18, 4) default 0;
+
+-- Personal performance summaries (WorkPlanSummary) of a performer in a gather period; the gathered
+-- result points at its summary (AP_Gather.FWorkPlanSummaryID, as the pages' SQL reads it).
+create table AP_WorkPlanSummary (
+  FID uuid primary key,
+  FPerformerID uuid not null,
+  FGatherPeriodID uuid,
+  FContents text,
+  FSaveTime timestamp
+);
+alter table AP_Gather add column if not exists FWorkPlanSummaryID uuid;
+
+-- The objective categories the given SQL joins (AP_Objective.ObjectiveCategoryID = AP_Objective_Category.ID)
+-- are the indicator categories.
+create view AP_Objective_Category as select ID, Code, Name, FullName, ParentId, FLevel from AP_KPICategory;
+
+-- Appraisal form schemes (APConfigureItemScheme) that periods use (AP_Periods.FConfigureItemSchemeID).
+-- Column names as the scheme list page reads them (FID, FCode, FName, FStatus, FRemark).
+create table AP_ConfigureItemScheme (
+  FID uuid primary key,
+  FCode varchar(50),
+  FName varchar(100) not null,
+  FRemark varchar(500),
+  FVersionNumber varchar(50),
+  FDefault int default 0,
+  FStatus int default 0
+);
+
+-- Recipients of a sender's process records (ProcessManageRecipients).
+create table HM_EM_ProcessRecipients (
+  FSenderID uuid not null,
+  FRecipientID uuid not null,
+  primary key (FSenderID, FRecipientID)
+);
+
+-- Process-management settings of an employee (ProcessManageExecutor): the interval, who changed it,
+-- and who issues the employee's tasks.
+create table HM_EM_ProcessManageExecutor (
+  FEmployeeID uuid primary key,
+  FWeekPlanInterval int default 0,
+  FWeekPlanIntervalID uuid,
+  FModifyPositionID uuid,
+  FModifyDate timestamp,
+  FSenderID uuid,
+  FGrantPositionID uuid
 );

@@ -70,7 +70,12 @@ create table t_Wf_DefProcess (
   BuiltIn int default 0,
   FIsAutoCreate int default 0,
   FAutoCreateRule varchar(50),
-  FAutoCreateDate varchar(50)
+  FAutoCreateDate varchar(50),
+  FServiceID varchar(36),
+  FCode varchar(80),
+  FName varchar(100),
+  FPublishStatus int default 0,
+  FUseStatus int default 1
 );
 
 -- Process and activity instances (FObjectType 'WfProcess' / 'WfActivity').

@@ -1,8 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Collections;
 using System.Data;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
 using System.Windows.Forms;
 using Kingdee.K3.HR.BusinessFacade;
+using Kingdee.K3.HR.ClientCommon.Public;
+using Kingdee.K3.HR.ClientCommon.ReportCase;
+using Kingdee.K3.HR.Common.Configuration;
 using Kingdee.K3.HR.ClientCommon.UserControls;
 using Kingdee.K3.HR.Common.Model;
 using Kingdee.K3.HR.Common.Model.DynamicMaintainScheme;
@@ -64,6 +71,22 @@ namespace K3HRExample
                 Console.WriteLine("  {0}  {1}  {2}  {3}  {4}", row["EMPLOYEECODE"], row["NAME"], row["SEX"], row["POSITIONNAME"], row["UNITFULLNAME"]);
             }
 
+            // Part 015's report filter: a saved filter scheme (conditions and sorts, as the scheme
+            // service returns its row) parsed into the filter and sort tabs, their SQL run.
+            DataTable schemes = new DataTable();
+            foreach (string column in new[] { "Conditions", "Sorts", "Projects", "content" })
+                schemes.Columns.Add(column, typeof(string));
+            schemes.Rows.Add(",HM_Employees,Sex,性别,int,=,,2,,,,,,", "1,HM_Employees,Code,编码,ASC", DBNull.Value, DBNull.Value);
+            ParseFiltrate filtrate = ParseDataRow.GetParseFiltrate(schemes.Rows[0]);
+            string reportSql = "select HM_Employees.Code, HM_Employees.Name from HM_Employees where "
+                + filtrate.filtrateTab.outStringValue + " order by " + filtrate.sortTab.outStringValue;
+            DataTable reportRows = DbUtils.ExecuteDataTable(reportSql);
+            Console.WriteLine("Report filter: {0}", reportSql);
+            foreach (DataRow row in reportRows.Rows)
+            {
+                Console.WriteLine("  {0}  {1}", row["Code"], row["Name"]);
+            }
+
             // Part 015's lookup-and-button editor, shown in a window when a display is there
             // (run.sh starts one with Xvfb): the name typed into its button editor reaches its
             // lookup editor.
@@ -78,6 +101,17 @@ namespace K3HRExample
                     editor.ButtonEdit.Text = Convert.ToString(employees.Rows[0]["NAME"]);
                     Application.DoEvents();
                     Console.WriteLine("Shown: {0} with lookup text '{1}'", editor.GetType().Name, editor.LookUpEdit.Text);
+
+                    // Part 015's F7 editor filled through the server's F7 search, which the
+                    // example serves over .NET Remoting as the desktop server does (K3HRServerUrl).
+                    Uri server = new Uri(AppConfiguration.GetAppSettingValue("K3HRServerUrl"));
+                    IDictionary channel = new Hashtable { { "name", "k3hrserver" }, { "port", server.Port }, { "bindTo", server.Host } };
+                    ChannelServices.RegisterChannel(new TcpChannel(channel, null, null), false);
+                    RemotingConfiguration.RegisterWellKnownServiceType(typeof(F7Search), "F7Search.rem", WellKnownObjectMode.SingleCall);
+                    DevExpress.XtraEditors.ButtonEdit f7Edit = new DevExpress.XtraEditors.ButtonEdit();
+                    form.Controls.Add(f7Edit);
+                    new F7Decorator(f7Edit, hrUser.EM_ID, "employee", false, DisplayMode.SingleList);
+                    Console.WriteLine("F7 editor for {0}: '{1}'", hrUser.EM_ID, f7Edit.Text);
                     form.Close();
                 }
             }

@@ -29,3 +29,109 @@ namespace DevExpress.Utils
         }
     }
 }
+
+namespace DevExpress.Utils
+{
+    public enum HorzAlignment
+    {
+        Default,
+        Near,
+        Center,
+        Far
+    }
+
+    public enum DefaultBoolean
+    {
+        True,
+        False,
+        Default
+    }
+
+    public enum FormatType
+    {
+        None,
+        Numeric,
+        DateTime,
+        Custom
+    }
+
+    /// <summary>A display or edit format: its kind and format string.</summary>
+    public class FormatInfo
+    {
+        private FormatType formatType;
+        private string formatString;
+        private System.IFormatProvider format;
+
+        /// <summary>Raised when a setting changes, so the editor shows its value anew.</summary>
+        public event System.EventHandler Changed;
+
+        public FormatType FormatType
+        {
+            get { return formatType; }
+            set { formatType = value; OnChanged(); }
+        }
+
+        public string FormatString
+        {
+            get { return formatString; }
+            set { formatString = value; OnChanged(); }
+        }
+
+        /// <summary>A custom formatter (with FormatType.Custom).</summary>
+        public System.IFormatProvider Format
+        {
+            get { return format; }
+            set { format = value; OnChanged(); }
+        }
+
+        private void OnChanged()
+        {
+            if (Changed != null)
+                Changed(this, System.EventArgs.Empty);
+        }
+    }
+
+    public class TextOptions
+    {
+        public HorzAlignment HAlignment { get; set; }
+    }
+
+    public class AppearanceOptions
+    {
+        public bool UseBackColor { get; set; }
+        public bool UseFont { get; set; }
+        public bool UseForeColor { get; set; }
+        public bool UseTextOptions { get; set; }
+    }
+
+    /// <summary>The look of an editor: colours, font and text alignment.</summary>
+    public class AppearanceObject
+    {
+        private readonly AppearanceOptions options = new AppearanceOptions();
+        private readonly TextOptions textOptions = new TextOptions();
+
+        public System.Drawing.Color BackColor { get; set; }
+        public System.Drawing.Color ForeColor { get; set; }
+        public System.Drawing.Font Font { get; set; }
+
+        public AppearanceOptions Options
+        {
+            get { return options; }
+        }
+
+        public TextOptions TextOptions
+        {
+            get { return textOptions; }
+        }
+    }
+}
+
+namespace DevExpress.Utils.Drawing
+{
+    public enum ProgressAnimationMode
+    {
+        Default,
+        Cycle,
+        PingPong
+    }
+}

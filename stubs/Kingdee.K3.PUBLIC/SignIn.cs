@@ -63,5 +63,40 @@ namespace Kingdee.K3.PUBLIC.CommonService
         {
             return false;
         }
+
+        /// <summary>No K3 administrator: always false.</summary>
+        public bool IsAdministrator(K3ConnectString dsn)
+        {
+            return false;
+        }
+
+        /// <summary>No K3 administrator: always false.</summary>
+        public bool IsAdministrator(K3ConnectString dsn, int userID)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The security service that is not rebuilt refuses every access: false, or, when the
+        /// caller asks for an error, an UnauthorizedAccessException.
+        /// </summary>
+        public bool AccessCheck(K3ConnectString dsn, int objectType, int objectID, int desiredAccess, bool raiseError, string source)
+        {
+            if (raiseError)
+                throw new System.UnauthorizedAccessException("Access denied: the K3 security service is not available.");
+            return false;
+        }
+    }
+
+    /// <summary>The K3 account's connection properties ("key=value;..."), as the security service takes them.</summary>
+    [System.Serializable]
+    public class K3ConnectString
+    {
+        public K3ConnectString(string propsString)
+        {
+            PropsString = propsString;
+        }
+
+        public string PropsString { get; private set; }
     }
 }

@@ -72,6 +72,8 @@ namespace Stubs.OleDb
                 throw new InvalidOperationException("The command has no connection.");
             if (m_connection.State != ConnectionState.Open)
                 throw new InvalidOperationException("The command's connection is not open.");
+            if (m_connection.Excel != null)
+                throw new OleDbException("An Excel file is only read here: " + m_commandText, null);
 
             string text = m_commandText;
             if (CommandType == CommandType.StoredProcedure)
@@ -111,6 +113,15 @@ namespace Stubs.OleDb
 
         public override int ExecuteNonQuery()
         {
+            if (CommandType == CommandType.StoredProcedure && HasOutputParameters())
+            {
+                // The function's result row carries the procedure's output parameters.
+                using (DbDataReader r = ExecuteDbDataReader(CommandBehavior.Default))
+                {
+                    if (r.Read()) SetOutputParameters(r);
+                    return r.RecordsAffected;
+                }
+            }
             TranslatedSql sql;
             using (NpgsqlCommand cmd = Build(out sql))
             {
@@ -153,6 +164,8 @@ namespace Stubs.OleDb
 
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
         {
+            if (m_connection != null && m_connection.Excel != null)
+                return m_connection.Excel.Select(m_commandText).CreateDataReader();
             TranslatedSql sql;
             NpgsqlCommand cmd = Build(out sql);
             try
@@ -169,6 +182,30 @@ namespace Stubs.OleDb
             {
                 cmd.Dispose();
                 throw new OleDbException(e.Message, e);
+            }
+        }
+
+        bool HasOutputParameters()
+        {
+            foreach (OleDbParameter p in m_parameters)
+                if (p.Direction != ParameterDirection.Input) return true;
+            return false;
+        }
+
+        /// <summary>Output parameters take the result column of their name (without @), else the columns in order.</summary>
+        void SetOutputParameters(DbDataReader r)
+        {
+            int next = 0;
+            foreach (OleDbParameter p in m_parameters)
+            {
+                if (p.Direction == ParameterDirection.Input) continue;
+                int ordinal = -1;
+                string name = (p.ParameterName ?? string.Empty).TrimStart('@');
+                for (int i = 0; i < r.FieldCount && name.Length > 0; i++)
+                    if (string.Equals(r.GetName(i), name, StringComparison.OrdinalIgnoreCase)) ordinal = i;
+                if (ordinal < 0) ordinal = next;
+                if (ordinal < r.FieldCount) p.Value = r.GetValue(ordinal);
+                next = ordinal + 1;
             }
         }
 

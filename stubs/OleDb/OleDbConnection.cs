@@ -15,9 +15,12 @@ namespace Stubs.OleDb
     {
         static readonly ConcurrentDictionary<string, Dictionary<string, string>> s_identifierCase =
             new ConcurrentDictionary<string, Dictionary<string, string>>();
+        static readonly ConcurrentDictionary<string, HashSet<long>> s_tinyintColumns =
+            new ConcurrentDictionary<string, HashSet<long>>();
 
         string m_connectionString = string.Empty;
         NpgsqlConnection m_connection;
+        ExcelFile m_excel;
 
         public OleDbConnection() { }
 
@@ -28,6 +31,9 @@ namespace Stubs.OleDb
 
         internal NpgsqlConnection Inner { get { return m_connection; } }
 
+        /// <summary>The Excel file that a Jet or ACE connection string names, while open (see ExcelFile.cs).</summary>
+        internal ExcelFile Excel { get { return m_excel; } }
+
         /// <summary>Names of the schema in the case the schema files write them (see scripts/db.sh).</summary>
         internal Dictionary<string, string> IdentifierCase
         {
@@ -37,6 +43,19 @@ namespace Stubs.OleDb
                 return s_identifierCase.TryGetValue(m_connection.ConnectionString, out map) ? map : null;
             }
         }
+
+        /// <summary>Columns declared with the domain tinyint (00-functions.sql), as TableKey(table oid, attnum):
+        /// T-SQL tinyint, which the program reads back as byte.</summary>
+        internal HashSet<long> TinyintColumns
+        {
+            get
+            {
+                HashSet<long> set;
+                return s_tinyintColumns.TryGetValue(m_connection.ConnectionString, out set) ? set : null;
+            }
+        }
+
+        internal static long TableKey(uint tableOid, short attributeNumber) { return ((long)tableOid << 16) | (ushort)attributeNumber; }
 
         public override string ConnectionString
         {
@@ -58,13 +77,20 @@ namespace Stubs.OleDb
 
         public override ConnectionState State
         {
-            get { return m_connection == null ? ConnectionState.Closed : m_connection.State; }
+            get { return m_excel != null ? ConnectionState.Open : m_connection == null ? ConnectionState.Closed : m_connection.State; }
         }
 
         public override void Open()
         {
             if (State == ConnectionState.Open)
                 throw new InvalidOperationException("The connection is already open.");
+            if (ExcelFile.IsFileProvider(m_connectionString))
+            {
+                ExcelFile excel = new ExcelFile(m_connectionString);
+                excel.Open();
+                m_excel = excel;
+                return;
+            }
             if (m_connection == null)
                 m_connection = new NpgsqlConnection(ConnectionStrings.ToNpgsql(m_connectionString));
             try
@@ -77,6 +103,19 @@ namespace Stubs.OleDb
             }
             if (!s_identifierCase.ContainsKey(m_connection.ConnectionString))
                 s_identifierCase.TryAdd(m_connection.ConnectionString, LoadIdentifierCase(m_connection));
+            if (!s_tinyintColumns.ContainsKey(m_connection.ConnectionString))
+                s_tinyintColumns.TryAdd(m_connection.ConnectionString, LoadTinyintColumns(m_connection));
+        }
+
+        static HashSet<long> LoadTinyintColumns(NpgsqlConnection conn)
+        {
+            HashSet<long> set = new HashSet<long>();
+            using (NpgsqlCommand cmd = new NpgsqlCommand(
+                "select a.attrelid::int8, a.attnum from pg_attribute a join pg_type t on t.oid = a.atttypid " +
+                "where t.typname = 'tinyint' and a.attnum > 0 and not a.attisdropped", conn))
+            using (NpgsqlDataReader r = cmd.ExecuteReader())
+                while (r.Read()) set.Add(TableKey((uint)r.GetInt64(0), r.GetInt16(1)));
+            return set;
         }
 
         static Dictionary<string, string> LoadIdentifierCase(NpgsqlConnection conn)
@@ -100,6 +139,7 @@ namespace Stubs.OleDb
 
         public override void Close()
         {
+            m_excel = null;
             if (m_connection != null) m_connection.Close();
         }
 
@@ -155,6 +195,8 @@ namespace Stubs.OleDb
                 throw new NotSupportedException("GetOleDbSchemaTable " + schema);
             if (State != ConnectionState.Open)
                 throw new InvalidOperationException("GetOleDbSchemaTable requires an open connection.");
+            if (m_excel != null)
+                return m_excel.Tables(restrictions);
             string type = restrictions != null && restrictions.Length > 3 ? restrictions[3] as string : null;
             string name = restrictions != null && restrictions.Length > 2 ? restrictions[2] as string : null;
             DataTable dt = new DataTable("Tables");

@@ -1,6 +1,7 @@
 // Part of the stand-in for System.Data.OleDb (see OleDbConnection.cs): reads PostgreSQL's rows as
 // SQL Server's would come: column names in the case the SQL or the schema writes them (PostgreSQL
-// folds them to lower case), and a computed bigint (count(*), sum of ints) as int.
+// folds them to lower case), a computed bigint (count(*), sum of ints) as int, and a column of the
+// domain tinyint (T-SQL tinyint) as byte.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,14 +18,17 @@ namespace Stubs.OleDb
         readonly NpgsqlDataReader m_reader;
         readonly Dictionary<string, string> m_sqlNames;
         readonly Dictionary<string, string> m_schemaNames;
+        readonly HashSet<long> m_tinyintColumns;
         string[] m_names;
         bool[] m_asInt32;
+        bool[] m_asByte;
 
         internal OleDbDataReader(NpgsqlDataReader reader, Dictionary<string, string> sqlNames, OleDbConnection connection)
         {
             m_reader = reader;
             m_sqlNames = sqlNames;
             m_schemaNames = connection.IdentifierCase;
+            m_tinyintColumns = connection.TinyintColumns;
             Describe();
         }
 
@@ -33,6 +37,7 @@ namespace Stubs.OleDb
             int n = m_reader.FieldCount;
             m_names = new string[n];
             m_asInt32 = new bool[n];
+            m_asByte = new bool[n];
             ReadOnlyCollection<NpgsqlDbColumn> columns = n > 0 ? m_reader.GetColumnSchema() : null;
             for (int i = 0; i < n; i++)
             {
@@ -48,6 +53,9 @@ namespace Stubs.OleDb
                 m_names[i] = name;
                 NpgsqlDbColumn c = columns[i];
                 m_asInt32[i] = c.DataType == typeof(long) && (c.TableOID == 0 || c.TableOID == null);
+                m_asByte[i] = c.DataType == typeof(short) && m_tinyintColumns != null && c.TableOID != 0
+                    && c.ColumnAttributeNumber.HasValue
+                    && m_tinyintColumns.Contains(OleDbConnection.TableKey(c.TableOID, c.ColumnAttributeNumber.Value));
             }
         }
 
@@ -85,13 +93,14 @@ namespace Stubs.OleDb
 
         public override Type GetFieldType(int ordinal)
         {
-            return m_asInt32[ordinal] ? typeof(int) : m_reader.GetFieldType(ordinal);
+            return m_asInt32[ordinal] ? typeof(int) : m_asByte[ordinal] ? typeof(byte) : m_reader.GetFieldType(ordinal);
         }
 
         public override object GetValue(int ordinal)
         {
             object v = m_reader.GetValue(ordinal);
             if (m_asInt32[ordinal] && v is long) return checked((int)(long)v);
+            if (m_asByte[ordinal] && v is short) return checked((byte)(short)v);
             return v;
         }
 
@@ -129,6 +138,7 @@ namespace Stubs.OleDb
             {
                 schema.Rows[i]["ColumnName"] = m_names[i];
                 if (m_asInt32[i]) schema.Rows[i]["DataType"] = typeof(int);
+                if (m_asByte[i]) schema.Rows[i]["DataType"] = typeof(byte);
             }
             return schema;
         }

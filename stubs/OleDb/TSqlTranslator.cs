@@ -261,6 +261,11 @@ namespace Stubs.OleDb
                     RewriteDelete(t, i, next);
                     continue;
                 }
+                if (w == "update" && next >= 0 && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name))
+                {
+                    RewriteUpdateFrom(t, i, next);
+                    continue;
+                }
                 if (w == "@@identity") { tok.Value = "lastval()"; continue; }
                 if (w.StartsWith("#", StringComparison.Ordinal))
                 {
@@ -393,6 +398,37 @@ namespace Stubs.OleDb
             int source = NextSignificant(t, k);
             if (source >= 0 && string.Equals(t[source].Value.Trim('"'), name.Trim('"'), StringComparison.OrdinalIgnoreCase)) return;
             t[k].Value = "using";
+        }
+
+        /// <summary>
+        /// update T set ... from T join ... where ... (T again as the first source, no alias) becomes
+        /// update T set ... where T.ctid in (select T.ctid from T join ... where ...): PostgreSQL
+        /// refuses T named twice.
+        /// </summary>
+        static void RewriteUpdateFrom(List<Token> t, int at, int target)
+        {
+            int prev = PrevSignificant(t, at);
+            if (prev >= 0 && (t[prev].Is("on") || t[prev].Is("for"))) return;
+            string name = t[target].Value.Trim('"');
+            int from = -1, end = t.Count, depth = 0;
+            for (int m = target + 1; m < t.Count; m++)
+            {
+                if (t[m].IsPunct("(")) depth++;
+                else if (t[m].IsPunct(")")) depth--;
+                else if (depth == 0 && t[m].IsPunct(";")) { end = m; break; }
+                else if (depth == 0 && from < 0 && t[m].Is("from")) from = m;
+            }
+            if (from < 0) return;
+            int source = NextSignificant(t, from);
+            if (source < 0 || !string.Equals(t[source].Value.Trim('"'), name, StringComparison.OrdinalIgnoreCase)) return;
+            int after = NextSignificant(t, source);
+            if (after >= 0 && after < end && !(t[after].Is("join") || t[after].Is("left") || t[after].Is("right") || t[after].Is("inner")
+                || t[after].Is("full") || t[after].Is("cross") || t[after].Is("where") || t[after].IsPunct(","))) return;
+            string key = t[target].Value + ".ctid";
+            t.Insert(end, new Token(TokenKind.Punct, ")"));
+            t.InsertRange(from, new[] { new Token(TokenKind.Word, "where"), new Token(TokenKind.Space, " "), new Token(TokenKind.Word, key),
+                new Token(TokenKind.Space, " "), new Token(TokenKind.Word, "in"), new Token(TokenKind.Space, " "), new Token(TokenKind.Punct, "("),
+                new Token(TokenKind.Word, "select"), new Token(TokenKind.Space, " "), new Token(TokenKind.Word, key), new Token(TokenKind.Space, " ") });
         }
 
         /// <summary>select Alias = expression, ... becomes select expression as Alias, ...</summary>

@@ -133,6 +133,37 @@ namespace Evaluation.Tests
         }
 
         [Fact]
+        public void Removing_a_statistics_user_takes_away_the_grants_and_the_mail_recipient()
+        {
+            string unitCode = "U" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            AddUnit(unitCode);
+            ParameterBindSchema schema = AddSchema(AddTarget(), unitCode);
+            TargetCategory category = new TargetCategory();
+            category.CategoryName = "Category " + unitCode;
+            category.SerialCode = unitCode;
+            category.CiteBindSchema(schema.Schema_ID);
+            category.SaveWithTrans();
+
+            Guid emID = Guid.NewGuid();
+            GrantUser.AddUser(emID);
+            Assert.Contains(emID, GrantUser.GetAllUser().ToArray());
+            UserGrantManager.GrantBindSchema(emID, category.Category_ID, schema.Schema_ID, 1);
+            DbUtils.RunCommand("INSERT INTO hrindex_recipient (id, recipientid) VALUES (?, ?)",
+                DbUtils.MakeGuidInParam("id", Guid.NewGuid()), DbUtils.MakeGuidInParam("recipientid", emID));
+
+            GrantUser.DeleteUser(emID);
+            ArrayList users = GrantUser.GetAllUser();
+            Assert.True(users == null || !users.Contains(emID));
+            Assert.Null(UserGrantManager.GetUserAllGrantedSchema(emID));
+            Assert.False(EmpUnitSetting.ExistUnitSetting(emID, category.Category_ID, schema.Schema_ID));
+            Assert.Equal(0, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM hrindex_recipient WHERE recipientid = ?",
+                DbUtils.MakeGuidInParam("recipientid", emID)), -1));
+
+            TargetCategory.DeleteCategory(category.Category_ID);
+            schema.Delete();
+        }
+
+        [Fact]
         public void A_target_is_read_listed_and_computed_by_the_calculator_named_by_its_code()
         {
             Guid targetID = AddTarget();

@@ -12,6 +12,10 @@ namespace Kingdee.ERP.HRMS.Common
         /// <summary>
         /// 用户自定义表
         /// </summary>
-        Custom
+        Custom,
+        /// <summary>
+        /// 由客户端按元数据文件构造的表(part 015 DBInfo.CreateHrTableMetaData)
+        /// </summary>
+        MetaFile
     }
 }

@@ -23,5 +23,6 @@ namespace Kingdee.ERP.HRMS.Data
         Yunnan = 4,
         legacy = 5,
         Feven = 6,
+        Plain2005 = 7,
     }
 }

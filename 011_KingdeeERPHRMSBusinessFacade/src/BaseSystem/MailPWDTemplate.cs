@@ -28,7 +28,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		{
 			chs,
 			cht,
-			en
+			en,
+			Chinese_Simple = chs,
+			Chinese_Traditional = cht,
+			English = en
 		}
 		/// <summary>
 		/// 获取创建新帐号时使用的无标题邮件

@@ -8,7 +8,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 	/// 台帐表的字段（HRMS_Fields）：名称、物理列名、类型、参照字段与录入方式。
 	/// </summary>
 	[Serializable]
-	public class TableField
+	public partial class TableField
 	{
 		private Guid m_id;
 		private DataRow m_dataRow;
@@ -40,6 +40,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 				return null;
 			}
 			return new TableField(row);
+		}
+
+		/// <summary>
+		/// 按表与字段的物理名称取字段；没有时为 null
+		/// </summary>
+		public static TableField GetTableField(string tableSysName, string fieldSysName)
+		{
+			Guid fieldid = TableDB.GetTableFieldBySysName(TableDB.GetTableIDBySysName(tableSysName), fieldSysName);
+			if (fieldid == Guid.Empty)
+			{
+				return null;
+			}
+			return GetTableField(fieldid);
 		}
 
 		/// <summary>
@@ -95,6 +108,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 				}
 				return (SqlDbType)Enum.Parse(typeof(SqlDbType), type, true);
 			}
+		}
+
+		/// <summary>
+		/// 字段所在的表
+		/// </summary>
+		public Table Table
+		{
+			get { return new Table((Guid)m_dataRow["TableID"]); }
+		}
+
+		/// <summary>
+		/// 字段的录入选项
+		/// </summary>
+		public TableFieldInputOptionCollection InputOptions
+		{
+			get { return new TableFieldInputOptionCollection(TableDB.GetFieldOptions(m_id)); }
 		}
 
 		/// <summary>
@@ -163,7 +192,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 	/// <summary>
 	/// 按物理名称找表与字段
 	/// </summary>
-	public class TableFactory
+	public partial class TableFactory
 	{
 		public Guid GetFieldID_By_TableSysName_And_FiledSysName(string tableSysName, string fieldSysName)
 		{
@@ -177,6 +206,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		public DataTable GetOptions(Guid fieldID)
 		{
 			return TableDB.GetFieldOptions(fieldID);
+		}
+
+		/// <summary>
+		/// 表中字段等于给定值的行
+		/// </summary>
+		public DataTable GetTableData(Guid tableID, Guid fieldID, object value)
+		{
+			return TableDB.GetTableData(tableID, new FieldValueInfo(fieldID, value));
+		}
+
+		/// <summary>
+		/// 假期类型（FID、FName）
+		/// </summary>
+		public DataTable GetHolidayType()
+		{
+			return TableDB.GetHolidayType();
 		}
 	}
 

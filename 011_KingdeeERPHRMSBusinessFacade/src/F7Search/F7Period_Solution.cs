@@ -11,7 +11,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 		private static readonly string TYPE="historyperiodsolution";
 
 		#region override methods
-		public override Kingdee.ERP.HRMS.Common.IF7Manager NewInstance
+		public override IF7Manager NewInstance
 		{
 			get
 			{

@@ -502,7 +502,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     else //不符合上面条件时 则为 以前非计划状态时的入职
                     {
                         //则不管当前是否计划状态，直接更新非计划内入职
-                        DoDeleteEmployee(em, from, this.currentDate, reason, rec);
+                        DoDeleteEmployee(em, from, currentDate, reason, rec);
                         return; //发现就退出，因为只应该有一个相同员工在同一时间入职
                     }
                 }

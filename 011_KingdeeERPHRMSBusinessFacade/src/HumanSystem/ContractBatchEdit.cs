@@ -567,14 +567,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             {
                 switch (hrField.ControlType)
                 {
-                    case HrControlShowType.Check:
+                    case HrControlShowType.CheckBox:
                         cellTypes += "=CheckBox";
                         break;
-                    case HrControlShowType.Combo:
+                    case HrControlShowType.Combox:
                         cellTypes += "=ComboBox";
                         BuildComboBoxData(hrField);
                         break;
-                    case HrControlShowType.F7:
+                    case HrControlShowType.F7Select:
                         // An F7 field adds no cell type of its own. Its key column is hidden and
                         // BuildF7ShowField adds a visible _name column.
                         cellTypes += "";
@@ -592,16 +592,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     case HrControlShowType.Time:
                         cellTypes += "Time";
                         break;
-                    case HrControlShowType.Money:
+                    case HrControlShowType.Deciaml:
                         cellTypes += "=Number";
                         // The number entry is name^n where n is DataLength minus FWeiSu. For
                         // example, a field with DataLength 18 and FWeiSu 2 gives "^16".
                         numberField += "|" + hrField.FormatStr + "^" + (hrField.DictField.DataLength - hrField.DictField.FWeiSu).ToString();
                         break;
-                    case HrControlShowType.Int:
+                    case HrControlShowType.Number:
                         cellTypes += "=Int";
                         break;
-                    case HrControlShowType.TextMultiRows:
+                    case HrControlShowType.MutiLineTextBox:
                         // The text entry is name^mode^length, with mode 1 for multi-line and 0 for
                         // single-line. The length part is omitted for ntext.
                         textboxField += "|" + hrField.FormatStr + "^1";
@@ -611,7 +611,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                         }
                         hasReadOnlyField = true;
                         break;
-                    case HrControlShowType.Text:
+                    case HrControlShowType.TextBox:
                         textboxField += "|" + hrField.FormatStr + "^0";
                         if (hrField.DictField.DataType.ToLower() != "ntext")
                         {

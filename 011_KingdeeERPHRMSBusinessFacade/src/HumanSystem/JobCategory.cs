@@ -61,6 +61,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         }
 
         /// <summary>
+        /// 集团职务体系的职能类别（ID、Name），按序号
+        /// </summary>
+        public static DataTable GetAllCategoryForBusinessGroup()
+        {
+            return JobCategoryDB.ListForBusinessGroup();
+        }
+
+        /// <summary>
         /// 职务体系的职能类别，按序号
         /// </summary>
         public static JobCategoryCollection List(Guid positionSystemKey)

@@ -113,6 +113,62 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         }
 
         /// <summary>
+        /// 类别编号（ORG_Unit.CategoryID）：1 集团、2 公司、3 团队、4 部门、5 非部门虚拟单位
+        /// </summary>
+        public byte CategoryID
+        {
+            get { return (byte)m_OrgUnitDB.CategoryID; }
+        }
+
+        /// <summary>
+        /// 排序码
+        /// </summary>
+        public string OrderCode
+        {
+            get { return m_OrgUnitDB.OrderCode; }
+        }
+
+        /// <summary>
+        /// 所有下级单元（ID、Name、Code、OrderCode、CategoryID），按排序码排序
+        /// </summary>
+        public DataTable SubUnitsDT
+        {
+            get { return m_OrgUnitDB.SubUnits; }
+        }
+
+        /// <summary>
+        /// 负责岗位；单元没有负责岗位时为 null
+        /// </summary>
+        public Position PrincipalPosition
+        {
+            get
+            {
+                DataTable dt = m_OrgUnitDB.PrincipalPositions;
+                return dt.Rows.Count == 0 ? null : new Position((Guid)dt.Rows[0][0]);
+            }
+        }
+
+        /// <summary>
+        /// 负责岗位上的在职员工
+        /// </summary>
+        public EmployeeCollection Principals
+        {
+            get { return new EmployeeCollection(m_OrgUnitDB.Principals); }
+        }
+
+        /// <summary>
+        /// 负责人：负责岗位上的第一个在职员工；没有时为空的员工对象
+        /// </summary>
+        public Employee Principal
+        {
+            get
+            {
+                DataTable dt = m_OrgUnitDB.Principals;
+                return dt.Rows.Count == 0 ? new Employee() : new Employee((Guid)dt.Rows[0][0]);
+            }
+        }
+
+        /// <summary>
         /// 上级单元；没有上级时为 null。
         /// </summary>
         public OrganizationalUnit HigherUp

@@ -5,7 +5,7 @@ using System.Data;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Common.Schedule;
 using Kingdee.ERP.HRMS.Common.Auth;
-using Kingdee.ERP.HRMS.Common.HRMSRuntime;
+using static Kingdee.ERP.HRMS.Common.HRMSRuntime;
 using Kingdee.ERP.HRMS.Common.DBUtils;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.SystemMgt;

@@ -9,6 +9,7 @@ using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.FileSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
+using Pair = System.Web.UI.Pair;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 {

@@ -3,7 +3,7 @@ using System.Data;
 using System.Xml;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.SystemFrameworks.Query;
-using Kingdee.ERP.HRMS.BusinessFacade.Common;
+using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem

@@ -11,6 +11,8 @@ using Kingdee.ERP.HRMS.Common.Schedule;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Pair = System.Web.UI.Pair;
+using RunInTransaction = Kingdee.ERP.HRMS.Common.RunInTransaction;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 {

@@ -8,6 +8,7 @@ using Kingdee.ERP.HRMS.DataAccess;
 using Kingdee.ERP.HRMS.BusinessRules;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Data;
+using BaseSystemDB = Kingdee.ERP.HRMS.DataAccess.BaseSystemDB;
 
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem

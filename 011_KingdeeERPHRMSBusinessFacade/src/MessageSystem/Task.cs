@@ -11,6 +11,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 {
     using System.Data;
 
+    // TaskStatus, Importance and TaskResponse stand in Enum.cs, whose copy builds.
+#if TASK_ENUMS
     #region Enum
     /// <summary>
     /// Task状态
@@ -88,6 +90,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
         Completed=4
     }
     #endregion
+#endif
     
     /// <summary>
     /// 便签

@@ -239,7 +239,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 				refTableSysName=refTableSysName+"!"+ dr["FBusinessTypeID"].ToString();
 			}
 
-			DataTable dtData = BaseSystemDB.TableDB.GetRefFieldDataTable(refTableSysName,dr["RefDisplayFieldSysName"].ToString(),dr["RefFieldSysName"].ToString());
+			DataTable dtData = Kingdee.ERP.HRMS.DataAccess.BaseSystemDB.TableDB.GetRefFieldDataTable(refTableSysName,dr["RefDisplayFieldSysName"].ToString(),dr["RefFieldSysName"].ToString());
 
 			for (int i = 0; i < dtData.Rows.Count; i++)
 			{

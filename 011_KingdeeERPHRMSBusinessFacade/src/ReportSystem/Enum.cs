@@ -83,4 +83,64 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         /// </summary>
         PrincipalPosition = 3
     }
+    /// <summary>
+    /// 台帐表的类型(HRMS_Tables.TableType)
+    /// </summary>
+    public enum HRMSTableType
+    {
+        /// <summary>
+        /// 单行表
+        /// </summary>
+        FillTable = 1,
+        /// <summary>
+        /// 多行表
+        /// </summary>
+        MultiTable = 2
+    }
+
+    /// <summary>
+    /// 报表字段成员的用途(PUB_ReportFieldMembers.Status)
+    /// </summary>
+    public enum PubReportFieldStatus
+    {
+        /// <summary>
+        /// 显示项目
+        /// </summary>
+        Project = 1,
+        /// <summary>
+        /// 过滤条件
+        /// </summary>
+        Condition = 2,
+        /// <summary>
+        /// 排序字段
+        /// </summary>
+        Sort = 4
+    }
+
+    /// <summary>
+    /// 报表字段成员中作为过滤条件使用的字段(PUB_ReportFieldMembers.Status)
+    /// </summary>
+    public enum MetaDataStatus
+    {
+        Used = 2
+    }
+
+    /// <summary>
+    /// 公用枚举
+    /// </summary>
+    public class PublicEnumeration
+    {
+        public class ReportFieldMember
+        {
+            /// <summary>
+            /// 报表字段成员的用途(PUB_ReportFieldMembers.Status)
+            /// </summary>
+            public enum Status
+            {
+                InField = 1,
+                Condition = 2,
+                Sort = 4
+            }
+        }
+    }
 }

@@ -559,7 +559,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 				//使用带有业务类型的数据
 				strRef = strRef + "!" + dr["FBusinessTypeID"].ToString();
 
-			DataTable refDt = BaseSystemDB.TableDB.GetRefFieldDataTable(strRef, dr["RefDisplayFieldSysName"].ToString(), dr["RefFieldSysName"].ToString());
+			DataTable refDt = Kingdee.ERP.HRMS.DataAccess.BaseSystemDB.TableDB.GetRefFieldDataTable(strRef, dr["RefDisplayFieldSysName"].ToString(), dr["RefFieldSysName"].ToString());
 			for (int i = 0; i < refDt.Rows.Count; i++)
 			{
 				XmlElement selElem = doc.CreateElement(strVar);

@@ -387,7 +387,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 
 					break;
 
-				case OrganizationalUnitCategory.Dept:
+				case OrganizationalUnitCategory.Department:
 
 					queryCount = @"
 									SELECT COUNT(*) AS DepartmentEmpCount FROM v_Report_WorkInfo
@@ -682,7 +682,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 
 					break;
 
-				case OrganizationalUnitCategory.Dept:
+				case OrganizationalUnitCategory.Department:
 					query = @"
 									SELECT SUM(datediff(DY,A.StartWordTime,getdate()))/365.25 FROM v_Report_BaseInfo A
 										JOIN  v_Report_WorkInfo B ON A.EM_ID = B.EM_ID
@@ -787,7 +787,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 
 					break;
 
-				case OrganizationalUnitCategory.Dept:
+				case OrganizationalUnitCategory.Department:
 					query = @"
 									SELECT SUM(datediff(DY, EnterDate,getdate()))/365.25 AS ServicePeriodCount FROM v_Report_WorkInfo
 										WHERE DepartmentCode LIKE ? AND EnterDate IS NOT NULL
@@ -896,7 +896,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 
 					break;
 
-				case OrganizationalUnitCategory.Dept:
+				case OrganizationalUnitCategory.Department:
 
 					query = @"
 									SELECT SUM(datediff(DY,A.Birthday,getdate()))/365.25 AS EmpAgeCount FROM v_Report_BaseInfo A

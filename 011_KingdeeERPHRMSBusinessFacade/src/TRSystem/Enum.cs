@@ -124,4 +124,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         /// </summary>
         Started
     }
+
+    /// <summary>
+    /// 课程活动中讲师、渠道记录的来源状态：开班时设置的为 Opened，课程总结（关闭）时征集到的为 Closed
+    /// </summary>
+    public enum ActivityClassState
+    {
+        /// <summary>
+        /// 开班设置
+        /// </summary>
+        Opened = 1,
+        /// <summary>
+        /// 已关闭（总结）
+        /// </summary>
+        Closed = 2
+    }
 }

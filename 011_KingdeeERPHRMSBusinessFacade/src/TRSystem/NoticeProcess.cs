@@ -12,6 +12,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
     public class NoticeProcess
     {
         /// <summary>
+        /// 单位处理通知的状态（Status）：发送时为已分派（Assign），提交需求后由 UpdateStatus 写入
+        /// </summary>
+        public sealed class NoticeStatuses
+        {
+            private NoticeStatuses() { }
+            /// <summary>已分派</summary>
+            public const int Assign = 0;
+        }
+
+        /// <summary>
         /// 缓存实体数据行对像的私有变量
         /// </summary>
         private DataRow _valueCache;

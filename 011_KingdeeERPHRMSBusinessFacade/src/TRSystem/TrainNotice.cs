@@ -9,6 +9,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
     /// </summary>
     public class TrainNotice
     {
+        /// <summary>
+        /// 通知状态（Status）：0 未发送，1 已发送，2 已完成
+        /// </summary>
+        public sealed class NoticeStatus
+        {
+            private NoticeStatus() { }
+            /// <summary>已发送</summary>
+            public const int Send = 1;
+        }
+
 		#region Private variables
             private DataRow _valueCache;
             private bool _isNullInstance;

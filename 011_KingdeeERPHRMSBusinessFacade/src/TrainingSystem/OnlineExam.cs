@@ -94,7 +94,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             {
                 OnlineExamDBInfo dbInfo = new OnlineExamDBInfo();
                 // Two lookups per access: the paper ID, then the paper itself.
-                return TrainingSystem.Paper.GetPaper(dbInfo.GetPaperID(m_id));
+                return BusinessFacade.TrainingSystem.Paper.GetPaper(dbInfo.GetPaperID(m_id));
             }
         }
         /// <summary>

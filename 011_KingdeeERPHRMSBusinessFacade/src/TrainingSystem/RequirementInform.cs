@@ -3,7 +3,7 @@ using System.EnterpriseServices;
 
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.DataAccess.TrainingSystemDB;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 {

@@ -277,7 +277,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
             {
                 if (!IsConsecutiveCells(view))
                 {
-                    DialogFactory.ShowMessage(ResManager.LoadKDString("不能对多重选区使用此命令！", "005034010984", Common.SubSystemType.STANDARD));
+                    DialogFactory.ShowMessage(ResManager.LoadKDString("不能对多重选区使用此命令！", "005034010984", Common.Resource.SubSystemType.STANDARD));
                     return;
                 }
                 //将选中数据行添加到临时表中，通过datatable进行处理
@@ -378,7 +378,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                 }
                 catch (ExternalException)
                 {
-                    DialogFactory.ShowMessage(ResManager.LoadKDString("剪贴板被其它程序占用，无法完成复制。", "005034052341", Common.SubSystemType.STANDARD));
+                    DialogFactory.ShowMessage(ResManager.LoadKDString("剪贴板被其它程序占用，无法完成复制。", "005034052341", Common.Resource.SubSystemType.STANDARD));
 
                 }
             }
@@ -559,7 +559,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                     {
                         if (!IsConsecutiveCells(view))
                         {
-                            DialogFactory.ShowMessage(ResManager.LoadKDString("不能对多重选区使用此命令！", "005034010984", Common.SubSystemType.STANDARD));
+                            DialogFactory.ShowMessage(ResManager.LoadKDString("不能对多重选区使用此命令！", "005034010984", Common.Resource.SubSystemType.STANDARD));
                             view.EndSort();
                             view.EndUpdate();
                             return;
@@ -790,7 +790,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                     {
                         if (!IsConsecutiveCells(view))
                         {
-                            DialogFactory.ShowMessage(ResManager.LoadKDString("不能对多重选区使用此命令！", "005034010984", Common.SubSystemType.STANDARD));
+                            DialogFactory.ShowMessage(ResManager.LoadKDString("不能对多重选区使用此命令！", "005034010984", Common.Resource.SubSystemType.STANDARD));
                             view.EndSort();
                             view.EndUpdate();
                             return;
@@ -910,11 +910,11 @@ namespace Kingdee.K3.HR.ClientCommon.Public
             this.menuStrip = new ContextMenuStrip();
             ToolStripMenuItem copyMenuItem = new ToolStripMenuItem();
             copyMenuItem.Name = "copy";
-            copyMenuItem.Text = ResManager.LoadKDString("复制", "005034010995", Common.SubSystemType.STANDARD);
+            copyMenuItem.Text = ResManager.LoadKDString("复制", "005034010995", Common.Resource.SubSystemType.STANDARD);
             this.menuStrip.Items.Add(copyMenuItem);
             ToolStripMenuItem pasteMenuItem = new ToolStripMenuItem();
             pasteMenuItem.Name = "paste";
-            pasteMenuItem.Text = ResManager.LoadKDString("粘贴", "005034010996", Common.SubSystemType.STANDARD);
+            pasteMenuItem.Text = ResManager.LoadKDString("粘贴", "005034010996", Common.Resource.SubSystemType.STANDARD);
             this.menuStrip.Items.Add(pasteMenuItem);
             this.menuStrip.Click += new EventHandler(menuStrip_Click);
         }

@@ -94,7 +94,7 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
             ProjectData pd = new ProjectData();
             pd.sourceTable = "Leader";
             pd.field = "Name";
-            pd.fieldName = K3.HR.Common.ResManager.LoadKDString("班组长","005034055334");
+            pd.fieldName = ResManager.LoadKDString("班组长","005034055334");
             pd.fieldType = "nvarchar";
             pd.ControlType = SysControlType.textbox.ToString();
             this._selectTable.Add(pd);

@@ -60,7 +60,7 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
         /// funcID 由LogStart返回的标识。
         /// </summary>
         /// <param name="funcID"></param>
-        public static void LogEnd(int funcID, int status)
+        public static void LogEnd(int funcID, int status = 0)
         {
             try
             {

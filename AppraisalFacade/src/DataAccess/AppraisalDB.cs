@@ -49,12 +49,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         }
 
         /// <summary>
-        /// 删除周期及其评价分组（成员、指标类别）和目标。
+        /// 删除周期及其评价分组（成员、指标类别、周期指标）和目标。
         /// </summary>
         public static void Drop(Guid periodId)
         {
             string groups = "(SELECT ID FROM AP_PeriodKPICategoryGroup WHERE PeriodId = ?)";
             DbUtils.RunCommand("DELETE FROM AP_GroupPerformer WHERE FGroupID IN " + groups, DbUtils.MakeGuidInParam("PeriodId", periodId));
+            DbUtils.RunCommand("DELETE FROM AP_PeriodKPI WHERE PeriodKPICategoryID IN (SELECT ID FROM AP_PeriodKPICategory WHERE GroupID IN " + groups + ")",
+                DbUtils.MakeGuidInParam("PeriodId", periodId));
             DbUtils.RunCommand("DELETE FROM AP_PeriodKPICategory WHERE GroupID IN " + groups, DbUtils.MakeGuidInParam("PeriodId", periodId));
             DbUtils.RunCommand("DELETE FROM AP_PeriodKPICategoryGroup WHERE PeriodId = ?", DbUtils.MakeGuidInParam("PeriodId", periodId));
             DbUtils.RunCommand("DELETE FROM AP_Objective WHERE PeriodID = ?", DbUtils.MakeGuidInParam("PeriodID", periodId));
@@ -124,9 +126,9 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         public static decimal GetCategoryWeight(Guid periodId, Guid categoryId, Guid performerId)
         {
             return DbUtils.GetDecimalValue(DbUtils.RunScalarCommand(
-                "SELECT SUM(Weight) FROM AP_Objective WHERE PeriodID = ? AND KPICategoryID = ? AND PerformerID = ?",
+                "SELECT SUM(Weight) FROM AP_Objective WHERE PeriodID = ? AND ObjectiveCategoryID = ? AND PerformerID = ?",
                 DbUtils.MakeGuidInParam("PeriodID", periodId),
-                DbUtils.MakeGuidInParam("KPICategoryID", categoryId),
+                DbUtils.MakeGuidInParam("ObjectiveCategoryID", categoryId),
                 DbUtils.MakeGuidInParam("PerformerID", performerId)), 0);
         }
     }
@@ -144,6 +146,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
 
         private ObjectiveProcInstsDB() : base("AP_Objective_ProcInsts", "ID")
         {
+        }
+
+        public static DataTable GetByPeriod(Guid periodId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM AP_Objective_ProcInsts WHERE PeriodID = ?", out dataTable,
+                DbUtils.MakeGuidInParam("PeriodID", periodId));
+            return dataTable;
         }
 
         public static DataTable GetByPerformer(Guid performerId, Guid periodId)
@@ -276,6 +286,18 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         /// <summary>
         /// 写入目标得分并重算总分。
         /// </summary>
+        /// <summary>
+        /// 写入调查得分并重算总分。
+        /// </summary>
+        public static void UpdateSurveyScore(Guid periodId, Guid performerId, decimal score)
+        {
+            DbUtils.RunCommand("UPDATE AP_Gather SET SurveyScore = ?, TotalScore = (ObjectiveWeight * ObjectiveScore + SurveyWeight * ?) WHERE EmpID = ? AND PeriodID = ?",
+                DbUtils.MakeDecimalInParam("SurveyScore", score),
+                DbUtils.MakeDecimalInParam("Score", score),
+                DbUtils.MakeGuidInParam("EmpID", performerId),
+                DbUtils.MakeGuidInParam("PeriodID", periodId));
+        }
+
         public static void UpdateObjectiveScore(Guid periodId, Guid performerId, decimal score)
         {
             DbUtils.RunCommand("UPDATE AP_Gather SET ObjectiveScore = ?, TotalScore = (ObjectiveWeight * ? + SurveyWeight * SurveyScore) WHERE EmpID = ? AND PeriodID = ?",
@@ -366,6 +388,15 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         /// <summary>
         /// 周期内的分组，默认分组在前。
         /// </summary>
+        /// <summary>
+        /// 评价分组所属的周期。
+        /// </summary>
+        public static Guid GetPeriodId(Guid groupId)
+        {
+            return DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT PeriodId FROM AP_PeriodKPICategoryGroup WHERE ID = ?",
+                DbUtils.MakeGuidInParam("ID", groupId)));
+        }
+
         public static DataTable GetByPeriod(Guid periodId)
         {
             DataTable dataTable;
@@ -440,6 +471,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         /// <summary>
         /// 过程管理频度：FID、FName、FName_CHT、FName_EN、FIntervalType（0 周，1 半月，2 月，3 季，4 半年，5 年）。
         /// </summary>
+        public static DataTable GetAll()
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM HM_EM_PlanPeriod ORDER BY FWeekPlanInterval, FStartTime", out dataTable);
+            return dataTable;
+        }
+
         public static DataTable GetIntervals()
         {
             DataTable dataTable;
@@ -619,6 +657,22 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         {
         }
 
+        /// <summary>
+        /// 删除分组及其等级。
+        /// </summary>
+        public static void Drop(Guid groupId)
+        {
+            DbUtils.RunCommand("DELETE FROM AP_LevelScore WHERE GroupId = ?", DbUtils.MakeGuidInParam("GroupId", groupId));
+            DbUtils.RunCommand("DELETE FROM AP_LevelScoreGroup WHERE ID = ?", DbUtils.MakeGuidInParam("ID", groupId));
+        }
+
+        public static decimal GetMaxMetricOfQuestionary(Guid questionaryId)
+        {
+            return DbUtils.GetDecimalValue(DbUtils.RunScalarCommand(
+                "SELECT MAX(G.LevelScoreMetric) FROM AP_LevelScoreGroup G INNER JOIN AP_Questions Q ON Q.LevelGroupId = G.ID WHERE Q.QuestionaryId = ?",
+                DbUtils.MakeGuidInParam("QuestionaryId", questionaryId)), 0);
+        }
+
         public static DataTable GetByType(int type)
         {
             DataTable dataTable;
@@ -670,6 +724,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
 
         private KPICategoryDB() : base("AP_KPICategory", "ID")
         {
+        }
+
+        public static Guid GetIdByCode(string code)
+        {
+            return KPIDB.GetIdByCode("AP_KPICategory", code);
         }
 
         public static DataTable GetAll()

@@ -140,6 +140,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyPlan
             return MyPlanPeriodDB.GetByInterval(intervalId);
         }
 
+        /// <summary>
+        /// 全部期间，按频度、开始日期。
+        /// </summary>
+        public static DataTable GetAllMyPlanPeriod()
+        {
+            return MyPlanPeriodDB.GetAll();
+        }
+
         public static DataTable GetMyPeriodByPeriodID(Guid periodId)
         {
             return MyPlanPeriodDB.Instance.GetEntityData(periodId.ToString());

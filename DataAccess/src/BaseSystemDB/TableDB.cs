@@ -335,10 +335,22 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 			return Select(sql + " ORDER BY 2");
 		}
 
-		/// <summary>字段的录入选项（HRMS_FieldInputOptions：FieldID、FieldValue、Text_、Sequence_）</summary>
+		/// <summary>字段的录入选项（HRMS_Fields_InputOptions：ID、FieldID、FieldValue、Text_、Sequence_）</summary>
 		public static DataTable GetFieldOptions(Guid fieldID)
 		{
-			return Select("SELECT FieldValue, Text_ FROM HRMS_FieldInputOptions WHERE FieldID = ? ORDER BY Sequence_", P("FieldID", fieldID));
+			return Select("SELECT ID, FieldValue, Text_ FROM HRMS_Fields_InputOptions WHERE FieldID = ? ORDER BY Sequence_", P("FieldID", fieldID));
+		}
+
+		/// <summary>面试评价的选项（REC_Code_AppraiseGrade：ID、Name，按 Index_ 排序）</summary>
+		public static DataTable GetInterAppRefFieldData()
+		{
+			return Select("SELECT ID, Name FROM REC_Code_AppraiseGrade ORDER BY Index_");
+		}
+
+		/// <summary>启用的假期类型（HR_ATS_HolidayType：FID、FName，按 FCode 排序）</summary>
+		public static DataTable GetHolidayType()
+		{
+			return Select("SELECT FID, FName FROM HR_ATS_HolidayType WHERE FStatus = 1 ORDER BY FCode");
 		}
 
 		public static DataTable GetDataWithoutFilter(Guid tableID, Guid[] fieldIDs)
@@ -484,6 +496,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 		{
 			if (Count("SELECT COUNT(*) FROM HRMS_TableCategoryMembers WHERE CategoryID = ? AND TableID = ?", P("CategoryID", categoryID), P("TableID", tableID)) == 0)
 				DbUtils.RunCommand("INSERT INTO HRMS_TableCategoryMembers (TableID, CategoryID) VALUES (?, ?)", P("TableID", tableID), P("CategoryID", categoryID));
+		}
+
+		public static void DropMemberTable(Guid categoryID, Guid tableID)
+		{
+			DbUtils.RunCommand("DELETE FROM HRMS_TableCategoryMembers WHERE CategoryID = ? AND TableID = ?", P("CategoryID", categoryID), P("TableID", tableID));
 		}
 
 		/// <summary>同时属于两个类别的表（ID 列）</summary>

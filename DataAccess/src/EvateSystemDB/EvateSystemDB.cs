@@ -322,12 +322,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.EvateSystemDB
 		}
 
 		/// <summary>
-		/// 新增目标周期及其评估周期（状态 evatestatus）。
+		/// 新增目标周期及其评估周期（状态 evatestatus）：评估自目标周期结束的次日开始（BaseLine 1），
+		/// 与门面以 EndTime.AddDays(1) 设定的开始日期一致。
 		/// </summary>
 		public Guid CreateTargetPeriod(Guid checkid, int period, short type, DateTime starttime, short mode, short status, short evatestatus)
 		{
 			Guid id = Create(checkid, period, type, starttime, mode, status);
-			DbUtils.RunCommand("INSERT INTO BM_EvatePeriod (ID, TargetPeriodID, BaseLine, AlertLine, CheckMode, Status) VALUES (?, ?, 0, 0, 0, ?)",
+			DbUtils.RunCommand("INSERT INTO BM_EvatePeriod (ID, TargetPeriodID, BaseLine, AlertLine, CheckMode, Status) VALUES (?, ?, 1, 0, 0, ?)",
 				P("ID", Guid.NewGuid()), P("TargetPeriodID", id), P("Status", evatestatus));
 			return id;
 		}

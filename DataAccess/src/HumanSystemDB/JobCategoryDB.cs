@@ -32,6 +32,15 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			DbUtils.RunCommand("UPDATE ORG_JobCategory SET Name = ?, Index_ = ? WHERE ID = ?", P("Name", name), P("Index_", index), P("ID", id));
 		}
 
+		/// <summary>集团职务体系中未撤销的职能类别（ID、Name），按序号</summary>
+		public static DataTable ListForBusinessGroup()
+		{
+			return Select(@"SELECT C.ID, C.Name FROM ORG_JobCategory C
+					INNER JOIN ORG_BusinessGroup B ON B.PositionSytemKey = C.PositionSystemKey
+					INNER JOIN ORG_Unit U ON U.ID = B.UnitID AND U.CategoryID = 1 AND U.StatusID = 1
+					WHERE C.IsDelete = 0 ORDER BY C.Index_");
+		}
+
 		/// <summary>职务体系中未撤销的职能类别（ID 列），按序号</summary>
 		public static DataTable List(Guid positionSystemKey)
 		{

@@ -128,6 +128,49 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			}
 		}
 
+		/// <summary>排序码</summary>
+		public string OrderCode { get { return GetString("OrderCode"); } }
+
+		/// <summary>
+		/// 所有下级单元（各类别，含间接下级）：ID、Name、Code、OrderCode、CategoryID（byte），按排序码排序。
+		/// </summary>
+		public DataTable SubUnits
+		{
+			get
+			{
+				return ByteColumns(Select(@"SELECT ID, Name, Code, OrderCode, CategoryID FROM ORG_Unit
+						WHERE Code LIKE ? AND FrameworkID = ? AND StatusID = 1 ORDER BY OrderCode, Code",
+					P("Code", Code + ".%"), P("FrameworkID", FrameworkID)), "CategoryID");
+			}
+		}
+
+		/// <summary>
+		/// 本单元的负责岗位（ID 列）。
+		/// </summary>
+		public DataTable PrincipalPositions
+		{
+			get
+			{
+				return Select("SELECT ID FROM ORG_Position WHERE UnitID = ? AND IsPrincipal = 1 AND IsDelete = 0 ORDER BY Code", P("UnitID", m_id));
+			}
+		}
+
+		/// <summary>
+		/// 本单元负责岗位上的在职员工（ID 列），主职在前。
+		/// </summary>
+		public DataTable Principals
+		{
+			get
+			{
+				return Select(@"SELECT E.EM_ID AS ID FROM HM_Employees E
+						INNER JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID
+						INNER JOIN ORG_Position P ON P.ID = PE.PositionID
+						WHERE P.UnitID = ? AND P.IsPrincipal = 1 AND P.IsDelete = 0 AND E.Status = 1
+						ORDER BY PE.IsPrimary DESC, P.Code, E.Code",
+					P("UnitID", m_id));
+			}
+		}
+
 		/// <summary>
 		/// 本单元的岗位（ID 列）。
 		/// </summary>

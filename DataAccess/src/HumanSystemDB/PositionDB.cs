@@ -357,5 +357,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			return Count("SELECT COUNT(*) FROM ORG_Position WHERE Name = ? AND UnitID = ? AND IsDelete = 0", P("Name", positionName), P("UnitID", unitID)) > 0;
 		}
 		#endregion
+
+		/// <summary>
+		/// 把岗位设为所在单元的负责岗位。
+		/// </summary>
+		public static void SetPrincipal(Guid positionID)
+		{
+			DbUtils.RunCommand("UPDATE ORG_Position SET IsPrincipal = 1 WHERE ID = ?", P("ID", positionID));
+		}
 	}
 }

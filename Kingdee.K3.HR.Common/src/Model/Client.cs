@@ -111,6 +111,16 @@ namespace Kingdee.K3.HR.Common.Model
             LastCallTime = DateTime.Now;
         }
 
+        /// <summary>
+        /// 客户端标识与登录用户
+        /// </summary>
+        public Client(Guid identity, User user)
+        {
+            Identity = identity;
+            User = user;
+            LastCallTime = DateTime.Now;
+        }
+
         public Guid Identity { get; set; }
         public LoginSession Session { get; set; }
         public User User { get; set; }

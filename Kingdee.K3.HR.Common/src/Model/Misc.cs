@@ -56,6 +56,27 @@ namespace Kingdee.K3.HR.Common.Model
     [Serializable]
     public class CtrlLayouts : List<CtrlLayout>
     {
+        /// <summary>
+        /// 按"用户ID.命名空间.窗体名.控件ID"查找布局，没有时返回-1
+        /// </summary>
+        public int IndexOf(string key)
+        {
+            return FindIndex(delegate(CtrlLayout l) { return l.UserID + "." + l.NameSpaceName + "." + l.FormName + "." + l.CtrlID == key; });
+        }
+
+        /// <summary>
+        /// 集合中布局所属的窗体数(按命名空间和窗体名)
+        /// </summary>
+        public int GetFromCount()
+        {
+            List<string> forms = new List<string>();
+            foreach (CtrlLayout l in this)
+            {
+                if (!forms.Contains(l.NameSpaceName + "." + l.FormName))
+                    forms.Add(l.NameSpaceName + "." + l.FormName);
+            }
+            return forms.Count;
+        }
     }
 
     /// <summary>

@@ -71,5 +71,19 @@ namespace Kingdee.K3.HR.Common.Resource
         {
             return LoadKDString(text, resourceID, ResourceProxy.Language, subSystem, args);
         }
+
+        /// <summary>
+        /// 图片资源：程序目录下 Images 文件夹中同名的 .png/.gif/.jpg/.bmp 文件；没有时返回 null
+        /// </summary>
+        public static System.Drawing.Image LoadImage(string name)
+        {
+            foreach (string extension in new string[] { ".png", ".gif", ".jpg", ".bmp" })
+            {
+                string path = System.IO.Path.Combine(System.IO.Path.Combine(Kingdee.K3.HR.Common.Environment.AppPath, "Images"), name + extension);
+                if (System.IO.File.Exists(path))
+                    return System.Drawing.Image.FromFile(path);
+            }
+            return null;
+        }
     }
 }

@@ -64,6 +64,12 @@ namespace Kingdee.ERP.HRMS.Tests.Database
             Assert.Equal(6, dt.Rows[0]["Kind"]);
             Assert.Equal("T1", dt.Rows[0]["名称"]);
 
+            // update T ... from T join ...: only the joined rows change.
+            DbUtils.RunCommand(@"update hrms_tables set Name = 'T3' from hrms_tables inner join hrms_tables v on v.ID = hrms_tables.ID
+                                 where hrms_tables.TableType = 5 and v.IsView = 1");
+            Assert.Equal("T1", DbUtils.RunScalarCommand("select Name from hrms_tables where ID = ?", DbUtils.MakeGuidInParam("a", a)));
+            Assert.Equal("T3", DbUtils.RunScalarCommand("select Name from hrms_tables where ID = ?", DbUtils.MakeGuidInParam("b", b)));
+
             int deleted;
             DbUtils.RunCommand("delete hrms_tables where TableType = 5 and ID in (?, ?)", out deleted,
                 DbUtils.MakeGuidInParam("a", a), DbUtils.MakeGuidInParam("b", b));

@@ -17,6 +17,7 @@ using Kingdee.ERP.HRMS.Web.UserComponent;
 
 using Kingdee.ERP.HRMS.BusinessFacade.TRSystem;
 using Kingdee.ERP.HRMS.WebUI;
+using DropDownList = System.Web.UI.WebControls.DropDownList;
 
 namespace HrWebUIV92.CMPManage
 {

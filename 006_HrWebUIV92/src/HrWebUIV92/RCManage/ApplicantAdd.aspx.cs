@@ -3,7 +3,7 @@ using System.Data;
 using System.Drawing;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Common;
 using System.Web;

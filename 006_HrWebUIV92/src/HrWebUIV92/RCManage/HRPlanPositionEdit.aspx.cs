@@ -13,6 +13,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using HrWebUIV92;
+using DropDownList = System.Web.UI.WebControls.DropDownList;
 
 namespace HrWebUIV92.RCManage
 {

@@ -1,3 +1,4 @@
+using Kingdee.HR.Base;
 namespace HrWebUIV92.RCManage
 {
 	public class RecruitActivityMain : Kingdee.HR.Base.KDBasePage 

@@ -100,7 +100,7 @@ namespace HrWebUIV92.RCManage
             string str = this.hdSelectIds.Value;
             try
             {
-                User currentUser = User.GetUser(WebUtils.GetCurrentUserName());
+                User currentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
                 Employee owner = currentUser.Owner;
                 RecruitPosition unit = new RecruitPosition(new Guid(str));
                 if (unit != null)

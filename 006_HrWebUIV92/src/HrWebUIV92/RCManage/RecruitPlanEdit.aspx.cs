@@ -10,7 +10,7 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Web.Utils;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.Web.UI.WebControls;
 

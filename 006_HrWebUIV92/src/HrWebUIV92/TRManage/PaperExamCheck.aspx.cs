@@ -82,7 +82,7 @@ namespace HrWebUIV92.TRManage {
                 hdisdeal = "true";
             }
 
-            User user=User.GetUser(WebUtils.GetCurrentUserName());
+            User user=Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
             empid.Value=user.Owner.ID.ToString(); 
 
             OnLineExam exam = new OnLineExam(examid.Value.ToString() == "" ? Guid.NewGuid() : new Guid(examid.Value.ToString()));//用来获取paperID

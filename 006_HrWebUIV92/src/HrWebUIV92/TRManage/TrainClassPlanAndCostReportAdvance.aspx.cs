@@ -47,7 +47,7 @@ namespace HrWebUIV92.TRManage
 			if(!IsPostBack)
 			{
                 string strCurrentUserName = WebUtils.GetCurrentUserName();
-                User CurrentUser = User.GetUser(strCurrentUserName);
+                User CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(strCurrentUserName);
 
                 // Defaults to the current user's own organizational unit, with today as the end
                 // date, before any saved schema overrides them.

@@ -82,7 +82,7 @@ namespace HrWebUIV92.TRManage
                     hdBeginDate.Value = hdDeadLine.Value;
                     hdEndDate.Value = hdDeadLine.Value;
 
-                    User user = User.GetUser(WebUtils.GetCurrentUserName());//对应的用户
+                    User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());//对应的用户
                     Employee emp = user.Owner;//员工
                     if (emp != null)
                     {

@@ -2,7 +2,7 @@ namespace HrWebUIV92.TRManage
 {
     using Kingdee.HR.Base;
     using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-    using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+    using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
     using Kingdee.ERP.HRMS.BusinessFacade.TRSystem;
     using Kingdee.ERP.HRMS.Common;
     using Kingdee.ERP.HRMS.SystemFrameworks;

@@ -157,7 +157,7 @@ namespace HrWebUIV92.TRManage
             }
             else
             {
-                User user = User.GetUser(WebUtils.GetCurrentUserName());//处理人部门范围
+                User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());//处理人部门范围
                 t = TrainRequirement.GetList((IsDeal == "0" ? MsgId : NoticeId), user.Owner.ID.ToString());
             }
             DataTable dt = t.Clone();

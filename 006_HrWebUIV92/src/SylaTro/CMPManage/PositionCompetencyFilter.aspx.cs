@@ -6,7 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 using Kingdee.ERP.HRMS.BusinessFacade;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.WebUI;
 

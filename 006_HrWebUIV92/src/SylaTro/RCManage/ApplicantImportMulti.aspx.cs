@@ -16,6 +16,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.BasicSite;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 using Kingdee.ERP.HRMS.SystemFrameworks;
+using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 
 namespace SylaTro.RCManage
 {

@@ -14,6 +14,7 @@ namespace HSWebUI.HumanManage
     using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
     using Kingdee.ERP.Web.UI;
     using Kingdee.ERP.HRMS.Common;
+    using Pair = System.Web.UI.Pair;
 
     /// <summary>
     /// EmploymentContractList 的摘要说明。

@@ -20,6 +20,7 @@ using Kingdee.ERP.HRMS.Security;
 using Kingdee.ERP.HRMS.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem;
 using Kingdee.K3.HR.Common.Log;
+using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 
 namespace HSWebUI.SysSetting
 {

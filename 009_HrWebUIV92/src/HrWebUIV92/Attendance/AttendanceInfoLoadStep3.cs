@@ -14,6 +14,7 @@ namespace HrWebUIV92.Attendance
     using System.Web.UI.WebControls;
     using System.Xml;
     using Kingdee.ERP.HRMS.Common;
+    using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 
     public class AttendanceInfoLoadStep3 : KDBasePage
     {

@@ -13,6 +13,7 @@ namespace HrWebUIV92.Attendance
     using Kingdee.ERP.Web.UI.WebControls;
     using Kingdee.HR.Base;
     using Microsoft.Web.UI.WebControls;
+    using Triplet = System.Web.UI.Triplet;
 
     /// <summary>
     ///		AttendanceInfoLoadStep4 的摘要说明。

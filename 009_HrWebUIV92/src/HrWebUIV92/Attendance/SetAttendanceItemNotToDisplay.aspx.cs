@@ -16,6 +16,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.SystemSetting;
 using Kingdee.ERP.HRMS.BusinessFacade.EmployeeFiling;
 using Kingdee.ERP.HRMS.BusinessFacade.HRCommon;
 using Microsoft.Web.UI.WebControls;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.Attendance
 {

@@ -15,6 +15,8 @@ using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem;
 using Kingdee.ERP.HRMS.Common;
+using Pair = System.Web.UI.Pair;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.Attendance
 {

@@ -57,7 +57,7 @@ namespace HrWebUIV92.HrPay
 
 				//把本系统用户登录名保存到变量中，然后获取人力资源登录名、密码和数据库标识
 				String admin = System.Web.HttpContext.Current.User.Identity.Name;
-				User hrUser = User.GetUser(admin);
+				User hrUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(admin);
 				String account = admin;
 				String pass;
 

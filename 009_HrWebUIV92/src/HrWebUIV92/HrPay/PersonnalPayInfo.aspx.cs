@@ -39,7 +39,7 @@ namespace HrWebUIV92.HrPay
             if (!this.IsPostBack)
             {
                 string name = HttpContext.Current.User.Identity.Name;
-                User user = User.GetUser(name);
+                User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(name);
                 if (user.Owner != null)
                 {
                     try

@@ -9,6 +9,7 @@ using Kingdee.ERP.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade;
+using DropDownList = System.Web.UI.WebControls.DropDownList;
 
 namespace HrWebUIV92.HumanManage
 {

@@ -15,6 +15,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.K3.HR.Common.Log;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.HumanManage
 {

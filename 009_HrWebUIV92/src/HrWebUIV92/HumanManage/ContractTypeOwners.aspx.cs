@@ -127,7 +127,7 @@ namespace HrWebUIV92.HumanManage
             if (!this.IsPostBack)
             {
                 string UserName = WebUtils.GetCurrentUserName();
-                User oUser = User.GetUser(UserName);
+                User oUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(UserName);
                 if (oUser != null && oUser.Owner != null)
                 {
                     CurrentEmp = oUser.Owner.ID.ToString();

@@ -31,6 +31,7 @@ using HSHelp = Kingdee.ERP.HRMS.BusinessFacade.HSHelp;
 using Speciality = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Speciality;
 using View = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.View;
 using k_Format = Kingdee.ERP.HRMS.BusinessFacade.Format;
+using DropDownList = System.Web.UI.WebControls.DropDownList;
 #endregion
 
 namespace HrWebUIV92.HumanManage

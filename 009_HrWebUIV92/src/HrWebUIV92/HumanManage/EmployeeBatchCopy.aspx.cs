@@ -17,6 +17,8 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.K3.HR.Common;
+using DropDownList = System.Web.UI.WebControls.DropDownList;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.HumanManage
 {

@@ -19,6 +19,8 @@ using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.HR.Base;
 using Kingdee.K3.HR.Common;
 using Kingdee.K3.HR.Common.Log;
+using DropDownList = System.Web.UI.WebControls.DropDownList;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.HumanManage
 {

@@ -8,6 +8,7 @@ using System;
 using System.Data;
 using System.Web.UI.WebControls;
 using Kingdee.HR.Base;
+using Table = System.Web.UI.WebControls.Table;
 
 namespace HrWebUIV92.HumanManage
 {

@@ -12,6 +12,7 @@ using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.Common;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.HumanManage
 {

@@ -20,6 +20,7 @@ using Kingdee.ERP.HRMS.Data;
 using Kingdee.HR.Base;
 using HRMSUIV92.UserControls;
 using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
+using DropDownList = System.Web.UI.WebControls.DropDownList;
 
 namespace HrWebUIV92.HumanManage
 {

@@ -16,6 +16,8 @@ using System.Data.OleDb;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
+using DropDownList = System.Web.UI.WebControls.DropDownList;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.HumanManage
 {

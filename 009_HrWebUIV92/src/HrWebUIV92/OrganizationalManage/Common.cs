@@ -1,5 +1,5 @@
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem;
 using Kingdee.ERP.HRMS.BusinessFacade.SubjectInfo;
 using Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem;

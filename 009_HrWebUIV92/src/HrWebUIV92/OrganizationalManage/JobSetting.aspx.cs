@@ -7,6 +7,7 @@ namespace HrWebUIV92.OrganizationalManage
     using Kingdee.ERP.HRMS.SystemFrameworks;
     using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
     using Kingdee.ERP.HRMS.WebUI;
+    using Kingdee.HR.Base;
     using Kingdee.Web.UI.WebControls;
     using System;
     using System.Resources;

@@ -41,7 +41,7 @@ namespace HrWebUIV92.OrganizationalManage
                 //若为组织单元负责人，不允许到这个页面操作，应到组织单元负责人修改中去做。
                 User user;
                 string username = WebUtils.GetCurrentUserName();
-                user = User.GetUser(username);
+                user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(username);
                 foreach(Employee em in position.Owners)
                 {
                     if(em == user.Owner)

@@ -16,6 +16,7 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.UIUtils;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Triplet = System.Web.UI.Triplet;
 namespace HrWebUIV92.OrganizationalManage
 {
     public class PositionTitleSetting : Kingdee.HR.Base.KDBasePage

@@ -12,7 +12,7 @@ namespace HrWebUIV92.OrganizationalManage
     using Microsoft.Web.UI.WebControls;
     using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
     using Kingdee.ERP.HRMS.SystemFrameworks;
-    using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+    using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
     using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
     using Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem;
     using Kingdee.ERP.HRMS.WebUI;

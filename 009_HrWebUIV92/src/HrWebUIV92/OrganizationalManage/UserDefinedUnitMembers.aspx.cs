@@ -8,7 +8,7 @@ namespace HrWebUIV92.OrganizationalManage
 	using Kingdee.HR.Base;
 	using Kingdee.ERP.HRMS.Common;
 	using Kingdee.ERP.HRMS.BusinessFacade.CompensationSystem;
-	using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+	using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 	using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 	using Kingdee.ERP.HRMS.WebUI;
 	using Kingdee.ERP.HRMS.WebControls;

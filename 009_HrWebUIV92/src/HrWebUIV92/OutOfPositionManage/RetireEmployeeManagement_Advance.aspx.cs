@@ -18,7 +18,7 @@ namespace HrWebUIV92.OutOfPositionManage
 	using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 	using Kingdee.ERP.HRMS.WebUI;
     using System.Collections;
-    using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+    using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
     using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
     using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 

@@ -17,6 +17,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.Unit;
 using Kingdee.ERP.HRMS.BusinessFacade.OrgStruSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.Position;
+using DropDownList = System.Web.UI.WebControls.DropDownList;
 
 namespace HrWebUIV92.ReserveManage
 {

@@ -14,6 +14,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.SystemManager;
 
 using Kingdee.ERP.HRMS.BusinessObject.Security;
 using Kingdee.ERP.HRMS.Common;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.SysManage
 {

@@ -10,6 +10,7 @@ namespace HrWebUIV92.SysManage
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
+    using TableRow = System.Web.UI.WebControls.TableRow;
 
     /// <summary>
     /// Page for choosing the fields that must be filled in when a new employee is created. The

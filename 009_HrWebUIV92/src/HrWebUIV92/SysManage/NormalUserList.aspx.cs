@@ -20,6 +20,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.Web.UI.WebControls;
 using System.Data;
 using System.Xml;
+using Pair = System.Web.UI.Pair;
 
 namespace HrWebUIV92.SysManage
 {

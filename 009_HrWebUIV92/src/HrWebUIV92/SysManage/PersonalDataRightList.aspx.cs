@@ -14,6 +14,7 @@ namespace HrWebUIV92.SysManage
     using System.Web;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
+    using DropDownList = System.Web.UI.WebControls.DropDownList;
 
     /// <summary>
     /// Code-behind for the page that shows one employee's name, unit and positions and the data

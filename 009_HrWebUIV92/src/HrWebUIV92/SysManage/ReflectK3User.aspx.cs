@@ -33,7 +33,7 @@ namespace HrWebUIV92.SysManage
 				foreach (string UserID1 in UserIDList)
 				{
 					Guid UserID=new Guid(UserID1);
-					User SelUser = User.GetUser(UserID);
+					User SelUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(UserID);
                     if (SelectedStr != "")
                     {
                         SelectedStr += ",";
@@ -99,7 +99,7 @@ namespace HrWebUIV92.SysManage
             foreach (string UserID1 in UserIDList)
             {
                 Guid UserID = new Guid(UserID1);
-                User SelUser = User.GetUser(UserID);
+                User SelUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(UserID);
                 if (!myUserInfo.HasSet(SelUser.Account, K3UserTable))
                 {//以前不是K3用户
                     if (myUserInfo.ExistK3User(SelUser.Account, K3UserTable))

@@ -65,7 +65,7 @@ namespace HrWebUIV92.SysManage
                 foreach (string s in strs)
                 {
                     Guid userID = new Guid(s);
-                    User user = User.GetUser(userID);
+                    User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(userID);
 
                     if (msg != "")
                     {
@@ -134,7 +134,7 @@ namespace HrWebUIV92.SysManage
             foreach (string s in strs)
             {
                 Guid userID = new Guid(s);
-                User user = User.GetUser(userID);
+                User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(userID);
 
                 if ((!userInfo.IsSSOUser(user.Account, tableHr))
                     && (userInfo.IsUserInSSOServer(user.Account, tableSSO))

@@ -12,6 +12,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Human;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.SysManage
 {

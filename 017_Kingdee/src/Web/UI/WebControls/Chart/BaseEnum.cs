@@ -28,7 +28,23 @@ namespace Kingdee.Web.UI.WebControls.Chart
         CenterRadiate,
         CenterRadiate_Reverse,
         CenterRadiate_3D,
-        CenterRadiate_3D_Reverse
+        CenterRadiate_3D_Reverse,
+
+        //渐变笔刷(BrushType.ChangeBrush)的方式,KDBrush使用
+        Vertical_FromTop,
+        Vertical_RoundFromLeft,
+        Vertical_RoundFromTop,
+        Horizontal_FromLeft,
+        Horizontal_RoundFromLeft,
+        Horizontal_RoundFromTop,
+        RoundFromLT,
+        RoundFromRT,
+        RoundFromLB,
+        RoundFromRB,
+        RoundFromCenter,
+        RoundOutCenter,
+        RoundToCenter,
+        RoundFormCenter
     }
     /// <summary>
     /// 笔刷类型
@@ -39,7 +55,8 @@ namespace Kingdee.Web.UI.WebControls.Chart
         LinearGradientBrush,
         PathGradientBrush,
         HatchBrush,
-        TextureBrush
+        TextureBrush,
+        ChangeBrush      //按ChangeMode渐变
     }
     /// <summary>
     /// 文本项的位置信息
@@ -78,7 +95,26 @@ namespace Kingdee.Web.UI.WebControls.Chart
         Splot, Splot_Curve, Splot_Curve_Point, Splot_BreakLine, Splot_BreakLine_Point,
         Column, Column_Pile, Column_Pile_Per, Column_Bar, Column_Bar_Pile, Column_Bar_Pile_Per, Column_Layer_3D,
         Taper, Taper_Pile, Taper_Pile_Per, Taper_Bar, Taper_Bar_Pile, Taper_Bar_Pile_Per, Taper_Layer_3D,
-        Pyramid, Pyramid_Pile, Pyramid_Pile_Per, Pyramid_Bar, Pyramid_Bar_Pile, Pyramid_Bar_Pile_Per, Pyramid_Layer_3D
+        Pyramid, Pyramid_Pile, Pyramid_Pile_Per, Pyramid_Bar, Pyramid_Bar_Pile, Pyramid_Bar_Pile_Per, Pyramid_Layer_3D,
+        //Sharp2D布局使用的类型(Column-方柱,Cylinder-圆柱)
+        Column_Default, Column_Default_3D, Column_Pile_3D, Column_Pile_Per_3D,
+        Bar_Default, Bar_Default_3D,
+        Cylinder_Default, Cylinder_Default_3D, Cylinder_Layer_3D, Cylinder_Pile, Cylinder_Pile_3D, Cylinder_Pile_Per, Cylinder_Pile_Per_3D,
+        Pyramid_Default, Pyramid_Default_3D, Pyramid_Pile_3D, Pyramid_Pile_Per_3D,
+        Taper_Default, Taper_Default_3D, Taper_Pile_3D, Taper_Pile_Per_3D,
+        Area_Default, Area_Default_3D,
+        BreakLine_Default, BreakLine_Default_Point, BreakLine_Default_3D, BreakLine_Pile_3D, BreakLine_Pile_Per_3D,
+        Splot_3D_BreakLine,
+        //Entity绘制使用的类型
+        AdvancedBarChart, AnchorBarChart, AnchorFloatedBarChart, FloatedBarChart, NoDirectionBarChart, NoDirectionFloatedBarChart,
+        AdvancedCylinderChart, FloatedCylinderChart, AnchorCylinderChart, AnchorFloatedCylinderChart, NoDirectionCylinderChart, NoDirectionFloatedCylinderChart,
+        AdvancedPyramidChart, FloatedPyramidChart, AnchorPyramidChart, AnchorFloatedPyramidChart, NoDirectionPyramidChart, NoDirectionFloatedPyramidChart,
+        AdvancedTaperSegmentChart, FloatedTaperSegmentChart, AnchorTaperSegmentChart, AnchorFloatedTaperSegmentChart, NoDirectionTaperSegmentChart, NoDirectionFloatedTaperSegmentChart,
+        Area2DChart, AreaStackChart, AreaPctStackChart, LinearAreaChart, LinearAreaStackChart, LinearAreaPctStackChart,
+        BreakChart, RangeBreakChart, LiquideBreakChart, LiquideBreakPointChart, BreakPointChart, BreakMultiChart, LiquideBreakStackChart,
+        ScatterplotPointChart, ScatterplotChart, ScatterplotMultiChart, ScatterplotLineChart, ScatterplotMultiPointChart, ScatterplotNoPointChart, ScatterplotNoPointMultiChart,
+        StockHLC, StockHLCStick, StockHLCPoint, StockOHLC, StockOHLCStick, StockOHLCPoint, StockVHLC, StockVHLCStick, StockVHLCPoint,
+        PieChart, BoutPieChart, Bout1PieChart, Bout2PieChart
     }
     /// <summary>
     /// 文字大小

@@ -226,7 +226,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		/// <param name="g">Graphics object to draw on.绘制图形</param>
 		private void pDraw(System.Drawing.Graphics g)
 		{
-			// Types not listed here draw nothing.
+			// Types not listed here are drawn by their name's shape in the default branch.
 			switch (EntityType)
 			{
 					//柱状图 BarChart
@@ -322,6 +322,27 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				case ChartType.Bout2PieChart:		//环形组合饼图
 					this.DrawPie(g);
 					return;	
+				default:
+					// Sharp2D sets EntityType to its layout names (Column_/Bar_ box, Cylinder_,
+					// Pyramid_, Taper_, BreakLine_, Splot_, Pie), which the cases above do not
+					// list; they are drawn by the same shape methods. Area types draw nothing here,
+					// as DrawArea does: Sharp2D fills the area itself.
+					string n=EntityType.ToString();
+					if(n.StartsWith("Column") || n.StartsWith("Bar"))
+						this.DrawCube(g);
+					else if(n.StartsWith("Cylinder"))
+						this.DrawColumn(g);
+					else if(n.StartsWith("Pyramid"))
+						this.DrawPyramid(g);
+					else if(n.StartsWith("Taper"))
+						this.DrawTaper(g);
+					else if(n.StartsWith("BreakLine"))
+						this.DrawBreak(g);
+					else if(n.StartsWith("Splot"))
+						this.DrawSplot(g,n.IndexOf("Point")!=-1);
+					else if(n.StartsWith("Pie"))
+						this.DrawPie(g);
+					return;
 			}
 		}
 		

@@ -1,0 +1,137 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.HR_SLBF
+{
+    /// <summary>
+    /// 薪酬业务对象基类：列表显示定义（台头、列宽、对齐及 KDGrid 定义串）、参数串解析和按表取数。
+    /// </summary>
+    public class SLBFBase : ISLBFObject
+    {
+        /// <summary>
+        /// 台头串
+        /// </summary>
+        public string Heads = "";
+        /// <summary>
+        /// 列宽串
+        /// </summary>
+        public string Widths = "";
+        /// <summary>
+        /// 对齐串
+        /// </summary>
+        public string Aligns = "";
+
+        /// <summary>
+        /// KDGridView控件定义
+        /// </summary>
+        public string KDGridAligns = "";
+        public string KDGridFTypes = "";
+        public string KDGridListItem = "";
+        public string KDGridTexts = "";
+        public string KDGridSingleWidths = "";
+
+        /// <summary>
+        /// 本对象的主表（GetList 所取的表）
+        /// </summary>
+        protected virtual string TableName
+        {
+            get { return ""; }
+        }
+
+        public SLBFBase()
+        {
+        }
+
+        #region ISLBFObject
+
+        /// <summary>
+        /// 按条件取主表列表
+        /// </summary>
+        public virtual DataTable GetList(string strWhere)
+        {
+            string strSql = "select * from " + TableName;
+            if (strWhere != null && strWhere.Trim() != "")
+            {
+                strSql += " where " + strWhere;
+            }
+            return SelectTable(strSql);
+        }
+
+        /// <summary>
+        /// 按附加条件取主表数据
+        /// </summary>
+        public virtual DataTable GetAnyTable(string filter)
+        {
+            return SelectTable("select * from " + TableName + " where 1=1 " + (filter ?? ""));
+        }
+
+        #endregion
+
+        /// <summary>
+        /// 获取按Name存放参数：argStr 按 rowSplit 分行，每行按 colSplit 分为名称和值，名称不分大小写。
+        /// </summary>
+        /// <param name="Name">参数名</param>
+        /// <param name="argStr">参数字符串</param>
+        /// <param name="defVal">默认值</param>
+        /// <param name="colSplit">名称与值的分隔符</param>
+        /// <param name="rowSplit">行分隔符</param>
+        public string GetFromArgStr(string Name, string argStr, string defVal, string colSplit, string rowSplit)
+        {
+            string sRet = defVal;
+            foreach (string sArg in argStr.Split(new string[] { rowSplit }, StringSplitOptions.None))
+            {
+                int pos = sArg.IndexOf(colSplit);
+                if (pos >= 0 && sArg.Substring(0, pos).Trim().ToLower() == Name.ToLower())
+                {
+                    sRet = sArg.Substring(pos + colSplit.Length);
+                    break;
+                }
+            }
+            return sRet;
+        }
+
+        #region 数据访问
+
+        protected static DataTable SelectTable(string strSql, params IDbDataParameter[] prams)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand(strSql, out dt, prams);
+            return dt;
+        }
+
+        protected static object Scalar(string strSql, params IDbDataParameter[] prams)
+        {
+            return DbUtils.RunScalarCommand(strSql, prams);
+        }
+
+        protected static void Execute(string strSql, params IDbDataParameter[] prams)
+        {
+            DbUtils.RunCommand(strSql, prams);
+        }
+
+        protected static IDbDataParameter GuidParam(string name, Guid value)
+        {
+            return DbUtils.MakeGuidInParam(name, value);
+        }
+
+        protected static IDbDataParameter TextParam(string name, string value)
+        {
+            return DbUtils.MakeNVarCharInParam(name, value ?? "", 500);
+        }
+
+        protected static IDbDataParameter IntParam(string name, int value)
+        {
+            return DbUtils.MakeInt32InParam(name, value);
+        }
+
+        protected static IDbDataParameter DateParam(string name, string value)
+        {
+            IDbDataParameter p = DbUtils.MakeDateTimeInParam(name, DateTime.Now);
+            p.Value = (value == null || value.Trim() == "") ? (object)DBNull.Value : Convert.ToDateTime(value);
+            return p;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,791 @@
+// Stand-in for DevExpress.XtraGrid (DevExpress is not available): the grid is a Windows Forms
+// DataGridView that shows its DataSource; its main view (GridView) reads and writes the bound
+// rows, columns, focus and selection of that DataGridView. Row handles are row indexes.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+
+namespace DevExpress.XtraGrid
+{
+    /// <summary>The grid: a DataGridView showing DataSource through its main view.</summary>
+    public class GridControl : DataGridView, ISupportInitialize
+    {
+        private BaseView mainView;
+
+        public GridControl()
+        {
+            AllowUserToAddRows = false;
+            SelectionMode = DataGridViewSelectionMode.CellSelect;
+            MainView = new GridView();
+            DataBindingComplete += delegate(object sender, DataGridViewBindingCompleteEventArgs e)
+            {
+                GridView view = mainView as GridView;
+                if (view != null)
+                    view.SyncColumns();
+            };
+        }
+
+        /// <summary>The view that shows the data.</summary>
+        public BaseView MainView
+        {
+            get { return mainView; }
+            set
+            {
+                mainView = value;
+                if (value != null)
+                    value.GridControl = this;
+            }
+        }
+
+        /// <summary>The focused view: the main view.</summary>
+        public BaseView FocusedView
+        {
+            get { return mainView; }
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+    public enum FixedStyle
+    {
+        None,
+        Left,
+        Right
+    }
+
+    public class OptionsColumn
+    {
+        public OptionsColumn()
+        {
+            AllowEdit = true;
+        }
+
+        public bool AllowEdit { get; set; }
+    }
+
+    /// <summary>A column of the view: the DataGridView column bound to FieldName.</summary>
+    public class GridColumn
+    {
+        private readonly DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
+        private readonly OptionsColumn optionsColumn = new OptionsColumn();
+        private FixedStyle fixedStyle;
+
+        internal DataGridViewColumn GridViewColumn
+        {
+            get { return boundColumn ?? column; }
+        }
+
+        private DataGridViewColumn boundColumn;
+
+        internal static GridColumn Wrap(DataGridViewColumn generated)
+        {
+            GridColumn c = new GridColumn();
+            c.boundColumn = generated;
+            return c;
+        }
+
+        public string FieldName
+        {
+            get { return GridViewColumn.DataPropertyName; }
+            set { GridViewColumn.DataPropertyName = value; GridViewColumn.Name = value; }
+        }
+
+        public string Name
+        {
+            get { return GridViewColumn.Name; }
+            set { GridViewColumn.Name = value; }
+        }
+
+        public string Caption
+        {
+            get { return GridViewColumn.HeaderText; }
+            set { GridViewColumn.HeaderText = value; }
+        }
+
+        public bool Visible
+        {
+            get { return GridViewColumn.Visible; }
+            set { GridViewColumn.Visible = value; }
+        }
+
+        public int VisibleIndex
+        {
+            get { return GridViewColumn.Visible ? GridViewColumn.DisplayIndex : -1; }
+            set
+            {
+                GridViewColumn.Visible = value >= 0;
+                if (value >= 0 && GridViewColumn.DataGridView != null)
+                    GridViewColumn.DisplayIndex = Math.Min(value, GridViewColumn.DataGridView.Columns.Count - 1);
+            }
+        }
+
+        public int Width
+        {
+            get { return GridViewColumn.Width; }
+            set { GridViewColumn.Width = value; }
+        }
+
+        public int VisibleWidth
+        {
+            get { return GridViewColumn.Visible ? GridViewColumn.Width : 0; }
+        }
+
+        /// <summary>The column's position in the view's column collection.</summary>
+        public int ColumnHandle
+        {
+            get { return View == null ? -1 : View.Columns.IndexOf(this); }
+        }
+
+        public bool ReadOnly
+        {
+            get { return GridViewColumn.ReadOnly; }
+            set { GridViewColumn.ReadOnly = value; }
+        }
+
+        /// <summary>The type of the bound column's values.</summary>
+        public Type ColumnType
+        {
+            get
+            {
+                DataTable table = View == null ? null : View.DataTable;
+                return table != null && table.Columns.Contains(FieldName) ? table.Columns[FieldName].DataType : typeof(object);
+            }
+        }
+
+        /// <summary>Left or Right freezes the column.</summary>
+        public FixedStyle Fixed
+        {
+            get { return fixedStyle; }
+            set { fixedStyle = value; GridViewColumn.Frozen = value != FixedStyle.None; }
+        }
+
+        public OptionsColumn OptionsColumn
+        {
+            get { return optionsColumn; }
+        }
+
+        /// <summary>The editor used in this column's cells.</summary>
+        public RepositoryItem ColumnEdit { get; set; }
+
+        public GridView View { get; internal set; }
+    }
+
+    public class GridColumnCollection : IEnumerable<GridColumn>
+    {
+        private readonly List<GridColumn> columns = new List<GridColumn>();
+        private readonly GridView view;
+
+        internal GridColumnCollection(GridView view)
+        {
+            this.view = view;
+        }
+
+        public int Count
+        {
+            get { return columns.Count; }
+        }
+
+        public GridColumn this[int index]
+        {
+            get { return columns[index]; }
+        }
+
+        public int IndexOf(GridColumn column)
+        {
+            return columns.IndexOf(column);
+        }
+
+        public GridColumn this[string fieldName]
+        {
+            get { return columns.Find(delegate(GridColumn c) { return string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase); }); }
+        }
+
+        public GridColumn Add(GridColumn column)
+        {
+            AddWrapped(column);
+            if (view.GridControl != null)
+            {
+                view.GridControl.AutoGenerateColumns = false;
+                if (!view.GridControl.Columns.Contains(column.GridViewColumn))
+                    view.GridControl.Columns.Add(column.GridViewColumn);
+            }
+            return column;
+        }
+
+        public void AddRange(GridColumn[] range)
+        {
+            foreach (GridColumn column in range)
+                Add(column);
+        }
+
+        public GridColumn AddField(string fieldName)
+        {
+            GridColumn column = new GridColumn();
+            column.FieldName = fieldName;
+            column.Caption = fieldName;
+            return Add(column);
+        }
+
+        internal void AddWrapped(GridColumn column)
+        {
+            column.View = view;
+            columns.Add(column);
+        }
+
+        internal bool Holds(DataGridViewColumn gridViewColumn)
+        {
+            return columns.Exists(delegate(GridColumn c) { return c.GridViewColumn == gridViewColumn; });
+        }
+
+        internal GridColumn Find(DataGridViewColumn gridViewColumn)
+        {
+            return columns.Find(delegate(GridColumn c) { return c.GridViewColumn == gridViewColumn; });
+        }
+
+        public void Clear()
+        {
+            if (view.GridControl != null)
+                view.GridControl.Columns.Clear();
+            columns.Clear();
+        }
+
+        public IEnumerator<GridColumn> GetEnumerator()
+        {
+            return columns.GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return columns.GetEnumerator();
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+    /// <summary>A view of the grid's data.</summary>
+    public class BaseView : Component
+    {
+        private GridControl gridControl;
+
+        public GridControl GridControl
+        {
+            get { return gridControl; }
+            internal set
+            {
+                gridControl = value;
+                OnGridControlSet();
+            }
+        }
+
+        protected virtual void OnGridControlSet()
+        {
+        }
+
+        public object DataSource
+        {
+            get { return gridControl == null ? null : gridControl.DataSource; }
+        }
+
+        /// <summary>The DataTable behind the data source, if any.</summary>
+        internal DataTable DataTable
+        {
+            get
+            {
+                object source = DataSource;
+                if (source is DataView) return ((DataView)source).Table;
+                if (source is DataTable) return (DataTable)source;
+                if (source is DataSet && ((DataSet)source).Tables.Count > 0) return ((DataSet)source).Tables[0];
+                return null;
+            }
+        }
+    }
+
+    /// <summary>A selected cell: its row handle and column.</summary>
+    public class GridCell
+    {
+        public GridCell(int rowHandle, GridColumn column)
+        {
+            RowHandle = rowHandle;
+            Column = column;
+        }
+
+        public int RowHandle { get; private set; }
+        public GridColumn Column { get; private set; }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+    public enum GridState
+    {
+        Normal,
+        Editing
+    }
+
+    public enum GridMultiSelectMode
+    {
+        RowSelect,
+        CellSelect
+    }
+
+    public class GridOptionsView
+    {
+        public bool ColumnAutoWidth { get; set; }
+        public bool ShowAutoFilterRow { get; set; }
+        public bool RowAutoHeight { get; set; }
+        public bool ShowColumnHeaders { get; set; }
+        public bool ShowGroupPanel { get; set; }
+        public bool ShowIndicator { get; set; }
+    }
+
+    public class GridOptionsCustomization
+    {
+        public bool AllowColumnMoving { get; set; }
+    }
+
+    public class GridOptionsMenu
+    {
+        public bool EnableColumnMenu { get; set; }
+    }
+
+    public class GridOptionsPrint
+    {
+        public bool AutoWidth { get; set; }
+    }
+
+    public class GridOptionsSelection
+    {
+        private readonly GridView view;
+
+        internal GridOptionsSelection(GridView view)
+        {
+            this.view = view;
+        }
+
+        public bool MultiSelect
+        {
+            get { return view.GridControl == null || view.GridControl.MultiSelect; }
+            set { if (view.GridControl != null) view.GridControl.MultiSelect = value; }
+        }
+
+        public bool EnableAppearanceFocusedCell { get; set; }
+
+        public GridMultiSelectMode MultiSelectMode
+        {
+            get { return view.GridControl != null && view.GridControl.SelectionMode == DataGridViewSelectionMode.FullRowSelect ? GridMultiSelectMode.RowSelect : GridMultiSelectMode.CellSelect; }
+            set { if (view.GridControl != null) view.GridControl.SelectionMode = value == GridMultiSelectMode.RowSelect ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.CellSelect; }
+        }
+    }
+
+    public class GridOptionsBehavior
+    {
+        private readonly GridView view;
+
+        internal GridOptionsBehavior(GridView view)
+        {
+            this.view = view;
+        }
+
+        public bool Editable
+        {
+            get { return view.GridControl == null || !view.GridControl.ReadOnly; }
+            set { if (view.GridControl != null) view.GridControl.ReadOnly = !value; }
+        }
+    }
+
+    public class InitNewRowEventArgs : EventArgs
+    {
+        public InitNewRowEventArgs(int rowHandle)
+        {
+            RowHandle = rowHandle;
+        }
+
+        public int RowHandle { get; private set; }
+    }
+
+    public delegate void InitNewRowEventHandler(object sender, InitNewRowEventArgs e);
+
+    /// <summary>What is drawn in a row's indicator cell.</summary>
+    public class IndicatorObjectInfoArgs
+    {
+        public bool IsRowIndicator { get; set; }
+        public string DisplayText { get; set; }
+    }
+
+    public class RowIndicatorCustomDrawEventArgs : EventArgs
+    {
+        public RowIndicatorCustomDrawEventArgs(int rowHandle, Rectangle bounds)
+        {
+            RowHandle = rowHandle;
+            Bounds = bounds;
+            Info = new IndicatorObjectInfoArgs { IsRowIndicator = true };
+        }
+
+        public int RowHandle { get; private set; }
+        public Rectangle Bounds { get; private set; }
+        public IndicatorObjectInfoArgs Info { get; private set; }
+    }
+
+    public delegate void RowIndicatorCustomDrawEventHandler(object sender, RowIndicatorCustomDrawEventArgs e);
+
+    /// <summary>
+    /// The grid's main view over the DataGridView: rows are the bound DataRows (by row index),
+    /// columns the bound columns.
+    /// </summary>
+    public class GridView : BaseView
+    {
+        private readonly GridColumnCollection columns;
+        private readonly GridOptionsView optionsView = new GridOptionsView();
+        private readonly GridOptionsPrint optionsPrint = new GridOptionsPrint();
+        private readonly GridOptionsSelection optionsSelection;
+        private readonly GridOptionsBehavior optionsBehavior;
+
+        public GridView()
+        {
+            columns = new GridColumnCollection(this);
+            optionsSelection = new GridOptionsSelection(this);
+            optionsBehavior = new GridOptionsBehavior(this);
+        }
+
+        public event RowIndicatorCustomDrawEventHandler CustomDrawRowIndicator;
+        public event InitNewRowEventHandler InitNewRow;
+        public event CancelEventHandler ShowingEditor;
+        public event MouseEventHandler MouseDown;
+        public event KeyEventHandler KeyDown;
+
+        protected override void OnGridControlSet()
+        {
+            GridControl grid = GridControl;
+            foreach (GridColumn column in columns)
+            {
+                if (!grid.Columns.Contains(column.GridViewColumn))
+                    grid.Columns.Add(column.GridViewColumn);
+            }
+            grid.MouseDown += delegate(object sender, MouseEventArgs e) { if (MouseDown != null) MouseDown(this, e); };
+            grid.KeyDown += delegate(object sender, KeyEventArgs e) { if (KeyDown != null) KeyDown(this, e); };
+            grid.CellBeginEdit += delegate(object sender, DataGridViewCellCancelEventArgs e)
+            {
+                GridColumn column = columns.Find(grid.Columns[e.ColumnIndex]);
+                if (column != null && !column.OptionsColumn.AllowEdit)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                CancelEventArgs args = new CancelEventArgs();
+                if (ShowingEditor != null)
+                    ShowingEditor(this, args);
+                e.Cancel = args.Cancel;
+            };
+            grid.RowPostPaint += delegate(object sender, DataGridViewRowPostPaintEventArgs e)
+            {
+                if (!grid.RowHeadersVisible)
+                    return;
+                RowIndicatorCustomDrawEventArgs args = new RowIndicatorCustomDrawEventArgs(e.RowIndex, new Rectangle(e.RowBounds.Left, e.RowBounds.Top, grid.RowHeadersWidth, e.RowBounds.Height));
+                if (CustomDrawRowIndicator != null)
+                    CustomDrawRowIndicator(this, args);
+                if (!string.IsNullOrEmpty(args.Info.DisplayText))
+                    TextRenderer.DrawText(e.Graphics, args.Info.DisplayText, grid.RowHeadersDefaultCellStyle.Font ?? grid.Font, args.Bounds, grid.RowHeadersDefaultCellStyle.ForeColor);
+            };
+        }
+
+        /// <summary>Wraps the columns the DataGridView generated from the data source.</summary>
+        internal void SyncColumns()
+        {
+            foreach (DataGridViewColumn c in GridControl.Columns)
+            {
+                if (!columns.Holds(c))
+                    columns.AddWrapped(GridColumn.Wrap(c));
+            }
+        }
+
+        public GridColumnCollection Columns
+        {
+            get { return columns; }
+        }
+
+        /// <summary>The visible columns in display order.</summary>
+        public List<GridColumn> VisibleColumns
+        {
+            get
+            {
+                List<GridColumn> visible = new List<GridColumn>();
+                foreach (GridColumn column in columns)
+                {
+                    if (column.Visible)
+                        visible.Add(column);
+                }
+                visible.Sort(delegate(GridColumn a, GridColumn b) { return a.VisibleIndex.CompareTo(b.VisibleIndex); });
+                return visible;
+            }
+        }
+
+        public GridOptionsView OptionsView { get { return optionsView; } }
+        public GridOptionsPrint OptionsPrint { get { return optionsPrint; } }
+        public GridOptionsSelection OptionsSelection { get { return optionsSelection; } }
+        public GridOptionsBehavior OptionsBehavior { get { return optionsBehavior; } }
+        public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
+        public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+
+        public string GroupPanelText { get; set; }
+
+        /// <summary>The row header width; -1 for the default.</summary>
+        public int IndicatorWidth
+        {
+            get { return GridControl == null ? -1 : GridControl.RowHeadersWidth; }
+            set { if (GridControl != null && value > 0) GridControl.RowHeadersWidth = value; }
+        }
+
+        /// <summary>The client area of the grid.</summary>
+        public Rectangle ViewRect
+        {
+            get { return GridControl == null ? Rectangle.Empty : GridControl.ClientRectangle; }
+        }
+
+        public GridState State
+        {
+            get { return GridControl != null && GridControl.IsCurrentCellInEditMode ? GridState.Editing : GridState.Normal; }
+        }
+
+        /// <summary>The number of data rows.</summary>
+        public int DataRowCount
+        {
+            get { return GridControl == null ? 0 : GridControl.Rows.Count; }
+        }
+
+        public int FocusedRowHandle
+        {
+            get { return GridControl == null || GridControl.CurrentCell == null ? -1 : GridControl.CurrentCell.RowIndex; }
+            set
+            {
+                if (GridControl == null || value < 0 || value >= GridControl.Rows.Count)
+                    return;
+                int columnIndex = GridControl.CurrentCell != null ? GridControl.CurrentCell.ColumnIndex : FirstVisibleColumnIndex();
+                if (columnIndex >= 0)
+                    GridControl.CurrentCell = GridControl.Rows[value].Cells[columnIndex];
+            }
+        }
+
+        public GridColumn FocusedColumn
+        {
+            get { return GridControl == null || GridControl.CurrentCell == null ? null : columns.Find(GridControl.Columns[GridControl.CurrentCell.ColumnIndex]); }
+            set
+            {
+                int row = FocusedRowHandle;
+                if (value != null && row >= 0)
+                    GridControl.CurrentCell = GridControl.Rows[row].Cells[value.GridViewColumn.Index];
+            }
+        }
+
+        private int FirstVisibleColumnIndex()
+        {
+            foreach (DataGridViewColumn c in GridControl.Columns)
+            {
+                if (c.Visible)
+                    return c.Index;
+            }
+            return -1;
+        }
+
+        /// <summary>The DataRow shown in a row; null when there is none.</summary>
+        public DataRow GetDataRow(int rowHandle)
+        {
+            if (GridControl == null || rowHandle < 0 || rowHandle >= GridControl.Rows.Count)
+                return null;
+            DataRowView rowView = GridControl.Rows[rowHandle].DataBoundItem as DataRowView;
+            return rowView == null ? null : rowView.Row;
+        }
+
+        public object GetRowCellValue(int rowHandle, GridColumn column)
+        {
+            DataRow row = GetDataRow(rowHandle);
+            return row == null || column == null || !row.Table.Columns.Contains(column.FieldName) ? null : row[column.FieldName];
+        }
+
+        public object GetRowCellValue(int rowHandle, string fieldName)
+        {
+            return GetRowCellValue(rowHandle, columns[fieldName]);
+        }
+
+        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
+        {
+            DataRow row = GetDataRow(rowHandle);
+            if (row != null && column != null && row.Table.Columns.Contains(column.FieldName) && !row.Table.Columns[column.FieldName].ReadOnly)
+                row[column.FieldName] = value ?? DBNull.Value;
+        }
+
+        public void SetRowCellValue(int rowHandle, string fieldName, object value)
+        {
+            SetRowCellValue(rowHandle, columns[fieldName], value);
+        }
+
+        /// <summary>Adds a row to the bound table, focuses it and raises InitNewRow.</summary>
+        public void AddNewRow()
+        {
+            DataTable table = DataTable;
+            if (table == null)
+                return;
+            table.Rows.Add(table.NewRow());
+            int handle = GridControl.Rows.Count - 1;
+            FocusedRowHandle = handle;
+            if (InitNewRow != null)
+                InitNewRow(this, new InitNewRowEventArgs(handle));
+        }
+
+        public void DeleteRow(int rowHandle)
+        {
+            DataRow row = GetDataRow(rowHandle);
+            if (row != null)
+                row.Delete();
+        }
+
+        public void DeleteSelectedRows()
+        {
+            List<DataRow> rows = new List<DataRow>();
+            foreach (int handle in GetSelectedRows())
+            {
+                DataRow row = GetDataRow(handle);
+                if (row != null)
+                    rows.Add(row);
+            }
+            foreach (DataRow row in rows)
+                row.Delete();
+        }
+
+        /// <summary>The handles of the rows that hold a selected cell, in order.</summary>
+        public int[] GetSelectedRows()
+        {
+            SortedSet<int> rows = new SortedSet<int>();
+            if (GridControl != null)
+            {
+                foreach (DataGridViewCell cell in GridControl.SelectedCells)
+                    rows.Add(cell.RowIndex);
+            }
+            return new List<int>(rows).ToArray();
+        }
+
+        public GridCell[] GetSelectedCells()
+        {
+            List<GridCell> cells = new List<GridCell>();
+            if (GridControl != null)
+            {
+                foreach (DataGridViewCell cell in GridControl.SelectedCells)
+                    cells.Add(new GridCell(cell.RowIndex, columns.Find(GridControl.Columns[cell.ColumnIndex])));
+                cells.Sort(delegate(GridCell a, GridCell b) { return a.RowHandle != b.RowHandle ? a.RowHandle.CompareTo(b.RowHandle) : a.Column.VisibleIndex.CompareTo(b.Column.VisibleIndex); });
+            }
+            return cells.ToArray();
+        }
+
+        public void ClearSelection()
+        {
+            if (GridControl != null)
+                GridControl.ClearSelection();
+        }
+
+        public void SelectRow(int rowHandle)
+        {
+            if (GridControl != null && rowHandle >= 0 && rowHandle < GridControl.Rows.Count)
+                GridControl.Rows[rowHandle].Selected = true;
+        }
+
+        public void UnselectRow(int rowHandle)
+        {
+            if (GridControl != null && rowHandle >= 0 && rowHandle < GridControl.Rows.Count)
+                GridControl.Rows[rowHandle].Selected = false;
+        }
+
+        public void SelectCell(int rowHandle, GridColumn column)
+        {
+            if (GridControl != null && column != null && rowHandle >= 0 && rowHandle < GridControl.Rows.Count)
+                GridControl.Rows[rowHandle].Cells[column.GridViewColumn.Index].Selected = true;
+        }
+
+        public void UnselectCell(int rowHandle, GridColumn column)
+        {
+            if (GridControl != null && column != null && rowHandle >= 0 && rowHandle < GridControl.Rows.Count)
+                GridControl.Rows[rowHandle].Cells[column.GridViewColumn.Index].Selected = false;
+        }
+
+        public void MoveFirst() { FocusedRowHandle = 0; }
+        public void MoveLast() { FocusedRowHandle = DataRowCount - 1; }
+        public void MoveNext() { FocusedRowHandle = FocusedRowHandle + 1; }
+        public void MovePrev() { FocusedRowHandle = FocusedRowHandle - 1; }
+
+        public void MoveBy(int delta)
+        {
+            FocusedRowHandle = Math.Max(0, Math.Min(DataRowCount - 1, FocusedRowHandle + delta));
+        }
+
+        public void RefreshRow(int rowHandle)
+        {
+            if (GridControl != null && rowHandle >= 0 && rowHandle < GridControl.Rows.Count)
+                GridControl.InvalidateRow(rowHandle);
+        }
+
+        public void CloseEditor()
+        {
+            if (GridControl != null)
+                GridControl.EndEdit();
+        }
+
+        public void Focus()
+        {
+            if (GridControl != null)
+                GridControl.Focus();
+        }
+
+        public void BeginUpdate() { if (GridControl != null) GridControl.SuspendLayout(); }
+        public void EndUpdate() { if (GridControl != null) { GridControl.ResumeLayout(); GridControl.Invalidate(); } }
+        public void BeginDataUpdate() { BeginUpdate(); }
+        public void EndDataUpdate() { EndUpdate(); }
+        public void BeginSort() { BeginUpdate(); }
+        public void EndSort() { EndUpdate(); }
+
+        /// <summary>What lies at a point of the grid: the row and column there.</summary>
+        public GridHitInfo CalcHitInfo(Point point)
+        {
+            GridHitInfo info = new GridHitInfo();
+            if (GridControl != null)
+            {
+                DataGridView.HitTestInfo hit = GridControl.HitTest(point.X, point.Y);
+                info.RowHandle = hit.RowIndex;
+                info.InRow = hit.RowIndex >= 0;
+                info.Column = hit.ColumnIndex >= 0 ? columns.Find(GridControl.Columns[hit.ColumnIndex]) : null;
+            }
+            return info;
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
+{
+    public class GridHitInfo
+    {
+        public GridHitInfo()
+        {
+            RowHandle = -1;
+        }
+
+        public bool InRow { get; set; }
+        public int RowHandle { get; set; }
+        public GridColumn Column { get; set; }
+    }
+}

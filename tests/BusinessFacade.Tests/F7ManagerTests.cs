@@ -1,0 +1,44 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.BusinessFacade.F7Search;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace BusinessFacade.Tests
+{
+    /// <summary>
+    /// The F7 pick-lists as F7Select.aspx reaches them: F7Manager hands out a fresh search by type.
+    /// </summary>
+    [Collection(TestDatabase.Collection)]
+    public class F7ManagerTests
+    {
+        public F7ManagerTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        [Fact]
+        public void A_registered_type_gets_its_own_search_and_an_unknown_type_the_first_registered()
+        {
+            IF7Manager period = F7Manager.Instance.GetF7Search("gatherperiod");
+            Assert.IsType<F7GatherPeriod>(period);
+            Assert.NotSame(period, F7Manager.Instance.GetF7Search("gatherperiod"));
+            Assert.IsType<F7Item>(F7Manager.Instance.GetF7Search("no-such-type"));
+        }
+
+        [Fact]
+        public void The_gather_period_pick_list_gives_back_the_chosen_periods()
+        {
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO AP_GatherPeriods (FID, FCode, FName, FStartDate, FEndDate) VALUES (?, ?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("FID", id), DbUtils.MakeNVarCharInParam("FCode", "P01", 50), DbUtils.MakeNVarCharInParam("FName", "2026 H1", 100),
+                DbUtils.MakeDateTimeInParam("FStartDate", new DateTime(2026, 1, 1)), DbUtils.MakeDateTimeInParam("FEndDate", new DateTime(2026, 6, 30)));
+
+            DataTable chosen = F7Manager.Instance.GetF7Search("gatherperiod").GetLastSearchResult("'" + id + "'", null, null);
+            Assert.Single(chosen.Rows);
+            Assert.Equal("2026 H1", chosen.Rows[0]["FName"].ToString());
+            Assert.Equal("2026-06-30", chosen.Rows[0]["FEndDate"].ToString());
+            Assert.Equal(0, F7Manager.Instance.GetF7Search("gatherperiod").GetLastSearchResult("", null, null).Rows.Count);
+        }
+    }
+}
