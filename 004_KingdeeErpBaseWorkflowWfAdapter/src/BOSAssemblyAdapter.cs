@@ -267,7 +267,7 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
 		{
             // Acts only when the assignment being opened is the one the current proxy record
             // covers.
-            if (assignmentStatus == (int)AssignmentStatus.Processing &&
+            if (assignmentStatus == (int)Kingdee.Erp.Base.Workflow.Enactment.AssignmentStatus.Accepted &&
                 WorkflowRuntime.WfProxy != null && WorkflowRuntime.WfProxy.AssignmentID == assignmentId)
             {
                 string currentUserId; 

@@ -6,6 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace Kingdee.ERP.HRMS.WebControls
 {

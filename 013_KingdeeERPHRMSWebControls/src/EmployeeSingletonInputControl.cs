@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade;
+using BaseSystem = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 
 namespace Kingdee.ERP.HRMS.WebControls
 {

@@ -11,6 +11,8 @@ using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Common ;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade;
+using TableRow = System.Web.UI.WebControls.TableRow;
+using Table = System.Web.UI.WebControls.Table;
 namespace Kingdee.ERP.HRMS.WebControls
 {
 	/// <summary>

@@ -10,6 +10,8 @@ using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using System.Drawing;
+using Table = System.Web.UI.WebControls.Table;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace Kingdee.ERP.HRMS.WebControls
 {

@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace Kingdee.ERP.HRMS.WebControls
 {

@@ -12,6 +12,8 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem ;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade;
+using Table = System.Web.UI.WebControls.Table;
+using TableRow = System.Web.UI.WebControls.TableRow;
 namespace Kingdee.ERP.HRMS.WebControls
 {
 	public class OrganizationalSingletonInfoControl:Control

@@ -13,6 +13,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
+using Table = System.Web.UI.WebControls.Table;
 
 namespace Kingdee.ERP.HRMS.WebControls
 {

@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Data;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace Kingdee.ERP.HRMS.WebControls
 {

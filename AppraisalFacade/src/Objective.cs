@@ -326,6 +326,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             }
         }
 
+        /// <summary>
+        /// 执行目标报表、列表页面拼好的查询，返回结果表。
+        /// </summary>
+        public static DataTable GetObjectiveDataTable(string sql)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand(sql, out dataTable);
+            return dataTable;
+        }
+
         #endregion
     }
 }

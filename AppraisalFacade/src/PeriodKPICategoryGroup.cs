@@ -134,6 +134,30 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 以逗号分隔的 ID 所列的评价分组（列同 GetGroupListInPeriod）；空串时没有行。
+        /// </summary>
+        public static DataTable GetGroupListInArray(string ids)
+        {
+            DataTable table = PeriodKPICategoryGroupDB.Instance.EmptyTable;
+            foreach (string id in ids.Split(','))
+            {
+                if (id.Trim().Length > 0)
+                {
+                    table.Merge(PeriodKPICategoryGroupDB.Instance.GetEntityData(id.Trim()));
+                }
+            }
+            return table;
+        }
+
+        /// <summary>
+        /// 分组引用的周期指标（ID、Code、Content、Standard、Weight、CategoryFullName、…）。
+        /// </summary>
+        public static DataTable GetObjectListInGroup(Guid groupId)
+        {
+            return PeriodKPIDB.GetByGroup(groupId);
+        }
+
+        /// <summary>
         /// 周期默认分组的 ID；没有时为 Guid.Empty。
         /// </summary>
         public static Guid GetDefaultGroupId(Guid periodId)

@@ -117,6 +117,32 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             return executor != null && executor.SenderID == issuerId;
         }
 
+        /// <summary>
+        /// 下达人 employee 的多层下属及各自的下达人：EM_ID、Name、PName（所任职位），
+        /// IsSender（已设下达人时为“是”，否则“否”）、SenderID、SenderName。
+        /// </summary>
+        public static DataTable GetAllUnder(Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee employee)
+        {
+            DataTable table = ProcessManager.GetUnderling(employee);
+            table.Columns.Add("IsSender", typeof(string));
+            table.Columns.Add("SenderID", typeof(string));
+            table.Columns.Add("SenderName", typeof(string));
+            foreach (DataRow row in table.Rows)
+            {
+                ProcessManageExecutor executor = GetProcessManageExecutor((Guid)row["EM_ID"]);
+                bool hasSender = executor != null && executor.SenderID != Guid.Empty;
+                row["IsSender"] = hasSender
+                    ? Kingdee.ERP.HRMS.Common.HRResource.GetResource("是", "009036039565")
+                    : Kingdee.ERP.HRMS.Common.HRResource.GetResource("否", "009036039564");
+                if (hasSender)
+                {
+                    row["SenderID"] = executor.SenderID.ToString();
+                    row["SenderName"] = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee(executor.SenderID).Name;
+                }
+            }
+            return table;
+        }
+
         #endregion
     }
 }

@@ -213,6 +213,27 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             return list;
         }
 
+        /// <summary>
+        /// 问卷树所列的问卷：所属公司在 rangeCodes 内的问卷（同 List）。
+        /// </summary>
+        public static ArrayList QuestionaryList(string[] rangeCodes)
+        {
+            return List(rangeCodes);
+        }
+
+        /// <summary>
+        /// 所属公司在 rangeCodes 内、且为考核周期 periodId 的方案中某调查所用的问卷。
+        /// </summary>
+        public static ArrayList QuestionaryList(string[] rangeCodes, string periodId)
+        {
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in QuestionaryDB.GetInRangeOfPeriod(rangeCodes, new Guid(periodId)).Rows)
+            {
+                list.Add(GetQuestionary(DbUtils.GetGuidValue(row["ID"])));
+            }
+            return list;
+        }
+
         public static bool ExistName(Guid companyId, string name)
         {
             return QuestionaryDB.Instance.Exist(new string[] { "CompanyID", "Name" }, new object[] { companyId, name });

@@ -318,5 +318,37 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         #endregion
+
+        #region 员工所在的方案
+
+        /// <summary>
+        /// 员工在 date 时所在的考核方案：员工本人或其所任职位为考核对象、有效期含 date 的方案（按方案顺序取第一个）；没有时为 null。
+        /// </summary>
+        public static Solution GetSolution(Employee employee, DateTime date)
+        {
+            DataTable table = WeekPlanDB.GetSolutionsOfEmployee(employee.ID, date);
+            return table.Rows.Count == 0 ? null : GetSolution(DbUtils.GetGuidValue(table.Rows[0]["ID"]));
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// 考核对象与其所在的考核方案。
+    /// </summary>
+    public class SolutionPerformer
+    {
+        /// <summary>
+        /// 员工本人或其所任职位为考核对象的方案（Solution 的 ArrayList），按方案顺序。
+        /// </summary>
+        public static ArrayList GetSolutions(Guid employeeId)
+        {
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in WeekPlanDB.GetSolutionsOfEmployee(employeeId, null).Rows)
+            {
+                list.Add(Solution.GetSolution(DbUtils.GetGuidValue(row["ID"])));
+            }
+            return list;
+        }
     }
 }

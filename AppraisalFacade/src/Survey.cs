@@ -325,6 +325,38 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 分到评价方案的员工（Id、Name、PositionName、UnitName），姓名含 keyword 的（keyword 为空不筛）。
+        /// </summary>
+        public static DataTable GetEmployeeBySolutionSurveyGroup(Guid groupId, string keyword)
+        {
+            return SurveyGroupEmployeeDB.GetMembers(groupId, keyword, false);
+        }
+
+        /// <summary>
+        /// 分到评价方案的组织单元（Id、Name），名称含 keyword 的。
+        /// </summary>
+        public static DataTable GetUnitBySolutionSurveyGroup(Guid groupId, string keyword)
+        {
+            return SurveyGroupEmployeeDB.GetMembers(groupId, keyword, true);
+        }
+
+        /// <summary>
+        /// 方案中作为考核对象的组织单元（UnitID、FullName）。
+        /// </summary>
+        public static DataTable GetUnitSolutionPerformersList(Guid solutionId)
+        {
+            return SurveyGroupEmployeeDB.GetPerformerUnits(solutionId);
+        }
+
+        /// <summary>
+        /// 方案的考核对象员工（按员工或其主职位列为考核对象的）：First（员工 ID）、EName、PName（主职位）、UName（单元）。
+        /// </summary>
+        public static DataTable GetEmployeeBySolutionId(Guid solutionId)
+        {
+            return SurveyGroupEmployeeDB.GetPerformerEmployees(solutionId);
+        }
+
+        /// <summary>
         /// 员工是否已分到方案的某个评价方案。
         /// </summary>
         public static bool IsExistEmployeeInSotutionSurveyGroup(Guid solutionId, Guid employeeId)

@@ -293,6 +293,14 @@ namespace Kingdee.HR.Base
 		}
 
 		/// <summary>
+		/// 把字符串中 U+00FF 以上的字符按 UTF-8 写成 %XX（下载文件名放入 Content-Disposition 时用）
+		/// </summary>
+		public string ConverToUTF8(string s)
+		{
+			return Kingdee.ERP.HRMS.Data.DbUtils.ConverToUTF8(s);
+		}
+
+		/// <summary>
 		/// 转义字符串，使其可放入 XML 的属性值或文本
 		/// </summary>
 		public string CovertToXmlTag(string text)

@@ -34,10 +34,6 @@ namespace Kingdee.HR_SLBF
         /// <param name="type">实现 ISLBFObject 的业务类，如 typeof(SalaryItem)</param>
         public ISLBFObject GetTypeObject(Type type)
         {
-            if (type == null || !typeof(ISLBFObject).IsAssignableFrom(type))
-            {
-                throw new ArgumentException("Not a salary business object type: " + type, "type");
-            }
             return (ISLBFObject)Activator.CreateInstance(type);
         }
     }

@@ -22,10 +22,6 @@ namespace Kingdee.HR_SLBF
             Widths = "0|80|150|60|80|90|90|80";
             Aligns = "0|0|0|0|0|0|0|0";
 
-            KDGridAligns = "FCode=LEFT_CENTER\nFName=LEFT_CENTER\nFRemark=LEFT_CENTER";
-            KDGridFTypes = "FStartDate=CT_DATE\nFEndDate=CT_DATE\nFPublishDate=CT_DATE";
-            KDGridListItem = "";
-            KDGridTexts = "";
             KDGridSingleWidths = "100|200|";
         }
 

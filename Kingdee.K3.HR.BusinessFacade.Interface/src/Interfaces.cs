@@ -68,7 +68,12 @@ namespace Kingdee.K3.HR.BusinessFacade.Interface
     /// <summary>维护方案服务</summary>
     public interface ISchemeInfoMaintain { }
     /// <summary>系统设置服务</summary>
-    public interface ISystemSetting { }
+    public interface ISystemSetting
+    {
+        DataTable GetSystemSettings(int adminID, string keyValue);
+        void InsertSystemSettings(int adminID, string keyName, string setting);
+        void UpdateSystemSettings(int adminID, string keyName, string setting);
+    }
     /// <summary>表信息服务</summary>
     public interface ITableInfo
     {
@@ -101,6 +106,8 @@ namespace Kingdee.K3.HR.BusinessFacade.Interface
         DataTable GetHolidayType(string valueField, string textField);
         /// <summary>参照表下拉数据(Value、Text)</summary>
         DataTable GetFiltrateCtrlSource(string tableName, string valueField, string textField, string where);
+        /// <summary>组织单元的长代码</summary>
+        string GetGroupKeyValue(string unitID);
     }
     /// <summary>用户服务</summary>
     public interface IUserMaintain

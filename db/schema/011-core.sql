@@ -96,6 +96,19 @@ create table HR_Base_PublicCode (
   FIsFixed int
 );
 
+-- Attachments of any bill (BaseSystem: PubAttachmentFile); MS_Message.Attach names this table.
+create table if not exists HR_Pub_AttachmentFile (
+  FID uuid primary key,
+  FName varchar(255),
+  FFileName varchar(255),
+  FContent bytea,
+  FContentType varchar(100),
+  FFileSize int default 0,
+  FUploadDate timestamp,
+  FSourceID uuid,
+  FType varchar(100)
+);
+
 -- Long parameters (BaseSystem: HugeParam) and temporary values (BaseSystem: PubTmpDataStore).
 create table HR_Base_HugeParam (
   FID uuid primary key,

@@ -87,6 +87,10 @@ create table if not exists HR_CMP_ApplicantCompetency (
   CompetencyID uuid not null,
   LevelID uuid
 );
+-- The personal competency list (CompetencySystem PersonCompetency/ApplicantCompetency) shows a comment and
+-- whether the row is the default one of the info set.
+alter table HR_CMP_EmployeeCompetency add column if not exists Comment varchar(255), add column if not exists IsDefaultSingletonValue int default 0;
+alter table HR_CMP_ApplicantCompetency add column if not exists Comment varchar(255), add column if not exists IsDefaultSingletonValue int default 0;
 create table if not exists HR_CMP_CompetencyExam (
   FID uuid primary key,
   FName varchar(100),

@@ -706,3 +706,6 @@ insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
 insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_)
   select '2A1AF9A3-A5FA-4485-894F-F2F222194222', '9B262E37-B055-4C74-8665-BA570919B5A9', '应聘者ID', 'Applicant_ID', 'UniqueIdentifier', 1
   where not exists (select 1 from HRMS_Fields where ID = '2A1AF9A3-A5FA-4485-894F-F2F222194222');
+
+-- Applicants' photos (RCSystem.Photo): FEntryID is the applicant (REC_BaseInfo.ID), FType 1 an ID photo.
+create table if not exists REC_Photo (FID uuid primary key, FEntryID uuid, FType int default 0, FData bytea, FFileName varchar(255), FPhotoType varchar(100), FCreateDate timestamp);

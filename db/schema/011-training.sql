@@ -218,6 +218,8 @@ create table if not exists HR_TR_PaperItem (
   Score numeric(18, 2)
 );
 create table if not exists HR_TR_PaperExamReply (ID uuid primary key, ExamID uuid, PaperItemID uuid, Answer text, Score numeric(18, 2));
+-- Exams sent for an activity's course (TRSystem.ActivityExam); HR_TR_ExamClass.ActivityExamID points here.
+create table if not exists HR_TR_ActivityExam (ID uuid primary key, ActivityID uuid, ClassID uuid, ExamPaperID uuid, CreateDate timestamp, EndDate timestamp);
 create table if not exists HR_TR_ExamClass (
   ID uuid primary key,
   ActivityExamID uuid,

@@ -648,3 +648,42 @@ create table HM_EM_ProcessManageExecutor (
   FSenderID uuid,
   FGrantPositionID uuid
 );
+
+-- Critical incidents that a manager records for his (multi-level) subordinates (CriticalIncident);
+-- with the check parameter IsUseCriticalIncidentCheck on, only checked ones (FIsCheck = 1) count.
+create table HM_EM_CriticalIncident (
+  FID uuid primary key,
+  FEmployeeID uuid not null,
+  FContent text,
+  FTimeGenerated timestamp,
+  FCreateDate timestamp,
+  FOwnerID uuid,
+  FOwnerName varchar(100),
+  FType varchar(100),
+  FScore varchar(50),
+  FIsCheck int default 0,
+  FCheckerID uuid,
+  FCheckDate timestamp
+);
+
+-- The summary sections of an appraisal form scheme (APConfigurePeriodSummary): one XML structure
+-- per scheme and type (FType: 0 period summary, 1 view-and-confirm).
+create table AP_ConfigurePeriodSummary (
+  FID uuid primary key,
+  FSchemeID uuid not null references AP_ConfigureItemScheme (FID),
+  FType int default 0,
+  FPeriodSummaryStruct text
+);
+
+-- Week plans (WeekPlan; columns as the process-management pages' SQL reads them): one per executor
+-- and week (Monday to Sunday, identified by its Sunday, SundayInWeek).
+create table HM_EM_Plan (
+  PlanID uuid primary key,
+  ExecutorID uuid not null,
+  SundayInWeek timestamp not null,
+  PlanContent text,
+  PlanSelfContent text,
+  SelfRemark text,
+  SuperiorRemark text,
+  Mark numeric(18, 4) default 0
+);

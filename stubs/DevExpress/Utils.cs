@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Utils (DevExpress is not available): the wait dialog as a plain
-// Windows Forms window that shows its caption.
+// Windows Forms window that shows its caption; the editors' format, appearance and alignment
+// settings.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -32,6 +33,11 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils
 {
+    /// <summary>Thrown to leave an operation without a message.</summary>
+    public class HideException : System.Exception
+    {
+    }
+
     public enum HorzAlignment
     {
         Default,
@@ -119,6 +125,16 @@ namespace DevExpress.Utils
             get { return options; }
         }
 
+        /// <summary>Clears every setting.</summary>
+        public void Reset()
+        {
+            BackColor = System.Drawing.Color.Empty;
+            ForeColor = System.Drawing.Color.Empty;
+            Font = null;
+            options.UseBackColor = options.UseFont = options.UseForeColor = options.UseTextOptions = false;
+            textOptions.HAlignment = HorzAlignment.Default;
+        }
+
         public TextOptions TextOptions
         {
             get { return textOptions; }
@@ -133,5 +149,15 @@ namespace DevExpress.Utils.Drawing
         Default,
         Cycle,
         PingPong
+    }
+}
+
+namespace DevExpress.Data
+{
+    public enum ColumnSortOrder
+    {
+        None,
+        Ascending,
+        Descending
     }
 }

@@ -20,9 +20,23 @@ namespace DevExpress.XtraEditors
     {
     }
 
+    public enum ImageLocation
+    {
+        Default,
+        MiddleCenter,
+        MiddleLeft,
+        MiddleRight
+    }
+
     /// <summary>A button.</summary>
     public class SimpleButton : Button
     {
+        /// <summary>Where the image sits on the button.</summary>
+        public ImageLocation ImageLocation
+        {
+            get { return ImageAlign == ContentAlignment.MiddleLeft ? ImageLocation.MiddleLeft : ImageAlign == ContentAlignment.MiddleRight ? ImageLocation.MiddleRight : ImageLocation.MiddleCenter; }
+            set { ImageAlign = value == ImageLocation.MiddleLeft ? ContentAlignment.MiddleLeft : value == ImageLocation.MiddleRight ? ContentAlignment.MiddleRight : ContentAlignment.MiddleCenter; }
+        }
     }
 
     /// <summary>A label.</summary>
@@ -444,6 +458,56 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    /// <summary>
+    /// A date editor: a text box whose value is a DateTime (typed text is read as a date; text
+    /// that is no date gives no value), kept between Properties.MinValue and MaxValue.
+    /// </summary>
+    public class DateEdit : ButtonEdit
+    {
+        public DateEdit() : this(new RepositoryItemDateEdit())
+        {
+        }
+
+        protected DateEdit(RepositoryItemDateEdit properties) : base(new TextBox(), properties)
+        {
+        }
+
+        public new RepositoryItemDateEdit Properties
+        {
+            get { return (RepositoryItemDateEdit)base.Properties; }
+        }
+
+        public override object EditValue
+        {
+            get
+            {
+                object value = base.EditValue;
+                if (value is string)
+                {
+                    DateTime date;
+                    if (!DateTime.TryParse((string)value, out date))
+                        return null;
+                    value = date;
+                }
+                if (value is DateTime)
+                {
+                    DateTime date = (DateTime)value;
+                    if (date < Properties.MinValue || date > Properties.MaxValue)
+                        return null;
+                }
+                return value;
+            }
+            set { base.EditValue = value; }
+        }
+
+        /// <summary>The value as a date; DateTime.MinValue when there is none.</summary>
+        public DateTime DateTime
+        {
+            get { object value = EditValue; return value is DateTime ? (DateTime)value : DateTime.MinValue; }
+            set { EditValue = value; }
+        }
+    }
+
     /// <summary>A check box editor: its value is Checked.</summary>
     public class CheckEdit : BaseEdit
     {
@@ -819,6 +883,7 @@ namespace DevExpress.XtraEditors.Mask
         public MaskType MaskType { get; set; }
         public string EditMask { get; set; }
         public char PlaceHolder { get; set; }
+        public bool ShowPlaceHolders { get; set; }
 
         public bool IsValid(string text)
         {
@@ -890,6 +955,8 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         public bool AllowFocused { get; set; }
+
+        public string Name { get; set; }
 
         /// <summary>The editor these settings belong to.</summary>
         public BaseEdit OwnerEdit { get; internal set; }
@@ -1055,6 +1122,8 @@ namespace DevExpress.XtraEditors.Repository
 
         public int PopupFormWidth { get; set; }
         public bool ImmediatePopup { get; set; }
+        public bool ShowFooter { get; set; }
+        public bool ShowPopupShadow { get; set; }
     }
 
     /// <summary>A column of a lookup editor's list.</summary>
@@ -1066,6 +1135,16 @@ namespace DevExpress.XtraEditors.Repository
             Caption = fieldName;
             Visible = true;
         }
+
+        public LookUpColumnInfo(string fieldName, string caption, int width, DevExpress.Utils.FormatType formatType, string formatString, bool visible, DevExpress.Utils.HorzAlignment alignment, DevExpress.Data.ColumnSortOrder sortOrder)
+        {
+            FieldName = fieldName;
+            Caption = caption;
+            Width = width;
+            Visible = visible;
+        }
+
+        public int Width { get; set; }
 
         public string FieldName { get; set; }
         public string Caption { get; set; }
@@ -1089,10 +1168,8 @@ namespace DevExpress.XtraEditors.Repository
             get { return columns; }
         }
 
-        public bool ShowFooter { get; set; }
         public bool ShowHeader { get; set; }
         public bool ShowLines { get; set; }
-        public bool ShowPopupShadow { get; set; }
     }
 
     /// <summary>A lookup editor whose list is a grid view.</summary>
@@ -1103,6 +1180,27 @@ namespace DevExpress.XtraEditors.Repository
         public DevExpress.XtraGrid.Views.Grid.GridView View
         {
             get { return view; }
+        }
+    }
+
+    public class RepositoryItemDateEdit : RepositoryItemButtonEdit
+    {
+        private readonly RepositoryItemButtonEdit vistaTimeProperties = new RepositoryItemButtonEdit();
+
+        public RepositoryItemDateEdit()
+        {
+            MinValue = DateTime.MinValue;
+            MaxValue = DateTime.MaxValue;
+        }
+
+        public DateTime MinValue { get; set; }
+        public DateTime MaxValue { get; set; }
+        public string EditMask { get; set; }
+
+        /// <summary>The settings of the time part.</summary>
+        public RepositoryItemButtonEdit VistaTimeProperties
+        {
+            get { return vistaTimeProperties; }
         }
     }
 

@@ -15,7 +15,7 @@ using DevExpress.XtraGrid.Views.Grid;
 namespace DevExpress.XtraGrid
 {
     /// <summary>The grid: a DataGridView showing DataSource through its main view.</summary>
-    public class GridControl : DataGridView, ISupportInitialize
+    public class GridControl : DataGridView
     {
         private BaseView mainView;
 
@@ -48,14 +48,6 @@ namespace DevExpress.XtraGrid
         public BaseView FocusedView
         {
             get { return mainView; }
-        }
-
-        public void BeginInit()
-        {
-        }
-
-        public void EndInit()
-        {
         }
     }
 }
@@ -317,6 +309,19 @@ namespace DevExpress.XtraGrid.Views.Base
         }
     }
 
+    /// <summary>A view with rows and columns.</summary>
+    public abstract class ColumnView : BaseView
+    {
+        public abstract int DataRowCount { get; }
+        public abstract DataRow GetDataRow(int rowHandle);
+        public abstract void ClearSelection();
+        public abstract void MoveFirst();
+        public abstract void MovePrev();
+        public abstract void MoveNext();
+        public abstract void MoveLastVisible();
+        public abstract void Focus();
+    }
+
     /// <summary>A selected cell: its row handle and column.</summary>
     public class GridCell
     {
@@ -451,7 +456,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// The grid's main view over the DataGridView: rows are the bound DataRows (by row index),
     /// columns the bound columns.
     /// </summary>
-    public class GridView : BaseView
+    public class GridView : ColumnView
     {
         private readonly GridColumnCollection columns;
         private readonly GridOptionsView optionsView = new GridOptionsView();
@@ -566,7 +571,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>The number of data rows.</summary>
-        public int DataRowCount
+        public override int DataRowCount
         {
             get { return GridControl == null ? 0 : GridControl.Rows.Count; }
         }
@@ -606,7 +611,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>The DataRow shown in a row; null when there is none.</summary>
-        public DataRow GetDataRow(int rowHandle)
+        public override DataRow GetDataRow(int rowHandle)
         {
             if (GridControl == null || rowHandle < 0 || rowHandle >= GridControl.Rows.Count)
                 return null;
@@ -694,7 +699,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             return cells.ToArray();
         }
 
-        public void ClearSelection()
+        public override void ClearSelection()
         {
             if (GridControl != null)
                 GridControl.ClearSelection();
@@ -724,10 +729,11 @@ namespace DevExpress.XtraGrid.Views.Grid
                 GridControl.Rows[rowHandle].Cells[column.GridViewColumn.Index].Selected = false;
         }
 
-        public void MoveFirst() { FocusedRowHandle = 0; }
+        public override void MoveFirst() { FocusedRowHandle = 0; }
         public void MoveLast() { FocusedRowHandle = DataRowCount - 1; }
-        public void MoveNext() { FocusedRowHandle = FocusedRowHandle + 1; }
-        public void MovePrev() { FocusedRowHandle = FocusedRowHandle - 1; }
+        public override void MoveLastVisible() { MoveLast(); }
+        public override void MoveNext() { FocusedRowHandle = FocusedRowHandle + 1; }
+        public override void MovePrev() { FocusedRowHandle = FocusedRowHandle - 1; }
 
         public void MoveBy(int delta)
         {
@@ -746,7 +752,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 GridControl.EndEdit();
         }
 
-        public void Focus()
+        public override void Focus()
         {
             if (GridControl != null)
                 GridControl.Focus();

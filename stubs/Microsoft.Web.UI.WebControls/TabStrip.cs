@@ -12,6 +12,7 @@ namespace Microsoft.Web.UI.WebControls
 {
     public abstract class TabItem
     {
+        public string ID { get; set; } = string.Empty;
         public string Text { get; set; } = string.Empty;
         public string ToolTip { get; set; } = string.Empty;
     }
@@ -146,7 +147,7 @@ namespace Microsoft.Web.UI.WebControls
         {
             object[] items = new object[_items.Count];
             for (int i = 0; i < items.Length; i++)
-                items[i] = new object[] { _items[i] is Tab, _items[i].Text, _items[i].ToolTip };
+                items[i] = new object[] { _items[i] is Tab, _items[i].Text, _items[i].ToolTip, _items[i].ID };
             return new object[] { base.SaveViewState(), items };
         }
 
@@ -161,6 +162,7 @@ namespace Microsoft.Web.UI.WebControls
                 TabItem item = (bool)i[0] ? (TabItem)new Tab() : new TabSeparator();
                 item.Text = (string)i[1];
                 item.ToolTip = (string)i[2];
+                item.ID = (string)i[3];
                 _items.Add(item);
             }
         }

@@ -1,5 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Security.Principal;
+using System.Web;
+using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Xunit;
@@ -52,8 +56,14 @@ namespace BusinessFacade.Tests
             Assert.Equal(1, new Position(position).Holders.Count);
             Assert.Equal(account, User.GetUserbyEmpid(emid).Single().Account);
 
+            Assert.Equal((int)LoginRightsType.HRPassWord, User.GetLoginType(account));
             Assert.Equal("", User.Login(account, "secret", "", "", "", "zh-CHS"));
             Assert.NotEqual("", User.Login(account, "wrong", "", "", "", "zh-CHS"));
+            // The pages' current employee, read for the signed-in name (its tinyint columns come back as byte).
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(account), new string[0]);
+            Assert.Equal(emid, WebUtils.CurrentEmployee.ID);
+            HttpContext.Current = null;
 
             new Position(position).Quash();
             Assert.DoesNotContain(Position.List().Cast<Position>(), p => p.ID == position);

@@ -4,13 +4,16 @@ using System.Collections.Generic;
 using System.Data;
 using Kingdee.Erp.Base.Workflow.Common;
 
+// The workflow runtime keeps its adapter and database setting in static fields: the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Workflow.Tests
 {
     /// <summary>
     /// Points the workflow runtime at the PostgreSQL database that scripts/test.sh starts
     /// (scripts/db.sh, HR_DB_CONNECTION), and hands it the organisation of the tests' processes.
-    /// The program hands in the HR adapter (BOSAssemblyAdapter, part 004), which waits for the
-    /// business facade (part 011); until then the tests hand in this one.
+    /// The engine tests hand in this adapter (a fixed organisation); BusinessFormProcessTests run with
+    /// the HR adapter (BOSAssemblyAdapter, part 004) that WfClientManager hands in.
     /// </summary>
     internal static class WorkflowDatabase
     {

@@ -16,6 +16,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 	{
 		Idle = 0
 	}
+
+	/// <summary>
+	/// 考勤业务周期状态（AttBizPeriod.Status）中页面判断的取值：2 关闭
+	/// </summary>
+	public enum EnumperiodStatus
+	{
+		Close = 2
+	}
 	#endregion
 
 	#region 考勤业务周期
@@ -196,6 +204,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 		public AttBizPeriod this[int index]
 		{
 			get { return (AttBizPeriod)List[index]; }
+		}
+
+		/// <summary>
+		/// 周期类型 bizPeriodTypeID 下的所有业务周期（ID, BizPeriodTypeID, PeriodNo, FromDate, ToDate, Status），按期号排列
+		/// </summary>
+		public DataTable GetListByTypeID(Guid bizPeriodTypeID)
+		{
+			return AttBizPeriodDB.GetListByType(bizPeriodTypeID);
 		}
 
 		public int Add(AttBizPeriod period)

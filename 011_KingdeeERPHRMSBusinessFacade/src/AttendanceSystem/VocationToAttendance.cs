@@ -373,4 +373,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
         }
         #endregion
     }
+
+    /// <summary>
+    /// 休假记录的考勤同步状态（AttendanceStatus，取值同 VocationToAttendance 的常量）
+    /// </summary>
+    public enum VacationGetStatus
+    {
+        未同步 = VocationToAttendance.UnSynchronized,
+        已同步 = VocationToAttendance.Synchronized,
+        部分同步 = VocationToAttendance.HalfSynchronized
+    }
 }

@@ -534,7 +534,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
         {
             Normal,
             Random,
-            Appointed
+            Appointed,
+            // 页面所用的别名（系统参数 GenPWDMethod 的同一取值）
+            genByRandom = Random,
+            genByAppointed = Appointed,
+            RandomGenPWD = Random,
+            AppointedPWD = Appointed
         }
 
         public enum TimeSymbol

@@ -127,6 +127,45 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		}
 
 		/// <summary>
+		/// 录入选项中取值为 value 的显示文字；没有这一选项时为 value 本身
+		/// </summary>
+		public string GetInputOptionTextByValue(string value)
+		{
+			foreach (TableFieldInputOption option in InputOptions)
+			{
+				if (option.Value == value)
+				{
+					return option.Text;
+				}
+			}
+			return value;
+		}
+
+		/// <summary>
+		/// 是否允许为空（AllowNull，空时允许）
+		/// </summary>
+		public bool AllowNull
+		{
+			get { return Data.DbUtils.GetInt32Value(m_dataRow["AllowNull"], 1) != 0; }
+		}
+
+		/// <summary>
+		/// 长度（DataLength）
+		/// </summary>
+		public int DataLength
+		{
+			get { return Data.DbUtils.GetInt32Value(m_dataRow["DataLength"], 0); }
+		}
+
+		/// <summary>
+		/// 小数位数（FWeisu）
+		/// </summary>
+		public int WeiShu
+		{
+			get { return Data.DbUtils.GetInt32Value(m_dataRow["FWeisu"], 0); }
+		}
+
+		/// <summary>
 		/// 录入方式（InputType，空为 0）
 		/// </summary>
 		public int InputControlType
@@ -181,6 +220,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		}
 
 		/// <summary>
+		/// 字段是否属于这一类别
+		/// </summary>
+		public bool ContainField(Guid fieldID)
+		{
+			return TableDB.IsFieldInCategory(m_id, fieldID);
+		}
+
+		/// <summary>
 		/// 表中属于这一类别的字段
 		/// </summary>
 		public TableFieldCollection GetFields(Table table)
@@ -198,6 +245,31 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		{
 			Guid tableID = TableDB.GetTableIDBySysName(tableSysName);
 			return TableDB.GetTableFieldBySysName(tableID, fieldSysName);
+		}
+
+		/// <summary>
+		/// 表中物理名称为 sysName 的字段；没有时为 Guid.Empty
+		/// </summary>
+		public Guid GetTableFieldBySysName(Guid tableID, string sysName)
+		{
+			return TableDB.GetTableFieldBySysName(tableID, sysName);
+		}
+
+		/// <summary>
+		/// 表中名称为 name 的字段；没有时为 Guid.Empty
+		/// </summary>
+		public Guid GetTableFieldByName(Guid tableID, string name)
+		{
+			return TableDB.GetTableFieldByName(tableID, name);
+		}
+
+		/// <summary>
+		/// 字段 fieldID 的录入选项中取值为 value 的显示文字；没有这一选项时为 value 本身
+		/// </summary>
+		public string GetInputOptionTextByValue(Guid fieldID, string value)
+		{
+			TableField field = TableField.GetTableField(fieldID);
+			return field == null ? value : field.GetInputOptionTextByValue(value);
 		}
 
 		/// <summary>

@@ -14,7 +14,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
         EachYearQuarterMonthDay = 6,
         EachYearQuarterMonthWeek = 7,
         WholeIntervalDay = 8,
-        WholeIntervalWeek = 9
+        WholeIntervalWeek = 9,
+        // Names the salary-target page uses for the same values.
+        EveryDay = EachDay,
+        EveryWeek = EachWeek,
+        EveryMonth = EachMonthDay
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ namespace Kingdee.ERP.HRMS.Human
     /// 业务（HRMS_Services）：一类可由工作流处理的人事业务，如入职、转正、调动、离职、培训申请。
     /// </summary>
     [Serializable]
-    public class Service
+    public partial class Service
     {
         #region 变量定义
         private Guid m_id;

@@ -55,6 +55,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             JobCategoryDB.Update(m_id, name, index);
         }
 
+        /// <summary>
+        /// 撤销职能类别
+        /// </summary>
+        public void Quash()
+        {
+            JobCategoryDB.Quash(m_id);
+        }
+
+        /// <summary>
+        /// 职务体系中是否已有同名的职务
+        /// </summary>
+        public static bool IsExistJob(Guid positionSystemKey, string jobName)
+        {
+            return JobCategoryDB.ExistJob(positionSystemKey, jobName);
+        }
+
         public static Guid Create(Guid positionSystemKey, string name, int index)
         {
             return JobCategoryDB.Create(positionSystemKey, name, index);

@@ -15,6 +15,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// </summary>
         BusinessGroup = 1,
         /// <summary>
+        /// 集团（BusinessGroup 的另一名称，职务查看页面按它把单元当作集团）
+        /// </summary>
+        BUSINESSGROUP = BusinessGroup,
+        /// <summary>
         /// 公司
         /// </summary>
         Company = 2,
@@ -102,9 +106,41 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             get { return m_OrgUnitDB.UnitLevel; }
         }
 
+        /// <summary>
+        /// 机构级次；单元没有级次时为 null
+        /// </summary>
+        public OrganizationalUnitLevel UnitLevel
+        {
+            get { return UnitLevelID == Guid.Empty ? null : OrganizationalUnitLevel.GetOrganizationalUnitLevel(UnitLevelID); }
+        }
+
+        /// <summary>
+        /// 组织架构码（ORG_Unit.K3UnitCode）
+        /// </summary>
+        public string K3UnitCode
+        {
+            get { return m_OrgUnitDB.K3UnitCode; }
+        }
+
+        /// <summary>
+        /// 单元及其所有下级中最深一级的层次（编码的段数）
+        /// </summary>
+        public int UnitTotalLevels
+        {
+            get { return m_OrgUnitDB.TotalLevels; }
+        }
+
         public Guid FrameworkID
         {
             get { return m_OrgUnitDB.FrameworkID; }
+        }
+
+        /// <summary>
+        /// 单元所在的组织架构
+        /// </summary>
+        public Framework Framework
+        {
+            get { return Framework.GetFramework(FrameworkID); }
         }
 
         public OrganizationalUnitCategory Category
@@ -137,6 +173,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         }
 
         /// <summary>
+        /// 所有下级单元（含间接下级），按排序码排序
+        /// </summary>
+        public OrganizationalUnitCollection SubUnits
+        {
+            get { return new OrganizationalUnitCollection(m_OrgUnitDB.SubUnits); }
+        }
+
+        /// <summary>
         /// 负责岗位；单元没有负责岗位时为 null
         /// </summary>
         public Position PrincipalPosition
@@ -146,6 +190,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 DataTable dt = m_OrgUnitDB.PrincipalPositions;
                 return dt.Rows.Count == 0 ? null : new Position((Guid)dt.Rows[0][0]);
             }
+        }
+
+        /// <summary>
+        /// 本单元的负责岗位
+        /// </summary>
+        public PositionCollection PrincipalPositions
+        {
+            get { return new PositionCollection(m_OrgUnitDB.PrincipalPositions); }
         }
 
         /// <summary>
@@ -193,6 +245,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         }
 
         /// <summary>
+        /// 直接下级公司
+        /// </summary>
+        public CompanyCollection NextCompanies
+        {
+            get { return new CompanyCollection(m_OrgUnitDB.NextUnits(2)); }
+        }
+
+        /// <summary>
         /// 直接下级部门
         /// </summary>
         public DepartmentCollection NextDepartments
@@ -222,6 +282,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public DataTable UnitAllPositionsDT
         {
             get { return m_OrgUnitDB.AllPositions; }
+        }
+
+        /// <summary>
+        /// 单元及其所有下级中的在职员工与其任职单元（UnitID、EMID、Name、Code）
+        /// </summary>
+        public DataTable UnitAllSubMembersDT
+        {
+            get { return m_OrgUnitDB.AllMembersWithUnit; }
         }
 
         /// <summary>
@@ -296,6 +364,102 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public static string GetCode(Guid id)
         {
             return OrganizationalUnitDB.GetOrganizationalUnitDB(id).Code;
+        }
+
+        /// <summary>
+        /// 单元的负责岗位（positionid、positionname、Code）；单元编码须以权限范围 ranges 中某个编码开头（ranges 为 null 或空时不限）。
+        /// </summary>
+        public static DataTable GetPrincipalPositionByUnitId(Guid unitId, string[] ranges)
+        {
+            return OrganizationalUnitDB.GetPrincipalPositions(unitId, ranges);
+        }
+
+        /// <summary>
+        /// 直接下级中属于给定类别的单元（UnitID、Name、FullName、Code、SelfCode）
+        /// </summary>
+        public static DataTable GetLowerUnitByCategory(Guid unitId, OrganizationalUnitCategory category)
+        {
+            return OrganizationalUnitDB.GetLowerUnits(unitId, (int)category);
+        }
+
+        /// <summary>
+        /// 本级编码是否已被在用单元使用
+        /// </summary>
+        public static bool ExistSelfCode(string selfCode)
+        {
+            return OrganizationalUnitDB.ExistSelfCode(selfCode);
+        }
+
+        /// <summary>
+        /// 组织架构码是否已被使用
+        /// </summary>
+        public static bool ExistK3UnitCode(string k3UnitCode)
+        {
+            return OrganizationalUnitDB.ExistK3UnitCode(k3UnitCode);
+        }
+
+        /// <summary>
+        /// 写入新单元的组织架构码
+        /// </summary>
+        public static void CreateK3UnitCode(Guid unitId, string k3UnitCode)
+        {
+            OrganizationalUnitDB.SetK3UnitCode(unitId, k3UnitCode);
+        }
+
+        /// <summary>
+        /// 修改组织架构码，下级单元的组织架构码随之改变
+        /// </summary>
+        public static void ChangeK3UnitCode(string oldK3UnitCode, string newK3UnitCode)
+        {
+            OrganizationalUnitDB.ChangeK3UnitCode(oldK3UnitCode, newK3UnitCode);
+        }
+
+        /// <summary>
+        /// 上级组织架构码 superior（可带结尾的“.”，空串为最上一级）下当前最大的本级组织架构码；没有下级时为 "0"
+        /// </summary>
+        public static void GetCurMaxUnitCode(string superior, out string curMaxUnitCode)
+        {
+            curMaxUnitCode = OrganizationalUnitDB.GetCurMaxK3UnitCode(superior);
+        }
+
+        /// <summary>
+        /// 单元及其所有下级单元中的在职员工（EM_ID、Code、Name、UnitID、UnitName、PositionName）
+        /// </summary>
+        public static DataTable GetEmployeeWithSubUnit(Guid frameworkId, Guid unitId)
+        {
+            return OrganizationalUnitDB.GetEmployeesUnder(frameworkId, unitId);
+        }
+
+        /// <summary>
+        /// 权限范围（单元编码前缀）内的在职员工，列同上
+        /// </summary>
+        public static DataTable GetEmployeeWithSubUnit(Guid frameworkId, string[] ranges)
+        {
+            return OrganizationalUnitDB.GetEmployeesUnder(frameworkId, ranges);
+        }
+
+        /// <summary>
+        /// 在异动工作流中、将到单元的岗位上任职而尚未入职的职员（ID 列）
+        /// </summary>
+        public static DataTable GetMembersInRedeployeeWorkflow(Guid unitId)
+        {
+            return OrganizationalUnitDB.GetMembersInRedeploy(unitId);
+        }
+
+        /// <summary>
+        /// 查找组织架构中名称或编码含 key 的单元；ranges 为权限范围（单元编码前缀，null 时不限）
+        /// </summary>
+        public static OrganizationalUnitCollection GetSearchResult(Guid frameworkId, string key, string[] ranges)
+        {
+            return new OrganizationalUnitCollection(OrganizationalUnitDB.SearchUnits(frameworkId, key, ranges));
+        }
+
+        /// <summary>
+        /// 所有在用单元（ID、Code、Name、FullName、SelfCode、CategoryID、FrameworkID）
+        /// </summary>
+        public static DataTable GetAllUnitInfo()
+        {
+            return OrganizationalUnitDB.GetAllUnits();
         }
         #endregion
 

@@ -54,7 +54,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         /// <summary>
         /// 已经完成
         /// </summary>
-        Finished
+        Finished,
+        /// <summary>
+        /// 已进入录用审批流程（= 运行中）
+        /// </summary>
+        EmploymentWorkflowed = InProcess
     }
 
     /// <summary>
@@ -163,7 +167,23 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         /// <summary>
         /// 已经提交
         /// </summary>
-        Submit
+        Submit,
+        /// <summary>
+        /// 处理中（= 已经保存）
+        /// </summary>
+        Doing = Save,
+        /// <summary>
+        /// 已提交（= 已经提交）
+        /// </summary>
+        Submited = Submit,
+        /// <summary>
+        /// 已审核：提交后可修改的阶段记录（= 已经提交）
+        /// </summary>
+        Audited = Submit,
+        /// <summary>
+        /// 已完成：直接登记的阶段记录（= 已经提交）
+        /// </summary>
+        Completed = Submit
     }
 
     /// <summary>

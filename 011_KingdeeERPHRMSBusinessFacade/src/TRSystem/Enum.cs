@@ -139,4 +139,23 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         /// </summary>
         Closed = 2
     }
+
+    /// <summary>
+    /// 在线考试的评阅人类型（OnLineExam.AppriaserType）
+    /// </summary>
+    public enum ExamAppriaserType
+    {
+        /// <summary>
+        /// 直接上级
+        /// </summary>
+        DirectSuperior = 0,
+        /// <summary>
+        /// 间接上级
+        /// </summary>
+        IndirectSuperior = 1,
+        /// <summary>
+        /// 指定评阅人（OnLineExam.AppriaserID）
+        /// </summary>
+        Special = 2
+    }
 }

@@ -153,6 +153,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         }
 
         /// <summary>
+        /// 活动状态（RunStatus 的取值：0 未提交，1 审批中，2 审批通过，3 审批未通过，4 活动开始，5 活动结束，6 反审核退回）
+        /// </summary>
+        public enum RunStatusEnum
+        {
+            UnExecuted = 0,
+            Executing = 1,
+            Executed = 2,
+            ExecutedReject = 3,
+            Ended = 5,
+            RunBack = 6
+        }
+
+        /// <summary>
         /// 活动状态属性
         /// </summary>
         public int RunStatus

@@ -272,6 +272,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// </summary>
         CCUser = 3,
         /// <summary>
+        /// 成本中心帐号（CCUser 的另一名称，成本中心帐号页面用它）
+        /// </summary>
+        cccenter = CCUser,
+        /// <summary>
         /// 运维用户（管理范围固定为集团）
         /// </summary>
         Operation = 4,

@@ -18,6 +18,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
     public class SysManager
     {
         /// <summary>
+        /// GetAdminType 对不在任何管理员组的帐号的结果（无权限组）
+        /// </summary>
+        public const SysManagerType ADMINISTRATOR_NO = SysManagerType.Null;
+
+        /// <summary>
         /// Row loaded lazily by Load on first property read when only an ID was given; the row
         /// constructor fills it up front and skips the query.
         /// </summary>

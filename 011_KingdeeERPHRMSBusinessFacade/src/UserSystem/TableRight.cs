@@ -52,6 +52,30 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         }
 
         /// <summary>
+        /// 职员对表是否有修改权限(rightType 2); 没有为职员设该表权限时不受限制
+        /// </summary>
+        public static bool HasUpdateRight(Guid tableID, Guid employeeID)
+        {
+            object value = DbUtils.RunScalarCommand("SELECT MAX(rightType) FROM HRMS_EmployeeRight_Table WHERE TableID = ? AND EM_ID = ?",
+                DbUtils.MakeGuidInParam("TableID", tableID), DbUtils.MakeGuidInParam("EM_ID", employeeID));
+            return value == null || value is DBNull || Convert.ToInt32(value) >= 2;
+        }
+
+        /// <summary>
+        /// 按字段权限设定职员对表的权限: 已有权限记录时改之, 没有时新增
+        /// </summary>
+        public void UpdateEmployeeRightForTableByFieldRight(Guid tableID, int rightType)
+        {
+            int count;
+            DbUtils.RunCommand("UPDATE HRMS_EmployeeRight_Table SET rightType = ? WHERE TableID = ? AND EM_ID = ?", out count,
+                DbUtils.MakeInt32InParam("rightType", rightType), DbUtils.MakeGuidInParam("TableID", tableID), DbUtils.MakeGuidInParam("EM_ID", m_employeeID));
+            if (count == 0)
+            {
+                InsertEmployeeRightForTable(m_employeeID.ToString(), tableID.ToString(), rightType);
+            }
+        }
+
+        /// <summary>
         /// 职员信息表的类别(HRMS_TableCategoryMembers.CategoryID)
         /// </summary>
         private static readonly Guid EmployeeTableCategory = new Guid("6E1D1B8A-127D-4F92-AD56-3646A8CF0215");

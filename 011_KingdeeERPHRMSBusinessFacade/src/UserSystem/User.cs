@@ -284,6 +284,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             Normal,
             Force
         }
+        /// <summary>
+        /// 帐号状态（HRMS_Users.IsStop，值同 UserState）：0 正常使用，1 停用，2 导入停用（批量用户控制不改它）
+        /// </summary>
+        public enum AccountState
+        {
+            Normal = 0,
+            Stop = 1,
+            UnableChange = 2
+        }
         public enum UserState
         {
             Normal = 0,

@@ -150,24 +150,24 @@ namespace Kingdee.K3.HR.ClientCommon.UserControls
 
             //工具栏
             this.toolbar.Text = ResManager.LoadKDString("工具栏", "005034049051",
-                Kingdee.K3.HR.Common.SubSystemType.HR);
+                Kingdee.K3.HR.Common.Resource.SubSystemType.HR);
             btnSave.Caption = ResManager.LoadKDString("保存", "005034049052",
-                Kingdee.K3.HR.Common.SubSystemType.HR);
+                Kingdee.K3.HR.Common.Resource.SubSystemType.HR);
             btnSave.Hint = ResManager.LoadKDString("保存", "005034049052",
-                Kingdee.K3.HR.Common.SubSystemType.HR);
+                Kingdee.K3.HR.Common.Resource.SubSystemType.HR);
             btnHelp.Caption = ResManager.LoadKDString("帮助", "005034049053",
-                Kingdee.K3.HR.Common.SubSystemType.HR);
+                Kingdee.K3.HR.Common.Resource.SubSystemType.HR);
             btnHelp.Hint = ResManager.LoadKDString("帮助", "005034049053",
-                Kingdee.K3.HR.Common.SubSystemType.HR);
+                Kingdee.K3.HR.Common.Resource.SubSystemType.HR);
             btnExit.Caption = ResManager.LoadKDString("退出", "005034049054",
-                Kingdee.K3.HR.Common.SubSystemType.HR);
+                Kingdee.K3.HR.Common.Resource.SubSystemType.HR);
             btnExit.Hint = ResManager.LoadKDString("退出", "005034049054",
-                Kingdee.K3.HR.Common.SubSystemType.HR);
+                Kingdee.K3.HR.Common.Resource.SubSystemType.HR);
 
             this.labelControl2.Text = ResManager.LoadKDString("HR 客户端平台 ClickOnce安装地址", "005034049055",
-                Kingdee.K3.HR.Common.SubSystemType.HR);
+                Kingdee.K3.HR.Common.Resource.SubSystemType.HR);
             this.labelControl1.Text = ResManager.LoadKDString("HR Web平台站点名称", "005034049056",
-                Kingdee.K3.HR.Common.SubSystemType.HR);
+                Kingdee.K3.HR.Common.Resource.SubSystemType.HR);
 
             // The proxy must exist before ReloadSystemSetting and before any save, since both go
             // through _systemSetting.

@@ -250,3 +250,31 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
 
     #endregion
 }
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    #region 评估表方案的小结构造 AP_ConfigurePeriodSummary
+
+    public class ConfigurePeriodSummaryDB : EntityDB
+    {
+        public static readonly ConfigurePeriodSummaryDB Instance = new ConfigurePeriodSummaryDB();
+
+        private ConfigurePeriodSummaryDB() : base("AP_ConfigurePeriodSummary", "FID")
+        {
+        }
+
+        /// <summary>
+        /// 方案某类别（FType）的小结构造。
+        /// </summary>
+        public static DataTable GetByScheme(Guid schemeId, int type)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM AP_ConfigurePeriodSummary WHERE FSchemeID = ? AND FType = ?", out dataTable,
+                DbUtils.MakeGuidInParam("FSchemeID", schemeId),
+                DbUtils.MakeInt32InParam("FType", type));
+            return dataTable;
+        }
+    }
+
+    #endregion
+}

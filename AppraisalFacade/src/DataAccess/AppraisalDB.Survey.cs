@@ -36,6 +36,26 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             return dataTable;
         }
 
+        /// <summary>
+        /// 所属公司在 rangeCodes 内、且为周期所属方案的调查所用的问卷。
+        /// </summary>
+        public static DataTable GetInRangeOfPeriod(string[] rangeCodes, Guid periodId)
+        {
+            string sql = "SELECT Q.ID FROM AP_Questionary Q INNER JOIN ORG_Unit U ON U.ID = Q.CompanyID WHERE Q.ID IN " +
+                "(SELECT S.QuestionaryID FROM AP_Survey S INNER JOIN AP_SurveyGroup G ON G.ID = S.GroupID " +
+                "INNER JOIN AP_Periods P ON P.SolutionID = G.SolutionID WHERE P.ID = ?) AND (1 = 0";
+            IDbDataParameter[] prams = new IDbDataParameter[rangeCodes.Length + 1];
+            prams[0] = DbUtils.MakeGuidInParam("PeriodID", periodId);
+            for (int i = 0; i < rangeCodes.Length; i++)
+            {
+                sql += " OR U.Code LIKE ?";
+                prams[i + 1] = DbUtils.MakeNVarCharInParam("Code" + i, rangeCodes[i] + "%", 400);
+            }
+            DataTable dataTable;
+            DbUtils.RunSelectCommand(sql + ") ORDER BY Q.Name", out dataTable, prams);
+            return dataTable;
+        }
+
         public static bool ExistName(Guid companyId, string name, Guid exceptId)
         {
             return DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM AP_Questionary WHERE CompanyID = ? AND Name = ? AND ID <> ?",
@@ -235,6 +255,40 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         public static void DropByGroup(Guid groupId)
         {
             DbUtils.RunCommand("DELETE FROM AP_SurveyGroupEmployee WHERE GroupID = ?", DbUtils.MakeGuidInParam("GroupID", groupId));
+        }
+
+        public static DataTable GetMembers(Guid groupId, string keyword, bool units)
+        {
+            string sql = units
+                ? "SELECT U.ID AS Id, U.Name FROM AP_SurveyGroupEmployee G INNER JOIN ORG_Unit U ON U.ID = G.EmpID WHERE G.GroupID = ? AND U.Name LIKE ? ORDER BY U.Name"
+                : "SELECT E.EM_ID AS Id, E.Name, P.Name AS PositionName, U.Name AS UnitName FROM AP_SurveyGroupEmployee G INNER JOIN HM_Employees E ON E.EM_ID = G.EmpID " +
+                  "LEFT JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1 LEFT JOIN ORG_Position P ON P.ID = PE.PositionID " +
+                  "LEFT JOIN ORG_Unit U ON U.ID = P.UnitID WHERE G.GroupID = ? AND E.Name LIKE ? ORDER BY E.Name";
+            DataTable dataTable;
+            DbUtils.RunSelectCommand(sql, out dataTable,
+                DbUtils.MakeGuidInParam("GroupID", groupId),
+                DbUtils.MakeNVarCharInParam("Name", "%" + (keyword ?? string.Empty) + "%", 200));
+            return dataTable;
+        }
+
+        public static DataTable GetPerformerUnits(Guid solutionId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT U.ID AS UnitID, U.FullName FROM AP_Solution_Performers S INNER JOIN ORG_Unit U ON U.ID = S.position_id " +
+                "WHERE S.solution_id = ? AND S.FObjectType = 2 ORDER BY U.Name", out dataTable,
+                DbUtils.MakeGuidInParam("solution_id", solutionId));
+            return dataTable;
+        }
+
+        public static DataTable GetPerformerEmployees(Guid solutionId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT DISTINCT E.EM_ID AS First, E.Name AS EName, P.Name AS PName, U.Name AS UName FROM AP_Solution_Performers S " +
+                "INNER JOIN ORG_Position_Employee PE ON (S.FObjectType = 1 AND PE.PositionID = S.position_id) OR (S.FObjectType = 0 AND PE.EmID = S.position_id) " +
+                "INNER JOIN HM_Employees E ON E.EM_ID = PE.EmID LEFT JOIN ORG_Position_Employee PP ON PP.EmID = E.EM_ID AND PP.IsPrimary = 1 " +
+                "LEFT JOIN ORG_Position P ON P.ID = PP.PositionID LEFT JOIN ORG_Unit U ON U.ID = P.UnitID WHERE S.solution_id = ? ORDER BY E.Name", out dataTable,
+                DbUtils.MakeGuidInParam("solution_id", solutionId));
+            return dataTable;
         }
 
         /// <summary>

@@ -230,6 +230,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyPlan
             return start.ToShortDateString() + "," + end.ToShortDateString();
         }
 
+        /// <summary>
+        /// 员工的过程管理频度 ID（大写，执行设置 HM_EM_ProcessManageExecutor.FWeekPlanIntervalID）；未设时为空串。
+        /// </summary>
+        public static string GetDefultPeriodId(Guid employeeId)
+        {
+            ProcessManageExecutor executor = ProcessManageExecutor.GetProcessManageExecutor(employeeId);
+            return executor == null ? "" : executor.FWeekPlanIntervalID.ToUpper();
+        }
+
         private static MyPlanPeriod First(DataTable table)
         {
             return table.Rows.Count == 0 ? null : FindPeriodRecord(DbUtils.GetGuidValue(table.Rows[0]["FID"]));

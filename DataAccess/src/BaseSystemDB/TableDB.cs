@@ -171,6 +171,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 			return table.Rows.Count > 0 ? table.Rows[0] : null;
 		}
 
+		/// <summary>字段是否属于字段类别（HRMS_FieldCategoryMembers）</summary>
+		public static bool IsFieldInCategory(Guid categoryID, Guid fieldID)
+		{
+			return Count("SELECT COUNT(*) FROM HRMS_FieldCategoryMembers WHERE CategoryID = ? AND FieldID = ?", P("CategoryID", categoryID), P("FieldID", fieldID)) > 0;
+		}
+
 		/// <summary>表中属于字段类别的字段（列同 GetField）</summary>
 		public static DataTable GetFieldsOfCategory(Guid tableID, Guid categoryID)
 		{

@@ -32,6 +32,20 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			DbUtils.RunCommand("UPDATE ORG_JobCategory SET Name = ?, Index_ = ? WHERE ID = ?", P("Name", name), P("Index_", index), P("ID", id));
 		}
 
+		/// <summary>撤销职能类别</summary>
+		public static void Quash(Guid id)
+		{
+			DbUtils.RunCommand("UPDATE ORG_JobCategory SET IsDelete = 1 WHERE ID = ?", P("ID", id));
+		}
+
+		/// <summary>职务体系中未撤销的类别下是否已有同名的未撤销职务</summary>
+		public static bool ExistJob(Guid positionSystemKey, string jobName)
+		{
+			return Count(@"SELECT COUNT(*) FROM ORG_Job J INNER JOIN ORG_JobCategory C ON C.ID = J.JobCategoryID
+					WHERE C.PositionSystemKey = ? AND C.IsDelete = 0 AND J.IsDelete = 0 AND J.Name = ?",
+				P("PositionSystemKey", positionSystemKey), P("Name", jobName)) > 0;
+		}
+
 		/// <summary>集团职务体系中未撤销的职能类别（ID、Name），按序号</summary>
 		public static DataTable ListForBusinessGroup()
 		{

@@ -199,6 +199,22 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		}
 
 		/// <summary>
+		/// 单元及其所有下级中的在职员工与其任职单元：UnitID、EMID、Name、Code，按单元、员工编码排序。
+		/// </summary>
+		public DataTable AllMembersWithUnit
+		{
+			get
+			{
+				return Select(@"SELECT DISTINCT U.ID AS UnitID, E.EM_ID AS EMID, E.Name, E.Code, U.Code AS UnitCode FROM HM_Employees E
+						INNER JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID
+						INNER JOIN ORG_Position P ON P.ID = PE.PositionID
+						INNER JOIN ORG_Unit U ON U.ID = P.UnitID
+						WHERE (U.ID = ? OR U.Code LIKE ?) AND E.Status = 1 AND P.IsDelete = 0 ORDER BY U.Code, E.Code",
+					P("ID", m_id), P("Code", Code + ".%"));
+			}
+		}
+
+		/// <summary>
 		/// 新建组织单元：编码为上级编码加“.”加本级编码，返回新单元的ID。
 		/// </summary>
 		public static Guid CreateUnit(Guid parentID, string name, DateTime createTime, string selfCode, Guid unitLevelID, int categoryID)
@@ -244,6 +260,167 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			if (name == null || name.Length == 0)
 				return;
 			PositionDB.CreateWithDescription(name, unitID, jobID, 1, parentID, "", createTime, endTime, 1, null);
+		}
+
+		/// <summary>
+		/// 单元及其所有下级中编码的最大段数（编码按“.”分段）。
+		/// </summary>
+		public int TotalLevels
+		{
+			get
+			{
+				int levels = 0;
+				foreach (DataRow row in Select("SELECT Code FROM ORG_Unit WHERE (ID = ? OR Code LIKE ?) AND FrameworkID = ? AND StatusID = 1",
+					P("ID", m_id), P("Code", Code + ".%"), P("FrameworkID", FrameworkID)).Rows)
+				{
+					levels = Math.Max(levels, row["Code"].ToString().Split('.').Length);
+				}
+				return levels;
+			}
+		}
+
+		/// <summary>
+		/// 把“单元编码 LIKE 前缀%”的条件（任一前缀）接在 sql 后，前缀作参数；ranges 为 null 或空时不加条件。
+		/// </summary>
+		private static string RangeCondition(string column, string[] ranges, System.Collections.Generic.List<IDbDataParameter> prams)
+		{
+			if (ranges == null || ranges.Length == 0)
+				return "";
+			string[] parts = new string[ranges.Length];
+			for (int i = 0; i < ranges.Length; i++)
+			{
+				parts[i] = column + " LIKE ?";
+				prams.Add(P("Range" + i, (ranges[i] ?? "") + "%"));
+			}
+			return " AND (" + string.Join(" OR ", parts) + ")";
+		}
+
+		/// <summary>
+		/// 单元的负责岗位：positionid、positionname、Code，按编码排序；单元编码须在权限范围 ranges 内。
+		/// </summary>
+		public static DataTable GetPrincipalPositions(Guid unitID, string[] ranges)
+		{
+			var prams = new System.Collections.Generic.List<IDbDataParameter> { P("UnitID", unitID) };
+			string sql = @"SELECT P.ID AS positionid, P.Name AS positionname, P.Code FROM ORG_Position P
+					INNER JOIN ORG_Unit U ON U.ID = P.UnitID WHERE P.UnitID = ? AND P.IsPrincipal = 1 AND P.IsDelete = 0"
+				+ RangeCondition("U.Code", ranges, prams) + " ORDER BY P.Code";
+			return Select(sql, prams.ToArray());
+		}
+
+		/// <summary>
+		/// 直接下级中属于给定类别的在用单元：UnitID、Name、FullName、Code、SelfCode，按排序码、编码排序。
+		/// </summary>
+		public static DataTable GetLowerUnits(Guid unitID, int categoryID)
+		{
+			OrganizationalUnitDB unit = new OrganizationalUnitDB(unitID);
+			return Select(@"SELECT ID AS UnitID, Name, FullName, Code, SelfCode FROM ORG_Unit
+					WHERE Code LIKE ? AND Code NOT LIKE ? AND FrameworkID = ? AND CategoryID = ? AND StatusID = 1 ORDER BY OrderCode, Code",
+				P("Code", unit.Code + ".%"), P("Code2", unit.Code + ".%.%"), P("FrameworkID", unit.FrameworkID), P("CategoryID", categoryID));
+		}
+
+		/// <summary>是否已有在用单元以 selfCode 为本级编码</summary>
+		public static bool ExistSelfCode(string selfCode)
+		{
+			return Count("SELECT COUNT(*) FROM ORG_Unit WHERE SelfCode = ? AND StatusID = 1", P("SelfCode", selfCode)) > 0;
+		}
+
+		/// <summary>是否已有单元使用组织架构码 k3UnitCode</summary>
+		public static bool ExistK3UnitCode(string k3UnitCode)
+		{
+			return Count("SELECT COUNT(*) FROM ORG_Unit WHERE K3UnitCode = ?", P("K3UnitCode", k3UnitCode)) > 0;
+		}
+
+		/// <summary>给单元写入组织架构码</summary>
+		public static void SetK3UnitCode(Guid unitID, string k3UnitCode)
+		{
+			DbUtils.RunCommand("UPDATE ORG_Unit SET K3UnitCode = ? WHERE ID = ?", P("K3UnitCode", k3UnitCode), P("ID", unitID));
+		}
+
+		/// <summary>
+		/// 组织架构码由 oldCode 改为 newCode，下级单元的组织架构码（oldCode 加“.”开头）随之改变。
+		/// </summary>
+		public static void ChangeK3UnitCode(string oldCode, string newCode)
+		{
+			DbUtils.RunCommand("UPDATE ORG_Unit SET K3UnitCode = ? WHERE K3UnitCode = ?", P("NewCode", newCode), P("OldCode", oldCode));
+			DbUtils.RunCommand("UPDATE ORG_Unit SET K3UnitCode = ? || substring(K3UnitCode from ?) WHERE K3UnitCode LIKE ?",
+				P("NewCode", newCode), P("Start", oldCode.Length + 1), P("OldCode", oldCode + ".%"));
+		}
+
+		/// <summary>
+		/// 组织架构码为 superior（可带结尾的“.”；空串为最上一级）的单元的直接下级中，最大的本级组织架构码（数字段按长度、再按大小比较）；
+		/// 没有下级时为 "0"。
+		/// </summary>
+		public static string GetCurMaxK3UnitCode(string superior)
+		{
+			string parent = (superior ?? "").Trim().TrimEnd('.');
+			DataTable table = parent.Length == 0
+				? Select("SELECT K3UnitCode FROM ORG_Unit WHERE K3UnitCode IS NOT NULL AND K3UnitCode <> '' AND K3UnitCode NOT LIKE ?", P("Code", "%.%"))
+				: Select("SELECT K3UnitCode FROM ORG_Unit WHERE K3UnitCode LIKE ? AND K3UnitCode NOT LIKE ?", P("Code", parent + ".%"), P("Code2", parent + ".%.%"));
+			string max = "0";
+			foreach (DataRow row in table.Rows)
+			{
+				string code = row[0].ToString();
+				string self = code.Substring(code.LastIndexOf('.') + 1);
+				long number;
+				if (!long.TryParse(self, out number))
+					continue;
+				if (self.Length > max.Length || (self.Length == max.Length && string.CompareOrdinal(self, max) > 0))
+					max = self;
+			}
+			return max;
+		}
+
+		/// <summary>
+		/// 组织架构中单元及其所有下级单元里的在职员工：EM_ID、Code、Name、UnitID、UnitName、PositionName（主职），按单元、员工编码排序。
+		/// unitCodes 为单元编码前缀（null 或空时为整个组织架构）。
+		/// </summary>
+		public static DataTable GetEmployeesUnder(Guid frameworkID, string[] unitCodes)
+		{
+			var prams = new System.Collections.Generic.List<IDbDataParameter> { P("FrameworkID", frameworkID) };
+			string sql = @"SELECT E.EM_ID, E.Code, E.Name, U.ID AS UnitID, U.Name AS UnitName, P.Name AS PositionName FROM HM_Employees E
+					INNER JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1
+					INNER JOIN ORG_Position P ON P.ID = PE.PositionID
+					INNER JOIN ORG_Unit U ON U.ID = P.UnitID
+					WHERE U.FrameworkID = ? AND E.Status = 1" + RangeCondition("U.Code", unitCodes, prams) + " ORDER BY U.Code, E.Code";
+			return Select(sql, prams.ToArray());
+		}
+
+		/// <summary>单元及其所有下级单元里的在职员工，列同上。</summary>
+		public static DataTable GetEmployeesUnder(Guid frameworkID, Guid unitID)
+		{
+			return Select(@"SELECT E.EM_ID, E.Code, E.Name, U.ID AS UnitID, U.Name AS UnitName, P.Name AS PositionName FROM HM_Employees E
+					INNER JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1
+					INNER JOIN ORG_Position P ON P.ID = PE.PositionID
+					INNER JOIN ORG_Unit U ON U.ID = P.UnitID
+					WHERE U.FrameworkID = ? AND E.Status = 1 AND (U.ID = ? OR U.Code LIKE ?) ORDER BY U.Code, E.Code",
+				P("FrameworkID", frameworkID), P("ID", unitID), P("Code", new OrganizationalUnitDB(unitID).Code + ".%"));
+		}
+
+		/// <summary>
+		/// 在异动工作流中、将到单元的岗位上任职而尚未入职的职员（ID 列）。
+		/// </summary>
+		public static DataTable GetMembersInRedeploy(Guid unitID)
+		{
+			return Select(@"SELECT DISTINCT R.EmID AS ID FROM HR_Redeploy R INNER JOIN ORG_Position P ON P.ID = R.NewPositionID
+					WHERE P.UnitID = ? AND R.Status = 0", P("UnitID", unitID));
+		}
+
+		/// <summary>
+		/// 组织架构中名称或编码含 key 的在用单元（ID 列），单元编码须在权限范围 ranges 内（null 或空时不限），按编码排序。
+		/// </summary>
+		public static DataTable SearchUnits(Guid frameworkID, string key, string[] ranges)
+		{
+			string pattern = "%" + (key ?? "") + "%";
+			var prams = new System.Collections.Generic.List<IDbDataParameter> { P("FrameworkID", frameworkID), P("Name", pattern), P("Code", pattern) };
+			string sql = "SELECT ID FROM ORG_Unit WHERE FrameworkID = ? AND StatusID = 1 AND (Name LIKE ? OR Code LIKE ?)"
+				+ RangeCondition("Code", ranges, prams) + " ORDER BY Code";
+			return Select(sql, prams.ToArray());
+		}
+
+		/// <summary>所有在用单元：ID、Code、Name、FullName、SelfCode、CategoryID、FrameworkID，按编码排序。</summary>
+		public static DataTable GetAllUnits()
+		{
+			return Select("SELECT ID, Code, Name, FullName, SelfCode, CategoryID, FrameworkID FROM ORG_Unit WHERE StatusID = 1 ORDER BY Code");
 		}
 
 		protected static int Count(Guid unitID, string sql)

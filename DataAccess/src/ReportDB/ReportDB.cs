@@ -59,6 +59,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.ReportDB
 			DbUtils.RunCommand("UPDATE HRMS_WebReportXml SET HrdbXml" + Suffix(language) + " = ?", DbUtils.MakeTextInParam("Xml", xml));
 		}
 
+		/// <summary>整库 XML 的生成时间（FMakeXmlTime；没有行时为 DateTime.MinValue）</summary>
+		public static DateTime GetXmlDateTime()
+		{
+			return DbUtils.GetDateTimeValue(DbUtils.RunScalarCommand("SELECT TOP 1 FMakeXmlTime FROM HRMS_WebReportXml"));
+		}
+
 		/// <summary>标记整库 XML 已修改</summary>
 		public static void SetXmlChanged()
 		{

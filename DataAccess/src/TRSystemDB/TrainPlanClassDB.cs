@@ -70,6 +70,17 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 					(IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
 		}
 
+		/// <summary>所选计划课程（ID 以逗号分隔，可带引号）的费用预算合计：各课程 AverageCost 之和（引用为活动课程时即其 Budget）。</summary>
+		public static decimal GetSelectClassesCost(string ids)
+		{
+			ArrayList prams = new ArrayList();
+			string marks = InList(ids, prams);
+			if (marks.Length == 0)
+				return 0;
+			DataTable table = Select("SELECT COALESCE(SUM(AverageCost), 0) AS Cost FROM HR_TR_TrainPlanClass WHERE ID IN (" + marks + ")", prams);
+			return Convert.ToDecimal(table.Rows[0][0]);
+		}
+
 		/// <summary>撤销发布：执行次数减一，减到零时状态回到未执行。</summary>
 		public static void UndoUpdateExecuteStatus(string ids)
 		{

@@ -73,6 +73,14 @@ namespace Kingdee.K3.HR.Common.Resource
         }
 
         /// <summary>
+        /// 当前语言的文本，按 string.Format 填入参数
+        /// </summary>
+        public static string LoadResFormat(string text, string resourceID, SubSystemType subSystem, params object[] args)
+        {
+            return string.Format(LoadKDString(text, resourceID, subSystem), args);
+        }
+
+        /// <summary>
         /// 图片资源：程序目录下 Images 文件夹中同名的 .png/.gif/.jpg/.bmp 文件；没有时返回 null
         /// </summary>
         public static System.Drawing.Image LoadImage(string name)
@@ -84,6 +92,23 @@ namespace Kingdee.K3.HR.Common.Resource
                     return System.Drawing.Image.FromFile(path);
             }
             return null;
+        }
+
+        /// <summary>
+        /// 工具栏按钮的图片：按钮的 Tag 为图片名(LoadImage)
+        /// </summary>
+        public static void LoadBarImages(DevExpress.XtraBars.BarManager barManager)
+        {
+            foreach (DevExpress.XtraBars.BarItem item in barManager.Items)
+            {
+                string name = item.Tag as string;
+                if (!string.IsNullOrEmpty(name))
+                {
+                    System.Drawing.Image image = LoadImage(name);
+                    if (image != null)
+                        item.Glyph = image;
+                }
+            }
         }
     }
 }

@@ -10,7 +10,6 @@ using Kingdee.Web.UI.WebControls ;
 
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.SystemFrameworks;
-using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;

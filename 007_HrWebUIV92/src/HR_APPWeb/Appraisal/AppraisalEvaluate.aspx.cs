@@ -8,6 +8,8 @@ using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Table = System.Web.UI.WebControls.Table;
+using TableRow = System.Web.UI.WebControls.TableRow;
 using System.Web.UI.HtmlControls;
 
 using System.Xml;

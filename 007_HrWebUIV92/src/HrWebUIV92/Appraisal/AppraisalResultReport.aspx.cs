@@ -303,7 +303,7 @@ namespace HrWebUIV92.Appraisal
                     + " AND EmpID In (Select A.EM_ID From HM_Employees A, ORG_Position B, ORG_Position_Employee C,ORG_Unit D Where A.EM_ID = C.EmID AND C.PositionID = B.ID AND B.IsDelete = 0 AND B.UnitID = D.ID "
                     + strSqlAdvanceWhere2 + "AND D.StatusID = 1 " + strSqlAdvanceWhere
                     + "AND D.FrameworkID='EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B'" + strWherePermission + ")" + strSqlOrder;
-                DataTable dt = AppraisalReport.RunSqlCommand( Sql );
+                DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.Appraisal.AppraisalReport.RunSqlCommand( Sql );
                 return dt;
             }
             catch

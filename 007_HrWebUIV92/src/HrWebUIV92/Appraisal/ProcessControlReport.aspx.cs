@@ -165,7 +165,7 @@ namespace HrWebUIV92.Appraisal
             {
                 return "";
             }
-            DataTable dtPeriod = AppraisalReport.RunSqlCommand(sqlPeriod);
+            DataTable dtPeriod = Kingdee.ERP.HRMS.BusinessFacade.Appraisal.AppraisalReport.RunSqlCommand(sqlPeriod);
 
             string result = "";
             for (int i = 0; i < dtPeriod.Rows.Count; i++)

@@ -7,6 +7,7 @@ using System.Data;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Kingdee.ERP.Web.UI.WebControls;
+using KDTreeView = Kingdee.ERP.Web.UI.WebControls.KDTreeView;
 
 namespace HrWebUIV92.Appraisal
 {

@@ -10,6 +10,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.Web.UI.WebControls;
+using KDTreeView = Kingdee.ERP.Web.UI.WebControls.KDTreeView;
 
 namespace HrWebUIV92.Appraisal
 {

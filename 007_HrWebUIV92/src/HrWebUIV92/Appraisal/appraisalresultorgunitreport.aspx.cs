@@ -303,7 +303,7 @@ namespace HrWebUIV92.Appraisal
             DataTable dt;
             try
             {
-                dt = AppraisalReport.RunSqlCommand(unitsql);
+                dt = Kingdee.ERP.HRMS.BusinessFacade.Appraisal.AppraisalReport.RunSqlCommand(unitsql);
             }
             catch
             {

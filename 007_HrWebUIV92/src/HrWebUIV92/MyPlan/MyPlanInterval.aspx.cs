@@ -35,7 +35,7 @@ namespace HrWebUIV92.MyPlan
         private void IntervalList(string intervalId)
         {
             System.Data.DataTable dt = new System.Data.DataTable();
-            dt = MyPlanPeriod.GetAllInterval();
+            dt = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetAllInterval();
             ddlInterval.Items.Clear();
             ddlInterval.Items.Insert(0, "");
             int j = ddlInterval.Items.Count - 1;
@@ -167,7 +167,7 @@ namespace HrWebUIV92.MyPlan
         private string GetIntervalName(string fWeekPlanIntervalID)
         {
             string name = "";
-            System.Data.DataTable dt = MyPlanPeriod.GetAllIntervalById(fWeekPlanIntervalID);
+            System.Data.DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetAllIntervalById(fWeekPlanIntervalID);
             //根据本地化获取对应的频度名称
             switch (this.ConnectionInfo.CurrentCultureInfo.Name.ToLower())
             {

@@ -10,6 +10,7 @@ using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using Common = Kingdee.ERP.HRMS.Common;
 
 namespace HrWebUIV92.Attendance
 {

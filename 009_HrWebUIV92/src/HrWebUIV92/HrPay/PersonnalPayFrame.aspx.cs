@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
+using Common = Kingdee.ERP.HRMS.Common;
 namespace HrWebUIV92.HrPay
 {
     /// <summary>

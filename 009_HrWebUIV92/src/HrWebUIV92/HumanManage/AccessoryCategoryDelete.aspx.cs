@@ -88,7 +88,7 @@ namespace HrWebUIV92.HumanManage
 						AccessoryCategory category = this.categories[i];
 						if(category.Accessories.Count > 0)
 						{
-							this.ltDeleteItemInfo.Text = @this.ltDeleteItemInfo.Text + (i + 1) + " : " + categories[i].Name + "<br>";
+							this.ltDeleteItemInfo.Text = this.ltDeleteItemInfo.Text + (i + 1) + " : " + categories[i].Name + "<br>";
 						}
 					}					
 				}

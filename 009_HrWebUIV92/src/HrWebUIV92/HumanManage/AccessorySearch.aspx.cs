@@ -13,6 +13,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.CommonSystem;
 using Kingdee.ERP.HRMS.SLStandardSystem;
 using Kingdee.ERP.HRMS.SLStandardSystem.EnumDefine;
 using Kingdee.ERP.HRMS.Common;
+using Common = Kingdee.ERP.HRMS.Common;
 
 namespace HrWebUIV92.HumanManage
 {

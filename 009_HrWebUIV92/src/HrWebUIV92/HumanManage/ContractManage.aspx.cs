@@ -9,6 +9,7 @@ namespace HrWebUIV92.HumanManage
     using System.Data;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
+    using KDGrid = Kingdee.Web.UI.WebControls.KDGrid;
 
     public class ContractManage : KDBasePage
     {

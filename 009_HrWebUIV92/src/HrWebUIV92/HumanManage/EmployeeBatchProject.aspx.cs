@@ -9,6 +9,7 @@ using System.Data;
 using System.Web.UI.WebControls;
 using Kingdee.HR.Base;
 using Table = System.Web.UI.WebControls.Table;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.HumanManage
 {

@@ -21,6 +21,7 @@ using Kingdee.HR.Base;
 using HRMSUIV92.UserControls;
 using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 using DropDownList = System.Web.UI.WebControls.DropDownList;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.HumanManage
 {

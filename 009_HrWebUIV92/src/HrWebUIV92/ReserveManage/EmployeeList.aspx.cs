@@ -18,6 +18,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.Unit;
 using Kingdee.ERP.HRMS.BusinessFacade.OrgStruSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.Position;
 using DropDownList = System.Web.UI.WebControls.DropDownList;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace HrWebUIV92.ReserveManage
 {

@@ -11,6 +11,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Human;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.Common;
+using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 
 namespace HrWebUIV92.Workflow
 {

@@ -4,6 +4,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Xml;
+using Process = Kingdee.Erp.Base.Workflow.ProcessInfo;
 
 namespace Kingdee.Erp.Base.Workflow
 {

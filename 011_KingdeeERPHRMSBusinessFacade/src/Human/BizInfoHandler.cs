@@ -1,0 +1,138 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+
+namespace Kingdee.ERP.HRMS.Human
+{
+    /// <summary>
+    /// 业务数据处理程序：流程通过、不通过或终止时处理业务表单的数据（Service.BizInfoHandler）。
+    /// </summary>
+    public interface IBizInfoHandler
+    {
+        /// <summary>流程通过：bizObjId 为业务对象（流程实例）ID</summary>
+        void Handle(ProcessInstance instance, IProcessData data, Guid bizObjId);
+        /// <summary>流程通过（无页面请求时）：operatorAccount 为处理人的职员帐号</summary>
+        void Handle(ProcessInstance instance, IProcessData data, string operatorAccount);
+        void HandleOnNoPass(ProcessInstance instance, IProcessData data);
+        void HandleOnTerminate(ProcessInstance instance, IProcessData data);
+        void DeleteBusinissData(Guid bizObjId);
+        void DeleteBusinissData(string tableName, Guid bizObjId);
+        void GetHandleEmpInfo(ProcessInstance instance, IProcessData data, out string employeeName, out string unitName, out string positionName);
+    }
+
+    /// <summary>
+    /// 业务数据处理程序：通过时流程实例记为完成，不通过或终止时记为终止；
+    /// 删除业务数据即删除业务表中该业务对象的行。流程所涉职员由关键数据“职员姓名”给出。
+    /// </summary>
+    public class BizInfoHandler : IBizInfoHandler
+    {
+        /// <summary>流程实例完成（通过）</summary>
+        public const int StateCompleted = 5;
+        /// <summary>流程实例终止（不通过或终止）</summary>
+        public const int StateTerminated = 4;
+
+        private readonly Service m_service;
+
+        public BizInfoHandler(Service service)
+        {
+            m_service = service;
+        }
+
+        public Service Service
+        {
+            get { return m_service; }
+        }
+
+        /// <summary>
+        /// 流程中某名称的关键数据
+        /// </summary>
+        public ProcessFormKeyData GetKeyData(string processId, string name)
+        {
+            return ProcessFormKeyData.GetInstance(new Guid(processId), name);
+        }
+
+        public virtual void Handle(ProcessInstance instance, IProcessData data, Guid bizObjId)
+        {
+            ProcessInstance.UpdateState(bizObjId, StateCompleted);
+        }
+
+        public virtual void Handle(ProcessInstance instance, IProcessData data, string operatorAccount)
+        {
+            ProcessInstance.UpdateState(instance.Id, StateCompleted);
+        }
+
+        public virtual void HandleOnNoPass(ProcessInstance instance, IProcessData data)
+        {
+            ProcessInstance.UpdateState(instance.Id, StateTerminated);
+        }
+
+        public virtual void HandleOnTerminate(ProcessInstance instance, IProcessData data)
+        {
+            ProcessInstance.UpdateState(instance.Id, StateTerminated);
+        }
+
+        /// <summary>
+        /// 删除业务表（业务的表）中该业务对象的行；业务没有表时不做什么
+        /// </summary>
+        public virtual void DeleteBusinissData(Guid bizObjId)
+        {
+            if (m_service != null && m_service.Table != null)
+            {
+                DeleteBusinissData(m_service.Table.SchemaData.TableName, bizObjId);
+            }
+        }
+
+        public virtual void DeleteBusinissData(string tableName, Guid bizObjId)
+        {
+            DbUtils.RunCommand("DELETE FROM " + tableName + " WHERE ID = ?", DbUtils.MakeGuidInParam("ID", bizObjId));
+        }
+
+        /// <summary>
+        /// 流程所涉职员（关键数据“职员姓名”，没有时为发起人）的姓名、部门和主职位
+        /// </summary>
+        public virtual void GetHandleEmpInfo(ProcessInstance instance, IProcessData data, out string employeeName, out string unitName, out string positionName)
+        {
+            employeeName = "";
+            unitName = "";
+            positionName = "";
+            Guid empId = data.GetID(GetKeyData(instance.ProcessId, "职员姓名"));
+            if (empId == Guid.Empty)
+            {
+                empId = instance.InitiatorEmId;
+            }
+            Employee employee = empId == Guid.Empty ? null : Employee.GetEmployee(empId);
+            if (employee == null)
+            {
+                return;
+            }
+            employeeName = employee.Name;
+            unitName = employee.OrgUnitName;
+            Position position = employee.PrimaryPosition;
+            if (position != null)
+            {
+                positionName = position.Name;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 转正业务（处理程序 12）的数据处理程序：另管职员的流程状态（HM_Employees.ProcessStatus）。
+    /// </summary>
+    public class InDutyHandler : BizInfoHandler
+    {
+        public InDutyHandler(Service service)
+            : base(service)
+        {
+        }
+
+        /// <summary>
+        /// 记下职员的流程状态
+        /// </summary>
+        public void UpdateEmploeePorcessStatus(Guid empId, int status)
+        {
+            DbUtils.RunCommand("UPDATE HM_Employees SET ProcessStatus = ? WHERE EM_ID = ?",
+                DbUtils.MakeInt32InParam("ProcessStatus", status), DbUtils.MakeGuidInParam("EM_ID", empId));
+        }
+    }
+}

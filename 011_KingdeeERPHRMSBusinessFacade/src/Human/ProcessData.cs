@@ -1,0 +1,168 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Xml;
+using Kingdee.ERP.HRMS.Data;
+
+namespace Kingdee.ERP.HRMS.Human
+{
+    /// <summary>
+    /// 流程关键数据（流程变量，Wf_ProcesseVariants）：业务表单交给流程的一项数据，如“职员姓名”。
+    /// </summary>
+    [Serializable]
+    public class ProcessFormKeyData
+    {
+        private Guid m_id;
+        private Guid m_processId;
+        private string m_name;
+
+        public ProcessFormKeyData(DataRow row)
+        {
+            m_id = DbUtils.GetGuidValue(row["ID"]);
+            m_processId = DbUtils.GetGuidValue(row["ProcessId"]);
+            m_name = DbUtils.GetStringValue(row["Name"]);
+        }
+
+        public Guid ID
+        {
+            get { return m_id; }
+        }
+
+        public Guid ProcessId
+        {
+            get { return m_processId; }
+        }
+
+        public string Name
+        {
+            get { return m_name; }
+        }
+
+        /// <summary>
+        /// 流程中某名称的关键数据；没有时为 null
+        /// </summary>
+        public static ProcessFormKeyData GetInstance(Guid processId, string name)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, ProcessId, Name FROM Wf_ProcesseVariants WHERE ProcessId = ? AND Name = ?", out dt,
+                DbUtils.MakeGuidInParam("ProcessId", processId), DbUtils.MakeNVarCharInParam("Name", name, 100));
+            return dt == null || dt.Rows.Count == 0 ? null : new ProcessFormKeyData(dt.Rows[0]);
+        }
+    }
+
+    /// <summary>
+    /// 流程数据：业务表单填入流程关键数据的值（显示值及其对应的ID）
+    /// </summary>
+    public interface IProcessData
+    {
+        string ProcessId { get; }
+        void SetValue(ProcessFormKeyData keyData, string value);
+        void SetValueID(ProcessFormKeyData keyData, string valueId);
+        string GetValue(ProcessFormKeyData keyData);
+        Guid GetID(ProcessFormKeyData keyData);
+        string CopyToXmlString();
+    }
+
+    /// <summary>
+    /// 流程数据，按关键数据ID保存，随流程实例以XML存放（Wf_ProcessInstances.ProcessData）
+    /// </summary>
+    [Serializable]
+    public class ProcessData : IProcessData
+    {
+        private string m_processId;
+        private Hashtable m_values = new Hashtable();
+        private Hashtable m_valueIds = new Hashtable();
+
+        public ProcessData(string processId)
+        {
+            m_processId = processId;
+        }
+
+        public string ProcessId
+        {
+            get { return m_processId; }
+        }
+
+        public void SetValue(ProcessFormKeyData keyData, string value)
+        {
+            m_values[keyData.ID] = value;
+        }
+
+        public void SetValueID(ProcessFormKeyData keyData, string valueId)
+        {
+            m_valueIds[keyData.ID] = valueId;
+        }
+
+        public string GetValue(ProcessFormKeyData keyData)
+        {
+            return keyData == null ? null : (string)m_values[keyData.ID];
+        }
+
+        /// <summary>
+        /// 关键数据值的ID；没有或不是ID时为 Guid.Empty
+        /// </summary>
+        public Guid GetID(ProcessFormKeyData keyData)
+        {
+            string id = keyData == null ? null : (string)m_valueIds[keyData.ID];
+            try
+            {
+                return id == null || id.Length == 0 ? Guid.Empty : new Guid(id);
+            }
+            catch (FormatException)
+            {
+                return Guid.Empty;
+            }
+        }
+
+        public string CopyToXmlString()
+        {
+            XmlDocument doc = new XmlDocument();
+            XmlElement root = doc.CreateElement("ProcessData");
+            root.SetAttribute("ProcessId", m_processId);
+            doc.AppendChild(root);
+            ArrayList keys = new ArrayList(m_values.Keys);
+            foreach (object key in m_valueIds.Keys)
+            {
+                if (!keys.Contains(key)) keys.Add(key);
+            }
+            foreach (Guid key in keys)
+            {
+                XmlElement item = doc.CreateElement("Item");
+                item.SetAttribute("KeyDataID", key.ToString());
+                if (m_values.ContainsKey(key)) item.SetAttribute("Value", (string)m_values[key]);
+                if (m_valueIds.ContainsKey(key)) item.SetAttribute("ValueID", (string)m_valueIds[key]);
+                root.AppendChild(item);
+            }
+            return doc.OuterXml;
+        }
+
+        /// <summary>
+        /// 由 CopyToXmlString 的结果还原
+        /// </summary>
+        public static ProcessData FromXmlString(string processId, string xml)
+        {
+            ProcessData data = new ProcessData(processId);
+            if (xml == null || xml.Length == 0)
+            {
+                return data;
+            }
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(xml);
+            foreach (XmlElement item in doc.DocumentElement.SelectNodes("Item"))
+            {
+                Guid key = new Guid(item.GetAttribute("KeyDataID"));
+                if (item.HasAttribute("Value")) data.m_values[key] = item.GetAttribute("Value");
+                if (item.HasAttribute("ValueID")) data.m_valueIds[key] = item.GetAttribute("ValueID");
+            }
+            return data;
+        }
+    }
+
+    public class ProcessDataFactory
+    {
+        public static IProcessData CreateProcessData(string processId)
+        {
+            return new ProcessData(processId);
+        }
+    }
+}
