@@ -13,7 +13,7 @@ using System.Web.Configuration ;
 using Kingdee.ERP.HRMS.SystemFrameworks ;
 using Kingdee.HR.Base ;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem ;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.HR_SLBF;

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using Kingdee.ERP.Web.UI.WebControls;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.BudgetSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Common.DataDispose;

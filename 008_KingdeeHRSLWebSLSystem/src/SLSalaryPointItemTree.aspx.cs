@@ -10,6 +10,7 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.WebUI.UserControls.Tree;
 using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.Web.UI.WebControls;
+using KDTreeView = Kingdee.ERP.Web.UI.WebControls.KDTreeView;
 
 namespace Kingdee.HR_SLWeb.SLSystem
 {

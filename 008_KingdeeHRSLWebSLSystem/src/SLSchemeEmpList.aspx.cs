@@ -3,6 +3,7 @@ using System.Data;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
+using Pair = System.Web.UI.Pair;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
@@ -10,7 +11,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Common.DataDispose;
 using Kingdee.ERP.HRMS.BusinessFacade.BudgetSystem;
-using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
+using static Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Framework;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;		//UserManager
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Web;
 using System.Web.UI;
+using Pair = System.Web.UI.Pair;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
