@@ -231,7 +231,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 			{
 				XmlDocument doc = new XmlDocument();
 				doc.LoadXml(m_rawXml);
-				XmlElement element = doc.DocumentElement[name];
+				// The recorders write <Reason> and read "reason": an element is found whatever its case.
+				XmlElement element = null;
+				foreach (XmlNode node in doc.DocumentElement.ChildNodes)
+					if (node is XmlElement && string.Equals(node.Name, name, StringComparison.OrdinalIgnoreCase)) { element = (XmlElement)node; break; }
 				return element == null ? string.Empty : element.InnerText;
 			}
 			catch (XmlException)

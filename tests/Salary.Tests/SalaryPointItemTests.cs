@@ -1,0 +1,60 @@
+using System;
+using System.Data;
+using Kingdee.ERP.HRMS.Data;
+using Kingdee.HR_SLBF;
+using Xunit;
+
+namespace Salary.Tests
+{
+    /// <summary>
+    /// Salary point items as SLSalaryPoint lists them (SLBF.Instance.GetTypeObject(typeof(SalaryPointItem)).GetList),
+    /// and the salary item tree of SLSalaryPointItemTree (SalaryItemTree.GetSalaryItemTree).
+    /// </summary>
+    [Collection(TestDatabase.Collection)]
+    public class SalaryPointItemTests
+    {
+        public SalaryPointItemTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        // The list's columns stand in the order of the page's eleven headers (LedgerDataDispose.Parking is positional).
+        [Fact]
+        public void Point_items_are_listed_in_the_page_header_order()
+        {
+            string code = TestDatabase.Unique("P");
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("insert into HR_PL_SalaryPointItem (FID, FCode, FName, FType, FSPointFieldName) values (?, ?, ?, 1, ?)",
+                DbUtils.MakeGuidInParam("FID", id), DbUtils.MakeNVarCharInParam("FCode", code, 80),
+                DbUtils.MakeNVarCharInParam("FName", code + "名", 80), DbUtils.MakeNVarCharInParam("FSPointFieldName", "FPoint1", 80));
+            DataTable dt = SLBF.Instance.GetTypeObject(typeof(SalaryPointItem)).GetList("");
+            Assert.Equal(11, dt.Columns.Count);
+            DataRow row = dt.Select("FCode = '" + code + "'")[0];
+            Assert.Equal(id, (Guid)row[0]);
+            Assert.Equal("FPoint1", row[8].ToString());
+            Assert.Equal(1, Convert.ToInt32(row[10]));
+        }
+
+        // The tree offers valid salary items only, by their payroll item names.
+        [Fact]
+        public void Salary_item_tree_offers_valid_items_only()
+        {
+            string name = TestDatabase.Unique("T");
+            Guid valid = NewSalaryItem(name + "有效", 1), invalid = NewSalaryItem(name + "无效", 0);
+            DataTable dt = new SalaryItemTree().GetSalaryItemTree();
+            Assert.Equal(name + "有效", dt.Select("FID = '" + valid + "'")[0]["FItemName"]);
+            Assert.Empty(dt.Select("FID = '" + invalid + "'"));
+        }
+
+        private static Guid NewSalaryItem(string name, int validation)
+        {
+            int itemId = Math.Abs(Guid.NewGuid().GetHashCode());
+            DbUtils.RunCommand("insert into t_PAItem (FItemID, FItemName) values (?, ?)",
+                DbUtils.MakeInt32InParam("FItemID", itemId), DbUtils.MakeNVarCharInParam("FItemName", name, 80));
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("insert into HR_PL_SLItem (FID, FItemID, FisValidation) values (?, ?, ?)",
+                DbUtils.MakeGuidInParam("FID", id), DbUtils.MakeInt32InParam("FItemID", itemId), DbUtils.MakeInt32InParam("FisValidation", validation));
+            return id;
+        }
+    }
+}
