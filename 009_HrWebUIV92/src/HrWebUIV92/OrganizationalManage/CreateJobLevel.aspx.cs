@@ -61,7 +61,7 @@ namespace HrWebUIV92.OrganizationalManage
         private void Init_Grade()
         {
             //在职务体系里对职务不进行授权，所以是单体授权，以前是多体的会导致操作者看到其它账套的职等
-            if (GradeControl.IsExistsGradeControl(m_companyID))
+            if (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.IsExistsGradeControl(m_companyID))
             {
                 string[] range = WebUtils.GetUserPermissionRanges(new Guid("64384594-B5F7-444A-96FE-7A6C53624186"));
                 DataTable dtGrade = Grade.GetListByCompanyID(false, m_companyID, range);
@@ -130,7 +130,7 @@ namespace HrWebUIV92.OrganizationalManage
 
             // Each grade may appear at most once per job. Guid.Empty means no existing level is
             // excluded from the check.
-            if (JobLevel.ExistGrade(m_jobID, gradeid, System.Guid.Empty))
+            if (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel.ExistGrade(m_jobID, gradeid, System.Guid.Empty))
             {
                 this.SuccessMsg.Text = HRResource.GetResource("该职等已经在职务中存在，请选择另一个职等！", "009019029592");
                 this.SuccessMsg.ForeColor = System.Drawing.Color.Red;
@@ -143,7 +143,7 @@ namespace HrWebUIV92.OrganizationalManage
 
             try
             {
-                JobLevel.Create(strJobLevel, string.Empty, m_jobID, gradeid);
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel.Create(strJobLevel, string.Empty, m_jobID, gradeid);
                 if (!inputRepeat.Checked)
                 {
                     this.Window_Close();

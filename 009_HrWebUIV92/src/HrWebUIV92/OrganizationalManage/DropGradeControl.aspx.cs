@@ -32,7 +32,7 @@ namespace HrWebUIV92.OrganizationalManage
 			 
            if ( !IsPostBack )
             {
-				GradeControl gcObj = GradeControl.GetGradeControlByGradeControlID(m_gradeControlID);//获得职次控制规则对象		
+				Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl gcObj = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.GetGradeControlByGradeControlID(m_gradeControlID);//获得职次控制规则对象		
 
 				OrganizationalUnit oobj = OrganizationalUnit.GetOrganizationalUnit(gcObj.Range);//删除该职等控制规则的用户必须具有该范围权限	
 		
@@ -68,7 +68,7 @@ namespace HrWebUIV92.OrganizationalManage
 		{				
 			try
 			{
-				GradeControl.DropGradeControl(m_gradeControlID);				
+				Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.DropGradeControl(m_gradeControlID);				
 			}
 			catch(Exception ex)
 			{

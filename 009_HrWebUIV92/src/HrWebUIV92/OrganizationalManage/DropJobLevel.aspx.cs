@@ -42,7 +42,7 @@ namespace HrWebUIV92.OrganizationalManage
 				{
 					if(strID != null && strID != "" && strID != string.Empty)
 					{
-						JobLevel curLevel = new JobLevel(new Guid(strID));
+						Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel curLevel = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel(new Guid(strID));
 						
 						if(curLevel != null)
 						{
@@ -90,14 +90,14 @@ namespace HrWebUIV92.OrganizationalManage
             {
                 if (strID != null && strID != "" && strID != string.Empty)
                 {
-                    JobLevel curLevel = new JobLevel(new Guid(strID));
+                    Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel curLevel = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel(new Guid(strID));
                     if (curLevel != null)
                     {
                         if (Request.QueryString["unitid"] != null && Request.QueryString["unitid"] != string.Empty)
                         {
                             unitID = new Guid(Request.QueryString["unitid"]);
                         }
-                        if (GradeControl.IsJobLevelInGradeControl(curLevel.ID, unitID))
+                        if (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.IsJobLevelInGradeControl(curLevel.ID, unitID))
                         {
                             //提示不能删除
                             string ErrMsg = Server.UrlEncode(HRResource.GetResource("删除职级失败！", "009019029704"));

@@ -86,7 +86,7 @@ namespace HrWebUIV92.OrganizationalManage
                 }
                 // A job level covered by grade control may not be edited, so the page redirects to
                 // the error page before the form is filled in.
-                if (GradeControl.IsJobLevelInGradeControl(JobLevelID, UnitID))
+                if (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.IsJobLevelInGradeControl(JobLevelID, UnitID))
                 {
                     string ErrMsg = Server.UrlEncode(HRResource.GetResource("操作失败！", "009019030052"));
                     string ErrInfo = Server.UrlEncode(HRResource.GetResource("所选职级在受控职等范围内，不能修改！", "009019030061"));
@@ -103,7 +103,7 @@ namespace HrWebUIV92.OrganizationalManage
 
         private void Init_Grade()
         {
-            JobLevel jobLevel = new JobLevel(JobLevelID);
+            Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel jobLevel = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel(JobLevelID);
 
             txtJobLevel.Text = jobLevel.Name;
 
@@ -115,7 +115,7 @@ namespace HrWebUIV92.OrganizationalManage
 
             // When the unit has grade control, the list holds the company's grades filtered by the
             // user's permission ranges; otherwise it holds the grades of the level's job.
-            if (GradeControl.IsExistsGradeControl(UnitID))
+            if (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.IsExistsGradeControl(UnitID))
             {
                 string[] Ranges = WebUtils.GetUserPermissionRanges(new Guid("64384594-B5F7-444A-96FE-7A6C53624186"));
                 DataTable gradeTable = Grade.GetListByCompanyID(false, UnitID, Ranges);
@@ -179,7 +179,7 @@ namespace HrWebUIV92.OrganizationalManage
         {
             string strJobLevelName = txtJobLevel.Text;
             Guid gradeID = Guid.Empty;
-            JobLevel jobLevelObj = new JobLevel(JobLevelID);
+            Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel jobLevelObj = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel(JobLevelID);
             // An empty list, or no selection, leaves SelectedIndex at -1.
             if (ddlJobGrade.SelectedIndex < 0)
             {
@@ -198,7 +198,7 @@ namespace HrWebUIV92.OrganizationalManage
             {
                 jobID = jobLevelObj.Grade.ID;
             }
-            if (JobLevel.ExistGrade(jobLevelObj.Job.ID, gradeID, jobID))
+            if (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel.ExistGrade(jobLevelObj.Job.ID, gradeID, jobID))
             {
                 ltscript.Text = "alert('" + HRResource.GetResource(" 该职等已经在职务中存在，请选择另一个职等！ ", "009019030059") + "');";
                 return;
