@@ -97,7 +97,7 @@ namespace HrWebUIV92.Attendance
             ids = "'" + ids.Replace("'", "''").Replace(",", "','") + "'";
             string stardate = xmlDom.GetElementsByTagName("StartDate").Item(0).InnerText;
             string enddate = xmlDom.GetElementsByTagName("EndDate").Item(0).InnerText;
-            VocationManagement.DeleteVocationManagementByEmpIDs(ids,stardate,enddate);
+            Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem.VocationManagement.DeleteVocationManagementByEmpIDs(ids,stardate,enddate);
             strRet = "true";
             return strRet;
         }
