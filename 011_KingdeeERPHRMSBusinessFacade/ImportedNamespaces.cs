@@ -48,7 +48,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SecuritySystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SiteSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.StaffingSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SysManageSystem { }
-namespace Kingdee.ERP.HRMS.BusinessFacade.SystemManagement { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemMgt { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Util { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.WfModel { }
@@ -66,7 +65,6 @@ namespace Kingdee.ERP.HRMS.DataAccess.OutOfPosition { }
 namespace Kingdee.ERP.HRMS.DataAccess.SearchManager { }
 namespace Kingdee.ERP.HRMS.DataAccess.Sys { }
 namespace Kingdee.ERP.HRMS.DataAccess.SystemMgrDB { }
-namespace Kingdee.ERP.HRMS.DataAccess.ReportSystemDB { }
 namespace Kingdee.ERP.HRMS.DataAccess.SelectorCommon { }
 namespace Kingdee.ERP.HRMS.DataAccess.UserSystem { }
 namespace Kingdee.ERP.HRMS.DataAccess.ReserveSystemDB { }
@@ -110,12 +108,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DataRuleSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.EmployeeSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.ReportQueryFrame { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.TM { }
-namespace Kingdee.ERP.HRMS.BusinessFacade.TrainningSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.WorkFlowSystem { }
 namespace Kingdee.ERP.HRMS.BusinessRules.JobSystem { }
 namespace Kingdee.ERP.HRMS.BusinessRules.ReportSystem { }
 namespace Kingdee.ERP.HRMS.Common.MethodParamsChecker { }
-namespace Kingdee.ERP.HRMS.Common.XmlUtils { }
 namespace Kingdee.ERP.HRMS.Entity { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.Common { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.Data { }
@@ -125,6 +121,5 @@ namespace Kingdee.ERP.HRMS.Web.Utils.Common { }
 namespace Kingdee.ERP.HRMS.WebUtils.ReportSystem { }
 namespace Operator.KDEAS { }
 namespace Kingdee.ERP.HRMS.DataAccess.ReportSystem { }
-namespace Kingdee.ERP.HRMS.BusinessFacade.HRSystem { }
 namespace Kingdee.ERP.HRMS.DataAccess.HRSystemDB { }
 namespace Kingdee.ERP.HRMS.DataAccess.HumenResourceDB { }

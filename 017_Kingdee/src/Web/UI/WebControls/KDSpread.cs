@@ -2,6 +2,9 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Globalization;
+using System.Security;
+using System.Text;
+using System.Xml;
 using System.Web.UI;
 
 namespace Kingdee.Web.UI.WebControls
@@ -170,7 +173,7 @@ namespace Kingdee.Web.UI.WebControls
 		/// </summary>
 		public static string GetXMLByComboxData(DataTable data, string textField, string valueField)
 		{
-			System.Text.StringBuilder xml = new System.Text.StringBuilder("<SPComboBox>");
+			StringBuilder xml = new StringBuilder("<SPComboBox>");
 			foreach (DataRow row in data.Rows)
 				AppendComboItem(xml, row[textField].ToString(), row[valueField].ToString());
 			return xml.Append("</SPComboBox>").ToString();
@@ -179,29 +182,29 @@ namespace Kingdee.Web.UI.WebControls
 		/// <summary>同上，选项取自 Hashtable：键为值，值为显示文本。</summary>
 		public static string GetXMLByComboxData(Hashtable data)
 		{
-			System.Text.StringBuilder xml = new System.Text.StringBuilder("<SPComboBox>");
+			StringBuilder xml = new StringBuilder("<SPComboBox>");
 			foreach (DictionaryEntry item in data)
 				AppendComboItem(xml, Convert.ToString(item.Value), Convert.ToString(item.Key));
 			return xml.Append("</SPComboBox>").ToString();
 		}
 
-		private static void AppendComboItem(System.Text.StringBuilder xml, string name, string value)
+		private static void AppendComboItem(StringBuilder xml, string name, string value)
 		{
-			xml.Append("<Items><Name>").Append(System.Security.SecurityElement.Escape(name)).Append("</Name><Value>")
-				.Append(System.Security.SecurityElement.Escape(value)).Append("</Value></Items>");
+			xml.Append("<Items><Name>").Append(SecurityElement.Escape(name)).Append("</Name><Value>")
+				.Append(SecurityElement.Escape(value)).Append("</Value></Items>");
 		}
 
 		/// <summary>
 		/// 客户端提交的修改数据转为表：root/col 的子节点依次为列名，每个 root/row 的子节点依次为该行各列的值（字符串）。
 		/// </summary>
-		public static DataTable GetDataTableByChangedXmlDoc(System.Xml.XmlDocument doc)
+		public static DataTable GetDataTableByChangedXmlDoc(XmlDocument doc)
 		{
 			DataTable table = new DataTable();
-			System.Xml.XmlNode cols = doc.SelectSingleNode("root/col");
+			XmlNode cols = doc.SelectSingleNode("root/col");
 			if (cols != null)
-				foreach (System.Xml.XmlNode col in cols.ChildNodes)
+				foreach (XmlNode col in cols.ChildNodes)
 					table.Columns.Add(col.InnerText, typeof(string));
-			foreach (System.Xml.XmlNode row in doc.SelectNodes("root/row"))
+			foreach (XmlNode row in doc.SelectNodes("root/row"))
 			{
 				DataRow dataRow = table.NewRow();
 				for (int i = 0; i < row.ChildNodes.Count && i < table.Columns.Count; i++)
