@@ -3,7 +3,9 @@
 // them still fails and stays out of the build. A namespace that a built project fills needs no line here.
 // One of them ends in `.System`: a file inside ...SystemManager that writes `System.X` must write
 // `global::System.X` while it stands; Kingdee.ERP.Framework and Kingdee.Framework are left out
-// because pages use a type `Framework`, and Kingdee.ERP.HRMS.Math because it would hide System.Math.
+// because pages use a type `Framework`. Kingdee.ERP.HRMS.Math and Kingdee.ERP.HRMS.WebUI.Common hide
+// System.Math and Kingdee.ERP.HRMS.Common for a page in a Kingdee.ERP.HRMS namespace that writes `Math.X`
+// or `Common.X` (TrainActivityClassEdit aliases Common inside its namespace).
 // The pages write SystemManager.K3Log and SystemManager.LoginLib for the classes that part 018 holds in
 // Kingdee.ERP.HRMS.SystemFrameworks.SystemManager: the name points there.
 global using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
@@ -18,6 +20,7 @@ namespace HRMSUIV92.DALControls { }
 namespace HRMSUIV92.UserControls.StandardControl { }
 namespace HrWebUIV92.baseclass { }
 namespace HrWebUIV92.CommonPages { }
+namespace HSWebUIV92.WeblHRStaticTarget { }
 namespace kingdee.bos.util { }
 namespace Kingdee.Common { }
 namespace Kingdee.Erp.Base.Workflow.Resource { }
@@ -28,6 +31,7 @@ namespace Kingdee.ERP.CommonControls { }
 namespace Kingdee.ERP.HRMS.Attendence.WebControls { }
 namespace Kingdee.ERP.HRMS.Business { }
 namespace Kingdee.ERP.HRMS.BusinessEntity { }
+namespace Kingdee.ERP.HRMS.BusinessEntity.Org { }
 namespace Kingdee.ERP.HRMS.BusinessEntity.RCSystem { }
 namespace Kingdee.ERP.HRMS.BusinessEntity.SalarySystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.ApproveSystem { }
@@ -39,6 +43,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseDataSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.BaseInput { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.BaseManage { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSetting { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.CodeRules { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.BasicSite { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.BDSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.BussFuncFacade { }
@@ -46,12 +51,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CandidateSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.ClientData { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.CMPSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Common { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.CommonFacade { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.CommonLibrary { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.CommonSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.CompensationSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.ConstGetter { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.CoreFramework { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.CostSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.CW { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.DataBaseManage { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.DataReportSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.DataSetTableManager { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.DataSettingSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Employee { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.EmployeeFiling { }
@@ -59,10 +69,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EmployeeRegisterSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.EmployeeRelationSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Entities { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.FMSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.FormatSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Function { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Global { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.GlobalSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.HR { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR330 { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HRCommon { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HRHomePage { }
@@ -82,8 +94,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.InterfaceVerify { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.InterViewSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.JobLevelSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.KDSystem { }
-namespace Kingdee.ERP.HRMS.BusinessFacade.LaborSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.LABORSYSTEM { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.LaborSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.LabourSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.LakiPlaSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.MainFrameBF { }
@@ -93,11 +105,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyHRWork { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.OperateSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Operation { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.OperationSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.Operator { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.OperatorSystem.OperatorType { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.OperatorSystem.QueryItem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Org { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Organization { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.OrganizationalManage { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.OrganizationUnit { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.OrgManage { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.OrgStructure { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.OrgStructure.Permission { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.OrgStructureDataControl { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.OrgSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.ORGSystem { }
@@ -113,15 +130,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Personal { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Personnel { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.PersonSystem.PositionSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.Position { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.PSSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.QualSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Query { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.Ranges { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitManage { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Recruitment { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.ReportQuery { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.ReportApply { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.ReportDomain { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SalarySystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.SaleBaseSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.SAR { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Search { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Security { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SecuritySystem { }
@@ -135,20 +156,25 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SystemManage { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemManager { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemModelRef { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemSetting { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.SystemSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SysUserSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.TalentsRepository { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Training { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.TrainSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.UnitedData { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.UserManageSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Utils { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.WFCommon { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.WFHumanAdapter { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.WFHumanPortfolios { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.WKFManage { }
-namespace Kingdee.ERP.HRMS.BusinessFacade.Workflow { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.WorkFlow { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.Workflow { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.WorkflowBF { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.WorkFlowEngine { }
-namespace Kingdee.ERP.HRMS.BusinessFacade.WorkflowSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.WorkFlowSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.WorkflowSystem { }
 namespace Kingdee.ERP.HRMS.BusinessInterface { }
 namespace Kingdee.ERP.HRMS.BusinessLogic.Appraisal { }
 namespace Kingdee.ERP.HRMS.BusinessLogic.HRM { }
@@ -156,7 +182,9 @@ namespace Kingdee.ERP.HRMS.BusinessObject.Approval { }
 namespace Kingdee.ERP.HRMS.BusinessObject.Security { }
 namespace Kingdee.ERP.HRMS.Common.BaseDataStruct { }
 namespace Kingdee.ERP.HRMS.Common.BDObject { }
+namespace Kingdee.ERP.HRMS.Common.Business { }
 namespace Kingdee.ERP.HRMS.Common.Collections { }
+namespace Kingdee.ERP.HRMS.Common.CommonTypes { }
 namespace Kingdee.ERP.HRMS.Common.DAO { }
 namespace Kingdee.ERP.HRMS.Common.Data { }
 namespace Kingdee.ERP.HRMS.Common.DataModel { }
@@ -165,6 +193,7 @@ namespace Kingdee.ERP.HRMS.Common.Define { }
 namespace Kingdee.ERP.HRMS.Common.DependencyInjection { }
 namespace Kingdee.ERP.HRMS.Common.Enums { }
 namespace Kingdee.ERP.HRMS.Common.HRClasses { }
+namespace Kingdee.ERP.HRMS.Common.HRDatabaseSetting { }
 namespace Kingdee.ERP.HRMS.Common.KDUniformExport { }
 namespace Kingdee.ERP.HRMS.Common.Library { }
 namespace Kingdee.ERP.HRMS.Common.Operator { }
@@ -179,11 +208,14 @@ namespace Kingdee.ERP.HRMS.CommonFacility { }
 namespace Kingdee.ERP.HRMS.CommonLibrary.ModelDefine { }
 namespace Kingdee.ERP.HRMS.CommonModule { }
 namespace Kingdee.ERP.HRMS.CommonServices { }
+namespace Kingdee.ERP.HRMS.ConstantSystem { }
 namespace Kingdee.ERP.HRMS.Data.DataBuilder { }
 namespace Kingdee.ERP.HRMS.Data.DbUtil { }
 namespace Kingdee.ERP.HRMS.Data.Definition { }
 namespace Kingdee.ERP.HRMS.Data.HumanSystem.QueryTableAdapters { }
 namespace Kingdee.ERP.HRMS.Data.PostmanSystemTableAdapters { }
+namespace Kingdee.ERP.HRMS.DataAccess.UserDB { }
+namespace Kingdee.ERP.HRMS.Dog { }
 namespace Kingdee.ERP.HRMS.Entities { }
 namespace Kingdee.ERP.HRMS.Entity { }
 namespace Kingdee.ERP.HRMS.Entity.Data { }
@@ -193,16 +225,21 @@ namespace Kingdee.ERP.HRMS.Entity.Perm { }
 namespace Kingdee.ERP.HRMS.Entity.Query { }
 namespace Kingdee.ERP.HRMS.HRWebUI.UserControl { }
 namespace Kingdee.ERP.HRMS.Human { }
+namespace Kingdee.ERP.HRMS.Human.ReportSystem { }
 namespace Kingdee.ERP.HRMS.Human.Workflow { }
 namespace Kingdee.ERP.HRMS.HumanResource.Analyse.Common { }
 namespace Kingdee.ERP.HRMS.KDHRUserControl { }
 namespace Kingdee.ERP.HRMS.KDRawDataProvider { }
+namespace Kingdee.ERP.HRMS.Log { }
+namespace Kingdee.ERP.HRMS.Math { }
 namespace Kingdee.ERP.HRMS.Model { }
 namespace Kingdee.ERP.HRMS.NeptuneChart { }
+namespace Kingdee.ERP.HRMS.OM.Web.UI.Controls { }
 namespace Kingdee.ERP.HRMS.Organization { }
 namespace Kingdee.ERP.HRMS.RPTControl { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.BusinessEntities { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.CommonControlLib { }
+namespace Kingdee.ERP.HRMS.SystemFrameworks.CommonParams { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.DataAccess { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.DataManager { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.DH { }
@@ -215,6 +252,7 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.PersonSource { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.QuerySystem { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.SecurityManager.HRSecurityManager.OrganizationStructure { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemCommon { }
+namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager.SecurityLib { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager.System { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.WorkFlowManager { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.WorkFlowService { }
@@ -226,6 +264,7 @@ namespace Kingdee.ERP.HRMS.UserControls { }
 namespace Kingdee.ERP.HRMS.Util { }
 namespace Kingdee.ERP.HRMS.Utility { }
 namespace Kingdee.ERP.HRMS.Utils { }
+namespace Kingdee.ERP.HRMS.Validation { }
 namespace Kingdee.ERP.HRMS.Web.UI { }
 namespace Kingdee.ERP.HRMS.Web.UI.CusWebControl { }
 namespace Kingdee.ERP.HRMS.Web.UI.WebControls { }
@@ -242,17 +281,23 @@ namespace Kingdee.ERP.HRMS.WebTools { }
 namespace Kingdee.ERP.HRMS.WebUI.Appraisal { }
 namespace Kingdee.ERP.HRMS.WebUI.BaseSetting { }
 namespace Kingdee.ERP.HRMS.WebUI.BaseSystem { }
+namespace Kingdee.ERP.HRMS.WebUI.Binder { }
+namespace Kingdee.ERP.HRMS.WebUI.Common { }
 namespace Kingdee.ERP.HRMS.WebUI.HumanSystem { }
 namespace Kingdee.ERP.HRMS.WebUI.MainFrame { }
+namespace Kingdee.ERP.HRMS.WebUI.TrainingManage.TrainPlanDef { }
 namespace Kingdee.ERP.HRMS.WebUI.UserControl { }
 namespace Kingdee.ERP.HRMS.WebUI.UserControls { }
 namespace Kingdee.ERP.HRMS.WebUI.Utils { }
 namespace Kingdee.ERP.HRMS.WebUI.WebControls { }
 namespace Kingdee.ERP.HRMS.WebUI.WelcomeBoard { }
+namespace Kingdee.ERP.HRMS.WebUI.WorkflowMonitoring { }
+namespace Kingdee.ERP.HRMS.WebUI.WorkflowMonitoring.UserControls { }
 namespace Kingdee.ERP.HRMS.WebUIControls { }
 namespace Kingdee.ERP.HRMS.WebUIResource { }
 namespace Kingdee.ERP.HRMS.WebUIV92.UserControls { }
 namespace Kingdee.ERP.HRMS.WebUtilities { }
+namespace Kingdee.ERP.HRMS.WebUtils { }
 namespace Kingdee.ERP.HRMS.XMLWebControls { }
 namespace Kingdee.ERP.HRMSSystemManager { }
 namespace Kingdee.ERP.Operate { }
@@ -260,12 +305,14 @@ namespace Kingdee.ERP.Organization.BusinessFacade { }
 namespace Kingdee.ERP.Web.Security { }
 namespace Kingdee.ERP.Web.UI.DataControls { }
 namespace Kingdee.ERP.Web.UI.Manager { }
+namespace Kingdee.ERP.Web.UI.Operator { }
 namespace Kingdee.ERP.Web.UI.WebControls.KeyDataGrid { }
 namespace Kingdee.ERP.Web.UI.WebControls.Validator { }
 namespace Kingdee.ERP.Web.Utils { }
 namespace Kingdee.ERP.Workflow.BusinessFacade { }
 namespace Kingdee.HR.Base.Appraisal { }
 namespace Kingdee.HR.Base.Control { }
+namespace Kingdee.HR.Base.EnactmentServices { }
 namespace Kingdee.HR.Base.Portal { }
 namespace Kingdee.HR.Base.Service { }
 namespace Kingdee.HR.Base.User { }
@@ -279,6 +326,8 @@ namespace Kingdee.Permission { }
 namespace Kingdee.Permission.Business { }
 namespace Kingdee.Permission.Model { }
 namespace Kingdee.Permission.Webface { }
+namespace Kingdee.Web.Caching { }
+namespace Kingdee.Web.Event { }
 namespace Kingdee.Web.HR { }
 namespace Kingdee.Web.JS { }
 namespace Kingdee.Web.UI.Form { }
@@ -287,6 +336,11 @@ namespace Kingdee.Web.UI.WebControls.Grid { }
 namespace Kingdee.Web.WorkFlow { }
 namespace Kingdee.WeBFrameWork.Utility { }
 namespace Operator { }
+namespace System.Workflow.Activities { }
+namespace System.Workflow.Runtime { }
+namespace System.Workflow.Runtime.Hosting { }
+namespace System.Workflow.Task { }
+namespace System.Workflow.Task.Client { }
 namespace SystemFrameworks { }
 namespace WorkflowBF { }
 namespace WorkflowBF.Base { }

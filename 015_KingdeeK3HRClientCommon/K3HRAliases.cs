@@ -14,3 +14,5 @@ global using HrTableMetaData = Kingdee.ERP.HRMS.Common.HrTableMetaData;
 global using HrFieldMetaData = Kingdee.ERP.HRMS.Common.HrFieldMetaData;
 global using HrControlShowType = Kingdee.ERP.HRMS.Common.HrControlShowType;
 global using TableMetaDataType = Kingdee.ERP.HRMS.Common.TableMetaDataType;
+// SchemaBaseSelector names the tree list column without importing DevExpress.XtraTreeList.Columns.
+global using TreeListColumn = DevExpress.XtraTreeList.Columns.TreeListColumn;

@@ -2,7 +2,8 @@
 // Declaring them here lets the given using lines stand as written; a page that uses a type from one of
 // them still fails and stays out of the build (as 006_HrWebUIV92/ImportedNamespaces.cs does for 006/007/009).
 // Left out: Kingdee.ERP.HRMS.Service.* (it would hide the type Kingdee.ERP.HRMS.Human.Service from the pages),
-// Kingdee.ERP.HRMS.UI, .Form and .Grid (too general: they would capture those simple names in Kingdee.ERP.HRMS.* code),
+// Kingdee.ERP.HRMS.UI and .Form (too general: they would capture those simple names in Kingdee.ERP.HRMS.* code;
+// an empty namespace is not in the assembly's metadata, so .Grid, declared here, reaches only this assembly's files),
 // and Microsoft.Data.Odbc (its pages use the ODBC types themselves).
 // The pages write SystemManager.K3Log for the class that part 018 holds in
 // Kingdee.ERP.HRMS.SystemFrameworks.SystemManager: the name points there.
@@ -18,10 +19,13 @@ namespace Kingdee.ERP.HRMS.BusinessEntity { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR.Services { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Organization { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.Sys { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemUtil { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Util.Caching { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Workflow { }
 namespace Kingdee.ERP.HRMS.Common.Generated { }
+namespace Kingdee.ERP.HRMS.Grid { }
+namespace Kingdee.ERP.BusinessEntity.Message { }
 namespace Kingdee.ERP.HRMS.Common.Utility { }
 namespace Kingdee.ERP.HRMS.CommonLibrary { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.Generated { }

@@ -11,6 +11,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 	using Kingdee.ERP.HRMS.BusinessFacade.SalaryManage;
 	using Kingdee.ERP.HRMS.BusinessFacade.PositionManage;
 	using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
+	using TableRow = System.Web.UI.WebControls.TableRow;
 
 	/// <summary>
 	/// 职位信息输入控件

@@ -97,8 +97,9 @@ namespace Kingdee.K3.HR.DataAccess
         }
         public DataTable GetPuBFilterSchema(Guid schemaID)
         {
-            DataTable dt=new DataTable();
-            return dt;
+            string strSql = @"select ID, UserId, ReportName, SchemaName, Conditions, Sorts, HighLevels, Projects, Content, Remark, IsPublic, SchemeType
+                              from PUB_Filter_Schema where ID = @ID";
+            return DbUtils.ExecuteDataTable(strSql, DbUtils.MakeGuidInParam("@ID", schemaID));
         }
         public DataTable GetReportDT(string sql)
         {

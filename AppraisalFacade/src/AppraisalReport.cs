@@ -7,7 +7,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 考核报表：报表页面拼好的查询经此执行。
     /// </summary>
-    public class AppraisalReport
+    public partial class AppraisalReport
     {
         /// <summary>
         /// 执行报表页面给出的查询，返回结果表。

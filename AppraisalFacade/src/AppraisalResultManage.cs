@@ -76,6 +76,66 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             get { return _period.Name; }
         }
 
+        /// <summary>
+        /// 考核对象为员工时的姓名；员工不存在时为空串。
+        /// </summary>
+        public string EmployeeName
+        {
+            get
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee employee = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployee(EM_ID);
+                return employee == null ? string.Empty : employee.Name;
+            }
+        }
+
+        /// <summary>
+        /// 考核对象为员工时其主职位的名称；没有主职位时为空串。
+        /// </summary>
+        public string PositionName
+        {
+            get
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee employee = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployee(EM_ID);
+                return employee == null || employee.PrimaryPosition == null ? string.Empty : employee.PrimaryPosition.Name;
+            }
+        }
+
+        /// <summary>
+        /// 考核结果汇总（AP_Gather）的 ID。
+        /// </summary>
+        public Guid ID
+        {
+            get { return DbUtils.GetGuidValue(Row["ID"]); }
+        }
+
+        /// <summary>
+        /// 目标考核得分。
+        /// </summary>
+        public decimal ObjectiveScore
+        {
+            get { return DbUtils.GetDecimalValue(Row["ObjectiveScore"], 0); }
+        }
+
+        /// <summary>
+        /// 360 度（调查）考核得分。
+        /// </summary>
+        public decimal SurveyScore
+        {
+            get { return DbUtils.GetDecimalValue(Row["SurveyScore"], 0); }
+        }
+
+        /// <summary>
+        /// 考核对象为组织单元时的名称；单元不存在时为空串。
+        /// </summary>
+        public string UnitName
+        {
+            get
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit unit = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit.GetOrganizationalUnit(EM_ID);
+                return unit == null ? string.Empty : unit.Name;
+            }
+        }
+
         public string SolutionName
         {
             get { return _solution.Name; }

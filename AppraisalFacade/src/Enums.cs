@@ -44,6 +44,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     }
 
     /// <summary>
+    /// 考核级别（页面以 (int)ExamType.X 与请求参数 ExamType 比较）：0 员工，1 组织单元，2 职位，值同 ExamTypeEnum。
+    /// </summary>
+    public enum ExamType
+    {
+        Employee = 0,
+        Organization = 1,
+        ET_POSITION = 2
+    }
+
+    /// <summary>
     /// 目标权重方式：按百分比权重（目标得分 = 分数 × 权重 / 100）或按分值（目标权重即满分，得分直接累加）。
     /// </summary>
     public enum ObjectiveWeightEnum
@@ -627,8 +637,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// </summary>
     public enum CollectSolutionStatus
     {
+        /// <summary>未计算（新建）</summary>
+        NotCalculated = 0,
         /// <summary>已计算</summary>
-        Calculated = 0
+        Calculated = 1
     }
 
     /// <summary>

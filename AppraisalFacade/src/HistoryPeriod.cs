@@ -32,6 +32,36 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             return table.Rows.Count == 0 ? null : new HistoryPeriod(table.Rows[0]);
         }
 
+        /// <summary>
+        /// 权限范围（单元编码）内的历史周期（PeriodID、PeriodName、PeriodFrom、PeriodTo、SolutionName …）：
+        /// periodType 为考核对象类型，gatherPeriodIds 为汇总周期（首项为空不筛），isShowDropUnitPeriod 含所属单元已删除的周期。
+        /// </summary>
+        public static DataTable List(string[] rangeCodes, bool isShowDropUnitPeriod, int periodType, string[] gatherPeriodIds)
+        {
+            return HistoryPeriodDB.List(rangeCodes, isShowDropUnitPeriod, periodType, gatherPeriodIds);
+        }
+
+        /// <summary>
+        /// 同上；solutionType 由调用页的参数传入，没有页面说明它筛选什么，故不参与筛选。
+        /// </summary>
+        public static DataTable List(string[] rangeCodes, bool isShowDropUnitPeriod, int periodType, string[] gatherPeriodIds, string solutionType)
+        {
+            return List(rangeCodes, isShowDropUnitPeriod, periodType, gatherPeriodIds);
+        }
+
+        /// <summary>
+        /// 权限范围内已归档的周期，isShowExaming 时加上正在考核的周期。
+        /// </summary>
+        public static DataTable GetExamingList(string[] rangeCodes, bool isShowExaming)
+        {
+            DataTable table = HistoryPeriodDB.List(rangeCodes, false, -1, null);
+            if (isShowExaming)
+            {
+                table.Merge(HistoryPeriodDB.ListExaming(rangeCodes));
+            }
+            return table;
+        }
+
         #endregion
 
         #region 属性

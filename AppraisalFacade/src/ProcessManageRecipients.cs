@@ -25,16 +25,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 收件人的 ID，以逗号连接。
+        /// 收件人的用户 ID（列 UserId，HRMS_Users.ID）：发消息的页面按它取用户。
         /// </summary>
-        public string GetRecipientsIds()
+        public DataTable GetRecipientsIds()
         {
-            string ids = string.Empty;
-            foreach (DataRow row in GetEmployees().Rows)
-            {
-                ids += (ids.Length == 0 ? string.Empty : ",") + row["ID"].ToString();
-            }
-            return ids;
+            return ProcessRecipientsDB.GetRecipientUserIds(_senderId);
         }
 
         public bool IsExistRecipients(Guid recipientId)

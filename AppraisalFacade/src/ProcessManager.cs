@@ -8,7 +8,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 过程管理：职员的多层下属（沿主职位的下级职位逐层往下的任职者）。
     /// </summary>
-    public class ProcessManager
+    public partial class ProcessManager
     {
         /// <summary>
         /// 职员的多层下属：EM_ID、Name、PName（下属所任的下级职位）。

@@ -309,7 +309,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 考核对象与评价方案的对应（AP_SurveyGroupEmployee）。
     /// </summary>
-    public class SurveyGroupEmployee
+    public partial class SurveyGroupEmployee
     {
         /// <summary>
         /// 把考核对象（员工或组织单元，按 examType）分到评价方案。

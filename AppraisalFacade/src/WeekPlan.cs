@@ -9,7 +9,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// 周计划（HM_EM_Plan）：执行人一周（周一至周日，以该周的周日 SundayInWeek 标识）的计划。
     /// 执行人填写自定计划与完成情况，直接上级填写下达的计划、意见和评分；一周过后计划即告完成，只可评分。
     /// </summary>
-    public class WeekPlan
+    public partial class WeekPlan
     {
         #region 字段
 

@@ -59,6 +59,12 @@ namespace Kingdee.K3.HR.BusinessFacade.Interface
     public interface IInterViewMaintain { }
     /// <summary>模块流程图服务</summary>
     public interface IModuleFlowChart { }
+    /// <summary>菜单结构服务：客户端菜单树、菜单打开日志</summary>
+    public interface IModuleTree
+    {
+        DataTable GetGUIModuleList();
+        void LogMenuEvent(string menuID);
+    }
     /// <summary>组织单元服务</summary>
     public interface IOrgnizationalUnitMaintain { }
     /// <summary>档案浮动项目权限服务</summary>
@@ -108,6 +114,19 @@ namespace Kingdee.K3.HR.BusinessFacade.Interface
         DataTable GetFiltrateCtrlSource(string tableName, string valueField, string textField, string where);
         /// <summary>组织单元的长代码</summary>
         string GetGroupKeyValue(string unitID);
+        /// <summary>报表的全部过滤方案(status 小于0时不按启用状态过滤)</summary>
+        DataTable GetPUBFilterSchemaDT(string reportName, int status);
+        void CreateSchema(Guid id, Guid creatorId, string name, string reportName, bool isPublic, bool runOnTime,
+            bool sendResult, string content, string conditions, string sorts, string projects);
+        void UpdateSchema(Guid id, bool isPublic, bool runOnTime, bool sendResult, string content,
+            string conditions, string sorts, string projects);
+        void Drop(Guid id);
+        void SetAsDefault(Guid schemeID, Guid userID, string reportName, bool isDefualt);
+        void SetAsPublic(Guid schemeID);
+        bool ExistUserScheme(string schemeName, Guid userID, string reportName);
+        bool ExistUserSchemeToPublic(string schemeName, Guid userID, string reportName);
+        void RenameUserScheme(string schemeName, Guid userID, string reportName, string newSchemeName, bool isPublic);
+        void SetFilterFlag(List<Guid> schemeID, List<int> flag);
     }
     /// <summary>用户服务</summary>
     public interface IUserMaintain

@@ -37,11 +37,24 @@ namespace Kingdee.Erp.Base.Workflow.Model
 		Assisted = 1
 	}
 
+	/// <summary>
+	/// 活动的外出方式。页面以多个名称称呼同一种方式：或分支（由用户选择下一活动）与并行分支。
+	/// </summary>
 	public enum SplitType
 	{
 		None = 0,
 		Xor = 1,
-		And = 2
+		XOR = Xor,
+		Or = Xor,
+		OR = Xor,
+		OrSplit = Xor,
+		Choice = Xor,
+		Manual = Xor,
+		FirstOut = Xor,
+		LetUserDecide = Xor,
+		And = 2,
+		Fork = And,
+		Parallel = And
 	}
 
 	public enum JoinType

@@ -403,3 +403,16 @@ create table if not exists t_FieldDescription (
   FDescription_EN varchar(255),
   FDataType varchar(50)
 );
+
+-- Field categories by name (TableFieldCategory.GetTableFieldCategory: the 013 position controls ask for
+-- "个人信息查看字段"); members in HRMS_FieldCategoryMembers.
+create table if not exists HRMS_FieldCategories (ID uuid primary key, Name varchar(100));
+-- The F7 name field of a field (TableFactory field lists: FF7NameFieldID, the column that keeps an F7 field's shown text).
+alter table HRMS_Fields add column if not exists FF7NameFieldID uuid;
+-- Data-right schemes as UserSystem.DataRightScheme reads and writes them; TableFactory.GetEmployeeFieldList
+-- reads the field rights of an employee's schemes.
+create table if not exists HRMS_DataRightScheme (FID uuid primary key, FNumber varchar(50), FName varchar(200),
+  FNote varchar(500), FIsDeleted int default 0);
+create table if not exists HRMS_DataRightScheme_Employee (FID uuid, FDataRightSchemeID uuid, FEmployeeID uuid);
+create table if not exists HRMS_DataRightScheme_Field (FID uuid primary key, FSchemeID uuid, FFieldID uuid, FRightType int);
+create table if not exists HRMS_DataRightScheme_Table (FID uuid primary key, FSchemeID uuid, FTableID uuid, FRightType int);

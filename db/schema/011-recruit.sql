@@ -389,7 +389,17 @@ create table if not exists REC_ReqRecruitNotice (
 create table if not exists REC_RecruitChannelType (ID uuid primary key, Name varchar(100), Index_ int default 0);
 create table if not exists REC_Code_RecruitTarget (ID uuid primary key, Name varchar(100), Index_ int default 0);
 create table if not exists REC_Code_AnnouceType (Code int primary key, Description varchar(100), Index_ int default 0);
-create table if not exists REC_EmploySetting (ID uuid primary key, Name varchar(100), IsShow int default 0, Index_ int default 0);
+create table if not exists REC_EmploySetting (FID uuid primary key, FName varchar(100), FIsShow int default 0, Index_ int default 0);
+-- 录用审批意见的七个环节（录用设置页 EmploySetting.aspx 按这些 FID 保存是否启用；录用意见页按它们显示各环节），初始全部启用。
+insert into REC_EmploySetting (FID, FName, FIsShow, Index_) values
+  ('CDBBF96C-CFCF-4773-9C11-915240C1C1B8', '人力资源部初审', 1, 1),
+  ('A4CFFC41-1F4E-4AF7-9884-0373577A33BA', '用人部门', 1, 2),
+  ('878900EE-62BF-4DC7-BF6A-1A3979B565D4', '相关部门', 1, 3),
+  ('F6F70887-24E6-4D86-8A81-A4D156B728F8', '人力资源部终审', 1, 4),
+  ('3EA934E4-71B9-4FE4-B011-81A2F0A19D8A', '办公室主任', 1, 5),
+  ('6E99C96B-93FB-4531-A5EE-01AB335FB43D', '总经理审批', 1, 6),
+  ('911EA2F5-FBBB-48FA-A539-D3B1DA6DDAB3', '报到登记', 1, 7)
+  on conflict do nothing;
 -- 应聘者在职位上的阶段（高级人才，ApplicantDBUpdate.AddApplicantToHighType, PositionPhaseDBUpdate）。
 create table if not exists REC_TRM_PositionPhase (
   ID uuid primary key,
@@ -692,7 +702,8 @@ create table if not exists REC_InterViewProcess (
   GradeID uuid,
   Grade int default 0,
   Remark text,
-  Status int default 0
+  Status int default 0,
+  ViewPlace varchar(255)
 );
 create table if not exists rec_code_appraisegrade (ID uuid primary key, Name varchar(100), index_ int default 0);
 

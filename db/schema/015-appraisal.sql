@@ -687,3 +687,28 @@ create table HM_EM_Plan (
   SuperiorRemark text,
   Mark numeric(18, 4) default 0
 );
+
+-- Gathering schemes (CollectSolution): a scheme of a unit (UnitID) over a gather period
+-- (FGatherPeriodId), with the columns the given report and F7 SQL read (ID, Name, ValidFrom,
+-- ValidTo, ExamType, UnitID, FGatherPeriodId). Status: 0 not calculated, 1 calculated.
+create table AP_CollectSolution (
+  ID uuid primary key,
+  Code int default 0,
+  Name varchar(100) not null,
+  ExamType int default 0,
+  ValidFrom timestamp,
+  ValidTo timestamp,
+  UnitID uuid,
+  FGatherPeriodId uuid,
+  Remark varchar(500),
+  Status int default 0
+);
+
+-- Employees a scheme leaves out of its appraisal (Solution.ExcludedEmployees), named as the pages'
+-- given SQL reads them, and the scheme's date setting of that page (AP_Solutions.RestricTo).
+create table AP_Solution_NotIncludeEmpList (
+  solution_id uuid not null references AP_Solutions (ID),
+  employee_id uuid not null,
+  primary key (solution_id, employee_id)
+);
+alter table AP_Solutions add column if not exists RestricTo timestamp;

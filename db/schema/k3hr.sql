@@ -197,3 +197,56 @@ create table if not exists HR_PA_ItemHistory (
   FWeisu int default 0,
   FIsEdit int default 0
 );
+
+-- The K3 client's menu: top class, subsystems, functions and detail functions (ModuleTreeDB's
+-- GUI menu SQL; the HR menu is top class 40, a subsystem shows when FVisible = 0 and FIsEdit = 0).
+create table if not exists t_DataFlowTopClass (
+  FTopClassID int primary key,
+  FTopClassName varchar(255),
+  FTopClassName_CHT varchar(255),
+  FTopClassName_EN varchar(255),
+  FIndex int default 0
+);
+create table if not exists t_DataFlowSubSystem (
+  FSubSysID int primary key,
+  FTopClassID int,
+  FSubID varchar(80) default '',
+  FName varchar(255),
+  FName_CHT varchar(255),
+  FName_EN varchar(255),
+  FIndex int default 0,
+  FClassName varchar(255) default '',
+  FVisible int default 0,
+  FIsEdit int default 0
+);
+create table if not exists t_DataFlowSubFunc (
+  FSubFuncID int primary key,
+  FSubSysID int,
+  FFuncName varchar(255),
+  FFuncName_CHT varchar(255),
+  FFuncName_EN varchar(255),
+  FIndex int default 0,
+  FClassName varchar(255) default '',
+  FClassParam varchar(255) default ''
+);
+create table if not exists t_DataFlowDetailFunc (
+  FDetailFuncID int primary key,
+  FSubFuncID int,
+  FFuncName varchar(255),
+  FFuncName_CHT varchar(255),
+  FFuncName_EN varchar(255),
+  FIndex int default 0,
+  FClassName varchar(255) default '',
+  FClassParam varchar(255) default ''
+);
+
+-- Report filter schemes (ConditionOfSelectDB; PUB_Filter_Schema, PUB_Schema_Owners and
+-- PUB_CategorySchemes are in 011-report.sql): whether a scheme is in use (FStatus, set by the
+-- filter scheme form; a new scheme is taken as in use) and each user's default scheme of a report.
+alter table PUB_Filter_Schema
+  add column if not exists FStatus boolean not null default true;
+create table if not exists HR_biz_SchemeDefault (
+  FID uuid primary key default newid(),
+  FUID uuid,
+  FSchemeID uuid
+);

@@ -75,8 +75,26 @@ create table t_Wf_DefProcess (
   FCode varchar(80),
   FName varchar(100),
   FPublishStatus int default 0,
-  FUseStatus int default 1
+  FUseStatus int default 1,
+  -- the fields the designer and the wizards save (ProcessUpdate.Add / Update), the bound form
+  FDescription varchar(500),
+  FCreateDate timestamp,
+  FAuthorID varchar(36),
+  FVersion varchar(80),
+  FValidFrom timestamp,
+  FValidTo timestamp,
+  FSystemVersion varchar(80),
+  FormId varchar(36)
 );
+
+-- The managers of a process (ServiceDB, ProcessUpdate.Delete / CopyWFManager) and the ranges its owners
+-- may act on (WorkflowRightRangeDB); a copied process takes its owners with their service
+-- (ProcessUpdate.CopyWFHolder).
+create table if not exists HRMS_ProcessManager (ProcessId varchar(36), ManagerId varchar(36), ManagerType int);
+create table if not exists HR_WF_RightRange (FID uuid primary key default newid(), FProcessID uuid, FOwnerID uuid,
+  FOwnerType int, FRange varchar(4000));
+create table if not exists HRMS_ServiceProcesses (ProcessId varchar(36), OwnerId varchar(36), OwnerType int);
+alter table HRMS_ServiceProcesses add column if not exists ServiceId varchar(36);
 
 -- Process and activity instances (FObjectType 'WfProcess' / 'WfActivity').
 create table T_WF_RunObject (

@@ -32,6 +32,14 @@ namespace DevExpress.XtraBars
         CaptionGlyph
     }
 
+    public enum BarItemVisibility
+    {
+        Always,
+        Never,
+        OnlyInCustomizing,
+        OnlyInRuntime
+    }
+
     public class BarShortcut
     {
         public BarShortcut(Keys key)
@@ -58,8 +66,27 @@ namespace DevExpress.XtraBars
                 Changed(this, EventArgs.Empty);
         }
 
+        private BarItemVisibility visibility;
+
         public string Name { get; set; }
         public int Id { get; set; }
+        public int ImageIndex { get; set; }
+
+        /// <summary>Never hides the item's button.</summary>
+        public BarItemVisibility Visibility
+        {
+            get { return visibility; }
+            set { visibility = value; OnChanged(); }
+        }
+
+        /// <summary>Raised when the item is clicked (before the manager's ItemClick).</summary>
+        public event ItemClickEventHandler ItemClick;
+
+        internal void RaiseItemClick(ItemClickEventArgs e)
+        {
+            if (ItemClick != null)
+                ItemClick(this, e);
+        }
         public object Tag { get; set; }
         public BarShortcut ItemShortcut { get; set; }
 
@@ -92,6 +119,12 @@ namespace DevExpress.XtraBars
     {
     }
 
+    /// <summary>A bar item that shows its caption only.</summary>
+    public class BarStaticItem : BarItem
+    {
+        public StringAlignment TextAlignment { get; set; }
+    }
+
     /// <summary>An item linked into a bar.</summary>
     public class LinkPersistInfo
     {
@@ -105,6 +138,16 @@ namespace DevExpress.XtraBars
         }
 
         public LinkPersistInfo(BarLinkUserDefines userDefine, bool beginGroup, BarItem item, bool visible) : this(item)
+        {
+            BeginGroup = beginGroup;
+        }
+
+        public LinkPersistInfo(BarItem item, bool beginGroup) : this(item)
+        {
+            BeginGroup = beginGroup;
+        }
+
+        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string keyTip, bool beginGroup, bool mostRecentlyUsed, bool visible, int width, object image, BarItemPaintStyle paintStyle) : this(item)
         {
             BeginGroup = beginGroup;
         }
@@ -128,9 +171,25 @@ namespace DevExpress.XtraBars
         private readonly List<LinkPersistInfo> linksPersistInfo = new List<LinkPersistInfo>();
         private readonly OptionsBar optionsBar = new OptionsBar();
 
+        private bool visible = true;
+
         public Bar()
         {
             DockStyle = BarDockStyle.Top;
+        }
+
+        /// <summary>The tool strip that shows the bar on the form (after the manager's EndInit).</summary>
+        internal ToolStrip Strip { get; set; }
+
+        public bool Visible
+        {
+            get { return visible; }
+            set
+            {
+                visible = value;
+                if (Strip != null)
+                    Strip.Visible = value;
+            }
         }
 
         public string BarName { get; set; }
@@ -205,6 +264,8 @@ namespace DevExpress.XtraBars
             foreach (Bar bar in bars)
             {
                 ToolStrip strip = new ToolStrip();
+                bar.Strip = strip;
+                strip.Visible = bar.Visible;
                 strip.Text = bar.Text;
                 strip.Dock = bar.DockStyle == BarDockStyle.Bottom ? DockStyle.Bottom : bar.DockStyle == BarDockStyle.Left ? DockStyle.Left : bar.DockStyle == BarDockStyle.Right ? DockStyle.Right : DockStyle.Top;
                 foreach (LinkPersistInfo link in bar.LinksPersistInfo)
@@ -238,6 +299,7 @@ namespace DevExpress.XtraBars
                 button.ToolTipText = item.Hint;
                 button.Image = item.Glyph;
                 button.Enabled = item.Enabled;
+                button.Visible = item.Visibility != BarItemVisibility.Never;
             };
             show(item, EventArgs.Empty);
             item.Changed += show;
@@ -247,8 +309,10 @@ namespace DevExpress.XtraBars
 
         private void OnItemClick(BarItem item)
         {
+            ItemClickEventArgs e = new ItemClickEventArgs(item);
+            item.RaiseItemClick(e);
             if (ItemClick != null)
-                ItemClick(this, new ItemClickEventArgs(item));
+                ItemClick(this, e);
         }
     }
 }

@@ -49,6 +49,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A panel.</summary>
+    /// <summary>The splitter between docked controls.</summary>
+    public class SplitterControl : Splitter
+    {
+    }
+
     public class PanelControl : Panel, ISupportInitialize
     {
         /// <summary>The panel's border; NoBorder draws none.</summary>
@@ -153,7 +158,18 @@ namespace DevExpress.XtraEditors
             get { return editValue; }
             set
             {
-                editValue = value == DBNull.Value ? null : value;
+                object newValue = value == DBNull.Value ? null : value;
+                if (EditValueChanging != null)
+                {
+                    ChangingEventArgs args = new ChangingEventArgs(editValue, newValue);
+                    EditValueChanging(this, args);
+                    if (args.Cancel)
+                    {
+                        ShowValue();
+                        return;
+                    }
+                }
+                editValue = newValue;
                 typed = false;
                 ShowValue();
                 OnEditValueChanged();
@@ -191,10 +207,14 @@ namespace DevExpress.XtraEditors
 
         public event EventHandler EditValueChanged;
 
+        /// <summary>Raised before a value is set through EditValue; a cancel keeps the old value.</summary>
+        public event ChangingEventHandler EditValueChanging;
+
         protected void OnEditValueChanged()
         {
             if (EditValueChanged != null)
                 EditValueChanged(this, EventArgs.Empty);
+            properties.RaiseEditValueChanged(this, EventArgs.Empty);
         }
 
         /// <summary>Applies the settings of Properties to the control held.</summary>
@@ -713,6 +733,20 @@ namespace DevExpress.XtraEditors.Controls
         Minus
     }
 
+    public class ChangingEventArgs : CancelEventArgs
+    {
+        public ChangingEventArgs(object oldValue, object newValue)
+        {
+            OldValue = oldValue;
+            NewValue = newValue;
+        }
+
+        public object OldValue { get; private set; }
+        public object NewValue { get; set; }
+    }
+
+    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+
     public class ButtonPressedEventArgs : EventArgs
     {
         public ButtonPressedEventArgs(EditorButton button)
@@ -867,6 +901,55 @@ namespace DevExpress.XtraEditors.Controls
     }
 }
 
+namespace DevExpress.XtraEditors.Controls
+{
+    /// <summary>How a lookup editor finds the typed text in its list.</summary>
+    public enum SearchMode
+    {
+        OnlyInPopup,
+        AutoComplete,
+        AutoFilter
+    }
+
+    /// <summary>A column of a lookup editor's list.</summary>
+    public class LookUpColumnInfo
+    {
+        public LookUpColumnInfo()
+        {
+            Visible = true;
+        }
+
+        public LookUpColumnInfo(string fieldName)
+        {
+            FieldName = fieldName;
+            Caption = fieldName;
+            Visible = true;
+        }
+
+        public LookUpColumnInfo(string fieldName, string caption, int width, DevExpress.Utils.FormatType formatType, string formatString, bool visible, DevExpress.Utils.HorzAlignment alignment, DevExpress.Data.ColumnSortOrder sortOrder)
+        {
+            FieldName = fieldName;
+            Caption = caption;
+            Width = width;
+            Visible = visible;
+        }
+
+        public int Width { get; set; }
+
+        public string FieldName { get; set; }
+        public string Caption { get; set; }
+        public bool Visible { get; set; }
+    }
+
+    public class LookUpColumnInfoCollection : List<LookUpColumnInfo>
+    {
+        public LookUpColumnInfo this[string fieldName]
+        {
+            get { return Find(delegate(LookUpColumnInfo c) { return string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase); }); }
+        }
+    }
+}
+
 namespace DevExpress.XtraEditors.Mask
 {
     public enum MaskType
@@ -882,6 +965,7 @@ namespace DevExpress.XtraEditors.Mask
     {
         public MaskType MaskType { get; set; }
         public string EditMask { get; set; }
+        public bool UseMaskAsDisplayFormat { get; set; }
         public char PlaceHolder { get; set; }
         public bool ShowPlaceHolders { get; set; }
 
@@ -984,6 +1068,7 @@ namespace DevExpress.XtraEditors.Repository
 
         public event System.Windows.Forms.KeyEventHandler KeyDown;
         public event EventHandler DoubleClick;
+        public event EventHandler EditValueChanged;
         public event EventHandler Enter;
         public event EventHandler Leave;
         public event CancelEventHandler Validating;
@@ -994,6 +1079,12 @@ namespace DevExpress.XtraEditors.Repository
         {
             if (Enter != null)
                 Enter(sender, e);
+        }
+
+        internal void RaiseEditValueChanged(object sender, EventArgs e)
+        {
+            if (EditValueChanged != null)
+                EditValueChanged(sender, e);
         }
 
         internal void RaiseLeave(object sender, EventArgs e)
@@ -1121,42 +1212,28 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         public int PopupFormWidth { get; set; }
+        public int PopupWidth { get; set; }
+        public bool ValidateOnEnterKey { get; set; }
+        public SearchMode SearchMode { get; set; }
         public bool ImmediatePopup { get; set; }
+
+        /// <summary>The row (a DataRowView) of the data source whose ValueMember is the value; null when none.</summary>
+        public object GetDataSourceRowByKeyValue(object keyValue)
+        {
+            System.Data.DataView view = dataSource as System.Data.DataView;
+            if (view == null && dataSource is System.Data.DataTable)
+                view = ((System.Data.DataTable)dataSource).DefaultView;
+            if (view == null || string.IsNullOrEmpty(valueMember) || !view.Table.Columns.Contains(valueMember))
+                return null;
+            foreach (System.Data.DataRowView row in view)
+            {
+                if (object.Equals(row[valueMember], keyValue) || (keyValue != null && Convert.ToString(row[valueMember]) == Convert.ToString(keyValue)))
+                    return row;
+            }
+            return null;
+        }
         public bool ShowFooter { get; set; }
         public bool ShowPopupShadow { get; set; }
-    }
-
-    /// <summary>A column of a lookup editor's list.</summary>
-    public class LookUpColumnInfo
-    {
-        public LookUpColumnInfo(string fieldName)
-        {
-            FieldName = fieldName;
-            Caption = fieldName;
-            Visible = true;
-        }
-
-        public LookUpColumnInfo(string fieldName, string caption, int width, DevExpress.Utils.FormatType formatType, string formatString, bool visible, DevExpress.Utils.HorzAlignment alignment, DevExpress.Data.ColumnSortOrder sortOrder)
-        {
-            FieldName = fieldName;
-            Caption = caption;
-            Width = width;
-            Visible = visible;
-        }
-
-        public int Width { get; set; }
-
-        public string FieldName { get; set; }
-        public string Caption { get; set; }
-        public bool Visible { get; set; }
-    }
-
-    public class LookUpColumnInfoCollection : List<LookUpColumnInfo>
-    {
-        public LookUpColumnInfo this[string fieldName]
-        {
-            get { return Find(delegate(LookUpColumnInfo c) { return string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase); }); }
-        }
     }
 
     public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase
@@ -1175,11 +1252,12 @@ namespace DevExpress.XtraEditors.Repository
     /// <summary>A lookup editor whose list is a grid view.</summary>
     public class RepositoryItemGridLookUpEdit : RepositoryItemLookUpEditBase
     {
-        private readonly DevExpress.XtraGrid.Views.Grid.GridView view = new DevExpress.XtraGrid.Views.Grid.GridView();
+        private DevExpress.XtraGrid.Views.Grid.GridView view = new DevExpress.XtraGrid.Views.Grid.GridView();
 
         public DevExpress.XtraGrid.Views.Grid.GridView View
         {
             get { return view; }
+            set { view = value; }
         }
     }
 

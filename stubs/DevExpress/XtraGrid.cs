@@ -44,11 +44,43 @@ namespace DevExpress.XtraGrid
             }
         }
 
+        private readonly List<RepositoryItem> repositoryItems = new List<RepositoryItem>();
+        private readonly List<BaseView> viewCollection = new List<BaseView>();
+        private readonly GridNavigator embeddedNavigator = new GridNavigator();
+
+        /// <summary>The editors the grid's columns use.</summary>
+        public List<RepositoryItem> RepositoryItems
+        {
+            get { return repositoryItems; }
+        }
+
+        public List<BaseView> ViewCollection
+        {
+            get { return viewCollection; }
+        }
+
+        public GridNavigator EmbeddedNavigator
+        {
+            get { return embeddedNavigator; }
+        }
+
+        /// <summary>The print engine; none here.</summary>
+        public object PrintingSystem { get; set; }
+
         /// <summary>The focused view: the main view.</summary>
         public BaseView FocusedView
         {
             get { return mainView; }
         }
+    }
+}
+
+namespace DevExpress.XtraGrid
+{
+    /// <summary>The grid's record navigator; not shown.</summary>
+    public class GridNavigator
+    {
+        public string Name { get; set; }
     }
 }
 
@@ -69,6 +101,7 @@ namespace DevExpress.XtraGrid.Columns
         }
 
         public bool AllowEdit { get; set; }
+        public bool AllowMove { get; set; }
     }
 
     /// <summary>A column of the view: the DataGridView column bound to FieldName.</summary>
@@ -133,6 +166,12 @@ namespace DevExpress.XtraGrid.Columns
             set { GridViewColumn.Width = value; }
         }
 
+        public int MinWidth
+        {
+            get { return GridViewColumn.MinimumWidth; }
+            set { GridViewColumn.MinimumWidth = Math.Max(2, value); }
+        }
+
         public int VisibleWidth
         {
             get { return GridViewColumn.Visible ? GridViewColumn.Width : 0; }
@@ -170,6 +209,19 @@ namespace DevExpress.XtraGrid.Columns
         public OptionsColumn OptionsColumn
         {
             get { return optionsColumn; }
+        }
+
+        private readonly DevExpress.Utils.AppearanceObject appearanceCell = new DevExpress.Utils.AppearanceObject();
+        private readonly DevExpress.Utils.AppearanceObject appearanceHeader = new DevExpress.Utils.AppearanceObject();
+
+        public DevExpress.Utils.AppearanceObject AppearanceCell
+        {
+            get { return appearanceCell; }
+        }
+
+        public DevExpress.Utils.AppearanceObject AppearanceHeader
+        {
+            get { return appearanceHeader; }
         }
 
         /// <summary>The editor used in this column's cells.</summary>
@@ -279,12 +331,17 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridControl GridControl
         {
             get { return gridControl; }
-            internal set
+            set
             {
+                if (gridControl == value)
+                    return;
                 gridControl = value;
-                OnGridControlSet();
+                if (value != null)
+                    OnGridControlSet();
             }
         }
+
+        public string Name { get; set; }
 
         protected virtual void OnGridControlSet()
         {
@@ -365,11 +422,15 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridOptionsCustomization
     {
         public bool AllowColumnMoving { get; set; }
+        public bool AllowFilter { get; set; }
+        public bool AllowSort { get; set; }
     }
 
     public class GridOptionsMenu
     {
         public bool EnableColumnMenu { get; set; }
+        public bool EnableFooterMenu { get; set; }
+        public bool EnableGroupPanelMenu { get; set; }
     }
 
     public class GridOptionsPrint
@@ -393,6 +454,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public bool EnableAppearanceFocusedCell { get; set; }
+        public bool InvertSelection { get; set; }
+        public bool UseIndicatorForSelection { get; set; }
 
         public GridMultiSelectMode MultiSelectMode
         {
@@ -472,6 +535,15 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public event RowIndicatorCustomDrawEventHandler CustomDrawRowIndicator;
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
+        public event FocusedColumnChangedEventHandler FocusedColumnChanged;
+        public event CellValueChangedEventHandler CellValueChanged;
+        public event CustomRowCellEditEventHandler CustomRowCellEdit;
+
+        public DrawFocusRectStyle FocusRectStyle { get; set; }
+
+        private int lastFocusedRow = -1;
+        private GridColumn lastFocusedColumn;
         public event InitNewRowEventHandler InitNewRow;
         public event CancelEventHandler ShowingEditor;
         public event MouseEventHandler MouseDown;
@@ -499,6 +571,35 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (ShowingEditor != null)
                     ShowingEditor(this, args);
                 e.Cancel = args.Cancel;
+                if (!e.Cancel && CustomRowCellEdit != null)
+                    CustomRowCellEdit(this, new CustomRowCellEditEventArgs(e.RowIndex, column, column == null ? null : column.ColumnEdit));
+            };
+            grid.CurrentCellChanged += delegate(object sender, EventArgs e)
+            {
+                int row = FocusedRowHandle;
+                GridColumn column = FocusedColumn;
+                if (row != lastFocusedRow)
+                {
+                    int previous = lastFocusedRow;
+                    lastFocusedRow = row;
+                    if (FocusedRowChanged != null)
+                        FocusedRowChanged(this, new FocusedRowChangedEventArgs(previous, row));
+                }
+                if (column != lastFocusedColumn)
+                {
+                    GridColumn previous = lastFocusedColumn;
+                    lastFocusedColumn = column;
+                    if (FocusedColumnChanged != null)
+                        FocusedColumnChanged(this, new FocusedColumnChangedEventArgs(previous, column));
+                }
+            };
+            grid.CellValueChanged += delegate(object sender, DataGridViewCellEventArgs e)
+            {
+                if (CellValueChanged != null && e.RowIndex >= 0 && e.ColumnIndex >= 0)
+                {
+                    GridColumn column = columns.Find(grid.Columns[e.ColumnIndex]);
+                    CellValueChanged(this, new CellValueChangedEventArgs(e.RowIndex, column, grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value));
+                }
             };
             grid.RowPostPaint += delegate(object sender, DataGridViewRowPostPaintEventArgs e)
             {
@@ -617,6 +718,21 @@ namespace DevExpress.XtraGrid.Views.Grid
                 return null;
             DataRowView rowView = GridControl.Rows[rowHandle].DataBoundItem as DataRowView;
             return rowView == null ? null : rowView.Row;
+        }
+
+        /// <summary>The bound item of a row (a DataRowView for a table); null when there is none.</summary>
+        public object GetRow(int rowHandle)
+        {
+            if (GridControl == null || rowHandle < 0 || rowHandle >= GridControl.Rows.Count)
+                return null;
+            return GridControl.Rows[rowHandle].DataBoundItem;
+        }
+
+        /// <summary>Sizes each column to its contents.</summary>
+        public void BestFitColumns()
+        {
+            if (GridControl != null)
+                GridControl.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         }
 
         public object GetRowCellValue(int rowHandle, GridColumn column)

@@ -62,6 +62,25 @@ namespace Attendance.Tests
             Assert.False(VocationType.IsLimitedVocationType(free));
         }
 
+        // The leave-type settings page switches a type's quota control (SystemSettingVocationType):
+        // the limited list and the quota check of the leave bills follow it.
+        [Fact]
+        public void Quota_control_of_a_leave_type_is_switched_by_the_settings_page()
+        {
+            string name = TestDatabase.Unique("Home");
+            Guid type = NewVocationType(name, 0);
+
+            Kingdee.ERP.HRMS.Base.Workflow.VocationTypeFactory.SetTypeQuota(1, type);
+            Assert.True(VocationType.IsLimitedVocationType(name));
+            Assert.Contains(Kingdee.ERP.HRMS.Base.Workflow.VocationTypeFactory.LimitedVocationTypes().Rows.Cast<DataRow>(),
+                r => (Guid)r["VocationTypeID"] == type);
+
+            Kingdee.ERP.HRMS.Base.Workflow.VocationTypeFactory.SetTypeQuota(0, type);
+            Assert.False(VocationType.IsLimitedVocationType(name));
+            Assert.DoesNotContain(Kingdee.ERP.HRMS.Base.Workflow.VocationTypeFactory.LimitedVocationTypes().Rows.Cast<DataRow>(),
+                r => (Guid)r["VocationTypeID"] == type);
+        }
+
         // The attendance client asks for employees by a quoted id list (GetDataForClient.aspx).
         [Fact]
         public void Employee_info_is_read_for_a_quoted_id_list()

@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Xunit;
+using Kingdee.ERP.HRMS.SystemFrameworks;
 
 namespace BusinessFacade.Tests
 {
@@ -81,7 +82,7 @@ namespace BusinessFacade.Tests
         {
             Guid system = Guid.NewGuid();
             string name = "会计" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            Guid category = JobCategory.Create(system, "财务类", 1);
+            Guid category = JobCategory.Create(system, "财务类", "1");
             Assert.False(JobCategory.IsExistJob(system, name));
             Job.Create(category, name, "", 1);
             Assert.True(JobCategory.IsExistJob(system, name));

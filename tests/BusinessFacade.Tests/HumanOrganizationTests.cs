@@ -4,6 +4,7 @@ using System.Linq;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Human;
 using Xunit;
+using Kingdee.ERP.HRMS.SystemFrameworks;
 
 namespace BusinessFacade.Tests
 {

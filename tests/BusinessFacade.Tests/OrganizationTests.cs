@@ -7,6 +7,7 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Xunit;
+using Kingdee.ERP.HRMS.SystemFrameworks;
 
 namespace BusinessFacade.Tests
 {

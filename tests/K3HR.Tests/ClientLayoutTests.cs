@@ -1,8 +1,4 @@
 using System;
-using System.Collections;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Tcp;
 using Kingdee.K3.HR.BusinessFacade;
 using Kingdee.K3.HR.ClientCommon;
 using Kingdee.K3.HR.Common.Model;
@@ -17,26 +13,10 @@ namespace K3HR.Tests
     /// </summary>
     public class ClientLayoutTests
     {
-        private static readonly object serverLock = new object();
-        private static bool serverStarted;
-
         public ClientLayoutTests()
         {
-            if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("HR_DB_CONNECTION")))
-                throw new InvalidOperationException("HR_DB_CONNECTION is not set: run the tests with scripts/test.sh, which starts the database.");
-            lock (serverLock)
-            {
-                if (serverStarted)
-                    return;
-                // The server's base settings on a free port of this machine.
-                IDictionary properties = new Hashtable { { "name", "k3hrtests" }, { "port", 0 }, { "bindTo", "127.0.0.1" }, { "machineName", "127.0.0.1" } };
-                TcpChannel channel = new TcpChannel(properties, null, null);
-                ChannelServices.RegisterChannel(channel, false);
-                RemotingConfiguration.RegisterWellKnownServiceType(typeof(BaseSetting), "BaseSetting.rem", WellKnownObjectMode.SingleCall);
-                string url = ((ChannelDataStore)channel.ChannelData).ChannelUris[0];
-                System.Environment.SetEnvironmentVariable("K3HRServerUrl", url + "/");
-                serverStarted = true;
-            }
+            // The server's base settings.
+            TestServer.Serve(typeof(BaseSetting));
         }
 
         [Fact]

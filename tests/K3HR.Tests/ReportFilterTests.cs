@@ -22,7 +22,7 @@ namespace K3HR.Tests
         [Fact]
         public void SavedSchemeFiltersAndSortsEmployees()
         {
-            DbUtils.ExecuteNonQuery("delete from HM_Employees where Name like '测筛%'");
+            DbUtils.ExecuteNonQuery("delete from HM_Employees where Code in ('F-1', 'F-2', 'F-3', 'F-4')");
             DbUtils.ExecuteNonQuery(@"insert into HM_Employees (EM_ID, Code, Name, Sex, Status) values
                 ('9f3e9061-3071-4276-8d81-0000000000c1', 'F-1', '测筛一', 1, 1),
                 ('9f3e9061-3071-4276-8d81-0000000000c2', 'F-2', '测筛二', 2, 1),

@@ -4,6 +4,7 @@ using Kingdee.BOS.SystemFramework;
 using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Erp.Base.Workflow.Common;
 using Kingdee.ERP.HRMS.Human;
+using Kingdee.ERP.HRMS.Base.Workflow;
 using Xunit;
 using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
 using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;

@@ -536,6 +536,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             Random,
             Appointed,
             // 页面所用的别名（系统参数 GenPWDMethod 的同一取值）
+            GenByManual = Normal,
             genByRandom = Random,
             genByAppointed = Appointed,
             RandomGenPWD = Random,

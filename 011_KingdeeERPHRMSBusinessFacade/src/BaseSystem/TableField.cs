@@ -142,11 +142,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		}
 
 		/// <summary>
-		/// 是否允许为空（AllowNull，空时允许）
+		/// 是否允许为空（AllowNull：布尔或 0/1，空时允许）
 		/// </summary>
 		public bool AllowNull
 		{
-			get { return Data.DbUtils.GetInt32Value(m_dataRow["AllowNull"], 1) != 0; }
+			get { return m_dataRow["AllowNull"] is DBNull || Convert.ToBoolean(m_dataRow["AllowNull"]); }
 		}
 
 		/// <summary>
@@ -166,11 +166,43 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		}
 
 		/// <summary>
-		/// 录入方式（InputType，空为 0）
+		/// 录入方式（InputType 中存的名称，大小写不论；空或不认识的名称为 TextBox）
 		/// </summary>
-		public int InputControlType
+		public InputControlType InputControlType
 		{
-			get { return Data.DbUtils.GetInt32Value(m_dataRow["InputType"], 0); }
+			get
+			{
+				string name = m_dataRow["InputType"].ToString().Trim();
+				InputControlType type;
+				return name.Length > 0 && !char.IsDigit(name[0]) && Enum.TryParse(name, true, out type) ? type : InputControlType.TextBox;
+			}
+		}
+
+		/// <summary>
+		/// 字段是否属于字段类别
+		/// </summary>
+		public bool InCategory(TableFieldCategory category)
+		{
+			return category.ContainField(m_id);
+		}
+
+		/// <summary>
+		/// 参照字段的值 value 在参照表中的显示值（参照显示字段的值；没有参照显示字段时为参照字段的值）；找不到时为空串
+		/// </summary>
+		public object GetRefDispalyValue(object value)
+		{
+			TableField refField = RefField;
+			TableField display = RefDisplayField == null ? refField : RefDisplayField;
+			object result = TableDB.GetFieldValueInfo(refField.Table.SysName, display.SysName, refField.SysName, value);
+			return result == null || result is DBNull ? string.Empty : result;
+		}
+
+		/// <summary>
+		/// 字段的 F7 参数（HRMS_Fields.FF7Parameter：“F7类型~业务条件~显示字段”）；没有时为空串
+		/// </summary>
+		public static string GetF7Parameters(Guid fieldID)
+		{
+			return TableDB.GetF7Parameters(fieldID);
 		}
 	}
 
@@ -212,6 +244,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		public TableFieldCategory(Guid id)
 		{
 			m_id = id;
+		}
+
+		/// <summary>
+		/// 名称为 name 的字段类别（HRMS_FieldCategories）；没有时为 null
+		/// </summary>
+		public static TableFieldCategory GetTableFieldCategory(string name)
+		{
+			Guid id = TableDB.GetFieldCategoryIDByName(name);
+			return id == Guid.Empty ? null : new TableFieldCategory(id);
 		}
 
 		public Guid ID
@@ -286,6 +327,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		public DataTable GetTableData(Guid tableID, Guid fieldID, object value)
 		{
 			return TableDB.GetTableData(tableID, new FieldValueInfo(fieldID, value));
+		}
+
+		/// <summary>
+		/// 参照字段的选项：参照表中各行的参照字段值（ID）与显示值（Name），按显示值排序
+		/// </summary>
+		public DataTable GetDataWithoutFilter(TableField field)
+		{
+			TableField refField = field.RefField;
+			TableField display = field.RefDisplayField == null ? refField : field.RefDisplayField;
+			return TableDB.GetRefFieldDataTable(refField.Table.SysName, display.SysName, refField.SysName);
 		}
 
 		/// <summary>

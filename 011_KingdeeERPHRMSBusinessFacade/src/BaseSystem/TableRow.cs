@@ -64,7 +64,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 
                 for (int i = 0; i < fields.Count; i++)
                 {
-                    int controlType = fields[i].InputControlType;
+                    int controlType = (int)fields[i].InputControlType;
 
                     // Columns are matched to fields by SysName, ignoring case. Fields with no
                     // matching column are left out of the result.

@@ -38,7 +38,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
 		/// FailureAudit takes the next bit after SucessAudit. A new audit value would need 32 so
 		/// that it does not collide with them.
 		/// </summary>
-		FailureAudit  =   16
+		FailureAudit  =   16,
+		/// <summary>
+		/// Information 的其他名称，系统管理页面用它们（推断：写的都是操作提示）
+		/// </summary>
+		INFORMATION = Information,
+		UserModify = Information,
+		SystemConfig = Information,
+		Settings = Information,
+		OperationalEvent = Information,
+		/// <summary>
+		/// SucessAudit 的其他名称（推断：成功的操作审计）
+		/// </summary>
+		Success = SucessAudit,
+		pass = SucessAudit
 	}
 
     /// <summary>
@@ -98,7 +111,38 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
         /// <summary>
         /// 登陆失败记录
         /// </summary>
-        LoginErrorLog = 5
+        LoginErrorLog = 5,
+        /// <summary>
+        /// 系统管理页面用的其他名称（推断，按名称与所记操作归入上面的日志数据流）：
+        /// 用户帐号的新建、修改、改密码记入 Security（新建用户页面即写 Security）
+        /// </summary>
+        SecurityLog = Security,
+        Write = Security,
+        UserOperate = Security,
+        UserModify = Security,
+        /// <summary>
+        /// 用户组、管理员与授权的操作记入 Permission
+        /// </summary>
+        UserManage = Permission,
+        Admin = Permission,
+        User = Permission,
+        /// <summary>
+        /// 系统设置记入 System
+        /// </summary>
+        SYSTEM = System,
+        SystemLog = System,
+        SystemConfig = System,
+        Settings = System,
+        /// <summary>
+        /// 其他提示记入 Application；人事操作记入人事模块日志
+        /// </summary>
+        Info = Application,
+        About = Application,
+        hrm = HumanManage,
+        /// <summary>
+        /// 薪酬版本的保存、复制、删除记入工资模块日志（推断）
+        /// </summary>
+        Edit = HrPay
 
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 
 namespace Kingdee.ERP.HRMS.Human
@@ -19,6 +20,8 @@ namespace Kingdee.ERP.HRMS.Human
         void DeleteBusinissData(Guid bizObjId);
         void DeleteBusinissData(string tableName, Guid bizObjId);
         void GetHandleEmpInfo(ProcessInstance instance, IProcessData data, out string employeeName, out string unitName, out string positionName);
+        /// <summary>流程定义保存或发布时，按业务的变量定义流程的关键数据</summary>
+        void DefineKeyData(string processId, Service service);
     }
 
     /// <summary>
@@ -50,6 +53,18 @@ namespace Kingdee.ERP.HRMS.Human
         public ProcessFormKeyData GetKeyData(string processId, string name)
         {
             return ProcessFormKeyData.GetInstance(new Guid(processId), name);
+        }
+
+        /// <summary>
+        /// 按业务的变量（Wf_ServiceVariants）定义流程的关键数据（Wf_ProcesseVariants）；流程已有的同名关键数据不再建立
+        /// </summary>
+        public virtual void DefineKeyData(string processId, Service service)
+        {
+            DbUtils.RunCommand(@"INSERT INTO Wf_ProcesseVariants (Id, ProcessId, Name, DataType, DefaultValue, Name_CHT, Name_EN)
+                    SELECT newid(), ?, S.Name, S.DataType, S.DefaultValue, S.Name_CHT, S.Name_EN FROM Wf_ServiceVariants S
+                    WHERE S.ServiceId = ? AND NOT EXISTS (SELECT 1 FROM Wf_ProcesseVariants P WHERE P.ProcessId = ? AND P.Name = S.Name)",
+                DbUtils.MakeGuidInParam("ProcessId", new Guid(processId)), DbUtils.MakeGuidInParam("ServiceId", service.ID),
+                DbUtils.MakeGuidInParam("ProcessId2", new Guid(processId)));
         }
 
         public virtual void Handle(ProcessInstance instance, IProcessData data, Guid bizObjId)

@@ -4,7 +4,7 @@ using System.Data;
 using System.Xml;
 using Kingdee.ERP.HRMS.Data;
 
-namespace Kingdee.ERP.HRMS.Human
+namespace Kingdee.ERP.HRMS.Base.Workflow
 {
     /// <summary>
     /// 流程关键数据（流程变量，Wf_ProcesseVariants）：业务表单交给流程的一项数据，如“职员姓名”。
@@ -60,6 +60,9 @@ namespace Kingdee.ERP.HRMS.Human
         void SetValueID(ProcessFormKeyData keyData, string valueId);
         string GetValue(ProcessFormKeyData keyData);
         Guid GetID(ProcessFormKeyData keyData);
+        /// <summary>按名称存放的附加值（不是流程的关键数据），如“申请日期”“来源类型”，供业务处理程序读取</summary>
+        void SetTempValue(string name, string value);
+        string GetTempValue(string name);
         string CopyToXmlString();
     }
 
@@ -72,6 +75,7 @@ namespace Kingdee.ERP.HRMS.Human
         private string m_processId;
         private Hashtable m_values = new Hashtable();
         private Hashtable m_valueIds = new Hashtable();
+        private Hashtable m_tempValues = new Hashtable();
 
         public ProcessData(string processId)
         {
@@ -114,6 +118,19 @@ namespace Kingdee.ERP.HRMS.Human
             }
         }
 
+        public void SetTempValue(string name, string value)
+        {
+            m_tempValues[name] = value;
+        }
+
+        /// <summary>
+        /// 按名称存放的附加值；没有时为 null
+        /// </summary>
+        public string GetTempValue(string name)
+        {
+            return (string)m_tempValues[name];
+        }
+
         public string CopyToXmlString()
         {
             XmlDocument doc = new XmlDocument();
@@ -132,6 +149,13 @@ namespace Kingdee.ERP.HRMS.Human
                 if (m_values.ContainsKey(key)) item.SetAttribute("Value", (string)m_values[key]);
                 if (m_valueIds.ContainsKey(key)) item.SetAttribute("ValueID", (string)m_valueIds[key]);
                 root.AppendChild(item);
+            }
+            foreach (DictionaryEntry entry in m_tempValues)
+            {
+                XmlElement temp = doc.CreateElement("Temp");
+                temp.SetAttribute("Name", (string)entry.Key);
+                temp.SetAttribute("Value", (string)entry.Value);
+                root.AppendChild(temp);
             }
             return doc.OuterXml;
         }
@@ -153,6 +177,10 @@ namespace Kingdee.ERP.HRMS.Human
                 Guid key = new Guid(item.GetAttribute("KeyDataID"));
                 if (item.HasAttribute("Value")) data.m_values[key] = item.GetAttribute("Value");
                 if (item.HasAttribute("ValueID")) data.m_valueIds[key] = item.GetAttribute("ValueID");
+            }
+            foreach (XmlElement temp in doc.DocumentElement.SelectNodes("Temp"))
+            {
+                data.m_tempValues[temp.GetAttribute("Name")] = temp.GetAttribute("Value");
             }
             return data;
         }

@@ -249,9 +249,18 @@ namespace Kingdee.ERP.HRMS.Human
             {
                 return false;
             }
-            string sql = @"SELECT COUNT(*) FROM t_Wf_DefProcess A
+            return GetOwnedProcessIds(service.ID, employee, true).Count > 0;
+        }
+
+        /// <summary>
+        /// 属于员工本人、其岗位、其职务，或其岗位所在单元及上级单元的该业务的非内置流程ID；
+        /// published 为 true 时只取已发布、启用的流程
+        /// </summary>
+        public ArrayList GetOwnedProcessIds(Guid serviceId, Employee employee, bool published)
+        {
+            string sql = @"SELECT DISTINCT A.FProcessID FROM t_Wf_DefProcess A
                     INNER JOIN HRMS_ServiceProcesses B ON B.ProcessId = A.FProcessID
-                    WHERE lower(A.FServiceID) = ? AND A.BuiltIn <> 1 AND A.FPublishStatus = 1 AND A.FUseStatus = 1
+                    WHERE lower(A.FServiceID) = ? AND A.BuiltIn <> 1" + (published ? " AND A.FPublishStatus = 1 AND A.FUseStatus = 1" : "") + @"
                     AND (lower(B.OwnerId) = ?
                         OR lower(B.OwnerId) IN (SELECT CAST(PE.PositionID AS varchar(36)) FROM ORG_Position_Employee PE WHERE PE.EmID = ?)
                         OR lower(B.OwnerId) IN (SELECT CAST(P.JobID AS varchar(36)) FROM ORG_Position_Employee PE
@@ -261,12 +270,18 @@ namespace Kingdee.ERP.HRMS.Human
                             INNER JOIN ORG_Unit C ON C.ID = P.UnitID
                             WHERE PE.EmID = ? AND (C.Code = U.Code OR C.Code LIKE CONCAT(U.Code, '.%'))))";
             string emid = employee.ID.ToString();
-            int count = DbUtils.GetInt32Value(DbUtils.RunScalarCommand(sql,
-                DbUtils.MakeNVarCharInParam("FServiceID", service.ID.ToString(), 36),
+            DataTable dt;
+            DbUtils.RunSelectCommand(sql, out dt,
+                DbUtils.MakeNVarCharInParam("FServiceID", serviceId.ToString(), 36),
                 DbUtils.MakeNVarCharInParam("OwnerId", emid, 36),
                 DbUtils.MakeGuidInParam("EmID", employee.ID), DbUtils.MakeGuidInParam("EmID2", employee.ID),
-                DbUtils.MakeGuidInParam("EmID3", employee.ID)), 0);
-            return count > 0;
+                DbUtils.MakeGuidInParam("EmID3", employee.ID));
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in dt.Rows)
+            {
+                list.Add(row[0].ToString());
+            }
+            return list;
         }
         #endregion
 

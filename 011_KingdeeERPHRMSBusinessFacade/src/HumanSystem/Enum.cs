@@ -145,7 +145,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// <summary>
         /// 分布管理
         /// </summary>
-        Distributed = 1
+        Distributed = 1,
+        /// <summary>
+        /// 集中管理（职务体系设置页面的名称：页面值 "0"）
+        /// </summary>
+        Certificate = Centralized,
+        /// <summary>
+        /// 分布管理（职务体系设置页面的名称）
+        /// </summary>
+        NoCertificate = Distributed
     }
 
     /// <summary>

@@ -29,9 +29,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             get { return RowCache == null ? null : RowCache["Name"].ToString(); }
         }
 
+        /// <summary>
+        /// 序号；设置时保存
+        /// </summary>
         public int Index
         {
             get { return RowCache == null ? -1 : Convert.ToInt32(RowCache["Index_"]); }
+            set
+            {
+                JobCategoryDB.Update(m_id, Name, value);
+                RowCache = JobCategoryDB.GetJobCategory(m_id);
+            }
         }
 
         /// <summary>
@@ -50,9 +58,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             get { return new JobCollection(JobDB.List(m_id)); }
         }
 
-        public void Update(string name, int index)
+        /// <summary>
+        /// 修改名称与序号（序号为页面输入的整数文本）
+        /// </summary>
+        public void Update(string name, string index)
         {
-            JobCategoryDB.Update(m_id, name, index);
+            JobCategoryDB.Update(m_id, name, int.Parse(index));
         }
 
         /// <summary>
@@ -71,9 +82,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             return JobCategoryDB.ExistJob(positionSystemKey, jobName);
         }
 
-        public static Guid Create(Guid positionSystemKey, string name, int index)
+        /// <summary>
+        /// 建立职能类别（序号为页面输入的整数文本）
+        /// </summary>
+        public static Guid Create(Guid positionSystemKey, string name, string index)
         {
-            return JobCategoryDB.Create(positionSystemKey, name, index);
+            return JobCategoryDB.Create(positionSystemKey, name, int.Parse(index));
         }
 
         /// <summary>

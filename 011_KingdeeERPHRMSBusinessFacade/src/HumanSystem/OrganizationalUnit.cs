@@ -1,45 +1,11 @@
 using System;
 using System.Data;
 using Kingdee.ERP.HRMS.Common;
+using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.DataAccess.HumanSystemDB;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 {
-    /// <summary>
-    /// 组织单元类别（ORG_Unit.CategoryID）
-    /// </summary>
-    public enum OrganizationalUnitCategory
-    {
-        /// <summary>
-        /// 集团
-        /// </summary>
-        BusinessGroup = 1,
-        /// <summary>
-        /// 集团（BusinessGroup 的另一名称，职务查看页面按它把单元当作集团）
-        /// </summary>
-        BUSINESSGROUP = BusinessGroup,
-        /// <summary>
-        /// 公司
-        /// </summary>
-        Company = 2,
-        /// <summary>
-        /// 团队
-        /// </summary>
-        Team = 3,
-        /// <summary>
-        /// 部门
-        /// </summary>
-        Department = 4,
-        /// <summary>
-        /// 非部门虚拟单位
-        /// </summary>
-        UnknowUnit = 5,
-        /// <summary>
-        /// 岗位（以岗位为根的组织架构）
-        /// </summary>
-        Position = 6
-    }
-
     /// <summary>
     /// 组织单元：集团、公司、部门、团队与非部门虚拟单位的基类。
     /// 子类在构造时给出 m_Orgid 与 m_OrgUnitDB（同一ID的组织单元数据）。
@@ -338,6 +304,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 return null;
             }
             return GetOrganizationalUnit(id);
+        }
+
+        /// <summary>
+        /// 组织架构中编码为 code 的单元的ID；没有时为 Guid.Empty。
+        /// </summary>
+        public static Guid GetID(Guid frameworkID, string code)
+        {
+            return OrganizationalUnitDB.GetUnitID(frameworkID, code);
         }
 
         /// <summary>

@@ -58,7 +58,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         /// <summary>
         /// 已进入录用审批流程（= 运行中）
         /// </summary>
-        EmploymentWorkflowed = InProcess
+        EmploymentWorkflowed = InProcess,
+        /// <summary>
+        /// 录用审批流程已启动（= 运行中；录用通知页据此略去“已在录用审批流程中”的人员）
+        /// </summary>
+        Opened = InProcess
     }
 
     /// <summary>
@@ -332,5 +336,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         /// 审批未通过
         /// </summary>
         NotApproved
+    }
+
+    /// <summary>
+    /// 用工申请类型（ReqApplication.AppType）：0 人力规划，1 临时申请（见需求申请列表）
+    /// </summary>
+    public static class ReqAppType
+    {
+        public const int Plan = 0;
+    }
+
+    /// <summary>
+    /// 用工申请状态（ReqApplication.Status）：0 未提交，1 已通过，2 审批中，3 未通过（见需求申请列表）。
+    /// 推断：按通知新建的申请待提交 = 0（未提交，仍可编辑）
+    /// </summary>
+    public static class ReqAppStatus
+    {
+        public const int Submitting = 0;
     }
 }

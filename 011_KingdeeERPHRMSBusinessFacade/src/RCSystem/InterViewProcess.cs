@@ -29,10 +29,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		private int _grade;
 		private string _remark = "";
 		private int _status;
+		private string _viewplace = "";
 
 		public InterViewProcess()
 		{
 			_isNullInstance = true;
+		}
+
+		/// <summary>
+		/// 按 ID 取一轮面试，Save 时更新该行。
+		/// </summary>
+		public InterViewProcess(Guid id) : this(InterViewProcessDB.Instance.GetEntityData(id.ToString()).Rows[0])
+		{
 		}
 
 		private InterViewProcess(DataRow row)
@@ -49,6 +57,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			_grade = DbUtils.GetInt32Value(row["Grade"]);
 			_remark = DbUtils.GetStringValue(row["Remark"]);
 			_status = DbUtils.GetInt32Value(row["Status"]);
+			_viewplace = DbUtils.GetStringValue(row["ViewPlace"]);
 		}
 
 		#region 属性
@@ -67,6 +76,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		public int Grade { get { return _grade; } set { _grade = value; } }
 		public string Remark { get { return _remark; } set { _remark = value; } }
 		public int Status { get { return _status; } set { _status = value; } }
+		/// <summary>面试地点</summary>
+		public string ViewPlace { get { return _viewplace; } set { _viewplace = value; } }
+		/// <summary>面试时间：即 InterviewDate（含时刻）</summary>
+		public DateTime ViewTime { get { return _interviewdate; } set { _interviewdate = value; } }
 		#endregion
 
 		#region 保存、删除
@@ -107,6 +120,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			row["Grade"] = _grade;
 			row["Remark"] = DbUtils.GetNullValue(_remark);
 			row["Status"] = _status;
+			row["ViewPlace"] = DbUtils.GetNullValue(_viewplace);
 		}
 		#endregion
 

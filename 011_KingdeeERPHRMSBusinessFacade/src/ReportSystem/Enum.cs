@@ -58,7 +58,27 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         /// <summary>
         /// 个人直接方案
         /// </summary>
-        PersonalStraightScheme = 3
+        PersonalStraightScheme = 3,
+        /// <summary>
+        /// 个人默认方案的其他名称，过滤页面用它们取用户选定重用的方案（推断）
+        /// </summary>
+        Default = PersonalDefaultScheme,
+        SELECT = PersonalDefaultScheme,
+        CustomType = PersonalDefaultScheme,
+        重用个人 = PersonalDefaultScheme,
+        OwnDefine = PersonalDefaultScheme,
+        SchemaTypeH = PersonalDefaultScheme,
+        Advance = PersonalDefaultScheme,
+        Type_MYHT_LAP = PersonalDefaultScheme,
+        /// <summary>
+        /// 最近一次（直接查询）方案的其他名称（推断：页面不从它取保存的条件）
+        /// </summary>
+        LAST = PersonalStraightScheme,
+        SummaryType = PersonalStraightScheme,
+        /// <summary>
+        /// 个人方案的另一名称
+        /// </summary>
+        个人 = PersonalScheme
     }
 
     /// <summary>

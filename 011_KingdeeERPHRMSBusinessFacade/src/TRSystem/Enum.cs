@@ -158,4 +158,58 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         /// </summary>
         Special = 2
     }
+
+    /// <summary>
+    /// 参训人来源类型（ClassParticipator.SourceType）：培训需求、方案课程、方案活动。
+    /// 取值按 ClassParticipatorOrigin（推断：方案课程未保存参训对象时显示课程本身的参训人，课程为 0）
+    /// </summary>
+    public enum ClassSourceType
+    {
+        Requirement = ClassParticipatorOrigin.Requirement,
+        PlanClass = ClassParticipatorOrigin.TrainSystem,
+        PlanActivity = ClassParticipatorOrigin.TrainPlan
+    }
+
+    /// <summary>
+    /// 参训人类型（ClassParticipator.ParticipatorType），即 ClassParticipatorType
+    /// </summary>
+    public enum PartType
+    {
+        Employee = ClassParticipatorType.Employee,
+        Position = ClassParticipatorType.Position
+    }
+
+    /// <summary>
+    /// 培训活动运行状态（TrainActivity.RunStatus）中按名称使用的值，其余见 TrainActivity.RunStatusEnum。
+    /// 推断：调整 = 反审核退回（6）后再次下发的活动
+    /// </summary>
+    public enum TrainActivityRunState
+    {
+        Adjuste = TrainActivity.RunStatusEnum.RunBack
+    }
+
+    /// <summary>
+    /// 按状态列出培训活动时的状态（TrainActivity.RunStatus）。
+    /// 推断：考核 = 活动开始（4），培训调查发送页同样列出状态 4 的活动
+    /// </summary>
+    public enum TrainActivityStatus
+    {
+        Assess = 4
+    }
+
+    /// <summary>
+    /// 在线考试状态（OnLineExam.Status）：0 未考试（PaperSend 发送试卷时同样置 0）
+    /// </summary>
+    public enum ExamStatus
+    {
+        NotExam = 0
+    }
+
+    /// <summary>
+    /// 是否标志（IsActivity、IsUsed 等 0/1 字段）
+    /// </summary>
+    public enum YesOrNo
+    {
+        Yes = 1
+    }
 }

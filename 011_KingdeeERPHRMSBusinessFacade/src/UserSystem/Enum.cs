@@ -19,7 +19,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>
         /// 普通（PC端密码）登录
         /// </summary>
-        Normal = AccountPwd
+        Normal = AccountPwd,
+        /// <summary>
+        /// 帐号密码（Web/K3 认证）登录：AccountPwd 的其他名称，系统管理页面用它们（推断：这些页面以它与手机查询登录相对）
+        /// </summary>
+        User = AccountPwd,
+        Web = AccountPwd,
+        etK3 = AccountPwd,
+        /// <summary>
+        /// 手机查询登录：MobilePwd 的另一名称（推断，同上）
+        /// </summary>
+        etMobileQuery = MobilePwd,
+        /// <summary>
+        /// 重置密码页面不给它发新密码邮件的登录方式（推断：手机查询用户没有帐号密码，即 MobilePwd）
+        /// </summary>
+        GeneralManager = MobilePwd
     }
 
     /// <summary>
@@ -196,7 +210,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>
         /// 自定义的组（简单模式）
         /// </summary>
-        Defined = 1
+        Defined = 1,
+        /// <summary>
+        /// 预定义的组的另一名称，删除用户组页面不删它（推断）
+        /// </summary>
+        AllInteResource = Fixed
     }
 
     /// <summary>
@@ -246,7 +264,42 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>
         /// 无权限组
         /// </summary>
-        Null=-1
+        Null=-1,
+        /// <summary>
+        /// 不在任何管理员组（Null 的其他名称，控件与页面用它们；AdminType 等旧类型名在调用处以 using 别名指向本类型）
+        /// </summary>
+        None = Null,
+        非管理员 = Null,
+        Normal = Null,
+        /// <summary>
+        /// 超级管理员（administrator）：Super 的其他名称，系统管理页面用它们（推断：页面以它们指超级/系统管理员）
+        /// </summary>
+        SuperAdmin = Super,
+        SuperManager = Super,
+        SUPER = Super,
+        SysManager = Super,
+        SystemAdmin = Super,
+        SystemManager = Super,
+        SysAdminUser = Super,
+        SUPER_MANAGER = Super,
+        SYSTEM_ADMINISTRATOR_USER = Super,
+        MainManager = Super,
+        /// <summary>
+        /// 一级权限管理员：Group 的其他名称（推断：与 Super 并列判断为管理员，管理范围为根单元）
+        /// </summary>
+        Manager = Group,
+        RootAdmin = Group,
+        /// <summary>
+        /// 公司管理员：Company 的其他名称（推断：页面按其管理范围编码过滤）
+        /// </summary>
+        UnitAdmin = Company,
+        Range = Company,
+        TEAM_MANAGER = Company,
+        /// <summary>
+        /// 当前登录管理员本人：Self 的其他名称（推断：页面以它禁止修改、删除自己）
+        /// </summary>
+        OWNER = Self,
+        CurrentSysmanger = Self
     }
 
 
@@ -282,7 +335,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// <summary>
         /// 普通用户（即员工用户）
         /// </summary>
-        Common = EmployeeUser
+        Common = EmployeeUser,
+        /// <summary>
+        /// 普通用户：EmployeeUser 的另一名称，修改密码页面用它（推断：与 AdminUser 相对）
+        /// </summary>
+        GeneralUser = EmployeeUser,
+        Employee = EmployeeUser,
+        /// <summary>
+        /// 管理员用户：AdminUser 的另一名称（推断：控件以它与权限管理员并列，不按数据权限限制）
+        /// </summary>
+        SysAdmin = AdminUser,
+        /// <summary>
+        /// 成本中心帐号：CCUser 的其他名称（组织图页面以它标记成本中心用户）
+        /// </summary>
+        ANONYMOUS = CCUser,
+        Anonymous = CCUser
     }
     #endregion
 }

@@ -282,7 +282,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         public enum LoginMustEditPWDType
         {
             Normal,
-            Force
+            Force,
+            /// <summary>
+            /// Force 的其他名称，用户与密码页面用它们（推断：FLoginMustEditPWD 为 1 即登录后须改密码）
+            /// </summary>
+            Yes = Force,
+            WEB_LoginMustEditPWD = Force
         }
         /// <summary>
         /// 帐号状态（HRMS_Users.IsStop，值同 UserState）：0 正常使用，1 停用，2 导入停用（批量用户控制不改它）

@@ -142,6 +142,16 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
         public ChildControlType CurControlType { get; set; }
         public FieldF7Info F7FieldInfo { get; set; }
 
+        /// <summary>
+        /// 复制一个过滤列(下拉选项表一并复制，F7参数共用)
+        /// </summary>
+        public object Clone()
+        {
+            FiltrateColoumn column = (FiltrateColoumn)MemberwiseClone();
+            column._childColDataSource = _childColDataSource == null ? null : _childColDataSource.Copy();
+            return column;
+        }
+
         /// <summary>下拉选项(Value、Text)</summary>
         public DataTable ChildColDataSource
         {
@@ -177,6 +187,68 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                     return filtrateColoumn;
             }
             return null;
+        }
+
+        /// <summary>
+        /// 是否有显示名(FieldName)为 fieldName 的过滤列
+        /// </summary>
+        public bool Contains(string fieldName)
+        {
+            return GetFiltrateColoumn(fieldName) != null;
+        }
+
+        /// <summary>
+        /// 按 "来源表#字段" 查找(过滤表格模式)，没有时返回 null
+        /// </summary>
+        public FiltrateColoumn GetFiltrateColoumnEx(string tableAndField)
+        {
+            foreach (FiltrateColoumn filtrateColoumn in List)
+            {
+                if (filtrateColoumn.SourceTable + "#" + filtrateColoumn.Field == tableAndField)
+                    return filtrateColoumn;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 是否有 "来源表#字段" 为 tableAndField 的过滤列
+        /// </summary>
+        public bool ContainsEx(string tableAndField)
+        {
+            return GetFiltrateColoumnEx(tableAndField) != null;
+        }
+
+        /// <summary>
+        /// 过滤列的下拉数据源：字段(Filed)、显示名(FiledName)、来源表(SourceTable)、值类型(ValueType)
+        /// </summary>
+        public DataTable ConverToDT()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Filed", typeof(string));
+            dt.Columns.Add("FiledName", typeof(string));
+            dt.Columns.Add("SourceTable", typeof(string));
+            dt.Columns.Add("ValueType", typeof(string));
+            foreach (FiltrateColoumn filtrateColoumn in List)
+            {
+                dt.Rows.Add(filtrateColoumn.Field, filtrateColoumn.FieldName, filtrateColoumn.SourceTable, filtrateColoumn.ValueType);
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// 过滤表格模式的下拉数据源：ConverToDT 的列，加上 "来源表#字段"(TableAndField)和来源表名(SourceTableName)
+        /// </summary>
+        public DataTable ConverToDTEx()
+        {
+            DataTable dt = ConverToDT();
+            dt.Columns.Add("TableAndField", typeof(string));
+            dt.Columns.Add("SourceTableName", typeof(string));
+            for (int i = 0; i < List.Count; i++)
+            {
+                dt.Rows[i]["TableAndField"] = this[i].SourceTable + "#" + this[i].Field;
+                dt.Rows[i]["SourceTableName"] = this[i].SourceTableName;
+            }
+            return dt;
         }
     }
 

@@ -9,7 +9,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     /// <summary>
     /// 方案的考核对象（AP_Solution_Performers）：position_id 为员工、职位或组织单元的 ID，FObjectType 为其类型。
     /// </summary>
-    public class SolutionPerformerDB : EntityDB
+    public partial class SolutionPerformerDB : EntityDB
     {
         public static readonly SolutionPerformerDB Instance = new SolutionPerformerDB();
 

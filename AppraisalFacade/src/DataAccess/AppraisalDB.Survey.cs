@@ -234,7 +234,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         }
     }
 
-    public class SurveyGroupEmployeeDB
+    public partial class SurveyGroupEmployeeDB
     {
         public static void Add(Guid groupId, Guid employeeId, int examType)
         {
@@ -572,6 +572,15 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             DbUtils.RunSelectCommand("SELECT E.EM_ID AS ID, E.Name, P.Name AS PositionName, E.EMail FROM HM_EM_ProcessRecipients R " +
                 "INNER JOIN HM_Employees E ON E.EM_ID = R.FRecipientID LEFT JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1 " +
                 "LEFT JOIN ORG_Position P ON P.ID = PE.PositionID WHERE R.FSenderID = ? ORDER BY E.Name", out dataTable,
+                DbUtils.MakeGuidInParam("FSenderID", senderId));
+            return dataTable;
+        }
+
+        public static DataTable GetRecipientUserIds(Guid senderId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT U.ID AS UserId FROM HM_EM_ProcessRecipients R INNER JOIN HRMS_Users U ON U.FEmpID = R.FRecipientID " +
+                "WHERE R.FSenderID = ? AND U.Deleted = false", out dataTable,
                 DbUtils.MakeGuidInParam("FSenderID", senderId));
             return dataTable;
         }

@@ -13,7 +13,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     /// <summary>
     /// 考核方案（AP_Solutions）。
     /// </summary>
-    public class SolutionDB : EntityDB
+    public partial class SolutionDB : EntityDB
     {
         public static readonly SolutionDB Instance = new SolutionDB();
 
@@ -266,7 +266,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     /// 考核结果汇总（AP_Gather）：一个考核对象（EmpID）在一个周期内一条，
     /// TotalScore = ObjectiveWeight * ObjectiveScore + SurveyWeight * SurveyScore。
     /// </summary>
-    public class AppraiseGatherDB : EntityDB
+    public partial class AppraiseGatherDB : EntityDB
     {
         public static readonly AppraiseGatherDB Instance = new AppraiseGatherDB();
 
@@ -632,7 +632,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     /// <summary>
     /// 历史考核周期（APD_SolutionPeriod，以 PeriodID 为键）。
     /// </summary>
-    public class HistoryPeriodDB : EntityDB
+    public partial class HistoryPeriodDB : EntityDB
     {
         public static readonly HistoryPeriodDB Instance = new HistoryPeriodDB();
 

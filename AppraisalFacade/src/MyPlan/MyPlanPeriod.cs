@@ -239,6 +239,140 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyPlan
             return executor == null ? "" : executor.FWeekPlanIntervalID.ToUpper();
         }
 
+        /// <summary>
+        /// 期间被过程管理记录引用时为其名称，否则为空串（被引用的期间不能删除，开始日期不能改）。
+        /// </summary>
+        public static string IsReference(string periodId)
+        {
+            MyPlanPeriod period = FindPeriodRecord(new Guid(periodId));
+            if (period == null || !ProcessRecordDB.ExistByPeriod(period.FID))
+            {
+                return "";
+            }
+            return period.FPlanName;
+        }
+
+        /// <summary>
+        /// 按操作标识处理一个期间：1 删除，2 禁用，3 启用，4 可填写计划，5 不可填写计划。
+        /// </summary>
+        public static void DelDataByIds(string periodId, string flag)
+        {
+            Guid id = new Guid(periodId);
+            if (flag == "1")
+            {
+                MyPlanPeriodDB.Instance.Delete(id.ToString());
+                return;
+            }
+            MyPlanPeriod period = FindPeriodRecord(id);
+            if (period == null)
+            {
+                return;
+            }
+            switch (flag)
+            {
+                case "2":
+                    period.FState = 0;
+                    break;
+                case "3":
+                    period.FState = 1;
+                    break;
+                case "4":
+                    period.IsWritePlan = 1;
+                    break;
+                case "5":
+                    period.IsWritePlan = 0;
+                    break;
+                default:
+                    return;
+            }
+            period.Save();
+        }
+
+        /// <summary>
+        /// 以逗号分隔的期间 ID 所指期间的名称，以逗号连接。
+        /// </summary>
+        public static string GetNameByIds(string periodIds)
+        {
+            string names = "";
+            foreach (string id in periodIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                MyPlanPeriod period = FindPeriodRecord(new Guid(id.Trim()));
+                if (period != null)
+                {
+                    names += (names == "" ? "" : ",") + period.FPlanName;
+                }
+            }
+            return names;
+        }
+
+        /// <summary>
+        /// 同一频度中紧接在该期间之前（结束于其开始之前、最晚）的期间 ID；没有时为空串。
+        /// </summary>
+        public static string GetLastPeriodIdByCurrentId(string currentPeriodId)
+        {
+            MyPlanPeriod current = FindPeriodRecord(new Guid(currentPeriodId));
+            if (current == null)
+            {
+                return "";
+            }
+            string answer = "";
+            foreach (DataRow row in MyPlanPeriodDB.GetByInterval(current.FWeekPlanInterval).Rows)
+            {
+                if (DbUtils.GetDateTimeValue(row["FEndTime"], DateTime.MaxValue) < current.FStartTime)
+                {
+                    answer = DbUtils.GetGuidValue(row["FID"]).ToString();
+                }
+            }
+            return answer;
+        }
+
+        /// <summary>
+        /// 今天之前的上一个周期的起止日期，以“开始;结束”返回。周期按频度类别（页面传入的整数与
+        /// HM_EM_PlanInterval.FIntervalType 同：0 周，1 半月，2 月，3 季，4 半年，5 年）。
+        /// </summary>
+        public static string GetLastPeriod(LastPeriodEnum type)
+        {
+            DateTime today = DateTime.Today;
+            DateTime start;
+            DateTime end;
+            switch ((int)type)
+            {
+                case 0:
+                    end = today.AddDays(-(((int)today.DayOfWeek + 6) % 7) - 1);
+                    start = end.AddDays(-6);
+                    break;
+                case 1:
+                    if (today.Day > 15)
+                    {
+                        start = new DateTime(today.Year, today.Month, 1);
+                        end = start.AddDays(14);
+                    }
+                    else
+                    {
+                        start = new DateTime(today.Year, today.Month, 16).AddMonths(-1);
+                        end = new DateTime(today.Year, today.Month, 1).AddDays(-1);
+                    }
+                    break;
+                case 2:
+                    start = new DateTime(today.Year, today.Month, 1).AddMonths(-1);
+                    end = start.AddMonths(1).AddDays(-1);
+                    break;
+                case 3:
+                    start = new DateTime(today.Year, (today.Month - 1) / 3 * 3 + 1, 1).AddMonths(-3);
+                    end = start.AddMonths(3).AddDays(-1);
+                    break;
+                case 4:
+                    start = new DateTime(today.Year, today.Month <= 6 ? 1 : 7, 1).AddMonths(-6);
+                    end = start.AddMonths(6).AddDays(-1);
+                    break;
+                default:
+                    start = new DateTime(today.Year - 1, 1, 1);
+                    end = new DateTime(today.Year - 1, 12, 31);
+                    break;
+            }
+            return start.ToShortDateString() + ";" + end.ToShortDateString();
+        }
+
         private static MyPlanPeriod First(DataTable table)
         {
             return table.Rows.Count == 0 ? null : FindPeriodRecord(DbUtils.GetGuidValue(table.Rows[0]["FID"]));

@@ -70,6 +70,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 		public static string GetTableName(Guid id) { return DbUtils.GetStringValue(TableColumn(id, "Name")); }
 		public static string GetTableSysName(Guid id) { return DbUtils.GetStringValue(TableColumn(id, "sys_table_name")); }
 		public static string GetTableCategory(Guid id) { return DbUtils.GetStringValue(TableColumn(id, "Category")); }
+		public static int GetTableType(Guid id) { return DbUtils.GetInt32Value(TableColumn(id, "TableType"), 0); }
 		public static string GetTableDescription(Guid id) { return DbUtils.GetStringValue(TableColumn(id, "Description")); }
 
 		public static void SetTableCategory(Guid id, string category)
@@ -175,6 +176,83 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 		public static bool IsFieldInCategory(Guid categoryID, Guid fieldID)
 		{
 			return Count("SELECT COUNT(*) FROM HRMS_FieldCategoryMembers WHERE CategoryID = ? AND FieldID = ?", P("CategoryID", categoryID), P("FieldID", fieldID)) > 0;
+		}
+
+		/// <summary>名称为 name 的字段类别（HRMS_FieldCategories：ID、Name）；没有时为 Guid.Empty</summary>
+		public static Guid GetFieldCategoryIDByName(string name)
+		{
+			return DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT ID FROM HRMS_FieldCategories WHERE Name = ?", P("Name", name)));
+		}
+
+		/// <summary>字段的 F7 参数（FF7Parameter）；没有时为空串</summary>
+		public static string GetF7Parameters(Guid fieldID)
+		{
+			return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT FF7Parameter FROM HRMS_Fields WHERE ID = ?", P("ID", fieldID)));
+		}
+
+		/// <summary>
+		/// 字段列表的列（013 的组织控件按这些列名读取）：Name 为该语言的名称（zh-cht 取 Name_CHT，en 取 Name_En），
+		/// IsLocked 为布尔值，InputOptionID 在字段有录入选项时为 'true'；CategoryID 与 RightType 由各查询给出。
+		/// </summary>
+		private static string FieldListColumns(string cultureName)
+		{
+			string name = string.Equals(cultureName, "zh-cht", StringComparison.OrdinalIgnoreCase) ? "COALESCE(F.Name_CHT, F.Name)"
+				: string.Equals(cultureName, "en", StringComparison.OrdinalIgnoreCase) ? "COALESCE(F.Name_En, F.Name)" : "F.Name";
+			return @"F.ID, " + name + @" AS Name, F.sys_field_name_ AS SysName, F.DataType, F.DataLength, F.TableID, F.RefFieldID,
+					F.RefShowFieldID, F.AllowNull, F.DefaultExpress, F.InputType, F.FF7Parameter, F.Remark, F.Status, F.Built_in, F.Category,
+					F.Alias, F.Sequence_, (COALESCE(F.IsLocked, 0) <> 0) AS IsLocked, F.FBusinessTypeID, F.FF7NameFieldID, F.FWeiSu,
+					CASE WHEN EXISTS (SELECT 1 FROM HRMS_Fields_InputOptions O WHERE O.FieldID = F.ID) THEN 'true' END AS InputOptionID";
+		}
+
+		/// <summary>表的全部字段（列见 FieldListColumns；CategoryID 为空），按 Sequence_</summary>
+		public static DataTable GetFieldList(Guid tableID, string cultureName)
+		{
+			return Select("SELECT " + FieldListColumns(cultureName) + @", CAST(NULL AS uuid) AS CategoryID, CAST(NULL AS int) AS RightType
+					FROM HRMS_Fields F WHERE F.TableID = ? ORDER BY F.Sequence_", P("TableID", tableID));
+		}
+
+		/// <summary>表的全部字段；属于字段类别的，CategoryID 为该类别</summary>
+		public static DataTable GetFieldList(Guid tableID, Guid categoryID, string cultureName)
+		{
+			return Select("SELECT " + FieldListColumns(cultureName) + @", M.CategoryID, CAST(NULL AS int) AS RightType
+					FROM HRMS_Fields F LEFT JOIN HRMS_FieldCategoryMembers M ON M.FieldID = F.ID AND M.CategoryID = ?
+					WHERE F.TableID = ? ORDER BY F.Sequence_", P("CategoryID", categoryID), P("TableID", tableID));
+		}
+
+		/// <summary>
+		/// 职员有权限的字段：职员本人的字段权限（HRMS_EmployeeRight_Field）与其所属数据权限方案
+		/// （HRMS_DataRightScheme_Employee、未删除的 HRMS_DataRightScheme、HRMS_DataRightScheme_Field）中权限不为 0 的字段；
+		/// RightType 取其中最大的权限
+		/// </summary>
+		public static DataTable GetEmployeeFieldList(Guid tableID, Guid employeeID, string cultureName)
+		{
+			return Select("SELECT " + FieldListColumns(cultureName) + @", CAST(NULL AS uuid) AS CategoryID, R.RightType
+					FROM HRMS_Fields F INNER JOIN (
+						SELECT FieldID, MAX(RightType) AS RightType FROM (
+							SELECT FieldID, rightType AS RightType FROM HRMS_EmployeeRight_Field WHERE EM_ID = ?
+							UNION ALL
+							SELECT SF.FFieldID, SF.FRightType FROM HRMS_DataRightScheme_Employee SE
+								INNER JOIN HRMS_DataRightScheme S ON S.FID = SE.FDataRightSchemeID AND S.FIsDeleted = 0
+								INNER JOIN HRMS_DataRightScheme_Field SF ON SF.FSchemeID = SE.FDataRightSchemeID
+								WHERE SE.FEmployeeID = ?) G
+						GROUP BY FieldID) R ON R.FieldID = F.ID
+					WHERE F.TableID = ? AND R.RightType <> 0 ORDER BY F.Sequence_",
+				P("EM_ID", employeeID), P("FEmployeeID", employeeID), P("TableID", tableID));
+		}
+
+		/// <summary>
+		/// 参照字段 refFieldID 的值 value 在参照表中的显示值（参照显示字段 refShowFieldID 的值）；没有时为 null
+		/// </summary>
+		public static object GetRefDisplayValue(Guid refFieldID, Guid refShowFieldID, object value)
+		{
+			if (value == null || value is DBNull)
+				return null;
+			DataRow refField = GetField(refFieldID);
+			if (refField == null)
+				return null;
+			string display = refShowFieldID == Guid.Empty ? refField["SysName"].ToString() : FieldSysName(refShowFieldID);
+			object result = GetFieldValueInfo(GetTableSysName((Guid)refField["TableID"]), display, refField["SysName"].ToString(), value);
+			return result is DBNull ? null : result;
 		}
 
 		/// <summary>表中属于字段类别的字段（列同 GetField）</summary>
@@ -384,6 +462,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 			return Select("SELECT * FROM " + GetTableSysName(tableID) + " WHERE " + Condition(condition, prams), Array(prams));
 		}
 
+		/// <summary>字段等于给定值、另加条件（" and 列 = 值" 形式的 SQL 文本，调用方给出）的行</summary>
+		public static DataTable GetTableData(Guid tableID, FieldValueInfo condition, string andCondition)
+		{
+			ArrayList prams = new ArrayList();
+			return Select("SELECT * FROM " + GetTableSysName(tableID) + " WHERE " + Condition(condition, prams) + " " + andCondition, Array(prams));
+		}
+
 		/// <summary>新增一行（ID 未给出时新生成），返回行ID</summary>
 		public static Guid NewTableRow(Guid tableID, FieldValueInfoCollection values)
 		{
@@ -443,6 +528,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 		public static void DropTableRow(Guid tableID, Guid rowID)
 		{
 			DbUtils.RunCommand("DELETE FROM " + GetTableSysName(tableID) + " WHERE ID = ?", P("ID", rowID));
+		}
+
+		/// <summary>删除键列 keyItemName 等于 keyItemID 的行中 ID 为 rowID 的一行</summary>
+		public static void DropTableRow(Guid tableID, Guid rowID, string keyItemName, Guid keyItemID)
+		{
+			DbUtils.RunCommand("DELETE FROM " + GetTableSysName(tableID) + " WHERE ID = ? AND " + keyItemName + " = ?",
+				P("ID", rowID), P(keyItemName, keyItemID));
 		}
 
 		public static void DropTableRow(Guid tableID, FieldValueInfoCollection conditions)

@@ -399,8 +399,16 @@ namespace Kingdee.ERP.HRMS.DataAccess.CompetencySystemDB
 	{
 		public static readonly CompetencyRuleDB Instance = new CompetencyRuleDB();
 
-		private CompetencyRuleDB() : base("HR_CMP_CompetencyRule", "ID")
+		public CompetencyRuleDB() : base("HR_CMP_CompetencyRule", "ID")
 		{
+		}
+
+		/// <summary>
+		/// 删除某胜任力的全部匹配规则（删除胜任力时）。
+		/// </summary>
+		public void DeleteRulesByCompetency(string competencyId)
+		{
+			DbUtils.RunCommand("DELETE FROM HR_CMP_CompetencyRule WHERE CompetencyID = ?", P("CompetencyID", new Guid(competencyId)));
 		}
 	}
 

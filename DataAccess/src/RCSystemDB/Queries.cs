@@ -447,13 +447,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 
 	#region 录用设置、职位阶段
 	/// <summary>
-	/// 录用设置（REC_EmploySetting：ID, Name, IsShow）。
+	/// 录用设置（REC_EmploySetting：FID, FName, FIsShow），录用设置页按 FID、FIsShow 读取。
 	/// </summary>
 	public class EmploySettingDB
 	{
 		public static void UpdateEmploySetting(int isShow, Guid id)
 		{
-			RCSql.Run("UPDATE REC_EmploySetting SET IsShow = ? WHERE ID = ?", RCSql.I("IsShow", isShow), RCSql.G("ID", id));
+			RCSql.Run("UPDATE REC_EmploySetting SET FIsShow = ? WHERE FID = ?", RCSql.I("FIsShow", isShow), RCSql.G("FID", id));
 		}
 
 		public static DataTable GetEmploySettingInfo()

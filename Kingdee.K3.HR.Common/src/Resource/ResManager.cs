@@ -33,6 +33,14 @@ namespace Kingdee.K3.HR.Common.Resource
             get { return language ?? "CHS"; }
             set { language = value; }
         }
+
+        /// <summary>
+        /// 工具栏按钮的图片(ResManager.LoadBarImages)
+        /// </summary>
+        public static void LoadBarImages(DevExpress.XtraBars.BarManager barManager)
+        {
+            ResManager.LoadBarImages(barManager);
+        }
     }
 
     /// <summary>

@@ -108,7 +108,7 @@ namespace HrWebUIV92.CMPManage
             ltscript.Text = "";
             //权限管理
             //控制选择业务范围后，权限管理如何设置
-            RangesCode = WebUtils.GetPermissionCode(new Guid("1CB16615-2D1C-46FB-8427-8E894F1C5DB5"));
+            RangesCode = WebUtils.GetPermissionCode(new Guid[] { new Guid("1CB16615-2D1C-46FB-8427-8E894F1C5DB5") });
             if (!IsPostBack)
             {
                 cbxShowMatchScheme.Text = HRResource.GetResource("应用符合度规则方案", "009039048125");

@@ -9,6 +9,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.SAR;
 
 namespace HrWebUIV92.FormulaManage
 {
+    using Operator = Kingdee.GARTEDOR.Operator;
     /// <summary>
     /// FormulaData 的摘要说明。
     /// </summary>

@@ -86,7 +86,7 @@ namespace HrWebUIV92.RCManage
         {
             // This table is loaded but not bound. The position dropdown only ever gets the
             // applicant's own position.
-            System.Data.DataTable dt = RecruitUnit.GetPositions(m_companycode, 2);
+            Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.PositionCollection dt = RecruitUnit.GetPositions(m_companycode, 2);
             ListItem item;
             if (Request.QueryString["apid"] != null && Request.QueryString["apid"] != "")
             {

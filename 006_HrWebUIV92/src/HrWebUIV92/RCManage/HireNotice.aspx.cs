@@ -228,7 +228,7 @@ private void InitializeComponent()
         {
             if (email.Trim() == "") return 1;
             int returnValue;
-            User user = User.GetUser(WebUtils.GetCurrentUserName());
+            User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
             Employee emp = user.Owner;
             //如果当前用户没有对应雇员资料,返回
             if (emp == null)

@@ -159,7 +159,7 @@ namespace HrWebUIV92.RCManage
             {
                 //下面是发给内部人员的
                 Employee unit = new Department(view.UnitId).Principal;
-                User currentUser = User.GetUser(WebUtils.GetCurrentUserName());
+                User currentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
                 string dateFormat = Kingdee.ERP.HRMS.Common.HRResource.GetResource("yyyy年MM月dd日", "009039044633");
                 string tmpTitle;
                 tmpTitle = HRResource.GetResource("请参加 ", "009039046981") + view.ApplicantName + HRResource.GetResource(" 的面试！", "009039046982");

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using Kingdee.ERP.Framework;
+// using Kingdee.ERP.Framework;  (no type of it is used; the namespace is not in the tree, and declared it would hide the class Framework from pages in Kingdee.ERP.*)
 using Kingdee.ERP.HRMS.WebUI.Binder;
 using Kingdee.ERP.HRMS.BusinessFacade.CoreFramework;
 using Kingdee.ERP.HRMS.BusinessFacade.CommonFacade;

@@ -39,7 +39,7 @@ namespace HrWebUIV92.RCManage
 					return;
 				} 
 			}
-			User user=User.GetUser(WebUtils.GetCurrentUserName());
+			User user=Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
 			Guid noticeIDpara=new Guid(noticeid.Value);
 			Guid deptIDpara=new Guid(Request["DeptID"]);
 			Department dept=new Department(deptIDpara);

@@ -365,7 +365,7 @@ namespace HrWebUIV92.TRManage
                     {
                         //读取XML文档，并解析到对象中
                         string docInnerXml = doc.DocumentElement.InnerXml;
-                        TrainApprival.SaveTrainApprival(docInnerXml, Request["activityid"]);
+                        Kingdee.ERP.HRMS.BusinessFacade.TRSystem.TrainApprival.SaveTrainApprival(docInnerXml, Request["activityid"]);
                     }
                     catch(Exception ex)
                     {
@@ -604,7 +604,7 @@ namespace HrWebUIV92.TRManage
                 #endregion
                 
                 case "isactivityantiapprove":
-                    if (TrainActivityAntiApprove.Exist("TrainActivityID", Request["activityid"]))
+                    if (Kingdee.ERP.HRMS.BusinessFacade.TRSystem.TrainActivityAntiApprove.Exist("TrainActivityID", Request["activityid"]))
                     {
                         result = "true";
                     }

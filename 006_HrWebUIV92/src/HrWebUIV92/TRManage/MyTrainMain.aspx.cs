@@ -42,7 +42,7 @@ namespace HrWebUIV92.TRManage
 				}
 				catch(Exception ex)
 				{
-					this.RedirectErrorPage(this,ex);
+					RedirectErrorPage(this,ex);
 					return;
 				}
 				

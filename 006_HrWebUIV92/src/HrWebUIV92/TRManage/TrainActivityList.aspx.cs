@@ -141,7 +141,7 @@ namespace HrWebUIV92.TRManage
                 KDGrid1.DataBind();
 
                 Service service = ServiceFactory.Instance.GetService(new Guid("1C879F98-047A-4F52-9169-A2735DDE5EE6"));
-                User loginedUser = User.GetUser(WebUtils.GetCurrentUserName());
+                User loginedUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
                 ServiceFactory BaseFactory = ServiceFactory.Instance;
                 if (!BaseFactory.ExistProcess(service, loginedUser.Owner))
                 {

@@ -278,7 +278,7 @@ namespace HrWebUIV92.TRManage
 		private void Send()
 		{
 			string title,content;
-			User CurrentUser=User.GetUser(WebUtils.GetCurrentUserName());
+			User CurrentUser=Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
 
             string paperName = drpPaper.SelectedItem.Text.ToString();
 			string activityName=drpActivity.SelectedItem.Text.ToString();

@@ -45,7 +45,7 @@ namespace SylaTro.RCManage
 		private void iniPage()
 		{
 
-			User user = User.GetUser(WebUtils.GetCurrentUserName());
+			User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
 
             Employee empOwner = user.Owner;
             hdHrID.Value = empOwner.ID.ToString();

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Web;
 using System.Web.UI.WebControls;
-using Kingdee.ERP.Framework;
+// using Kingdee.ERP.Framework;  (no type of it is used; the namespace is not in the tree, and declared it would hide the class Framework from pages in Kingdee.ERP.*)
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;

@@ -9,7 +9,7 @@ using System.EnterpriseServices;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.Common;
 using SystemFrameworks;
-using SystemManager;
+using Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.WebUI;

@@ -16,6 +16,7 @@ using Kingdee.ERP.HRMS.Web.Utils;
 using Kingdee.HR.Base;
 using System.Text;
 using Kingdee.ERP.HRMS.Common;
+using Triplet = System.Web.UI.Triplet;
 namespace HrWebUIV92.Appraisal
 {
     /// <summary>

@@ -64,7 +64,7 @@ namespace HrWebUIV92.Appraisal
             System.Collections.ArrayList list = new System.Collections.ArrayList();
             if (ddlPeriods.SelectedIndex >= 0)
             {
-                list = AppraisalReport.GetEvaluationOfPeriod(new Guid(ddlPeriods.SelectedItem.Value));
+                list = Kingdee.ERP.HRMS.BusinessFacade.Appraisal.AppraisalReport.GetEvaluationOfPeriod(new Guid(ddlPeriods.SelectedItem.Value));
             }
             return list;
         }

@@ -161,7 +161,7 @@ namespace HrWebUIV92.MyPlan
             if (intervalId != "" && paraStartTime != "")
             {
                 //根据周期类型计算返回结束日期（下一个周期的开始日期-.一天）
-                endTimeStr = MyPlanPeriod.GetPeriodEndTime(new Guid(intervalId), DateTime.Parse(paraStartTime));              
+                endTimeStr = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetPeriodEndTime(new Guid(intervalId), DateTime.Parse(paraStartTime));              
             }
 
             return endTimeStr;
@@ -175,7 +175,7 @@ namespace HrWebUIV92.MyPlan
         /// <returns></returns>
         private string GetLastPeriodId(string currentPeriodId)
         {          
-            return MyPlanPeriod.GetLastPeriodIdByCurrentId(currentPeriodId);
+            return Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetLastPeriodIdByCurrentId(currentPeriodId);
         }
 
         /// <summary>

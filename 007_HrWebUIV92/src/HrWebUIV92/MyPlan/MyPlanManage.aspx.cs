@@ -97,7 +97,7 @@ namespace HrWebUIV92.MyPlan
         protected Guid currentPeriodId;
         protected KDSpread KDSpread1;
         protected ProcessRecord planrecord;
-        protected MyPlanPeriod currentPeriod;
+        protected Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod currentPeriod;
         private User CurrentUser;
         public string rangeCodes;
         protected Employee emp;
@@ -415,7 +415,7 @@ namespace HrWebUIV92.MyPlan
                         }
                         if (this.hdCurPeriodID.Value == "")
                         {
-                            string defultPeriodId = MyPlanPeriod.GetDefultPeriodId(id);
+                            string defultPeriodId = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetDefultPeriodId(id);
                             if (defultPeriodId == "")
                             {
                                 defultPeriodId = "BCDB85DC-B784-409B-998B-FBA8B506F9C2";
@@ -911,7 +911,7 @@ namespace HrWebUIV92.MyPlan
 
         protected DataTable GetIntervalDatasource()
         {
-            return MyPlanPeriod.GetAllInterval();
+            return Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetAllInterval();
         }
 
         private void lbPreTime_Click(object sender, EventArgs e)
@@ -1123,7 +1123,7 @@ namespace HrWebUIV92.MyPlan
                     this.CanIssure = "false";
                 }
                 this.printTitle(this.emp);
-                string defultPeriodId = MyPlanPeriod.GetDefultPeriodId(new Guid(this.drpEmp.SelectedItem.Value));
+                string defultPeriodId = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetDefultPeriodId(new Guid(this.drpEmp.SelectedItem.Value));
                 if (defultPeriodId == "")
                 {
                     defultPeriodId = "BCDB85DC-B784-409B-998B-FBA8B506F9C2";
@@ -1172,14 +1172,14 @@ namespace HrWebUIV92.MyPlan
                 {
                     this.hdCurDate.Value = DateTime.Today.ToShortDateString();
                 }
-                this.currentPeriod = MyPlanPeriod.FindPeriodRecord(new Guid(this.drpExmMode.SelectedValue), DateTime.Parse(this.hdCurDate.Value));
+                this.currentPeriod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.FindPeriodRecord(new Guid(this.drpExmMode.SelectedValue), DateTime.Parse(this.hdCurDate.Value));
                 if (this.currentPeriod != null)
                 {
                     this.hdCurPeriodID.Value = this.currentPeriod.FID.ToString();
                 }
                 else
                 {
-                    this.currentPeriod = MyPlanPeriod.FindPeriodRecord(DateTime.Parse(this.hdCurDate.Value));
+                    this.currentPeriod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.FindPeriodRecord(DateTime.Parse(this.hdCurDate.Value));
                     if (this.currentPeriod != null)
                     {
                         this.hdCurPeriodID.Value = this.currentPeriod.FID.ToString();
@@ -1204,7 +1204,7 @@ namespace HrWebUIV92.MyPlan
             }
             else
             {
-                this.currentPeriod = MyPlanPeriod.FindPeriodRecord(new Guid(this.hdCurPeriodID.Value));
+                this.currentPeriod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.FindPeriodRecord(new Guid(this.hdCurPeriodID.Value));
                 string intervalId = this.currentPeriod.FWeekPlanInterval.ToString().ToUpper();
                 if (intervalId != "")
                 {
@@ -1262,7 +1262,7 @@ namespace HrWebUIV92.MyPlan
                     this.isAllowWrit = false;
                 }
                 this.timeChange(this.drpExmMode.SelectedItem.Value, this.currentPeriod.FStartTime, this.currentPeriod.FEndTime);
-                this.myplanperiod = MyPlanPeriod.GetMyPeriodByIntervalID(new Guid(this.drpExmMode.SelectedValue));
+                this.myplanperiod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetMyPeriodByIntervalID(new Guid(this.drpExmMode.SelectedValue));
                 for (int i = 0; i < this.myplanperiod.Rows.Count; i++)
                 {
                     if (this.myplanperiod.Rows[i]["FID"].ToString().ToLower() == this.hdCurPeriodID.Value.ToLower())
@@ -1478,7 +1478,7 @@ namespace HrWebUIV92.MyPlan
                 this.mypaln.Initial(emp, this.CurrentUser);
                 if (this.currentPeriod == null)
                 {
-                    this.currentPeriod = MyPlanPeriod.FindPeriodRecord(new Guid(this.drpExmMode.SelectedValue), DateTime.Parse(this.hdCurDate.Value));
+                    this.currentPeriod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.FindPeriodRecord(new Guid(this.drpExmMode.SelectedValue), DateTime.Parse(this.hdCurDate.Value));
                     if (this.currentPeriod == null)
                     {
                         this.drpExmMode.Enabled = false;

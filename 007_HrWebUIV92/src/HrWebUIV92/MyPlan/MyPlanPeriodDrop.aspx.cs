@@ -61,7 +61,7 @@ namespace HrWebUIV92.MyPlan
                 if (ViewState["deleteIds"].ToString() == "")
                     return;
 
-                ltDeleteItemInfo.Text = MyPlanPeriod.GetNameByIds(ViewState["deleteIds"].ToString());
+                ltDeleteItemInfo.Text = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetNameByIds(ViewState["deleteIds"].ToString());
             }
         }
         #endregion
@@ -124,12 +124,12 @@ namespace HrWebUIV92.MyPlan
             {
                 if (ViewState["delFlag"].ToString() == "1")
                 {
-                    strListName = MyPlanPeriod.IsReference(arrDeleId[i]);
+                    strListName = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.IsReference(arrDeleId[i]);
                 }
 
                 if (strListName == "")
                 {
-                    MyPlanPeriod.DelDataByIds(arrDeleId[i], strFlag);
+                    Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.DelDataByIds(arrDeleId[i], strFlag);
                 }
                 else
                 {

@@ -122,12 +122,12 @@ namespace HrWebUIV92.MyPlan
                 else
                 {
                     DataTable workItemByPlanID = WorkItem.GetWorkItemByPlanID(record.RecordID);
-                    DataTable myPeriodByPeriodID = MyPlanPeriod.GetMyPeriodByPeriodID(record.MyPeriodID);
+                    DataTable myPeriodByPeriodID = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetMyPeriodByPeriodID(record.MyPeriodID);
                     DataTable table3 = new DataTable();
                     DataTable table4 = new DataTable();
                     if (this.forwardperiodid != Guid.Empty)
                     {
-                        table4 = MyPlanPeriod.GetMyPeriodByPeriodID(this.forwardperiodid);
+                        table4 = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetMyPeriodByPeriodID(this.forwardperiodid);
                     }
                     string title = "";
                     if (myPeriodByPeriodID.Rows.Count > 0)
@@ -215,7 +215,7 @@ namespace HrWebUIV92.MyPlan
                         for (int i = 0; i < recipientsIds.Rows.Count; i++)
                         {
                             Guid guid4 = new Guid(recipientsIds.Rows[i]["UserId"].ToString());
-                            User user2 = User.GetUser(guid4);
+                            User user2 = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(guid4);
                             Employee owner = user2.Owner;
                             if (owner.EMail == "")
                             {

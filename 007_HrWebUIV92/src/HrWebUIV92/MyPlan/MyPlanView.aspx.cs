@@ -85,7 +85,7 @@ namespace HrWebUIV92.MyPlan
         protected bool isAllowWrit = true;//是否可以写
         protected bool nullPeriod = true;//记下期间是否有效
         protected bool nullRecord = true;//记下我的计划信息是否
-        protected MyPlanPeriod currentPeriod = null;//当前编辑我的计划的期间
+        protected Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod currentPeriod = null;//当前编辑我的计划的期间
         protected Guid planid = Guid.Empty;//我的计划的ID
         public string rangeCodes;
         protected HRMSUIV92.UserControls.framebase MyBanner1;
@@ -348,7 +348,7 @@ namespace HrWebUIV92.MyPlan
 
                         if (hdCurPeriodID.Value == "")
                         {
-                            string defaultPeriodId = MyPlanPeriod.GetDefultPeriodId(empID);
+                            string defaultPeriodId = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetDefultPeriodId(empID);
                             if (defaultPeriodId == "")
                             {
                                 defaultPeriodId = "BCDB85DC-B784-409B-998B-FBA8B506F9C2";
@@ -591,7 +591,7 @@ namespace HrWebUIV92.MyPlan
                     this.hdCurDate.Value = System.DateTime.Today.ToShortDateString();
                 }
 
-                currentPeriod = MyPlanPeriod.FindPeriodRecord(new Guid(drpExmMode.SelectedValue), DateTime.Parse(this.hdCurDate.Value));
+                currentPeriod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.FindPeriodRecord(new Guid(drpExmMode.SelectedValue), DateTime.Parse(this.hdCurDate.Value));
                 if (currentPeriod != null)
                 {
                     hdCurPeriodID.Value = currentPeriod.FID.ToString();
@@ -599,7 +599,7 @@ namespace HrWebUIV92.MyPlan
                 else
                 {
                     // 如果积极模式下没有找到记录，则切换积极模式
-                    currentPeriod = MyPlanPeriod.FindPeriodRecord(DateTime.Parse(this.hdCurDate.Value));
+                    currentPeriod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.FindPeriodRecord(DateTime.Parse(this.hdCurDate.Value));
                     if (currentPeriod != null )
                     {
                         
@@ -631,7 +631,7 @@ namespace HrWebUIV92.MyPlan
             }
             else
             {
-                currentPeriod = MyPlanPeriod.FindPeriodRecord(new Guid(hdCurPeriodID.Value));
+                currentPeriod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.FindPeriodRecord(new Guid(hdCurPeriodID.Value));
 
                 string defaultPeriod = currentPeriod.FWeekPlanInterval.ToString().ToUpper();
                 if ( defaultPeriod != "")
@@ -696,7 +696,7 @@ namespace HrWebUIV92.MyPlan
 
                     timeChange(this.drpExmMode.SelectedItem.Value, currentPeriod.FStartTime, currentPeriod.FEndTime);
 
-                    myplanperiod = MyPlanPeriod.GetMyPeriodByIntervalID(new Guid(drpExmMode.SelectedValue));
+                    myplanperiod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetMyPeriodByIntervalID(new Guid(drpExmMode.SelectedValue));
                     for (int i = 0; i < myplanperiod.Rows.Count; i++)
                     {
                         if (myplanperiod.Rows[i]["FID"].ToString().ToLower() == hdCurPeriodID.Value.ToLower())
@@ -1147,7 +1147,7 @@ namespace HrWebUIV92.MyPlan
                 emp = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployee(new Guid(drpEmp.SelectedItem.Value));
                 printTitle(emp);
                 #region 选择人员后同时加载积极模式
-                string defaultPeriodId = MyPlanPeriod.GetDefultPeriodId(new Guid(drpEmp.SelectedItem.Value));
+                string defaultPeriodId = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetDefultPeriodId(new Guid(drpEmp.SelectedItem.Value));
                  if (defaultPeriodId == "")
                 {
                     defaultPeriodId = "BCDB85DC-B784-409B-998B-FBA8B506F9C2";

@@ -77,7 +77,7 @@ namespace HrWebUIV92.MyPlan
                 string ExecutorID = HttpContext.Current.Request.QueryString["ExecutorID"];
                  
                 CurEmpID.Value = WebUtils.GetCurrentUserName();
-                Employee empCurrent = User.GetUser(WebUtils.GetCurrentUserName()).Owner;
+                Employee empCurrent = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName()).Owner;
 
                 this._emps = new EmployeeCollection();
                 DataTable dt_emp = ProcessManager.GetUnderling(empCurrent);
@@ -288,7 +288,7 @@ namespace HrWebUIV92.MyPlan
             }
             
             string strMySubordinatesID;
-            Employee currentEmp = User.GetUser(WebUtils.GetCurrentUserName()).Owner;
+            Employee currentEmp = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName()).Owner;
             strMySubordinatesID = currentEmp.ID.ToString();
 
             string dateFrom = SqlDate(this.hdDate.Value);
@@ -777,7 +777,7 @@ namespace HrWebUIV92.MyPlan
 
                 if (process != null)
                 {
-                    Employee emp = User.GetUser(WebUtils.GetCurrentUserName()).Owner;
+                    Employee emp = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName()).Owner;
                     if (process.ExecutorID == emp.ID)
                     {
                         this.ltscript.Text = "alert('" + HRResource.GetResource(" 不可以删除自己的记录！ ", "009036039804") + "');";

@@ -11,6 +11,7 @@ using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using HumanSystem = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.HR.Base;
 
 

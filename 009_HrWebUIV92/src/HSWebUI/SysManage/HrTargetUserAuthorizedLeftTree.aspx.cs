@@ -11,6 +11,7 @@ using System.Web.UI.Design;
 using HrWebUIV92.CommonPages;
 using Kingdee.ERP.HRMS.Common;
 using HSWebUIV92.WeblHRStaticTarget;
+using Kingdee.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.Web.Utils;
 using System.Resources;
 using Kingdee.HR.Base;

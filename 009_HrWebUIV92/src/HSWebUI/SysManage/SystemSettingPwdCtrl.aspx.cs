@@ -12,6 +12,8 @@ using System.Web.UI.WebControls;
 using System.Text.RegularExpressions;
 using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
+using BaseSystem = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
+using RecruitSystem = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem;
 
 namespace HSWebUI.SysManage
 {

@@ -10,6 +10,7 @@ namespace HrWebUIV92.HumanManage
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using KDGrid = Kingdee.Web.UI.WebControls.KDGrid;
+    using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 
     public class ContractManage : KDBasePage
     {

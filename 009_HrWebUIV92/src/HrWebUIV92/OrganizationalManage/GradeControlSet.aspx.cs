@@ -77,7 +77,7 @@ namespace HrWebUIV92.OrganizationalManage
                 {
                     unitIDstr = Request["unitID"];
                 }
-                GradeControl gradeControl = GradeControl.GetGradeControl(new Guid(unitIDstr));
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl gradeControl = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.GetGradeControl(new Guid(unitIDstr));
                 OrganizationalUnit prmOU = OrganizationalUnit.GetOrganizationalUnit(gradeControl.Range);
                 string orderCode = prmOU.Code;
                 string subSupPermissionOrgIDs = "64384594-B5F7-444A-96FE-7A6C53624186";
@@ -199,7 +199,7 @@ namespace HrWebUIV92.OrganizationalManage
                     {
                         //提取用户权限范围
                         string[] rngPermission = WebUtils.GetUserPermissionRanges(new Guid("64384594-B5F7-444A-96FE-7A6C53624186"));
-                        DataTable dtCn = GradeControl.GetGradeListInControl(companyID, rngPermission);
+                        DataTable dtCn = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.GetGradeListInControl(companyID, rngPermission);
                         if (dtCn != null && dtCn.Rows.Count > 0)
                         {
                             DataRow[] drs;
@@ -401,7 +401,7 @@ namespace HrWebUIV92.OrganizationalManage
                         break;
                     }
                 }
-                GradeControl.CreateGradeControl(companyID, FirstGradeID, lastGradeID, rangOrgID);
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.CreateGradeControl(companyID, FirstGradeID, lastGradeID, rangOrgID);
                 if (!inputRepeat.Checked)
                 {
                     lbscript.Text = "m_dictReturn=true;window.close();";
@@ -442,7 +442,7 @@ namespace HrWebUIV92.OrganizationalManage
                 if (Request["GradeControlID"] != null && Request["GradeControlID"] != string.Empty)
                 {
                     gradeControlID = new Guid(Request["GradeControlID"]);
-                    GradeControl.ModifyGradeControl(gradeControlID, firsGradeID, lastGradeID);
+                    Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.ModifyGradeControl(gradeControlID, firsGradeID, lastGradeID);
                     lbscript.Text = "alert('" + HRResource.GetResource("保存成功！", "009019028271") + "');m_dictReturn=true;window.close();";
                 }
                 else

@@ -195,7 +195,7 @@ namespace HrWebUIV92.OrganizationalManage
                 {
                     string curJobLevel = "";
                     ArrayList jobLevels = jobs[j].JobLevels;
-                    foreach (JobLevel jobLevel in jobLevels)
+                    foreach (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel jobLevel in jobLevels)
                     {
                         if (jobLevel.GradeIndex != "" && jobLevel.Grade.ID == curGrade.ID)
                         {

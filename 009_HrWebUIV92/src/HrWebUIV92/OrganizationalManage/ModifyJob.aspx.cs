@@ -65,7 +65,7 @@ namespace HrWebUIV92.OrganizationalManage
                 {
                     unitID = new Guid(Request.QueryString["unitid"]);
                 }
-                if (GradeControl.IsJobInGradeControl(m_jobid, unitID))
+                if (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.IsJobInGradeControl(m_jobid, unitID))
                 {
                     string MesTitle = Server.UrlEncode(HRResource.GetResource("操作失败！", "009019030052"));
                     string MesContent = Server.UrlEncode(HRResource.GetResource("所选职务在受控职等范围内，不能修改！", "009019030053"));

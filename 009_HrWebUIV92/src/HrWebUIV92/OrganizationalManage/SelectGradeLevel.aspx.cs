@@ -64,7 +64,7 @@ namespace HrWebUIV92.OrganizationalManage
 
             System.Collections.ArrayList jobLevels = position.Job.JobLevels;
             Microsoft.Web.UI.WebControls.TreeNode node2;
-            foreach (JobLevel jobLevel in jobLevels)
+            foreach (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel jobLevel in jobLevels)
             {
                 node2 = new Microsoft.Web.UI.WebControls.TreeNode();
                 node2.Text = jobLevel.Name;

@@ -77,7 +77,7 @@ namespace HrWebUIV92.SysManage
         {
             //得到最大行数
             string maxrow;
-            maxrow = dgItemList.MaxReturn;
+            maxrow = dgItemList.MaxReturn.ToString();
             //得到查找条件
             string searchKey;
             searchKey = dgItemList.SearchKeyword == "" ? "" : dgItemList.SearchKeyword;

@@ -439,7 +439,7 @@ namespace HrWebUIV92.SysManage
             if (this.Request["EmployeeID"] != null && this.Request["EmployeeID"] != String.Empty)
             {
                 TableRight aTableRight = new TableRight(new System.Guid(this.Request["EmployeeID"].ToString()));
-                _tableList = aTableRight.GetAlterateRightTables();
+                _tableList = aTableRight.GetEmployeeRightTables();
             }
             else
                 return;

@@ -594,7 +594,7 @@ namespace HrWebUIV92.SysManage
             }
             //是否通过邮箱发送新密码
             bool mailPWD = (BaseInfo.GetSysParamValue("MailPWD").Rows[0]["FValue"].ToString() == "1") ? true : false;
-            string currentLanguage = MailPWDTemplate.GetCurrentLanguage(Session["CurrentLanguage"].ToString());
+            MailPWDTemplate.CurrentLanguage currentLanguage = MailPWDTemplate.GetCurrentLanguage(Session["CurrentLanguage"].ToString());
             string[] arrSelected = hdSelectedIds.Value.Split(',');
             foreach (string id in arrSelected)
             {

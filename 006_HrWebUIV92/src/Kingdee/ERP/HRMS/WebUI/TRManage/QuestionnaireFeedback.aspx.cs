@@ -12,6 +12,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 namespace Kingdee.ERP.HRMS.WebUI.TRManage
 {
+    using Message = Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message;
     public class QuestionnaireFeedback : KDBasePage
     {
         #region 域定义

@@ -20,6 +20,7 @@ using Kingdee.HR.Base;
 
 namespace Kingdee.ERP.HRMS.WebUI.TRManage
 {
+    using Common = Kingdee.ERP.HRMS.Common;
     public class TrainActivityClassEdit : Kingdee.HR.Base.KDBasePage
     {
         protected Kingdee.ERP.Web.UI.WebControls.KDErpButton CancleBtn;

@@ -12,6 +12,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using System.Data.SqlClient;
 namespace Kingdee.ERP.HRMS.WebUI.TrainingManage
 {
+    using Message = Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message;
 	/// <summary>
 	/// QuestionnaireSend 的摘要说明。
 	/// </summary>
@@ -189,7 +190,7 @@ namespace Kingdee.ERP.HRMS.WebUI.TrainingManage
 				this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", HRResource.GetResource("请选择发送对象！", "009039044739"), HRResource.GetResource("请选择发送对象！", "009039044739")));
 				return;
 			}
-			User curruser=User.GetUser(WebUtils.GetCurrentUserName());
+			User curruser=Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
 			
 			string subject=HRResource.GetResource("请填写对调查问卷【 ", "009039044882") + txtName.Text.ToString()+HRResource.GetResource("】 的反馈", "009039044883");
 

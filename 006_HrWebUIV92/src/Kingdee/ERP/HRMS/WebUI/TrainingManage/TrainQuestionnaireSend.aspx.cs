@@ -18,6 +18,7 @@ using Kingdee.ERP.HRMS.Common;
 
 namespace Kingdee.ERP.HRMS.WebUI.TrainingManage
 {
+    using Message = Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message;
 	public partial class TrainQuestionnaireSend : Kingdee.HR.Base.KDBasePage
 	{
         protected System.Web.UI.WebControls.ListBox lbMemberSelected;

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Specialized;
+using System.Data;
+using Kingdee.BOS.SystemFramework;
+
+namespace Kingdee.Erp.Base.Workflow
+{
+	/// <summary>
+	/// 流程定义（t_wf_DefProcess 的一行）：设计器与向导填写的字段，由 ProcessManage 保存；
+	/// 读取流程定义的方法承自 ProcessInfo。
+	/// </summary>
+	public class Process : ProcessInfo
+	{
+		public Process()
+		{
+		}
+
+		/// <summary>
+		/// 按流程ID读出流程定义；不存在时各字段为空
+		/// </summary>
+		public Process(KDConnectionInfo connInfo, string processId)
+		{
+			this.ProcessID = processId;
+			DataTable dt = GetProcessDef(connInfo, processId);
+			if (dt == null || dt.Rows.Count == 0)
+			{
+				return;
+			}
+			DataRow row = dt.Rows[0];
+			this.Code = Text(row, "FCode");
+			this.Name = Text(row, "FName");
+			this.Description = Text(row, "FDescription");
+			this.ProcessXml = Text(row, "FProcessXml");
+			this.AuthorID = Text(row, "FAuthorID");
+			this.SystemVersion = Text(row, "FVersion");
+			this.ServiceId = Text(row, "FServiceID");
+			this.PublishStatus = row["FPublishStatus"] == DBNull.Value ? 0 : Convert.ToInt32(row["FPublishStatus"]);
+			if (row["FCreateDate"] != DBNull.Value) this.CreateDate = Convert.ToDateTime(row["FCreateDate"]);
+			if (row["FValidFrom"] != DBNull.Value) this.ValidFrom = Convert.ToDateTime(row["FValidFrom"]);
+			if (row["FValidTo"] != DBNull.Value) this.ValidTo = Convert.ToDateTime(row["FValidTo"]);
+			string formId = Text(row, "FormId");
+			this.FormId = formId.Length == 0 ? Guid.Empty : new Guid(formId);
+		}
+
+		/// <summary>
+		/// 服务申请时按职员（OwnerId）取业务（serverID）的流程ID；没有时为 null
+		/// </summary>
+		public static new string GetProcessID(KDConnectionInfo connInfo, string serverID, string ownerId)
+		{
+			return new ProcessInfo().GetProcessID(connInfo, serverID, ownerId);
+		}
+
+		/// <summary>
+		/// 是否还有旧格式的流程定义需要升级
+		/// </summary>
+		public static new bool IsNeedUpgrade(KDConnectionInfo connInfo)
+		{
+			return new ProcessInfo().IsNeedUpgrade(connInfo);
+		}
+
+		private static string Text(DataRow row, string column)
+		{
+			return row.Table.Columns.Contains(column) && row[column] != DBNull.Value ? row[column].ToString() : "";
+		}
+
+		#region 属性
+		public string ProcessID { get; set; }
+		public string Code { get; set; }
+		public string Name { get; set; }
+		public string Description { get; set; }
+		public string ProcessXml { get; set; }
+		public DateTime CreateDate { get; set; }
+		public string AuthorID { get; set; }
+		/// <summary>
+		/// 1 已发布，0 未发布
+		/// </summary>
+		public int PublishStatus { get; set; }
+		/// <summary>
+		/// 设计器的系统版本（FVersion）
+		/// </summary>
+		public string SystemVersion { get; set; }
+		public DateTime ValidFrom { get; set; }
+		public DateTime ValidTo { get; set; }
+		/// <summary>
+		/// 流程所属业务
+		/// </summary>
+		public string ServiceId { get; set; }
+		/// <summary>
+		/// 流程绑定的表单；没有时为 Guid.Empty
+		/// </summary>
+		public Guid FormId { get; set; }
+		#endregion
+
+		/// <summary>
+		/// ProcessUpdate.Add / Update 所取的字段表
+		/// </summary>
+		internal ListDictionary ToList()
+		{
+			ListDictionary list = new ListDictionary();
+			list.Add("ProcessID", this.ProcessID);
+			list.Add("Code", this.Code);
+			list.Add("Name", this.Name);
+			list.Add("Description", this.Description);
+			list.Add("ProcessXml", this.ProcessXml);
+			list.Add("CreateDate", this.CreateDate);
+			list.Add("AuthorID", this.AuthorID);
+			list.Add("PublishStatus", this.PublishStatus);
+			list.Add("Version", this.SystemVersion);
+			list.Add("ValidFrom", this.ValidFrom);
+			list.Add("ValidTo", this.ValidTo);
+			list.Add("ServiceID", this.ServiceId);
+			return list;
+		}
+	}
+}

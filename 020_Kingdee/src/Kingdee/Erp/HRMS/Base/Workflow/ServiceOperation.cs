@@ -1,0 +1,64 @@
+using System;
+using Kingdee.BOS.SystemFramework;
+using Kingdee.Erp.Base.Workflow;
+using Kingdee.Erp.Base.Workflow.Client;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using Kingdee.ERP.HRMS.Human;
+
+namespace Kingdee.ERP.HRMS.Base.Workflow
+{
+	/// <summary>
+	/// 人事业务的申请：当前用户所属职员可以发起的该业务的流程，以及以表单填写的流程数据发起该流程
+	/// （流程实例记入 Wf_ProcessInstances，其ID即交给工作流引擎的业务对象ID）。
+	/// </summary>
+	public class ServiceOperation
+	{
+		private readonly Service m_service;
+		private readonly IProcessData m_data;
+
+		public ServiceOperation(Service service)
+		{
+			m_service = service;
+		}
+
+		public ServiceOperation(IProcessData data, Service service)
+		{
+			m_data = data;
+			m_service = service;
+		}
+
+		/// <summary>
+		/// 当前用户所属职员可以发起的该业务的流程ID；没有时为 null
+		/// </summary>
+		public string GetProcessId()
+		{
+			return ProcessManage.CheckProcess(m_service.ID.ToString(), CurrentEmployee);
+		}
+
+		/// <summary>
+		/// 以流程数据发起其流程，发起人为当前用户所属职员；返回流程实例ID
+		/// </summary>
+		public string Submit()
+		{
+			Employee employee = CurrentEmployee;
+			Guid bizObjId = Guid.NewGuid();
+			new ProcessInstance().InsertProcessInstance(bizObjId, new Guid(m_data.ProcessId), 1, m_data.CopyToXmlString(),
+				employee == null ? Guid.Empty : employee.ID);
+			string processInstId;
+			AssignmentManager.StartProcess(ProcessManage.CurrentConnectionInfo, m_data.ProcessId, bizObjId.ToString(), m_service.Name, m_service.Name, "",
+				m_service.Name, out processInstId);
+			return processInstId;
+		}
+
+		private static Employee CurrentEmployee
+		{
+			get
+			{
+				KDConnectionInfo connInfo = ProcessManage.CurrentConnectionInfo;
+				User user = connInfo == null || string.IsNullOrEmpty(connInfo.UserID) ? null : User.GetUser(new Guid(connInfo.UserID));
+				return user == null ? null : user.Owner;
+			}
+		}
+	}
+}

@@ -1,0 +1,150 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Linq;
+using System.Threading;
+using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
+using Xunit;
+
+namespace Appraisal.Tests
+{
+    [Collection("Database")]
+    public class ResultListTests
+    {
+        public ResultListTests()
+        {
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            if (string.IsNullOrEmpty(cs))
+                throw new InvalidOperationException("HR_DB_CONNECTION is not set: run the tests with scripts/test.sh, which starts the database.");
+            Thread.SetData(Thread.GetNamedDataSlot("ConnectionString"), cs);
+        }
+
+        private static Guid NewUnit(string code)
+        {
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", id),
+                DbUtils.MakeNVarCharInParam("Code", code, 400), DbUtils.MakeNVarCharInParam("Name", "单元 " + code, 200));
+            return id;
+        }
+
+        private static Solution NewSolution(Guid unitId)
+        {
+            DataTable table = SolutionDB.Instance.EmptyTable;
+            DataRow row = table.NewRow();
+            Guid id = Guid.NewGuid();
+            row["ID"] = id;
+            row["Name"] = "方案 " + id.ToString("N").Substring(0, 6);
+            row["OrgUnitID"] = unitId;
+            table.Rows.Add(row);
+            SolutionDB.Instance.Save(table);
+            return Solution.GetSolution(id);
+        }
+
+        // As CollectSolutionCreate.aspx adds a scheme and CollectSolutionList.aspx lists and drops it.
+        [Fact]
+        public void A_collect_scheme_is_listed_in_its_units_range_and_dropped()
+        {
+            string code = "C" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid unit = NewUnit(code + ".01");
+            string name = "汇总 " + code;
+            Assert.False(CollectSolution.IsExist(name));
+            CollectSolution.Insert(name, 1, new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), unit, "", Guid.Empty, 1);
+            Assert.True(CollectSolution.IsExist(name));
+
+            CollectSolution listed = CollectSolution.List(new[] { code }, false).Cast<CollectSolution>().Single(c => c.Name == name);
+            Assert.Equal(CollectSolutionStatus.NotCalculated, listed.Status);
+            Assert.Empty(CollectSolution.List(new[] { code }, true));
+            Assert.Empty(CollectSolution.List(new[] { "X" + code }, false).Cast<CollectSolution>().Where(c => c.Name == name));
+
+            listed.Drop();
+            Assert.False(CollectSolution.IsExist(name));
+        }
+
+        private static Guid NewEmployeeInUnit(Guid unitId, Guid jobId, string name)
+        {
+            Guid emId = Guid.NewGuid(), positionId = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("EM_ID", emId),
+                DbUtils.MakeNVarCharInParam("Code", emId.ToString("N").Substring(0, 10), 50), DbUtils.MakeNVarCharInParam("Name", name, 50));
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, UnitID, JobID) VALUES (?, ?, ?, ?)", DbUtils.MakeGuidInParam("ID", positionId),
+                DbUtils.MakeNVarCharInParam("Name", "职位 " + name, 200), DbUtils.MakeGuidInParam("UnitID", unitId), DbUtils.MakeGuidInParam("JobID", jobId));
+            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (ID, EmID, PositionID, IsPrimary) VALUES (?, ?, ?, 1)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
+                DbUtils.MakeGuidInParam("EmID", emId), DbUtils.MakeGuidInParam("PositionID", positionId));
+            return emId;
+        }
+
+        // As PerformerPositionLevel.aspx lists the job levels of a scheme's performers, and EmployeeSetting.aspx
+        // the employees of the administrative framework within the user's unit codes.
+        [Fact]
+        public void Job_levels_and_participants_follow_the_performers_primary_positions()
+        {
+            string code = "J" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid unit = NewUnit(code), otherUnit = NewUnit("X" + code);
+            Guid framework = new Guid("EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B");
+            DbUtils.RunCommand("UPDATE ORG_Unit SET FrameworkID = ? WHERE ID = ? OR ID = ?", DbUtils.MakeGuidInParam("F", framework),
+                DbUtils.MakeGuidInParam("A", unit), DbUtils.MakeGuidInParam("B", otherUnit));
+            Guid job = Guid.NewGuid(), otherJob = Guid.NewGuid();
+            foreach (Guid j in new[] { job, otherJob })
+                DbUtils.RunCommand("INSERT INTO Org_JobClass (ID, Name, JobID) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
+                    DbUtils.MakeNVarCharInParam("Name", (j == job ? "职级 " : "其他 ") + code, 200), DbUtils.MakeGuidInParam("JobID", j));
+            Guid inScheme = NewEmployeeInUnit(unit, job, "甲" + code);
+            Guid notInScheme = NewEmployeeInUnit(otherUnit, otherJob, "乙" + code);
+            Solution solution = NewSolution(Guid.Empty);
+            DbUtils.RunCommand("INSERT INTO AP_Solution_Performers (id, solution_id, position_id, FObjectType) VALUES (?, ?, ?, 0)",
+                DbUtils.MakeGuidInParam("id", Guid.NewGuid()), DbUtils.MakeGuidInParam("solution_id", solution.Id), DbUtils.MakeGuidInParam("position_id", inScheme));
+
+            DataTable levels = AppraisalManager.GetJobLevelsBySolutionIDs(solution.Id.ToString());
+            Assert.Equal(new[] { "职级 " + code }, levels.Rows.Cast<DataRow>().Select(r => r["JobClassName"].ToString()).ToArray());
+
+            DataTable participants = SurveyGroupEmployee.GetEmployeeByFrameworkID(framework, code + ",NOPE");
+            Assert.Equal(new[] { inScheme }, participants.Rows.Cast<DataRow>().Select(r => (Guid)r["EM_ID"]).ToArray());
+        }
+
+        // As SolutionNotIncludeEmployeeSetting.aspx adds, lists and removes the employees a scheme leaves out.
+        [Fact]
+        public void An_employee_left_out_of_a_scheme_is_listed_once_and_removed()
+        {
+            Solution solution = NewSolution(Guid.Empty);
+            Guid emId = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("EM_ID", emId),
+                DbUtils.MakeNVarCharInParam("Code", emId.ToString("N").Substring(0, 10), 50), DbUtils.MakeNVarCharInParam("Name", "张三", 50));
+            Employee employee = Employee.GetEmployee(emId);
+
+            solution.AddExcludeEmployee(employee);
+            solution.AddExcludeEmployee(employee);
+            Assert.Equal(new[] { emId }, solution.ExcludedEmployees.Cast<Employee>().Select(e => e.ID).ToArray());
+
+            solution.RemoveExcludeEmployee(employee);
+            Assert.Equal(0, solution.ExcludedEmployees.Count);
+
+            solution.RestricTo = new DateTime(2026, 3, 1);
+            Assert.Equal(new DateTime(2026, 3, 1), Solution.GetSolution(solution.Id).RestricTo);
+        }
+
+        // As HistoryPeriodSelect.aspx and EmpSurveySelectPeriod.aspx list the archived (and examining) periods in range.
+        [Fact]
+        public void Archived_periods_are_listed_by_range_and_exam_type()
+        {
+            string code = "H" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Solution solution = NewSolution(NewUnit(code));
+            Guid archived = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO APD_SolutionPeriod (PeriodID, PeriodName, SolutionID, ExamType) VALUES (?, ?, ?, 1)",
+                DbUtils.MakeGuidInParam("PeriodID", archived), DbUtils.MakeNVarCharInParam("PeriodName", "2025", 100),
+                DbUtils.MakeGuidInParam("SolutionID", solution.Id));
+            Period started = solution.CreatePeriod("2026", Guid.NewGuid(), "", new DateTime(2026, 1, 1), new DateTime(2026, 6, 30),
+                new DateTime(2026, 6, 1), new DateTime(2026, 7, 15), "", "", 0, 1, Guid.Empty, PeriodStartMode.ahead, DateTime.MinValue);
+            PeriodDB.UpdateStatus(started.Id, (int)PeriodStatus.Started);
+
+            // Schemes of no unit are in every range: only this test's two periods are looked at.
+            Func<DataTable, Guid[]> ids = t => t.Rows.Cast<DataRow>().Select(r => (Guid)r["PeriodID"])
+                .Where(g => g == archived || g == started.Id).ToArray();
+            Assert.Equal(new[] { archived }, ids(HistoryPeriod.List(new[] { code }, false, 1, new[] { "" })));
+            Assert.Empty(ids(HistoryPeriod.List(new[] { code }, false, 0, new[] { "" })));
+            Assert.Empty(ids(HistoryPeriod.List(new[] { "X" + code }, false, 1, new[] { "" })));
+            Assert.Equal(new[] { archived }, ids(HistoryPeriod.GetExamingList(new[] { code }, false)));
+            Assert.Equal(new[] { archived, started.Id }.OrderBy(g => g), ids(HistoryPeriod.GetExamingList(new[] { code }, true)).OrderBy(g => g));
+        }
+    }
+}

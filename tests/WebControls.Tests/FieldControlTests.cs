@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
+using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.WebControls;
+using Xunit;
+
+// One test at a time: Mono (6.8) crashes now and then when several test threads load types at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WebControls.Tests
+{
+    /// <summary>
+    /// Part 013's controls over the registered tables (HRMS_Tables, HRMS_Fields) of the database that
+    /// scripts/test.sh starts: a unit's attached table with a level that refers to a code table.
+    /// </summary>
+    public class FieldControlTests
+    {
+        // The view category of unit tables (OrganizationalMultiViewerControl.unitViewId).
+        static readonly Guid UnitView = new Guid("DCB51886-4057-4FF9-9E14-927FACD57ABD");
+
+        Guid codeTable = Guid.NewGuid(), unitTable = Guid.NewGuid(), unit = Guid.NewGuid();
+        Guid codeA = Guid.NewGuid(), codeB = Guid.NewGuid();
+        Guid levelField = Guid.NewGuid(), remarkField = Guid.NewGuid();
+
+        public FieldControlTests()
+        {
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            if (string.IsNullOrEmpty(cs))
+                throw new InvalidOperationException("HR_DB_CONNECTION is not set: run the tests with scripts/test.sh, which starts the database.");
+            Thread.SetData(Thread.GetNamedDataSlot("ConnectionString"), cs);
+
+            DbUtils.RunCommand("create table if not exists hm_ctltest_code (ID uuid primary key, FName varchar(50))");
+            DbUtils.RunCommand("create table if not exists hm_ctltest_unit (ID uuid primary key, UnitID uuid, LevelID uuid, Remark varchar(200), Secret varchar(50))");
+            DbUtils.RunCommand("delete from hm_ctltest_code");
+            DbUtils.RunCommand("delete from hm_ctltest_unit");
+            Exec("insert into hm_ctltest_code (ID, FName) values (?, ?)", codeA, "一级");
+            Exec("insert into hm_ctltest_code (ID, FName) values (?, ?)", codeB, "二级");
+            Exec("insert into hm_ctltest_unit (ID, UnitID, LevelID, Remark, Secret) values (?, ?, ?, ?, ?)", Guid.NewGuid(), unit, codeB, "r1", "s1");
+
+            Exec("insert into hrms_tables (ID, Name, Sys_Table_Name) values (?, ?, ?)", codeTable, "级别", "hm_ctltest_code");
+            Exec("insert into hrms_tables (ID, Name, Sys_Table_Name) values (?, ?, ?)", unitTable, "组织附加信息", "hm_ctltest_unit");
+            Guid codeId = Guid.NewGuid(), codeName = Guid.NewGuid();
+            Field(codeId, codeTable, "ID", "ID", "UniqueIdentifier", "", null, null, 1);
+            Field(codeName, codeTable, "名称", "FName", "NVarChar", "", null, null, 2);
+            Field(Guid.NewGuid(), unitTable, "ID", "ID", "UniqueIdentifier", "", null, null, 1);
+            Field(Guid.NewGuid(), unitTable, "组织单元", "UnitID", "UniqueIdentifier", "", null, null, 2);
+            Field(levelField, unitTable, "级别", "LevelID", "UniqueIdentifier", "radiobuttonlist", codeId, codeName, 3);
+            Field(remarkField, unitTable, "备注", "Remark", "NVarChar", "TextArea", null, null, 4);
+            Field(Guid.NewGuid(), unitTable, "保密", "Secret", "NVarChar", "TextBox", null, null, 5);
+            Exec("insert into HRMS_FieldCategoryMembers (FieldID, CategoryID) values (?, ?)", levelField, UnitView);
+            Exec("insert into HRMS_FieldCategoryMembers (FieldID, CategoryID) values (?, ?)", remarkField, UnitView);
+        }
+
+        static void Exec(string sql, params object[] values)
+        {
+            var prams = new System.Data.IDbDataParameter[values.Length];
+            for (int i = 0; i < values.Length; i++)
+                prams[i] = values[i] is Guid ? DbUtils.MakeGuidInParam("p" + i, (Guid)values[i])
+                    : DbUtils.MakeNVarCharInParam("p" + i, (string)values[i], 200);
+            DbUtils.RunCommand(sql, prams);
+        }
+
+        static void Field(Guid id, Guid table, string name, string sysName, string dataType, string inputType, Guid? refField, Guid? refShow, int sequence)
+        {
+            Exec("insert into hrms_fields (ID, TableID, Name, Sys_Field_Name_, DataType, InputType) values (?, ?, ?, ?, ?, ?)",
+                id, table, name, sysName, dataType, inputType);
+            DbUtils.RunCommand("update hrms_fields set Sequence_ = ?, DataLength = 200 where ID = ?", DbUtils.MakeInt32InParam("s", sequence), DbUtils.MakeGuidInParam("ID", id));
+            if (refField.HasValue)
+                Exec("update hrms_fields set RefFieldID = ?, RefShowFieldID = ? where ID = ?", refField.Value, refShow.Value, id);
+        }
+
+        [Fact]
+        public void A_field_gets_the_control_of_its_stored_input_type_and_a_reference_lists_the_referred_rows()
+        {
+            // "radiobuttonlist" as stored (any case): a radio list of the code table, a blank first
+            // item for a nullable field, the stored value chosen.
+            Control level = ControlUtils.BuildFieldControl(TableField.GetTableField(levelField), codeB, "level");
+            RadioButtonList list = Assert.IsType<RadioButtonList>(level);
+            Assert.Equal(new[] { "", "一级", "二级" }, new[] { list.Items[0].Text, list.Items[1].Text, list.Items[2].Text });
+            Assert.Equal(codeB.ToString(), list.SelectedValue);
+
+            TextBox remark = Assert.IsType<TextBox>(ControlUtils.BuildFieldControl(TableField.GetTableField(remarkField), "r1", "remark"));
+            Assert.Equal(TextBoxMode.MultiLine, remark.TextMode);
+        }
+
+        /// <summary>The page that holds the viewer, as the web host runs it for a request.</summary>
+        class ViewerPage : Page
+        {
+            public OrganizationalMultiViewerControl Viewer = new OrganizationalMultiViewerControl();
+            protected override void OnInit(EventArgs e)
+            {
+                Controls.Add(Viewer);
+                base.OnInit(e);
+            }
+        }
+
+        [Fact]
+        public void The_unit_viewer_shows_the_view_fields_of_the_units_rows_with_the_referred_names()
+        {
+            // The application's paths, which the web host sets.
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            StringWriter output = new StringWriter();
+            HttpContext context = new HttpContext(new HttpRequest("UnitDetail.aspx", "http://127.0.0.1/UnitDetail.aspx", ""), new HttpResponse(output));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = context;
+            ViewerPage page = new ViewerPage();
+            page.Viewer.TableID = unitTable;
+            page.Viewer.UnitID = unit;
+
+            page.ProcessRequest(context);
+
+            string html = output.ToString();
+            Assert.Contains(">级别<", html);
+            Assert.Contains(">备注<", html);
+            Assert.Contains(">二级<", html);
+            Assert.Contains(">r1<", html);
+            // a field outside the view category is neither a column nor a value
+            Assert.DoesNotContain("保密", html);
+            Assert.DoesNotContain("s1", html);
+        }
+    }
+}

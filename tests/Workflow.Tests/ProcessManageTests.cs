@@ -1,0 +1,101 @@
+using System;
+using System.Linq;
+using Kingdee.BOS.SystemFramework;
+using Kingdee.Erp.Base.Workflow;
+using Kingdee.Erp.Base.Workflow.Client;
+using Kingdee.Erp.Base.Workflow.Common;
+using Kingdee.ERP.HRMS.BusinessFacade.ATSSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Xunit;
+using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
+using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;
+
+namespace Workflow.Tests
+{
+    /// <summary>
+    /// A page's submit (e.g. the attendance bill of GetDataForClient): ProcessManage.CheckProcess finds the
+    /// service's process that the employee owns, and ProcessManage.StartProcess starts it for the bill.
+    /// </summary>
+    public class ProcessManageTests
+    {
+        [Fact]
+        public void StartProcessStartsTheServiceProcessTheEmployeeOwnsForTheBill()
+        {
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            Assert.False(string.IsNullOrEmpty(cs), "HR_DB_CONNECTION is not set: run the tests with scripts/test.sh");
+            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
+
+            Guid clerk = Guid.NewGuid(), manager = Guid.NewGuid(), clerkUser = Guid.NewGuid(), service = Guid.NewGuid();
+            string processId = Guid.NewGuid().ToString(), otherProcessId = Guid.NewGuid().ToString();
+            foreach (Guid emp in new[] { clerk, manager })
+            {
+                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, ?, 1)",
+                    DbUtils.MakeGuidInParam("EM_ID", emp), DbUtils.MakeNVarCharInParam("Code", emp.ToString().Substring(0, 8), 50),
+                    DbUtils.MakeNVarCharInParam("Name", emp == clerk ? "Clerk" : "Manager", 50));
+                DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)",
+                    DbUtils.MakeGuidInParam("EmID", emp), DbUtils.MakeGuidInParam("PositionID", Guid.NewGuid()));
+            }
+            DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, FEmpID) VALUES (?, 'clerk2', ?)",
+                DbUtils.MakeGuidInParam("ID", clerkUser), DbUtils.MakeGuidInParam("FEmpID", clerk));
+            DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID) VALUES (?, ?, 1, 0, 0)",
+                DbUtils.MakeGuidInParam("ID", service), DbUtils.MakeNVarCharInParam("Name", "Leave bill " + service, 100));
+            // Two published processes of the service: the clerk owns the first, the manager the other.
+            foreach (string[] p in new[] { new[] { processId, clerk.ToString() }, new[] { otherProcessId, manager.ToString() } })
+            {
+                DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FServiceID, FPublishStatus) VALUES (?, 'Global', ?, 1)",
+                    DbUtils.MakeVarCharInParam("FProcessID", p[0], 36), DbUtils.MakeVarCharInParam("FServiceID", service.ToString(), 36));
+                DbUtils.RunCommand("INSERT INTO HRMS_ServiceProcesses (ProcessId, OwnerId, OwnerType) VALUES (?, ?, 13)",
+                    DbUtils.MakeVarCharInParam("ProcessId", p[0], 36), DbUtils.MakeVarCharInParam("OwnerId", p[1], 36));
+            }
+
+            // The session's connection of the signed-in clerk (outside a request: the runtime's setting).
+            WorkflowRuntime.DbSetting = new DefaultDbSetting(new KDConnectionInfo
+            {
+                ConnectionString = cs, UserID = clerkUser.ToString(), UserName = "Clerk",
+                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
+            });
+            WfClientManager clientManager = new WfClientManager();
+            clientManager.Client.LoadXpdlDocument(@"<Package Id='Global' Name='Global'>
+  <Applications>
+    <Application Id='app-bill' Name='Bill'><ExtendedAttributes>
+      <ExtendedAttribute Name='Url'>ATSManage/Bill.aspx</ExtendedAttribute>
+      <ExtendedAttribute Name='Operate'>Approve</ExtendedAttribute></ExtendedAttributes></Application>
+  </Applications>
+  <Participants>
+    <Participant Id='p-initiator' Name='Initiator'><ParticipantType Type='Employee'/>
+      <ExtendedAttributes><ExtendedAttribute Name='ParterId'>" + clerk + @"</ExtendedAttribute></ExtendedAttributes></Participant>
+    <Participant Id='p-manager' Name='Manager'><ParticipantType Type='Employee'/>
+      <ExtendedAttributes><ExtendedAttribute Name='ParterId'>" + manager + @"</ExtendedAttribute></ExtendedAttributes></Participant>
+  </Participants>
+  <WorkflowProcesses>
+    <WorkflowProcess Id='" + processId + @"' Name='Leave bill'>
+      <ProcessHeader><Description>Leave bill</Description><ValidFrom>2000-01-01</ValidFrom><ValidTo>2099-12-31</ValidTo></ProcessHeader>
+      <Activities>
+        <Activity Id='a-start' Name='Start' Type='start'/>
+        <Activity Id='a-fill' Name='Fill in' Type='manpower'><Implementation><Tool Id='app-bill' Type='APPLICATION'/></Implementation><Performer>p-initiator</Performer></Activity>
+        <Activity Id='a-manager' Name='Manager approves' Type='manpower'><Implementation><Tool Id='app-bill' Type='APPLICATION'/></Implementation><Performer>p-manager</Performer></Activity>
+        <Activity Id='a-end' Name='End' Type='end'/>
+      </Activities>
+      <Transitions>
+        <Transition Id='t-1' From='a-start' To='a-fill'/>
+        <Transition Id='t-2' From='a-fill' To='a-manager'/>
+        <Transition Id='t-3' From='a-manager' To='a-end'/>
+      </Transitions>
+      <ExtendedAttributes><ExtendedAttribute Name='StartActivity'>a-start</ExtendedAttribute></ExtendedAttributes>
+    </WorkflowProcess>
+  </WorkflowProcesses>
+</Package>");
+
+            Employee employee = Employee.GetEmployee(clerk);
+            string found = ProcessManage.CheckProcess(service.ToString(), employee);
+            ATSFlowObjBF bill = new ATSFlowObjBF { ID = Guid.NewGuid(), ObjectName = "ATSLeaveBill" };
+            string procInstId = ProcessManage.StartProcess(found, employee.Name, bill, "ATSManage/Bill.aspx?id=" + bill.ID, "Leave");
+
+            Assert.Equal(processId, found);
+            WorkItem approval = clientManager.Client.GetWorkItemListByProcInst(procInstId)
+                .Single(w => w.Status == AssignmentStatus.Assigned.ToString());
+            Assert.Equal(manager.ToString(), approval.ResourceId);
+            Assert.Equal("a-manager", approval.ActivityDefinitionId);
+        }
+    }
+}
