@@ -154,6 +154,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SystemFrameworks { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemFrameworks.Security { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemManage { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemManager { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.SystemManagerService { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemModelRef { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemSetting { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemSystem { }

@@ -9,6 +9,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HrSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem { }
 namespace Kingdee.ERP.HRMS.Common.Services { }
+namespace Kingdee.ERP.HRMS.Common.Utils { }
 namespace Kingdee.ERP.HRMS.HrModel { }
 namespace Kingdee.ERP.HRMS.HrModel.Library { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.Encrypt { }

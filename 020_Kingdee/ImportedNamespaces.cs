@@ -16,6 +16,7 @@ namespace Base.Workflow.WfAdapter { }
 namespace Kingdee.Base.Workflow.Common { }
 namespace Kingdee.ERP.Facade.Workflow { }
 namespace Kingdee.ERP.HRMS.BusinessEntity { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.BasePara { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR.Services { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Organization { }
@@ -31,6 +32,7 @@ namespace Kingdee.ERP.HRMS.CommonLibrary { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.Generated { }
 namespace Kingdee.ERP.HRMS.UIUtils { }
 namespace Kingdee.ERP.HRMS.Web.components { }
+namespace Kingdee.ERP.HRMS.WebUI.BasePara { }
 namespace Kingdee.ERP.HRMS.WebUIHelper { }
 namespace Kingdee.ERP.Web.DataApi.Util { }
 namespace Kingdee.Erp.Base.Workflow.Client.Lib { }

@@ -92,5 +92,10 @@ namespace Kingdee.K3.HR.BusinessFacade
         {
             _conditionDB.SetFilterFlag(schemeID, flag);
         }
+
+        public DataTable GetReportDT(string sql)
+        {
+            return _conditionDB.GetReportDT(sql);
+        }
     }
 }

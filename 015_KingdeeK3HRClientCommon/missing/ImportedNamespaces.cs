@@ -20,3 +20,4 @@ namespace Kingdee.K3.HR.Common.Exceptions { }
 namespace Kingdee.K3.HR.Common.Reports { }
 namespace Kingdee.K3.HR.ClientCommon.BusinessProxy { }
 namespace Kingdee.Controls { }
+namespace Kingdee.K3.HR.Common.Model.Form { }

@@ -101,6 +101,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 考核对象为组织单元时，方案为该单元指定的组织单元负责人（AP_Solution_Employee.FType 0）；未指定时为 Guid.Empty。
+        /// </summary>
+        public Guid UnitManagerId
+        {
+            get { return SolutionPerformerDB.GetNamedEmployee(_solution.Id, EM_ID, 0); }
+        }
+
+        /// <summary>
         /// 考核结果汇总（AP_Gather）的 ID。
         /// </summary>
         public Guid ID

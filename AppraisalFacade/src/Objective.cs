@@ -202,9 +202,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             get { return DbUtils.GetInt32Value(_row["FLevel"], 1); }
         }
 
-        public int ExamType
+        public ExamTypeEnum ExamType
         {
-            get { return DbUtils.GetInt32Value(_row["ExamType"], 0); }
+            get { return (ExamTypeEnum)DbUtils.GetInt32Value(_row["ExamType"], 0); }
         }
 
         public Guid DutyID

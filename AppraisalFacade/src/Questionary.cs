@@ -159,6 +159,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 复制为新问卷（名称、所属公司、分值范围、创建日期为给定值），连同全部题目，返回新问卷的 ID。
+        /// </summary>
+        public Guid CopyTo(string name, Guid companyId, int pointFrom, int pointTo, DateTime createDate)
+        {
+            Questionary copy = GetQuestionary(CreateQuestionary(name, companyId, pointFrom, pointTo, createDate));
+            foreach (Question item in Items)
+            {
+                copy.AppendItem(item.Sequence, item.Content, item.Description, item.Weight, item.InputType, item.LevelGroupId, item.LevelScoreId);
+            }
+            return copy.Id;
+        }
+
+        /// <summary>
         /// 题号 number 起的题目后移一位（insert 为真，空出该题号）或前移一位（删除该题号后补齐）。
         /// </summary>
         public void UpdateQuestionNum(int number, bool insert)

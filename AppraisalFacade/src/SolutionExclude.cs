@@ -49,3 +49,38 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
     }
 }
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
+{
+    /// <summary>
+    /// 方案为考核对象指定的组织单元负责人（AP_Solution_Employee.FType 0）。
+    /// </summary>
+    public partial class Solution
+    {
+        /// <summary>
+        /// 考核对象记录（AP_Solution_Performers.id）的组织单元负责人姓名，以逗号连接；未指定时为空串。
+        /// </summary>
+        public static string GetUnitManagerNames(Guid performerRecordId)
+        {
+            return JoinNames(SolutionPerformerDB.GetNamedEmployeeNames(performerRecordId, Guid.Empty, Guid.Empty, 0));
+        }
+
+        /// <summary>
+        /// 方案中考核对象 objectId 的组织单元负责人姓名，以逗号连接；未指定时为空串。
+        /// </summary>
+        public static string GetUnitManagerNames(Guid solutionId, Guid objectId)
+        {
+            return JoinNames(SolutionPerformerDB.GetNamedEmployeeNames(Guid.Empty, solutionId, objectId, 0));
+        }
+
+        private static string JoinNames(DataTable table)
+        {
+            string names = string.Empty;
+            foreach (DataRow row in table.Rows)
+            {
+                names += (names.Length == 0 ? string.Empty : ",") + row["Name"].ToString();
+            }
+            return names;
+        }
+    }
+}

@@ -127,6 +127,8 @@ namespace Kingdee.K3.HR.BusinessFacade.Interface
         bool ExistUserSchemeToPublic(string schemeName, Guid userID, string reportName);
         void RenameUserScheme(string schemeName, Guid userID, string reportName, string newSchemeName, bool isPublic);
         void SetFilterFlag(List<Guid> schemeID, List<int> flag);
+        /// <summary>报表数据：执行客户端按方案生成的查询</summary>
+        DataTable GetReportDT(string sql);
     }
     /// <summary>用户服务</summary>
     public interface IUserMaintain

@@ -300,3 +300,7 @@ create table if not exists HM_EM_Speciality_Code (ID varchar(50) primary key, Na
 create table if not exists HM_EM_MarriedStatus_Code (ID int primary key, MarridStatus varchar(50));
 create table if not exists HM_EM_FamilyRelation_Code (ID varchar(50) primary key, Name varchar(100));
 create table if not exists REC_App_Language (Code varchar(50) primary key, Description varchar(100));
+
+-- Dimission reasons (SearchSelect, F7DimissionReason; DimissionReason: the settings page marks a reason never used).
+create table if not exists HM_EM_Code_DimmissionReason (ID uuid primary key, Code varchar(50), Name varchar(200),
+  Index_ int default 0, IsNeverUse boolean default false);

@@ -712,3 +712,12 @@ create table AP_Solution_NotIncludeEmpList (
   primary key (solution_id, employee_id)
 );
 alter table AP_Solutions add column if not exists RestricTo timestamp;
+
+-- The people a scheme names for a performer (AP_Solution_Employee, columns as the pages' and 011's
+-- given SQL read them: FPerformerID = AP_Solution_Performers.id, EM_ID, FType 0 unit manager,
+-- 1 objective sender, 2 level confirmer, as SolutionEmployeeEdit.aspx passes them).
+create table AP_Solution_Employee (
+  FPerformerID uuid not null references AP_Solution_Performers (id),
+  EM_ID uuid not null,
+  FType int default 0
+);

@@ -96,6 +96,12 @@ create table if not exists HR_WF_RightRange (FID uuid primary key default newid(
 create table if not exists HRMS_ServiceProcesses (ProcessId varchar(36), OwnerId varchar(36), OwnerType int);
 alter table HRMS_ServiceProcesses add column if not exists ServiceId varchar(36);
 
+-- Business objects the workflow knows (BusinessObjectUpdate / BusinessObjectInfo; the HR adapter finds an
+-- object's class and table by its name).
+create table if not exists T_WF_BusinessObject (FID varchar(36) primary key, FNumber varchar(80), FName varchar(100),
+  FAlias varchar(100), FBusinessTypeID varchar(36), FRelativeTable varchar(100), FAssemblyName varchar(255),
+  FFullClassName varchar(255), FIsSysData int default 0);
+
 -- Process and activity instances (FObjectType 'WfProcess' / 'WfActivity').
 create table T_WF_RunObject (
   FKey varchar(36) primary key,

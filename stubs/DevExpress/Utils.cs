@@ -160,4 +160,16 @@ namespace DevExpress.Data
         Ascending,
         Descending
     }
+
+    /// <summary>Bound: the column shows its field; otherwise its values come from the view's CustomUnboundColumnData.</summary>
+    public enum UnboundColumnType
+    {
+        Bound,
+        Integer,
+        Decimal,
+        DateTime,
+        String,
+        Boolean,
+        Object
+    }
 }

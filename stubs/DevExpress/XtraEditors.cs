@@ -31,6 +31,15 @@ namespace DevExpress.XtraEditors
     /// <summary>A button.</summary>
     public class SimpleButton : Button
     {
+        private DevExpress.Utils.ImageCollection imageList;
+
+        /// <summary>The images the button's ImageIndex picks from.</summary>
+        public new DevExpress.Utils.ImageCollection ImageList
+        {
+            get { return imageList; }
+            set { imageList = value; base.ImageList = value == null ? null : value.ImageList; }
+        }
+
         /// <summary>Where the image sits on the button.</summary>
         public ImageLocation ImageLocation
         {
@@ -722,7 +731,8 @@ namespace DevExpress.XtraEditors.Controls
     {
         Default,
         NoBorder,
-        Style3D
+        Style3D,
+        Office2003
     }
 
     public enum ButtonPredefines
@@ -804,6 +814,11 @@ namespace DevExpress.XtraEditors.Controls
         public EditorButton(ButtonPredefines kind)
         {
             Kind = kind;
+        }
+
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, DevExpress.XtraEditors.ImageLocation imageLocation, System.Drawing.Image image) : this(kind)
+        {
+            Image = image;
         }
 
         public ButtonPredefines Kind { get; set; }

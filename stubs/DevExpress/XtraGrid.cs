@@ -77,6 +77,14 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid
 {
+    public enum ColumnSortMode
+    {
+        Default,
+        Value,
+        DisplayText,
+        Custom
+    }
+
     /// <summary>The grid's record navigator; not shown.</summary>
     public class GridNavigator
     {
@@ -98,15 +106,83 @@ namespace DevExpress.XtraGrid.Columns
         public OptionsColumn()
         {
             AllowEdit = true;
+            ShowInCustomizationForm = true;
         }
+
+        public DevExpress.Utils.DefaultBoolean AllowGroup { get; set; }
+        public bool AllowIncrementalSearch { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowMerge { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowSort { get; set; }
+        public bool ReadOnly { get; set; }
+        public bool ShowInCustomizationForm { get; set; }
 
         public bool AllowEdit { get; set; }
         public bool AllowMove { get; set; }
     }
 
+    public class OptionsColumnFilter
+    {
+        public OptionsColumnFilter()
+        {
+            AllowFilter = true;
+            AllowAutoFilter = true;
+        }
+
+        public bool AllowFilter { get; set; }
+        public bool AllowAutoFilter { get; set; }
+    }
+
     /// <summary>A column of the view: the DataGridView column bound to FieldName.</summary>
     public class GridColumn
     {
+        private readonly OptionsColumnFilter optionsFilter = new OptionsColumnFilter();
+        private readonly DevExpress.Utils.FormatInfo displayFormat = new DevExpress.Utils.FormatInfo();
+        private DevExpress.Data.ColumnSortOrder sortOrder;
+        private int sortIndex = -1;
+
+        public GridColumn()
+        {
+            displayFormat.Changed += delegate(object sender, EventArgs e) { GridViewColumn.DefaultCellStyle.Format = displayFormat.FormatString; };
+        }
+
+        public OptionsColumnFilter OptionsFilter
+        {
+            get { return optionsFilter; }
+        }
+
+        /// <summary>The format of the cells' text.</summary>
+        public DevExpress.Utils.FormatInfo DisplayFormat
+        {
+            get { return displayFormat; }
+        }
+
+        /// <summary>Not Bound: the view asks CustomUnboundColumnData for the cells' values.</summary>
+        public DevExpress.Data.UnboundColumnType UnboundType { get; set; }
+
+        public ColumnSortMode SortMode { get; set; }
+
+        /// <summary>The column's order among the sorted columns; -1 when it does not sort.</summary>
+        public int SortIndex
+        {
+            get { return sortIndex; }
+            set { sortIndex = value; if (View != null) View.ApplySort(); }
+        }
+
+        public DevExpress.Data.ColumnSortOrder SortOrder
+        {
+            get { return sortOrder; }
+            set
+            {
+                sortOrder = value;
+                if (value == DevExpress.Data.ColumnSortOrder.None)
+                    sortIndex = -1;
+                else if (sortIndex < 0)
+                    sortIndex = View == null ? 0 : View.SortedColumns.Count;
+                if (View != null)
+                    View.ApplySort();
+            }
+        }
+
         private readonly DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
         private readonly OptionsColumn optionsColumn = new OptionsColumn();
         private FixedStyle fixedStyle;
@@ -309,6 +385,14 @@ namespace DevExpress.XtraGrid.Columns
             columns.Clear();
         }
 
+        public void RemoveAt(int index)
+        {
+            GridColumn column = columns[index];
+            columns.RemoveAt(index);
+            if (view.GridControl != null && view.GridControl.Columns.Contains(column.GridViewColumn))
+                view.GridControl.Columns.Remove(column.GridViewColumn);
+        }
+
         public IEnumerator<GridColumn> GetEnumerator()
         {
             return columns.GetEnumerator();
@@ -433,6 +517,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool EnableGroupPanelMenu { get; set; }
     }
 
+    public class GridOptionsDetail
+    {
+        public bool EnableMasterViewMode { get; set; }
+    }
+
     public class GridOptionsPrint
     {
         public bool AutoWidth { get; set; }
@@ -536,6 +625,101 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public event RowIndicatorCustomDrawEventHandler CustomDrawRowIndicator;
         public event FocusedRowChangedEventHandler FocusedRowChanged;
+        public event CustomColumnDataEventHandler CustomUnboundColumnData;
+        public event DevExpress.Data.SelectionChangedEventHandler SelectionChanged;
+        public event GridMenuEventHandler ShowGridMenu;
+        public event EventHandler DoubleClick;
+        public event EventHandler ColumnFilterChanged;
+        public event EventHandler StartSorting;
+        public event EventHandler EndSorting;
+
+        public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
+
+        private int sortLock;
+
+        /// <summary>The sorted columns in sort order.</summary>
+        public List<GridColumn> SortedColumns
+        {
+            get
+            {
+                List<GridColumn> sorted = new List<GridColumn>();
+                foreach (GridColumn column in columns)
+                {
+                    if (column.SortOrder != DevExpress.Data.ColumnSortOrder.None)
+                        sorted.Add(column);
+                }
+                sorted.Sort(delegate(GridColumn a, GridColumn b) { return a.SortIndex.CompareTo(b.SortIndex); });
+                return sorted;
+            }
+        }
+
+        /// <summary>Sorts the bound rows by the sorted columns (not while a BeginSort is open).</summary>
+        internal void ApplySort()
+        {
+            if (sortLock > 0 || GridControl == null)
+                return;
+            DataView dataView = GridControl.DataSource as DataView ?? (DataTable == null ? null : DataTable.DefaultView);
+            if (dataView == null)
+                return;
+            if (StartSorting != null)
+                StartSorting(this, EventArgs.Empty);
+            List<string> keys = new List<string>();
+            foreach (GridColumn column in SortedColumns)
+            {
+                if (dataView.Table.Columns.Contains(column.FieldName))
+                    keys.Add("[" + column.FieldName + "] " + (column.SortOrder == DevExpress.Data.ColumnSortOrder.Descending ? "DESC" : "ASC"));
+            }
+            dataView.Sort = string.Join(", ", keys.ToArray());
+            if (EndSorting != null)
+                EndSorting(this, EventArgs.Empty);
+        }
+
+        public void ClearSorting()
+        {
+            sortLock++;
+            foreach (GridColumn column in columns)
+                column.SortOrder = DevExpress.Data.ColumnSortOrder.None;
+            sortLock--;
+            ApplySort();
+        }
+
+        public DataRow GetFocusedDataRow()
+        {
+            return GetDataRow(FocusedRowHandle);
+        }
+
+        public void MakeRowVisible(int rowHandle, bool invalidate)
+        {
+            if (GridControl != null && rowHandle >= 0 && rowHandle < GridControl.Rows.Count)
+                GridControl.FirstDisplayedScrollingRowIndex = rowHandle;
+        }
+
+        /// <summary>Writes each column's field name, visibility, position and width, a line each.</summary>
+        public void SaveLayoutToStream(System.IO.Stream stream)
+        {
+            System.IO.StreamWriter writer = new System.IO.StreamWriter(stream);
+            foreach (GridColumn column in columns)
+                writer.WriteLine(column.FieldName + "\t" + column.Visible + "\t" + column.VisibleIndex + "\t" + column.Width);
+            writer.Flush();
+        }
+
+        /// <summary>Sets the columns written by SaveLayoutToStream; columns not named keep their layout.</summary>
+        public void RestoreLayoutFromStream(System.IO.Stream stream)
+        {
+            System.IO.StreamReader reader = new System.IO.StreamReader(stream);
+            string line;
+            while ((line = reader.ReadLine()) != null)
+            {
+                string[] parts = line.Split('\t');
+                GridColumn column = parts.Length == 4 ? columns[parts[0]] : null;
+                if (column == null)
+                    continue;
+                column.Visible = bool.Parse(parts[1]);
+                if (column.Visible)
+                    column.VisibleIndex = int.Parse(parts[2]);
+                column.Width = int.Parse(parts[3]);
+            }
+        }
         public event FocusedColumnChangedEventHandler FocusedColumnChanged;
         public event CellValueChangedEventHandler CellValueChanged;
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
@@ -592,6 +776,22 @@ namespace DevExpress.XtraGrid.Views.Grid
                     if (FocusedColumnChanged != null)
                         FocusedColumnChanged(this, new FocusedColumnChangedEventArgs(previous, column));
                 }
+            };
+            grid.SelectionChanged += delegate(object sender, EventArgs e)
+            {
+                if (SelectionChanged != null)
+                    SelectionChanged(this, new DevExpress.Data.SelectionChangedEventArgs(DevExpress.Data.CollectionChangeAction.Refresh, -1));
+            };
+            grid.DoubleClick += delegate(object sender, EventArgs e) { if (DoubleClick != null) DoubleClick(this, e); };
+            grid.CellFormatting += delegate(object sender, DataGridViewCellFormattingEventArgs e)
+            {
+                GridColumn column = e.ColumnIndex >= 0 ? columns.Find(grid.Columns[e.ColumnIndex]) : null;
+                if (column == null || column.UnboundType == DevExpress.Data.UnboundColumnType.Bound || CustomUnboundColumnData == null || e.RowIndex < 0)
+                    return;
+                CustomColumnDataEventArgs args = new CustomColumnDataEventArgs(column, e.RowIndex, null, true);
+                CustomUnboundColumnData(this, args);
+                e.Value = args.Value;
+                e.FormattingApplied = false;
             };
             grid.CellValueChanged += delegate(object sender, DataGridViewCellEventArgs e)
             {
@@ -878,8 +1078,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void EndUpdate() { if (GridControl != null) { GridControl.ResumeLayout(); GridControl.Invalidate(); } }
         public void BeginDataUpdate() { BeginUpdate(); }
         public void EndDataUpdate() { EndUpdate(); }
-        public void BeginSort() { BeginUpdate(); }
-        public void EndSort() { EndUpdate(); }
+        public void BeginSort() { sortLock++; BeginUpdate(); }
+        public void EndSort() { if (sortLock > 0) sortLock--; ApplySort(); EndUpdate(); }
 
         /// <summary>What lies at a point of the grid: the row and column there.</summary>
         public GridHitInfo CalcHitInfo(Point point)

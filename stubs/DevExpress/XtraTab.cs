@@ -40,6 +40,12 @@ namespace DevExpress.XtraTab
                 SelectedPageChanged(this, new TabPageChangedEventArgs(previous, shownPage));
         }
 
+        public int SelectedTabPageIndex
+        {
+            get { return SelectedIndex; }
+            set { SelectedIndex = value; }
+        }
+
         public XtraTabPage SelectedTabPage
         {
             get { return SelectedTab as XtraTabPage; }

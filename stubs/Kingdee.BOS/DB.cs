@@ -9,6 +9,7 @@ namespace Kingdee.BOS.SystemFramework
         Sybase = 2,
         DB2 = 3,
         MSSQL2000 = Sqlserver,
+        SqlServer2000 = Sqlserver,
         MSSQL2005 = 4,
         Oracle10G = 5,
         MySQL5 = 6,

@@ -42,10 +42,22 @@ namespace Kingdee.BOS.SystemFramework
 
         private static OleDbCommand MakeCommand(OleDbConnection conn, string sql, KDParameter[] parameters)
         {
+            // The platform binds @name markers by name; OLE DB binds ? markers in order of appearance.
+            System.Collections.Generic.List<KDParameter> byName = new System.Collections.Generic.List<KDParameter>();
+            if (parameters != null)
+            {
+                sql = System.Text.RegularExpressions.Regex.Replace(sql, @"(?<![@\w])@\w+", m =>
+                {
+                    KDParameter named = Array.Find(parameters, x => string.Equals(x.Name, m.Value, StringComparison.OrdinalIgnoreCase));
+                    if (named == null) return m.Value;
+                    byName.Add(named);
+                    return "?";
+                });
+            }
             OleDbCommand cmd = new OleDbCommand(sql, conn);
             if (parameters != null)
             {
-                foreach (KDParameter p in parameters)
+                foreach (KDParameter p in byName.Count > 0 ? byName.ToArray() : parameters)
                 {
                     OleDbParameter op = new OleDbParameter(p.Name, ToOleDbType(p.DataType));
                     if (p.Size > 0 && p.DataType != KDDataType.Text)

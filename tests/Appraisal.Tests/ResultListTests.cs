@@ -102,6 +102,48 @@ namespace Appraisal.Tests
             Assert.Equal(new[] { inScheme }, participants.Rows.Cast<DataRow>().Select(r => (Guid)r["EM_ID"]).ToArray());
         }
 
+        // As QuestionaryCopy.aspx copies a questionnaire under a new name and company.
+        [Fact]
+        public void A_questionary_is_copied_with_its_questions()
+        {
+            Guid company = Guid.NewGuid();
+            Questionary source = Questionary.GetQuestionary(Questionary.CreateQuestionary("问卷", company, 0, 100, DateTime.Today));
+            source.AppendItem(1, "沟通", "", 40, 0, Guid.Empty, Guid.Empty);
+            source.AppendItem(2, "协作", "", 60, 0, Guid.Empty, Guid.Empty);
+
+            Guid other = Guid.NewGuid();
+            Questionary copy = Questionary.GetQuestionary(source.CopyTo("问卷副本", other, 1, 5, DateTime.Today));
+            Assert.Equal(new object[] { "问卷副本", other, 1, 5 }, new object[] { copy.Name, copy.CompanyID, copy.PointFrom, copy.PointTo });
+            Assert.Equal(new[] { "1 沟通 40", "2 协作 60" },
+                copy.Items.Cast<Question>().Select(q => q.Sequence + " " + q.Content + " " + q.Weight.ToString("0")).ToArray());
+            Assert.Equal(2, source.Items.Count);
+        }
+
+        // As ObjectiveView.aspx and ObjectiveReportView.aspx show a unit's managers that its scheme names.
+        [Fact]
+        public void A_units_principal_is_the_manager_its_scheme_names()
+        {
+            Guid unit = NewUnit("P" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Solution solution = NewSolution(Guid.Empty);
+            Period period = solution.CreatePeriod("2026", Guid.NewGuid(), "", new DateTime(2026, 1, 1), new DateTime(2026, 6, 30),
+                new DateTime(2026, 6, 1), new DateTime(2026, 7, 15), "", "", 0, 1, Guid.Empty, PeriodStartMode.ahead, DateTime.MinValue);
+            Guid record = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO AP_Solution_Performers (id, solution_id, position_id, FObjectType) VALUES (?, ?, ?, 2)",
+                DbUtils.MakeGuidInParam("id", record), DbUtils.MakeGuidInParam("solution_id", solution.Id), DbUtils.MakeGuidInParam("position_id", unit));
+            Assert.Equal("", Objective.GetPrincipalName(period.Id, unit));
+
+            foreach (var named in new[] { Tuple.Create("经理", 0), Tuple.Create("下达人", 1) })
+            {
+                Guid emId = Guid.NewGuid();
+                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("EM_ID", emId),
+                    DbUtils.MakeNVarCharInParam("Code", emId.ToString("N").Substring(0, 10), 50), DbUtils.MakeNVarCharInParam("Name", named.Item1, 50));
+                DbUtils.RunCommand("INSERT INTO AP_Solution_Employee (FPerformerID, EM_ID, FType) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("P", record),
+                    DbUtils.MakeGuidInParam("E", emId), DbUtils.MakeInt32InParam("T", named.Item2));
+            }
+            Assert.Equal("经理", Objective.GetPrincipalName(period.Id, unit));
+            Assert.Equal("经理", Solution.GetUnitManagerNames(record));
+        }
+
         // As SolutionNotIncludeEmployeeSetting.aspx adds, lists and removes the employees a scheme leaves out.
         [Fact]
         public void An_employee_left_out_of_a_scheme_is_listed_once_and_removed()

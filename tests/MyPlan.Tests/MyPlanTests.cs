@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Threading;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MyPlan;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
@@ -21,6 +22,9 @@ namespace MyPlan.Tests
             Thread.SetData(Thread.GetNamedDataSlot("ConnectionString"), cs);
         }
 
+        // A Monday of its own for each test run, so that periods of earlier runs are not in the way.
+        private static readonly DateTime Monday = new DateTime(2100, 1, 4).AddDays(7 * new Random().Next(0, 100000));
+
         // As MyPlanPeriodModify.aspx saves a new period.
         private static MyPlanPeriod NewPeriod(DateTime start, DateTime end)
         {
@@ -38,13 +42,102 @@ namespace MyPlan.Tests
             return period;
         }
 
+        // MyPlanManage: the executor writes his plan for a period, the superior scores it (then it may not
+        // be deleted), SendEmailList finds it by a date and the one before it; MyPlan_MarkView deletes a record.
+        [Fact]
+        public void A_plan_record_is_written_scored_found_and_deleted()
+        {
+            Employee executor = new Employee { ID = Guid.NewGuid() };
+            MyPlanPeriod first = NewPeriod(Monday, Monday.AddDays(6));
+            MyPlanPeriod second = NewPeriod(Monday.AddDays(7), Monday.AddDays(13));
+            ProcessManager manager = new ProcessManager();
+            manager.Initial(executor, null);
+            Assert.Null(manager.FindPlanRecord(first.FID));
+
+            ProcessRecord old = manager.CreateRecord(first.FStartTime, first.FEndTime, first.FID);
+            old.TaskContent = "上周计划";
+            Assert.True(old.Update());
+            ProcessRecord record = manager.CreateRecord(second.FStartTime, second.FEndTime, second.FID);
+            record.Report = "完成";
+            record.Update();
+            Assert.False(record.IsClosed());
+            record.Mark = 85;
+            record.Update();
+
+            ProcessRecord found = manager.FindPlanRecord(second.FID);
+            Assert.Equal(record.RecordID, found.RecordID);
+            Assert.Equal("完成", found.Report);
+            Assert.True(found.IsClosed());
+            Assert.Equal("100", found.MarkType);
+            Assert.Equal(record.RecordID, manager.FindRecord(Monday.AddDays(10)).RecordID);
+            Assert.Equal("上周计划", manager.GetClosestForwardRecord(Monday.AddDays(7)).TaskContent);
+
+            ProcessManager.DeleteRecord(record.RecordID);
+            Assert.Null(manager.FindRecord(record.RecordID));
+            Assert.Null(manager.FindPlanRecord(second.FID));
+        }
+
+        // CreateEvateProcessWizard_confirm stores a node table for the new process; the appraisal form reads
+        // each node's settings back and compares AllowPoint with "true".
+        [Fact]
+        public void Process_node_settings_are_read_back_as_the_forms_compare_them()
+        {
+            DataTable nodes = new DataTable();
+            nodes.Columns.Add("activityId", typeof(string));
+            nodes.Columns.Add("Weight", typeof(decimal));
+            nodes.Columns.Add("AllowPoint", typeof(bool));
+            Guid first = Guid.NewGuid();
+            Guid second = Guid.NewGuid();
+            nodes.Rows.Add(first.ToString().ToUpper(), 0.6m, true);
+            nodes.Rows.Add(second.ToString(), 0.4m, false);
+
+            ActivityAttributes.SetActivityAttribute(nodes, Guid.NewGuid());
+
+            Assert.Equal("true", ActivityAttributes.GetActivityAttributeValue(first, "AllowPoint"));
+            Assert.Equal("false", ActivityAttributes.GetActivityAttributeValue(second, "AllowPoint"));
+            Assert.Equal(0.4m, decimal.Parse(ActivityAttributes.GetActivityAttributeValue(second, "Weight")));
+            Assert.Equal("", ActivityAttributes.GetActivityAttributeValue(second, "SetLevelMan"));
+        }
+
+        // The wizard links a new process to the solution (solution level) or registers it for positions;
+        // SolutionProcessAddPosition gives it to a position; SolutionModify lists each process once.
+        [Fact]
+        public void Solution_processes_are_listed_once_with_their_level()
+        {
+            DataTable table = Kingdee.ERP.HRMS.DataAccess.AppraisalDB.SolutionDB.Instance.EmptyTable;
+            DataRow row = table.NewRow();
+            Guid solutionId = Guid.NewGuid();
+            row["ID"] = solutionId;
+            row["Name"] = "方案 " + solutionId.ToString("N").Substring(0, 6);
+            table.Rows.Add(row);
+            Kingdee.ERP.HRMS.DataAccess.AppraisalDB.SolutionDB.Instance.Save(table);
+            Solution solution = Solution.GetSolution(solutionId);
+            Guid main = Guid.NewGuid();
+            Guid positionProcess = Guid.NewGuid();
+
+            solution.SetProcess(main);
+            SolutionProcess.SetTempPositionProcess(solutionId, positionProcess);
+            SolutionProcess.SetTempPositionProcess(solutionId, positionProcess);
+            solution.SetProcess(Guid.NewGuid(), positionProcess);
+
+            var list = SolutionProcess.GetProcessList(solutionId);
+            Assert.Equal(2, list.Count);
+            Assert.Equal(main, ((SolutionProcess)list[0]).Id);
+            Assert.Equal(1, ((SolutionProcess)list[0]).ProcessType);
+            Assert.Equal(2, ((SolutionProcess)list[1]).ProcessType);
+
+            SolutionProcess.DeleteTempPositionProcess(solutionId, positionProcess);
+            Solution.DeleteSolutionProcess(solutionId);
+            Assert.Empty(SolutionProcess.GetProcessList(solutionId));
+        }
+
         // A period that a plan record refers to cannot be deleted (MyPlanPeriodDrop): IsReference names it
         // and the page skips DelDataByIds; an unused period is deleted.
         [Fact]
         public void A_referenced_period_is_named_and_an_unused_one_deleted()
         {
-            MyPlanPeriod used = NewPeriod(new DateTime(2031, 3, 3), new DateTime(2031, 3, 9));
-            MyPlanPeriod unused = NewPeriod(new DateTime(2031, 3, 10), new DateTime(2031, 3, 16));
+            MyPlanPeriod used = NewPeriod(Monday.AddDays(28), Monday.AddDays(34));
+            MyPlanPeriod unused = NewPeriod(Monday.AddDays(35), Monday.AddDays(41));
             DataTable record = Kingdee.ERP.HRMS.DataAccess.AppraisalDB.ProcessRecordDB.Instance.EmptyTable;
             DataRow row = record.NewRow();
             row["RecordID"] = Guid.NewGuid();
@@ -62,7 +155,7 @@ namespace MyPlan.Tests
             MyPlanPeriod.DelDataByIds(unused.FID.ToString(), "2");
             Assert.Equal(0, MyPlanPeriod.FindPeriodRecord(unused.FID).FState);
             Assert.Equal(unused.FID.ToString(), MyPlanPeriod.GetLastPeriodIdByCurrentId(
-                NewPeriod(new DateTime(2031, 3, 17), new DateTime(2031, 3, 23)).FID.ToString()));
+                NewPeriod(Monday.AddDays(42), Monday.AddDays(48)).FID.ToString()));
             MyPlanPeriod.DelDataByIds(unused.FID.ToString(), "1");
             Assert.Null(MyPlanPeriod.FindPeriodRecord(unused.FID));
         }

@@ -126,5 +126,35 @@ namespace WebControls.Tests
             Assert.DoesNotContain("保密", html);
             Assert.DoesNotContain("s1", html);
         }
+            [Fact]
+        public void An_employee_sees_the_fields_of_his_highest_right_that_is_not_zero()
+        {
+            Guid employee = Guid.NewGuid(), scheme = Guid.NewGuid(), deletedScheme = Guid.NewGuid();
+            Exec("insert into HRMS_DataRightScheme (FID, FName) values (?, ?)", scheme, "方案");
+            Exec("insert into HRMS_DataRightScheme (FID, FName) values (?, ?)", deletedScheme, "已删除");
+            DbUtils.RunCommand("update HRMS_DataRightScheme set FIsDeleted = 1 where FID = ?", DbUtils.MakeGuidInParam("FID", deletedScheme));
+            Exec("insert into HRMS_DataRightScheme_Employee (FID, FDataRightSchemeID, FEmployeeID) values (?, ?, ?)", Guid.NewGuid(), scheme, employee);
+            Exec("insert into HRMS_DataRightScheme_Employee (FID, FDataRightSchemeID, FEmployeeID) values (?, ?, ?)", Guid.NewGuid(), deletedScheme, employee);
+            // level: own right 1, scheme right 2; remark: own right 0 only; the deleted scheme's grant counts for nothing
+            Right(employee, levelField, 1);
+            Right(employee, remarkField, 0);
+            Exec("insert into HRMS_DataRightScheme_Field (FID, FSchemeID, FFieldID) values (?, ?, ?)", Guid.NewGuid(), scheme, levelField);
+            Exec("insert into HRMS_DataRightScheme_Field (FID, FSchemeID, FFieldID) values (?, ?, ?)", Guid.NewGuid(), deletedScheme, remarkField);
+            DbUtils.RunCommand("update HRMS_DataRightScheme_Field set FRightType = 2 where FSchemeID in (?, ?)",
+                DbUtils.MakeGuidInParam("a", scheme), DbUtils.MakeGuidInParam("b", deletedScheme));
+
+            System.Data.DataTable fields = new TableFactory().GetEmployeeFieldList(unitTable, employee);
+
+            Assert.Equal(1, fields.Rows.Count);
+            Assert.Equal("LevelID", fields.Rows[0]["SysName"]);
+            Assert.Equal(2, Convert.ToInt32(fields.Rows[0]["RightType"]));
+        }
+
+        static void Right(Guid employee, Guid field, int right)
+        {
+            DbUtils.RunCommand("insert into HRMS_EmployeeRight_Field (ID, EM_ID, FieldID, rightType) values (?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("EM_ID", employee),
+                DbUtils.MakeGuidInParam("FieldID", field), DbUtils.MakeInt32InParam("rightType", right));
+        }
     }
 }

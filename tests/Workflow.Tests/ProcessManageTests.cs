@@ -13,8 +13,9 @@ using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;
 namespace Workflow.Tests
 {
     /// <summary>
-    /// A page's submit (e.g. the attendance bill of GetDataForClient): ProcessManage.CheckProcess finds the
-    /// service's process that the employee owns, and ProcessManage.StartProcess starts it for the bill.
+    /// The designer saves a service's process (ProcessManage.Add) and publishes it (ProceDefRelease, as
+    /// ServiceOperationPage does); a page's submit (e.g. the attendance bill of GetDataForClient) then finds,
+    /// with ProcessManage.CheckProcess, the service's process that the employee owns and starts it for the bill.
     /// </summary>
     public class ProcessManageTests
     {
@@ -39,23 +40,28 @@ namespace Workflow.Tests
                 DbUtils.MakeGuidInParam("ID", clerkUser), DbUtils.MakeGuidInParam("FEmpID", clerk));
             DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID) VALUES (?, ?, 1, 0, 0)",
                 DbUtils.MakeGuidInParam("ID", service), DbUtils.MakeNVarCharInParam("Name", "Leave bill " + service, 100));
-            // Two published processes of the service: the clerk owns the first, the manager the other.
+            // Two processes of the service: the clerk owns the first, the manager the other (published).
+            DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FServiceID, FPublishStatus) VALUES (?, 'Global', ?, 1)",
+                DbUtils.MakeVarCharInParam("FProcessID", otherProcessId, 36), DbUtils.MakeVarCharInParam("FServiceID", service.ToString(), 36));
             foreach (string[] p in new[] { new[] { processId, clerk.ToString() }, new[] { otherProcessId, manager.ToString() } })
             {
-                DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FServiceID, FPublishStatus) VALUES (?, 'Global', ?, 1)",
-                    DbUtils.MakeVarCharInParam("FProcessID", p[0], 36), DbUtils.MakeVarCharInParam("FServiceID", service.ToString(), 36));
                 DbUtils.RunCommand("INSERT INTO HRMS_ServiceProcesses (ProcessId, OwnerId, OwnerType) VALUES (?, ?, 13)",
                     DbUtils.MakeVarCharInParam("ProcessId", p[0], 36), DbUtils.MakeVarCharInParam("OwnerId", p[1], 36));
             }
 
             // The session's connection of the signed-in clerk (outside a request: the runtime's setting).
-            WorkflowRuntime.DbSetting = new DefaultDbSetting(new KDConnectionInfo
+            KDConnectionInfo connInfo = new KDConnectionInfo
             {
                 ConnectionString = cs, UserID = clerkUser.ToString(), UserName = "Clerk",
                 RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
-            });
+            };
+            WorkflowRuntime.DbSetting = new DefaultDbSetting(connInfo);
             WfClientManager clientManager = new WfClientManager();
-            clientManager.Client.LoadXpdlDocument(@"<Package Id='Global' Name='Global'>
+            ProcessManage manage = new ProcessManage();
+            manage.Add(connInfo, new Process
+            {
+                ProcessID = processId, Code = "LB", Name = "Leave bill", ServiceId = service.ToString(), CreateDate = DateTime.Today,
+                ValidFrom = new DateTime(2000, 1, 1), ValidTo = new DateTime(2099, 12, 31), ProcessXml = @"<Package Id='Global' Name='Global'>
   <Applications>
     <Application Id='app-bill' Name='Bill'><ExtendedAttributes>
       <ExtendedAttribute Name='Url'>ATSManage/Bill.aspx</ExtendedAttribute>
@@ -84,7 +90,9 @@ namespace Workflow.Tests
       <ExtendedAttributes><ExtendedAttribute Name='StartActivity'>a-start</ExtendedAttribute></ExtendedAttributes>
     </WorkflowProcess>
   </WorkflowProcesses>
-</Package>");
+</Package>"
+            });
+            manage.ProceDefRelease(connInfo, processId);
 
             Employee employee = Employee.GetEmployee(clerk);
             string found = ProcessManage.CheckProcess(service.ToString(), employee);

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Erp.Base.Workflow.Common;
+using Kingdee.ERP.HRMS.Base.Workflow;
 using Xunit;
 
 namespace Workflow.Tests
@@ -122,6 +123,34 @@ namespace Workflow.Tests
             Assert.Equal("emp-director", OpenItems(client, longLeave.Id).Single().ResourceId);
             Assert.Empty(OpenItems(client, shortLeave.Id));
             Assert.Equal("closed.completed", client.GetProcessInstance(shortLeave.Id).State);
+        }
+
+        /// <summary>
+        /// The receivers that the process page adds (ProcessOverReceiver, AddProcessOverReceiver) are told when the
+        /// process ends as the engine reads their condition: a terminated process is not passed.
+        /// </summary>
+        [Fact]
+        public void ATerminatedProcessIsReportedToTheReceiversOfNotPassedOnly()
+        {
+            TestAdapter adapter = WorkflowDatabase.Connect();
+            // The facade's DbUtils reads the connection from the thread's slot, as WebDbSetting does.
+            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), Environment.GetEnvironmentVariable("HR_DB_CONNECTION"));
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            string processId = Guid.NewGuid().ToString();
+            client.LoadXpdlDocument(TwoStepProcess.Replace("proc-two-step", processId));
+            Guid notPassed = Guid.NewGuid(), passed = Guid.NewGuid(), all = Guid.NewGuid();
+            ProcessOverReceiver.CreateRecord(new Guid(processId), notPassed, ReceiverTypes.Employee, Conditions.NotAgree, 0);
+            ProcessOverReceiver.CreateRecord(new Guid(processId), passed, ReceiverTypes.Employee, Conditions.Agree, 0);
+            ProcessOverReceiver.CreateRecord(new Guid(processId), all, ReceiverTypes.Employee, Conditions.All, 0);
+            ProcessInstance instance = client.CreateProcessInstance("pkg-two-step", processId);
+            client.SetProcessInstanceContextItemValue(instance.Id, "@BizObjId", Guid.NewGuid().ToString());
+            client.StartProcessInstance(instance.Id);
+
+            Kingdee.Erp.Base.Workflow.Enactment.WfFactory.GetWfProcess(instance.Id).Terminate();
+
+            Assert.Contains(notPassed.ToString(), adapter.SentTo);
+            Assert.Contains(all.ToString(), adapter.SentTo);
+            Assert.DoesNotContain(passed.ToString(), adapter.SentTo);
         }
 
         [Fact]

@@ -39,6 +39,9 @@ namespace Workflow.Tests
 
         public readonly List<string> PushedTo = new List<string>();
 
+        /// <summary>The receivers of the messages sent (SendMessage), e.g. when a process ends.</summary>
+        public readonly List<string> SentTo = new List<string>();
+
         public Person GetPerson(string resourceId)
         {
             string name;
@@ -50,7 +53,7 @@ namespace Workflow.Tests
             PushedTo.Add(receiverId);
         }
 
-        public void SendMessage(string receiverId, string subject, string content, int priority) { }
+        public void SendMessage(string receiverId, string subject, string content, int priority) { SentTo.Add(receiverId); }
         public void OnChangeAssignmentStatus(string assignmentId, int assignmentStatus) { }
         public void DeleteMessages(string sourceIds) { }
 
@@ -74,10 +77,10 @@ namespace Workflow.Tests
         public string GetOrgNameOfEmployee(string employeeId) { throw new NotSupportedException(); }
         public void HandleServiceData(string processId, string bizObjId, bool bPassed, string initiatorId) { }
         public void HandleServiceDataOnTerminate(string processId, string bizObjId, string initiatorId) { }
-        public string GetHandlerEmployee(string processId, string bizObjId, out string employeeUnitName, out string employeePositionName) { throw new NotSupportedException(); }
+        public string GetHandlerEmployee(string processId, string bizObjId, out string employeeUnitName, out string employeePositionName) { employeeUnitName = employeePositionName = ""; return ""; }
         public bool ExpressionCheck(string sExpression, Hashtable listParams) { throw new NotSupportedException(); }
         public object Eval(string expression, Hashtable context) { throw new NotSupportedException(); }
-        public void GetEmployeeInfo(string userId, out string employeeName, out string orgUnitName, out string positionName) { throw new NotSupportedException(); }
+        public void GetEmployeeInfo(string userId, out string employeeName, out string orgUnitName, out string positionName) { employeeName = orgUnitName = positionName = ""; }
         public bool HasSentMessageForOneBizObject(string processInstId, string activityDefId, string recieverID, string assignmentID) { throw new NotSupportedException(); }
         public string GetUserID(string empID) { throw new NotSupportedException(); }
     }

@@ -17,6 +17,10 @@ namespace Kingdee.ERP.HRMS.Common
         /// <summary>
         /// The name part 011's sign-in (LoginInfo) keeps in the session for SqlServer.
         /// </summary>
-        DtSqlServer = SqlServer
+        DtSqlServer = SqlServer,
+        /// <summary>
+        /// The name the sign-in from the pay system (LoginFromPaySystem) keeps in the session for SqlServer.
+        /// </summary>
+        MSSql = SqlServer
     }
 }

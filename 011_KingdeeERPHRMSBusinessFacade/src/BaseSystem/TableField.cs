@@ -191,10 +191,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		/// </summary>
 		public object GetRefDispalyValue(object value)
 		{
-			TableField refField = RefField;
-			TableField display = RefDisplayField == null ? refField : RefDisplayField;
-			object result = TableDB.GetFieldValueInfo(refField.Table.SysName, display.SysName, refField.SysName, value);
-			return result == null || result is DBNull ? string.Empty : result;
+			object result = TableDB.GetRefDisplayValue(m_reffieldid, m_ref_display_field_id, value);
+			return result == null ? string.Empty : result;
 		}
 
 		/// <summary>

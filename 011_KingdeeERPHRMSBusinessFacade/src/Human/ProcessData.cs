@@ -48,6 +48,17 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                 DbUtils.MakeGuidInParam("ProcessId", processId), DbUtils.MakeNVarCharInParam("Name", name, 100));
             return dt == null || dt.Rows.Count == 0 ? null : new ProcessFormKeyData(dt.Rows[0]);
         }
+
+        /// <summary>
+        /// 流程的全部关键数据（ID、ProcessId、Name）
+        /// </summary>
+        public static DataTable GetProcessVariants(Guid processId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, ProcessId, Name FROM Wf_ProcesseVariants WHERE ProcessId = ?", out dt,
+                DbUtils.MakeGuidInParam("ProcessId", processId));
+            return dt;
+        }
     }
 
     /// <summary>

@@ -153,7 +153,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// <summary>
         /// 分布管理（职务体系设置页面的名称）
         /// </summary>
-        NoCertificate = Distributed
+        NoCertificate = Distributed,
+        /// <summary>
+        /// 集中管理：公司引用集团的职务体系（推断：职务列表页面在此模式下把公司的体系显示为引用根单元的体系）
+        /// </summary>
+        OneCmpOneJSystem = Centralized,
+        /// <summary>
+        /// 集中管理：默认职务体系（推断：职级设置页面在此模式下同样只引用根单元的体系）
+        /// </summary>
+        GridManage = Centralized
     }
 
     /// <summary>

@@ -295,6 +295,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         UnitAdmin = Company,
         Range = Company,
         TEAM_MANAGER = Company,
+        RangeAdmin = Company,
         /// <summary>
         /// 当前登录管理员本人：Self 的其他名称（推断：页面以它禁止修改、删除自己）
         /// </summary>
@@ -345,6 +346,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// 管理员用户：AdminUser 的另一名称（推断：控件以它与权限管理员并列，不按数据权限限制）
         /// </summary>
         SysAdmin = AdminUser,
+        System_Administrator = AdminUser,
+        ADMiniStrator = AdminUser,
         /// <summary>
         /// 成本中心帐号：CCUser 的其他名称（组织图页面以它标记成本中心用户）
         /// </summary>

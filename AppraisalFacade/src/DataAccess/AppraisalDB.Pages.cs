@@ -250,3 +250,51 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         }
     }
 }
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    public partial class SolutionPerformerDB
+    {
+        /// <summary>
+        /// 方案为考核对象 objectId 指定的某类人员（AP_Solution_Employee.FType）中的第一位；没有时为 Guid.Empty。
+        /// </summary>
+        public static Guid GetNamedEmployee(Guid solutionId, Guid objectId, int type)
+        {
+            return DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT E.EM_ID FROM AP_Solution_Employee E " +
+                "INNER JOIN AP_Solution_Performers P ON P.id = E.FPerformerID WHERE P.solution_id = ? AND P.position_id = ? AND E.FType = ?",
+                DbUtils.MakeGuidInParam("solution_id", solutionId),
+                DbUtils.MakeGuidInParam("position_id", objectId),
+                DbUtils.MakeInt32InParam("FType", type)));
+        }
+    }
+}
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    public partial class SolutionPerformerDB
+    {
+        /// <summary>
+        /// 方案为考核对象指定的某类人员（EM_ID、Name）：performerRecordId 不为空时按考核对象记录，否则按方案与对象 ID。
+        /// </summary>
+        public static DataTable GetNamedEmployeeNames(Guid performerRecordId, Guid solutionId, Guid objectId, int type)
+        {
+            string sql = "SELECT E.EM_ID, H.Name FROM AP_Solution_Employee E INNER JOIN AP_Solution_Performers P ON P.id = E.FPerformerID " +
+                "INNER JOIN HM_Employees H ON H.EM_ID = E.EM_ID WHERE E.FType = ? AND ";
+            DataTable dataTable;
+            if (performerRecordId != Guid.Empty)
+            {
+                DbUtils.RunSelectCommand(sql + "P.id = ? ORDER BY H.Name", out dataTable,
+                    DbUtils.MakeInt32InParam("FType", type),
+                    DbUtils.MakeGuidInParam("id", performerRecordId));
+            }
+            else
+            {
+                DbUtils.RunSelectCommand(sql + "P.solution_id = ? AND P.position_id = ? ORDER BY H.Name", out dataTable,
+                    DbUtils.MakeInt32InParam("FType", type),
+                    DbUtils.MakeGuidInParam("solution_id", solutionId),
+                    DbUtils.MakeGuidInParam("position_id", objectId));
+            }
+            return dataTable;
+        }
+    }
+}

@@ -126,7 +126,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         /// </summary>
         public decimal Mark
         {
-            get { return DbUtils.GetDecimalValue(Row["Mark"], -1); }
+            get { return (decimal)DbUtils.GetFloatValue(Row["Mark"], -1); }
             set { Row["Mark"] = (float)value; }
         }
 

@@ -35,6 +35,14 @@ namespace Kingdee.K3.HR.Common.Resource
         }
 
         /// <summary>
+        /// 按编号(如 R10061)取资源文本；没有资源表(不随程序提供)时，文本就是编号本身
+        /// </summary>
+        public static string GetResource(string resourceID, object[] args)
+        {
+            return resourceID;
+        }
+
+        /// <summary>
         /// 工具栏按钮的图片(ResManager.LoadBarImages)
         /// </summary>
         public static void LoadBarImages(DevExpress.XtraBars.BarManager barManager)

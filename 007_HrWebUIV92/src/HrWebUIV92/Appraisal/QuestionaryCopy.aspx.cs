@@ -41,7 +41,7 @@ namespace HrWebUIV92.Appraisal
             if(!IsPostBack)
 			{	
 				string userName = WebUtils.GetCurrentUserName();
-				User user = User.GetUser(userName);
+				User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(userName);
 
 				if(user.Owner == null)
 				{

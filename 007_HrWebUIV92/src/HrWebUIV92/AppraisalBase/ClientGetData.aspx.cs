@@ -81,9 +81,9 @@ namespace HrWebUIV92.AppraisalBase
 				for(int i=0;i<fieldIds.Length;i++)
 				{
 					issurer = new Guid(fieldIds[i].Trim());
-					if (PlanIssurerSetting.IsExistRecord(issurer,executer)==false)
+					if (Kingdee.ERP.HRMS.BusinessFacade.MyPlan.PlanIssurerSetting.IsExistRecord(issurer,executer)==false)
 					{
-						Kingdee.ERP.HRMS.BusinessFacade.MyPlan.PlanIssurerSetting planIssurIer=new PlanIssurerSetting();
+						Kingdee.ERP.HRMS.BusinessFacade.MyPlan.PlanIssurerSetting planIssurIer=new Kingdee.ERP.HRMS.BusinessFacade.MyPlan.PlanIssurerSetting();
 						planIssurIer.Id  =  Guid.NewGuid();
 						
 						planIssurIer.Issurer = issurer;
@@ -109,7 +109,7 @@ namespace HrWebUIV92.AppraisalBase
 			string state = "";
 			try
 			{
-				if (PlanIssurerSetting.IsSubordinate(new Guid(fieldId)))
+				if (Kingdee.ERP.HRMS.BusinessFacade.MyPlan.PlanIssurerSetting.IsSubordinate(new Guid(fieldId)))
 				{
 					state="true";
 				}
@@ -128,7 +128,7 @@ namespace HrWebUIV92.AppraisalBase
 			string state = "";
 			try
 			{
-				if (PlanIssurerSetting.IsDelete(fieldIds))
+				if (Kingdee.ERP.HRMS.BusinessFacade.MyPlan.PlanIssurerSetting.IsDelete(fieldIds))
 				{
 					state="true";
 				}
@@ -147,7 +147,7 @@ namespace HrWebUIV92.AppraisalBase
 			string state = "";
 			try
 			{
-				PlanIssurerSetting.BatchDelete(fieldIds);
+				Kingdee.ERP.HRMS.BusinessFacade.MyPlan.PlanIssurerSetting.BatchDelete(fieldIds);
 				state="true";
 			}
 			catch(Exception)

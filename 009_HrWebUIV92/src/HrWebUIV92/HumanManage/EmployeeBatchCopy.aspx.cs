@@ -389,7 +389,7 @@ namespace HrWebUIV92.HumanManage
                     ltInfo.Text = "window_info();";
 
                     Employee emp = Employee.GetEmployee(emId);
-                    Log.LogProxy.Info("HRC00007", string.Format(HRResource.GetResource("修改职员：{0}({1})", "009019054752"), emp.Name, emp.Code));
+                    Kingdee.K3.HR.Common.Log.LogProxy.Info("HRC00007", string.Format(HRResource.GetResource("修改职员：{0}({1})", "009019054752"), emp.Name, emp.Code));
                 }
             }
 

@@ -155,7 +155,7 @@ namespace HrWebUIV92.HumanManage
 			{
 				string username = WebUtils.GetCurrentUserName();
 				Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User oUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(username);
-				if(Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManager.GetAdminType(WebUtils.GetCurrentUserName())!= Kingdee.ERP.HRMS.BusinessFacade.UserSystem.AdminType.非管理员)
+				if(Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManager.GetAdminType(WebUtils.GetCurrentUserName())!= Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManagerType.非管理员)
 				{
 					return true;
 				}

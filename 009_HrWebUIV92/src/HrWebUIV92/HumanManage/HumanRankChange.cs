@@ -108,7 +108,7 @@ namespace HrWebUIV92.HumanManage {
 
                 // Read only on the first request; the header, rows and value indexes all depend on
                 // this flag keeping the same value across postbacks.
-                IsAutoSynPa = BaseSystem.BaseInfo.IsSystemProfileSetTrue("SynEmployeeRankChangeToPay");
+                IsAutoSynPa = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.IsSystemProfileSetTrue("SynEmployeeRankChangeToPay");
             }
             // The table is rebuilt on every request, postbacks included, so the dynamic controls
             // exist again before postback data and click events are applied; skipping it on

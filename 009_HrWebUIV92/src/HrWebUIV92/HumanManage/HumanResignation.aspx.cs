@@ -18,7 +18,7 @@ namespace HrWebUIV92.HumanManage
     /// <summary>
     /// HumanResignation 的摘要说明。
     /// </summary>
-    public class HumanResignation : Kingdee.ERP.HRMS.WebUI.ServiceOperationPage
+    public class HumanResignation : ServiceOperationPage
     {
 
         protected Table mytable;

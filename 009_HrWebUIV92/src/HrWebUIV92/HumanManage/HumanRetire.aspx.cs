@@ -24,7 +24,7 @@ namespace HrWebUIV92.HumanManage
     /// <summary>
     /// 档案管理－员工离职
     /// </summary>
-    public class HumanRetire : Kingdee.ERP.HRMS.WebUI.ServiceOperationPage
+    public class HumanRetire : ServiceOperationPage
     {
         protected System.Web.UI.WebControls.Table mytable;
         protected Kingdee.ERP.HRMS.Human.Service service = null;

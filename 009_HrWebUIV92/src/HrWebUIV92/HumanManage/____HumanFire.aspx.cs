@@ -24,7 +24,7 @@ namespace HrWebUIV92.HumanManage
 	/// <summary>
 	/// 员工辞退
 	/// </summary>
-	public class HumanFire : Kingdee.ERP.HRMS.WebUI.ServiceOperationPage
+	public class HumanFire : ServiceOperationPage
 	{				
 		protected StringBuilder sb = new StringBuilder();
 		protected System.Web.UI.WebControls.Table mytable;

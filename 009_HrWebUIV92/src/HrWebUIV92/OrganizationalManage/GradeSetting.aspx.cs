@@ -177,7 +177,7 @@ namespace HrWebUIV92.OrganizationalManage
 			{
 				this.m_titleInfo = org.Name+HRResource.GetResource("职务体系的职等","009019029833");
 				this.IsRef = false;
-                if (GradeControl.IsEnabledGradeControl())
+                if (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.IsEnabledGradeControl())
                 {
                     this.ltwinload.Text = "parent.showbusinessgroupgradesetLockGradeControltoolbar();";
                 }
@@ -288,7 +288,7 @@ namespace HrWebUIV92.OrganizationalManage
 		{
             try
             {
-                GradeControl.OpenGradeControl();
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.OpenGradeControl();
                 this.ltwinload.Text = "parent.showbusinessgroupgradesetLockGradeControltoolbar();";
             }
             catch (Exception ex)
@@ -312,7 +312,7 @@ namespace HrWebUIV92.OrganizationalManage
         {
             try
             {
-                GradeControl.LockGradeControl();
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.LockGradeControl();
                 this.ltwinload.Text = "parent.showbusinessgroupgradesettoolbar();";
             }
             catch (Exception ex)

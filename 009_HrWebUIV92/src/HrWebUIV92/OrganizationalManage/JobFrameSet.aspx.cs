@@ -49,7 +49,7 @@ namespace HrWebUIV92.OrganizationalManage
         void Init_TreeView()
         {
             this.kdtreeview.ExpandLevel = 10;
-            string[] _userUnitRanges = new Guid("64384594-B5F7-444A-96FE-7A6C53624186").GetUserPermissionRanges();
+            string[] _userUnitRanges = WebUtils.GetUserPermissionRanges(new Guid("64384594-B5F7-444A-96FE-7A6C53624186"));
             DataTable dtJob = GetAllCompanyByRanges(_userUnitRanges);
             if (dtJob.Rows.Count <= 0) { return; }
             for (int i = 0; i < dtJob.Rows.Count; i++)

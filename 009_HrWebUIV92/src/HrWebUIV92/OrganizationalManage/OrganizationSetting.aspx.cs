@@ -43,7 +43,7 @@ namespace HrWebUIV92.OrganizationalManage
             {
                 //显示树形菜单
                 string userName = WebUtils.GetCurrentUserName();
-                User user = User.GetUser(userName);
+                User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(userName);
                 Framework baseFramework = Framework.BaseFramework;
                 Guid frameworkID = Framework.BaseFramework.ID;
                 // With no root unit there is no tree to show: a system administrator is sent to

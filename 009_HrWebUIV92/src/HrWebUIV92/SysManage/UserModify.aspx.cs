@@ -20,6 +20,7 @@ using Kingdee.ERP.HRMS.SystemFrameworks;
 using Kingdee.ERP.HRMS.WebUtils;
 using System.Security;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
+using EnumGenPWDMode = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.GenPWDMethod;
 #endregion
 
 namespace HrWebUIV92.SysManage

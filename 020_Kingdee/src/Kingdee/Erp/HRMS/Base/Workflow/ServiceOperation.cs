@@ -1,7 +1,6 @@
 using System;
 using Kingdee.BOS.SystemFramework;
 using Kingdee.Erp.Base.Workflow;
-using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Human;
@@ -46,7 +45,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 			new ProcessInstance().InsertProcessInstance(bizObjId, new Guid(m_data.ProcessId), 1, m_data.CopyToXmlString(),
 				employee == null ? Guid.Empty : employee.ID);
 			string processInstId;
-			AssignmentManager.StartProcess(ProcessManage.CurrentConnectionInfo, m_data.ProcessId, bizObjId.ToString(), m_service.Name, m_service.Name, "",
+			Kingdee.Erp.Base.Workflow.Client.AssignmentManager.StartProcess(ProcessManage.CurrentConnectionInfo, m_data.ProcessId, bizObjId.ToString(), m_service.Name, m_service.Name, "",
 				m_service.Name, out processInstId);
 			return processInstId;
 		}
