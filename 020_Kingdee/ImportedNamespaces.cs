@@ -12,11 +12,13 @@ namespace Base.Workflow { }
 namespace Base.Workflow.Client.UserControls { }
 namespace Base.Workflow.Common { }
 namespace Base.Workflow.Enactment { }
+namespace Base.Workflow.Model { }
 namespace Base.Workflow.WfAdapter { }
 namespace Kingdee.Base.Workflow.Common { }
 namespace Kingdee.ERP.Facade.Workflow { }
 namespace Kingdee.ERP.HRMS.BusinessEntity { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.BasePara { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.Common { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR.Services { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Organization { }
@@ -29,6 +31,7 @@ namespace Kingdee.ERP.HRMS.Grid { }
 namespace Kingdee.ERP.BusinessEntity.Message { }
 namespace Kingdee.ERP.HRMS.Common.Utility { }
 namespace Kingdee.ERP.HRMS.CommonLibrary { }
+namespace Kingdee.ERP.HRMS.Common.Configuration { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.Generated { }
 namespace Kingdee.ERP.HRMS.UIUtils { }
 namespace Kingdee.ERP.HRMS.Web.components { }

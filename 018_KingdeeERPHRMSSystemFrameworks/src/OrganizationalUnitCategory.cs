@@ -41,6 +41,14 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks
         SystemRoot = Root,
         Framework = Root,
         /// <summary>
+        /// “基础数据”根组织单元：Root 的另一名称，新建公司页面在同一分支里取根单元的职位类别
+        /// </summary>
+        BaseData = Root,
+        /// <summary>
+        /// 公司：Company 的另一名称，组织单元详情页面按它统计集团下的公司
+        /// </summary>
+        Corporation = Company,
+        /// <summary>
         /// 部门的另一名称：管理范围页面以它指“公司管理员在某个部门下”（推断）
         /// </summary>
         Job = Department

@@ -20,5 +20,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             }
             return list;
         }
+
+        /// <summary>
+        /// 修改一条历史考核结果（APD_Gather）的目标得分、360 度得分、总分和考核等级。
+        /// </summary>
+        public static void UpdateHistoryResult(Guid id, decimal objectiveScore, decimal surveyScore, decimal totalScore, string convertResult)
+        {
+            DbUtils.RunCommand("UPDATE APD_Gather SET ObjectiveScore = ?, SurveyScore = ?, TotalScore = ?, AppraiseLevel = ? WHERE ID = ?",
+                DbUtils.MakeDecimalInParam("ObjectiveScore", objectiveScore),
+                DbUtils.MakeDecimalInParam("SurveyScore", surveyScore),
+                DbUtils.MakeDecimalInParam("TotalScore", totalScore),
+                DbUtils.MakeNVarCharInParam("AppraiseLevel", convertResult, 50),
+                DbUtils.MakeGuidInParam("ID", id));
+        }
     }
 }

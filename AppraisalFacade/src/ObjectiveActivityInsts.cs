@@ -10,7 +10,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// 目标考核活动实例：目标考核流程中的一个评分节点（对应工作流的一个活动实例），
     /// 记着该节点的评分人、总分、点评和对各目标的评分明细（ObjectiveDetailData）。
     /// </summary>
-    public class ObjectiveActivityInsts
+    public partial class ObjectiveActivityInsts
     {
         #region 字段
 

@@ -84,3 +84,37 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
     }
 }
+
+namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
+{
+    /// <summary>
+    /// 方案为考核对象指定的目标下达人（AP_Solution_Employee.FType 1）。
+    /// </summary>
+    public partial class Solution
+    {
+        /// <summary>
+        /// 考核对象（员工 performerId 或其职位 positionId）的目标下达人（EM_ID）。
+        /// </summary>
+        public static DataTable GetObjectiveSender(Guid performerId, Guid solutionId, Guid positionId)
+        {
+            return SolutionPerformerDB.GetSenders(solutionId, performerId, positionId, false);
+        }
+
+        /// <summary>
+        /// 员工 employeeId（或其主职位 positionId）作为考核对象时的目标下达人的用户（EM_ID、UserID），供给他们发消息。
+        /// </summary>
+        public static DataTable GetObjectiveSenderID(Guid employeeId, Guid solutionId, Guid positionId)
+        {
+            return SolutionPerformerDB.GetSenders(solutionId, employeeId, positionId, true);
+        }
+
+        /// <summary>
+        /// 本方案为考核对象 objectId 指定的目标下达人；未指定时为 null（调用者改按上级职位的任职者发送）。
+        /// </summary>
+        public EmployeeCollection GetObjectiveSender(Guid objectId)
+        {
+            DataTable table = SolutionPerformerDB.GetSenders(Id, objectId, objectId, false);
+            return table.Rows.Count == 0 ? null : new EmployeeCollection(table);
+        }
+    }
+}

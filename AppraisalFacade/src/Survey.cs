@@ -431,6 +431,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 周期的评价者类别（同 GetHistorySurveyTypeByPeriodID：周期留存的，没有时为当前的）。
+        /// </summary>
+        public static DataTable GetSurveyTypeByPeriodID(Guid periodId)
+        {
+            return GetHistorySurveyTypeByPeriodID(periodId);
+        }
+
+        /// <summary>
         /// 指定人的子类别对应的调查序号；其他类别为 -1。
         /// </summary>
         internal static int GetAssignerSequence(int surveyTypeId)

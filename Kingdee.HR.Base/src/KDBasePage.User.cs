@@ -12,6 +12,14 @@ namespace Kingdee.HR.Base
 	public partial class KDBasePage
 	{
 		/// <summary>
+		/// 当前登录用户的用户名（经 WebUtils：登录名，没有时为会话中的 UserNameForK3）
+		/// </summary>
+		public string UserName
+		{
+			get { return WebUtils.GetCurrentUserName(); }
+		}
+
+		/// <summary>
 		/// 当前登录用户关联的职员；未关联职员时为 null
 		/// </summary>
 		public Employee CurrentEmployee

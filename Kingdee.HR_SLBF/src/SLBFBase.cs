@@ -91,6 +91,14 @@ namespace Kingdee.HR_SLBF
             return sRet;
         }
 
+        /// <summary>
+        /// 按Name取参数：页面提交的数据串，每行 "名称\t值"，行间以 "\n" 分隔；没有时为空串。
+        /// </summary>
+        public string GetFromArgStr(string Name, string argStr)
+        {
+            return GetFromArgStr(Name, argStr, "", "\t", "\n");
+        }
+
         #region 数据访问
 
         protected static DataTable SelectTable(string strSql, params IDbDataParameter[] prams)

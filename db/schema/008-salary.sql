@@ -110,3 +110,16 @@ create table if not exists HR_PL_SPointItemData (
   FName_En varchar(255),
   FRemark varchar(500)
 );
+
+-- Salary workflow bills (WfSLBillInfo, WfSLBillManager): FServiceType 1 fixing (定薪), 2 adjustment (调薪);
+-- FWorking 1 goes through the workflow, 2 takes effect without it; FState 1 new, 2 submitted, 4 effective.
+create table if not exists HR_PL_WfSLBill (
+  FID uuid primary key,
+  FSubject varchar(255),
+  FVersionID uuid,
+  FServiceType int,
+  FWorking int,
+  FState int default 1,
+  FUserID uuid,
+  FCreateDate timestamp
+);

@@ -721,3 +721,5 @@ create table AP_Solution_Employee (
   EM_ID uuid not null,
   FType int default 0
 );
+-- The grade (converted result) of an archived result, as AppraisalReport.UpdateHistoryResult revises it.
+alter table APD_Gather add column if not exists AppraiseLevel varchar(50);

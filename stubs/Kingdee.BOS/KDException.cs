@@ -13,6 +13,12 @@ namespace Kingdee.BOS.SystemFramework
         }
 
         /// <param name="message">the text of the error</param>
+        public KDException(string message)
+            : base(message)
+        {
+        }
+
+        /// <param name="message">the text of the error</param>
         /// <param name="resourceId">the id of the text in the platform's resource store</param>
         public KDException(string message, string resourceId)
             : base(message)

@@ -119,7 +119,8 @@ namespace Appraisal.Tests
             Assert.Equal(2, source.Items.Count);
         }
 
-        // As ObjectiveView.aspx and ObjectiveReportView.aspx show a unit's managers that its scheme names.
+        // As ObjectiveView.aspx and ObjectiveReportView.aspx show the unit managers a scheme names for a unit, and
+        // SearchNotSendDown.aspx finds the objective senders it names.
         [Fact]
         public void A_units_principal_is_the_manager_its_scheme_names()
         {
@@ -132,9 +133,11 @@ namespace Appraisal.Tests
                 DbUtils.MakeGuidInParam("id", record), DbUtils.MakeGuidInParam("solution_id", solution.Id), DbUtils.MakeGuidInParam("position_id", unit));
             Assert.Equal("", Objective.GetPrincipalName(period.Id, unit));
 
+            Guid sender = Guid.Empty;
             foreach (var named in new[] { Tuple.Create("经理", 0), Tuple.Create("下达人", 1) })
             {
                 Guid emId = Guid.NewGuid();
+                if (named.Item2 == 1) sender = emId;
                 DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("EM_ID", emId),
                     DbUtils.MakeNVarCharInParam("Code", emId.ToString("N").Substring(0, 10), 50), DbUtils.MakeNVarCharInParam("Name", named.Item1, 50));
                 DbUtils.RunCommand("INSERT INTO AP_Solution_Employee (FPerformerID, EM_ID, FType) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("P", record),
@@ -142,6 +145,11 @@ namespace Appraisal.Tests
             }
             Assert.Equal("经理", Objective.GetPrincipalName(period.Id, unit));
             Assert.Equal("经理", Solution.GetUnitManagerNames(record));
+
+            // SearchNotSendDown.aspx reminds the objective senders; with none named it falls back to the superiors (null).
+            Assert.Equal(new[] { sender }, Solution.GetObjectiveSender(unit, solution.Id, Guid.Empty).Rows.Cast<DataRow>().Select(r => (Guid)r["EM_ID"]).ToArray());
+            Assert.Equal(new[] { sender }, solution.GetObjectiveSender(unit).Cast<Employee>().Select(e => e.ID).ToArray());
+            Assert.Null(solution.GetObjectiveSender(Guid.NewGuid()));
         }
 
         // As SolutionNotIncludeEmployeeSetting.aspx adds, lists and removes the employees a scheme leaves out.

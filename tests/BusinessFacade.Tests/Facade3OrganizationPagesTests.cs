@@ -92,5 +92,22 @@ namespace BusinessFacade.Tests
             Assert.Empty(JobCategory.List(system));
             Assert.False(JobCategory.IsExistJob(system, name));
         }
+
+        // As the create/modify job-category pages do: the order typed on the page is saved with the category, and changing
+        // it alone moves the category in the system's list.
+        [Fact]
+        public void A_job_category_takes_the_order_typed_on_the_page_and_a_new_order_moves_it_in_the_list()
+        {
+            Guid system = Guid.NewGuid();
+            Guid first = JobCategory.Create(system, "管理类", "1");
+            Guid second = JobCategory.Create(system, "技术类", "2");
+            Assert.Equal(new[] { first, second }, JobCategory.List(system).Cast<JobCategory>().Select(c => c.ID));
+
+            JobCategory category = new JobCategory(first);
+            category.Index = 3;
+            Assert.Equal(3, new JobCategory(first).Index);
+            Assert.Equal("管理类", new JobCategory(first).Name);
+            Assert.Equal(new[] { second, first }, JobCategory.List(system).Cast<JobCategory>().Select(c => c.ID));
+        }
     }
 }

@@ -89,7 +89,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 		public int ReCalculateType { get { return _recalculatetype; } set { _recalculatetype = value; } }
 		public int NeedInPositionType { get { return _needinpositiontype; } set { _needinpositiontype = value; } }
 		/// <summary>0 为自定义指标</summary>
-		public int IsDefault { get { return _isdefault; } }
+		public int IsDefault { get { return _isdefault; } set { _isdefault = value; } }
 		public Guid TargetTypeID { get { return _targettypeid; } set { _targettypeid = value; } }
 		public int OrderNumber { get { return _ordernumber; } set { _ordernumber = value; } }
 		public string Description { get { return _description; } set { _description = value; } }
@@ -226,6 +226,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			_valueCache["ReportURL"] = DbUtils.GetNullValue(_reporturl);
 			_valueCache["ReCalculateType"] = _recalculatetype;
 			_valueCache["NeedInPositionType"] = _needinpositiontype;
+			_valueCache["IsDefault"] = _isdefault;
 			_valueCache["TargetTypeID"] = DbUtils.GetNullValue(_targettypeid);
 			_valueCache["OrderNumber"] = _ordernumber;
 			_valueCache["Description"] = DbUtils.GetNullValue(_description);

@@ -298,3 +298,26 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         }
     }
 }
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    public partial class SolutionPerformerDB
+    {
+        /// <summary>
+        /// 方案中考核对象为 objectId 或 otherObjectId 的记录所指定的目标下达人（FType 1）：EM_ID，withUser 时只取有用户的，并带 UserID。
+        /// </summary>
+        public static DataTable GetSenders(Guid solutionId, Guid objectId, Guid otherObjectId, bool withUser)
+        {
+            string sql = withUser
+                ? "SELECT DISTINCT E.EM_ID, U.ID AS UserID FROM AP_Solution_Employee E INNER JOIN HRMS_Users U ON U.FEmpID = E.EM_ID AND U.Deleted = false "
+                : "SELECT DISTINCT E.EM_ID FROM AP_Solution_Employee E ";
+            DataTable dataTable;
+            DbUtils.RunSelectCommand(sql + "INNER JOIN AP_Solution_Performers P ON P.id = E.FPerformerID " +
+                "WHERE E.FType = 1 AND P.solution_id = ? AND P.position_id IN (?, ?)", out dataTable,
+                DbUtils.MakeGuidInParam("solution_id", solutionId),
+                DbUtils.MakeGuidInParam("position_id", objectId),
+                DbUtils.MakeGuidInParam("position_id2", otherObjectId));
+            return dataTable;
+        }
+    }
+}

@@ -8,3 +8,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DataDisposes { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemUnitivity { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR { }
 namespace Kingdee.ERP.HRMS.BusinessModel { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.Preference { }
+namespace Kingdee.ERP.HRMS.DataRule { }
+namespace Kingdee.ERP.HRMS.HRWebControls { }
+namespace Kingdee.HR.Workflow.ClientProxy { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.WorkflowUI { }

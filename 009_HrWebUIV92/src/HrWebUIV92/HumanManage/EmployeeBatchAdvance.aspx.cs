@@ -11,6 +11,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.Resource;
+using AdminTypes = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManagerType;
 
 namespace HrWebUIV92.HumanManage
 {
@@ -114,7 +115,7 @@ namespace HrWebUIV92.HumanManage
             get {
                 try {
                     string CurrentUserName = WebUtils.GetCurrentUserName();
-                    User CurrentUser = User.GetUser(CurrentUserName);
+                    User CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(CurrentUserName);
 
                     if (SysManager.GetAdminType(CurrentUser.Account) != AdminTypes.None) return true;
 
@@ -132,7 +133,7 @@ namespace HrWebUIV92.HumanManage
             get {
                 try {
                     string CurrentUserName = WebUtils.GetCurrentUserName();
-                    User CurrentUser = User.GetUser(CurrentUserName);
+                    User CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(CurrentUserName);
 
                     if (SysManager.GetAdminType(CurrentUser.Account) != AdminTypes.None) return true;
 
@@ -455,7 +456,7 @@ namespace HrWebUIV92.HumanManage
             string strUserName = WebUtils.GetCurrentUserName();
             string strSql;
             DataTable myTable;
-            User CurrentUser = User.GetUser(strUserName);
+            User CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(strUserName);
 
             bool isRightLimit = false;
             DataTable tmpDataTable = BaseInfo.GetSysParamValue("EmpDataRight");

@@ -4,6 +4,7 @@ using System.Text;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using TableRow = System.Web.UI.WebControls.TableRow;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 

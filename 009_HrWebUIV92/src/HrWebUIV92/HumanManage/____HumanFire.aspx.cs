@@ -3,6 +3,7 @@ using System.Data;
 using System.Text;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using TableRow = System.Web.UI.WebControls.TableRow;
 using System.Collections.Generic;
 using Kingdee.ERP.HRMS.BusinessFacade;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
