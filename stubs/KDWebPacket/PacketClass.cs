@@ -5,6 +5,7 @@
 // back what it wrote; a packet written by the original client control is not readable.
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace KDWebPacket
@@ -39,7 +40,21 @@ namespace KDWebPacket
             if (string.IsNullOrEmpty(base64)) return null;
             using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(base64)))
             {
-                return new BinaryFormatter().Deserialize(stream);
+                return new BinaryFormatter { Binder = new PacketBinder() }.Deserialize(stream);
+            }
+        }
+
+        /// <summary>
+        /// The text comes from the browser: only the dictionary and the base library's types are read back.
+        /// </summary>
+        private sealed class PacketBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || (type.Assembly != typeof(object).Assembly && type.Assembly != typeof(KFO.Dictionary).Assembly))
+                    throw new SerializationException("Not a packet type: " + typeName);
+                return type;
             }
         }
     }

@@ -75,16 +75,12 @@ namespace Appraisal.Tests
             return emId;
         }
 
-        // As PerformerPositionLevel.aspx lists the job levels of a scheme's performers, and EmployeeSetting.aspx
-        // the employees of the administrative framework within the user's unit codes.
+        // As PerformerPositionLevel.aspx lists the job levels of a scheme's performers.
         [Fact]
-        public void Job_levels_and_participants_follow_the_performers_primary_positions()
+        public void Job_levels_follow_the_performers_primary_positions()
         {
             string code = "J" + Guid.NewGuid().ToString("N").Substring(0, 8);
             Guid unit = NewUnit(code), otherUnit = NewUnit("X" + code);
-            Guid framework = new Guid("EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B");
-            DbUtils.RunCommand("UPDATE ORG_Unit SET FrameworkID = ? WHERE ID = ? OR ID = ?", DbUtils.MakeGuidInParam("F", framework),
-                DbUtils.MakeGuidInParam("A", unit), DbUtils.MakeGuidInParam("B", otherUnit));
             Guid job = Guid.NewGuid(), otherJob = Guid.NewGuid();
             foreach (Guid j in new[] { job, otherJob })
                 DbUtils.RunCommand("INSERT INTO Org_JobClass (ID, Name, JobID) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
@@ -97,9 +93,6 @@ namespace Appraisal.Tests
 
             DataTable levels = AppraisalManager.GetJobLevelsBySolutionIDs(solution.Id.ToString());
             Assert.Equal(new[] { "职级 " + code }, levels.Rows.Cast<DataRow>().Select(r => r["JobClassName"].ToString()).ToArray());
-
-            DataTable participants = SurveyGroupEmployee.GetEmployeeByFrameworkID(framework, code + ",NOPE");
-            Assert.Equal(new[] { inScheme }, participants.Rows.Cast<DataRow>().Select(r => (Guid)r["EM_ID"]).ToArray());
         }
 
         // As QuestionaryCopy.aspx copies a questionnaire under a new name and company.

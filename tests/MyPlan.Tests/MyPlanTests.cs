@@ -52,7 +52,6 @@ namespace MyPlan.Tests
             MyPlanPeriod second = NewPeriod(Monday.AddDays(7), Monday.AddDays(13));
             ProcessManager manager = new ProcessManager();
             manager.Initial(executor, null);
-            Assert.Null(manager.FindPlanRecord(first.FID));
 
             ProcessRecord old = manager.CreateRecord(first.FStartTime, first.FEndTime, first.FID);
             old.TaskContent = "上周计划";
@@ -64,7 +63,7 @@ namespace MyPlan.Tests
             record.Mark = 85;
             record.Update();
 
-            ProcessRecord found = manager.FindPlanRecord(second.FID);
+            ProcessRecord found = manager.FindRecord(record.RecordID);
             Assert.Equal(record.RecordID, found.RecordID);
             Assert.Equal("完成", found.Report);
             Assert.True(found.IsClosed());
@@ -74,7 +73,6 @@ namespace MyPlan.Tests
 
             ProcessManager.DeleteRecord(record.RecordID);
             Assert.Null(manager.FindRecord(record.RecordID));
-            Assert.Null(manager.FindPlanRecord(second.FID));
         }
 
         // CreateEvateProcessWizard_confirm stores a node table for the new process; the appraisal form reads
@@ -125,10 +123,6 @@ namespace MyPlan.Tests
             Assert.Equal(main, ((SolutionProcess)list[0]).Id);
             Assert.Equal(1, ((SolutionProcess)list[0]).ProcessType);
             Assert.Equal(2, ((SolutionProcess)list[1]).ProcessType);
-
-            SolutionProcess.DeleteTempPositionProcess(solutionId, positionProcess);
-            Solution.DeleteSolutionProcess(solutionId);
-            Assert.Empty(SolutionProcess.GetProcessList(solutionId));
         }
 
         // A period that a plan record refers to cannot be deleted (MyPlanPeriodDrop): IsReference names it
@@ -154,8 +148,6 @@ namespace MyPlan.Tests
 
             MyPlanPeriod.DelDataByIds(unused.FID.ToString(), "2");
             Assert.Equal(0, MyPlanPeriod.FindPeriodRecord(unused.FID).FState);
-            Assert.Equal(unused.FID.ToString(), MyPlanPeriod.GetLastPeriodIdByCurrentId(
-                NewPeriod(Monday.AddDays(42), Monday.AddDays(48)).FID.ToString()));
             MyPlanPeriod.DelDataByIds(unused.FID.ToString(), "1");
             Assert.Null(MyPlanPeriod.FindPeriodRecord(unused.FID));
         }

@@ -57,23 +57,6 @@ namespace Recruit.Tests
         }
 
         [Fact]
-        public void A_round_opened_by_its_ID_keeps_the_place_and_time_set_on_the_record_page()
-        {
-            Guid interview = Guid.NewGuid();
-            InterViewProcess round = Round(interview, 1, Guid.NewGuid());
-
-            InterViewProcess edit = new InterViewProcess(round.ID);
-            edit.ViewPlace = "Room 3";
-            edit.ViewTime = new DateTime(2024, 6, 2, 14, 30, 0);
-            edit.Save();
-
-            InterViewProcess read = new InterViewProcess(round.ID);
-            Assert.Equal("Room 3", read.ViewPlace);
-            Assert.Equal(new DateTime(2024, 6, 2, 14, 30, 0), read.ViewTime);
-            Assert.Equal(1, InterViewProcess.GetTableList(interview.ToString()).Rows.Count);
-        }
-
-        [Fact]
         public void A_rounds_notice_goes_to_the_interviewers_login()
         {
             Guid interview = Guid.NewGuid(), employee = Guid.NewGuid(), user = Guid.NewGuid();

@@ -126,6 +126,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
         UserManage = Permission,
         Admin = Permission,
         User = Permission,
+        About = Permission,
         /// <summary>
         /// 系统设置记入 System
         /// </summary>
@@ -137,7 +138,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
         /// 其他提示记入 Application；人事操作记入人事模块日志
         /// </summary>
         Info = Application,
-        About = Application,
         hrm = HumanManage,
         /// <summary>
         /// 薪酬版本的保存、复制、删除记入工资模块日志（推断）

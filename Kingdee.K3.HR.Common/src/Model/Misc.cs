@@ -150,9 +150,6 @@ namespace Kingdee.K3.HR.Common.Model
         }
 
         /// <summary>
-        /// 条件：表名、字段名、比较符(=、like ...)、数据类型(string、int ...)
-        /// </summary>
-        /// <summary>
         /// 条件：字段名、比较符、数据类型(表名另设)
         /// </summary>
         public F7FieldCondition(string fieldName, string fieldOperator, string dataType)
@@ -160,6 +157,9 @@ namespace Kingdee.K3.HR.Common.Model
         {
         }
 
+        /// <summary>
+        /// 条件：表名、字段名、比较符(=、like ...)、数据类型(string、int ...)
+        /// </summary>
         public F7FieldCondition(string tableName, string fieldName, string fieldOperator, string dataType)
         {
             TableName = tableName;

@@ -9,7 +9,6 @@ using Kingdee.ERP.HRMS.Data;
 using Kingdee.Erp.Base.Workflow;
 using System.Data.SqlClient;
 using Kingdee.ERP.HRMS.SystemFrameworks;
-using Process = Kingdee.Erp.Base.Workflow.ProcessInfo;
 
 namespace Kingdee.Erp.Base.Workflow
 {

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.Common;
 using Base.Workflow;
 using Kingdee.HR.Base;
-using Process = Kingdee.Erp.Base.Workflow.ProcessInfo;
 
 namespace Kingdee.Erp.Base.Workflow
 {

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Xml;
-using Process = Kingdee.Erp.Base.Workflow.ProcessInfo;
 
 namespace Kingdee.Erp.Base.Workflow
 {

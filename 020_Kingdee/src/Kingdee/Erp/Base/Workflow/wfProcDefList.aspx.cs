@@ -6,7 +6,6 @@ using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.HR.Base;
 using System;
 using System.Web.UI.WebControls;
-using Process = Kingdee.Erp.Base.Workflow.ProcessInfo;
 
 namespace Kingdee.Erp.Base.Workflow
 {
