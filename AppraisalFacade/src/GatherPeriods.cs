@@ -111,6 +111,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 按选择页的一项条件（字段 field、比较 operate、值 key）查汇总周期，列同 GetAllPeriods。
+        /// </summary>
+        public DataTable GetPeriodsWithPosition(string field, string operate, string key)
+        {
+            return GatherPeriodsDB.Search(field, operate, key);
+        }
+
+        /// <summary>
         /// 可选的时间跨度：FID、FName、FName_CHT、FName_EN。
         /// </summary>
         public static DataTable GetAllTimeSpan()

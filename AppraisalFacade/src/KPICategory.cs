@@ -321,6 +321,28 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 分组中的末级指标类别（分组内没有下级类别的，PeriodKPICategory 的 ArrayList），按类别编码。
+        /// </summary>
+        public static ArrayList LeafCagegoryListInGroup(Guid groupId)
+        {
+            DataTable table = PeriodKPICategoryDB.GetByGroup(groupId);
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in table.Rows)
+            {
+                bool isLeaf = true;
+                foreach (DataRow child in table.Rows)
+                {
+                    isLeaf &= DbUtils.GetGuidValue(child["ParentId"]) != DbUtils.GetGuidValue(row["KPICategoryID"]);
+                }
+                if (isLeaf)
+                {
+                    list.Add(GetPeriodKPICategory(DbUtils.GetGuidValue(row["ID"])));
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
         /// 分组的指标类别：ID、GroupID、KPICategoryID、Weight 及类别的 Code、Name、FullName、ParentId。
         /// </summary>
         public static DataTable DataTableListInGroup(Guid groupId)

@@ -74,6 +74,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public Guid ID
         {
             get { return _id; }
+            set { _id = value; }
         }
 
         public Guid PeriodKPICategoryId
@@ -121,6 +122,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public decimal Weight
         {
             get { return _weight; }
+            set { _weight = value; }
         }
 
         /// <summary>

@@ -357,6 +357,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 职位树上职位 positionId 下的员工（EM_ID、Name）：以该职位为主职位的在职员工，除去方案的不参评人员。
+        /// </summary>
+        public static DataTable GetEmployeeByTree(Guid solutionId, Guid positionId)
+        {
+            return SurveyGroupEmployeeDB.GetEmployeesOfPosition(solutionId, positionId);
+        }
+
+        /// <summary>
         /// 员工是否已分到方案的某个评价方案。
         /// </summary>
         public static bool IsExistEmployeeInSotutionSurveyGroup(Guid solutionId, Guid employeeId)

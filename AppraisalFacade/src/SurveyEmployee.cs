@@ -293,6 +293,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 周期中被调查的员工（ID 为员工 ID、Code、Name、PositionName、UnitName），限于主职位单元编码以 rangeCodes 之一开头的。
+        /// </summary>
+        public static DataTable EmpFromPeriod(Guid periodId, string[] rangeCodes)
+        {
+            return SurveyEmployeeDB.GetEmployeesOfPeriod(periodId, rangeCodes);
+        }
+
+        /// <summary>
         /// 评价者写下的意见。
         /// </summary>
         public static string GetMeanOfChecker(Guid checkMainId)

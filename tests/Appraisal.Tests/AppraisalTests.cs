@@ -243,6 +243,39 @@ namespace Appraisal.Tests
             Assert.Equal(parentItem, PeriodKPICategory.GetId(group.ID, parent.ID));
         }
 
+        // PeriodCompetencyRef.aspx offers competencies only to the group's leaf categories.
+        [Fact]
+        public void Only_leaf_categories_of_a_group_are_offered()
+        {
+            PeriodKPICategoryGroup group = new PeriodKPICategoryGroup();
+            group.PeriodId = NewPeriod(NewSolution(ObjectiveWeightEnum.Weight, 100, 0)).Id;
+            group.Name = "默认评价分组";
+            group.Insert();
+            KPICategory parent = NewCategory(Guid.Empty, "素质");
+            NewPeriodCategory(group.ID, parent.ID, 60);
+            Guid childItem = NewPeriodCategory(group.ID, NewCategory(parent.ID, "沟通").ID, -1);
+            ArrayList leaves = PeriodKPICategory.LeafCagegoryListInGroup(group.ID);
+            Assert.Equal(1, leaves.Count);
+            Assert.Equal(childItem, ((PeriodKPICategory)leaves[0]).ID);
+        }
+
+        // ChooseGatherPeriods.aspx searches gather periods on one condition; a date equals by the day.
+        [Fact]
+        public void Gather_periods_are_searched_on_one_condition()
+        {
+            GatherPeriods period = new GatherPeriods();
+            period.FID = Guid.NewGuid();
+            period.FName = "季度 " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            period.FStartDate = new DateTime(2031, 3, 1, 8, 30, 0);
+            period.FEndDate = new DateTime(2031, 5, 31);
+            period.Save();
+            Func<DataTable, bool> found = dt => dt.Rows.Cast<DataRow>().Any(r => r["FName"].ToString() == period.FName);
+            Assert.True(found(period.GetPeriodsWithPosition("FStartDate", "=", "2031-03-01")));
+            Assert.False(found(period.GetPeriodsWithPosition("FStartDate", "<>", "2031-03-01")));
+            Assert.False(found(period.GetPeriodsWithPosition("FName", "not like", period.FName.Substring(3))));
+            period.Delete();
+        }
+
         private static KPICategory NewCategory(Guid parentId, string name)
         {
             KPICategory category = new KPICategory();

@@ -229,6 +229,46 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
                 "INNER JOIN ORG_Unit U ON U.ID = P.UnitID WHERE U.FrameworkID = ? AND (" + codes + ") ORDER BY E.Code", out dataTable, prams.ToArray());
             return dataTable;
         }
+
+        /// <summary>
+        /// 主职位为 positionId 的在职员工（EM_ID、Name），除去方案的不参评人员，按编码。
+        /// </summary>
+        public static DataTable GetEmployeesOfPosition(Guid solutionId, Guid positionId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT E.EM_ID, E.Name FROM HM_Employees E " +
+                "INNER JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1 " +
+                "LEFT JOIN AP_Solution_NotIncludeEmpList G ON G.solution_id = ? AND G.employee_id = E.EM_ID " +
+                "WHERE PE.PositionID = ? AND E.Status = 1 AND G.employee_id IS NULL ORDER BY E.Code", out dataTable,
+                DbUtils.MakeGuidInParam("solution_id", solutionId),
+                DbUtils.MakeGuidInParam("PositionID", positionId));
+            return dataTable;
+        }
+    }
+
+    public partial class SurveyEmployeeDB
+    {
+        /// <summary>
+        /// 周期中被调查的员工（ID 员工、Code、Name、PositionName、UnitName），主职位所在单元编码以 rangeCodes 之一开头；
+        /// rangeCodes 为空时没有。
+        /// </summary>
+        public static DataTable GetEmployeesOfPeriod(Guid periodId, string[] rangeCodes)
+        {
+            List<IDbDataParameter> prams = new List<IDbDataParameter>();
+            prams.Add(DbUtils.MakeGuidInParam("PeriodID", periodId));
+            string codes = "1 = 0";
+            foreach (string code in rangeCodes)
+            {
+                codes += " OR U.Code LIKE ?";
+                prams.Add(DbUtils.MakeNVarCharInParam("Code" + prams.Count, code.Trim() + "%", 400));
+            }
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT DISTINCT E.EM_ID AS ID, E.Code, E.Name, P.Name AS PositionName, U.Name AS UnitName FROM AP_Survey_EmpMain M " +
+                "INNER JOIN HM_Employees E ON E.EM_ID = M.EmpID INNER JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1 " +
+                "INNER JOIN ORG_Position P ON P.ID = PE.PositionID INNER JOIN ORG_Unit U ON U.ID = P.UnitID " +
+                "WHERE M.PeriodID = ? AND M.ExamType = 0 AND (" + codes + ") ORDER BY E.Code", out dataTable, prams.ToArray());
+            return dataTable;
+        }
     }
 
     #endregion

@@ -346,7 +346,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
 
     #region 被调查者 AP_Survey_EmpMain、AP_Survey_EmpDetail、AP_Survey_EmpCheckMain
 
-    public class SurveyEmployeeDB : EntityDB
+    public partial class SurveyEmployeeDB : EntityDB
     {
         public static readonly SurveyEmployeeDB Instance = new SurveyEmployeeDB();
 

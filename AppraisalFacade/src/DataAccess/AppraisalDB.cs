@@ -338,6 +338,47 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             return dataTable;
         }
 
+        /// <summary>
+        /// 按一项条件查汇总周期（列同 GetAll）：field 为 FName、FStartDate、FEndDate 或 GatherPeriodTimeSpanName，
+        /// operate 为 =、<>、like、not like（like 为包含）；日期的等于、不等于按日比较。
+        /// </summary>
+        public static DataTable Search(string field, string operate, string key)
+        {
+            string column;
+            switch (field)
+            {
+                case "FStartDate": column = "A.FStartDate"; break;
+                case "FEndDate": column = "A.FEndDate"; break;
+                case "GatherPeriodTimeSpanName": column = "B.FName"; break;
+                default: column = "A.FName"; break;
+            }
+            bool isDate = column.EndsWith("Date");
+            bool negate = operate == "<>" || operate == "not like";
+            string condition;
+            IDbDataParameter[] prams;
+            if (operate == "like" || operate == "not like")
+            {
+                condition = (isDate ? "CAST(" + column + " AS varchar(30))" : column) + " LIKE ?";
+                prams = new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("Key", "%" + key + "%", 200) };
+            }
+            else if (isDate)
+            {
+                DateTime day = DateTime.Parse(key).Date;
+                condition = column + " >= ? AND " + column + " < ?";
+                prams = new IDbDataParameter[] { DbUtils.MakeDateTimeInParam("From", day), DbUtils.MakeDateTimeInParam("To", day.AddDays(1)) };
+            }
+            else
+            {
+                condition = column + " = ?";
+                prams = new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("Key", key, 200) };
+            }
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT A.*, B.FName AS GatherPeriodTimeSpanName, B.FName_CHT AS GatherPeriodTimeSpanName_CHT, B.FName_EN AS GatherPeriodTimeSpanName_EN"
+                + " FROM AP_GatherPeriods A LEFT JOIN AP_GatherPeriodTimeSpan B ON B.FID = A.FTimeSpan WHERE " + (negate ? "NOT " : "") + "(" + condition + ")"
+                + " ORDER BY A.FCode, A.FStartDate", out dataTable, prams);
+            return dataTable;
+        }
+
         public static DataTable GetAllTimeSpan()
         {
             DataTable dataTable;
