@@ -7,7 +7,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
 {
     /// <summary>
     /// 评估表方案（AP_ConfigureItemScheme，列名如列表页所读：FID、FCode、FName、FStatus、FRemark）：考核周期所用的评估表格式（AP_Periods.FConfigureItemSchemeID）；
-    /// FDefault 1 为默认方案。默认的和已被周期引用的方案不能改名、删除。
+    /// FDefault 1 为默认方案，FSettingType 为设置方式（SettingTypes）。默认的和已被周期引用的方案不能改名、删除。
     /// </summary>
     public class APConfigureItemScheme
     {
@@ -77,6 +77,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public int Default
         {
             get { return DbUtils.GetInt32Value(Row["FDefault"], 0); }
+            set { Row["FDefault"] = value; }
+        }
+
+        /// <summary>
+        /// 方案的设置方式（SettingTypes）。
+        /// </summary>
+        public int SettingType
+        {
+            get { return DbUtils.GetInt32Value(Row["FSettingType"], 0); }
+            set { Row["FSettingType"] = value; }
         }
 
         #endregion
@@ -88,8 +98,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             _entity.Save();
         }
 
+        /// <summary>
+        /// 删除方案及其项目类型、项目与小结构造。
+        /// </summary>
         public void Delete()
         {
+            ConfigureItemTypeDB.DeleteByScheme(ID);
             ConfigureItemSchemeDB.Instance.Delete(ID.ToString());
         }
 

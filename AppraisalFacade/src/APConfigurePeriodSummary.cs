@@ -101,6 +101,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             return GetConfigurePeriodSummary(schemeId, (int)type);
         }
 
+        /// <summary>
+        /// 方案中类别为 type 的小结构造有几份。
+        /// </summary>
+        public static int GetCountOfSummary(Guid schemeId, int type)
+        {
+            return ConfigurePeriodSummaryDB.GetByScheme(schemeId, type).Rows.Count;
+        }
+
+        /// <summary>
+        /// 方案中类别为 type 的小结构造（FID、FSchemeID、FType、FPeriodSummaryStruct）。
+        /// </summary>
+        public DataTable GetSummaryInfoBySchemeID(Guid schemeId, int type)
+        {
+            return ConfigurePeriodSummaryDB.GetByScheme(schemeId, type);
+        }
+
         #endregion
     }
 }

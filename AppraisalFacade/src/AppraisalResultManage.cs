@@ -247,9 +247,99 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             get { return _solution.AppraiseLevelGroupId; }
         }
 
+        /// <summary>
+        /// 是否引用了结果排序的排序结果（引用后不能反审核考核结果）。
+        /// </summary>
+        public bool IsReference
+        {
+            get { return Row["FSortResultID"] != DBNull.Value; }
+        }
+
+        /// <summary>
+        /// 考核对象类型（方案的考核对象类型）。
+        /// </summary>
+        public ExamTypeEnum ExamType
+        {
+            get { return _solution.ExamType; }
+        }
+
+        /// <summary>
+        /// 考核对象的个人绩效总结（AP_WorkPlanSummary）；没有时为 Guid.Empty。
+        /// </summary>
+        public Guid WorkPlanSummaryID
+        {
+            get { return DbUtils.GetGuidValue(Row["FWorkPlanSummaryID"]); }
+        }
+
+        /// <summary>
+        /// 评定结果区的本人确认意见。
+        /// </summary>
+        public string SelfConfirm
+        {
+            get { return DbUtils.GetStringValue(Row["FSelfAffirm"]); }
+        }
+
+        /// <summary>
+        /// 评定结果区的上级确认意见。
+        /// </summary>
+        public string SuperiorConfirm
+        {
+            get { return DbUtils.GetStringValue(Row["FSuperiorAffirm"]); }
+        }
+
+        /// <summary>
+        /// 评定结果区的确认日期（如录入时的文字）。
+        /// </summary>
+        public string ConfirmDate
+        {
+            get { return DbUtils.GetStringValue(Row["FConfirmDate"]); }
+        }
+
         #endregion
 
         #region 方法
+
+        /// <summary>
+        /// 所选考核结果（ids 为 AP_Gather.ID）中未审核、且方案允许修订周期总分的，供批量修订：ID、EmpName、PositionName、
+        /// SolutionName、PeriodName、MaxScore、TotalScore、EditTotalScoreType、EditRange、TotalEditScore、ConvertResult、Editor、
+        /// EditDate、EditReason、FAppraiseLevelInputMode、FAppraiseLevelGroupId。
+        /// </summary>
+        public static DataTable GetAppraisalResult(string[] ids)
+        {
+            return AppraiseGatherDB.GetEditableResults(PerformerSql.ParseIds(string.Join(",", ids)));
+        }
+
+        /// <summary>
+        /// 汇总周期内方案各考核周期有考核结果的考核对象（ID、PerformerName、PositionName、UnitName），供引用结果分数时选择。
+        /// </summary>
+        public static DataTable GetAppraisalResultPerformers(Guid gatherPeriodId, Guid solutionId, ExamTypeEnum examType)
+        {
+            return AppraiseGatherDB.GetResultPerformers(gatherPeriodId, solutionId);
+        }
+
+        /// <summary>
+        /// 周期内是否有已审核的考核结果。
+        /// </summary>
+        public static bool IsAudited(Guid periodId)
+        {
+            return AppraiseGatherDB.CountInPeriod(periodId, false) > 0;
+        }
+
+        /// <summary>
+        /// 周期内是否有引用了排序结果的考核结果。
+        /// </summary>
+        public static bool IsExistRefSortResult(Guid periodId)
+        {
+            return AppraiseGatherDB.CountInPeriod(periodId, true) > 0;
+        }
+
+        /// <summary>
+        /// 取消周期内考核结果对排序结果的引用。
+        /// </summary>
+        public static void CancelRefSortreSult(Guid periodId)
+        {
+            AppraiseGatherDB.ClearSortResults(periodId);
+        }
 
         /// <summary>
         /// 修订总分并记下考核等级（手工录入的等级）、原因、修订人与日期。

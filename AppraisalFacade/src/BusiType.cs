@@ -272,16 +272,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 类别下的业绩项目（AP_Item）。
+        /// 类别下的统计项目（ID、Code、TypeName、Name、DataType、DataLength、FWeiSu、Remark …，见 ItemObjDB.GetByType）。
         /// </summary>
         public static DataTable GetItemList(Guid typeId)
         {
-            return ItemTypeDB.GetItems(typeId);
+            return ItemObjDB.GetByType(typeId);
         }
 
         public static bool IsExistItem(Guid typeId)
         {
-            return ItemTypeDB.GetItems(typeId).Rows.Count > 0;
+            return ItemObjDB.Instance.Exist("ItemTypeID", typeId);
         }
 
         public static bool IsExistChildType(Guid typeId)

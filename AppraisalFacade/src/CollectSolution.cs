@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using Kingdee.ERP.HRMS.Data;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
@@ -89,6 +90,34 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             get { return DbUtils.GetStringValue(_row["Remark"]); }
         }
 
+        /// <summary>
+        /// 方案说明（即 Remark）。
+        /// </summary>
+        public string Comment
+        {
+            get { return Remark; }
+        }
+
+        /// <summary>
+        /// 方案所属单元（即 CompanyId）。
+        /// </summary>
+        public Guid UnitId
+        {
+            get { return CompanyId; }
+        }
+
+        /// <summary>
+        /// 方案所属单元的名称；单元不存在时为空串。
+        /// </summary>
+        public string UnitName
+        {
+            get
+            {
+                OrganizationalUnit unit = OrganizationalUnit.GetOrganizationalUnit(UnitId);
+                return unit == null ? string.Empty : unit.Name;
+            }
+        }
+
         public CollectSolutionStatus Status
         {
             get { return (CollectSolutionStatus)DbUtils.GetInt32Value(_row["Status"], 0); }
@@ -149,6 +178,30 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public static void Update(Guid id, Guid gatherPeriodId, DateTime startDate, DateTime endDate)
         {
             CollectSolutionDB.UpdatePeriod(id, gatherPeriodId, startDate, endDate);
+        }
+
+        /// <summary>
+        /// 修改方案的名称、编码、起止日期、说明、汇总期间和考核类型（0 员工，1 组织单元）。
+        /// </summary>
+        public void Update(string name, int code, DateTime startDate, DateTime endDate, string comment, Guid gatherPeriodId, int examType)
+        {
+            SolutionDB.UpdateCollectSolution(Id, name, code, startDate, endDate, comment, gatherPeriodId, examType);
+        }
+
+        /// <summary>
+        /// 考核周期所属汇总期间的汇总方案（CollectSolutionId、PeriodName、ValidFrom、ValidTo、CollectSolutionName、UnitName、Status）。
+        /// </summary>
+        public static DataTable GetPeriodCollect(string periodId)
+        {
+            return SolutionDB.GetPeriodCollect(new Guid(periodId), false);
+        }
+
+        /// <summary>
+        /// 考核周期所属汇总期间是否有已汇总计算过的方案。
+        /// </summary>
+        public static bool IsExistCollectSolution(Guid periodId)
+        {
+            return SolutionDB.GetPeriodCollect(periodId, true).Rows.Count > 0;
         }
 
         /// <summary>

@@ -470,22 +470,23 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     }
 
     /// <summary>
-    /// 考核表配置项类型。
+    /// 考核表配置项类型（评估表方案项目类型的编码 FCode；数值如 ObjectiveAppraisalCustomFormPreview 与 AppraisalEvaluate
+    /// 的 fcode 过滤所写：0 内容块，1 个人信息，2 考核内容，3 考核等级，4 考评说明，5 显示方式）。
     /// </summary>
     public enum ConfigItemType
     {
         /// <summary>个人信息</summary>
-        GRXX = 0,
+        GRXX = 1, // 推断
         /// <summary>考核内容</summary>
-        KHNR = 1,
+        KHNR = 2, // 推断
         /// <summary>考评说明</summary>
-        KPSM = 2,
+        KPSM = 4, // 推断
         /// <summary>显示方式</summary>
-        XSFS = 3,
-        /// <summary>查询参照值</summary>
-        CXCFZ = 4,
-        /// <summary>自定义考核表</summary>
-        KHZDYKHB = 5
+        XSFS = 5,
+        /// <summary>查询参照值（考核等级）</summary>
+        CXCFZ = 3, // 推断
+        /// <summary>自定义考核表（内容块）</summary>
+        KHZDYKHB = 0 // 推断
     }
 
     /// <summary>
@@ -516,7 +517,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     public enum ObjectiveOperatorType
     {
         /// <summary>其他</summary>
-        Other = 0
+        Other = 0,
+        /// <summary>考核对象的负责人（直接上级）</summary>
+        Principal = 1, // 推断
+        /// <summary>方案指定的目标下达人</summary>
+        Sender = 2 // 推断
     }
 
     /// <summary>
@@ -572,7 +577,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     public enum ObjectiveCreatorType
     {
         /// <summary>管理员</summary>
-        Admin = 0
+        Admin = 0,
+        /// <summary>考核对象本人、负责人或指定下达人</summary>
+        Manager = 1 // 推断
     }
 
     /// <summary>
@@ -594,20 +601,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     }
 
     /// <summary>
-    /// 考核表内容块类型。
+    /// 考核表内容块类型（同 ConfigItemType 的编码）。
     /// </summary>
     public enum AppraiseContentType
     {
-        /// <summary>普通项</summary>
-        NormalItem = 0,
+        /// <summary>普通项（个人信息）</summary>
+        NormalItem = 1, // 推断
         /// <summary>内容块</summary>
-        ContentBlock = 1,
+        ContentBlock = 0, // 推断
         /// <summary>考核表</summary>
         AppraiseForm = 2,
         /// <summary>考核指引</summary>
-        AppraiseGuide = 3,
+        AppraiseGuide = 4, // 推断
         /// <summary>考核等级</summary>
-        AppraiseLevel = 4,
+        AppraiseLevel = 3, // 推断
         /// <summary>显示方式</summary>
         ShowStyle = 5
     }
@@ -617,8 +624,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// </summary>
     public enum APConfigureItemScope
     {
-        /// <summary>目标</summary>
-        Objective = 0
+        /// <summary>目标（考核内容的项目类型编码，同 ConfigItemType.KHNR）</summary>
+        Objective = 2 // 推断
     }
 
     /// <summary>

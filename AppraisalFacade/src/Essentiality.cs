@@ -122,6 +122,25 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     }
 
     /// <summary>
+    /// 必要程度的集合：由 Essentiality.List 的行（ID 列）构造，依次为其 Essentiality。
+    /// </summary>
+    public class EssentialityCollection : System.Collections.CollectionBase
+    {
+        public EssentialityCollection(DataTable table)
+        {
+            foreach (DataRow row in table.Rows)
+            {
+                InnerList.Add(new Essentiality(DbUtils.GetGuidValue(row["ID"])));
+            }
+        }
+
+        public Essentiality this[int index]
+        {
+            get { return (Essentiality)InnerList[index]; }
+        }
+    }
+
+    /// <summary>
     /// 必要程度分组（AP_EssentialityGroup）：方案选用一个分组（Solution.EssentialityGroupId）；IsDefault 1 为默认分组。
     /// </summary>
     public class EssentialityGroup

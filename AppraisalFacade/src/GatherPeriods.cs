@@ -143,6 +143,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 汇总周期中的方案（GatherPeriodSolutions 的列表，键 ItemID）：PeriodID、PeriodName、ValidFrom、ValidTo、
+        /// SolutionID、SolutionName、UnitName 和 Category（1 考核方案的周期，2 流程考核方案，3 汇总方案）。
+        /// </summary>
+        public DataTable GetPeriodSolutions(string gatherPeriodId)
+        {
+            return PeriodDB.GetSolutionsInGatherPeriod(new Guid(gatherPeriodId));
+        }
+
+        /// <summary>
         /// 汇总周期是否已被考核周期引用（引用后不能删除，只能改编码）。
         /// </summary>
         public static bool GatherPeriodIsReference(string id)

@@ -10,7 +10,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// 历史考核记录中的一项评估活动：评估人、评估人权重、点评及其对各目标的评分
     /// （ObjectiveAppraisalHistoryForm / Modify；ClientGetData 按“分数 × 评估人权重 × 目标权重”汇总目标得分）。
     /// </summary>
-    public class HistoryObjectiveActivity
+    public partial class HistoryObjectiveActivity
     {
         #region 字段
 
@@ -116,6 +116,80 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 自定义考核表（ObjectiveAppraisalHistoryCustomForm）的评估活动：ID、ActivityName、AppraiserName、
+        /// AppraiserPosition、Comment、ActivityWeight、LocationIndex；没有活动时为一行空值（表单只显示一列成绩）。
+        /// </summary>
+        public static DataTable GetActivitiesInfo(Guid performerId, Guid periodId)
+        {
+            return HistoryActivityRecordDB.GetActivitiesInfo(periodId, performerId);
+        }
+
+        /// <summary>
+        /// 各评估活动保存的表单显示项：FObjectiveActivitieId、FSequence、FKey、FIsShow、FCustomName、LocationIndex；
+        /// 没保存的项由表单取默认。
+        /// </summary>
+        public static DataTable GetHistoryActivitySet(Guid performerId, Guid periodId)
+        {
+            return HistoryActivityRecordDB.GetActivitySet(periodId, performerId);
+        }
+
+        /// <summary>
+        /// 各评估活动对各目标的评分：ObjectiveID、ActivityID、LocationIndex、Score、FSummarize、LevelScoreID、
+        /// LevelScoreName、FCompetencyLevelId。
+        /// </summary>
+        public static DataTable GetObjectiveDetail(Guid performerId, Guid periodId)
+        {
+            return HistoryActivityRecordDB.GetObjectiveDetail(periodId, performerId);
+        }
+
+        /// <summary>
+        /// 考核记录的评估活动是否由角色方案生成（此后才可录入分数）。
+        /// </summary>
+        public static bool IsExistRoleScheme(Guid periodId, Guid performerId)
+        {
+            return HistoryActivityRecordDB.CountRoleActivities(periodId, performerId) > 0;
+        }
+
+        /// <summary>
+        /// 考核记录所用的角色方案：[0] 方案 ID，[1] 方案名称；没有（或方案已删除）时为空表。
+        /// </summary>
+        public static ArrayList GetObjectRoleScheme(Guid periodId, Guid performerId)
+        {
+            ArrayList list = new ArrayList();
+            DataTable table = HistoryActivityRecordDB.GetSchemeOfRecord(periodId, performerId);
+            if (table.Rows.Count > 0)
+            {
+                list.Add(DbUtils.GetGuidValue(table.Rows[0]["FID"]));
+                list.Add(DbUtils.GetStringValue(table.Rows[0]["FName"]));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 按角色方案重建考核记录的评估活动：原有活动及其评分删去，方案的每个角色（按顺序）成一项活动，
+        /// 评估人权重为角色权重（百分数）/ 100。
+        /// </summary>
+        public static void UpdateObjectiveActivitiesByScheme(Guid periodId, Guid performerId, Guid schemeId)
+        {
+            HistoryActivityRecordDB.DeleteActivities(periodId, performerId);
+            foreach (DataRow role in HistoryActivityRecordDB.GetRoles(schemeId).Rows)
+            {
+                HistoryActivityRecordDB.InsertActivity(periodId, performerId, DbUtils.GetInt32Value(role["FNumber"], 0),
+                    DbUtils.GetStringValue(role["FName"]), DbUtils.GetDecimalValue(role["FWeight"], 0) / 100,
+                    DbUtils.GetGuidValue(role["FID"]));
+            }
+        }
+
+        /// <summary>
+        /// 是否已有另一个同名的角色方案（schemeId 为正在编辑的方案，新方案为空串）。
+        /// </summary>
+        public static bool IsExistRoleSchemeByName(string schemeId, string name)
+        {
+            Guid id = string.IsNullOrEmpty(schemeId) ? Guid.Empty : new Guid(schemeId);
+            return HistoryActivityRecordDB.ExistName(id, name);
+        }
+
+        /// <summary>
         /// 考核对象在历史周期内目标的权重合计。
         /// </summary>
         public static decimal GetTotailWeight(Guid performerId, Guid periodId)
@@ -129,7 +203,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 历史考核记录中的一项目标：权重与得分。
     /// </summary>
-    public class HistoryObjective
+    public partial class HistoryObjective
     {
         private DataRow _row;
 

@@ -173,6 +173,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             get { return DbUtils.GetStringValue(_row["AppraiseGuide"]); }
         }
 
+        /// <summary>
+        /// 周期归档时所属的方案（取自归档的周期）。
+        /// </summary>
+        public HistorySolution CurrentHistorySolution
+        {
+            get { return HistorySolution.GetHistorySolution(SolutionId); }
+        }
+
         #endregion
     }
 }

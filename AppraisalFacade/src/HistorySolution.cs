@@ -49,6 +49,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             get { return _id; }
         }
 
+        /// <summary>
+        /// 归档周期的方案也按其 ID 取用（ObjectiveAppraisalHistoryModify 以 Guid 读 CurrentHistorySolution）。
+        /// </summary>
+        public static implicit operator Guid(HistorySolution solution)
+        {
+            return solution.Id;
+        }
+
         public string Name
         {
             get { return _name; }

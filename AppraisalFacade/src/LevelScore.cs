@@ -285,6 +285,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             return LevelScoreDB.GetByGroup(groupId);
         }
 
+        /// <summary>
+        /// 分组（groupId 为 ID 字符串）下的等级（ID、Name、Code、FValue、Description），按编码。
+        /// </summary>
+        public static DataTable GetList(string groupId)
+        {
+            return List(new Guid(groupId));
+        }
+
         public static DataTable GetLevelScoreByGroupId(Guid groupId)
         {
             return LevelScoreDB.GetByGroup(groupId);

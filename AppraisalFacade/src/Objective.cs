@@ -49,9 +49,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             Guid ebbsObjectiveId, bool examed, int examType, Guid refObjectiveId, Guid parentId, int level,
             string appraiser, string remark)
         {
+            return Create(Guid.NewGuid(), code, validFrom, validTo, categoryId, weight, content, comment, creatorId, performerId,
+                sendDown, periodId, sendDownPerformerId, dutyId, kpiId, competencyId, ebbsObjectiveId, examed, examType,
+                refObjectiveId, parentId, level, appraiser, remark, Guid.Empty);
+        }
+
+        /// <summary>
+        /// 以给定 ID 新建目标；essentialityId 不为空时记下目标的必要程度。
+        /// </summary>
+        private static Objective Create(Guid id, string code, DateTime validFrom, DateTime validTo, Guid categoryId,
+            decimal weight, string content, string comment, Guid creatorId, Guid performerId, bool sendDown,
+            Guid periodId, Guid sendDownPerformerId, Guid dutyId, Guid kpiId, Guid competencyId,
+            Guid ebbsObjectiveId, bool examed, int examType, Guid refObjectiveId, Guid parentId, int level,
+            string appraiser, string remark, Guid essentialityId)
+        {
             DataTable table = ObjectiveDB.Instance.EmptyTable;
             DataRow row = table.NewRow();
-            Guid id = Guid.NewGuid();
             row["ID"] = id;
             row["Code"] = code;
             row["ValidFrom"] = validFrom == DateTime.MinValue ? (object)DBNull.Value : validFrom;
@@ -77,6 +90,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             row["Appraiser"] = appraiser;
             row["Remark"] = remark;
             row["FormulaID"] = Guid.Empty;
+            row["CreateDataTime"] = DateTime.Now;
+            if (essentialityId != Guid.Empty)
+            {
+                row["EssentialityId"] = essentialityId;
+            }
+            if (sendDown)
+            {
+                row["SenderID"] = sendDownPerformerId;
+            }
             table.Rows.Add(row);
             ObjectiveDB.Instance.Save(table);
             return GetObjective(id);

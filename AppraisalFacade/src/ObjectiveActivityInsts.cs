@@ -131,16 +131,29 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 评分人的 ID。
+        /// 评分人（员工）的 ID；赋值即保存（提交时记下提交人）。
         /// </summary>
         public Guid ActorId
         {
             get { return DbUtils.GetGuidValue(_row["ActorID"]); }
+            set
+            {
+                _row["ActorID"] = value;
+                ObjectiveActivityInstsDB.UpdateField(Id, "ActorID", DbUtils.MakeGuidInParam("ActorID", value));
+            }
         }
 
+        /// <summary>
+        /// 状态；赋值即保存（打回、重新打开节点时）。
+        /// </summary>
         public ObjectiveActivityType Status
         {
             get { return (ObjectiveActivityType)DbUtils.GetInt32Value(_row["Status"], 0); }
+            set
+            {
+                _row["Status"] = (int)value;
+                ObjectiveActivityInstsDB.UpdateField(Id, "Status", DbUtils.MakeInt32InParam("Status", (int)value));
+            }
         }
 
         /// <summary>

@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Data;
 
@@ -33,6 +36,33 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public string Name
         {
             get { return _category.Name; }
+        }
+
+        /// <summary>
+        /// 员工可选的目标类别（SelectObjectiveCategory）：员工所在评价分组用到的指标类别（ObjectiveCategory 的 ArrayList，按编码）。
+        /// </summary>
+        public static ArrayList GetObjectiveCategoryList(Guid employeeId)
+        {
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in ObjectiveListDB.GetCategoriesOfPerformer(employeeId).Rows)
+            {
+                list.Add(GetObjectiveCategory(DbUtils.GetGuidValue(row["ID"])));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// HR 维护的目标类别（ObjectiveCategoryList）：全部指标类别，按编码。类别不属于组织单元，
+        /// 故权限范围（单元编码）不限定类别。
+        /// </summary>
+        public static ArrayList GetObjectiveCategoryListByHr(string[] rangeCodes)
+        {
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in KPICategoryDB.GetAll().Rows)
+            {
+                list.Add(GetObjectiveCategory(DbUtils.GetGuidValue(row["ID"])));
+            }
+            return list;
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
@@ -20,11 +21,54 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 记一条目标的变更，operatorId 为操作人。
+        /// </summary>
+        public static void WriteEntry(Guid objectiveId, string action, Guid operatorId)
+        {
+            Write(objectiveId, Guid.Empty, operatorId, action);
+        }
+
+        /// <summary>
+        /// 记下复制出的目标（newObjectiveIds 以逗号分隔）：各记“复制目标”，下达的再记“下达目标”（下达人 sendDownId）。
+        /// </summary>
+        public static void CopyObjective(string newObjectiveIds, bool isSendDown, Guid sendDownId, Guid performerId, Guid operatorId)
+        {
+            foreach (string id in (newObjectiveIds ?? string.Empty).Split(','))
+            {
+                if (id.Trim().Length == 0)
+                {
+                    continue;
+                }
+                Guid objectiveId = new Guid(id.Trim().Trim('\''));
+                Write(objectiveId, performerId, operatorId, "复制目标");
+                if (isSendDown)
+                {
+                    Write(objectiveId, performerId, sendDownId, "下达目标");
+                }
+            }
+        }
+
+        /// <summary>
         /// 记下目标被 operatorId 下达。
         /// </summary>
         public static void SendDownObjective(Guid objectiveId, Guid operatorId)
         {
             Write(objectiveId, Guid.Empty, operatorId, "下达目标");
+        }
+
+        /// <summary>
+        /// 记下考核方案对周期指标的下达（isSend）或撤销下达：周期内由方案下达的目标各记一条，操作人 operatorId。
+        /// </summary>
+        public static void PeriodSendObjective(Guid periodId, bool isSend, Guid operatorId)
+        {
+            foreach (DataRow row in ObjectiveListDB.GetByPeriod(periodId).Rows)
+            {
+                Objective objective = new Objective(row);
+                if (objective.IsRefSolution)
+                {
+                    Write(objective.Id, objective.performerID, operatorId, isSend ? "周期指标下达" : "撤销周期指标下达");
+                }
+            }
         }
 
         /// <summary>
@@ -44,19 +88,32 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 一个目标的变更记录（ObjectiveID、PerformerID、OperatorID、Action、Content、LogTime），按时间。
+        /// 一个目标的变更记录（DataRowView：ObjectiveID、PerformerID、OperatorID、Action、Content、LogTime），按时间。
         /// </summary>
-        public static DataTable List(Guid objectiveId)
+        public static ArrayList List(Guid objectiveId)
         {
-            return ObjectiveChangeLogDB.GetBy("ObjectiveID", objectiveId);
+            return ToList(ObjectiveChangeLogDB.GetBy("ObjectiveID", objectiveId));
         }
 
         /// <summary>
         /// 一个考核对象全部目标的变更记录，按时间。
         /// </summary>
-        public static DataTable List(string performerId)
+        public static ArrayList List(string performerId)
         {
-            return ObjectiveChangeLogDB.GetBy("PerformerID", new Guid(performerId));
+            return ToList(ObjectiveChangeLogDB.GetBy("PerformerID", new Guid(performerId)));
+        }
+
+        /// <summary>
+        /// 日志行（DataRowView，页面的表格按列名绑定）。
+        /// </summary>
+        private static ArrayList ToList(DataTable table)
+        {
+            ArrayList list = new ArrayList();
+            foreach (DataRowView row in table.DefaultView)
+            {
+                list.Add(row);
+            }
+            return list;
         }
 
         /// <summary>

@@ -77,6 +77,24 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             ObjectiveDetailDataDB.Instance.Save(table);
         }
 
+        /// <summary>
+        /// 评分节点对各目标的评分，列同历史评分（ObjectiveAppraisalHistoryForm 的过程控制）：ObjectiveID、Score、LevelScoreFValue、
+        /// FCompetencyLevelId、Remark。
+        /// </summary>
+        public static DataTable GetObjectiveDetail(Guid activityInstId)
+        {
+            return ObjectiveListDB.GetDetailAsHistory(activityInstId);
+        }
+
+        /// <summary>
+        /// 批量评分的评分明细（BatchAppraiseIFrame）：这些考核对象的流程实例（empdt 的 Procinstid 列）中各节点对目标的评分：
+        /// ProcInstID、ActivityInstID、ObjectiveID、Point、LevelScoreID、LevelScoreName。
+        /// </summary>
+        public static DataTable GetDetailDataByEmps(DataTable employees)
+        {
+            return ObjectiveListDB.GetDetailsOfProcInsts(Objective.GuidsOf(employees, "Procinstid"));
+        }
+
         private static void Create(Guid activityInstId, Guid objectiveId, object point)
         {
             Objective objective = Objective.GetObjective(objectiveId);

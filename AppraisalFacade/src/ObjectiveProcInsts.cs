@@ -58,6 +58,57 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 查看指标明细（ReadKPICategoryDetail）：指标及其各级下级指标（AP_KPI 各列，含自定义字段，
+        /// 连同类别名 CategoryName），每项后面跟着它的下级、同级按编码。
+        /// </summary>
+        public static DataTable GetKPIUserField(string kpiId)
+        {
+            DataTable table = KPIDB.GetWithCategory(new Guid(kpiId));
+            if (table.Rows.Count > 0)
+            {
+                AddChildKPIs(table, DbUtils.GetGuidValue(table.Rows[0]["ID"]));
+            }
+            return table;
+        }
+
+        private static void AddChildKPIs(DataTable table, Guid parentId)
+        {
+            foreach (DataRow child in KPIDB.GetChildren(parentId).Rows)
+            {
+                table.ImportRow(child);
+                AddChildKPIs(table, DbUtils.GetGuidValue(child["ID"]));
+            }
+        }
+
+        /// <summary>
+        /// 批量评估（BatchAppraiseIFrame）：员工 empId 在节点（活动定义 definedId）上、一条批量评估消息 msgId 下
+        /// 要评估的考核对象（考核方式 examType：0 员工，1 组织单元；限于评价分组 periodGroupId）：ID、Name、FullName、
+        /// FActivityInstID、Procinstid、AssignmentId、WfProcInstID、SolutionID、AppraiseLevel、AppraiseLevelID、
+        /// Totalpoint、Comment、positionid、positionname、unitname。
+        /// </summary>
+        public static DataTable GetBatchEmployeeListOfAppraiser(Guid definedId, Guid empId, Guid periodId, Guid msgId,
+            int examType, Guid periodGroupId)
+        {
+            return ObjectiveActivityInstsActorDB.GetBatchPerformers(definedId, empId, periodId, msgId, examType, periodGroupId);
+        }
+
+        /// <summary>
+        /// 考核对象在方案中的流程管理信息：WfProcInstId（工作流流程实例）与 FProcessDefId（流程定义），最近的周期在前。
+        /// </summary>
+        public static DataTable GetProcessInfo(Guid solutionId, Guid performerId)
+        {
+            return ObjectiveProcInstsDB.GetProcessInfo(solutionId, performerId);
+        }
+
+        /// <summary>
+        /// 设流程实例的状态。
+        /// </summary>
+        public static void SetStatus(ObjectiveProcInstsType status, Guid procInstId)
+        {
+            ObjectiveProcInstsDB.UpdateField(procInstId, "Status", DbUtils.MakeInt32InParam("Status", (int)status));
+        }
+
+        /// <summary>
         /// 删除流程实例及其活动实例和目标明细（重启目标流程时）。
         /// </summary>
         public static void DropObjectiveProcInsts(Guid id)
@@ -162,6 +213,32 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         #endregion
 
         #region 方法
+
+        /// <summary>
+        /// 自定义考核表（ObjectiveAppraisalCustomForm）的目标行：Objective.GetObjectiveListForCustom 的各列，
+        /// 另以表单字段名（与 ObjectiveAppraisalCustomFormPreview 的空表相同）给出 ObjectiveCode、ObjectiveContent、
+        /// ObjectiveComment、ObjectiveFinishDate、ObjectiveWeight、ObjectiveAppraiser、ProcessSummary、ProcessAppraise、ProcessGrade。
+        /// </summary>
+        public DataTable GetObjective()
+        {
+            DataTable table = Objective.GetObjectiveListForCustom(PerformerId, DbUtils.GetGuidValue(_row["PeriodID"]));
+            string[,] fields = {
+                { "ObjectiveCode", "Code" }, { "ObjectiveContent", "Content" }, { "ObjectiveComment", "Comment" },
+                { "ObjectiveFinishDate", "ValidTo" }, { "ObjectiveWeight", "Weight" }, { "ObjectiveAppraiser", "Appraiser" },
+                { "ProcessSummary", "FProcessSummary" }, { "ProcessAppraise", "FProcessAppraise" }, { "ProcessGrade", "FProcessGrade" } };
+            for (int i = 0; i < fields.GetLength(0); i++)
+            {
+                if (!table.Columns.Contains(fields[i, 0]) && table.Columns.Contains(fields[i, 1]))
+                {
+                    table.Columns.Add(fields[i, 0], table.Columns[fields[i, 1]].DataType);
+                    foreach (DataRow row in table.Rows)
+                    {
+                        row[fields[i, 0]] = row[fields[i, 1]];
+                    }
+                }
+            }
+            return table;
+        }
 
         /// <summary>
         /// 记下工作流的流程实例 ID。

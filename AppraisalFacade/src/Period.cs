@@ -293,6 +293,137 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 评价指南（考核人评价时看到的说明）。
+        /// </summary>
+        public string AppriaseGuide
+        {
+            get { return DbUtils.GetStringValue(_row["AppraiseGuide"]); }
+        }
+
+        /// <summary>
+        /// 保存评价指南（drabero_AppraiseGuide）。
+        /// </summary>
+        public void UpdateAppraiseGuide(string guide)
+        {
+            PeriodDB.UpdateAppraiseGuide(Id, guide);
+            _row["AppraiseGuide"] = guide;
+        }
+
+        /// <summary>
+        /// 方案在汇总周期中是否已有考核周期（GatherPeriodSolutions 对应前检查）。
+        /// </summary>
+        public static bool CheckExistGatherPeriod(Guid gatherPeriodId, Guid solutionId)
+        {
+            return PeriodDB.CountInGatherPeriod(gatherPeriodId, solutionId) > 0;
+        }
+
+        /// <summary>
+        /// 把周期对应到另一个汇总周期：周期取汇总周期的名称和起止日期（GatherPeriodSolutions）。
+        /// </summary>
+        public static void Update(string name, DateTime validFrom, DateTime validTo, Guid periodId, Guid gatherPeriodId)
+        {
+            PeriodDB.UpdateGatherPeriod(periodId, name, validFrom, validTo, gatherPeriodId);
+        }
+
+        /// <summary>
+        /// 同一方案中排在本周期之前的周期（按 Sequence、ValidFrom）；本周期是第一个时为 null。
+        /// </summary>
+        public Period PreviousPeriod
+        {
+            get
+            {
+                DataRow previous = null;
+                foreach (DataRow row in PeriodDB.GetPeriodsBySolution(SolutionId).Rows)
+                {
+                    if (DbUtils.GetGuidValue(row["ID"]) == Id)
+                    {
+                        return previous == null ? null : new Period(previous);
+                    }
+                    previous = row;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 周期内是否已有考核对象设了目标。
+        /// </summary>
+        public bool CheckExistObjective()
+        {
+            return PeriodDB.CountObjectives(Id, false) > 0;
+        }
+
+        /// <summary>
+        /// 周期内是否已有子目标（有上级目标的目标）。
+        /// </summary>
+        public bool CheckExistObjectiveChild()
+        {
+            return PeriodDB.CountObjectives(Id, true) > 0;
+        }
+
+        /// <summary>
+        /// 周期内是否已有用户自己（“我的目标”）建立、不是下达的目标。
+        /// </summary>
+        public bool CheckExistObjectiveByUser()
+        {
+            return PeriodDB.CountObjectivesByUser(Id) > 0;
+        }
+
+        /// <summary>
+        /// 设置目标的下达方式（PeriodSendDownType / SendDownTypeEnum 的值）。
+        /// </summary>
+        public void UpdateSendDownType(int sendDownType)
+        {
+            PeriodDB.UpdateField(Id, "SendDownType", sendDownType);
+            _row["SendDownType"] = sendDownType;
+        }
+
+        /// <summary>
+        /// 以逗号分隔的周期是否都属于同一个汇总周期。
+        /// </summary>
+        public static bool IsSameGatherPeriod(string periodIds)
+        {
+            Guid gatherPeriodId = Guid.Empty;
+            bool first = true;
+            foreach (string id in periodIds.Split(','))
+            {
+                if (id.Trim().Length == 0)
+                {
+                    continue;
+                }
+                Period period = GetPeriod(new Guid(id.Trim()));
+                Guid current = period == null ? Guid.Empty : period.GatherPeriodID;
+                if (!first && current != gatherPeriodId)
+                {
+                    return false;
+                }
+                gatherPeriodId = current;
+                first = false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 汇总周期中考核对象参加的考核周期（AppraiseSummarize）：ID、Name（方案名称）、Valid_From、Valid_To，按开始日期。
+        /// </summary>
+        public static DataTable GetPeriodInfoByGatherAndPerformer(Guid gatherPeriodId, Guid performerId)
+        {
+            return PeriodDB.GetByGatherAndPerformer(gatherPeriodId, performerId);
+        }
+
+        /// <summary>
+        /// 重置考核周期（PeriodReset）：删除启动后产生的目标考核流程实例、各环节的评分和考核结果汇总，
+        /// 周期回到未启动，操作期间改为新的起止日期；目标保留，可再次启动。
+        /// </summary>
+        public static void ResetPeriod(Guid periodId, DateTime operationFrom, DateTime operationTo)
+        {
+            PeriodDB.DropAppraisalData(periodId);
+            PeriodDB.UpdateStatus(periodId, (int)PeriodStatus.Inactive); // 推断：重置后为未启动
+            PeriodDB.UpdateField(periodId, "operate_from", operationFrom);
+            PeriodDB.UpdateField(periodId, "operate_to", operationTo);
+        }
+
+        /// <summary>
         /// 结束考核周期。
         /// </summary>
         public static void StopPeriod(Guid periodId)

@@ -139,6 +139,27 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 评分公式的 ID 串；没有公式时为空串（表格的 formulaId 属性）。
+        /// </summary>
+        public string FormulaIdString
+        {
+            get { return _formulaId == Guid.Empty ? string.Empty : _formulaId.ToString(); }
+        }
+
+        /// <summary>
+        /// 评分公式的名称；没有公式时为空串。
+        /// </summary>
+        public string FormulaName
+        {
+            get
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.Library.Formula formula = _formulaId == Guid.Empty ? null
+                    : Kingdee.ERP.HRMS.BusinessFacade.Library.Formula.GetFormula(_formulaId);
+                return formula == null ? string.Empty : formula.Name;
+            }
+        }
+
+        /// <summary>
         /// 指标的必要程度；未设时为 null。
         /// </summary>
         public Essentiality Essentiality
@@ -204,6 +225,47 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         {
             string text = (weight ?? string.Empty).Trim().TrimEnd('%').Trim();
             PeriodKPIDB.UpdateField(id, "Weight", text.Length == 0 ? NoWeight : decimal.Parse(text));
+        }
+
+        /// <summary>
+        /// 设置指标的权重和重要性（PeriodKPIUpdateEssentiality）。
+        /// </summary>
+        public static void Update(Guid id, decimal weight, Guid essentialityId)
+        {
+            PeriodKPIDB.UpdateField(id, "Weight", weight);
+            PeriodKPIDB.UpdateField(id, "EssentialityID", essentialityId == Guid.Empty ? (object)DBNull.Value : essentialityId);
+        }
+
+        /// <summary>
+        /// 设置指标的权重，code 不空时也改指标编码（PeriodKPIUpdate 传表格中的编码，或空串只改权重）。
+        /// </summary>
+        public static void Update(Guid id, decimal weight, string code)
+        {
+            PeriodKPIDB.UpdateField(id, "Weight", weight);
+            if (code != null && code.Length > 0) // 推断：空串为不改编码
+            {
+                PeriodKPIDB.UpdateField(id, "Code", code);
+            }
+        }
+
+        /// <summary>
+        /// 分组的周期指标（列同 GetListInGroup 的数据，另有指标类别 CategoryID），下达目标时逐条建为考核对象的目标。
+        /// </summary>
+        public static DataTable GetDataTableListInGroup(Guid groupId)
+        {
+            DataTable table = PeriodKPIDB.GetByGroup(groupId);
+            table.Columns.Add("CategoryID", typeof(Guid));
+            Hashtable categories = new Hashtable();
+            foreach (DataRow category in PeriodKPICategoryDB.GetByGroup(groupId).Rows)
+            {
+                categories[DbUtils.GetGuidValue(category["ID"])] = DbUtils.GetGuidValue(category["KPICategoryID"]);
+            }
+            foreach (DataRow row in table.Rows)
+            {
+                object categoryId = categories[DbUtils.GetGuidValue(row["PeriodKPICategoryID"])];
+                row["CategoryID"] = categoryId == null ? (object)DBNull.Value : categoryId;
+            }
+            return table;
         }
 
         public static void Delete(Guid id)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
@@ -49,6 +50,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 按分组 ID 取分组本身（不带其指标类别，PeriodKPICategoryDrop 只用它的设置）；不存在时为 null。
+        /// </summary>
+        public static PeriodKPICategoryGroup GetPeriodKPICategoryGroupWithoutKPICategory(Guid id)
+        {
+            return GetPeriodKPICategoryGroup(id);
+        }
+
+        /// <summary>
         /// 周期的默认分组；没有时为 null。
         /// </summary>
         public static PeriodKPICategoryGroup GetDefaultPeriodKPICategoryGroup(Guid periodId)
@@ -86,17 +95,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 1 为周期的默认分组。
+        /// 分组的指标类别是否已设权重（列 SetWeightFlag 1 已设）；设定时即保存（页面设后不再调用 Update）。
         /// </summary>
-        /// <summary>
-        /// 分组的指标是否已设权重（1 已设）。
-        /// </summary>
-        public int SetWeightFlag
+        public bool SetWeightFlag
         {
-            get { return DbUtils.GetInt32Value(Row["SetWeightFlag"], 0); }
-            set { Row["SetWeightFlag"] = value; }
+            get { return DbUtils.GetInt32Value(Row["SetWeightFlag"], 0) == 1; }
+            set
+            {
+                Row["SetWeightFlag"] = value ? 1 : 0;
+                _entity.Save();
+            }
         }
 
+        /// <summary>
+        /// 1 为周期的默认分组。
+        /// </summary>
         public int DefaultFlag
         {
             get { return DbUtils.GetInt32Value(Row["DefaultFlag"], 0); }
@@ -150,11 +163,28 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 分组引用的周期指标（ID、Code、Content、Standard、Weight、CategoryFullName、…）。
+        /// 分组引用的周期指标（PeriodKPI 的 ArrayList）。
         /// </summary>
-        public static DataTable GetObjectListInGroup(Guid groupId)
+        public static ArrayList GetObjectListInGroup(Guid groupId)
         {
-            return PeriodKPIDB.GetByGroup(groupId);
+            return PeriodKPI.GetListInGroup(groupId);
+        }
+
+        /// <summary>
+        /// 分组已建的目标权重（分值）之和：分组中第一级周期指标已设的权重之和。
+        /// </summary>
+        public static decimal GetObjectiveWeightCount(Guid groupId)
+        {
+            return PeriodKPICategoryDB.SumKPIWeight(groupId);
+        }
+
+        /// <summary>
+        /// 分组中是否有考核级别为 examType（0 员工，1 组织单元，2 职位）的成员（有则不能删除分组）。
+        /// </summary>
+        public static bool IsHasPerformer(Guid groupId, int examType)
+        {
+            int objectType = examType == 1 ? 2 : examType == 2 ? 1 : 0; // 推断：考核级别对应成员的对象类别
+            return PeriodKPICategoryDB.CountPerformers(groupId, objectType) > 0;
         }
 
         /// <summary>
@@ -195,7 +225,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 评价分组的成员：一个考核对象（员工，或 FObjectType 2 的组织单元）。
     /// </summary>
-    public class GroupPerformer
+    public partial class GroupPerformer
     {
         private readonly EntityRow _entity;
 

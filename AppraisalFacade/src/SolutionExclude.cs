@@ -20,7 +20,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 不参评设置页的日期；未设时为 DateTime.MinValue。设置即保存。
+        /// 不参评设置页的日期；未设时为 DateTime.MinValue。IsSaveImmediately 时设置即保存。
         /// </summary>
         public DateTime RestricTo
         {
@@ -28,7 +28,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             set
             {
                 _row["RestricTo"] = value == DateTime.MinValue ? (object)DBNull.Value : value;
-                SaveChanges();
+                if (IsSaveImmediately)
+                {
+                    SaveChanges();
+                }
             }
         }
 
@@ -46,6 +49,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public void RemoveExcludeEmployee(Employee employee)
         {
             SolutionDB.RemoveExcludedEmployee(Id, employee.ID);
+        }
+
+        /// <summary>
+        /// 把员工（以逗号分隔的 ID）移出不参评名单。
+        /// </summary>
+        public void RemoveExcludeEmployee(string employeeIds)
+        {
+            foreach (string id in employeeIds.Split(','))
+            {
+                SolutionDB.RemoveExcludedEmployee(Id, new Guid(id));
+            }
         }
     }
 }

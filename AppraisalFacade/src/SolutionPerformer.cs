@@ -163,43 +163,48 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         /// </summary>
         public ArrayList PerformersList
         {
-            get
+            get { return PerformerTriplets(SolutionPerformerDB.GetPerformers(Id)); }
+        }
+
+        /// <summary>
+        /// 考核对象记录（AP_Solution_Performers 的行）对应的 MyTriplet（见 PerformersList）。
+        /// </summary>
+        internal static ArrayList PerformerTriplets(DataTable performers)
+        {
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in performers.Rows)
             {
-                ArrayList list = new ArrayList();
-                foreach (DataRow row in SolutionPerformerDB.GetPerformers(Id).Rows)
+                Guid objectId = DbUtils.GetGuidValue(row["position_id"]);
+                int type = DbUtils.GetInt32Value(row["FObjectType"], 0);
+                object performer;
+                string name;
+                switch ((PerformerTypeEnum)type)
                 {
-                    Guid objectId = DbUtils.GetGuidValue(row["position_id"]);
-                    int type = DbUtils.GetInt32Value(row["FObjectType"], 0);
-                    object performer;
-                    string name;
-                    switch ((PerformerTypeEnum)type)
-                    {
-                        case PerformerTypeEnum.Employee:
-                            Employee employee = Employee.GetEmployee(objectId);
-                            performer = employee;
-                            name = employee == null ? string.Empty : employee.Name;
-                            break;
-                        case PerformerTypeEnum.Position:
-                            Position position = Position.GetPosition(objectId);
-                            performer = position;
-                            name = position == null ? string.Empty : position.Name;
-                            break;
-                        default:
-                            OrganizationalUnit unit = OrganizationalUnit.GetOrganizationalUnit(objectId);
-                            performer = unit;
-                            name = unit == null ? string.Empty : unit.Name;
-                            break;
-                    }
-                    MyTriplet triplet = new MyTriplet();
-                    triplet.First = objectId;
-                    triplet.Second = performer;
-                    triplet.Four = type;
-                    triplet.Five = name;
-                    triplet.Six = DbUtils.GetGuidValue(row["id"]);
-                    list.Add(triplet);
+                    case PerformerTypeEnum.Employee:
+                        Employee employee = Employee.GetEmployee(objectId);
+                        performer = employee;
+                        name = employee == null ? string.Empty : employee.Name;
+                        break;
+                    case PerformerTypeEnum.Position:
+                        Position position = Position.GetPosition(objectId);
+                        performer = position;
+                        name = position == null ? string.Empty : position.Name;
+                        break;
+                    default:
+                        OrganizationalUnit unit = OrganizationalUnit.GetOrganizationalUnit(objectId);
+                        performer = unit;
+                        name = unit == null ? string.Empty : unit.Name;
+                        break;
                 }
-                return list;
+                MyTriplet triplet = new MyTriplet();
+                triplet.First = objectId;
+                triplet.Second = performer;
+                triplet.Four = type;
+                triplet.Five = name;
+                triplet.Six = DbUtils.GetGuidValue(row["id"]);
+                list.Add(triplet);
             }
+            return list;
         }
 
         /// <summary>
@@ -336,7 +341,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// <summary>
     /// 考核对象与其所在的考核方案。
     /// </summary>
-    public class SolutionPerformer
+    public partial class SolutionPerformer
     {
         /// <summary>
         /// 员工本人或其所任职位为考核对象的方案（Solution 的 ArrayList），按方案顺序。

@@ -134,6 +134,24 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 同上，rangeCodes 为以逗号分隔的单元编码。
+        /// </summary>
+        public static DataTable GetAllList(int examType, string rangeCodes)
+        {
+            return GetAllList(examType, SplitCodes(rangeCodes));
+        }
+
+        public static DataTable GetAllList(int examType, string rangeCodes, string filter)
+        {
+            return GetAllList(examType, SplitCodes(rangeCodes), filter);
+        }
+
+        private static string[] SplitCodes(string rangeCodes)
+        {
+            return (rangeCodes ?? string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        /// <summary>
         /// 某汇总周期的排序方案。
         /// </summary>
         public static DataTable GetAllList(Guid gatherPeriodId, int examType)

@@ -11,7 +11,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// 评价方案（AP_SurveyGroup）：考核方案下的一组调查（Survey），每个评价者类别（序号 Sequence）一份问卷及其权重；
     /// DefaultFlag 1 为方案的默认评价方案（没有指定评价方案的考核对象用它）。
     /// </summary>
-    public class SurveyGroup
+    public partial class SurveyGroup
     {
         #region 字段
 
@@ -255,11 +255,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 评价方案的调查（ID、Sequence、QuestionaryID、Weight、…），按序号。
+        /// 评价人可选的评价关系：周期所属方案中由被评人指定评价者的调查（ID 为调查序号、Description、Description_CHT、
+        /// Description_EN）。checkerId 为当前的评价人（各评价关系对其相同）。
+        /// </summary>
+        public static DataTable GetSurveyList(Guid checkerId, Guid periodId)
+        {
+            return SurveyEmployeeDB.GetAssignerSurveys(periodId);
+        }
+
+        /// <summary>
+        /// 评价方案中由被评人指定评价者的调查（ID、Sequence、QuestionaryID、Weight、…，及评价关系名称 Description、
+        /// Description_CHT、Description_EN），按序号。
         /// </summary>
         public static DataTable GetSurveyListByGroupID(Guid groupId)
         {
-            return SurveyDB.GetByGroup(groupId);
+            return SurveyEmployeeDB.GetAssignerSurveysOfGroup(groupId);
         }
 
         /// <summary>
@@ -419,7 +429,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// 指定人下分 9～18（FParentID 4），FSequence 为评价方案中对应调查的序号。FPeriodID 为空的是当前的类别，
     /// 周期结束时留存的历史类别带周期 ID。
     /// </summary>
-    public class SurveyType
+    public partial class SurveyType
     {
         /// <summary>
         /// 当前的评价者类别（ID、FParentID、Description、Description_CHT、Description_EN、FSequence），按 ID。

@@ -13,7 +13,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// 6 全部下级、7 部门上级），每位评价者一条待评记录（AP_Survey_EmpCheckMain，Status 0 未处理、2 进行中、1 已完成）。
     /// 调查得分（TotalScore）= Σ 各项调查已完成评价者得分的平均 × 该调查的权重；补录的得分（PatchedType）不再重算。
     /// </summary>
-    public class SurveyEmployee
+    public partial class SurveyEmployee
     {
         /// <summary>
         /// 评价者待评记录的状态。

@@ -91,6 +91,38 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             _entity.Save();
         }
 
+        /// <summary>
+        /// 在事务中保存（总结只有一行，一次写入）。
+        /// </summary>
+        public void SaveWithTrans()
+        {
+            _entity.Save();
+        }
+
+        /// <summary>
+        /// 考核对象在该汇总周期是否已有总结（每人每个汇总周期一篇）。
+        /// </summary>
+        public static bool IsExistSummaryInGatherPeriod(Guid gatherPeriodId, Guid performerId)
+        {
+            return WorkPlanSummaryDB.GetId(gatherPeriodId, performerId) != Guid.Empty;
+        }
+
+        /// <summary>
+        /// 考核对象的总结及其汇总周期，最近的周期在前：FID、FGatherPeriodID、FName、FStartDate、FEndDate、FContents、FSaveTime。
+        /// </summary>
+        public static DataTable GetWorkPlanSummaryInfo(Guid performerId)
+        {
+            return WorkPlanSummaryInfoDB.GetByPerformer(performerId);
+        }
+
+        /// <summary>
+        /// 考核周期的个人绩效总结页面（周期属于一个汇总周期时才有总结）；周期不属于汇总周期时为空串。
+        /// </summary>
+        public static string GetSummaryURL(Guid periodId)
+        {
+            return WorkPlanSummaryDB.GetGatherPeriodOfPeriod(periodId) == Guid.Empty ? "" : "PersonalSummaryView.aspx?periodId=" + periodId;
+        }
+
         public static bool IsExitSummaryPlan(Guid id)
         {
             return id != Guid.Empty && WorkPlanSummaryDB.Instance.Exist("FID", id);

@@ -356,6 +356,15 @@ namespace Kingdee.Erp.Base.Workflow.Model
 			this.InitiativeActivity = XpdlReader.Attr(node, "InitiativeActivity");
 			this.PassiveActivity = XpdlReader.Attr(node, "PassiveActivity");
 			this.ApproveOpinionRight = node.SelectSingleNode("ApproveOpinionRight");
+			this.AppraisalPoint = Text(node, "AppraisalFlowRightControl_point");
+			this.AppraisalResult = Text(node, "AppraisalFlowRightControl_result");
+			this.AppraisalSummary = Text(node, "AppraisalFlowRightControl_summary");
+		}
+
+		private static string Text(XmlNode node, string name)
+		{
+			XmlNode child = node.SelectSingleNode(name);
+			return child == null ? null : child.InnerText;
 		}
 
 		public string Id { get; }
@@ -365,5 +374,9 @@ namespace Kingdee.Erp.Base.Workflow.Model
 		public string PassiveActivity { get; }
 		/// <summary>审批意见权限（节点），没有为 null</summary>
 		public XmlNode ApproveOpinionRight { get; }
+		/// <summary>考核流程中主动节点能否查看被动节点的评分、目标得分、评语（关系下 AppraisalFlowRightControl_point / _result / _summary 的文字），没有为 null</summary>
+		public string AppraisalPoint { get; }
+		public string AppraisalResult { get; }
+		public string AppraisalSummary { get; }
 	}
 }

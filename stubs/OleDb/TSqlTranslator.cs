@@ -203,7 +203,8 @@ namespace Stubs.OleDb
                     || (w == "set" && (first == "update" || (prev != null && (prev.Is("null") || prev.Is("default") || prev.Is("on")))))
                     || ((w == "delete" || w == "update") && prev != null && (prev.Is("on") || prev.Is("for")))
                     || (w == "select" && first == "set" && prev != null && prev.IsPunct("="))
-                    || (first == "set" && prev != null && (prev.Is("level") || prev.Is("transaction")));
+                    || (first == "set" && prev != null && (prev.Is("level") || prev.Is("transaction")))
+                    || ((w == "alter" || w == "drop") && first == "alter" && NextSignificant(t, i) >= 0 && t[NextSignificant(t, i)].Is("column"));
                 if (w == "select") selected = true;
                 if (continues) continue;
                 t.Insert(i, new Token(TokenKind.Punct, ";"));

@@ -91,7 +91,7 @@ namespace Appraisal.Tests
             Objective first = AddObjective(period, performer, "A01", 60);
             ObjectiveChangeEventAudit.WriteEntry(first.Id, "新建目标");
             AddObjective(period, performer, "A02", 40);
-            Assert.Equal("新建目标", (string)Assert.Single(ObjectiveChangeEventAudit.List(performer.ToString()).Rows.Cast<DataRow>())["Action"]);
+            Assert.Equal("新建目标", (string)((DataRowView)Assert.Single(ObjectiveChangeEventAudit.List(performer.ToString())))["Action"]);
             Assert.Equal(100m, Objective.GetTotailWeight(performer, period.Id));
             Assert.Equal(solution.Id.ToString(), Period.GetSolutionId(period.Id));
 

@@ -181,5 +181,142 @@ namespace MyPlan.Tests
             Assert.Equal(new DateTime(2032, 1, 1), (DateTime)times.Rows[0]["StartTime"]);
             Assert.Equal(new DateTime(2032, 1, 14), (DateTime)times.Rows[times.Rows.Count - 1]["StopTime"]);
         }
+
+        // MyPlanManage saves the work-item grid (a blank row is dropped by the page's filter), the superior
+        // changes an item and issues it; an issued item is not deleted until the issue is revoked.
+        [Fact]
+        public void Work_items_are_saved_issued_and_only_deleted_when_not_issued()
+        {
+            Guid executor = Guid.NewGuid();
+            Guid superior = Guid.NewGuid();
+            MyPlanPeriod period = NewPeriod(Monday.AddDays(42), Monday.AddDays(48));
+            ProcessManager manager = new ProcessManager();
+            manager.Initial(new Employee { ID = executor }, null);
+            Guid planId = manager.CreateRecord(period.FStartTime, period.FEndTime, period.FID).RecordID;
+            string fields = "FID|FPlanID|FSelected|FItemName|FPlanStartTime|FWorkProgressPer";
+            DataTable grid = new DataTable();
+            foreach (string field in new[] { "FID", "FPlanID", "FItemName", "FPlanStartTime", "FWorkProgressPer" })
+                grid.Columns.Add(field, typeof(string));
+            grid.Rows.Add("", "", "写周报", "2100-01-05", "50");
+            grid.Rows.Add("", "", "", "", "");
+
+            WorkItem.ModifyWorkItemData(grid, fields, planId, new[] { executor.ToString(), executor.ToString(), " FItemName <> '' " });
+            DataRow item = WorkItem.GetWorkItemByPlanID(planId).Rows[0];
+            Assert.Single(WorkItem.GetWorkItemByPlanID(planId).Rows);
+            Assert.Equal("写周报", item["FItemName"]);
+            Assert.Equal(50m, (decimal)item["FWorkProgressPer"]);
+            Assert.Equal("未下达", item["FIssueStatusName"]);
+            Assert.NotEqual(DBNull.Value, item["FModifyTime"]);
+            Assert.Equal(DBNull.Value, item["FHighUpModifyTime"]);
+            string id = item["FID"].ToString();
+
+            grid.Clear();
+            grid.Rows.Add(id, planId.ToString(), "写周报", "", "80");
+            WorkItem.ModifyWorkItemData(grid, fields, planId, new[] { executor.ToString(), superior.ToString(), " FItemName <> '' " });
+            item = WorkItem.GetWorkItemByPlanID(planId).Rows[0];
+            Assert.Equal(80m, (decimal)item["FWorkProgressPer"]);
+            Assert.Equal(DBNull.Value, item["FPlanStartTime"]);
+            Assert.NotEqual(DBNull.Value, item["FHighUpModifyTime"]);
+
+            WorkItem.IssurePlan(id, superior);
+            Assert.True(WorkItem.IsIssured(id, 1));
+            Assert.False(WorkItem.IsDeleteWorkItem(id));
+            Assert.Contains("写周报", WorkItem.BuildOutPutTableForMessage(planId, executor, "1"));
+            Assert.DoesNotContain("写周报", WorkItem.BuildOutPutTableForMessage(planId, executor, "0"));
+            WorkItem.DeleteWorkItemData(id);
+            Assert.Equal(superior, (Guid)WorkItem.GetWorkItemByPlanID(planId).Rows[0]["FIssuerId"]);
+
+            WorkItem.IssurePlan(id, Guid.Empty);
+            Assert.True(WorkItem.IsDeleteWorkItem(id));
+            WorkItem.DeleteWorkItemData(id);
+            Assert.Empty(WorkItem.GetWorkItemByPlanID(planId).Rows);
+        }
+
+        // MyPlanManage "import last plan": the plan part of last period's items is copied, the results are not.
+        [Fact]
+        public void Last_plan_is_imported_without_its_results()
+        {
+            Guid executor = Guid.NewGuid();
+            MyPlanPeriod last = NewPeriod(Monday.AddDays(56), Monday.AddDays(62));
+            MyPlanPeriod current = NewPeriod(Monday.AddDays(63), Monday.AddDays(69));
+            ProcessManager manager = new ProcessManager();
+            manager.Initial(new Employee { ID = executor }, null);
+            Guid lastPlan = manager.CreateRecord(last.FStartTime, last.FEndTime, last.FID).RecordID;
+            Guid currentPlan = manager.CreateRecord(current.FStartTime, current.FEndTime, current.FID).RecordID;
+            DataTable grid = new DataTable();
+            foreach (string field in new[] { "FID", "FItemName", "FPlanUseHours", "FRealUseHours" })
+                grid.Columns.Add(field, typeof(string));
+            grid.Rows.Add("", "客户回访", "8", "6");
+            WorkItem.ModifyWorkItemData(grid, "FID|FItemName|FPlanUseHours|FRealUseHours", lastPlan,
+                new[] { executor.ToString(), executor.ToString(), " FItemName <> '' " });
+
+            Assert.True(WorkItem.HasLastPlan(last.FID, executor));
+            Assert.False(WorkItem.HasLastPlan(current.FID, executor));
+            WorkItem.ImportLastPlan(current.FID, last.FID, executor);
+
+            DataRow item = WorkItem.GetWorkItemByPlanID(currentPlan).Rows[0];
+            Assert.Equal("客户回访", item["FItemName"]);
+            Assert.Equal(8m, (decimal)item["FPlanUseHours"]);
+            Assert.Equal(DBNull.Value, item["FRealUseHours"]);
+            Assert.Equal(1, WorkItem.GetWorkItemByPlanID(lastPlan).Rows.Count);
+        }
+
+        // PlanManagementSetting renames and hides items of the personal plan form; the MyPlan pages read the
+        // header names and display flags by the system names, and the grid columns; the item name stays shown.
+        [Fact]
+        public void Plan_item_settings_rename_and_hide_but_keep_required_items()
+        {
+            Guid form = new Guid("245DB038-C567-49F4-9778-334003680F2F");
+            string types = "BACE0C09-769E-4355-AE3F-6A321F7265AB,47207556-AECD-4F28-A04B-073FCC0D0E55";
+            string names = "执行人姓名|执行人职员代码|上级姓名";
+            DataTable items = MyPlanItemSetting.GetMyPlanItemBySchemaId(form);
+            string code = items.Select("FName = '执行人职员代码'")[0]["FID"].ToString();
+            string remark = items.Select("FRefFieldName = 'FRemark'")[0]["FID"].ToString();
+            string itemName = items.Select("FRefFieldName = 'FItemName'")[0]["FID"].ToString();
+            DataTable changed = new DataTable();
+            foreach (string field in new[] { "FID", "FIsDisplay", "FDefinedName" })
+                changed.Columns.Add(field, typeof(string));
+            changed.Rows.Add(code, "0", "工号");
+            changed.Rows.Add(remark, "0", "");
+            changed.Rows.Add(itemName, "0", "");
+            try
+            {
+                MyPlanItemSetting.ModifyItemData(changed);
+
+                Assert.Equal(new[] { "执行人姓名", "工号", "上级姓名" }, MyPlanItemSetting.GetItemField(form, types, names));
+                Assert.Equal(new[] { "1", "0", "1" }, MyPlanItemSetting.GetItemFieldDisplay(form, types, names));
+                string fieldNames = "", fieldCodes = "", widths = "";
+                MyPlanItemSetting.GetAllItemField(form, "HM_EM_WorkItem", ref fieldNames, ref fieldCodes, ref widths);
+                Assert.Contains("FItemName", fieldCodes.Split('|'));
+                Assert.DoesNotContain("FRemark", fieldCodes.Split('|'));
+                Assert.Equal(fieldCodes.Split('|').Length, widths.Split('|').Length);
+            }
+            finally
+            {
+                changed.Clear();
+                changed.Rows.Add(code, "1", "");
+                changed.Rows.Add(remark, "1", "");
+                MyPlanItemSetting.ModifyItemData(changed);
+            }
+        }
+
+        // APAddGatherPeriodSummarize: one summary an employee and gathering period; APSummarizeGatherList lists it.
+        [Fact]
+        public void A_summary_is_created_once_a_gathering_period_and_listed()
+        {
+            Guid employee = Guid.NewGuid();
+            Guid gatherPeriod = Guid.NewGuid();
+            Assert.False(WorkPlanSummary.IsExistSummaryInGatherPeriod(gatherPeriod, employee));
+            WorkPlanSummary summary = new WorkPlanSummary();
+            summary.ID = Guid.NewGuid();
+            summary.FPerformerID = employee;
+            summary.GatherPeriodId = gatherPeriod;
+            summary.SaveTime = DateTime.Now;
+            summary.SaveWithTrans();
+
+            Assert.True(WorkPlanSummary.IsExistSummaryInGatherPeriod(gatherPeriod, employee));
+            Assert.False(WorkPlanSummary.IsExistSummaryInGatherPeriod(Guid.NewGuid(), employee));
+            Assert.Equal(summary.ID, (Guid)WorkPlanSummary.GetWorkPlanSummaryInfo(employee).Rows[0]["FID"]);
+        }
     }
 }

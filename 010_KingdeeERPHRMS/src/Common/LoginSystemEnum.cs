@@ -19,6 +19,10 @@ namespace Kingdee.ERP.HRMS.Common
         ESS,
         EmployeeComplain,
         /// <summary>
+        /// 我的计划（过程管理）的通知，与 HR 系统的消息一同列出（推断：MyPlanManage 按它取未读通知）。
+        /// </summary>
+        MyPlan,
+        /// <summary>
         /// The name part 011's sign-in (LoginInfo) uses for LoginHR.
         /// </summary>
         HRMS = LoginHR

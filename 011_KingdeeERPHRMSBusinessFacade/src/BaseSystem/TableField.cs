@@ -75,6 +75,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 			return GetTableField(fieldid);
 		}
 
+		/// <summary>
+		/// 删除字段：物理列与其登记
+		/// </summary>
+		public static void DropField(Guid fieldid)
+		{
+			TableDB.DropField(fieldid);
+		}
+
 		public Guid ID
 		{
 			get { return m_id; }

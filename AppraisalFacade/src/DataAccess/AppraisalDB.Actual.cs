@@ -41,9 +41,9 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     }
 
     /// <summary>
-    /// 业务类别所含的业绩项目（AP_BusiItem：BusiTypeID、ItemID）。
+    /// 业务类别所含的业绩项目（AP_BusiItem：BusiTypeID、ItemID、TableName、IsForbid）。
     /// </summary>
-    public class BusiItemDB : EntityDB
+    public partial class BusiItemDB : EntityDB
     {
         public static readonly BusiItemDB Instance = new BusiItemDB();
 
@@ -68,14 +68,6 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         {
             DataTable dataTable;
             DbUtils.RunSelectCommand("SELECT * FROM AP_ItemType ORDER BY Code", out dataTable);
-            return dataTable;
-        }
-
-        public static DataTable GetItems(Guid typeId)
-        {
-            DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT * FROM AP_Item WHERE ItemTypeID = ? ORDER BY Code", out dataTable,
-                DbUtils.MakeGuidInParam("ItemTypeID", typeId));
             return dataTable;
         }
 

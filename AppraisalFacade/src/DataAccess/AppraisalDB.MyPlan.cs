@@ -104,3 +104,26 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
 
     #endregion
 }
+
+namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
+{
+    #region 个人绩效总结列表 AP_WorkPlanSummary
+
+    /// <summary>
+    /// 考核对象的个人绩效总结（AP_WorkPlanSummary）及其汇总周期（AP_GatherPeriods）。
+    /// </summary>
+    public static class WorkPlanSummaryInfoDB
+    {
+        public static DataTable GetByPerformer(Guid performerId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT W.FID, W.FGatherPeriodID, G.FName, G.FStartDate, G.FEndDate, W.FContents, W.FSaveTime " +
+                "FROM AP_WorkPlanSummary W LEFT JOIN AP_GatherPeriods G ON G.FID = W.FGatherPeriodID WHERE W.FPerformerID = ? " +
+                "ORDER BY G.FStartDate DESC", out dataTable,
+                DbUtils.MakeGuidInParam("FPerformerID", performerId));
+            return dataTable;
+        }
+    }
+
+    #endregion
+}

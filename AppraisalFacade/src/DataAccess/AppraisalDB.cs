@@ -29,7 +29,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     /// <summary>
     /// 考核周期（AP_Periods）：属于一个考核方案（SolutionID）。
     /// </summary>
-    public class PeriodDB : EntityDB
+    public partial class PeriodDB : EntityDB
     {
         public static readonly PeriodDB Instance = new PeriodDB();
 
@@ -140,7 +140,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     /// <summary>
     /// 目标考核流程实例（AP_Objective_ProcInsts）：一个考核对象在一个周期内一条。
     /// </summary>
-    public class ObjectiveProcInstsDB : EntityDB
+    public partial class ObjectiveProcInstsDB : EntityDB
     {
         public static readonly ObjectiveProcInstsDB Instance = new ObjectiveProcInstsDB();
 
@@ -190,7 +190,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     /// <summary>
     /// 目标考核活动实例（AP_Objective_Activities）：流程实例中的一个评分节点（Nodeid 为工作流活动实例）。
     /// </summary>
-    public class ObjectiveActivityInstsDB : EntityDB
+    public partial class ObjectiveActivityInstsDB : EntityDB
     {
         public static readonly ObjectiveActivityInstsDB Instance = new ObjectiveActivityInstsDB();
 
@@ -791,7 +791,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     /// <summary>
     /// 评价分组中的指标类别及其权重（AP_PeriodKPICategory；Weight -1 为未设）。
     /// </summary>
-    public class PeriodKPICategoryDB : EntityDB
+    public partial class PeriodKPICategoryDB : EntityDB
     {
         public static readonly PeriodKPICategoryDB Instance = new PeriodKPICategoryDB();
 
@@ -799,7 +799,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         {
         }
 
-        private const string SelectWithCategory = "SELECT A.*, B.Code, B.Name, B.FullName, B.ParentId FROM AP_PeriodKPICategory A"
+        private const string SelectWithCategory = "SELECT A.*, A.ID AS CategoryID, B.Code, B.Name, B.FullName, B.ParentId, B.FLevel FROM AP_PeriodKPICategory A"
             + " LEFT JOIN AP_KPICategory B ON B.ID = A.KPICategoryID ";
 
         public static DataTable GetByGroup(Guid groupId)

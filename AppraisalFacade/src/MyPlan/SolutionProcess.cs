@@ -11,7 +11,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// 与职位级流程（2：先作为方案的待分配流程登记，再由 Solution.SetProcess(positionId, processId) 分给职位）。
     /// 流程定义本身在工作流的 t_Wf_DefProcess。
     /// </summary>
-    public class SolutionProcess
+    public partial class SolutionProcess
     {
         private readonly Guid _id;
         private readonly string _name;

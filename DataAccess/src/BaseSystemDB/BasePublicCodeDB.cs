@@ -34,10 +34,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 			return dataTable;
 		}
 
+		/// <summary>
+		/// 类别的代码；CodeId 为代码的 FID（我的计划页面以它作下拉列表的值）。
+		/// </summary>
 		public static DataTable GetBasePublicCodeList(Guid categoryId)
 		{
 			DataTable dataTable;
-			DbUtils.RunSelectCommand("SELECT * FROM HR_Base_PublicCode WHERE FCategoryTypeID = ? ORDER BY FIndex, FNumber",
+			DbUtils.RunSelectCommand("SELECT *, FID AS CodeId FROM HR_Base_PublicCode WHERE FCategoryTypeID = ? ORDER BY FIndex, FNumber",
 				out dataTable, DbUtils.MakeGuidInParam("FCategoryTypeID", categoryId));
 			return dataTable;
 		}

@@ -284,6 +284,17 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 			return fieldID;
 		}
 
+		/// <summary>删除物理表中的列及字段的登记与录入选项</summary>
+		public static void DropField(Guid fieldID)
+		{
+			DataRow field = GetField(fieldID);
+			if (field == null)
+				return;
+			DbUtils.RunCommand("ALTER TABLE " + GetTableSysName((Guid)field["TableID"]) + " DROP COLUMN " + field["SysName"]);
+			DbUtils.RunCommand("DELETE FROM HRMS_Fields_InputOptions WHERE FieldID = ?", P("FieldID", fieldID));
+			DbUtils.RunCommand("DELETE FROM HRMS_Fields WHERE ID = ?", P("ID", fieldID));
+		}
+
 		private static int NextSequence(Guid tableID)
 		{
 			return Count("SELECT COALESCE(MAX(Sequence_), 0) + 1 FROM HRMS_Fields WHERE TableID = ?", P("TableID", tableID));

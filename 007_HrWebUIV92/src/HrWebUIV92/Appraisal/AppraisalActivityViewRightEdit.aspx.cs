@@ -28,6 +28,7 @@ using Kingdee.HR.Base;
 using Kingdee.ERP.HRMS.BusinessFacade.Security;
 using Kingdee.Erp.Base.Workflow.Model;
 using Kingdee.Erp.Base.Workflow;
+using Process = Kingdee.Erp.Base.Workflow.Model.Process;
 
 namespace HrWebUIV92.Appraisal
 {

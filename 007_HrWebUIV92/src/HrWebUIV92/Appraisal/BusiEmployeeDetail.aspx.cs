@@ -106,7 +106,7 @@ namespace HrWebUIV92.Appraisal
 		    Guid company = new Guid("22117A89-5C9F-44D8-8433-FB59870332EA");
 		    permissionRanges = WebUtils.GetUserPermissionRanges(company);
 
-            return BusiTypeObject.GetItemByTypeId(_id,
+            return Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject.GetItemByTypeId(_id,
                 System.Convert.ToInt32(ViewState["objType"].ToString()), permissionRanges);
 
 		}

@@ -2658,9 +2658,9 @@ namespace HrWebUIV92.Appraisal
                 for (int i = 0; i < objectIds.Length; i++)
                 {
                     objectId = new Guid(objectIds[i].Trim());
-                    if (!BusiTypeObject.IsExistItemId(objectId, busiTypeId))
+                    if (!Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject.IsExistItemId(objectId, busiTypeId))
                     {
-                        BusiTypeObject busiTypeObject = new BusiTypeObject();
+                        Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject busiTypeObject = new Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject();
                         busiTypeObject.ID = Guid.NewGuid();
                         busiTypeObject.ObjID = objectId;
                         busiTypeObject.IsForbid = isForbid;

@@ -86,7 +86,7 @@ namespace HrWebUIV92.Appraisal
 				if(this.ViewState["deleteIds"].ToString()=="")
 					return;
 				ltDeleteItemInfo.Text=
-                       BusiTypeObject.getNameByIds(this.ViewState["deleteIds"].ToString(),
+                       Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject.getNameByIds(this.ViewState["deleteIds"].ToString(),
 					System.Convert.ToInt32(this.ViewState["objTypeId"].ToString()));
 			}
 		}
@@ -140,11 +140,11 @@ namespace HrWebUIV92.Appraisal
 				{
 					// The reference check applies only to delete. For disable and enable, IDs
 					// stays empty and every item is processed.
-					IDs = BusiTypeObject.IsReference(delItemsId[i], BusiTypeID);
+					IDs = Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject.IsReference(delItemsId[i], BusiTypeID);
 				}
 				if(IDs=="")
 				{
-					BusiTypeObject.DelBusiTypeObjectByIds(delItemsId[i],flag,BusiTypeID);
+					Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject.DelBusiTypeObjectByIds(delItemsId[i],flag,BusiTypeID);
 				}
 				else
 				{

@@ -119,7 +119,7 @@ namespace HrWebUIV92.Appraisal
             }
             string[] ranges = Kingdee.ERP.HRMS.WebUI.WebUtils.GetUserPermissionRanges(formID);
 
-            return BusiTypeObject.GetItem(name, type, ViewState["BusiType"].ToString(), ranges);
+            return Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject.GetItem(name, type, ViewState["BusiType"].ToString(), ranges);
         }
 		private void dgItemList_GetDataSource(object sender, System.EventArgs e)
 		{

@@ -16,6 +16,7 @@ namespace HrWebUIV92.Appraisal
     using Kingdee.ERP.HRMS.BusinessFacade.Security;
     using Kingdee.ERP.HRMS.BusinessFacade.Recruitment;
     using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
+    using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
     
     public class ItemCreate : KDBasePage
     {

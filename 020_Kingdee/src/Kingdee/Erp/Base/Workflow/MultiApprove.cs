@@ -17,6 +17,14 @@ namespace Kingdee.Erp.Base.Workflow
 		}
 
 		/// <summary>
+		/// 单据的审批记录，经给定的连接读出
+		/// </summary>
+		public static DataSet GetList(KDConnectionInfo connInfo, string billId)
+		{
+			return new MultiApproveInfo().GetList(connInfo, billId);
+		}
+
+		/// <summary>
 		/// 单据在给定流程节点上的审批记录
 		/// </summary>
 		public static DataTable GetList(string billId, string[] activities)

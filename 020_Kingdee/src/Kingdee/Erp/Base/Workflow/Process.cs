@@ -58,6 +58,22 @@ namespace Kingdee.Erp.Base.Workflow
 			return new ProcessInfo().IsNeedUpgrade(connInfo);
 		}
 
+		/// <summary>
+		/// 流程定义（ProcessXml）的开始活动；没有定义时为 null
+		/// </summary>
+		public Model.Activity StartActivity
+		{
+			get
+			{
+				if (string.IsNullOrEmpty(this.ProcessXml)) return null;
+				System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+				doc.XmlResolver = null;
+				doc.LoadXml(this.ProcessXml);
+				Model.Package package = new Model.Package(doc);
+				return package.Processes.Count == 0 ? null : package.Processes[0].StartActivity;
+			}
+		}
+
 		private static string Text(DataRow row, string column)
 		{
 			return row.Table.Columns.Contains(column) && row[column] != DBNull.Value ? row[column].ToString() : "";

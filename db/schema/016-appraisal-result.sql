@@ -1,0 +1,118 @@
+-- Tables of the appraisal results that the result pages need and no other file shows
+-- (AppraisalFacade: SortAttendSolution, SortResult, SortParameterSetting, AppraisalResultManage).
+
+-- The appraisal schemes that take part in a result ranking (SortAttendSolution; FSortID = AP_SortSolution.FID).
+create table if not exists AP_SortAttendSolution (
+  FID uuid primary key,
+  FSortID uuid not null,
+  FSolutionID uuid not null
+);
+
+-- The ranked objects of a result ranking (SortResult): a performer's result of an appraisal period,
+-- its place (FSortNo), its level (FLevelName) and whether the ranking is audited (FIsAuditing 1).
+create table if not exists AP_SortResult (
+  FID uuid primary key,
+  FSortID uuid not null,
+  FPeriodID uuid not null,
+  FPerformerID uuid not null,
+  ExamType int default 0,
+  FSortNo int,
+  FLevelName varchar(100),
+  FIsAuditing int default 0
+);
+
+-- The level bands of a ranking (SortParameterSetting), in FSortNo order: each takes FStyleNumber
+-- places, FLevelPercent of all, and gives them FLevelName.
+create table if not exists AP_SortSetting (
+  FID uuid primary key,
+  FSortID uuid not null,
+  FLevelPercent numeric(18, 4) default 0,
+  FLevelName varchar(100),
+  FStyleNumber int default 0,
+  FSortNo int default 0
+);
+alter table AP_SortSolution add column if not exists FBigAdjust varchar(50);
+alter table AP_SortSolution add column if not exists FSmallAdjust varchar(50);
+
+-- The ranking result that an appraisal result refers to (AppraisalResultManage.IsReference).
+alter table AP_Gather add column if not exists FSortResultID uuid;
+
+-- The results whose performance level is entered in batch (AppraiseLevelBatchResult; the page's given
+-- SQL selects Id, PerformerId, PeriodID, SolutionID, Name, CurrentPeriod, IsAuditing, AppraiseLevelId and
+-- orders by PCode): one row per gathered result, with the performer's code, unit, position and
+-- evaluation group.
+create or replace view AppraiseLevelBatchResult as
+select G.ID as Id, G.EmpID as PerformerId, G.PeriodID, P.SolutionID, S.Name as SolutionName,
+  coalesce(E.Name, OU.Name) as Name, coalesce(E.Code, OU.Code) as PCode, P.Name as CurrentPeriod,
+  coalesce(PU.Name, OU.Name) as UnitName, coalesce(PU.Code, OU.Code) as UnitCode, PO.Name as PositionName,
+  (select max(KG.Name) from AP_GroupPerformer GP join AP_PeriodKPICategoryGroup KG on KG.ID = GP.FGroupID
+    where KG.PeriodId = G.PeriodID and GP.FPerformerID = G.EmpID) as GroupName,
+  G.ObjectiveScore, G.SurveyScore, G.TotalScore, G.AppraiseLevel, G.AppraiseLevelId, coalesce(G.IsAuditing, 0) as IsAuditing
+from AP_Gather G
+  join AP_Periods P on P.ID = G.PeriodID
+  join AP_Solutions S on S.ID = P.SolutionID
+  left join HM_Employees E on E.EM_ID = G.EmpID
+  left join ORG_Position_Employee PE on PE.EmID = G.EmpID and PE.IsPrimary = 1
+  left join ORG_Position PO on PO.ID = PE.PositionID
+  left join ORG_Unit PU on PU.ID = PO.UnitID
+  left join ORG_Unit OU on OU.ID = G.EmpID;
+
+-- What each scoring step gave each objective of a performer (AppraisalScorePersonalReport; the page's
+-- given SQL reads UnitCode, PeriodID, PerformerID, GatherPeriodName, SolutionName, PositionCode, EmpName,
+-- LocationIndex, CategoryName, ParentContent, Content, Point): one row a step and objective, with the
+-- step's score and weight (TargetScore, Weight) and the gathered survey and total scores.
+create or replace view v_HR_AP_ActivityObjectiveScoreInfo as
+select PI.EmpID as PerformerID, coalesce(E.Name, OU.Name) as EmpName, coalesce(E.Code, OU.Code) as EmpCode,
+  coalesce(PU.Name, OU.Name) as UnitName, coalesce(PU.Code, OU.Code) as UnitCode, PO.Name as PositionName, PO.Code as PositionCode,
+  PI.PeriodID, P.Name as PeriodName, GP.FName as GatherPeriodName, S.ID as SolutionID, S.Name as SolutionName,
+  A.ID as ActivityInstID, A.LocationIndex, AE.Name as AppraiserName, A.ActivityWeight as Weight, A.Score as TargetScore,
+  G.SurveyScore, G.TotalScore, C.Name as CategoryName, PO2.Content as ParentContent, O.Content, D.Point
+from AP_Objective_DetailData D
+  join AP_Objective_Activities A on A.ID = D.ActivityInstID
+  join AP_Objective_ProcInsts PI on PI.ID = A.ProcInstID
+  join AP_Objective O on O.ID = D.ObjectiveID
+  left join AP_Objective PO2 on PO2.ID = O.FParentID
+  left join AP_KPICategory C on C.ID = O.ObjectiveCategoryID
+  join AP_Periods P on P.ID = PI.PeriodID
+  join AP_Solutions S on S.ID = P.SolutionID
+  left join AP_GatherPeriods GP on GP.FID = P.FGatherPeriodID
+  left join AP_Gather G on G.PeriodID = PI.PeriodID and G.EmpID = PI.EmpID
+  left join HM_Employees AE on AE.EM_ID = A.ActorID
+  left join HM_Employees E on E.EM_ID = PI.EmpID
+  left join ORG_Position_Employee PE on PE.EmID = PI.EmpID and PE.IsPrimary = 1
+  left join ORG_Position PO on PO.ID = PE.PositionID
+  left join ORG_Unit PU on PU.ID = PO.UnitID
+  left join ORG_Unit OU on OU.ID = PI.EmpID;
+
+-- The level block of an appraisal form (AppraiseGather.SaveAppraiseLevelBlock: "level$levelId|self|superior|date"):
+-- the performer's and the superior's affirmation and the confirm date, as the form shows them
+-- (FSelfAffirm, FSuperiorAffirm, the confirm date).
+alter table AP_Gather add column if not exists FSelfAffirm varchar(2000);
+alter table AP_Gather add column if not exists FSuperiorAffirm varchar(2000);
+alter table AP_Gather add column if not exists FConfirmDate varchar(50);
+
+-- The performers a gathering scheme gathers (CollectActor: EM_ID an employee, or a unit when
+-- ExamType 1), the scheme's items with the formula that gathers each (CollectFormula: the left-value
+-- items of the formula editor's appraisal gathering, FItemID as that editor names them) and the
+-- gathered values (AP_CollectResult, dropped with the actor).
+create table if not exists AP_CollectActor (
+  ID uuid primary key,
+  FCollectSolutionID uuid not null,
+  EM_ID uuid not null,
+  ExamType int default 0
+);
+create table if not exists AP_CollectFormula (
+  ID uuid primary key,
+  FCollectSolutionID uuid not null,
+  FItemID uuid not null,
+  FItemName varchar(100),
+  FSequence int default 0,
+  FormulaID uuid
+);
+create table if not exists AP_CollectResult (
+  ID uuid primary key,
+  FCollectSolutionID uuid not null,
+  EM_ID uuid not null,
+  FItemID uuid not null,
+  FValue numeric(18, 4)
+);
