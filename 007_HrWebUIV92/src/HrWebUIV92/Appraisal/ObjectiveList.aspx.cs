@@ -1532,7 +1532,7 @@ namespace HrWebUIV92.Appraisal
         /// <param name="e"></param>
         private void lbStart_Click(object sender, System.EventArgs e)
         {
-            AppraisalReport.StartObjective();
+            Kingdee.ERP.HRMS.BusinessFacade.Appraisal.AppraisalReport.StartObjective();
         }
 
         private void lbFresh_Click(object sender, System.EventArgs e)
