@@ -16,3 +16,4 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.Encrypt { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.Web { }
 namespace Kingdee.ERP.HRMS.Web.UI { }
 namespace Kingdee.ERP.HRMS.WebUI.UserControls.Tree { }
+namespace Kingdee.ERP.HRMS.Entity { }

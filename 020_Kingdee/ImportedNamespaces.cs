@@ -21,6 +21,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BasePara { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Common { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HR.Services { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.OrgInfo { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Organization { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Sys { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.SystemUtil { }

@@ -14,6 +14,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
 using Table = System.Web.UI.WebControls.Table;
+using TableRow = System.Web.UI.WebControls.TableRow;
 
 namespace Kingdee.ERP.HRMS.WebControls
 {

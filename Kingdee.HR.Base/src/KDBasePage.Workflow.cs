@@ -1,4 +1,6 @@
+using System.Collections;
 using Kingdee.Erp.Base.Workflow.Client;
+using Kingdee.Erp.Base.Workflow.Enactment;
 
 namespace Kingdee.HR.Base
 {
@@ -41,6 +43,21 @@ namespace Kingdee.HR.Base
 			return AssignmentManager.SubmitAssignment(this.ConnectionInfo, null, this.ConnectionInfo.EmployeeOrgInfo.EmployeeID,
 				this.ConnectionInfo.UserName, this.Operation, this.AssignmentID, businessObjId, businessObjName,
 				backActivityIds, nextActivityIds, empIds);
+		}
+
+		/// <summary>
+		/// 任务所在流程的信息：ProcessDefId（流程定义 ID）；没有该任务时为空表
+		/// </summary>
+		/// <param name="assignmentId">任务 ID</param>
+		public Hashtable GetWfAssignmentInfo(string assignmentId)
+		{
+			Hashtable info = new Hashtable();
+			WfAssignment assignment = WfAssignmentManager.GetWfAssignment(assignmentId);
+			if (assignment != null)
+			{
+				info["ProcessDefId"] = assignment.ProcessDefId;
+			}
+			return info;
 		}
 	}
 }

@@ -74,7 +74,7 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks
 			return sb.ToString();
 		}
 
-		private static string Alert(string title, string message, string detail)
+		internal static string Alert(string title, string message, string detail)
 		{
 			StringBuilder text = new StringBuilder();
 			foreach (string part in new string[] { title, message, detail })

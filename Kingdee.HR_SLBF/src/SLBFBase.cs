@@ -99,6 +99,15 @@ namespace Kingdee.HR_SLBF
             return GetFromArgStr(Name, argStr, "", "\t", "\n");
         }
 
+        /// <summary>
+        /// 取某类公共选项（TextField 显示文本, ValueField 值），如 "PutDateUnit" 薪酬项目的时间单位，按顺序
+        /// </summary>
+        public DataTable GetPublicDataByCateType(string cateType)
+        {
+            return SelectTable("select FText as TextField, FValue as ValueField from HR_PL_PublicData where FCateType = ? order by FIndex",
+                TextParam("FCateType", cateType));
+        }
+
         #region 数据访问
 
         protected static DataTable SelectTable(string strSql, params IDbDataParameter[] prams)

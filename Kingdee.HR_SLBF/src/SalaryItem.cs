@@ -130,6 +130,17 @@ namespace Kingdee.HR_SLBF
                 IntParam("FisValidation", 1));
         }
 
+        /// <summary>
+        /// 取类别下的薪酬项目，列同页面 SalaryCategory：FItemName, FisValidation, FPutDateUnit, FisVisibled, FID,
+        /// StaValue（推断：隐藏列，保存有效状态的原值），按工资项目排序
+        /// </summary>
+        public DataTable GetSalaryItemDataByCataID(Guid cateID)
+        {
+            return SelectTable("select P.FItemName, I.FisValidation, I.FPutDateUnit, I.FisVisibled, I.FID, I.FisValidation as StaValue"
+                + " from HR_PL_SLItem I inner join t_PAItem P on P.FItemID = I.FItemID where I.FCategoryID = ? order by P.FItemID",
+                GuidParam("FCategoryID", cateID));
+        }
+
         #endregion
     }
 }

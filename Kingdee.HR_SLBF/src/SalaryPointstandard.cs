@@ -114,6 +114,16 @@ namespace Kingdee.HR_SLBF
         }
 
         /// <summary>
+        /// 方案中的薪酬项目（FStandardSItemID）所用的薪点项目：FID（薪点项目ID）, FCode, FName, FType, FRemark, FSequence，按顺序
+        /// </summary>
+        public DataTable GetAllSPointBySLItem()
+        {
+            return SelectTable("select P.FID, P.FCode, P.FName, P.FType, P.FRemark, L.FSequence from HR_PL_StandardSPoint L"
+                + " inner join HR_PL_SalaryPointItem P on P.FID = L.FSPItemID where L.FStandardSItemID = ? order by L.FSequence, P.FCode",
+                GuidParam("FStandardSItemID", FStandardSItemID));
+        }
+
+        /// <summary>
         /// 方案的薪酬属性：FID, FPropertyID, FversionID, FTableName, FFieldName, FisFixed, FSequence, Fselected
         /// </summary>
         public static DataTable GetSalaryProperty(Guid versionID)

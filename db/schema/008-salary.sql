@@ -63,6 +63,10 @@ create table if not exists HR_PL_EntityProp (
   FisVisibled int default 1,
   FIsFixed int default 0
 );
+-- A property's own SqlTF, length and precision, which SLEmpAtb shows and saves with it (EntityProp.GetEmpAtb).
+alter table HR_PL_EntityProp
+  add column if not exists FSqlTF varchar(255), add column if not exists FLength int default 0,
+  add column if not exists FPrecision int default 0;
 create table if not exists HR_V_PL_EntityPropPool (
   FID uuid primary key,
   FSqlTableName varchar(100),
@@ -122,4 +126,26 @@ create table if not exists HR_PL_WfSLBill (
   FState int default 1,
   FUserID uuid,
   FCreateDate timestamp
+);
+
+-- Choices of the salary pages' combo boxes by kind (SLBFBase.GetPublicDataByCateType): FCateType "PutDateUnit" is a
+-- salary item's time unit (HR_PL_SLItem.FPutDateUnit, an int). 推断: no file gives the units; month, quarter, year.
+create table if not exists HR_PL_PublicData (
+  FCateType varchar(50) not null,
+  FValue int not null,
+  FText varchar(100),
+  FIndex int default 0,
+  primary key (FCateType, FValue)
+);
+insert into HR_PL_PublicData (FCateType, FValue, FText, FIndex) values
+  ('PutDateUnit', 0, '月', 0), ('PutDateUnit', 1, '季', 1), ('PutDateUnit', 2, '年', 2)
+  on conflict do nothing;
+
+-- The salary point items a version's salary item is graded by, in order (SalaryPointstandard.GetAllSPointBySLItem;
+-- the dispatcher GetDataForClient adds and removes them by FStandardSItemID and FSPItemID).
+create table if not exists HR_PL_StandardSPoint (
+  FID uuid primary key,
+  FStandardSItemID uuid not null,
+  FSPItemID uuid not null,
+  FSequence int default 0
 );

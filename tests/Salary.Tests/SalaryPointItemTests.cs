@@ -46,6 +46,37 @@ namespace Salary.Tests
             Assert.Empty(dt.Select("FID = '" + invalid + "'"));
         }
 
+        // A standard item's point items (SLPointStandardSLPoint) are its own, in their sequence.
+        [Fact]
+        public void Standard_item_lists_its_point_items_in_sequence()
+        {
+            Guid sItem = Guid.NewGuid(), first = NewPointItem(), second = NewPointItem(), foreign = NewPointItem();
+            Link(sItem, second, 2);
+            Link(sItem, first, 1);
+            Link(Guid.NewGuid(), foreign, 0);
+            SalaryPointstandard point = new SalaryPointstandard();
+            point.FStandardSItemID = sItem;
+            DataTable dt = point.GetAllSPointBySLItem();
+            Assert.Equal(new[] { first, second }, new[] { (Guid)dt.Rows[0]["FID"], (Guid)dt.Rows[1]["FID"] });
+            Assert.Equal(2, dt.Rows.Count);
+        }
+
+        private static Guid NewPointItem()
+        {
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("insert into HR_PL_SalaryPointItem (FID, FCode, FName, FType) values (?, ?, ?, 1)",
+                DbUtils.MakeGuidInParam("FID", id), DbUtils.MakeNVarCharInParam("FCode", TestDatabase.Unique("P"), 80),
+                DbUtils.MakeNVarCharInParam("FName", "薪点", 80));
+            return id;
+        }
+
+        private static void Link(Guid sItem, Guid spItem, int seq)
+        {
+            DbUtils.RunCommand("insert into HR_PL_StandardSPoint (FID, FStandardSItemID, FSPItemID, FSequence) values (?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("FID", Guid.NewGuid()), DbUtils.MakeGuidInParam("FStandardSItemID", sItem),
+                DbUtils.MakeGuidInParam("FSPItemID", spItem), DbUtils.MakeInt32InParam("FSequence", seq));
+        }
+
         private static Guid NewSalaryItem(string name, int validation)
         {
             int itemId = Math.Abs(Guid.NewGuid().GetHashCode());

@@ -22,7 +22,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		public enum PWDMailType
 		{
 			NewPWD = 0,
-			UpdatePWD = 1
+			UpdatePWD = 1,
+			// 审核加入的用户：管理员为“加入停用中”等用户设定密码后发出的密码邮件，即新帐号邮件（推断：修改密码页面以它发送，SendPWDMail 只写了两种邮件）
+			AuditAdd = NewPWD
 		};
 		public enum CurrentLanguage
 		{

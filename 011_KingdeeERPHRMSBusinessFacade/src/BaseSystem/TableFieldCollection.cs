@@ -154,6 +154,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             return m_table.Add(value);
         }
 
+        /// <summary>字段的类别（TableField.Categories 以本集合交出字段的类别）</summary>
+        public int Add(TableFieldCategory value)
+        {
+            return m_table.Add(value);
+        }
+
         public void Clear()
         {
             m_table.Clear();

@@ -11,7 +11,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
     /// 子类在构造时给出 m_Orgid 与 m_OrgUnitDB（同一ID的组织单元数据）。
     /// </summary>
     [Serializable]
-    public abstract class OrganizationalUnit : IEntry
+    public abstract partial class OrganizationalUnit : IEntry
     {
         #region 变量定义
         /// <summary>

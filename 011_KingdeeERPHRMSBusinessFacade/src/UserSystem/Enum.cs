@@ -43,7 +43,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
     {
         ChineseSimplified = 0,
         ChineseTraditional = 1,
-        English = 2
+        English = 2,
+        // 页面按语言代码所用的名称（会话语言 zh-chs / zh-cht / en）
+        ZH_CN = ChineseSimplified,
+        ZH_TW = ChineseTraditional,
+        EN_US = English
     }
 
     public enum LoginModeEnum
@@ -271,6 +275,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         None = Null,
         非管理员 = Null,
         Normal = Null,
+        UnAdmin = Null,
+        M_CANNOT = Null,
         /// <summary>
         /// 超级管理员（administrator）：Super 的其他名称，系统管理页面用它们（推断：页面以它们指超级/系统管理员）
         /// </summary>
@@ -349,10 +355,32 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         System_Administrator = AdminUser,
         ADMiniStrator = AdminUser,
         /// <summary>
+        /// 原始管理员用户：AdminUser 的另一名称（推断：组织信息录入控件以它与权限管理员并列，不按数据权限限制）
+        /// </summary>
+        OriginalUser = AdminUser,
+        /// <summary>
         /// 成本中心帐号：CCUser 的其他名称（组织图页面以它标记成本中心用户）
         /// </summary>
         ANONYMOUS = CCUser,
-        Anonymous = CCUser
+        Anonymous = CCUser,
+        /// <summary>
+        /// 用户组成员：AdminUser 的其他名称（推断：报表预览页面对它按用户本人所在用户组的权限取报表，
+        /// 其他用户按关联职员取；管理员用户没有关联职员）
+        /// </summary>
+        GroupMember = AdminUser,
+        /// <summary>
+        /// 管理员用户：AdminUser 的其他名称（推断：培训页面对它们取管理员的权限范围或管理单元编码）
+        /// </summary>
+        KDUser = AdminUser,
+        User = AdminUser,
+        /// <summary>
+        /// 其他系统登录HR的用户：Intergration 的另一名称（推断：培训课程类别树与 KDUser 一样按权限范围取编码）
+        /// </summary>
+        PartnerUser = Intergration,
+        /// <summary>
+        /// 经理用户（推断：培训课程列表与员工用户一样按本人的组织取编码；没有文件给出其值，取新值，库中没有这种用户）
+        /// </summary>
+        Manager = 5
     }
     #endregion
 }

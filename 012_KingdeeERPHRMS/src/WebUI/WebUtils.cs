@@ -432,7 +432,7 @@ namespace Kingdee.ERP.HRMS.WebUI
 		/// </summary>
 		/// <param name="permissionIds">权限ID</param>
 		/// <returns>返回权限对应的公司编码</returns>
-		public static string GetPermissionCode(Guid[] permissionIds)
+		public static string GetPermissionCode(params Guid[] permissionIds)
 		{
 			string s=string.Empty;
 			//系统管理员

@@ -8,7 +8,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 	/// 组织单元（ORG_Unit）。单元的上下级由编码决定：下级的编码是上级编码加“.”再加本级编码。
 	/// 类别 CategoryID：1 集团、2 公司、3 团队、4 部门、5 非部门虚拟单位。
 	/// </summary>
-	public class OrganizationalUnitDB : RowDB
+	public partial class OrganizationalUnitDB : RowDB
 	{
 		/// <summary>行政组织架构</summary>
 		public static readonly Guid AdminFrameworkID = new Guid("EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B");

@@ -25,6 +25,7 @@ using Kingdee.Erp.Base.Workflow.Enactment;
 using Kingdee.Erp.Base.Workflow.Model;
 using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Erp.Base.Workflow;
+using Activity = Kingdee.Erp.Base.Workflow.Model.Activity;
 
 namespace HSWebUI.ATSManage
 {

@@ -164,7 +164,7 @@ namespace HSWebUI.SysManage
 
 
         #region 调用WebService
-        private object InvokeWebservice(string url, string namespace1, string classname, string methodname, object[] args)
+        internal static object InvokeWebservice(string url, string namespace1, string classname, string methodname, object[] args)
         {
             try
             {

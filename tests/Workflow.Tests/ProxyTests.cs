@@ -1,0 +1,91 @@
+using System;
+using Kingdee.ERP.HRMS.Base.Workflow;
+using Xunit;
+using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
+
+namespace Workflow.Tests
+{
+    /// <summary>
+    /// The approval proxies of the proxy list page (wfProxyList: Proxy, ProxyInfo over 019's ProxyDB).
+    /// </summary>
+    public class ProxyTests
+    {
+        /// <summary>
+        /// Enabling a proxy (the list's CheckChangeToEnable, then action=updatestatus): a new proxy may be
+        /// enabled, is enabled by UpdateProxyStatus, and then can neither be enabled again nor deleted;
+        /// it is read back with its agent and its published process.
+        /// </summary>
+        [Fact]
+        public void EnablingAProxyChangesItsStatusAndWhatMayBeDoneWithIt()
+        {
+            Connect();
+            Guid agent = Guid.NewGuid(), principal = Guid.NewGuid(), creator = Guid.NewGuid(), id = Guid.NewGuid();
+            string process = Guid.NewGuid().ToString();
+            Run("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (?, 'PX01', 'Proxy Agent')", agent);
+            Run("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (?, 'PX02', 'Proxy Principal')", principal);
+            Run("INSERT INTO HRMS_Users (ID, Account) VALUES (?, 'proxyadmin')", creator);
+            DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FCode, FName, FPublishStatus, FUseStatus) VALUES (?, 'PX', 'Leave', 1, 1)",
+                DbUtils.MakeNVarCharInParam("FProcessID", process, 36));
+            DbUtils.RunCommand(@"INSERT INTO HR_WF_Proxy (FID, FAgentID, FPrincipalID, FNote, FStartDate, FEndDate, FCreateDate, FCreatorID, FStatus)
+                    VALUES (?, ?, ?, 'holiday', ?, ?, ?, ?, 0)",
+                DbUtils.MakeGuidInParam("FID", id), DbUtils.MakeGuidInParam("FAgentID", agent), DbUtils.MakeGuidInParam("FPrincipalID", principal),
+                DbUtils.MakeDateTimeInParam("FStartDate", DateTime.Today), DbUtils.MakeDateTimeInParam("FEndDate", DateTime.Today.AddDays(7)),
+                DbUtils.MakeDateTimeInParam("FCreateDate", DateTime.Now), DbUtils.MakeGuidInParam("FCreatorID", creator));
+            new Kingdee.Erp.Base.Workflow.ProxyDB().AddProcess(id, new Guid(process));
+
+            Proxy proxy = new Proxy();
+            string message;
+            ProxyInfo info = proxy.GetProxyInfos(id + ",").Find(p => p.ID == id);
+            Assert.Equal(ProxyStatus.NotEnable, info.Status);
+            Assert.True(info.CheckedChangeToEnable(out message));
+
+            Assert.Equal(1, proxy.UpdateProxyStatus(ProxyStatus.Enabled, id));
+
+            info = proxy.GetProxyInfo(id);
+            Assert.Equal(ProxyStatus.Enabled, info.Status);
+            Assert.Equal("Proxy Agent", info.Agent);
+            Assert.Equal(new[] { new Guid(process) }, info.ProcessList);
+            Assert.False(info.CheckedChangeToEnable(out message));
+            Assert.False(info.CheckedDelete(out message));
+            Assert.NotEqual(string.Empty, message);
+        }
+
+        /// <summary>
+        /// A service's process variants (ServiceVariantManag, CreateServiceVariant): a new variant is listed with its
+        /// type, its name is taken, and it may be dropped; a built-in one (IsAllowChange 0) may not.
+        /// </summary>
+        [Fact]
+        public void ServiceVariantIsCreatedListedAndDropped()
+        {
+            Connect();
+            Guid service = Guid.NewGuid(), builtIn = Guid.NewGuid();
+            ProcessServiceVariantFactory factory = ProcessServiceVariantFactory.Instance;
+            Guid id = factory.CreateProcessServiceVariant(service, DataType.Employee, "Applicant", "");
+            DbUtils.RunCommand("INSERT INTO Wf_ServiceVariants (Id, ServiceId, Name, DataType, IsAllowChange) VALUES (?, ?, 'Unit', 15, 0)",
+                DbUtils.MakeGuidInParam("Id", builtIn), DbUtils.MakeGuidInParam("ServiceId", service));
+
+            System.Data.DataTable list = factory.GetProcessServiceVariantList(service);
+            Assert.Equal(2, list.Rows.Count);
+            Assert.Equal("13", list.Select("Name = 'Applicant'")[0]["DataType"].ToString());
+            Assert.True(factory.ExistsVariant("Applicant", service));
+            Assert.False(factory.ExistsVariant("Applicant", Guid.NewGuid()));
+            Assert.False(factory.IsAllowUpdate(builtIn));
+            Assert.True(factory.IsAllowUpdate(id));
+
+            factory.DropProcessServiceVariant(id);
+            Assert.False(factory.ExistsVariant("Applicant", service));
+        }
+
+        private static void Connect()
+        {
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            Assert.False(string.IsNullOrEmpty(cs), "HR_DB_CONNECTION is not set: run the tests with scripts/test.sh");
+            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
+        }
+
+        private static void Run(string sql, Guid id)
+        {
+            DbUtils.RunCommand(sql, DbUtils.MakeGuidInParam("ID", id));
+        }
+    }
+}
