@@ -148,7 +148,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             DataTable result = new DataTable();
             foreach (string column in new string[] { "CategoryName", "IsParent", "Content", "IsChecked" })
                 result.Columns.Add(column, typeof(string));
-            DataTable objectives = ObjectiveListDB.GetByPeriods(periodIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+            string[] ids = periodIds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            DataTable objectives = ObjectiveListDB.GetByPeriods(Array.ConvertAll(ids, id => new Guid(id.Trim())));
             foreach (DataRow parent in objectives.Select("FParentID IS NULL"))
             {
                 result.Rows.Add(parent["CategoryName"].ToString(), "-", parent["Content"].ToString(), "0");

@@ -48,21 +48,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         /// <summary>
         /// 周期的目标及其指标类别名 CategoryName，按编码排序。
         /// </summary>
-        public static DataTable GetByPeriods(string[] periodIds)
+        public static DataTable GetByPeriods(Guid[] periodIds)
         {
+            string marks;
+            IDbDataParameter[] prams = IdParams(periodIds, out marks);
             DataTable dataTable;
-            if (periodIds.Length == 0)
-                periodIds = new string[] { Guid.Empty.ToString() };
-            string[] marks = new string[periodIds.Length];
-            IDbDataParameter[] parameters = new IDbDataParameter[periodIds.Length];
-            for (int i = 0; i < periodIds.Length; i++)
-            {
-                marks[i] = "?";
-                parameters[i] = DbUtils.MakeGuidInParam("PeriodID" + i, new Guid(periodIds[i].Trim()));
-            }
             DbUtils.RunSelectCommand("SELECT A.ID, A.FParentID, A.Content, C.Name AS CategoryName FROM AP_Objective A"
-                + " LEFT JOIN AP_KPICategory C ON C.ID = A.ObjectiveCategoryID WHERE A.PeriodID IN (" + string.Join(",", marks) + ")"
-                + " ORDER BY A.Code, A.CreateDataTime", out dataTable, parameters);
+                + " LEFT JOIN AP_KPICategory C ON C.ID = A.ObjectiveCategoryID WHERE A.PeriodID IN (" + marks + ")"
+                + " ORDER BY A.Code, A.CreateDataTime", out dataTable, prams);
             return dataTable;
         }
 
