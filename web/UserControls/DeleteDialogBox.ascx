@@ -1,0 +1,7 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.UserControls.DeleteDialogBox" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+  <erp:KDErpButton id="imgBtnSure" runat="server" />
+  <erp:KDErpButton id="imgHightLevel" runat="server" />
+  <asp:Literal id="ltscript" runat="server" />
+  <asp:Literal id="ltQuestionInfo" runat="server" />
+  <asp:Literal id="ltDeleteItemInfo" runat="server" />
