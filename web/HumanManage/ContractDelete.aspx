@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.ContractDelete" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ContractDelete</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+    <input type="hidden" id="hdContractIDs" runat="server" />
+    <asp:Literal id="ltDeleteItemInfo" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Literal id="ltTitle" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.EmployeeLeftList" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EmployeeLeftList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Repeater id="employeelist" runat="server">
+      <ItemTemplate><a href='<%# GetHrefString(Eval("ID")) %>'><%# Eval("Name") %></a></ItemTemplate>
+    </asp:Repeater>
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

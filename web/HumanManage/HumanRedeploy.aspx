@@ -1,0 +1,63 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.HumanRedeploy" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HumanRedeploy</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="ECode" />
+        <asp:BoundColumn DataField="EName" />
+        <asp:BoundColumn DataField="UName" />
+        <asp:BoundColumn DataField="PName" />
+        <asp:BoundColumn DataField="JobName" />
+        <asp:BoundColumn DataField="JobLevelName" />
+        <asp:BoundColumn DataField="PosPropertyName" />
+        <asp:BoundColumn DataField="SpecialityName" />
+      </Columns>
+    </kd:KDGrid>
+    <asp:TextBox id="txtPosition" runat="server" />
+    <asp:TextBox id="txtA_PositionProperty" runat="server" />
+    <asp:TextBox id="txtUnit" runat="server" />
+    <asp:TextBox id="txtJob" runat="server" />
+    <asp:TextBox id="txtNewCompensation" runat="server" />
+    <asp:TextBox id="txtOldCompensation" runat="server" />
+    <asp:TextBox id="txtSpeciality" runat="server" />
+    <asp:TextBox id="txtReason" runat="server" />
+    <asp:DropDownList id="ddlJobLevel" runat="server" />
+    <input type="hidden" id="hdNormalEmpId" runat="server" />
+    <input type="hidden" id="hdAdvancedEmpId" runat="server" />
+    <input type="hidden" id="hdPositionId" runat="server" />
+    <input type="hidden" id="hdApplyDate" runat="server" />
+    <input type="hidden" id="hdEffectDate" runat="server" />
+    <input type="hidden" id="hdenterdepartmentDate" runat="server" />
+    <input type="hidden" id="hdoldentercompanyDate" runat="server" />
+    <input type="hidden" id="hdoldenterdepartmentDate" runat="server" />
+    <input type="hidden" id="hdentercompanyDate" runat="server" />
+    <input type="hidden" id="hdSpecialityId" runat="server" />
+    <input type="hidden" id="hdStatus" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:LinkButton id="lbSetPosition" runat="server" />
+    <asp:LinkButton id="lbSelect" runat="server" />
+    <asp:LinkButton id="lbDelete" runat="server" />
+    <asp:RangeValidator id="rvNewCompensation" runat="server" ControlToValidate="txtNewCompensation" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <asp:RangeValidator id="rvOldCompensation" runat="server" ControlToValidate="txtOldCompensation" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <asp:Literal id="ltScript" runat="server" />
+    <asp:TextBox id="txtselecttype" runat="server" />
+    <input type="hidden" id="hdselecttype" runat="server" />
+    <input type="hidden" id="hdInJobDate" runat="server" />
+    <input type="hidden" id="hdInJobLevelDate" runat="server" />
+    <input type="hidden" id="hdEnterGroupDate" runat="server" />
+    <asp:Label id="lblInfo" runat="server" />
+    <kd:KDSpread id="KDSpread1" runat="server" />
+    <input type="hidden" id="hdIsSalaryDate" runat="server" />
+    <input type="hidden" id="hdSalaryDate" runat="server" />
+    <asp:Panel id="pnl_SalaryDate" runat="server" />
+    <input type="hidden" id="hdTabIndex" runat="server" />
+  </form>
+</body>
+</html>

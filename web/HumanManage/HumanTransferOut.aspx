@@ -1,0 +1,56 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.HumanTransferOut" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HumanTransferOut</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="EName" />
+        <asp:BoundColumn DataField="UName" />
+        <asp:BoundColumn DataField="PName" />
+        <asp:BoundColumn DataField="JobName" />
+        <asp:BoundColumn DataField="JobLevelName" />
+        <asp:BoundColumn DataField="SpecialityName" />
+      </Columns>
+    </kd:KDGrid>
+    <asp:TextBox id="txtPosition" runat="server" />
+    <asp:TextBox id="txtUnit" runat="server" />
+    <asp:TextBox id="txtJob" runat="server" />
+    <asp:TextBox id="txtNewCompensation" runat="server" />
+    <asp:TextBox id="txtOldCompensation" runat="server" />
+    <asp:TextBox id="txtSpeciality" runat="server" />
+    <asp:TextBox id="txtIdea" runat="server" />
+    <asp:TextBox id="txtReason" runat="server" />
+    <asp:TextBox id="txtType" runat="server" />
+    <asp:DropDownList id="ddlJobLevel" runat="server" />
+    <asp:DropDownList id="ddlBehindUnit" runat="server" />
+    <asp:RadioButton id="isFrontYes" runat="server" />
+    <asp:RadioButton id="isFrontNo" runat="server" />
+    <asp:RadioButton id="isBehindYes" runat="server" />
+    <asp:RadioButton id="isBehindNo" runat="server" />
+    <input type="hidden" id="hdSpecialityId" runat="server" />
+    <input type="hidden" id="hdEmpId" runat="server" />
+    <input type="hidden" id="hdPositionId" runat="server" />
+    <input type="hidden" id="hdTypeId" runat="server" />
+    <input type="hidden" id="hdApplyDate" runat="server" />
+    <input type="hidden" id="hdEffectDate" runat="server" />
+    <input type="hidden" id="hdtoDate" runat="server" />
+    <input type="hidden" id="hdendDate" runat="server" />
+    <input type="hidden" id="hdPAEffectDate" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:LinkButton id="lbSetPosition" runat="server" />
+    <asp:LinkButton id="lbSelect" runat="server" />
+    <asp:LinkButton id="lbDelete" runat="server" />
+    <asp:RangeValidator id="rvNewCompensation" runat="server" ControlToValidate="txtNewCompensation" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <asp:RangeValidator id="rvOldCompensation" runat="server" ControlToValidate="txtOldCompensation" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <asp:Literal id="ltMsg" runat="server" />
+    <asp:Literal id="ltScript" runat="server" />
+    <input type="hidden" id="hdStatus" runat="server" />
+  </form>
+</body>
+</html>

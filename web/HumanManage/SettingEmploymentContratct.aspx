@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.HumanManage.SettingEmploymentContratct" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SettingEmploymentContratct</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:Label id="lblNotice" runat="server" />
+    <asp:Label id="lblRemark1" runat="server" />
+    <asp:Label id="lblRemark2" runat="server" />
+    <asp:Label id="lblRemark3" runat="server" />
+    <asp:Label id="lblRemark4" runat="server" />
+    <asp:Label id="lblContractCategory" runat="server" />
+    <asp:RadioButtonList id="rblstIsEmploymentContract" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.HumanFire" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HumanFire</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Table id="mytable" runat="server" />
+    <input type="hidden" id="ownerType" runat="server" />
+    <input type="hidden" id="hdEmpId" runat="server" />
+    <input type="hidden" id="hdEmpList" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate1" runat="server" />
+    <input type="hidden" id="hdSelectedOwnerIDs" runat="server" />
+    <input type="hidden" id="InOtherProcess" runat="server" />
+    <input type="hidden" id="process_Id" runat="server" />
+    <asp:LinkButton id="lbCreate" runat="server" />
+    <asp:LinkButton id="lbDelete" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>
