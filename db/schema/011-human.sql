@@ -175,9 +175,12 @@ create table if not exists HRMS_UserGroupPositionMembers (GroupID uuid, Position
 create table if not exists HRMS_Permissions (ID uuid primary key);
 alter table HRMS_Permissions add column if not exists Name varchar(200), add column if not exists ParentID uuid,
   add column if not exists RightCode varchar(100), add column if not exists IsCCRight int default 0,
-  add column if not exists IsReport int default 0;
+  add column if not exists IsReport int default 0, add column if not exists RightType int default 1,
+  add column if not exists Updated int default 0;
 create table if not exists HRMS_PositionRight (PositionID uuid, RightID uuid, FEnableDefaultRange int default 1);
-create table if not exists HRMS_PositionRight_Range (PositionID uuid, RightID uuid, Range varchar(400));
+create table if not exists HRMS_PositionAgent (ID uuid primary key, PositionID uuid, Agentor uuid, BeginTime timestamp,
+  EndTime timestamp);
+create table if not exists HRMS_PositionRight_Range (ID uuid default newid(), PositionID uuid, RightID uuid, Range uuid);
 create table if not exists HRMS_RightGroup (ID uuid primary key, Name varchar(100), Description varchar(500), GroupClass int default 0);
 create table if not exists HRMS_RightGroup_Right (GroupID uuid, RightID uuid);
 create table if not exists HRMS_RightGroup_Position (GroupID uuid, PositionID uuid);

@@ -56,3 +56,44 @@ on conflict (FCategory, FKey) do nothing;
 insert into HRMS_EventLogs (ID, Name, LogType, Source)
 values ('FF1FDC24-4B91-48BD-820D-411D82BDA783', 'LoginError', 0, '')
 on conflict (ID) do nothing;
+
+-- A common user tied to an employee who holds a position: the company 总公司, its department 人事部,
+-- the position 人事专员 there, the employee 张三 (in service) holding it as primary post, and the user
+-- employee (password employee123, the same digest as above) signing in as that employee.
+insert into ORG_Unit (ID, Code, SelfCode, Name, FullName, CategoryID, StatusID, FrameworkID, CreateTime) values
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101', '01', '01', '总公司', '总公司', 2, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', '01.01', '01', '人事部', '总公司_人事部', 4, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01')
+  on conflict (ID) do nothing;
+insert into ORG_Company (UnitID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101') on conflict (UnitID) do nothing;
+insert into ORG_Department (UnitID, CompanyID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101')
+  on conflict (UnitID) do nothing;
+insert into ORG_Position (ID, Code, PositionSelfCode, Name, UnitID, Number_, IsPrincipal, CreateTime) values
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '01.01.001', '001', '人事专员', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 1, 0, '2024-01-01')
+  on conflict (ID) do nothing;
+insert into HM_Employees (EM_ID, Code, Name, Sex, Status) values
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301', 'E0001', '张三', 1, 1)
+  on conflict (EM_ID) do nothing;
+insert into HM_Em_WorkInfo (EM_ID, Type_, EnterDate) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301', 1, '2024-01-01')
+  on conflict (EM_ID) do nothing;
+insert into ORG_Position_Employee (ID, EmID, PositionID, IsPrimary) values
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0401', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', 1)
+  on conflict (ID) do nothing;
+insert into HRMS_Users (ID, Account, FEmpID, Deleted, PasswordHashValue, Built_In, SysUser, IsAdmin, IsStop, MobileAuthen,
+  FUserName, Description)
+values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0002', 'employee', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301', false,
+  decode('905416387b876ed74aed9ee556354fc0', 'hex'), false, false, 0, 0, 0, 'employee', '张三')
+on conflict (ID) do nothing;
+
+-- The built-in right groups that the sign-in reads (User.GetRights, Right.GetEmpRightRange): report base rights,
+-- report center, my workbench (every employee) and unit principals; the employee report right, in the report
+-- center and given to the position above.
+insert into HRMS_RightGroup (ID, Name, GroupClass) values
+  ('B17AE4A3-132E-440D-AB57-24104CBB6615', '报表基础权限', 0), ('371B2B86-53DE-41CA-B4AE-36D976EADDFC', '报表中心', 0),
+  ('FD700B48-F4D7-4807-9EF0-1F1F80688410', '我的工作台', 0), ('FD700B48-F4D7-4807-9EF0-1F1F80688411', '组织单元负责人', 0)
+  on conflict (ID) do nothing;
+insert into HRMS_Permissions (ID, Name, RightType) values ('9550955C-6E7D-47B7-8FBF-EA62570D5A3E', '员工报表', 1)
+  on conflict (ID) do nothing;
+insert into HRMS_RightGroup_Right (GroupID, RightID) values
+  ('371B2B86-53DE-41CA-B4AE-36D976EADDFC', '9550955C-6E7D-47B7-8FBF-EA62570D5A3E');
+insert into HRMS_PositionRight (PositionID, RightID) values
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '9550955C-6E7D-47B7-8FBF-EA62570D5A3E');

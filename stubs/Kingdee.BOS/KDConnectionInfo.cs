@@ -13,8 +13,14 @@ namespace Kingdee.BOS.SystemFramework
         /// <summary>The database kind of this connection.</summary>
         public DB DataBaseType { get; set; }
 
-        /// <summary>The connection of the metadata repository.</summary>
-        public KDConnectionInfo RepositoryConnInfo { get; set; }
+        private KDConnectionInfo repositoryConnInfo;
+
+        /// <summary>The connection of the metadata repository; a new connection info has one of its own.</summary>
+        public KDConnectionInfo RepositoryConnInfo
+        {
+            get { return repositoryConnInfo ?? (repositoryConnInfo = new KDConnectionInfo()); }
+            set { repositoryConnInfo = value; }
+        }
 
         /// <summary>The signed-in user of this connection.</summary>
         public string UserID { get; set; }

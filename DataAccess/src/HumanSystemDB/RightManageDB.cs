@@ -138,11 +138,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			DbUtils.RunCommand("DELETE FROM HRMS_PositionRight_Range WHERE PositionID = ? AND RightID = ?", P("PositionID", G(pID)), P("RightID", G(rID)));
 		}
 
-		/// <summary>岗位某权限的范围（单元编码）</summary>
+		/// <summary>岗位某权限的范围（组织单元 ID）</summary>
 		public void SetRange(string pID, string rID, string range)
 		{
 			DeleteRange(pID, rID);
-			DbUtils.RunCommand("INSERT INTO HRMS_PositionRight_Range (PositionID, RightID, Range) VALUES (?, ?, ?)", P("PositionID", G(pID)), P("RightID", G(rID)), P("Range", range));
+			DbUtils.RunCommand("INSERT INTO HRMS_PositionRight_Range (PositionID, RightID, Range) VALUES (?, ?, ?)", P("PositionID", G(pID)), P("RightID", G(rID)), P("Range", G(range)));
 		}
 
 		/// <summary>岗位某权限是否启用默认范围（"1"/"0"）</summary>
