@@ -138,7 +138,7 @@ alter table HM_Em_WorkInfo
   add column if not exists ReviewEndDate timestamp, add column if not exists SalaryStandardType uuid,
   add column if not exists ReInPosType int, add column if not exists ProcessStatus int default 0,
   add column if not exists FIsReserved int default 0;
-create table if not exists HM_EM_Skill (EM_ID uuid, SkillID uuid, Level_ smallint);
+create table if not exists HM_EM_Skill (EM_ID uuid, SkillID uuid, Level_ tinyint);
 create table if not exists HM_EM_Furlough (ID uuid primary key, EM_ID uuid, FromDate timestamp, ToDate timestamp,
   Reason varchar(500));
 create table if not exists HM_EM_PositionHistory (ID uuid primary key, EM_ID uuid, PositionID uuid, BeginDate timestamp,
@@ -151,6 +151,9 @@ create table if not exists HM_RelationInstances (ID uuid primary key, RelationID
 create table if not exists HM_RelationInstanceTargets (InstanceID uuid, EM_ID uuid);
 create table if not exists HM_Accessories (ID uuid primary key, Name varchar(255), CategoryID uuid, EM_ID uuid,
   ContentType varchar(100), Content bytea, Filename varchar(255), CreateDate timestamp);
+-- Employees' photos (HumanSystem: Accessory.GetPhotoContent/GetPhotoContentType, AccessoryDB.CreatePhoto; 016 EmployeeDB.SavePhoto).
+create table if not exists HM_EM_Photos (ID uuid primary key, EM_ID uuid, ContentType varchar(100), Content bytea, FileName varchar(255),
+  CreateDate timestamp);
 create table if not exists HM_AccessoryCategories (ID uuid primary key, Name varchar(100), ParentID uuid);
 -- Personnel workflows (IsValidStatus 0: still in the flow).
 create table if not exists Wf_biz_DimissionInfo (ID uuid primary key default newid());

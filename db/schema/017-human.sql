@@ -6,3 +6,10 @@
 create table if not exists HR_Wf_biz_RankChangeInfo (ID uuid primary key, EM_ID uuid, FUnitID uuid, FPositionID uuid,
   FJobID uuid, FOldJobLevelID uuid, FNewJobLevelID uuid, FRankChangeTypeID uuid, FRankChangeTypeName varchar(200),
   FApplicationDate timestamp, FValidDate timestamp, FReason varchar(1000), FIsValidStatus int default 0);
+
+-- Contract types and other base items (BaseSystem: HRBaseItem reads the full name and the fixed mark of each row).
+alter table HR_Base_Item add column if not exists FFullName varchar(1000), add column if not exists FIsFixed int default 0;
+-- The class of the contract types (HumanSystem: ContractCategory, ContractCategoryForm; the contract-type lists join their
+-- rows to it). 推断: its number and name.
+insert into HR_Base_ItemClass (FItemClassID, FNumber, FName) values ('14BA6361-D49E-48DB-9468-996922AC36CB', 'ContractType', '合同类别')
+  on conflict (FItemClassID) do nothing;

@@ -53,6 +53,7 @@ namespace Stubs.OleDb
             Rewrite(tokens, result);
             MoveTopToLimit(tokens);
             SelectAssignments(tokens);
+            UnqualifyUnionOrderBy(tokens);
             StringBuilder sb = new StringBuilder(sql == null ? 16 : sql.Length + 32);
             foreach (Token t in tokens) sb.Append(t.Value);
             result.Text = sb.ToString();
@@ -211,6 +212,29 @@ namespace Stubs.OleDb
                 i++;
                 first = w;
                 values = false;
+            }
+        }
+
+        /// <summary>
+        /// The ORDER BY of a UNION names result columns; T-SQL lets it write them as alias.column
+        /// of the first query, PostgreSQL does not: the alias is dropped there.
+        /// </summary>
+        static void UnqualifyUnionOrderBy(List<Token> t)
+        {
+            int depth = 0;
+            bool union = false, order = false;
+            for (int i = 0; i < t.Count; i++)
+            {
+                Token tok = t[i];
+                if (tok.IsPunct("(")) depth++;
+                else if (tok.IsPunct(")")) depth--;
+                else if (depth != 0 || tok.Kind == TokenKind.Space) continue;
+                else if (tok.IsPunct(";")) union = order = false;
+                else if (tok.Is("union")) union = true;
+                else if (tok.Is("order") && union) order = true;
+                else if (order && (tok.Kind == TokenKind.Word || tok.Kind == TokenKind.Name) && i + 2 < t.Count && t[i + 1].IsPunct(".")
+                    && (t[i + 2].Kind == TokenKind.Word || t[i + 2].Kind == TokenKind.Name))
+                    t.RemoveRange(i, 2);
             }
         }
 

@@ -11,7 +11,7 @@
     <asp:DropDownList id="category" runat="server" />
     <asp:Literal id="lterrmsg" runat="server" />
     <asp:Literal id="lbscript" runat="server" />
-    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="category" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="accessoryName" />
     <input type="hidden" id="hdAccessoryID" runat="server" />
     <asp:TextBox id="accessoryName" runat="server" />
     <input type="file" id="uploadFile" runat="server" />

@@ -14,7 +14,7 @@
         <asp:BoundColumn DataField="Name" />
         <asp:TemplateColumn><ItemTemplate><%# Eval("Category.Name") %></ItemTemplate></asp:TemplateColumn>
         <asp:BoundColumn DataField="CreateDate" />
-        <asp:TemplateColumn><ItemTemplate><a href='AsscessoryDownload.aspx?ID=<%# getID(Eval("ID")) %>'><%# Eval("Filename") %></a></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href='AsscessoryDownload.aspx?AccessoryID=<%# getID(Eval("ID")) %>'><%# Eval("Filename") %></a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="DoSearch" runat="server" />

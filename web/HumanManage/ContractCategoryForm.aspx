@@ -14,7 +14,7 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:TextBox id="categoryName" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="categoryName" />
-    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="categoryName" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtCategoryNumber" />
     <input type="text" id="SuccessMsg" runat="server" />
     <asp:CheckBox id="cbxContinue" runat="server" />
     <input type="hidden" id="oldNumber" runat="server" />

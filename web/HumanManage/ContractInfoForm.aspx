@@ -13,8 +13,8 @@
     <asp:DropDownList id="category" runat="server" />
     <asp:TextBox id="remark" runat="server" />
     <asp:Literal id="lterrmsg" runat="server" />
-    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="category" />
-    <asp:RangeValidator id="RangeValidator1" runat="server" ControlToValidate="category" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="contractName" />
+    <asp:RangeValidator id="RangeValidator1" runat="server" ControlToValidate="expiration" MinimumValue="0" MaximumValue="1200" Type="Integer" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator4" runat="server" ControlToValidate="category" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="continueAdd" runat="server" />

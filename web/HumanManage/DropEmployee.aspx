@@ -11,6 +11,7 @@
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <%= info %> <%= detailInfo %>
   </form>
 </body>
 </html>

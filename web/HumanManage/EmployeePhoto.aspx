@@ -1,13 +1,1 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.EmployeePhoto" %>
-<!DOCTYPE html>
-<html>
-<head>
-  <meta charset="utf-8" />
-  <title>EmployeePhoto</title>
-</head>
-<body>
-  <form id="Form1" runat="server">
-
-  </form>
-</body>
-</html>

@@ -20,7 +20,7 @@
     <asp:Label id="lblSearchNoContract" runat="server" />
     <asp:Label id="lblSearchContractInTime" runat="server" />
     <asp:Label id="lblSearchContractOnTime" runat="server" />
-    <asp:RadioButtonList id="rblstSearchWay" runat="server" />
+    <asp:RadioButtonList id="rblstSearchWay" runat="server"><asp:ListItem Value="0" /><asp:ListItem Value="1" /></asp:RadioButtonList>
     <uc1:framebase id="barTitle" runat="server" />
   </form>
 </body>

@@ -13,7 +13,7 @@
     <asp:TextBox id="txtLevel" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtLevel" />
-    <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="txtLevel" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="txtLevel" ValidationExpression="[1-5]" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
   </form>
 </body>

@@ -16,7 +16,7 @@
     <asp:Label id="lblRemark3" runat="server" />
     <asp:Label id="lblRemark4" runat="server" />
     <asp:Label id="lblContractCategory" runat="server" />
-    <asp:RadioButtonList id="rblstIsEmploymentContract" runat="server" />
+    <asp:RadioButtonList id="rblstIsEmploymentContract" runat="server"><asp:ListItem Value="true" /><asp:ListItem Value="false" /></asp:RadioButtonList>
   </form>
 </body>
 </html>

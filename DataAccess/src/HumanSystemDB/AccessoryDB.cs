@@ -60,21 +60,20 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			return id;
 		}
 
-		/// <summary>职员照片：存为附件，照片名记到职员（PhotoName）</summary>
+		/// <summary>职员照片：存到 HM_EM_Photos（照片的读取方从此表读内容、类型和文件名）</summary>
 		public static Guid CreatePhoto(Guid empid, string contentType, byte[] content, DateTime createDate, string fileName)
 		{
 			Guid id = Guid.NewGuid();
-			DbUtils.RunCommand("INSERT INTO HM_Accessories (ID, Name, EM_ID, ContentType, Content, Filename, CreateDate) VALUES (?, ?, ?, ?, ?, ?, ?)",
-				P("ID", id), P("Name", id.ToString()), P("EM_ID", empid), P("ContentType", contentType),
-				DbUtils.MakeLongVarBinaryInParam("Content", content), P("Filename", fileName), P("CreateDate", createDate));
-			DbUtils.RunCommand("UPDATE HM_Employees SET PhotoName = ? WHERE EM_ID = ?", P("PhotoName", id.ToString()), P("EM_ID", empid));
+			DbUtils.RunCommand("INSERT INTO HM_EM_Photos (ID, EM_ID, ContentType, Content, FileName, CreateDate) VALUES (?, ?, ?, ?, ?, ?)",
+				P("ID", id), P("EM_ID", empid), P("ContentType", contentType),
+				DbUtils.MakeLongVarBinaryInParam("Content", content), P("FileName", fileName), P("CreateDate", createDate));
 			return id;
 		}
 
 		/// <summary>换职员照片（原照片删除）</summary>
 		public static Guid UpdatePhoto(Guid empid, string contentType, byte[] content, DateTime createDate, string fileName)
 		{
-			DbUtils.RunCommand("DELETE FROM HM_Accessories WHERE EM_ID = ?", P("EM_ID", empid));
+			DbUtils.RunCommand("DELETE FROM HM_EM_Photos WHERE EM_ID = ?", P("EM_ID", empid));
 			return CreatePhoto(empid, contentType, content, createDate, fileName);
 		}
 

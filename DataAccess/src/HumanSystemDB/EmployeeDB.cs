@@ -277,7 +277,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		#region 技能
 		public static DataTable GetSkillIDs(Guid emid)
 		{
-			return Select("SELECT SkillID AS ID, Level_ FROM HM_EM_Skill WHERE EM_ID = ?", P("EM_ID", emid));
+			return Select("SELECT SkillID AS ID, Level_, false AS IsInherits FROM HM_EM_Skill WHERE EM_ID = ?", P("EM_ID", emid));
 		}
 
 		public static void UpdateSkill(Guid emid, Guid skillid, byte level)

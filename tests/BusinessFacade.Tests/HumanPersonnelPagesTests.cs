@@ -1,0 +1,91 @@
+using System;
+using System.Data;
+using System.Linq;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace BusinessFacade.Tests
+{
+    /// <summary>The personnel pages of HumanManage: an employee's photo, documents, skills and contract types.</summary>
+    [Collection(TestDatabase.Collection)]
+    public class HumanPersonnelPagesTests
+    {
+        public HumanPersonnelPagesTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        // AddPhoto.aspx creates the photo when the employee has none and replaces it otherwise; EmployeePhoto.aspx shows
+        // the stored type and content.
+        [Fact]
+        public void An_employees_photo_is_added_then_replaced()
+        {
+            Guid emid = Guid.NewGuid();
+            Assert.Equal(string.Empty, Accessory.GetPhotoContentType(emid));
+            Accessory.CreatePhoto(emid, "image/gif", new byte[] { 1, 2 }, DateTime.Today, "a.gif");
+            Assert.Equal("image/gif", Accessory.GetPhotoContentType(emid));
+
+            Accessory.UpdatePhoto(emid, "image/jpeg", new byte[] { 3 }, DateTime.Today, "b.jpg");
+            Assert.Equal("image/jpeg", Accessory.GetPhotoContentType(emid));
+            Assert.Equal(new byte[] { 3 }, Accessory.GetPhotoContent(emid));
+            Assert.Equal("b.jpg", Accessory.GetPhotoFileName(emid));
+        }
+
+        // AccessoryCategoryForm.aspx and AccessoryForm.aspx: a document is filed under its category, listed there
+        // (AccessoryManage.aspx) and downloaded; a second document of the same name is refused.
+        [Fact]
+        public void A_document_is_filed_under_its_category_and_its_name_is_unique()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid category = AccessoryCategory.Create("证件" + suffix, "");
+            Assert.True(AccessoryCategory.Exists("证件" + suffix));
+            Guid doc = Accessory.Create("身份证" + suffix, category, "text/plain", new byte[] { 65 }, "id.txt", DateTime.Today);
+            Assert.Throws<ArgumentException>(() => Accessory.Create("身份证" + suffix, category, "text/plain", new byte[] { 66 }, "x.txt", DateTime.Today));
+
+            Accessory listed = Accessory.List(category).Cast<Accessory>().Single();
+            Assert.Equal(doc, listed.ID);
+            Assert.Equal("证件" + suffix, listed.Category.Name);
+            Assert.Equal(new byte[] { 65 }, listed.Content);
+        }
+
+        // ModifyEmployeeSkill.aspx sets the level of an employee's skill; EmployeeSkillList.aspx lists the skills with
+        // their levels.
+        [Fact]
+        public void An_employees_skill_level_is_set_and_listed()
+        {
+            Guid skill = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Skill (ID, Name) VALUES (?, ?)", DbUtils.MakeGuidInParam("ID", skill),
+                DbUtils.MakeNVarCharInParam("Name", "英语", 20));
+            Guid emid = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("EM_ID", emid),
+                DbUtils.MakeNVarCharInParam("Code", emid.ToString("N").Substring(0, 8), 20), DbUtils.MakeNVarCharInParam("Name", "李四", 20));
+            Employee em = new Employee(emid);
+            em.UpdateSkill(skill, 2);
+            em.UpdateSkill(skill, 4);
+
+            Skill listed = em.Skills.Cast<Skill>().Single();
+            Assert.Equal("英语", listed.Name);
+            Assert.Equal(4, listed.Level);
+            Assert.False(listed.IsInherits);
+        }
+
+        // ContractCategoryForm.aspx adds contract types (the owner may use them); ContractCategoryDelete.aspx deletes a
+        // type with the types under it.
+        [Fact]
+        public void A_contract_type_is_made_and_deleted_with_its_subtypes()
+        {
+            string number = "T" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid classId = new Guid("14BA6361-D49E-48DB-9468-996922AC36CB");
+            Guid owner = Guid.NewGuid();
+            Guid parent = new Guid(ContractCategory.CreateFolder("劳动合同", number, "", classId, owner, "employee"));
+            ContractCategory.CreateFolder("固定期限", number + ".01", "", classId, owner, "employee");
+            DataTable both = ContractCategory.GetCategoryList(parent);
+            Assert.Equal(new[] { number, number + ".01" }, both.Rows.Cast<DataRow>().Select(r => r["FNumber"].ToString()).ToArray());
+
+            ContractCategory.DeleteFolder(parent);
+            Assert.Equal(0, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HR_Base_Item WHERE FNumber LIKE ?",
+                DbUtils.MakeNVarCharInParam("FNumber", number + "%", 20)), -1));
+        }
+    }
+}
