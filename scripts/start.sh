@@ -47,6 +47,8 @@ events { worker_connections 64; }
 http {
   access_log $RUN/nginx/access.log;
   client_body_temp_path $RUN/nginx/body;
+  # Request bodies (large view states, uploads) stay in memory: the workers cannot enter the run folder.
+  client_body_buffer_size 16m;
   fastcgi_temp_path $RUN/nginx/fastcgi;
   proxy_temp_path $RUN/nginx/proxy;
   uwsgi_temp_path $RUN/nginx/uwsgi;

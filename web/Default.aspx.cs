@@ -25,7 +25,9 @@ namespace HrWebUIV92
 		{
 			new string[] { "组织管理", "组织架构", "OrganizationalManage/OrgUnitFrameset.aspx?framebasename=orgunit&treeviewname=orgunit&frmrighturl=../Public/WelCome.aspx",
 				"职位管理", "OrganizationalManage/PositionFrameset.aspx?framebasename=position&treeviewname=position&frmrighturl=../Public/WelCome.aspx" },
-			new string[] { "人事管理", "员工管理", "HumanManage/EmployeeFrameset.aspx", "合同管理", "HumanManage/ContractMain.aspx" },
+			new string[] { "人事管理", "员工管理", "HumanManage/EmployeeFrameset.aspx", "合同管理", "HumanManage/ContractMain.aspx",
+				"人事事务", "HumanManage/HumanAffair.aspx", "文档管理", "HumanManage/AccessoryMain.aspx", "批修改", "HumanManage/EmployeeBatchHead.aspx",
+				"没有劳动合同记录报表", "HumanManage/WorkContractForInvalidationReport.aspx", "我的薪资", "HrPay/PersonnalPayFrame.aspx" },
 			new string[] { "招聘管理", "招聘活动", "RCManage/RecruitActivityMain.aspx" },
 			new string[] { "培训管理", "培训体系", "TRManage/TrainSystemMain.aspx" },
 			new string[] { "绩效考核", "考核方案", "Appraisal/SolutionList.aspx", "我的计划", "MyPlan/MyPlanAllViewFrame.aspx" },

@@ -13,3 +13,5 @@ alter table HR_Base_Item add column if not exists FFullName varchar(1000), add c
 -- rows to it). 推断: its number and name.
 insert into HR_Base_ItemClass (FItemClassID, FNumber, FName) values ('14BA6361-D49E-48DB-9468-996922AC36CB', 'ContractType', '合同类别')
   on conflict (FItemClassID) do nothing;
+-- An attendee's training cost, which the employee's training history lists (HumanManage/EmployeeTrainingChangingHistory.aspx).
+alter table TR_Attendee add column if not exists Cost numeric(18, 2);

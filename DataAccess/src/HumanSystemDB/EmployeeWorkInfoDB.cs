@@ -141,7 +141,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		public static DataTable GetPositionHistoryInfo(Guid empID, int languageIndex)
 		{
 			string nameColumn = languageIndex == 1 ? "COALESCE(P.Name_CHT, P.Name)" : languageIndex == 2 ? "COALESCE(P.Name_En, P.Name)" : "P.Name";
-			return Select(@"SELECT H.PositionID, " + nameColumn + @" AS PositionName, U.FullName AS UnitName, H.BeginDate, H.EndDate, H.ChangeType
+			return Select(@"SELECT H.ID, H.PositionID, " + nameColumn + @" AS PositionName, U.FullName AS UnitName, H.BeginDate, H.EndDate, H.ChangeType
 					FROM HM_EM_PositionHistory H LEFT OUTER JOIN ORG_Position P ON P.ID = H.PositionID
 					LEFT OUTER JOIN ORG_Unit U ON U.ID = P.UnitID WHERE H.EM_ID = ? ORDER BY H.BeginDate", P("EM_ID", empID));
 		}
