@@ -15,3 +15,8 @@ insert into HR_Base_ItemClass (FItemClassID, FNumber, FName) values ('14BA6361-D
   on conflict (FItemClassID) do nothing;
 -- An attendee's training cost, which the employee's training history lists (HumanManage/EmployeeTrainingChangingHistory.aspx).
 alter table TR_Attendee add column if not exists Cost numeric(18, 2);
+-- Job-title specialities and their categories (HumanSystem: SpecialCategory, Speciality; F7PositionTitle; the title selector
+-- HumanManage/PositionTitleSelect.aspx).
+create table if not exists HM_EM_Speciality_Category (ID uuid primary key, Name varchar(200), Description varchar(500), Index_ int default 0);
+create table if not exists HM_EM_Speciality (ID uuid primary key, Name varchar(200), CategoryID uuid, LevelID uuid, Description varchar(500),
+  Index_ int default 0);
