@@ -87,5 +87,70 @@ namespace BusinessFacade.Tests
             Assert.Equal(0, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HR_Base_Item WHERE FNumber LIKE ?",
                 DbUtils.MakeNVarCharInParam("FNumber", number + "%", 20)), -1));
         }
+
+        // An employee in service holding a primary position in a new unit coded code (under the admin framework).
+        private static Guid HireInNewUnit(string code, string name, out Guid position)
+        {
+            Guid unit = Guid.NewGuid(), emid = Guid.NewGuid();
+            position = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name, FullName, StatusID, FrameworkID) VALUES (?, ?, ?, ?, 1, ?)", DbUtils.MakeGuidInParam("ID", unit),
+                DbUtils.MakeNVarCharInParam("Code", code, 50), DbUtils.MakeNVarCharInParam("Name", "部门" + code, 50),
+                DbUtils.MakeNVarCharInParam("FullName", "部门" + code, 50), DbUtils.MakeGuidInParam("FrameworkID", new Guid("EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B")));
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Code, Name, UnitID, IsDelete) VALUES (?, ?, ?, ?, 0)", DbUtils.MakeGuidInParam("ID", position),
+                DbUtils.MakeNVarCharInParam("Code", code + ".001", 50), DbUtils.MakeNVarCharInParam("Name", "专员", 50), DbUtils.MakeGuidInParam("UnitID", unit));
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, ?, 1)", DbUtils.MakeGuidInParam("EM_ID", emid),
+                DbUtils.MakeNVarCharInParam("Code", "E" + code, 50), DbUtils.MakeNVarCharInParam("Name", name, 50));
+            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (ID, EmID, PositionID, IsPrimary) VALUES (?, ?, ?, 1)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
+                DbUtils.MakeGuidInParam("EmID", emid), DbUtils.MakeGuidInParam("PositionID", position));
+            return emid;
+        }
+
+        // FindEmpList.aspx: employees in service whose name or code holds the key, within the range's units.
+        [Fact]
+        public void Employees_are_searched_by_name_or_code_within_the_range()
+        {
+            string code = "R" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid position;
+            Guid inRange = HireInNewUnit(code, "欧阳" + code, out position);
+            HireInNewUnit("X" + code, "欧阳" + code, out position);
+
+            Assert.Equal(new[] { inRange }, Employee.GetSearchResult(Guid.NewGuid(), "欧阳" + code, Guid.Empty, new[] { code })
+                .Cast<Employee>().Select(e => e.ID).ToArray());
+            Assert.Single(Employee.GetSearchResult(Guid.NewGuid(), "E" + code, Guid.Empty, new[] { code }).Cast<Employee>());
+            Assert.Empty(Employee.GetSearchResult(inRange, "欧阳" + code, Guid.Empty, new[] { code }).Cast<Employee>());
+        }
+
+        // EmpPositionHistoryInfo.aspx keys the rows of the position history by their ID; EmployeeCompetencySuit.aspx
+        // lists the employee's positions, the primary one marked.
+        [Fact]
+        public void An_employees_positions_and_their_history_are_listed()
+        {
+            Guid position;
+            Guid emid = HireInNewUnit("H" + Guid.NewGuid().ToString("N").Substring(0, 6), "赵六", out position);
+            Guid row = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_EM_PositionHistory (ID, EM_ID, PositionID, BeginDate) VALUES (?, ?, ?, ?)", DbUtils.MakeGuidInParam("ID", row),
+                DbUtils.MakeGuidInParam("EM_ID", emid), DbUtils.MakeGuidInParam("PositionID", position), DbUtils.MakeDateTimeInParam("BeginDate", new DateTime(2025, 3, 1)));
+
+            DataRow history = EmployeeWorkInfo.GetPositionHistoryInfo(emid).Rows.Cast<DataRow>().Single();
+            Assert.Equal(row, (Guid)history["ID"]);
+            Assert.Equal("专员", history["PositionName"]);
+            DataRow held = Employee.GetPositionByEmid(emid).Rows.Cast<DataRow>().Single();
+            Assert.Equal("专员", held["PositionName"]);
+            Assert.Equal(1, Convert.ToInt32(held["IsPrimaryPosition"]));
+        }
+
+        // HumanIndueWithdraw.aspx lists the chosen employees' confirmations that are out of the flow.
+        [Fact]
+        public void The_confirmations_out_of_the_flow_are_listed_for_withdrawal()
+        {
+            Guid position;
+            string code = "W" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid done = HireInNewUnit(code, "钱七", out position), pending = HireInNewUnit(code + "1", "孙八", out position);
+            DbUtils.RunCommand("INSERT INTO Wf_biz_EmployeeIndueInfo (EM_ID, IsValidStatus) VALUES (?, 1)", DbUtils.MakeGuidInParam("EM_ID", done));
+            DbUtils.RunCommand("INSERT INTO Wf_biz_EmployeeIndueInfo (EM_ID, IsValidStatus) VALUES (?, 0)", DbUtils.MakeGuidInParam("EM_ID", pending));
+
+            DataTable listed = Kingdee.ERP.HRMS.Base.Workflow.EmployInDueHandler.GetIndueInfo(new[] { done.ToString(), pending.ToString(), "x" });
+            Assert.Equal(new[] { "钱七" }, listed.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()).ToArray());
+        }
     }
 }
