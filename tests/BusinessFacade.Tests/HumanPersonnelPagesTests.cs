@@ -152,5 +152,26 @@ namespace BusinessFacade.Tests
             DataTable listed = Kingdee.ERP.HRMS.Base.Workflow.EmployInDueHandler.GetIndueInfo(new[] { done.ToString(), pending.ToString(), "x" });
             Assert.Equal(new[] { "钱七" }, listed.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()).ToArray());
         }
+
+        // ContractManage.aspx lists an employee's contracts with the contract's name, its type and its status.
+        [Fact]
+        public void An_employees_contracts_are_listed_with_type_and_status()
+        {
+            string number = "L" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid type = new Guid(ContractCategory.CreateFolder("劳动合同", number, "", new Guid("14BA6361-D49E-48DB-9468-996922AC36CB"), Guid.NewGuid(), "employee"));
+            ContractInfo.Create("固定期限" + number, type, 36, "", null, "");
+            ContractProcess contract = new ContractProcess();
+            contract.ID = Guid.NewGuid();
+            contract.EM_ID = Guid.NewGuid();
+            contract.SerialNo = number;
+            contract.ContractID = (Guid)ContractInfo.ListByFNumber(number).Rows[0]["ContractID"];
+            contract.ContractStatus = new Guid("6AFAD56D-1A85-4656-913B-A6FFE352870F");
+            contract.IsCurrentStatus = 1;
+            contract.Save();
+
+            DataRow listed = Contract.ListFromEmployee(contract.EM_ID).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { "固定期限" + number, "劳动合同", "续签" },
+                new[] { listed["ContractName"].ToString(), listed["ContractCategoryName"].ToString(), listed["ContractStatusName"].ToString() });
+        }
     }
 }
