@@ -35,6 +35,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 供公式编辑页按类名建立（SL_BuildAppraisal）。
+        /// </summary>
+        public CollectFormula()
+        {
+        }
+
+        /// <summary>
         /// 按 ID 取；不存在时抛出异常。
         /// </summary>
         public static CollectFormula GetCollectFormula(Guid id)
@@ -135,6 +142,32 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             }
             CollectFormulaDB.Instance.Save(items);
             return CollectFormulaDB.GetBySolution(collectSolutionId);
+        }
+
+        /// <summary>
+        /// 薪酬公式编辑页的引用对象"绩效评估"：考核汇总的项目（目标得分、360度考核得分、周期总分）作为叶节点，
+        /// 节点 ID 为 Appraisal!项目 ID。返回这些项目（ID、Name）。
+        /// </summary>
+        public DataTable SL_BuildAppraisal(Kingdee.Web.UI.WebControls.KDTreeView refObjectTree)
+        {
+            DataTable items = new DataTable();
+            items.Columns.Add("ID", typeof(Guid));
+            items.Columns.Add("Name", typeof(string));
+            Kingdee.Web.UI.WebControls.KDTreeNode root = new Kingdee.Web.UI.WebControls.KDTreeNode();
+            root.ID = "Appraisal";
+            root.Text = "绩效评估";
+            refObjectTree.Nodes.Add(root);
+            for (int i = 0; i < ItemIds.Length; i++)
+            {
+                items.Rows.Add(ItemIds[i], ItemNames[i]);
+                Kingdee.Web.UI.WebControls.KDTreeNode leaf = new Kingdee.Web.UI.WebControls.KDTreeNode();
+                leaf.ID = root.ID + "!" + ItemIds[i].ToString();
+                leaf.Text = ItemNames[i];
+                leaf.NodeData = "leaf";
+                leaf.LeafImageUrl = "../images/litle_blue.gif";
+                root.Nodes.Add(leaf);
+            }
+            return items;
         }
 
         #endregion

@@ -1,7 +1,10 @@
 using System;
 using System.Data;
+using System.IO;
 using Kingdee.ERP.HRMS.BusinessFacade.Library;
+using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR_SLBF;
+using Kingdee.Web.UI.WebControls;
 using Xunit;
 
 namespace Salary.Tests
@@ -41,6 +44,21 @@ namespace Salary.Tests
                 Formula.Delete(id);
                 Formula.Delete(other);
             }
+        }
+
+        // The editor's reference objects of a salary formula: the appraisal items, from the appraisal facade
+        // that the page loads by its file name (bin/HR_APPBF.dll) and class name.
+        [Fact]
+        public void Salary_formula_editor_lists_the_appraisal_items_from_HR_APPBF()
+        {
+            string dll = Path.Combine(Path.GetDirectoryName(new Uri(typeof(SLFormulaTests).Assembly.CodeBase).LocalPath), "HR_APPBF.dll");
+            object builder = KDEnvirment._CreateInstance(dll,
+                "Kingdee.ERP.HRMS.BusinessFacade.Appraisal.CollectFormula", null);
+            KDTreeView tree = new KDTreeView();
+            DataTable items = (DataTable)KDEnvirment._InvokeMethod(builder, "SL_BuildAppraisal", new object[] { tree });
+            Assert.Equal(3, items.Rows.Count);
+            Assert.Equal(3, tree.Nodes[0].Nodes.Count);
+            Assert.Equal("Appraisal!" + items.Rows[0]["ID"], tree.Nodes[0].Nodes[0].ID);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.LibraryDB
 			LEFT JOIN ORG_Unit U ON A.FObjectType = 2 AND U.ID = A.FObjectID";
 
 		/// <summary>方案适用的职员（Z：ID、EmpCode、Name、UnitName、UnitCode）：直接分配的职员，及分配的职位、组织单元（含下级）中的职员</summary>
-		private const string SchemeEmployeeSql = @"SELECT Z.* FROM (SELECT E.EM_ID AS ID, E.Code AS EmpCode, E.Name, U.Name AS UnitName, U.Code AS UnitCode, P.Name AS PositionName
+		private const string SchemeEmployeeSql = @"SELECT Z.* FROM (SELECT E.EM_ID, E.Code AS EmpCode, E.Name, U.Name AS UnitName, U.Code AS UnitCode, P.Name AS PositionName
 				FROM HM_Employees E
 				LEFT JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1
 				LEFT JOIN ORG_Position P ON P.ID = PE.PositionID

@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.FormulaManage.FormulaEditFrame" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>FormulaEditFrame</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDTreeView id="tvwRefObject" runat="server" />
+    <kd:KDTreeView id="tvwFunction" runat="server" />
+    <asp:TextBox id="txtFormulaEditor" runat="server" />
+    <asp:TextBox id="txtFunctionDescription" runat="server" />
+    <asp:TextBox id="txtFormulaName" runat="server" />
+    <asp:TextBox id="txtDesc" runat="server" />
+    <input type="hidden" id="HiddenFormula" runat="server" />
+    <input type="hidden" id="hdNameIDXml" runat="server" />
+    <input type="hidden" id="hdAttendanceType" runat="server" />
+    <input type="hidden" id="hdAttendanceSelectIds" runat="server" />
+    <input type="hidden" id="hdAttendancePeriod" runat="server" />
+    <input type="hidden" id="hdVocationType" runat="server" />
+    <input type="hidden" id="hdVocationSelectIds" runat="server" />
+    <input type="hidden" id="hdFormulaOldName" runat="server" />
+    <asp:LinkButton id="lbSure" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDErpButton id="btnRefObject" runat="server" />
+    <asp:LinkButton id="lbRefObject" runat="server" />
+    <input type="hidden" id="hdRefObjReturnValue" runat="server" />
+  </form>
+</body>
+</html>

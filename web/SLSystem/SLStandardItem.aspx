@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Kingdee.HR_SLWeb.SLSystem.SLStandardItem" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SLStandardItem</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDSpread id="KDSpread1" runat="server" />
+  </form>
+</body>
+</html>

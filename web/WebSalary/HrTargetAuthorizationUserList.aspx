@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.WebSalary.HrTargetAuthorizationUserList" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HrTargetAuthorizationUserList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="EmployeeName" />
+        <asp:BoundColumn DataField="PositionName" />
+        <asp:BoundColumn DataField="UnitName" />
+        <asp:BoundColumn DataField="JobName" />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="txtEmployeesIDs" runat="server" />
+    <input type="hidden" id="txtDeletedEmployeesIDs" runat="server" />
+    <asp:LinkButton id="lbAddUser" runat="server" />
+    <asp:LinkButton id="lbDeleteUser" runat="server" />
+    <erp:KDErpButton id="btnAddUser" runat="server" />
+    <erp:KDErpButton id="btnDeleteUser" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,42 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.WebSalary.WebSalaryTargetInfo" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>WebSalaryTargetInfo</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btnSure" runat="server" />
+    <erp:KDErpButton id="btn_close_1" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" />
+    <asp:DropDownList id="ddlweek" runat="server" />
+    <asp:DropDownList id="ddlWhichDay" runat="server" />
+    <asp:TextBox id="txtTargetNumber" runat="server" />
+    <asp:TextBox id="txtTargetType" runat="server" />
+    <asp:TextBox id="txtTargetName" runat="server" />
+    <asp:TextBox id="SysOrderNum" runat="server" />
+    <asp:TextBox id="ReportName" runat="server" />
+    <asp:TextBox id="txtRemark" runat="server" />
+    <asp:DropDownList id="ddl_hour" runat="server" />
+    <asp:DropDownList id="ddl_Minu" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:LinkButton id="lbReCalculate" runat="server" />
+    <input type="hidden" id="m_dictReturn" runat="server" />
+    <asp:RadioButton id="SysDefaultTargetY" runat="server" />
+    <asp:RadioButton id="SysDefaultTargetN" runat="server" />
+    <asp:RadioButton id="TimeRecalculation" runat="server" />
+    <asp:RadioButton id="HandRecalculation" runat="server" />
+    <asp:RadioButton id="rbn_day" runat="server" />
+    <asp:RadioButton id="rbn_week" runat="server" />
+    <asp:RadioButton id="rbn_month" runat="server" />
+    <asp:DropDownList id="ddlDataSaveRule" runat="server" />
+    <input type="hidden" id="txtDeletedParameterSchemaIDs" runat="server" />
+    <input type="hidden" id="txtSerialCode" runat="server" />
+    <input type="hidden" id="blnSerialCodeChanged" runat="server" />
+    <asp:LinkButton id="lbDeleteSchema" runat="server" />
+  </form>
+</body>
+</html>
