@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.AccessoryUpload" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AccessoryUpload</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:DropDownList id="category" runat="server" />
+    <asp:Literal id="lterrmsg" runat="server" />
+    <asp:Literal id="lbscript" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="category" />
+    <input type="hidden" id="hdAccessoryID" runat="server" />
+    <asp:TextBox id="accessoryName" runat="server" />
+    <input type="file" id="uploadFile" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,31 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.DepartmentConfirm" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>DepartmentConfirm</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="kdGrid" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="ApplicantName" />
+        <asp:BoundColumn DataField="Sex" />
+        <asp:BoundColumn DataField="Age" />
+        <asp:BoundColumn DataField="UnitName" />
+        <asp:BoundColumn DataField="PositionName" />
+      </Columns>
+    </kd:KDGrid>
+    <asp:LinkButton id="lbHandle" runat="server" />
+    <asp:LinkButton id="lbAssignPosition" runat="server" />
+    <input type="hidden" id="hdResult" runat="server" />
+    <input type="hidden" id="hdSelectIds" runat="server" />
+    <input type="hidden" id="hdSelectPositionID" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:DropDownList id="drdApplicantType" runat="server" />
+    <input type="hidden" id="hdUseWorkFlow" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.HireNotice" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HireNotice</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgHireNoticeToOthers" runat="server" />
+    <erp:KDErpButton id="imgCancel" runat="server" />
+    <asp:TextBox id="txtComment" runat="server" />
+    <asp:TextBox id="txtSelectedApp" runat="server" />
+    <asp:LinkButton id="lbNoView" runat="server" />
+    <input type="hidden" id="hdViewDate" runat="server" />
+    <erp:KDErpButton id="btnHireConfirm" runat="server" />
+    <erp:KDErpButton id="btnHireNotice" runat="server" />
+    <asp:Literal id="ltScript" runat="server" />
+    <asp:DropDownList id="drphiretype" runat="server" />
+    <asp:LinkButton id="lkSaveToPositionDate" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,138 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.HireOpinionEdit" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HireOpinionEdit</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:DropDownList id="dllhrinitopinion" runat="server" />
+    <asp:TextBox id="txthrinitreason" runat="server" />
+    <asp:CheckBox id="ckcheckidcard" runat="server" />
+    <asp:CheckBox id="ckcheckdegree" runat="server" />
+    <asp:CheckBox id="ckcheckpositiontitle" runat="server" />
+    <asp:CheckBox id="ckckeckdimission" runat="server" />
+    <asp:CheckBox id="ckcheckdaiye" runat="server" />
+    <asp:CheckBox id="ckcheckwugongxuke" runat="server" />
+    <asp:CheckBox id="ckcheckshangganzheng" runat="server" />
+    <asp:TextBox id="txthrinitappraiser" runat="server" />
+    <asp:TextBox id="txthrinitdept" runat="server" />
+    <asp:TextBox id="txthrinitpos" runat="server" />
+    <asp:DropDownList id="ddlusedeptopinion" runat="server" />
+    <asp:TextBox id="txtusedeptreason" runat="server" />
+    <asp:TextBox id="txtusedeptplanposition" runat="server" />
+    <asp:TextBox id="txtusedeptplandate" runat="server" />
+    <asp:TextBox id="txtusedeptother" runat="server" />
+    <asp:TextBox id="txtusedeptappraiser" runat="server" />
+    <asp:TextBox id="txtusedept" runat="server" />
+    <asp:TextBox id="txtusedeptpos" runat="server" />
+    <asp:DropDownList id="ddlrelatedeptopinion" runat="server" />
+    <asp:TextBox id="txtrelatedeptreason" runat="server" />
+    <asp:TextBox id="txtrelatedeptappraiser" runat="server" />
+    <asp:TextBox id="txtrelatedept" runat="server" />
+    <asp:TextBox id="txtrelatedeptpos" runat="server" />
+    <asp:TextBox id="txthrsurveyresult" runat="server" />
+    <asp:DropDownList id="dllhropinion" runat="server" />
+    <asp:TextBox id="txthrreason" runat="server" />
+    <asp:CheckBox id="Checkbox1" runat="server" />
+    <asp:CheckBox id="Checkbox2" runat="server" />
+    <asp:CheckBox id="Checkbox3" runat="server" />
+    <asp:CheckBox id="Checkbox4" runat="server" />
+    <asp:CheckBox id="Checkbox5" runat="server" />
+    <asp:CheckBox id="Checkbox6" runat="server" />
+    <asp:CheckBox id="Checkbox7" runat="server" />
+    <asp:TextBox id="txthrtrytime" runat="server" />
+    <asp:TextBox id="txthrcontracttime" runat="server" />
+    <asp:TextBox id="txthrpositionsalary" runat="server" />
+    <asp:TextBox id="txthrappraisesalary" runat="server" />
+    <asp:TextBox id="txthrcontracttype" runat="server" />
+    <asp:TextBox id="txthrtrafficfee" runat="server" />
+    <asp:TextBox id="txthrother" runat="server" />
+    <asp:TextBox id="txthrdeptappraiser" runat="server" />
+    <asp:TextBox id="txthrdept" runat="server" />
+    <asp:TextBox id="txthrdeptpos" runat="server" />
+    <asp:DropDownList id="dllofficeopinion" runat="server" />
+    <asp:TextBox id="txtofficereason" runat="server" />
+    <asp:TextBox id="txtofficeappraiser" runat="server" />
+    <asp:TextBox id="txtofficedept" runat="server" />
+    <asp:TextBox id="txtofficepos" runat="server" />
+    <asp:DropDownList id="dllceoopinion" runat="server" />
+    <asp:TextBox id="txtceoreason" runat="server" />
+    <asp:TextBox id="txtceoappraiser" runat="server" />
+    <asp:TextBox id="txtceodept" runat="server" />
+    <asp:TextBox id="txtceopos" runat="server" />
+    <asp:TextBox id="txtregisterdept" runat="server" />
+    <asp:TextBox id="txtregisterposition" runat="server" />
+    <asp:TextBox id="txtregistercontract" runat="server" />
+    <asp:TextBox id="txtregistercontractperiod" runat="server" />
+    <asp:DropDownList id="ddlregistermentor" runat="server" />
+    <asp:TextBox id="txtmentor" runat="server" />
+    <asp:CheckBox id="ckregisteridcard" runat="server" />
+    <asp:CheckBox id="ckregisterdegree" runat="server" />
+    <asp:CheckBox id="ckregisterpositiontitle" runat="server" />
+    <asp:CheckBox id="ckregisterdimission" runat="server" />
+    <asp:CheckBox id="ckregisterdaiye" runat="server" />
+    <asp:CheckBox id="ckregisterwugongxuke" runat="server" />
+    <asp:CheckBox id="ckregistershangganzheng" runat="server" />
+    <asp:TextBox id="txtregisterappraiser" runat="server" />
+    <asp:TextBox id="txtregisterappraiserdept" runat="server" />
+    <asp:TextBox id="txtregisterpos" runat="server" />
+    <asp:TextBox id="txtapplicantname" runat="server" />
+    <asp:TextBox id="txtapplydept" runat="server" />
+    <asp:TextBox id="txtapplyposition" runat="server" />
+    <asp:TextBox id="txtmentordept" runat="server" />
+    <asp:TextBox id="txtmentorposition" runat="server" />
+    <input type="hidden" id="hdregister" runat="server" />
+    <input type="hidden" id="hdceoapprove" runat="server" />
+    <input type="hidden" id="hdhrinit" runat="server" />
+    <input type="hidden" id="hdhr" runat="server" />
+    <input type="hidden" id="hduserdept" runat="server" />
+    <input type="hidden" id="hdrelatedept" runat="server" />
+    <input type="hidden" id="hdofficedrt" runat="server" />
+    <input type="hidden" id="hdapplicantid" runat="server" />
+    <input type="hidden" id="hdapplicanttype" runat="server" />
+    <input type="hidden" id="hdinterviewid" runat="server" />
+    <asp:DropDownList id="dllhrinitfen" runat="server" />
+    <asp:DropDownList id="dllhrinitmiao" runat="server" />
+    <asp:DropDownList id="ddluserdeptfen" runat="server" />
+    <asp:DropDownList id="ddluserdeptmiao" runat="server" />
+    <asp:DropDownList id="ddlrelatedeptfen" runat="server" />
+    <asp:DropDownList id="ddlrelatedeptmiao" runat="server" />
+    <asp:DropDownList id="ddlhrfen" runat="server" />
+    <asp:DropDownList id="ddlhrmiao" runat="server" />
+    <asp:DropDownList id="ddlofficefen" runat="server" />
+    <asp:DropDownList id="ddlofficemiao" runat="server" />
+    <asp:DropDownList id="ddlceofen" runat="server" />
+    <asp:DropDownList id="ddlceomiao" runat="server" />
+    <asp:DropDownList id="ddlregfen" runat="server" />
+    <asp:DropDownList id="ddlregmiao" runat="server" />
+    <input type="hidden" id="hduserdeptappraisedate" runat="server" />
+    <input type="hidden" id="hdhrinitappraisedate" runat="server" />
+    <input type="hidden" id="hdrelateappraisedate" runat="server" />
+    <input type="hidden" id="hdhrappraisedate" runat="server" />
+    <input type="hidden" id="hdofficeappraisedate" runat="server" />
+    <input type="hidden" id="hdceoappraisedate" runat="server" />
+    <input type="hidden" id="hdregregisterdate" runat="server" />
+    <input type="hidden" id="hdhrplanregisterdate" runat="server" />
+    <input type="hidden" id="hdregappraisedate" runat="server" />
+    <input type="hidden" id="hduserdeptplandate" runat="server" />
+    <input type="hidden" id="hdhrinitappraiserid" runat="server" />
+    <input type="hidden" id="hduserdeptappraiserid" runat="server" />
+    <input type="hidden" id="hdrelatedeptappraiserid" runat="server" />
+    <input type="hidden" id="hdofficeappraiserid" runat="server" />
+    <input type="hidden" id="hdceoappraiserid" runat="server" />
+    <input type="hidden" id="hdhrappraiserid" runat="server" />
+    <input type="hidden" id="hdregisterappraiserid" runat="server" />
+    <input type="hidden" id="hdhrcontractid" runat="server" />
+    <input type="hidden" id="hdusedeptplanpositionid" runat="server" />
+    <input type="hidden" id="hdregisterpositionid" runat="server" />
+    <input type="hidden" id="hdregistercontractid" runat="server" />
+    <input type="hidden" id="hdregistermentorid" runat="server" />
+    <asp:CheckBoxList id="cbxListHrinit" runat="server" />
+    <asp:CheckBoxList id="cbxListHr" runat="server" />
+    <asp:CheckBoxList id="cbxListRegister" runat="server" />
+    <asp:LinkButton id="lbsave" runat="server" />
+  </form>
+</body>
+</html>

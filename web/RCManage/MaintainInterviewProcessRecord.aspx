@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="SylaTro.RCManage.MaintainInterviewProcessRecord" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>MaintainInterviewProcessRecord</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgCancel" runat="server" />
+    <input type="hidden" id="hdInterViewPersonId" runat="server" />
+    <input type="hidden" id="hdInterViewPersonIdOld" runat="server" />
+    <input type="hidden" id="hdInterViewDate" runat="server" />
+    <asp:Label id="Sequence" runat="server" />
+    <asp:LinkButton id="lbAction" runat="server" />
+    <asp:TextBox id="InterViewPerson" runat="server" />
+    <asp:TextBox id="InterViewTime" runat="server" />
+    <asp:TextBox id="InterViewPlace" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Panel id="PanelBtn" runat="server" />
+    <asp:RegularExpressionValidator id="revTime" runat="server" ControlToValidate="InterViewTime" />
+    <erp:KDErpButton id="imgOK" runat="server" />
+  </form>
+</body>
+</html>

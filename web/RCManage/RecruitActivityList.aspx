@@ -1,0 +1,31 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.RecruitActivityList" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>RecruitActivityList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Name" />
+        <asp:TemplateColumn><ItemTemplate><%# GetTarget(DataBinder.Eval(Container.DataItem, "RecruitTargetID").ToString()) %></ItemTemplate></asp:TemplateColumn>
+        <asp:BoundColumn DataField="StartDate" />
+        <asp:BoundColumn DataField="EndDate" />
+        <asp:TemplateColumn><ItemTemplate><%# GetRunStatus(Convert.ToInt32(DataBinder.Eval(Container.DataItem, "RunStatus"))) %></ItemTemplate></asp:TemplateColumn>
+      </Columns>
+    </kd:KDGrid>
+    <asp:LinkButton id="lbnDelete" runat="server" />
+    <asp:LinkButton id="lbnQuery" runat="server" />
+    <asp:LinkButton id="lbnStart" runat="server" />
+    <input type="hidden" id="hdPlanId" runat="server" />
+    <input type="hidden" id="hdPlanApproveStatus" runat="server" />
+    <input type="hidden" id="hdActivityId" runat="server" />
+    <input type="hidden" id="hdCondition" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+  </form>
+</body>
+</html>

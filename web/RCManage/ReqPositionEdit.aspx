@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.ReqPositionEdit" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ReqPositionEdit</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgCancel" runat="server" />
+    <asp:TextBox id="TxtPosition" runat="server" />
+    <asp:RequiredFieldValidator id="Position_RFV" runat="server" ControlToValidate="TxtPosition" />
+    <asp:TextBox id="NeedingPersonNumber" runat="server" />
+    <asp:RequiredFieldValidator id="Number_RFV" runat="server" ControlToValidate="NeedingPersonNumber" />
+    <asp:RegularExpressionValidator id="Number_REV" runat="server" ControlToValidate="NeedingPersonNumber" />
+    <asp:TextBox id="TxtEmp" runat="server" />
+    <asp:RequiredFieldValidator id="EmpNumber_RFV" runat="server" ControlToValidate="TxtEmp" />
+    <asp:RegularExpressionValidator id="EmpNumber_REV" runat="server" ControlToValidate="TxtEmp" />
+    <asp:TextBox id="TxtTempEmp" runat="server" />
+    <asp:RequiredFieldValidator id="TempEmpNumber_RFV" runat="server" ControlToValidate="TxtTempEmp" />
+    <asp:RegularExpressionValidator id="TempEmpNumber_REV" runat="server" ControlToValidate="TxtTempEmp" />
+    <asp:TextBox id="Reason" runat="server" />
+    <asp:TextBox id="PositionDescription" runat="server" />
+    <asp:CheckBox id="ContinuChk" runat="server" />
+    <asp:Label id="Status" runat="server" />
+    <erp:KDErpButton id="BtnOk" runat="server" />
+    <asp:DropDownList id="RequirementType" runat="server" />
+    <asp:Label id="PosInfo" runat="server" />
+    <asp:LinkButton id="LbRefresh" runat="server" />
+    <img id="LookUp" runat="server" />
+    <input type="hidden" id="HiddenDate" runat="server" />
+    <input type="hidden" id="HiddenPositionID" runat="server" />
+    <input type="hidden" id="mflag" runat="server" />
+    <input type="hidden" id="noticeid" runat="server" />
+    <input type="hidden" id="deptid" runat="server" />
+    <input type="hidden" id="uid" runat="server" />
+    <input type="hidden" id="hidBack" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Literal id="ltConfirmScript" runat="server" />
+    <asp:CheckBox id="IsPrincipalPosition" runat="server" />
+    <asp:Label id="txtPositionSetting" runat="server" />
+    <input type="hidden" id="hdConfirmFlag" runat="server" />
+    <input type="hidden" id="hdRefresh" runat="server" />
+  </form>
+</body>
+</html>

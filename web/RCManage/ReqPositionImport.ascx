@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.ReqPositionImport" %>
+<%@ Register TagPrefix="hrp" Namespace="Kingdee.ERP.HRMS.KDHRWebControls" Assembly="Kingdee.ERP.HRMS.KDHRWebControls" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ReqPositionImport</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <hrp:HRPrint id="myLedger" runat="server" />
+    <asp:LinkButton id="lbnImport" runat="server" />
+    <input type="hidden" id="hdPositionIds" runat="server" />
+    <input type="hidden" id="hdActivityId" runat="server" />
+    <input type="hidden" id="hdCanImport" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+  </form>
+</body>
+</html>

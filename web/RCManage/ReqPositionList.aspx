@@ -1,0 +1,39 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.ReqPositionList" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ReqPositionList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:LinkButton id="LbApprove" runat="server" />
+    <asp:LinkButton id="LbNoNeed" runat="server" />
+    <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="PositionName" />
+        <asp:TemplateColumn><ItemTemplate><%# GetOwnDeptName(((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem)) %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><%# GetNumber(((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem)) %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><%# GetEnableDate(((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem)) %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><%# GetRequirementType(((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem)) %></ItemTemplate></asp:TemplateColumn>
+      </Columns>
+    </kd:KDGrid>
+    <asp:LinkButton id="LbDelete" runat="server" />
+    <input type="hidden" id="Selects" runat="server" />
+    <input type="hidden" id="Condition" runat="server" />
+    <asp:LinkButton id="LbQuery" runat="server" />
+    <input type="hidden" id="hidpids" runat="server" />
+    <input type="hidden" id="UseWorkFlow" runat="server" />
+    <input type="hidden" id="mflag" runat="server" />
+    <input type="hidden" id="noticeid" runat="server" />
+    <input type="hidden" id="deptid" runat="server" />
+    <input type="hidden" id="uid" runat="server" />
+    <input type="hidden" id="messageid" runat="server" />
+    <input type="hidden" id="dealflag" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+  </form>
+</body>
+</html>

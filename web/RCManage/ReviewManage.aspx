@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.ReviewManage" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ReviewManage</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+
+  </form>
+</body>
+</html>

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.TRMPhaseActivityList" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="hrp" Namespace="Kingdee.ERP.HRMS.KDHRWebControls" Assembly="Kingdee.ERP.HRMS.KDHRWebControls" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TRMPhaseActivityList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtApplicant" runat="server" />
+    <asp:TextBox id="txtActor" runat="server" />
+    <asp:TextBox id="txtPositionName" runat="server" />
+    <asp:DropDownList id="ddlPhaseType" runat="server" />
+    <asp:DropDownList id="ddlStatus" runat="server" />
+    <asp:DropDownList id="ddlConclusion" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <hrp:HRPrint id="myLedger" runat="server" />
+    <asp:CheckBox id="cbxDisplayAll" runat="server" />
+    <asp:LinkButton id="lbRefresh" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.TRMPhaseActivityModify" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TRMPhaseActivityModify</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:TextBox id="txtApplicantName" runat="server" />
+    <asp:TextBox id="txtPosition" runat="server" />
+    <asp:TextBox id="txtPhase" runat="server" />
+    <asp:Literal id="ltIsPub" runat="server" />
+    <asp:TextBox id="txtActorPosition" runat="server" />
+    <asp:TextBox id="txtActorName" runat="server" />
+    <asp:TextBox id="txtRecorderName" runat="server" />
+    <asp:TextBox id="txtRemark" runat="server" />
+    <asp:DropDownList id="ddlConclusion" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <input type="hidden" id="hdHappenDate" runat="server" />
+    <asp:LinkButton id="lbSelectEmployee" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

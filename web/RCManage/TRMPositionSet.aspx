@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.TRMPositionSet" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TRMPositionSet</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="ApplicantName" />
+        <asp:BoundColumn DataField="MainDiploma" />
+        <asp:BoundColumn DataField="Ages" />
+        <asp:BoundColumn DataField="Sex" />
+      </Columns>
+    </kd:KDGrid>
+    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:DropDownList id="ddlPhaseType" runat="server" />
+    <asp:RequiredFieldValidator id="rfv" runat="server" ControlToValidate="txtPosition" />
+    <asp:TextBox id="txtPosition" runat="server" />
+    <input type="hidden" id="hdPositionId" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,38 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.RCManage.TRMPhaseSendAppraise" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TRMPhaseSendAppraise</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:ImageButton id="imgBtnDelEmployee" runat="server" />
+    <asp:ImageButton id="imgBtnLeft" runat="server" />
+    <asp:ImageButton id="imgBtnRight" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="ApplicantName" />
+        <asp:BoundColumn DataField="MainDiploma" />
+        <asp:BoundColumn DataField="Ages" />
+        <asp:BoundColumn DataField="Sex" />
+        <asp:BoundColumn DataField="UnitFullName" />
+        <asp:BoundColumn DataField="PositionName" />
+        <asp:BoundColumn DataField="PhaseTypeName" />
+      </Columns>
+    </kd:KDGrid>
+    <asp:ListBox id="lbxJury" runat="server" />
+    <asp:ListBox id="lbxSelectedJury" runat="server" />
+    <asp:LinkButton id="lbAddEmployee" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdSelectedEmloyee" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:CheckBox id="cbxIsPub" runat="server" />
+    <asp:TextBox id="txtDescription" runat="server" />
+  </form>
+</body>
+</html>
