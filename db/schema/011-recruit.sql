@@ -346,6 +346,18 @@ create table if not exists REC_RecruitPosition (
   AnnouceTypeDesc varchar(255),
   ActivityName varchar(255)
 );
+-- The names that RecruitPosition reads beside its own fields (unit, position, activity), which no caller
+-- writes: filled from the rows its IDs name.
+create or replace function rec_recruitposition_names() returns trigger language plpgsql as $$
+begin
+    select Name, Code into new.UnitName, new.UnitCode from ORG_Unit where ID = new.UnitID;
+    select Name into new.PositionName from ORG_Position where ID = new.PositionID;
+    select Name into new.ActivityName from REC_RecruitActivity where ID = new.ActivityID;
+    return new;
+end $$;
+drop trigger if exists rec_recruitposition_names on REC_RecruitPosition;
+create trigger rec_recruitposition_names before insert or update on REC_RecruitPosition
+    for each row execute function rec_recruitposition_names();
 -- 需求职位（ReqPosition, ReqPositionDB）
 create table if not exists REC_ReqPosition (
   ID uuid primary key,
@@ -720,3 +732,28 @@ insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_
 
 -- Applicants' photos (RCSystem.Photo): FEntryID is the applicant (REC_BaseInfo.ID), FType 1 an ID photo.
 create table if not exists REC_Photo (FID uuid primary key, FEntryID uuid, FType int default 0, FData bytea, FFileName varchar(255), FPhotoType varchar(100), FCreateDate timestamp);
+
+-- The recruitment rights whose unit ranges the RCManage pages read (WebUtils.GetPermissionCode,
+-- GetUserPermissionRanges; the IDs are the pages'), given with the company 总公司 as range to the HR
+-- position 人事专员 of the sign-in seed (zz-login-data.sql), whose user works in recruitment.
+insert into HRMS_Permissions (ID, Name) values
+  ('1958D588-2B10-4251-8029-D6D7B4663DB3', '部门用工申请'), ('73A6F418-1121-4756-A04F-FBAE8D854C4A', '用工征集管理'),
+  ('0C927C6A-6FD9-43DC-B713-C235DA6AE15B', '人力规划管理'), ('E4A181D9-D2DB-4DFA-8534-82283725355C', '招聘计划管理'),
+  ('DDA322C7-B6C7-4380-83E3-D14BAF310420', '招聘职位管理'), ('71D84A20-7A73-4907-9B9F-6241775C75D7', '招聘信息管理'),
+  ('EA99F40C-A3D0-4442-AC4C-4ABF67D4E039', '应聘人员列表'), ('8AEDF25A-F9B2-4F3C-9D21-80CD5881D8F8', '简历初筛'),
+  ('A6CB5B0A-6D08-47EA-88FB-A2C9724CE32D', '面试管理'), ('6DFA1A8F-A642-4F7F-A0B5-6CAB6847EA76', '用人部门筛选'),
+  ('3F636713-EE3A-4C27-9A26-AAF350D65EA2', '甄选录用'), ('653685C0-D925-4241-A1D3-EA1BF678C8B4', '招聘总结'),
+  ('EF919F24-BA62-4C8B-A0D6-1BC4C6C26216', '应聘人员综合报表'), ('31AA6E0A-1823-445E-9722-8331D77DD1CC', '高级人才列表')
+  on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID)
+  select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', ID from HRMS_Permissions
+  where ID in ('1958D588-2B10-4251-8029-D6D7B4663DB3', '73A6F418-1121-4756-A04F-FBAE8D854C4A', '0C927C6A-6FD9-43DC-B713-C235DA6AE15B',
+    'E4A181D9-D2DB-4DFA-8534-82283725355C', 'DDA322C7-B6C7-4380-83E3-D14BAF310420', '71D84A20-7A73-4907-9B9F-6241775C75D7',
+    'EA99F40C-A3D0-4442-AC4C-4ABF67D4E039', '8AEDF25A-F9B2-4F3C-9D21-80CD5881D8F8', 'A6CB5B0A-6D08-47EA-88FB-A2C9724CE32D',
+    '6DFA1A8F-A642-4F7F-A0B5-6CAB6847EA76', '3F636713-EE3A-4C27-9A26-AAF350D65EA2', '653685C0-D925-4241-A1D3-EA1BF678C8B4',
+    'EF919F24-BA62-4C8B-A0D6-1BC4C6C26216', '31AA6E0A-1823-445E-9722-8331D77DD1CC')
+    and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = HRMS_Permissions.ID);
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
+  select PositionID, RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
+  where PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and RightID <> '9550955C-6E7D-47B7-8FBF-EA62570D5A3E'
+    and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
