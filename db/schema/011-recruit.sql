@@ -430,6 +430,32 @@ insert into REC_Code_InterviewStatus (Code, Description) values
   on conflict do nothing;
 alter table REC_InterView
   add column if not exists CanBeViewed int default 0;
+-- What InterView reads of its applicant, position and unit beside its own fields (lists of a unit's
+-- range filter on UnitID), which the pages that enter an applicant for a position don't write: taken from
+-- the rows its IDs name where the caller left them empty.
+create or replace function rec_interview_names() returns trigger language plpgsql as $$
+declare r record;
+begin
+    select B.ApplicantName, S.Description as Sex, B.Age, B.Email, B.Mobile, B.PersonalCategory into r
+      from REC_BaseInfo B left join REC_Code_Sex S on S.Code = B.SexType where B.ApplicantID = new.ApplicantID;
+    if found then
+        new.ApplicantName := coalesce(new.ApplicantName, r.ApplicantName); new.Sex := coalesce(new.Sex, r.Sex);
+        new.Age := coalesce(new.Age, r.Age); new.Email := coalesce(new.Email, r.Email);
+        new.Mobile := coalesce(new.Mobile, r.Mobile); new.PersonalCategory := coalesce(new.PersonalCategory, r.PersonalCategory);
+    end if;
+    select Name, UnitID into r from ORG_Position where ID = new.PositionID;
+    if found then
+        new.PositionName := coalesce(new.PositionName, r.Name); new.UnitID := coalesce(new.UnitID, r.UnitID);
+    end if;
+    select Name into r from ORG_Unit where ID = new.UnitID;
+    if found then
+        new.UnitName := coalesce(new.UnitName, r.Name);
+    end if;
+    return new;
+end $$;
+drop trigger if exists rec_interview_names on REC_InterView;
+create trigger rec_interview_names before insert or update on REC_InterView
+    for each row execute function rec_interview_names();
 -- 人才库：应聘者基本信息（ApplicantDB，列的顺序见 ApplicantDB.BaseInfoFields）与简历各表。
 create table if not exists REC_BaseInfo (
   ApplicantID uuid primary key,
@@ -757,3 +783,44 @@ insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
   select PositionID, RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
   where PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and RightID <> '9550955C-6E7D-47B7-8FBF-EA62570D5A3E'
     and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
+
+-- The resume's code lists (RCSystem.CodeClass: select * … order by index_, and the description of a code),
+-- which the applicant pages fill their lists from; the sex list with the values the pages name
+-- (Applicant.Sex: 1 男, 2 女, otherwise 未说明).
+create table if not exists REC_Code_Sex (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+insert into REC_Code_Sex (Code, Description, Index_) values ('0', '未说明', 0), ('1', '男', 1), ('2', '女', 2)
+  on conflict do nothing;
+create table if not exists REC_Code_HomePlace (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_WorkPeriod (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_YearSalary (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_HealthStatus (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_MarriedStatus (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Census (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Nationality (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_WorkKind (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_MonthSalary (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Trade (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Function (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_WillWorkPlace (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_CompanyKind (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_PoliticsStatus (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_FamilyOrigin (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_PersonalIngredient (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Speciality (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Skill (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_SkillGrade (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Position (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Diploma (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_FoodTypeStatus (FID varchar(50) primary key, FName varchar(100), FCode varchar(20));
+create table if not exists rec_code_tradesimilarity (ID uuid primary key, Name varchar(100), index_ int default 0);
+create table if not exists rec_code_positionsimilarity (ID uuid primary key, Name varchar(100), index_ int default 0);
+create table if not exists rec_code_remark (ID uuid primary key, Name varchar(100), index_ int default 0);
+create table if not exists HM_EM_BloodType (ID uuid primary key, Name varchar(100), index_ int default 0);
+
+-- The recruitment business services whose workflow use the pages ask for (ServiceFactory.GetService: the
+-- requisition 2260C7D0…, the HR plan B8EB5BF4…, the recruitment plan 063CC463…, the employment D08A65FE…),
+-- built in and run without workflow until one is set up.
+insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn) values
+  ('2260C7D0-9A6B-4905-A277-31DCAC29E4E1', '用工申请', 0, 1), ('B8EB5BF4-6EA4-4D4C-885D-A0291BDDBB48', '人力规划', 0, 1),
+  ('063CC463-F5B4-4865-ADD7-963206A57EE8', '招聘计划', 0, 1), ('D08A65FE-E8D0-4FC9-940D-8B6ABC1255AA', '录用', 0, 1)
+  on conflict (ID) do nothing;

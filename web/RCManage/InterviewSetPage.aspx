@@ -60,6 +60,7 @@
     <input type="hidden" id="InterViewTimeValue9" runat="server" />
     <input type="hidden" id="InterViewTimeValue10" runat="server" />
     <input type="hidden" id="IsReturn" runat="server" />
+    <iframe src="<%= _viewSetupSubPageUrl %>"></iframe>
   </form>
 </body>
 </html>

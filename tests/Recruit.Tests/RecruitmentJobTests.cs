@@ -1,0 +1,163 @@
+using System;
+using System.Collections;
+using System.Data;
+using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
+using Xunit;
+
+namespace Recruit.Tests
+{
+    /// <summary>
+    /// The recruitment pages' jobs (RCManage), through the facade calls that the pages make, on the company 总公司
+    /// (code 01), its department 人事部 and the position 人事专员 of the sign-in seed.
+    /// </summary>
+    [Collection(TestDatabase.Collection)]
+    public class RecruitmentJobTests
+    {
+        private static readonly Guid Company = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101");
+        private static readonly Guid Department = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102");
+        private static readonly Guid HRPosition = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201");
+
+        public RecruitmentJobTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        [Fact]
+        public void A_units_requisition_with_a_position_is_approved_without_workflow()
+        {
+            // ReqApplicationList asks the requisition service whether to start a workflow.
+            Assert.Equal(0, Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("2260C7D0-9A6B-4905-A277-31DCAC29E4E1")).IsUseWorkflow);
+
+            ReqApplication app = new ReqApplication();
+            app.ID = Guid.NewGuid();
+            app.UnitID = Department;
+            app.Name = "Q1 staff";
+            app.ApproveDate = new DateTime(2026, 12, 1);
+            app.CreateDate = DateTime.Now;
+            app.AppType = 1;
+            app.Save();
+
+            ReqPosition position = new ReqPosition();
+            position.ID = Guid.NewGuid();
+            position.ReqAppID = app.ID;
+            position.PositionID = HRPosition;
+            position.UnitID = Department;
+            position.ReqType = 0;
+            position.ReqNumber = 2;
+            position.EnableDate = new DateTime(2027, 1, 1);
+            position.CreateDate = DateTime.Now;
+            position.Save();
+            Assert.True(ReqPosition.IsPosIdExist(app.ID.ToString(), Guid.Empty.ToString(), HRPosition.ToString()));
+
+            // LbApprove without workflow: the application passes, its positions are approved.
+            app = new ReqApplication(app.ID);
+            app.Status = 1;
+            app.Save();
+            foreach (ReqPosition p in app.Positions)
+            {
+                p.ApproveStatus = 2;
+                p.Save();
+            }
+            Assert.Equal(1, new ReqApplication(app.ID).Status);
+            Assert.Equal(2, ((ReqPosition)new ReqApplication(app.ID).Positions[0]).ApproveStatus);
+        }
+
+        [Fact]
+        public void A_plans_activity_lists_its_positions_with_their_unit_and_position_names_and_starts()
+        {
+            RecruitPlan plan = new RecruitPlan();
+            plan.ID = Guid.NewGuid();
+            plan.Name = "Spring 2027";
+            plan.UnitID = Company;
+            plan.PrincipalUnit = Company;
+            plan.StartDate = new DateTime(2027, 1, 1);
+            plan.EndDate = new DateTime(2027, 3, 31);
+            plan.CreateDate = DateTime.Now;
+            plan.Save();
+
+            RecruitActivity activity = new RecruitActivity();
+            activity.ID = Guid.NewGuid();
+            activity.RecruitPlanID = plan.ID;
+            activity.Name = "Job fair";
+            activity.RecruitTargetID = new Guid("A8BDD85A-2852-4388-84E6-B8E90EED03BE");
+            activity.StartDate = new DateTime(2027, 1, 10);
+            activity.EndDate = new DateTime(2027, 1, 12);
+            activity.CreateDate = DateTime.Now;
+            activity.Save();
+
+            RecruitPosition position = new RecruitPosition();
+            position.ID = Guid.NewGuid();
+            position.ActivityID = activity.ID;
+            position.PositionID = HRPosition;
+            position.UnitID = Department;
+            position.ReqNumber = 2;
+            position.ValidDate = new DateTime(2027, 2, 28);
+            position.CreateDate = DateTime.Now;
+            position.Save();
+
+            // RecruitPositionList shows the position and unit by name.
+            DataRow row = RecruitPosition.GetItemList(activity.ID).Rows[0];
+            Assert.Equal("人事专员", row["PositionName"]);
+            Assert.Equal("人事部", row["UnitName"]);
+            Assert.Equal("Job fair", new RecruitPosition(position.ID).ActivityName);
+
+            // RecruitActivityList's start.
+            activity = new RecruitActivity(activity.ID);
+            activity.RunStatus = 1;
+            activity.Save();
+            Assert.Equal(1, new RecruitActivity(activity.ID).RunStatus);
+        }
+
+        [Fact]
+        public void An_applicant_entered_for_a_position_is_screened_scored_and_hired_in_the_units_list()
+        {
+            // ApplicantAdd's sex list, and the applicant it saves.
+            Assert.Equal(3, CodeClass.GetSexList().Rows.Count);
+            Guid applicantID = Applicant.AddApplicant(new object[] { "Chen Ming", "", "13800000000", "Shenzhen", "chen@example.com", "1" }, 0);
+
+            InterView view = new InterView();
+            view.ID = Guid.NewGuid();
+            view.ApplicantID = applicantID;
+            view.PositionID = HRPosition;
+            view.ApplicantDate = new DateTime(2027, 1, 10);
+            view.Status = 0;
+            view.Save();
+
+            // The unit's list finds it by the position's unit and names the applicant, sex, position and unit.
+            InterView listed = FindIn(InterView.GetList(new string[] { "01" }, 0, null, null), view.ID);
+            Assert.Equal("Chen Ming", listed.ApplicantName);
+            Assert.Equal("男", listed.Sex);
+            Assert.Equal("人事专员", listed.PositionName);
+            Assert.Equal("人事部", listed.UnitName);
+
+            // Screened into the interview (ClientGetData Applicant2Interview), scored and passed
+            // (InterviewResultInput), then hired with a start date (HireNotice).
+            view = new InterView(view.ID);
+            view.Status = 2;
+            view.Save();
+            view = new InterView(view.ID);
+            view.PenScore = 85m;
+            view.InterviewScore = 90m;
+            view.Save();
+            InterView.UpdateStatus(view.ID.ToString(), 9);
+            view = new InterView(view.ID);
+            Assert.Equal(9, view.Status);
+            Assert.Equal(90m, view.InterviewScore);
+            view.Status = 10;
+            view.ToPositionDate = new DateTime(2027, 2, 1);
+            view.Save();
+            Assert.Equal(10, new InterView(view.ID).Status);
+            Assert.Null(FindIn(InterView.GetList(new string[] { "01" }, 0, null, null), view.ID));
+        }
+
+        private static InterView FindIn(ArrayList views, Guid id)
+        {
+            foreach (InterView view in views)
+            {
+                if (view.ID == id)
+                    return view;
+            }
+            return null;
+        }
+    }
+}
