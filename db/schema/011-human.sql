@@ -299,6 +299,9 @@ create table if not exists HM_EM_Health_Code (ID varchar(50) primary key, Health
 create table if not exists HM_EM_FamilyOrigin_Code (ID varchar(50) primary key, FamilyOrigin varchar(100));
 create table if not exists HM_EM_PersonIngredient_Code (ID varchar(50) primary key, PersonalIngredient varchar(100));
 create table if not exists HM_EM_PoliticsStatus_Code (ID varchar(50) primary key, PoliticsStatus varchar(100));
+-- Specialities by category (HumanSystem.Speciality: ID, Name, LevelID, CategoryID, ordered by category and index_).
+create table if not exists HM_EM_Speciality (ID uuid primary key, Name varchar(200), Description varchar(500), LevelID varchar(50),
+  CategoryID varchar(50), index_ int default 0);
 create table if not exists HM_EM_Speciality_Code (ID varchar(50) primary key, Name varchar(200));
 create table if not exists HM_EM_MarriedStatus_Code (ID int primary key, MarridStatus varchar(50));
 create table if not exists HM_EM_FamilyRelation_Code (ID varchar(50) primary key, Name varchar(100));

@@ -473,9 +473,9 @@ create table if not exists REC_BaseInfo (
   FWeight varchar(20), FGetCPTime varchar(30), FFilePlace varchar(255), FMerit varchar(255), FHobby varchar(255),
   FApplyReason varchar(255), FFoodTypeID varchar(50), FPledge int, FOtherApplyPos varchar(255), FApplyDate varchar(30),
   FBDDate varchar(30), OriginPosition varchar(255), AllInfor text, CertificateInfo text, LanguageInfo text,
-  ProjectInfo text, SkillInfo text, TrainingInfo text, EducourseInfo text, WorkCourseInfo text, ConnectDate timestamp,
+  ProjectInfo text, SkillInfo text, TrainingInfo text, EducourseInfo text, WorkCourseInfo text, FConnectDate timestamp,
   MainDiplomaCode int, GraduateSchool varchar(255), DiplomaCode varchar(50), SpecialityName varchar(255),
-  EmployeeID uuid, CreateDate timestamp
+  EmployeeID uuid, CreateDate timestamp, IdentityTypeCode int default 0
 );
 create table if not exists rec_app_resume (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, Content text);
 create table if not exists rec_app_workcourse (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, StartDate timestamp, EndDate timestamp, Company varchar(255), Position varchar(255), Remark text);
@@ -493,6 +493,10 @@ create table if not exists REC_App_JobWill (
   SalaryName varchar(100), SalaryPay varchar(50)
 );
 -- 招聘阶段与结论（PhaseType, TRMConclusion：index_ 为排序）。
+-- 高级人才各阶段的活动（RCSystem.PhaseActivity 的插入与提交，评价跟踪页读取）
+create table if not exists REC_TRM_PhaseActivity (ID uuid primary key, PositionPhaseID uuid, PhaseTypeID int, Status int,
+  ActorID uuid, ActorName varchar(50), ActorPosition varchar(50), ActorOrgFullName varchar(800), RecorderID uuid,
+  RecorderName varchar(50), HappenDate timestamp, Remark text, ConclusionID int);
 create table if not exists REC_TRM_PhaseType (ID int primary key, Name varchar(100), Description varchar(255), index_ int default 0);
 create table if not exists REC_TRM_Conclusion (ID int primary key, Name varchar(100), Description varchar(255), index_ int default 0);
 -- 证件（IOHRInit, IORegister 的 given SQL）。
@@ -713,6 +717,10 @@ create table if not exists RC_Applicant (
   ComeFrom int, PositionID uuid, AppLanguage text, AppEducation text, AppTraining text, AppCert text, AppWork text,
   InnerEmployee varchar(10), CompanyCode varchar(80), DeptID uuid, CreateDate timestamp
 );
+-- The applicants with their position and its unit, as the applicant list and RecruitSystem.Applicant read them.
+create or replace view vRC_Applicant as
+  select A.ID, A.name as Name, A.Status, A.CompanyCode, A.CreateDate, P.Name as PositionName, U.Name as EmpDept
+  from RC_Applicant A left join ORG_Position P on P.ID = A.PositionID left join ORG_Unit U on U.ID = P.UnitID;
 create table if not exists RC_AppResume (ID uuid primary key, Applicant_ID uuid, StartTime timestamp, EndTime timestamp, Corp varchar(255), DoWork varchar(255), Prover varchar(100));
 create table if not exists RC_AppFamilyRelation (ID uuid primary key, Applicant_ID uuid, Name varchar(100), Self_Relation varchar(50), BirthDay timestamp, WorkCompany varchar(255), PoliticsStatus varchar(50));
 create table if not exists RC_AppDiploma (ID uuid primary key, Applicant_ID uuid, Diploma varchar(50), Speciality varchar(100), EnrollmentTime timestamp, StudyModality varchar(50), SchoolingLength int, GraduateTime timestamp, GraduateSchool varchar(255), Degree varchar(50), DegreeTime timestamp, DegreeState varchar(50), DegreeUnit varchar(255));

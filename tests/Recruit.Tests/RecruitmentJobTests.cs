@@ -150,6 +150,38 @@ namespace Recruit.Tests
             Assert.Null(FindIn(InterView.GetList(new string[] { "01" }, 0, null, null), view.ID));
         }
 
+        [Fact]
+        public void A_failed_applicant_goes_to_the_talent_pool_and_comes_back_to_the_interview()
+        {
+            Guid applicantID = Applicant.AddApplicant(new object[] { "Liu Yang", "", "", "", "", "2" }, 0);
+            InterView view = new InterView();
+            view.ID = Guid.NewGuid();
+            view.ApplicantID = applicantID;
+            view.PositionID = HRPosition;
+            view.ApplicantDate = new DateTime(2027, 1, 10);
+            view.Status = 7;
+            view.Save();
+
+            // ClientGetData Applicant2Hive; ApplicantNameList?status=8 lists the pool.
+            view = new InterView(view.ID);
+            view.Status = 8;
+            view.Save();
+            Assert.Contains(applicantID, ApplicantsIn("8"));
+
+            // reservedperson2interview: the pooled record is closed (12) and a copy goes to the interview (2).
+            InterView.CopyRecordAndSetStatus(view.ID, 12, 2, true);
+            Assert.DoesNotContain(applicantID, ApplicantsIn("8"));
+            Assert.Contains(applicantID, ApplicantsIn("2"));
+        }
+
+        private static System.Collections.Generic.List<Guid> ApplicantsIn(string status)
+        {
+            System.Collections.Generic.List<Guid> ids = new System.Collections.Generic.List<Guid>();
+            foreach (DataRow row in Applicant.GetApplicantList(new string[] { "01" }, status).Rows)
+                ids.Add((Guid)row["ApplicantID"]);
+            return ids;
+        }
+
         private static InterView FindIn(ArrayList views, Guid id)
         {
             foreach (InterView view in views)

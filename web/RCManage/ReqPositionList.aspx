@@ -14,7 +14,7 @@
     <asp:LinkButton id="LbNoNeed" runat="server" />
     <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:BoundColumn DataField="PositionName" />
+        <asp:TemplateColumn><ItemTemplate><%# ((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem).PositionID == Guid.Empty ? ((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem).PositionName : ((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem).ApplyPosition.Name %></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn><ItemTemplate><%# GetOwnDeptName(((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem)) %></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn><ItemTemplate><%# GetNumber(((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem)) %></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn><ItemTemplate><%# GetEnableDate(((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem)) %></ItemTemplate></asp:TemplateColumn>

@@ -266,7 +266,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 		public void UpdateEducourseField(string edustr, string applicantid) { SetField("EducourseInfo", edustr, applicantid); }
 		public void UpdateWorkCourseField(string workcourse, string applicantid) { SetField("WorkCourseInfo", workcourse, applicantid); }
 		public void UpdateAllInfor(string allInforText, Guid applicantid) { SetField("AllInfor", allInforText, applicantid.ToString()); }
-		public void UpdateConnectDate(Guid applicantId, DateTime connectDate) { SetField("ConnectDate", connectDate, applicantId.ToString()); }
+		public void UpdateConnectDate(Guid applicantId, DateTime connectDate) { SetField("FConnectDate", connectDate, applicantId.ToString()); }
 		public void UpdateMainDiplomaId(Guid applicantId, int mainDiplomaCode) { SetField("MainDiplomaCode", mainDiplomaCode, applicantId.ToString()); }
 
 		/// <summary>最高学历的学校、学历与专业。</summary>
