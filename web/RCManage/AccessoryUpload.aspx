@@ -11,7 +11,7 @@
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:DropDownList id="category" runat="server" />
     <asp:Literal id="lterrmsg" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="category" />
     <input type="hidden" id="hdAccessoryID" runat="server" />
     <asp:TextBox id="accessoryName" runat="server" />

@@ -11,7 +11,7 @@
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <erp:KDErpButton id="btnSave" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="ids" runat="server" />
     <asp:Label id="lbShowText" runat="server" />
     <input type="hidden" id="flag" runat="server" />

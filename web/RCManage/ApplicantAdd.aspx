@@ -36,7 +36,7 @@
     <asp:ImageButton id="btnCancle" runat="server" />
     <input type="hidden" id="isInterViewer" runat="server" />
     <input type="hidden" id="CompanyCode" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:DropDownList id="SexDr" runat="server" />
     <asp:DropDownList id="NationalityDr" runat="server" />
     <asp:DropDownList id="HukouDr" runat="server" />

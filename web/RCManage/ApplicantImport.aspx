@@ -9,8 +9,8 @@
 <body>
   <form id="Form1" runat="server">
     <asp:TextBox id="txtSheetName" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <asp:Literal id="ltmessage" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript"><asp:Literal id="ltmessage" runat="server" /></script>
     <input type="file" id="uploadFile" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:TextBox id="txtSheetName" runat="server" />
-    <asp:Literal id="ltmessage" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltmessage" runat="server" /></script>
     <asp:Literal id="ltscript" runat="server" />
     <input type="file" id="uploadFile" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />

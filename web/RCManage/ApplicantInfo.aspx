@@ -20,7 +20,7 @@
     <asp:Repeater id="RptFamilyRelation" runat="server" />
     <asp:TextBox id="txtAllInfor" runat="server" />
     <asp:Image id="ImgPhoto" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltResumeAccessory" runat="server" />
     <input type="hidden" id="hdConnectionString" runat="server" />
   </form>

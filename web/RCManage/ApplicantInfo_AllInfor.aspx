@@ -13,7 +13,7 @@
     <input type="hidden" id="hdApplicantID" runat="server" />
     <asp:TextBox id="txtAllInfor" runat="server" />
     <asp:LinkButton id="lbAction" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -16,7 +16,7 @@
     <hr:OrganizationalSingletonInputControl id="singletoninput" runat="server" />
     <asp:CheckBox id="continueflag" runat="server" />
     <asp:Label id="SuccessMsg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <uc1:framebase id="MyFrame1" runat="server" />
     <input type="hidden" id="happlicantid" runat="server" />
     <input type="hidden" id="htableid" runat="server" />

@@ -13,7 +13,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbExport" runat="server" />
     <input type="hidden" id="hbData" runat="server" />
     <erp:KDXGrid id="xgPosition" runat="server" />

@@ -12,7 +12,7 @@
     <asp:DropDownList id="ddlcontracttype" runat="server" />
     <asp:DropDownList id="ddlcontractname" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

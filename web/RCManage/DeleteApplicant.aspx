@@ -12,7 +12,7 @@
     <asp:Label id="lbShowText" runat="server" />
     <erp:KDErpButton id="btnSave" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="doflag" runat="server" />
   </form>
 </body>

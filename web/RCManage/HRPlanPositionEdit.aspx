@@ -42,7 +42,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:CheckBox id="IsPrincipalPosition" runat="server" />
     <asp:Label id="txtPositionSetting" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -16,7 +16,7 @@
     <input type="hidden" id="hdViewDate" runat="server" />
     <erp:KDErpButton id="btnHireConfirm" runat="server" />
     <erp:KDErpButton id="btnHireNotice" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <asp:DropDownList id="drphiretype" runat="server" />
     <asp:LinkButton id="lkSaveToPositionDate" runat="server" />
   </form>

@@ -18,7 +18,7 @@
         <asp:BoundColumn DataField="Contact" />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:ListBox id="hireAssigner" runat="server" />
     <asp:ImageButton id="imgBtnRight" runat="server" />
     <asp:ImageButton id="imgBtnLeft" runat="server" />

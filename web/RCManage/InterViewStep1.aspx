@@ -17,7 +17,7 @@
     <input type="hidden" id="hdInterviewStartDate" runat="server" />
     <input type="hidden" id="hdInterviewCloseDate" runat="server" />
     <input type="hidden" id="hdInterviewStatus" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -18,7 +18,7 @@
     <input type="hidden" id="hinterviewid" runat="server" />
     <asp:LinkButton id="lbnCanBeHire" runat="server" />
     <asp:LinkButton id="lbnNotHire" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <kd:KDSpread id="KDSpread1" runat="server" />
   </form>
 </body>

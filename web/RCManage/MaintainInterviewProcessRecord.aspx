@@ -17,7 +17,7 @@
     <asp:TextBox id="InterViewPerson" runat="server" />
     <asp:TextBox id="InterViewTime" runat="server" />
     <asp:TextBox id="InterViewPlace" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Panel id="PanelBtn" runat="server" />
     <asp:RegularExpressionValidator id="revTime" runat="server" ControlToValidate="InterViewTime" />
     <erp:KDErpButton id="imgOK" runat="server" />

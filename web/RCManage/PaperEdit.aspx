@@ -13,7 +13,7 @@
     <asp:TextBox id="qunitname" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
     <input type="hidden" id="unitid" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -15,7 +15,7 @@
     <asp:LinkButton id="lbAction" runat="server" />
     <asp:TextBox id="OrgUnitID" runat="server" />
     <asp:TextBox id="PositionID" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -30,7 +30,7 @@
     <asp:RegularExpressionValidator id="Fee_REV" runat="server" ControlToValidate="txtRealNum" />
     <input type="hidden" id="logid" runat="server" />
     <input type="hidden" id="SaveSuccess" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDXGrid id="KDXGrid1" runat="server">
       <erp:Header>
         <erp:HeaderColumn Type="label" />

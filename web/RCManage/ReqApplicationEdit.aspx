@@ -27,7 +27,7 @@
     <input type="hidden" id="hdAppDate" runat="server" />
     <asp:Label id="Status" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -38,8 +38,8 @@
     <input type="hidden" id="uid" runat="server" />
     <input type="hidden" id="hidBack" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <asp:Literal id="ltConfirmScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript"><asp:Literal id="ltConfirmScript" runat="server" /></script>
     <asp:CheckBox id="IsPrincipalPosition" runat="server" />
     <asp:Label id="txtPositionSetting" runat="server" />
     <input type="hidden" id="hdConfirmFlag" runat="server" />

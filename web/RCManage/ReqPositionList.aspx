@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="LbApprove" runat="server" />
     <asp:LinkButton id="LbNoNeed" runat="server" />
     <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">

@@ -24,7 +24,7 @@
     <input type="hidden" id="hdActorOrgFullName" runat="server" />
     <input type="hidden" id="hdRecorderID" runat="server" />
     <asp:LinkButton id="lbSelectEmployee" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltResumeAccessory" runat="server" />
     <input type="hidden" id="hdConnectionString" runat="server" />
   </form>

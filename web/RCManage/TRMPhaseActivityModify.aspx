@@ -21,7 +21,7 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="hdHappenDate" runat="server" />
     <asp:LinkButton id="lbSelectEmployee" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -22,7 +22,7 @@
     <asp:TextBox id="txtPhase" runat="server" />
     <asp:TextBox id="txtRemark" runat="server" />
     <asp:DropDownList id="ddlConclusion" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltIsPub" runat="server" />
     <asp:Literal id="ltResumeAccessory" runat="server" />
     <input type="hidden" id="hdConnectionString" runat="server" />

@@ -18,7 +18,7 @@
         <asp:BoundColumn DataField="Sex" />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:DropDownList id="ddlPhaseType" runat="server" />
     <asp:RequiredFieldValidator id="rfv" runat="server" ControlToValidate="txtPosition" />

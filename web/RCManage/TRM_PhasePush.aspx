@@ -23,7 +23,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:DropDownList id="ddlPhaseType" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

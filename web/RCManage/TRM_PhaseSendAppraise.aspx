@@ -30,7 +30,7 @@
     <asp:LinkButton id="lbAddEmployee" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
     <input type="hidden" id="hdSelectedEmloyee" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:CheckBox id="cbxIsPub" runat="server" />
     <asp:TextBox id="txtDescription" runat="server" />
   </form>
