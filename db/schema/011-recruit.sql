@@ -346,6 +346,18 @@ create table if not exists REC_RecruitPosition (
   AnnouceTypeDesc varchar(255),
   ActivityName varchar(255)
 );
+-- The names that RecruitPosition reads beside its own fields (unit, position, activity), which no caller
+-- writes: filled from the rows its IDs name.
+create or replace function rec_recruitposition_names() returns trigger language plpgsql as $$
+begin
+    select Name, Code into new.UnitName, new.UnitCode from ORG_Unit where ID = new.UnitID;
+    select Name into new.PositionName from ORG_Position where ID = new.PositionID;
+    select Name into new.ActivityName from REC_RecruitActivity where ID = new.ActivityID;
+    return new;
+end $$;
+drop trigger if exists rec_recruitposition_names on REC_RecruitPosition;
+create trigger rec_recruitposition_names before insert or update on REC_RecruitPosition
+    for each row execute function rec_recruitposition_names();
 -- 需求职位（ReqPosition, ReqPositionDB）
 create table if not exists REC_ReqPosition (
   ID uuid primary key,
@@ -418,6 +430,32 @@ insert into REC_Code_InterviewStatus (Code, Description) values
   on conflict do nothing;
 alter table REC_InterView
   add column if not exists CanBeViewed int default 0;
+-- What InterView reads of its applicant, position and unit beside its own fields (lists of a unit's
+-- range filter on UnitID), which the pages that enter an applicant for a position don't write: taken from
+-- the rows its IDs name where the caller left them empty.
+create or replace function rec_interview_names() returns trigger language plpgsql as $$
+declare r record;
+begin
+    select B.ApplicantName, S.Description as Sex, B.Age, B.Email, B.Mobile, B.PersonalCategory into r
+      from REC_BaseInfo B left join REC_Code_Sex S on S.Code = B.SexType where B.ApplicantID = new.ApplicantID;
+    if found then
+        new.ApplicantName := coalesce(new.ApplicantName, r.ApplicantName); new.Sex := coalesce(new.Sex, r.Sex);
+        new.Age := coalesce(new.Age, r.Age); new.Email := coalesce(new.Email, r.Email);
+        new.Mobile := coalesce(new.Mobile, r.Mobile); new.PersonalCategory := coalesce(new.PersonalCategory, r.PersonalCategory);
+    end if;
+    select Name, UnitID into r from ORG_Position where ID = new.PositionID;
+    if found then
+        new.PositionName := coalesce(new.PositionName, r.Name); new.UnitID := coalesce(new.UnitID, r.UnitID);
+    end if;
+    select Name into r from ORG_Unit where ID = new.UnitID;
+    if found then
+        new.UnitName := coalesce(new.UnitName, r.Name);
+    end if;
+    return new;
+end $$;
+drop trigger if exists rec_interview_names on REC_InterView;
+create trigger rec_interview_names before insert or update on REC_InterView
+    for each row execute function rec_interview_names();
 -- 人才库：应聘者基本信息（ApplicantDB，列的顺序见 ApplicantDB.BaseInfoFields）与简历各表。
 create table if not exists REC_BaseInfo (
   ApplicantID uuid primary key,
@@ -435,9 +473,9 @@ create table if not exists REC_BaseInfo (
   FWeight varchar(20), FGetCPTime varchar(30), FFilePlace varchar(255), FMerit varchar(255), FHobby varchar(255),
   FApplyReason varchar(255), FFoodTypeID varchar(50), FPledge int, FOtherApplyPos varchar(255), FApplyDate varchar(30),
   FBDDate varchar(30), OriginPosition varchar(255), AllInfor text, CertificateInfo text, LanguageInfo text,
-  ProjectInfo text, SkillInfo text, TrainingInfo text, EducourseInfo text, WorkCourseInfo text, ConnectDate timestamp,
+  ProjectInfo text, SkillInfo text, TrainingInfo text, EducourseInfo text, WorkCourseInfo text, FConnectDate timestamp,
   MainDiplomaCode int, GraduateSchool varchar(255), DiplomaCode varchar(50), SpecialityName varchar(255),
-  EmployeeID uuid, CreateDate timestamp
+  EmployeeID uuid, CreateDate timestamp, IdentityTypeCode int default 0
 );
 create table if not exists rec_app_resume (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, Content text);
 create table if not exists rec_app_workcourse (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, StartDate timestamp, EndDate timestamp, Company varchar(255), Position varchar(255), Remark text);
@@ -455,6 +493,10 @@ create table if not exists REC_App_JobWill (
   SalaryName varchar(100), SalaryPay varchar(50)
 );
 -- 招聘阶段与结论（PhaseType, TRMConclusion：index_ 为排序）。
+-- 高级人才各阶段的活动（RCSystem.PhaseActivity 的插入与提交，评价跟踪页读取）
+create table if not exists REC_TRM_PhaseActivity (ID uuid primary key, PositionPhaseID uuid, PhaseTypeID int, Status int,
+  ActorID uuid, ActorName varchar(50), ActorPosition varchar(50), ActorOrgFullName varchar(800), RecorderID uuid,
+  RecorderName varchar(50), HappenDate timestamp, Remark text, ConclusionID int);
 create table if not exists REC_TRM_PhaseType (ID int primary key, Name varchar(100), Description varchar(255), index_ int default 0);
 create table if not exists REC_TRM_Conclusion (ID int primary key, Name varchar(100), Description varchar(255), index_ int default 0);
 -- 证件（IOHRInit, IORegister 的 given SQL）。
@@ -675,6 +717,10 @@ create table if not exists RC_Applicant (
   ComeFrom int, PositionID uuid, AppLanguage text, AppEducation text, AppTraining text, AppCert text, AppWork text,
   InnerEmployee varchar(10), CompanyCode varchar(80), DeptID uuid, CreateDate timestamp
 );
+-- The applicants with their position and its unit, as the applicant list and RecruitSystem.Applicant read them.
+create or replace view vRC_Applicant as
+  select A.ID, A.name as Name, A.Status, A.CompanyCode, A.CreateDate, P.Name as PositionName, U.Name as EmpDept
+  from RC_Applicant A left join ORG_Position P on P.ID = A.PositionID left join ORG_Unit U on U.ID = P.UnitID;
 create table if not exists RC_AppResume (ID uuid primary key, Applicant_ID uuid, StartTime timestamp, EndTime timestamp, Corp varchar(255), DoWork varchar(255), Prover varchar(100));
 create table if not exists RC_AppFamilyRelation (ID uuid primary key, Applicant_ID uuid, Name varchar(100), Self_Relation varchar(50), BirthDay timestamp, WorkCompany varchar(255), PoliticsStatus varchar(50));
 create table if not exists RC_AppDiploma (ID uuid primary key, Applicant_ID uuid, Diploma varchar(50), Speciality varchar(100), EnrollmentTime timestamp, StudyModality varchar(50), SchoolingLength int, GraduateTime timestamp, GraduateSchool varchar(255), Degree varchar(50), DegreeTime timestamp, DegreeState varchar(50), DegreeUnit varchar(255));
@@ -720,3 +766,69 @@ insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_
 
 -- Applicants' photos (RCSystem.Photo): FEntryID is the applicant (REC_BaseInfo.ID), FType 1 an ID photo.
 create table if not exists REC_Photo (FID uuid primary key, FEntryID uuid, FType int default 0, FData bytea, FFileName varchar(255), FPhotoType varchar(100), FCreateDate timestamp);
+
+-- The recruitment rights whose unit ranges the RCManage pages read (WebUtils.GetPermissionCode,
+-- GetUserPermissionRanges; the IDs are the pages'), given with the company 总公司 as range to the HR
+-- position 人事专员 of the sign-in seed (zz-login-data.sql), whose user works in recruitment.
+insert into HRMS_Permissions (ID, Name) values
+  ('1958D588-2B10-4251-8029-D6D7B4663DB3', '部门用工申请'), ('73A6F418-1121-4756-A04F-FBAE8D854C4A', '用工征集管理'),
+  ('0C927C6A-6FD9-43DC-B713-C235DA6AE15B', '人力规划管理'), ('E4A181D9-D2DB-4DFA-8534-82283725355C', '招聘计划管理'),
+  ('DDA322C7-B6C7-4380-83E3-D14BAF310420', '招聘职位管理'), ('71D84A20-7A73-4907-9B9F-6241775C75D7', '招聘信息管理'),
+  ('EA99F40C-A3D0-4442-AC4C-4ABF67D4E039', '应聘人员列表'), ('8AEDF25A-F9B2-4F3C-9D21-80CD5881D8F8', '简历初筛'),
+  ('A6CB5B0A-6D08-47EA-88FB-A2C9724CE32D', '面试管理'), ('6DFA1A8F-A642-4F7F-A0B5-6CAB6847EA76', '用人部门筛选'),
+  ('3F636713-EE3A-4C27-9A26-AAF350D65EA2', '甄选录用'), ('653685C0-D925-4241-A1D3-EA1BF678C8B4', '招聘总结'),
+  ('EF919F24-BA62-4C8B-A0D6-1BC4C6C26216', '应聘人员综合报表'), ('31AA6E0A-1823-445E-9722-8331D77DD1CC', '高级人才列表')
+  on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID)
+  select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', ID from HRMS_Permissions
+  where ID in ('1958D588-2B10-4251-8029-D6D7B4663DB3', '73A6F418-1121-4756-A04F-FBAE8D854C4A', '0C927C6A-6FD9-43DC-B713-C235DA6AE15B',
+    'E4A181D9-D2DB-4DFA-8534-82283725355C', 'DDA322C7-B6C7-4380-83E3-D14BAF310420', '71D84A20-7A73-4907-9B9F-6241775C75D7',
+    'EA99F40C-A3D0-4442-AC4C-4ABF67D4E039', '8AEDF25A-F9B2-4F3C-9D21-80CD5881D8F8', 'A6CB5B0A-6D08-47EA-88FB-A2C9724CE32D',
+    '6DFA1A8F-A642-4F7F-A0B5-6CAB6847EA76', '3F636713-EE3A-4C27-9A26-AAF350D65EA2', '653685C0-D925-4241-A1D3-EA1BF678C8B4',
+    'EF919F24-BA62-4C8B-A0D6-1BC4C6C26216', '31AA6E0A-1823-445E-9722-8331D77DD1CC')
+    and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = HRMS_Permissions.ID);
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
+  select PositionID, RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
+  where PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and RightID <> '9550955C-6E7D-47B7-8FBF-EA62570D5A3E'
+    and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
+
+-- The resume's code lists (RCSystem.CodeClass: select * … order by index_, and the description of a code),
+-- which the applicant pages fill their lists from; the sex list with the values the pages name
+-- (Applicant.Sex: 1 男, 2 女, otherwise 未说明).
+create table if not exists REC_Code_Sex (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+insert into REC_Code_Sex (Code, Description, Index_) values ('0', '未说明', 0), ('1', '男', 1), ('2', '女', 2)
+  on conflict do nothing;
+create table if not exists REC_Code_HomePlace (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_WorkPeriod (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_YearSalary (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_HealthStatus (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_MarriedStatus (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Census (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Nationality (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_WorkKind (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_MonthSalary (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Trade (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Function (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_WillWorkPlace (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_CompanyKind (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_PoliticsStatus (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_FamilyOrigin (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_PersonalIngredient (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Speciality (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Skill (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_SkillGrade (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Position (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_Diploma (Code varchar(20) primary key, Description varchar(100), Index_ int default 0);
+create table if not exists REC_Code_FoodTypeStatus (FID varchar(50) primary key, FName varchar(100), FCode varchar(20));
+create table if not exists rec_code_tradesimilarity (ID uuid primary key, Name varchar(100), index_ int default 0);
+create table if not exists rec_code_positionsimilarity (ID uuid primary key, Name varchar(100), index_ int default 0);
+create table if not exists rec_code_remark (ID uuid primary key, Name varchar(100), index_ int default 0);
+create table if not exists HM_EM_BloodType (ID uuid primary key, Name varchar(100), index_ int default 0);
+
+-- The recruitment business services whose workflow use the pages ask for (ServiceFactory.GetService: the
+-- requisition 2260C7D0…, the HR plan B8EB5BF4…, the recruitment plan 063CC463…, the employment D08A65FE…),
+-- built in and run without workflow until one is set up.
+insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn) values
+  ('2260C7D0-9A6B-4905-A277-31DCAC29E4E1', '用工申请', 0, 1), ('B8EB5BF4-6EA4-4D4C-885D-A0291BDDBB48', '人力规划', 0, 1),
+  ('063CC463-F5B4-4865-ADD7-963206A57EE8', '招聘计划', 0, 1), ('D08A65FE-E8D0-4FC9-940D-8B6ABC1255AA', '录用', 0, 1)
+  on conflict (ID) do nothing;
