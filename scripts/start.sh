@@ -28,7 +28,7 @@ RUN="$(mktemp -d /tmp/hr-web.XXXXXX)"
 WEBROOT="$RUN/webroot"
 mkdir -p "$WEBROOT/bin" "$RUN/nginx"
 # Markup and settings from web/; the code-behinds are compiled into bin/.
-(cd web && find . \( -name '*.aspx' -o -name '*.ascx' -o -name '*.asmx' -o -name 'Global.asax' -o -name 'Web.config' \) \
+(cd web && find . \( -name '*.aspx' -o -name '*.ascx' -o -name '*.asmx' -o -name 'Global.asax' -o -name 'Web.config' -o -name '*.svg' \) \
   -not -path './bin/*' -not -path './obj/*' -exec cp --parents {} "$WEBROOT/" \;)
 sed -i "s|<add key=\"ConnectionString\" value=\"\" />|<add key=\"ConnectionString\" value=\"$HR_DB_CONNECTION\" />|" "$WEBROOT/Web.config"
 # The log settings that the program hands to LogApp at start (Global.asax), from part 011.

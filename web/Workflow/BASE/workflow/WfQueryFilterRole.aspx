@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Kingdee.Erp.Base.Workflow.BASE.workflow.WfQueryFilterRole" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>WfQueryFilterRole</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Label id="LabelResource" runat="server" />
+    <asp:Label id="LabelStatus" runat="server" />
+    <asp:Label id="LabelActivityDef" runat="server" />
+    <asp:Label id="LabelCreationDateTimeStart" runat="server" />
+    <asp:Label id="LabelCreationDateTimeEnd" runat="server" />
+    <asp:Label id="LabelFromDateTimeStart" runat="server" />
+    <asp:Label id="LabelFromDateTimeEnd" runat="server" />
+    <asp:Label id="LabelCompleteDateTimeStart" runat="server" />
+    <asp:Label id="LabelCompleteDateTimeEnd" runat="server" />
+    <asp:Label id="LabelProcessDef" runat="server" />
+    <erp:KDTextBox id="KDTextBoxResource" runat="server" />
+    <erp:KDTextBox id="KDTextBoxActivityDef" runat="server" />
+    <erp:KDDropDownList id="KDDropDownListStatus" runat="server" />
+    <erp:KDDatePicker id="KDDatePickerCreationDateTimeStart" runat="server" />
+    <erp:KDDatePicker id="KDDatePickerCreationDateTimeEnd" runat="server" />
+    <erp:KDDatePicker id="KDDatePickerFromDateTimeStart" runat="server" />
+    <erp:KDDatePicker id="KDDatePickerCompleteDateTimeStart" runat="server" />
+    <erp:KDDatePicker id="KDDatePickerCompleteDateTimeEnd" runat="server" />
+    <erp:KDTextBox id="KDTextBoxProcessDef" runat="server" />
+    <erp:KDDatePicker id="KDDatePickerFromDateTimeEnd" runat="server" />
+    <erp:KDErpButton id="KDButtonQuery" runat="server" />
+    <erp:KDErpButton id="KDButtonQuit" runat="server" />
+  </form>
+</body>
+</html>

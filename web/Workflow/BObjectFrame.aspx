@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Kingdee.Erp.Base.Workflow.BObjectFrame" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>BObjectFrame</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+
+  </form>
+</body>
+</html>

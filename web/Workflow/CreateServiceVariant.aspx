@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Workflow.CreateServiceVariant" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CreateServiceVariant</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_save" runat="server" />
+    <erp:KDErpButton id="btn_close" runat="server" />
+    <asp:DropDownList id="drpVariant" runat="server" />
+    <asp:TextBox id="VariantName" runat="server" />
+    <asp:TextBox id="DefaultValue" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:CheckBox id="checked_flag" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="drpVariant" />
+    <input type="hidden" id="hdStatus" runat="server" />
+  </form>
+</body>
+</html>

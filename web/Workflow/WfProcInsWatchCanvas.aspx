@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Kingdee.Erp.Base.Workflow.WfProcInsWatchCanvas" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>WfProcInsWatchCanvas</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Xml id="XmlWfProcDef" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,40 @@
+<%@ Page Language="C#" Inherits="Kingdee.Erp.Base.Workflow.workflow.WfProxyEdit" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>WfProxyEdit</title>
+</head>
+<body>
+  <form id="form1" runat="server">
+    <asp:ScriptManager id="scriptManager" runat="server" />
+    <asp:Button id="btnPostBack" runat="server" OnClick="btnPostBack_Click" />
+    <asp:Button id="btnSave" runat="server" OnClick="btnSave_Click" />
+    <input type="hidden" id="hidProcessIds" runat="server" />
+    <input type="text" id="txtPrincipal" runat="server" />
+    <img id="imgSearchPrincipalEmployee" runat="server" />
+    <input type="hidden" id="hidPrincipalEmployee" runat="server" />
+    <input type="text" id="txtAgentEmployee" runat="server" />
+    <input type="hidden" id="hidAgentEmployee" runat="server" />
+    <input type="hidden" id="hidStartDate" runat="server" />
+    <input type="hidden" id="hidEndDate" runat="server" />
+    <textarea id="txtNote" runat="server"></textarea>
+    <asp:UpdatePanel id="gridPanel" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false" OnGetDataSource="dgItemList_GetDataSource">
+      <Columns>
+        <asp:BoundColumn DataField="FCode" />
+        <asp:BoundColumn DataField="FName" />
+        <asp:BoundColumn DataField="Status" />
+        <asp:BoundColumn DataField="UseStatus" />
+        <asp:BoundColumn DataField="FDescription" />
+        <asp:BoundColumn DataField="FCreateDate" />
+        <asp:BoundColumn DataField="FValidFrom" />
+        <asp:BoundColumn DataField="FValidTo" />
+      </Columns>
+    </kd:KDGrid>
+    <asp:UpdatePanel id="UpdatePanel1" runat="server" />
+    <input type="hidden" id="hidProxyId" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Kingdee.Erp.Base.Workflow.WfTransVarTree" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>WfTransVarTree</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btnOk" runat="server" />
+    <erp:KDErpButton id="btnCancel" runat="server" />
+    <erp:KDTreeView id="trvVarible" runat="server" />
+    <input type="hidden" id="txtActControlXml" runat="server" />
+  </form>
+</body>
+</html>

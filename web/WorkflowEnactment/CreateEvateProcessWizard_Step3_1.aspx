@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.WorkflowEnactment.CreateEvateProcessWizard_Step3_1" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CreateEvateProcessWizard_Step3_1</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <erp:KDErpButton id="btn_previous_1" runat="server" />
+    <erp:KDErpButton id="btn_next_1" runat="server" />
+    <asp:Repeater id="myRepeater" runat="server" />
+  </form>
+</body>
+</html>
