@@ -34,7 +34,7 @@ namespace HrWebUIV92
 			new string[] { "薪酬管理", "薪酬", "WebSalary/WebSalary_Main.aspx" },
 			new string[] { "报表", "员工报表", "Report/EmployeeSolutions.aspx" },
 			new string[] { "系统管理", "系统管理", "SysManage/Default.aspx" },
-			new string[] { "工作流", "流程定义", "Workflow/WfProcDefList.aspx" },
+			new string[] { "工作流", "流程定义", "Workflow/Default.aspx", "审批代理", "Workflow/wfProxyList.aspx" },
 			new string[] { "消息" }
 		};
 

@@ -88,5 +88,14 @@ create operator = (leftarg = boolean, rightarg = int, function = tsql_bool_eq_in
 create operator <> (leftarg = boolean, rightarg = int, function = tsql_bool_ne_int, commutator = <>, negator = =);
 create operator = (leftarg = int, rightarg = boolean, function = tsql_int_eq_bool, commutator = =, negator = <>);
 create operator <> (leftarg = int, rightarg = boolean, function = tsql_int_ne_bool, commutator = <>, negator = =);
+-- A uniqueidentifier column compared with a string column (T-SQL converts the string).
+create function tsql_text_eq_uuid(a text, b uuid) returns boolean language sql immutable as $$ select lower(a) = b::text $$;
+create function tsql_uuid_eq_text(a uuid, b text) returns boolean language sql immutable as $$ select a::text = lower(b) $$;
+create function tsql_text_ne_uuid(a text, b uuid) returns boolean language sql immutable as $$ select lower(a) <> b::text $$;
+create function tsql_uuid_ne_text(a uuid, b text) returns boolean language sql immutable as $$ select a::text <> lower(b) $$;
+create operator = (leftarg = text, rightarg = uuid, function = tsql_text_eq_uuid, commutator = =, negator = <>);
+create operator = (leftarg = uuid, rightarg = text, function = tsql_uuid_eq_text, commutator = =, negator = <>);
+create operator <> (leftarg = text, rightarg = uuid, function = tsql_text_ne_uuid, commutator = <>, negator = =);
+create operator <> (leftarg = uuid, rightarg = text, function = tsql_uuid_ne_text, commutator = <>, negator = =);
 -- insert/update of 0 or 1 into a bit column.
 update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and casttarget = 'bool'::regtype;

@@ -101,6 +101,12 @@ alter table HRMS_ServiceProcesses add column if not exists ServiceId varchar(36)
 create table if not exists T_WF_BusinessObject (FID varchar(36) primary key, FNumber varchar(80), FName varchar(100),
   FAlias varchar(100), FBusinessTypeID varchar(36), FRelativeTable varchar(100), FAssemblyName varchar(255),
   FFullClassName varchar(255), FIsSysData int default 0);
+-- The business types that group them (BusiTypeTree, the adapter's function list) and their operations
+-- (WorkflowModelSvrUpdate writes them; ServiceDB.GetServiceOperate reads a service's).
+create table if not exists T_WF_BusinessType (FID varchar(36) primary key, FName varchar(100));
+create table if not exists T_WF_Operate (FID varchar(36) primary key, FName varchar(100), FOperateType int,
+  FDescription varchar(500), FBusinessObjectID varchar(36), FAlias varchar(100), FTargetUrl varchar(500),
+  FBOMethodID varchar(36), FSequence int);
 
 -- Process and activity instances (FObjectType 'WfProcess' / 'WfActivity').
 create table T_WF_RunObject (
@@ -166,7 +172,9 @@ create table T_WF_RunAssignment (
   FReaded boolean default false,
   FOperate varchar(50),
   FBOName varchar(100),
-  FDescription varchar(500)
+  FDescription varchar(500),
+  -- the agent (a proxy) who handles the work item for its resource: the participants list and the approval records join it
+  FAgentID varchar(36)
 );
 create index IX_WF_RunAssignment_FNodeInstID on T_WF_RunAssignment (FNodeInstID);
 create index IX_WF_RunAssignment_FResourceId on T_WF_RunAssignment (FResourceId);

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Kingdee.Erp.Base.Workflow.WfProcDefSave" %>
+<%@ Page Language="C#" AutoEventWireup="false" ValidateRequest="false" Inherits="Kingdee.Erp.Base.Workflow.WfProcDefSave" %>
 <!DOCTYPE html>
 <html>
 <head>
@@ -6,6 +6,7 @@
   <title>WfProcDefSave</title>
 </head>
 <body>
+  <script>var sSaveState = "<%= sSaveState %>", sMessage = "<%= sMessage %>";</script>
   <form id="Form1" runat="server">
     <input type="hidden" id="txtServiceId" runat="server" />
     <input type="hidden" id="txtAction" runat="server" />
