@@ -11,8 +11,16 @@
     <erp:KDErpButton id="ImgButton_confirm" runat="server" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:TextBox id="tx_Name" runat="server" />
-    <asp:DropDownList id="droplist_Condition" runat="server" />
-    <asp:DropDownList id="droplist_Class" runat="server" />
+    <asp:DropDownList id="droplist_Condition" runat="server">
+      <asp:ListItem Value="All" />
+      <asp:ListItem Value="Agree" />
+      <asp:ListItem Value="NotAgree" />
+    </asp:DropDownList>
+    <asp:DropDownList id="droplist_Class" runat="server">
+      <asp:ListItem Value="position" />
+      <asp:ListItem Value="employee" />
+      <asp:ListItem Value="node" />
+    </asp:DropDownList>
     <input type="checkbox" id="cb_continue" runat="server" />
     <input type="checkbox" id="cb_isCanViewBill" runat="server" />
     <input type="hidden" id="inp_ProcessID" runat="server" />
