@@ -10,13 +10,21 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_save" runat="server" />
     <erp:KDErpButton id="btn_close" runat="server" />
-    <asp:DropDownList id="drpVariant" runat="server" />
+    <asp:DropDownList id="drpVariant" runat="server">
+      <asp:ListItem Value="13" />
+      <asp:ListItem Value="14" />
+      <asp:ListItem Value="15" />
+      <asp:ListItem Value="1" />
+      <asp:ListItem Value="2" />
+      <asp:ListItem Value="3" />
+      <asp:ListItem Value="5" />
+    </asp:DropDownList>
     <asp:TextBox id="VariantName" runat="server" />
     <asp:TextBox id="DefaultValue" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:CheckBox id="checked_flag" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
-    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="drpVariant" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="VariantName" />
     <input type="hidden" id="hdStatus" runat="server" />
   </form>
 </body>

@@ -21,7 +21,9 @@
     <asp:Label id="lblComment" runat="server" />
     <asp:Label id="lblDocumentation" runat="server" />
     <asp:Label id="lblName" runat="server" />
-    <erp:KDTabStrip id="tbsSelect" runat="server" />
+    <erp:KDTabStrip id="tbsSelect" runat="server">
+      <ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab />
+    </erp:KDTabStrip>
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDTextBox id="txtComment" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
@@ -80,9 +82,24 @@
     <asp:Label id="lblMessageOption" runat="server" />
     <asp:Label id="lblMessageDef" runat="server" />
     <erp:KDDropDownList id="ddlSelect" runat="server" />
-    <erp:KDSortedRadioButtonList id="rdnReturn" runat="server" />
-    <erp:KDSortedRadioButtonList id="rdnOrgUnitOption" runat="server" />
-    <erp:KDSortedRadioButtonList id="rdnMessage" runat="server" />
+    <erp:KDSortedRadioButtonList id="rdnReturn" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+      <asp:ListItem Value="2" />
+      <asp:ListItem Value="3" />
+    </erp:KDSortedRadioButtonList>
+    <erp:KDSortedRadioButtonList id="rdnOrgUnitOption" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+      <asp:ListItem Value="2" />
+    </erp:KDSortedRadioButtonList>
+    <erp:KDSortedRadioButtonList id="rdnMessage" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+      <asp:ListItem Value="2" />
+      <asp:ListItem Value="3" />
+      <asp:ListItem Value="4" />
+    </erp:KDSortedRadioButtonList>
     <erp:KDF7Selector id="KDF7SelectorTask" runat="server" />
     <erp:KDTextBox id="txtName" runat="server" />
     <erp:KDTextBox id="txtType" runat="server" />
@@ -154,7 +171,13 @@
     <erp:KDIcon id="KDIconDeleteOutParameter" runat="server" />
     <erp:KDIcon id="KdiconAddProcessVariable" runat="server" />
     <erp:KDIcon id="KdiconDeleteProcessVariable" runat="server" />
-    <erp:KDSortedRadioButtonList id="kdsrlParRelation" runat="server" />
+    <erp:KDSortedRadioButtonList id="kdsrlParRelation" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+      <asp:ListItem Value="2" />
+      <asp:ListItem Value="3" />
+      <asp:ListItem Value="4" />
+    </erp:KDSortedRadioButtonList>
     <erp:KDIcon id="KdiconAddEmployee" runat="server" />
     <erp:KDIcon id="KdiconDeleteEmployee" runat="server" />
     <erp:KDIcon id="KdiconAddExpressPerformer" runat="server" />
@@ -162,16 +185,32 @@
     <asp:CheckBox id="ckbAllowEndFlow" runat="server" />
     <asp:CheckBox id="ckbAllowChooseParticipant" runat="server" />
     <asp:Label id="lblStartMode" runat="server" />
-    <erp:KDSortedRadioButtonList id="kdsrlStartMode" runat="server" />
+    <erp:KDSortedRadioButtonList id="kdsrlStartMode" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+    </erp:KDSortedRadioButtonList>
     <asp:Label id="lblFinishMode" runat="server" />
-    <erp:KDSortedRadioButtonList id="kdsrlFinishMode" runat="server" />
+    <erp:KDSortedRadioButtonList id="kdsrlFinishMode" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+    </erp:KDSortedRadioButtonList>
     <erp:KDIcon id="KdiconAddMessageReceiver" runat="server" />
     <erp:KDIcon id="KdiconDeleteMessageReceiver" runat="server" />
     <erp:KDErpButton id="KdbuttonPreviewMessage" runat="server" />
-    <erp:KDSortedRadioButtonList id="kdsrlJoinCond" runat="server" />
-    <erp:KDSortedRadioButtonList id="kdsrlSplitCond" runat="server" />
+    <erp:KDSortedRadioButtonList id="kdsrlJoinCond" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+    </erp:KDSortedRadioButtonList>
+    <erp:KDSortedRadioButtonList id="kdsrlSplitCond" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+      <asp:ListItem Value="2" />
+    </erp:KDSortedRadioButtonList>
     <asp:Label id="lblTransferStyle" runat="server" />
-    <erp:KDSortedRadioButtonList id="kdsrlTransferStyle" runat="server" />
+    <erp:KDSortedRadioButtonList id="kdsrlTransferStyle" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+    </erp:KDSortedRadioButtonList>
     <erp:KDIcon id="KdiconAddEventBooker" runat="server" />
     <erp:KDIcon id="KdiconDeleteEventBooker" runat="server" />
     <asp:Label id="lblReturnBackCondition" runat="server" />

@@ -34,7 +34,9 @@
         <erp:HeaderColumn />
       </erp:Header>
     </erp:KDXGrid>
-    <erp:KDTabStrip id="tsHoriz" runat="server" />
+    <erp:KDTabStrip id="tsHoriz" runat="server">
+      <ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab />
+    </erp:KDTabStrip>
     <erp:KDXGrid id="KDXGrid1" runat="server" />
     <erp:KDIcon id="KDIconAddCondition" runat="server" />
     <erp:KDIcon id="KDIconDeleteCondition" runat="server" />
