@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.ATSFlows.WfATSSubjectFrame" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>WfATSSubjectFrame</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <iframe src="<%= _billListUrl %>"></iframe>
+  </form>
+</body>
+</html>

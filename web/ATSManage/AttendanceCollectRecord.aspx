@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.ATSManage.AttendanceCollectRecord" %>
+<%@ Register TagPrefix="hrp" Namespace="Kingdee.ERP.HRMS.KDHRWebControls" Assembly="Kingdee.ERP.HRMS.KDHRWebControls" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AttendanceCollectRecord</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <hrp:HRPrint id="myLedger" runat="server" />
+    <uc1:framebase id="MyBannerInfo" runat="server" />
+    <input type="hidden" id="emp_id" runat="server" />
+    <asp:LinkButton id="lbRefresh" runat="server" />
+    <input type="hidden" id="hdType" runat="server" />
+    <input type="hidden" id="hdFilter" runat="server" />
+    <asp:LinkButton id="lbFilter" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

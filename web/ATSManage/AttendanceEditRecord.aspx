@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="ZalleRia.ATSManage.AttendanceEditRecord" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="hrp" Namespace="Kingdee.ERP.HRMS.KDHRWebControls" Assembly="Kingdee.ERP.HRMS.KDHRWebControls" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AttendanceEditRecord</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:LinkButton id="lbFilter" runat="server" />
+    <hrp:HRPrint id="myLedger" runat="server" />
+    <input type="hidden" id="hdEmpId" runat="server" />
+    <input type="hidden" id="hdSelRows" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,39 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.ATSManage.HolidayDetailRecord" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HolidayDetailRecord</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:LinkButton id="lbRefresh" runat="server" />
+    <input type="hidden" id="condition" runat="server" />
+    <input type="hidden" id="emp_id" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="EmpCode" />
+        <asp:BoundColumn DataField="EmpName" />
+        <asp:BoundColumn DataField="FSheetNO" />
+        <asp:BoundColumn DataField="FHolidayType" />
+        <asp:BoundColumn DataField="StartDate" />
+        <asp:BoundColumn DataField="EndDate" />
+        <asp:BoundColumn DataField="StartTime" />
+        <asp:BoundColumn DataField="EndTime" />
+        <asp:BoundColumn DataField="FLeaveLength" />
+        <asp:BoundColumn DataField="FTypeUnit" />
+        <asp:BoundColumn DataField="FullDay" />
+        <asp:BoundColumn DataField="FSubmitDate" />
+        <asp:BoundColumn DataField="FReason" />
+        <asp:BoundColumn DataField="Limit" />
+        <asp:BoundColumn DataField="FStatus" />
+        <asp:BoundColumn DataField="Dept" />
+      </Columns>
+    </kd:KDGrid>
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Attendance.AntiAuditingRecords" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AntiAuditingRecords</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:LinkButton id="lbSure" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Label id="message" runat="server" />
+    <asp:Literal id="title" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Attendance.AttendanceCalculator" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AttendanceCalculator</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:DropDownList id="drpDisplayItems" runat="server" />
+    <asp:TextBox id="txtContent" runat="server" />
+    <asp:RadioButtonList id="rd_operator" runat="server" />
+    <asp:RadioButtonList id="rd_selected" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="imgCancel" runat="server" />
+  </form>
+</body>
+</html>

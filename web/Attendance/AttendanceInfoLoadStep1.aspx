@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Attendance.AttendanceInfoLoadStep1" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AttendanceInfoLoadStep1</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtSheetName" runat="server" />
+    <input type="file" id="uploadFile" runat="server" />
+    <erp:KDErpButton id="ImageNext" runat="server" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <span id="message" runat="server"></span>
+    <asp:DropDownList id="ddlSheetName" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Attendance.VocationPeriodSet" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>VocationPeriodSet</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate1" runat="server" />
+    <asp:TextBox id="txtContent" runat="server" />
+    <asp:TextBox id="txtPeriodName" runat="server" />
+    <asp:LinkButton id="lbRefresh" runat="server" />
+    <asp:LinkButton id="lbAdd" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:CheckBox id="inputRepeat" runat="server" />
+    <asp:Label id="SuccessMsg" runat="server" />
+    <erp:KDErpButton id="ImageSure" runat="server" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,68 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.MyPlan.MyPlanAllViewFrame" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>MyPlanAllViewFrame</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <input type="hidden" id="hdPerPeriodID" runat="server" />
+    <input type="hidden" id="hdCurPeriodID" runat="server" />
+    <input type="hidden" id="hdNextPeriodID" runat="server" />
+    <input type="hidden" id="hdCurDate" runat="server" />
+    <input type="hidden" id="hdFlag1" runat="server" />
+    <input type="hidden" id="beginTime" runat="server" />
+    <input type="hidden" id="endTime" runat="server" />
+    <input type="hidden" id="hdDisplayStatus" runat="server" />
+    <input type="hidden" id="hdFieldNameCache" runat="server" />
+    <asp:TextBox id="tbPlanUp" runat="server" />
+    <asp:Label id="lbTitleExecutorName" runat="server" />
+    <asp:Label id="lbPeriod" runat="server" />
+    <asp:Label id="lbPeriod1" runat="server" />
+    <asp:Label id="lbExecutorName" runat="server" />
+    <asp:Label id="lbSuperiorName" runat="server" />
+    <asp:Label id="lbExecutorJobName" runat="server" />
+    <asp:Label id="lbSuperiorJobName" runat="server" />
+    <asp:Label id="lbMarkType" runat="server" />
+    <asp:Label id="lbPlan" runat="server" />
+    <asp:Label id="lbExecutor" runat="server" />
+    <asp:Label id="lbSuperior" runat="server" />
+    <asp:Label id="lbExecutorJob" runat="server" />
+    <asp:Label id="lbSuperiorJob" runat="server" />
+    <asp:Label id="lbPlanSelf" runat="server" />
+    <asp:Label id="lbPlanUp" runat="server" />
+    <asp:Label id="lbPlanComplete" runat="server" />
+    <asp:Label id="lbMeanUp" runat="server" />
+    <asp:Label id="lbMarkUp" runat="server" />
+    <asp:Label id="lbMark" runat="server" />
+    <asp:Label id="lbSelfSign" runat="server" />
+    <asp:TextBox id="txtSelfSign" runat="server" />
+    <asp:Label id="lbSelfSignDate" runat="server" />
+    <asp:Label id="lbSeniorSign" runat="server" />
+    <asp:TextBox id="txtSeniorSign" runat="server" />
+    <asp:Label id="lbSeniorSignDate" runat="server" />
+    <asp:Panel id="plMark" runat="server" />
+    <input type="hidden" id="selectedids" runat="server" />
+    <asp:LinkButton id="lbPreTime" runat="server" />
+    <asp:LinkButton id="lbNextTime" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:LinkButton id="lbEventRecord" runat="server" />
+    <asp:LinkButton id="lbStart_date" runat="server" />
+    <asp:DropDownList id="drpEmp" runat="server" />
+    <asp:DropDownList id="drpExmMode" runat="server" />
+    <asp:Panel id="PanelYes" runat="server" />
+    <asp:Panel id="PanelInfo" runat="server" />
+    <input type="hidden" id="isOver" runat="server" />
+    <input type="hidden" id="hdModifyXml" runat="server" />
+    <asp:TextBox id="tbPlanComplete" runat="server" />
+    <asp:TextBox id="tbMeanUp" runat="server" />
+    <asp:TextBox id="tbMarkUp" runat="server" />
+    <asp:Literal id="lt_script" runat="server" />
+    <kd:KDSpread id="KDSpread1" runat="server" />
+  </form>
+</body>
+</html>

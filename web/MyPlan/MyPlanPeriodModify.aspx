@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.MyPlan.MyPlanPeriodModify" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>MyPlanPeriodModify</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_save" runat="server" />
+    <erp:KDErpButton id="btn_cancel" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:TextBox id="txtPlanName" runat="server" />
+    <asp:DropDownList id="ddlInterval" runat="server" />
+    <asp:TextBox id="txtCode" runat="server" />
+    <asp:TextBox id="txtSequence" runat="server" />
+    <asp:Label id="lbError" runat="server" />
+    <asp:Label id="isFillPlan" runat="server" />
+    <asp:LinkButton id="OKBtn" runat="server" />
+    <asp:CheckBox id="cbContinue" runat="server" />
+    <input type="hidden" id="hdStartTimeOld" runat="server" />
+    <input type="hidden" id="hdStartTime" runat="server" />
+    <input type="hidden" id="hdEndTime" runat="server" />
+    <input type="hidden" id="logid" runat="server" />
+    <input type="hidden" id="hdPlanName" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.MyPlan.MyPlanPeriodMutiCreate" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>MyPlanPeriodMutiCreate</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_save" runat="server" />
+    <erp:KDErpButton id="btn_cancel" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:DropDownList id="ddlInterval" runat="server" />
+    <asp:Label id="lbError" runat="server" />
+    <asp:LinkButton id="OKBtn" runat="server" />
+    <input type="hidden" id="hdStartTime" runat="server" />
+    <input type="hidden" id="hdEndTime" runat="server" />
+  </form>
+</body>
+</html>

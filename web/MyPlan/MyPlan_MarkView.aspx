@@ -1,0 +1,44 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.MyPlan.MyPlan_MarkView" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>MyPlan_MarkView</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="ExecutorName" />
+        <asp:BoundColumn DataField="StartTime" />
+        <asp:BoundColumn DataField="StopTime" />
+        <asp:TemplateColumn><ItemTemplate><%# GetMark(Eval("Mark")) %></ItemTemplate></asp:TemplateColumn>
+        <asp:BoundColumn DataField="MarkType" />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate1" runat="server" />
+    <input type="hidden" id="isOver" runat="server" />
+    <input type="hidden" id="isNoSolution" runat="server" />
+    <input type="hidden" id="isNoPeriod" runat="server" />
+    <input type="hidden" id="CurEmpID" runat="server" />
+    <input type="hidden" id="BackTime" runat="server" />
+    <input type="hidden" id="selectedid" runat="server" />
+    <input type="hidden" id="Condition" runat="server" />
+    <input type="hidden" id="recordID" runat="server" />
+    <asp:LinkButton id="lbQuery" runat="server" />
+    <asp:LinkButton id="lbSingelSelect" runat="server" />
+    <asp:LinkButton id="lbDelete" runat="server" />
+    <asp:LinkButton id="lbAllSelect" runat="server" />
+    <asp:LinkButton id="lbTimeChange" runat="server" />
+    <asp:Label id="lbAverage_mark" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Literal id="ltscript_drpEmp" runat="server" />
+    <asp:DropDownList id="drpEmp" runat="server" />
+    <asp:DropDownList id="drpPeriod" runat="server" />
+  </form>
+</body>
+</html>

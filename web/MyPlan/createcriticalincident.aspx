@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.MyPlan.CreateCriticalIncident" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CreateCriticalIncident</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_save" runat="server" />
+    <erp:KDErpButton id="btn_close" runat="server" />
+    <input type="hidden" id="ip_TimeGenerated" runat="server" />
+    <asp:DropDownList id="ddl_Emp" runat="server" />
+    <asp:TextBox id="txt_Content" runat="server" />
+    <asp:TextBox id="txt_Type" runat="server" />
+    <asp:TextBox id="txt_Score" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:CheckBox id="checked_flag" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>
