@@ -63,6 +63,9 @@ end $$;
 
 create function datepart(part text, d timestamp) returns int language sql immutable as $$
   select date_part(tsql_datepart_unit(part), d)::int $$;
+-- datename: the part as text (a month by its name).
+create function datename(part text, d timestamp) returns text language sql immutable as $$
+  select case tsql_datepart_unit(part) when 'month' then to_char(d, 'FMMonth') else date_part(tsql_datepart_unit(part), d)::int::text end $$;
 
 -- convert(varchar(n), value, style): the date styles the program uses.
 create function tsql_style(d timestamp, style int) returns text language sql immutable as $$

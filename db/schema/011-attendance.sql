@@ -279,4 +279,5 @@ alter table HR_ATS_PeriodHolidayLimit
   add column if not exists FCanTimes int default 0, add column if not exists FUsedTimes int default 0,
   add column if not exists FNextMinusCount numeric(18, 2) default 0, add column if not exists FStatus int default 0,
   add column if not exists FOperatorHost varchar(100), add column if not exists FOperatorIP varchar(50),
-  add column if not exists FOperateTime timestamp, add column if not exists FOperator uuid;
+  add column if not exists FOperateTime timestamp, add column if not exists FOperator uuid,
+  add column if not exists FHolidayType int;

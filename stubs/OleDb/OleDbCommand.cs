@@ -102,6 +102,12 @@ namespace Stubs.OleDb
             foreach (OleDbParameter p in m_parameters)
             {
                 if (p.Direction == ParameterDirection.ReturnValue || p.Direction == ParameterDirection.Output) continue;
+                if (sql.MarkerCount == 0 && p.ParameterName != null && p.ParameterName.StartsWith("@", StringComparison.Ordinal))
+                {
+                    // No ? markers: the statement names its parameters (@name), and they are bound by name.
+                    cmd.Parameters.Add(p.ToNpgsql(p.ParameterName.Substring(1)));
+                    continue;
+                }
                 marker++;
                 if (marker > sql.MarkerCount) break;
                 cmd.Parameters.Add(p.ToNpgsql(TSqlTranslator.MarkerPrefix + marker));

@@ -249,7 +249,13 @@ namespace Stubs.OleDb
         public new OleDbParameter this[string name] { get { return m_items[IndexOfOrThrow(name)]; } set { m_items[IndexOfOrThrow(name)] = value; } }
 
         public OleDbParameter Add(OleDbParameter value) { m_items.Add(value); return value; }
-        public override int Add(object value) { m_items.Add((OleDbParameter)value); return m_items.Count - 1; }
+        public override int Add(object value)
+        {
+            // Another provider's parameter (a page hands SqlParameters to DbUtils) is taken by its name and value.
+            IDataParameter other = value as OleDbParameter == null ? value as IDataParameter : null;
+            m_items.Add(other == null ? (OleDbParameter)value : new OleDbParameter(other.ParameterName, other.Value));
+            return m_items.Count - 1;
+        }
         public OleDbParameter Add(string name, OleDbType type) { return Add(new OleDbParameter(name, type)); }
         public OleDbParameter Add(string name, OleDbType type, int size) { return Add(new OleDbParameter(name, type, size)); }
         public OleDbParameter Add(string name, OleDbType type, int size, string sourceColumn) { return Add(new OleDbParameter(name, type, size, sourceColumn)); }

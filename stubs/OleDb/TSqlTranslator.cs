@@ -256,6 +256,8 @@ namespace Stubs.OleDb
                 string w = tok.Value.ToLowerInvariant();
 
                 if (w == "isnull" && call) { tok.Value = "coalesce"; continue; }
+                // T-SQL has no limit clause: the word is a name there (a reserved word in PostgreSQL).
+                if (w == "limit") { tok.Kind = TokenKind.Name; tok.Value = "\"limit\""; continue; }
                 if (w == "insert" && next >= 0 && !t[next].Is("into") && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name)) { t.Insert(next, new Token(TokenKind.Word, "into ")); continue; }
                 if (w == "delete" && next >= 0 && !t[next].Is("from") && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name))
                 {
@@ -454,10 +456,15 @@ namespace Stubs.OleDb
                     }
                     if (end < 0) end = t.Count;
                     int eq = NextSignificant(t, start);
-                    if ((t[start].Kind == TokenKind.Word || t[start].Kind == TokenKind.Name) && !t[start].Value.StartsWith("@", StringComparison.Ordinal)
+                    if ((t[start].Kind == TokenKind.Word || t[start].Kind == TokenKind.Name || t[start].Kind == TokenKind.Text) && !t[start].Value.StartsWith("@", StringComparison.Ordinal)
                         && eq >= 0 && eq < end && t[eq].IsPunct("="))
                     {
                         Token alias = t[start];
+                        if (alias.Kind == TokenKind.Text)
+                        {
+                            // 'Alias' = expression: the alias written as a string.
+                            alias = new Token(TokenKind.Name, "\"" + alias.Value.Substring(1, alias.Value.Length - 2).Replace("''", "'").Replace("\"", "\"\"") + "\"");
+                        }
                         int exprStart = eq + 1;
                         List<Token> tail = new List<Token>();
                         tail.Add(new Token(TokenKind.Space, " "));

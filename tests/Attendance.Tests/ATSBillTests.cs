@@ -94,6 +94,24 @@ namespace Attendance.Tests
             return dt;
         }
 
+        // The holiday-type list (ATSHolidayType.aspx) hands each row's unit and its legal and
+        // rest-day rules to the page under the names FDateUnit, FIsLegal and FIsRest.
+        [Fact]
+        public void Holiday_types_are_listed_with_the_names_the_type_list_reads()
+        {
+            int type = new Random().Next(100000, 900000);
+            DbUtils.RunCommand("INSERT INTO HR_ATS_HolidayType (FID, FCode, FName, FUnit, FIsIncludeRest, FIsIncludeLegal, FStatus) VALUES (?, ?, ?, ?, ?, ?, 1)",
+                DbUtils.MakeInt32InParam("FID", type), DbUtils.MakeNVarCharInParam("FCode", "T" + type, 50),
+                DbUtils.MakeNVarCharInParam("FName", "年假", 50), DbUtils.MakeGuidInParam("FUnit", new Guid(DayUnit)),
+                DbUtils.MakeBitInParam("FIsIncludeRest", true), DbUtils.MakeBitInParam("FIsIncludeLegal", false));
+
+            DataRow row = new WfATSHolodayBF().GetHolidayTypeInfo().Select("FID = " + type)[0];
+            Assert.Equal(new Guid(DayUnit), (Guid)row["FDateUnit"]);
+            Assert.False((bool)row["FIsLegal"]);
+            Assert.True((bool)row["FIsRest"]);
+            DbUtils.RunCommand("DELETE FROM HR_ATS_HolidayType WHERE FID = ?", DbUtils.MakeInt32InParam("FID", type));
+        }
+
         // A leave bill is split by day over the employee's shifts: a rest day of the roster is
         // left out when the leave type does not count rest days, the length in days is the sum of
         // the details, and a leave lying wholly on a rest day is refused.

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem;
+using Kingdee.ERP.HRMS.Data;
 using Xunit;
 
 namespace Evaluation.Tests
@@ -182,6 +183,52 @@ namespace Evaluation.Tests
             category.Delete();
             low.Delete();
             high.Delete();
+        }
+
+        // The level list (Mcompetencylist.aspx) keys its rows by the competency, shows the level's
+        // remark and whether a position, employee or applicant refers to that level.
+        [Fact]
+        public void The_level_list_of_a_category_keys_rows_by_competency_and_marks_referenced_levels()
+        {
+            string code = NewCode();
+            CompetencyCategory category = AddCategory(Guid.Empty, code, "Category " + code, "Category " + code, 1);
+            CompetencyLevel low = AddLevel("L" + code, 1);
+            CompetencyLevel high = AddLevel("H" + code, 2);
+            Competency competency = AddCompetency(category.ID, "C1");
+            AddStandard(competency.ID, low.ID);
+            AddStandard(competency.ID, high.ID);
+            Guid position = Guid.NewGuid();
+            PositionCompetency.BatchInsert(position.ToString(), competency.ID, high.ID, Guid.Empty);
+
+            DataTable levels = Competency.GetCompetencyLevels(code, false);
+            Assert.All(levels.Rows.Cast<DataRow>(), r => Assert.Equal(competency.ID, (Guid)r["ID"]));
+            Assert.Equal(new[] { "no", "yes" }, levels.Rows.Cast<DataRow>().Select(r => (string)r["IsRef"]).ToArray());
+            Assert.True(levels.Columns.Contains("LevelComment"));
+
+            new PositionCompetency((Guid)PositionCompetency.List(position).Rows[0]["ID"]).Delete();
+            competency.Delete();
+            category.Delete();
+            low.Delete();
+            high.Delete();
+        }
+
+        // The rule-setting page (CompetencyRuleSet.aspx) names its columns as 'ID' = CASE ... and
+        // hands its competency IDs as SqlParameters named @id0, @id1 ... to DbUtils.
+        [Fact]
+        public void The_rule_setting_query_takes_string_aliases_and_named_sql_parameters()
+        {
+            string code = NewCode();
+            CompetencyCategory category = AddCategory(Guid.Empty, code, "Category " + code, "Category " + code, 1);
+            Competency competency = AddCompetency(category.ID, "C1");
+
+            DataTable table;
+            DbUtils.RunSelectCommand("select f.code, 'IsNull' = CASE WHEN f.ID is null THEN '0' ELSE '1' END from HR_CMP_Competency f where f.ID in (@id0)",
+                out table, new System.Data.SqlClient.SqlParameter("@id0", competency.ID.ToString()));
+            Assert.Single(table.Rows);
+            Assert.Equal("1", table.Rows[0]["IsNull"]);
+
+            competency.Delete();
+            category.Delete();
         }
 
         [Fact]

@@ -12,13 +12,13 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:RequiredFieldValidator id="Requiredfieldvalidator3" runat="server" ControlToValidate="txtNum" />
+    <asp:RequiredFieldValidator id="Requiredfieldvalidator3" runat="server" ControlToValidate="txtStep" />
     <asp:Literal id="ltscript" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtNum" />
-    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtNum" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="ddlType" />
     <asp:RequiredFieldValidator id="validRuleName" runat="server" ControlToValidate="txtName" />
-    <asp:RangeValidator id="Rangevalidator1" runat="server" ControlToValidate="txtNum" MinimumValue="0" MaximumValue="999999999" Type="Double" />
-    <asp:CompareValidator id="CompareValidator1" runat="server" ControlToValidate="txtNum" Operator="DataTypeCheck" Type="Double" />
+    <asp:RangeValidator id="Rangevalidator1" runat="server" ControlToValidate="txtStep" MinimumValue="1" MaximumValue="999999999" Type="Integer" />
+    <asp:CompareValidator id="CompareValidator1" runat="server" ControlToValidate="txtStep" Operator="DataTypeCheck" Type="Integer" />
     <asp:TextBox id="txtNum" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtStep" runat="server" />

@@ -19,7 +19,7 @@
         <erp:HeaderColumn Type="label" />
         <erp:HeaderColumn Type="label" />
         <erp:HeaderColumn Type="label" />
-        <erp:HeaderColumn Type="select" />
+        <erp:HeaderColumn Type="label" />
       </erp:Header>
     </erp:KDXGrid>
     <asp:Literal id="ltscript" runat="server" />

@@ -25,7 +25,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             DataTable dataTable;
             DbUtils.RunSelectCommand(
                 "SELECT FID AS CriticalIncidentID, FEmployeeID AS EmployeeID, FContent AS Content, FTimeGenerated AS TimeGenerated, " +
-                "FCreateDate AS CreateDate, FOwnerID AS OwnerID, FOwnerName AS OwnerName, FType AS Type, FScore AS Score, FIsCheck " +
+                "FCreateDate AS CreateDate, FOwnerID AS OwnerID, FOwnerName AS OwnerName, FType AS Type, FType, FScore AS Score, FIsCheck " +
                 "FROM HM_EM_CriticalIncident WHERE FEmployeeID = ? AND FTimeGenerated >= ? AND FTimeGenerated <= ?" +
                 (onlyChecked ? " AND FIsCheck = 1" : "") + " ORDER BY FTimeGenerated",
                 out dataTable,

@@ -209,7 +209,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.ATSSystemDB
 		public DataTable GetHolidayTypeInfo()
 		{
 			DataTable dataTable;
-			DbUtils.RunSelectCommand("SELECT * FROM HR_ATS_HolidayType WHERE FStatus = 1 ORDER BY FCode", out dataTable);
+			DbUtils.RunSelectCommand("SELECT *, FUnit AS FDateUnit, FIsIncludeLegal AS FIsLegal, FIsIncludeRest AS FIsRest FROM HR_ATS_HolidayType WHERE FStatus = 1 ORDER BY FCode", out dataTable);
 			return dataTable;
 		}
 

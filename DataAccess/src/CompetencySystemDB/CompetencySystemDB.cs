@@ -141,8 +141,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.CompetencySystemDB
 			return Select(SelectWithCategory + "ORDER BY K.Code, C.Code");
 		}
 
-		private const string SelectLevels = @"SELECT C.ID AS CompetencyID, C.Code, C.Content, C.CategoryID, K.Code AS CategoryCode, K.FullName,
-					S.ID AS CompetencyStandardID, S.LevelID, L.Name AS LevelName, L.Index_, S.LevelDescription
+		private const string SelectLevels = @"SELECT C.ID, C.ID AS CompetencyID, C.Code, C.Content, C.CategoryID, K.Code AS CategoryCode, K.FullName,
+					S.ID AS CompetencyStandardID, S.LevelID, L.Name AS LevelName, L.Index_, S.LevelDescription, S.Comment AS LevelComment,
+					CASE WHEN EXISTS (SELECT 1 FROM HR_CMP_PositionCompetency R WHERE R.CompetencyID = C.ID AND R.LevelID = S.LevelID)
+						OR EXISTS (SELECT 1 FROM HR_CMP_EmployeeCompetency R WHERE R.CompetencyID = C.ID AND R.LevelID = S.LevelID)
+						OR EXISTS (SELECT 1 FROM HR_CMP_ApplicantCompetency R WHERE R.CompetencyID = C.ID AND R.LevelID = S.LevelID)
+						THEN 'yes' ELSE 'no' END AS IsRef
 				FROM HR_CMP_Competency C INNER JOIN HR_CMP_CompetencyCategory K ON K.ID = C.CategoryID
 				INNER JOIN HR_CMP_CompetencyStandard S ON S.CompetencyID = C.ID
 				INNER JOIN HR_CMP_CompetencyLevel L ON L.ID = S.LevelID ";

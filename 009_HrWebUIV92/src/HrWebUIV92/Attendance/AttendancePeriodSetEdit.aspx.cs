@@ -194,6 +194,12 @@ namespace HrWebUIV92.Attendance
             }
         }
 
+        protected override void OnInit(EventArgs e)
+        {
+            this.InitializeComponent();
+            base.OnInit(e);
+        }
+
         private void InitializeComponent()
         {
             this.LinkButton2.Click += new EventHandler(this.LinkButton2_Click);

@@ -369,6 +369,15 @@ namespace Kingdee.ERP.Web.UI.WebControls
                 writer.RenderEndTag();
             }
             writer.RenderEndTag();
+            if (!ReadOnly)
+            {
+                // 行数：改大即在末尾添加空行（客户端添加行的替代）
+                writer.AddAttribute(HtmlTextWriterAttribute.Type, "number");
+                writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID + "$rows");
+                writer.AddAttribute(HtmlTextWriterAttribute.Value, rows.Count.ToString());
+                writer.RenderBeginTag(HtmlTextWriterTag.Input);
+                writer.RenderEndTag();
+            }
         }
 
         private void RenderCell(HtmlTextWriter writer, HeaderColumn column, XmlElement cell, string name)
@@ -426,6 +435,12 @@ namespace Kingdee.ERP.Web.UI.WebControls
         /// </summary>
         public bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
+            int rowCount = 0;
+            bool added = !ReadOnly && int.TryParse(postCollection[this.UniqueID + "$rows"], out rowCount) && rowCount > DataRows;
+            if (added)
+            {
+                DataRows = rowCount;
+            }
             if (ReadOnly || DataXml.Trim().Length == 0)
             {
                 return false;
@@ -471,7 +486,7 @@ namespace Kingdee.ERP.Web.UI.WebControls
             {
                 DataXml = doc.DocumentElement.OuterXml;
             }
-            return changed;
+            return changed || added;
         }
 
         public void RaisePostDataChangedEvent()
