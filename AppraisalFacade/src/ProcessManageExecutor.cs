@@ -109,12 +109,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// issuerId 是否为 receiverId 的过程管理下达人。
+        /// issuerId 是否为 receiverId 的过程管理下达人；未指定下达人时，多层上级即默认下达人（SetSenddown）。
         /// </summary>
         public static bool CanIssure(Guid receiverId, Guid issuerId)
         {
             ProcessManageExecutor executor = GetProcessManageExecutor(receiverId);
-            return executor != null && executor.SenderID == issuerId;
+            if (executor == null || executor.SenderID == Guid.Empty)
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee issuer = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployee(issuerId);
+                return issuer != null && ProcessManager.GetUnderlings(issuer).Exists(delegate(Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee e) { return e.ID == receiverId; });
+            }
+            return executor.SenderID == issuerId;
         }
 
         /// <summary>

@@ -102,7 +102,8 @@ namespace Stubs.OleDb
             foreach (OleDbParameter p in m_parameters)
             {
                 if (p.Direction == ParameterDirection.ReturnValue || p.Direction == ParameterDirection.Output) continue;
-                if (sql.MarkerCount == 0 && p.ParameterName != null && p.ParameterName.StartsWith("@", StringComparison.Ordinal))
+                if (sql.MarkerCount == 0 && p.ParameterName != null && p.ParameterName.StartsWith("@", StringComparison.Ordinal)
+                    && sql.Text.IndexOf(p.ParameterName, StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     // No ? markers: the statement names its parameters (@name), and they are bound by name.
                     cmd.Parameters.Add(p.ToNpgsql(p.ParameterName.Substring(1)));

@@ -256,8 +256,17 @@ namespace Stubs.OleDb
                 string w = tok.Value.ToLowerInvariant();
 
                 if (w == "isnull" && call) { tok.Value = "coalesce"; continue; }
-                // T-SQL has no limit clause: the word is a name there (a reserved word in PostgreSQL).
-                if (w == "limit") { tok.Kind = TokenKind.Name; tok.Value = "\"limit\""; continue; }
+                // limit used as a name (T-SQL has no limit clause; a reserved word in PostgreSQL).
+                if (w == "limit")
+                {
+                    int prev = PrevSignificant(t, i);
+                    if ((prev >= 0 && (t[prev].Is("as") || t[prev].IsPunct("."))) || (next >= 0 && (t[next].Is("as") || t[next].Is("from")
+                        || t[next].IsPunct(",") || t[next].IsPunct(")") || t[next].IsPunct("="))))
+                    {
+                        tok.Kind = TokenKind.Name; tok.Value = "\"limit\"";
+                    }
+                    continue;
+                }
                 if (w == "insert" && next >= 0 && !t[next].Is("into") && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name)) { t.Insert(next, new Token(TokenKind.Word, "into ")); continue; }
                 if (w == "delete" && next >= 0 && !t[next].Is("from") && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name))
                 {

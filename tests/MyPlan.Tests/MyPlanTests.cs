@@ -44,6 +44,29 @@ namespace MyPlan.Tests
 
         // MyPlanManage: the executor writes his plan for a period, the superior scores it (then it may not
         // be deleted), SendEmailList finds it by a date and the one before it; MyPlan_MarkView deletes a record.
+        // SetSenddown.aspx stores no issuer for an underling whose issuer is the default one (a
+        // superior); createcriticalincident.aspx and MyPlanManage.aspx then let that superior issue.
+        [Fact]
+        public void A_superior_issues_by_default_until_another_issuer_is_set()
+        {
+            Guid boss = Guid.NewGuid(), employee = Guid.NewGuid(), other = Guid.NewGuid();
+            Guid bossPosition = Guid.NewGuid(), position = Guid.NewGuid();
+            foreach (Guid id in new[] { boss, employee, other })
+                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Name, Status) VALUES (?, '员工', 1)", DbUtils.MakeGuidInParam("EM_ID", id));
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name) VALUES (?, '经理')", DbUtils.MakeGuidInParam("ID", bossPosition));
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, ParentID) VALUES (?, '专员', ?)", DbUtils.MakeGuidInParam("ID", position), DbUtils.MakeGuidInParam("ParentID", bossPosition));
+            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)", DbUtils.MakeGuidInParam("EmID", boss), DbUtils.MakeGuidInParam("PositionID", bossPosition));
+            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)", DbUtils.MakeGuidInParam("EmID", employee), DbUtils.MakeGuidInParam("PositionID", position));
+
+            Assert.True(ProcessManageExecutor.CanIssure(employee, boss));
+            Assert.False(ProcessManageExecutor.CanIssure(employee, other));
+            Assert.False(ProcessManageExecutor.CanIssure(boss, employee));
+
+            ProcessManageExecutor.Insert(employee, 0, Guid.Empty, Guid.Empty, DateTime.MinValue, other, bossPosition);
+            Assert.True(ProcessManageExecutor.CanIssure(employee, other));
+            Assert.False(ProcessManageExecutor.CanIssure(employee, boss));
+        }
+
         [Fact]
         public void A_plan_record_is_written_scored_found_and_deleted()
         {

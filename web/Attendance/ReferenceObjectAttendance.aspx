@@ -24,8 +24,8 @@
         <asp:BoundColumn DataField="EndDate" />
       </Columns>
     </kd:KDGrid>
-    <asp:DropDownList id="ddlCategory" runat="server" />
-    <asp:DropDownList id="ddlPeriod" runat="server" />
+    <asp:DropDownList id="ddlCategory" runat="server" AutoPostBack="true" />
+    <asp:DropDownList id="ddlPeriod" runat="server" AutoPostBack="true" />
     <asp:Label id="lblSelectText" runat="server" />
     <asp:Panel id="PanelVocationList" runat="server" />
     <asp:Panel id="PanelAttendanceList" runat="server" />

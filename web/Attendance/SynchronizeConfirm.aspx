@@ -20,7 +20,7 @@
     <asp:Literal id="title" runat="server" />
     <asp:Table id="MainTable" runat="server" />
     <asp:Table id="SqlCondition" runat="server" />
-    <asp:DropDownList id="list" runat="server" />
+    <asp:DropDownList id="list" runat="server" AutoPostBack="true" />
   </form>
 </body>
 </html>

@@ -20,8 +20,8 @@
     <input type="hidden" id="hdStyleValue" runat="server" />
     <input type="hidden" id="hdPositionCompetencyIdAndMatch" runat="server" />
     <input type="hidden" id="hdStandardCompetencyIdAndMatch" runat="server" />
-    <asp:RadioButton id="spStyle1" runat="server" />
-    <asp:RadioButton id="spStyle2" runat="server" />
+    <asp:RadioButton id="spStyle1" runat="server" AutoPostBack="true" />
+    <asp:RadioButton id="spStyle2" runat="server" AutoPostBack="true" />
     <erp:KDErpButton id="btnAdd" runat="server" />
     <erp:KDErpButton id="btnDelete" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />

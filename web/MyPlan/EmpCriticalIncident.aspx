@@ -23,7 +23,7 @@
         <asp:BoundColumn DataField="FIsCheck" />
       </Columns>
     </kd:KDGrid>
-    <asp:DropDownList id="ddl_Emp" runat="server" />
+    <asp:DropDownList id="ddl_Emp" runat="server" AutoPostBack="true" />
     <input type="hidden" id="ip_startTime" runat="server" />
     <input type="hidden" id="ip_stopTime" runat="server" />
     <input type="hidden" id="selectedID" runat="server" />

@@ -17,8 +17,8 @@
     </kd:KDGrid>
     <input type="hidden" id="hdDate" runat="server" />
     <input type="hidden" id="hdDate1" runat="server" />
-    <asp:DropDownList id="drpEmp" runat="server" />
-    <asp:DropDownList id="drpPeriod" runat="server" />
+    <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
+    <asp:DropDownList id="drpPeriod" runat="server" AutoPostBack="true" />
     <asp:LinkButton id="lbAllSelect" runat="server" />
     <asp:Label id="lbAverage_mark" runat="server" />
     <input type="hidden" id="isOver" runat="server" />

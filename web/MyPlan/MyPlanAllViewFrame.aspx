@@ -52,7 +52,7 @@
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:LinkButton id="lbEventRecord" runat="server" />
     <asp:LinkButton id="lbStart_date" runat="server" />
-    <asp:DropDownList id="drpEmp" runat="server" />
+    <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpExmMode" runat="server" />
     <asp:Panel id="PanelYes" runat="server" />
     <asp:Panel id="PanelInfo" runat="server" />

@@ -63,7 +63,7 @@
     <asp:LinkButton id="lbIssurePlan" runat="server" />
     <asp:Panel id="plSuperiorName" runat="server" />
     <asp:Panel id="plMark" runat="server" />
-    <asp:DropDownList id="drpEmp" runat="server" />
+    <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpExmMode" runat="server" />
     <asp:Panel id="PanelYes" runat="server" />
     <asp:Panel id="PanelInfo" runat="server" />

@@ -37,8 +37,8 @@
     <asp:Label id="lbAverage_mark" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <asp:Literal id="ltscript_drpEmp" runat="server" />
-    <asp:DropDownList id="drpEmp" runat="server" />
-    <asp:DropDownList id="drpPeriod" runat="server" />
+    <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
+    <asp:DropDownList id="drpPeriod" runat="server" AutoPostBack="true" />
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
     <erp:KDErpButton id="btn_save" runat="server" />
     <erp:KDErpButton id="btn_close" runat="server" />
     <input type="hidden" id="ip_TimeGenerated" runat="server" />
-    <asp:DropDownList id="ddl_Emp" runat="server" />
+    <asp:DropDownList id="ddl_Emp" runat="server" AutoPostBack="true" />
     <asp:TextBox id="txt_Content" runat="server" />
     <asp:TextBox id="txt_Type" runat="server" />
     <asp:TextBox id="txt_Score" runat="server" />
