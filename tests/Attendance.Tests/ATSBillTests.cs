@@ -112,6 +112,19 @@ namespace Attendance.Tests
             DbUtils.RunCommand("DELETE FROM HR_ATS_HolidayType WHERE FID = ?", DbUtils.MakeInt32InParam("FID", type));
         }
 
+        // The leave detail list (HolidayDetailRecord.aspx) writes times with datename and reads the
+        // remaining quota of a union of both quota tables under the name Limit.
+        [Fact]
+        public void Leave_detail_list_reads_times_by_datename_and_the_quota_named_limit()
+        {
+            DataTable table;
+            DbUtils.RunSelectCommand("Select Right('0' + datename(hh,hl.FStartTime), 2) + ':' + Right('0' + datename(mi,hl.FStartTime), 2) as StartTime, Limit as Limit"
+                + " From (select FStartTime, isnull(FCount,0) as limit from hr_ats_periodholidaylimit union select FStartDate, 2 as limit from hr_ats_holidaylimit"
+                + " union select cast('2026-05-11 08:05' as datetime), 7 as limit) hl Where hl.limit = 7", out table);
+            Assert.Equal("08:05", table.Rows[0]["StartTime"]);
+            Assert.Equal(7, Convert.ToInt32(table.Rows[0]["Limit"]));
+        }
+
         // A leave bill is split by day over the employee's shifts: a rest day of the roster is
         // left out when the leave type does not count rest days, the length in days is the sum of
         // the details, and a leave lying wholly on a rest day is refused.
