@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.GlobalResource.KingdeeMsgBox" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>KingdeeMsgBox</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Literal id="ltmsg" runat="server" />
+  </form>
+</body>
+</html>

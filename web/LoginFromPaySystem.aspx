@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.LoginFromPaySystem" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>LoginFromPaySystem</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.ModifyAttendanceRecord" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ModifyAttendanceRecord</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:Table id="myTable" runat="server" />
+    <asp:TextBox id="txtEmpName" runat="server" />
+    <asp:TextBox id="txtCompany" runat="server" />
+    <asp:TextBox id="txtUnit" runat="server" />
+    <asp:TextBox id="txtpostion" runat="server" />
+    <input type="hidden" id="hdStartDate" runat="server" />
+    <input type="hidden" id="hdStopDate" runat="server" />
+    <input type="hidden" id="hdEmpID" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.SysManage.CCUserAccountFunctionList" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CCUserAccountFunctionList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="name" />
+      </Columns>
+    </kd:KDGrid>
+    <asp:Label id="lblCCUserAccount" runat="server" />
+    <asp:Label id="lblCCUserName" runat="server" />
+  </form>
+</body>
+</html>

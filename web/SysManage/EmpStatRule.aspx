@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.SysManage.EmpStatRule" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EmpStatRule</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:RadioButton id="rbnRecNo" runat="server" />
+    <asp:RadioButton id="rbnRecYes" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

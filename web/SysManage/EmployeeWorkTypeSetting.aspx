@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysManage.EmployeeWorkTypeSetting" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EmployeeWorkTypeSetting</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Table id="Table" runat="server" />
+    <asp:LinkButton id="lbsave" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.SysManage.HrAddTargetAllocatedSchema" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HrAddTargetAllocatedSchema</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:TextBox id="txtSchemaName" runat="server" />
+    <asp:TextBox id="txtSchemaSortNum" runat="server" />
+    <asp:CheckBox id="rbt_isConAdd" runat="server" />
+    <asp:LinkButton id="lbSure" runat="server" />
+    <input type="hidden" id="txtTargetID" runat="server" />
+    <input type="hidden" id="txtAddedCategoryFlag" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtSchemaName" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtSchemaName" />
+    <erp:KDErpButton id="imgBtnOk" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

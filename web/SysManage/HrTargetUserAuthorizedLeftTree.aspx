@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.SysManage.HrTargetUserAuthorizedLeftTree" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HrTargetUserAuthorizedLeftTree</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDTreeView id="kdtreeview" runat="server" />
+  </form>
+</body>
+</html>

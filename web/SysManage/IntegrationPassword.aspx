@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.SysManage.IntegrationPassword" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>IntegrationPassword</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtPassword" runat="server" />
+    <asp:TextBox id="txtNewPassword" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDErpButton id="imgBtnSave" runat="server" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysManage.IntegrationUserList" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>IntegrationUserList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtAccount" runat="server" />
+    <input type="text" id="txtPassword" runat="server" />
+    <asp:CompareValidator id="CompareValidator1" runat="server" ControlToValidate="txtConfirmPassword" ControlToCompare="txtPassword" />
+    <asp:CompareValidator id="CompareValidator2" runat="server" ControlToValidate="txtPassword" ControlToCompare="txtConfirmPassword" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <input type="text" id="txtConfirmPassword" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.SysManage.JobLevelSystemSetting" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>JobLevelSystemSetting</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:CheckBox id="ckbAllowView" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

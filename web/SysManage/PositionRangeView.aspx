@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysManage.PositionRangeView" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PositionRangeView</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <asp:LinkButton id="lbAddMember" runat="server" />
+    <input type="hidden" id="hdMemberList" runat="server" />
+    <input type="hidden" id="hdRightID" runat="server" />
+    <input type="hidden" id="hdSelectedIds" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysManage.SSOReflect" %>
+<%@ Register TagPrefix="uc1" TagName="DeleteDialogBox" Src="~/UserControls/DeleteDialogBox.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SSOReflect</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:DeleteDialogBox id="DeleteDialogBox1" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysManage.ShowRightByUsers" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="hrp" Namespace="Kingdee.ERP.HRMS.KDHRWebControls" Assembly="Kingdee.ERP.HRMS.KDHRWebControls" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ShowRightByUsers</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <hrp:HRPrint id="myLedger" runat="server" />
+    <asp:LinkButton id="lbQuery" runat="server" />
+    <input type="hidden" id="hidSelect" runat="server" />
+    <input type="hidden" id="hidWhere" runat="server" />
+    <input type="hidden" id="hidWhereAdvance" runat="server" />
+    <input type="hidden" id="hidSort" runat="server" />
+  </form>
+</body>
+</html>

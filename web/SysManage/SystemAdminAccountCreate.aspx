@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysManage.SystemAdminAccountCreate" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SystemAdminAccountCreate</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:TextBox id="txtUser" runat="server" />
+    <asp:TextBox id="txtDescription" runat="server" />
+    <asp:TextBox id="txtpwd" runat="server" />
+    <asp:TextBox id="txtcpwd" runat="server" />
+    <asp:TextBox id="txtRange" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtUser" />
+    <asp:CompareValidator id="CompareValidator1" runat="server" ControlToValidate="txtcpwd" ControlToCompare="txtpwd" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <input type="hidden" id="hdRangeID" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtRange" />
+    <asp:Literal id="ltscript" runat="server" />
+    <input type="hidden" id="hdFlag" runat="server" />
+    <asp:CheckBox id="chkIsStop" runat="server" />
+    <asp:CheckBox id="chkFrenquency" runat="server" />
+    <asp:TextBox id="txtFrenquencyValue" runat="server" />
+    <asp:DropDownList id="dropDownFrency" runat="server" />
+    <asp:CheckBox id="chkIsAllowLoginAfterExpired" runat="server" />
+    <asp:RangeValidator id="rvFrenquencyValue" runat="server" ControlToValidate="txtFrenquencyValue" MinimumValue="1" MaximumValue="2147483647" Type="Integer" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.SysManage.SystemSettingDimissionReason" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SystemSettingDimissionReason</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Table id="Table" runat="server" />
+    <asp:LinkButton id="lbsave" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

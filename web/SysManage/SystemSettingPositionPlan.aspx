@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysManage.SystemSettingPositionPlan" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SystemSettingPositionPlan</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <input type="radio" id="ckbSeparate" runat="server" />
+    <asp:LinkButton id="lbsave" runat="server" />
+    <asp:LinkButton id="lbnStartPlan" runat="server" />
+    <asp:LinkButton id="lbnClosePlan" runat="server" />
+    <asp:LinkButton id="lbnResetPlan" runat="server" />
+    <input type="radio" id="ckbCentralize" runat="server" />
+    <input type="hidden" id="manageType" runat="server" />
+    <input type="hidden" id="planEnableStatus" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

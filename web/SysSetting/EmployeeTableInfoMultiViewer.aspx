@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysSetting.EmployeeTableInfoMultiViewer" %>
+<%@ Register TagPrefix="hr" Namespace="Kingdee.ERP.HRMS.WebControls" Assembly="Kingdee.ERP.HRMS.WebControls" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EmployeeTableInfoMultiViewer</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Table id="tbInfo" runat="server" />
+    <asp:LinkButton id="lbAdd" runat="server" />
+    <asp:LinkButton id="lbDelete" runat="server" />
+    <asp:LinkButton id="lbModify" runat="server" />
+    <asp:LinkButton id="lbEnd" runat="server" />
+    <hr:OrganizationalMultiInputShowControl id="MultiViewerControl" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <input type="hidden" id="PageRtnValue" runat="server" />
+    <input type="hidden" id="trainnoteflag" runat="server" />
+    <input type="hidden" id="delPartTimeIds" runat="server" />
+    <input type="hidden" id="hdSalarySyn" runat="server" />
+  </form>
+</body>
+</html>

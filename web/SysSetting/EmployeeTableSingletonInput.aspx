@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysSetting.EmployeeTableSingletonInput" %>
+<%@ Register TagPrefix="hr" Namespace="Kingdee.ERP.HRMS.WebControls" Assembly="Kingdee.ERP.HRMS.WebControls" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EmployeeTableSingletonInput</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:LinkButton id="lbsave" runat="server" />
+    <hr:OrganizationalSingletonInputControl id="singletoninput" runat="server" />
+    <hr:OrganizationalSingletonInputControl id="Employeesingletoninputcontrol1" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <input type="hidden" id="hdSalarySyn" runat="server" />
+  </form>
+</body>
+</html>
