@@ -33,7 +33,8 @@ namespace HrWebUIV92
 			new string[] { "考勤管理", "考勤记录", "Attendance/AttendanceRecordMain.aspx" },
 			new string[] { "薪酬管理", "薪酬", "WebSalary/WebSalary_Main.aspx" },
 			new string[] { "报表", "员工报表", "Report/EmployeeSolutions.aspx" },
-			new string[] { "系统管理", "系统管理", "SysManage/Default.aspx" },
+			new string[] { "系统管理", "用户管理", "SysManage/AccountManage.aspx", "权限组", "SysManage/AccountManage_Group.aspx",
+				"系统参数", "SysManage/SystemSettings.aspx?Type=common", "日志管理", "SysManage/Default.aspx" },
 			new string[] { "工作流", "流程定义", "Workflow/WfProcDefList.aspx" },
 			new string[] { "消息" }
 		};
