@@ -10,7 +10,13 @@
     <asp:LinkButton id="lbSetUseGen" runat="server" />
     <asp:LinkButton id="lbGenerate" runat="server" />
     <span id="FONT1" runat="server"></span>
-    <asp:Table id="Table1" runat="server" />
+    <asp:Table id="Table1" runat="server">
+      <asp:TableRow><asp:TableCell /><asp:TableCell /></asp:TableRow>
+      <asp:TableRow><asp:TableCell /><asp:TableCell /></asp:TableRow>
+      <asp:TableRow><asp:TableCell /><asp:TableCell /></asp:TableRow>
+      <asp:TableRow><asp:TableCell /><asp:TableCell /></asp:TableRow>
+      <asp:TableRow><asp:TableCell /><asp:TableCell /></asp:TableRow>
+    </asp:Table>
     <asp:Literal id="message" runat="server" />
     <input type="hidden" id="setUseGenValue" runat="server" />
     <input type="hidden" id="clearFlag" runat="server" />

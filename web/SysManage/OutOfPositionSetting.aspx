@@ -15,10 +15,10 @@
     <erp:KDContainer id="KDContainerOutPos" runat="server" />
     <erp:KDContainer id="KDContainerDimission" runat="server" />
     <erp:KDContainer id="KDContainerRetire" runat="server" />
-    <erp:KDXGrid id="inpos" runat="server" />
-    <erp:KDXGrid id="outpos" runat="server" />
-    <erp:KDXGrid id="dimission" runat="server" />
-    <erp:KDXGrid id="retire" runat="server" />
+    <erp:KDXGrid id="inpos" runat="server"><erp:Header><erp:HeaderColumn /><erp:HeaderColumn /></erp:Header></erp:KDXGrid>
+    <erp:KDXGrid id="outpos" runat="server"><erp:Header><erp:HeaderColumn /><erp:HeaderColumn /></erp:Header></erp:KDXGrid>
+    <erp:KDXGrid id="dimission" runat="server"><erp:Header><erp:HeaderColumn /><erp:HeaderColumn /></erp:Header></erp:KDXGrid>
+    <erp:KDXGrid id="retire" runat="server"><erp:Header><erp:HeaderColumn /><erp:HeaderColumn /></erp:Header></erp:KDXGrid>
   </form>
 </body>
 </html>

@@ -21,8 +21,8 @@
     <asp:RangeValidator id="Rangevalidator1" runat="server" ControlToValidate="txFrenquencyValue" MinimumValue="1" MaximumValue="2147483647" Type="Integer" />
     <asp:CheckBox id="Checkbox3" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
-    <asp:RadioButton id="rdbAccountLogin" runat="server" />
-    <asp:RadioButton id="rdbMobileLogin" runat="server" />
+    <asp:RadioButton id="rdbAccountLogin" runat="server" GroupName="LoginType" />
+    <asp:RadioButton id="rdbMobileLogin" runat="server" GroupName="LoginType" />
     <asp:Label id="lblPassword" runat="server" />
     <asp:Label id="lblPasswordConfirm" runat="server" />
     <asp:TextBox id="txtPassWord" runat="server" />

@@ -67,8 +67,9 @@ namespace Kingdee.ERP.HRMS.Data
 		{
 			get
 			{
-				// Unboxing throws if the session has no "K3Version" entry.
-				return (K3Version)HttpContext.Current.Session["K3Version"];
+				// The sign-in writes no "K3Version" entry: the process's edition (HRMSRuntime.K3Version) stands in for it.
+				object version = HttpContext.Current.Session["K3Version"];
+				return version == null ? HRMSRuntime.K3Version : (K3Version)version;
 			}
 			set
 			{

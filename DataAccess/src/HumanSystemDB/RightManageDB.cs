@@ -192,18 +192,18 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			return id;
 		}
 
-		/// <summary>权限组的岗位改为 pIDs</summary>
+		/// <summary>权限组加入岗位 pIDs（已在组内的不重复加入；移出岗位由 DeleteGroupPosition 做）</summary>
 		public void SetPositions(Guid groupID, string[] pIDs)
 		{
-			DbUtils.RunCommand("DELETE FROM HRMS_RightGroup_Position WHERE GroupID = ?", P("GroupID", groupID));
 			foreach (string pID in pIDs)
 			{
-				if (pID != null && pID.Length > 0)
+				if (pID != null && pID.Length > 0
+					&& Count("SELECT COUNT(*) FROM HRMS_RightGroup_Position WHERE GroupID = ? AND PositionID = ?", P("GroupID", groupID), P("PositionID", G(pID))) == 0)
 					DbUtils.RunCommand("INSERT INTO HRMS_RightGroup_Position (GroupID, PositionID) VALUES (?, ?)", P("GroupID", groupID), P("PositionID", G(pID)));
 			}
 		}
 
-		/// <summary>权限组的岗位改为 pIDs，并把组的权限（rights）授予这些岗位</summary>
+		/// <summary>权限组加入岗位 pIDs，并把组的权限（rights）授予这些岗位</summary>
 		public void SetPositions(Guid groupID, string[] pIDs, ArrayList rights)
 		{
 			SetPositions(groupID, pIDs);
@@ -216,18 +216,18 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			}
 		}
 
-		/// <summary>权限组的权限改为 rIDs</summary>
+		/// <summary>权限组加入权限 rIDs（已有的不重复加入；收回由 RightGroup.DeleteRight 逐项做，连同组内岗位的权限）</summary>
 		public void SetRights(Guid groupID, string[] rIDs)
 		{
-			DbUtils.RunCommand("DELETE FROM HRMS_RightGroup_Right WHERE GroupID = ?", P("GroupID", groupID));
 			foreach (string rID in rIDs)
 			{
-				if (rID != null && rID.Length > 0)
+				if (rID != null && rID.Length > 0
+					&& Count("SELECT COUNT(*) FROM HRMS_RightGroup_Right WHERE GroupID = ? AND RightID = ?", P("GroupID", groupID), P("RightID", G(rID))) == 0)
 					DbUtils.RunCommand("INSERT INTO HRMS_RightGroup_Right (GroupID, RightID) VALUES (?, ?)", P("GroupID", groupID), P("RightID", G(rID)));
 			}
 		}
 
-		/// <summary>权限组的权限改为 rIDs，并授予组的岗位（positions）</summary>
+		/// <summary>权限组加入权限 rIDs，并授予组的岗位（positions）</summary>
 		public void SetRights(Guid groupID, string[] rIDs, ArrayList positions)
 		{
 			SetRights(groupID, rIDs);

@@ -1,0 +1,36 @@
+-- System management (009 SysManage pages): the password-control parameters that the user pages
+-- (UserChangePassword, PersonalInfoChange, SystemAdminAccountCreate, NormalUserList's password
+-- generation) and SystemSettingPwdCtrl read with BaseInfo.GetSysParamValue (row 0 of t_SystemProfile,
+-- category HRMS), and that SystemSettingPwdCtrl saves. Inferred first values, each the page's "off"
+-- or first choice: no safe-password rule (minimum length 6), the password typed by the administrator
+-- (GenPWDMethod 0, no appointed password), no password mail, no expiry (unit 1, day), no reuse
+-- period, no lock (0 errors, unit 0 minutes).
+insert into t_SystemProfile (FCategory, FKey, FValue) values
+  ('HRMS', 'UseSafePasswordMinLength', '6'), ('HRMS', 'GenPWDMethod', '0'), ('HRMS', 'AppointedPWD', ''),
+  ('HRMS', 'MailPWD', '0'), ('HRMS', 'PWDExpiryNum', '0'), ('HRMS', 'PWDExpiryPeriodUnit', '1'),
+  ('HRMS', 'PWDExpiryAlertNum', '0'), ('HRMS', 'PsdNotRepetitionPeriodNum', '0'),
+  ('HRMS', 'PsdNotRepetitionPeriodUnit', '1'), ('HRMS', 'LockErrorCount', '0'), ('HRMS', 'LockTestTime', '0'),
+  ('HRMS', 'LockTestSymbol', '0'), ('HRMS', 'ResumeTestTime', '0'), ('HRMS', 'ResumeTestSymbol', '0')
+  on conflict (FCategory, FKey) do nothing;
+-- The switch of the staff and organisation operation log (LogSetting.aspx, HistoryControl): one row
+-- of a fixed FID, FStartup 1 on, 0 off (first value: off).
+create table if not exists HR_Pub_LogSetting (FID uuid primary key, FStartup int default 0);
+insert into HR_Pub_LogSetting (FID, FStartup) values ('6305AD93-728B-466A-A2C3-3CF38B11014C', 0) on conflict (FID) do nothing;
+-- The fields of the new-employee form (HumanSystemSite, EmployeeCoding.IsCodeMustFill: "MustFill=1").
+create table if not exists HRMS_NewEmpSetting (ID uuid primary key, SysTableName varchar(50), SysFieldName varchar(50),
+  FieldName varchar(50), Display int default 0, MustFill int default 0, Sequence int, FieldID uuid);
+-- A right group's fixed mark (RightGroup.Type, GetFixedType; SetGroup writes 0 for a group made on
+-- the page), by which RightGroup.List sorts.
+alter table HRMS_RightGroup add column if not exists GroupType int default 0;
+-- The employee-code switches of EmployeeCodingSetting.aspx (EmployeeCoding: the generator, 0 off,
+-- 1 system rule, 2 user rule; the re-entry rule, 1 on), two rows of fixed IDs, first value off.
+create table if not exists HRMS_IsUseSysGen (ID uuid primary key, IsUseSysGen int default 0);
+insert into HRMS_IsUseSysGen (ID, IsUseSysGen) values ('368DF83E-97EF-4538-B9CD-F9E82445BA54', 0),
+  ('C6026659-0491-44BC-BFDD-B50CB9846FD0', 0) on conflict (ID) do nothing;
+-- The rights tree of the right-group pages (Right.GetPermissionListData, RightGroup.Rights/GetRights,
+-- PermissionTree.aspx): level, parent order, the names in the other two languages, the menu group
+-- (FGroupType 1: rights offered to right groups), category and description.
+alter table HRMS_Permissions add column if not exists Name_CHT varchar(200), add column if not exists Name_EN varchar(200),
+  add column if not exists TreeLevel int default 1, add column if not exists Sequence int default 0,
+  add column if not exists FGroupType int default 1, add column if not exists Category varchar(100),
+  add column if not exists Description varchar(500);

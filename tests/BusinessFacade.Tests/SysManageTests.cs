@@ -1,0 +1,126 @@
+using System;
+using System.Data;
+using System.Linq;
+using Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace BusinessFacade.Tests
+{
+    [Collection(TestDatabase.Collection)]
+    public class SysManageTests
+    {
+        // The position 人事专员 and its holder 张三 of db/schema/zz-login-data.sql.
+        private static readonly Guid Position = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201");
+        private static readonly Guid Employee = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301");
+
+        public SysManageTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        private static string Code()
+        {
+            return Guid.NewGuid().ToString("N").Substring(0, 10);
+        }
+
+        private static object Scalar(string sql, Guid id)
+        {
+            return DbUtils.RunScalarCommand(sql, DbUtils.MakeGuidInParam("@ID", id));
+        }
+
+        // As UserCreate.aspx, UserModify.aspx (stop, start, rename) and UserChangePassword.aspx do.
+        [Fact]
+        public void A_user_is_created_stopped_started_renamed_and_given_a_new_password()
+        {
+            string account = "u" + Code();
+            Assert.False(User.Exists(account));
+            User user = User.CreateUser(account, "first1");
+            Assert.NotNull(user);
+            Assert.True(User.Exists(account));
+            Assert.True(User.Exists(user.ID));
+
+            user.setAccountStop(true);
+            Assert.Equal((int)User.UserState.Admin, User.GetUser(user.ID).IsStop);
+            user.setAccountStop(false);
+            Assert.Equal((int)User.UserState.Normal, User.GetUser(user.ID).IsStop);
+
+            user.Update(account + "x", "clerk");
+            User read = User.GetUser(user.ID);
+            Assert.Equal(account + "x", read.Account);
+            Assert.Equal("clerk", read.Description);
+            Assert.False(User.Exists(account));
+
+            read.SetPassword("second2");
+            byte[] hash = (byte[])Scalar("SELECT PasswordHashValue FROM HRMS_Users WHERE ID = ?", user.ID);
+            Assert.Equal(Kingdee.ERP.HRMS.SystemFrameworks.Security.Cryptography.GetHashValue("second2"), hash);
+        }
+
+        private static Guid NewRight()
+        {
+            Guid right = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HRMS_Permissions (ID, Name, RightType) VALUES (?, ?, 1)",
+                DbUtils.MakeGuidInParam("@ID", right), DbUtils.MakeNVarCharInParam("@Name", "r" + Code(), 100));
+            return right;
+        }
+
+        private static bool EmployeeHolds(Guid right)
+        {
+            return Right.GetEmpRightRange(Employee).Rows.Cast<DataRow>().Any(r => (Guid)r["RightID"] == right);
+        }
+
+        // As UserGroupCreate.aspx, UserGroupMemberList.aspx (add a position) and PermissionTree.aspx
+        // (Type=1: the ticked rights are added, the others taken back) do; the sign-in hands the
+        // employee's rights (LoginInfo: GetEmpRightRange) to ValidatePermission.
+        [Fact]
+        public void Rights_given_to_a_group_and_taken_back_reach_the_employees_of_its_positions()
+        {
+            Guid kept = NewRight(), dropped = NewRight();
+            string name = "g" + Code();
+            Assert.False(RightGroup.ExistName(name));
+            Guid id = RightGroup.SetGroup(name, "clerks", 0);
+            Assert.True(RightGroup.ExistName(name));
+            try
+            {
+                RightGroup group = new RightGroup(id);
+                group.SetPositions(new string[] { Position.ToString() });
+                group.SetRights(new string[] { kept.ToString(), dropped.ToString() });
+                Assert.Contains(RightGroup.List(Position).Cast<RightGroup>(), g => g.ID == id);
+                Assert.True(EmployeeHolds(kept) && EmployeeHolds(dropped));
+
+                string[] ticked = { kept.ToString() };
+                group.SetRights(ticked);
+                group.DeleteRight(group.Rights().Cast<Right>().Where(r => !ticked.Contains(r.ID.ToString())).Select(r => r.ID.ToString()).ToArray());
+                Assert.Equal(new[] { kept }, group.Rights().Cast<Right>().Select(r => r.ID).ToArray());
+                Assert.True(EmployeeHolds(kept));
+                Assert.False(EmployeeHolds(dropped));
+            }
+            finally
+            {
+                RightGroup.DeleteGroup(id);
+                DbUtils.RunCommand("DELETE FROM HRMS_PositionRight WHERE RightID = ?", DbUtils.MakeGuidInParam("@ID", kept));
+            }
+            Assert.False(RightGroup.ExistName(name));
+        }
+
+        // As LogList.aspx?ID=Application does with the filter of EventLogFilterOption.aspx: operator,
+        // dates (style 111, yyyy/mm/dd) and entry types.
+        [Fact]
+        public void The_log_list_is_searched_by_operator_date_and_type()
+        {
+            EventLogNew log = new EventLogNew(LogType.Application);
+            string user = "op" + Code();
+            log.WriteEntry("kept", "tests", EventLogEntryType.Error, user);
+            log.WriteEntry("other type", "tests", EventLogEntryType.Information, user);
+            log.WriteEntry("other user", "tests", EventLogEntryType.Error, "admin");
+            string today = DateTime.Now.ToString("yyyy/MM/dd");
+            string where = "(UserAccount like '%" + user + "%') and"
+                + "(convert(char(10),TimeGenerated,111) >= '" + today + "') and"
+                + "(convert(char(10),TimeGenerated,111) <= '" + today + "') and"
+                + "((EntryType = " + (int)EventLogEntryType.Error + "))";
+            DataTable rows = EventLogNew.GetLogListByType(log.ID, 100, where);
+            Assert.Equal(new[] { "kept" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["Message"]).ToArray());
+        }
+    }
+}
