@@ -122,5 +122,21 @@ namespace BusinessFacade.Tests
             DataTable rows = EventLogNew.GetLogListByType(log.ID, 100, where);
             Assert.Equal(new[] { "kept" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["Message"]).ToArray());
         }
+
+        // As UserCreate.aspx records the new account (LogType.Write, a second name of Security):
+        // the entry goes to the log that LogSetting.xml names for that type.
+        [Fact]
+        public void A_log_type_of_several_names_is_written_to_its_log()
+        {
+            string message = "add user " + Code();
+            LogApp log = new LogApp(LogType.Write);
+            log.UserAccount = "administrator";
+            log.Source = "user management";
+            log.Message = message;
+            log.MessageType = EventLogEntryType.Information;
+            log.WriteEventLog();
+            DataTable rows = EventLogNew.GetLogListByType(new Guid("B71744FD-C504-4040-9783-3399BEBD6876"), 50);
+            Assert.Contains(rows.Rows.Cast<DataRow>(), r => (string)r["Message"] == message);
+        }
     }
 }

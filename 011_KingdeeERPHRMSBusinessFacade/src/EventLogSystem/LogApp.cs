@@ -164,9 +164,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
 				m_eventlogID = new Guid("FF1FDC24-4B91-48BD-820D-411D82BDA783");
 				return true;
 			}
-			if(GetXmlNodeChecked(logname) == true)
+			// A value has several names (LogType.Write is Security) and ToString gives any one of
+			// them: the setting is the node of whichever name stands in LogSetting.xml.
+			foreach(string name in Enum.GetNames(typeof(LogType)))
 			{
-				return true;
+				if((LogType)Enum.Parse(typeof(LogType), name) == logtype && GetXmlNodeChecked(name))
+				{
+					return true;
+				}
 			}
 			return false;
 		}
