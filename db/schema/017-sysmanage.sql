@@ -34,3 +34,10 @@ alter table HRMS_Permissions add column if not exists Name_CHT varchar(200), add
   add column if not exists TreeLevel int default 1, add column if not exists Sequence int default 0,
   add column if not exists FGroupType int default 1, add column if not exists Category varchar(100),
   add column if not exists Description varchar(500);
+-- The one mail-server row that SystemSettingEmail.aspx opens (NoticeSettings.GetMailSettingInfo reads
+-- row 0) and saves: at first no server and no mail sent.
+insert into RC_MailSetting (ID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0F01' where not exists (select 1 from RC_MailSetting);
+-- The serial number of the system employee-code rule (EmployeeCoding: MaxValue as text, one row of a
+-- fixed ID, from 0).
+create table if not exists HM_AutoCodingBase (ID uuid primary key, MaxValue varchar(20));
+insert into HM_AutoCodingBase (ID, MaxValue) values ('015A2B4D-BAF2-4FC1-AF6C-358293A3DDA2', '0') on conflict (ID) do nothing;

@@ -138,5 +138,45 @@ namespace BusinessFacade.Tests
             DataTable rows = EventLogNew.GetLogListByType(new Guid("B71744FD-C504-4040-9783-3399BEBD6876"), 50);
             Assert.Contains(rows.Rows.Cast<DataRow>(), r => (string)r["Message"] == message);
         }
+
+        // As SystemSettingEmail.aspx saves the mail server (the one row that it opens) and its link setting.
+        [Fact]
+        public void The_mail_settings_are_saved_and_read_back()
+        {
+            string host = "smtp" + Code();
+            Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB.MailSetting info = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.GetMailSettingInfo();
+            info.SMTPADDRESS = host;
+            info.AdminEmail = "admin@example.test";
+            info.SMTP_AuthenType = true;
+            info.IsSendEmail = true;
+            Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SaveNoticeSettingInfo(info);
+            Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SaveSysParamValue("HRMS", "MailDispayLink", "http://" + host + "/");
+            Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SaveSysParamValue("HRMS", "IsMailDisplayLink", "1");
+
+            Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB.MailSetting read = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.GetMailSettingInfo();
+            Assert.Equal(host, read.SMTPADDRESS);
+            Assert.Equal("admin@example.test", read.AdminEmail);
+            Assert.True(read.SMTP_AuthenType && read.IsSendEmail);
+            Assert.Equal("http://" + host + "/", Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.GetSysParamValue());
+            Assert.True(Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.IsSystemProfileSetTrue());
+        }
+
+        // As SystemSettingPwdCtrl.aspx saves the password rules that the user pages read.
+        [Fact]
+        public void The_password_rules_are_saved_and_read_by_the_user_pages()
+        {
+            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("IsUseSafePassword", "1");
+            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("UseSafePasswordMinLength", "9");
+            try
+            {
+                Assert.True(Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.IsSystemProfileSetTrue("IsUseSafePassword"));
+                Assert.Equal("9", Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.GetSysParamValue("UseSafePasswordMinLength").Rows[0]["FValue"].ToString());
+            }
+            finally
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("IsUseSafePassword", "0");
+                Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("UseSafePasswordMinLength", "6");
+            }
+        }
     }
 }

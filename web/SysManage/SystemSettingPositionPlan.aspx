@@ -7,12 +7,12 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <input type="radio" id="ckbSeparate" runat="server" />
+    <input type="radio" id="ckbSeparate" name="PlanMode" runat="server" />
     <asp:LinkButton id="lbsave" runat="server" />
     <asp:LinkButton id="lbnStartPlan" runat="server" />
     <asp:LinkButton id="lbnClosePlan" runat="server" />
     <asp:LinkButton id="lbnResetPlan" runat="server" />
-    <input type="radio" id="ckbCentralize" runat="server" />
+    <input type="radio" id="ckbCentralize" name="PlanMode" runat="server" />
     <input type="hidden" id="manageType" runat="server" />
     <input type="hidden" id="planEnableStatus" runat="server" />
     <asp:Literal id="ltscript" runat="server" />

@@ -13,8 +13,8 @@
     <asp:CheckBox id="ckPasswordPeriod" runat="server" />
     <asp:TextBox id="txtPwdPeriod" runat="server" />
     <asp:DropDownList id="dropDownFrency" runat="server" />
-    <input type="radio" id="GenPWDMethod_1" runat="server" />
-    <input type="radio" id="GenPWDMethod_2" runat="server" />
+    <input type="radio" id="GenPWDMethod_1" name="GenPWDMethod" runat="server" />
+    <input type="radio" id="GenPWDMethod_2" name="GenPWDMethod" runat="server" />
     <input type="checkbox" id="chkMailPassword" runat="server" />
     <input type="checkbox" id="chkMustEditWhenFirstLogin" runat="server" />
     <input type="checkbox" id="chkLockWhenHack" runat="server" />

@@ -64,18 +64,23 @@ namespace Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB
 			return table;
 		}
 
-		/// <summary>招聘参数（t_SystemProfile 中 HR / selv349）的值。</summary>
+		/// <summary>邮件中显示的链接地址（t_SystemProfile 中 HRMS / MailDispayLink，邮件设置页面保存）。</summary>
 		public static string GetSysParamValue()
 		{
-			return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT FValue FROM t_SystemProfile WHERE FCategory = ? AND FKey = ?",
-				DbUtils.MakeNVarCharInParam("FCategory", "HR", 30), DbUtils.MakeNVarCharInParam("FKey", "selv349", 30)));
+			return ProfileValue("MailDispayLink");
 		}
 
-		/// <summary>招聘参数的值为 1 或 true。</summary>
+		/// <summary>邮件中是否显示链接（HRMS / IsMailDisplayLink 为 1 或 true）。</summary>
 		public static bool IsSystemProfileSetTrue()
 		{
-			string value = GetSysParamValue().Trim();
+			string value = ProfileValue("IsMailDisplayLink").Trim();
 			return value == "1" || string.Compare(value, "true", true) == 0;
+		}
+
+		private static string ProfileValue(string key)
+		{
+			return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT FValue FROM t_SystemProfile WHERE FCategory = ? AND FKey = ?",
+				DbUtils.MakeNVarCharInParam("FCategory", "HRMS", 30), DbUtils.MakeNVarCharInParam("FKey", key, 30)));
 		}
 
 		/// <summary>读邮件设置的一列；表为空时取空值。</summary>

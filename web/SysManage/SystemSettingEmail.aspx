@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.SysManage.SystemSettingEmail" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SystemSettingEmail</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_sendemail_1" runat="server" />
+    <asp:LinkButton id="lbtsave" runat="server" />
+    <asp:TextBox id="txtmailaddr" runat="server" />
+    <asp:CheckBox id="ckIsAuthen" runat="server" />
+    <asp:CheckBox id="chkIsSenderAuthen" runat="server" />
+    <asp:CheckBox id="chkIsISO" runat="server" />
+    <asp:CheckBox id="ckIsUseAdminMailAddress" runat="server" />
+    <asp:TextBox id="txtAuthenAccount" runat="server" />
+    <asp:TextBox id="txtAuthenPassword" runat="server" />
+    <asp:TextBox id="txtAdminEmail" runat="server" />
+    <asp:CheckBox id="ckToMail" runat="server" />
+    <asp:LinkButton id="lbsave" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:RegularExpressionValidator id="emailFamatValidate" runat="server" ControlToValidate="txtAdminEmail" />
+    <asp:CheckBox id="ckIsMailDisplayLink" runat="server" />
+    <asp:TextBox id="txtMailDispayLink" runat="server" />
+  </form>
+</body>
+</html>
