@@ -17,6 +17,9 @@ create function charindex(sub text, s text) returns int language sql immutable a
 create function charindex(sub text, s text, start int) returns int language sql immutable as $$
   select case when strpos(substr(s, greatest(start, 1)), sub) = 0 then 0
               else strpos(substr(s, greatest(start, 1)), sub) + greatest(start, 1) - 1 end $$;
+-- stuff deletes n characters from start and puts r there (null when start is outside s), as in T-SQL.
+create function stuff(s text, start int, n int, r text) returns text language sql immutable as $$
+  select case when start < 1 or start > length(s) then null else overlay(s placing coalesce(r, '') from start for greatest(n, 0)) end $$;
 
 create function year(d timestamp) returns int language sql immutable as $$ select extract(year from d)::int $$;
 create function month(d timestamp) returns int language sql immutable as $$ select extract(month from d)::int $$;

@@ -41,3 +41,8 @@ insert into RC_MailSetting (ID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0F01' wh
 -- fixed ID, from 0).
 create table if not exists HM_AutoCodingBase (ID uuid primary key, MaxValue varchar(20));
 insert into HM_AutoCodingBase (ID, MaxValue) values ('015A2B4D-BAF2-4FC1-AF6C-358293A3DDA2', '0') on conflict (ID) do nothing;
+-- The group-query settings of CCSetting.aspx (category HRControlCenter, read as row 0): at first this
+-- account set is no control center (AccountType 0), with no site address, number or name.
+insert into t_SystemProfile (FCategory, FKey, FValue) values ('HRControlCenter', 'AccountType', '0'),
+  ('HRControlCenter', 'WebSiteAddress', ''), ('HRControlCenter', 'AccountNumber', ''), ('HRControlCenter', 'AccountName', '')
+  on conflict (FCategory, FKey) do nothing;

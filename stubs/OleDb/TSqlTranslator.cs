@@ -432,7 +432,7 @@ namespace Stubs.OleDb
                 new Token(TokenKind.Word, "select"), new Token(TokenKind.Space, " "), new Token(TokenKind.Word, key), new Token(TokenKind.Space, " ") });
         }
 
-        /// <summary>select Alias = expression, ... becomes select expression as Alias, ...</summary>
+        /// <summary>select Alias = expression (or 'Alias' = expression), ... becomes select expression as Alias, ...</summary>
         static void SelectAssignments(List<Token> t)
         {
             for (int i = 0; i < t.Count; i++)
@@ -454,10 +454,15 @@ namespace Stubs.OleDb
                     }
                     if (end < 0) end = t.Count;
                     int eq = NextSignificant(t, start);
-                    if ((t[start].Kind == TokenKind.Word || t[start].Kind == TokenKind.Name) && !t[start].Value.StartsWith("@", StringComparison.Ordinal)
+                    if ((t[start].Kind == TokenKind.Word || t[start].Kind == TokenKind.Name || t[start].Kind == TokenKind.Text) && !t[start].Value.StartsWith("@", StringComparison.Ordinal)
                         && eq >= 0 && eq < end && t[eq].IsPunct("="))
                     {
                         Token alias = t[start];
+                        if (alias.Kind == TokenKind.Text)
+                        {
+                            // 'Alias' = expression: the alias written as a string.
+                            alias = new Token(TokenKind.Name, "\"" + alias.Value.Substring(1, alias.Value.Length - 2).Replace("''", "'").Replace("\"", "\"\"") + "\"");
+                        }
                         int exprStart = eq + 1;
                         List<Token> tail = new List<Token>();
                         tail.Add(new Token(TokenKind.Space, " "));

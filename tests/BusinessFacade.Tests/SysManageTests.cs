@@ -57,11 +57,11 @@ namespace BusinessFacade.Tests
             Assert.Equal(Kingdee.ERP.HRMS.SystemFrameworks.Security.Cryptography.GetHashValue("second2"), hash);
         }
 
-        private static Guid NewRight()
+        private static Guid NewRight(string name)
         {
             Guid right = Guid.NewGuid();
             DbUtils.RunCommand("INSERT INTO HRMS_Permissions (ID, Name, RightType) VALUES (?, ?, 1)",
-                DbUtils.MakeGuidInParam("@ID", right), DbUtils.MakeNVarCharInParam("@Name", "r" + Code(), 100));
+                DbUtils.MakeGuidInParam("@ID", right), DbUtils.MakeNVarCharInParam("@Name", name, 100));
             return right;
         }
 
@@ -70,13 +70,14 @@ namespace BusinessFacade.Tests
             return Right.GetEmpRightRange(Employee).Rows.Cast<DataRow>().Any(r => (Guid)r["RightID"] == right);
         }
 
-        // As UserGroupCreate.aspx, UserGroupMemberList.aspx (add a position) and PermissionTree.aspx
+        // As UserGroupCreate.aspx, UserGroupMemberList.aspx (add a position), PermissionTree.aspx
         // (Type=1: the ticked rights are added, the others taken back) do; the sign-in hands the
         // employee's rights (LoginInfo: GetEmpRightRange) to ValidatePermission.
         [Fact]
         public void Rights_given_to_a_group_and_taken_back_reach_the_employees_of_its_positions()
         {
-            Guid kept = NewRight(), dropped = NewRight();
+            string keptName = "r" + Code();
+            Guid kept = NewRight("menu-" + keptName), dropped = NewRight("r" + Code());
             string name = "g" + Code();
             Assert.False(RightGroup.ExistName(name));
             Guid id = RightGroup.SetGroup(name, "clerks", 0);
@@ -93,6 +94,8 @@ namespace BusinessFacade.Tests
                 group.SetRights(ticked);
                 group.DeleteRight(group.Rights().Cast<Right>().Where(r => !ticked.Contains(r.ID.ToString())).Select(r => r.ID.ToString()).ToArray());
                 Assert.Equal(new[] { kept }, group.Rights().Cast<Right>().Select(r => r.ID).ToArray());
+                // As UserGroupPermissionList.aspx lists them: the name after its menu prefix.
+                Assert.Equal(keptName, group.GetRights().Rows[0]["name"]);
                 Assert.True(EmployeeHolds(kept));
                 Assert.False(EmployeeHolds(dropped));
             }

@@ -67,8 +67,9 @@ namespace Kingdee.ERP.HRMS.Data
 		{
 			get
 			{
-				// The sign-in writes no "K3Version" entry: the process's edition (HRMSRuntime.K3Version) stands in for it.
-				object version = HttpContext.Current.Session["K3Version"];
+				// The sign-in writes no "K3Version" entry: the process's edition (HRMSRuntime.K3Version) stands in
+				// for it, as it does outside a request.
+				object version = HttpContext.Current == null ? null : HttpContext.Current.Session["K3Version"];
 				return version == null ? HRMSRuntime.K3Version : (K3Version)version;
 			}
 			set

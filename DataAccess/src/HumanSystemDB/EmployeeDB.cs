@@ -564,10 +564,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			return Select("SELECT ID, Name, InPositionNumber, InPositionType FROM HM_EM_WorkType ORDER BY ID");
 		}
 
-		/// <summary>计入在岗定编的职员类型</summary>
+		/// <summary>职员类型及其在岗类型（FInPosition：0 在职，1 不在职，2 离职，3 退休）与是否计入编制，列名如在岗设置页面所读</summary>
 		public static DataTable GetInPositionEmployeeType()
 		{
-			return Select("SELECT ID, Name FROM HM_EM_WorkType WHERE InPositionNumber = 1 ORDER BY ID");
+			return Select("SELECT ID AS FieldValue, Name AS Text_, InPositionType AS FInPosition, InPositionNumber FROM HM_EM_WorkType ORDER BY ID");
 		}
 
 		public static void SetEmployeeTypeInPositionNumber(short employeeTypeID, bool inPositionNumber)
