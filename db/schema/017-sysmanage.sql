@@ -46,3 +46,15 @@ insert into HM_AutoCodingBase (ID, MaxValue) values ('015A2B4D-BAF2-4FC1-AF6C-35
 insert into t_SystemProfile (FCategory, FKey, FValue) values ('HRControlCenter', 'AccountType', '0'),
   ('HRControlCenter', 'WebSiteAddress', ''), ('HRControlCenter', 'AccountNumber', ''), ('HRControlCenter', 'AccountName', '')
   on conflict (FCategory, FKey) do nothing;
+-- The user list of NormalUserList.aspx (its query filters and sorts on these names): a user with the
+-- employee it is tied to, that employee's primary position and the position's unit (Code the unit
+-- code, by which a unit's users are found).
+create or replace view v_HR_HRUsersList as
+  select U.ID, U.Account, U.Description, U.IsStop, U.IsAdmin, U.LastLoginDateTime, E.EM_ID, E.Code as EmpCode, E.Name,
+    W.EnterDate, P.ID as PositionID, P.Code as PositionCode, O.Code, O.FullName as FullUnitName,
+    O.FullName || '_' || P.Name as FullPositionName
+  from HRMS_Users U left join HM_Employees E on E.EM_ID = U.FEmpID
+    left join HM_Em_WorkInfo W on W.EM_ID = E.EM_ID
+    left join ORG_Position_Employee PE on PE.EmID = E.EM_ID and PE.IsPrimary = 1
+    left join ORG_Position P on P.ID = PE.PositionID left join ORG_Unit O on O.ID = P.UnitID
+  where U.Deleted = false;

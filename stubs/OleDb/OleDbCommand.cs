@@ -170,6 +170,8 @@ namespace Stubs.OleDb
             NpgsqlCommand cmd = Build(out sql);
             try
             {
+                if (CommandType == CommandType.StoredProcedure && (behavior & CommandBehavior.SchemaOnly) == 0 && ReturnsCursors())
+                    return ExecuteCursors(cmd, sql);
                 // Npgsql's SchemaOnly still runs nothing; KeyInfo adds the key columns' details.
                 return new OleDbDataReader(cmd.ExecuteReader(behavior), sql.Names, m_connection);
             }
@@ -182,6 +184,57 @@ namespace Stubs.OleDb
             {
                 cmd.Dispose();
                 throw new OleDbException(e.Message, e);
+            }
+        }
+
+        /// <summary>Whether the procedure's function returns cursors (setof refcursor).</summary>
+        bool ReturnsCursors()
+        {
+            using (NpgsqlCommand q = new NpgsqlCommand("select count(*) from pg_proc where lower(proname) = lower(@name) and prorettype = 'refcursor'::regtype", m_connection.Inner))
+            {
+                if (m_transaction != null) q.Transaction = m_transaction.Inner;
+                q.Parameters.AddWithValue("name", m_commandText.Trim());
+                return Convert.ToInt64(q.ExecuteScalar()) > 0;
+            }
+        }
+
+        /// <summary>
+        /// A procedure whose function returns cursors gives their rows as its result sets, in order, as
+        /// a SQL Server procedure gives several selects; output parameters take the first result's
+        /// row. Cursors live in a transaction: one is opened for the call when the command has none.
+        /// </summary>
+        DbDataReader ExecuteCursors(NpgsqlCommand cmd, TranslatedSql sql)
+        {
+            NpgsqlTransaction own = cmd.Transaction == null ? m_connection.Inner.BeginTransaction() : null;
+            if (own != null) cmd.Transaction = own;
+            try
+            {
+                System.Collections.Generic.List<string> cursors = new System.Collections.Generic.List<string>();
+                using (NpgsqlDataReader r = cmd.ExecuteReader())
+                    while (r.Read()) cursors.Add(r.GetString(0));
+                DataSet results = new DataSet();
+                foreach (string cursor in cursors)
+                {
+                    using (NpgsqlCommand fetch = new NpgsqlCommand("fetch all from \"" + cursor.Replace("\"", "\"\"") + "\"", m_connection.Inner, cmd.Transaction))
+                    using (OleDbDataReader r = new OleDbDataReader(fetch.ExecuteReader(), sql.Names, m_connection))
+                    {
+                        DataTable table = new DataTable();
+                        table.Load(r);
+                        results.Tables.Add(table);
+                    }
+                }
+                if (own != null) own.Commit();
+                if (results.Tables.Count > 0 && HasOutputParameters())
+                {
+                    using (DataTableReader first = results.Tables[0].CreateDataReader())
+                        if (first.Read()) SetOutputParameters(first);
+                }
+                return results.CreateDataReader();
+            }
+            finally
+            {
+                if (own != null) own.Dispose();
+                cmd.Dispose();
             }
         }
 

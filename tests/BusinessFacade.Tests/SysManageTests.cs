@@ -181,5 +181,36 @@ namespace BusinessFacade.Tests
                 Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("UseSafePasswordMinLength", "6");
             }
         }
+
+        // As NormalUserList.aspx's grid pages its query (KDGrid.GetDataSourceByExeSql): p_HR_SplitPage
+        // with the page and its size gives the page count and row count as output parameters and the
+        // page's rows as the last result set.
+        [Fact]
+        public void The_user_list_is_read_a_page_at_a_time()
+        {
+            string prefix = "p" + Code();
+            foreach (string n in new[] { "a", "b", "c" })
+                User.CreateUser(prefix + n, "pw");
+            string exec = "Select * From v_HR_HRUsersList Where (Account like '" + prefix + "%') ORDER BY Account ";
+            using (OleDbConnection conn = DbUtils.GetConnection(Isolation.ReadCommitted))
+            {
+                OleDbCommand command = (OleDbCommand)conn.CreateCommand();
+                command.CommandText = "p_HR_SplitPage";
+                command.CommandType = CommandType.StoredProcedure;
+                command.Parameters.Add(new OleDbParameter("@ExecSql", System.Data.OleDb.OleDbType.VarWChar) { Value = exec });
+                command.Parameters.Add(new OleDbParameter("@CurrentPage", System.Data.OleDb.OleDbType.Integer) { Value = 2 });
+                command.Parameters.Add(new OleDbParameter("@PageSize", System.Data.OleDb.OleDbType.Integer) { Value = 2 });
+                OleDbParameter pageCount = new OleDbParameter("@PageCount", System.Data.OleDb.OleDbType.Integer) { Direction = ParameterDirection.Output };
+                OleDbParameter rowCount = new OleDbParameter("@PageRowCount", System.Data.OleDb.OleDbType.Integer) { Direction = ParameterDirection.Output };
+                command.Parameters.Add(pageCount);
+                command.Parameters.Add(rowCount);
+                DataSet ds = new DataSet();
+                new OleDbDataAdapter(command).Fill(ds);
+                Assert.Equal(2, DbUtils.GetInt32Value(pageCount.Value, 0));
+                Assert.Equal(3, DbUtils.GetInt32Value(rowCount.Value, 0));
+                DataTable page = ds.Tables[ds.Tables.Count - 1];
+                Assert.Equal(new[] { prefix + "c" }, page.Rows.Cast<DataRow>().Select(r => (string)r["Account"]).ToArray());
+            }
+        }
     }
 }
