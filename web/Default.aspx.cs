@@ -43,7 +43,8 @@ namespace HrWebUIV92
 				"假期管理", "Attendance/VocationManagement.aspx", "假期类型", "ATSManage/ATSHolidayType.aspx" },
 			new string[] { "薪酬管理", "薪酬", "WebSalary/WebSalary_Main.aspx" },
 			new string[] { "报表", "员工报表", "Report/EmployeeSolutions.aspx" },
-			new string[] { "系统管理", "系统管理", "SysManage/Default.aspx" },
+			new string[] { "系统管理", "用户管理", "SysManage/AccountManage.aspx", "权限组", "SysManage/AccountManage_Group.aspx",
+				"系统参数", "SysManage/SystemSettings.aspx?Type=common", "日志管理", "SysManage/Default.aspx" },
 			new string[] { "工作流", "流程定义", "Workflow/Default.aspx", "审批代理", "Workflow/wfProxyList.aspx" },
 			new string[] { "消息" }
 		};

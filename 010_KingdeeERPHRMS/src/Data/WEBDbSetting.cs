@@ -67,8 +67,10 @@ namespace Kingdee.ERP.HRMS.Data
 		{
 			get
 			{
-				// Unboxing throws if the session has no "K3Version" entry.
-				return (K3Version)HttpContext.Current.Session["K3Version"];
+				// The sign-in writes no "K3Version" entry: the process's edition (HRMSRuntime.K3Version) stands in
+				// for it, as it does outside a request.
+				object version = HttpContext.Current == null ? null : HttpContext.Current.Session["K3Version"];
+				return version == null ? HRMSRuntime.K3Version : (K3Version)version;
 			}
 			set
 			{

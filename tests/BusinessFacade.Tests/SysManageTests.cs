@@ -1,0 +1,216 @@
+using System;
+using System.Data;
+using System.Linq;
+using Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace BusinessFacade.Tests
+{
+    [Collection(TestDatabase.Collection)]
+    public class SysManageTests
+    {
+        // The position 人事专员 and its holder 张三 of db/schema/zz-login-data.sql.
+        private static readonly Guid Position = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201");
+        private static readonly Guid Employee = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301");
+
+        public SysManageTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        private static string Code()
+        {
+            return Guid.NewGuid().ToString("N").Substring(0, 10);
+        }
+
+        private static object Scalar(string sql, Guid id)
+        {
+            return DbUtils.RunScalarCommand(sql, DbUtils.MakeGuidInParam("@ID", id));
+        }
+
+        // As UserCreate.aspx, UserModify.aspx (stop, start, rename) and UserChangePassword.aspx do.
+        [Fact]
+        public void A_user_is_created_stopped_started_renamed_and_given_a_new_password()
+        {
+            string account = "u" + Code();
+            Assert.False(User.Exists(account));
+            User user = User.CreateUser(account, "first1");
+            Assert.NotNull(user);
+            Assert.True(User.Exists(account));
+            Assert.True(User.Exists(user.ID));
+
+            user.setAccountStop(true);
+            Assert.Equal((int)User.UserState.Admin, User.GetUser(user.ID).IsStop);
+            user.setAccountStop(false);
+            Assert.Equal((int)User.UserState.Normal, User.GetUser(user.ID).IsStop);
+
+            user.Update(account + "x", "clerk");
+            User read = User.GetUser(user.ID);
+            Assert.Equal(account + "x", read.Account);
+            Assert.Equal("clerk", read.Description);
+            Assert.False(User.Exists(account));
+
+            read.SetPassword("second2");
+            byte[] hash = (byte[])Scalar("SELECT PasswordHashValue FROM HRMS_Users WHERE ID = ?", user.ID);
+            Assert.Equal(Kingdee.ERP.HRMS.SystemFrameworks.Security.Cryptography.GetHashValue("second2"), hash);
+        }
+
+        private static Guid NewRight(string name)
+        {
+            Guid right = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HRMS_Permissions (ID, Name, RightType) VALUES (?, ?, 1)",
+                DbUtils.MakeGuidInParam("@ID", right), DbUtils.MakeNVarCharInParam("@Name", name, 100));
+            return right;
+        }
+
+        private static bool EmployeeHolds(Guid right)
+        {
+            return Right.GetEmpRightRange(Employee).Rows.Cast<DataRow>().Any(r => (Guid)r["RightID"] == right);
+        }
+
+        // As UserGroupCreate.aspx, UserGroupMemberList.aspx (add a position), PermissionTree.aspx
+        // (Type=1: the ticked rights are added, the others taken back) do; the sign-in hands the
+        // employee's rights (LoginInfo: GetEmpRightRange) to ValidatePermission.
+        [Fact]
+        public void Rights_given_to_a_group_and_taken_back_reach_the_employees_of_its_positions()
+        {
+            string keptName = "r" + Code();
+            Guid kept = NewRight("menu-" + keptName), dropped = NewRight("r" + Code());
+            string name = "g" + Code();
+            Assert.False(RightGroup.ExistName(name));
+            Guid id = RightGroup.SetGroup(name, "clerks", 0);
+            Assert.True(RightGroup.ExistName(name));
+            try
+            {
+                RightGroup group = new RightGroup(id);
+                group.SetPositions(new string[] { Position.ToString() });
+                group.SetRights(new string[] { kept.ToString(), dropped.ToString() });
+                Assert.Contains(RightGroup.List(Position).Cast<RightGroup>(), g => g.ID == id);
+                Assert.True(EmployeeHolds(kept) && EmployeeHolds(dropped));
+
+                string[] ticked = { kept.ToString() };
+                group.SetRights(ticked);
+                group.DeleteRight(group.Rights().Cast<Right>().Where(r => !ticked.Contains(r.ID.ToString())).Select(r => r.ID.ToString()).ToArray());
+                Assert.Equal(new[] { kept }, group.Rights().Cast<Right>().Select(r => r.ID).ToArray());
+                // As UserGroupPermissionList.aspx lists them: the name after its menu prefix.
+                Assert.Equal(keptName, group.GetRights().Rows[0]["name"]);
+                Assert.True(EmployeeHolds(kept));
+                Assert.False(EmployeeHolds(dropped));
+            }
+            finally
+            {
+                RightGroup.DeleteGroup(id);
+                DbUtils.RunCommand("DELETE FROM HRMS_PositionRight WHERE RightID = ?", DbUtils.MakeGuidInParam("@ID", kept));
+            }
+            Assert.False(RightGroup.ExistName(name));
+        }
+
+        // As LogList.aspx?ID=Application does with the filter of EventLogFilterOption.aspx: operator,
+        // dates (style 111, yyyy/mm/dd) and entry types.
+        [Fact]
+        public void The_log_list_is_searched_by_operator_date_and_type()
+        {
+            EventLogNew log = new EventLogNew(LogType.Application);
+            string user = "op" + Code();
+            log.WriteEntry("kept", "tests", EventLogEntryType.Error, user);
+            log.WriteEntry("other type", "tests", EventLogEntryType.Information, user);
+            log.WriteEntry("other user", "tests", EventLogEntryType.Error, "admin");
+            string today = DateTime.Now.ToString("yyyy/MM/dd");
+            string where = "(UserAccount like '%" + user + "%') and"
+                + "(convert(char(10),TimeGenerated,111) >= '" + today + "') and"
+                + "(convert(char(10),TimeGenerated,111) <= '" + today + "') and"
+                + "((EntryType = " + (int)EventLogEntryType.Error + "))";
+            DataTable rows = EventLogNew.GetLogListByType(log.ID, 100, where);
+            Assert.Equal(new[] { "kept" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["Message"]).ToArray());
+        }
+
+        // As UserCreate.aspx records the new account (LogType.Write, a second name of Security):
+        // the entry goes to the log that LogSetting.xml names for that type.
+        [Fact]
+        public void A_log_type_of_several_names_is_written_to_its_log()
+        {
+            string message = "add user " + Code();
+            LogApp log = new LogApp(LogType.Write);
+            log.UserAccount = "administrator";
+            log.Source = "user management";
+            log.Message = message;
+            log.MessageType = EventLogEntryType.Information;
+            log.WriteEventLog();
+            DataTable rows = EventLogNew.GetLogListByType(new Guid("B71744FD-C504-4040-9783-3399BEBD6876"), 50);
+            Assert.Contains(rows.Rows.Cast<DataRow>(), r => (string)r["Message"] == message);
+        }
+
+        // As SystemSettingEmail.aspx saves the mail server (the one row that it opens) and its link setting.
+        [Fact]
+        public void The_mail_settings_are_saved_and_read_back()
+        {
+            string host = "smtp" + Code();
+            Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB.MailSetting info = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.GetMailSettingInfo();
+            info.SMTPADDRESS = host;
+            info.AdminEmail = "admin@example.test";
+            info.SMTP_AuthenType = true;
+            info.IsSendEmail = true;
+            Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SaveNoticeSettingInfo(info);
+            Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SaveSysParamValue("HRMS", "MailDispayLink", "http://" + host + "/");
+            Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SaveSysParamValue("HRMS", "IsMailDisplayLink", "1");
+
+            Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB.MailSetting read = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.GetMailSettingInfo();
+            Assert.Equal(host, read.SMTPADDRESS);
+            Assert.Equal("admin@example.test", read.AdminEmail);
+            Assert.True(read.SMTP_AuthenType && read.IsSendEmail);
+            Assert.Equal("http://" + host + "/", Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.GetSysParamValue());
+            Assert.True(Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.IsSystemProfileSetTrue());
+        }
+
+        // As SystemSettingPwdCtrl.aspx saves the password rules that the user pages read.
+        [Fact]
+        public void The_password_rules_are_saved_and_read_by_the_user_pages()
+        {
+            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("IsUseSafePassword", "1");
+            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("UseSafePasswordMinLength", "9");
+            try
+            {
+                Assert.True(Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.IsSystemProfileSetTrue("IsUseSafePassword"));
+                Assert.Equal("9", Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.GetSysParamValue("UseSafePasswordMinLength").Rows[0]["FValue"].ToString());
+            }
+            finally
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("IsUseSafePassword", "0");
+                Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("UseSafePasswordMinLength", "6");
+            }
+        }
+
+        // As NormalUserList.aspx's grid pages its query (KDGrid.GetDataSourceByExeSql): p_HR_SplitPage
+        // with the page and its size gives the page count and row count as output parameters and the
+        // page's rows as the last result set.
+        [Fact]
+        public void The_user_list_is_read_a_page_at_a_time()
+        {
+            string prefix = "p" + Code();
+            foreach (string n in new[] { "a", "b", "c" })
+                User.CreateUser(prefix + n, "pw");
+            string exec = "Select * From v_HR_HRUsersList Where (Account like '" + prefix + "%') ORDER BY Account ";
+            using (OleDbConnection conn = DbUtils.GetConnection(Isolation.ReadCommitted))
+            {
+                OleDbCommand command = (OleDbCommand)conn.CreateCommand();
+                command.CommandText = "p_HR_SplitPage";
+                command.CommandType = CommandType.StoredProcedure;
+                command.Parameters.Add(new OleDbParameter("@ExecSql", System.Data.OleDb.OleDbType.VarWChar) { Value = exec });
+                command.Parameters.Add(new OleDbParameter("@CurrentPage", System.Data.OleDb.OleDbType.Integer) { Value = 2 });
+                command.Parameters.Add(new OleDbParameter("@PageSize", System.Data.OleDb.OleDbType.Integer) { Value = 2 });
+                OleDbParameter pageCount = new OleDbParameter("@PageCount", System.Data.OleDb.OleDbType.Integer) { Direction = ParameterDirection.Output };
+                OleDbParameter rowCount = new OleDbParameter("@PageRowCount", System.Data.OleDb.OleDbType.Integer) { Direction = ParameterDirection.Output };
+                command.Parameters.Add(pageCount);
+                command.Parameters.Add(rowCount);
+                DataSet ds = new DataSet();
+                new OleDbDataAdapter(command).Fill(ds);
+                Assert.Equal(2, DbUtils.GetInt32Value(pageCount.Value, 0));
+                Assert.Equal(3, DbUtils.GetInt32Value(rowCount.Value, 0));
+                DataTable page = ds.Tables[ds.Tables.Count - 1];
+                Assert.Equal(new[] { prefix + "c" }, page.Rows.Cast<DataRow>().Select(r => (string)r["Account"]).ToArray());
+            }
+        }
+    }
+}
