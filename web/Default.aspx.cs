@@ -23,8 +23,11 @@ namespace HrWebUIV92
 		/// </summary>
 		public static readonly string[][] Menu = new string[][]
 		{
-			new string[] { "组织管理", "组织架构", "OrganizationalManage/OrgUnitFrameset.aspx?framebasename=orgunit&treeviewname=orgunit&frmrighturl=../Public/WelCome.aspx",
-				"职位管理", "OrganizationalManage/PositionFrameset.aspx?framebasename=position&treeviewname=position&frmrighturl=../Public/WelCome.aspx" },
+			new string[] { "组织管理", "组织架构", "OrganizationalManage/OrganizationSetting.aspx",
+				"职位管理", "OrganizationalManage/PositionFrameset.aspx?framebasename=position&treeviewname=position&frmrighturl=../Public/WelCome.aspx",
+				"职务体系", "OrganizationalManage/JobSetting.aspx", "组织架构图", "OrganizationalManage/SVGFrame.aspx?type=org",
+				"离职人员", "OutOfPositionManage/DimissionEmployeeManagement.aspx", "退休人员", "OutOfPositionManage/RetireEmployeeManagement.aspx",
+				"后备人才", "ReserveManage/EmployeeFrameset.aspx" },
 			new string[] { "人事管理", "员工管理", "HumanManage/EmployeeFrameset.aspx", "合同管理", "HumanManage/ContractMain.aspx" },
 			new string[] { "招聘管理", "招聘活动", "RCManage/RecruitActivityMain.aspx" },
 			new string[] { "培训管理", "培训体系", "TRManage/TrainSystemMain.aspx" },

@@ -6,3 +6,26 @@ create table if not exists HM_EmployeePool (EM_ID uuid not null, PositionID uuid
 create table if not exists ORG_OrgView (FID varchar(50) primary key, FNumber varchar(50), FName varchar(200), FLevel int,
   FDescription varchar(1000), FColor int, FCreateDate timestamp, FCreatorID varchar(50), FType int default 0,
   FIsShowPrincipal int default 0, FContent text, FSeq serial);
+-- The trades and economy categories that the company pages offer (OrgUnitTrade, OrgUnitEconomyCategory): ID, Name, Code.
+create table if not exists Org_UnitTrade (ID uuid primary key, Name varchar(200), Code varchar(50));
+create table if not exists Org_UnitEconomyCategory (ID uuid primary key, Name varchar(200), Code varchar(50));
+-- The operation-log switch that HistoryControl reads before it records a unit's change and SysManage/LogSetting sets:
+-- one row with a fixed FID; FStartup 1 on, else off (off, as the code takes a missing row).
+create table if not exists HR_Pub_LogSetting (FID uuid primary key, FStartup int default 0);
+insert into HR_Pub_LogSetting (FID, FStartup) values ('6305AD93-728B-466A-A2C3-3CF38B11014C', 0) on conflict do nothing;
+-- The information tables that the unit pages show (PropBusinessGroup/PropCompany/PropDepartment, by the TableID their
+-- links carry): singleton tables over ORG_Unit, keyed by the unit's ID (the info control takes a field named ID), with
+-- the unit's name (inferred, 推断: no file names their physical table).
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
+  select t.id::uuid, t.name, 1, 'ORG_Unit' from (values ('C9AFC59C-BF66-44F6-9C17-1B24FCDE40E6', '集团信息'),
+    ('F001F1DF-66BC-41B0-85D0-F49805E0F1CD', '公司信息'), ('2CAABC99-56F9-47FA-AA23-734C5A350044', '部门信息')) t(id, name)
+  where not exists (select 1 from HRMS_Tables where ID = t.id::uuid);
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_)
+  select f.id::uuid, f.tid::uuid, f.name, f.sys, f.typ, f.seq from (values
+    ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0001', 'C9AFC59C-BF66-44F6-9C17-1B24FCDE40E6', '组织单元ID', 'ID', 'UniqueIdentifier', 0),
+    ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0002', 'C9AFC59C-BF66-44F6-9C17-1B24FCDE40E6', '名称', 'Name', 'String', 1),
+    ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0003', 'F001F1DF-66BC-41B0-85D0-F49805E0F1CD', '组织单元ID', 'ID', 'UniqueIdentifier', 0),
+    ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0004', 'F001F1DF-66BC-41B0-85D0-F49805E0F1CD', '名称', 'Name', 'String', 1),
+    ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0005', '2CAABC99-56F9-47FA-AA23-734C5A350044', '组织单元ID', 'ID', 'UniqueIdentifier', 0),
+    ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0006', '2CAABC99-56F9-47FA-AA23-734C5A350044', '名称', 'Name', 'String', 1)) f(id, tid, name, sys, typ, seq)
+  where not exists (select 1 from HRMS_Fields where ID = f.id::uuid);

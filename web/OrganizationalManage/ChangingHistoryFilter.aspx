@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.ChangingHistoryFilter" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ChangingHistoryFilter</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:Panel id="panelFromEmployee" runat="server" />
+    <asp:Panel id="panelNoFromEmployee" runat="server" />
+    <asp:TextBox id="txtEventSource" runat="server" />
+    <asp:TextBox id="txtEmName" runat="server" />
+    <asp:TextBox id="txtPositionName" runat="server" />
+    <asp:TextBox id="txtEvent" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate1" runat="server" />
+    <asp:TextBox id="txtPerson" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:LinkButton id="lbRefresh" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Kingdee.ERP.HRMS.WebUI.OrganizationalManage.ChooseTeamMoveType" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ChooseTeamMoveType</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <asp:CheckBox id="cbxMovePrev" runat="server" />
+    <asp:CheckBox id="cbxMoveNext" runat="server" />
+    <asp:CheckBox id="cbxMoveTop" runat="server" />
+    <asp:CheckBox id="cbxMoveBottom" runat="server" />
+    <asp:TextBox id="txtPrevStep" runat="server" />
+    <asp:TextBox id="txtNextStep" runat="server" />
+    <asp:CheckBox id="cbxMoveStep" runat="server" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtPrevStep" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="txtPrevStep" />
+    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+  </form>
+</body>
+</html>

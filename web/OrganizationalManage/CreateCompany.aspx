@@ -1,0 +1,53 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.CreateCompany" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CreateCompany</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtCompanyname" runat="server" />
+    <uc1:framebase id="MyBanner" runat="server" />
+    <asp:TextBox id="txtCorp" runat="server" />
+    <asp:TextBox id="txtWorkScope" runat="server" />
+    <asp:TextBox id="txtDesc" runat="server" />
+    <asp:TextBox id="txtUnitCode" runat="server" />
+    <asp:TextBox id="lbUnitCode" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" />
+    <asp:TextBox id="txtPositionName" runat="server" />
+    <asp:DropDownList id="ddljc" runat="server" />
+    <asp:DropDownList id="ddljobs" runat="server" />
+    <asp:CheckBox id="cbxContinueAdd" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <asp:CheckBox id="PassByEndDate" runat="server" />
+    <asp:TextBox id="lbUpPosition" runat="server" />
+    <input type="hidden" id="hdUpPositionId" runat="server" />
+    <asp:TextBox id="txtTel" runat="server" />
+    <asp:TextBox id="txtFax" runat="server" />
+    <asp:TextBox id="txtSelfCode" runat="server" />
+    <asp:TextBox id="txtAddress" runat="server" />
+    <asp:TextBox id="txtUnitLevelName" runat="server" />
+    <asp:TextBox id="txtPostCode" runat="server" />
+    <asp:TextBox id="txtEmail" runat="server" />
+    <asp:DropDownList id="ddlTrade" runat="server" />
+    <asp:TextBox id="txtHomepage" runat="server" />
+    <asp:DropDownList id="ddlEconomyCategory" runat="server" />
+    <input type="hidden" id="hdUnitLevelId" runat="server" />
+    <erp:KDErpButton id="cancel" runat="server" />
+    <erp:KDErpButton id="imgsure" runat="server" />
+    <input type="hidden" id="hdSalarySyn" runat="server" />
+    <asp:RegularExpressionValidator id="RequiredUnitCode2" runat="server" ControlToValidate="txtUnitCode" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidatorNumber" runat="server" ControlToValidate="txtNumber" />
+    <asp:RegularExpressionValidator id="RegularExpressionNumber" runat="server" ControlToValidate="txtNumber" />
+    <asp:TextBox id="txtNumber" runat="server" />
+    <asp:TextBox id="txtPositionSelfCode" runat="server" />
+    <asp:TextBox id="txtPositionType" runat="server" />
+    <input type="hidden" id="hdPositionType" runat="server" />
+  </form>
+</body>
+</html>

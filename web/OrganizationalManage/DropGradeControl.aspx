@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.DropGradeControl" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>DropGradeControl</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Literal id="ltDeleteItemInfo" runat="server" />
+    <asp:ImageButton id="imgBtnSure" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:LinkButton id="lbSure" runat="server" />
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" />
+  </form>
+</body>
+</html>

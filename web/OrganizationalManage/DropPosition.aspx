@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.DropPosition" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>DropPosition</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+    <asp:Literal id="ltdelmsg" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <input type="hidden" id="hdStatus" runat="server" />
+  </form>
+</body>
+</html>

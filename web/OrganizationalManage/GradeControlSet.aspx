@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.GradeControlSet" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>GradeControlSet</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <erp:KDErpButton id="imgsure" runat="server" />
+    <asp:DropDownList id="dllCompany" runat="server" />
+    <asp:DropDownList id="dllFirstGrade" runat="server" />
+    <asp:DropDownList id="dllLastGrade" runat="server" />
+    <asp:Literal id="lbscript" runat="server" />
+    <asp:Literal id="lberrmsg" runat="server" />
+    <input type="hidden" id="hdfirstGradeID" runat="server" />
+    <input type="hidden" id="hdlastGradeID" runat="server" />
+    <asp:LinkButton id="lbSure" runat="server" />
+    <asp:Label id="SuccessMsg" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="dllCompany" />
+    <asp:CheckBox id="inputRepeat" runat="server" />
+  </form>
+</body>
+</html>

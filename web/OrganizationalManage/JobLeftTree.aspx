@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.JobLeftTree" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>JobLeftTree</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Literal id="ltscript" runat="server" />
+    <kd:KDTreeView id="treeview" runat="server" />
+  </form>
+</body>
+</html>

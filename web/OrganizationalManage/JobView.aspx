@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.JobView" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>JobView</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:DropDownList id="ddlJobCategory" runat="server" />
+    <asp:DropDownList id="ddlJob" runat="server" />
+    <asp:DropDownList id="dllPos" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="EmpName" />
+        <asp:BoundColumn DataField="UnitName" />
+        <asp:BoundColumn DataField="PostName" />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <asp:TextBox id="txtUnitName" runat="server" />
+  </form>
+</body>
+</html>

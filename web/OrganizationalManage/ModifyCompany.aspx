@@ -1,0 +1,50 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.ModifyCompany" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ModifyCompany</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgCancel" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:TextBox id="txtCompanyname" runat="server" />
+    <asp:TextBox id="txtCorp" runat="server" />
+    <asp:TextBox id="txtDesc" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtCompanyname" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtCompanyname" />
+    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdemid" runat="server" />
+    <asp:Literal id="initm" runat="server" />
+    <asp:TextBox id="txtTel" runat="server" />
+    <asp:TextBox id="txtFax" runat="server" />
+    <asp:TextBox id="txtSelfCode" runat="server" />
+    <asp:TextBox id="txtUnitCode" runat="server" />
+    <asp:TextBox id="lbUnitCode" runat="server" />
+    <asp:TextBox id="txtAddress" runat="server" />
+    <asp:TextBox id="txtUnitLevelName" runat="server" />
+    <asp:TextBox id="txtPostCode" runat="server" />
+    <asp:TextBox id="txtEmail" runat="server" />
+    <asp:DropDownList id="ddlTrade" runat="server" />
+    <asp:TextBox id="txtHomepage" runat="server" />
+    <asp:DropDownList id="ddlEconomyCategory" runat="server" />
+    <input type="hidden" id="hdUnitLevelId" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredUnitCode" runat="server" ControlToValidate="txtUnitCode" />
+    <asp:RegularExpressionValidator id="RequiredUnitCode2" runat="server" ControlToValidate="txtUnitCode" />
+    <asp:TextBox id="txtPositionName" runat="server" />
+    <asp:DropDownList id="ddljc" runat="server" />
+    <asp:DropDownList id="ddljobs" runat="server" />
+    <asp:CheckBox id="cbxContinueAdd" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <asp:CheckBox id="PassByEndDate" runat="server" />
+    <asp:TextBox id="lbUpPosition" runat="server" />
+    <input type="hidden" id="hdUpPositionId" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.MoveOrgUnitDialogBox" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>MoveOrgUnitDialogBox</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:Label id="normalMsg" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <input type="hidden" id="hdSalarySyn" runat="server" />
+  </form>
+</body>
+</html>

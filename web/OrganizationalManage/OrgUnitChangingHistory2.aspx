@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.OrgUnitChangingHistory2" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>OrgUnitChangingHistory2</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="ObjectName" />
+        <asp:BoundColumn DataField="Desc" />
+        <asp:BoundColumn DataField="CreateDate" />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+  </form>
+</body>
+</html>

@@ -1,0 +1,31 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.PositionDescriptionInfo" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PositionDescriptionInfo</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtPositionName" runat="server" />
+    <asp:TextBox id="txtOrgUnitName" runat="server" />
+    <asp:CheckBox id="PassByEndDate" runat="server" />
+    <asp:TextBox id="txtPurpose" runat="server" />
+    <asp:TextBox id="txtDesc" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <input type="hidden" id="fdata" runat="server" />
+    <input type="hidden" id="jobName" runat="server" />
+    <input type="hidden" id="jobUnit" runat="server" />
+    <input type="hidden" id="jobValidateDate" runat="server" />
+    <input type="hidden" id="jobDuty" runat="server" />
+    <input type="hidden" id="jobOtherSkills" runat="server" />
+    <input type="hidden" id="jobRemark" runat="server" />
+    <input type="hidden" id="jobSkills" runat="server" />
+    <input type="hidden" id="jobPurpose" runat="server" />
+    <input type="hidden" id="AbleEdit" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,37 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.PositionPlan_Add" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PositionPlan_Add</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Literal id="lbscriptCloseWindow" runat="server" />
+    <asp:TextBox id="txtPositionName" runat="server" />
+    <asp:ListBox id="lbJobs" runat="server" />
+    <asp:TextBox id="lbUpPosition" runat="server" />
+    <asp:TextBox id="txtNumber" runat="server" />
+    <asp:TextBox id="txtPurpose" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtPositionName" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtPositionName" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtPositionName" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator3" runat="server" ControlToValidate="txtPositionName" />
+    <asp:DropDownList id="ddljc" runat="server" />
+    <input type="hidden" id="isUpdatePosition" runat="server" />
+    <asp:CheckBox id="cbxContinueAdd" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <asp:CheckBox id="PassByEndDate" runat="server" />
+    <input type="hidden" id="unitCode" runat="server" />
+    <input type="hidden" id="positionId" runat="server" />
+    <asp:Label id="lbSuccess" runat="server" />
+  </form>
+</body>
+</html>

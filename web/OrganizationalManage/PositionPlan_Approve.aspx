@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.PositionPlan_Approve" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PositionPlan_Approve</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtCause" runat="server" />
+    <asp:ImageButton id="btnOK" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.PositionPlan_Delete" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PositionPlan_Delete</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:Literal id="ltdelmsg" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.PositionPlan_Edit" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PositionPlan_Edit</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:TextBox id="lbUpPosition" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:DropDownList id="ddljc" runat="server" />
+    <asp:TextBox id="txtPositionName" runat="server" />
+    <asp:ListBox id="lbJobs" runat="server" />
+    <asp:TextBox id="txtNumber" runat="server" />
+    <asp:CheckBox id="PassByEndDate" runat="server" />
+    <asp:TextBox id="txtPurpose" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="lbUpPosition" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="lbUpPosition" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="lbUpPosition" />
+    <asp:Literal id="lbscript" runat="server" />
+  </form>
+</body>
+</html>

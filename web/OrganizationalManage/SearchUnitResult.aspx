@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.SearchUnitResult" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SearchUnitResult</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Name" />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <asp:Literal id="ltgotopage" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OutOfPositionManage.CommunicationRecordsCard" %>
+<%@ Register TagPrefix="hr" Namespace="Kingdee.ERP.HRMS.WebControls" Assembly="Kingdee.ERP.HRMS.WebControls" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CommunicationRecordsCard</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:LinkButton id="lbsave" runat="server" />
+    <hr:OrganizationalSingletonInputControl id="singletoninput" runat="server" />
+    <asp:CheckBox id="continueflag" runat="server" />
+    <asp:Label id="SuccessMsg" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDErpButton id="btn_sure" runat="server" />
+    <erp:KDErpButton id="btn_cancel" runat="server" />
+  </form>
+</body>
+</html>
