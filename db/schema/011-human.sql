@@ -42,7 +42,7 @@ alter table ORG_Position
   add column if not exists Number_ int default 0, add column if not exists PositionSelfCode varchar(80),
   add column if not exists PositionType varchar(50), add column if not exists IsPrincipal int default 0,
   add column if not exists IsAllowExceed int default 0, add column if not exists DescriptionID uuid,
-  add column if not exists CreateTime timestamp, add column if not exists EndTime timestamp,
+  add column if not exists CreateTime timestamp, add column if not exists PositionEndTime timestamp,
   add column if not exists NumberEnableDate timestamp, add column if not exists IsDelete int default 0;
 create table if not exists ORG_PositionType (ID varchar(50) primary key, Name varchar(100));
 create table if not exists ORG_Position_Employee (ID uuid primary key default newid());

@@ -29,3 +29,12 @@ insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_
     ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0005', '2CAABC99-56F9-47FA-AA23-734C5A350044', '组织单元ID', 'ID', 'UniqueIdentifier', 0),
     ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0006', '2CAABC99-56F9-47FA-AA23-734C5A350044', '名称', 'Name', 'String', 1)) f(id, tid, name, sys, typ, seq)
   where not exists (select 1 from HRMS_Fields where ID = f.id::uuid);
+-- Position titles (CreatePositionTitle*/PositionTitleSetting: SpecialCategory, SpecialLevel, Speciality in HumanSystem)
+-- and the titles an employee holds; standard occupations (OccupationList: StandardOccupation), whose IDs are codes.
+create table if not exists HM_EM_Speciality_Category (ID uuid primary key, Name varchar(200), Description varchar(500), Index_ int default 0);
+create table if not exists HM_EM_Speciality_Level (ID uuid primary key, Name varchar(200), Description varchar(500), Index_ int default 0);
+create table if not exists HM_EM_Speciality (ID uuid primary key, Name varchar(200), Description varchar(500), LevelID uuid,
+  CategoryID uuid, Index_ int default 0);
+create table if not exists HM_EM_Speciality_Employee (EM_ID uuid, SpecialityID uuid, AwardDate timestamp);
+create table if not exists HM_EM_Occupation_Category (ID varchar(50) primary key, Name varchar(200));
+create table if not exists HM_EM_Occupation_Code (ID varchar(50) primary key, Name varchar(200), CategoryID varchar(50));

@@ -53,6 +53,7 @@ namespace Stubs.OleDb
             Rewrite(tokens, result);
             MoveTopToLimit(tokens);
             SelectAssignments(tokens);
+            UnionOrderBy(tokens);
             StringBuilder sb = new StringBuilder(sql == null ? 16 : sql.Length + 32);
             foreach (Token t in tokens) sb.Append(t.Value);
             result.Text = sb.ToString();
@@ -433,6 +434,38 @@ namespace Stubs.OleDb
         }
 
         /// <summary>select Alias = expression, ... becomes select expression as Alias, ...</summary>
+        /// <summary>
+        /// The ORDER BY of a UNION names result columns: T-SQL takes "B.Code" there for the column Code of the
+        /// first select, PostgreSQL only "Code", so the qualifiers of the last top-level ORDER BY are dropped.
+        /// </summary>
+        static void UnionOrderBy(List<Token> t)
+        {
+            int depth = 0, order = -1;
+            bool union = false;
+            for (int i = 0; i < t.Count; i++)
+            {
+                if (t[i].IsPunct("(")) depth++;
+                else if (t[i].IsPunct(")")) depth--;
+                else if (t[i].IsPunct(";")) { if (union && order >= 0) DropQualifiers(t, order, i); union = false; order = -1; }
+                else if (depth == 0 && t[i].Is("union")) { union = true; order = -1; }
+                else if (depth == 0 && t[i].Is("order")) order = i;
+            }
+            if (union && order >= 0) DropQualifiers(t, order, t.Count);
+        }
+
+        static void DropQualifiers(List<Token> t, int from, int to)
+        {
+            for (int m = to - 2; m > from; m--)
+            {
+                if (t[m].IsPunct(".") && (t[m - 1].Kind == TokenKind.Word || t[m - 1].Kind == TokenKind.Name)
+                    && (t[m + 1].Kind == TokenKind.Word || t[m + 1].Kind == TokenKind.Name))
+                {
+                    t.RemoveRange(m - 1, 2);
+                    m--;
+                }
+            }
+        }
+
         static void SelectAssignments(List<Token> t)
         {
             for (int i = 0; i < t.Count; i++)

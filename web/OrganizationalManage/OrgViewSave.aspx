@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.OrgViewSave" %>
+<%@ Page Language="C#" ValidateRequest="false" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.OrgViewSave" %>
 <!DOCTYPE html>
 <html>
 <head>

@@ -12,10 +12,10 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="PositionName" />
+        <asp:BoundColumn DataField="Agentor" />
+        <asp:BoundColumn DataField="BeginTime" />
+        <asp:BoundColumn DataField="EndTime" />
       </Columns>
     </kd:KDGrid>
     <uc1:framebase id="MyBanner1" runat="server" />

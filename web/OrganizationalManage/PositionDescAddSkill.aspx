@@ -10,7 +10,13 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:ListBox id="lbskilllist" runat="server" />
-    <asp:DropDownList id="txtImportance" runat="server" />
+    <asp:DropDownList id="txtImportance" runat="server">
+      <asp:ListItem Value="1" />
+      <asp:ListItem Value="2" />
+      <asp:ListItem Value="3" />
+      <asp:ListItem Value="4" />
+      <asp:ListItem Value="5" />
+    </asp:DropDownList>
     <asp:DropDownList id="txtLevel" runat="server">
       <asp:ListItem Value="1" />
       <asp:ListItem Value="2" />

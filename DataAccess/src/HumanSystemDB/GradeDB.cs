@@ -32,8 +32,24 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 				P("Name", name), P("GradeSystemID", gradeSystemID)) > 0;
 		}
 
+		/// <summary>
+		/// 新建职等：没有名称时（职等范围）补足职等体系到第 index 级；有名称时（插入职等）顺序不小于 index 的职等后移一位。
+		/// </summary>
 		public static Guid Create(Guid positionSystemKey, int index, string name, Guid gradeSystemID)
 		{
+			if (string.IsNullOrEmpty(name))
+			{
+				int max = Count("SELECT COALESCE(MAX(Index_), 0) FROM ORG_JobGrade WHERE GradeSystemID = ? AND IsDelete = 0", P("GradeSystemID", gradeSystemID));
+				for (int i = max + 1; i < index; i++)
+				{
+					Create(positionSystemKey, i, name, gradeSystemID);
+				}
+			}
+			else
+			{
+				DbUtils.RunCommand("UPDATE ORG_JobGrade SET Index_ = Index_ + 1 WHERE GradeSystemID = ? AND IsDelete = 0 AND Index_ >= ?",
+					P("GradeSystemID", gradeSystemID), P("Index_", index));
+			}
 			Guid id = Guid.NewGuid();
 			DbUtils.RunCommand("INSERT INTO ORG_JobGrade (ID, Name, Index_, GradeSystemID, PositionSystemKey, IsDelete) VALUES (?, ?, ?, ?, ?, 0)",
 				P("ID", id), P("Name", name), P("Index_", index), P("GradeSystemID", gradeSystemID), P("PositionSystemKey", positionSystemKey));

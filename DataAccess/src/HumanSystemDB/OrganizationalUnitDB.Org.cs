@@ -141,7 +141,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		public static void QuashWithSub(Guid unitID, DateTime endDate)
 		{
 			OrganizationalUnitDB unit = new OrganizationalUnitDB(unitID);
-			DbUtils.RunCommand(@"UPDATE ORG_Position SET IsDelete = 1, EndTime = ? WHERE IsDelete = 0 AND UnitID IN
+			DbUtils.RunCommand(@"UPDATE ORG_Position SET IsDelete = 1, PositionEndTime = ? WHERE IsDelete = 0 AND UnitID IN
 					(SELECT ID FROM ORG_Unit WHERE FrameworkID = ? AND (ID = ? OR Code LIKE ?))",
 				P("EndTime", endDate), P("FrameworkID", unit.FrameworkID), P("ID", unitID), P("Code", unit.Code + ".%"));
 			DbUtils.RunCommand("UPDATE ORG_Unit SET StatusID = 0, EndTime = ? WHERE FrameworkID = ? AND (ID = ? OR Code LIKE ?)",

@@ -195,7 +195,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			string selfCode = positionSelfCode != null && positionSelfCode.Length > 0 ? positionSelfCode : id.ToString("N").Substring(0, 8).ToUpper();
 			DbUtils.RunCommand("INSERT INTO ORG_PositionDescription (ID, PositionID) VALUES (?, ?)", P("ID", descriptionID), P("PositionID", id));
 			DbUtils.RunCommand(@"INSERT INTO ORG_Position (ID, Code, Name, UnitID, JobID, ParentID, Number_, PositionSelfCode, PositionType,
-					IsPrincipal, IsAllowExceed, DescriptionID, CreateTime, EndTime, IsDelete) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, 0, ?, ?, ?, 0)",
+					IsPrincipal, IsAllowExceed, DescriptionID, CreateTime, PositionEndTime, IsDelete) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, 0, ?, ?, ?, 0)",
 				P("ID", id), P("Code", NewCode(parentid, unitid, selfCode)), P("Name", name), P("UnitID", unitid), P("JobID", jobid),
 				P("ParentID", parentid), P("Number_", number), P("PositionSelfCode", positionSelfCode ?? ""), P("PositionType", positionType),
 				P("IsPrincipal", principal), P("DescriptionID", descriptionID), P("CreateTime", createTime), P("EndTime", endTime));
@@ -232,14 +232,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		/// <summary>撤销岗位（IsDelete = 1）</summary>
 		public static void Quash(Guid id)
 		{
-			DbUtils.RunCommand("UPDATE ORG_Position SET IsDelete = 1, EndTime = ? WHERE ID = ?", P("EndTime", DateTime.Now), P("ID", id));
+			DbUtils.RunCommand("UPDATE ORG_Position SET IsDelete = 1, PositionEndTime = ? WHERE ID = ?", P("EndTime", DateTime.Now), P("ID", id));
 		}
 
 		/// <summary>撤销岗位及其所有下级岗位</summary>
 		public static void QuashWithSub(Guid id)
 		{
 			PositionDB position = new PositionDB(id);
-			DbUtils.RunCommand("UPDATE ORG_Position SET IsDelete = 1, EndTime = ? WHERE ID = ? OR Code LIKE ?",
+			DbUtils.RunCommand("UPDATE ORG_Position SET IsDelete = 1, PositionEndTime = ? WHERE ID = ? OR Code LIKE ?",
 				P("EndTime", DateTime.Now), P("ID", id), P("Code", position.Code + ".%"));
 		}
 

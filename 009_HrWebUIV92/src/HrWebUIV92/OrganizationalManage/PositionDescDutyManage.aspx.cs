@@ -182,7 +182,7 @@ namespace HrWebUIV92.OrganizationalManage
             }
             try
             {
-                Position pos = new Position(PositionID);
+                Position pos = new Position(m_PositionID);
                 return pos.Description.Duties;
             }
             catch

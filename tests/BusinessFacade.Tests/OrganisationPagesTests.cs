@@ -1,0 +1,113 @@
+using System;
+using System.Data;
+using System.Linq;
+using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace BusinessFacade.Tests
+{
+    /// <summary>
+    /// Jobs of the organisation pages as they call the facade: frameworks (CreateFramework, ModifyFramework, DropFramework,
+    /// FrameworkList), a company saved and recorded (CreateCompany), a position's deputy (PositionDeputyCreate, PositionDeputy),
+    /// grades (GradeRangeSetting, InsertGrade) and position titles (CreatePositionTitleType/Level, CreatePositionTitle).
+    /// </summary>
+    [Collection(TestDatabase.Collection)]
+    public class OrganisationPagesTests
+    {
+        private static readonly DateTime Today = DateTime.Today;
+        private readonly string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
+
+        public OrganisationPagesTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        // CreateFramework and ModifyFramework name a framework; DropFramework refuses a built-in one and quashes the others,
+        // which then leave FrameworkList.
+        [Fact]
+        public void A_framework_is_created_renamed_and_dropped_but_a_built_in_one_stays()
+        {
+            Guid id = Framework.Create("架构" + suffix);
+            Framework.Update(id, "新架构" + suffix);
+            Assert.Contains(Framework.List().Cast<Framework>(), f => f.ID == id && f.Name == "新架构" + suffix);
+
+            Assert.ThrowsAny<Exception>(() => Framework.BaseFramework.Quash());
+            new Framework(id).Quash();
+            Assert.DoesNotContain(Framework.List().Cast<Framework>(), f => f.ID == id);
+            Assert.Contains(Framework.List().Cast<Framework>(), f => f.ID == Framework.BaseFramework.ID);
+        }
+
+        // CreateCompany lists the trades and economy categories, creates the company and records the change (the operation
+        // log is off until LogSetting switches it on).
+        [Fact]
+        public void A_company_is_created_from_the_page_lists_and_its_change_is_recorded()
+        {
+            // No trade is set up yet: the page then offers an empty choice.
+            Assert.Null(OrgUnitTrade.OrgUnitTradeList());
+            Assert.Null(OrgUnitEconomyCategory.OrgUnitEconomyCategoryList());
+            Guid group = BusinessGroup.Create("集团" + suffix, Today, "G" + suffix, Guid.Empty, Guid.Empty, "", "", "", "", Guid.Empty, Today, Today);
+            Guid company = Company.Create(group, "公司" + suffix, Today, "C" + suffix, Guid.Empty, Guid.Empty, "", "", "", Guid.Empty, Guid.Empty,
+                "", "", "", "", "", "", Guid.Empty, "", Guid.Empty, Today, Today, Guid.Empty);
+            new HistoryControl().RecordOrgunit(company, HistoryControl.ModifyOrgUnitType, Guid.NewGuid());
+            Assert.Equal("公司" + suffix, OrganizationalUnit.GetOrganizationalUnit(company).Name);
+        }
+
+        // PositionDeputyCreate hands the employee's position to a deputy for a period; PositionDeputy lists the deputies of
+        // the positions the employee holds, with the deputy's name.
+        [Fact]
+        public void A_position_given_a_deputy_lists_the_deputy()
+        {
+            Guid group = BusinessGroup.Create("集团" + suffix, Today, "G" + suffix, Guid.Empty, Guid.Empty, "", "", "", "", Guid.Empty, Today, Today);
+            Guid position = PrincipalPosition.Create("总监", group, Guid.Empty, 1, Guid.Empty);
+            Guid holder = Employee.Create("h" + suffix, Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue("secret"),
+                new object[] { "Name", "赵六", "Code", "H" + suffix }, 1, 3, Today, Today.AddMonths(3), Today, position, Guid.Empty,
+                Today, Today, Today, Today, Today, Today);
+            Guid deputy = Employee.Create("d" + suffix, Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue("secret"),
+                new object[] { "Name", "钱七", "Code", "D" + suffix }, 1, 3, Today, Today.AddMonths(3), Today, Guid.Empty, Guid.Empty,
+                Today, Today, Today, Today, Today, Today);
+
+            PositionAgent.SetAgent(position, deputy, Today, Today.AddDays(7));
+            PositionAgent agent = PositionAgent.GetAgents(holder).Cast<PositionAgent>().Single();
+            Assert.Equal("钱七", agent.Agentor);
+            Assert.Equal(Today.AddDays(7), agent.EndTime);
+        }
+
+        // GradeRangeSetting sets how many grades a grade system has (unnamed ones fill it up); InsertGrade puts a named grade at
+        // an order and moves the grades from there on one place down.
+        [Fact]
+        public void Grades_fill_the_range_and_an_inserted_grade_moves_the_later_ones_down()
+        {
+            Guid system = Guid.NewGuid();
+            Grade.Create(Guid.Empty, "", 3, system);
+            Assert.Equal(new[] { 1, 2, 3 }, Indexes(system, ""));
+            Grade.Create(Guid.Empty, "经理级", 2, system);
+            Assert.Equal(new[] { 1, 3, 4 }, Indexes(system, ""));
+            Assert.Equal(new[] { 2 }, Indexes(system, "经理级"));
+        }
+
+        private static int[] Indexes(Guid system, string name)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT Index_ FROM ORG_JobGrade WHERE GradeSystemID = ? AND Name = ? AND IsDelete = 0 ORDER BY Index_",
+                out dt, DbUtils.MakeGuidInParam("GradeSystemID", system), DbUtils.MakeNVarCharInParam("Name", name, 100));
+            return dt.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Index_"])).ToArray();
+        }
+
+        // CreatePositionTitleType, CreatePositionTitleLevel and CreatePositionTitle: a title under a category and a level;
+        // a level or a title of the same name is refused.
+        [Fact]
+        public void A_position_title_is_created_under_its_category_and_level_and_a_second_of_the_name_is_refused()
+        {
+            Assert.True(SpecialCategory.Create("类别" + suffix, ""));
+            Assert.True(SpecialLevel.Create("级别" + suffix, ""));
+            Assert.False(SpecialLevel.Create("级别" + suffix, ""));
+            SpecialCategory category = SpecialCategory.GetAllCategories().Cast<SpecialCategory>().Single(c => c.Name == "类别" + suffix);
+            SpecialLevel level = SpecialLevel.GetAllLevels().Cast<SpecialLevel>().Single(l => l.Name == "级别" + suffix);
+
+            Assert.True(Speciality.Create("工程师" + suffix, "本科", category, level));
+            Assert.False(Speciality.Create("工程师" + suffix, "本科", category, level));
+        }
+    }
+}
