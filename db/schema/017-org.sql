@@ -38,3 +38,26 @@ create table if not exists HM_EM_Speciality (ID uuid primary key, Name varchar(2
 create table if not exists HM_EM_Speciality_Employee (EM_ID uuid, SpecialityID uuid, AwardDate timestamp);
 create table if not exists HM_EM_Occupation_Category (ID varchar(50) primary key, Name varchar(200));
 create table if not exists HM_EM_Occupation_Code (ID varchar(50) primary key, Name varchar(200), CategoryID varchar(50));
+-- The bills that DropPosition lists as still touching a position (Position.GetRelatedTransation): the columns its
+-- query reads from the redeploy, unactivated-service, active-service, re-engage and transfer bills.
+create table if not exists Wf_biz_RedployInfo (ID uuid primary key);
+create table if not exists Wf_biz_InUnActivatedServiceInfo (ID uuid primary key);
+create table if not exists Wf_biz_InActiveServiceInfo (ID uuid primary key);
+create table if not exists Wf_biz_ReEngageInfo (ID uuid primary key);
+create table if not exists Wf_biz_TransferOutInfo (ID uuid primary key);
+create table if not exists Wf_biz_TransferInInfo (ID uuid primary key);
+alter table Wf_biz_RedployInfo add column if not exists EmployeeName varchar(100), add column if not exists ApplicationDate timestamp,
+  add column if not exists RedployDate timestamp, add column if not exists A_PositionID uuid, add column if not exists B_PositionID uuid,
+  add column if not exists IsValidStatus int default 0;
+alter table Wf_biz_InUnActivatedServiceInfo add column if not exists EmployeeName varchar(100), add column if not exists ApplicationDate timestamp,
+  add column if not exists InUnActivatedServiceDate timestamp, add column if not exists PositionID uuid, add column if not exists IsValidStatus int default 0;
+alter table Wf_biz_InActiveServiceInfo add column if not exists EmployeeName varchar(100), add column if not exists ApplicationDate timestamp,
+  add column if not exists InActiveServiceDate timestamp, add column if not exists A_PositionID uuid, add column if not exists B_PositionID uuid,
+  add column if not exists IsValidStatus int default 0;
+alter table Wf_biz_ReEngageInfo add column if not exists EmployeeName varchar(100), add column if not exists ApplicationDate timestamp,
+  add column if not exists ReEngageBeginDate timestamp, add column if not exists B_PositionID uuid, add column if not exists IsValidStatus int default 0;
+alter table Wf_biz_TransferOutInfo add column if not exists EmployeeName varchar(100), add column if not exists ApplicationDate timestamp,
+  add column if not exists TransferOutDate timestamp, add column if not exists A_PositionID uuid, add column if not exists B_PositionID uuid,
+  add column if not exists IsValidStatus int default 0;
+alter table Wf_biz_TransferInInfo add column if not exists EmployeeName varchar(100), add column if not exists ApplicationDate timestamp,
+  add column if not exists TransferInDate timestamp, add column if not exists C_PositionID uuid, add column if not exists IsValidStatus int default 0;
