@@ -116,13 +116,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		public DataTable NextUnknows { get { return NextUnits(5); } }
 
 		/// <summary>
-		/// 单元及其所有下级中的岗位（ID 列）。
+		/// 单元及其所有下级中的岗位（ID、Name、ParentID、UnitID：职位树按上级与所在单元排列）。
 		/// </summary>
 		public DataTable AllPositions
 		{
 			get
 			{
-				return Select(@"SELECT P.ID FROM ORG_Position P INNER JOIN ORG_Unit U ON P.UnitID = U.ID
+				return Select(@"SELECT P.ID, P.Name, P.ParentID, P.UnitID FROM ORG_Position P INNER JOIN ORG_Unit U ON P.UnitID = U.ID
 						WHERE (U.ID = ? OR U.Code LIKE ?) AND P.IsDelete = 0 ORDER BY P.Code",
 					P("ID", m_id), P("Code", Code + ".%"));
 			}
