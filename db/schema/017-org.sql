@@ -38,8 +38,9 @@ create table if not exists HM_EM_Speciality (ID uuid primary key, Name varchar(2
 create table if not exists HM_EM_Speciality_Employee (EM_ID uuid, SpecialityID uuid, AwardDate timestamp);
 create table if not exists HM_EM_Occupation_Category (ID varchar(50) primary key, Name varchar(200));
 create table if not exists HM_EM_Occupation_Code (ID varchar(50) primary key, Name varchar(200), CategoryID varchar(50));
--- The bills that DropPosition lists as still touching a position (Position.GetRelatedTransation): the columns its
--- query reads from the redeploy, unactivated-service, active-service, re-engage and transfer bills.
+-- The bills that DropPosition and DropPositionPlan look at as still touching a position (Position.GetRelatedTransation,
+-- Position.isExistEmployeeInWorkflow): the columns their queries read from the redeploy, unactivated-service,
+-- active-service, re-engage and transfer bills.
 create table if not exists Wf_biz_RedployInfo (ID uuid primary key);
 create table if not exists Wf_biz_InUnActivatedServiceInfo (ID uuid primary key);
 create table if not exists Wf_biz_InActiveServiceInfo (ID uuid primary key);
@@ -61,3 +62,18 @@ alter table Wf_biz_TransferOutInfo add column if not exists EmployeeName varchar
   add column if not exists IsValidStatus int default 0;
 alter table Wf_biz_TransferInInfo add column if not exists EmployeeName varchar(100), add column if not exists ApplicationDate timestamp,
   add column if not exists TransferInDate timestamp, add column if not exists C_PositionID uuid, add column if not exists IsValidStatus int default 0;
+alter table Wf_biz_InUnActivatedServiceInfo add column if not exists EM_ID uuid;
+alter table Wf_biz_InActiveServiceInfo add column if not exists EM_ID uuid;
+alter table Wf_biz_ReEngageInfo add column if not exists EM_ID uuid;
+alter table Wf_biz_TransferOutInfo add column if not exists EM_ID uuid;
+alter table Wf_biz_TransferInInfo add column if not exists EM_ID uuid;
+-- The position's information table that ViewPosition shows (TableID 8E891A15…): a singleton table over ORG_Position keyed by
+-- the position's ID, with its name (inferred, 推断, as the unit tables above).
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
+  select '8E891A15-BA12-40E2-AF1D-DFC2D95B62D0', '职位信息', 1, 'ORG_Position'
+  where not exists (select 1 from HRMS_Tables where ID = '8E891A15-BA12-40E2-AF1D-DFC2D95B62D0');
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_)
+  select f.id::uuid, '8E891A15-BA12-40E2-AF1D-DFC2D95B62D0', f.name, f.sys, f.typ, f.seq from (values
+    ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0007', '职位ID', 'ID', 'UniqueIdentifier', 0),
+    ('5E0C1A10-0001-4C55-9A51-0D8E2B6F0008', '名称', 'Name', 'String', 1)) f(id, name, sys, typ, seq)
+  where not exists (select 1 from HRMS_Fields where ID = f.id::uuid);
