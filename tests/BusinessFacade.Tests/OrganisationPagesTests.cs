@@ -11,7 +11,7 @@ namespace BusinessFacade.Tests
     /// <summary>
     /// Jobs of the organisation pages as they call the facade: frameworks (CreateFramework, ModifyFramework, DropFramework,
     /// FrameworkList), a company saved and recorded (CreateCompany), a position's deputy (PositionDeputyCreate, PositionDeputy),
-    /// grades (GradeRangeSetting, InsertGrade) and position titles (CreatePositionTitleType/Level, CreatePositionTitle).
+    /// grades (GradeRangeSetting, InsertGrade), grade control (GradeControlSet, DropGradeControl) and position titles (CreatePositionTitleType/Level, CreatePositionTitle).
     /// </summary>
     [Collection(TestDatabase.Collection)]
     public class OrganisationPagesTests
@@ -93,6 +93,24 @@ namespace BusinessFacade.Tests
             DbUtils.RunSelectCommand("SELECT Index_ FROM ORG_JobGrade WHERE GradeSystemID = ? AND Name = ? AND IsDelete = 0 ORDER BY Index_",
                 out dt, DbUtils.MakeGuidInParam("GradeSystemID", system), DbUtils.MakeNVarCharInParam("Name", name, 100));
             return dt.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Index_"])).ToArray();
+        }
+
+        // GradeControlSet puts the company chosen in its list under grade control from a first to a last grade; GradeControl
+        // lists the control under that company, and DropGradeControl drops it.
+        [Fact]
+        public void A_company_put_under_grade_control_is_found_under_it_and_dropped()
+        {
+            Guid group = BusinessGroup.Create("集团" + suffix, Today, "G" + suffix, Guid.Empty, Guid.Empty, "", "", "", "", Guid.Empty, Today, Today);
+            Guid company = Company.Create(group, "公司" + suffix, Today, "C" + suffix, Guid.Empty, Guid.Empty, "", "", "", Guid.Empty, Guid.Empty,
+                "", "", "", "", "", "", Guid.Empty, "", Guid.Empty, Today, Today, Guid.Empty);
+            Guid first = Grade.Create(Guid.Empty, "一级" + suffix, 1, Guid.NewGuid());
+
+            GradeControl.CreateGradeControl(company, first, first, group);
+            GradeControl control = GradeControl.GetGradeControl(company);
+            Assert.Equal(company, control.CompanyID);
+            Assert.Equal(first, control.FirstGradeID);
+            GradeControl.DropGradeControl(control.ID);
+            Assert.Null(GradeControl.GetGradeControl(company));
         }
 
         // CreatePositionTitleType, CreatePositionTitleLevel and CreatePositionTitle: a title under a category and a level;

@@ -267,8 +267,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// </summary>
         public static void CreateGradeControl(Guid positionSystemKey,Guid firstGradeID,Guid lastGradeID,Guid range)
         {
-            // The control is keyed by position system key here, while lookups above go by company
-            // id. The range Guid is stored as given.
+            // The page hands the chosen company (or group) as the first argument; the range Guid is stored as given.
             GradeDB.CreateGradeControl(positionSystemKey, firstGradeID, lastGradeID,range);
         }
 

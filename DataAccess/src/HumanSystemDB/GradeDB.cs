@@ -123,14 +123,17 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			SetGradeControl("0");
 		}
 
-		public static void CreateGradeControl(Guid positionSystemKey, Guid firstGradeID, Guid lastGradeID, Guid range)
+		/// <summary>
+		/// 新建职等控制：GradeControlSet 传入的是所选的公司（或集团），其职务体系由它取得。
+		/// </summary>
+		public static void CreateGradeControl(Guid companyID, Guid firstGradeID, Guid lastGradeID, Guid range)
 		{
-			object companyID = DbUtils.RunScalarCommand("SELECT UnitID FROM ORG_Company WHERE PositionSystemKey = ?", P("PositionSystemKey", positionSystemKey));
-			if (companyID == null || companyID is DBNull)
-				companyID = DbUtils.RunScalarCommand("SELECT UnitID FROM ORG_BusinessGroup WHERE PositionSytemKey = ?", P("PositionSytemKey", positionSystemKey));
+			object positionSystemKey = DbUtils.RunScalarCommand("SELECT PositionSystemKey FROM ORG_Company WHERE UnitID = ?", P("UnitID", companyID));
+			if (positionSystemKey == null || positionSystemKey is DBNull)
+				positionSystemKey = DbUtils.RunScalarCommand("SELECT PositionSytemKey FROM ORG_BusinessGroup WHERE UnitID = ?", P("UnitID", companyID));
 			DbUtils.RunCommand(@"INSERT INTO ORG_JobGradeControl (ID, CompanyID, PositionSystemKey, FirstGradeID, LastGradeID, Range)
 					VALUES (?, ?, ?, ?, ?, ?)",
-				P("ID", Guid.NewGuid()), P("CompanyID", DbUtils.GetGuidValue(companyID)), P("PositionSystemKey", positionSystemKey),
+				P("ID", Guid.NewGuid()), P("CompanyID", companyID), P("PositionSystemKey", DbUtils.GetGuidValue(positionSystemKey)),
 				P("FirstGradeID", firstGradeID), P("LastGradeID", lastGradeID), P("Range", range));
 		}
 
