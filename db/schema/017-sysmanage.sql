@@ -12,10 +12,6 @@ insert into t_SystemProfile (FCategory, FKey, FValue) values
   ('HRMS', 'PsdNotRepetitionPeriodUnit', '1'), ('HRMS', 'LockErrorCount', '0'), ('HRMS', 'LockTestTime', '0'),
   ('HRMS', 'LockTestSymbol', '0'), ('HRMS', 'ResumeTestTime', '0'), ('HRMS', 'ResumeTestSymbol', '0')
   on conflict (FCategory, FKey) do nothing;
--- The switch of the staff and organisation operation log (LogSetting.aspx, HistoryControl): one row
--- of a fixed FID, FStartup 1 on, 0 off (first value: off).
-create table if not exists HR_Pub_LogSetting (FID uuid primary key, FStartup int default 0);
-insert into HR_Pub_LogSetting (FID, FStartup) values ('6305AD93-728B-466A-A2C3-3CF38B11014C', 0) on conflict (FID) do nothing;
 -- The fields of the new-employee form (HumanSystemSite, EmployeeCoding.IsCodeMustFill: "MustFill=1").
 create table if not exists HRMS_NewEmpSetting (ID uuid primary key, SysTableName varchar(50), SysFieldName varchar(50),
   FieldName varchar(50), Display int default 0, MustFill int default 0, Sequence int, FieldID uuid);

@@ -32,8 +32,24 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 				P("Name", name), P("GradeSystemID", gradeSystemID)) > 0;
 		}
 
+		/// <summary>
+		/// 新建职等：没有名称时（职等范围）补足职等体系到第 index 级；有名称时（插入职等）顺序不小于 index 的职等后移一位。
+		/// </summary>
 		public static Guid Create(Guid positionSystemKey, int index, string name, Guid gradeSystemID)
 		{
+			if (string.IsNullOrEmpty(name))
+			{
+				int max = Count("SELECT COALESCE(MAX(Index_), 0) FROM ORG_JobGrade WHERE GradeSystemID = ? AND IsDelete = 0", P("GradeSystemID", gradeSystemID));
+				for (int i = max + 1; i < index; i++)
+				{
+					Create(positionSystemKey, i, name, gradeSystemID);
+				}
+			}
+			else
+			{
+				DbUtils.RunCommand("UPDATE ORG_JobGrade SET Index_ = Index_ + 1 WHERE GradeSystemID = ? AND IsDelete = 0 AND Index_ >= ?",
+					P("GradeSystemID", gradeSystemID), P("Index_", index));
+			}
 			Guid id = Guid.NewGuid();
 			DbUtils.RunCommand("INSERT INTO ORG_JobGrade (ID, Name, Index_, GradeSystemID, PositionSystemKey, IsDelete) VALUES (?, ?, ?, ?, ?, 0)",
 				P("ID", id), P("Name", name), P("Index_", index), P("GradeSystemID", gradeSystemID), P("PositionSystemKey", positionSystemKey));
@@ -107,14 +123,17 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			SetGradeControl("0");
 		}
 
-		public static void CreateGradeControl(Guid positionSystemKey, Guid firstGradeID, Guid lastGradeID, Guid range)
+		/// <summary>
+		/// 新建职等控制：GradeControlSet 传入的是所选的公司（或集团），其职务体系由它取得。
+		/// </summary>
+		public static void CreateGradeControl(Guid companyID, Guid firstGradeID, Guid lastGradeID, Guid range)
 		{
-			object companyID = DbUtils.RunScalarCommand("SELECT UnitID FROM ORG_Company WHERE PositionSystemKey = ?", P("PositionSystemKey", positionSystemKey));
-			if (companyID == null || companyID is DBNull)
-				companyID = DbUtils.RunScalarCommand("SELECT UnitID FROM ORG_BusinessGroup WHERE PositionSytemKey = ?", P("PositionSytemKey", positionSystemKey));
+			object positionSystemKey = DbUtils.RunScalarCommand("SELECT PositionSystemKey FROM ORG_Company WHERE UnitID = ?", P("UnitID", companyID));
+			if (positionSystemKey == null || positionSystemKey is DBNull)
+				positionSystemKey = DbUtils.RunScalarCommand("SELECT PositionSytemKey FROM ORG_BusinessGroup WHERE UnitID = ?", P("UnitID", companyID));
 			DbUtils.RunCommand(@"INSERT INTO ORG_JobGradeControl (ID, CompanyID, PositionSystemKey, FirstGradeID, LastGradeID, Range)
 					VALUES (?, ?, ?, ?, ?, ?)",
-				P("ID", Guid.NewGuid()), P("CompanyID", DbUtils.GetGuidValue(companyID)), P("PositionSystemKey", positionSystemKey),
+				P("ID", Guid.NewGuid()), P("CompanyID", companyID), P("PositionSystemKey", DbUtils.GetGuidValue(positionSystemKey)),
 				P("FirstGradeID", firstGradeID), P("LastGradeID", lastGradeID), P("Range", range));
 		}
 
