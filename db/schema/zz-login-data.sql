@@ -57,18 +57,21 @@ insert into HRMS_EventLogs (ID, Name, LogType, Source)
 values ('FF1FDC24-4B91-48BD-820D-411D82BDA783', 'LoginError', 0, '')
 on conflict (ID) do nothing;
 
--- A common user tied to an employee who holds a position: the company 总公司, its department 人事部,
+-- A common user tied to an employee who holds a position: the business group 集团 (the root of the administrative
+-- organisation, code KD01, which the administrator manages: SysManager), its company 总公司, the department 人事部,
 -- the position 人事专员 there, the employee 张三 (in service) holding it as primary post, and the user
 -- employee (password employee123, the same digest as above) signing in as that employee.
 insert into ORG_Unit (ID, Code, SelfCode, Name, FullName, CategoryID, StatusID, FrameworkID, CreateTime) values
-  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101', '01', '01', '总公司', '总公司', 2, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
-  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', '01.01', '01', '人事部', '总公司_人事部', 4, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01')
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0100', 'KD01', 'KD01', '集团', '集团', 1, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101', 'KD01.01', '01', '总公司', '集团_总公司', 2, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 'KD01.01.01', '01', '人事部', '集团_总公司_人事部', 4, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01')
   on conflict (ID) do nothing;
+insert into ORG_BusinessGroup (UnitID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0100') on conflict (UnitID) do nothing;
 insert into ORG_Company (UnitID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101') on conflict (UnitID) do nothing;
 insert into ORG_Department (UnitID, CompanyID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101')
   on conflict (UnitID) do nothing;
 insert into ORG_Position (ID, Code, PositionSelfCode, Name, UnitID, Number_, IsPrincipal, CreateTime) values
-  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '01.01.001', '001', '人事专员', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 1, 0, '2024-01-01')
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', 'KD01.01.01.001', '001', '人事专员', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 1, 0, '2024-01-01')
   on conflict (ID) do nothing;
 insert into HM_Employees (EM_ID, Code, Name, Sex, Status) values
   ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301', 'E0001', '张三', 1, 1)

@@ -124,7 +124,7 @@ namespace Recruit.Tests
             view.Save();
 
             // The unit's list finds it by the position's unit and names the applicant, sex, position and unit.
-            InterView listed = FindIn(InterView.GetList(new string[] { "01" }, 0, null, null), view.ID);
+            InterView listed = FindIn(InterView.GetList(new string[] { "KD01" }, 0, null, null), view.ID);
             Assert.Equal("Chen Ming", listed.ApplicantName);
             Assert.Equal("男", listed.Sex);
             Assert.Equal("人事专员", listed.PositionName);
@@ -147,7 +147,7 @@ namespace Recruit.Tests
             view.ToPositionDate = new DateTime(2027, 2, 1);
             view.Save();
             Assert.Equal(10, new InterView(view.ID).Status);
-            Assert.Null(FindIn(InterView.GetList(new string[] { "01" }, 0, null, null), view.ID));
+            Assert.Null(FindIn(InterView.GetList(new string[] { "KD01" }, 0, null, null), view.ID));
         }
 
         [Fact]
@@ -177,7 +177,7 @@ namespace Recruit.Tests
         private static System.Collections.Generic.List<Guid> ApplicantsIn(string status)
         {
             System.Collections.Generic.List<Guid> ids = new System.Collections.Generic.List<Guid>();
-            foreach (DataRow row in Applicant.GetApplicantList(new string[] { "01" }, status).Rows)
+            foreach (DataRow row in Applicant.GetApplicantList(new string[] { "KD01" }, status).Rows)
                 ids.Add((Guid)row["ApplicantID"]);
             return ids;
         }
