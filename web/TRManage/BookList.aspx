@@ -1,0 +1,34 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.BookList" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>BookList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Number" />
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="CategoryName" />
+        <asp:BoundColumn DataField="Author" />
+        <asp:BoundColumn DataField="TotalAmount" />
+        <asp:BoundColumn DataField="CurrentAmount" />
+        <asp:BoundColumn DataField="Price" />
+        <asp:BoundColumn DataField="PublishHourse" />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="projectid" runat="server" />
+    <asp:LinkButton id="lbProject" runat="server" />
+    <input type="hidden" id="selectedid" runat="server" />
+    <input type="hidden" id="CompanyCode" runat="server" />
+    <asp:LinkButton id="lbQuery" runat="server" />
+    <asp:LinkButton id="lbCancelQuery" runat="server" />
+    <input type="hidden" id="Condition" runat="server" />
+  </form>
+</body>
+</html>

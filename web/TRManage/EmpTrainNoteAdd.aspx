@@ -1,0 +1,39 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.EmpTrainNoteAdd" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EmpTrainNoteAdd</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgCancel" runat="server" />
+    <asp:TextBox id="txtclassname" runat="server" />
+    <asp:TextBox id="txtemp" runat="server" />
+    <asp:ImageButton id="ImageAdd" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" />
+    <asp:ImageButton id="ImageDel" runat="server" />
+    <asp:ImageButton id="ImageAddAll" runat="server" />
+    <asp:ImageButton id="ImageDelAll" runat="server" />
+    <asp:ListBox id="lbMemberSelected" runat="server" />
+    <asp:ListBox id="lbMemberList" runat="server" />
+    <input type="hidden" id="hdclassid" runat="server" />
+    <input type="hidden" id="hdclassname" runat="server" />
+    <input type="hidden" id="hdempids" runat="server" />
+    <input type="hidden" id="hdempnames" runat="server" />
+    <input type="hidden" id="RangeCodes" runat="server" />
+    <img id="LookUp1" runat="server" />
+    <img id="LookUp2" runat="server" />
+    <img id="Img1" runat="server" />
+    <asp:DropDownList id="drpStatus" runat="server" />
+    <asp:LinkButton id="lbEmp" runat="server" />
+    <asp:LinkButton id="lbClass" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <asp:TextBox id="txtClassType" runat="server" />
+    <asp:TextBox id="txtTrainType" runat="server" />
+    <input type="hidden" id="hdClassTypeId" runat="server" />
+    <input type="hidden" id="hdTrainTypeId" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,85 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.EmpTrainNoteEdit" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="hr" Namespace="Kingdee.ERP.HRMS.WebControls" Assembly="Kingdee.ERP.HRMS.WebControls" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EmpTrainNoteEdit</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:TextBox id="txtActivityName" runat="server" />
+    <asp:TextBox id="txtClassName" runat="server" />
+    <asp:TextBox id="txtContent" runat="server" />
+    <asp:TextBox id="txtPurpose" runat="server" />
+    <asp:TextBox id="txtAppraisal" runat="server" />
+    <asp:TextBox id="txtEmpType" runat="server" />
+    <asp:TextBox id="txtEnter" runat="server" />
+    <asp:TextBox id="txtInPos" runat="server" />
+    <asp:TextBox id="txtJob" runat="server" />
+    <asp:TextBox id="txtJobType" runat="server" />
+    <asp:TextBox id="txtUnit" runat="server" />
+    <asp:TextBox id="txtActivityStatus" runat="server" />
+    <asp:TextBox id="txtClassCode" runat="server" />
+    <asp:TextBox id="txtClassTypeCode" runat="server" />
+    <asp:TextBox id="txtClassTypeName" runat="server" />
+    <asp:TextBox id="txtTrainCost" runat="server" />
+    <asp:TextBox id="txtTeacherCost" runat="server" />
+    <asp:TextBox id="txtMaterialCost" runat="server" />
+    <asp:TextBox id="txtPlaceCost" runat="server" />
+    <asp:TextBox id="txtMachineCost" runat="server" />
+    <asp:TextBox id="txtStationeryCost" runat="server" />
+    <asp:TextBox id="txtBusinessCost" runat="server" />
+    <asp:TextBox id="txtEaterCost" runat="server" />
+    <asp:TextBox id="txtOtherCost" runat="server" />
+    <asp:TextBox id="txtTeacherCode" runat="server" />
+    <asp:TextBox id="txtTeacherName" runat="server" />
+    <asp:TextBox id="txtChannelName" runat="server" />
+    <asp:TextBox id="txtChannelTypeName" runat="server" />
+    <asp:TextBox id="txtTrainPlace" runat="server" />
+    <asp:TextBox id="txtClassHours" runat="server" />
+    <asp:TextBox id="txtEmpName" runat="server" />
+    <asp:TextBox id="txtPosition" runat="server" />
+    <asp:TextBox id="txtMemo" runat="server" />
+    <asp:TextBox id="txtNote" runat="server" />
+    <asp:TextBox id="txtAttendRecord" runat="server" />
+    <asp:TextBox id="txtAttendMemo" runat="server" />
+    <asp:TextBox id="txtExam" runat="server" />
+    <asp:TextBox id="txtExamScore" runat="server" />
+    <asp:TextBox id="txtRTimes" runat="server" />
+    <asp:TextBox id="txtRealTimes" runat="server" />
+    <input type="hidden" id="hdStartDate" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdWriteDate" runat="server" />
+    <asp:TextBox id="starttime" runat="server" />
+    <asp:TextBox id="endtime" runat="server" />
+    <asp:RegularExpressionValidator id="revStartTime" runat="server" ControlToValidate="starttime" />
+    <asp:RegularExpressionValidator id="revEndTime" runat="server" ControlToValidate="endtime" />
+    <asp:RegularExpressionValidator id="revScore" runat="server" ControlToValidate="txtExamScore" />
+    <input type="hidden" id="hdNoteLogTime" runat="server" />
+    <input type="hidden" id="noteid" runat="server" />
+    <input type="hidden" id="hdSave" runat="server" />
+    <input type="hidden" id="hdChannelID" runat="server" />
+    <input type="hidden" id="hdTeacherID" runat="server" />
+    <input type="hidden" id="hdTabID" runat="server" />
+    <asp:DropDownList id="drpAttendee" runat="server" />
+    <asp:DropDownList id="drpStatus" runat="server" />
+    <asp:DropDownList id="drpIsPass" runat="server" />
+    <asp:DropDownList id="drpReason" runat="server" />
+    <asp:DropDownList id="drpHasCertificate" runat="server" />
+    <asp:DropDownList id="drpHasContract" runat="server" />
+    <asp:DropDownList id="ddlMarkCode" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <input type="hidden" id="hdExamClassID" runat="server" />
+    <input type="hidden" id="vflag" runat="server" />
+    <hr:OrganizationalSingletonInputControl id="NoteEx" runat="server" />
+    <asp:TextBox id="txtClassType" runat="server" />
+    <asp:TextBox id="txtTrainType" runat="server" />
+    <input type="hidden" id="hdClassTypeId" runat="server" />
+    <input type="hidden" id="hdTrainTypeId" runat="server" />
+  </form>
+</body>
+</html>

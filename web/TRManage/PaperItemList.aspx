@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.PaperItemList" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PaperItemList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="Number" />
+        <asp:BoundColumn DataField="Score" />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="pid" runat="server" />
+    <input type="hidden" id="selectedids" runat="server" />
+    <asp:LinkButton id="LinkDelete" runat="server" />
+    <input type="hidden" id="usedstatus" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,38 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.PaperSend" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PaperSend</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <img id="Img1" runat="server" />
+    <img id="Img2" runat="server" />
+    <img id="Img3" runat="server" />
+    <asp:RadioButton id="rbType1" runat="server" />
+    <asp:RadioButton id="rbType2" runat="server" />
+    <asp:RadioButton id="rbCheck1" runat="server" />
+    <asp:RadioButton id="rbCheck2" runat="server" />
+    <asp:RadioButton id="rbCheck3" runat="server" />
+    <asp:LinkButton id="lbDept" runat="server" />
+    <asp:LinkButton id="lbSend" runat="server" />
+    <asp:ImageButton id="ImageAdd" runat="server" />
+    <asp:ImageButton id="ImageDel" runat="server" />
+    <asp:ImageButton id="ImageAddAll" runat="server" />
+    <asp:ImageButton id="ImageDelAll" runat="server" />
+    <asp:TextBox id="txtPosition" runat="server" />
+    <asp:ListBox id="lbMemberList" runat="server" />
+    <asp:ListBox id="lbMemberSelected" runat="server" />
+    <input type="hidden" id="EmpID" runat="server" />
+    <asp:TextBox id="txtEmp" runat="server" />
+    <input type="hidden" id="DeptID" runat="server" />
+    <asp:TextBox id="txtDept" runat="server" />
+    <input type="hidden" id="hdStopTime" runat="server" />
+    <input type="hidden" id="RangesCode" runat="server" />
+    <input type="hidden" id="pid" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Kingdee.ERP.HRMS.WebUI.TrainingManage.QuestionnaireSend" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>QuestionnaireSend</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:ListBox id="lbMemberSelected" runat="server" />
+    <asp:ListBox id="lbMemberList" runat="server" />
+    <img id="Img2" runat="server" />
+    <asp:LinkButton id="lbSend" runat="server" />
+    <asp:LinkButton id="lbEmp" runat="server" />
+    <asp:TextBox id="txtName" runat="server" />
+    <input type="hidden" id="hdStopTime" runat="server" />
+    <input type="hidden" id="EmpIDs" runat="server" />
+    <input type="hidden" id="EmpNames" runat="server" />
+    <input type="text" id="lbShowText" runat="server" />
+    <input type="hidden" id="hdStartTime" runat="server" />
+    <input type="hidden" id="rangeCodes" runat="server" />
+    <input type="hidden" id="qid" runat="server" />
+    <input type="hidden" id="hunitid" runat="server" />
+    <asp:TextBox id="txtunitname" runat="server" />
+    <asp:ImageButton id="ImageAdd" runat="server" />
+    <asp:ImageButton id="ImageDel" runat="server" />
+    <asp:ImageButton id="ImageAddAll" runat="server" />
+    <asp:ImageButton id="ImageDelAll" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,69 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Kingdee.ERP.HRMS.WebUI.TRManage.TrainActivityClassEdit" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TrainActivityClassEdit</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="CancleBtn" runat="server" />
+    <asp:RegularExpressionValidator id="revEndTime" runat="server" ControlToValidate="txtEndTime" />
+    <asp:RegularExpressionValidator id="revBeginTime" runat="server" ControlToValidate="txtBeginTime" />
+    <asp:RequiredFieldValidator id="ClassName_RFV" runat="server" ControlToValidate="txtClass" />
+    <asp:TextBox id="txtClass" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <input type="hidden" id="SaveSuccess" runat="server" />
+    <input type="hidden" id="logid" runat="server" />
+    <input type="hidden" id="activityId" runat="server" />
+    <asp:CheckBox id="cbContinue" runat="server" />
+    <input type="hidden" id="PageSize" runat="server" />
+    <asp:TextBox id="txtContent" runat="server" />
+    <asp:TextBox id="txtPurpose" runat="server" />
+    <asp:TextBox id="txtMemo" runat="server" />
+    <asp:TextBox id="txtHours" runat="server" />
+    <asp:TextBox id="txtBeginTime" runat="server" />
+    <asp:TextBox id="txtEndTime" runat="server" />
+    <asp:TextBox id="txtClassType" runat="server" />
+    <asp:TextBox id="txtTrainType" runat="server" />
+    <input type="hidden" id="hdClassTypeId" runat="server" />
+    <input type="hidden" id="hdTrainTypeId" runat="server" />
+    <input type="hidden" id="hasCompleted" runat="server" />
+    <input type="hidden" id="SubPageSize" runat="server" />
+    <input type="hidden" id="checkid" runat="server" />
+    <input type="hidden" id="hdStartDate" runat="server" />
+    <input type="hidden" id="hdClassId" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <asp:TextBox id="txtCost" runat="server" />
+    <asp:TextBox id="txtInstructor" runat="server" />
+    <asp:TextBox id="txtAddress" runat="server" />
+    <asp:CheckBox id="cbCertificate" runat="server" />
+    <asp:CheckBox id="cbContract" runat="server" />
+    <asp:TextBox id="txtOrganizingDept" runat="server" />
+    <asp:TextBox id="txtOrganizingPrincipal" runat="server" />
+    <input type="text" id="lbShowText" runat="server" />
+    <img id="Img1" runat="server" />
+    <img id="Img2" runat="server" />
+    <input type="hidden" id="CompanyCode" runat="server" />
+    <input type="hidden" id="Path" runat="server" />
+    <input type="hidden" id="txtOrganizingDeptID" runat="server" />
+    <input type="hidden" id="txtOrganizingPrincipalID" runat="server" />
+    <erp:KDXGrid id="xgTeacher" runat="server">
+      <erp:Header>
+        <erp:HeaderColumn />
+        <erp:HeaderColumn />
+      </erp:Header>
+    </erp:KDXGrid>
+    <erp:KDXGrid id="xgChannel" runat="server">
+      <erp:Header>
+        <erp:HeaderColumn />
+        <erp:HeaderColumn />
+        <erp:HeaderColumn />
+      </erp:Header>
+    </erp:KDXGrid>
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <asp:LinkButton id="lknSelectClass" runat="server" />
+  </form>
+</body>
+</html>

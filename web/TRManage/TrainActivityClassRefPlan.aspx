@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.TrainActivityClassRefPlan" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TrainActivityClassRefPlan</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="ClassName" />
+        <asp:BoundColumn DataField="ClassType" />
+        <asp:BoundColumn DataField="AverageCost" />
+        <asp:BoundColumn DataField="PlanHours" />
+        <asp:BoundColumn DataField="PlanStartDate" />
+        <asp:BoundColumn DataField="PlanEndDate" />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="hdTrainClassId" runat="server" />
+    <input type="hidden" id="hdPlanClassId" runat="server" />
+    <asp:TextBox id="txtPlanName" runat="server" />
+    <img id="Lookup0" runat="server" />
+    <input type="hidden" id="hdPlanId" runat="server" />
+    <asp:LinkButton id="lbnSelect" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <erp:KDErpButton id="btnOk" runat="server" />
+    <erp:KDErpButton id="btnCancel" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,50 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.TrainApplicationEdit" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TrainApplicationEdit</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:RegularExpressionValidator id="Regularexpressionvalidator1" runat="server" ControlToValidate="txtName" />
+    <asp:RegularExpressionValidator id="revCost" runat="server" ControlToValidate="txtCost" />
+    <asp:RequiredFieldValidator id="rfvName" runat="server" ControlToValidate="txtName" />
+    <erp:KDErpButton id="btnOk" runat="server" />
+    <erp:KDErpButton id="btnCancel" runat="server" />
+    <asp:TextBox id="txtName" runat="server" />
+    <asp:TextBox id="txtUnitPos" runat="server" />
+    <asp:TextBox id="txtClassName" runat="server" />
+    <asp:TextBox id="txtClassType" runat="server" />
+    <asp:TextBox id="txtContent" runat="server" />
+    <asp:TextBox id="txtAim" runat="server" />
+    <asp:TextBox id="txtChannel" runat="server" />
+    <asp:TextBox id="txtTeacher" runat="server" />
+    <asp:TextBox id="txtPlanHours" runat="server" />
+    <asp:TextBox id="txtCost" runat="server" />
+    <asp:TextBox id="txtContactWay" runat="server" />
+    <asp:TextBox id="txtAddress" runat="server" />
+    <erp:KDXGrid id="xgClass" runat="server">
+      <erp:Header>
+        <erp:HeaderColumn />
+        <erp:HeaderColumn />
+        <erp:HeaderColumn />
+        <erp:HeaderColumn />
+      </erp:Header>
+    </erp:KDXGrid>
+    <asp:CheckBox id="cbxContinueAdd" runat="server" />
+    <asp:Label id="lblStatus" runat="server" />
+    <input type="hidden" id="hdRefresh" runat="server" />
+    <input type="hidden" id="hdApplyDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdClassTypeId" runat="server" />
+    <input type="hidden" id="hdApplicationId" runat="server" />
+    <asp:TextBox id="txtRemark" runat="server" />
+    <asp:TextBox id="txtApplier" runat="server" />
+    <script><asp:Literal id="ltScript" runat="server" /></script>
+    <asp:LinkButton id="lbSave" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.TrainClassList" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TrainClassList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtn1" runat="server" />
+    <erp:KDErpButton id="imgBtn2" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Code" />
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="PlanHours" />
+        <asp:BoundColumn DataField="FFileDownloadUrl" />
+        <asp:BoundColumn DataField="IsPublic" />
+        <asp:BoundColumn DataField="BaseTypeID" />
+      </Columns>
+    </kd:KDGrid>
+  </form>
+</body>
+</html>

@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.TrainExamSend" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TrainExamSend</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <img id="Img3" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <asp:RadioButton id="rbCheck1" runat="server" />
+    <asp:RadioButton id="rbCheck2" runat="server" />
+    <asp:RadioButton id="rbCheck3" runat="server" />
+    <asp:LinkButton id="lbSend" runat="server" />
+    <asp:ImageButton id="ImageAdd" runat="server" />
+    <asp:ImageButton id="ImageDel" runat="server" />
+    <asp:ImageButton id="ImageAddAll" runat="server" />
+    <asp:ImageButton id="ImageDelAll" runat="server" />
+    <asp:ListBox id="lbMemberList" runat="server" />
+    <asp:ListBox id="lbMemberSelected" runat="server" />
+    <input type="hidden" id="EmpID" runat="server" />
+    <asp:TextBox id="txtEmp" runat="server" />
+    <input type="hidden" id="hdStopTime" runat="server" />
+    <input type="hidden" id="RangesCode" runat="server" />
+    <input type="hidden" id="PositionID" runat="server" />
+    <input type="hidden" id="pid" runat="server" />
+    <asp:DropDownList id="drpActivity" runat="server" />
+    <asp:DropDownList id="drpPaper" runat="server" />
+    <asp:DropDownList id="drpClass" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="SylaTro.TRManage.TrainNoteExport" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="hrp" Namespace="Kingdee.ERP.HRMS.KDHRWebControls" Assembly="Kingdee.ERP.HRMS.KDHRWebControls" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TrainNoteExport</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <hrp:HRPrint id="myLedger" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <asp:LinkButton id="lbExport" runat="server" />
+    <erp:KDXGrid id="xgEmployee" runat="server">
+      <erp:Header>
+        <erp:HeaderColumn />
+        <erp:HeaderColumn />
+        <erp:HeaderColumn />
+        <erp:HeaderColumn />
+        <erp:HeaderColumn Type="dropdownlist" />
+      </erp:Header>
+    </erp:KDXGrid>
+  </form>
+</body>
+</html>

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.TrainNoticeList" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TrainNoticeList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="kdGrid" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Content" />
+        <asp:BoundColumn DataField="TrainPeriod" />
+        <asp:BoundColumn DataField="DeadLine" />
+        <asp:BoundColumn DataField="SenderName" />
+        <asp:BoundColumn DataField="StatusShowed" />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="hdFilter" runat="server" />
+    <input type="hidden" id="hdAppId" runat="server" />
+    <asp:LinkButton id="lbQuery" runat="server" />
+    <asp:LinkButton id="lbApprove" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.TrainNoticeProcess" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TrainNoticeProcess</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="kdGrid" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="FullName" />
+        <asp:BoundColumn DataField="DutyMan" />
+        <asp:BoundColumn DataField="StatusShowed" />
+        <asp:BoundColumn DataField="SubmitDate" />
+        <asp:BoundColumn DataField="Num" />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="hdFilter" runat="server" />
+    <asp:LinkButton id="lbQuery" runat="server" />
+  </form>
+</body>
+</html>

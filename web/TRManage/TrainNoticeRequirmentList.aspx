@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.TRManage.TrainNoticeRequirmentList" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>TrainNoticeRequirmentList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="kdGrid" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="ClassName" />
+        <asp:BoundColumn DataField="FullName" />
+        <asp:BoundColumn DataField="StatusShowed" />
+        <asp:BoundColumn DataField="ApplyDate" />
+        <asp:BoundColumn DataField="ClassBuildType" />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="hdFilter" runat="server" />
+    <input type="hidden" id="hdAppId" runat="server" />
+    <asp:LinkButton id="lbQuery" runat="server" />
+    <asp:LinkButton id="lbApprove" runat="server" />
+  </form>
+</body>
+</html>
