@@ -611,3 +611,29 @@ create trigger hr_tr_questionnaireinstance_qn before insert or update on HR_TR_Q
     for each row execute function hr_tr_questionnaireinstance_qn();
 create table if not exists HR_TR_QuestionnaireGradeSet (ID uuid primary key default gen_random_uuid(), Name varchar(200),
     UpScore numeric(18, 2), DownScore numeric(18, 2), QnInstanceID uuid);
+
+-- The training rights that the pages ask for by ID (WebUtils.GetUserPermissionRanges / GetPermissionCode), held
+-- by the position 人事专员 of zz-login-data.sql over the company 总公司, so that its employee (user employee)
+-- manages training there; the administrator, who is no employee, has no unit range for them.
+insert into HRMS_Permissions (ID, Name, RightType) values
+  ('0edccb9e-6c0e-49ba-80d6-da8a660c617f', '借还书管理', 1), ('163afc07-cd19-40ba-bd9f-0742ae089c82', '培训问卷', 1),
+  ('18354776-77fc-4250-bdcd-dde82f5de5fd', '考试汇总', 1), ('1b254a16-90d0-480a-9bbd-d4a1f1bcf5a7', '培训考试', 1),
+  ('2687810d-381a-42d6-80b1-bc4857aabe20', '培训活动评估', 1), ('269b7f30-e42a-41a1-859c-0b37df37c230', '培训需求', 1),
+  ('290588d3-fb3c-45b4-bf1d-43ad79387cec', '培训信息', 1), ('2a316be0-bf0a-4e92-a3ce-84cc6d0e5b27', '试卷管理', 1),
+  ('2abdbdb6-5188-45a4-868b-8420b215d0bb', '培训活动编辑', 1), ('2c607b54-391a-414c-aeac-6cc3202501ff', '培训记录', 1),
+  ('36bae236-d7d5-4b5e-b8da-fd61735944ff', '问卷发送', 1), ('5599f241-c523-451a-8775-a17330cae84c', '问卷汇总', 1),
+  ('59793907-9cfa-431e-8359-b4246693525b', '培训建议', 1), ('7d4a06f5-0e99-4fc1-87b0-f8ca88532238', '问卷管理', 1),
+  ('8615616c-1401-4648-b416-9edf43cc5481', '培训申请单', 1), ('87caf59a-4cf7-4408-8bc4-18c593cb077a', '培训报表', 1),
+  ('8a2c18f2-13a6-4c05-a39f-fc672a6c5a73', '图书管理', 1), ('ab9001a8-9911-4224-b148-0057906b36a1', '试卷发送', 1),
+  ('b6cf1804-7d55-4139-835b-2e8142e062a0', '培训规划', 1), ('c0a198cb-12b0-43e3-b628-f0872d4bf41c', '培训讲师', 1),
+  ('f01f82cf-6abb-4a9e-8ed2-e53d45d37c30', '培训活动', 1), ('ffc89eac-7c94-49ee-bbdf-b23c1e6489cc', '培训通知', 1)
+  on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID)
+  select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', P.ID from HRMS_Permissions P where P.Name in ('借还书管理', '培训问卷', '考试汇总',
+    '培训考试', '培训活动评估', '培训需求', '培训信息', '试卷管理', '培训活动编辑', '培训记录', '问卷发送', '问卷汇总', '培训建议',
+    '问卷管理', '培训申请单', '培训报表', '图书管理', '试卷发送', '培训规划', '培训讲师', '培训活动', '培训通知')
+  and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = P.ID);
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
+  select R.PositionID, R.RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
+  where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID <> '9550955C-6E7D-47B7-8FBF-EA62570D5A3E'
+  and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);

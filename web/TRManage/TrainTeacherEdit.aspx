@@ -28,7 +28,10 @@
     <asp:TextBox id="txtUnitName" runat="server" />
     <asp:TextBox id="txtScroce" runat="server" />
     <asp:TextBox id="txtTeacherLevel" runat="server" />
-    <asp:DropDownList id="ddlType" runat="server" />
+    <asp:DropDownList id="ddlType" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+    </asp:DropDownList>
     <input type="hidden" id="hdEmployeeId" runat="server" />
     <input type="hidden" id="hdChannelId" runat="server" />
     <input type="hidden" id="hdRefresh" runat="server" />

@@ -212,7 +212,8 @@ namespace Kingdee.ERP.Web.UI.WebControls
         /// <summary>表格数据（见类说明）；未赋值时为空串。</summary>
         public string DataXml
         {
-            get { object o = ViewState["DataXml"]; return o == null ? string.Empty : (string)o; }
+            // 未给数据的表格与浏览器端一样，回发空表格的 XML
+            get { object o = ViewState["DataXml"]; return o == null ? EmptyXml : (string)o; }
             set { ViewState["DataXml"] = value; }
         }
 
