@@ -637,3 +637,7 @@ insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
   select R.PositionID, R.RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
   where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID <> '9550955C-6E7D-47B7-8FBF-EA62570D5A3E'
   and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
+-- Training institution types (no page of the tree edits them; the institution page needs one to save): inferred.
+insert into HR_TR_Code_ChannelType (ID, Code, Name) values
+  ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0001', '01', '内部机构'), ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0002', '02', '外部机构')
+  on conflict (ID) do nothing;

@@ -27,7 +27,7 @@
     <asp:TextBox id="txtLender" runat="server" />
     <input type="hidden" id="txtLenderID" runat="server" />
     <asp:Label id="txtCodeErr" runat="server" />
-    <asp:TextBox id="txtCode" runat="server" />
+    <asp:TextBox id="txtCode" runat="server" AutoPostBack="true" />
     <input type="hidden" id="CompanyCode" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>

@@ -28,7 +28,7 @@
     <asp:TextBox id="txtUnitName" runat="server" />
     <asp:TextBox id="txtScroce" runat="server" />
     <asp:TextBox id="txtTeacherLevel" runat="server" />
-    <asp:DropDownList id="ddlType" runat="server">
+    <asp:DropDownList id="ddlType" runat="server" AutoPostBack="true">
       <asp:ListItem Value="0" />
       <asp:ListItem Value="1" />
     </asp:DropDownList>

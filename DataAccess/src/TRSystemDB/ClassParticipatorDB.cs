@@ -26,11 +26,16 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 				FROM HR_TR_ClassParticipator P INNER JOIN ORG_Position POS ON POS.ID = P.Participator
 				LEFT OUTER JOIN ORG_Unit U ON U.ID = POS.UnitID WHERE P.ParticipatorType = 1";
 
-		/// <summary>直接指定的员工与指定岗位上的员工（去重）：EmployeeID, EmployeeCode, EmployeeName。</summary>
-		private const string AllEmployeeSql = @"SELECT DISTINCT E.EM_ID AS EmployeeID, E.Code AS EmployeeCode, E.Name AS EmployeeName FROM HM_Employees E
-				WHERE E.EM_ID IN (SELECT Participator FROM HR_TR_ClassParticipator WHERE ParticipatorType = 0 AND {0})
-				OR E.EM_ID IN (SELECT PE.EmID FROM ORG_Position_Employee PE INNER JOIN HR_TR_ClassParticipator P ON P.Participator = PE.PositionID
-					WHERE P.ParticipatorType = 1 AND {1})";
+		/// <summary>直接指定的员工与指定岗位上的员工（去重）：EmployeeID, EmployeeCode, EmployeeName，主岗位的 UnitName、PositionName，
+		/// 及 IsRequired（任一指定为必修即必修）——选参训人页面逐行显示这些列。</summary>
+		private const string AllEmployeeSql = @"SELECT E.EM_ID AS EmployeeID, E.Code AS EmployeeCode, E.Name AS EmployeeName, MAX(U.Name) AS UnitName,
+				MAX(POS.Name) AS PositionName, MAX(X.IsRequired) AS IsRequired
+				FROM (SELECT Participator AS EmID, IsRequired FROM HR_TR_ClassParticipator WHERE ParticipatorType = 0 AND {0}
+					UNION ALL SELECT PE.EmID, P.IsRequired FROM ORG_Position_Employee PE INNER JOIN HR_TR_ClassParticipator P ON P.Participator = PE.PositionID
+					WHERE P.ParticipatorType = 1 AND {1}) X INNER JOIN HM_Employees E ON E.EM_ID = X.EmID
+				LEFT OUTER JOIN ORG_Position_Employee PP ON PP.EmID = E.EM_ID AND PP.IsPrimary = 1
+				LEFT OUTER JOIN ORG_Position POS ON POS.ID = PP.PositionID LEFT OUTER JOIN ORG_Unit U ON U.ID = POS.UnitID
+				GROUP BY E.EM_ID, E.Code, E.Name";
 
 		private ClassParticipatorDB() : base("HR_TR_ClassParticipator")
 		{

@@ -448,6 +448,11 @@ namespace Kingdee.ERP.Web.UI.WebControls
                     XmlElement cell = (XmlElement)cells[c];
                     if (columns[c].IsList)
                     {
+                        // 未改选：回发的仍是单元格显示的文字（选项无值时），单元格保持原来的值
+                        if (posted == cell.GetAttribute("text"))
+                        {
+                            continue;
+                        }
                         string text = posted;
                         foreach (string[] option in columns[c].Options())
                         {
