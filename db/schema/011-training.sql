@@ -641,3 +641,9 @@ insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
 insert into HR_TR_Code_ChannelType (ID, Code, Name) values
   ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0001', '01', '内部机构'), ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0002', '02', '外部机构')
   on conflict (ID) do nothing;
+-- The questionnaire items' points of view (public code category QUESTIONPOINT, QuestionnaireItemEdit): inferred.
+insert into HR_Base_PublicCodeCategory (FID, FName) values ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0100', 'QUESTIONPOINT') on conflict (FID) do nothing;
+insert into HR_Base_PublicCode (FID, FCategoryTypeID, FNumber, FName, FIndex) values
+  ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0101', '5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0100', '01', '课程内容', 1),
+  ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0102', '5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0100', '02', '讲师授课', 2)
+  on conflict (FID) do nothing;

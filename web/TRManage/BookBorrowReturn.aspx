@@ -16,7 +16,7 @@
     <input type="hidden" id="PageSize" runat="server" />
     <asp:DropDownList id="drpCategory" runat="server" />
     <asp:CompareValidator id="CompareValidator1" runat="server" ControlToValidate="txtName" Operator="DataTypeCheck" Type="Double" />
-    <asp:TextBox id="txtCode" runat="server" />
+    <asp:TextBox id="txtCode" runat="server" AutoPostBack="true" />
     <asp:TextBox id="txtPublishRoom" runat="server" />
     <asp:TextBox id="txtAuthor" runat="server" />
     <asp:TextBox id="txtQuantity" runat="server" />
@@ -25,7 +25,7 @@
     <input type="hidden" id="hdLendTime" runat="server" />
     <input type="hidden" id="checkid" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:DropDownList id="drpLender" runat="server" />
+    <asp:DropDownList id="drpLender" runat="server" AutoPostBack="true" />
     <asp:TextBox id="txtReNumber" runat="server" />
     <input type="text" id="txtCodeErr" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>

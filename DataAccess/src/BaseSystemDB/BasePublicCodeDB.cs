@@ -29,7 +29,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 		{
 			DataTable dataTable;
 			DbUtils.RunSelectCommand(
-				"SELECT A.* FROM HR_Base_PublicCode A INNER JOIN HR_Base_PublicCodeCategory B ON B.FID = A.FCategoryTypeID WHERE B.FName = ? ORDER BY A.FIndex, A.FNumber",
+				"SELECT A.*, A.FID AS CodeId, A.FName AS CodeName FROM HR_Base_PublicCode A INNER JOIN HR_Base_PublicCodeCategory B ON B.FID = A.FCategoryTypeID WHERE B.FName = ? ORDER BY A.FIndex, A.FNumber",
 				out dataTable, DbUtils.MakeNVarCharInParam("FName", categoryName, 100));
 			return dataTable;
 		}
