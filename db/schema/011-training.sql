@@ -647,3 +647,6 @@ insert into HR_Base_PublicCode (FID, FCategoryTypeID, FNumber, FName, FIndex) va
   ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0101', '5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0100', '01', '课程内容', 1),
   ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0102', '5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0100', '02', '讲师授课', 2)
   on conflict (FID) do nothing;
+-- The service whose workflow switch the activity summary page reads (TrainActivitySumarryEdit; the 转正 service of
+-- SystemSettingWorkFlow), without a workflow.
+insert into HRMS_Services (ID, Name, IsUseWorkflow) values ('847AE1BB-F261-4C74-B2DB-766812011B2C', '转正', 0) on conflict (ID) do nothing;
