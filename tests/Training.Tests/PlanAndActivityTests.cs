@@ -62,6 +62,8 @@ namespace Training.Tests
 
             TrainPlan.UpdateStatus(plan.ID, true);
             Assert.Equal(2, new TrainPlan(plan.ID).ApproveStatus);
+            // The activity's plan picker (TrainActivityClassSelectPlan) asks for approved plans as "condition|sort".
+            Assert.Equal(new[] { plan.ID }, TrainPlan.GetItemList(new[] { code }, " hr_tr_trainplan.ApproveStatus = 2 |").Rows.Cast<DataRow>().Select(r => (Guid)r["ID"]));
             TrainPlan.UpdateStatus(plan.ID, false);
             Assert.Equal(3, new TrainPlan(plan.ID).ApproveStatus);
 

@@ -112,5 +112,16 @@ namespace Training.Tests
             Assert.Empty(ActivityMsg.GetSMSReceiverList(msg.ID).Rows.Cast<DataRow>());
             Assert.ThrowsAny<Exception>(() => new ActivityMsg(msg.ID));
         }
+
+        // The item page offers the points of view of the public code category QUESTIONPOINT, bound by
+        // CodeId and CodeName.
+        [Fact]
+        public void Questionnaire_items_offer_the_points_of_view_by_CodeId_and_CodeName()
+        {
+            DataTable points = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BasePublicCode.GetBasePublicCodeList("QUESTIONPOINT");
+            Assert.NotEmpty(points.Rows);
+            Assert.All(points.Rows.Cast<DataRow>(), r => Assert.Equal(r["FID"], r["CodeId"]));
+            Assert.Contains(points.Rows.Cast<DataRow>(), r => (string)r["CodeName"] == "课程内容");
+        }
     }
 }

@@ -75,6 +75,28 @@ namespace WebControls.Tests
             Assert.Equal("a1", ((XmlElement)rows[0].ChildNodes[0]).GetAttribute("value"));
         }
 
+        // A grid given no rows posts the empty grid (as the edit pages save it), and a dropdown of texts
+        // only that is left as it was keeps its cell's value (the training pages' 是/否 columns hold 1/0).
+        [Fact]
+        public void Grid_without_rows_is_the_empty_grid_and_an_unchanged_dropdown_keeps_its_value()
+        {
+            KDXGrid empty = new KDXGrid();
+            empty.Headers[0].Columns.Add(new HeaderColumn("Name"));
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(empty.DataXml);
+            Assert.Equal(0, doc.SelectNodes("DATA/ROWGROUP/ROW").Count);
+
+            KDXGrid grid = new KDXGrid();
+            grid.ID = "grid";
+            grid.Headers[0].Columns.Add(new HeaderColumn("Required", ColumnType.dropdownlist, "是|,否", "", "", ""));
+            grid.DataXml = "<DATA><ROWGROUP><ROW><CELL text='是' value='1' tag=''></CELL></ROW></ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>";
+            NameValueCollection post = new NameValueCollection();
+            post["grid$0$0"] = "是";
+            Assert.False(grid.LoadPostData("grid", post));
+            doc.LoadXml(grid.DataXml);
+            Assert.Equal("1", ((XmlElement)doc.SelectSingleNode("DATA/ROWGROUP/ROW/CELL")).GetAttribute("value"));
+        }
+
         [Fact]
         public void Grid_DataRows_drops_rows()
         {

@@ -34,7 +34,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		public static DataTable GetItemList(string[] codes, string conditions)
 		{
 			ArrayList prams = new ArrayList();
-			return Select(ListSql + RangeCondition("ORG_Unit.Code", codes, prams) + ConditionAndSort(conditions, null, "HR_TR_TrainPlan.StartDate DESC"), prams);
+			// 页面传来“条件|排序”
+			string[] parts = (conditions ?? "").Split('|');
+			return Select(ListSql + RangeCondition("ORG_Unit.Code", codes, prams)
+				+ ConditionAndSort(parts[0], parts.Length > 1 ? parts[1] : null, "HR_TR_TrainPlan.StartDate DESC"), prams);
 		}
 
 		/// <summary>已提交审批的计划。</summary>
