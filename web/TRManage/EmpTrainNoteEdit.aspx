@@ -64,7 +64,7 @@
     <input type="hidden" id="hdChannelID" runat="server" />
     <input type="hidden" id="hdTeacherID" runat="server" />
     <input type="hidden" id="hdTabID" runat="server" />
-    <asp:DropDownList id="drpAttendee" runat="server" />
+    <asp:DropDownList id="drpAttendee" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpStatus" runat="server" />
     <asp:DropDownList id="drpIsPass" runat="server" />
     <asp:DropDownList id="drpReason" runat="server" />

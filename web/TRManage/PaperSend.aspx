@@ -12,8 +12,8 @@
     <img id="Img1" runat="server" />
     <img id="Img2" runat="server" />
     <img id="Img3" runat="server" />
-    <asp:RadioButton id="rbType1" runat="server" />
-    <asp:RadioButton id="rbType2" runat="server" />
+    <asp:RadioButton id="rbType1" runat="server" AutoPostBack="true" />
+    <asp:RadioButton id="rbType2" runat="server" AutoPostBack="true" />
     <asp:RadioButton id="rbCheck1" runat="server" />
     <asp:RadioButton id="rbCheck2" runat="server" />
     <asp:RadioButton id="rbCheck3" runat="server" />

@@ -16,7 +16,7 @@
     <asp:ImageButton id="imgBtnDel" runat="server" />
     <asp:ImageButton id="imgBtnAddAll" runat="server" />
     <asp:ImageButton id="imgBtnDelAll" runat="server" />
-    <asp:RadioButtonList id="rbnRefFrom" runat="server" />
+    <asp:RadioButtonList id="rbnRefFrom" runat="server" AutoPostBack="true" />
     <input type="hidden" id="hdReqType" runat="server" />
     <asp:TextBox id="txtReqName" runat="server" />
     <input type="hidden" id="hdReqId" runat="server" />

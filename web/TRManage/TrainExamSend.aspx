@@ -25,9 +25,9 @@
     <input type="hidden" id="RangesCode" runat="server" />
     <input type="hidden" id="PositionID" runat="server" />
     <input type="hidden" id="pid" runat="server" />
-    <asp:DropDownList id="drpActivity" runat="server" />
+    <asp:DropDownList id="drpActivity" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpPaper" runat="server" />
-    <asp:DropDownList id="drpClass" runat="server" />
+    <asp:DropDownList id="drpClass" runat="server" AutoPostBack="true" />
   </form>
 </body>
 </html>

@@ -12,8 +12,8 @@
     <asp:LinkButton id="lbSend" runat="server" />
     <input type="hidden" id="hdStopTime" runat="server" />
     <input type="hidden" id="EmpIDs" runat="server" />
-    <asp:DropDownList id="drpActivity" runat="server" />
-    <asp:DropDownList id="drpClass" runat="server" />
+    <asp:DropDownList id="drpActivity" runat="server" AutoPostBack="true" />
+    <asp:DropDownList id="drpClass" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpQuestionnaire" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:ImageButton id="ImageAdd" runat="server" />
