@@ -99,9 +99,21 @@ namespace Training.Tests
             Assert.True(TrainActivity.IsExistTrainActivity(Guid.NewGuid().ToString(), "other", code));
             Assert.False(TrainActivity.IsExistTrainActivity(activity.ID.ToString(), activity.Name, code));
 
-            Guid activityClass = Guid.NewGuid(), note = Guid.NewGuid();
-            DbUtils.RunCommand("INSERT INTO HR_TR_TrainActivityClass (ID, ActivityID, PlanID) VALUES (?, ?, ?)",
-                DbUtils.MakeGuidInParam("ID", activityClass), DbUtils.MakeGuidInParam("ActivityID", activity.ID), DbUtils.MakeGuidInParam("PlanID", planClass.ID));
+            Guid activityClass = Guid.NewGuid(), note = Guid.NewGuid(), actor = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HR_TR_TrainActivityClass (ID, ActivityID, PlanID, ClassID) VALUES (?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("ID", activityClass), DbUtils.MakeGuidInParam("ActivityID", activity.ID), DbUtils.MakeGuidInParam("PlanID", planClass.ID),
+                DbUtils.MakeGuidInParam("ClassID", planClass.ClassID));
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, 'Actor', 1)",
+                DbUtils.MakeGuidInParam("EM_ID", actor), DbUtils.MakeNVarCharInParam("Code", TestDatabase.Unique("E"), 20));
+            ClassParticipator part = new ClassParticipator();
+            part.ID = Guid.NewGuid();
+            part.SourceID = activityClass;
+            part.SourceType = 3;
+            part.Participator = actor;
+            part.Save();
+            // The exam and questionnaire senders pick a course of the activity by its course ID and list its actors.
+            Assert.Equal(planClass.ClassID, (Guid)TrainActivity.GetActivityClassList(activity.ID).Rows[0]["ID"]);
+            Assert.Equal(actor, (Guid)TrainActivity.GetActivityEmpList(activity.ID, planClass.ClassID).Rows.Cast<DataRow>().Single()["ID"]);
             DbUtils.RunCommand("INSERT INTO HR_TR_EmpTrainNote (ID, ActivityID, NoteStatus) VALUES (?, ?, 0)",
                 DbUtils.MakeGuidInParam("ID", note), DbUtils.MakeGuidInParam("ActivityID", activity.ID));
 

@@ -73,18 +73,18 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return Select(ListSql + range + " AND HR_TR_TrainActivity.RunStatus = ? ORDER BY HR_TR_TrainActivity.Code", prams);
 		}
 
-		/// <summary>活动班级的参训员工。</summary>
+		/// <summary>活动中某课程（课程 ID）的参训员工：ID, Name（员工），EmployeeCode, IsRequired——考试与问卷发送页面的人员列表。</summary>
 		public static DataTable GetActivityEmpList(Guid activityid, Guid classid)
 		{
-			return Select(@"SELECT E.EM_ID AS EmployeeID, E.Code AS EmployeeCode, E.Name AS EmployeeName, P.IsRequired FROM HR_TR_ClassParticipator P
+			return Select(@"SELECT E.EM_ID AS ID, E.Name AS Name, E.Code AS EmployeeCode, P.IsRequired FROM HR_TR_ClassParticipator P
 					INNER JOIN HR_TR_TrainActivityClass AC ON AC.ID = P.SourceID INNER JOIN HM_Employees E ON E.EM_ID = P.Participator
-					WHERE AC.ActivityID = ? AND AC.ID = ? AND P.ParticipatorType = 0 ORDER BY E.Code", P("ActivityID", activityid), P("ID", classid));
+					WHERE AC.ActivityID = ? AND AC.ClassID = ? AND P.ParticipatorType = 0 ORDER BY E.Code", P("ActivityID", activityid), P("ClassID", classid));
 		}
 
-		/// <summary>活动的班级：ID, ClassID, ClassName, PlanStartDate, PlanEndDate, PlanHours。</summary>
+		/// <summary>活动的课程：ID, Name（课程），ActivityClassID, PlanStartDate, PlanEndDate, PlanHours——发送页面以课程 ID 选课程。</summary>
 		public static DataTable GetActivityClassList(Guid activityid)
 		{
-			return Select(@"SELECT AC.ID, AC.ClassID, C.Name AS ClassName, AC.PlanStartDate, AC.PlanEndDate, AC.PlanHours FROM HR_TR_TrainActivityClass AC
+			return Select(@"SELECT AC.ClassID AS ID, C.Name AS Name, AC.ID AS ActivityClassID, AC.PlanStartDate, AC.PlanEndDate, AC.PlanHours FROM HR_TR_TrainActivityClass AC
 					LEFT OUTER JOIN HR_TR_TrainClass C ON C.ID = AC.ClassID WHERE AC.ActivityID = ? ORDER BY AC.PlanStartDate", P("ActivityID", activityid));
 		}
 
