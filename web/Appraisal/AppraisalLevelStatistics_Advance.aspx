@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.AppraisalLevelStatistics_Advance" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AppraisalLevelStatistics_Advance</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:CheckBox id="chkUseMultiSolution" runat="server" />
+    <kd:KDSpread id="KDSpread1" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,37 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.AppraisalReport_PatchInput" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AppraisalReport_PatchInput</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_sure" runat="server" />
+    <erp:KDErpButton id="btn_close" runat="server" />
+    <asp:Label id="lbError" runat="server" />
+    <asp:LinkButton id="lbSure" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:TextBox id="txtEmployeeName" runat="server" />
+    <asp:TextBox id="txtPosition" runat="server" />
+    <asp:TextBox id="txtSolution" runat="server" />
+    <asp:TextBox id="txtPeriod" runat="server" />
+    <asp:TextBox id="txtMaxScore" runat="server" />
+    <asp:TextBox id="txtRange" runat="server" />
+    <asp:TextBox id="txtFrom" runat="server" />
+    <asp:TextBox id="txtTo" runat="server" />
+    <asp:TextBox id="txtTotalScore" runat="server" />
+    <asp:TextBox id="txtTotalEditScore" runat="server" />
+    <asp:TextBox id="txtContent" runat="server" />
+    <asp:TextBox id="txtConvertResult" runat="server" />
+    <asp:TextBox id="txtEditor" runat="server" />
+    <input type="hidden" id="hdEditDate" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtTo" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtTo" />
+    <asp:RangeValidator id="valueRangeValidator1" runat="server" ControlToValidate="txtRange" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <asp:RangeValidator id="valueRangeValidator2" runat="server" ControlToValidate="txtRange" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <asp:DropDownList id="ddlConvertResult" runat="server" />
+  </form>
+</body>
+</html>

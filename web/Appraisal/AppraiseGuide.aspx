@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HR_APPWeb.Appraisal.AppraiseGuide" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AppraiseGuide</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" />
+    <asp:Label id="lblStatus" runat="server" />
+    <input type="hidden" id="selectedids" runat="server" />
+    <input type="hidden" id="guideData" runat="server" />
+    <asp:LinkButton id="lbnUpload" runat="server" />
+    <asp:LinkButton id="lbnDelete" runat="server" />
+    <asp:LinkButton id="lbnSave" runat="server" />
+    <input type="file" id="UploadedFile" runat="server" />
+    <asp:Panel id="container" runat="server" />
+    <asp:TextBox id="txtSummarize" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

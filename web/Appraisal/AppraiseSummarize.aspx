@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.AppraiseSummarize" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AppraiseSummarize</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDTabStrip id="KDTabStrip1" runat="server" />
+    <asp:Label id="labPerformer" runat="server" />
+    <asp:Label id="labOrgUnit" runat="server" />
+    <asp:Label id="labPosition" runat="server" />
+    <asp:Label id="labEnterDate" runat="server" />
+    <asp:Label id="labDirectSuperior" runat="server" />
+    <asp:Label id="labGatherPeriod" runat="server" />
+    <asp:Label id="labSolution" runat="server" />
+    <asp:DropDownList id="ddlAppraisalPeriod" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,43 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.CheckerSelectPerformerManage" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CheckerSelectPerformerManage</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Literal id="ltscriptReturnValue" runat="server" />
+    <asp:TextBox id="txtCustomerSearch" runat="server" />
+    <input type="hidden" id="hdUpHeight" runat="server" />
+    <kd:KDGrid id="dgPerformerList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgSelectedPerformerList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <erp:KDErpButton id="btnAddSurveyType" runat="server" />
+    <erp:KDErpButton id="btnDeleteSurveyType" runat="server" />
+    <asp:DropDownList id="ddlSurvey" runat="server" />
+  </form>
+</body>
+</html>

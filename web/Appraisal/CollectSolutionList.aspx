@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.CollectSolutionList" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CollectSolutionList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" />
+    <input type="hidden" id="hdSelectedIds" runat="server" />
+    <erp:KDErpButton id="btn_ok" runat="server" />
+    <erp:KDErpButton id="btn_cancel" runat="server" />
+    <asp:LinkButton id="lbDrop" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.EmpSurveyReport_Advance" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EmpSurveyReport_Advance</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtOrg" runat="server" />
+    <asp:TextBox id="txtEmp" runat="server" />
+    <asp:Image id="Image2" runat="server" />
+    <input type="hidden" id="hdPeriodId" runat="server" />
+    <input type="hidden" id="hdOrgId" runat="server" />
+    <asp:LinkButton id="lbtPeriodSelected" runat="server" />
+    <input type="hidden" id="hdRole" runat="server" />
+    <asp:TextBox id="txtRole" runat="server" />
+    <asp:TextBox id="txtPeriod" runat="server" />
+    <asp:CheckBox id="chkOnlyShowTotal" runat="server" />
+    <input type="hidden" id="hdOnlyShowTotal" runat="server" />
+    <input type="hidden" id="hdEmpId" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.HistoryPeriodSelect" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>HistoryPeriodSelect</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:CheckBox id="cbxIsShowDropUnitPeriod" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+  </form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.KPICategoryCreate" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>KPICategoryCreate</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <asp:TextBox id="txtName" runat="server" />
+    <asp:CheckBox id="cbxContinueAdd" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:TextBox id="txtCode" runat="server" />
+    <asp:TextBox id="txtComment" runat="server" />
+    <asp:LinkButton id="lknSave" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HR_APPWeb.Appraisal.ObjectiveAppraisalHistoryCustomForm" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ObjectiveAppraisalHistoryCustomForm</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDSpread id="KDSpread1" runat="server" />
+    <erp:KDContainer id="KDContainerEmpInfo" runat="server" />
+    <erp:KDContainer id="KDContainerBaseResponsibility" runat="server" />
+    <erp:KDContainer id="KDContainerAppraiseGuid" runat="server" />
+    <erp:KDContainer id="KDContainerAppraiseForm" runat="server" />
+    <erp:KDContainer id="KDContainerAppraiseSummary" runat="server" />
+    <erp:KDContainer id="KDContainerAppraiseLevel" runat="server" />
+    <erp:KDContainer id="KDContainerAppraiseRemark" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Table id="tbInfo" runat="server" />
+    <asp:Panel id="EditInfo" runat="server" />
+    <erp:KDTabStrip id="KDTabStrip1" runat="server" />
+    <input type="hidden" id="hdPeriodSummaryData" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.ObjectiveChildModify" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ObjectiveChildModify</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtPerformer" runat="server" />
+    <asp:TextBox id="txtCreator" runat="server" />
+    <asp:TextBox id="txtPerformerPosition" runat="server" />
+    <asp:TextBox id="txtCreatorPosition" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDSpread id="KDSpread1" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" />
+    <asp:TextBox id="txtSolution" runat="server" />
+    <asp:TextBox id="txtPeriod" runat="server" />
+    <erp:KDErpButton id="btnCancel" runat="server" />
+    <asp:Literal id="ltScript" runat="server" />
+    <input type="hidden" id="hdIsSelf" runat="server" />
+    <input type="hidden" id="hdSpreadHiddenCol" runat="server" />
+  </form>
+</body>
+</html>

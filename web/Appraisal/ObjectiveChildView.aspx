@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.ObjectiveChildView" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ObjectiveChildView</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtPerformer" runat="server" />
+    <asp:TextBox id="txtCreator" runat="server" />
+    <asp:TextBox id="txtPerformerPosition" runat="server" />
+    <asp:TextBox id="txtCreatorPosition" runat="server" />
+    <erp:KDErpButton id="btnCancel" runat="server" />
+    <asp:TextBox id="txtSolution" runat="server" />
+    <asp:TextBox id="txtPeriod" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDGrid id="dgChildObjective" runat="server" />
+  </form>
+</body>
+</html>

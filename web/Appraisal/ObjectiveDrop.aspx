@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.ObjectiveDrop" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ObjectiveDrop</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Literal id="ltFailureItemInfo" runat="server" />
+    <asp:Literal id="ltSuccessItemInfo" runat="server" />
+    <input type="hidden" id="hdIDs" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.ObjectiveRefKPI" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ObjectiveRefKPI</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnClose" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:HyperLink id="hplSubject" runat="server" />
+    <asp:HyperLink id="hplReceiveTime" runat="server" />
+    <asp:HyperLink id="Hyperlink1" runat="server" />
+    <kd:KDGrid id="dgItemListKPI" runat="server" />
+  </form>
+</body>
+</html>

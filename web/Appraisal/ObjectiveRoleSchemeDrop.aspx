@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HR_APPWeb.Appraisal.ObjectiveRoleSchemeDrop" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ObjectiveRoleSchemeDrop</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+    <asp:Literal id="ltDeleteItemInfo" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Literal id="ltPrompt" runat="server" />
+    <input type="hidden" id="hdSchemeIds" runat="server" />
+  </form>
+</body>
+</html>

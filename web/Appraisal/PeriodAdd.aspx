@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.PeriodAdd" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PeriodAdd</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <asp:TextBox id="txtName" runat="server" />
+    <asp:TextBox id="txtRemark" runat="server" />
+    <asp:TextBox id="txtFTitle" runat="server" />
+    <asp:TextBox id="txtTaskTitleName" runat="server" />
+    <asp:TextBox id="txtStartTime" runat="server" />
+    <asp:CheckBox id="chkAllowScore" runat="server" />
+    <input type="hidden" id="valid_from" runat="server" />
+    <input type="hidden" id="valid_to" runat="server" />
+    <input type="hidden" id="prePeriod_valid_to" runat="server" />
+    <input type="hidden" id="gatherPeriodId" runat="server" />
+    <input type="hidden" id="operate_from" runat="server" />
+    <input type="hidden" id="operate_to" runat="server" />
+    <input type="hidden" id="periodStartDate" runat="server" />
+    <input type="hidden" id="hdStartMode" runat="server" />
+    <input type="hidden" id="hdFormMode" runat="server" />
+    <input type="hidden" id="hdFormSchemeID" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

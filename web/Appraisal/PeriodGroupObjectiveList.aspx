@@ -1,0 +1,63 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.PeriodGroupObjectiveList" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PeriodGroupObjectiveList</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgKPI" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="hdSelectItemIds" runat="server" />
+    <input type="hidden" id="hdKPICategoryAndSendTypeNew" runat="server" />
+    <input type="hidden" id="hdFormulaId" runat="server" />
+    <input type="hidden" id="hdPeriodKPIId" runat="server" />
+    <input type="hidden" id="hdKPICategoryIds" runat="server" />
+    <input type="hidden" id="hdEmployeeIds" runat="server" />
+    <asp:LinkButton id="lbKPI" runat="server" />
+    <asp:LinkButton id="lbInsertFormula" runat="server" />
+    <asp:LinkButton id="lbDeleteFormula" runat="server" />
+    <asp:LinkButton id="lbAddPerformer" runat="server" />
+    <asp:LinkButton id="lbDeletePerformer" runat="server" />
+    <asp:LinkButton id="lbAddKPICategory" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="dgPerformerUnit" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgPerformerEmp" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgKPICategoryList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Label id="lsErrorMsg" runat="server" />
+    <asp:Label id="lblGroupName" runat="server" />
+    <asp:Label id="lblPeriodText" runat="server" />
+    <asp:Label id="lblObjectiveWeightCountText" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.PeriodKPIDrop" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PeriodKPIDrop</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:Label id="ltDeleteItemInfo" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <input type="hidden" id="ids" runat="server" />
+    <input type="hidden" id="hdLevels" runat="server" />
+  </form>
+</body>
+</html>

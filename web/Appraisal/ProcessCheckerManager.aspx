@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.ProcessCheckerManager" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ProcessCheckerManager</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Literal id="ltscript" runat="server" />
+    <kd:KDGrid id="dgCheckerList" runat="server" />
+    <kd:KDGrid id="dgCheckerList1" runat="server" />
+    <asp:LinkButton id="lkbAdd" runat="server" />
+    <erp:KDErpButton id="btnAddSurveyType" runat="server" />
+    <erp:KDErpButton id="btnCancel" runat="server" />
+    <input type="hidden" id="hdSelectItemIDs" runat="server" />
+    <asp:DropDownList id="ddlSurvey" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.ProcessControl_QIndividual_Frame" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ProcessControl_QIndividual_Frame</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDTabStrip id="KDTabStrip1" runat="server" />
+    <input type="hidden" id="hdStutas" runat="server" />
+    <input type="hidden" id="itemid" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.ProcessControl_QIndividual_IndirectTop" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ProcessControl_QIndividual_IndirectTop</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <asp:LinkButton id="lbCancelRight" runat="server" />
+    <input type="hidden" id="itemid" runat="server" />
+    <input type="hidden" id="hdStutas" runat="server" />
+    <input type="hidden" id="selectedIds" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDErpButton id="CancelRightBtn" runat="server" />
+    <erp:KDErpButton id="CancleBtn" runat="server" />
+  </form>
+</body>
+</html>

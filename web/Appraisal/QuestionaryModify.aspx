@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.QuestionaryModify" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>QuestionaryModify</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <asp:LinkButton id="OKBtn" runat="server" />
+    <input type="hidden" id="logid" runat="server" />
+    <input type="hidden" id="hidLevelScoreMetric" runat="server" />
+    <asp:TextBox id="txtPointLow" runat="server" />
+    <asp:TextBox id="txtPointHigh" runat="server" />
+    <asp:Label id="lbError" runat="server" />
+    <asp:TextBox id="txtCompany" runat="server" />
+    <asp:TextBox id="txtName" runat="server" />
+    <input type="hidden" id="hdCompanyId" runat="server" />
+    <asp:DropDownList id="ddlCompany" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.SolutionCreate_Step2" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SolutionCreate_Step2</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_last_1" runat="server" />
+    <erp:KDErpButton id="btn_next_1" runat="server" />
+  </form>
+</body>
+</html>

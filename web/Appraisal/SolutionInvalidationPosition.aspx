@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.SolutionInvalidationPosition" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SolutionInvalidationPosition</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,44 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.SortSolutionModify" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SortSolutionModify</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:LinkButton id="lbSure" runat="server" />
+    <asp:LinkButton id="lbAddSolution" runat="server" />
+    <asp:LinkButton id="lbDelSolution" runat="server" />
+    <asp:LinkButton id="lbAddSortObject" runat="server" />
+    <asp:LinkButton id="lbDelSortObject" runat="server" />
+    <asp:LinkButton id="lbDoAuditing" runat="server" />
+    <asp:LinkButton id="lbDoUnAuditing" runat="server" />
+    <asp:DropDownList id="drSortType" runat="server" />
+    <asp:DropDownList id="drOrderBy" runat="server" />
+    <asp:TextBox id="txtUnitName" runat="server" />
+    <asp:TextBox id="txtPeriodName" runat="server" />
+    <asp:TextBox id="txtSortName" runat="server" />
+    <asp:TextBox id="txtExamTypeName" runat="server" />
+    <input type="hidden" id="hdPeriodsId" runat="server" />
+    <input type="hidden" id="hdUnitId" runat="server" />
+    <input type="hidden" id="hdSelectedIds" runat="server" />
+    <input type="hidden" id="hdSelectedPeriodIds" runat="server" />
+    <input type="hidden" id="hdSelectedObjectIds" runat="server" />
+    <input type="hidden" id="hdSelectedObjectNames" runat="server" />
+    <input type="hidden" id="hdOrderBy" runat="server" />
+    <input type="hidden" id="tabIndex" runat="server" />
+    <input type="hidden" id="hdSetCellIndexId" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <asp:Literal id="ltscript" runat="server" />
+    <kd:KDSpread id="KDSpread1" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.SurveyGroupUnitTree" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SurveyGroupUnitTree</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDGrid id="dgItemList1" runat="server" />
+    <input type="hidden" id="hdSelectItemIds" runat="server" />
+    <asp:LinkButton id="lbSelect" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.AppraisalBase.EssentialityEdit" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EssentialityEdit</title>
+</head>
+<body>
+  <form id="EssentialityGroupEdit" runat="server">
+    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <asp:LinkButton id="lbnSave" runat="server" />
+    <asp:Label id="lbStatus" runat="server" />
+    <asp:CheckBox id="chkContinous" runat="server" />
+    <asp:TextBox id="txtOrderIndex" runat="server" />
+    <asp:DropDownList id="ddlDefault" runat="server" />
+    <asp:TextBox id="txtName" runat="server" />
+    <input type="hidden" id="hdRefresh" runat="server" />
+    <asp:TextBox id="txtValue" runat="server" />
+    <asp:TextBox id="txtDescription" runat="server" />
+    <asp:Literal id="ltScript" runat="server" />
+  </form>
+</body>
+</html>

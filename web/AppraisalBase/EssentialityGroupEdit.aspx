@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.AppraisalBase.EssentialityGroupEdit" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EssentialityGroupEdit</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <asp:DropDownList id="ddlDefault" runat="server" />
+    <asp:CheckBox id="chkContinous" runat="server" />
+    <asp:TextBox id="txtOrderIndex" runat="server" />
+    <asp:Label id="lbStatus" runat="server" />
+    <asp:LinkButton id="lbnSave" runat="server" />
+    <input type="hidden" id="hdRefresh" runat="server" />
+    <asp:TextBox id="txtName" runat="server" />
+    <asp:Literal id="ltScript" runat="server" />
+  </form>
+</body>
+</html>

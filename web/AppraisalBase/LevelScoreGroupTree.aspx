@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.AppraisalBase.LevelScoreGroupTree" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>LevelScoreGroupTree</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDTreeView id="kdtreeview" runat="server" />
+    <asp:LinkButton id="lbRefresh" runat="server" />
+  </form>
+</body>
+</html>
