@@ -276,6 +276,23 @@ namespace Appraisal.Tests
             period.Delete();
         }
 
+        // GatherPeriodAdd.aspx saves a gather period and refuses a second one with the same dates.
+        [Fact]
+        public void A_gather_period_is_saved_once_for_its_dates()
+        {
+            GatherPeriods period = new GatherPeriods();
+            period.FID = Guid.NewGuid();
+            period.FName = "周期 " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            period.FTimeSpan = Guid.Empty;
+            period.FStartDate = new DateTime(2032, 4, 1);
+            period.FEndDate = new DateTime(2032, 6, 30);
+            period.Save();
+            Assert.True(GatherPeriods.IsExistSameStartEndDate(new DateTime(2032, 4, 1), new DateTime(2032, 6, 30)));
+            Assert.False(GatherPeriods.IsExistSameStartEndDate(new DateTime(2032, 4, 1), new DateTime(2032, 6, 30), period.FID));
+            Assert.False(GatherPeriods.IsExistSameStartEndDate(new DateTime(2032, 4, 2), new DateTime(2032, 6, 30)));
+            period.Delete();
+        }
+
         private static KPICategory NewCategory(Guid parentId, string name)
         {
             KPICategory category = new KPICategory();

@@ -12,11 +12,11 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="FCode" />
+        <asp:BoundColumn DataField="FName" />
+        <asp:TemplateColumn><ItemTemplate><%# Eval("FStartDate", "{0:yyyy-MM-dd}") %> - <%# Eval("FEndDate", "{0:yyyy-MM-dd}") %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><%# GetTimeSpanName(Container.DataItem) %></ItemTemplate></asp:TemplateColumn>
+        <asp:BoundColumn DataField="FDescription" />
       </Columns>
     </kd:KDGrid>
   </form>

@@ -17,7 +17,6 @@
     <asp:TextBox id="txtContent" runat="server" />
     <asp:Table id="table" runat="server" />
     <asp:LinkButton id="lknSave" runat="server" />
-    <asp:TextBox id="txt" runat="server" />
   </form>
 </body>
 </html>

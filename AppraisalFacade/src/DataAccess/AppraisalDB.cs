@@ -392,10 +392,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         public static bool ExistSameDates(DateTime startDate, DateTime endDate, Guid exceptId)
         {
             return DbUtils.GetInt32Value(DbUtils.RunScalarCommand(
-                "SELECT COUNT(*) FROM AP_GatherPeriods WHERE FStartDate = ? AND FEndDate = ? AND FID <> ?",
+                "SELECT COUNT(*) FROM AP_GatherPeriods WHERE FStartDate = ? AND FEndDate = ? AND (? IS NULL OR FID <> ?)",
                 DbUtils.MakeDateTimeInParam("FStartDate", startDate),
                 DbUtils.MakeDateTimeInParam("FEndDate", endDate),
-                DbUtils.MakeGuidInParam("FID", exceptId))) > 0;
+                DbUtils.MakeGuidInParam("FID", exceptId), DbUtils.MakeGuidInParam("FID", exceptId))) > 0;
         }
 
         /// <summary>
