@@ -18,10 +18,10 @@
     <asp:Literal id="ltscript" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="FValue" />
+        <asp:BoundColumn DataField="Code" />
+        <asp:BoundColumn DataField="Description" />
       </Columns>
     </kd:KDGrid>
   </form>
