@@ -10,7 +10,14 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
     <asp:Label id="lblStatus" runat="server" />
     <input type="hidden" id="selectedids" runat="server" />
     <input type="hidden" id="guideData" runat="server" />

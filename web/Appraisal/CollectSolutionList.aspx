@@ -11,7 +11,16 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
     <input type="hidden" id="hdSelectedIds" runat="server" />
     <erp:KDErpButton id="btn_ok" runat="server" />
     <erp:KDErpButton id="btn_cancel" runat="server" />

@@ -13,8 +13,25 @@
     <asp:TextBox id="SolutionName" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <asp:DropDownList id="ddlGroupList" runat="server" />
-    <kd:KDGrid id="dgItemList" runat="server" />
-    <kd:KDGrid id="dgKPI" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgKPI" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
   </form>
 </body>
 </html>

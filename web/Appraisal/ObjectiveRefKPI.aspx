@@ -14,7 +14,15 @@
     <asp:HyperLink id="hplSubject" runat="server" />
     <asp:HyperLink id="hplReceiveTime" runat="server" />
     <asp:HyperLink id="Hyperlink1" runat="server" />
-    <kd:KDGrid id="dgItemListKPI" runat="server" />
+    <kd:KDGrid id="dgItemListKPI" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
   </form>
 </body>
 </html>

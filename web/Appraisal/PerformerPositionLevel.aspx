@@ -9,7 +9,12 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn><ItemTemplate><asp:Label id="lblJobLevel" runat="server" Text='<%# Eval("JobClassName") %>' /></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><asp:CheckBox id="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn>
+      </Columns>
+    </kd:KDGrid>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:LinkButton id="lbtnSelectAll" runat="server" />

@@ -12,8 +12,8 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><%# GetKPICategoryName((Guid)Eval("KPICategoryID")) %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><%# Transfer((decimal)Eval("Weight")) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:Literal id="ltscript" runat="server" />

@@ -11,12 +11,12 @@
     <asp:Literal id="ltscript" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><asp:Image id="img" runat="server" /></ItemTemplate></asp:TemplateColumn>
+        <asp:BoundColumn DataField="Code" />
+        <asp:BoundColumn DataField="CategoryName" />
+        <asp:BoundColumn DataField="Content" />
+        <asp:BoundColumn DataField="Standard" />
+        <asp:TemplateColumn><ItemTemplate><asp:HyperLink id="hplLevel" runat="server" Text='<%# Eval("FLevel") %>' /></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lknSave" runat="server" />

@@ -10,8 +10,23 @@
 <body>
   <form id="Form1" runat="server">
     <asp:Literal id="ltscript" runat="server" />
-    <kd:KDGrid id="dgCheckerList" runat="server" />
-    <kd:KDGrid id="dgCheckerList1" runat="server" />
+    <kd:KDGrid id="dgCheckerList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgCheckerList1" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
     <asp:LinkButton id="lkbAdd" runat="server" />
     <erp:KDErpButton id="btnAddSurveyType" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />

@@ -10,7 +10,12 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
     <asp:LinkButton id="lbAdd" runat="server" />
     <asp:LinkButton id="lbRemove" runat="server" />
     <asp:LinkButton id="lbSaveSetting" runat="server" />

@@ -8,7 +8,12 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
   </form>
 </body>
 </html>

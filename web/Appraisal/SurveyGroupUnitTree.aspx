@@ -8,8 +8,18 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <kd:KDGrid id="dgItemList" runat="server" />
-    <kd:KDGrid id="dgItemList1" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgItemList1" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
     <input type="hidden" id="hdSelectItemIds" runat="server" />
     <asp:LinkButton id="lbSelect" runat="server" />
     <asp:Literal id="ltscript" runat="server" />

@@ -12,12 +12,12 @@
     <asp:Literal id="ltscript" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="FExecuterName" />
+        <asp:BoundColumn DataField="FExecuterPosition" />
+        <asp:BoundColumn DataField="FIssurerName" />
+        <asp:BoundColumn DataField="FIssurerPosition" />
+        <asp:TemplateColumn><ItemTemplate><asp:CheckBox id="chkViewPermission" runat="server" Checked='<%# Eval("FPermission").ToString() == "1" || Eval("FPermission").ToString() == "3" %>' /></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><asp:CheckBox id="chkIssurePermission" runat="server" Checked='<%# Eval("FPermission").ToString() == "3" %>' /></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:CheckBox id="chkViewHighUpPlan" runat="server" />
