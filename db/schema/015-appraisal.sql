@@ -723,3 +723,16 @@ create table AP_Solution_Employee (
 );
 -- The grade (converted result) of an archived result, as AppraisalReport.UpdateHistoryResult revises it.
 alter table APD_Gather add column if not exists AppraiseLevel varchar(50);
+-- The appraisal rights the pages ask for by ID (WebUtils.GetPermissionCode): staff appraisal (KP01), unit
+-- appraisal (KO01), questionnaires and the appraisal reports, given to the common user's position
+-- (zz-login-data.sql) over the company 总公司, so that his pages list the company's solutions and units.
+insert into HRMS_Permissions (ID, Name, RightType) values
+  ('14F020EE-EE09-4333-81EA-76D3D1507161', '人员考评权限', 1), ('47B90E99-1A51-4541-8F15-779BFB5CF6E1', '组织考评权限', 1),
+  ('90D234B9-58D6-4F61-9D9C-B1426DE39258', '问卷', 1), ('3D183818-B506-4B70-B468-344B07E0A730', '考核报表', 1)
+  on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID)
+  select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', ID from HRMS_Permissions where ID in ('14F020EE-EE09-4333-81EA-76D3D1507161',
+    '47B90E99-1A51-4541-8F15-779BFB5CF6E1', '90D234B9-58D6-4F61-9D9C-B1426DE39258', '3D183818-B506-4B70-B468-344B07E0A730');
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
+  select PositionID, RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight
+  where PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and RightID <> '9550955C-6E7D-47B7-8FBF-EA62570D5A3E';
