@@ -130,7 +130,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 全部类别（ID、Code、Name、FullName、ParentId、FLevel），按编码。
+        /// 全部类别（ID、Code、Name、FullName、ParentId、FLevel，leafFlag 1 为没有下级的类别），按编码。
         /// </summary>
         public static DataTable DataTableList()
         {

@@ -736,3 +736,10 @@ insert into HRMS_PositionRight (PositionID, RightID)
 insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
   select PositionID, RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight
   where PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and RightID <> '9550955C-6E7D-47B7-8FBF-EA62570D5A3E';
+-- The parts of the appraisal summary (AppraisalSummarySetting.aspx, read by AppraiseSummarize.aspx): basic
+-- functions, objective summaries, the general summary and the interview record shown, the appraised person's
+-- objective summary left editable after the start (inferred defaults; the settings page changes them).
+insert into t_SystemProfile (FCategory, FKey, FValue) values ('HRAppraisal', 'BaseFunction', '1'),
+  ('HRAppraisal', 'ObjectiveSummary', '1'), ('HRAppraisal', 'GeneralSummary', '1'), ('HRAppraisal', 'TalkRecord', '1'),
+  ('HRAppraisal', 'ForbidEditObjectiveSummary', '0')
+  on conflict (FCategory, FKey) do nothing;

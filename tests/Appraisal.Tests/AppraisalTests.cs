@@ -293,6 +293,29 @@ namespace Appraisal.Tests
             period.Delete();
         }
 
+        // APDObjectiveReferenceCategoryTree.aspx marks each category of the reference tree as a leaf or not.
+        [Fact]
+        public void The_category_list_marks_the_leaves()
+        {
+            KPICategory parent = NewCategory(Guid.Empty, "业绩 " + Guid.NewGuid().ToString("N").Substring(0, 6));
+            KPICategory child = NewCategory(parent.ID, "回款");
+            DataTable list = KPICategory.DataTableList();
+            Func<Guid, string> leaf = id => list.Select("ID = '" + id + "'").Single()["leafFlag"].ToString();
+            Assert.Equal("0", leaf(parent.ID));
+            Assert.Equal("1", leaf(child.ID));
+        }
+
+        // AppraisalSummarySetting.aspx reads each part of the summary from the system parameters and saves it back.
+        [Fact]
+        public void The_summary_parts_are_read_and_saved()
+        {
+            Func<string> talkRecord = () => Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.GetSystemParamValue("HRAppraisal", "TalkRecord").Rows[0]["FValue"].ToString();
+            string before = talkRecord();
+            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSystemParamSetting("HRAppraisal", "TalkRecord", before == "1" ? "0" : "1");
+            Assert.NotEqual(before, talkRecord());
+            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSystemParamSetting("HRAppraisal", "TalkRecord", before);
+        }
+
         private static KPICategory NewCategory(Guid parentId, string name)
         {
             KPICategory category = new KPICategory();

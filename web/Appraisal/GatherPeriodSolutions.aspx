@@ -11,11 +11,11 @@
   <form id="Form1" runat="server">
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="PeriodName" />
+        <asp:TemplateColumn><ItemTemplate><%# Eval("ValidFrom", "{0:yyyy-MM-dd}") %> - <%# Eval("ValidTo", "{0:yyyy-MM-dd}") %></ItemTemplate></asp:TemplateColumn>
+        <asp:BoundColumn DataField="SolutionName" />
+        <asp:BoundColumn DataField="UnitName" />
+        <asp:BoundColumn DataField="Category" />
       </Columns>
     </kd:KDGrid>
     <uc1:framebase id="MyBanner1" runat="server" />

@@ -17,8 +17,15 @@
     <asp:LinkButton id="lbDelSortObject" runat="server" />
     <asp:LinkButton id="lbDoAuditing" runat="server" />
     <asp:LinkButton id="lbDoUnAuditing" runat="server" />
-    <asp:DropDownList id="drSortType" runat="server" />
-    <asp:DropDownList id="drOrderBy" runat="server" />
+    <asp:DropDownList id="drSortType" runat="server">
+      <asp:ListItem Value="0" />
+      <asp:ListItem Value="1" />
+      <asp:ListItem Value="2" />
+    </asp:DropDownList>
+    <asp:DropDownList id="drOrderBy" runat="server">
+      <asp:ListItem Value="ASC" />
+      <asp:ListItem Value="DESC" />
+    </asp:DropDownList>
     <asp:TextBox id="txtUnitName" runat="server" />
     <asp:TextBox id="txtPeriodName" runat="server" />
     <asp:TextBox id="txtSortName" runat="server" />

@@ -772,10 +772,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             return KPIDB.GetIdByCode("AP_KPICategory", code);
         }
 
+        /// <summary>
+        /// 全部类别，按编码；leafFlag 为 1 的类别没有下级类别。
+        /// </summary>
         public static DataTable GetAll()
         {
             DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT * FROM AP_KPICategory ORDER BY Code", out dataTable);
+            DbUtils.RunSelectCommand("SELECT A.*, CASE WHEN EXISTS (SELECT 1 FROM AP_KPICategory C WHERE C.ParentId = A.ID) THEN 0 ELSE 1 END AS leafFlag"
+                + " FROM AP_KPICategory A ORDER BY A.Code", out dataTable);
             return dataTable;
         }
 
