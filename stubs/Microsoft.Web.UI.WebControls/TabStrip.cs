@@ -21,7 +21,7 @@ namespace Microsoft.Web.UI.WebControls
 
     public class TabSeparator : TabItem { }
 
-    public class TabItemCollection : IEnumerable
+    public class TabItemCollection : ICollection
     {
         private readonly ArrayList _list = new ArrayList();
 
@@ -60,6 +60,13 @@ namespace Microsoft.Web.UI.WebControls
         }
 
         public IEnumerator GetEnumerator() { return _list.GetEnumerator(); }
+
+        // ICollection, so that a page's markup can list the tabs and separators.
+        public void CopyTo(Array array, int index) { _list.CopyTo(array, index); }
+
+        public bool IsSynchronized { get { return false; } }
+
+        public object SyncRoot { get { return _list.SyncRoot; } }
     }
 
     [ParseChildren(true, "Items")]

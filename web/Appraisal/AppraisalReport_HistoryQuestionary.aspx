@@ -1,6 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.AppraisalReport_HistoryQuestionary" %>
 <%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
 <%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="ie" Namespace="Microsoft.Web.UI.WebControls" Assembly="Microsoft.Web.UI.WebControls" %>
 <!DOCTYPE html>
 <html>
 <head>
@@ -56,7 +57,9 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <erp:KDTabStrip id="KDTabStrip1" runat="server" />
+    <erp:KDTabStrip id="KDTabStrip1" runat="server">
+      <ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab />
+    </erp:KDTabStrip>
     <asp:Literal id="ltscript" runat="server" />
   </form>
 </body>

@@ -12,6 +12,7 @@
     <asp:DropDownList id="ddlObjectType" runat="server" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <iframe src="<%= _srcPath %>"></iframe>
   </form>
 </body>
 </html>
