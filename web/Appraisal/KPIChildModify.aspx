@@ -12,10 +12,10 @@
     <kd:KDSpread id="KDSpread1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Code" />
+        <asp:BoundColumn DataField="CategoryName" />
+        <asp:BoundColumn DataField="Content" />
+        <asp:BoundColumn DataField="Standard" />
       </Columns>
     </kd:KDGrid>
     <erp:KDErpButton id="btnSure" runat="server" />

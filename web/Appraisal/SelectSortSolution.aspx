@@ -13,9 +13,9 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="FSortName" />
+        <asp:BoundColumn DataField="PeriodName" />
+        <asp:BoundColumn DataField="UnitName" />
       </Columns>
     </kd:KDGrid>
     <erp:KDErpButton id="imgBtnSure" runat="server" />

@@ -16,10 +16,10 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="EName" />
+        <asp:BoundColumn DataField="UName" />
+        <asp:BoundColumn DataField="PName" />
+        <asp:BoundColumn DataField="SolutionName" />
       </Columns>
     </kd:KDGrid>
     <asp:Literal id="ltscript" runat="server" />
