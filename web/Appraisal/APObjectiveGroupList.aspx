@@ -12,9 +12,9 @@
     <asp:TextBox id="txtSolutionName" runat="server" />
     <kd:KDGrid id="dgGroupList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="Remark" />
+        <asp:TemplateColumn><ItemTemplate><%# GetDefaultString(Convert.ToInt32(Eval("DefaultFlag"))) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
   </form>

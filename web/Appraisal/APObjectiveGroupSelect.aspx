@@ -11,9 +11,9 @@
   <form id="Form1" runat="server">
     <kd:KDGrid id="dgGroupList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="Remark" />
+        <asp:TemplateColumn><ItemTemplate><%# GetDefaultString(Convert.ToInt32(Eval("DefaultFlag"))) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="hdSchemeID" runat="server" />

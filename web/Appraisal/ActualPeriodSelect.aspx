@@ -13,9 +13,9 @@
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="ValidFrom" DataFormatString="{0:yyyy-MM-dd}" />
+        <asp:BoundColumn DataField="ValidTo" DataFormatString="{0:yyyy-MM-dd}" />
       </Columns>
     </kd:KDGrid>
   </form>

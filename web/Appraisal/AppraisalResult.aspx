@@ -12,9 +12,9 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
+        <asp:BoundColumn DataField="Name" />
         <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="ValidFrom" DataFormatString="{0:yyyy-MM-dd}" />
       </Columns>
     </kd:KDGrid>
   </form>

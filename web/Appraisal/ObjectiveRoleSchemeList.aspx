@@ -13,9 +13,9 @@
     <erp:KDErpButton id="btnCancel" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="FCode" />
+        <asp:BoundColumn DataField="FName" />
+        <asp:BoundColumn DataField="FRoles" />
       </Columns>
     </kd:KDGrid>
   </form>
