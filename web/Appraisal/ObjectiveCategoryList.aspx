@@ -12,7 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Name" />
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>

@@ -12,8 +12,8 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="PeriodName" />
+        <asp:BoundColumn DataField="SolutionName" />
       </Columns>
     </kd:KDGrid>
     <asp:Literal id="ltscript" runat="server" />

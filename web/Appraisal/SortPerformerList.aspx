@@ -12,10 +12,10 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><%# Eval("SolutionName") %> <%# Eval("PeriodName") %></ItemTemplate></asp:TemplateColumn>
+        <asp:BoundColumn DataField="UnitName" />
+        <asp:BoundColumn DataField="PositionName" />
+        <asp:BoundColumn DataField="Name" />
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbnQuery" runat="server" />

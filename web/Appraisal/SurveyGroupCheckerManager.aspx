@@ -10,10 +10,10 @@
   <form id="Form1" runat="server">
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="UName" />
+        <asp:BoundColumn DataField="PName" />
+        <asp:BoundColumn DataField="ECode" />
+        <asp:BoundColumn DataField="EName" />
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="hdSelectItemIDs" runat="server" />
