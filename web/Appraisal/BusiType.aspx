@@ -18,10 +18,10 @@
     <input type="hidden" id="hdAdvance" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Code" />
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="Description" />
+        <asp:TemplateColumn><ItemTemplate><%# IsForbid(Eval("IsForbid").ToString()) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
   </form>

@@ -10,10 +10,10 @@
   <form id="Form1" runat="server">
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="FCode" />
+        <asp:BoundColumn DataField="FName" />
+        <asp:BoundColumn DataField="FStatus" />
+        <asp:BoundColumn DataField="FRemark" />
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="hdSchemeID" runat="server" />
