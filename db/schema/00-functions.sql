@@ -63,6 +63,9 @@ end $$;
 
 create function datepart(part text, d timestamp) returns int language sql immutable as $$
   select date_part(tsql_datepart_unit(part), d)::int $$;
+-- datename: the part as text (a month by its name).
+create function datename(part text, d timestamp) returns text language sql immutable as $$
+  select case tsql_datepart_unit(part) when 'month' then to_char(d, 'FMMonth') else date_part(tsql_datepart_unit(part), d)::int::text end $$;
 
 -- convert(varchar(n), value, style): the date styles the program uses.
 create function tsql_style(d timestamp, style int) returns text language sql immutable as $$
@@ -88,5 +91,14 @@ create operator = (leftarg = boolean, rightarg = int, function = tsql_bool_eq_in
 create operator <> (leftarg = boolean, rightarg = int, function = tsql_bool_ne_int, commutator = <>, negator = =);
 create operator = (leftarg = int, rightarg = boolean, function = tsql_int_eq_bool, commutator = =, negator = <>);
 create operator <> (leftarg = int, rightarg = boolean, function = tsql_int_ne_bool, commutator = <>, negator = =);
+-- A uniqueidentifier column compared with a string column (T-SQL converts the string).
+create function tsql_text_eq_uuid(a text, b uuid) returns boolean language sql immutable as $$ select lower(a) = b::text $$;
+create function tsql_uuid_eq_text(a uuid, b text) returns boolean language sql immutable as $$ select a::text = lower(b) $$;
+create function tsql_text_ne_uuid(a text, b uuid) returns boolean language sql immutable as $$ select lower(a) <> b::text $$;
+create function tsql_uuid_ne_text(a uuid, b text) returns boolean language sql immutable as $$ select a::text <> lower(b) $$;
+create operator = (leftarg = text, rightarg = uuid, function = tsql_text_eq_uuid, commutator = =, negator = <>);
+create operator = (leftarg = uuid, rightarg = text, function = tsql_uuid_eq_text, commutator = =, negator = <>);
+create operator <> (leftarg = text, rightarg = uuid, function = tsql_text_ne_uuid, commutator = <>, negator = =);
+create operator <> (leftarg = uuid, rightarg = text, function = tsql_uuid_ne_text, commutator = <>, negator = =);
 -- insert/update of 0 or 1 into a bit column.
 update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and casttarget = 'bool'::regtype;

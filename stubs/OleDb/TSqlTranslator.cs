@@ -53,6 +53,7 @@ namespace Stubs.OleDb
             Rewrite(tokens, result);
             MoveTopToLimit(tokens);
             SelectAssignments(tokens);
+            UnqualifyUnionOrderBy(tokens);
             StringBuilder sb = new StringBuilder(sql == null ? 16 : sql.Length + 32);
             foreach (Token t in tokens) sb.Append(t.Value);
             result.Text = sb.ToString();
@@ -214,6 +215,29 @@ namespace Stubs.OleDb
             }
         }
 
+        /// <summary>
+        /// The ORDER BY of a UNION names result columns; T-SQL lets it write them as alias.column
+        /// of the first query, PostgreSQL does not: the alias is dropped there.
+        /// </summary>
+        static void UnqualifyUnionOrderBy(List<Token> t)
+        {
+            int depth = 0;
+            bool union = false, order = false;
+            for (int i = 0; i < t.Count; i++)
+            {
+                Token tok = t[i];
+                if (tok.IsPunct("(")) depth++;
+                else if (tok.IsPunct(")")) depth--;
+                else if (depth != 0 || tok.Kind == TokenKind.Space) continue;
+                else if (tok.IsPunct(";")) union = order = false;
+                else if (tok.Is("union")) union = true;
+                else if (tok.Is("order") && union) order = true;
+                else if (order && (tok.Kind == TokenKind.Word || tok.Kind == TokenKind.Name) && i + 2 < t.Count && t[i + 1].IsPunct(".")
+                    && (t[i + 2].Kind == TokenKind.Word || t[i + 2].Kind == TokenKind.Name))
+                    t.RemoveRange(i, 2);
+            }
+        }
+
         static void Rewrite(List<Token> t, TranslatedSql result)
         {
             // For each open '(': 'c' in cast(...), 't' around the columns of create table, else ' '.
@@ -256,6 +280,17 @@ namespace Stubs.OleDb
                 string w = tok.Value.ToLowerInvariant();
 
                 if (w == "isnull" && call) { tok.Value = "coalesce"; continue; }
+                // limit used as a name (T-SQL has no limit clause; a reserved word in PostgreSQL).
+                if (w == "limit")
+                {
+                    int prev = PrevSignificant(t, i);
+                    if ((prev >= 0 && (t[prev].Is("as") || t[prev].IsPunct("."))) || (next >= 0 && (t[next].Is("as") || t[next].Is("from")
+                        || t[next].IsPunct(",") || t[next].IsPunct(")") || t[next].IsPunct("="))))
+                    {
+                        tok.Kind = TokenKind.Name; tok.Value = "\"limit\"";
+                    }
+                    continue;
+                }
                 if (w == "insert" && next >= 0 && !t[next].Is("into") && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name)) { t.Insert(next, new Token(TokenKind.Word, "into ")); continue; }
                 if (w == "delete" && next >= 0 && !t[next].Is("from") && (t[next].Kind == TokenKind.Word || t[next].Kind == TokenKind.Name))
                 {
@@ -432,7 +467,7 @@ namespace Stubs.OleDb
                 new Token(TokenKind.Word, "select"), new Token(TokenKind.Space, " "), new Token(TokenKind.Word, key), new Token(TokenKind.Space, " ") });
         }
 
-        /// <summary>select Alias = expression, ... becomes select expression as Alias, ...</summary>
+        /// <summary>select Alias = expression (or 'Alias' = ...), ... becomes select expression as Alias, ...</summary>
         static void SelectAssignments(List<Token> t)
         {
             for (int i = 0; i < t.Count; i++)
@@ -454,10 +489,13 @@ namespace Stubs.OleDb
                     }
                     if (end < 0) end = t.Count;
                     int eq = NextSignificant(t, start);
-                    if ((t[start].Kind == TokenKind.Word || t[start].Kind == TokenKind.Name) && !t[start].Value.StartsWith("@", StringComparison.Ordinal)
+                    if ((t[start].Kind == TokenKind.Word || t[start].Kind == TokenKind.Name || t[start].Kind == TokenKind.Text) && !t[start].Value.StartsWith("@", StringComparison.Ordinal)
                         && eq >= 0 && eq < end && t[eq].IsPunct("="))
                     {
                         Token alias = t[start];
+                        // 'Alias' = expr: the alias written as a string.
+                        if (alias.Kind == TokenKind.Text)
+                            alias = new Token(TokenKind.Name, "\"" + alias.Value.Substring(1, alias.Value.Length - 2).Replace("''", "'").Replace("\"", "\"\"") + "\"");
                         int exprStart = eq + 1;
                         List<Token> tail = new List<Token>();
                         tail.Add(new Token(TokenKind.Space, " "));
