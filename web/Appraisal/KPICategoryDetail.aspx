@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.KPICategoryDetail" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>KPICategoryDetail</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtName" runat="server" />
+    <asp:CheckBox id="cbxContinueAdd" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:TextBox id="txtCode" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn><ItemTemplate><asp:Image id="img" runat="server" /></ItemTemplate></asp:TemplateColumn>
+        <asp:BoundColumn DataField="Code" />
+        <asp:BoundColumn DataField="CategoryName" />
+        <asp:BoundColumn DataField="Content" />
+        <asp:BoundColumn DataField="Standard" />
+        <asp:TemplateColumn><ItemTemplate><asp:HyperLink id="hplLevel" runat="server" Text='<%# Eval("FLevel") %>' /></ItemTemplate></asp:TemplateColumn>
+      </Columns>
+    </kd:KDGrid>
+  </form>
+</body>
+</html>
