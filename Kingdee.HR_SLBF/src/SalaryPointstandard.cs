@@ -145,13 +145,15 @@ namespace Kingdee.HR_SLBF
         }
 
         /// <summary>
-        /// 复制薪点方案（FVersionID）：新方案为规划状态，连同其薪酬项目、薪酬属性和薪点标准数据
+        /// 复制薪点方案（FVersionID）：新方案为规划状态，连同其薪酬项目、薪酬属性、各项目的薪点项目和薪点标准数据
         /// </summary>
         public void CopySPointVersion()
         {
             Hashtable map = SalaryVersion.CopyVersion(FVersionID);
             foreach (DictionaryEntry item in map)
             {
+                Execute("insert into HR_PL_StandardSPoint (FID, FStandardSItemID, FSPItemID, FSequence) select newid(), ?, FSPItemID, FSequence"
+                    + " from HR_PL_StandardSPoint where FStandardSItemID = ?", GuidParam("FNewID", (Guid)item.Value), GuidParam("FStandardSItemID", (Guid)item.Key));
                 DataTable rows = SelectTable("select FSPItemID, FSPointDataID, FAmount from HR_PL_SPStandard where FStandardSItemID = ?",
                     GuidParam("FStandardSItemID", (Guid)item.Key));
                 foreach (DataRow dr in rows.Rows)

@@ -61,6 +61,28 @@ namespace Salary.Tests
             Assert.Equal(2, dt.Rows.Count);
         }
 
+        // A copied scheme (SLVersionDataDispose BatchCopyVersion) keeps each standard item's point items in their sequence.
+        [Fact]
+        public void Copied_scheme_keeps_the_point_items_of_its_standard_items()
+        {
+            string code = TestDatabase.Unique("C"), ids = "\t";
+            SalaryVersion versions = (SalaryVersion)SLBF.Instance.GetTypeObject(typeof(SalaryVersion));
+            versions.SaveSingleRec(ref ids, "FCode\t" + code + "\nFName\t" + code + "\nFVerType\t1\n");
+            SalaryPointstandard sps = new SalaryPointstandard();
+            sps.FVersionID = new Guid(ids);
+            sps.FSLItemID = NewSalaryItem(code, 1);
+            sps.SaveSalaryItem();
+            Guid first = NewPointItem(), second = NewPointItem();
+            Link((Guid)sps.GetSItemByVersion().Rows[0]["FID"], second, 2);
+            Link((Guid)sps.GetSItemByVersion().Rows[0]["FID"], first, 1);
+            sps.CopySPointVersion();
+            SalaryPointstandard copy = new SalaryPointstandard();
+            copy.FVersionID = (Guid)versions.GetAnyTable(" And FCode = '" + code + "_1'").Rows[0]["FID"];
+            copy.FStandardSItemID = (Guid)copy.GetSItemByVersion().Rows[0]["FID"];
+            DataTable dt = copy.GetAllSPointBySLItem();
+            Assert.Equal(new[] { first, second }, new[] { (Guid)dt.Rows[0]["FID"], (Guid)dt.Rows[1]["FID"] });
+        }
+
         private static Guid NewPointItem()
         {
             Guid id = Guid.NewGuid();
