@@ -8,7 +8,13 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="SchemaName" />
+        <asp:BoundColumn DataField="Org_Unit" />
+        <asp:BoundColumn DataField="InPositionType" />
+      </Columns>
+    </kd:KDGrid>
   </form>
 </body>
 </html>

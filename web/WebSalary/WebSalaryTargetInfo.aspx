@@ -11,7 +11,13 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btnSure" runat="server" />
     <erp:KDErpButton id="btn_close_1" runat="server" />
-    <kd:KDGrid id="dgItemList" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="SchemaName" />
+        <asp:BoundColumn DataField="Org_Unit" />
+        <asp:BoundColumn DataField="InPositionType" />
+      </Columns>
+    </kd:KDGrid>
     <asp:DropDownList id="ddlweek" runat="server" />
     <asp:DropDownList id="ddlWhichDay" runat="server" />
     <asp:TextBox id="txtTargetNumber" runat="server" />
@@ -25,13 +31,13 @@
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:LinkButton id="lbReCalculate" runat="server" />
     <input type="hidden" id="m_dictReturn" runat="server" />
-    <asp:RadioButton id="SysDefaultTargetY" runat="server" />
-    <asp:RadioButton id="SysDefaultTargetN" runat="server" />
-    <asp:RadioButton id="TimeRecalculation" runat="server" />
-    <asp:RadioButton id="HandRecalculation" runat="server" />
-    <asp:RadioButton id="rbn_day" runat="server" />
-    <asp:RadioButton id="rbn_week" runat="server" />
-    <asp:RadioButton id="rbn_month" runat="server" />
+    <asp:RadioButton id="SysDefaultTargetY" runat="server" GroupName="IsDefault" />
+    <asp:RadioButton id="SysDefaultTargetN" runat="server" GroupName="IsDefault" />
+    <asp:RadioButton id="TimeRecalculation" runat="server" GroupName="ReCalculateType" />
+    <asp:RadioButton id="HandRecalculation" runat="server" GroupName="ReCalculateType" />
+    <asp:RadioButton id="rbn_day" runat="server" GroupName="ExecuteType" />
+    <asp:RadioButton id="rbn_week" runat="server" GroupName="ExecuteType" />
+    <asp:RadioButton id="rbn_month" runat="server" GroupName="ExecuteType" />
     <asp:DropDownList id="ddlDataSaveRule" runat="server" />
     <input type="hidden" id="txtDeletedParameterSchemaIDs" runat="server" />
     <input type="hidden" id="txtSerialCode" runat="server" />
