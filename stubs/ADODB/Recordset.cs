@@ -1,6 +1,6 @@
 // Stand-in for the ADODB COM library (Microsoft ActiveX Data Objects), which cannot be had here.
 // A small working replacement: a Recordset is a forward cursor over a DataTable, with only the
-// members that the program calls.
+// members that the program calls; Open fills it through the OLE DB replacement (stubs/OleDb).
 using System;
 using System.Data;
 
@@ -126,9 +126,19 @@ namespace ADODB
             Position = Math.Max(0, Math.Min(Table.Rows.Count, from + numRecords));
         }
 
+        /// <summary>Runs the SQL on the connection string through the OLE DB replacement; Filter and Sort apply as a view.</summary>
         public void Open(object source, object activeConnection, CursorTypeEnum cursorType, LockTypeEnum lockType, int options)
         {
-            throw new NotSupportedException("ADODB is not available here: Recordset.Open cannot reach a provider.");
+            DataTable table = new DataTable();
+            using (Stubs.OleDb.OleDbDataAdapter adapter = new Stubs.OleDb.OleDbDataAdapter(source.ToString(), activeConnection.ToString()))
+            {
+                adapter.Fill(table);
+            }
+            DataView view = new DataView(table);
+            if (Filter is string filter && filter != "") view.RowFilter = filter;
+            if (!string.IsNullOrEmpty(Sort)) view.Sort = Sort;
+            Table = view.ToTable();
+            Position = 0;
         }
 
         public void Save(object destination, PersistFormatEnum persistFormat)
