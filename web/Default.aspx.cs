@@ -38,8 +38,11 @@ namespace HrWebUIV92
 			new string[] { "绩效考核", "考核方案", "Appraisal/SolutionList.aspx", "我的计划", "MyPlan/MyPlanAllViewFrame.aspx" },
 			new string[] { "能力素质", "职位能力素质", "CMPManage/CMPPositionFrameset.aspx" },
 			new string[] { "考勤管理", "考勤记录", "Attendance/AttendanceRecordMain.aspx" },
-			new string[] { "薪酬管理", "薪酬", "WebSalary/WebSalary_Main.aspx" },
-			new string[] { "报表", "员工报表", "Report/EmployeeSolutions.aspx" },
+			new string[] { "薪酬管理", "薪酬", "WebSalary/WebSalary_Main.aspx", "薪酬项目设置", "SLSystem/SalaryCategoryFrm.aspx",
+				"薪点项目维护", "SLSystem/SLSalaryPoint.aspx", "薪酬方案", "SLSystem/SLVersionManage.aspx?verSel=1", "定级定薪版本", "SLSystem/SLVersionManage.aspx?verSel=2",
+				"计算公式", "SLSystem/SLFormulaList.aspx", "薪酬定级方案", "SLSystem/SLGradeSchemeList.aspx",
+				"定薪申请", "SLSystem/WfSLBillListFrameset.aspx?serviceType=1&working=1", "调薪申请", "SLSystem/WfSLBillListFrameset.aspx?serviceType=2&working=1" },
+			new string[] { "报表", "员工报表", "Report/EmployeeSolutions.aspx", "套打设计", "CydaLix/CydaLixDesigner.aspx" },
 			new string[] { "系统管理", "系统管理", "SysManage/Default.aspx" },
 			new string[] { "工作流", "流程定义", "Workflow/WfProcDefList.aspx" },
 			new string[] { "消息" }
