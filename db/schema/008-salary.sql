@@ -84,6 +84,8 @@ create table if not exists HR_V_PL_EntityPropPool (
   FInputType int default 0,
   FIndex int default 0
 );
+-- A pool property that is fixed (a grade statistic's property, SLGradeStatisticReportStatSet reads proppool.FisFixed).
+alter table HR_V_PL_EntityPropPool add column if not exists FIsFixed int default 0;
 create table if not exists HR_PL_VersionProperty (
   FID uuid primary key,
   FPropertyID uuid,

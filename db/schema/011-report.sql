@@ -137,3 +137,13 @@ create table if not exists HRMS_WebReport (
   CreateTime timestamp,
   IssueFailedInfo varchar(1000)
 );
+
+-- The fields a report offers (ReportRefData.GetFieldList, the F7 and message XML documents, BaseOutOfPosition):
+-- Status is the use of the field, PubReportFieldStatus (1 shown, 2 filter condition, 4 sort).
+create table if not exists PUB_ReportFieldMembers (
+  ReportName varchar(100) not null,
+  FieldID uuid not null,
+  Status int default 1
+);
+-- A table category's place in a report's table list (ReportRefData.GetMultiTableInfo orders by it).
+alter table HRMS_TableCategories add column if not exists ShowOrder int default 0;
