@@ -12,6 +12,7 @@
     <erp:KDErpButton id="btnAdd" runat="server" />
     <erp:KDErpButton id="btnClose" runat="server" />
     <kd:KDTreeView id="kdtreeview" runat="server" />
+    <iframe name="ifrmright"></iframe>
   </form>
 </body>
 </html>
