@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
@@ -8,7 +9,8 @@ namespace Salary.Tests
 {
     /// <summary>
     /// The salary targets of WebSalary: a parameter schema added to a target (WebSalaryAddParamSetting),
-    /// listed, the target saved with its recalculation rule and the schema deleted (WebSalaryTargetInfo).
+    /// listed, the target saved with its recalculation rule and the schema deleted (WebSalaryTargetInfo);
+    /// the target categories.
     /// </summary>
     [Collection(TestDatabase.Collection)]
     public class SalaryTargetTests
@@ -55,6 +57,40 @@ namespace Salary.Tests
 
             new ParameterBindSchema(read.Schema_ID).Delete();
             Assert.Null(ParameterBindSchema.GetSchemaByTarget(target));
+        }
+
+        // A category (HrTargetAssLeftTree, HrTargetInfo) cites schemas, drops one, is released and deleted.
+        [Fact]
+        public void Category_uncites_a_schema_is_released_and_deleted()
+        {
+            Guid first = NewSchema(), second = NewSchema();
+            TargetCategory category = new TargetCategory();
+            category.CategoryName = TestDatabase.Unique("薪酬指标");
+            category.CiteBindSchema(first);
+            category.CiteBindSchema(second);
+            category.SaveWithTrans();
+            Guid id = category.Category_ID;
+
+            TargetCategory read = new TargetCategory(id);
+            read.UnCiteBindSchema(second);
+            read.SaveWithTrans();
+            ParameterBindSchema cited = (ParameterBindSchema)Assert.Single(new TargetCategory(id).GetAllCitedBindSchema());
+            Assert.Equal(first, cited.Schema_ID);
+
+            TargetCategory released = new TargetCategory(id);
+            released.Release();
+            released.Save();
+            Assert.Equal(1, new TargetCategory(id).ReleaseStatus);
+            TargetCategory.DeleteCategory(id);
+            Assert.DoesNotContain(id, (TargetCategory.GetAllCategory() ?? new ArrayList()).Cast<TargetCategory>().Select(c => c.Category_ID));
+        }
+
+        private static Guid NewSchema()
+        {
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("insert into HR_TS_ParameterBindSchema (Schema_ID, SchemaName, Target_ID) values (?, ?, ?)",
+                DbUtils.MakeGuidInParam("Schema_ID", id), DbUtils.MakeNVarCharInParam("SchemaName", "方案", 100), DbUtils.MakeGuidInParam("Target_ID", Guid.NewGuid()));
+            return id;
         }
     }
 }
