@@ -50,6 +50,7 @@ namespace Stubs.OleDb
             TranslatedSql result = new TranslatedSql();
             List<Token> tokens = Tokenize(sql ?? string.Empty, result);
             SplitStatements(tokens);
+            InlineDeclaredVariables(tokens);
             Rewrite(tokens, result);
             MoveTopToLimit(tokens);
             SelectAssignments(tokens);
@@ -212,6 +213,62 @@ namespace Stubs.OleDb
                 i++;
                 first = w;
                 values = false;
+            }
+        }
+
+        /// <summary>
+        /// A batch that declares variables (DECLARE @v type), sets them from a query (SELECT @v = expr FROM ...) and
+        /// then uses them: each use becomes the query as a scalar subquery, (select expr from ... limit 1), and the
+        /// DECLARE and SELECT @v statements are dropped. Markers keep their names, so the parameters still bind.
+        /// </summary>
+        static void InlineDeclaredVariables(List<Token> t)
+        {
+            List<List<Token>> statements = new List<List<Token>>();
+            List<Token> current = new List<Token>();
+            int depth = 0;
+            foreach (Token tok in t)
+            {
+                if (tok.IsPunct("(")) depth++;
+                else if (tok.IsPunct(")")) depth--;
+                if (depth == 0 && tok.IsPunct(";")) { statements.Add(current); current = new List<Token>(); continue; }
+                current.Add(tok);
+            }
+            statements.Add(current);
+            HashSet<string> declared = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (List<Token> st in statements)
+            {
+                int first = NextSignificant(st, -1);
+                if (first < 0 || !st[first].Is("declare")) continue;
+                foreach (Token tok in st)
+                    if (tok.Kind == TokenKind.Word && tok.Value.StartsWith("@", StringComparison.Ordinal) && !tok.Value.StartsWith("@@", StringComparison.Ordinal)) declared.Add(tok.Value);
+                st.Clear();
+            }
+            if (declared.Count == 0) return;
+            Dictionary<string, List<Token>> values = new Dictionary<string, List<Token>>(StringComparer.OrdinalIgnoreCase);
+            foreach (List<Token> st in statements)
+            {
+                int first = NextSignificant(st, -1);
+                int name = first < 0 ? -1 : NextSignificant(st, first);
+                int eq = name < 0 ? -1 : NextSignificant(st, name);
+                if (eq < 0 || !st[first].Is("select") || !declared.Contains(st[name].Value) || !st[eq].IsPunct("=")) continue;
+                List<Token> query = new List<Token> { new Token(TokenKind.Punct, "("), new Token(TokenKind.Word, "select"), new Token(TokenKind.Space, " ") };
+                query.AddRange(st.GetRange(eq + 1, st.Count - eq - 1));
+                query.AddRange(new[] { new Token(TokenKind.Space, " "), new Token(TokenKind.Word, "limit"), new Token(TokenKind.Space, " "),
+                    new Token(TokenKind.Number, "1"), new Token(TokenKind.Punct, ")") });
+                values[st[name].Value] = query;
+                st.Clear();
+            }
+            t.Clear();
+            foreach (List<Token> st in statements)
+            {
+                if (NextSignificant(st, -1) < 0) continue;
+                if (t.Count > 0) t.Add(new Token(TokenKind.Punct, ";"));
+                foreach (Token tok in st)
+                {
+                    List<Token> query;
+                    if (tok.Kind == TokenKind.Word && values.TryGetValue(tok.Value, out query)) t.AddRange(query);
+                    else t.Add(tok);
+                }
             }
         }
 
@@ -460,11 +517,62 @@ namespace Stubs.OleDb
             int after = NextSignificant(t, source);
             if (after >= 0 && after < end && !(t[after].Is("join") || t[after].Is("left") || t[after].Is("right") || t[after].Is("inner")
                 || t[after].Is("full") || t[after].Is("cross") || t[after].Is("where") || t[after].IsPunct(","))) return;
+            if (after >= 0 && after < end && (t[after].Is("inner") || t[after].Is("join")) && UpdateFromInnerJoins(t, source, after, end)) return;
             string key = t[target].Value + ".ctid";
             t.Insert(end, new Token(TokenKind.Punct, ")"));
             t.InsertRange(from, new[] { new Token(TokenKind.Word, "where"), new Token(TokenKind.Space, " "), new Token(TokenKind.Word, key),
                 new Token(TokenKind.Space, " "), new Token(TokenKind.Word, "in"), new Token(TokenKind.Space, " "), new Token(TokenKind.Punct, "("),
                 new Token(TokenKind.Word, "select"), new Token(TokenKind.Space, " "), new Token(TokenKind.Word, key), new Token(TokenKind.Space, " ") });
+        }
+
+        /// <summary>
+        /// from T inner join X on c1 inner join Y on c2 ... [where w], only inner joins, becomes PostgreSQL's own
+        /// from X, Y ... where (c1) and (c2) ... [and (w)], so the set clause may read the joined tables (PostgreSQL
+        /// lets no join condition name T).
+        /// </summary>
+        static bool UpdateFromInnerJoins(List<Token> t, int source, int after, int end)
+        {
+            List<List<Token>> tables = new List<List<Token>>(), conditions = new List<List<Token>>();
+            List<Token> part = null;
+            int where = end, depth = 0;
+            for (int m = after; m < end; m++)
+            {
+                Token x = t[m];
+                if (depth == 0)
+                {
+                    if (x.Is("left") || x.Is("right") || x.Is("full") || x.Is("cross") || x.IsPunct(",")) return false;
+                    if (x.Is("inner")) continue;
+                    if (x.Is("join")) { part = new List<Token>(); tables.Add(part); continue; }
+                    if (x.Is("on")) { part = new List<Token>(); conditions.Add(part); continue; }
+                    if (x.Is("where")) { where = m; break; }
+                }
+                if (x.IsPunct("(")) depth++;
+                else if (x.IsPunct(")")) depth--;
+                if (part != null) part.Add(x);
+            }
+            if (tables.Count == 0 || tables.Count != conditions.Count) return false;
+            List<Token> replaced = new List<Token>();
+            for (int k = 0; k < tables.Count; k++)
+            {
+                if (k > 0) replaced.Add(new Token(TokenKind.Punct, ","));
+                replaced.AddRange(tables[k]);
+            }
+            replaced.Add(new Token(TokenKind.Word, " where"));
+            for (int k = 0; k < conditions.Count; k++)
+            {
+                replaced.Add(new Token(TokenKind.Word, k == 0 ? " (" : " and ("));
+                replaced.AddRange(conditions[k]);
+                replaced.Add(new Token(TokenKind.Punct, ")"));
+            }
+            if (where < end)
+            {
+                replaced.Add(new Token(TokenKind.Word, " and ("));
+                replaced.AddRange(t.GetRange(where + 1, end - where - 1));
+                replaced.Add(new Token(TokenKind.Punct, ")"));
+            }
+            t.RemoveRange(source, end - source);
+            t.InsertRange(source, replaced);
+            return true;
         }
 
         /// <summary>select Alias = expression (or 'Alias' = ...), ... becomes select expression as Alias, ...</summary>

@@ -51,6 +51,51 @@ namespace Workflow.Tests
         }
 
         /// <summary>
+        /// Saving a proxy (WfProxyEdit: ProxyInfo.Save, 019's ProxyDB.Insert, whose T-SQL batch declares the
+        /// principal's and the agent's position names and sets them from queries): the new proxy is not enabled and
+        /// carries both primary positions' full names.
+        /// </summary>
+        [Fact]
+        public void SavingAProxyKeepsThePositionsOfPrincipalAndAgent()
+        {
+            Connect();
+            Guid unit = Guid.NewGuid(), agent = Guid.NewGuid(), principal = Guid.NewGuid(), creator = Guid.NewGuid();
+            Run("INSERT INTO HRMS_Users (ID, Account) VALUES (?, 'proxysaver')", creator);
+            Run("INSERT INTO ORG_Unit (ID, Code, Name, FullName) VALUES (?, 'PXU', 'Unit', 'Group_Unit')", unit);
+            foreach (Guid employee in new[] { agent, principal })
+            {
+                Guid position = Guid.NewGuid();
+                Run("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (?, 'PX', 'Proxy')", employee);
+                DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, UnitID) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", position),
+                    DbUtils.MakeNVarCharInParam("Name", employee == agent ? "Clerk" : "Manager", 50), DbUtils.MakeGuidInParam("UnitID", unit));
+                DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (ID, EmID, PositionID, IsPrimary) VALUES (?, ?, ?, 1)",
+                    DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("EmID", employee), DbUtils.MakeGuidInParam("PositionID", position));
+            }
+
+            ProxyInfo info = new ProxyInfo();
+            info.AgentID = agent;
+            info.PrincipalID = principal;
+            info.CreatorID = creator;
+            info.StartDate = DateTime.Today;
+            info.EndDate = DateTime.Today.AddDays(3);
+            info.Note = "trip";
+            info = info.Save();
+
+            Assert.Equal(ProxyStatus.NotEnable, info.Status);
+            Assert.Equal("Group_Unit/Manager", DbUtils.RunScalarCommand("SELECT FPrincipalPositionFullName FROM HR_WF_Proxy WHERE FID = ?",
+                DbUtils.MakeGuidInParam("FID", info.ID)));
+            Assert.Equal("Group_Unit/Clerk", DbUtils.RunScalarCommand("SELECT FAgentPositionFullName FROM HR_WF_Proxy WHERE FID = ?",
+                DbUtils.MakeGuidInParam("FID", info.ID)));
+
+            // Saved again (UPDATE … FROM the positions).
+            info.Note = "trip and training";
+            info = info.Save();
+            Assert.Equal("trip and training", info.Note);
+            Assert.Equal("Group_Unit/Manager", DbUtils.RunScalarCommand("SELECT FPrincipalPositionFullName FROM HR_WF_Proxy WHERE FID = ?",
+                DbUtils.MakeGuidInParam("FID", info.ID)));
+        }
+
+        /// <summary>
         /// A service's process variants (ServiceVariantManag, CreateServiceVariant): a new variant is listed with its
         /// type, its name is taken, and it may be dropped; a built-in one (IsAllowChange 0) may not.
         /// </summary>
