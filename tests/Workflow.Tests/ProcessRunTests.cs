@@ -72,6 +72,31 @@ namespace Workflow.Tests
   </WorkflowProcesses>
 </Package>";
 
+        /// <summary>Fill in, then the manager; not approved (ApproveResult 0) goes back to fill in.</summary>
+        private const string ReturnableProcess = @"<Package Id='pkg-back' Name='Returnable'>" + ApplicationsAndParticipants + @"
+  <WorkflowProcesses>
+    <WorkflowProcess Id='proc-back' Name='Returnable'>
+      <ProcessHeader><Description>Bill with a return</Description></ProcessHeader>
+      <DataFields>
+        <DataField Id='ApproveResult' Name='ApproveResult'><DataType><BasicType Type='INTEGER'/></DataType></DataField>
+      </DataFields>
+      <Activities>
+        <Activity Id='a-start' Name='Start' Type='start'/>
+        <Activity Id='a-fill' Name='Fill in' Type='manpower'><Implementation><Tool Id='app-leave' Type='APPLICATION'/></Implementation><Performer>p-director</Performer></Activity>
+        <Activity Id='a-manager' Name='Manager approves' Type='manpower'><Implementation><Tool Id='app-leave' Type='APPLICATION'/></Implementation><Performer>p-manager</Performer></Activity>
+        <Activity Id='a-end' Name='End' Type='end'/>
+      </Activities>
+      <Transitions>
+        <Transition Id='t-1' From='a-start' To='a-fill'/>
+        <Transition Id='t-2' From='a-fill' To='a-manager'/>
+        <Transition Id='t-pass' From='a-manager' To='a-end'><Condition Type='CONDITION'>ApproveResult == 1</Condition></Transition>
+        <Transition Id='t-back' From='a-manager' To='a-fill'><Condition Type='CONDITION'>ApproveResult == 0</Condition></Transition>
+      </Transitions>
+      <ExtendedAttributes><ExtendedAttribute Name='StartActivity'>a-start</ExtendedAttribute></ExtendedAttributes>
+    </WorkflowProcess>
+  </WorkflowProcesses>
+</Package>";
+
         private static WorkItem[] OpenItems(WfClient client, string procInstId)
         {
             return client.GetWorkItemListByProcInst(procInstId)
@@ -170,6 +195,28 @@ namespace Workflow.Tests
             Assert.Equal("emp-clerk", clerks.ResourceId);
             Assert.Equal(AssignmentStatus.Canceled.ToString(), client.GetWorkItem(managers.Id).Status);
             Assert.Throws<Kingdee.Erp.Base.Workflow.WfException>(() => client.ReassignWorkItem(managers.Id, "emp-director"));
+        }
+
+        /// <summary>
+        /// ChooseBackActivity lists, for the manager's activity, the activities that its not-approved transition
+        /// leads back to and that were done, with who did them.
+        /// </summary>
+        [Fact]
+        public void TheBackActivitiesOfAnApprovalAreTheDoneActivitiesItsNotApprovedTransitionLeadsTo()
+        {
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            client.LoadXpdlDocument(ReturnableProcess);
+            ProcessInstance instance = client.CreateProcessInstance("pkg-back", "proc-back");
+            client.StartProcessInstance(instance.Id);
+            OpenItems(client, instance.Id).Single().Complete();
+            WorkItem managers = OpenItems(client, instance.Id).Single();
+
+            System.Data.DataTable back = client.GetIncomingActivityInstance(managers.ActivityInstanceId);
+
+            System.Data.DataRow row = Assert.Single(back.Select());
+            Assert.Equal("a-fill", row["FActivityDefId"]);
+            Assert.Equal("emp-director", row["FResourceId"]);
         }
     }
 }
