@@ -218,5 +218,31 @@ namespace Workflow.Tests
             Assert.Equal("a-fill", row["FActivityDefId"]);
             Assert.Equal("emp-director", row["FResourceId"]);
         }
+
+        /// <summary>
+        /// The next activity that the user picks (KDBasePage.ShowNextActivity, GetSelectedActivityInfo's "id|count")
+        /// is the way on that CompleteAssignment takes: the approval's other way, to the end, is left.
+        /// </summary>
+        [Fact]
+        public void CompletingWithAChosenNextActivityRoutesToIt()
+        {
+            // AssignmentManager's static constructor hands the runtime the HR adapter: run it before the test's.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AssignmentManager).TypeHandle);
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            // After the manager the process splits (AND) to the director and to the end.
+            client.LoadXpdlDocument(TwoStepProcess.Replace("pkg-two-step", "pkg-choose").Replace("proc-two-step", "proc-choose")
+                .Replace("<Performer>p-manager</Performer>", "<Performer>p-manager</Performer><TransitionRestrictions><TransitionRestriction><Split Type='AND'/></TransitionRestriction></TransitionRestrictions>")
+                .Replace("<Transition Id='t-3' From='a-director' To='a-end'/>",
+                    "<Transition Id='t-3' From='a-director' To='a-end'/><Transition Id='t-4' From='a-manager' To='a-end'/>"));
+            ProcessInstance instance = client.CreateProcessInstance("pkg-choose", "proc-choose");
+            client.StartProcessInstance(instance.Id);
+            WorkItem managers = OpenItems(client, instance.Id).Single();
+
+            AssignmentManager.CompleteAssignment(managers.Id, Guid.NewGuid().ToString(), "LeaveBill", "a-director|1", "");
+
+            Assert.Equal("a-director", OpenItems(client, instance.Id).Single().ActivityDefinitionId);
+            Assert.Equal("open.running", client.GetProcessInstance(instance.Id).State);
+        }
     }
 }
