@@ -244,5 +244,33 @@ namespace Workflow.Tests
             Assert.Equal("a-director", OpenItems(client, instance.Id).Single().ActivityDefinitionId);
             Assert.Equal("open.running", client.GetProcessInstance(instance.Id).State);
         }
+
+        /// <summary>
+        /// The approver's submit (AssignmentManager.SubmitAssignment, as the approval pages and services call it):
+        /// not approved, back to the activity chosen in ChooseBackActivity; approved, on to the end.
+        /// </summary>
+        [Fact]
+        public void ANotApprovedItemGoesBackToTheChosenActivityAndAnApprovedOneEndsTheProcess()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AssignmentManager).TypeHandle);
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            client.LoadXpdlDocument(ReturnableProcess);
+            ProcessInstance instance = client.CreateProcessInstance("pkg-back", "proc-back");
+            client.StartProcessInstance(instance.Id);
+            OpenItems(client, instance.Id).Single().Complete();
+            System.Collections.ArrayList next;
+            bool allFollowed;
+            string noHandler;
+
+            AssignmentManager.SubmitAssignment(OpenItems(client, instance.Id).Single().Id, 0, "a-fill|1", out next, out allFollowed, out noHandler);
+            WorkItem returned = OpenItems(client, instance.Id).Single();
+            Assert.Equal("a-fill", returned.ActivityDefinitionId);
+            Assert.Equal("emp-director", returned.ResourceId);
+
+            returned.Complete();
+            AssignmentManager.SubmitAssignment(OpenItems(client, instance.Id).Single().Id, 1, "", out next, out allFollowed, out noHandler);
+            Assert.Equal("closed.completed", client.GetProcessInstance(instance.Id).State);
+        }
     }
 }
