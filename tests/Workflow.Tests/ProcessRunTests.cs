@@ -72,6 +72,31 @@ namespace Workflow.Tests
   </WorkflowProcesses>
 </Package>";
 
+        /// <summary>Fill in, then the manager; not approved (ApproveResult 0) goes back to fill in.</summary>
+        private const string ReturnableProcess = @"<Package Id='pkg-back' Name='Returnable'>" + ApplicationsAndParticipants + @"
+  <WorkflowProcesses>
+    <WorkflowProcess Id='proc-back' Name='Returnable'>
+      <ProcessHeader><Description>Bill with a return</Description></ProcessHeader>
+      <DataFields>
+        <DataField Id='ApproveResult' Name='ApproveResult'><DataType><BasicType Type='INTEGER'/></DataType></DataField>
+      </DataFields>
+      <Activities>
+        <Activity Id='a-start' Name='Start' Type='start'/>
+        <Activity Id='a-fill' Name='Fill in' Type='manpower'><Implementation><Tool Id='app-leave' Type='APPLICATION'/></Implementation><Performer>p-director</Performer></Activity>
+        <Activity Id='a-manager' Name='Manager approves' Type='manpower'><Implementation><Tool Id='app-leave' Type='APPLICATION'/></Implementation><Performer>p-manager</Performer></Activity>
+        <Activity Id='a-end' Name='End' Type='end'/>
+      </Activities>
+      <Transitions>
+        <Transition Id='t-1' From='a-start' To='a-fill'/>
+        <Transition Id='t-2' From='a-fill' To='a-manager'/>
+        <Transition Id='t-pass' From='a-manager' To='a-end'><Condition Type='CONDITION'>ApproveResult == 1</Condition></Transition>
+        <Transition Id='t-back' From='a-manager' To='a-fill'><Condition Type='CONDITION'>ApproveResult == 0</Condition></Transition>
+      </Transitions>
+      <ExtendedAttributes><ExtendedAttribute Name='StartActivity'>a-start</ExtendedAttribute></ExtendedAttributes>
+    </WorkflowProcess>
+  </WorkflowProcesses>
+</Package>";
+
         private static WorkItem[] OpenItems(WfClient client, string procInstId)
         {
             return client.GetWorkItemListByProcInst(procInstId)
@@ -170,6 +195,82 @@ namespace Workflow.Tests
             Assert.Equal("emp-clerk", clerks.ResourceId);
             Assert.Equal(AssignmentStatus.Canceled.ToString(), client.GetWorkItem(managers.Id).Status);
             Assert.Throws<Kingdee.Erp.Base.Workflow.WfException>(() => client.ReassignWorkItem(managers.Id, "emp-director"));
+        }
+
+        /// <summary>
+        /// ChooseBackActivity lists, for the manager's activity, the activities that its not-approved transition
+        /// leads back to and that were done, with who did them.
+        /// </summary>
+        [Fact]
+        public void TheBackActivitiesOfAnApprovalAreTheDoneActivitiesItsNotApprovedTransitionLeadsTo()
+        {
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            client.LoadXpdlDocument(ReturnableProcess);
+            ProcessInstance instance = client.CreateProcessInstance("pkg-back", "proc-back");
+            client.StartProcessInstance(instance.Id);
+            OpenItems(client, instance.Id).Single().Complete();
+            WorkItem managers = OpenItems(client, instance.Id).Single();
+
+            System.Data.DataTable back = client.GetIncomingActivityInstance(managers.ActivityInstanceId);
+
+            System.Data.DataRow row = Assert.Single(back.Select());
+            Assert.Equal("a-fill", row["FActivityDefId"]);
+            Assert.Equal("emp-director", row["FResourceId"]);
+        }
+
+        /// <summary>
+        /// The next activity that the user picks (KDBasePage.ShowNextActivity, GetSelectedActivityInfo's "id|count")
+        /// is the way on that CompleteAssignment takes: the approval's other way, to the end, is left.
+        /// </summary>
+        [Fact]
+        public void CompletingWithAChosenNextActivityRoutesToIt()
+        {
+            // AssignmentManager's static constructor hands the runtime the HR adapter: run it before the test's.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AssignmentManager).TypeHandle);
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            // After the manager the process splits (AND) to the director and to the end.
+            client.LoadXpdlDocument(TwoStepProcess.Replace("pkg-two-step", "pkg-choose").Replace("proc-two-step", "proc-choose")
+                .Replace("<Performer>p-manager</Performer>", "<Performer>p-manager</Performer><TransitionRestrictions><TransitionRestriction><Split Type='AND'/></TransitionRestriction></TransitionRestrictions>")
+                .Replace("<Transition Id='t-3' From='a-director' To='a-end'/>",
+                    "<Transition Id='t-3' From='a-director' To='a-end'/><Transition Id='t-4' From='a-manager' To='a-end'/>"));
+            ProcessInstance instance = client.CreateProcessInstance("pkg-choose", "proc-choose");
+            client.StartProcessInstance(instance.Id);
+            WorkItem managers = OpenItems(client, instance.Id).Single();
+
+            AssignmentManager.CompleteAssignment(managers.Id, Guid.NewGuid().ToString(), "LeaveBill", "a-director|1", "");
+
+            Assert.Equal("a-director", OpenItems(client, instance.Id).Single().ActivityDefinitionId);
+            Assert.Equal("open.running", client.GetProcessInstance(instance.Id).State);
+        }
+
+        /// <summary>
+        /// The approver's submit (AssignmentManager.SubmitAssignment, as the approval pages and services call it):
+        /// not approved, back to the activity chosen in ChooseBackActivity; approved, on to the end.
+        /// </summary>
+        [Fact]
+        public void ANotApprovedItemGoesBackToTheChosenActivityAndAnApprovedOneEndsTheProcess()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AssignmentManager).TypeHandle);
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            client.LoadXpdlDocument(ReturnableProcess);
+            ProcessInstance instance = client.CreateProcessInstance("pkg-back", "proc-back");
+            client.StartProcessInstance(instance.Id);
+            OpenItems(client, instance.Id).Single().Complete();
+            System.Collections.ArrayList next;
+            bool allFollowed;
+            string noHandler;
+
+            AssignmentManager.SubmitAssignment(OpenItems(client, instance.Id).Single().Id, 0, "a-fill|1", out next, out allFollowed, out noHandler);
+            WorkItem returned = OpenItems(client, instance.Id).Single();
+            Assert.Equal("a-fill", returned.ActivityDefinitionId);
+            Assert.Equal("emp-director", returned.ResourceId);
+
+            returned.Complete();
+            AssignmentManager.SubmitAssignment(OpenItems(client, instance.Id).Single().Id, 1, "", out next, out allFollowed, out noHandler);
+            Assert.Equal("closed.completed", client.GetProcessInstance(instance.Id).State);
         }
     }
 }
