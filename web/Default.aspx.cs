@@ -43,7 +43,7 @@ namespace HrWebUIV92
 			new string[] { "绩效考核", "考核方案", "Appraisal/SolutionList.aspx?ExamType=0", "组织单元考核方案", "Appraisal/SolutionList.aspx?ExamType=1",
 				"绩效指标", "Appraisal/KPICategoryList.aspx", "考核周期", "Appraisal/GatherPeriodsList.aspx", "业务类别", "Appraisal/BusiTypeList.aspx",
 				"考核等级", "AppraisalBase/LevelScoreGroupTree.aspx", "问卷", "Appraisal/QuestionaryList.aspx", "我的目标", "Appraisal/ObjectiveList.aspx",
-				"排序方案", "Appraisal/SortSolutionList.aspx", "我的计划", "MyPlan/MyPlanAllViewFrame.aspx" },
+				"排序方案", "Appraisal/SortSolutionList.aspx", "我的计划", "MyPlan/MyPlanAllViewFrame.aspx", "周计划", "MyPlan/PlanOfWeek.aspx" },
 			new string[] { "能力素质", "职位能力素质", "CMPManage/CMPPositionFrameset.aspx", "素质指标类别", "CMPManage/CompetencyCategoryList.aspx",
 				"素质测评项目", "CMPManage/Mcompetencyexamlist.aspx", "匹配规则方案", "CMPManage/RuleScheme.aspx" },
 			new string[] { "考勤管理", "考勤记录", "Attendance/AttendanceRecordMain.aspx", "考勤设置", "Attendance/AttendanceSetMain.aspx",
