@@ -83,6 +83,24 @@ namespace Attendance.Tests
             Assert.Equal(0, flow.GetBatchBillList(bill.ToString(), "3").Rows.Count);
         }
 
+        // On a submit that lets the user choose the next handler (choosenextman), GetDataForClient lists each
+        // sub-bill with its employee and overtime times, read from the sub-bill's overtime row.
+        [Fact]
+        public void Overtime_sub_bill_gives_the_handler_choice_its_employee_and_times()
+        {
+            Guid emp = NewEmployee("选人员工"), bill = Guid.NewGuid(), subBill = Guid.NewGuid();
+            DateTime start = new DateTime(2026, 3, 9, 18, 0, 0), end = new DateTime(2026, 3, 9, 20, 0, 0);
+            Assert.Equal("OK@", new WfATSOverTimesBF().SaveOverTimeBill(OverTimeRows(emp, bill, start, end), "加班申请", bill.ToString(),
+                Guid.NewGuid().ToString(), Guid.NewGuid(), 0, "SaveATSFlowData"));
+            ATSFlowObjBF flow = new ATSFlowObjBF();
+            flow.UpDateSubBillID(Convert.ToInt32(flow.GetBatchBillList(bill.ToString(), "3").Rows[0]["FInfoID"]), subBill, 3);
+
+            DataRow row = WfATSOverTimesBF.GetOverTiemInfo(subBill).Rows[0];
+            Assert.Equal("选人员工", row["EmpName"]);
+            Assert.Equal(start, (DateTime)row["StartTime"]);
+            Assert.Equal(end, (DateTime)row["EndTime"]);
+        }
+
         private static DataTable LeaveRows(Guid emp, Guid bill, int type, DateTime start, DateTime end)
         {
             DataTable dt = new DataTable();

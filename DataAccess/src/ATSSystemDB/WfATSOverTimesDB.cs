@@ -43,9 +43,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.ATSSystemDB
 			ATSBill.DeleteRow(ServiceType, Convert.ToInt32(id));
 		}
 
+		/// <summary>子单据的加班单，带审批列表所读的职员代码、姓名（EmpCode、EmpName）与日期、起止时间（StartDate、StartTime、EndTime）。</summary>
 		public DataTable GetOverTiemInfo(Guid subBillId)
 		{
-			return ATSBill.Select(ServiceType, "S.FSubBillID = ?", DbUtils.MakeGuidInParam("FSubBillID", subBillId));
+			DataTable dataTable;
+			DbUtils.RunSelectCommand("SELECT B.*, S.FSubBillID, E.Code AS EmpCode, E.Name AS EmpName, B.FDateTime AS StartDate, B.FStartTime AS StartTime, "
+				+ "B.FEndTime AS EndTime FROM HR_ATS_OverTimeInfo B INNER JOIN HR_ATS_SubBill S ON S.FServiceType = 3 AND S.FMainID = B.FOverTimeID "
+				+ "LEFT JOIN HM_Employees E ON E.EM_ID = B.FEmpID WHERE S.FSubBillID = ?", out dataTable, DbUtils.MakeGuidInParam("FSubBillID", subBillId));
+			return dataTable;
 		}
 
 		#endregion
