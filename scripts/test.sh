@@ -6,4 +6,5 @@ cd "$(dirname "$0")/.."
 eval "$(bash scripts/db.sh start)"
 trap 'bash scripts/db.sh stop' EXIT
 export HR_DB_CONNECTION
-dotnet test HR.slnx -c Release
+# One test project at a time: Mono 6.8 now and then crashes a test host when several run at once.
+dotnet test HR.slnx -c Release -m:1
