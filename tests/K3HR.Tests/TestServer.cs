@@ -4,6 +4,10 @@ using System.Collections.Generic;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
+using Xunit;
+
+// One test at a time: Mono (6.8) crashes now and then when several test threads load types at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace K3HR.Tests
 {
