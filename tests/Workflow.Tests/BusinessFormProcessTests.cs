@@ -9,6 +9,8 @@ using Xunit;
 using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
 using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;
 using ProcessInstance = Kingdee.ERP.HRMS.Human.ProcessInstance;
+using ProcessInstanceFactory = Kingdee.ERP.HRMS.Human.ProcessInstanceFactory;
+using WorkItem = Kingdee.Erp.Base.Workflow.Client.WorkItem;
 
 namespace Workflow.Tests
 {

@@ -4,6 +4,8 @@ using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Erp.Base.Workflow.Common;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Xunit;
+using ProcessInstance = Kingdee.Erp.Base.Workflow.Client.ProcessInstance;
+using WorkItem = Kingdee.Erp.Base.Workflow.Client.WorkItem;
 
 namespace Workflow.Tests
 {

@@ -23,13 +23,24 @@ namespace Kingdee.ERP.HRMS.Human
         {
         }
 
-        internal ProcessInstance(DataRow row)
+        protected internal ProcessInstance(DataRow row)
         {
             m_id = DbUtils.GetGuidValue(row["Id"]);
             m_processId = DbUtils.GetGuidValue(row["DefinitionId"]).ToString();
             m_state = DbUtils.GetInt32Value(row["State"], 0);
             m_initiatorEmId = DbUtils.GetGuidValue(row["InitiatorEmId"]);
             m_processData = Kingdee.ERP.HRMS.Base.Workflow.ProcessData.FromXmlString(m_processId, DbUtils.GetStringValue(row["ProcessData"]));
+        }
+
+        /// <summary>
+        /// 没有表单行的流程实例（如考核、人力规划直接在引擎中发起的流程）：ID、流程定义与状态取自引擎
+        /// </summary>
+        protected ProcessInstance(Guid id, string processId, int state, Guid initiatorEmId)
+        {
+            m_id = id;
+            m_processId = processId;
+            m_state = state;
+            m_initiatorEmId = initiatorEmId;
         }
 
         #region 属性
@@ -56,10 +67,38 @@ namespace Kingdee.ERP.HRMS.Human
             get { return m_initiatorEmId; }
         }
 
+        /// <summary>
+        /// 表单填入的流程数据；设置时写回流程实例（“我的待办”中保存表单）
+        /// </summary>
         public IProcessData ProcessData
         {
             get { return m_processData; }
-            set { m_processData = value; }
+            set
+            {
+                m_processData = value;
+                if (m_id != Guid.Empty && value != null)
+                {
+                    DbUtils.RunCommand("UPDATE Wf_ProcessInstances SET ProcessData = ? WHERE Id = ?",
+                        DbUtils.MakeTextInParam("ProcessData", value.CopyToXmlString()), DbUtils.MakeGuidInParam("Id", m_id));
+                }
+            }
+        }
+
+        /// <summary>
+        /// 流程对象（表单所办理的职员，即 InitiatorEmId）；设置时写回流程实例
+        /// </summary>
+        public Guid ProcessEmpID
+        {
+            get { return m_initiatorEmId; }
+            set
+            {
+                m_initiatorEmId = value;
+                if (m_id != Guid.Empty)
+                {
+                    DbUtils.RunCommand("UPDATE Wf_ProcessInstances SET InitiatorEmId = ? WHERE Id = ?",
+                        DbUtils.MakeGuidInParam("InitiatorEmId", value), DbUtils.MakeGuidInParam("Id", m_id));
+                }
+            }
         }
         #endregion
 
@@ -83,6 +122,45 @@ namespace Kingdee.ERP.HRMS.Human
             DbUtils.RunCommand("UPDATE Wf_ProcessInstances SET State = ?, ProcessData = ?, InitiatorEmId = ? WHERE Id = ?",
                 DbUtils.MakeInt32InParam("State", state), DbUtils.MakeTextInParam("ProcessData", processDataXml),
                 DbUtils.MakeGuidInParam("InitiatorEmId", empId), DbUtils.MakeGuidInParam("Id", id));
+        }
+
+        /// <summary>
+        /// 该流程是否已有同一流程对象（职员）的表单在流程中（状态 1）；exceptId 为重新提交的流程实例本身
+        /// </summary>
+        public bool IsExistedRunningWF(Guid processId, Guid empId)
+        {
+            return IsExistedRunningWF(processId, empId, Guid.Empty);
+        }
+
+        public bool IsExistedRunningWF(Guid processId, Guid empId, Guid exceptId)
+        {
+            // Guid.Empty 以 NULL 传入，故不排除时不带 Id 条件
+            string sql = "SELECT COUNT(*) FROM Wf_ProcessInstances WHERE DefinitionId = ? AND InitiatorEmId = ? AND State = 1";
+            object count = exceptId == Guid.Empty
+                ? DbUtils.RunScalarCommand(sql, DbUtils.MakeGuidInParam("DefinitionId", processId), DbUtils.MakeGuidInParam("InitiatorEmId", empId))
+                : DbUtils.RunScalarCommand(sql + " AND Id <> ?", DbUtils.MakeGuidInParam("DefinitionId", processId),
+                    DbUtils.MakeGuidInParam("InitiatorEmId", empId), DbUtils.MakeGuidInParam("Id", exceptId));
+            return DbUtils.GetInt32Value(count, 0) > 0;
+        }
+
+        /// <summary>
+        /// 连入表单所属的业务单据（休假申请、调出申请）
+        /// </summary>
+        public void UpdateProcessInsBizInfoID(Guid id, Guid bizInfoId)
+        {
+            DbUtils.RunCommand("UPDATE Wf_ProcessInstances SET BizInfoID = ? WHERE Id = ?",
+                DbUtils.MakeGuidInParam("BizInfoID", bizInfoId), DbUtils.MakeGuidInParam("Id", id));
+        }
+
+        /// <summary>
+        /// 流程实例的表单行；没有时为 null
+        /// </summary>
+        protected internal static DataRow GetRow(Guid id)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT Id, DefinitionId, State, InitiatorEmId, ProcessData FROM Wf_ProcessInstances WHERE Id = ?", out dt,
+                DbUtils.MakeGuidInParam("Id", id));
+            return dt == null || dt.Rows.Count == 0 ? null : dt.Rows[0];
         }
 
         /// <summary>
@@ -113,10 +191,8 @@ namespace Kingdee.ERP.HRMS.Human
         /// </summary>
         public ProcessInstance GetProcessInstance(Guid id)
         {
-            DataTable dt;
-            DbUtils.RunSelectCommand("SELECT Id, DefinitionId, State, InitiatorEmId, ProcessData FROM Wf_ProcessInstances WHERE Id = ?", out dt,
-                DbUtils.MakeGuidInParam("Id", id));
-            return dt == null || dt.Rows.Count == 0 ? null : new ProcessInstance(dt.Rows[0]);
+            DataRow row = ProcessInstance.GetRow(id);
+            return row == null ? null : new ProcessInstance(row);
         }
     }
 }

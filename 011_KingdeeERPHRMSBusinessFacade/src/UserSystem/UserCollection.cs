@@ -32,6 +32,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 			base.BaseAdd(item);
 		}
 
+		/// <summary>
+		/// 加入另一集合的全部用户
+		/// </summary>
+		public void AddRang(UserCollection items)
+		{
+			for (int i = 0; i < items.Count; i++)
+			{
+				Add(items[i]);
+			}
+		}
+
 		public void AddAt(int pos, User item)
 		{
 			base.BaseInsert(pos, item);

@@ -3,6 +3,8 @@ namespace HrWebUIV92.Workflow
     using HRMSUIV92.UserControls;
     using Kingdee.Erp.Base.Workflow.Client;
     using Kingdee.Erp.Base.Workflow.Model;
+    using Process = Kingdee.Erp.Base.Workflow.Model.Process;
+    using Activity = Kingdee.Erp.Base.Workflow.Model.Activity;
     using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
     using Kingdee.ERP.HRMS.Common;
     using Kingdee.ERP.HRMS.Base.Workflow;

@@ -11,6 +11,7 @@ using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.Erp.Base.Workflow.Enactment;
 using Kingdee.ERP.HRMS.Human;
+using Activity = Kingdee.Erp.Base.Workflow.Model.Activity;
 
 namespace Kingdee.Erp.Base.Workflow
 {
