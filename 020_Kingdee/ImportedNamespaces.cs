@@ -1,14 +1,36 @@
 // Namespaces that the pages of part 020 import (`using ...;`) and that no assembly in the tree declares.
 // Declaring them here lets the given using lines stand as written; a page that uses a type from one of
 // them still fails and stays out of the build (as 006_HrWebUIV92/ImportedNamespaces.cs does for 006/007/009).
-// Left out: Kingdee.ERP.HRMS.Service.* (it would hide the type Kingdee.ERP.HRMS.Human.Service from the pages),
-// Kingdee.ERP.HRMS.UI and .Form (too general: they would capture those simple names in Kingdee.ERP.HRMS.* code;
-// an empty namespace is not in the assembly's metadata, so .Grid, declared here, reaches only this assembly's files),
-// and Microsoft.Data.Odbc (its pages use the ODBC types themselves).
+// Kingdee.ERP.HRMS.Service.* hides the type Kingdee.ERP.HRMS.Human.Service from code in Kingdee.ERP.HRMS.* namespaces,
+// which names it by an alias (ServiceOperation). Left out: Kingdee.ERP.HRMS.UI and .Form (too general: they would capture those simple names in Kingdee.ERP.HRMS.* code;
+// an empty namespace is not in the assembly's metadata, so .Grid, declared here, reaches only this assembly's files).
 // The pages write SystemManager.K3Log for the class that part 018 holds in
 // Kingdee.ERP.HRMS.SystemFrameworks.SystemManager: the name points there.
 global using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 namespace Base.Workflow { }
+namespace Base.CSharpShell { }
+namespace Kingdee.BF.Base.Security { }
+namespace Kingdee.BOS.Base { }
+namespace Kingdee.BOS.DBCommon { }
+namespace Kingdee.ERP.HRMS.Base.ESHelper { }
+namespace Kingdee.ERP.HRMS.Base.FileManage { }
+namespace Kingdee.ERP.HRMS.Base.SalarySystem { }
+namespace Kingdee.ERP.HRMS.Base.Utils { }
+namespace Kingdee.ERP.HRMS.Base.Web.UI { }
+namespace Kingdee.ERP.HRMS.BaseManagement { }
+namespace Kingdee.ERP.HRMS.BFDA.Workflow { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.Attendance { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.HInter { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.KeySetting { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.ParameterSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.SalarySystem { }
+namespace Kingdee.ERP.HRMS.UIPageHelper { }
+namespace Kingdee.ERP.HRMS.WebUI.ESHelper { }
+namespace Microsoft.Data.Odbc { }
+namespace Kingdee.ERP.HRMS.Service.HumanSystem { }
+namespace Kingdee.ERP.HRMS.Service.Attendance { }
+namespace Kingdee.ERP.HRMS.UILogic.Messages { }
+namespace Kingdee.ERP.HRMS.WebUtils { }
 namespace Base.Workflow.Client.UserControls { }
 namespace Base.Workflow.Common { }
 namespace Base.Workflow.Enactment { }

@@ -22,3 +22,6 @@ create or replace view HR_Base_Emp as select EM_ID, Code, Name from HM_Employees
 -- Service variants (ProcessServiceVariantFactory): a variant with IsAllowChange 0 may not be changed or dropped;
 -- FIsNeedBinded as read by 019's ServiceDB.CheckForm.
 alter table Wf_ServiceVariants add column if not exists IsAllowChange int default 1, add column if not exists FIsNeedBinded int default 0;
+
+-- The employee who uploaded a bill's accessory (FormManage/AccessoryUpload: PubAttachmentFile.EM_ID).
+alter table HR_Pub_AttachmentFile add column if not exists EM_ID uuid;

@@ -19,6 +19,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		private DateTime _uploadDate;
 		private Guid _sourceID;
 		private string _type;
+		private Guid _emId;
 
 		public PubAttachmentFile()
 		{
@@ -42,6 +43,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 			_uploadDate = DbUtils.GetDateTimeValue(row["FUploadDate"]);
 			_sourceID = DbUtils.GetGuidValue(row["FSourceID"]);
 			_type = DbUtils.GetStringValue(row["FType"]);
+			_emId = DbUtils.GetGuidValue(row["EM_ID"]);
 		}
 
 		#region 属性
@@ -56,6 +58,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		public Guid SourceID { get { return _sourceID; } set { _sourceID = value; } }
 		/// <summary>附件类别</summary>
 		public string Type { get { return _type; } set { _type = value; } }
+		/// <summary>上传的职员</summary>
+		public Guid EM_ID { get { return _emId; } set { _emId = value; } }
 		#endregion
 
 		/// <summary>
@@ -74,6 +78,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 			row["FUploadDate"] = DbUtils.GetNullValue(_uploadDate);
 			row["FSourceID"] = DbUtils.GetNullValue(_sourceID);
 			row["FType"] = DbUtils.GetNullValue(_type);
+			row["EM_ID"] = DbUtils.GetNullValue(_emId);
 			table.Rows.Add(row);
 			PubAttachmentFileDB.Instance.Save(table);
 		}

@@ -224,6 +224,16 @@ namespace Kingdee.ERP.HRMS.Human
             return GetServices(" WHERE FTopClassID = ?", DbUtils.MakeInt32InParam("FTopClassID", type));
         }
 
+        /// <summary>
+        /// 考核方案（AP_Solutions）的 Id、name：考核业务流程按方案列出
+        /// </summary>
+        public DataTable GetSolutionListData()
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID AS Id, Name AS name FROM AP_Solutions ORDER BY Sequence, Name", out dt);
+            return dt;
+        }
+
         public bool Exists(string name)
         {
             return DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HRMS_Services WHERE Name = ?",

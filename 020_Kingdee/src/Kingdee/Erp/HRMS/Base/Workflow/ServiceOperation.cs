@@ -7,6 +7,8 @@ using Kingdee.ERP.HRMS.Human;
 
 namespace Kingdee.ERP.HRMS.Base.Workflow
 {
+	using Service = Kingdee.ERP.HRMS.Human.Service;
+
 	/// <summary>
 	/// 人事业务的申请：当前用户所属职员可以发起的该业务的流程，以及以表单填写的流程数据发起该流程
 	/// （流程实例记入 Wf_ProcessInstances，其ID即交给工作流引擎的业务对象ID）。
