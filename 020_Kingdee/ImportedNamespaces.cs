@@ -2,8 +2,7 @@
 // Declaring them here lets the given using lines stand as written; a page that uses a type from one of
 // them still fails and stays out of the build (as 006_HrWebUIV92/ImportedNamespaces.cs does for 006/007/009).
 // Left out: Kingdee.ERP.HRMS.Service.* (it would hide the type Kingdee.ERP.HRMS.Human.Service from the pages),
-// Kingdee.ERP.HRMS.UI and .Form (too general: they would capture those simple names in Kingdee.ERP.HRMS.* code;
-// an empty namespace is not in the assembly's metadata, so .Grid, declared here, reaches only this assembly's files),
+// (an empty namespace is not in the assembly's metadata, so .Grid, declared here, reaches only this assembly's files),
 // and Microsoft.Data.Odbc (its pages use the ODBC types themselves).
 // The pages write SystemManager.K3Log for the class that part 018 holds in
 // Kingdee.ERP.HRMS.SystemFrameworks.SystemManager: the name points there.
@@ -29,6 +28,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Util.Caching { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.Workflow { }
 namespace Kingdee.ERP.HRMS.Common.Generated { }
 namespace Kingdee.ERP.HRMS.Grid { }
+namespace Kingdee.ERP.HRMS.Model { }
+namespace Kingdee.ERP.HRMS.UI { }
 namespace Kingdee.ERP.BusinessEntity.Message { }
 namespace Kingdee.ERP.HRMS.Common.Utility { }
 namespace Kingdee.ERP.HRMS.CommonLibrary { }
@@ -39,6 +40,7 @@ namespace Kingdee.ERP.HRMS.Web.components { }
 namespace Kingdee.ERP.HRMS.WebUI.BasePara { }
 namespace Kingdee.ERP.HRMS.WebUIHelper { }
 namespace Kingdee.ERP.Web.DataApi.Util { }
+namespace Kingdee.ERP.Web.DataApi.SqlE.Util { }
 namespace Kingdee.Erp.Base.Workflow.Client.Lib { }
 namespace Kingdee.Erp.Base.Workflow.Dal { }
 namespace Kingdee.Erp.Base.Workflow.ServiceAPI { }

@@ -34,7 +34,9 @@ namespace Kingdee.Erp.Base.Workflow.Model
 	public enum AutomationMode
 	{
 		Automatic = 0,
-		Assisted = 1
+		Assisted = 1,
+		/// <summary>XPDL 的 StartMode/Manual，页面以此名称称呼 Assisted</summary>
+		Manual = Assisted
 	}
 
 	/// <summary>

@@ -15,12 +15,21 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         private Guid m_id;
         private Guid m_processId;
         private string m_name;
+        private string m_nameEN;
+        private string m_nameCHT;
+        private DataType m_dataType;
 
         public ProcessFormKeyData(DataRow row)
         {
             m_id = DbUtils.GetGuidValue(row["ID"]);
             m_processId = DbUtils.GetGuidValue(row["ProcessId"]);
             m_name = DbUtils.GetStringValue(row["Name"]);
+            if (row.Table.Columns.Contains("DataType"))
+            {
+                m_dataType = (DataType)DbUtils.GetInt32Value(row["DataType"], 0);
+                m_nameEN = DbUtils.GetStringValue(row["Name_EN"]);
+                m_nameCHT = DbUtils.GetStringValue(row["Name_CHT"]);
+            }
         }
 
         public Guid ID
@@ -36,6 +45,37 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         public string Name
         {
             get { return m_name; }
+        }
+
+        public string Name_EN
+        {
+            get { return m_nameEN; }
+        }
+
+        public string Name_CHT
+        {
+            get { return m_nameCHT; }
+        }
+
+        public DataType DataType
+        {
+            get { return m_dataType; }
+        }
+
+        /// <summary>
+        /// 流程的全部关键数据（ProcessFormKeyData），按名称排列
+        /// </summary>
+        public static ArrayList List(string processId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT ID, ProcessId, Name, DataType, Name_EN, Name_CHT FROM Wf_ProcesseVariants WHERE ProcessId = ? ORDER BY Name", out dt,
+                DbUtils.MakeGuidInParam("ProcessId", new Guid(processId)));
+            ArrayList list = new ArrayList();
+            foreach (DataRow row in dt.Rows)
+            {
+                list.Add(new ProcessFormKeyData(row));
+            }
+            return list;
         }
 
         /// <summary>
@@ -81,14 +121,14 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
     /// 流程数据，按关键数据ID保存，随流程实例以XML存放（Wf_ProcessInstances.ProcessData）
     /// </summary>
     [Serializable]
-    public class ProcessData : IProcessData
+    public class ProcessFormData : IProcessData
     {
         private string m_processId;
         private Hashtable m_values = new Hashtable();
         private Hashtable m_valueIds = new Hashtable();
         private Hashtable m_tempValues = new Hashtable();
 
-        public ProcessData(string processId)
+        public ProcessFormData(string processId)
         {
             m_processId = processId;
         }
@@ -174,9 +214,9 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         /// <summary>
         /// 由 CopyToXmlString 的结果还原
         /// </summary>
-        public static ProcessData FromXmlString(string processId, string xml)
+        public static ProcessFormData FromXmlString(string processId, string xml)
         {
-            ProcessData data = new ProcessData(processId);
+            ProcessFormData data = new ProcessFormData(processId);
             if (xml == null || xml.Length == 0)
             {
                 return data;
@@ -201,7 +241,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
     {
         public static IProcessData CreateProcessData(string processId)
         {
-            return new ProcessData(processId);
+            return new ProcessFormData(processId);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Kingdee.ERP.HRMS.Human
             m_processId = DbUtils.GetGuidValue(row["DefinitionId"]).ToString();
             m_state = DbUtils.GetInt32Value(row["State"], 0);
             m_initiatorEmId = DbUtils.GetGuidValue(row["InitiatorEmId"]);
-            m_processData = Kingdee.ERP.HRMS.Base.Workflow.ProcessData.FromXmlString(m_processId, DbUtils.GetStringValue(row["ProcessData"]));
+            m_processData = Kingdee.ERP.HRMS.Base.Workflow.ProcessFormData.FromXmlString(m_processId, DbUtils.GetStringValue(row["ProcessData"]));
         }
 
         #region 属性

@@ -20,6 +20,7 @@ namespace Kingdee.Erp.Base.Workflow
 		/// </summary>
 		public Process(KDConnectionInfo connInfo, string processId)
 		{
+			m_connInfo = connInfo;
 			this.ProcessID = processId;
 			DataTable dt = GetProcessDef(connInfo, processId);
 			if (dt == null || dt.Rows.Count == 0)
@@ -79,7 +80,22 @@ namespace Kingdee.Erp.Base.Workflow
 			return row.Table.Columns.Contains(column) && row[column] != DBNull.Value ? row[column].ToString() : "";
 		}
 
+		private KDConnectionInfo m_connInfo;
+
 		#region 属性
+		/// <summary>
+		/// 流程绑定的表单（FormId）；没有时为 null。设置即保存绑定（ProcessUpdate.Update）
+		/// </summary>
+		public Kingdee.ERP.HRMS.Form.Form Form
+		{
+			get { return this.FormId == Guid.Empty ? null : Kingdee.ERP.HRMS.Form.FormFactory.Instance.GetForm(this.FormId); }
+			set
+			{
+				this.FormId = value == null ? Guid.Empty : value.Id;
+				new ProcessUpdate().Update(m_connInfo ?? ProcessManage.CurrentConnectionInfo, this.ProcessID, this.FormId.ToString());
+			}
+		}
+
 		public string ProcessID { get; set; }
 		public string Code { get; set; }
 		public string Name { get; set; }

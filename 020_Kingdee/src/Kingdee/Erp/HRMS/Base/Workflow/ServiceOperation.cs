@@ -50,6 +50,19 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 			return processInstId;
 		}
 
+		/// <summary>
+		/// 人事业务（处理程序 handleId）的单据表：系统内置的该处理程序业务（FTopClassID 40，如 ServiceDB.GetBasicServiceInfo
+		/// 所取）的表ID，title 为其业务名称（HRMS_Services 只有一种语言的名称）；没有时为 null
+		/// </summary>
+		public static string GetHumanServiceTable(int handleId, string cultureName, out string title)
+		{
+			System.Data.DataTable dt;
+			Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand("SELECT TableID, Name FROM HRMS_Services WHERE FTopClassID = 40 AND IsBuildIn = 1 AND HandlerID = ? AND TableID IS NOT NULL",
+				out dt, Kingdee.ERP.HRMS.Data.DbUtils.MakeInt32InParam("HandlerID", handleId));
+			title = dt.Rows.Count == 0 ? string.Empty : Kingdee.ERP.HRMS.Data.DbUtils.GetStringValue(dt.Rows[0]["Name"]);
+			return dt.Rows.Count == 0 ? null : dt.Rows[0]["TableID"].ToString();
+		}
+
 		private static Employee CurrentEmployee
 		{
 			get

@@ -39,5 +39,9 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         /// 组织单元
         /// </summary>
         OrganizationalUnit = 15,
+        /// <summary>
+        /// 单据（推断：其值为另一单据的ID，表单项的系统信息可以它为参照物，见 InputControlEdit）
+        /// </summary>
+        BILLKEYAGG = 16,
     }
 }
