@@ -15,7 +15,13 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 		Canceled,
 		Rejected,
 		/// <summary>待处理：已分配、尚未接受</summary>
-		Pending = Assigned
+		Pending = Assigned,
+		/// <summary>未处理（审批表单据此判断任务是否已被处理）：即已分配（推断）</summary>
+		Open = Assigned,
+		/// <summary>已改派他人（重新指定执行人）：即撤销（推断，引擎改派任务时原任务即为撤销）</summary>
+		Reassigned = Canceled,
+		/// <summary>尚未分配：本引擎建立任务时即已分配，没有任务处于此状态</summary>
+		Unassigned = Rejected + 1
 	}
 
 

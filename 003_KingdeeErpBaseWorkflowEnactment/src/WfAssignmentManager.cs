@@ -170,6 +170,16 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 			return assignment;
 		}
 
+		/// <summary>
+		/// 活动实例中分配给某处理人的任务（有几条时取最近的一条）；没有时为 null
+		/// </summary>
+		public static WfAssignment GetWfAssignment(string activityInstId, string resourceId)
+		{
+			DataTable table = Select("FNodeInstID = ? AND FResourceId = ?", null,
+				DbUtils.MakeVarCharInParam("", activityInstId, 36), DbUtils.MakeVarCharInParam("", resourceId, 36));
+			return table == null || table.Rows.Count == 0 ? null : GetWfAssignment(DbUtils.GetStringValue(table.Rows[table.Rows.Count - 1]["FID"]));
+		}
+
 		public static void ClearAssignmentCache(string assignmentId)
 		{
 			lock (_assignments)

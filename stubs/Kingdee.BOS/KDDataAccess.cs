@@ -59,7 +59,8 @@ namespace Kingdee.BOS.SystemFramework
             {
                 foreach (KDParameter p in byName.Count > 0 ? byName.ToArray() : parameters)
                 {
-                    OleDbParameter op = new OleDbParameter(p.Name, ToOleDbType(p.DataType));
+                    // A Bool parameter that carries a number (the approval opinions 1, 2, -1, 0) keeps the number.
+                    OleDbParameter op = new OleDbParameter(p.Name, p.DataType == KDDataType.Bool && p.Value is int ? OleDbType.Integer : ToOleDbType(p.DataType));
                     if (p.Size > 0 && p.DataType != KDDataType.Text)
                     {
                         op.Size = p.Size;

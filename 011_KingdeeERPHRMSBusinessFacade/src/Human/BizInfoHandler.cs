@@ -22,6 +22,8 @@ namespace Kingdee.ERP.HRMS.Human
         void GetHandleEmpInfo(ProcessInstance instance, IProcessData data, out string employeeName, out string unitName, out string positionName);
         /// <summary>流程定义保存或发布时，按业务的变量定义流程的关键数据</summary>
         void DefineKeyData(string processId, Service service);
+        /// <summary>处理程序的名称</summary>
+        string Name { get; }
     }
 
     /// <summary>
@@ -85,6 +87,14 @@ namespace Kingdee.ERP.HRMS.Human
         public virtual void HandleOnTerminate(ProcessInstance instance, IProcessData data)
         {
             ProcessInstance.UpdateState(instance.Id, StateTerminated);
+        }
+
+        /// <summary>
+        /// 处理程序的名称：其类名（推断）
+        /// </summary>
+        public virtual string Name
+        {
+            get { return GetType().Name; }
         }
 
         /// <summary>

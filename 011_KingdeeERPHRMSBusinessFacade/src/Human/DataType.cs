@@ -40,6 +40,10 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         /// </summary>
         OrganizationalUnit = 15,
         /// <summary>
+        /// 系统用户：即员工（导入数据字典的页面以此要求业务对象为员工型数据）
+        /// </summary>
+        系统用户 = Employee,
+        /// <summary>
         /// 单据（推断：其值为另一单据的ID，表单项的系统信息可以它为参照物，见 InputControlEdit）
         /// </summary>
         BILLKEYAGG = 16,

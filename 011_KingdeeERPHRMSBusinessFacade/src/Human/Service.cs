@@ -26,7 +26,8 @@ namespace Kingdee.ERP.HRMS.Human
     {
         #region 变量定义
         private Guid m_id;
-        private string m_name;
+        /// <summary>业务名称（业务类型管理页直接读取此字段）</summary>
+        public string m_name;
         private string m_description;
         private Guid m_tableID;
         private int m_isUseWorkflow;
@@ -106,10 +107,18 @@ namespace Kingdee.ERP.HRMS.Human
     }
 
     /// <summary>
+    /// 业务对象集合的基类
+    /// </summary>
+    [Serializable]
+    public class BaseCollection : CollectionBase
+    {
+    }
+
+    /// <summary>
     /// 业务集合
     /// </summary>
     [Serializable]
-    public class ServiceCollection : CollectionBase
+    public class ServiceCollection : BaseCollection
     {
         public ServiceCollection()
         {

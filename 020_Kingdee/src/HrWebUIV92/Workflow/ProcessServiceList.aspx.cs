@@ -15,6 +15,7 @@ using Kingdee.ERP.HRMS.Human;
 using Kingdee.ERP.HRMS.UIPageHelper;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.Web.UI.WebControls;
+using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 
 namespace HrWebUIV92.Workflow
 {

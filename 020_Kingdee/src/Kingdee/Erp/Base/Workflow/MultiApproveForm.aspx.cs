@@ -22,6 +22,8 @@ using Kingdee.ERP.HRMS.Common;
 using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Erp.Base.Workflow.Enactment;
 using Kingdee.Erp.Base.Workflow.Model;
+using MessageSystem = Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
+using AssignmentStatus = Kingdee.Erp.Base.Workflow.Enactment.AssignmentStatus;
 
 namespace Kingdee.Erp.Base.Workflow
 {

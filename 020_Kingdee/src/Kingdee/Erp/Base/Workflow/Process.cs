@@ -60,6 +60,61 @@ namespace Kingdee.Erp.Base.Workflow
 		}
 
 		/// <summary>
+		/// 是否还有旧版人事流程（FProcessXml 为 oldData）需要升级
+		/// </summary>
+		public static bool IsNeedUpgradeOldWorkflow(KDConnectionInfo connInfo)
+		{
+			DataTable dt = KDDataAccess.GetTable(connInfo, "select top 1 FProcessID from t_wf_DefProcess where FProcessXml like 'olddata'");
+			return dt != null && dt.Rows.Count > 0;
+		}
+
+		/// <summary>
+		/// 是否有未发布的内置流程
+		/// </summary>
+		public static bool IsNeedPublishOneStep(KDConnectionInfo connInfo)
+		{
+			return new ProcessInfo().IsNeedPublishOneStep(connInfo);
+		}
+
+		/// <summary>
+		/// 数据库的工作流版本（系统参数 WorkFlowVersionNO）是否低于升级页升到的版本 3
+		/// </summary>
+		public static bool IsNeedUpdateDocumentHashCode(KDConnectionInfo connInfo)
+		{
+			return new ProcessInfo().IsNeedUpdateDocumentHashCode(connInfo, 3);
+		}
+
+		/// <summary>
+		/// 检查流程的表单：表单的输入项都已设置数据来源，流程的关键数据都已绑定到表单项（019 的 ServiceDB.CheckForm）。
+		/// 通过时为 true；否则 message 为未通过的原因
+		/// </summary>
+		public bool CheckForm(out string message)
+		{
+			string result = this.FormId == Guid.Empty
+				? "noform"
+				: ServiceDB.CheckForm(this.ProcessID, this.FormId, "''", this.ServiceId ?? "");
+			switch (result)
+			{
+				case null:
+					message = "";
+					return true;
+				case "noform":
+					message = Kingdee.ERP.HRMS.Common.HRResource.GetResource("流程没有绑定表单！", "");
+					break;
+				case "itemnotinitial":
+					message = Kingdee.ERP.HRMS.Common.HRResource.GetResource("表单中有输入项尚未设置数据来源！", "");
+					break;
+				case "notBindBothInDue":
+					message = Kingdee.ERP.HRMS.Common.HRResource.GetResource("转正的两项关键数据须同时绑定到表单项！", "");
+					break;
+				default:
+					message = string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("关键数据“{0}”没有绑定到表单项！", ""), result);
+					break;
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// 流程定义（ProcessXml）的开始活动；没有定义时为 null
 		/// </summary>
 		public Model.Activity StartActivity

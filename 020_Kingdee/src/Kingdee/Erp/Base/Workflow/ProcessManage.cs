@@ -120,6 +120,50 @@ namespace Kingdee.Erp.Base.Workflow
 			return newProcessId;
 		}
 
+		/// <summary>
+		/// 复制流程定义（设计器的“复制”）：新流程与源流程同名、同编码、同业务与有效期（推断），连同表单、拥有者、管理员与抄送者。
+		/// 成功时 newProcessId 为新流程ID；失败时 message 为原因
+		/// </summary>
+		public bool CopyProcessDefineById(KDConnectionInfo connInfo, string processId, out string newProcessId, out string message)
+		{
+			newProcessId = "";
+			message = "";
+			Process source = new Process(connInfo, processId);
+			if (string.IsNullOrEmpty(source.Name) && string.IsNullOrEmpty(source.ProcessXml))
+			{
+				message = WorkflowRuntime.FormatResourceString("流程不存在！", "");
+				return false;
+			}
+			Guid serviceId = string.IsNullOrEmpty(source.ServiceId) ? Guid.Empty : new Guid(source.ServiceId);
+			Hashtable copyParams = new Hashtable();
+			copyParams["SourceProcessId"] = processId;
+			copyParams["ProcessName"] = source.Name;
+			copyParams["ProcessCode"] = source.Code;
+			copyParams["ProcessDesc"] = source.Description;
+			copyParams["SourceServiceId"] = serviceId;
+			copyParams["ServiceId"] = serviceId;
+			copyParams["ValidFrom"] = source.ValidFrom == DateTime.MinValue ? DateTime.Today : source.ValidFrom;
+			copyParams["ValidTo"] = source.ValidTo == DateTime.MinValue ? new DateTime(2099, 12, 31) : source.ValidTo;
+			copyParams["SourceFormId"] = source.FormId;
+			copyParams["AuthorId"] = connInfo == null ? "" : connInfo.UserID;
+			copyParams["CreateDate"] = DateTime.Now;
+			copyParams["CultureName"] = "zh-chs";
+			copyParams["IsCopyWFForm"] = true;
+			copyParams["IsCopyWFOwner"] = true;
+			copyParams["IsCopyWFManager"] = true;
+			copyParams["IsCopyWFMessage"] = true;
+			try
+			{
+				newProcessId = CopyWorkflow(copyParams);
+			}
+			catch (Exception ex)
+			{
+				message = ex.Message;
+				return false;
+			}
+			return newProcessId.Length > 0;
+		}
+
 		public string GetProcDefXml(KDConnectionInfo connInfo, string processId)
 		{
 			return new ProcessInfo().GetProcDefXml(connInfo, processId);

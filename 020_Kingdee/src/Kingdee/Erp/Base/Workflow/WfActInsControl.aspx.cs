@@ -13,6 +13,7 @@ using Kingdee.Erp.Base.Workflow.Enactment;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using AssignmentStatus = Kingdee.Erp.Base.Workflow.Enactment.AssignmentStatus;
 
 namespace Kingdee.Erp.Base.Workflow
 {

@@ -21,6 +21,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.WebUtils;
 using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
+using AssignmentStatus = Kingdee.Erp.Base.Workflow.Enactment.AssignmentStatus;
 
 
 namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
@@ -183,7 +184,7 @@ namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
                                 if (allAssignmentsDone)
                                 {
                                     string procInstStatus = manager.Client.GetProcessInstanceStatusByAssignmentID(item.Id);
-                                    if (item.Status != AssignmentStatus.Open.ToString())
+                                    if (item.Status != Kingdee.Erp.Base.Workflow.Client.AssignmentStatus.Assigned.ToString())
                                     {
                                         if (item.Status == AssignmentStatus.Unassigned.ToString())
                                         {

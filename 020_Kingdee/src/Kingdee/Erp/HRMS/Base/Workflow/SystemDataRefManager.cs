@@ -74,6 +74,26 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         }
 
         /// <summary>
+        /// 系统信息的树（KDTreeView 的 DataXML）：根节点下每项一个节点，ID 为其序号，名称按语言（zh-cht、en，其余简体）
+        /// </summary>
+        public string GetSysDataXml(string cultureName)
+        {
+            string culture = cultureName == null ? "" : cultureName.ToLower();
+            System.Text.StringBuilder xml = new System.Text.StringBuilder();
+            xml.Append("<TreeViewData><TreeNode Text='")
+                .Append(System.Security.SecurityElement.Escape(Kingdee.ERP.HRMS.Common.HRResource.GetResource("系统信息", "")))
+                .Append("' ID='*' Tag='0'>");
+            foreach (SystemDataRef item in m_list)
+            {
+                string name = culture == "zh-cht" ? item.Name_CHT : culture == "en" ? item.Name_EN : item.Name;
+                xml.Append("<TreeNode Text='").Append(System.Security.SecurityElement.Escape(name)).Append("' ID='")
+                    .Append(item.Index).Append("' Tag='1'/>");
+            }
+            xml.Append("</TreeNode></TreeViewData>");
+            return xml.ToString();
+        }
+
+        /// <summary>
         /// 按序号取系统信息；没有时为 null
         /// </summary>
         public SystemDataRef this[int index]
