@@ -25,3 +25,11 @@ alter table Wf_ServiceVariants add column if not exists IsAllowChange int defaul
 
 -- The employee who uploaded a bill's accessory (FormManage/AccessoryUpload: PubAttachmentFile.EM_ID).
 alter table HR_Pub_AttachmentFile add column if not exists EM_ID uuid;
+
+-- The methods of a business object's operations and the parameters of an operation or method (the task maintenance
+-- page: Operate, Method, Parameter over 019's MethodUpdate / ParameterUpdate; the HR adapter's operate XML reads them).
+create table if not exists T_WF_Method (FID varchar(36) primary key, FName varchar(100), FAlias varchar(100),
+  FDescription varchar(500), FReturnType int default 0, FSequence int default 0, FIsStatic int default 0);
+create table if not exists T_WF_Parameter (FID varchar(36) primary key, FName varchar(100), FAlias varchar(100),
+  FDescription varchar(500), FDataType int default 0, FSequence int default 0, FParentID varchar(36),
+  FInitialValue varchar(500), FMode int default 0, FIsComplicated int default 0, FSourceURL varchar(500));

@@ -153,6 +153,48 @@ namespace Kingdee.ERP.HRMS.Human
         }
 
         /// <summary>
+        /// 该流程中职员 empId 只保存、尚未提交（状态 0）的表单（ID）；页面把职员称为 permissionID（推断）
+        /// </summary>
+        public DataTable GetExistedWfForm(Guid processId, Guid empId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT Id AS ID FROM Wf_ProcessInstances WHERE DefinitionId = ? AND InitiatorEmId = ? AND State = 0 ORDER BY CreateTime DESC", out dt,
+                DbUtils.MakeGuidInParam("DefinitionId", processId), DbUtils.MakeGuidInParam("InitiatorEmId", empId));
+            return dt;
+        }
+
+        /// <summary>
+        /// 同上，且连入给定业务单据（休假申请、调出申请）的表单
+        /// </summary>
+        public DataTable GetExistedWfForm(Guid processId, Guid empId, Guid bizInfoId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT Id AS ID FROM Wf_ProcessInstances WHERE DefinitionId = ? AND InitiatorEmId = ? AND State = 0 AND BizInfoID = ? ORDER BY CreateTime DESC", out dt,
+                DbUtils.MakeGuidInParam("DefinitionId", processId), DbUtils.MakeGuidInParam("InitiatorEmId", empId),
+                DbUtils.MakeGuidInParam("BizInfoID", bizInfoId));
+            return dt;
+        }
+
+        /// <summary>
+        /// 流程对象 processEmpId 在该流程中只保存、尚未提交的表单（其行数即份数）
+        /// </summary>
+        public DataTable GetExistedWfFormCount(Guid processId, Guid processEmpId)
+        {
+            return GetExistedWfForm(processId, processEmpId);
+        }
+
+        /// <summary>
+        /// 表单连入的业务单据（FBizInfoID）；没有时为空表
+        /// </summary>
+        public DataTable GetbizInfoID(Guid processInstanceId)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand("SELECT BizInfoID AS FBizInfoID FROM Wf_ProcessInstances WHERE Id = ? AND BizInfoID IS NOT NULL", out dt,
+                DbUtils.MakeGuidInParam("Id", processInstanceId));
+            return dt;
+        }
+
+        /// <summary>
         /// 流程实例的表单行；没有时为 null
         /// </summary>
         protected internal static DataRow GetRow(Guid id)

@@ -243,6 +243,24 @@ namespace Kingdee.ERP.HRMS.Human
             return dt;
         }
 
+        /// <summary>
+        /// 业务的流程是否须绑定表单：人事业务（FTopClassID 40）与自定义业务以表单填写，其余业务用各自的单据页面（推断）
+        /// </summary>
+        public static bool IsNeedForm(Guid serviceId)
+        {
+            return DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HRMS_Services WHERE ID = ? AND (FTopClassID = 40 OR IsBuildIn = 0)",
+                DbUtils.MakeGuidInParam("ID", serviceId)), 0) > 0;
+        }
+
+        /// <summary>
+        /// 一个拥有者能否拥有该业务的几个流程：人事业务的拥有者只有一个流程（发起时按拥有者取其流程），其余业务可以多个（推断）
+        /// </summary>
+        public static bool CanSetMoreOwner(Guid serviceId)
+        {
+            return DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HRMS_Services WHERE ID = ? AND FTopClassID = 40",
+                DbUtils.MakeGuidInParam("ID", serviceId)), 0) == 0;
+        }
+
         public bool Exists(string name)
         {
             return DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HRMS_Services WHERE Name = ?",

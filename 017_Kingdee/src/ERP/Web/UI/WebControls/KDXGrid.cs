@@ -27,7 +27,14 @@ namespace Kingdee.ERP.Web.UI.WebControls
         AlphaNumric,
         TrueFalse,
         Calendar,
-        Drop
+        Drop,
+        // 流程属性页（WfProcProp）按值的类型称呼的编辑方式
+        Int = Integer,
+        Decimal = Float,
+        String = text,
+        Boolean = TrueFalse,
+        Datetime = Calendar,
+        Enum = Drop
     }
 
     /// <summary>

@@ -25,6 +25,7 @@ using Kingdee.ERP.HRMS.Human;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.Attendance;
 using Kingdee.ERP.HRMS.Service.Attendance;
+using ProcessInstance = Kingdee.ERP.HRMS.Base.Workflow.ProcessInstance;
 
 namespace Kingdee.Erp.Base.Workflow
 {

@@ -111,20 +111,4 @@ namespace Kingdee.Erp.Base.Workflow
 			return new MultiApproveInfo().GetMultiApproveInfo(connInfo, billId, messageId, approverId, out opinion);
 		}
 	}
-
-	/// <summary>
-	/// 流程拥有者可处理的范围（HR_WF_RightRange），经 WorkflowRightRangeDB 读出
-	/// </summary>
-	public class WorkflowRightRange
-	{
-		public static DataTable GetRangeByProcessAndOwner(System.Guid processId, System.Guid ownerId)
-		{
-			return WorkflowRightRangeDB.Instance.GetRangeByProcessAndOwner(processId, ownerId);
-		}
-
-		public static DataTable GetRangesOfAll(System.Guid processId, System.Guid ownerId)
-		{
-			return WorkflowRightRangeDB.Instance.GetRangesOfAll(processId, ownerId);
-		}
-	}
 }
