@@ -209,9 +209,9 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
 			DataRow drOperate = dtOperateName.Rows[0];
 
 			StringBuilder sbOperate = new StringBuilder();
-			// Without a method id the operate is never static; otherwise FIsStatic must parse as
-			// an int and only 1 means true.
-			bool bStatic = (drOperate["FBOMethodId"].ToString() == "") ? false : (int.Parse(drOperate["FIsStatic"].ToString()) == 1) ? true : false;
+			// Without a method (no id, or the empty id that manual operations are saved with, so no
+			// method row joins) the operate is never static; otherwise only FIsStatic 1 means true.
+			bool bStatic = (drOperate["FBOMethodId"].ToString() == "" || drOperate["FIsStatic"] == DBNull.Value) ? false : (int.Parse(drOperate["FIsStatic"].ToString()) == 1) ? true : false;
 			// FOperateType must be 0, 1 or 2 (Manpower, Automatic, Both); any other integer still
 			// casts and prints as a number.
 			OperateType operateType =(OperateType) int.Parse(drOperate["FOperateType"].ToString());

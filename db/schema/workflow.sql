@@ -274,3 +274,18 @@ create table t_WfRunScript (
   FPdbBinary bytea,
   FIsDirty int default 0
 );
+
+-- The approval records as the business object "MultiApprove" (多级审批功能) that the process wizard's approval application
+-- names (CreateProcessWizard_Step4: BusinessObjectName MultiApprove, out parameter fApproveOpinion → ApproveResult): the
+-- HR adapter reads the approval's opinion from its table by its primary key. The IDs are fixed here (推断).
+insert into HRMS_Tables (ID, Name, sys_table_name, Built_in, PrimaryKeyID) values
+  ('5d0e8c1a-7f43-4b6e-9a2c-3b1f6d2e9a01', '多级审批功能', 'T_WF_MultiApprove', 1, '5d0e8c1a-7f43-4b6e-9a2c-3b1f6d2e9a02')
+  on conflict (ID) do nothing;
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Built_in) values
+  ('5d0e8c1a-7f43-4b6e-9a2c-3b1f6d2e9a02', '5d0e8c1a-7f43-4b6e-9a2c-3b1f6d2e9a01', 'FID', 'FID', 'VarChar', 36, 1),
+  ('5d0e8c1a-7f43-4b6e-9a2c-3b1f6d2e9a03', '5d0e8c1a-7f43-4b6e-9a2c-3b1f6d2e9a01', '审批结果', 'FApproveOpinion', 'Int', 4, 1)
+  on conflict (ID) do nothing;
+insert into T_WF_BusinessObject (FID, FNumber, FName, FAlias, FBusinessTypeID, FRelativeTable, FAssemblyName, FFullClassName, FIsSysData) values
+  ('5d0e8c1a-7f43-4b6e-9a2c-3b1f6d2e9a04', 'MultiApprove', 'MultiApprove', '多级审批功能', '083f00f6-8b2c-485c-a01e-cbbf74e807dd',
+   '5d0e8c1a-7f43-4b6e-9a2c-3b1f6d2e9a01', 'Kingdee', 'Kingdee.Erp.Base.Workflow.MultiApprove', 1)
+  on conflict (FID) do nothing;

@@ -168,5 +168,48 @@ namespace Workflow.Tests
             Assert.Equal(emp.ToString(), approval.ResourceId);
             Assert.Equal("a-approve", approval.ActivityDefinitionId);
         }
+
+        /// <summary>The definition web service's copy (Workflow.asmx CopyProcessDefineById): a new process like the source.</summary>
+        [Fact]
+        public void TheWebServiceCopiesADefinitionAsANewProcessOfTheSameService()
+        {
+            KDConnectionInfo connInfo = Connect();
+            Guid service = Guid.NewGuid(), emp = AddEmployee("Copier");
+            DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, IsUseWorkflow) VALUES (?, 'Copied service', 1)", DbUtils.MakeGuidInParam("ID", service));
+            string source = Guid.NewGuid().ToString();
+            AddProcess(connInfo, source, "WS1", "Request", service, emp);
+            Kingdee.ERP.HRMS.Base.Workflow.ProcessOverReceiver.CreateRecord(new Guid(source), Guid.NewGuid(), Kingdee.ERP.HRMS.Base.Workflow.ReceiverTypes.None, Kingdee.ERP.HRMS.Base.Workflow.Conditions.None);
+
+            string copy, message;
+            Assert.True(new ProcessManage().CopyProcessDefineById(connInfo, source, out copy, out message), message);
+
+            Process copied = new Process(connInfo, copy);
+            Assert.NotEqual(source, copy);
+            Assert.Equal("Request", copied.Name);
+            Assert.Equal(service.ToString(), copied.ServiceId);
+            Assert.False(new ProcessManage().CopyProcessDefineById(connInfo, Guid.NewGuid().ToString(), out copy, out message));
+        }
+
+        /// <summary>
+        /// An old definition (FProcessXml oldData) is found and upgraded (ProcessUpgrade): the XPDL the engine loads, with the
+        /// definition's name and an empty application that keeps it unpublished.
+        /// </summary>
+        [Fact]
+        public void AnOldDefinitionIsFoundAndUpgradedToXpdlTheEngineLoads()
+        {
+            KDConnectionInfo connInfo = Connect();
+            string old = Guid.NewGuid().ToString();
+            DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FName, FProcessXml, FPublishStatus) VALUES (?, 'Global', 'Old request', 'oldData', 1)",
+                DbUtils.MakeVarCharInParam("FProcessID", old, 36));
+            Assert.True(Process.IsNeedUpgradeOldWorkflow(connInfo));
+
+            System.Xml.XmlDocument xml = Kingdee.ERP.HRMS.Base.Workflow.Process.GetProcess(new Guid(old)).UpgradeToV102Xml(2);
+
+            Assert.NotNull(xml.SelectSingleNode("/Package/WorkflowProcesses/WorkflowProcess/Applications/Application[@Id='" + Guid.Empty + "']"));
+            Kingdee.Erp.Base.Workflow.Model.Process model = new Kingdee.Erp.Base.Workflow.Model.Package(xml).Processes[0];
+            Assert.Equal("Old request", model.Name);
+            Assert.Equal("end", model.StartActivity.OutgoingTransitions.Cast<Kingdee.Erp.Base.Workflow.Model.Transition>().Single().ToActivity.Type.ToString().ToLower());
+            DbUtils.RunCommand("DELETE FROM t_Wf_DefProcess WHERE FProcessID = ?", DbUtils.MakeVarCharInParam("FProcessID", old, 36));
+        }
     }
 }

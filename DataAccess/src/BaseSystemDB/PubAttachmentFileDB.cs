@@ -26,11 +26,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 			}
 		}
 
-		/// <summary>单据的附件（不含内容）：FID, FName, FFileName, FContentType, FFileSize, FUploadDate, FSourceID, FType；type 为 "ALL" 时不分类别。</summary>
+		/// <summary>单据的附件（不含内容）：FID, FName, FFileName, FContentType, FFileSize, FUploadDate, FSourceID, FType, EM_ID, FCreatorName（上传职员的姓名）；type 为 "ALL" 时不分类别。</summary>
 		public static DataTable GetListBySourceId(string type, Guid sourceId)
 		{
 			DataTable table;
-			const string columns = "SELECT FID, FName, FFileName, FContentType, FFileSize, FUploadDate, FSourceID, FType FROM HR_Pub_AttachmentFile WHERE FSourceID = ?";
+			// FCreatorName：上传职员（EM_ID）的姓名
+			const string columns = "SELECT FID, FName, FFileName, FContentType, FFileSize, FUploadDate, FSourceID, FType, EM_ID, (SELECT Name FROM HM_Employees E WHERE E.EM_ID = HR_Pub_AttachmentFile.EM_ID) AS FCreatorName FROM HR_Pub_AttachmentFile WHERE FSourceID = ?";
 			if (type == "ALL")
 				DbUtils.RunSelectCommand(columns + " ORDER BY FUploadDate", out table, DbUtils.MakeGuidInParam("FSourceID", sourceId));
 			else

@@ -64,7 +64,7 @@ namespace Kingdee.Erp.Base.Workflow
 		/// </summary>
 		public static bool IsNeedUpgradeOldWorkflow(KDConnectionInfo connInfo)
 		{
-			DataTable dt = KDDataAccess.GetTable(connInfo, "select top 1 FProcessID from t_wf_DefProcess where FProcessXml like 'olddata'");
+			DataTable dt = KDDataAccess.GetTable(connInfo, "select top 1 FProcessID from t_wf_DefProcess where FProcessXml like 'oldData'");
 			return dt != null && dt.Rows.Count > 0;
 		}
 

@@ -1,0 +1,103 @@
+using System;
+using System.Data;
+using System.Linq;
+using Kingdee.BOS.SystemFramework;
+using Kingdee.Erp.Base.Workflow;
+using Kingdee.Erp.Base.Workflow.Common;
+using Kingdee.ERP.HRMS.Base.Workflow;
+using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
+using Kingdee.ERP.HRMS.Human;
+using Xunit;
+using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
+using DataType = Kingdee.ERP.HRMS.Base.Workflow.DataType;
+
+namespace Workflow.Tests
+{
+    /// <summary>
+    /// What the workflow pages of part 020 do with the data: a process service's variables and its dictionary table
+    /// (ProcessServiceForm, ProcessServiceList2Dict), a business object's operations with their parameters
+    /// (WfTaskMaintainList, read back by the HR adapter), a bill's accessories (AccessoryUpload).
+    /// </summary>
+    public class WorkflowPagesTests
+    {
+        private static KDConnectionInfo Connect()
+        {
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            Assert.False(string.IsNullOrEmpty(cs), "HR_DB_CONNECTION is not set: run the tests with scripts/test.sh");
+            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
+            KDConnectionInfo connInfo = new KDConnectionInfo
+            {
+                ConnectionString = cs, UserID = Guid.NewGuid().ToString(), UserName = "administrator",
+                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
+            };
+            WorkflowRuntime.DbSetting = new DefaultDbSetting(connInfo);
+            return connInfo;
+        }
+
+        [Fact]
+        public void ANewServiceHasTheEmployeeVariableAndItsDictionaryTableHasAColumnForEachVariable()
+        {
+            Connect();
+            Kingdee.ERP.HRMS.Human.Service service = ServiceFactory.Instance.CreateService("Request " + Guid.NewGuid(), "requests", 0);
+            ProcessServiceVariantFactory.Instance.CloneProcessServiceVariant(service.ID, 0);
+            ProcessServiceVariantFactory.Instance.CreateProcessServiceVariant(service.ID, DataType.Decimal, "Amount", "0");
+            DataTable variants = ProcessServiceVariantFactory.Instance.GetProcessServiceVariantList(service.ID);
+            DataRow employee = variants.Rows.Cast<DataRow>().Single(r => (int)r["DataType"] == (int)DataType.Employee);
+            Assert.Equal("职员姓名", employee["Name"]);
+            Assert.False(ProcessServiceVariantFactory.Instance.IsAllowUpdate((Guid)employee["ID"]));
+
+            ProcessServiceVariant variant = ProcessServiceVariantFactory.Instance.GetVariant((Guid)employee["ID"]);
+            ServiceData2Table.Load(service, variant, "Requests " + service.ID);
+
+            Table table = ServiceFactory.Instance.GetService(service.ID).Table;
+            DataTable fields;
+            DbUtils.RunSelectCommand("SELECT Name, sys_field_name_ FROM HRMS_Fields WHERE TableID = ?", out fields,
+                DbUtils.MakeGuidInParam("TableID", table.ID));
+            Assert.Equal(new[] { "EM_ID", "F1", "ID" }, fields.Rows.Cast<DataRow>().Select(r => r["sys_field_name_"].ToString()).OrderBy(n => n));
+            Assert.NotNull(DbUtils.RunScalarCommand("SELECT FID FROM T_WF_BusinessObject WHERE FRelativeTable = ?",
+                DbUtils.MakeVarCharInParam("FRelativeTable", table.ID.ToString(), 100)));
+            Assert.Throws<Exception>(() => ServiceData2Table.Load(ServiceFactory.Instance.GetService(service.ID), variant, "Again"));
+        }
+
+        [Fact]
+        public void AManualOperationsParametersAreReadBackByTheAdapter()
+        {
+            KDConnectionInfo connInfo = Connect();
+            string businessObject = Guid.NewGuid().ToString(), operate = Guid.NewGuid().ToString();
+            DbUtils.RunCommand("INSERT INTO T_WF_BusinessObject (FID, FName, FAlias) VALUES (?, 'RequestBill', 'Request bill')",
+                DbUtils.MakeVarCharInParam("FID", businessObject, 36));
+            new Operate
+            {
+                ID = operate, Name = "Fill", OperateType = 0, Url = "Request/Bill.aspx", Sequence = 1, Alias = "Fill in",
+                BizObjId = businessObject, BOMethodId = Guid.Empty.ToString()
+            }.Add(connInfo, null);
+            new Parameter { ID = Guid.NewGuid().ToString(), Name = "BillId", Alias = "Bill", DataType = 0, Mode = 0, ParentId = operate }.Add(connInfo, null);
+
+            string xml = new Kingdee.Erp.Base.Workflow.WfAdapter.BOSManager().Adapter.GetOperateXmlStringById(operate, false);
+
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.LoadXml(xml);
+            Assert.Equal("False", doc.SelectSingleNode("/Operate/@IsStatic").Value);
+            Assert.Equal("Request/Bill.aspx", doc.SelectSingleNode("/Operate/Page/@TargetUrl").Value);
+            Assert.Equal("BillId", doc.SelectSingleNode("/Operate/Page/Parameters/Parameter/@Name").Value);
+        }
+
+        [Fact]
+        public void AnAccessoryKeepsWhoUploadedIt()
+        {
+            Connect();
+            Guid bill = Guid.NewGuid(), employee = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, 'Uploader', 1)",
+                DbUtils.MakeGuidInParam("EM_ID", employee), DbUtils.MakeNVarCharInParam("Code", employee.ToString().Substring(0, 8), 50));
+            new PubAttachmentFile
+            {
+                ID = Guid.NewGuid(), Name = "quote.txt", FileName = "quote.txt", Content = new byte[] { 65 }, ContentType = "text/plain",
+                FileSize = 1, UploadDate = DateTime.Now, SourceID = bill, Type = "SLWageAttachFile", EM_ID = employee
+            }.Save();
+
+            DataRow row = PubAttachmentFile.GetListBySourceId("SLWageAttachFile", bill.ToString()).Rows.Cast<DataRow>().Single();
+
+            Assert.Equal("Uploader", row["FCreatorName"]);
+        }
+    }
+}

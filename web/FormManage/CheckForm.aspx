@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.FormManage.CheckForm" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CheckForm</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Literal id="ltmessage" runat="server" />
+    <asp:Literal id="ltDeleteItemInfo" runat="server" />
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+  </form>
+</body>
+</html>
