@@ -75,6 +75,18 @@ namespace WebControls.Tests
             Assert.Equal("a1", ((XmlElement)rows[0].ChildNodes[0]).GetAttribute("value"));
         }
 
+        // The task maintenance page gives its rows as lowercase <row>: they are the grid's rows, kept as ROW.
+        [Fact]
+        public void Grid_given_lowercase_rows_keeps_them_as_rows()
+        {
+            KDXGrid grid = new KDXGrid();
+            grid.Headers[0].Columns.Add(new HeaderColumn("Name"));
+            grid.DataXml = "<DATA><ROWGROUP><row readonly='false'><CELL text='BillId' value='' tag=''></CELL></row></ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>";
+
+            Assert.Equal(1, grid.DataRows);
+            Assert.Contains("<ROW readonly='false'>", grid.DataXml);
+        }
+
         // A grid given no rows posts the empty grid (as the edit pages save it), and a dropdown of texts
         // only that is left as it was keeps its cell's value (the training pages' 是/否 columns hold 1/0).
         [Fact]

@@ -221,7 +221,8 @@ namespace Kingdee.ERP.Web.UI.WebControls
         {
             // 未给数据的表格与浏览器端一样，回发空表格的 XML
             get { object o = ViewState["DataXml"]; return o == null ? EmptyXml : (string)o; }
-            set { ViewState["DataXml"] = value; }
+            // 流程任务维护页给的行写作小写的 row：与浏览器端回发的一样记作 ROW
+            set { ViewState["DataXml"] = value == null ? null : value.Replace("<row ", "<ROW ").Replace("<row>", "<ROW>").Replace("</row>", "</ROW>"); }
         }
 
         /// <summary>只读时单元格只显示文字</summary>
