@@ -281,3 +281,6 @@ alter table HR_ATS_PeriodHolidayLimit
   add column if not exists FOperatorHost varchar(100), add column if not exists FOperatorIP varchar(50),
   add column if not exists FOperateTime timestamp, add column if not exists FOperator uuid,
   add column if not exists FHolidayType int;
+-- A confirmed leave also carries its leave type's name, which the leave quota page (VocationSet, through
+-- VocationManagement.GetVocationDays) matches against the type it sets a quota for.
+alter table Wf_biz_ConfirmVacationInfo add column if not exists VacationType varchar(255);

@@ -3,8 +3,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Data;
     using System.Xml;
     using System.Web;
+    using Kingdee.ERP.HRMS.WebUI;
 
     /// <summary>
     /// SchemaSession工厂
@@ -87,10 +89,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         public SchemaSession GetSchemaSession(string type)
         {
             string sType = type.ToLower();
+            //过滤页面没有保存该类型的Session时，用当前用户在该报表上的默认方案
+            Hashtable saved = (Hashtable)HttpContext.Current.Session["SchemaSessionList"];
+            if (saved == null || !saved.ContainsKey(sType))
+            {
+                SchemaSession byDefault = GetDefaultSchemaSession(type);
+                if (byDefault != null)
+                {
+                    return byDefault;
+                }
+            }
             if (HttpContext.Current.Session["SchemaSessionList"] == null)
             {
-                // Reading before any save in this session throws, so callers must save the type
-                // first.
+                // Without a saved session or a default scheme of the type, reading throws.
                 throw new Exception("the session of SchemaSessionList is not exist!");
             }
             Hashtable ht = (Hashtable)HttpContext.Current.Session["SchemaSessionList"];
@@ -100,6 +111,28 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             }
 
             return (SchemaSession)ht[sType];
+        }
+
+        /// <summary>
+        /// 用户在该报表上的个人默认方案，没有时为系统默认方案，生成的SchemaSession（同ContractOfEmployees.GetPersonalDefaultSchema）；都没有时为null
+        /// </summary>
+        private SchemaSession GetDefaultSchemaSession(string type)
+        {
+            DataTable dt = FilterSchema.GetPersonalSchemeByType(WebUtils.CurrentUser.ID, type, FilterSchemeType.Default);
+            FilterSchema schema = dt.Rows.Count > 0 ? new FilterSchema(dt.Rows[0]) : FilterSchema.GetDefaultSchema(type);
+            if (schema == null || schema.Content == null)
+            {
+                return null;
+            }
+            XmlDocument xmldoc = schema.Content;
+            SchemaSession schemaSession = new SchemaSession();
+            schemaSession.SchemaContent = xmldoc;
+            schemaSession.SqlSelect = SchemaConvert.GetSqlSelect(xmldoc);
+            schemaSession.SqlWhere = SchemaConvert.GetSqlWhere(xmldoc);
+            schemaSession.SqlOrder = SchemaConvert.GetSqlOrder(xmldoc);
+            schemaSession.SqlWhereAdvance = SchemaConvert.GetSqlAdvance(xmldoc);
+            schemaSession.SqlStatistic = SchemaConvert.GetSqlStatMode(xmldoc);
+            return schemaSession;
         }
 
         /// <summary>

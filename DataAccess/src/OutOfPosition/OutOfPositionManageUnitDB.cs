@@ -8,7 +8,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.OutOfPosition
 {
 	/// <summary>
 	/// 不在岗人员（离职、退休、停职）的管理单位（HM_EM_OutOfPositionManageUnit：ID、EM_ID、UnitID、OutOfPositionType、BeginDate、
-	/// EndDate、IsCurStatus 当前记录、ProcessID、Description）。
+	/// EndDate、IsCurStatus 当前记录、ProcessID、Description，及写入时职员的姓名、管理单位的名称与编码）。
 	/// </summary>
 	public class OutOfPositionManageUnitDB : EntityDB
 	{
@@ -28,8 +28,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.OutOfPosition
 			}
 		}
 
-		private const string List = @"SELECT M.*, E.Name AS EmployeeName, U.Name AS UnitName, U.Code AS UnitCode FROM HM_EM_OutOfPositionManageUnit M
-				INNER JOIN HM_Employees E ON E.EM_ID = M.EM_ID LEFT OUTER JOIN ORG_Unit U ON U.ID = M.UnitID";
+		private const string List = "SELECT M.* FROM HM_EM_OutOfPositionManageUnit M";
 
 		private static DataTable Select(string sql, params IDbDataParameter[] prams)
 		{
@@ -39,7 +38,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.OutOfPosition
 		}
 
 		/// <summary>
-		/// 逗号分隔的职员改由 unitID 管理：原当前记录结束，新增当前记录（类型为空时沿用原记录的类型）。
+		/// 逗号分隔的职员改由 unitID 管理：原当前记录结束，新增当前记录（沿用原记录的业务单据 ProcessID；类型为空时沿用原记录的类型）。
 		/// </summary>
 		public static void SetManageUnitForEmps(string empIDList, Guid unitID, string outOfPositionType)
 		{
@@ -53,12 +52,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.OutOfPosition
 				if (type == null)
 					type = DbUtils.GetStringValue(DbUtils.RunScalarCommand(
 						"SELECT OutOfPositionType FROM HM_EM_OutOfPositionManageUnit WHERE EM_ID = ? AND IsCurStatus = 1", DbUtils.MakeGuidInParam("EM_ID", emid)));
-				DbUtils.RunCommand("UPDATE HM_EM_OutOfPositionManageUnit SET IsCurStatus = 0, EndDate = ? WHERE EM_ID = ? AND IsCurStatus = 1",
-					DbUtils.MakeDateTimeInParam("EndDate", DateTime.Now), DbUtils.MakeGuidInParam("EM_ID", emid));
-				DbUtils.RunCommand(@"INSERT INTO HM_EM_OutOfPositionManageUnit (ID, EM_ID, UnitID, OutOfPositionType, BeginDate, IsCurStatus)
-						VALUES (?, ?, ?, ?, ?, 1)",
-					DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("EM_ID", emid), DbUtils.MakeGuidInParam("UnitID", unitID),
-					DbUtils.MakeNVarCharInParam("OutOfPositionType", type, 50), DbUtils.MakeDateTimeInParam("BeginDate", DateTime.Now));
+				Guid newID = Guid.NewGuid();
+				DbUtils.RunCommand(@"INSERT INTO HM_EM_OutOfPositionManageUnit (ID, EM_ID, UnitID, OutOfPositionType, BeginDate, IsCurStatus, ProcessID,
+						EmployeeName, UnitName, UnitCode) SELECT ?, E.EM_ID, U.ID, ?, ?, 1, (SELECT M.ProcessID FROM HM_EM_OutOfPositionManageUnit M
+						WHERE M.EM_ID = E.EM_ID AND M.IsCurStatus = 1), E.Name, U.Name, U.Code FROM HM_Employees E, ORG_Unit U WHERE E.EM_ID = ? AND U.ID = ?",
+					DbUtils.MakeGuidInParam("ID", newID), DbUtils.MakeNVarCharInParam("OutOfPositionType", type, 50),
+					DbUtils.MakeDateTimeInParam("BeginDate", DateTime.Now), DbUtils.MakeGuidInParam("EM_ID", emid), DbUtils.MakeGuidInParam("UnitID", unitID));
+				DbUtils.RunCommand("UPDATE HM_EM_OutOfPositionManageUnit SET IsCurStatus = 0, EndDate = ? WHERE EM_ID = ? AND IsCurStatus = 1 AND ID <> ?",
+					DbUtils.MakeDateTimeInParam("EndDate", DateTime.Now), DbUtils.MakeGuidInParam("EM_ID", emid), DbUtils.MakeGuidInParam("ID", newID));
 			}
 		}
 
