@@ -82,20 +82,61 @@ join ORG_Position p on p.ID = pe.PositionID
 join ORG_Unit u on u.ID = p.UnitID
 left join AP_Periods pr on pr.SolutionID = s.ID;
 
+-- The module reports that read the same scheme session: the courses (TRManage/TrainClassReport: a course with its
+-- category's name) and the employees' competency levels by unit (CMPManage/CompetencyStatisticReport: Code is the code
+-- of the unit of the employee's primary post).
+create or replace view v_HR_TrainClassReport as
+select c.ID, c.Code, c.Name, c.ClassTypeID, t.Name as ClassTypeName, c.CompetencyID, c.UnitName, c.PlanHours, c.FixedCost,
+  c.MinNum, c.ValidBeginDate, c.ValidEndDate
+from HR_TR_TrainClass c
+left join HR_TR_TrainClassType t on t.ID = c.ClassTypeID;
+create or replace view v_HR_CompetencyStatistic as
+select ec.EM_ID, ec.CompetencyID, ec.LevelID, u.ID as UnitID, u.Code
+from HR_CMP_EmployeeCompetency ec
+join ORG_Position_Employee pe on pe.EmID = ec.EM_ID and pe.IsPrimary = 1
+join ORG_Position p on p.ID = pe.PositionID
+join ORG_Unit u on u.ID = p.UnitID;
+
+-- The applicants of each applied post (V_RECReport_Type0: the interview lists and the applicant report rename the scheme's
+-- V_RECReport_Type to it), as InterViewMember_List builds it for the mothball list; the applicant's main diploma is
+-- REC_BaseInfo.MainDiplomaCode, the name the recruitment tables give it.
+create or replace view V_RECReport_Type0 as
+select A.ApplicantID, A.FConnectDate, B.ID as InterviewID, P.Description as AppStatus, B.Status, A.ApplicantName, A.CreateDate,
+  A.IdentityTypeCode, A.IDCardID, A.PassportID, I.Description as MainDiploma, D.ID as ActivityID, E.ID as PlanID,
+  (extract(year from now()) - extract(year from cast(nullif(A.Birthday, '') as timestamp)))::int as Ages, F.Name as PositionName, F.ID as PositionID,
+  F.Code as PositionCode, H.FullName as UnitFullName, H.ID as UnitID, H.Code as UnitCode, J.ID as JobID, J.Name as JobName,
+  K.ID as JobCategoryID, B.ApplicantDate as ApplyDate, M.InPositionDate, B.ToPositionDate, B.StartDate, B.CloseDate,
+  A.TradeSimilarity, A.PositionSimilarity, B.PenScore as Score, B.InterviewScore, B.ViewTime, B.ViewPlace, A.AllInfor,
+  B.FIsDelete, A.UniqueNumber
+from REC_BaseInfo A
+join REC_InterView B on A.ApplicantID = B.ApplicantID
+join ORG_Position F on B.PositionID = F.ID
+left join REC_RecruitActivity D on D.ID = B.ActivityID
+left join REC_RecruitPlan E on E.ID = D.RecruitPlanID
+join ORG_Unit H on F.UnitID = H.ID and H.StatusID = 1
+left join REC_Code_Diploma I on I.Code = A.MainDiplomaCode::varchar
+left join ORG_Job J on F.JobID = J.ID
+left join ORG_JobCategory K on J.JobCategoryID = K.ID
+left join HM_Em_WorkInfo M on A.ApplicantID = M.EM_ID
+join REC_Code_InterviewStatus P on B.Status = P.Code;
+
 -- The rights the lists ask for (WebUtils.GetPermissionCode), given to the common user's position over 总公司 (推断, as
--- the other areas' rights): dimission and retirement lists, attendance records, leave quotas.
+-- the other areas' rights): dimission and retirement lists, attendance records, leave quotas, competency statistics.
 insert into HRMS_Permissions (ID, Name, RightType) values
   ('736FC811-3103-4A42-9392-4A7205DA60A6', '离职职员管理', 1), ('4B4EF567-B65B-4C24-8AD9-D8755DC05558', '离退休职员管理', 1),
-  ('F8957A2D-5645-4DFA-96F3-DD16B94125D9', '考勤记录', 1), ('94F5ACA4-3496-4633-B606-37AAA7210BFC', '假期管理', 1)
+  ('F8957A2D-5645-4DFA-96F3-DD16B94125D9', '考勤记录', 1), ('94F5ACA4-3496-4633-B606-37AAA7210BFC', '假期管理', 1),
+  ('F24FD5DB-E5E2-43B3-B263-CFA5F802918A', '能力素质统计', 1)
   on conflict (ID) do nothing;
 insert into HRMS_PositionRight (PositionID, RightID)
   select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', P.ID from HRMS_Permissions P where P.ID in ('736FC811-3103-4A42-9392-4A7205DA60A6',
-    '4B4EF567-B65B-4C24-8AD9-D8755DC05558', 'F8957A2D-5645-4DFA-96F3-DD16B94125D9', '94F5ACA4-3496-4633-B606-37AAA7210BFC')
+    '4B4EF567-B65B-4C24-8AD9-D8755DC05558', 'F8957A2D-5645-4DFA-96F3-DD16B94125D9', '94F5ACA4-3496-4633-B606-37AAA7210BFC',
+    'F24FD5DB-E5E2-43B3-B263-CFA5F802918A')
   and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = P.ID);
 insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
   select R.PositionID, R.RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
   where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID in ('736FC811-3103-4A42-9392-4A7205DA60A6',
-    '4B4EF567-B65B-4C24-8AD9-D8755DC05558', 'F8957A2D-5645-4DFA-96F3-DD16B94125D9', '94F5ACA4-3496-4633-B606-37AAA7210BFC')
+    '4B4EF567-B65B-4C24-8AD9-D8755DC05558', 'F8957A2D-5645-4DFA-96F3-DD16B94125D9', '94F5ACA4-3496-4633-B606-37AAA7210BFC',
+    'F24FD5DB-E5E2-43B3-B263-CFA5F802918A')
   and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
 
 -- The system default scheme of each report type the menu opens (推断: the fields, order and advanced conditions of
