@@ -20,5 +20,13 @@ namespace Kingdee.HR.Base
 		{
 			get { return this.ProxyID != null && this.ProxyID.Length > 0; }
 		}
+
+		/// <summary>
+		/// 代理设置（ProxyID 的代理，其委托人为 PrincipalID）；不是代理模式时为 null
+		/// </summary>
+		public Kingdee.ERP.HRMS.Base.Workflow.ProxyInfo CurrentProxyInfo
+		{
+			get { return this.IsProxyMode ? new Kingdee.ERP.HRMS.Base.Workflow.Proxy().GetProxyInfo(new System.Guid(this.ProxyID)) : null; }
+		}
 	}
 }

@@ -123,11 +123,14 @@ namespace Workflow.Tests
         public void FilledInValuesAreCheckedAndKeptByKeyData()
         {
             Form form = CreateForm();
-            Guid fill = Guid.NewGuid(), keyData = KeyData("Start date");
-            FormItem item = FormItemFactory.Instance.GetFormItem(form, "item3");
-            FormItemFactory.Instance.AddActor(item, new[] { fill }, new[] { true }, new[] { true }, true, 0, 0);
-            FormItemFactory.Instance.SetProcessKeyData(item, keyData);
-            FormItemFactory.Instance.SetImputDataType(item, FormItemImputDataType.Date);
+            Guid fill = Guid.NewGuid(), zhangSan = new Guid("6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0301");
+            KeyData("职员姓名");
+            // The employee is chosen from a list (input mode 3) into the key data 职员姓名; the reason must be a date.
+            FormItem employee = FormItemFactory.Instance.GetFormItem(form, "item3"), reason = FormItemFactory.Instance.GetFormItem(form, "item5");
+            FormItemFactory.Instance.AddActor(employee, new[] { fill }, new[] { true }, new[] { true }, true, 3, 0);
+            FormItemFactory.Instance.SetProcessKeyData(employee, ProcessFormKeyData.GetInstance(new Guid(m_processId), "职员姓名").ID);
+            FormItemFactory.Instance.AddActor(reason, new[] { fill }, new[] { true }, new[] { true }, false, 0, 0);
+            FormItemFactory.Instance.SetImputDataType(reason, FormItemImputDataType.Date);
             FormBuilder builder = new FormBuilder { ID = "MyForm", Mode = "Edit", ProcessID = new Guid(m_processId), FormId = form.Id.ToString(),
                 ActivityDefID = fill.ToString(), IsNeedValidCheck = true };
 
@@ -135,13 +138,33 @@ namespace Workflow.Tests
             ArgumentException empty = Assert.Throws<ArgumentException>(() => builder.Data);
             Assert.Equal("item3", empty.Source);
             Assert.Contains("必须填写", empty.Message);
-            Post("MyForm$item3=soon");
+            Post("MyForm$item3=" + zhangSan + "&MyForm$item5=soon");
             Assert.Contains("必须是日期", Assert.Throws<ArgumentException>(() => builder.Data).Message);
 
-            Post("MyForm$item3=2024-06-01&MyForm$item5=New+branch");
+            Post("MyForm$item3=" + zhangSan + "&MyForm$item5=2024-06-01");
             ProcessFormData data = builder.Data;
-            Assert.Equal("2024-06-01", data.GetValue(ProcessFormKeyData.GetInstance(new Guid(m_processId), "Start date")));
-            Assert.Equal("New branch", data.GetTempValue("item5"));
+            Assert.Equal("张三", data.GetValue(ProcessFormKeyData.GetInstance(new Guid(m_processId), "职员姓名")));
+            Assert.Equal("2024-06-01", data.GetTempValue("item5"));
+            // FormDisplay submits for the employee so chosen (the process object).
+            Assert.Equal(zhangSan, new Kingdee.ERP.HRMS.Human.BizInfoHandler(null).GetProcessEmpID(new Guid(m_processId), data));
+        }
+
+        /// <summary>
+        /// FormDisplay's submit for a built-in or personnel service names the bill's table of the built-in personnel service
+        /// with that handler; without one it refuses ("不支持这种流程！").
+        /// </summary>
+        [Fact]
+        public void APersonnelServicesBillTableIsThatOfItsBuiltInService()
+        {
+            int handler = new Random().Next(1000, 100000);
+            Guid table = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, TableID, IsBuildIn, HandlerID, FTopClassID) VALUES (?, 'Hire', ?, 1, ?, 40)",
+                DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("TableID", table), DbUtils.MakeInt32InParam("HandlerID", handler));
+
+            string title;
+            Assert.Equal(table.ToString(), ServiceOperation.GetHumanServiceTable(handler, "zh-cn", out title));
+            Assert.Equal("Hire", title);
+            Assert.Null(ServiceOperation.GetHumanServiceTable(handler + 1, "zh-cn", out title));
         }
 
         /// <summary>A form posted to the page, as the browser sends it.</summary>

@@ -22,6 +22,14 @@ namespace Kingdee.ERP.HRMS.Human
         void GetHandleEmpInfo(ProcessInstance instance, IProcessData data, out string employeeName, out string unitName, out string positionName);
         /// <summary>流程定义保存或发布时，按业务的变量定义流程的关键数据</summary>
         void DefineKeyData(string processId, Service service);
+        /// <summary>表单数据所指的流程对象（职员ID）；没有时为 Guid.Empty</summary>
+        Guid GetProcessEmpID(Guid processId, IProcessData data);
+        /// <summary>提交前检查表单数据；不能提交时返回 false 及原因</summary>
+        bool DoCheckData(Guid processId, IProcessData data, out string message);
+        /// <summary>提交时业务另存表单数据</summary>
+        void TempSaveData(ProcessInstance instance, IProcessData data, Guid bizObjId);
+        /// <summary>提交人（当前用户所属职员）的姓名</summary>
+        string EmployeeName { get; }
     }
 
     /// <summary>
@@ -101,6 +109,39 @@ namespace Kingdee.ERP.HRMS.Human
         public virtual void DeleteBusinissData(string tableName, Guid bizObjId)
         {
             DbUtils.RunCommand("DELETE FROM " + tableName + " WHERE ID = ?", DbUtils.MakeGuidInParam("ID", bizObjId));
+        }
+
+        /// <summary>
+        /// 流程对象：关键数据“职员姓名”所填的职员；没有时为 Guid.Empty
+        /// </summary>
+        public virtual Guid GetProcessEmpID(Guid processId, IProcessData data)
+        {
+            return data.GetID(GetKeyData(processId.ToString(), "职员姓名"));
+        }
+
+        /// <summary>
+        /// 通用业务的表单数据都可提交
+        /// </summary>
+        public virtual bool DoCheckData(Guid processId, IProcessData data, out string message)
+        {
+            message = string.Empty;
+            return true;
+        }
+
+        /// <summary>
+        /// 通用业务的表单数据随流程实例保存（Wf_ProcessInstances），不另存
+        /// </summary>
+        public virtual void TempSaveData(ProcessInstance instance, IProcessData data, Guid bizObjId)
+        {
+        }
+
+        public virtual string EmployeeName
+        {
+            get
+            {
+                Employee employee = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee;
+                return employee == null ? string.Empty : employee.Name;
+            }
         }
 
         /// <summary>

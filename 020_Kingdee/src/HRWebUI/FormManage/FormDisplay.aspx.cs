@@ -18,6 +18,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.Common;
+using ProcessInstance = Kingdee.ERP.HRMS.Base.Workflow.ProcessInstance;
+using ProcessInstanceFactory = Kingdee.ERP.HRMS.Base.Workflow.ProcessInstanceFactory;
+using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 
 namespace HRWebUI.FormManage
 {

@@ -273,6 +273,65 @@ namespace Kingdee.Erp.Base.Workflow
 		}
 
 		/// <summary>
+		/// 业务表单发起其流程：业务对象为表单的流程实例（bizObjId，名称 bizObjName 为业务单据的表），流程实例名为发起职员的姓名；
+		/// 返回流程实例ID
+		/// </summary>
+		public static string StartProcess(string serviceId, string processId, Employee employee, Guid bizObjId, string bizObjName, string url, string title)
+		{
+			string processInstId;
+			AssignmentManager.StartProcess(CurrentConnectionInfo, processId, bizObjId.ToString(), bizObjName, employee.Name, url, title, out processInstId);
+			return processInstId;
+		}
+
+		/// <summary>
+		/// 业务表单发起其流程，并取第一个任务及后续活动的可选处理人（第一个活动允许选择参与人时）
+		/// </summary>
+		public static string StartProcess(string serviceId, string processId, Employee employee, Guid bizObjId, string bizObjName, string url, string title,
+			out string assignmentId, out Hashtable nextHandlerInfo)
+		{
+			string processInstId;
+			AssignmentManager.StartProcess(CurrentConnectionInfo, processId, bizObjId.ToString(), bizObjName, employee.Name, url, title,
+				out processInstId, out assignmentId, out nextHandlerInfo);
+			return processInstId;
+		}
+
+		/// <summary>
+		/// 业务表单发起其流程，并取第一个任务及其后可选的活动（第一个活动之后为分支时由发起人选择）
+		/// </summary>
+		public static string StartProcess(string serviceId, string processId, Employee employee, Guid bizObjId, string bizObjName, string url, string title,
+			out string assignmentId, out ArrayList nextActivityInfo)
+		{
+			string processInstId;
+			AssignmentManager.StartProcess(CurrentConnectionInfo, processId, bizObjId.ToString(), bizObjName, employee.Name, url, title,
+				out processInstId, out assignmentId, out nextActivityInfo);
+			return processInstId;
+		}
+
+		/// <summary>
+		/// 发起人不选下一环节（或处理人）而取消：终止已发起的流程实例（processInstId），删除表单的流程实例（bizObjId）
+		/// </summary>
+		public void CancelStartProcess(string bizObjId, string processInstanceId, string bizObjName, string processInstId)
+		{
+			if (!string.IsNullOrEmpty(processInstId))
+			{
+				Kingdee.Erp.Base.Workflow.Enactment.WfProcess process = Kingdee.Erp.Base.Workflow.Enactment.WfFactory.GetWfProcess(processInstId);
+				if (process != null)
+				{
+					process.Terminate();
+				}
+			}
+			Kingdee.ERP.HRMS.Data.DbUtils.RunCommand("DELETE FROM Wf_ProcessInstances WHERE Id = ?",
+				Kingdee.ERP.HRMS.Data.DbUtils.MakeGuidInParam("Id", new Guid(bizObjId)));
+		}
+
+		/// <summary>
+		/// 重新提交时不选下一环节而取消：重新提交在选定之后（restartprocesscommit）才交给流程，流程实例不变
+		/// </summary>
+		public void CancelReStartProcess(string bizObjId, string bizObjName, string processInstId)
+		{
+		}
+
+		/// <summary>
 		/// 外部模块以业务ID和名称发起流程（流程实例以业务ID为键）；返回流程实例ID
 		/// </summary>
 		public static string StartProcess(string processId, string bizObjId, string bizObjName)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Data;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -10,6 +11,7 @@ using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Form;
+using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.ERP.HRMS.KDHRWebControls
 {
@@ -100,6 +102,14 @@ namespace Kingdee.ERP.HRMS.KDHRWebControls
         {
             get { return ViewState["ProcessInstanceID"] == null ? Guid.Empty : (Guid)ViewState["ProcessInstanceID"]; }
             set { ViewState["ProcessInstanceID"] = value; }
+        }
+
+        /// <summary>
+        /// 表单数据所在的流程实例；没有时为 null
+        /// </summary>
+        public Kingdee.ERP.HRMS.Base.Workflow.ProcessInstance ProcessInstance
+        {
+            get { return ProcessInstanceID == Guid.Empty ? null : ProcessInstanceFactory.Instance.GetProcessInstance(ProcessInstanceID); }
         }
 
         /// <summary>
@@ -219,6 +229,14 @@ namespace Kingdee.ERP.HRMS.KDHRWebControls
                         Check(item, value);
                     }
                     ProcessFormKeyData keyData = (ProcessFormKeyData)KeyDatas[item.KeyDataID];
+                    DataRow selected = IsReference(item) ? Reference(item.InputMode, value) : null;
+                    if (selected != null)
+                    {
+                        //选择输入的项提交的是所选的ID，流程数据记其ID与名称
+                        if (keyData != null)
+                            data.SetValueID(keyData, value);
+                        value = DbUtils.GetStringValue(selected["Name"]);
+                    }
                     if (keyData != null)
                     {
                         data.SetValue(keyData, value);
@@ -414,6 +432,11 @@ namespace Kingdee.ERP.HRMS.KDHRWebControls
                 if (read)
                 {
                     string text = value;
+                    DataRow selected = IsReference(item) ? Reference(item.InputMode, value) : null;
+                    if (selected != null)
+                    {
+                        text = DbUtils.GetStringValue(selected["Name"]);
+                    }
                     if (item.FormItemType == FormItemType.SELECTCONTROLID)
                     {
                         foreach (string[] option in Options(item))
@@ -426,11 +449,23 @@ namespace Kingdee.ERP.HRMS.KDHRWebControls
                 }
                 if (Mode == "Edit")
                 {
-                    html.Append("<input type=\"hidden\" name=\"" + name + "\" value=\"" + HttpUtility.HtmlAttributeEncode(value) + "\" />");
+                    html.Append("<input type=\"hidden\" name=\"" + name + "\" value=\"" + HttpUtility.HtmlAttributeEncode(IsReference(item) ? ReferenceID(item, value) : value) + "\" />");
                 }
                 return;
             }
-            if (item.FormItemType == FormItemType.SELECTCONTROLID)
+            if (IsReference(item))
+            {
+                string selectedId = ReferenceID(item, value);
+                html.Append("<select" + attributes + "><option value=\"\"></option>");
+                foreach (DataRow row in References(item.InputMode).Rows)
+                {
+                    string rowId = row["ID"].ToString();
+                    html.Append("<option value=\"" + rowId + "\"" + (string.Equals(rowId, selectedId, StringComparison.OrdinalIgnoreCase) ? " selected=\"selected\"" : "") + ">"
+                        + HttpUtility.HtmlEncode(DbUtils.GetStringValue(row["Name"])) + "</option>");
+                }
+                html.Append("</select>");
+            }
+            else if (item.FormItemType == FormItemType.SELECTCONTROLID)
             {
                 html.Append("<select" + attributes + ">");
                 foreach (string[] option in Options(item))
@@ -484,6 +519,50 @@ namespace Kingdee.ERP.HRMS.KDHRWebControls
                 }
             }
             return value == null ? item.InputValue : value;
+        }
+
+        /// <summary>
+        /// 输入方式为选择（SystemDataTreeManager：1 组织单元、2 职位、3 职员）的项
+        /// </summary>
+        private static bool IsReference(FormItem item)
+        {
+            return item.InputMode >= 1 && item.InputMode <= 3;
+        }
+
+        /// <summary>
+        /// 可选的组织单元、职位或职员（ID、Name）
+        /// </summary>
+        private static DataTable References(int inputMode)
+        {
+            DataTable dt;
+            DbUtils.RunSelectCommand(inputMode == 1 ? "SELECT ID, Name FROM ORG_Unit ORDER BY Name"
+                : inputMode == 2 ? "SELECT ID, Name FROM ORG_Position ORDER BY Name" : "SELECT EM_ID AS ID, Name FROM HM_Employees ORDER BY Name", out dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 按ID取所选的一项；没有时为 null
+        /// </summary>
+        private static DataRow Reference(int inputMode, string id)
+        {
+            foreach (DataRow row in References(inputMode).Rows)
+            {
+                if (string.Equals(row["ID"].ToString(), id, StringComparison.OrdinalIgnoreCase))
+                    return row;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 选择输入的项所选的ID：回发时为提交的ID，否则为流程数据中关键数据的ID
+        /// </summary>
+        private string ReferenceID(FormItem item, string value)
+        {
+            if (m_dataSource == null && Page != null && Page.IsPostBack)
+                return value;
+            ProcessFormKeyData keyData = (ProcessFormKeyData)KeyDatas[item.KeyDataID];
+            Guid id = keyData == null || m_dataSource == null ? Guid.Empty : m_dataSource.GetID(keyData);
+            return id == Guid.Empty ? string.Empty : id.ToString();
         }
 
         /// <summary>
