@@ -9,6 +9,10 @@
 // The pages write SystemManager.K3Log and SystemManager.LoginLib for the classes that part 018 holds in
 // Kingdee.ERP.HRMS.SystemFrameworks.SystemManager: the name points there.
 global using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
+// UnitPositionList writes OUCategory for the organisation unit category (OrganizationalUnitCategory).
+global using OUCategory = Kingdee.ERP.HRMS.SystemFrameworks.OrganizationalUnitCategory;
+// ReqImport2Plan writes UpdateStatus for the plan position's update status beside System.Data, which holds an UpdateStatus too.
+global using UpdateStatus = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.UpdateStatus;
 namespace Base.Security { }
 namespace Base.Workflow.Enactment { }
 namespace Base.Workflow.Model.Common { }

@@ -123,3 +123,4 @@ namespace Operator.KDEAS { }
 namespace Kingdee.ERP.HRMS.DataAccess.ReportSystem { }
 namespace Kingdee.ERP.HRMS.DataAccess.HRSystemDB { }
 namespace Kingdee.ERP.HRMS.DataAccess.HumenResourceDB { }
+namespace Kingdee.ERP.HRMS.DataAccess.HRPersonnelDB { }

@@ -51,6 +51,23 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks
         /// <summary>
         /// 部门的另一名称：管理范围页面以它指“公司管理员在某个部门下”（推断）
         /// </summary>
-        Job = Department
+        Job = Department,
+        /// <summary>
+        /// 集团：BusinessGroup 的另一名称，移动组织单元页面以它指集团（“集团不能被移动”）
+        /// </summary>
+        Branch = BusinessGroup,
+        /// <summary>
+        /// 部门：Department 的另一名称（移动组织单元页面）
+        /// </summary>
+        Dept = Department,
+        /// <summary>
+        /// 公司、部门的小写名称（职位树页面）
+        /// </summary>
+        company = Company,
+        department = Department,
+        /// <summary>
+        /// 组织单元（公司）：Company 的另一名称，单位职位列表页面按它打开公司的详细信息
+        /// </summary>
+        OrgUnit = Company
     }
 }

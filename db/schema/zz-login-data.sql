@@ -61,10 +61,10 @@ on conflict (ID) do nothing;
 -- organisation, code KD01, which the administrator manages: SysManager), its company 总公司, the department 人事部,
 -- the position 人事专员 there, the employee 张三 (in service) holding it as primary post, and the user
 -- employee (password employee123, the same digest as above) signing in as that employee.
-insert into ORG_Unit (ID, Code, SelfCode, Name, FullName, CategoryID, StatusID, FrameworkID, CreateTime) values
-  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0100', 'KD01', 'KD01', '集团', '集团', 1, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
-  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101', 'KD01.01', '01', '总公司', '集团_总公司', 2, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
-  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 'KD01.01.01', '01', '人事部', '集团_总公司_人事部', 4, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01')
+insert into ORG_Unit (ID, Code, SelfCode, OrderCode, Name, FullName, CategoryID, StatusID, FrameworkID, CreateTime) values
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0100', 'KD01', 'KD01', '00001', '集团', '集团', 1, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101', 'KD01.01', '01', '0000100001', '总公司', '集团_总公司', 2, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 'KD01.01.01', '01', '000010000100001', '人事部', '集团_总公司_人事部', 4, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01')
   on conflict (ID) do nothing;
 insert into ORG_BusinessGroup (UnitID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0100') on conflict (UnitID) do nothing;
 insert into ORG_Company (UnitID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101') on conflict (UnitID) do nothing;

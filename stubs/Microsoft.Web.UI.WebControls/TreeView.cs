@@ -9,7 +9,13 @@ using System.Web.UI.WebControls;
 
 namespace Microsoft.Web.UI.WebControls
 {
-    public class TreeNode
+    /// <summary>The base of tree nodes: the image a node shows (pages set it through a cast to TreeBase).</summary>
+    public abstract class TreeBase
+    {
+        public string ImageUrl { get; set; } = string.Empty;
+    }
+
+    public class TreeNode : TreeBase
     {
         private TreeNodeCollection _nodes;
         internal TreeNode Parent;
@@ -20,7 +26,6 @@ namespace Microsoft.Web.UI.WebControls
         public string NodeData { get; set; } = string.Empty;
         public string NavigateUrl { get; set; } = string.Empty;
         public string Target { get; set; } = string.Empty;
-        public string ImageUrl { get; set; } = string.Empty;
         public string ExpandedImageUrl { get; set; } = string.Empty;
         public string SelectedImageUrl { get; set; } = string.Empty;
         public bool Expanded { get; set; }

@@ -48,7 +48,7 @@ namespace BusinessFacade.Tests
 
             level = OrganizationalUnit.GetLevelNodeRecord(c2.FrameworkID, c2.Code);
             Assert.Equal(new[] { c2.Code, c1.Code }, level.Rows.Cast<DataRow>().Select(r => r["Code"].ToString()).ToArray());
-            Assert.StartsWith(Unit(company1).OrderCode + ".", Unit(department).OrderCode);
+            Assert.Equal(Unit(company1).OrderCode + "00001", Unit(department).OrderCode);
         }
 
         // MoveOrgUnitDialogBox / ChooseMoveType: a unit whose organisation code would clash under the new parent is
@@ -73,7 +73,7 @@ namespace BusinessFacade.Tests
             OrganizationalUnit moved = Unit(department);
             Assert.Equal(Unit(company2).Code + ".D1", moved.Code);
             Assert.Equal(company2, OrganizationalUnit.GetParentUnitID(moved.FrameworkID, moved.Code));
-            Assert.StartsWith(Unit(company2).OrderCode + ".", moved.OrderCode);
+            Assert.Equal(Unit(company2).OrderCode + "00002", moved.OrderCode);
             Assert.Equal("K" + suffix + ".02.02", moved.K3UnitCode);
             Assert.Empty(OrganizationalUnit.ExistK3UnitCode(moved.K3UnitCode, Unit(company2).K3UnitCode).Rows);
         }

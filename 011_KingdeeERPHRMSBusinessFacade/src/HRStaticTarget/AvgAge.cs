@@ -4,13 +4,13 @@ using System.Data;
 using Kingdee.ERP.HRMS.DataAccess.HRStaticTargetDB;
 using Kingdee.ERP.HRMS.DataAccess.HRSystemDB;
 using Kingdee.ERP.HRMS.DataAccess.HRPersonnelDB;
-using Kingdee.ERP.HRMS.Object.HumanSystemV2;
+// using Kingdee.ERP.HRMS.Object.HumanSystemV2;  (no type of it is used; the namespace is not in the tree, and declared it would hide System.Object in Kingdee.ERP.HRMS)
 using Kingdee.ERP.HRMS.Data;
-using Kingdee.ERP.HRMS.Object.Common;
-using Kingdee.ERP.HRMS.Object.PersonnelManagement;
-using Kingdee.ERP.HRMS.Object.PersonnelManagement.FormulaUtils;
+// using Kingdee.ERP.HRMS.Object.Common;  (no type of it is used; the namespace is not in the tree, and declared it would hide System.Object in Kingdee.ERP.HRMS)
+// using Kingdee.ERP.HRMS.Object.PersonnelManagement;  (no type of it is used; the namespace is not in the tree, and declared it would hide System.Object in Kingdee.ERP.HRMS)
+// using Kingdee.ERP.HRMS.Object.PersonnelManagement.FormulaUtils;  (no type of it is used; the namespace is not in the tree, and declared it would hide System.Object in Kingdee.ERP.HRMS)
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.Object.HR.TS;
+// using Kingdee.ERP.HRMS.Object.HR.TS;  (no type of it is used; the namespace is not in the tree, and declared it would hide System.Object in Kingdee.ERP.HRMS)
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 {

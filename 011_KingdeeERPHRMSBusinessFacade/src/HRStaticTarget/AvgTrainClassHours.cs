@@ -4,7 +4,7 @@ using System.Data;
 using Kingdee.ERP.HRMS.DataAccess.HRStaticTargetDB;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.Common;
-using Kingdee.ERP.HRMS.Object.HR.TS;
+// using Kingdee.ERP.HRMS.Object.HR.TS;  (no type of it is used; the namespace is not in the tree, and declared it would hide System.Object in Kingdee.ERP.HRMS)
 
 namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 {

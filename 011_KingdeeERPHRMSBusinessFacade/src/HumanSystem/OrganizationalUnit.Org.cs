@@ -61,6 +61,25 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             OrganizationalUnitDB.SetParent(unitID, parentID);
         }
+
+        /// <summary>
+        /// 单元移到 parentID 之下，并记录被移动职员的变更信息：单元及其下级中在职员工的主职，以移动之日结束原全称的任职信息，
+        /// 开始新全称的任职信息（推断：职位全称随单元的全称改变，记法与员工变动职位时的任职信息相同）。
+        /// </summary>
+        public static void ChangeParentAndRecord(Guid unitID, Guid parentID)
+        {
+            EmployeeCollection members = GetOrganizationalUnit(unitID).Members;
+            ChangeParent(unitID, parentID);
+            string planStatus = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.HrPlanEnableStatus;
+            foreach (Employee employee in members)
+            {
+                Position position = employee.PrimaryPosition;
+                if (position == null)
+                    continue;
+                Kingdee.ERP.HRMS.DataAccess.HistoryDB.RecoderDB.UpdateData(employee.ID, employee.Name, position.ID, "", planStatus, DateTime.Today);
+                Kingdee.ERP.HRMS.DataAccess.HistoryDB.RecoderDB.SaveData(employee.ID, employee.Name, position.ID, position.FullName, DateTime.Today, planStatus);
+            }
+        }
         #endregion
 
         #region 撤销
@@ -172,6 +191,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public static bool HasOrgViewOperRight(string id, string userId)
         {
             return OrgViewDB.IsCreator(id, userId);
+        }
+
+        /// <summary>
+        /// 组织视图中的员工：方案展现的层次（FLevel）之内的行政组织单元中的在职员工与其主职：FID（员工）、Name、UserName（登录账号）、
+        /// PositionName、UnitName（所属公司/部门的全称）；userId 为查看的用户（推断：视图展现到哪一层，员工就列到哪一层）。
+        /// </summary>
+        public static DataTable GetOrgViewEmployeeList(string orgViewId, string userId)
+        {
+            return OrgViewDB.GetEmployees(orgViewId);
         }
         #endregion
     }

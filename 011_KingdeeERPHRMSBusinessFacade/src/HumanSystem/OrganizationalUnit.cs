@@ -243,6 +243,26 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         }
 
         /// <summary>
+        /// 本单元的根岗位：上级岗位不在本单元的岗位（职位图从它们开始）
+        /// </summary>
+        public PositionCollection UnitRootPositions
+        {
+            get { return new PositionCollection(m_OrgUnitDB.RootPositions); }
+        }
+
+        /// <summary>
+        /// 本单元的第一个根岗位；单元没有岗位时为 null
+        /// </summary>
+        public Position UnitRootPosition
+        {
+            get
+            {
+                DataTable dt = m_OrgUnitDB.RootPositions;
+                return dt.Rows.Count == 0 ? null : new Position((Guid)dt.Rows[0][0]);
+            }
+        }
+
+        /// <summary>
         /// 单元及其所有下级的岗位（ID 列）
         /// </summary>
         public DataTable UnitAllPositionsDT

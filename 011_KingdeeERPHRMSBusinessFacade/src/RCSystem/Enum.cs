@@ -217,7 +217,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         /// <summary>
         /// 已经更新
         /// </summary>
-        Updated
+        Updated,
+        /// <summary>
+        /// 已提交到人力规划（= 已经更新：导入人力规划后不再重复申请；规划职位删除时改回 0）
+        /// </summary>
+        Submit = Updated
     }
 
     /// <summary>
@@ -353,5 +357,64 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
     public static class ReqAppStatus
     {
         public const int Submitting = 0;
+    }
+
+    /// <summary>
+    /// 缺编申请职位的申请类型（ReqPosition.ReqType，CodeConvert.GetRequirementType 的代码，同 ReqAndPlanType）
+    /// </summary>
+    public static class ReqPosType
+    {
+        /// <summary>增加职位</summary>
+        public const int NewPosition = (int)ReqAndPlanType.AddPosition;
+    }
+
+    /// <summary>
+    /// 人力规划职位的来源（HRPlanPosition.PlanOrigin）：0 人力规划，其他为部门申请（见人力规划职位列表）
+    /// </summary>
+    public static class PlanOrigin
+    {
+        /// <summary>由部门的缺编申请导入（推断：列表把 0 以外的来源显示为“部门申请”）</summary>
+        public const int Traditional = 1;
+    }
+
+    /// <summary>
+    /// 人力规划职位的更新状态（HRPlanPosition.UpdateStatus）：0 未更新，1 已更新
+    /// </summary>
+    public static class UpdateStatus
+    {
+        /// <summary>新建，未更新（新建规划职位时为 0）</summary>
+        public const int Draft = 0;
+    }
+
+    /// <summary>
+    /// 人力规划职位的审批状态（HRPlanPosition.ApproveStatus）
+    /// </summary>
+    public static class ApproveStatus
+    {
+        /// <summary>新建，未提交（新建规划职位时为 0）</summary>
+        public const int Draft = 0;
+    }
+
+    /// <summary>
+    /// 录用事项
+    /// </summary>
+    public class EmployItems
+    {
+        /// <summary>
+        /// 应聘者的录用情况：REC_InterView.Status 的代码（CodeConvert.GetApplicantStatus）
+        /// </summary>
+        public enum ApplicantState
+        {
+            /// <summary>候选面试</summary>
+            Candidate = 2,
+            /// <summary>不参加面试</summary>
+            notJoin = 4,
+            /// <summary>面试未通过</summary>
+            Failure = 7,
+            /// <summary>面试通过未录用（可录用）</summary>
+            DoEmploy = 8,
+            /// <summary>后备</summary>
+            Reserve = 10
+        }
     }
 }

@@ -78,6 +78,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		public int Status { get { return _status; } set { _status = value; } }
 		/// <summary>面试地点</summary>
 		public string ViewPlace { get { return _viewplace; } set { _viewplace = value; } }
+		/// <summary>
+		/// 这一轮的通过情况（导入面试结果时的文字）：“未通过”为 4（通知结果，不再继续），“通过”为 3（继续下一轮），“暂定”为 6，
+		/// 其他为 0（新建）；状态取自面试记录页面的三种结果（推断：该页面把继续记为 3、通知记为 4、暂定记为 6）。
+		/// </summary>
+		public string StatusString
+		{
+			get { return _status == 3 ? "通过" : _status == 4 ? "未通过" : _status == 6 ? "暂定" : ""; }
+			set
+			{
+				string text = value ?? "";
+				_status = text.IndexOf("未通过") >= 0 ? 4 : text.IndexOf("通过") >= 0 ? 3 : text.IndexOf("暂定") >= 0 ? 6 : 0;
+			}
+		}
 		/// <summary>面试时间：即 InterviewDate（含时刻）</summary>
 		public DateTime ViewTime { get { return _interviewdate; } set { _interviewdate = value; } }
 		#endregion

@@ -98,6 +98,23 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		}
 
 		/// <summary>
+		/// 方案展现的层次（FLevel，编码的段数）之内的行政组织单元中的在职员工与其主职：FID、Name、UserName、PositionName、UnitName，
+		/// 按单元排序码、员工编码排序。
+		/// </summary>
+		public static DataTable GetEmployees(string id)
+		{
+			return Select(@"SELECT E.EM_ID AS FID, E.Name, U.Account AS UserName, P.Name AS PositionName, O.FullName AS UnitName
+					FROM ORG_OrgView V INNER JOIN ORG_Unit O ON O.FrameworkID = ? AND O.StatusID = 1
+						AND length(O.Code) - length(replace(O.Code, '.', '')) < V.FLevel
+					INNER JOIN ORG_Position P ON P.UnitID = O.ID AND P.IsDelete = 0
+					INNER JOIN ORG_Position_Employee PE ON PE.PositionID = P.ID AND PE.IsPrimary = 1
+					INNER JOIN HM_Employees E ON E.EM_ID = PE.EmID AND E.Status = 1
+					LEFT JOIN HRMS_Users U ON U.FEmpID = E.EM_ID AND U.Deleted = false
+					WHERE V.FID = ? ORDER BY O.OrderCode, O.Code, E.Code",
+				P("FrameworkID", OrganizationalUnitDB.AdminFrameworkID), P("FID", id));
+		}
+
+		/// <summary>
 		/// 单元的负责岗位与其上的在职员工：ID（岗位）、PosName、EM_ID、EmpName，主职在前。
 		/// </summary>
 		public static DataTable GetUnitPrincipals(Guid unitID)

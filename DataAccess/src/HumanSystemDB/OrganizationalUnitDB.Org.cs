@@ -6,7 +6,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 {
 	/// <summary>
 	/// 组织单元的移动：同级排序（排序码互换）与上级调整（编码、排序码、全称随新上级改变）。
-	/// 排序码与编码一样分段：下级的排序码以上级的排序码加“.”开头。
+	/// 排序码每级五位：下级的排序码为上级的排序码加五位序号。
 	/// </summary>
 	public partial class OrganizationalUnitDB
 	{
@@ -40,7 +40,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		}
 
 		/// <summary>
-		/// 单元（连同其所有下级）移到新上级下：编码为新上级编码加“.”加本级编码，排序码为新上级排序码加“.”加本级编码，
+		/// 单元（连同其所有下级）移到新上级下：编码为新上级编码加“.”加本级编码，排序码为新上级下的下一个排序码，
 		/// 全称为新上级全称加“_”加名称；下级的编码、排序码与全称的开头随之改变。
 		/// </summary>
 		public static void SetParent(Guid unitID, Guid parentID)
@@ -49,7 +49,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			OrganizationalUnitDB parent = new OrganizationalUnitDB(parentID);
 			string oldCode = unit.Code, oldOrder = unit.OrderCode, oldFull = unit.FullName;
 			string newCode = parent.Code + "." + unit.SelfCode;
-			string newOrder = parent.OrderCode + "." + unit.SelfCode;
+			string newOrder = NextOrderCode(unit.FrameworkID, parent.OrderCode);
 			string newFull = parent.FullName + "_" + unit.Name;
 			// 先改下级（以旧编码找），再改本单元
 			DbUtils.RunCommand(@"UPDATE ORG_Unit SET Code = ? || substring(Code from ?),

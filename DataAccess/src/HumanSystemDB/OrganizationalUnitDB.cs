@@ -156,6 +156,19 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		}
 
 		/// <summary>
+		/// 本单元的根岗位（ID 列）：上级岗位不是本单元在用岗位的岗位，按编码排序。
+		/// </summary>
+		public DataTable RootPositions
+		{
+			get
+			{
+				return Select(@"SELECT ID FROM ORG_Position WHERE UnitID = ? AND IsDelete = 0 AND (ParentID IS NULL
+						OR ParentID NOT IN (SELECT ID FROM ORG_Position WHERE UnitID = ? AND IsDelete = 0)) ORDER BY Code",
+					P("UnitID", m_id), P("UnitID2", m_id));
+			}
+		}
+
+		/// <summary>
 		/// 本单元负责岗位上的在职员工（ID 列），主职在前。
 		/// </summary>
 		public DataTable Principals
@@ -223,13 +236,26 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			Guid frameworkID = parent.Exists ? parent.FrameworkID : AdminFrameworkID;
 			string code = parent.Exists ? parent.Code + "." + selfCode : selfCode;
 			string fullName = parent.Exists ? parent.FullName + "_" + name : name;
+			string orderCode = NextOrderCode(frameworkID, parent.Exists ? parent.OrderCode : "");
 			Guid id = Guid.NewGuid();
 			DbUtils.RunCommand(@"INSERT INTO ORG_Unit (ID, Code, Name, FullName, SelfCode, OrderCode, CategoryID, StatusID,
 					UnitLevel, FrameworkID, CreateTime) VALUES (?, ?, ?, ?, ?, ?, ?, 1, ?, ?, ?)",
 				P("ID", id), P("Code", code), P("Name", name), P("FullName", fullName), P("SelfCode", selfCode),
-				P("OrderCode", code), P("CategoryID", categoryID), P("UnitLevel", unitLevelID), P("FrameworkID", frameworkID),
+				P("OrderCode", orderCode), P("CategoryID", categoryID), P("UnitLevel", unitLevelID), P("FrameworkID", frameworkID),
 				P("CreateTime", createTime));
 			return id;
+		}
+
+		/// <summary>
+		/// 上级排序码为 parentOrderCode 的新下级的排序码：上级排序码加五位序号，序号为同级中最大的加一
+		/// （推断：组织架构树按每级五位从下级的排序码取上级的排序码）。
+		/// </summary>
+		public static string NextOrderCode(Guid frameworkID, string parentOrderCode)
+		{
+			object max = DbUtils.RunScalarCommand("SELECT MAX(OrderCode) FROM ORG_Unit WHERE FrameworkID = ? AND OrderCode LIKE ?",
+				P("FrameworkID", frameworkID), P("OrderCode", parentOrderCode + "_____"));
+			int last = max is string ? int.Parse(((string)max).Substring(parentOrderCode.Length)) : 0;
+			return parentOrderCode + (last + 1).ToString("D5");
 		}
 
 		/// <summary>

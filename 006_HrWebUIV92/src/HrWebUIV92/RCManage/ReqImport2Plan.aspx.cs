@@ -141,7 +141,7 @@ namespace HrWebUIV92.RCManage
 							hp.IsPricipalPos=reqPosition.IsPricipalPos;
 							hp.Save();
 							//对选择导入到人力规划的职位缺编进行申请状态修改以便不会对该职位重复申请;
-							reqPosition.UpdateStatus=PositionUpdateStatus.Submit;
+							reqPosition.UpdateStatus=(int)PositionUpdateStatus.Submit;
 							reqPosition.Save();
 							if(backMsg!="")
 								backMsg=backMsg+",";

@@ -112,7 +112,7 @@ namespace HrWebUIV92.OrganizationalManage
                 Department department = new Department(this.m_unit);
                 string[] strRanges = null;
 
-                strRanges = new Guid("AFBE9C24-1F30-4A35-9AEA-0E26AAA8AFFC").GetUserPermissionRanges();
+                strRanges = WebUtils.GetUserPermissionRanges(new Guid("AFBE9C24-1F30-4A35-9AEA-0E26AAA8AFFC"));
                 this.lbcreatetime.Text = department.CreateTime.ToShortDateString();
                 //组织单元的名称
                 this.DepartmentName = department.Name;

@@ -27,7 +27,7 @@ namespace HrWebUIV92.OrganizationalManage
 			uid=Request.QueryString["unitID"];
 			Guid unitGuid=new Guid(uid);
 			OrganizationalUnit orgunit=OrganizationalUnit.GetOrganizationalUnit(unitGuid);
-			if (orgunit.StatusID == "1")
+			if (orgunit.StatusID == 1)
 			{
 				string name=Request.QueryString["tb"];
 				string type=Request.QueryString["type"].ToString();				

@@ -222,7 +222,7 @@ namespace HrWebUIV92.OrganizationalManage
 		    string strName = WebUtils.GetCurrentUserName();
 			Framework currentFramework = Framework.BaseFramework;
 
-            string frameworkID = Framework.BaseFramework.ID;
+            string frameworkID = Framework.BaseFramework.ID.ToString();
 
 
 		    #region 检查 由于添加组织单元这个权限点而新添加的权限问题

@@ -18,7 +18,7 @@ namespace HrWebUIV92.OrganizationalManage
     using Kingdee.ERP.HRMS.WebUI;
     using Kingdee.HR.Base;
     using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
-    using Common = Kingdee.ERP.HRMS.Common;
+    using Kingdee.ERP.HRMS.Common;
 
     public class PositionTree : KDBasePage
     {
@@ -33,7 +33,7 @@ namespace HrWebUIV92.OrganizationalManage
         private void Page_Load(object sender, System.EventArgs e)
         {
             this.PrepareResources(typeof(PositionTree));
-            RootName = Common.HRResource.GetResource("树型目录", "009019030816");
+            RootName = HRResource.GetResource("树型目录", "009019030816");
            
             Response.Expires=0;
             if(!IsPostBack)
@@ -47,7 +47,7 @@ namespace HrWebUIV92.OrganizationalManage
                 else
                 {
                     string username = WebUtils.GetCurrentUserName();
-                    User user=User.GetUser(username);
+                    User user=Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(username);
                     string permission = Request.QueryString["permission"];
                     string[] arr;
                     if(permission == "" || permission == null)
@@ -103,7 +103,7 @@ namespace HrWebUIV92.OrganizationalManage
 
                 if(this.treeveiw.Nodes.Count == 0)
                 {
-                    string showMsg = "alert('" + Common.HRResource.GetResource("没有职位，请确认是否有足够权限", "009019030818") + "');window.close();";
+                    string showMsg = "alert('" + HRResource.GetResource("没有职位，请确认是否有足够权限", "009019030818") + "');window.close();";
                     ltscript.Text = showMsg;
                 }
                 else
@@ -135,8 +135,8 @@ namespace HrWebUIV92.OrganizationalManage
         private void InitializeComponent()
         {    
             this.Load += new System.EventHandler(this.Page_Load);
-            this.imgBtn1.Text = Common.HRResource.GetResource("确定", "009019027594");
-            this.imgBtn2.Text = Common.HRResource.GetResource("取消", "009019027595");
+            this.imgBtn1.Text = HRResource.GetResource("确定", "009019027594");
+            this.imgBtn2.Text = HRResource.GetResource("取消", "009019027595");
         }
         #endregion
 

@@ -39,7 +39,7 @@ namespace HrWebUIV92.OrganizationalManage
             if (organizationalUnit.UnitRootPosition == null)
             {
                 string strCurrentUserName = WebUtils.GetCurrentUserName();
-                User user = User.GetUser(strCurrentUserName);
+                User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(strCurrentUserName);
             }
             string[] strrange = null;
             // from 人事管理->职位管理菜单
