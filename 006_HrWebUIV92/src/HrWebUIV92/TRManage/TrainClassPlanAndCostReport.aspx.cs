@@ -55,7 +55,7 @@ namespace HrWebUIV92.TRManage
                 SchemaSession schemaSession = SchemaSessionFactory.Instance.GetSchemaSession(Request["Type"]);
                 XmlDocument schemaContent = schemaSession.SchemaContent;
                 SchemaContentParser schemaContentParser = new SchemaContentParser(schemaContent, false);
-                int statMode = schemaContentParser.StatMode;
+                int.TryParse(schemaContentParser.StatMode == null ? "" : schemaContentParser.StatMode.InnerText, out int statMode);
                 
                 
                 if (m_dtSource.Rows.Count > 0)
