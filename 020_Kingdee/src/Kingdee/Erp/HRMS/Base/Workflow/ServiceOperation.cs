@@ -7,6 +7,8 @@ using Kingdee.ERP.HRMS.Human;
 
 namespace Kingdee.ERP.HRMS.Base.Workflow
 {
+	using Service = Kingdee.ERP.HRMS.Human.Service;
+
 	/// <summary>
 	/// 人事业务的申请：当前用户所属职员可以发起的该业务的流程，以及以表单填写的流程数据发起该流程
 	/// （流程实例记入 Wf_ProcessInstances，其ID即交给工作流引擎的业务对象ID）。
@@ -48,6 +50,19 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 			Kingdee.Erp.Base.Workflow.Client.AssignmentManager.StartProcess(ProcessManage.CurrentConnectionInfo, m_data.ProcessId, bizObjId.ToString(), m_service.Name, m_service.Name, "",
 				m_service.Name, out processInstId);
 			return processInstId;
+		}
+
+		/// <summary>
+		/// 人事业务（处理程序 handleId）的单据表：系统内置的该处理程序业务（FTopClassID 40，如 ServiceDB.GetBasicServiceInfo
+		/// 所取）的表ID，title 为其业务名称（HRMS_Services 只有一种语言的名称）；没有时为 null
+		/// </summary>
+		public static string GetHumanServiceTable(int handleId, string cultureName, out string title)
+		{
+			System.Data.DataTable dt;
+			Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand("SELECT TableID, Name FROM HRMS_Services WHERE FTopClassID = 40 AND IsBuildIn = 1 AND HandlerID = ? AND TableID IS NOT NULL",
+				out dt, Kingdee.ERP.HRMS.Data.DbUtils.MakeInt32InParam("HandlerID", handleId));
+			title = dt.Rows.Count == 0 ? string.Empty : Kingdee.ERP.HRMS.Data.DbUtils.GetStringValue(dt.Rows[0]["Name"]);
+			return dt.Rows.Count == 0 ? null : dt.Rows[0]["TableID"].ToString();
 		}
 
 		private static Employee CurrentEmployee
