@@ -243,6 +243,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         }
 
         /// <summary>
+        /// 业务对象名称：以单元发起年度人力规划的审批时，流程读它（推断：与其他业务对象一样为类名）
+        /// </summary>
+        public string ObjectName
+        {
+            get { return "OrganizationalUnit"; }
+        }
+
+        /// <summary>
         /// 本单元的根岗位：上级岗位不在本单元的岗位（职位图从它们开始）
         /// </summary>
         public PositionCollection UnitRootPositions

@@ -25,6 +25,10 @@ using Kingdee.ERP.HRMS.BusinessFacade.MessageSystem;
 using Kingdee.Erp.Base.Workflow;
 using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Erp.Base.Workflow.Model;
+using ProcessInstance = Kingdee.ERP.HRMS.Base.Workflow.ProcessInstance;
+using ActivityInstance = Kingdee.ERP.HRMS.Base.Workflow.ActivityInstance;
+using WorkItem = Kingdee.ERP.HRMS.Base.Workflow.WorkItem;
+using Activity = Kingdee.Erp.Base.Workflow.Model.Activity;
 
 namespace HrWebUIV92.OrganizationalManage
 {
@@ -261,7 +265,7 @@ namespace HrWebUIV92.OrganizationalManage
 
             if (!Page.IsPostBack)
             {   
-                PositionPlan.AddNewPositionToHRPlan();
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.PositionPlan.AddNewPositionToHRPlan();
                 string groupType = "jlr";
                 if (Session["UserGroupType"] != null)
                 {
@@ -1050,7 +1054,7 @@ namespace HrWebUIV92.OrganizationalManage
             }
             else
             {
-                User initiator = User.GetUser(initiatorId);
+                User initiator = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(initiatorId);
                 string taskMessage;
                 Framework frame = Framework.BaseFramework;
                 OrganizationalUnit orgUnit = OrganizationalUnit.GetOrganizationalUnit(frame.ID, url);
