@@ -139,5 +139,75 @@ namespace BusinessFacade.Tests
             DataRow head = OrganizationalUnit.GetUnitPrincipalInfo(department.ToString()).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { position, "部长", emid, "赵六" }, new[] { head["ID"], head["PosName"], head["EM_ID"], head["EmpName"] });
         }
+
+        // OrganizationSetting (the main menu's 组织架构) and PositionTree: each sub-unit goes under the unit whose order code is
+        // its own less five characters, and its category is read as a byte.
+        [Fact]
+        public void The_organisation_tree_finds_each_sub_units_parent_by_its_order_code()
+        {
+            DataTable sub = Unit(group).SubUnitsDT;
+            Assert.Equal(3, sub.Rows.Count);
+            foreach (DataRow row in sub.Rows)
+            {
+                string order = (string)row["OrderCode"];
+                Guid id = (Guid)row["ID"];
+                Assert.Equal(Unit(id == department ? company1 : group).OrderCode, order.Remove(order.Length - 5, 5));
+                Assert.Equal(Unit(id).CategoryID, (byte)row["Categoryid"]);
+            }
+        }
+
+        // ChooseMoveType with "record the moved employees' changes": the unit moves, and its employee's post is recorded anew
+        // under the position's new full name.
+        [Fact]
+        public void Moving_a_unit_with_its_record_restarts_its_employees_post_history_under_the_new_name()
+        {
+            Guid position = PrincipalPosition.Create("财务经理", department, Guid.Empty, 1, Guid.Empty);
+            Guid emid = Employee.Create("r" + suffix, Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue("secret"),
+                new object[] { "Name", "赵六", "Code", "R" + suffix }, 1, 3, Today, Today.AddMonths(3), Today, position, Guid.Empty,
+                Today, Today, Today, Today, Today, Today);
+
+            OrganizationalUnit.ChangeParentAndRecord(department, company2);
+
+            Assert.Equal(company2, Unit(department).HigherUp.ID);
+            object name = DbUtils.RunScalarCommand("SELECT PositionName FROM HM_EM_PositionHistory WHERE EM_ID = ? AND EndDate IS NULL",
+                DbUtils.MakeGuidInParam("", emid));
+            Assert.Equal(new Position(position).FullName, name);
+            Assert.Contains("二公司", (string)name);
+        }
+
+        // ShowNoPersonPosition and UnitPositionList: a unit's root positions are those whose superior is not in the unit, and
+        // the unit's position list reaches as many unit levels down as asked (the unit's own level first).
+        [Fact]
+        public void A_units_root_positions_and_its_position_list_by_levels()
+        {
+            Guid boss = PrincipalPosition.Create("财务经理", department, Guid.Empty, 1, Guid.Empty);
+            Position.Create("会计", department, Guid.Empty, 2, boss);
+            Assert.Null(Unit(company2).UnitRootPosition);
+            Assert.Equal(boss, Unit(department).UnitRootPosition.ID);
+            Assert.Single(Unit(department).UnitRootPositions);
+
+            string code = Unit(company1).Code;
+            Assert.Empty(Position.GetUnitSubPositionList(code, code.Split('.').Length).Rows);
+            Assert.Equal(new[] { "财务经理", "会计" }, Position.GetUnitSubPositionList(code, code.Split('.').Length + 1).Rows
+                .Cast<DataRow>().Select(r => r["PositionName"].ToString()).ToArray());
+        }
+
+        // OrgViewEmployeeList: a chart scheme lists the employees of the units it shows, down to its level.
+        [Fact]
+        public void An_org_views_employees_are_those_of_the_units_down_to_its_level()
+        {
+            Guid position = PrincipalPosition.Create("财务经理", department, Guid.Empty, 1, Guid.Empty);
+            Employee.Create("v" + suffix, Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue("secret"),
+                new object[] { "Name", "钱七" + suffix, "Code", "V" + suffix }, 1, 3, Today, Today.AddMonths(3), Today, position, Guid.Empty,
+                Today, Today, Today, Today, Today, Today);
+            string deep = Guid.NewGuid().ToString(), shallow = Guid.NewGuid().ToString();
+            OrganizationalUnit.InsertOrgView(deep, 3, "三级", Today, "<g/>", "", 1, "u" + suffix, 0, "001", 0);
+            OrganizationalUnit.InsertOrgView(shallow, 2, "两级", Today, "<g/>", "", 1, "u" + suffix, 0, "002", 0);
+
+            DataRow row = OrganizationalUnit.GetOrgViewEmployeeList(deep, "").Rows.Cast<DataRow>().Single(r => r["Name"].ToString() == "钱七" + suffix);
+            Assert.Equal("财务经理", row["PositionName"]);
+            Assert.Equal(Unit(department).FullName, row["UnitName"]);
+            Assert.DoesNotContain(OrganizationalUnit.GetOrgViewEmployeeList(shallow, "").Rows.Cast<DataRow>(), r => r["Name"].ToString() == "钱七" + suffix);
+        }
     }
 }

@@ -190,5 +190,35 @@ namespace Evaluation.Tests
             Assert.ThrowsAny<Exception>(() => new Target(targetID).QueryResult(query));
             Assert.Throws<ArgumentNullException>(() => new Target(Guid.NewGuid()));
         }
+
+        // The average age, service time and training hours statistics: a target coded AvgAge, AvgServiceTime or
+        // AvgTrainClassHours is answered by the class of that name with the unit's stored result of the period.
+        [Fact]
+        public void The_average_statistics_answer_with_the_units_stored_result()
+        {
+            string unitCode = "U" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid unitID = AddUnit(unitCode);
+            decimal value = 30m;
+            foreach (string code in new[] { "AvgAge", "AvgServiceTime", "AvgTrainClassHours" })
+            {
+                Guid targetID = Guid.NewGuid();
+                DbUtils.RunCommand("INSERT INTO HR_TS_Target (Target_ID, Name, Code) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("T", targetID),
+                    DbUtils.MakeNVarCharInParam("N", code, 50), DbUtils.MakeNVarCharInParam("C", code, 50));
+                DbUtils.RunCommand(@"INSERT INTO HR_TS_StaticData (Unit_ID, Target_ID, StaticStartTime, StaticEndTime, DataBuildTime, Result)
+                    VALUES (?, ?, ?, ?, ?, ?)", DbUtils.MakeGuidInParam("U", unitID), DbUtils.MakeGuidInParam("T", targetID),
+                    DbUtils.MakeDateTimeInParam("S", new DateTime(2026, 1, 1)), DbUtils.MakeDateTimeInParam("E", new DateTime(2026, 1, 31)),
+                    DbUtils.MakeDateTimeInParam("B", new DateTime(2026, 2, 10)), DbUtils.MakeDecimalInParam("R", value));
+                Hashtable parameters = new Hashtable();
+                parameters["ORG_UNIT"] = unitCode;
+                parameters["STATIC_START_TIME"] = "2026-01-01";
+                parameters["STATIC_END_TIME"] = "2026-01-31";
+                parameters["DATABUILD_START_TIME"] = "2026-02-01";
+                parameters["DATABUILD_END_TIME"] = "2026-03-01";
+                Assert.Equal((float)value, new Target(targetID).QueryResult(parameters));
+                parameters["STATIC_START_TIME"] = "2025-12-01";
+                Assert.Equal(0f, new Target(targetID).QueryResult(parameters));
+                value += 1.5m;
+            }
+        }
     }
 }

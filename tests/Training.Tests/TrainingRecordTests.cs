@@ -68,5 +68,28 @@ namespace Training.Tests
             EmpTrainNote.DeleteEmpTrainNoteByActivityID(activity);
             Assert.Empty(EmpTrainNote.GetList(activity.ToString(), course.ToString()).Rows.Cast<DataRow>());
         }
+
+        // TrainClassPlanAndCostReport: the employees' training records in the period, their real hours and costs summed per unit,
+        // position and employee by the report's query over HR_P_TR_TrainClassPlanAndCostReport.
+        [Fact]
+        public void The_class_plan_and_cost_report_sums_each_employees_hours_and_costs_in_the_period()
+        {
+            Guid employee = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301");
+            foreach (object[] note in new[] { new object[] { 6m, 300m, new DateTime(1999, 5, 10) },
+                new object[] { 2.5m, 120m, new DateTime(1999, 6, 1) }, new object[] { 9m, 900m, new DateTime(1999, 8, 1) } })
+                DbUtils.RunCommand("INSERT INTO HR_TR_EmpTrainNote (ID, EmployeeID, ClassHours, TrainCost, EndDate) VALUES (?, ?, ?, ?, ?)",
+                    DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("E", employee), DbUtils.MakeDecimalInParam("H", (decimal)note[0]),
+                    DbUtils.MakeDecimalInParam("C", (decimal)note[1]), DbUtils.MakeDateTimeInParam("D", (DateTime)note[2]));
+
+            DataTable report = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Report.GetReportDataSource(
+                "Select Code,UnitName,PositionName,Name,Sum(EmpRealHours) AS EmpRealHours,Sum(RealCost) AS RealCost From HR_P_TR_TrainClassPlanAndCostReport "
+                + " Where (1=1) and RealEndDate BETWEEN  '1999-05-01' and '1999-06-30 23:59:59' AND ( (Code Like 'KD01%') ) Group By Code,UnitName,PositionName,Name,EM_ID ");
+
+            DataRow row = report.Rows.Cast<DataRow>().Single();
+            Assert.Equal("张三", row["Name"]);
+            Assert.Equal("人事专员", row["PositionName"]);
+            Assert.Equal(8.5m, Convert.ToDecimal(row["EmpRealHours"]));
+            Assert.Equal(420m, Convert.ToDecimal(row["RealCost"]));
+        }
     }
 }
