@@ -123,3 +123,7 @@ namespace Operator.KDEAS { }
 namespace Kingdee.ERP.HRMS.DataAccess.ReportSystem { }
 namespace Kingdee.ERP.HRMS.DataAccess.HRSystemDB { }
 namespace Kingdee.ERP.HRMS.DataAccess.HumenResourceDB { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.SystemManagement { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.TrainningSystem { }
+namespace Kingdee.ERP.HRMS.Common.XmlUtils { }
+namespace Kingdee.ERP.HRMS.DataAccess.ReportSystemDB { }

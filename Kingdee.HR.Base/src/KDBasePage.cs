@@ -220,6 +220,11 @@ namespace Kingdee.HR.Base
 			get { return (string)this.ViewState["Operation"]; }
 			set { this.ViewState["Operation"] = value; }
 		}
+
+		/// <summary>
+		/// 页面是否保存列表的排序与查询状态（职员列表在 OnInit 中设为 true）
+		/// </summary>
+		public bool SaveSortSearchState { get; set; }
 		#endregion
 
 		#region 错误与提示

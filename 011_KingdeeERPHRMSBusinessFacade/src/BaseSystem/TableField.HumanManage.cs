@@ -27,5 +27,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 				return categories;
 			}
 		}
+
+		/// <summary>
+		/// F7 字段保存显示文本的字段（FF7NameFieldID）；没有时为空串
+		/// </summary>
+		public static string GetF7NameFieldID(Guid fieldID)
+		{
+			return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT FF7NameFieldID FROM HRMS_Fields WHERE ID = ?",
+				DbUtils.MakeGuidInParam("ID", fieldID)));
+		}
 	}
 }

@@ -20,6 +20,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		/// 参照时显示的字段
 		/// </summary>
 		public Guid m_ref_display_field_id;
+		/// <summary>
+		/// 字段的业务类型（公共代码类别，FBusinessTypeID）：下拉字段的选项取该类别的公共代码
+		/// </summary>
+		public Guid m_fbusinesstypeid;
 
 		/// <summary>
 		/// 由字段的元数据行（列 ID、Name、SysName、DataType、DataLength、TableID、RefFieldID、RefShowFieldID、InputType ...）生成
@@ -30,6 +34,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 			m_id = (Guid)dataRow["ID"];
 			m_reffieldid = Data.DbUtils.GetGuidValue(dataRow["RefFieldID"]);
 			m_ref_display_field_id = Data.DbUtils.GetGuidValue(dataRow["RefShowFieldID"]);
+			if (dataRow.Table.Columns.Contains("FBusinessTypeID"))
+				m_fbusinesstypeid = Data.DbUtils.GetGuidValue(dataRow["FBusinessTypeID"]);
 		}
 
 		public static TableField GetTableField(Guid fieldid)

@@ -47,7 +47,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         // 页面按语言代码所用的名称（会话语言 zh-chs / zh-cht / en）
         ZH_CN = ChineseSimplified,
         ZH_TW = ChineseTraditional,
-        EN_US = English
+        EN_US = English,
+        // 新增职员页面（NewEmployee）所用的名称
+        Chinese = ChineseSimplified,
+        Taiwanese = ChineseTraditional
     }
 
     public enum LoginModeEnum
@@ -275,6 +278,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         None = Null,
         非管理员 = Null,
         Normal = Null,
+        /// <summary>
+        /// 批量项目页面（EmployeeBatchProject）按数据权限列字段的用户：不在管理员组（推断：同 InfoMain、EmployeeList，数据权限只约束非管理员）
+        /// </summary>
+        AccountAdmin = Null,
         UnAdmin = Null,
         M_CANNOT = Null,
         /// <summary>

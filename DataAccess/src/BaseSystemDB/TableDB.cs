@@ -168,7 +168,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 		public static DataRow GetField(Guid fieldID)
 		{
 			DataTable table = Select(@"SELECT ID, Name, sys_field_name_ AS SysName, DataType, DataLength, TableID, RefFieldID, RefShowFieldID, AllowNull,
-					DefaultExpress, InputType, Remark, Status, Built_in, Category, Alias, Sequence_, FWeisu FROM HRMS_Fields WHERE ID = ?", P("ID", fieldID));
+					DefaultExpress, InputType, Remark, Status, Built_in, Category, Alias, Sequence_, FWeisu, FBusinessTypeID, FF7NameFieldID FROM HRMS_Fields WHERE ID = ?", P("ID", fieldID));
 			return table.Rows.Count > 0 ? table.Rows[0] : null;
 		}
 

@@ -40,6 +40,18 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 			return ByApplicant("REC_BaseInfo", applicantId);
 		}
 
+		/// <summary>
+		/// 应聘者的一条面试记录（入职用）：InterviewID、ApplicantID、ApplicantName、IDCardID、PassportID，
+		/// 应聘职位 PositionID、PositionName 与其单元全称 UnitFullName。
+		/// </summary>
+		public static DataTable GetApplicantInfo(Guid applicantId, Guid interviewId)
+		{
+			return RCSql.Select(@"SELECT I.ID AS InterviewID, B.ApplicantID, B.ApplicantName, B.IDCardID, B.PassportID, I.PositionID,
+				P.Name AS PositionName, U.FullName AS UnitFullName FROM REC_BaseInfo B INNER JOIN REC_InterView I ON I.ApplicantID = B.ApplicantID
+				LEFT JOIN ORG_Position P ON P.ID = I.PositionID LEFT JOIN ORG_Unit U ON U.ID = P.UnitID WHERE B.ApplicantID = ? AND I.ID = ?",
+				RCSql.G("ApplicantID", applicantId), RCSql.G("ID", interviewId));
+		}
+
 		/// <summary>基本信息连同其应聘的职位（面试记录）。</summary>
 		public static DataTable GetApplicantAllInfo(Guid applicantId)
 		{

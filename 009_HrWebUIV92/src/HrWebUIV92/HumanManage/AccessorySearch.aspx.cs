@@ -70,7 +70,7 @@ namespace HrWebUIV92.HumanManage
             {
                 //温馨提示：如果想查询两边有a和s字符，中间可以是任意字符的文件名，通过“a%s”就可以查出
                 accessoryName.ToolTip = HRResource.GetResource("温馨提示：如果想查询两边有a和s字符，中间可以是任意字符的文件名，通过“a%s”就可以查出", "009019031043");
-                DataSet cata = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.AccessoryCategory.List();
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.AccessoryCategoryCollection cata = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.AccessoryCategory.List();
                 this.categories.DataValueField = "ID";
                 this.categories.DataTextField = "Name";
                 this.categories.DataSource = cata;

@@ -674,7 +674,7 @@ namespace HrWebUIV92.HumanManage
                     this.employeeName.Value = employee.Name;
                     txtEmployeeCode.Text = employee.Code;
                     txtEmployee.Text = this.employeeName.Value;
-                    EmployeeWorkInfo workInfo = employee.WorkInfo;
+                    Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo workInfo = employee.WorkInfo;
                     hdEnterDate.Value = workInfo.EnterDate.ToString("yyyy-MM-dd");
                     hdInDueDate.Value = workInfo.InDueDate.ToString("yyyy-MM-dd");
                     txtProbationTime.Text = workInfo.ProbationTerm.ToString();

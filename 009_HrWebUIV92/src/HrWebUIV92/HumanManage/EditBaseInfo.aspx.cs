@@ -34,6 +34,7 @@ using k_Format = Kingdee.ERP.HRMS.BusinessFacade.Format;
 using DropDownList = System.Web.UI.WebControls.DropDownList;
 #endregion
 
+using UserType = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManagerType;
 namespace HrWebUIV92.HumanManage
 {
 	/// <summary>

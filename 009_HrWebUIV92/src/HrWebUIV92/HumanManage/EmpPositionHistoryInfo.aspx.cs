@@ -190,7 +190,7 @@ namespace HrWebUIV92.HumanManage
                     break;
             }
 
-            DataTable dt = EmployeeWorkInfo.GetPositionHistoryInfo(EmployeeID, lanID);
+            DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo.GetPositionHistoryInfo(EmployeeID, lanID);
 
             if (dt != null && dt.Rows.Count > 0)
             {

@@ -373,7 +373,7 @@ namespace HrWebUIV92.HumanManage
                 {
                     if (employmentUnitID != Guid.Empty)
                     {
-                        EmployeeWorkInfo workinf = new EmployeeWorkInfo(emId);
+                        Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo workinf = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo(emId);
                         workinf.EmploymentUnitID = employmentUnitID;
                     }
                     try
@@ -476,7 +476,7 @@ namespace HrWebUIV92.HumanManage
             DateTime inDateOfBeyondTheProvince = DateTime.MinValue;
             DateTime InDateOfrecognized = DateTime.MinValue;
             
-            EmployeeWorkInfo emwk = new EmployeeWorkInfo(emId);
+            Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo emwk = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo(emId);
             Position position = (Position)emwk.PrimaryPosition;
             string name = emwk.Name;
             string code = emwk.Code;
@@ -524,9 +524,9 @@ namespace HrWebUIV92.HumanManage
                     {
                         string employeeType = "";
                         employeeType = fieldValue.Value.ToString();
-                        if (!EmployeeWorkInfo.IsInPositionNumberType(emwk.WorkInfo.Type)
+                        if (!Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo.IsInPositionNumberType(emwk.WorkInfo.Type)
                             && emwk.WorkInfo.Type != byte.Parse(employeeType)
-                            && EmployeeWorkInfo.IsInPositionNumberType(short.Parse(employeeType))
+                            && Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo.IsInPositionNumberType(short.Parse(employeeType))
                             && position.InNumberOwners.Count >= position.Number)
                         {
                             errorMsg.Append(string.Format(HRResource.GetResource("职员代码为[{0}]的职员[{1}]的员工类别为在编类别，会导致职位编制超编！", "009019031432"), code, name) + "\n");
@@ -591,7 +591,7 @@ namespace HrWebUIV92.HumanManage
                 return false;
             }
 
-            DataTable dt = EmployeeWorkInfo.GetInPositionHistoryInfo(emId);
+            DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo.GetInPositionHistoryInfo(emId);
             DateTime InPosofMinDateDimission = DateTime.MinValue;
             if (dt.Rows.Count > 0 && dt.Rows[dt.Rows.Count - 1][1] != DBNull.Value)
             {

@@ -843,7 +843,7 @@ namespace HrWebUIV92.HumanManage
                 {
                     if (modifyUnitId != System.Guid.Empty)
                     {
-                        EmployeeWorkInfo.UpdateEmploymentUnitID(id, modifyUnitId);
+                        Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo.UpdateEmploymentUnitID(id, modifyUnitId);
                     }
 
                     try
@@ -989,7 +989,7 @@ namespace HrWebUIV92.HumanManage
             DateTime intoDepartmenDate = DateTime.MinValue;
 
             /////////////////////////////////////////////////
-            Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo emp = new EmployeeWorkInfo(emId);
+            Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo emp = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo(emId);
             Position empPos = emp.PrimaryPosition;
             String empName = emp.Name;
             String empCode = emp.Code;

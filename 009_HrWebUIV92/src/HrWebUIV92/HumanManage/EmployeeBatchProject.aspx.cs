@@ -11,6 +11,7 @@ using Kingdee.HR.Base;
 using Table = System.Web.UI.WebControls.Table;
 using TableRow = System.Web.UI.WebControls.TableRow;
 
+using AdminRole = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManagerType;
 namespace HrWebUIV92.HumanManage
 {
     /// <summary>
@@ -73,7 +74,7 @@ namespace HrWebUIV92.HumanManage
             string strSqlFieldsStatement;
             DataTable dtReturn;
 
-            User usec = User.GetUser(userName);
+            User usec = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(userName);
 
             bool IsUseDataRight = false;
 

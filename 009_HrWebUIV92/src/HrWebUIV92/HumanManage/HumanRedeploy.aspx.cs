@@ -303,7 +303,7 @@ namespace HrWebUIV92.HumanManage
                 foreach (System.Data.DataRow row in dt.Rows)
                 {
 
-                    EmployeeWorkInfo wk = new EmployeeWorkInfo(new System.Guid(row["EM_ID"].ToString()));
+                    Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo wk = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo(new System.Guid(row["EM_ID"].ToString()));
                     DateTime dtEnterCom = wk.EnterDate;
                     // The string returned by ToShortDateString is discarded here, so these two
                     // calls change nothing; dtEnterCom and dtEnterDep are never written to the

@@ -305,7 +305,7 @@ namespace HrWebUIV92.HumanManage
                     if (!isNotSubmit)
                     {
                         string strOrgName = emp.OrgUnitName;
-                        EmployeeWorkInfo ewinfo = new EmployeeWorkInfo(emp.ID);
+                        Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo ewinfo = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo(emp.ID);
                         Position pos = emp.PrimaryPosition;
                         string selectvalue = arrayEmId[iLoop];
                         otr = new TableRow();

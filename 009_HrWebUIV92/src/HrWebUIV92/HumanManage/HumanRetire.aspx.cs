@@ -334,7 +334,7 @@ namespace HrWebUIV92.HumanManage
                     if (!isSkip)
                     {
                         string orgName = tempEmployee.OrgUnitName;
-                        EmployeeWorkInfo employeeWork = new EmployeeWorkInfo(tempEmployee.ID);
+                        Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo employeeWork = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo(tempEmployee.ID);
                         Position position = tempEmployee.PrimaryPosition;
                         string itemId = temp[i];
 

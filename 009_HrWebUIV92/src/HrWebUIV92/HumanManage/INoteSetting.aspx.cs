@@ -24,7 +24,7 @@ namespace HrWebUIV92.HumanManage
             {
                 // Templates are looked up by the localized résumé report name, so the resource
                 // text must match the stored name in each language.
-                DataTable ldt = Report.GetNoteInfo(HRResource.GetResource("职员简历表（人力资源）", "009019032465"));
+                DataTable ldt = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Report.GetNoteInfo(HRResource.GetResource("职员简历表（人力资源）", "009019032465"));
                 for (int i = 0; i < ldt.Rows.Count; i++)
                 {
                     // Only the first column is used, as both the item's text and its value.

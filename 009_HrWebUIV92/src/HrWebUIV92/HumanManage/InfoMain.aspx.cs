@@ -17,6 +17,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Table = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table;
 
 
+using AdminTypeEnum = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManagerType;
 namespace HrWebUIV92.HumanManage
 {
   	public class InfoMain : KDBasePage

@@ -19,6 +19,7 @@ using System.Web.UI.HtmlControls;
 using DropDownList = System.Web.UI.WebControls.DropDownList;
 using TableRow = System.Web.UI.WebControls.TableRow;
 
+using LanguageType = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.HrLanguageEnum;
 namespace HrWebUIV92.HumanManage
 {
 	/// <summary>

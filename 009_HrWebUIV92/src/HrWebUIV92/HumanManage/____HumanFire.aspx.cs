@@ -357,7 +357,7 @@ namespace HrWebUIV92.HumanManage
 					if(!hasFired)
 					{
 					    string unit = temp.OrgUnitName;
-					    EmployeeWorkInfo ewi = new EmployeeWorkInfo(temp.ID);
+					    Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo ewi = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.EmployeeWorkInfo(temp.ID);
 						Position pt = temp.PrimaryPosition;
 						string employeeId = empIDs[i];
 					

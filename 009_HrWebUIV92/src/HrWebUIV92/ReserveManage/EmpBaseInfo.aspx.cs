@@ -12,6 +12,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.HR.Base;
+using AdminType = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManagerType;
 namespace HrWebUIV92.ReserveManage
 {
     /// <summary>

@@ -20,6 +20,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.Position;
 using DropDownList = System.Web.UI.WebControls.DropDownList;
 using TableRow = System.Web.UI.WebControls.TableRow;
 
+using SysAdminType = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManagerType;
 namespace HrWebUIV92.ReserveManage
 {
 	/// <summary>

@@ -21,6 +21,7 @@ using Kingdee.ERP.HRMS.BusinessFacade;
 using WorkflowBF;
 using System.Web.SessionState;
 
+using AdminType = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.SysManagerType;
 namespace HrWebUIV92.ReserveManage
 {
     public partial class InfoMain : KDBasePage
