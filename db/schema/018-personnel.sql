@@ -29,3 +29,104 @@ create table if not exists t_PANewData (FClsID int, FYear int, FPeriod int, FPut
   FEmpGroupID int, FPreparerID int, FCheckerID int, FReCheckerID int, FChecked int default 0, FReChecked int default 0);
 create table if not exists t_PANewDataIDs (FClsID int, FYear int, FPeriod int, FPutNo int, FEmpID int, FCostCenterID uuid,
   FPositionID uuid, FJobID uuid, FJobGradeID uuid, FSpecialityID uuid, FUnitID uuid);
+
+-- The employee's information tables in the table catalogue (BaseSystem TableFactory.GetRightTables/GetAdministratorRightTables,
+-- HumanManage/InfoMain's menu, EditBaseInfo and EmployeeWorkInfo by their TableIDs, the batch pages' field lists), with
+-- the fields the batch pages offer (推断: the IDs the pages name for the entry and arrival dates; the rest new; name, code and
+-- ID card are the base-info page's own inputs).
+-- Category 6E1D1B8A… holds the personnel information tables, A0BD2295… the one-row-per-employee tables.
+create table if not exists HM_EmployeesAddInfo (ID uuid primary key, EM_ID uuid);
+create table if not exists HM_Em_WorkAddInfo (ID uuid primary key, EM_ID uuid);
+insert into HRMS_TableCategories (ID, Name) values ('6E1D1B8A-127D-4F92-AD56-3646A8CF0215', '人事信息表'),
+  ('A0BD2295-E955-488E-AE6B-974918722F77', '一对一员工信息表'), ('3D8926E5-AF3E-4F51-82F8-8665FAA2488D', '一对多员工信息表')
+  on conflict (ID) do nothing;
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name, FSequence)
+  select t.id::uuid, t.name, 1, t.sys, t.seq from (values
+    ('F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '职员基本信息', 'HM_Employees', 1),
+    ('66BB2DD9-05EA-4E0D-9592-11FC78D99F77', '基本信息附加信息', 'HM_EmployeesAddInfo', 2),
+    ('261D3997-F993-4AA8-A349-6D79A5F8B0FD', '任职信息', 'HM_Em_WorkInfo', 3),
+    ('88D5C1CD-43AE-430E-B3A8-720F97D559E4', '任职附加信息', 'HM_Em_WorkAddInfo', 4)) t(id, name, sys, seq)
+  where not exists (select 1 from HRMS_Tables where ID = t.id::uuid);
+insert into HRMS_TableCategoryMembers (TableID, CategoryID)
+  select t.id::uuid, c.id::uuid from (values ('F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F'), ('66BB2DD9-05EA-4E0D-9592-11FC78D99F77'),
+    ('261D3997-F993-4AA8-A349-6D79A5F8B0FD'), ('88D5C1CD-43AE-430E-B3A8-720F97D559E4')) t(id),
+    (values ('6E1D1B8A-127D-4F92-AD56-3646A8CF0215'), ('A0BD2295-E955-488E-AE6B-974918722F77')) c(id)
+  where not exists (select 1 from HRMS_TableCategoryMembers M where M.TableID = t.id::uuid and M.CategoryID = c.id::uuid);
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_)
+  select f.id::uuid, f.tid::uuid, f.name, f.sys, f.typ, f.len, f.seq from (values
+    ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0010', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0),
+    ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0011', '66BB2DD9-05EA-4E0D-9592-11FC78D99F77', '职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0),
+    ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0012', '261D3997-F993-4AA8-A349-6D79A5F8B0FD', '职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0),
+    ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0013', '88D5C1CD-43AE-430E-B3A8-720F97D559E4', '职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0),
+    ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0001', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '手机', 'Mobile', 'NVarChar', 50, 3),
+    ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0002', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '电子邮件', 'EMail', 'NVarChar', 100, 4),
+    ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0003', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '住址', 'Address', 'NVarChar', 255, 5),
+    ('8762B980-A695-4C87-8BF3-B21060D8C920', '261D3997-F993-4AA8-A349-6D79A5F8B0FD', '入职日期', 'EnterDate', 'DateTime', 8, 1),
+    ('C5187708-EDE6-4130-94F1-558B980DC906', '261D3997-F993-4AA8-A349-6D79A5F8B0FD', '到岗日期', 'InPositionDate', 'DateTime', 8, 2))
+    f(id, tid, name, sys, typ, len, seq)
+  where not exists (select 1 from HRMS_Fields where ID = f.id::uuid);
+
+-- The employees the batch pages modify (ReportSystem EmployeeBatchXmlDoc: the columns its filter scheme and queries name):
+-- employees in service with their primary position, unit, job, grade and job title.
+create or replace view v_EmployeeBatch as
+  select E.EM_ID, E.Name as EName, U.ID as UnitID, U.Name as UName, U.Code as UCode, P.ID as PositionID, P.Name as PName,
+    J.ID as JobID, J.Name as JobName, JC.ID as JobCatergoryID, JC.Name as JobCatergoryName, G.ID as JobGradeID,
+    G.Name as JobGradeName, G.Index_ as JobGradeOrderNum, S.ID as SpecialityCode, S.Name as SpecialityCodeName,
+    SC.Name as SpecialityCatergory, SL.Name as SpecialityLevel, W.EnterDate, W.InDueDate, W.InPositionDate as InPosDate
+  from HM_Employees E
+    left join HM_Em_WorkInfo W on W.EM_ID = E.EM_ID
+    left join ORG_Position_Employee PE on PE.EmID = E.EM_ID and PE.IsPrimary = 1
+    left join ORG_Position P on P.ID = PE.PositionID
+    left join ORG_Unit U on U.ID = P.UnitID
+    left join ORG_Job J on J.ID = P.JobID
+    left join ORG_JobCategory JC on JC.ID = J.JobCategoryID
+    left join Org_JobGrade G on G.ID = PE.JobGradeID
+    left join HM_EM_Speciality_Employee SE on SE.EM_ID = E.EM_ID
+    left join HM_EM_Speciality S on S.ID = SE.SpecialityID
+    left join HM_EM_Speciality_Category SC on SC.ID = S.CategoryID
+    left join HM_EM_Speciality_Level SL on SL.ID = S.LevelID
+  where E.Status = 1;
+
+-- Employees' diplomas (016 EmployeeDB, ReportSystem CydaLixRpt, WebReport) and the diploma codes; the main diploma
+-- (Employee.GetEmpDiploma, EmpDiploma.MainDiploma) is the employee's default row (推断: IsDefaultSingletonValue).
+create table if not exists HM_EM_Diploma_Code (ID uuid primary key, DiplomaType varchar(100), Index_ int default 0);
+create table if not exists HM_EM_Diploma_Degree (ID uuid primary key, EM_ID uuid, EnrollmentTime timestamp, GraduateTime timestamp,
+  DegreeTime timestamp, GradauteSchool varchar(255), Diploma uuid, IsDefaultSingletonValue boolean default true);
+create or replace view V_HM_EM_TOPDiplomaDetail as
+  select D.EM_ID, C.DiplomaType from HM_EM_Diploma_Degree D inner join HM_EM_Diploma_Code C on C.ID = D.Diploma
+  where D.IsDefaultSingletonValue;
+
+-- The work information's review and salary-standard columns under the names the facade reads (HumanSystem
+-- EmployeeWorkInfo, 016 EmployeeWorkInfoDB) and EmployeeWorkInfoDB.UpdateDB writes (FIsReview an int: the page sends "" for none, 0 as T-SQL stores it).
+alter table HM_Em_WorkInfo add column if not exists FIsReview int, add column if not exists FReviewStartDate timestamp,
+  add column if not exists FReviewEndDate timestamp, add column if not exists FSLStandardType uuid;
+
+-- The in-position history (Wf_biz_InPositionInfo: the columns the contract and batch pages read) and the procedure that
+-- keeps its current row (SP_HR_InPositionhistoryInfo: EmployeeWorkInfo's save, Employee, 013 ControlUtils, PositionPlan,
+-- 016 EmployeeWorkInfoDB). 推断 from the callers' comments: OptType 11 adds a current row for the employee's primary
+-- position ("增加现职"), 12 replaces the current row's position and dates ("替换原职"), 13 corrects a wrong position (as 12);
+-- AppDate is when (MinValue: now), EnterType the employee type.
+create table if not exists Wf_biz_InPositionInfo (ID uuid primary key default newid(), EM_ID uuid, PositionID uuid, UnitCode varchar(400),
+  InPositionDate timestamp, DimissionDate timestamp, EnterCompanyDate timestamp, EnterGroupDate timestamp, EnterDeptDate timestamp,
+  TempTransferType int, IsPrimary int default 1, EnterType uuid, AppDate timestamp);
+create or replace function SP_HR_InPositionhistoryInfo(OptType int, EmpID uuid, AppDate timestamp, EnterType uuid) returns void
+language plpgsql as $$
+declare
+  cur uuid;
+begin
+  if OptType not in (11, 12, 13) then return; end if;
+  select I.ID into cur from Wf_biz_InPositionInfo I where I.EM_ID = EmpID and I.IsPrimary = 1 and I.DimissionDate is null
+    and I.TempTransferType is null order by I.InPositionDate desc limit 1;
+  if OptType = 11 or cur is null then
+    cur := newid();
+    insert into Wf_biz_InPositionInfo (ID, EM_ID, IsPrimary) values (cur, EmpID, 1);
+  end if;
+  update Wf_biz_InPositionInfo I set PositionID = PE.PositionID, UnitCode = U.Code, InPositionDate = W.InPositionDate,
+    EnterCompanyDate = W.EnterCompDate, EnterGroupDate = W.EnterGroupDate, EnterDeptDate = W.EnterDeptDate,
+    EnterType = coalesce(nullif(SP_HR_InPositionhistoryInfo.EnterType, '00000000-0000-0000-0000-000000000000'), I.EnterType),
+    AppDate = case when SP_HR_InPositionhistoryInfo.AppDate < '1900-01-01' then localtimestamp else SP_HR_InPositionhistoryInfo.AppDate end
+  from HM_Em_WorkInfo W
+    left join ORG_Position_Employee PE on PE.EmID = W.EM_ID and PE.IsPrimary = 1 and PE.TempTransferType is null
+    left join ORG_Position P on P.ID = PE.PositionID left join ORG_Unit U on U.ID = P.UnitID
+  where I.ID = cur and W.EM_ID = EmpID;
+end $$;

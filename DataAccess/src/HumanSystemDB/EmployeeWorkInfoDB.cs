@@ -32,11 +32,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		{
 			DbUtils.RunCommand(@"UPDATE HM_Em_WorkInfo SET Type_ = ?, EnterDate = ?, InDueDate = ?, InPositionDate = ?, ProbationTerm = ?, GradeID = ?,
 					EmploymentUnitName = ?, EmploymentUnitID = ?, EnterGroupDate = ?, EnterDeptDate = ?, ReJoinGroupDate = ?, InJobDate = ?,
-					FInJobLevelDate = ?, IsReview = ?, ReviewStartDate = ?, ReviewEndDate = ?, SalaryStandardType = ? WHERE EM_ID = ?",
+					FInJobLevelDate = ?, FIsReview = ?, FReviewStartDate = ?, FReviewEndDate = ?, FSLStandardType = ? WHERE EM_ID = ?",
 				P("Type_", (int)type), P("EnterDate", enterDate), P("InDueDate", inDueDate), P("InPositionDate", inPositionDate),
 				P("ProbationTerm", (int)probationTerm), P("GradeID", gradeid), P("EmploymentUnitName", employmentUnitName),
 				P("EmploymentUnitID", employmentUnitID), P("EnterGroupDate", enterGroupDate), P("EnterDeptDate", enterDeptDate),
-				P("ReJoinGroupDate", reJoinGroupDate), P("InJobDate", inJobDate), P("FInJobLevelDate", inJobLevelDate), P("IsReview", isReview),
+				P("ReJoinGroupDate", reJoinGroupDate), P("InJobDate", inJobDate), P("FInJobLevelDate", inJobLevelDate), P("FIsReview", string.IsNullOrEmpty(isReview) ? 0 : int.Parse(isReview)),
 				P("ReviewStartDate", reviewStartDate), P("ReviewEndDate", reviewEndDate), P("SalaryStandardType", salaryStandardType), P("EM_ID", emid));
 			// 主岗为 Guid.Empty 表示不变
 			if (primarypositionid != Guid.Empty)

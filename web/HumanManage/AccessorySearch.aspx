@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.AccessorySearch" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AccessorySearch</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:Literal id="lterrmsg" runat="server" />
+    <asp:Literal id="lbscript" runat="server" />
+    <asp:TextBox id="accessoryName" runat="server" />
+    <input type="hidden" id="hdCategoryID" runat="server" />
+    <input type="hidden" id="hdParentID" runat="server" />
+    <input type="hidden" id="hdCreateDate" runat="server" />
+    <input type="text" id="SuccessMsg" runat="server" />
+    <asp:CheckBox id="accName" runat="server" />
+    <asp:CheckBox id="cat" runat="server" />
+    <asp:CheckBox id="date" runat="server" />
+    <asp:DropDownList id="categories" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="imgCancel" runat="server" />
+    <asp:LinkButton id="lbSure" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,78 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.EditBaseInfo" %>
+<%@ Register TagPrefix="hr" Namespace="Kingdee.ERP.HRMS.WebControls" Assembly="Kingdee.ERP.HRMS.WebControls" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>EditBaseInfo</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtIDName" runat="server" />
+    <asp:TextBox id="txtPassportNum" runat="server" />
+    <asp:TextBox id="emNativePlace" runat="server" />
+    <asp:TextBox id="emEverName" runat="server" />
+    <asp:TextBox id="emBirthPlace" runat="server" />
+    <asp:DropDownList id="emSexDr" runat="server" />
+    <asp:TextBox id="emMobile" runat="server" />
+    <asp:TextBox id="emTel" runat="server" />
+    <asp:TextBox id="emHeight" runat="server" />
+    <asp:TextBox id="emBankName" runat="server" />
+    <asp:TextBox id="emBankAccountNum" runat="server" />
+    <asp:TextBox id="emSocialSecuityNum" runat="server" />
+    <asp:TextBox id="emIDAddress" runat="server" />
+    <asp:TextBox id="txtEmployeeTypeCategory" runat="server" />
+    <asp:TextBox id="txtEmployeeTypeLevel" runat="server" />
+    <input type="hidden" id="hdtype" runat="server" />
+    <asp:RadioButton id="rbIDName" runat="server" />
+    <asp:RadioButton id="rbPassport" runat="server" />
+    <asp:TextBox id="emAddress" runat="server" />
+    <asp:TextBox id="emPostalCode" runat="server" />
+    <asp:TextBox id="emEmail" runat="server" />
+    <asp:TextBox id="txtEmployeeTypeDr" runat="server" />
+    <input type="hidden" id="hdEmployeeTypeDr" runat="server" />
+    <input type="hidden" id="emStartworkTime" runat="server" />
+    <input type="hidden" id="emAwardDate" runat="server" />
+    <asp:TextBox id="emContinueWorkTime" runat="server" />
+    <asp:TextBox id="emWorkTerm" runat="server" />
+    <asp:TextBox id="emIDCardAddress" runat="server" />
+    <asp:TextBox id="emNowWorkSpeciality" runat="server" />
+    <input type="hidden" id="emBirthday" runat="server" />
+    <asp:DropDownList id="emNationalityDr" runat="server" />
+    <asp:DropDownList id="emBloodType" runat="server" />
+    <asp:DropDownList id="emHealthDr" runat="server" />
+    <asp:DropDownList id="emMarriedStatusDr" runat="server" />
+    <asp:DropDownList id="emFamilyOriginDr" runat="server" />
+    <asp:DropDownList id="emPersonalIngredientDr" runat="server" />
+    <asp:DropDownList id="emEngagerTypeDr" runat="server" />
+    <asp:DropDownList id="emContractTypeDr" runat="server" />
+    <asp:DropDownList id="emPoliticsDr" runat="server" />
+    <asp:TextBox id="txtDiplomaDegree" runat="server" />
+    <asp:Button id="Button1" runat="server" />
+    <asp:Button id="Button2" runat="server" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="emEmail" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="emPostalCode" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator3" runat="server" ControlToValidate="emHeight" />
+    <asp:RangeValidator id="RangeValidator1" runat="server" ControlToValidate="emContinueWorkTime" Type="Integer" MinimumValue="0" MaximumValue="255" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator5" runat="server" ControlToValidate="emMobile" />
+    <asp:RegularExpressionValidator id="RegularExpressionValidator6" runat="server" ControlToValidate="emTel" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="emName" />
+    <asp:Image id="Photo" runat="server" />
+    <asp:Repeater id="tablelist" runat="server" />
+    <asp:LinkButton id="LinkButton1" runat="server" />
+    <asp:LinkButton id="lbnDeleteEmployee" runat="server" />
+    <asp:LinkButton id="Linkbutton2" runat="server" />
+    <asp:LinkButton id="LbGenerateCoding" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <asp:Literal id="ltscript1" runat="server" />
+    <asp:TextBox id="emCode" runat="server" />
+    <asp:TextBox id="emName" runat="server" />
+    <asp:TextBox id="txtK3Number" runat="server" />
+    <hr:OrganizationalSingletonInputControl id="SingletonInput" runat="server" />
+    <hr:OrganizationalSingletonInputControl id="EmployeeBaseInfo" runat="server" />
+    <input type="hidden" id="hdSalarySyn" runat="server" />
+    <input type="hidden" id="hdBirthday" runat="server" />
+    <input type="hidden" id="hdWorkTime" runat="server" />
+  </form>
+</body>
+</html>

@@ -1,0 +1,64 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.NewEmployee" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>NewEmployee</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtName" runat="server" />
+    <asp:TextBox id="txtIDName" runat="server" />
+    <asp:TextBox id="txtPassportNum" runat="server" />
+    <asp:TextBox id="txtAccount" runat="server" />
+    <asp:TextBox id="txtPassword" runat="server" />
+    <asp:TextBox id="txtPasswordConfirm" runat="server" />
+    <asp:TextBox id="txtPosition" runat="server" />
+    <asp:TextBox id="txtEmpType" runat="server" />
+    <asp:TextBox id="txtOrg" runat="server" />
+    <asp:TextBox id="txtjob" runat="server" />
+    <asp:TextBox id="txtMessage" runat="server" />
+    <asp:TextBox id="TxtEmail" runat="server" />
+    <input type="hidden" id="hdInPostDate" runat="server" />
+    <input type="hidden" id="hdEnterDate" runat="server" />
+    <input type="hidden" id="hdEnterGroupDate" runat="server" />
+    <input type="hidden" id="hdEnterDeptDate" runat="server" />
+    <input type="hidden" id="hdPaDate" runat="server" />
+    <asp:Table id="DynamicItems" runat="server" />
+    <erp:KDErpButton id="cancel" runat="server" />
+    <erp:KDErpButton id="imgsure" runat="server" />
+    <input type="hidden" id="hdPositionID" runat="server" />
+    <input type="hidden" id="hdEmpTypeID" runat="server" />
+    <asp:TextBox id="txtEmpCategory" runat="server" />
+    <input type="hidden" id="hdtype" runat="server" />
+    <asp:CheckBox id="continueflag" runat="server" />
+    <asp:CheckBox id="savePos" runat="server" />
+    <asp:RadioButton id="rbIDName" runat="server" />
+    <asp:RadioButton id="rbPassport" runat="server" />
+    <input type="hidden" id="hd_emid" runat="server" />
+    <input type="hidden" id="hdEmpId" runat="server" />
+    <input type="hidden" id="hdNewEmpIds" runat="server" />
+    <input type="hidden" id="hdRepUserAccount" runat="server" />
+    <input type="hidden" id="hd_isReInPos" runat="server" />
+    <input type="hidden" id="hdRehireType" runat="server" />
+    <input type="hidden" id="hdKingdeeVersionUserID" runat="server" />
+    <input type="hidden" id="hdEmpCategoryID" runat="server" />
+    <asp:TextBox id="txtK3Number" runat="server" />
+    <asp:Label id="PositionInfo" runat="server" />
+    <script><asp:Literal id="ltScript" runat="server" /></script>
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtPosition" />
+    <asp:RequiredFieldValidator id="Requiredfieldvalidator2" runat="server" ControlToValidate="txtEmpType" />
+    <asp:RequiredFieldValidator id="Requiredfieldvalidator3" runat="server" ControlToValidate="txtAccount" />
+    <asp:RequiredFieldValidator id="Requiredfieldvalidator4" runat="server" ControlToValidate="txtEmpCategory" />
+    <asp:RequiredFieldValidator id="txtNameNotNull" runat="server" ControlToValidate="txtName" />
+    <asp:RequiredFieldValidator id="txtCodeNotNull" runat="server" ControlToValidate="txtK3Number" />
+    <asp:CompareValidator id="ComparevalidatorFirst" runat="server" ControlToValidate="txtPasswordConfirm" ControlToCompare="txtPassword" />
+    <asp:CompareValidator id="ComparevalidatorSecond" runat="server" ControlToValidate="txtPassword" ControlToCompare="txtPasswordConfirm" />
+    <input type="hidden" id="hdReEnterGroupDate" runat="server" />
+    <asp:Label id="defaultNull" runat="server" />
+    <input type="hidden" id="hdGenPWDMethod" runat="server" />
+    <input type="hidden" id="hdHasRequiredEmail" runat="server" />
+  </form>
+</body>
+</html>

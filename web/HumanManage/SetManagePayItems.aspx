@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.SetManagePayItems" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SetManagePayItems</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <kd:KDSpread id="KDSpread1" runat="server" />
+  </form>
+</body>
+</html>
