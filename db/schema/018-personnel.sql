@@ -52,8 +52,8 @@ insert into HRMS_TableCategoryMembers (TableID, CategoryID)
     ('261D3997-F993-4AA8-A349-6D79A5F8B0FD'), ('88D5C1CD-43AE-430E-B3A8-720F97D559E4')) t(id),
     (values ('6E1D1B8A-127D-4F92-AD56-3646A8CF0215'), ('A0BD2295-E955-488E-AE6B-974918722F77')) c(id)
   where not exists (select 1 from HRMS_TableCategoryMembers M where M.TableID = t.id::uuid and M.CategoryID = c.id::uuid);
-insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_)
-  select f.id::uuid, f.tid::uuid, f.name, f.sys, f.typ, f.len, f.seq from (values
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_, IsLocked)
+  select f.id::uuid, f.tid::uuid, f.name, f.sys, f.typ, f.len, f.seq, case when f.sys = 'EM_ID' then 1 else 0 end from (values
     ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0010', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0),
     ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0011', '66BB2DD9-05EA-4E0D-9592-11FC78D99F77', '职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0),
     ('7A1C2E01-35A0-4C8B-9E1D-3B2F6A7C0012', '261D3997-F993-4AA8-A349-6D79A5F8B0FD', '职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0),
@@ -130,3 +130,60 @@ begin
     left join ORG_Position P on P.ID = PE.PositionID left join ORG_Unit U on U.ID = P.UnitID
   where I.ID = cur and W.EM_ID = EmpID;
 end $$;
+
+-- The contract table in the table catalogue (HumanManage/ContractForm and ContractOfEmployeesEdit read its fields by their
+-- physical names through BaseSystem.Table 95526CA7…), with the contract's service, training, competition and earlier
+-- contract columns that ContractForm writes (推断: the lengths of service and competition limits as the text the form gives).
+alter table HM_EM_Contracts add column if not exists FWorkContractType uuid, add column if not exists FIsServiceTimeLimit boolean,
+  add column if not exists FServiceTime varchar(50), add column if not exists FIsHasTrain boolean,
+  add column if not exists FTrainFee numeric(18, 2), add column if not exists FTrainFellBackFee numeric(18, 2),
+  add column if not exists FIsWorkLimit boolean, add column if not exists FWorkLimitTime varchar(50),
+  add column if not exists FWorkFellBackFee numeric(18, 2), add column if not exists FIsBreakOtherContract boolean,
+  add column if not exists FBreakPreContractTime timestamp;
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
+  select '95526CA7-4FDB-4584-9138-BC7715938274', '劳动合同', 2, 'HM_EM_Contracts'
+  where not exists (select 1 from HRMS_Tables where ID = '95526CA7-4FDB-4584-9138-BC7715938274');
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_)
+  select md5('95526CA7' || f.sys)::uuid, '95526CA7-4FDB-4584-9138-BC7715938274', f.sys, f.sys, f.typ, f.seq from (values
+    ('ID', 'UniqueIdentifier', 0),
+    ('EM_ID', 'UniqueIdentifier', 1),
+    ('ContractID', 'UniqueIdentifier', 2),
+    ('ContractCategoryID', 'UniqueIdentifier', 3),
+    ('ContractStatus', 'UniqueIdentifier', 4),
+    ('ContractFile', 'UniqueIdentifier', 5),
+    ('SourceID', 'UniqueIdentifier', 6),
+    ('SerialNo', 'NVarChar', 7),
+    ('A_UnitID', 'UniqueIdentifier', 8),
+    ('A_DelegatePerson', 'UniqueIdentifier', 9),
+    ('A_Address', 'NVarChar', 10),
+    ('B_Address', 'NVarChar', 11),
+    ('B_CardID', 'NVarChar', 12),
+    ('SignatureDate', 'DateTime', 13),
+    ('BeginDate', 'DateTime', 14),
+    ('EndDate', 'DateTime', 15),
+    ('TerminateDate', 'DateTime', 16),
+    ('Expiration', 'Int', 17),
+    ('IsCurrentStatus', 'Int', 18),
+    ('ChangeReason', 'NVarChar', 19),
+    ('ContinueReason', 'NVarChar', 20),
+    ('EndReason', 'NVarChar', 21),
+    ('Remark', 'NVarChar', 22),
+    ('IsDefaultSingletonValue', 'Bit', 23),
+    ('FIsWorkContract', 'Int', 24),
+    ('FIsEconomyRepair', 'Bit', 25),
+    ('FEconomyRepairTime', 'DateTime', 26),
+    ('FEconomyRepairFee', 'Decimal', 27),
+    ('FEndWorkContractReason', 'UniqueIdentifier', 28),
+    ('FIsReceiveEndCredence', 'Bit', 29),
+    ('FWorkContractType', 'UniqueIdentifier', 30),
+    ('FIsServiceTimeLimit', 'Bit', 31),
+    ('FServiceTime', 'NVarChar', 32),
+    ('FIsHasTrain', 'Bit', 33),
+    ('FTrainFee', 'Decimal', 34),
+    ('FTrainFellBackFee', 'Decimal', 35),
+    ('FIsWorkLimit', 'Bit', 36),
+    ('FWorkLimitTime', 'NVarChar', 37),
+    ('FWorkFellBackFee', 'Decimal', 38),
+    ('FIsBreakOtherContract', 'Bit', 39),
+    ('FBreakPreContractTime', 'DateTime', 40)) f(sys, typ, seq)
+  where not exists (select 1 from HRMS_Fields where ID = md5('95526CA7' || f.sys)::uuid);

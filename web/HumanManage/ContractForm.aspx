@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.HumanManage.ContractForm" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
 <!DOCTYPE html>
 <html>
 <head>
@@ -7,6 +8,100 @@
 </head>
 <body>
   <form id="Form1" runat="server">
+    <asp:Literal id="lterrmsg" runat="server" />
+    <asp:Literal id="lbscript" runat="server" />
+    <asp:LinkButton id="lbsave" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="serialNo" />
+    <asp:TextBox id="serialNo" runat="server" />
+    <asp:TextBox id="remark" runat="server" />
+    <asp:TextBox id="continuereason" runat="server" />
+    <asp:TextBox id="changereason" runat="server" />
+    <asp:TextBox id="endreason" runat="server" />
+    <asp:TextBox id="a_address" runat="server" />
+    <asp:TextBox id="b_address" runat="server" />
+    <asp:TextBox id="b_cardid" runat="server" />
+    <asp:TextBox id="txtEmployeeCode" runat="server" />
+    <asp:TextBox id="txtContractInfoName" runat="server" />
+    <asp:TextBox id="txtCategoryName" runat="server" />
+    <asp:TextBox id="txtProbationTime" runat="server" />
+    <input type="hidden" id="hdSignureDate" runat="server" />
+    <input type="hidden" id="hdTerminateDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" />
+    <input type="hidden" id="hdPreEndDate" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdPreviousUnfreezeDate" runat="server" />
+    <input type="hidden" id="hdCategoryID" runat="server" />
+    <input type="hidden" id="hdExpiationDate" runat="server" />
+    <input type="hidden" id="hdContractInfoID" runat="server" />
+    <input type="hidden" id="hdEnterDate" runat="server" />
+    <input type="hidden" id="hdInDueDate" runat="server" />
+    <input type="hidden" id="hdEmployeeID" runat="server" />
+    <asp:TextBox id="txtEmployee" runat="server" />
+    <input type="text" id="employeeName" runat="server" />
+    <input type="hidden" id="a_hdEmployeeID" runat="server" />
+    <asp:TextBox id="a_txtEmployee" runat="server" />
+    <input type="text" id="a_employeeName" runat="server" />
+    <input type="hidden" id="hdUnitID" runat="server" />
+    <asp:TextBox id="txtUnit" runat="server" />
+    <input type="text" id="unitName" runat="server" />
+    <asp:TextBox id="txtEndEmploymentContractReason" runat="server" />
+    <input type="hidden" id="hdEndEmploymentContractReason" runat="server" />
+    <input type="hidden" id="hdContractID" runat="server" />
+    <input type="hidden" id="hdcontractfile" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator3" runat="server" ControlToValidate="txtContractInfoName" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator4" runat="server" ControlToValidate="txtCategoryName" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator5" runat="server" ControlToValidate="txtEmployee" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator6" runat="server" ControlToValidate="txtEmployeeCode" />
+    <erp:KDDropDownList id="ddlIsEmploymentContract" runat="server" />
+    <erp:KDDropDownList id="ddlIsJobCompetitionRestrict" runat="server" />
+    <erp:KDDropDownList id="ddlEmploymentContractCategory" runat="server" />
+    <erp:KDDropDownList id="ddlIsIndentureship" runat="server" />
+    <erp:KDDropDownList id="ddlDoesGiveProfessionalTrain" runat="server" />
+    <erp:KDDropDownList id="ddlHasUnfreezedOtherEmploymentConstract" runat="server" />
+    <erp:KDDropDownList id="ddlIsExpiation" runat="server" />
+    <erp:KDDropDownList id="ddlIsSureAcceptEndProvement" runat="server" />
+    <input type="file" id="uploadFile" runat="server" />
+    <asp:CheckBox id="delTemplate" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <erp:KDUpDown id="txtJobCompetitionRestrictTime" runat="server" />
+    <erp:KDUpDown id="txtServicePeriodLength" runat="server" />
+    <asp:TextBox id="txtJobCompetitionRestrictBreachOfFaithMoney" runat="server" />
+    <asp:TextBox id="txtTrainCharge" runat="server" />
+    <asp:TextBox id="txtTrainBreachOfFaithMoney" runat="server" />
+    <asp:TextBox id="txtExpiationSum" runat="server" />
+    <asp:CheckBox id="cbkOldSerialNo" runat="server" />
+    <input type="hidden" id="hdOldContractSerialNo" runat="server" />
+    <asp:Table id="tDynamicItems" runat="server" />
+    <asp:Label id="lblSerialNo" runat="server" />
+    <asp:Label id="lblIsEmploymentContract" runat="server" />
+    <asp:Label id="lblIsJobCompetitionRestrict" runat="server" />
+    <asp:Label id="lblCategory" runat="server" />
+    <asp:Label id="lblEmploymentContractCategory" runat="server" />
+    <asp:Label id="lblJobCompetitionRestrictTime" runat="server" />
+    <asp:Label id="lblContractInfoName" runat="server" />
+    <asp:Label id="lblIsIndentureship" runat="server" />
+    <asp:Label id="lblJobCompetitionRestrictBreachOfFaithMoney" runat="server" />
+    <asp:Label id="lblSignureDate" runat="server" />
+    <asp:Label id="lblServicePeriodLength" runat="server" />
+    <asp:Label id="lblDoesGiveProfessionalTrain" runat="server" />
+    <asp:Label id="lblBeginDate" runat="server" />
+    <asp:Label id="lblHasUnfreezeOtherEmploymentConstract" runat="server" />
+    <asp:Label id="lblTrainCharge" runat="server" />
+    <asp:Label id="lblEndDate" runat="server" />
+    <asp:Label id="lblPreviousUnfreezeDate" runat="server" />
+    <asp:Label id="lblTrainBreachOfFaithMoney" runat="server" />
+    <asp:Label id="lblRemark" runat="server" />
+    <asp:Label id="lblUploadFile" runat="server" />
+    <asp:Label id="lblContinueReason" runat="server" />
+    <asp:Label id="lblChangeReason" runat="server" />
+    <asp:Label id="lblTerminateDate" runat="server" />
+    <asp:Label id="lblIsExpiation" runat="server" />
+    <asp:Label id="lblEndEmploymentCotractReason" runat="server" />
+    <asp:Label id="lblExpiationSum" runat="server" />
+    <asp:Label id="lblIsSureAcceptEndProvement" runat="server" />
+    <asp:Label id="lblExpiationDate" runat="server" />
+    <asp:Label id="lblEndReason" runat="server" />
   </form>
 </body>
 </html>

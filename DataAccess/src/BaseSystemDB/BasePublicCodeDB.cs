@@ -40,7 +40,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 		public static DataTable GetBasePublicCodeList(Guid categoryId)
 		{
 			DataTable dataTable;
-			DbUtils.RunSelectCommand("SELECT *, FID AS CodeId FROM HR_Base_PublicCode WHERE FCategoryTypeID = ? ORDER BY FIndex, FNumber",
+			DbUtils.RunSelectCommand("SELECT *, FID AS CodeId, FName AS CodeName FROM HR_Base_PublicCode WHERE FCategoryTypeID = ? ORDER BY FIndex, FNumber",
 				out dataTable, DbUtils.MakeGuidInParam("FCategoryTypeID", categoryId));
 			return dataTable;
 		}

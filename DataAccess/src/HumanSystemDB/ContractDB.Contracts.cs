@@ -105,7 +105,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		}
 
 		/// <summary>
-		/// 续签或变更：员工在该合同类别下正在执行的合同于 terminateDate 终止、不再是当前合同，新合同成为当前合同。
+		/// 续签或变更：员工在该合同类别下正在执行的合同于 terminateDate 终止、不再是当前合同，新合同（新的 ID，表单带来的是原合同的 ID）成为当前合同。
 		/// </summary>
 		public static Guid CreateContinueOrChange(DataRow row, DateTime terminateDate)
 		{
@@ -113,6 +113,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 					WHERE EM_ID = ? AND ContractCategoryID = ? AND IsCurrentStatus = 1",
 				DbUtils.MakeDateTimeInParam("TerminateDate", terminateDate), DbUtils.MakeGuidInParam("EM_ID", DbUtils.GetGuidValue(row["EM_ID"])),
 				DbUtils.MakeGuidInParam("ContractCategoryID", DbUtils.GetGuidValue(row["ContractCategoryID"])));
+			row["ID"] = Guid.NewGuid();
 			row["IsCurrentStatus"] = 1;
 			row["IsDefaultSingletonValue"] = true;
 			return Create(row);

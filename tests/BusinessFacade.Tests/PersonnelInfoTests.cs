@@ -1,0 +1,161 @@
+using System;
+using System.Data;
+using System.Linq;
+using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace BusinessFacade.Tests
+{
+    [Collection(TestDatabase.Collection)]
+    public class PersonnelInfoTests
+    {
+        public PersonnelInfoTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        private static readonly DateTime Today = DateTime.Today;
+        private static readonly Guid BaseInfoTable = new Guid("F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F");
+        private static readonly Guid WorkInfoTable = new Guid("261D3997-F993-4AA8-A349-6D79A5F8B0FD");
+
+        private static Guid NewEmployee(string suffix)
+        {
+            Guid company = Company.Create(Guid.Empty, "公司" + suffix, Today, "C" + suffix, Guid.Empty, Guid.Empty, "", "", "", Guid.Empty,
+                Guid.Empty, "", "", "", "", "", "", Guid.Empty, "", Guid.Empty, Today, Today, Guid.Empty);
+            Guid position = PrincipalPosition.Create("专员", company, Guid.Empty, 1, Guid.Empty);
+            return Employee.Create("i" + suffix, Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue("secret"),
+                new object[] { "Name", "王五", "Code", "I" + suffix }, 1, 3, Today, Today.AddMonths(3), Today, position, Guid.Empty,
+                Today, Today, Today, Today, Today, Today);
+        }
+
+        // The employee list and InfoMain: an administrator sees every personnel information table; under data rights an
+        // employee sees the tables a data-right scheme given to him allows, with the scheme's right, and no others.
+        [Fact]
+        public void An_employee_sees_the_information_tables_his_data_right_scheme_allows()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid emid = NewEmployee(suffix);
+            TableFactory tables = new TableFactory();
+            DataTable all = tables.GetAdministratorRightTables();
+            Assert.Contains(all.Rows.Cast<DataRow>(), r => r["sys_table_name"].ToString() == "HM_Employees" && r["RightType"].ToString() == "2");
+            Assert.Empty(tables.GetRightTables(emid).Rows);
+
+            Guid scheme = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HRMS_DataRightScheme (FID, FNumber, FName) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("FID", scheme),
+                DbUtils.MakeNVarCharInParam("FNumber", suffix, 50), DbUtils.MakeNVarCharInParam("FName", "方案" + suffix, 50));
+            DbUtils.RunCommand("INSERT INTO HRMS_DataRightScheme_Table (FID, FSchemeID, FTableID, FRightType) VALUES (?, ?, ?, 1)",
+                DbUtils.MakeGuidInParam("FID", Guid.NewGuid()), DbUtils.MakeGuidInParam("FSchemeID", scheme), DbUtils.MakeGuidInParam("FTableID", WorkInfoTable));
+            DbUtils.RunCommand("INSERT INTO HRMS_DataRightScheme_Employee (FID, FDataRightSchemeID, FEmployeeID) VALUES (?, ?, ?)",
+                DbUtils.MakeGuidInParam("FID", Guid.NewGuid()), DbUtils.MakeGuidInParam("FDataRightSchemeID", scheme), DbUtils.MakeGuidInParam("FEmployeeID", emid));
+
+            DataRow granted = tables.GetRightTables(emid).Rows.Cast<DataRow>().Single();
+            Assert.Equal("HM_Em_WorkInfo", granted["sys_table_name"].ToString());
+            Assert.Equal("1", tables.GetTableRight(emid, WorkInfoTable).Rows[0]["rightType"].ToString());
+            Assert.Equal("", tables.GetTableRight(emid, BaseInfoTable).Rows[0]["rightType"].ToString());
+        }
+
+        // The work-info page saves the dates with no review chosen ("") and then keeps the in-position history's current row
+        // (SP_HR_InPositionhistoryInfo 12), which follows a second save instead of adding a row.
+        [Fact]
+        public void Saving_work_info_keeps_one_current_in_position_row()
+        {
+            Guid emid = NewEmployee(Guid.NewGuid().ToString("N").Substring(0, 6));
+            EmployeeWorkInfo work = new EmployeeWorkInfo(emid);
+            foreach (DateTime arrival in new[] { Today.AddDays(-10), Today.AddDays(-3) })
+            {
+                work.Update(1, Today.AddMonths(-1), Today, arrival, 2, Guid.Empty, work.PrimaryPosition.ID, "", Guid.Empty, Today, Today, Today,
+                    Today, Today, "", DateTime.MinValue, DateTime.MinValue, Guid.Empty);
+                DbUtils.RunStoredProcedure("SP_HR_InPositionhistoryInfo", DbUtils.MakeInt32InParam("@OptType", 12), DbUtils.MakeGuidInParam("@EmpID", emid),
+                    DbUtils.MakeDateTimeInParam("@AppDate", DateTime.MinValue), DbUtils.MakeGuidInParam("@EnterType", Guid.Empty));
+            }
+            EmployeeWorkInfo saved = new EmployeeWorkInfo(emid);
+            Assert.Equal(Today.AddDays(-3), saved.InPositionDate);
+            Assert.Equal(0, saved.IsReview);
+            DataTable rows;
+            DbUtils.RunSelectCommand("SELECT PositionID, InPositionDate FROM Wf_biz_InPositionInfo WHERE EM_ID = ?", out rows, DbUtils.MakeGuidInParam("EM_ID", emid));
+            Assert.Equal(Today.AddDays(-3), (DateTime)rows.Rows.Cast<DataRow>().Single()["InPositionDate"]);
+        }
+
+        // A contract renewed from the contract form: the form brings the old contract's ID; the renewal is a new current
+        // contract and the old one ends.
+        [Fact]
+        public void Renewing_a_contract_makes_a_new_current_contract_and_ends_the_old_one()
+        {
+            Guid emid = NewEmployee(Guid.NewGuid().ToString("N").Substring(0, 6));
+            Guid category = Guid.NewGuid();
+            Table table = new Table(new Guid("95526CA7-4FDB-4584-9138-BC7715938274"));
+            Contract first = new Contract();
+            first.SetAttribute(table.Fields["EM_ID"], emid);
+            first.SetAttribute(table.Fields["ContractCategoryID"], category);
+            first.SetAttribute(table.Fields["SerialNo"], "S" + emid.ToString("N"));
+            first.SetAttribute(table.Fields["BeginDate"], Today.AddYears(-3));
+            first.SetAttribute(table.Fields["EndDate"], Today.AddDays(-1));
+            Guid old = first.Create();
+
+            Contract renewal = new Contract();
+            renewal.ID = old;
+            renewal.SetAttribute(table.Fields["ID"], old);
+            renewal.SetAttribute(table.Fields["EM_ID"], emid);
+            renewal.SetAttribute(table.Fields["ContractCategoryID"], category);
+            renewal.SetAttribute(table.Fields["SerialNo"], "R" + emid.ToString("N"));
+            renewal.SetAttribute(table.Fields["ContractStatus"], new Guid("6AFAD56D-1A85-4656-913B-A6FFE352870F"));
+            renewal.SetAttribute(table.Fields["BeginDate"], Today);
+            renewal.ContinueOrChangeContract(true);
+
+            DataTable rows;
+            DbUtils.RunSelectCommand("SELECT ID, SerialNo, IsCurrentStatus, TerminateDate FROM HM_EM_Contracts WHERE EM_ID = ? ORDER BY BeginDate", out rows,
+                DbUtils.MakeGuidInParam("EM_ID", emid));
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal(old, (Guid)rows.Rows[0]["ID"]);
+            Assert.Equal(0, Convert.ToInt32(rows.Rows[0]["IsCurrentStatus"]));
+            Assert.Equal(Today.AddDays(-1), (DateTime)rows.Rows[0]["TerminateDate"]);
+            Assert.Equal(1, Convert.ToInt32(rows.Rows[1]["IsCurrentStatus"]));
+        }
+    }
+
+    [Collection(TestDatabase.Collection)]
+    public class PayItemTests
+    {
+        public PayItemTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        private static void Run(string sql, params int[] values)
+        {
+            DbUtils.RunCommand(sql, values.Select(v => DbUtils.MakeInt32InParam("p", v)).ToArray());
+        }
+
+        // The pay item pages: a payroll user who is no administrator and checks item rights sees, among the payroll-data
+        // items, only those he has a right to, and of them the redeploy items; the pay-type list shows the pay categories
+        // with their period, and the note settings list the résumé templates by name.
+        [Fact]
+        public void A_payroll_user_sees_the_items_he_has_rights_to_and_the_pay_categories()
+        {
+            int user = new Random().Next(100000, 900000);
+            string account = "pay" + user;
+            DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, PayUserID) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
+                DbUtils.MakeNVarCharInParam("Account", account, 50), DbUtils.MakeInt32InParam("PayUserID", user));
+            Run("INSERT INTO t_User (FUserID, FName, FDataVokeType) VALUES (?, 'u', 2)", user);
+            foreach (int[] item in new[] { new[] { user, 1, 1 }, new[] { user + 1, 1, 0 }, new[] { user + 2, 0, 1 } })
+                Run("INSERT INTO t_PAItem (FItemID, FItemName, FEmpField, FIsPayRollData, FIsRedeployData, FDataType, FFieldType) VALUES (?, 'i', 'F', ?, ?, 3, 1)", item);
+            Run("INSERT INTO t_PaItemRight (FItemID, FUserID, FType) VALUES (?, ?, 0)", user, user);
+            Run("INSERT INTO t_PaItemRight (FItemID, FUserID, FType) VALUES (?, ?, 3)", user + 1, user);
+            Run("INSERT INTO t_PA_Pama (FClsID, FClsName, FYear, FPeriod, FPutNo, FMulti) VALUES (?, '月薪', 2024, 5, 1, 0)", user);
+
+            Assert.True(PAItem.GetUserIsRight(user));
+            Assert.Equal(new[] { user, user + 1 }, PAItem.GetList(account).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["FItemID"])).ToArray());
+            DataRow redeploy = PAItem.GetRedeployPayItem(account).Rows.Cast<DataRow>().Single();
+            Assert.Equal(user, Convert.ToInt32(redeploy["FItemID"]));
+            Assert.Equal("True", redeploy["FIsRedeployData"].ToString());
+
+            DataRow cls = PAItem.GetClsData(0).Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["FClsID"]) == user);
+            Assert.Equal(5, Convert.ToInt32(cls["FPeriod"]));
+
+            DbUtils.RunCommand("INSERT INTO t_Note (FName, FType) VALUES (?, '职员简历表（人力资源）')", DbUtils.MakeNVarCharInParam("FName", "简历" + user, 50));
+            Assert.Contains(Report.GetNoteInfo("职员简历表（人力资源）").Rows.Cast<DataRow>(), r => r[0].ToString() == "简历" + user);
+        }
+    }
+}
