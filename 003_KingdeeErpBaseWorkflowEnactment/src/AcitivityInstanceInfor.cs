@@ -13,7 +13,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 		{
 			this.ActivityDefId = activityDefId;
 			this.ActivityInstId = activityInstId;
-			this.Assignments = assignments;
+			this.Assignment = assignments;
 		}
 
 		public string ActivityDefId { get; }
@@ -21,6 +21,6 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 		public string ActivityInstId { get; }
 
 		/// <summary>分配 Id → WfResource</summary>
-		public Hashtable Assignments { get; }
+		public Hashtable Assignment { get; }
 	}
 }

@@ -29,5 +29,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
                 DbUtils.MakeBitInParam("IsSendDown", true),
                 DbUtils.MakeBitInParam("NotSendDown", false));
         }
+
+        /// <summary>
+        /// 按目标的业务完成数据公式（公式编辑页 type 0，左值 [leftRootId] 为最终得分）算考核对象的得分；公式不给得分时为 0。
+        /// 右值项目 [ActualDetail!统计项目ID] 取考核对象在考核类型 examType 下业务完成数据中该项目之和（推断）。
+        /// </summary>
+        public static decimal Compute(Guid formulaId, Guid performerId, ExamTypeEnum examType)
+        {
+            System.Collections.Hashtable values = AppraisalFormula.Run(AppraisalFormula.Load(formulaId), delegate(string name)
+            {
+                string[] parts = AppraisalFormula.Parts(name, "ActualDetail");
+                return parts == null || parts.Length < 2 ? null
+                    : Kingdee.ERP.HRMS.DataAccess.AppraisalDB.CollectResultDB.SumActualItem(performerId, new Guid(parts[1]), (int)examType);
+            });
+            return values.ContainsKey("leftRootId") ? Convert.ToDecimal(values["leftRootId"]) : 0m;
+        }
     }
 }

@@ -318,6 +318,25 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 与考核结果 gatherId 同在一个排序（其引用的排序结果所在的排序方案）中的其他考核对象（PerformerName），
+        /// 校正该结果时一并受影响；examType 1 为组织单元。
+        /// </summary>
+        public static DataTable GetPerformers(Guid gatherId, int examType)
+        {
+            return RefSortResultDB.GetAffectedPerformers(gatherId);
+        }
+
+        /// <summary>
+        /// 考核结果引用排序方案 schemeId 的排序结果（校正）：isAllChange 为 1 时周期内全部考核结果，否则只有 gatherId；
+        /// 考核对象须在权限范围 orgRanges（组织单元编码前缀，空为不限）内、未审核、在该排序中有结果；
+        /// isAccompanyChange 时绩效等级一并改为排序结果的等级。editor 记为修订人。
+        /// </summary>
+        public static void SaveRefSortResult(Guid gatherId, Guid schemeId, Guid editor, int isAllChange, string[] orgRanges, bool isAccompanyChange)
+        {
+            RefSortResultDB.SaveRefSortResult(gatherId, schemeId, editor, isAllChange == 1, orgRanges, isAccompanyChange);
+        }
+
+        /// <summary>
         /// 周期内是否有已审核的考核结果。
         /// </summary>
         public static bool IsAudited(Guid periodId)

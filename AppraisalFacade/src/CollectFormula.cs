@@ -14,7 +14,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     {
         #region 字段
 
-        private static readonly Guid[] ItemIds =
+        internal static readonly Guid[] ItemIds =
         {
             new Guid("B9B20928-5B0C-4A95-8AA6-3C1EDFDE6D18"),
             new Guid("02E2BBA7-27A5-477C-A7F5-5BE5D2E4238D"),

@@ -9,7 +9,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
 {
     /// <summary>
     /// 汇总方案（AP_CollectSolution）：某单元在一个汇总期间内对员工（ExamType 0）或组织单元（1）的考核结果汇总。
-    /// 汇总的计算本身（公式、参与人）没有页面说明其规则，不在此实现。
+    /// 汇总计算（StartCalculate）对每个汇总对象执行各汇总项目的公式（考核汇总公式，左值为汇总项目）。
     /// </summary>
     public class CollectSolution
     {
@@ -134,6 +134,45 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         #endregion
 
         #region 方法
+
+        /// <summary>
+        /// 汇总计算：删除上次的汇总结果，对方案的每个汇总对象执行各汇总项目的公式，把公式给出的左值项目（汇总项目 ID）
+        /// 记为汇总结果，方案改为已计算。公式的右值项目 [Period!考核周期ID!汇总项目ID] 取汇总对象在该考核周期的
+        /// 目标得分、360度考核得分或周期总分（推断：没有文件给出引用对话框的返回值）。
+        /// </summary>
+        public void StartCalculate()
+        {
+            CollectResultDB.DropResults(Id);
+            DataTable actors = CollectActor.ListDataTable(Id, ExamType == 0);
+            foreach (CollectFormula item in CollectFormula.List(Id))
+            {
+                if (item.FormulaId == Guid.Empty)
+                {
+                    continue;
+                }
+                Kingdee.GARTEDOR.Operator objOperator = AppraisalFormula.Load(item.FormulaId);
+                foreach (DataRow actor in actors.Rows)
+                {
+                    Guid actorId = DbUtils.GetGuidValue(actor["EM_ID"]);
+                    Hashtable values = AppraisalFormula.Run(objOperator, delegate(string name)
+                    {
+                        string[] parts = AppraisalFormula.Parts(name, "Period");
+                        if (parts == null || parts.Length < 3)
+                        {
+                            return null;
+                        }
+                        DataTable gather = CollectResultDB.GetGather(new Guid(parts[1]), actorId);
+                        int index = Array.IndexOf(CollectFormula.ItemIds, new Guid(parts[2]));
+                        return gather.Rows.Count == 0 || index < 0 ? null : gather.Rows[0][index];
+                    });
+                    foreach (DictionaryEntry value in values)
+                    {
+                        CollectResultDB.InsertResult(Id, actorId, new Guid(value.Key.ToString()), Convert.ToDecimal(value.Value));
+                    }
+                }
+            }
+            CollectResultDB.SetStatus(Id, (int)CollectSolutionStatus.Calculated);
+        }
 
         /// <summary>
         /// 删除汇总方案。

@@ -110,17 +110,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         #region 保存
 
         /// <summary>
-        /// 保存指标：ID 为空或不存在时新增，否则改写。
+        /// 保存指标：ID 为空或不存在时新增，否则改写；返回指标 ID。
         /// </summary>
-        public void Store()
+        public Guid Store()
         {
-            Store(null);
+            return Store(null);
         }
 
         /// <summary>
         /// 保存指标及其自定义字段（字段系统名 → 值；空值存为 NULL）。
         /// </summary>
-        public void Store(Hashtable userFields)
+        public Guid Store(Hashtable userFields)
         {
             DataTable table = _id == Guid.Empty ? null : KPIDB.Instance.GetEntityData(_id.ToString());
             DataRow row;
@@ -154,6 +154,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
                 }
             }
             KPIDB.Instance.Save(table);
+            return _id;
         }
 
         /// <summary>
@@ -216,6 +217,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public static bool IsExistKPI(string code)
         {
             return KPIDB.Instance.Exist("Code", code);
+        }
+
+        /// <summary>
+        /// 除指标 id（空串为新指标）外是否已有编码为 code 的指标。
+        /// </summary>
+        public static bool IsExistKPI(string id, string code)
+        {
+            Guid kpiId = IsExistKPIToGuid(code);
+            return kpiId != Guid.Empty && (string.IsNullOrEmpty(id) || kpiId.ToString() != id.Trim().ToLower());
         }
 
         /// <summary>

@@ -7,10 +7,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     /// </summary>
     public class MyTriplet
     {
-        public object First;
-        public object Second;
-        public object Four;
-        public object Five;
-        public object Six;
+        public object First { get; set; }
+        public object Second { get; set; }
+        public object Four { get; set; }
+        public object Five { get; set; }
+        public object Six { get; set; }
     }
 }

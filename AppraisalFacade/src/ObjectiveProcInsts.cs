@@ -187,6 +187,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 保存评估时选的绩效等级到考核结果汇总：levelInfo 为“等级名$等级 ID”（ID 可空，推断同表单等级块的首项）。
+        /// </summary>
+        public void SaveAppraiseLevel(string levelInfo, Guid modifierId)
+        {
+            string[] level = levelInfo.Split('$');
+            string gatherId = AppraiseGather.GetGatherId(PerformerId, DbUtils.GetGuidValue(_row["PeriodID"]));
+            if (gatherId != string.Empty)
+            {
+                AppraiseGather.SaveAppraiseLevel(gatherId, level[0], level.Length > 1 && level[1] != string.Empty ? level[1] : null, '#', modifierId);
+            }
+        }
+
+        /// <summary>
         /// 考核对象在本周期的目标（Objective 的 ArrayList）。
         /// </summary>
         public ArrayList ObjectiveCollection

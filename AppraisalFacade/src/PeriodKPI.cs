@@ -268,6 +268,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             return table;
         }
 
+        /// <summary>
+        /// 周期各评价分组中没有设权重（Weight -1）的指标，“分组名：指标内容”以“,”连接；都设了时为空串。
+        /// </summary>
+        public static string GetNoWeightGuideline(Guid periodId)
+        {
+            return PeriodGroupCopyDB.GetNoWeightGuidelines(periodId);
+        }
+
         public static void Delete(Guid id)
         {
             PeriodKPIDB.Instance.Delete(id.ToString());

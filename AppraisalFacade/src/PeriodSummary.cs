@@ -60,6 +60,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             return GetPeriodSummary(performerId, periodId, (int)type);
         }
 
+        /// <summary>
+        /// 删除小结。
+        /// </summary>
+        public void Delete()
+        {
+            PeriodSummaryDB.Instance.Delete(ID.ToString());
+        }
+
         #endregion
 
         #region 属性

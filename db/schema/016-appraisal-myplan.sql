@@ -120,3 +120,24 @@ insert into HR_Base_PublicCodeCategory (FID, FName) select '9CACED83-986B-46C0-B
   where not exists (select 1 from HR_Base_PublicCodeCategory where FID = '9CACED83-986B-46C0-BD1F-B804DE4AD7B4');
 insert into HR_Base_PublicCodeCategory (FID, FName) select 'BC6D1B2E-BA7A-4752-ACC5-A343DA2AD4A8', '进度状态'
   where not exists (select 1 from HR_Base_PublicCodeCategory where FID = 'BC6D1B2E-BA7A-4752-ACC5-A343DA2AD4A8');
+
+-- The plan report that MyPlanProcessView reads (its given SQL selects these names): one row a plan item
+-- (HM_EM_WorkItem) of a process-management record (HM_EM_ProcessManage), with the executor (EM_ID) and his primary
+-- position, its unit (DepartmentName) and that unit's company; PeriodId is the record's plan period, FGroup the item's
+-- order (推断).
+create or replace view HR_P_MP_Report_MyPlan as
+select M.RecordID as Id, M.ExecutorID as EM_ID, CU.Name as CompanyName, PU.Name as DepartmentName, PO.Name as PositionName,
+  PO.Code as PositionCode, E.Name as EmployeeName, M.StartTime, M.StopTime, M.StartTime as FStartTime, M.MyPeriodID as PeriodId,
+  M.TaskContent, W.FObjectiveContent as SelfPlanContent, M.Report, M.Remark, M.Mark, W.ItemCategory, W.FItemName, W.FWorkDesire,
+  W.FCompleteCondition, W.FExecutorID, W.FWorkProgress, W.FMainProblem, W.FHighUpAdvice, W.FPlanStartTime, W.FPlanEndTime,
+  W.FRealStartTime, W.FRealEndTime, W.FWorkProgressPer as FWorkPlan, W.FPlanUseHours, W.FRealUseHours, W.FRegisterID, W.FModifyTime,
+  W.FHighUpModifyTime, W.FRemark, W.FObjectiveContent, W.FObjectiveComment, W.FSequence as FGroup
+from HM_EM_ProcessManage M
+  left join HM_EM_WorkItem W on W.FPlanID = M.RecordID and coalesce(W.FDisabled, 0) = 0
+  left join HM_Employees E on E.EM_ID = M.ExecutorID
+  left join ORG_Position_Employee PE on PE.EmID = M.ExecutorID and PE.IsPrimary = 1
+  left join ORG_Position PO on PO.ID = PE.PositionID
+  left join ORG_Unit PU on PU.ID = PO.UnitID
+  left join ORG_Department D on D.UnitID = PU.ID
+  left join ORG_Unit CU on CU.ID = D.CompanyID
+where coalesce(M.DeletedFlag, 0) = 0;

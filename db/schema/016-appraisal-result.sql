@@ -116,3 +116,24 @@ create table if not exists AP_CollectResult (
   FItemID uuid not null,
   FValue numeric(18, 4)
 );
+
+-- The level a conversion gives a gathered performer or an archived result (CollectResultConvert.StartCalculate)
+-- and whether that result is audited (CollectResult.List: audited results are not converted).
+alter table AP_CollectActor add column if not exists AppraiseLevel varchar(50);
+alter table AP_CollectActor add column if not exists IsAuditing int default 0;
+alter table APD_Gather add column if not exists IsAuditing int default 0;
+
+-- The result sheet the result import wizard maps an Excel sheet onto (APResultWizard3, table E6B2981C…): its fields
+-- carry the IDs the wizard filters (objective score, 360° score, level 推断, period total, revised total) and name
+-- the AP_Gather columns APResultImport writes.
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
+  select 'E6B2981C-DB05-4AD9-8BAE-BDCA620B6EA7', '员工评价结果单表', 0, 'AP_Gather'
+  where not exists (select 1 from HRMS_Tables where ID = 'E6B2981C-DB05-4AD9-8BAE-BDCA620B6EA7');
+insert into HRMS_Fields (ID, TableID, Name, Sys_Field_Name_, DataType, InputType, DataLength, Sequence_)
+  select F.ID::uuid, 'E6B2981C-DB05-4AD9-8BAE-BDCA620B6EA7', F.Name, F.Col, F.DataType, 'TextBox', F.Len, F.Seq
+  from (values ('B9B20928-5B0C-4A95-8AA6-3C1EDFDE6D18', '目标得分', 'ObjectiveScore', 'Decimal', 18, 1),
+               ('02E2BBA7-27A5-477C-A7F5-5BE5D2E4238D', '360度考核得分', 'SurveyScore', 'Decimal', 18, 2),
+               ('2E8089B1-5B48-4138-A814-BC701C11079D', '绩效等级', 'AppraiseLevel', 'NVarChar', 50, 3),
+               ('06A9F0A0-D24B-41A8-B0C6-73340D3EE692', '周期总分', 'TotalScore', 'Decimal', 18, 4),
+               ('688F37FB-9CF3-49A7-A06A-B234AF0A4701', '修订总分', 'TotalEditScore', 'Decimal', 18, 5)) as F (ID, Name, Col, DataType, Len, Seq)
+  where not exists (select 1 from HRMS_Fields H where H.ID = F.ID::uuid);

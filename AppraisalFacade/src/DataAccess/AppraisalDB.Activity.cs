@@ -171,6 +171,64 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             return dataTable;
         }
 
+        public static void UpdateActivity(Guid id, Guid activityInstId, Guid messageId)
+        {
+            DbUtils.RunCommand("UPDATE AP_Objective_ActivitiesActor SET FActivityInstID = ?, FMessageID = ? WHERE FID = ?",
+                DbUtils.MakeGuidInParam("FActivityInstID", activityInstId), DbUtils.MakeGuidInParam("FMessageID", messageId), DbUtils.MakeGuidInParam("FID", id));
+        }
+
+        public static DataTable GetNodePerformers(Guid nodeDefineId, Guid actorId, Guid periodId, int examType, Guid groupId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT A.FID, A.FProcInstID, A.FMessageID, CASE WHEN COALESCE(P.ExamType, 0) = 1 THEN NULL ELSE P.EmpID END AS EM_ID, " +
+                "CASE WHEN COALESCE(P.ExamType, 0) = 1 THEN P.EmpID END AS OrgID, COALESCE(E.Name, U.Name) AS Name " +
+                "FROM AP_Objective_ActivitiesActor A INNER JOIN AP_Objective_ProcInsts P ON P.ID = A.FProcInstID " +
+                "LEFT JOIN HM_Employees E ON E.EM_ID = P.EmpID LEFT JOIN ORG_Unit U ON U.ID = P.EmpID " +
+                "WHERE A.FNodeDefineID = ? AND A.FActorID = ? AND P.PeriodID = ? AND COALESCE(P.ExamType, 0) = ? " +
+                "AND (? IS NULL OR P.EmpID IN (SELECT FPerformerID FROM AP_GroupPerformer WHERE FGroupID = ?))", out dataTable,
+                DbUtils.MakeGuidInParam("FNodeDefineID", nodeDefineId),
+                DbUtils.MakeGuidInParam("FActorID", actorId),
+                DbUtils.MakeGuidInParam("PeriodID", periodId),
+                DbUtils.MakeInt32InParam("ExamType", examType),
+                DbUtils.MakeGuidInParam("G0", groupId),
+                DbUtils.MakeGuidInParam("FGroupID", groupId));
+            return dataTable;
+        }
+
+        public static DataTable GetMessageStatus(Guid nodeDefineId, Guid periodId, Guid actorId, Guid messageId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT A.FProcInstID, (SELECT MAX(W.FStatus) FROM T_WF_RunAssignment W WHERE W.FNodeInstID = CAST(A.FActivityInstID AS varchar(36)) " +
+                "AND W.FResourceId = CAST(A.FActorID AS varchar(36))) AS Status FROM AP_Objective_ActivitiesActor A " +
+                "INNER JOIN AP_Objective_ProcInsts P ON P.ID = A.FProcInstID WHERE A.FNodeDefineID = ? AND P.PeriodID = ? AND A.FActorID = ? AND A.FMessageID = ?",
+                out dataTable,
+                DbUtils.MakeGuidInParam("FNodeDefineID", nodeDefineId),
+                DbUtils.MakeGuidInParam("PeriodID", periodId),
+                DbUtils.MakeGuidInParam("FActorID", actorId),
+                DbUtils.MakeGuidInParam("FMessageID", messageId));
+            return dataTable;
+        }
+
+        public static void DeleteByMessage(Guid messageId)
+        {
+            DbUtils.RunCommand("DELETE FROM AP_Objective_ActivitiesActor WHERE FMessageID = ?", DbUtils.MakeGuidInParam("FMessageID", messageId));
+        }
+
+        public static DataTable GetMessages(Guid procInstId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT DISTINCT FMessageID AS Fmessageid FROM AP_Objective_ActivitiesActor WHERE FProcInstID = ? AND FMessageID IS NOT NULL",
+                out dataTable, DbUtils.MakeGuidInParam("FProcInstID", procInstId));
+            return dataTable;
+        }
+
+        public static DataTable GetByMessage(Guid messageId)
+        {
+            DataTable dataTable;
+            DbUtils.RunSelectCommand("SELECT * FROM AP_Objective_ActivitiesActor WHERE FMessageID = ?", out dataTable, DbUtils.MakeGuidInParam("FMessageID", messageId));
+            return dataTable;
+        }
+
         /// <summary>
         /// 处理人在节点上处理的流程实例中，该节点评分为 status 的考核对象（PerformerId）。
         /// </summary>

@@ -172,8 +172,8 @@ namespace HrWebUIV92.Appraisal
         }
         private void DoAntiAudit()
         {
-            CurrentUser = User.GetUser(WebUtils.GetCurrentUserName());
-            Guid ownerID = CurrentUser.Owner;
+            CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
+            Guid ownerID = CurrentUser.Owner.ID;
 
             #region Component IDs resolving
 

@@ -57,7 +57,7 @@ namespace HrWebUIV92.Appraisal
             {
                 MyBanner1.text = HRResource.GetResource("职员列表", "009036041753");
             }
-            RangesCode = WebUtils.GetPermissionCode(new Guid("22117A89-5C9F-44D8-8433-FB59870332EA"));//目标制定
+            RangesCode = WebUtils.GetPermissionCode(new Guid[] { new Guid("22117A89-5C9F-44D8-8433-FB59870332EA") });//目标制定
 		}
 		
         #region Web Form Designer generated code

@@ -4210,7 +4210,7 @@ namespace HrWebUIV92.Appraisal
                 if (blockInfos[0] != "")
                 {
                     string[] levelLists = blockInfos[0].Split('$');
-                    User user = CurrentEmployee.User;
+                    Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = CurrentEmployee.User;
                     Guid appraiser = CurrentEmployee.ID;
                     string gatherId = AppraiseGather.GetGatherId(_performerId, _periodId);
                     AppraiseGather.SaveAppraiseLevel(gatherId, levelLists[0], (levelLists[1] == "") ? null : levelLists[1], '#', appraiser);

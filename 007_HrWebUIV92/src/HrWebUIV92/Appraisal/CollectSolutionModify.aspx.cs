@@ -172,7 +172,7 @@ namespace HrWebUIV92.Appraisal
 				txtName.Text = collect.Name;
 				txtStatus.Text = collect.StatusString;
 
-				RangeCode = OrganizationalUnit.GetOrganizationalUnit(collect.UnitId).Code;
+				RangeCode = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit.GetOrganizationalUnit(collect.UnitId).Code;
 
 				if(IsEmpExamType)
 				{

@@ -618,7 +618,7 @@ namespace HrWebUIV92.Appraisal
             string xmlData = KDXGrid1.DataXml;
             XmlDocument xml = new XmlDocument();
             xml.LoadXml(xmlData);
-            string kpiCategoryID;
+            Guid kpiCategoryID;
             XmlNodeList rowNodes = xml.GetElementsByTagName("ROW");
             foreach (XmlElement rowNode in rowNodes)
             {

@@ -198,7 +198,7 @@ namespace HrWebUIV92.Appraisal
                         foreach (DataRow dr in dt.Rows)
                         {
                             OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit((Guid)dr["position_id"]);
-                            if (org.StatusID == "2")
+                            if (org.StatusID == 2)
                             {
                                 string name = org.Name;
                                 Status = "cannotstart";

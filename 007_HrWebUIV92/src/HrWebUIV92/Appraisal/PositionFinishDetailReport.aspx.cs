@@ -165,7 +165,7 @@ namespace HrWebUIV92.Appraisal
             {
                 string[] unitIds = soqlSolution[2].Split(',');
                 Guid guUnitId = new Guid(unitIds[1]);
-                Kingdee.ERP.HRMS.Model.HumanSystem.OrganizationalUnit unit = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit.GetOrganizationalUnit(guUnitId);
+                Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit unit = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit.GetOrganizationalUnit(guUnitId);
                 OtherJonStr = " AND D.Code Like '" + (unit.Code ?? "").Replace("'", "''") + "%' ";
             }
             string ResultSoql = "";

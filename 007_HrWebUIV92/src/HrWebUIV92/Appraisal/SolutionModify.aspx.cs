@@ -2136,8 +2136,8 @@ namespace HrWebUIV92.Appraisal
                 {
                     rbRange.Checked = true;
                     rbnIsEditTotalScore.SelectedIndex = 0;
-                    decimal temp = solution.EditRange * 100;
-                    this.txtEditRange.Text = temp.ToString("0.00");
+                    decimal editRate = solution.EditRange * 100;
+                    this.txtEditRange.Text = editRate.ToString("0.00");
                 }
                 if (solution.EditTotalScoreType == EditPeriodScoreType.Range)
                 {

@@ -141,7 +141,7 @@ namespace HrWebUIV92.Appraisal
                     PermissionString = new Guid("BCCB4126-C827-4CEC-8EE2-A0751DB35874");
                 }                
                 ValidatePermission(PermissionString);
-                RangesCode = WebUtils.GetPermissionCode(PermissionString);
+                RangesCode = WebUtils.GetPermissionCode(new Guid[] { PermissionString });
 
                 txtUnitName.Text = "";
 

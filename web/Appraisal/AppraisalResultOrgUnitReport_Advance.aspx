@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.AppraisalResultOrgUnitReport_Advance" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>AppraisalResultOrgUnitReport_Advance</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:TextBox id="txtUnitName" runat="server" />
+    <input type="hidden" id="hdunitid" runat="server" />
+    <asp:TextBox id="txtPeriodSolutionName" runat="server" />
+    <input type="hidden" id="hdPeriodId" runat="server" />
+  </form>
+</body>
+</html>

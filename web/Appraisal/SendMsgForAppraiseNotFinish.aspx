@@ -1,0 +1,38 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.SendMsgForAppraiseNotFinish" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SendMsgForAppraiseNotFinish</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:DropDownList id="ddlSolution" runat="server" AutoPostBack="true" />
+    <asp:DropDownList id="ddlPeriod" runat="server" AutoPostBack="true" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="PositionName" />
+        <asp:BoundColumn DataField="UnitName" />
+        <asp:BoundColumn DataField="StatusName" />
+        <asp:BoundColumn DataField="ActorName" />
+        <asp:BoundColumn DataField="ActorPositionName" />
+        <asp:BoundColumn DataField="ActorUnitName" />
+      </Columns>
+    </kd:KDGrid>
+    <asp:LinkButton id="lbSend" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:CheckBox id="chkChecked" runat="server" />
+    <asp:CheckBox id="chkObjectSender" runat="server" />
+    <asp:CheckBox id="chkSendPerson" runat="server" />
+    <input type="hidden" id="hdRecipientId" runat="server" />
+    <input type="hidden" id="hdSelectedId" runat="server" />
+    <input type="hidden" id="hdSendType" runat="server" />
+    <asp:TextBox id="txtRecipient" runat="server" />
+    <input type="hidden" id="hdSelectedDataSource" runat="server" />
+    <asp:Panel id="pnlVisible" runat="server" />
+  </form>
+</body>
+</html>
