@@ -115,6 +115,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 设方案级流程（null 为去掉，SolutionModify）。
+        /// </summary>
+        public void SetProcess(Kingdee.ERP.HRMS.Base.Workflow.Process process)
+        {
+            SetProcess(process == null ? Guid.Empty : process.Id);
+        }
+
+        /// <summary>
         /// 去掉方案的方案级流程。
         /// </summary>
         public static void DeleteSolutionProcess(Guid solutionId)

@@ -21,6 +21,7 @@ using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.Common;
 
 using Kingdee.ERP.HRMS.Base.Workflow;
+using Process = Kingdee.ERP.HRMS.Base.Workflow.Process;
 
 using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Erp.Base.Workflow.Enactment;
@@ -1516,7 +1517,7 @@ namespace HrWebUIV92.Appraisal
             {
                 if (obj.FormulaID != Guid.Empty)
                 {
-                    decimal tmppoint = AppraisalReport.Compute(obj.FormulaID, objectiveProcInsts.PerformerId, examType);
+                    decimal tmppoint = Kingdee.ERP.HRMS.BusinessFacade.Appraisal.AppraisalReport.Compute(obj.FormulaID, objectiveProcInsts.PerformerId, examType);
                     tmppoint = Math.Round(tmppoint, 2);
                     ObjectiveDetailData.CreateObjectiveDetailData(objectiveActivityInsts.Id, obj.Id, tmppoint);
                 }

@@ -1,0 +1,203 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.SolutionModify" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>SolutionModify</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:RegularExpressionValidator id="Validator4" runat="server" ControlToValidate="txtName" />
+    <asp:RegularExpressionValidator id="Validator3" runat="server" ControlToValidate="txtName" />
+    <asp:RegularExpressionValidator id="Validator2" runat="server" ControlToValidate="txtName" />
+    <asp:RegularExpressionValidator id="Validator6" runat="server" ControlToValidate="txtName" />
+    <asp:RequiredFieldValidator id="Validator1" runat="server" ControlToValidate="txtName" />
+    <asp:RequiredFieldValidator id="Validator7" runat="server" ControlToValidate="txtName" />
+    <asp:RequiredFieldValidator id="Validator5" runat="server" ControlToValidate="txtName" />
+    <asp:CheckBox id="chkPercent" runat="server" />
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <asp:Label id="PeriodSendDownText" runat="server" />
+    <input type="hidden" id="hdSenddownFlag" runat="server" />
+    <input type="hidden" id="hdScoreOverrun" runat="server" />
+    <input type="checkbox" id="chkNotViewSelf" runat="server" />
+    <input type="checkbox" id="chkNotViewAssigner" runat="server" />
+    <input type="hidden" id="hdAssigners" runat="server" />
+    <input type="hidden" id="hdWeightOverrun" runat="server" />
+    <input type="hidden" id="hdOldWeightOverrun" runat="server" />
+    <asp:TextBox id="txtAssigners" runat="server" />
+    <input type="hidden" id="tabIndex" runat="server" />
+    <asp:TextBox id="txtName" runat="server" />
+    <asp:TextBox id="txtSequence" runat="server" />
+    <asp:TextBox id="txtCompany" runat="server" />
+    <input type="checkbox" id="appraiseMethod_objective" runat="server" />
+    <input type="checkbox" id="appraiseMethod_survey" runat="server" />
+    <asp:DropDownList id="ddlTimeSpan" runat="server" />
+    <input type="hidden" id="solution_valid_from" runat="server" />
+    <input type="hidden" id="solution_valid_to" runat="server" />
+    <input type="hidden" id="arraySerializeText" runat="server" />
+    <input type="hidden" id="objectid" runat="server" />
+    <input type="hidden" id="removePositionArrayText" runat="server" />
+    <input type="hidden" id="periodDeletedList" runat="server" />
+    <input type="hidden" id="hdExistInvalidationPosition" runat="server" />
+    <input type="hidden" id="hdExistAppraisalPeriod" runat="server" />
+    <input type="hidden" id="hdSolutionClosed" runat="server" />
+    <input type="hidden" id="hdKPICategoryAndSendType" runat="server" />
+    <input type="hidden" id="hdWorkflowControlType" runat="server" />
+    <input type="hidden" id="hdKPICategoryAndSendTypeNew" runat="server" />
+    <input type="hidden" id="hdKPICategoryAndSendTypeOld" runat="server" />
+    <input type="hidden" id="hdWorkflowControlTypeNew" runat="server" />
+    <input type="hidden" id="hdScoreMetric" runat="server" />
+    <input type="hidden" id="hdAlertEmpIds" runat="server" />
+    <input type="hidden" id="hdAlertPositionIds" runat="server" />
+    <input type="hidden" id="hdAlertUnitIds" runat="server" />
+    <input type="hidden" id="hdCurrUseKPICategory" runat="server" />
+    <input type="hidden" id="hdIsQueryObject" runat="server" />
+    <input type="hidden" id="hdCurObjectType" runat="server" />
+    <input type="hidden" id="hdFormulaId" runat="server" />
+    <input type="hidden" id="hdPeriodKPIId" runat="server" />
+    <input type="hidden" id="hdPeriodID" runat="server" />
+    <input type="hidden" id="hdSelectedNames" runat="server" />
+    <input type="hidden" id="hdSelectedTypes" runat="server" />
+    <input type="hidden" id="hdSelectedObjectIDs" runat="server" />
+    <input type="hidden" id="hdObjectiveWeightType" runat="server" />
+    <input type="hidden" id="company_id" runat="server" />
+    <asp:RadioButtonList id="rbnObjectiveCreateMode" runat="server" />
+    <asp:RadioButtonList id="rbnIsEditTotalScore" runat="server" />
+    <kd:KDGrid id="dgPositionList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgGroupList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgSurveyGroupList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgPeriodList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Name" />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgWorkflow" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <kd:KDGrid id="dgAppealWorkflow" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+        <asp:TemplateColumn />
+      </Columns>
+    </kd:KDGrid>
+    <asp:TextBox id="txtMiniScore" runat="server" />
+    <asp:TextBox id="txtMaxScore" runat="server" />
+    <asp:TextBox id="txtRemark" runat="server" />
+    <asp:Label id="labScoreMetric" runat="server" />
+    <asp:TextBox id="txtSolutionMetric" runat="server" />
+    <asp:TextBox id="txtEditRange" runat="server" />
+    <asp:TextBox id="txtEditMin" runat="server" />
+    <asp:TextBox id="txtEditMax" runat="server" />
+    <asp:TextBox id="txtAppraiseMethod_objective" runat="server" />
+    <asp:TextBox id="txtAppraiseMethod_survey" runat="server" />
+    <asp:RadioButton id="rbFromTo" runat="server" />
+    <asp:RadioButton id="rbRange" runat="server" />
+    <asp:RadioButton id="rbNolimit" runat="server" />
+    <asp:RadioButton id="rbLevelScore" runat="server" />
+    <asp:RadioButton id="rbLevelScoreFromTo" runat="server" />
+    <asp:LinkButton id="lknSave" runat="server" />
+    <asp:LinkButton id="lknSave360" runat="server" />
+    <asp:LinkButton id="lknRemovePosition" runat="server" />
+    <asp:LinkButton id="lknAddPosition" runat="server" />
+    <asp:LinkButton id="lknAddEmployee" runat="server" />
+    <asp:LinkButton id="lknAddUnit" runat="server" />
+    <asp:LinkButton id="lbSetUnitManager" runat="server" />
+    <asp:LinkButton id="lbProcess" runat="server" />
+    <asp:LinkButton id="lbProcessDrop" runat="server" />
+    <asp:LinkButton id="lknRemovePeriod" runat="server" />
+    <asp:LinkButton id="lbPeriod" runat="server" />
+    <asp:LinkButton id="lbSurveyGroup" runat="server" />
+    <asp:LinkButton id="lbKPI" runat="server" />
+    <asp:LinkButton id="lbEmployeeSearch" runat="server" />
+    <asp:LinkButton id="lbRefresh" runat="server" />
+    <asp:LinkButton id="lbInsertFormula" runat="server" />
+    <asp:LinkButton id="lbDeleteFormula" runat="server" />
+    <asp:LinkButton id="lbDoSender" runat="server" />
+    <asp:LinkButton id="lbUnDoSender" runat="server" />
+    <asp:RadioButtonList id="rbnWeekPlan" runat="server" />
+    <asp:RadioButtonList id="rbnObjectiveWeightType" runat="server" />
+    <asp:RadioButton id="AssessmentMode1" runat="server" />
+    <asp:RadioButton id="AssessmentMode2" runat="server" />
+    <asp:RadioButton id="AssessmentMode3" runat="server" />
+    <asp:RadioButton id="AssessmentMode4" runat="server" />
+    <asp:RadioButton id="AssessmentMode5" runat="server" />
+    <asp:RadioButton id="AssessmentMode6" runat="server" />
+    <asp:RadioButtonList id="rbnIsWorkflow" runat="server" />
+    <asp:DropDownList id="drdWeekPlanInterval" runat="server" />
+    <asp:DropDownList id="ddlPeriod" runat="server" />
+    <asp:CheckBox id="chkEssentialityGroup" runat="server" />
+    <asp:DropDownList id="ddlEssentialityGroup" runat="server" />
+    <asp:DropDownList id="ddlLevelScoreGroup" runat="server" />
+    <asp:DropDownList id="ddlAppLevelList" runat="server" />
+    <asp:TextBox id="txtSolutionType" runat="server" />
+    <input type="radio" id="chk10" name="chkSurvey" runat="server" />
+    <input type="radio" id="chk20" name="chkSurvey" runat="server" />
+    <input type="radio" id="chk21" name="chkSurveyMark" runat="server" />
+    <input type="radio" id="chk22" name="chkSurveyMark" runat="server" />
+    <input type="hidden" id="chks" runat="server" />
+    <input type="hidden" id="hdSurveyMustMark" runat="server" />
+    <input type="hidden" id="hdSurveySelfMark" runat="server" />
+    <input type="hidden" id="allowalert" runat="server" />
+    <input type="hidden" id="hdAppLevelConfirmMode" runat="server" />
+    <input type="hidden" id="hdOldAppLevelConfirmMode" runat="server" />
+    <input type="hidden" id="hdIsHaveChange" runat="server" />
+    <input type="hidden" id="hdappLevelInputMode" runat="server" />
+    <input type="hidden" id="hdAppLevelGroupId" runat="server" />
+    <input type="hidden" id="hdSubordinateView" runat="server" />
+    <input type="hidden" id="hdSubmitMode" runat="server" />
+    <input type="hidden" id="hdUnitManager" runat="server" />
+    <input type="hidden" id="hdCustomSequence" runat="server" />
+    <input type="hidden" id="hdForewarn" runat="server" />
+    <input type="hidden" id="hdSelfViewControl" runat="server" />
+    <asp:Panel id="summaryPanel" runat="server" />
+    <asp:Panel id="summaryPanel_unit" runat="server" />
+    <input type="hidden" id="hdGroupId" runat="server" />
+    <asp:LinkButton id="lbDeleteGroupRecord" runat="server" />
+  </form>
+</body>
+</html>
