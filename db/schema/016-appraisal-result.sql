@@ -137,3 +137,17 @@ insert into HRMS_Fields (ID, TableID, Name, Sys_Field_Name_, DataType, InputType
                ('06A9F0A0-D24B-41A8-B0C6-73340D3EE692', '周期总分', 'TotalScore', 'Decimal', 18, 4),
                ('688F37FB-9CF3-49A7-A06A-B234AF0A4701', '修订总分', 'TotalEditScore', 'Decimal', 18, 5)) as F (ID, Name, Col, DataType, Len, Seq)
   where not exists (select 1 from HRMS_Fields H where H.ID = F.ID::uuid);
+
+-- The rights of the appraisal work centre (the solutions and periods SendMsgForAppraiseNotFinish lists, and whom it may
+-- remind), given like the other appraisal rights to the common user's position over 总公司 (推断).
+insert into HRMS_Permissions (ID, Name, RightType) values
+  ('D0E064CF-7FA7-4C72-8AF0-CC9F38B8A71F', '绩效考核工作中心', 1), ('5DC8AD71-4A43-42D6-8E94-228960D937EF', '绩效考核工作中心授权', 1)
+  on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID)
+  select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', ID from HRMS_Permissions P
+  where ID in ('D0E064CF-7FA7-4C72-8AF0-CC9F38B8A71F', '5DC8AD71-4A43-42D6-8E94-228960D937EF')
+    and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = P.ID);
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
+  select PositionID, RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
+  where PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and RightID in ('D0E064CF-7FA7-4C72-8AF0-CC9F38B8A71F', '5DC8AD71-4A43-42D6-8E94-228960D937EF')
+    and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);

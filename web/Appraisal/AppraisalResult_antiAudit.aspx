@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.AppraisalResult_antiAudit" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
 <!DOCTYPE html>
 <html>
 <head>
@@ -7,6 +8,12 @@
 </head>
 <body>
   <form id="Form1" runat="server">
+    <asp:LinkButton id="lbSure" runat="server" />
+    <erp:KDErpButton id="btnSure" runat="server" />
+    <erp:KDErpButton id="btnHightLevel" runat="server" />
+    <asp:Literal id="ltscript" runat="server" />
+    <asp:Label id="message" runat="server" />
+    <asp:Literal id="title" runat="server" />
   </form>
 </body>
 </html>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.ErrHandle.HumanSystemError" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.ErrHandle.HumanSystemError" ValidateRequest="false" %>
 <!DOCTYPE html>
 <html>
 <head>

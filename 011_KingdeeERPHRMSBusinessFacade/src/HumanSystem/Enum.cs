@@ -131,14 +131,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// 停职
         /// </summary>
         OutOfPosition = 4,
-        /// <summary>
-        /// 在职（考核页面的名称：周期启动和重启目标流程时要求负责人、评估人在职）
-        /// </summary>
-        InPost = Accession, // 推断
-        /// <summary>
-        /// 在职（同 InPost）
-        /// </summary>
-        IN = Accession, // 推断
     }
 
     /// <summary>

@@ -1597,7 +1597,7 @@ namespace HrWebUIV92.Appraisal
                         WfResource resource = (WfResource)de2.Value;
                         Guid user2Id = new Guid(resource.Key);
                         Employee teacher = Employee.GetEmployee(user2Id);
-                        if (teacher != null && teacher.Status != Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Status.IN)
+                        if (teacher != null && teacher.Status != Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Status.Accession)
                         {
                             throw new Exception(HRResource.GetResource("找不到下一节点的处理人", "009036041547"));
                         }

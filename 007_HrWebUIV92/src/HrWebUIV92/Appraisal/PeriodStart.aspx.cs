@@ -229,7 +229,7 @@ namespace HrWebUIV92.Appraisal
                             }
 
                             Employee em = Employee.GetEmployee(emid);
-                            if (em.Status != Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Status.InPost)
+                            if (em.Status != Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Status.Accession)
                             {
                                 ouNames = org.Name;
                                 Status = "cannotstart";
