@@ -5,8 +5,12 @@
 // Kingdee.ERP.HRMS.SystemFrameworks.SystemManager: the name points there.
 global using SystemManager = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager;
 namespace Kingdee.ERP.HRMS.BusinessFacade.BudgetSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.BMSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.Employ { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.HrSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.OperationSystem { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.PermissionSystem { }
+namespace Kingdee.ERP.HRMS.BusinessFacade.SystemSetting { }
 namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem { }
 namespace Kingdee.ERP.HRMS.Common.Services { }
 namespace Kingdee.ERP.HRMS.Common.Utils { }
@@ -16,4 +20,5 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.Encrypt { }
 namespace Kingdee.ERP.HRMS.SystemFrameworks.Web { }
 namespace Kingdee.ERP.HRMS.Web.UI { }
 namespace Kingdee.ERP.HRMS.WebUI.UserControls.Tree { }
+namespace Kingdee.ERP.HRMS.WebUI.WebUI { }
 namespace Kingdee.ERP.HRMS.Entity { }

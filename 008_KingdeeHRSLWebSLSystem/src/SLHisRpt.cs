@@ -60,7 +60,7 @@ namespace Kingdee.HR_SLWeb.SLSystem {
             this.MyBanner.text = HRResource.GetResource("职员薪酬变更历史记录表", "009024037445");
             //权限
             //取得当前人
-            User currUser = User.GetUser(new Guid(UserID));
+            User currUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(new Guid(UserID));
             string owneruuId = string.Empty;
             if (currUser.Owner != null) owneruuId = currUser.Owner.ID.ToString();
             LedgerSetup ledger = new LedgerSetup();

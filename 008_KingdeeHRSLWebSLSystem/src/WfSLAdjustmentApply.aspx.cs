@@ -328,7 +328,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 DataTable dt;
                 if (hdSubjectID.Value != "")
                 {
-                    dt = BaseSystem.PubAttachmentFile.GetListBySourceId(SourceType, hdSubjectID.Value);
+                    dt = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.PubAttachmentFile.GetListBySourceId(SourceType, hdSubjectID.Value);
                     if (dt.Rows.Count > 0)
                     {
                         DisPlay = "1";
@@ -642,7 +642,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
                         EventArgument = Request.Params["__EVENTARGUMENT"];
                         _wfSLBill = new WfSLBill(new Guid(BillID));
                         FormURL = "SLSystem/WfSLAdjustmentApply.aspx?Working=1&BillID=" + BillID;
-                        user = User.GetUser(System.Web.HttpContext.Current.User.Identity.Name);
+                        user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(System.Web.HttpContext.Current.User.Identity.Name);
 
                         subject = string.Format(subject, Subject);
                         ProcessManage.StartProcess(user.Owner, EventArgument, _wfSLBill, FormURL, subject);

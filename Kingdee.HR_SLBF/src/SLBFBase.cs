@@ -149,6 +149,57 @@ namespace Kingdee.HR_SLBF
             return p;
         }
 
+        /// <summary>
+        /// 电子表格单元类型串中日期列的类型：cellTypes 以 | 分隔，未带类型（无 "="）的字段在 dt 中为日期列时改为 "字段=Date"
+        /// </summary>
+        public static string ReplaceSpreadDateType(DataTable dt, string cellTypes)
+        {
+            string[] types = cellTypes.Split('|');
+            for (int i = 0; i < types.Length; i++)
+            {
+                if (types[i].IndexOf('=') < 0 && dt.Columns.Contains(types[i]) && dt.Columns[types[i]].DataType == typeof(DateTime))
+                {
+                    types[i] = types[i] + "=Date";
+                }
+            }
+            return string.Join("|", types);
+        }
+
+        /// <summary>
+        /// 给薪酬表加一列（已有则不加）：薪酬项目的 FEmpField、薪酬属性的 "表!字段"、薪点项目的 FSPointFieldName。
+        /// 列名取自这些定义，小写并加引号，同页面 SQL 中 [名称] 的写法。
+        /// </summary>
+        protected static void EnsureColumn(string table, string column, string sqlType)
+        {
+            if (column == null || column.Trim() == "")
+            {
+                return;
+            }
+            Execute("alter table " + table + " add column if not exists \"" + column.Trim().ToLowerInvariant().Replace("\"", "") + "\" " + sqlType);
+        }
+
+        /// <summary>
+        /// 列名的 SQL 写法（同 EnsureColumn）
+        /// </summary>
+        protected static string Col(string column)
+        {
+            return "\"" + column.Trim().ToLowerInvariant().Replace("\"", "") + "\"";
+        }
+
+        protected static IDbDataParameter DecimalParam(string name, object value)
+        {
+            IDbDataParameter p = DbUtils.MakeDecimalInParam(name, 0m);
+            p.Value = value == null || value.ToString().Trim() == "" ? (object)DBNull.Value : Convert.ToDecimal(value);
+            return p;
+        }
+
+        protected static IDbDataParameter ObjectGuidParam(string name, object value)
+        {
+            IDbDataParameter p = DbUtils.MakeGuidInParam(name, Guid.Empty);
+            p.Value = value == null || value == DBNull.Value || value.ToString().Trim() == "" ? (object)DBNull.Value : new Guid(value.ToString());
+            return p;
+        }
+
         #endregion
     }
 }

@@ -107,5 +107,27 @@ namespace Kingdee.HR_SLBF
         }
 
         #endregion
+
+        /// <summary>
+        /// 批量删除定薪公式：arg 为 "IDs=ID\tID..\nNames=名称\t名称..\n"（也可以逗号分隔）；返回逐个公式的结果
+        /// </summary>
+        public string BatchDelete(string arg)
+        {
+            char[] split = new char[] { '\t', ',' };
+            string[] ids = GetFromArgStr("IDs", arg, "", "=", "\n").Split(split);
+            string[] names = GetFromArgStr("Names", arg, "", "=", "\n").Split(split);
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            for (int i = 0; i < ids.Length; i++)
+            {
+                Guid id = SalaryVersion.ToGuid(ids[i]);
+                if (id == Guid.Empty)
+                {
+                    continue;
+                }
+                Execute("delete from HR_PUB_Formula where ID = ? and Type = ?", GuidParam("ID", id), IntParam("Type", SalaryFormulaType));
+                sb.Append("[" + (i < names.Length ? names[i] : "") + "]删除成功\n");
+            }
+            return sb.ToString();
+        }
     }
 }

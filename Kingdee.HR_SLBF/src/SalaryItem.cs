@@ -142,5 +142,73 @@ namespace Kingdee.HR_SLBF
         }
 
         #endregion
+
+        #region 薪酬项目的维护（SLDataDispose）
+
+        /// <summary>
+        /// 工资项目（t_PAItem.FItemID）是否已加入薪酬项目
+        /// </summary>
+        public bool isSalaryItemExistsByItemID(int itemID)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from HR_PL_SLItem where FItemID = ?", IntParam("FItemID", itemID))) > 0;
+        }
+
+        /// <summary>
+        /// 把工资项目加入类别：lst 为 类别ID, 工资项目ID。定级表 HR_PL_DefGrade 和金额表 HR_PL_SalaryLayout_DefAmount
+        /// 随之有该项目的列（工资项目的 FEmpField；金额表另有调整前的 FEmpField_）。
+        /// </summary>
+        public void AddSalaryItem(params object[] lst)
+        {
+            int itemID = Convert.ToInt32(lst[1]);
+            Execute("insert into HR_PL_SLItem (FID, FItemID, FCategoryID) values (?, ?, ?)",
+                GuidParam("FID", Guid.NewGuid()), IntParam("FItemID", itemID), GuidParam("FCategoryID", (Guid)lst[0]));
+            AddItemColumns(Convert.ToString(Scalar("select FEmpField from t_PAItem where FItemID = ?", IntParam("FItemID", itemID))));
+        }
+
+        /// <summary>
+        /// 薪酬项目在定级表和金额表中的列
+        /// </summary>
+        internal static void AddItemColumns(string empField)
+        {
+            EnsureColumn("HR_PL_DefGrade", empField, "uuid");
+            EnsureColumn("HR_PL_SalaryLayout_DefAmount", empField, "numeric(18, 4)");
+            EnsureColumn("HR_PL_SalaryLayout_DefAmount", empField + "_", "numeric(18, 4)");
+        }
+
+        /// <summary>
+        /// 移除薪酬项目：lst[0] 为薪酬项目ID
+        /// </summary>
+        public void DeleteSPItem(params object[] lst)
+        {
+            Execute("delete from HR_PL_SLItem where FID = ?", GuidParam("FID", (Guid)lst[0]));
+        }
+
+        /// <summary>
+        /// 置为无效前检查：已在薪酬方案中使用时 "-5"，否则 "0"
+        /// </summary>
+        public string CheckDataBeforeSetSalaryItemInvalid(string id)
+        {
+            object count = Scalar("select count(*) from HR_PL_StandardSItem where FSItemID = ?", GuidParam("FSItemID", new Guid(id)));
+            return Convert.ToInt32(count) > 0 ? "-5" : "0";
+        }
+
+        /// <summary>
+        /// 设置有效状态：lst 为 薪酬项目ID, 状态（1 有效，0 无效）
+        /// </summary>
+        public void SetSalaryItemValidStatus(params object[] lst)
+        {
+            Execute("update HR_PL_SLItem set FisValidation = ? where FID = ?", IntParam("FisValidation", Convert.ToInt32(lst[1])), GuidParam("FID", (Guid)lst[0]));
+        }
+
+        /// <summary>
+        /// 保存实发日期单位和是否显示：lst 为 薪酬项目ID, 时间单位, 是否显示
+        /// </summary>
+        public void Save(params object[] lst)
+        {
+            Execute("update HR_PL_SLItem set FPutDateUnit = ?, FisVisibled = ? where FID = ?",
+                IntParam("FPutDateUnit", Convert.ToInt32(lst[1])), IntParam("FisVisibled", Convert.ToInt32(lst[2])), GuidParam("FID", (Guid)lst[0]));
+        }
+
+        #endregion
     }
 }

@@ -292,5 +292,55 @@ namespace Kingdee.HR_SLBF
             int v;
             return int.TryParse((s ?? "").Trim(), out v) ? v : defVal;
         }
+
+        #region 版本目录树（SLDataDispose）
+
+        private static DataTable VersionTree(string where, params IDbDataParameter[] prams)
+        {
+            return SelectTable("select V.FID, V.FCode, V.FName, V.FCreateDate, V.FStartDate, V.FEndDate, V.FPublishDate from HR_PL_Version V where " + where + " order by V.FCode", prams);
+        }
+
+        /// <summary>
+        /// 定级定薪版本（FVerType 2）：FID, FCode, FName, FCreateDate, FStartDate, FEndDate, FPublishDate
+        /// </summary>
+        public DataTable GetSLGradeVer()
+        {
+            return VersionTree("V.FVerType = 2");
+        }
+
+        /// <summary>
+        /// 已发布的定级定薪版本
+        /// </summary>
+        public DataTable GetSLPulishGradeVer()
+        {
+            return VersionTree("V.FVerType = 2 and V.FState = 2");
+        }
+
+        /// <summary>
+        /// 已发布的薪点方案（FVerType 1）
+        /// </summary>
+        public DataTable GetPublishSLSPointVer()
+        {
+            return VersionTree("V.FVerType = 1 and V.FState = 2");
+        }
+
+        /// <summary>
+        /// 职员可用的已发布薪点方案：未指定组织单元的，或指定的组织单元是职员任职单元或其上级的
+        /// </summary>
+        public DataTable GetPublishSLSPointVerByEmpRight(Guid empID)
+        {
+            return VersionTree("V.FVerType = 1 and V.FState = 2 and (V.FUnitID is null or exists (select 1 from ORG_Unit U, HR_V_SLDefGradeCalc_EmployeeInfo E"
+                + " where U.ID = V.FUnitID and E.EM_ID = ? and (E.K3UnitCode = U.Code or E.K3UnitCode like U.Code || '.%')))", GuidParam("EM_ID", empID));
+        }
+
+        /// <summary>
+        /// 版本下是否已有职员的薪酬记录：有为 1，没有为 0
+        /// </summary>
+        public int CheckDataExistBF(Guid verID)
+        {
+            return Convert.ToInt32(Scalar("select count(*) from HR_PL_SalaryLayout_DefProp where FVersionID = ?", GuidParam("FVersionID", verID))) > 0 ? 1 : 0;
+        }
+
+        #endregion
     }
 }

@@ -10,7 +10,7 @@ namespace Kingdee.HR_SLBF
     /// </summary>
     public class WfSLBillInfo : SLBFBase
     {
-        public Guid ID = Guid.Empty;
+        public Guid ID { get; set; } // 属性：工作流按属性名 ID 取业务对象的ID
         public string Subject = "";
         public Guid VersionID = Guid.Empty;
         public int ServiceType;
@@ -74,5 +74,46 @@ namespace Kingdee.HR_SLBF
         {
             Execute("delete from HR_PL_WfSLBill where FID = ?", GuidParam("FID", billID));
         }
+
+        #region 单据的薪酬项目和属性
+
+        /// <summary>
+        /// 记下单据所用的薪酬项目和属性：方案中的薪酬项目（定薪单 serviceType 1 取定薪的，调薪单 2 取调薪的）和方案选中的属性
+        /// </summary>
+        public static void AddBillSchemaInfo(Guid billID, Guid versionID, int serviceType)
+        {
+            Execute("delete from HR_PL_WfSLBillSchema where FBillID = ?", GuidParam("FBillID", billID));
+            Execute("insert into HR_PL_WfSLBillSchema (FBillID, FType, FRefID, FSequence) select ?, 1, FSItemID, FSequence from HR_PL_StandardSItem"
+                + " where FVersionID = ? and " + (serviceType == 2 ? "FIsAdjust" : "FIsWage") + " = 1", GuidParam("FBillID", billID), GuidParam("FVersionID", versionID));
+            Execute("insert into HR_PL_WfSLBillSchema (FBillID, FType, FRefID, FSequence) select ?, 2, FPropertyID, FSequence from HR_PL_VersionProperty"
+                + " where FVersionID = ? and Fselected = 1", GuidParam("FBillID", billID), GuidParam("FVersionID", versionID));
+        }
+
+        /// <summary>
+        /// 单据的薪酬项目：FID, FItemID, FEmpField, FITEMNAME, FITEMNAME_CHT, FITEMNAME_EN（按顺序）；其列在金额表中都已建好
+        /// </summary>
+        public DataTable GetSalaryItemSchema()
+        {
+            DataTable dt = SelectTable("select I.FID, P.FItemID, P.FEmpField, P.FItemName as FITEMNAME, P.FItemName_CHT as FITEMNAME_CHT, P.FItemName_EN as FITEMNAME_EN"
+                + " from HR_PL_WfSLBillSchema S inner join HR_PL_SLItem I on I.FID = S.FRefID inner join t_PAItem P on P.FItemID = I.FItemID"
+                + " where S.FBillID = ? and S.FType = 1 order by S.FSequence, P.FEmpField", GuidParam("FBillID", ID));
+            foreach (DataRow dr in dt.Rows)
+            {
+                SalaryItem.AddItemColumns(dr["FEmpField"].ToString());
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// 单据的属性：FID, FFieldName, FFieldName_CHT, FFieldName_EN, SqlFieldName（记录表中的列 "表!字段"）
+        /// </summary>
+        public DataTable GetSalaryPropSchema()
+        {
+            return SelectTable("select P.FID, P.FFieldName, P.FFieldName_CHT, P.FFieldName_EN, P.FSqlTableName || '!' || P.FSqlFieldName as SqlFieldName"
+                + " from HR_PL_WfSLBillSchema S inner join HR_V_PL_EntityPropPool P on P.FID = S.FRefID where S.FBillID = ? and S.FType = 2 order by S.FSequence",
+                GuidParam("FBillID", ID));
+        }
+
+        #endregion
     }
 }
