@@ -41,6 +41,7 @@ namespace Kingdee.HR_SLBF
         public string CheckSLItemExists(string strwhere)
         {
             Guid id = SalaryVersion.ToGuid(GetFromArgStr("FID", strwhere));
+            id = id == Guid.Empty ? Guid.NewGuid() : id; // 新增：与任何已有的都不同（Guid.Empty 作参数为 null）
             object count = Scalar("select count(*) from HR_PL_SalaryPointItem where (FCode = ? or FName = ?) and FID <> ?",
                 TextParam("FCode", GetFromArgStr("FCODE", strwhere).Trim()), TextParam("FName", GetFromArgStr("FNAME", strwhere).Trim()),
                 GuidParam("FID", id));

@@ -42,6 +42,7 @@ namespace Kingdee.HR_SLBF
         public string CheckSLItemDataExists(string data)
         {
             Guid id = SalaryVersion.ToGuid(GetFromArgStr("FID", data));
+            id = id == Guid.Empty ? Guid.NewGuid() : id; // 新增：与任何已有的都不同（Guid.Empty 作参数为 null）
             Guid itemID = SalaryVersion.ToGuid(GetFromArgStr("FSPItemID", data));
             string code = GetFromArgStr("FCode", data).Trim(), refID = GetFromArgStr("RefID", data).Trim();
             object count = Scalar("select count(*) from HR_PL_SPointItemData where FSPItemID = ? and FID <> ? and ((FCode = ? and FCode <> '') or FName = ?)",

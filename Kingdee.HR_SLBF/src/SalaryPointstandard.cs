@@ -291,14 +291,12 @@ namespace Kingdee.HR_SLBF
         {
             DataTable points = StandardPoints();
             DataTable names = new DataTable(), fields = new DataTable();
-            DataRow nameRow = names.NewRow(), fieldRow = fields.NewRow();
             for (int i = 0; i < points.Rows.Count; i++)
             {
                 names.Columns.Add("C" + i);
                 fields.Columns.Add("C" + i);
             }
-            nameRow = names.NewRow();
-            fieldRow = fields.NewRow();
+            DataRow nameRow = names.NewRow(), fieldRow = fields.NewRow();
             for (int i = 0; i < points.Rows.Count; i++)
             {
                 nameRow[i] = points.Rows[i]["FName"];
@@ -309,7 +307,7 @@ namespace Kingdee.HR_SLBF
             DataSet ds = new DataSet();
             ds.Tables.Add(names);
             ds.Tables.Add(fields);
-            ds.Tables.Add(StandardRows(points));
+            ds.Tables.Add(StandardRows(points).Copy());
             return ds;
         }
 

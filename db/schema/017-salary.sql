@@ -81,3 +81,28 @@ create table if not exists t_PAClass (
   FClassID int primary key,
   FName varchar(80)
 );
+
+-- The salary rights whose unit ranges the SLSystem pages read (WebUtils.ValidatePermission, GetUserPermissionRanges,
+-- GetPermissionCode; the IDs are the pages', the names 推断), given with the company 总公司 as range to the HR position
+-- 人事专员 of the sign-in seed (zz-login-data.sql), as the recruitment rights are (011-recruit.sql).
+insert into HRMS_Permissions (ID, Name) values
+  ('66DD54D9-7652-4B1D-A9B3-A417A2CDED80', '薪酬项目'), ('DDD5E41A-B006-4041-B940-93C5E77119F2', '薪点项目'),
+  ('7CBE815C-18F7-46A7-A816-8BED363AC3B2', '修订薪酬定级数据'), ('20876032-8759-4CEB-BABB-32125309B776', '修订薪酬定薪数据'),
+  ('6353972C-486F-4500-A608-6B2AE94E271F', '薪酬报表'), ('EE953841-F48B-4524-9A6E-B4988E029671', '薪酬申请报表'),
+  ('A52E7AB9-4486-4971-8940-901DFD9F77C1', '定薪报表'), ('19E7F608-16B9-48FC-B10B-38852E97A96F', '薪酬数据转人事事务设置'),
+  ('E97A3387-1560-4921-B986-98EB103B8144', '薪酬变更历史'), ('D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '定薪申请'),
+  ('B5784AD8-32E7-4A1B-9908-69470AECFF96', '定薪事务处理'), ('BE7CC328-5229-4468-9230-E7C4BBEC93D2', '调薪申请'),
+  ('DAF474DB-0CC5-4D6A-ABAF-0F88B02AAB52', '调薪事务处理')
+  on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID)
+  select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', ID from HRMS_Permissions
+  where ID in ('66DD54D9-7652-4B1D-A9B3-A417A2CDED80', 'DDD5E41A-B006-4041-B940-93C5E77119F2', '7CBE815C-18F7-46A7-A816-8BED363AC3B2',
+    '20876032-8759-4CEB-BABB-32125309B776', '6353972C-486F-4500-A608-6B2AE94E271F', 'EE953841-F48B-4524-9A6E-B4988E029671',
+    'A52E7AB9-4486-4971-8940-901DFD9F77C1', '19E7F608-16B9-48FC-B10B-38852E97A96F', 'E97A3387-1560-4921-B986-98EB103B8144',
+    'D6388136-CC5E-43D9-B5A2-393FF0D2D10C', 'B5784AD8-32E7-4A1B-9908-69470AECFF96', 'BE7CC328-5229-4468-9230-E7C4BBEC93D2',
+    'DAF474DB-0CC5-4D6A-ABAF-0F88B02AAB52')
+    and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = HRMS_Permissions.ID);
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
+  select PositionID, RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
+  where PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and RightID <> '9550955C-6E7D-47B7-8FBF-EA62570D5A3E'
+    and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
