@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Text;
 using System.Data;
 using Kingdee.ERP.HRMS.Common;
 
@@ -285,7 +286,7 @@ namespace Kingdee.HR_SLBF
 
         /// <summary>
         /// 方案薪酬项目（FStandardSItemID）的薪点标准：[0] 一行，各薪点项目的名称；[1] 一行，各薪点项目的薪点字段名；
-        /// [2] 标准行：FID, 各薪点字段（薪点数据名称）, FAmount
+        /// [2] 标准行：FID, 各薪点字段（薪点数据名称）, FAmount。标准行为各薪点项目薪点数据的全部组合，没有的组合先加上（金额为空）。
         /// </summary>
         public DataSet GetALlSLStandardBySlItem()
         {
@@ -297,13 +298,33 @@ namespace Kingdee.HR_SLBF
                 fields.Columns.Add("C" + i);
             }
             DataRow nameRow = names.NewRow(), fieldRow = fields.NewRow();
+            StringBuilder cols = new StringBuilder(), values = new StringBuilder(), from = new StringBuilder(), match = new StringBuilder();
+            ArrayList prams = new ArrayList();
+            prams.Add(GuidParam("FStandardSItemID", FStandardSItemID));
             for (int i = 0; i < points.Rows.Count; i++)
             {
+                string f = Col(points.Rows[i]["FSPointFieldName"].ToString());
                 nameRow[i] = points.Rows[i]["FName"];
                 fieldRow[i] = points.Rows[i]["FSPointFieldName"].ToString().ToLowerInvariant();
+                cols.Append(", " + f);
+                values.Append(", D" + i + ".FID");
+                from.Append((i == 0 ? " from " : " cross join ") + "HR_PL_SPointItemData D" + i);
+                match.Append((i == 0 ? " where " : " and ") + "D" + i + ".FSPItemID = ?");
+                prams.Add(GuidParam("FSPItemID" + i, (Guid)points.Rows[i]["FID"]));
             }
             names.Rows.Add(nameRow);
             fields.Rows.Add(fieldRow);
+            if (points.Rows.Count > 0)
+            {
+                StringBuilder exists = new StringBuilder(" and not exists (select 1 from HR_PL_SPStandard S where S.FStandardSItemID = ?");
+                prams.Add(GuidParam("FStandardSItemID2", FStandardSItemID));
+                for (int i = 0; i < points.Rows.Count; i++)
+                {
+                    exists.Append(" and S." + Col(points.Rows[i]["FSPointFieldName"].ToString()) + " = D" + i + ".FID");
+                }
+                Execute("insert into HR_PL_SPStandard (FID, FStandardSItemID" + cols + ") select newid(), ?" + values + from + match + exists + ")",
+                    (IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
+            }
             DataSet ds = new DataSet();
             ds.Tables.Add(names);
             ds.Tables.Add(fields);
@@ -312,11 +333,11 @@ namespace Kingdee.HR_SLBF
         }
 
         /// <summary>
-        /// 保存薪点标准（页面改动的行：FID, 各薪点字段, FAmount）。FID 为空的行新增；薪点字段的值为薪点数据ID或其名称。
+        /// 保存薪点标准（页面改动的行：FID, 各薪点字段, FAmount）：有 FID 的行改其金额；没有 FID 的行为方案薪酬项目
+        /// （FStandardSItemID）新增一行，薪点字段的值为薪点数据ID或其名称。
         /// </summary>
         public void UpdataSLStandardData(DataTable data)
         {
-            DataTable points = StandardPoints();
             foreach (DataRow row in data.Rows)
             {
                 Guid id = data.Columns.Contains("FID") ? SalaryVersion.ToGuid(row["FID"].ToString()) : Guid.Empty;
@@ -324,22 +345,22 @@ namespace Kingdee.HR_SLBF
                 {
                     id = Guid.NewGuid();
                     Execute("insert into HR_PL_SPStandard (FID, FStandardSItemID) values (?, ?)", GuidParam("FID", id), GuidParam("FStandardSItemID", FStandardSItemID));
-                }
-                foreach (DataRow point in points.Rows)
-                {
-                    string f = point["FSPointFieldName"].ToString();
-                    if (!data.Columns.Contains(f))
+                    foreach (DataRow point in StandardPoints().Rows)
                     {
-                        continue;
+                        string f = point["FSPointFieldName"].ToString();
+                        if (!data.Columns.Contains(f))
+                        {
+                            continue;
+                        }
+                        string value = row[f].ToString().Trim();
+                        Guid dataID;
+                        if (!Guid.TryParse(value, out dataID))
+                        {
+                            object found = Scalar("select FID from HR_PL_SPointItemData where FSPItemID = ? and FName = ?", GuidParam("FSPItemID", (Guid)point["FID"]), TextParam("FName", value));
+                            dataID = found == null || found == DBNull.Value ? Guid.Empty : (Guid)found;
+                        }
+                        Execute("update HR_PL_SPStandard set " + Col(f) + " = ? where FID = ?", ObjectGuidParam("Data", dataID == Guid.Empty ? "" : dataID.ToString()), GuidParam("FID", id));
                     }
-                    string value = row[f].ToString().Trim();
-                    Guid dataID;
-                    if (!Guid.TryParse(value, out dataID))
-                    {
-                        object found = Scalar("select FID from HR_PL_SPointItemData where FSPItemID = ? and FName = ?", GuidParam("FSPItemID", (Guid)point["FID"]), TextParam("FName", value));
-                        dataID = found == null || found == DBNull.Value ? Guid.Empty : (Guid)found;
-                    }
-                    Execute("update HR_PL_SPStandard set " + Col(f) + " = ? where FID = ?", ObjectGuidParam("Data", dataID == Guid.Empty ? "" : dataID.ToString()), GuidParam("FID", id));
                 }
                 if (data.Columns.Contains("FAmount"))
                 {

@@ -34,7 +34,8 @@ namespace Salary.Tests
                 DbUtils.MakeNVarCharInParam("Column", ("F" + code).ToLower(), 80))));
         }
 
-        // The scheme's standard rows are listed by their point values (SLPointStandard); a changed amount is saved.
+        // The scheme's standard rows are listed by their point values (SLPointStandard), a new value giving a new row
+        // without amount; a changed amount is saved by the row's ID, as the page's grid sends it.
         [Fact]
         public void Standard_rows_are_listed_by_point_value_and_changed()
         {
@@ -52,8 +53,12 @@ namespace Salary.Tests
                 column.DataType = typeof(string);
             }
             changed.Rows.Add(rows.Rows[1]["FID"].ToString(), "二级", "8800");
-            sps.UpdataSLStandardData(changed);
-            Assert.Equal(8800m, Convert.ToDecimal(sps.GetALlSLStandardBySlItem().Tables[2].Select(field + " = '二级'")[0]["FAmount"]));
+            new SalaryPointstandard().UpdataSLStandardData(changed);
+            new SalaryPointItemData().SaveSLItemData("FID\tNULL\t\nFSPItemID\t" + s.PointItemID + "\nFCode\t三级\nFName\t三级\n");
+            rows = sps.GetALlSLStandardBySlItem().Tables[2];
+            Assert.Equal(3, rows.Rows.Count);
+            Assert.Equal(8800m, Convert.ToDecimal(rows.Select(field + " = '二级'")[0]["FAmount"]));
+            Assert.Equal(DBNull.Value, rows.Select(field + " = '三级'")[0]["FAmount"]);
         }
     }
 }

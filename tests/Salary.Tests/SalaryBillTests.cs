@@ -1,10 +1,17 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Linq;
+using Kingdee.BOS.SystemFramework;
+using Kingdee.Erp.Base.Workflow;
+using Kingdee.Erp.Base.Workflow.Client;
+using Kingdee.Erp.Base.Workflow.Common;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.HR_SLBF;
 using Kingdee.HR_SLBF.SLSystemBF;
 using Xunit;
+using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
+using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;
 
 namespace Salary.Tests
 {
@@ -74,6 +81,58 @@ namespace Salary.Tests
             Assert.Equal(3, history.Rows.Count);
             Assert.Equal(4000m, Convert.ToDecimal(history.Select("Code = '" + s.Code + "1'")[0][1]));
             Assert.Equal(s.Code + "调薪", new WfSLBillInfo(billID).Subject);
+        }
+
+        // A wage bill submitted as WfSLWageApply does it (ProcessManage.StartProcess with the bill, then SetStatus(2)) waits
+        // for the approver of the process's first activity, its rows in approval.
+        [Fact]
+        public void Wage_bill_is_submitted_to_a_published_process()
+        {
+            SalarySetup s = new SalarySetup();
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            KDConnectionInfo connInfo = new KDConnectionInfo
+            {
+                ConnectionString = cs, UserID = "6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0002", UserName = "employee",
+                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
+            };
+            WorkflowRuntime.DbSetting = new DefaultDbSetting(connInfo);
+            string processId = Guid.NewGuid().ToString(), fill = Guid.NewGuid().ToString(), approve = Guid.NewGuid().ToString(), end = Guid.NewGuid().ToString();
+            string xpdl = "<Package Id='Global' Name='Global'><Applications><Application Id='app' Name='Bill'><ExtendedAttributes>"
+                + "<ExtendedAttribute Name='Url'>SLSystem/WfSLWageApply.aspx</ExtendedAttribute><ExtendedAttribute Name='Operate'>Approve</ExtendedAttribute>"
+                + "</ExtendedAttributes></Application></Applications><Participants><Participant Id='p' Name='Employee'><ParticipantType Type='Employee'/>"
+                + "<ExtendedAttributes><ExtendedAttribute Name='ParterId'>" + s.Employees[1] + "</ExtendedAttribute></ExtendedAttributes></Participant></Participants>"
+                + "<WorkflowProcesses><WorkflowProcess Id='" + processId + "' Name='定薪审批'><ProcessHeader><Description>定薪</Description><ValidFrom>2000-01-01</ValidFrom><ValidTo>2099-12-31</ValidTo></ProcessHeader><Activities>"
+                + "<Activity Id='start' Name='Start' Type='start'/>"
+                + "<Activity Id='" + fill + "' Name='Fill' Type='manpower'><Implementation><Tool Id='app' Type='APPLICATION'/></Implementation><Performer>p</Performer></Activity>"
+                + "<Activity Id='" + approve + "' Name='Approve' Type='manpower'><Implementation><Tool Id='app' Type='APPLICATION'/></Implementation><Performer>p</Performer></Activity>"
+                + "<Activity Id='" + end + "' Name='End' Type='end'/></Activities><Transitions><Transition Id='t1' From='start' To='" + fill + "'/>"
+                + "<Transition Id='t2' From='" + fill + "' To='" + approve + "'/><Transition Id='t3' From='" + approve + "' To='" + end + "'/></Transitions>"
+                + "<ExtendedAttributes><ExtendedAttribute Name='StartActivity'>start</ExtendedAttribute></ExtendedAttributes></WorkflowProcess></WorkflowProcesses></Package>";
+            new ProcessManage().Add(connInfo, new Process
+            {
+                ProcessID = processId, Code = s.Code, Name = "定薪审批", ServiceId = Guid.NewGuid().ToString(), CreateDate = DateTime.Today,
+                ValidFrom = new DateTime(2000, 1, 1), ValidTo = new DateTime(2099, 12, 31), AuthorID = connInfo.UserID, ProcessXml = xpdl
+            });
+            new ProcessManage().ProceDefRelease(connInfo, processId);
+
+            WfSLBill bill = new WfSLBill();
+            bill.ID = Guid.NewGuid();
+            bill.Subject = s.Code;
+            bill.VersionID = s.SchemeID;
+            bill.ServiceType = 1;
+            bill.Working = 1;
+            bill.Save();
+            WfSLBillInfo.AddBillSchemaInfo(bill.ID, s.SchemeID, 1);
+            Guid row = Guid.NewGuid();
+            new DefSLItemGrade().InertSalaryHistory(row, bill.ID, s.Employees[0], s.SchemeID, 1, Guid.Empty);
+
+            string procInst = ProcessManage.StartProcess(processId, s.Code + "员工0", bill, "SLSystem/WfSLWageApply.aspx?Working=1&BillID=" + bill.ID, "定薪审批申请：" + s.Code);
+            bill.SetStatus(2);
+            WorkItem approval = new WfClientManager().Client.GetWorkItemListByProcInst(procInst).Single(w => w.Status == AssignmentStatus.Assigned.ToString());
+            Assert.Equal(approve, approval.ActivityDefinitionId);
+            Assert.Equal(s.Employees[1].ToString(), approval.ResourceId);
+            Assert.Equal(2, new WfSLBillInfo(bill.ID).State);
+            Assert.Equal(2, Convert.ToInt32(DbUtils.RunScalarCommand("select FStatus from HR_PL_SalaryLayout_DefAmount where FID = ?", DbUtils.MakeGuidInParam("FID", row))));
         }
     }
 }

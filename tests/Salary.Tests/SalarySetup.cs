@@ -69,6 +69,8 @@ namespace Salary.Tests
                 DbUtils.RunCommand("insert into HM_Employees (EM_ID, Code, Name, Status, FItemID) values (?, ?, ?, 1, ?)", DbUtils.MakeGuidInParam("EM_ID", Employees[i]),
                     DbUtils.MakeNVarCharInParam("Code", Code + i, 80), DbUtils.MakeNVarCharInParam("Name", Code + "员工" + i, 50),
                     DbUtils.MakeInt32InParam("FItemID", Math.Abs(Guid.NewGuid().GetHashCode())));
+                DbUtils.RunCommand("insert into ORG_Position_Employee (EmID, PositionID, IsPrimary) values (?, ?, 1)",
+                    DbUtils.MakeGuidInParam("EmID", Employees[i]), DbUtils.MakeGuidInParam("PositionID", Guid.NewGuid()));
             }
         }
 

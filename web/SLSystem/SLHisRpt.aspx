@@ -11,5 +11,10 @@
     <uc1:framebase id="MyBanner" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
   </form>
+  <script>
+    // 报表的台头和数据行（页面的 mergeTitle、javascript）
+    document.dict = { title: '<%= mergeTitle %>', rowdata: [], rowid: [] };
+    <%= javascript %>
+  </script>
 </body>
 </html>

@@ -11,5 +11,10 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
   </form>
+  <script>
+    // 报表的台头和数据行（页面的 m_MergeTitle、m_javascript）
+    document.dict = { title: '<%= m_MergeTitle %>', rowdata: [], rowid: [] };
+    <%= m_javascript %>
+  </script>
 </body>
 </html>
