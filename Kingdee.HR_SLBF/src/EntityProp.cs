@@ -42,6 +42,19 @@ namespace Kingdee.HR_SLBF
         }
 
         /// <summary>
+        /// 属性表（SqlFieldName "表!字段", FDataType, FLength, FPrecision）中各属性在薪酬记录表中的列（没有的加上）
+        /// </summary>
+        internal static DataTable AddPropColumns(DataTable props)
+        {
+            foreach (DataRow dr in props.Rows)
+            {
+                EnsureColumn("HR_PL_SalaryLayout_DefProp", dr["SqlFieldName"].ToString(), SqlType(Convert.ToString(dr["FDataType"]),
+                    dr["FLength"] == DBNull.Value ? 0 : Convert.ToInt32(dr["FLength"]), dr["FPrecision"] == DBNull.Value ? 0 : Convert.ToInt32(dr["FPrecision"])));
+            }
+            return props;
+        }
+
+        /// <summary>
         /// 数据库类型名对应的列类型（长度、精度按属性的设置）
         /// </summary>
         internal static string SqlType(string dataType, int length, int precision)

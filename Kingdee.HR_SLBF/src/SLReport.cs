@@ -29,12 +29,12 @@ namespace Kingdee.HR_SLBF
         }
 
         /// <summary>
-        /// 显示的职员属性：FID, FFieldName, FFieldName_CHT, FFieldName_EN, SqlFieldName（记录表中的列 "表!字段"）
+        /// 显示的职员属性：FID, FFieldName, FFieldName_CHT, FFieldName_EN, SqlFieldName（记录表中的列 "表!字段"，都已建好）, FDataType, FLength, FPrecision
         /// </summary>
         public static DataTable GetEmpAttributeTitleData()
         {
-            return SelectTable("select P.FID, P.FFieldName, P.FFieldName_CHT, P.FFieldName_EN, P.FSqlTableName || '!' || P.FSqlFieldName as SqlFieldName"
-                + " from HR_PL_EntityProp E inner join HR_V_PL_EntityPropPool P on P.FID = E.FID where E.FisVisibled = 1 order by P.FIndex");
+            return EntityProp.AddPropColumns(SelectTable("select P.FID, P.FFieldName, P.FFieldName_CHT, P.FFieldName_EN, P.FSqlTableName || '!' || P.FSqlFieldName as SqlFieldName,"
+                + " P.FDataType, E.FLength, E.FPrecision from HR_PL_EntityProp E inner join HR_V_PL_EntityPropPool P on P.FID = E.FID where E.FisVisibled = 1 order by P.FIndex"));
         }
 
         /// <summary>

@@ -105,13 +105,13 @@ namespace Kingdee.HR_SLBF
         }
 
         /// <summary>
-        /// 单据的属性：FID, FFieldName, FFieldName_CHT, FFieldName_EN, SqlFieldName（记录表中的列 "表!字段"）
+        /// 单据的属性：FID, FFieldName, FFieldName_CHT, FFieldName_EN, SqlFieldName（记录表中的列 "表!字段"，都已建好）, FDataType, FLength, FPrecision
         /// </summary>
         public DataTable GetSalaryPropSchema()
         {
-            return SelectTable("select P.FID, P.FFieldName, P.FFieldName_CHT, P.FFieldName_EN, P.FSqlTableName || '!' || P.FSqlFieldName as SqlFieldName"
-                + " from HR_PL_WfSLBillSchema S inner join HR_V_PL_EntityPropPool P on P.FID = S.FRefID where S.FBillID = ? and S.FType = 2 order by S.FSequence",
-                GuidParam("FBillID", ID));
+            return EntityProp.AddPropColumns(SelectTable("select P.FID, P.FFieldName, P.FFieldName_CHT, P.FFieldName_EN, P.FSqlTableName || '!' || P.FSqlFieldName as SqlFieldName,"
+                + " P.FDataType, E.FLength, E.FPrecision from HR_PL_WfSLBillSchema S inner join HR_V_PL_EntityPropPool P on P.FID = S.FRefID"
+                + " left join HR_PL_EntityProp E on E.FID = P.FID where S.FBillID = ? and S.FType = 2 order by S.FSequence", GuidParam("FBillID", ID)));
         }
 
         #endregion

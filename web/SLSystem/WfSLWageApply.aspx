@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" ValidateRequest="false" Inherits="Kingdee.HR_SLWeb.SLSystem.WfSLWageApply" %>
+<%@ Page Language="C#" AutoEventWireup="false" ValidateRequest="false" EnableEventValidation="false" Inherits="Kingdee.HR_SLWeb.SLSystem.WfSLWageApply" %>
 <%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
 <%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
 <!DOCTYPE html>
