@@ -737,7 +737,7 @@ namespace Kingdee.K3.HR.BusinessFacade
             SqlDataAdapter da = new SqlDataAdapter();
             // Each ColumnMappings entry maps the database column to the DataTable column. This
             // mapping is what binds the parameters' values to the row.
-            DataTableMapping dataTableMapping = da.TableMappings.Add(dbTableName, table.TableName);
+            System.Data.Common.DataTableMapping dataTableMapping = da.TableMappings.Add(dbTableName, table.TableName);
             for (int i = 0; i < dataColumnMappings.Length; i++)
             {
                 dataTableMapping.ColumnMappings.Add(dataColumnMappings[i].SourceColumn, dataColumnMappings[i].DataTableColumn);

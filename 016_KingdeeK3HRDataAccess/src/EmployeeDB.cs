@@ -1253,6 +1253,23 @@ namespace Kingdee.K3.HR.DataAccess
             PassportIsUniqueAndNoSameName = 4,
             PassportIsUniqueAndHasSameName = 5,
             Normal = 6,
+            // EmployeeProvider（014）按以下名称判断，取值由其提示文字对应上面的结果：
+            /// <summary>身份证号码已存在（非唯一标识）</summary>
+            Active = IDCARDEXIST,
+            /// <summary>身份证号码为唯一标识且已存在</summary>
+            IdentityActive = IDCARDIsUniqueAndNoSameName,
+            /// <summary>与离职的同名职员身份证号码相同</summary>
+            InActive = IDCARDIsUniqueAndHasSameName,
+            /// <summary>护照号码已存在（非唯一标识）</summary>
+            IdentityInActive = PassportExist,
+            /// <summary>护照号码为唯一标识且已存在</summary>
+            IdentityAndNameInActiveDimission = PassportIsUniqueAndNoSameName,
+            /// <summary>与离职的同名职员护照号码相同</summary>
+            OtherIdCardIdentityInActiveDimission = PassportIsUniqueAndHasSameName,
+            /// <summary>不重复</summary>
+            Non = Normal,
+            /// <summary>离职再入职（推断：两个检查都不返回它）</summary>
+            DimissionToAdmission = 7,
         }
     }
 }

@@ -43,6 +43,8 @@ namespace Kingdee.K3.HR.BusinessFacade.Interface
     {
         /// <summary>菜单权限范围内的组织条件(SQL片段)</summary>
         string GetUnitCodeSQL(object[] args);
+        /// <summary>保存职员（新增、修改、删除的行；每行的结果写在其 RowError）</summary>
+        string SaveEmployeeInfo(ref DataTable empList);
     }
     /// <summary>F7查询服务</summary>
     public interface IF7Search

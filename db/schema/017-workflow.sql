@@ -17,7 +17,7 @@ create table if not exists HR_WF_ProxyProcess (FID uuid primary key, FProxyID uu
 
 -- The user and employee names that the workflow SQL joins (HR_Base_User, HR_Base_Emp) over the program's own tables.
 create or replace view HR_Base_User as select ID, Account, FEmpID from HRMS_Users;
-create or replace view HR_Base_Emp as select EM_ID, Code, Name from HM_Employees;
+create or replace view HR_Base_Emp as select EM_ID, Code, Name, IDCardID, PastportNum, Status, FItemID, FIsHREmp from HM_Employees;
 
 -- Service variants (ProcessServiceVariantFactory): a variant with IsAllowChange 0 may not be changed or dropped;
 -- FIsNeedBinded as read by 019's ServiceDB.CheckForm.

@@ -250,3 +250,23 @@ create table if not exists HR_biz_SchemeDefault (
   FUID uuid,
   FSchemeID uuid
 );
+
+-- The K/3 account's item numbers that the desktop facade reads when it adds an employee (016 EmployeeDB: a new
+-- employee's K/3 item ID is icmaxnum's t_Item number plus one; a K/3 code's parent is a t_Item row of class 3).
+create table if not exists icmaxnum (FTableName varchar(50) primary key, FMaxNum int);
+insert into icmaxnum (FTableName, FMaxNum) values ('t_Item', 1000) on conflict do nothing;
+create table if not exists t_Item (FItemID int primary key, FItemClassID int, FNumber varchar(80), FName varchar(255),
+  FParentID int default 0, FLevel int default 1, FDetail int default 1);
+-- An employee's K/3 item parent and level (016 EmployeeDB.CreateEmployeeBaseInfo).
+alter table HM_Employees add column if not exists FParentID int default 0, add column if not exists FLevel int default 1;
+-- The K/3 account's users: a new employee's HR user is given the next K/3 user ID (016 UserDB.CreateUser); the
+-- account's built-in administrator (推断: the usual first K/3 user ID) starts the numbering.
+create table if not exists t_Base_User (FUserID int primary key, FName varchar(80));
+insert into t_Base_User (FUserID, FName) values (16394, 'administrator') on conflict do nothing;
+-- A new employee's work information and post as the desktop facade writes them (016 EmployeeWorkInfoDB.Create, Update,
+-- GetEmployeeWorkInfo).
+alter table HM_Em_WorkInfo
+  add column if not exists FReviewStartDate timestamp, add column if not exists FReviewEndDate timestamp,
+  add column if not exists FPAEffectiveDate timestamp, add column if not exists FDisposeState int default 0,
+  add column if not exists FIsReview int default 0, add column if not exists FSLStandardType uuid;
+alter table ORG_Position_Employee add column if not exists IsInludedInUnitCount int default 1;

@@ -87,6 +87,20 @@ namespace K3HRExample
                 Console.WriteLine("  {0}  {1}", row["Code"], row["Name"]);
             }
 
+            // Part 014's employee save (EmployeeProvider.SaveEmployeeInfo), as the employee form hands it new rows: a
+            // row without a name is refused; a named one goes on to the granted-employee count, which the account web
+            // service (k3hrwebservice, the licence check) answers, and stops there when it cannot be had.
+            DataTable newEmployees = new DataTable();
+            foreach (string column in new[] { "EM_ID", "Name", "IDCardID", "UniqueCertificateClass", "PositionID", "Account", "EnterDate" })
+                newEmployees.Columns.Add(column);
+            newEmployees.Rows.Add(Guid.NewGuid().ToString(), "", "", "1", "8e2d8f50-2f6e-4165-9c70-000000000001", "", DateTime.Today.ToString("yyyy-MM-dd"));
+            newEmployees.Rows.Add(Guid.NewGuid().ToString(), "张新", "110105199003071239", "1", "8e2d8f50-2f6e-4165-9c70-000000000001", "zhangxin", DateTime.Today.ToString("yyyy-MM-dd"));
+            new EmployeeProvider().SaveEmployeeInfo(ref newEmployees);
+            foreach (DataRow row in newEmployees.Rows)
+            {
+                Console.WriteLine("Employee '{0}' added: {1}", row["Name"], row.RowError.Length == 0 ? "yes" : row.RowError);
+            }
+
             // Part 015's lookup-and-button editor, shown in a window when a display is there
             // (run.sh starts one with Xvfb): the name typed into its button editor reaches its
             // lookup editor.

@@ -66,5 +66,31 @@ namespace Kingdee.ERP.HRMS.Common
         {
             _htFieldList[field.DictField.ID] = field;
         }
+
+        /// <summary>
+        /// 多行表中指向主表（职员）的字段，如 EM_ID（由客户端表单设定）
+        /// </summary>
+        public HrField ForeignKey;
+
+        /// <summary>
+        /// 多行表中标记"主要"（默认）一行的字段（由客户端表单设定，没有时为 null）
+        /// </summary>
+        public HrField DefaultSingletonField;
+
+        /// <summary>
+        /// 表中 ID（字段元数据 ID 文字）为 fieldID 的字段；没有时为 null
+        /// </summary>
+        public HrField GetEntryFieldByFieldID(string fieldID)
+        {
+            return _htFieldList[new Guid(fieldID)] as HrField;
+        }
+
+        /// <summary>
+        /// 表中是否有 ID 为 fieldID 的字段
+        /// </summary>
+        public bool EntryFieldContainsKey(string fieldID)
+        {
+            return _htFieldList.ContainsKey(new Guid(fieldID));
+        }
     }
 }

@@ -16,6 +16,10 @@ namespace Kingdee.ERP.HRMS.Common
         /// <summary>
         /// 由客户端按元数据文件构造的表(part 015 DBInfo.CreateHrTableMetaData)
         /// </summary>
-        MetaFile
+        MetaFile,
+        /// <summary>
+        /// 职员信息表（DataTableSqlAccess 把职员主表交给职员保存）
+        /// </summary>
+        EmployeeInfo
     }
 }

@@ -31,7 +31,11 @@ namespace Kingdee.K3.HR.Common.Model
     {
         Normal,
         Exist,
-        Notexist
+        Notexist,
+        /// <summary>上级代码不存在（同 Notexist：EmployeeProvider.CheckK3code 的名称）</summary>
+        ParentNotExist = Notexist,
+        /// <summary>可用（同 Normal：EmployeeProvider.CheckK3code 的名称）</summary>
+        Null = Normal
     }
 
     /// <summary>
@@ -91,6 +95,18 @@ namespace Kingdee.K3.HR.Common.Model
         public bool IsUserRelatedEmpIsNull { get; set; }
         public Guid InterViewID { get; set; }
         public int ProcessStatus { get; set; }
+        /// <summary>任职信息（EmployeeProvider 新增、修改时带上）</summary>
+        public EmployeeWorkInfo EmpWorkInfo { get; set; }
+        /// <summary>来自 K/3 的职员（已在 K/3 中，只设为人事职员）</summary>
+        public bool IsFromK3 { get; set; }
+        /// <summary>本次修改带有出生日期、身份证号、护照号（只有带上的才检查）</summary>
+        public bool IsEditBirthday { get; set; }
+        public bool IsEditIDCard { get; set; }
+        public bool IsEditPassportNum { get; set; }
+        /// <summary>金蝶版本（与 ERP 用户关联）</summary>
+        public bool IsKingdeeVersion { get; set; }
+        /// <summary>入职类型（HR_Base_PublicCode 的 FID）</summary>
+        public Guid EnterType { get; set; }
     }
 
     /// <summary>

@@ -121,6 +121,21 @@ namespace Kingdee.K3.HR.Common.Model
     [Serializable]
     public class ScheduledJobEntry
     {
+        public ScheduledJobEntry()
+        {
+        }
+
+        /// <summary>
+        /// 新的作业：开始时间、任务（"类型,程序集"）、参数串
+        /// </summary>
+        public ScheduledJobEntry(DateTime startAtTime, string taskName, string argsString)
+        {
+            JobID = Guid.NewGuid();
+            StartAtTime = startAtTime;
+            TaskName = taskName;
+            ArgsString = argsString;
+        }
+
         public Guid JobID { get; set; }
         public string TaskName { get; set; }
         public DateTime StartAtTime { get; set; }
