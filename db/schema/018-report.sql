@@ -157,3 +157,69 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000005', null, '默认方案', 'EmployeeSolutions', true,
    '<Schema><Select></Select><Where/><Order></Order><Advance>employeeToSolution||||||all|employee||||</Advance><StatMode/></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
+
+-- The applicants of each recruitment phase (V_RECReport_Type1: RecruitReport renames the scheme's V_RECReport_Type to it
+-- when its advanced filter counts by phase): the phases that senior applicants are put in on a post
+-- (REC_TRM_PositionPhase), with the columns of V_RECReport_Type0; the phase's creation is its apply date.
+create or replace view V_RECReport_Type1 as
+select A.ApplicantID, A.FConnectDate, B.ID as PositionPhaseID, B.PhaseTypeID, T.Name as PhaseTypeName, B.Status, A.ApplicantName,
+  A.CreateDate, A.IdentityTypeCode, A.IDCardID, A.PassportID, I.Description as MainDiploma,
+  (extract(year from now()) - extract(year from cast(nullif(A.Birthday, '') as timestamp)))::int as Ages, F.Name as PositionName, F.ID as PositionID,
+  F.Code as PositionCode, H.FullName as UnitFullName, H.ID as UnitID, H.Code as UnitCode, J.ID as JobID, J.Name as JobName,
+  K.ID as JobCategoryID, B.CreateDate as ApplyDate, M.InPositionDate, A.TradeSimilarity, A.PositionSimilarity, A.AllInfor, A.UniqueNumber
+from REC_BaseInfo A
+join REC_TRM_PositionPhase B on A.ApplicantID = B.ApplicantID
+join ORG_Position F on B.PositionID = F.ID
+join ORG_Unit H on F.UnitID = H.ID and H.StatusID = 1
+left join REC_TRM_PhaseType T on T.ID = B.PhaseTypeID
+left join REC_Code_Diploma I on I.Code = A.MainDiplomaCode::varchar
+left join ORG_Job J on F.JobID = J.ID
+left join ORG_JobCategory K on J.JobCategoryID = K.ID
+left join HM_Em_WorkInfo M on A.ApplicantID = M.EM_ID;
+
+-- The senior applicants (PersonalCategory 1, as the phase pages read them) with each post and phase they are in, and
+-- once without a phase when they are in none (TRMPhaseList, TRMPositionSet, TRM_PhasePush: v_Report_TRMInfo).
+create or replace view v_Report_TRMInfo as
+select A.ApplicantID, A.ApplicantName, A.CreateDate, I.Description as MainDiploma,
+  (extract(year from now()) - extract(year from cast(nullif(A.Birthday, '') as timestamp)))::int as Ages,
+  B.ID as PositionPhaseID, B.PhaseTypeID, T.Name as PhaseTypeName, F.ID as PositionID, F.Name as PositionName, F.Code as PositionCode,
+  H.FullName as UnitFullName, H.Code as UnitCode
+from REC_BaseInfo A
+left join REC_TRM_PositionPhase B on B.ApplicantID = A.ApplicantID
+left join REC_TRM_PhaseType T on T.ID = B.PhaseTypeID
+left join ORG_Position F on F.ID = B.PositionID
+left join ORG_Unit H on H.ID = F.UnitID
+left join REC_Code_Diploma I on I.Code = A.MainDiplomaCode::varchar
+where A.PersonalCategory = 1;
+
+-- The training requirements (TrainRequirementReport): a unit's requirement (部门申请, or 需求征集 when it answers a
+-- training notice) and an employee's application (个人申请), with the unit whose code the list filters by (the
+-- requirement's unit, the primary post's unit of the applicant, Sender) and their status as the list names it (推断: not submitted
+-- 未审核, submitted 已审核; an application under approval 审批中).
+create or replace view v_HR_RequirementReport as
+select R.ID as ApplicationID, case when R.NoticeID is null then '部门申请' else '需求征集' end as Type, R.Name, R.ClassName,
+  U.Name as UnitName, U.Code as UnitCode, O.Name as ApplicantName, R.ApplyDate, R.BeginDate, R.EndDate, R.PartNum,
+  case when R.Status = 0 then '未审核' else '已审核' end as StatusShowed
+from HR_TR_TrainRequirement R
+left join ORG_Unit U on U.ID = R.ApplyOrgUnit
+left join HM_Employees O on O.EM_ID = R.OperaterID
+union all
+select A.ID, '个人申请', A.Name, A.ClassName, U.Name, U.Code, O.Name, A.ApplyDate, A.StartDate, A.EndDate, 1,
+  case A.Status when 0 then '未审核' when 1 then '审批中' else '已审核' end
+from HR_TR_TrainApplication A
+left join HM_Employees O on O.EM_ID = A.Sender
+left join ORG_Position_Employee PE on PE.EmID = A.Sender and PE.IsPrimary = 1
+left join ORG_Position P on P.ID = PE.PositionID
+left join ORG_Unit U on U.ID = P.UnitID;
+
+-- The system default scheme of each module report list (推断, as those above: the fields that the list's given SQL
+-- and its totals row need, no condition, and the empty advanced conditions of its advance page), under the Type that
+-- its callers use (FilterXmlDoc: RecruitReport, TRMReport for TRMPhaseList) or, where no caller gives one, the page's name.
+insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
+  ('B5D0A0E1-39A1-4C39-8A11-000000000006', null, '默认方案', 'RecruitReport', true,
+   '<Schema><Select><Field tableName="V_RECReport_Type" sysName="PositionName" showName="应聘职位名称" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ApplyDate" showName="应聘日期" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>0|1900-01-01|2099-12-31|||||||||||||0|||||||||||||||||||</Advance><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000007', null, '默认方案', 'TRMReport', true,
+   '<Schema><Select><Field tableName="v_Report_TRMInfo" sysName="ApplicantName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_Report_TRMInfo" sysName="MainDiploma" showName="最高学历" refTable="" refField="" showField=""/><Field tableName="v_Report_TRMInfo" sysName="PositionName" showName="应聘职位名称" refTable="" refField="" showField=""/><Field tableName="v_Report_TRMInfo" sysName="PhaseTypeName" showName="招聘阶段" refTable="" refField="" showField=""/><Field tableName="v_Report_TRMInfo" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>0~~~~~~~~~1</Advance><StatMode/><From><FromTable>v_Report_TRMInfo</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000008', null, '默认方案', 'TrainRequirementReport', true,
+   '<Schema><Select><Field tableName="v_HR_RequirementReport" sysName="Name" showName="名称" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="PartNum" showName="参加人数" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="UnitName" showName="申请部门" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="ApplyDate" showName="申请日期" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="StatusShowed" showName="状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>||1900-01-01|||||</Advance><StatMode/><From><FromTable>v_HR_RequirementReport</FromTable></From></Schema>', 1, 'zh-chs')
+  on conflict (ID) do nothing;
