@@ -212,6 +212,70 @@ left join ORG_Position_Employee PE on PE.EmID = A.Sender and PE.IsPrimary = 1
 left join ORG_Position P on P.ID = PE.PositionID
 left join ORG_Unit U on U.ID = P.UnitID;
 
+-- The training reports: the classes of each activity with what their summary records (TrainActivityClassReport:
+-- v_HR_TrainActivityClass; UCode is the code of the activity's unit, the class's 课程性质 and 培训类别 codes and names
+-- come from its course, with no translated names: the code tables hold one), the channels with their teachers
+-- (TrainChannelTeacherReport: v_HR_TrainChannelTeacher, ID the channel's), and the employees' training records
+-- (TrainNoteReport, EmpTrainNote: v_HR_EmpTrainNoteReport, with the employee's post and the columns of
+-- v_Report_StatInfo; UCode is the code of his primary post's unit; NoteStatus is named by HR_TR_Code_NoteStatus, whose
+-- Code is the number (推断); AttendanceRate is the real times in percent of the required times).
+create or replace view v_HR_TrainActivityClass as
+select AC.ActivityID, AC.ClassID, A.Code as ActivityCode, A.Name as ActivityName, A.RunStatus, U.Code as UCode, U.Name as UnitName,
+  C.Code as ClassCode, coalesce(C.Name, AC.ClassName) as ClassName, CT.Code as ClassTypeCode, CT.Description as ClassTypeName,
+  CT.Description as ClassTypeName_CHT, CT.Description as ClassTypeName_EN, TT.Code as TrainTypeCode, TT.Description as TrainTypeName,
+  TT.Description as TrainTypeName_CHT, TT.Description as TrainTypeName_EN, AC.TrainPlace, AC.PlanStartDate, AC.PlanEndDate, AC.PlanHours,
+  AC.Budget, S.RealBeginDate, S.RealEndDate, S.RealHours, S.RealCost,
+  (select count(*) from HR_TR_EmpTrainNote N where N.ActivityID = AC.ActivityID and N.ClassID = AC.ClassID)::int as EmpCount
+from HR_TR_TrainActivityClass AC
+join HR_TR_TrainActivity A on A.ID = AC.ActivityID
+left join ORG_Unit U on U.ID = A.UnitID
+left join HR_TR_TrainClass C on C.ID = AC.ClassID
+left join HR_TR_Code_ClassType CT on CT.ID = coalesce(C.BaseTypeID, AC.BaseTypeID)
+left join HR_TR_Code_TrainType TT on TT.ID = coalesce(C.BaseTrainClassID, AC.BaseTrainClassID)
+left join HR_TR_ClassSummary S on S.ActivityClassID = AC.ID;
+
+create or replace view v_HR_TrainChannelTeacher as
+select C.ID, C.Name, CT.Name as ChannelTypeName, C.ContactWay, C.Province, C.City, C.Cost, T.ID as TeacherID, T.Code as TeacherCode,
+  T.Name as TeacherName, L.Description as TeacherLevel, T.Cost as TeacherCost, T.Scores
+from HR_TR_TrainChannel C
+left join HR_TR_Code_ChannelType CT on CT.ID = C.ChannelType
+left join HR_TR_TrainTeacher T on T.ChannelID = C.ID
+left join HR_TR_Code_TeacherLevel L on L.ID = T.TeacherLevelID;
+
+create or replace view v_HR_EmpTrainNoteReport as
+select N.ID as Id, N.EmployeeID, N.EmployeeID as EM_ID, E.Name as EmployeeName, E.Code as EmployeeCode, E.EmploymentType as EmpType,
+  U.ID as UnitID, U.Code as UCode, U.Name as UnitName, U.FullName as FullUnitName, P.ID as PositionID, P.Name as PositionName,
+  SI.JobName, SI.JobCatergory, SI.JobGrade, (select SP.Name from HM_EM_Speciality SP where SP.ID = SI.SpecialityCode) as Speciality, SI.Age,
+  SI.SpecialityCatergory, SI.SpecialityLevel, SI.TopDiploma, N.ActivityID, A.Name as ActivityName, A.RunStatus as ActivityStatus,
+  N.ClassID, C.Code as ClassCode, coalesce(C.Name, AC.ClassName) as ClassName, C.ClassTypeID as ClassCategoryID,
+  K.Code as ClassCategoryCode, K.Name as ClassCategoryName, CT.Code as ClassTypeCode, CT.Description as ClassTypeName,
+  CT.Description as ClassTypeName_CHT, CT.Description as ClassTypeName_EN, TT.Code as TrainTypeCode, TT.Description as TrainTypeName,
+  TT.Description as TrainTypeName_CHT, TT.Description as TrainTypeName_EN, T.Code as TeacherCode, T.Name as TeacherName,
+  CH.Name as ChannelName, CHT.Name as ChannelTypeName, coalesce(N.TrainPlace, AC.TrainPlace) as trainplace,
+  coalesce(NS.Description, N.NoteStatus::varchar) as NoteStatus, AC.PlanStartDate, AC.PlanEndDate, N.StartDate, N.EndDate, N.ClassHours,
+  N.ExamPaperName, N.FIsPass as IsPass, X.GradeCode as ExamDescription, coalesce(X.Mark, N.ExamPoint) as Mark, N.TrainCost, N.HasAttended,
+  N.RequireTimes, N.RealTimes, case when N.RequireTimes > 0 then round(N.RealTimes * 100.0 / N.RequireTimes, 2) end as AttendanceRate,
+  N.FIsClassHasContract as IsContract, N.FIsClassHasCertificate as IsCertificate,
+  case when N.ContractID is null then 0 else 1 end as emphascontract, case when N.CertificateID is null then 0 else 1 end as emphascertificate,
+  N.TeacherCost, N.MaterialCost, N.PlaceCost, N.MachineCost, N.StationeryCost, N.BusinessCost, N.EateryCost, N.OtherCost
+from HR_TR_EmpTrainNote N
+join HM_Employees E on E.EM_ID = N.EmployeeID
+left join v_Report_StatInfo SI on SI.EM_ID = N.EmployeeID
+left join ORG_Position_Employee PE on PE.EmID = N.EmployeeID and PE.IsPrimary = 1
+left join ORG_Position P on P.ID = PE.PositionID
+left join ORG_Unit U on U.ID = P.UnitID
+left join HR_TR_TrainActivity A on A.ID = N.ActivityID
+left join HR_TR_TrainActivityClass AC on AC.ActivityID = N.ActivityID and AC.ClassID = N.ClassID
+left join HR_TR_TrainClass C on C.ID = N.ClassID
+left join HR_TR_TrainClassType K on K.ID = C.ClassTypeID
+left join HR_TR_Code_ClassType CT on CT.ID = coalesce(C.BaseTypeID, N.BaseTypeID)
+left join HR_TR_Code_TrainType TT on TT.ID = coalesce(C.BaseTrainClassID, N.BaseTrainClassID)
+left join HR_TR_TrainTeacher T on T.ID = N.TeacherID
+left join HR_TR_TrainChannel CH on CH.ID = N.ChannelID
+left join HR_TR_Code_ChannelType CHT on CHT.ID = CH.ChannelType
+left join HR_TR_Code_NoteStatus NS on NS.Code = N.NoteStatus::varchar
+left join HR_TR_ExamClass X on X.ID = N.ExamClassID;
+
 -- The system default scheme of each module report list (推断, as those above: the fields that the list's given SQL
 -- and its totals row need, no condition, and the empty advanced conditions of its advance page), under the Type that
 -- its callers use (FilterXmlDoc: RecruitReport, TRMReport for TRMPhaseList) or, where no caller gives one, the page's name.
@@ -221,5 +285,13 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000007', null, '默认方案', 'TRMReport', true,
    '<Schema><Select><Field tableName="v_Report_TRMInfo" sysName="ApplicantName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_Report_TRMInfo" sysName="MainDiploma" showName="最高学历" refTable="" refField="" showField=""/><Field tableName="v_Report_TRMInfo" sysName="PositionName" showName="应聘职位名称" refTable="" refField="" showField=""/><Field tableName="v_Report_TRMInfo" sysName="PhaseTypeName" showName="招聘阶段" refTable="" refField="" showField=""/><Field tableName="v_Report_TRMInfo" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>0~~~~~~~~~1</Advance><StatMode/><From><FromTable>v_Report_TRMInfo</FromTable></From></Schema>', 1, 'zh-chs'),
   ('B5D0A0E1-39A1-4C39-8A11-000000000008', null, '默认方案', 'TrainRequirementReport', true,
-   '<Schema><Select><Field tableName="v_HR_RequirementReport" sysName="Name" showName="名称" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="PartNum" showName="参加人数" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="UnitName" showName="申请部门" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="ApplyDate" showName="申请日期" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="StatusShowed" showName="状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>||1900-01-01|||||</Advance><StatMode/><From><FromTable>v_HR_RequirementReport</FromTable></From></Schema>', 1, 'zh-chs')
+   '<Schema><Select><Field tableName="v_HR_RequirementReport" sysName="Name" showName="名称" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="PartNum" showName="参加人数" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="UnitName" showName="申请部门" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="ApplyDate" showName="申请日期" refTable="" refField="" showField=""/><Field tableName="v_HR_RequirementReport" sysName="StatusShowed" showName="状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>||1900-01-01|||||</Advance><StatMode/><From><FromTable>v_HR_RequirementReport</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000009', null, '默认方案', 'TrainClassReport', true,
+   '<Schema><Select><Field tableName="v_HR_TrainClassReport" sysName="Code" showName="课程编号" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainClassReport" sysName="Name" showName="课程名称" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainClassReport" sysName="ClassTypeName" showName="课程类别" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainClassReport" sysName="PlanHours" showName="计划学时" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainClassReport" sysName="FixedCost" showName="固定费用" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~</Advance><StatMode/><From><FromTable>v_HR_TrainClassReport</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000010', null, '默认方案', 'TrainActivityClassReport', true,
+   '<Schema><Select><Field tableName="v_HR_TrainActivityClass" sysName="ActivityName" showName="培训活动" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainActivityClass" sysName="ClassName" showName="课程名称" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainActivityClass" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainActivityClass" sysName="PlanStartDate" showName="计划开课时间" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainActivityClass" sysName="PlanHours" showName="计划学时" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainActivityClass" sysName="RealHours" showName="实际学时" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainActivityClass" sysName="RealCost" showName="实际费用" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainActivityClass" sysName="EmpCount" showName="参训人数" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>activity~~~~</Advance><StatMode/><From><FromTable>v_HR_TrainActivityClass</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000011', null, '默认方案', 'TrainChannelTeacherReport', true,
+   '<Schema><Select><Field tableName="v_HR_TrainChannelTeacher" sysName="Name" showName="渠道名称" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainChannelTeacher" sysName="ChannelTypeName" showName="渠道类型" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainChannelTeacher" sysName="TeacherName" showName="讲师姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainChannelTeacher" sysName="TeacherCost" showName="讲师费用" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>channel~;~;</Advance><StatMode/><From><FromTable>v_HR_TrainChannelTeacher</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000012', null, '默认方案', 'TrainningNoteReport', true,
+   '<Schema><Select><Field tableName="v_HR_EmpTrainNoteReport" sysName="EmployeeName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="ClassName" showName="课程名称" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="ActivityName" showName="培训活动名称" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="StartDate" showName="实际开课时间" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="ClassHours" showName="课时" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="TrainCost" showName="培训费用合计" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>unit~~~~~~~~~</Advance><StatMode/><From><FromTable>v_HR_EmpTrainNoteReport</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;

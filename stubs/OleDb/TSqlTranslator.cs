@@ -442,6 +442,8 @@ namespace Stubs.OleDb
             if (TypeNames.TryGetValue(baseType, out mapped)) typeText = mapped + typeText.Substring(baseType.Length);
             bool textType = mapped == "varchar" || mapped == "char" || baseType.Equals("varchar", StringComparison.OrdinalIgnoreCase)
                 || baseType.Equals("char", StringComparison.OrdinalIgnoreCase);
+            // T-SQL's char without a length in convert is char(30); PostgreSQL's would be char(1).
+            if (typeText.Equals("char", StringComparison.OrdinalIgnoreCase)) typeText = "char(30)";
             int valueEnd = commas.Count > 1 ? commas[1] : close;
 
             List<Token> repl = new List<Token>();
