@@ -276,6 +276,25 @@ left join HR_TR_Code_ChannelType CHT on CHT.ID = CH.ChannelType
 left join HR_TR_Code_NoteStatus NS on NS.Code = N.NoteStatus::varchar
 left join HR_TR_ExamClass X on X.ID = N.ExamClassID;
 
+-- The competency details (CMPManage/CompetencyDetailReport: v_HR_CompetencyDetailReport): each competency level of an
+-- employee, with his primary post (PID, PCode) and unit (UCode), the level that post requires of the competency
+-- (CompetencyPositionID is then the post) and the degree of match that the competency's rules give the two levels.
+create or replace view v_HR_CompetencyDetailReport as
+select EC.ID as Id, EC.EM_ID, E.Code as EmpCode, E.Name as EmpName, U.Code as UCode, U.Name as UnitName, P.ID as PID, P.Code as PCode,
+  P.Name as PositionName, EC.CompetencyID, C.Code as CompetencyCode, C.Content as CompetencyName, RL.Name as RealLevelName,
+  PC.PositionID as CompetencyPositionID, QL.Name as RequireLevelName, R.MatchID, M.Name as MatchName
+from HR_CMP_EmployeeCompetency EC
+join HM_Employees E on E.EM_ID = EC.EM_ID
+join ORG_Position_Employee PE on PE.EmID = EC.EM_ID and PE.IsPrimary = 1
+join ORG_Position P on P.ID = PE.PositionID
+join ORG_Unit U on U.ID = P.UnitID
+join HR_CMP_Competency C on C.ID = EC.CompetencyID
+left join HR_CMP_CompetencyLevel RL on RL.ID = EC.LevelID
+left join HR_CMP_PositionCompetency PC on PC.PositionID = P.ID and PC.CompetencyID = EC.CompetencyID
+left join HR_CMP_CompetencyLevel QL on QL.ID = PC.LevelID
+left join HR_CMP_CompetencyRule R on R.CompetencyID = EC.CompetencyID and R.CompetencyLevelID = PC.LevelID and R.RealLevelID = EC.LevelID
+left join HR_CMP_Match M on M.ID = R.MatchID;
+
 -- The system default scheme of each module report list (推断, as those above: the fields that the list's given SQL
 -- and its totals row need, no condition, and the empty advanced conditions of its advance page), under the Type that
 -- its callers use (FilterXmlDoc: RecruitReport, TRMReport for TRMPhaseList) or, where no caller gives one, the page's name.
@@ -293,5 +312,7 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000011', null, '默认方案', 'TrainChannelTeacherReport', true,
    '<Schema><Select><Field tableName="v_HR_TrainChannelTeacher" sysName="Name" showName="渠道名称" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainChannelTeacher" sysName="ChannelTypeName" showName="渠道类型" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainChannelTeacher" sysName="TeacherName" showName="讲师姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_TrainChannelTeacher" sysName="TeacherCost" showName="讲师费用" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>channel~;~;</Advance><StatMode/><From><FromTable>v_HR_TrainChannelTeacher</FromTable></From></Schema>', 1, 'zh-chs'),
   ('B5D0A0E1-39A1-4C39-8A11-000000000012', null, '默认方案', 'TrainningNoteReport', true,
-   '<Schema><Select><Field tableName="v_HR_EmpTrainNoteReport" sysName="EmployeeName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="ClassName" showName="课程名称" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="ActivityName" showName="培训活动名称" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="StartDate" showName="实际开课时间" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="ClassHours" showName="课时" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="TrainCost" showName="培训费用合计" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>unit~~~~~~~~~</Advance><StatMode/><From><FromTable>v_HR_EmpTrainNoteReport</FromTable></From></Schema>', 1, 'zh-chs')
+   '<Schema><Select><Field tableName="v_HR_EmpTrainNoteReport" sysName="EmployeeName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="ClassName" showName="课程名称" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="ActivityName" showName="培训活动名称" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="StartDate" showName="实际开课时间" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="ClassHours" showName="课时" refTable="" refField="" showField=""/><Field tableName="v_HR_EmpTrainNoteReport" sysName="TrainCost" showName="培训费用合计" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>unit~~~~~~~~~</Advance><StatMode/><From><FromTable>v_HR_EmpTrainNoteReport</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000013', null, '默认方案', 'CompetencyDetailReport', true,
+   '<Schema><Select><Field tableName="v_HR_CompetencyDetailReport" sysName="EmpName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="PositionName" showName="职位" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="CompetencyName" showName="素质指标" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="RealLevelName" showName="实际级别" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="RequireLevelName" showName="要求级别" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="MatchName" showName="符合度" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~</Advance><StatMode/><From><FromTable>v_HR_CompetencyDetailReport</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
