@@ -296,8 +296,11 @@ left join HR_CMP_CompetencyRule R on R.CompetencyID = EC.CompetencyID and R.Comp
 left join HR_CMP_Match M on M.ID = R.MatchID;
 
 -- The system default scheme of each module report list (推断, as those above: the fields that the list's given SQL
--- and its totals row need, no condition, and the empty advanced conditions of its advance page), under the Type that
--- its callers use (FilterXmlDoc: RecruitReport, TRMReport for TRMPhaseList) or, where no caller gives one, the page's name.
+-- and its totals row need, no condition, and advanced conditions of its advance page that choose nothing; RecruitReport
+-- counts applicants of posts applied from 1900-01-01 to 2099-12-31 and TrainRequirementReport takes those applied from
+-- 1900-01-01, as their lists fail or build a broken condition without a date), under the Type that its callers use (FilterXmlDoc:
+-- RecruitReport, TRMReport for TRMPhaseList, TrainningNoteReport for TrainNoteReport) or, where no caller gives one, the
+-- page's name.
 insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
   ('B5D0A0E1-39A1-4C39-8A11-000000000006', null, '默认方案', 'RecruitReport', true,
    '<Schema><Select><Field tableName="V_RECReport_Type" sysName="PositionName" showName="应聘职位名称" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ApplyDate" showName="应聘日期" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>0|1900-01-01|2099-12-31|||||||||||||0|||||||||||||||||||</Advance><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),
