@@ -319,3 +319,207 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000013', null, '默认方案', 'CompetencyDetailReport', true,
    '<Schema><Select><Field tableName="v_HR_CompetencyDetailReport" sysName="EmpName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="PositionName" showName="职位" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="CompetencyName" showName="素质指标" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="RealLevelName" showName="实际级别" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="RequireLevelName" showName="要求级别" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyDetailReport" sysName="MatchName" showName="符合度" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~</Advance><StatMode/><From><FromTable>v_HR_CompetencyDetailReport</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
+
+-- The appraisal report lists (007 Appraisal; AppraisalResultOrgUnitReport and PositionFinishDetailReport aside), from the
+-- columns their given SQL reads. A performer is an employee (ExamType 0: his primary post, its unit and code) or a unit
+-- (ExamType 1: EmpID is the unit, PCode its code). The results (v_Report_Appraisal) are the gathered results of a period
+-- (AP_Gather) with their solution, ranking (AP_SortResult of a ranking AP_SortSolution: SortSolutionId, FSortSequence), appeals
+-- and revision; IsUseKPICategory is the solution's KPICategoryAndSendType, as the result list of the facade reads it
+-- (AppraisalResultReport lists the solutions of 4, 公式计算/直接录入: 推断); PrincipalName is the unit manager the solution names
+-- for the performer (AP_Solution_Employee FType 0); IsAppraised 1 once the period is completed (推断), CurrentPeriod the period's
+-- name and dates, EditRangeString the revision the solution allows (推断: 0 none, 1 free, 2 min~max, 3 ±range).
+create or replace view v_Report_Appraisal as
+select G.ID as Id, G.EmpID, G.PeriodID, P.FGatherPeriodID as FGatherPeriodId, coalesce(U.Name, OU.Name) as OrgName,
+  coalesce(U.FullName, OU.FullName) as OrgFullName, PO.Name as PosName, coalesce(E.Name, OU.Name) as Name,
+  (select ME.Name from AP_Solution_Performers SP join AP_Solution_Employee SE on SE.FPerformerID = SP.id and SE.FType = 0
+     join HM_Employees ME on ME.EM_ID = SE.EM_ID where SP.solution_id = S.ID and SP.position_id = G.EmpID limit 1) as PrincipalName,
+  S.Name as SolutionName, S.ID as SolutionID, S.ExamType, S.KPICategoryAndSendType as IsUseKPICategory,
+  case when P.Status >= 3 then 1 else 0 end as IsAppraised,
+  P.Name || ' [' || coalesce(to_char(P.ValidFrom, 'YYYY-MM-DD'), '') || ' - ' || coalesce(to_char(P.ValidTo, 'YYYY-MM-DD'), '') || ']' as CurrentPeriod,
+  G.ObjectiveScore, round(G.ObjectiveWeight * 100, 2) || '%' as ObjectiveWeightString, G.SurveyScore,
+  round(G.SurveyWeight * 100, 2) || '%' as SurveyWeightString, G.TotalScore, G.TotalEditScore, SR.FSortID as SortSolutionId,
+  SS.FSortName, SR.FSortNo as FSortSequence, G.AppraiseLevel as ConvertResult, S.IsEditTotalScore,
+  case S.EditTotalScoreType when 1 then '不限' when 2 then S.EditMin || '~' || S.EditMax when 3 then '±' || S.EditRange else '' end as EditRangeString,
+  S.MaxScore, G.IsAuditing, case when G.FSortResultID is null then 0 else 1 end as IsReference, G.AuditDate as AuditingDate,
+  G.Auditor as AuditorName, G.AuditorPosition, G.AuditorOrgUnit as AuditorOrgFullName, G.EditReason, G.Editor as FEditor,
+  G.EditDate as FEditDate, P.Name as PeriodName, G.ObjectiveWeight, G.SurveyWeight, S.EditRange, coalesce(PO.Code, OU.Code) as PCode,
+  (select count(*) from AP_Appeal A where A.FPerformerID = G.EmpID and A.FPeriodID = G.PeriodID)::int as AppealRecordCount,
+  case when exists (select 1 from AP_Appeal A where A.FPerformerID = G.EmpID and A.FPeriodID = G.PeriodID) then '已申诉' else '' end as AppealStatus
+from AP_Gather G
+join AP_Periods P on P.ID = G.PeriodID
+join AP_Solutions S on S.ID = P.SolutionID
+left join HM_Employees E on E.EM_ID = G.EmpID
+left join ORG_Position_Employee PE on PE.EmID = G.EmpID and PE.IsPrimary = 1
+left join ORG_Position PO on PO.ID = PE.PositionID
+left join ORG_Unit U on U.ID = PO.UnitID
+left join ORG_Unit OU on OU.ID = G.EmpID
+left join AP_SortResult SR on SR.FID = G.FSortResultID
+left join AP_SortSolution SS on SS.FID = SR.FSortID;
+
+-- The progress of each performer of a solution in each of its periods (ProcessControlReport: v_Report_Appraisal_Process): the
+-- performers that the solution names (an employee, the holders of a post, a unit: FObjectType 0, 1, 2), the weight of their
+-- objectives, the state of their objective appraisal (AP_Objective_ProcInsts, 未启动 without one) and of their 360° checks
+-- (checks scored of checks sent: 推断), and what was gathered.
+create or replace view v_Report_Appraisal_Process as
+select md5(P.ID::text || X.EmpID::text)::uuid as ID, coalesce(U.Name, OU.Name) as OrgName, coalesce(U.FullName, OU.FullName) as OrgFullName,
+  coalesce(U.ID, OU.ID) as OrgUnitID, PO.Name as PosName, coalesce(E.Name, OU.Name) as Name,
+  (select ME.Name from AP_Solution_Employee SE join HM_Employees ME on ME.EM_ID = SE.EM_ID where SE.FPerformerID = X.PerformerID and SE.FType = 0 limit 1) as PrincipalName,
+  case when P.Status >= 3 then 1 else 0 end as IsAppraised,
+  P.Name || ' [' || coalesce(to_char(P.ValidFrom, 'YYYY-MM-DD'), '') || ' - ' || coalesce(to_char(P.ValidTo, 'YYYY-MM-DD'), '') || ']' as CurrentPeriod,
+  (select coalesce(sum(O.Weight), 0) from AP_Objective O where O.PerformerID = X.EmpID and O.PeriodID = P.ID and O.FParentID is null) as ObjectiveWeightSum,
+  case PI.Status when 0 then '打回' when 1 then '已提交' when 2 then '进行中' when 3 then '已完成' when 4 then '未完成' else '未启动' end as ObjectiveStatus,
+  (select count(*) filter (where C.Status = 1) || '/' || count(*) from AP_Survey_EmpMain M join AP_Survey_EmpDetail D on D.MainID = M.ID
+     join AP_Survey_EmpCheckMain C on C.EmpDetailID = D.ID where M.PeriodID = P.ID and M.EmpID = X.EmpID) as SurveyStatus,
+  S.Name as SolutionName, G.ObjectiveScore as TargetScore, G.SurveyScore, G.TotalScore, X.EmpID, G.AppraiseLevel, P.ID as PeriodID,
+  P.FGatherPeriodID, P.Name as PeriodName, S.ID as SolutionID, S.ExamType, coalesce(PO.Code, OU.Code) as PCode
+from (select SP.id as PerformerID, SP.solution_id, coalesce(H.EmID, SP.position_id) as EmpID
+      from AP_Solution_Performers SP
+      left join ORG_Position_Employee H on SP.FObjectType = 1 and H.PositionID = SP.position_id and H.IsPrimary = 1) X
+join AP_Solutions S on S.ID = X.solution_id
+join AP_Periods P on P.SolutionID = S.ID
+left join AP_Objective_ProcInsts PI on PI.EmpID = X.EmpID and PI.PeriodID = P.ID
+left join AP_Gather G on G.EmpID = X.EmpID and G.PeriodID = P.ID
+left join HM_Employees E on E.EM_ID = X.EmpID
+left join ORG_Position_Employee PE on PE.EmID = X.EmpID and PE.IsPrimary = 1
+left join ORG_Position PO on PO.ID = PE.PositionID
+left join ORG_Unit U on U.ID = PO.UnitID
+left join ORG_Unit OU on OU.ID = X.EmpID;
+
+-- The business data of the performers (ActualDetailList): each detail row (AP_ActualDetail, its item values in its own
+-- columns) with its business type and period; v_Report_ActualDetail the employees' (ExamType 0: unit, post and name of the
+-- primary post, UCode its unit's code), HR_V_AP_Report_ActualUnitDetail the units' (ExamType 1: UnitName, PositionName the unit's
+-- full name and EmpName its principal, as the filter's unit captions name them).
+create or replace view v_Report_ActualDetail as
+select D.ID as Id, D.EmpID as EM_ID, D.BusiTypeID, E.Name as EmpName, AP.Name as PeriodName, U.Name as UnitName, PO.Name as PositionName,
+  B.Name as BusiTypeName, AP.ValidFrom, AP.ValidTo, D.PeriodID as ActualPeriodID, U.Code as UCode
+from AP_ActualDetail D
+join HM_Employees E on E.EM_ID = D.EmpID
+left join AP_ActualPeriod AP on AP.ID = D.PeriodID
+left join AP_BusiType B on B.ID = D.BusiTypeID
+left join ORG_Position_Employee PE on PE.EmID = D.EmpID and PE.IsPrimary = 1
+left join ORG_Position PO on PO.ID = PE.PositionID
+left join ORG_Unit U on U.ID = PO.UnitID
+where D.ExamType = 0;
+create or replace view HR_V_AP_Report_ActualUnitDetail as
+select D.ID as Id, D.EmpID as EM_ID, D.BusiTypeID,
+  (select PE2.Name from ORG_Position PP join ORG_Position_Employee PPE on PPE.PositionID = PP.ID join HM_Employees PE2 on PE2.EM_ID = PPE.EmID
+   where PP.UnitID = U.ID and PP.IsPrincipal = 1 and PP.IsDelete = 0 limit 1) as EmpName,
+  AP.Name as PeriodName, U.Name as UnitName, U.FullName as PositionName, B.Name as BusiTypeName, AP.ValidFrom, AP.ValidTo,
+  D.PeriodID as ActualPeriodID, U.Code as UCode
+from AP_ActualDetail D
+join ORG_Unit U on U.ID = D.EmpID
+left join AP_ActualPeriod AP on AP.ID = D.PeriodID
+left join AP_BusiType B on B.ID = D.BusiTypeID
+where D.ExamType = 1;
+
+-- The objectives of the performers (ObjectiveReport: v_Report_Objective of employees, HR_V_Report_Objective_Unit of units), with
+-- their performer's unit (UName, UCode), post (PName, PCode), name and state, category, importance, sender (AP_Objective.SenderID),
+-- the weight as the solution weighs objectives (a share in %, or a score: 推断), and their period's solution and gather period.
+create or replace view v_Report_Objective as
+select O.ID as Id, O.FParentID as FParentId, O.FLevel, O.Code, U.Name as UName, U.Code as UCode, PO.Name as PName, PO.Code as PCode,
+  E.Name as EName, C.Name as ObjectiveCategoryName, O.Content, O.Comment, O.ValidFrom, O.ValidTo, O.Remark as FRemark,
+  case when S.ObjectiveWeightType = 1 then round(O.Weight, 2)::varchar else round(O.Weight, 2) || '%' end as WeightString,
+  ES.Name as EssentialityName, SE.Name as DoSenderName, O.Appraiser as FAppraiser,
+  case when O.IsSendDown then '是' else '否' end as IsSendDownString, case when O.IsAppraisal then '是' else '否' end as IsAppraisalString,
+  case E.Status when 1 then '在职' when 2 then '离职' when 3 then '离退休' else '' end as EmpStatus,
+  O.PerformerID, S.ExamType, S.ID as SolutionID, O.PeriodID, P.FGatherPeriodID as GatherPeriodID
+from AP_Objective O
+join HM_Employees E on E.EM_ID = O.PerformerID
+join AP_Periods P on P.ID = O.PeriodID
+join AP_Solutions S on S.ID = P.SolutionID
+left join ORG_Position_Employee PE on PE.EmID = O.PerformerID and PE.IsPrimary = 1
+left join ORG_Position PO on PO.ID = PE.PositionID
+left join ORG_Unit U on U.ID = PO.UnitID
+left join AP_KPICategory C on C.ID = O.ObjectiveCategoryID
+left join AP_Essentiality ES on ES.ID = O.EssentialityId
+left join HM_Employees SE on SE.EM_ID = O.SenderID;
+create or replace view HR_V_Report_Objective_Unit as
+select O.ID as Id, O.FParentID as FParentId, O.FLevel, O.Code, U.Name as UName, U.Code as UCode, U.FullName as PName, U.Code as PCode,
+  U.Name as EName, C.Name as ObjectiveCategoryName, O.Content, O.Comment, O.ValidFrom, O.ValidTo, O.Remark as FRemark,
+  case when S.ObjectiveWeightType = 1 then round(O.Weight, 2)::varchar else round(O.Weight, 2) || '%' end as WeightString,
+  ES.Name as EssentialityName, SE.Name as DoSenderName, O.Appraiser as FAppraiser,
+  case when O.IsSendDown then '是' else '否' end as IsSendDownString, case when O.IsAppraisal then '是' else '否' end as IsAppraisalString,
+  '' as EmpStatus, O.PerformerID, S.ExamType, S.ID as SolutionID, O.PeriodID, P.FGatherPeriodID as GatherPeriodID
+from AP_Objective O
+join ORG_Unit U on U.ID = O.PerformerID
+join AP_Periods P on P.ID = O.PeriodID
+join AP_Solutions S on S.ID = P.SolutionID
+left join AP_KPICategory C on C.ID = O.ObjectiveCategoryID
+left join AP_Essentiality ES on ES.ID = O.EssentialityId
+left join HM_Employees SE on SE.EM_ID = O.SenderID;
+
+-- The appraised objectives of the employees (ObjectiveDetailReport: V_Report_ObjectiveDetail; EmployeeDutyDetailReport:
+-- V_Report_EmployeeDutyDetail, the objectives taken from the post's duties, AP_Objective.DutyID): an objective's point is the
+-- average of what the scoring steps gave it, weighed by the steps' weights (推断), its finish degree that point in percent of the
+-- solution's top score (SolutionScore), ObjectiveTotal the objective score gathered for the performer in the period.
+create or replace view V_Report_ObjectiveDetail as
+select O.PerformerID as EM_ID, O.PeriodID, S.MaxScore as SolutionScore, coalesce(G.ObjectiveScore, 0) as ObjectiveTotal, U.Code as UCode,
+  O.ID as ObjectiveID, U.Name as UnitName, PO.Name as PositionName, E.Code as EmpCode, E.Name as EmpName, S.Name as SolutionName,
+  P.Name as PeriodName, O.Code as ObjectiveCode, O.Content as ObjectiveContent, O.Weight as ObjectiveWeightValue, X.Point as ObjectivePoint,
+  case when S.MaxScore > 0 then round(X.Point * 100 / S.MaxScore, 2) else 0 end as ObjectiveFinishDegree
+from AP_Objective O
+join (select D.ObjectiveID, round(sum(D.Point * A.ActivityWeight) / nullif(sum(A.ActivityWeight), 0), 2) as Point
+      from AP_Objective_DetailData D join AP_Objective_Activities A on A.ID = D.ActivityInstID where D.Point is not null group by D.ObjectiveID) X
+  on X.ObjectiveID = O.ID
+join HM_Employees E on E.EM_ID = O.PerformerID
+join AP_Periods P on P.ID = O.PeriodID
+join AP_Solutions S on S.ID = P.SolutionID
+left join AP_Gather G on G.EmpID = O.PerformerID and G.PeriodID = O.PeriodID
+left join ORG_Position_Employee PE on PE.EmID = O.PerformerID and PE.IsPrimary = 1
+left join ORG_Position PO on PO.ID = PE.PositionID
+left join ORG_Unit U on U.ID = PO.UnitID;
+create or replace view V_Report_EmployeeDutyDetail as
+select O.PerformerID as EM_ID, O.PeriodID, U.Code as UCode, U.Name as UnitName, PO.Name as PositionName, E.Name as EmpName,
+  P.Name as PeriodName, O.Content as DutyContent, round(O.Weight, 2) || '%' as DutyWeight,
+  case when S.MaxScore > 0 then round(coalesce(X.Point, 0) * 100 / S.MaxScore, 2) else 0 end || '%' as DutyFinishDegree
+from AP_Objective O
+left join (select D.ObjectiveID, sum(D.Point * A.ActivityWeight) / nullif(sum(A.ActivityWeight), 0) as Point
+      from AP_Objective_DetailData D join AP_Objective_Activities A on A.ID = D.ActivityInstID where D.Point is not null group by D.ObjectiveID) X
+  on X.ObjectiveID = O.ID
+join HM_Employees E on E.EM_ID = O.PerformerID
+join AP_Periods P on P.ID = O.PeriodID
+join AP_Solutions S on S.ID = P.SolutionID
+left join ORG_Position_Employee PE on PE.EmID = O.PerformerID and PE.IsPrimary = 1
+left join ORG_Position PO on PO.ID = PE.PositionID
+left join ORG_Unit U on U.ID = PO.UnitID
+where O.DutyID is not null;
+
+-- The rights the appraisal lists ask for beyond 考核报表 (推断, as above): the employees' and units' business data
+-- (ActualDetailList) and the entered results (AppraisalResultReport).
+insert into HRMS_Permissions (ID, Name, RightType) values
+  ('E789063F-073F-4E0C-9DC2-7EC9C1B7F940', '人员业务数据报表', 1), ('6612619C-60C2-42B3-B3D3-CB325D61D927', '组织业务数据报表', 1),
+  ('2D2F9636-7A14-4DDB-BE18-9678B70D6364', '录入考核结果', 1)
+  on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID)
+  select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', P.ID from HRMS_Permissions P where P.ID in ('E789063F-073F-4E0C-9DC2-7EC9C1B7F940',
+    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364')
+  and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = P.ID);
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
+  select R.PositionID, R.RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
+  where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID in ('E789063F-073F-4E0C-9DC2-7EC9C1B7F940',
+    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364')
+  and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
+
+-- The system default scheme of each appraisal report list (推断, as above: the fields of its view with the captions the page
+-- reads, no condition, advanced conditions that choose nothing), under the Type of FilterXmlDoc (PersonalActualReport,
+-- UnitActualReport) or, where no caller gives one, the page's name (ObjectiveUnitReport: ObjectiveReport's unit list).
+insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
+  ('B5D0A0E1-39A1-4C39-8A11-000000000014', null, '默认方案', 'AppraisalReport', true,
+   '<Schema><Select><Field tableName="v_Report_Appraisal" sysName="OrgName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="PosName" showName="职位" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="ObjectiveScore" showName="目标评估总分" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="SurveyScore" showName="360度反馈评价总分" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="TotalScore" showName="总分" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="TotalEditScore" showName="周期修订总分" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="ConvertResult" showName="绩效等级" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="FSortSequence" showName="绩效排名" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~~~~~</Advance><StatMode>~~~~</StatMode><From><FromTable>v_Report_Appraisal</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000015', null, '默认方案', 'AppraisalResultReport', true,
+   '<Schema><Select><Field tableName="v_Report_Appraisal" sysName="OrgName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="PosName" showName="职位" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="ObjectiveScore" showName="目标评估总分" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="TotalScore" showName="总分" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="ConvertResult" showName="绩效等级" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~</Advance><StatMode></StatMode><From><FromTable>v_Report_Appraisal</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000016', null, '默认方案', 'ProcessControlReport', true,
+   '<Schema><Select><Field tableName="v_Report_Appraisal_Process" sysName="OrgName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal_Process" sysName="PosName" showName="职位" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal_Process" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal_Process" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal_Process" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal_Process" sysName="ObjectiveWeightSum" showName="目标权重合计" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal_Process" sysName="ObjectiveStatus" showName="目标考核状态" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal_Process" sysName="SurveyStatus" showName="360度反馈评价" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal_Process" sysName="TargetScore" showName="目标评估总分" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal_Process" sysName="TotalScore" showName="总分" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~</Advance><StatMode>~~</StatMode><From><FromTable>v_Report_Appraisal_Process</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000017', null, '默认方案', 'PersonalActualReport', true,
+   '<Schema><Select><Field tableName="v_Report_ActualDetail" sysName="UnitName" showName="部门" refTable="" refField="" showField=""/><Field tableName="v_Report_ActualDetail" sysName="PositionName" showName="职位" refTable="" refField="" showField=""/><Field tableName="v_Report_ActualDetail" sysName="EmpName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_Report_ActualDetail" sysName="BusiTypeName" showName="业务类别名称" refTable="" refField="" showField=""/><Field tableName="v_Report_ActualDetail" sysName="PeriodName" showName="业务统计期间名称" refTable="" refField="" showField=""/><Field tableName="v_Report_ActualDetail" sysName="ValidFrom" showName="期间开始日期" refTable="" refField="" showField=""/><Field tableName="v_Report_ActualDetail" sysName="ValidTo" showName="期间截止日期" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~~0</Advance><StatMode></StatMode><From><FromTable>v_Report_ActualDetail</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000018', null, '默认方案', 'UnitActualReport', true,
+   '<Schema><Select><Field tableName="HR_V_AP_Report_ActualUnitDetail" sysName="UnitName" showName="组织单元名称" refTable="" refField="" showField=""/><Field tableName="HR_V_AP_Report_ActualUnitDetail" sysName="PositionName" showName="组织单元全名称" refTable="" refField="" showField=""/><Field tableName="HR_V_AP_Report_ActualUnitDetail" sysName="EmpName" showName="组织单元负责人" refTable="" refField="" showField=""/><Field tableName="HR_V_AP_Report_ActualUnitDetail" sysName="BusiTypeName" showName="业务类别名称" refTable="" refField="" showField=""/><Field tableName="HR_V_AP_Report_ActualUnitDetail" sysName="PeriodName" showName="业务统计期间名称" refTable="" refField="" showField=""/><Field tableName="HR_V_AP_Report_ActualUnitDetail" sysName="ValidFrom" showName="期间开始日期" refTable="" refField="" showField=""/><Field tableName="HR_V_AP_Report_ActualUnitDetail" sysName="ValidTo" showName="期间截止日期" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~~1</Advance><StatMode></StatMode><From><FromTable>HR_V_AP_Report_ActualUnitDetail</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000019', null, '默认方案', 'ObjectiveReport', true,
+   '<Schema><Select><Field tableName="v_Report_Objective" sysName="UName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_Report_Objective" sysName="PName" showName="职位" refTable="" refField="" showField=""/><Field tableName="v_Report_Objective" sysName="EName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_Report_Objective" sysName="Code" showName="目标编号" refTable="" refField="" showField=""/><Field tableName="v_Report_Objective" sysName="ObjectiveCategoryName" showName="目标类型" refTable="" refField="" showField=""/><Field tableName="v_Report_Objective" sysName="Content" showName="目标内容" refTable="" refField="" showField=""/><Field tableName="v_Report_Objective" sysName="WeightString" showName="权重" refTable="" refField="" showField=""/><Field tableName="v_Report_Objective" sysName="DoSenderName" showName="下达人" refTable="" refField="" showField=""/><Field tableName="v_Report_Objective" sysName="IsSendDownString" showName="是否下达" refTable="" refField="" showField=""/><Field tableName="v_Report_Objective" sysName="IsAppraisalString" showName="是否考核" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~</Advance><StatMode></StatMode><From><FromTable>v_Report_Objective</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000020', null, '默认方案', 'ObjectiveUnitReport', true,
+   '<Schema><Select><Field tableName="HR_V_Report_Objective_Unit" sysName="UName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="HR_V_Report_Objective_Unit" sysName="Code" showName="目标编号" refTable="" refField="" showField=""/><Field tableName="HR_V_Report_Objective_Unit" sysName="ObjectiveCategoryName" showName="目标类型" refTable="" refField="" showField=""/><Field tableName="HR_V_Report_Objective_Unit" sysName="Content" showName="目标内容" refTable="" refField="" showField=""/><Field tableName="HR_V_Report_Objective_Unit" sysName="WeightString" showName="权重" refTable="" refField="" showField=""/><Field tableName="HR_V_Report_Objective_Unit" sysName="DoSenderName" showName="下达人" refTable="" refField="" showField=""/><Field tableName="HR_V_Report_Objective_Unit" sysName="IsSendDownString" showName="是否下达" refTable="" refField="" showField=""/><Field tableName="HR_V_Report_Objective_Unit" sysName="IsAppraisalString" showName="是否考核" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~</Advance><StatMode></StatMode><From><FromTable>HR_V_Report_Objective_Unit</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000021', null, '默认方案', 'ObjectiveDetailReport', true,
+   '<Schema><Select><Field tableName="V_Report_ObjectiveDetail" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="V_Report_ObjectiveDetail" sysName="EmpName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="V_Report_ObjectiveDetail" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="V_Report_ObjectiveDetail" sysName="ObjectiveContent" showName="目标内容" refTable="" refField="" showField=""/><Field tableName="V_Report_ObjectiveDetail" sysName="ObjectiveWeightValue" showName="目标权重" refTable="" refField="" showField=""/><Field tableName="V_Report_ObjectiveDetail" sysName="ObjectivePoint" showName="目标得分" refTable="" refField="" showField=""/><Field tableName="V_Report_ObjectiveDetail" sysName="ObjectiveFinishDegree" showName="目标完成度" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~</Advance><StatMode></StatMode><From><FromTable>V_Report_ObjectiveDetail</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000022', null, '默认方案', 'EmployeeDutyDetailReport', true,
+   '<Schema><Select><Field tableName="V_Report_EmployeeDutyDetail" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="EmpName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="DutyContent" showName="工作职责" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="DutyWeight" showName="工作职责的权重" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="DutyFinishDegree" showName="工作职责完成度" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~</Advance><StatMode></StatMode><From><FromTable>V_Report_EmployeeDutyDetail</FromTable></From></Schema>', 1, 'zh-chs')
+  on conflict (ID) do nothing;
