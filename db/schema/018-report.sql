@@ -523,3 +523,75 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000022', null, '默认方案', 'EmployeeDutyDetailReport', true,
    '<Schema><Select><Field tableName="V_Report_EmployeeDutyDetail" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="EmpName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="DutyContent" showName="工作职责" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="DutyWeight" showName="工作职责的权重" refTable="" refField="" showField=""/><Field tableName="V_Report_EmployeeDutyDetail" sysName="DutyFinishDegree" showName="工作职责完成度" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~</Advance><StatMode></StatMode><From><FromTable>V_Report_EmployeeDutyDetail</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
+
+-- The competency reports. CompetencyMatchReport: each competency that a post requires (HR_CMP_PositionCompetency, RequirePID the
+-- post) beside the level that each employee in service has of it (none: value 0), by the levels' order (Index_: RealLevelValue,
+-- RequireLevelValue, ValueDiff), with the employee's primary post (PCode) and unit (UCode); by the standards (its advanced type 1:
+-- v_HR_CompetencyStandardMatchReport), each level that a competency's standards describe beside the employee's level.
+create or replace view v_HR_CompetencyMatchReport as
+select md5(E.EM_ID::text || PC.ID::text)::uuid as Id, E.EM_ID, E.Code as EmpCode, E.Name as Ename, U.Code as UCode, U.Name as UnitName,
+  P.Code as PCode, P.Name as PositionName, PC.ID as PositionCompetencyID, PC.PositionID as RequirePID, RP.Name as RequirePositionName,
+  PC.CompetencyID, CC.Code as CategoryCode, CC.Name as CategoryName, C.Code as CompetentcyCode, C.Content as CompetencyName,
+  QL.Name as RequireLevelName, QL.Index_ as RequireLevelIndex, QL.Index_ as RequireLevelValue, RL.Name as RealLevelName,
+  coalesce(RL.Index_, 0) as RealLevelValue, coalesce(RL.Index_, 0) - QL.Index_ as ValueDiff
+from HR_CMP_PositionCompetency PC
+join HR_CMP_Competency C on C.ID = PC.CompetencyID
+left join HR_CMP_CompetencyCategory CC on CC.ID = C.CategoryID
+join HR_CMP_CompetencyLevel QL on QL.ID = PC.LevelID
+join ORG_Position RP on RP.ID = PC.PositionID
+cross join HM_Employees E
+join ORG_Position_Employee PE on PE.EmID = E.EM_ID and PE.IsPrimary = 1
+join ORG_Position P on P.ID = PE.PositionID
+join ORG_Unit U on U.ID = P.UnitID
+left join HR_CMP_EmployeeCompetency EC on EC.EM_ID = E.EM_ID and EC.CompetencyID = PC.CompetencyID
+left join HR_CMP_CompetencyLevel RL on RL.ID = EC.LevelID
+where E.Status = 1;
+create or replace view v_HR_CompetencyStandardMatchReport as
+select md5(E.EM_ID::text || S.ID::text)::uuid as Id, E.EM_ID, E.Code as EmpCode, E.Name as Ename, U.Code as UCode, U.Name as UnitName,
+  P.Code as PCode, P.Name as PositionName, S.ID as CompetencyStandardID, S.CompetencyID, CC.Code as CategoryCode, CC.Name as CategoryName,
+  C.Code as CompetentcyCode, C.Content as CompetencyName, QL.Name as RequireLevelName, QL.Index_ as RequireLevelIndex,
+  QL.Index_ as RequireLevelValue, RL.Name as RealLevelName, coalesce(RL.Index_, 0) as RealLevelValue, coalesce(RL.Index_, 0) - QL.Index_ as ValueDiff
+from HR_CMP_CompetencyStandard S
+join HR_CMP_Competency C on C.ID = S.CompetencyID
+left join HR_CMP_CompetencyCategory CC on CC.ID = C.CategoryID
+join HR_CMP_CompetencyLevel QL on QL.ID = S.LevelID
+cross join HM_Employees E
+join ORG_Position_Employee PE on PE.EmID = E.EM_ID and PE.IsPrimary = 1
+join ORG_Position P on P.ID = PE.PositionID
+join ORG_Unit U on U.ID = P.UnitID
+left join HR_CMP_EmployeeCompetency EC on EC.EM_ID = E.EM_ID and EC.CompetencyID = S.CompetencyID
+left join HR_CMP_CompetencyLevel RL on RL.ID = EC.LevelID
+where E.Status = 1;
+
+-- The posts' required competencies (PositionCompetencyView: HR_V_PositonCompetencyResultView, with the unit, post, level and
+-- importance its grid shows) and the competencies with their standards (HR_V_CompetencyInfo: Level, LevelDescription).
+create or replace view HR_V_PositonCompetencyResultView as
+select PC.ID, PC.CompetencyID, U.Code as UnitCode, U.Name as UnitName, P.Name as PositionName, L.Name as LevelName, I.Name as ImportName
+from HR_CMP_PositionCompetency PC
+join ORG_Position P on P.ID = PC.PositionID
+join ORG_Unit U on U.ID = P.UnitID
+left join HR_CMP_CompetencyLevel L on L.ID = PC.LevelID
+left join HR_CMP_PositionCompetencyImport I on I.ID = PC.ImportID;
+create or replace view HR_V_CompetencyInfo as
+select C.ID as CompetencyID, CC.Name as CategoryName, C.Code as CompetencyCode, C.Content as CompetencyContent, L.Name as Level,
+  S.LevelDescription
+from HR_CMP_Competency C
+left join HR_CMP_CompetencyCategory CC on CC.ID = C.CategoryID
+left join HR_CMP_CompetencyStandard S on S.CompetencyID = C.ID
+left join HR_CMP_CompetencyLevel L on L.ID = S.LevelID;
+
+-- The competency that the default schemes of the competency reports choose, as their filter pages choose one (推断: a category
+-- 通用素质 with its competency 沟通能力; the lists need one chosen), and those schemes: statistics over 总公司, the match with the
+-- post 人事专员's requirement of it (at least the required level), the posts requiring it.
+insert into HR_CMP_CompetencyCategory (ID, FullName, Code, Name, FLevel, IsLeaf) values
+  ('B5D0A0E1-39A1-4C39-8A11-100000000001', '通用素质', '01', '通用素质', 1, true) on conflict (ID) do nothing;
+insert into HR_CMP_Competency (ID, CategoryID, Code, Content) values
+  ('B5D0A0E1-39A1-4C39-8A11-100000000002', 'B5D0A0E1-39A1-4C39-8A11-100000000001', '0101', '沟通能力') on conflict (ID) do nothing;
+insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
+  ('B5D0A0E1-39A1-4C39-8A11-000000000023', null, '默认方案', 'CompetencyStatisticReport', true,
+   '<Schema><Select/><Where/><Order/><Advance>总公司;6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101~沟通能力;B5D0A0E1-39A1-4C39-8A11-100000000002</Advance><StatMode/><From><FromTable>v_HR_CompetencyStatistic</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000024', null, '默认方案', 'CompetencyMatchReport', true,
+   '<Schema><Select><Field tableName="v_HR_CompetencyMatchReport" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyMatchReport" sysName="PositionName" showName="职位" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyMatchReport" sysName="Ename" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyMatchReport" sysName="CompetencyName" showName="素质指标" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyMatchReport" sysName="RequireLevelName" showName="要求级别" refTable="" refField="" showField=""/><Field tableName="v_HR_CompetencyMatchReport" sysName="RealLevelName" showName="实际级别" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>0~0~0~B5D0A0E1-39A1-4C39-8A11-100000000002|0|B5D0A0E1-39A1-4C39-8A11-100000000002~人事专员;6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201~;~;</Advance><StatMode/><From><FromTable>v_HR_CompetencyMatchReport</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000025', null, '默认方案', 'PositionCompetencyView', true,
+   '<Schema><Select/><Where/><Order/><Advance>~~B5D0A0E1-39A1-4C39-8A11-100000000002~沟通能力</Advance><StatMode/><From><FromTable>HR_V_PositonCompetencyResultView</FromTable></From></Schema>', 1, 'zh-chs')
+  on conflict (ID) do nothing;

@@ -12,9 +12,10 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="UnitName" />
+        <asp:BoundColumn DataField="PositionName" />
+        <asp:BoundColumn DataField="LevelName" />
+        <asp:BoundColumn DataField="ImportName" />
       </Columns>
     </kd:KDGrid>
     <uc1:framebase id="MyBanner1" runat="server" />
