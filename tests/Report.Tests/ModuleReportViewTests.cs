@@ -104,5 +104,53 @@ namespace Report.Tests
             DataRow detail = Select("SELECT MatchID, CompetencyPositionID, UCode FROM v_HR_CompetencyDetailReport WHERE Id = ?", G("ID", row)).Rows[0];
             Assert.Equal(new object[] { match, new Guid(Post), "KD01.01.01" }, detail.ItemArray);
         }
+
+        // The appraisal lists: a post named as performer brings its holder into the progress list (ProcessControlReport), with the
+        // weight of his objectives and no appraisal started; an objective's point (ObjectiveDetailReport) is the average of what the
+        // scoring steps gave it weighed by the steps' weights; the result list carries the solution's send type (AppraisalResultReport
+        // lists those of 4).
+        [Fact]
+        public void Appraisal_lists_take_the_posts_holders_and_weigh_the_steps_points()
+        {
+            Guid solution = Guid.NewGuid(), period = Guid.NewGuid(), objective = Guid.NewGuid(), proc = Guid.NewGuid(), a1 = Guid.NewGuid(), a2 = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO AP_Solutions (ID, Name, ExamType, MaxScore, KPICategoryAndSendType) VALUES (?, 'T', 0, 100, 4)", G("ID", solution));
+            DbUtils.RunCommand("INSERT INTO AP_Periods (ID, SolutionID, Name) VALUES (?, ?, 'T')", G("ID", period), G("S", solution));
+            DbUtils.RunCommand("INSERT INTO AP_Solution_Performers (id, solution_id, position_id, FObjectType) VALUES (?, ?, ?, 1)", G("ID", Guid.NewGuid()),
+                G("S", solution), G("P", Post));
+            DbUtils.RunCommand("INSERT INTO AP_Objective (ID, Weight, PerformerID, PeriodID) VALUES (?, 60, ?, ?)", G("ID", objective), G("E", Employee), G("P", period));
+            DataRow progress = Select("SELECT ObjectiveWeightSum, ObjectiveStatus, PCode FROM v_Report_Appraisal_Process WHERE PeriodID = ? AND EmpID = ?",
+                G("P", period), G("E", Employee)).Rows[0];
+            Assert.Equal(new object[] { 60m, "未启动", "KD01.01.01.001" }, new object[] { Convert.ToDecimal(progress[0]), progress[1], progress[2] });
+
+            DbUtils.RunCommand("INSERT INTO AP_Objective_ProcInsts (ID, EmpID, PeriodID) VALUES (?, ?, ?)", G("ID", proc), G("E", Employee), G("P", period));
+            foreach (object[] step in new[] { new object[] { a1, 7m, 90m }, new object[] { a2, 3m, 60m } })
+            {
+                DbUtils.RunCommand("INSERT INTO AP_Objective_Activities (ID, ProcInstID, Nodeid, ActivityWeight) VALUES (?, ?, ?, ?)", G("ID", step[0]), G("P", proc),
+                    G("N", Guid.NewGuid()), DbUtils.MakeDecimalInParam("W", (decimal)step[1]));
+                DbUtils.RunCommand("INSERT INTO AP_Objective_DetailData (ID, ActivityInstID, ObjectiveID, Point) VALUES (?, ?, ?, ?)", G("ID", Guid.NewGuid()),
+                    G("A", step[0]), G("O", objective), DbUtils.MakeDecimalInParam("P", (decimal)step[2]));
+            }
+            DbUtils.RunCommand("INSERT INTO AP_Gather (ID, PeriodID, EmpID) VALUES (?, ?, ?)", G("ID", Guid.NewGuid()), G("P", period), G("E", Employee));
+            Assert.Equal(81m, Convert.ToDecimal(DbUtils.RunScalarCommand("SELECT ObjectivePoint FROM V_Report_ObjectiveDetail WHERE ObjectiveID = ?", G("O", objective))));
+            Assert.Equal(4, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT IsUseKPICategory FROM v_Report_Appraisal WHERE PeriodID = ?", G("P", period))));
+        }
+
+        // CompetencyMatchReport compares, for a post's required competency, each employee's level with the required one by the
+        // levels' order; an employee without a level of it stands at 0.
+        [Fact]
+        public void Competency_match_compares_each_employees_level_with_the_posts_required_level()
+        {
+            Guid competency = Guid.NewGuid(), low = Guid.NewGuid(), high = Guid.NewGuid(), post = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HR_CMP_Competency (ID, CategoryID, Code) VALUES (?, ?, 'M')", G("ID", competency), G("C", Guid.NewGuid()));
+            DbUtils.RunCommand("INSERT INTO HR_CMP_CompetencyLevel (ID, Index_) VALUES (?, 1), (?, 3)", G("L", low), G("H", high));
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Code, Name, UnitID, IsDelete) VALUES (?, 'T', 'T', ?, 0)", G("ID", post), G("U", Unit));
+            DbUtils.RunCommand("INSERT INTO HR_CMP_PositionCompetency (ID, PositionID, CompetencyID, LevelID) VALUES (?, ?, ?, ?)", G("ID", Guid.NewGuid()),
+                G("P", post), G("C", competency), G("L", low));
+            string sql = "SELECT RealLevelValue, ValueDiff FROM v_HR_CompetencyMatchReport WHERE RequirePID = ? AND EM_ID = ?";
+            Assert.Equal(new[] { 0, -1 }, Array.ConvertAll(Select(sql, G("P", post), G("E", Employee)).Rows[0].ItemArray, Convert.ToInt32));
+            DbUtils.RunCommand("INSERT INTO HR_CMP_EmployeeCompetency (ID, EM_ID, CompetencyID, LevelID) VALUES (?, ?, ?, ?)", G("ID", Guid.NewGuid()),
+                G("E", Employee), G("C", competency), G("H", high));
+            Assert.Equal(new[] { 3, 2 }, Array.ConvertAll(Select(sql, G("P", post), G("E", Employee)).Rows[0].ItemArray, Convert.ToInt32));
+        }
     }
 }
