@@ -32,3 +32,86 @@ insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
     '203D5E11-F06B-4EA2-8835-1638C341E534', 'CE990C5C-0939-4C44-9942-1BC7BFBC6F70', '55B31ED1-7D0F-4C49-B2B8-49C709BB2F4A',
     '1037690E-E424-4017-8D19-B86876B31161')
     and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
+
+-- The system default schemes of the applicant list (RCManage/Applicant_List: 资料筛选, the applicants first screened,
+-- report ApplicantInfoSelect), the hire list (InterView_Result: 录用管理, report ApplicantHireSelect, which alone adds the
+-- expected start date) and the class plan and cost report (TRManage/TrainClassPlanAndCostReport, no report name given:
+-- the page's). 推断: no caller names the Type they open with, so it is the recruitment report name (FilterXmlDoc) whose
+-- fields fit the list; the fields of the report XML without a condition; the cost report's advanced conditions in the
+-- seven '~' fields its advance page saves (name, unit IDs, "from,to", averaging, display, unit codes, employees
+-- included), all empty: every record, no averaging.
+insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
+  ('B5D0A0E1-39A1-4C39-8A11-000000000037', null, '默认方案', 'ApplicantInfoSelect', true,
+   '<Schema><Select><Field tableName="V_RECReport_Type" sysName="MainDiploma" showName="最高学历" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="Ages" showName="年龄" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ApplyDate" showName="应聘日期" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="AppStatus" showName="应聘状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance/><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000038', null, '默认方案', 'ApplicantHireSelect', true,
+   '<Schema><Select><Field tableName="V_RECReport_Type" sysName="PositionName" showName="应聘职位名称" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="InterviewScore" showName="面试成绩" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ToPositionDate" showName="预计到职时间" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance/><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000039', null, '默认方案', 'TrainClassPlanAndCostReport', true,
+   '<Schema><Select><Field tableName="HR_P_TR_TrainClassPlanAndCostReport" sysName="Name" showName="姓名" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~,~~~~</Advance><StatMode/><From><FromTable>HR_P_TR_TrainClassPlanAndCostReport</FromTable></From></Schema>', 1, 'zh-chs')
+  on conflict (ID) do nothing;
+
+-- The service whose workflow switch the hire list reads (InterView_Result: 4B472EDB…, named "DD 转正审批" by
+-- SysManage/SystemSettingWorkFlow, which offers it only "enable" or "disable"): built in, without workflow (推断, as the
+-- recruitment services of 011-recruit.sql).
+insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn) values ('4B472EDB-8AB3-4BFA-BA16-5CED7FAD41DA', '转正审批', 0, 1)
+  on conflict (ID) do nothing;
+
+-- The average statistics recalculated by their targets (HRStaticTarget AvgAge, AvgServiceTime, AvgTrainClassHours,
+-- AvgTrainFee: Target.HandCalculate deletes the period's rows, then calls the procedure with the period's first and last
+-- day and the target ID; QueryResult reads Result by unit code, target and period). For each unit in use, the result
+-- row of the period built now: the employees in service (Status 1) whose primary post is in the unit or below it.
+-- 推断 (no file shows the procedure): by the target's Code, the average age (years at the period's end, of those with
+-- a birthday), the average length of service (years from HM_Em_WorkInfo.EnterDate to the period's end, of those with
+-- one), and the training hours and costs per employee (HR_TR_EmpTrainNote ended in the period, over the unit's
+-- employees); rounded to two decimals; a unit without such employees gets no row; any other code is refused.
+create or replace function SP_HR_TS_StaticAvg(PeriodStart timestamp, PeriodEnd timestamp, TargetID text) returns void
+language plpgsql as $$
+declare
+  target_code text := (select T.Code from HR_TS_Target T where T.Target_ID = TargetID::uuid);
+begin
+  if target_code is null or target_code not in ('AvgAge', 'AvgServiceTime', 'AvgTrainClassHours', 'AvgTrainFee') then
+    raise exception 'SP_HR_TS_StaticAvg: no average for the target %', coalesce(target_code, TargetID);
+  end if;
+  insert into HR_TS_StaticData (Unit_ID, Target_ID, StaticStartTime, StaticEndTime, DataBuildTime, Result)
+  select U.ID, TargetID::uuid, PeriodStart, PeriodEnd, localtimestamp, round(avg(S.Value)::numeric, 2)
+  from ORG_Unit U
+  join (select P.UnitID, E.EM_ID,
+          case target_code
+            when 'AvgAge' then extract(year from age(PeriodEnd, E.Birthday)) + extract(month from age(PeriodEnd, E.Birthday)) / 12.0
+            when 'AvgServiceTime' then extract(year from age(PeriodEnd, W.EnterDate)) + extract(month from age(PeriodEnd, W.EnterDate)) / 12.0
+            when 'AvgTrainClassHours' then (select coalesce(sum(N.ClassHours), 0) from HR_TR_EmpTrainNote N
+              where N.EmployeeID = E.EM_ID and N.EndDate between PeriodStart and PeriodEnd + interval '1 day' - interval '1 second')
+            else (select coalesce(sum(N.TrainCost), 0) from HR_TR_EmpTrainNote N
+              where N.EmployeeID = E.EM_ID and N.EndDate between PeriodStart and PeriodEnd + interval '1 day' - interval '1 second') end as Value
+        from HM_Employees E
+        join ORG_Position_Employee PE on PE.EmID = E.EM_ID and PE.IsPrimary = 1
+        join ORG_Position P on P.ID = PE.PositionID
+        left join HM_Em_WorkInfo W on W.EM_ID = E.EM_ID
+        where E.Status = 1) S on S.Value is not null
+  join ORG_Unit SU on SU.ID = S.UnitID and (SU.Code = U.Code or SU.Code like U.Code || '.%')
+  where U.StatusID = 1
+  group by U.ID;
+end $$;
+
+-- The yearly HR plan by position as PositionPlanManage and the plan reports read it (v_Report_HrPlan, Position.
+-- GetPositionPlanInfo, WebReport: the unit, its department and company, the position's job, purpose and creation): the
+-- columns of 011-human.sql first, then those (推断: the company of a department is ORG_Department.CompanyID, of any
+-- other unit the unit itself; the department is the unit when it is one).
+create or replace view v_Report_HrPlan as
+  select PP.PositionID, PP.Year_, PP.Qty, PP.M0, PP.M1, PP.M2, PP.M3, PP.M4, PP.M5, PP.M6, PP.M7, PP.M8, PP.M9, PP.M10, PP.M11,
+    PP.M12, PP.CheckStatus, P.Name as PositionName, P.Code as PositionCode, U.ID as UnitID, U.Code as UnitCode, J.Name as JobName,
+    PD.Purpose, C.Name as CompanyName, C.Code as CompanyCode, DU.Name as DepartmentName, DU.Code as DepartmentCode,
+    P.CreateTime as CreateDate
+  from Org_PositionPlan PP
+  join ORG_Position P on P.ID = PP.PositionID
+  join ORG_Unit U on U.ID = P.UnitID
+  left join ORG_Department D on D.UnitID = U.ID
+  left join ORG_Unit DU on DU.ID = D.UnitID
+  left join ORG_Unit C on C.ID = coalesce(D.CompanyID, U.ID)
+  left join ORG_Job J on J.ID = P.JobID
+  left join ORG_PositionDescription PD on PD.ID = P.DescriptionID;
+
+-- The service of the yearly HR plan's approval (PositionPlanManage starts the process that ProcessManage.CheckProcess
+-- finds for 753AC3D9…; the process wizard and ProcessUpdate take the operations of the HR plan service B8EB5BF4… for
+-- it): built in, through the workflow (推断: its name from the page).
+insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn) values ('753AC3D9-0190-4C87-8020-8933F78F62E9', '年度人力规划审批', 1, 1)
+  on conflict (ID) do nothing;

@@ -220,5 +220,52 @@ namespace Evaluation.Tests
                 value += 1.5m;
             }
         }
+            // WebSalaryTargetInfo's recalculation of the average targets (SP_HR_TS_StaticAvg): last month's row of each unit, over
+        // the employees in service whose primary post is in the unit or below it; an employee out of service is not counted.
+        [Fact]
+        public void Recalculating_the_averages_stores_each_units_result_of_last_month()
+        {
+            string code = "A" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid sub = AddUnit(code + ".01");
+            AddUnit(code);
+            Guid position = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, UnitID, Name) VALUES (?, ?, '专员')", DbUtils.MakeGuidInParam("ID", position),
+                DbUtils.MakeGuidInParam("U", sub));
+            DateTime first = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(-1), last = first.AddMonths(1).AddDays(-1);
+            foreach (object[] e in new[] { new object[] { 30, 24, 1, 6m }, new object[] { 40, 66, 1, 2.5m }, new object[] { 60, 120, 2, 9m } })
+            {
+                Guid emp = Guid.NewGuid();
+                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Name, Birthday, Status) VALUES (?, '员工', ?, ?)", DbUtils.MakeGuidInParam("E", emp),
+                    DbUtils.MakeDateTimeInParam("B", last.AddYears(-(int)e[0])), DbUtils.MakeInt32InParam("S", (int)e[2]));
+                DbUtils.RunCommand("INSERT INTO HM_Em_WorkInfo (EM_ID, EnterDate) VALUES (?, ?)", DbUtils.MakeGuidInParam("E", emp),
+                    DbUtils.MakeDateTimeInParam("D", last.AddMonths(-(int)e[1])));
+                DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)", DbUtils.MakeGuidInParam("E", emp),
+                    DbUtils.MakeGuidInParam("P", position));
+                foreach (DateTime end in new[] { first.AddDays(9), first.AddDays(-1) })
+                    DbUtils.RunCommand("INSERT INTO HR_TR_EmpTrainNote (ID, EmployeeID, ClassHours, EndDate) VALUES (?, ?, ?, ?)",
+                        DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("E", emp), DbUtils.MakeDecimalInParam("H", (decimal)e[3]),
+                        DbUtils.MakeDateTimeInParam("D", end));
+            }
+            Hashtable query = new Hashtable();
+            query["STATIC_START_TIME"] = first.ToString("yyyy-MM-dd");
+            query["STATIC_END_TIME"] = last.ToString("yyyy-MM-dd");
+            query["DATABUILD_START_TIME"] = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
+            query["DATABUILD_END_TIME"] = DateTime.Today.AddDays(2).ToString("yyyy-MM-dd");
+            foreach (object[] average in new[] { new object[] { "AvgAge", 35f }, new object[] { "AvgServiceTime", 3.75f }, new object[] { "AvgTrainClassHours", 4.25f } })
+            {
+                Guid targetID = Guid.NewGuid();
+                DbUtils.RunCommand("INSERT INTO HR_TS_Target (Target_ID, Name, Code) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("T", targetID),
+                    DbUtils.MakeNVarCharInParam("N", (string)average[0], 50), DbUtils.MakeNVarCharInParam("C", (string)average[0], 50));
+                new Target(targetID).HandCalculate();
+                new Target(targetID).HandCalculate();
+                foreach (string unit in new[] { code, code + ".01" })
+                {
+                    query["ORG_UNIT"] = unit;
+                    Assert.Equal((float)average[1], new Target(targetID).QueryResult(query));
+                }
+                Assert.Equal(2L, Convert.ToInt64(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HR_TS_StaticData S JOIN ORG_Unit U ON U.ID = S.Unit_ID WHERE S.Target_ID = ? AND U.Code LIKE ?",
+                    DbUtils.MakeGuidInParam("T", targetID), DbUtils.MakeNVarCharInParam("C", code + "%", 80))));
+            }
+        }
     }
 }
