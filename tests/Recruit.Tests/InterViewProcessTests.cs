@@ -181,5 +181,26 @@ namespace Recruit.Tests
             new HRPlanPosition(hp.ID).Delete();
             Assert.Equal(0, new ReqPosition(req.ID).UpdateStatus);
         }
+            // ApplicantResultImport and ApplicantImport find the applied post by its name and unit's full name: the post's ID in
+        // the second column, the recruitment activity that publishes it in the first and the activity's start in the third.
+        [Fact]
+        public void An_imported_rows_post_is_found_with_the_activity_that_publishes_it()
+        {
+            Guid unit = Guid.NewGuid(), post = Guid.NewGuid(), activity = Guid.NewGuid();
+            string fullName = "集团_" + unit.ToString("N");
+            TestDatabase.Run("INSERT INTO ORG_Unit (ID, Code, Name, FullName) VALUES (?, ?, '部门', ?)", DbUtils.MakeGuidInParam("ID", unit),
+                DbUtils.MakeVarCharInParam("C", unit.ToString("N"), 80), DbUtils.MakeVarCharInParam("F", fullName, 200));
+            TestDatabase.Run("INSERT INTO ORG_Position (ID, UnitID, Name) VALUES (?, ?, '出纳')", DbUtils.MakeGuidInParam("ID", post), DbUtils.MakeGuidInParam("U", unit));
+            DataRow found = Applicant.GetPosId("出纳", fullName).Rows[0];
+            Assert.Equal(new object[] { DBNull.Value, post }, new[] { found[0], found[1] });
+            Assert.Empty(Applicant.GetPosId("出纳", "集团").Rows);
+
+            TestDatabase.Run("INSERT INTO REC_RecruitActivity (ID, Name, StartDate) VALUES (?, '校园招聘', ?)", DbUtils.MakeGuidInParam("ID", activity),
+                DbUtils.MakeDateTimeInParam("S", new DateTime(2027, 3, 1)));
+            TestDatabase.Run("INSERT INTO REC_RecruitPosition (ID, PositionID, ActivityID, UnitID) VALUES (?, ?, ?, ?)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
+                DbUtils.MakeGuidInParam("P", post), DbUtils.MakeGuidInParam("A", activity), DbUtils.MakeGuidInParam("U", unit));
+            found = Applicant.GetPosId("出纳", fullName).Rows[0];
+            Assert.Equal(new object[] { activity, post, new DateTime(2027, 3, 1) }, found.ItemArray);
+        }
     }
 }

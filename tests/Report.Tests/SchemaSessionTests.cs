@@ -43,8 +43,9 @@ namespace Report.Tests
                 new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
             try
             {
-                foreach (string type in new[] { "DimissionEmployeeReport", "RetireEmployeeReport", "JQGL", "EmployeeSolutions" })
+                foreach (string type in new[] { "DimissionEmployeeReport", "RetireEmployeeReport", "JQGL", "EmployeeSolutions", "ApplicantInfoSelect", "ApplicantHireSelect" })
                     Assert.NotNull(Read(type).SchemaContent);
+                Assert.Equal(7, Read("TrainClassPlanAndCostReport").SqlWhereAdvance.Split('~').Length);
                 Assert.Equal("~~", Read("YGKQ").SqlWhereAdvance);
                 Assert.Contains("HM_Employees.Name AS [姓名]", Read("YGKQ").SqlSelect);
 

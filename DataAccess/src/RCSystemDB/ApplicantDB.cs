@@ -109,10 +109,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 			return RCSql.Count("SELECT COUNT(*) FROM REC_TRM_PositionPhase WHERE ApplicantID = ?", RCSql.G("ApplicantID", applicantid)) > 0;
 		}
 
-		/// <summary>名称为 fpositionname、所在单元全称为 unitFullName 的岗位（ID 列）。</summary>
+		/// <summary>名称为 fpositionname、所在单元全称为 unitFullName 的岗位：发布它的招聘活动、岗位ID、活动开始日期（导入页面按列序读取；推断）。</summary>
 		public static DataTable GetPosId(string fpositionname, string unitFullName)
 		{
-			return RCSql.Select(@"SELECT P.ID FROM ORG_Position P INNER JOIN ORG_Unit U ON U.ID = P.UnitID WHERE P.Name = ? AND U.FullName = ?",
+			return RCSql.Select(@"SELECT R.ActivityID, P.ID, A.StartDate FROM ORG_Position P INNER JOIN ORG_Unit U ON U.ID = P.UnitID
+				LEFT JOIN REC_RecruitPosition R ON R.PositionID = P.ID LEFT JOIN REC_RecruitActivity A ON A.ID = R.ActivityID WHERE P.Name = ? AND U.FullName = ?",
 				RCSql.S("Name", fpositionname), RCSql.S("FullName", unitFullName));
 		}
 
