@@ -28,13 +28,14 @@ namespace Kingdee.HR_SLBF
         }
 
         /// <summary>
-        /// 薪酬属性是否（仍）存在
+        /// 薪酬属性是否（仍）存在：定级方案的显示项目为 "表,字段,名称,选中"（SLFilterXml 定级方案的属性项目 table、field 为属性的
+        /// FSqlTableName、FSqlFieldName），propID、mainFormID 即属性的表和字段
         /// </summary>
         public bool IsDefPropExist(string propID, string mainFormID)
         {
-            Guid id;
-            return Guid.TryParse(propID.Trim(), out id)
-                && Convert.ToInt32(Scalar("select count(*) from HR_PL_EntityProp where FID = ?", GuidParam("FID", id))) > 0;
+            return Convert.ToInt32(Scalar("select count(*) from HR_PL_EntityProp E inner join HR_V_PL_EntityPropPool P on P.FID = E.FID"
+                + " where lower(P.FSqlTableName) = lower(?) and lower(P.FSqlFieldName) = lower(?)",
+                TextParam("Table", propID.Trim()), TextParam("Field", mainFormID.Trim().Trim('[', ']')))) > 0;
         }
 
         /// <summary>

@@ -106,3 +106,46 @@ insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
   select PositionID, RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
   where PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and RightID <> '9550955C-6E7D-47B7-8FBF-EA62570D5A3E'
     and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
+
+-- The system default filter scheme (PUB_Filter_Schema, schemetype 1) of each salary edit and report type, under the Type
+-- their callers pass (SLFilterXml, FilterXmlDoc), which SchemaSessionFactory uses while no filter page has saved one in
+-- the session (推断: the fixed columns that the filter XML checks, 姓名 and the grade and value states; the salary item
+-- and property columns it also checks come from the items and properties taken in, so a seeded scheme cannot name them;
+-- no condition; the advanced conditions of the advance pages empty: every version and unit of the user's range).
+-- SLGradeEdit and SLSalaryEdit add the state columns themselves; the point standard detail lists the items and amounts of
+-- every scheme, the payroll transfer settings add the items themselves.
+insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
+  ('B5D0A0E1-39A1-4C39-8A17-000000000001', null, '默认方案', 'SLDefGradeEdit', true,
+   '<Schema><Select><Field tableName="HR_V_SLDefGradeCalc_EmployeeInfo" sysName="Name" showName="姓名" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~~~</Advance><StatMode/></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A17-000000000002', null, '默认方案', 'SLDefSalaryEdit', true,
+   '<Schema><Select><Field tableName="HR_V_SLDefGradeCalc_EmployeeInfo" sysName="Name" showName="姓名" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~~~</Advance><StatMode/></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A17-000000000003', null, '默认方案', 'SLRptDefGradeDetail', true,
+   '<Schema><Select><Field tableName="HR_V_SLDefGradeCalc_EmployeeInfo" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="hr_pl_salarylayout_defprop" sysName="FDefGradeState" showName="定级状态" refTable="" refField="" showField=""/><Field tableName="hr_pl_salarylayout_defprop" sysName="FDefValueState" showName="定薪状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~~~</Advance><StatMode/></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A17-000000000004', null, '默认方案', 'SLRptDefValueDetail', true,
+   '<Schema><Select><Field tableName="HR_V_SLDefGradeCalc_EmployeeInfo" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="hr_pl_salarylayout_defprop" sysName="FDefGradeState" showName="定级状态" refTable="" refField="" showField=""/><Field tableName="hr_pl_salarylayout_defprop" sysName="FDefValueState" showName="定薪状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~~~</Advance><StatMode/></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A17-000000000005', null, '默认方案', 'SLRptDefValueStatistic', true,
+   '<Schema><Select><Field tableName="HR_V_SLDefGradeCalc_EmployeeInfo" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="hr_pl_salarylayout_defprop" sysName="FDefValueState" showName="定薪状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~~~</Advance><StatMode/></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A17-000000000006', null, '默认方案', 'SLPointSTDetail', true,
+   '<Schema><Select></Select><Where/><Order/><Advance></Advance><StatMode/></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A17-000000000007', null, '默认方案', 'SLSalaryDataToPA', true,
+   '<Schema><Select></Select><Where/><Order/><Advance></Advance><StatMode/></Schema>', 1, 'zh-chs')
+  on conflict (ID) do nothing;
+
+-- The grade scheme (SalaryPointGradeFilter) that grade and salary calculation (GetDataForClient clculateGrade,
+-- clculateSalary) and SLGradeSchemeList take: no built page saves one (the filter page that writes the advance page's
+-- versions and rule into a scheme is not in the tree), so one system default scheme is seeded (推断) with what its
+-- advanced conditions must name (SLGradeSchemeAdvance: 0 employee states, 1 update properties, 10 grade version, 11
+-- salary standard, 12 grade rule, 13-15 their names), no condition (every employee of the user's range), no salary
+-- property chosen (Projects "table,field,name,checked": the grade check reads at least one entry), and the three
+-- it names, in planning: a grade version, a salary standard that the point standard pages fill and the version page
+-- publishes, and an empty grade rule (formula type 66) that the formula editor writes.
+insert into HR_PL_Version (FID, FCode, FName, FVerType, FState, FCreateDate) values
+  ('B5D0A0E1-39A1-4C39-8A17-000000000011', 'MRDJ', '默认定级定薪版本', 2, 0, now()),
+  ('B5D0A0E1-39A1-4C39-8A17-000000000012', 'MRBZ', '默认薪酬标准', 1, 0, now())
+  on conflict (FID) do nothing;
+insert into HR_PUB_Formula (ID, Name, Content, Type) values ('B5D0A0E1-39A1-4C39-8A17-000000000013', '默认定级规则', '', 66)
+  on conflict (ID) do nothing;
+insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Projects, Content, schemetype, languagetype) values
+  ('B5D0A0E1-39A1-4C39-8A17-000000000010', null, '默认定级方案', 'SalaryPointGradeFilter', true, 'HR_V_SLDefGradeCalc_EmployeeInfo,Name,姓名,false',
+   '<Schema><Select></Select><Where/><Order/><Advance>1~1~~~~~~~~~B5D0A0E1-39A1-4C39-8A17-000000000011~B5D0A0E1-39A1-4C39-8A17-000000000012~B5D0A0E1-39A1-4C39-8A17-000000000013~默认定级定薪版本~默认薪酬标准~默认定级规则</Advance><StatMode/></Schema>', 1, 'zh-chs')
+  on conflict (ID) do nothing;
