@@ -54,7 +54,11 @@ namespace Kingdee.K3.HR.BusinessFacade.Interface
         DataTable GetDetailData(string f7Type, List<F7FieldCondition> conditionList, string rangeCondition, params object[] businessCondition);
     }
     /// <summary>HR表单服务</summary>
-    public interface IHrFormProvider { }
+    public interface IHrFormProvider
+    {
+        /// <summary>保存表单（各表改动的行；每行的结果写在其 RowError）</summary>
+        void SaveForm(ref DataSet ds, HrFormModule hrform, bool isSynPaForbided);
+    }
     /// <summary>HR系统参数服务</summary>
     public interface IHrSystemProfile { }
     /// <summary>面试信息服务</summary>

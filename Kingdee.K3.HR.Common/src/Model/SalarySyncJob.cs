@@ -9,7 +9,9 @@ namespace Kingdee.K3.HR.Common.Model
     {
         Affair = 1,
         DepartmentSync = 2,
-        EmployeeSync = 3
+        EmployeeSync = 3,
+        /// <summary>人员同步（HRFormProvider 的名称）</summary>
+        Employee = EmployeeSync
     }
 
     /// <summary>
@@ -19,7 +21,11 @@ namespace Kingdee.K3.HR.Common.Model
     {
         Add = 1,
         Update = 2,
-        Delete = 3
+        Delete = 3,
+        /// <summary>新增、修改、删除职员（HRFormProvider 的名称）</summary>
+        AddEmployID = Add,
+        ModifyEmployeeID = Update,
+        DelEmployeeID = Delete
     }
 
     /// <summary>
