@@ -1,40 +1,31 @@
 using System;
-using System.Threading;
-using Kingdee.Erp.Base.Workflow.Common;
 using Kingdee.ERP.HRMS.Base.Workflow;
+using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.HR.Base
 {
 	/// <summary>
-	/// 代理模式：在其生存期内工作流以代理（WorkflowRuntime.WfProxy）处理给定的任务，即代理人替被代理人处理，
-	/// 引擎在任务上记下代理人（HR 适配器的 OnChangeAssignmentStatus）。工作流的代理设置为全进程共用，故同时只有一个代理模式，
-	/// 结束（Dispose）时恢复原来的设置。
+	/// 代理模式：代理人代委托人提交工作项时，在 using 块内持有代理设置（Proxy），并把代理人记为该工作项的代理人
+	/// （T_WF_RunAssignment.FAgentID，参与人列表与审批记录按它显示）。代理不存在或未启用时抛出异常。
 	/// </summary>
 	public class ProxyModeLocker : IDisposable
 	{
-		private static readonly object s_lock = new object();
 		private readonly ProxyInfo m_proxy;
-		private readonly IWfProxy m_previous;
-		private bool m_disposed;
 
 		public ProxyModeLocker(string proxyId, string assignmentId)
 		{
-			m_proxy = new Proxy().GetProxyInfo(new Guid(proxyId));
-			if (m_proxy == null)
+			m_proxy = new Kingdee.ERP.HRMS.Base.Workflow.Proxy().GetProxyInfo(new Guid(proxyId));
+			if (m_proxy == null || m_proxy.Status != ProxyStatus.Enabled)
 			{
-				throw new ArgumentException("proxyId");
+				throw new InvalidOperationException("Proxy " + proxyId + " is not enabled.");
 			}
-			Monitor.Enter(s_lock);
-			m_previous = WorkflowRuntime.WfProxy;
-			WfProxyInfo info = new WfProxyInfo();
-			info.AgentID = m_proxy.AgentID.ToString();
-			info.PrincipalID = m_proxy.PrincipalID.ToString();
-			info.AssignmentID = assignmentId;
-			WorkflowRuntime.WfProxy = info;
+			DbUtils.RunCommand("UPDATE T_WF_RunAssignment SET FAgentID = ? WHERE FID = ?",
+				DbUtils.MakeVarCharInParam("FAgentID", m_proxy.AgentID.ToString(), 36),
+				DbUtils.MakeVarCharInParam("FID", assignmentId, 36));
 		}
 
 		/// <summary>
-		/// 所用的代理
+		/// 代理设置（委托人 PrincipalID、代理人 AgentID）。
 		/// </summary>
 		public ProxyInfo Proxy
 		{
@@ -43,12 +34,6 @@ namespace Kingdee.HR.Base
 
 		public void Dispose()
 		{
-			if (!m_disposed)
-			{
-				m_disposed = true;
-				WorkflowRuntime.WfProxy = m_previous;
-				Monitor.Exit(s_lock);
-			}
 		}
 	}
 }
