@@ -1188,7 +1188,6 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 			switch (actType)
 			{
 				case ActivityType.Route:
-					break;
                 case ActivityType.BlockActivity:
 				case ActivityType.CompositeActivity:
 				{

@@ -378,9 +378,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         FixedWorkFlow = 0,
         WorkflowAndFormula = 0,
         WorkflowAndNotFormula = 0,
-        WorkflowAddResult = 0,
         /// <summary>不走流程</summary>
         IsNotWorkflow = 1,
+        WorkflowAddResult = 1,
         NotWorkflowAndFormula = 1,
         KPIAndFormulaCalculateNoWF = 1,
         CloseControl = 1,

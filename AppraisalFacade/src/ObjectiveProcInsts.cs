@@ -109,7 +109,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 删除流程实例及其活动实例和目标明细（重启目标流程时）。
+        /// 删除流程实例的活动实例和目标明细（重启目标流程时；流程实例本身留下，重启后接上新的工作流实例）。
         /// </summary>
         public static void DropObjectiveProcInsts(Guid id)
         {

@@ -34,12 +34,20 @@ namespace Kingdee.Erp.Base.Workflow.Model
 			this.Name = XpdlReader.Attr(node, "Name");
 			this.ParticipantType = (ParticipantType)XpdlReader.ParseEnum(typeof(ParticipantType),
 				XpdlReader.Attr(node.SelectSingleNode("ParticipantType"), "Type"), ParticipantType.Employee);
-			this.ParterId = (string)ext["ParterId"] ?? this.Id;
-			this.RelationType = new RelationType((string)ext["RelationType"]);
+			// 流程向导（CreateProcessWizard_Step4、CreateEvateProcessWizard_confirm）写的参与者：ParterId 为属性，
+			// 关系为 relationType 1–5、referenceType（小写 name）ProcessInitator/ActivityPerformer、referenceObjId
+			this.ParterId = (string)ext["ParterId"] ?? XpdlReader.Attr(node, "ParterId") ?? this.Id;
+			int relation = XpdlReader.Int((string)ext["relationType"], 0);
+			this.RelationType = new RelationType((string)ext["RelationType"] ?? (relation >= 1 && relation <= 5 ? WizardRelations[relation - 1] : null));
+			string wizardReference = XpdlReader.Text(node, "ExtendedAttributes/ExtendedAttribute[@name='referenceType']");
 			this.RefercenceType = (RelationRefercenceType)XpdlReader.ParseEnum(typeof(RelationRefercenceType),
-				(string)ext["RefercenceType"], RelationRefercenceType.TheObject);
-			this.RefercenceObjectId = (string)ext["RefercenceObjectId"];
+				(string)ext["RefercenceType"] ?? (wizardReference == "ProcessInitator" ? "PerformerByRelation" : wizardReference == "ActivityPerformer" ? "ReferenceByActivity" : null),
+				RelationRefercenceType.TheObject);
+			this.RefercenceObjectId = (string)ext["RefercenceObjectId"] ?? (string)ext["referenceObjId"];
 		}
+
+		/// <summary>向导的关系代码 1–5 依次所指的适配器关系（推断：OrgManager 所列关系的次序）</summary>
+		private static readonly string[] WizardRelations = { "IndirectSupervisor", "Self", "Subordinate", "Supervisor", "Confrere" };
 
 		public string Id { get; }
 		public string Name { get; }
@@ -162,7 +170,7 @@ namespace Kingdee.Erp.Base.Workflow.Model
 			Hashtable ext = XpdlReader.ExtendedAttributes(node);
 			this.Id = XpdlReader.Attr(node, "Id");
 			this.Name = XpdlReader.Attr(node, "Name");
-			this.Url = (string)ext["Url"] ?? string.Empty;
+			this.Url = (string)ext["Url"]; // 没有 Url 的应用程序为 null（引擎只拒绝空的 Url）
 			this.Operate = (string)ext["Operate"];
 			this.BOName = (string)ext["BOName"];
 			this.MethodName = (string)ext["MethodName"];

@@ -172,14 +172,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         }
 
         /// <summary>
-        /// 删除流程实例及其活动实例、目标明细。
+        /// 删除流程实例的活动实例、目标明细。
         /// </summary>
         public static void Drop(Guid id)
         {
             IDbDataParameter[] prams = { DbUtils.MakeGuidInParam("ProcInstID", id) };
             DbUtils.RunCommand("DELETE FROM AP_Objective_DetailData WHERE ActivityInstID IN (SELECT ID FROM AP_Objective_Activities WHERE ProcInstID = ?)", prams);
             DbUtils.RunCommand("DELETE FROM AP_Objective_Activities WHERE ProcInstID = ?", DbUtils.MakeGuidInParam("ProcInstID", id));
-            DbUtils.RunCommand("DELETE FROM AP_Objective_ProcInsts WHERE ID = ?", DbUtils.MakeGuidInParam("ID", id));
         }
     }
 

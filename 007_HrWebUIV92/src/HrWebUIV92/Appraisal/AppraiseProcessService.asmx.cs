@@ -103,7 +103,7 @@ namespace HrWebUIV92.Appraisal
 
         //流程审批接口
         #region 保存输入信息[添加事务性保持]
-        [WebMethod(EnableSession = true, TransactionOption = System.EnterpriseServices.TransactionOption.Required)]
+        [WebMethod(EnableSession = true)]
         public string BatchSaveInputInfo(string objectiveProcInstId, string wfActivityInstId, string totalPoint,
                                 int levelScoreType, string pointData, string remark, int flag, string feedback,
                                 string messageid, string assignmentid,
@@ -180,7 +180,7 @@ namespace HrWebUIV92.Appraisal
         /// <summary>
         /// 保存输入信息
         /// </summary>
-        [WebMethod(EnableSession = true, TransactionOption = System.EnterpriseServices.TransactionOption.Required)]
+        [WebMethod(EnableSession = true)]
         public string SaveInputInfo(string objectiveProcInstId, string wfActivityInstId, string totalPoint,
                                     int levelScoreType, string pointData, string remark, int flag, string feedback,
                                     string msgid, bool isBatch, string assignmentid,
@@ -199,7 +199,7 @@ namespace HrWebUIV92.Appraisal
 
                 if (activityInstance == null)
                 {
-                    System.EnterpriseServices.ContextUtil.SetAbort();
+                    ContextUtil.SetAbort();
                     throw new Exception("Invaild activityId"); //是的，这个ID是无效的！
                 }
 
@@ -482,13 +482,13 @@ namespace HrWebUIV92.Appraisal
                 }
                 return ex.Message.ToString();
             }
-            System.EnterpriseServices.ContextUtil.SetComplete();
+            ContextUtil.SetComplete();
             return "true";
         }
         #endregion
 
         #region 转考核表新版，保存输入信息
-        [WebMethod(EnableSession = true, TransactionOption = System.EnterpriseServices.TransactionOption.Required)]
+        [WebMethod(EnableSession = true)]
         public string SaveInputInfoForCustom(string objectiveProcInstId, string wfActivityInstId, string totalPoint,
                                     int levelScoreType, string pointData, string remark, int flag, string feedback,
                                     string msgid, bool isBatch, string assignmentid,
@@ -513,7 +513,7 @@ namespace HrWebUIV92.Appraisal
 
                 if (activityInstance == null)
                 {
-                    System.EnterpriseServices.ContextUtil.SetAbort();
+                    ContextUtil.SetAbort();
                     throw new Exception("Invaild activityId"); //是的，这个ID是无效的！
                 }
 
@@ -845,13 +845,13 @@ namespace HrWebUIV92.Appraisal
                 }
                 return ex.Message.ToString();
             }
-            System.EnterpriseServices.ContextUtil.SetComplete();
+            ContextUtil.SetComplete();
             return "true";
         }
         #endregion
 
         #region 保存反馈输入信息[添加事务性保持]
-        [WebMethod(EnableSession = true, TransactionOption = System.EnterpriseServices.TransactionOption.Required)]
+        [WebMethod(EnableSession = true)]
         public string SaveRemarkInfo(string objectiveProcInstId, string wfActivityInstId,
                                   string remark, int flag, string feedback)
         {
@@ -861,7 +861,7 @@ namespace HrWebUIV92.Appraisal
 
             if (activityInstance == null)
             {
-                System.EnterpriseServices.ContextUtil.SetAbort();
+                ContextUtil.SetAbort();
                 throw new Exception("Invaild activityId"); //是的，这个ID是无效的！
             }
             if (flag == 0 && remark != "isbatch") //打回
@@ -1378,7 +1378,7 @@ namespace HrWebUIV92.Appraisal
         #endregion
 
         #region 方案重启
-        [WebMethod(EnableSession = true, TransactionOption = System.EnterpriseServices.TransactionOption.Required)]
+        [WebMethod(EnableSession = true)]
         public string Restart(string employeeId, string periodId)
         {
             ObjectiveProcInsts objectiveProcInsts = ObjectiveProcInsts.GetObjectiveProcInsts(new Guid(employeeId), new Guid(periodId));
@@ -1392,14 +1392,14 @@ namespace HrWebUIV92.Appraisal
             }
             catch
             {
-                System.EnterpriseServices.ContextUtil.SetAbort();
+                ContextUtil.SetAbort();
                 return "false";
             }
-            System.EnterpriseServices.ContextUtil.SetComplete();
+            ContextUtil.SetComplete();
             return "true";
         }
 
-        [WebMethod(EnableSession = true, TransactionOption = System.EnterpriseServices.TransactionOption.Required)]
+        [WebMethod(EnableSession = true)]
         public void RestartByObjectiveProcInst(params object[] paramList)
         {
             string objectiveProcInstId = (string)paramList[0];

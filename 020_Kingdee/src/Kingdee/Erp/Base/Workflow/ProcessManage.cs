@@ -343,11 +343,18 @@ namespace Kingdee.Erp.Base.Workflow
 
 		/// <summary>
 		/// 以业务对象ID发起流程，发起人为给定的职员（resourceId、userId、resourceName），第一个活动的参与人按其岗位
-		/// resourcePosId 确定；返回要建立的活动实例（AcitivityInstanceInfor）
+		/// resourcePosId 确定；返回要建立的活动实例（AcitivityInstanceInfor）。网页请求中用会话收集活动实例的启动
+		/// （引擎在有请求时从会话读取所收集的列表）
 		/// </summary>
 		public static void StartProcess(string processId, string businessObjId, string resourceId, string userId, string resourceName,
 			string resourcePosId, out string processInstId, out ArrayList activityInstanceInfoList)
 		{
+			if (HttpContext.Current != null && HttpContext.Current.Session != null)
+			{
+				AssignmentManager.StartProcess(processId, businessObjId, resourceId, userId, resourceName, resourcePosId,
+					out processInstId, out activityInstanceInfoList);
+				return;
+			}
 			AssignmentManager.StartProcess(CurrentConnectionInfo, processId, businessObjId, resourceId, userId, resourceName, resourcePosId,
 				out processInstId, out activityInstanceInfoList);
 		}
