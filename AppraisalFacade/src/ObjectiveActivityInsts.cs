@@ -42,7 +42,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             row["Nodeid"] = wfActivityInstId;
             row["ActorID"] = actorId;
             row["Status"] = (int)ObjectiveActivityType.Running;
-            string weight = new ObjectiveActivityInsts(row).GetAttribute("Weight"); // 节点的权重（流程向导所存，以 10 为满）
+            string activityDefId = ObjectiveActivityInstsDB.GetActivityDefinitionId(wfActivityInstId);
+            string weight = activityDefId.Length == 0 ? "" : ActivityAttributes.GetActivityAttributeValue(new Guid(activityDefId), "Weight"); // 节点的权重（流程向导所存，以 10 为满）
             row["ActivityWeight"] = weight.Length == 0 ? FullActivityWeight : decimal.Parse(weight, System.Globalization.CultureInfo.InvariantCulture);
             row["LocationIndex"] = ObjectiveActivityInstsDB.GetCount(procInstId) + 1;
             table.Rows.Add(row);

@@ -230,5 +230,28 @@ namespace Appraisal.Tests
             // A record without appraisers gives the form one empty row.
             Assert.Equal("", Assert.Single(HistoryObjectiveActivity.GetActivitiesInfo(performer, Guid.NewGuid()).Rows.Cast<DataRow>())["ActivityName"].ToString());
         }
+
+        // ProcessControl_Reset (the service's RestartByObjectiveProcInst): the steps and scores of the objective
+        // process go, the process instance stays and is given the new workflow instance and its first step.
+        [Fact]
+        public void A_restarted_process_keeps_its_instance_and_starts_its_steps_anew()
+        {
+            Guid solutionId = NewRow(SolutionDB.Instance, "Name", "重启" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Guid periodId = NewRow(PeriodDB.Instance, "SolutionID", solutionId, "Status", 2);
+            Guid procInstId = NewRow(ObjectiveProcInstsDB.Instance, "EmpID", Guid.NewGuid(), "PeriodID", periodId, "Status", 3, "Score", 86m);
+            ObjectiveActivityInsts old = ObjectiveActivityInsts.CreateActivityInsts(procInstId, Guid.NewGuid(), Guid.NewGuid());
+            ObjectiveDetailData.CreateObjectiveDetailData(old.Id, Guid.NewGuid(), 90m);
+
+            ObjectiveProcInsts.DropObjectiveProcInsts(procInstId);
+            ObjectiveProcInsts restarted = ObjectiveProcInsts.GetObjectiveProcInsts(procInstId);
+            Guid wfProcInstId = Guid.NewGuid();
+            restarted.SetProcInstsId(wfProcInstId);
+            ObjectiveActivityInsts first = ObjectiveActivityInsts.CreateActivityInsts(procInstId, Guid.NewGuid(), restarted.PerformerId);
+
+            Assert.Equal(wfProcInstId, ObjectiveProcInsts.GetObjectiveProcInsts(procInstId).WfProcInstID);
+            Assert.Equal(first.Id, ((ObjectiveActivityInsts)ObjectiveProcInsts.GetObjectiveProcInsts(procInstId).ObjectiveActivityInstsCollection.Cast<ObjectiveActivityInsts>().Single()).Id);
+            Assert.Equal(0, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM AP_Objective_DetailData WHERE ActivityInstID = ?",
+                DbUtils.MakeGuidInParam("A", old.Id)), -1));
+        }
     }
 }

@@ -130,6 +130,46 @@ namespace Workflow.Tests
             Assert.Contains("emp-director", adapter.PushedTo);
         }
 
+        /// <summary>
+        /// A process as the appraisal wizard (CreateEvateProcessWizard_confirm) writes it: participants with the id
+        /// as an attribute, a route between the steps, an approval application without a URL; relations by code.
+        /// </summary>
+        [Fact]
+        public void AProcessOfTheAppraisalWizardPassesItsRouteToTheNextStep()
+        {
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            client.LoadXpdlDocument(@"<Package Id='pkg-wizard' Name='Wizard'><Applications><Application Id='app-approve' Name='Approve'><ExtendedAttributes>
+  <ExtendedAttribute Name='Operate' IsStatic='False'>Approve</ExtendedAttribute></ExtendedAttributes></Application></Applications>
+  <Participants><Participant Name='Manager' ParterId='emp-manager' Id='p-m'><ParticipantType Type='HUMAN'/></Participant>
+    <Participant Name='Director' ParterId='emp-director' Id='p-d'><ParticipantType Type='HUMAN'/></Participant></Participants>
+  <WorkflowProcesses><WorkflowProcess Id='proc-wizard' Name='Wizard'><Activities>
+    <Activity Id='a-start' Name='Start' Type='start'/>
+    <Activity Id='a-manager' Name='Self' Type='manpower'><Implementation><Tool Id='app-approve' Type='APPLICATION'/></Implementation><Performer>p-m</Performer></Activity>
+    <Activity Id='a-route' Name='Route' Type='router'><Route/><StartMode><Automatic>Automatic</Automatic></StartMode><FinishMode><Automatic>Automatic</Automatic></FinishMode></Activity>
+    <Activity Id='a-director' Name='Superior' Type='manpower'><Implementation><Tool Id='app-approve' Type='APPLICATION'/></Implementation><Performer>p-d</Performer></Activity>
+    <Activity Id='a-end' Name='End' Type='end'/></Activities>
+  <Transitions><Transition Id='t-1' From='a-start' To='a-manager'/><Transition Id='t-2' From='a-manager' To='a-route'/>
+    <Transition Id='t-3' From='a-route' To='a-director'/><Transition Id='t-4' From='a-director' To='a-end'/></Transitions>
+  </WorkflowProcess></WorkflowProcesses></Package>");
+
+            ProcessInstance instance = client.CreateProcessInstance("pkg-wizard", "proc-wizard");
+            client.StartProcessInstance(instance.Id);
+            OpenItems(client, instance.Id).Single().Complete();
+
+            WorkItem next = OpenItems(client, instance.Id).Single();
+            Assert.Equal("emp-director", next.ResourceId);
+            Assert.Equal("a-director", next.ActivityDefinitionId);
+
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.LoadXml(@"<Participant Name='直接上级' ParterId='5DB0E580-29A2-443C-BBBC-0AAE3EA11FA3' Id='p-r'><ParticipantType Type='RELATION'/><ExtendedAttributes>
+  <ExtendedAttribute Name='referenceObjId'>ProcessInitator</ExtendedAttribute><ExtendedAttribute name='referenceType'>ProcessInitator</ExtendedAttribute>
+  <ExtendedAttribute Name='relationType'>4</ExtendedAttribute></ExtendedAttributes></Participant>");
+            Kingdee.Erp.Base.Workflow.Model.Participant relation = new Kingdee.Erp.Base.Workflow.Model.Participant(doc.DocumentElement);
+            Assert.Equal("Supervisor", relation.RelationType.ToString());
+            Assert.Equal(Kingdee.Erp.Base.Workflow.Model.RelationRefercenceType.PerformerByRelation, relation.RefercenceType);
+        }
+
         [Fact]
         public void TheTransitionConditionRoutesTheProcess()
         {

@@ -92,6 +92,15 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
 
     public partial class ObjectiveActivityInstsDB
     {
+        /// <summary>
+        /// 工作流活动实例（T_WF_RunObject）所属活动定义的 ID；没有时为空串。
+        /// </summary>
+        public static string GetActivityDefinitionId(Guid wfActivityInstId)
+        {
+            return DbUtils.GetStringValue(DbUtils.RunScalarCommand("SELECT FActivityDefId FROM T_WF_RunObject WHERE FKey = ?",
+                DbUtils.MakeVarCharInParam("FKey", wfActivityInstId.ToString(), 36)));
+        }
+
         public static void UpdateField(Guid id, string field, IDbDataParameter value)
         {
             DbUtils.RunCommand("UPDATE AP_Objective_Activities SET " + field + " = ? WHERE ID = ?",
