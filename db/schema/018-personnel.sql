@@ -187,3 +187,37 @@ insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_
     ('FIsBreakOtherContract', 'Bit', 39),
     ('FBreakPreContractTime', 'DateTime', 40)) f(sys, typ, seq)
   where not exists (select 1 from HRMS_Fields where ID = md5('95526CA7' || f.sys)::uuid);
+
+-- The redeploy, fire and dimission bills as their withdraw pages show and undo them (011 src/Human: Redeploy, Fire, Dimission,
+-- PersonnelWithdraw; 019 RedeployWithdrawDB, DimissionWithdrawDB): B_ before and A_ after the redeploy, the post left by a fire
+-- or dimission, UndoReason when withdrawn (IsValidStatus 2); the in-position history's current flag and the transfer-out bill's
+-- before (A_) and after (B_) posts that the transfer-in page reads, its type an HR_Base_Item (TransferInHandler, 推断).
+alter table Wf_biz_RedployInfo add column if not exists RedployType varchar(100), add column if not exists B_OrgUnitID uuid,
+  add column if not exists B_OrgUnitName varchar(400), add column if not exists B_PositionName varchar(200),
+  add column if not exists B_JobName varchar(200), add column if not exists B_JobLevelID uuid, add column if not exists B_JobLevelName varchar(100),
+  add column if not exists B_PositionProperty varchar(100), add column if not exists B_JobTitleID uuid,
+  add column if not exists B_JobTitleName varchar(100), add column if not exists B_Salary numeric(18, 2), add column if not exists A_OrgUnitID uuid,
+  add column if not exists A_OrgUnitName varchar(400), add column if not exists A_PositionName varchar(200),
+  add column if not exists A_JobName varchar(200), add column if not exists A_JobLevelID uuid, add column if not exists A_JobLevelName varchar(100),
+  add column if not exists A_PositionProperty varchar(100), add column if not exists A_JobTitleID uuid,
+  add column if not exists A_JobTitleName varchar(100), add column if not exists A_Salary numeric(18, 2),
+  add column if not exists EnterCompanyDate timestamp, add column if not exists EnterDeptDate timestamp,
+  add column if not exists Reason varchar(500), add column if not exists UndoReason varchar(500);
+alter table Wf_biz_FireInfo add column if not exists EmployeeName varchar(100), add column if not exists UnitID uuid,
+  add column if not exists Unit varchar(400), add column if not exists PositionID uuid, add column if not exists Position varchar(200),
+  add column if not exists JobTitle varchar(100), add column if not exists EnterCompanyDate timestamp, add column if not exists EnterDate timestamp,
+  add column if not exists FireType varchar(100), add column if not exists Reason varchar(500), add column if not exists ManageUnit varchar(400),
+  add column if not exists UndoReason varchar(500);
+alter table Wf_biz_DimissionInfo add column if not exists EmployeeName varchar(100), add column if not exists DepartmentID uuid,
+  add column if not exists DeptName varchar(400), add column if not exists PositionID uuid, add column if not exists PositionName varchar(200),
+  add column if not exists JobTitle varchar(100), add column if not exists EnterCompanyDate timestamp, add column if not exists EnterDate timestamp,
+  add column if not exists ManageUnit varchar(400), add column if not exists UndoReason varchar(500);
+alter table Wf_biz_InPositionInfo add column if not exists IsCurStatus int default 1, add column if not exists LastServiceYears numeric(9, 2);
+alter table HM_Employees add column if not exists DimissionTime timestamp;
+alter table Wf_biz_TransferOutInfo add column if not exists TransferOutType uuid, add column if not exists A_UnitID uuid,
+  add column if not exists A_JobName varchar(200), add column if not exists A_JobID uuid, add column if not exists A_JobLevelName varchar(100),
+  add column if not exists A_JobLevelID uuid, add column if not exists A_Salary numeric(18, 2), add column if not exists A_JobTitleName varchar(100),
+  add column if not exists A_JobTitleID uuid, add column if not exists B_UnitName varchar(400), add column if not exists B_UnitID uuid,
+  add column if not exists B_PositionName varchar(200), add column if not exists B_JobName varchar(200), add column if not exists B_JobID uuid,
+  add column if not exists B_JobLevelName varchar(100), add column if not exists B_JobLevelID uuid, add column if not exists B_Salary numeric(18, 2),
+  add column if not exists B_JobTitleName varchar(100), add column if not exists B_JobTitleID uuid;

@@ -157,3 +157,14 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000005', null, '默认方案', 'EmployeeSolutions', true,
    '<Schema><Select></Select><Where/><Order></Order><Advance>employeeToSolution||||||all|employee||||</Advance><StatMode/></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
+
+-- The right of the new-employee page (NewEmployee: positions it may fill), given to the common user's position over 总公司
+-- (推断, as the lists' rights in 018-report.sql).
+insert into HRMS_Permissions (ID, Name, RightType) values ('D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '新建职员', 1) on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C'
+  where not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
+    and R.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201',
+  'D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101'
+  where not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
+    and G.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');

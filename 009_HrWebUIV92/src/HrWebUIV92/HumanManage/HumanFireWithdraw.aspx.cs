@@ -494,7 +494,7 @@ namespace HrWebUIV92.HumanManage
 			//检验是否已经存在同帐户的在职员工
 			if(sAccount.Length > 10)		//以用户名12位为依据
 			{
-				DataTable dtUserExist = User.GetPosUnitInfobyAccount(sAccount);
+				DataTable dtUserExist = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetPosUnitInfobyAccount(sAccount);
 				if(dtUserExist.Rows.Count>0)
 				{
                     string sEmName = dtUserExist.Rows[0]["EmployeeName"].ToString();

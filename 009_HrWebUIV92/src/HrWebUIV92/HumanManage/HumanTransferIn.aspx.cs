@@ -470,7 +470,7 @@ namespace  HrWebUIV92.HumanManage
             // mark may be above zero.
             try
             {
-                IEnumerator enumer = targetPosition.Owners;
+                IEnumerator enumer = targetPosition.Owners.GetEnumerator();
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     IProcessData data = ProcessDataFactory.CreateProcessData(ProcessId.ToString());

@@ -1035,8 +1035,27 @@ namespace HrWebUIV92.HumanManage
         private void InitializeComponent()
         {
             this.Load += new System.EventHandler(this.Page_Load);
+            this.imgsure.Click += new System.EventHandler(this.imgsure_Click);
             this.cancel.Text = HRResource.GetResource("取消", "009019027595");
             this.imgsure.Text = HRResource.GetResource("确定", "009019027594");
+        }
+
+        /// <summary>
+        /// 确定：以所填的基本信息（代码、姓名、证件、帐号与口令、职员类型、各日期）新建职员，任职于所选职位。
+        /// 页面原把这些交给客户端脚本及其服务页面，二者都不在源码中（推断：按 Employee.Create 的参数取值；重聘不经此处）。
+        /// </summary>
+        private void imgsure_Click(object sender, System.EventArgs e)
+        {
+            if (!this.IsValid || this.hdPositionID.Value.Length == 0 || this.hd_emid.Value.Length != 0)
+                return;
+            Func<string, DateTime> date = v => v.Trim().Length == 0 ? DateTime.MinValue : DateTime.Parse(v);
+            Guid emid = Employee.Create(this.txtK3Number.Text.Trim(), this.txtName.Text.Trim(), this.txtIDName.Text.Trim(), this.txtPassportNum.Text.Trim(),
+                this.rbPassport.Checked ? 3 : 1, this.txtAccount.Text.Trim(), Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue(this.txtPassword.Text),
+                new Guid(this.hdPositionID.Value), date(this.hdInPostDate.Value), this.hdtype.Value.Length == 0 ? 1 : int.Parse(this.hdtype.Value), new System.Collections.ArrayList(),
+                date(this.hdEnterGroupDate.Value), date(this.hdEnterDate.Value), date(this.hdEnterDeptDate.Value), date(this.hdReEnterGroupDate.Value),
+                DateTime.MinValue, DateTime.MinValue, date(this.hdPaDate.Value));
+            this.hdNewEmpIds.Value = emid.ToString();
+            this.ltScript.Text = "alert('" + HRResource.GetResource("保存成功！", "009019027592") + "');";
         }
 
         private void PrepareCurrentLanguage()
