@@ -56,6 +56,159 @@ namespace Workflow.Tests
             Assert.Equal(new DateTime(2024, 6, 30), Retire.GetEmployeeReitreDate(emp));
         }
 
+        /// <summary>
+        /// The redeploy withdraw page (RedeployWithdraw): the employee's last redeploy in force is listed, its post before is
+        /// checked, and withdrawing it brings him back to that post and job level (RedeployWithdrawDB's IF EXISTS batch) and to
+        /// that in-position row; the bill is withdrawn with its reason and no longer listed.
+        /// </summary>
+        [Fact]
+        public void WithdrawingARedeployInForceRestoresThePostBefore()
+        {
+            Connect();
+            Guid emp = Guid.NewGuid(), unit = Unit(), before = Post(unit), after = Post(unit), level = Guid.NewGuid(), bill = Guid.NewGuid();
+            Run("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, 'RD01', 'Redeployed Clerk', 1)", emp);
+            Run("INSERT INTO Org_JobClass (ID, Name) VALUES (?, 'Level A')", level);
+            Run("INSERT INTO HM_Em_WorkInfo (EM_ID, GradeID) VALUES (?, NULL)", emp);
+            Hold(emp, after);
+            DbUtils.RunCommand(@"INSERT INTO Wf_biz_InPositionInfo (ID, EM_ID, PositionID, IsPrimary, IsCurStatus, DimissionDate, EnterCompanyDate,
+                    EnterDeptDate, InPositionDate) VALUES (?, ?, ?, 1, 0, ?, ?, ?, ?), (?, ?, ?, 1, 1, NULL, ?, ?, ?)",
+                G(Guid.NewGuid()), G(emp), G(before), D(2025, 3, 1), D(2020, 1, 1), D(2021, 1, 1), D(2022, 1, 1),
+                G(Guid.NewGuid()), G(emp), G(after), D(2020, 1, 1), D(2025, 3, 1), D(2025, 3, 1));
+            DbUtils.RunCommand(@"INSERT INTO Wf_biz_RedployInfo (ID, EM_ID, EmployeeName, B_OrgUnitID, B_PositionID, B_JobLevelID, A_PositionID,
+                    RedployDate, IsValidStatus) VALUES (?, ?, 'Redeployed Clerk', ?, ?, ?, ?, ?, 1)",
+                G(bill), G(emp), G(unit), G(before), G(level), G(after), D(2025, 3, 1));
+
+            RedeployWithdraw withdraw = new RedeployWithdraw();
+            DataTable last = withdraw.GetEmpLastRecord(emp);
+            Assert.Single(last.Rows);
+            Assert.Equal("RD01", last.Rows[0]["Code"].ToString());
+            Assert.Equal("false", withdraw.getPositionInUnitInfo(before, unit).Rows[0]["IsDelete"].ToString());
+            Assert.Empty(withdraw.getPositionInUnitInfo(before, Guid.NewGuid()).Rows);
+            Assert.Equal(1, new Redeploy(bill).IsValidStatus);
+
+            new RedeployWithdraw(bill, 1, "wrong post").SaveWithTrans();
+
+            Assert.Equal(before, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+            Assert.Equal(level, Scalar("SELECT GradeID FROM HM_Em_WorkInfo WHERE EM_ID = ?", emp));
+            Assert.Equal(before, Scalar("SELECT PositionID FROM Wf_biz_InPositionInfo WHERE EM_ID = ? AND IsCurStatus = 1", emp));
+            Assert.Equal("wrong post", DbUtils.RunScalarCommand("SELECT UndoReason FROM Wf_biz_RedployInfo WHERE ID = ?", G(bill)).ToString());
+            Assert.Empty(withdraw.GetEmpLastRecord(emp).Rows);
+        }
+
+        /// <summary>
+        /// The dimission withdraw page (DimissionWithdraw): a business in force after the dimission date is reported (it must be
+        /// withdrawn first); withdrawing the dimission in force puts the employee back in service, in his post, out of the
+        /// out-of-position management that the bill started, with his in-position row current again.
+        /// </summary>
+        [Fact]
+        public void WithdrawingADimissionInForceBringsTheEmployeeBack()
+        {
+            Connect();
+            Guid emp = Guid.NewGuid(), unit = Unit(), post = Post(unit), bill = Guid.NewGuid();
+            Run("INSERT INTO HM_Employees (EM_ID, Code, Name, Status, DimissionTime) VALUES (?, 'DM01', 'Left Clerk', 2, '2025-06-30')", emp);
+            DbUtils.RunCommand(@"INSERT INTO Wf_biz_InPositionInfo (ID, EM_ID, PositionID, IsPrimary, IsCurStatus, DimissionDate)
+                    VALUES (?, ?, ?, 1, 1, ?)", G(Guid.NewGuid()), G(emp), G(post), D(2025, 6, 30));
+            DbUtils.RunCommand("INSERT INTO HM_EM_OutOfPositionManageUnit (ID, EM_ID, UnitID, ProcessID, IsCurStatus) VALUES (?, ?, ?, ?, 1)",
+                G(Guid.NewGuid()), G(emp), G(unit), G(bill));
+            DbUtils.RunCommand(@"INSERT INTO Wf_biz_DimissionInfo (ID, EM_ID, EmployeeName, PositionID, DepartmentID, DimissionDate, IsValidStatus)
+                    VALUES (?, ?, 'Left Clerk', ?, ?, ?, 1)", G(bill), G(emp), G(post), G(unit), D(2025, 6, 30));
+            RankChange(emp, Guid.NewGuid(), Guid.NewGuid(), 1);
+
+            DimissionWithdraw withdraw = new DimissionWithdraw();
+            DataTable after = withdraw.GetEmpOperationAfterTime(emp, new Dimission(bill).DimissionDate);
+            Assert.Single(after.Rows);
+            Assert.Equal("8", after.Rows[0]["Type"].ToString());
+            Assert.Equal("Left Clerk", after.Rows[0]["EmployeeName"].ToString());
+
+            new DimissionWithdraw(bill, 1, "came back").SaveWithTrans();
+
+            Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
+            Assert.Equal(post, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+            Assert.Equal(0L, Convert.ToInt64(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HM_EM_OutOfPositionManageUnit WHERE EM_ID = ?", G(emp))));
+            Assert.Equal(DBNull.Value, DbUtils.RunScalarCommand("SELECT DimissionDate FROM Wf_biz_InPositionInfo WHERE EM_ID = ?", G(emp)));
+            Assert.Equal(2, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT IsValidStatus FROM Wf_biz_DimissionInfo WHERE ID = ?", G(bill)), 0));
+        }
+
+        /// <summary>
+        /// A fire still waiting for its date is another business for the dimission withdraw but not for the fire withdraw,
+        /// which withdraws it without touching the employee; an employee sent to the HR pool from the post counts as lost
+        /// from it (the withdraw is then not bound to the date).
+        /// </summary>
+        [Fact]
+        public void AWaitingFireIsWithdrawnAsItsOwnBusiness()
+        {
+            Connect();
+            Guid emp = Guid.NewGuid(), unit = Unit(), post = Post(unit), bill = Guid.NewGuid();
+            Run("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, 'FR01', 'Fired Clerk', 1)", emp);
+            Hold(emp, post);
+            DbUtils.RunCommand(@"INSERT INTO Wf_biz_FireInfo (ID, EM_ID, EmployeeName, PositionID, UnitID, FireDate, IsValidStatus)
+                    VALUES (?, ?, 'Fired Clerk', ?, ?, ?, 0)", G(bill), G(emp), G(post), G(unit), D(2030, 1, 31));
+
+            DataTable others = new DimissionWithdraw().GetOtherStatusOfWorkflowByEmpId(emp);
+            Assert.Single(others.Rows);
+            Assert.Equal("2", others.Rows[0]["Type"].ToString());
+            Assert.Equal("Fired Clerk", others.Rows[0]["EmployeeName"].ToString());
+            Assert.Empty(new FireWithdraw().GetOtherStatusOfWorkflowByEmpId(emp).Rows);
+            Assert.False(Fire.IsLost(emp, post, new Fire(bill).FireDate));
+            DbUtils.RunCommand("INSERT INTO HM_EmployeePool (EM_ID, PositionID) VALUES (?, ?)", G(emp), G(post));
+            Assert.True(Fire.IsLost(emp, post, new Fire(bill).FireDate));
+
+            new FireWithdraw(bill, 0, "kept on").SaveWithTrans();
+
+            Assert.Empty(new FireWithdraw().GetEmpLastRecord(emp).Rows);
+            Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
+            Assert.Equal(post, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+        }
+
+        /// <summary>
+        /// The transfer-in page names the transfer-out bill's type (TransferInHandler.GetTransferTypeName) in the page's language.
+        /// </summary>
+        [Fact]
+        public void TransferTypeIsNamedInThePagesLanguage()
+        {
+            Connect();
+            Guid type = Guid.NewGuid();
+            Run("INSERT INTO HR_Base_Item (FItemID, FName, FName_EN) VALUES (?, '项目借调', 'Project secondment')", type);
+
+            Assert.Equal("项目借调", TransferInHandler.GetTransferTypeName(type, "zh-chs"));
+            Assert.Equal("Project secondment", TransferInHandler.GetTransferTypeName(type, "en"));
+            Assert.Equal("", TransferInHandler.GetTransferTypeName(Guid.NewGuid(), "zh-chs"));
+        }
+
+        private static Guid Unit()
+        {
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name, StatusID) VALUES (?, ?, 'Bill Unit', 1)", G(id), DbUtils.MakeNVarCharInParam("Code", "T" + id.ToString("N").Substring(0, 8), 400));
+            return id;
+        }
+
+        private static Guid Post(Guid unit)
+        {
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, UnitID, IsDelete) VALUES (?, 'Bill Post', ?, 0)", G(id), G(unit));
+            return id;
+        }
+
+        private static void Hold(Guid emp, Guid post)
+        {
+            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (ID, EmID, PositionID, IsPrimary) VALUES (?, ?, ?, 1)", G(Guid.NewGuid()), G(emp), G(post));
+        }
+
+        private static Guid Scalar(string sql, Guid id)
+        {
+            return DbUtils.GetGuidValue(DbUtils.RunScalarCommand(sql, G(id)));
+        }
+
+        private static IDbDataParameter G(Guid id)
+        {
+            return DbUtils.MakeGuidInParam("ID", id);
+        }
+
+        private static IDbDataParameter D(int year, int month, int day)
+        {
+            return DbUtils.MakeDateTimeInParam("Date", new DateTime(year, month, day));
+        }
+
         private static void Retirement(Guid emp, DateTime date, int status)
         {
             DbUtils.RunCommand("INSERT INTO Wf_biz_RetireInfo (ID, EM_ID, RetireDate, IsValidStatus) VALUES (?, ?, ?, ?)",
