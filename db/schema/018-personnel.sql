@@ -221,3 +221,10 @@ alter table Wf_biz_TransferOutInfo add column if not exists TransferOutType uuid
   add column if not exists B_PositionName varchar(200), add column if not exists B_JobName varchar(200), add column if not exists B_JobID uuid,
   add column if not exists B_JobLevelName varchar(100), add column if not exists B_JobLevelID uuid, add column if not exists B_Salary numeric(18, 2),
   add column if not exists B_JobTitleName varchar(100), add column if not exists B_JobTitleID uuid;
+-- My team's members (DataAccess MyHRDB.MyTeamDB, 推断: no file shows the table): the member, his superior employee, the
+-- superior's type as the caller passes it, whether his photo shows and his place in the list.
+create table if not exists HR_MyTeam (ID uuid primary key, EM_ID uuid, SuperiorID uuid, HierarchyType varchar(50), IsShowPic int default 1,
+  Sequence int default 0);
+-- The employees' monthly history (EmployeesHistoryDB, 推断): the employees in service on the first of each month, with their unit and post.
+create table if not exists HM_EmployeesHistory (HistoryMonth timestamp, EM_ID uuid, Code varchar(80), Name varchar(50), UnitID uuid,
+  UnitName varchar(200), PositionID uuid, PositionName varchar(200));

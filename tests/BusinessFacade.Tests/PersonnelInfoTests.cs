@@ -113,6 +113,67 @@ namespace BusinessFacade.Tests
             Assert.Equal(Today.AddDays(-1), (DateTime)rows.Rows[0]["TerminateDate"]);
             Assert.Equal(1, Convert.ToInt32(rows.Rows[1]["IsCurrentStatus"]));
         }
+
+        // Documents searched: the search page returns "name~category~date" (unchosen parts empty) and the document list
+        // searches with it: the name (with % inside), the category and the day each narrow the documents filed.
+        [Fact]
+        public void Documents_are_searched_by_name_category_and_day()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid contracts = Guid.NewGuid(), rules = Guid.NewGuid();
+            DateTime day = new DateTime(2024, 5, 6);
+            Accessory.Create("劳动合同" + tag, contracts, "text/plain", new byte[] { 1 }, "a.txt", day);
+            Accessory.Create("考勤制度" + tag, rules, "text/plain", new byte[] { 2 }, "b.txt", day.AddDays(1));
+
+            Func<string, string[]> names = k => Accessory.GetSearchAccessoryCollection(k).Cast<Accessory>().Select(a => a.Name).ToArray();
+            Assert.Equal(new[] { "劳动合同" + tag }, names("合%同" + tag + "~~"));
+            Assert.Equal(new[] { "考勤制度" + tag }, names(tag + "~" + rules + "~"));
+            Assert.Equal(new[] { "劳动合同" + tag }, names(tag + "~~2024-05-06"));
+            Assert.Equal(2, names(tag).Length);
+        }
+
+        // A new employee added with base info (NewEmployee's OK button): code, name, ID card, account and password, the
+        // position and the dates become the employee in service, his work info, his user and his primary post.
+        [Fact]
+        public void A_new_employee_gets_his_work_info_user_and_post()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid company = Company.Create(Guid.Empty, "公司" + tag, Today, "N" + tag, Guid.Empty, Guid.Empty, "", "", "", Guid.Empty,
+                Guid.Empty, "", "", "", "", "", "", Guid.Empty, "", Guid.Empty, Today, Today, Guid.Empty);
+            Guid position = PrincipalPosition.Create("文员", company, Guid.Empty, 1, Guid.Empty);
+            DateTime enter = new DateTime(2024, 3, 1);
+
+            Guid emid = Employee.Create("K" + tag, "李四", "110101199001011234", "", 1, "n" + tag,
+                Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue("pw1234"), position, enter, 2, new System.Collections.ArrayList(),
+                enter, enter, enter, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, enter);
+
+            Employee employee = Employee.GetEmployee(emid);
+            Assert.Equal("李四", employee.Name);
+            Assert.Equal(enter, employee.WorkInfo.EnterDate);
+            Assert.Equal(position, employee.PrimaryPosition.ID);
+            Assert.Equal(emid, DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT FEmpID FROM HRMS_Users WHERE Account = ?",
+                DbUtils.MakeNVarCharInParam("Account", "n" + tag, 50))));
+        }
+
+        // My team: the juniors of an employee's post join his team once (a second add is refused), with their posts.
+        [Fact]
+        public void A_team_takes_the_juniors_once()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid boss = NewEmployee(tag);
+            Guid bossPost = Employee.GetEmployee(boss).PrimaryPosition.ID;
+            Guid junior = Guid.NewGuid(), juniorPost = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, 'J01', '赵六', 1)", DbUtils.MakeGuidInParam("ID", junior));
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, ParentID) VALUES (?, '助理', ?)", DbUtils.MakeGuidInParam("ID", juniorPost),
+                DbUtils.MakeGuidInParam("ParentID", bossPost));
+            Position.AddOwner(juniorPost, junior);
+
+            var team = new Kingdee.ERP.HRMS.BusinessFacade.MyHR.MyTeam();
+            DataRow row = team.AutoAddDefMember(Guid.NewGuid().ToString(), boss.ToString()).Rows.Cast<DataRow>().Single();
+            Assert.Equal(junior, DbUtils.GetGuidValue(row["EM_ID"]));
+            Assert.Equal("助理", row["PosName"].ToString());
+            Assert.Contains("已在团队中", team.AddMyTeamMember(junior + "\t\n赵六\t\n0\n" + boss));
+        }
     }
 
     [Collection(TestDatabase.Collection)]

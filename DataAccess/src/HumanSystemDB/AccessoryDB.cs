@@ -118,10 +118,28 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			return Select("SELECT " + Columns + " FROM HM_Accessories WHERE CategoryID = ? ORDER BY Name", P("CategoryID", categoryId));
 		}
 
+		/// <summary>
+		/// 查询附件：keyword 为查询页面返回的“名称~类别~创建日期”（未选的条件为空），或只是名称；名称可含通配符 %
+		/// </summary>
 		public static DataTable GetSearchAccessories(string keyword)
 		{
-			return Select("SELECT " + Columns + " FROM HM_Accessories WHERE EM_ID IS NULL AND (Name LIKE ? OR Filename LIKE ?) ORDER BY Name",
-				P("Name", "%" + keyword + "%"), P("Filename", "%" + keyword + "%"));
+			string[] parts = (keyword + "~~").Split('~');
+			string sql = "SELECT " + Columns + " FROM HM_Accessories WHERE EM_ID IS NULL AND (Name LIKE ? OR Filename LIKE ?)";
+			System.Collections.ArrayList prams = new System.Collections.ArrayList();
+			prams.Add(P("Name", "%" + parts[0] + "%"));
+			prams.Add(P("Filename", "%" + parts[0] + "%"));
+			if (parts[1].Length > 0)
+			{
+				sql += " AND CategoryID = ?";
+				prams.Add(P("CategoryID", new Guid(parts[1])));
+			}
+			if (parts[2].Length > 0)
+			{
+				sql += " AND CreateDate >= ? AND CreateDate < ?";
+				prams.Add(P("CreateDate", DateTime.Parse(parts[2]).Date));
+				prams.Add(P("CreateDate2", DateTime.Parse(parts[2]).Date.AddDays(1)));
+			}
+			return Select(sql + " ORDER BY Name", (IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
 		}
 	}
 
