@@ -16,7 +16,8 @@ namespace Workflow.Tests
     /// <summary>
     /// What the workflow pages of part 020 do with the data: a process service's variables and its dictionary table
     /// (ProcessServiceForm, ProcessServiceList2Dict), a business object's operations with their parameters
-    /// (WfTaskMaintainList, read back by the HR adapter), a bill's accessories (AccessoryUpload).
+    /// (WfTaskMaintainList, read back by the HR adapter), a bill's accessories (AccessoryUpload), a process's owners
+    /// (ClientGetData zjyyz/gbyyz).
     /// </summary>
     public class WorkflowPagesTests
     {
@@ -80,6 +81,29 @@ namespace Workflow.Tests
             Assert.Equal("False", doc.SelectSingleNode("/Operate/@IsStatic").Value);
             Assert.Equal("Request/Bill.aspx", doc.SelectSingleNode("/Operate/Page/@TargetUrl").Value);
             Assert.Equal("BillId", doc.SelectSingleNode("/Operate/Page/Parameters/Parameter/@Name").Value);
+        }
+
+        [Fact]
+        public void AnOwnerOfAServicesProcessIsNamedBackAndMovedToAnotherProcessOfTheService()
+        {
+            KDConnectionInfo connInfo = Connect();
+            string service = ServiceFactory.Instance.CreateService("Owned " + Guid.NewGuid(), "owners", 0).ID.ToString();
+            string first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString(), unit = Guid.NewGuid().ToString();
+            foreach (string id in new[] { first, second })
+                new ProcessManage().Add(connInfo, new Kingdee.Erp.Base.Workflow.Process
+                {
+                    ProcessID = id, Code = id.Substring(0, 8), Name = "Owned " + id, ServiceId = service, CreateDate = DateTime.Today,
+                    ValidFrom = new DateTime(2000, 1, 1), ValidTo = new DateTime(2099, 12, 31), AuthorID = connInfo.UserID, ProcessXml = "<Package/>"
+                });
+            ServiceDB.AddProcessOwner(connInfo, first, unit, 15);
+
+            // zjyyz: the unit already owns a process of the service, so it is named back; gbyyz moves it to the second one.
+            Assert.True(ServiceDB.CheckOwnerExist(connInfo, service, unit));
+            Assert.False(ServiceDB.CheckOwnerExist(connInfo, Guid.NewGuid().ToString(), unit));
+            ServiceDB.ChangeProcessOwner(connInfo, second, service, "( b.OwnerId='" + unit + "' or  1=2)");
+
+            Assert.Equal(second, DbUtils.RunScalarCommand("SELECT ProcessId FROM HRMS_ServiceProcesses WHERE OwnerId = ?",
+                DbUtils.MakeVarCharInParam("OwnerId", unit, 36)).ToString());
         }
 
         [Fact]
