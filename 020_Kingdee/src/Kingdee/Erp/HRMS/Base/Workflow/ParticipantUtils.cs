@@ -42,7 +42,8 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 		}
 
 		/// <summary>
-		/// 流程参与人可选的关系（Value 为 HR 适配器的关系名，Name、Name_CHT、Name_EN）；各考核类型（examType）相同（推断）
+		/// 流程参与人可选的关系（Value 为向导所认的关系ID，向导把它转为关系类型 1–5：间接上级、本人、直接下级、直接上级、同事；
+		/// Name、Name_CHT、Name_EN）；各考核类型（examType）相同（推断）
 		/// </summary>
 		public static DataTable GetRelationList(int examType)
 		{
@@ -51,11 +52,11 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 			dt.Columns.Add("Name", typeof(string));
 			dt.Columns.Add("Name_CHT", typeof(string));
 			dt.Columns.Add("Name_EN", typeof(string));
-			dt.Rows.Add("Self", "本人", "本人", "Self");
-			dt.Rows.Add("Supervisor", "直接上级", "直接上級", "Supervisor");
-			dt.Rows.Add("IndirectSupervisor", "间接上级", "間接上級", "Indirect supervisor");
-			dt.Rows.Add("Subordinate", "直接下级", "直接下級", "Subordinate");
-			dt.Rows.Add("Confrere", "同事", "同事", "Colleague");
+			dt.Rows.Add("C9A07D08-CB67-4B46-889F-A87584746B80", "本人", "本人", "Self");
+			dt.Rows.Add("5DB0E580-29A2-443C-BBBC-0AAE3EA11FA3", "直接上级", "直接上級", "Supervisor");
+			dt.Rows.Add("25E3E848-464F-4C11-9803-0028C87CD8B7", "间接上级", "間接上級", "Indirect supervisor");
+			dt.Rows.Add("14B611E3-F589-4302-8DEB-7A381E9E3A47", "直接下级", "直接下級", "Subordinate");
+			dt.Rows.Add("2AEC7433-2597-4394-8DF5-417F739F1013", "同事", "同事", "Colleague");
 			return dt;
 		}
 	}
