@@ -234,6 +234,25 @@ namespace Appraisal.Tests
             Assert.Equal(PeriodStatus.Started, Period.GetPeriod(period.Id).Status);
         }
 
+        // PeriodStop.aspx: a stopped period is completed, keeps its results and cannot be started again.
+        [Fact]
+        public void A_stopped_period_cannot_be_started_again()
+        {
+            Solution solution = NewSolution();
+            Period period = NewPeriod(solution, Guid.NewGuid(), new DateTime(2026, 1, 1));
+            Guid performer = Guid.NewGuid();
+            Objective.CreateObjective("S1", period.ValidFrom, period.ValidTo, Guid.Empty, 100, "目标", "", Guid.NewGuid(),
+                performer, false, period.Id, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, Guid.Empty, false,
+                (int)ExamTypeEnum.PersonExam, Guid.Empty, Guid.Empty, 1, "", "");
+            Period.StartPeriod(period.Id);
+
+            Period.StopPeriod(period.Id);
+
+            Assert.Equal(PeriodStatus.Completed, Period.GetPeriod(period.Id).Status);
+            Assert.NotEqual(string.Empty, AppraiseGather.GetGatherId(performer, period.Id));
+            Assert.Throws<InvalidOperationException>(() => Period.StartPeriod(period.Id));
+        }
+
         // APPeriodSummarize.aspx: a performer's summary is saved once, found again with what was on
         // record, and dropped when the period's form scheme changes (PeriodModify).
         [Fact]

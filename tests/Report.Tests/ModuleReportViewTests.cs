@@ -135,6 +135,35 @@ namespace Report.Tests
             Assert.Equal(4, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT IsUseKPICategory FROM v_Report_Appraisal WHERE PeriodID = ?", G("P", period))));
         }
 
+        // PositionFinishDetailReport (019-appraisal-report.sql): each duty objective of a post's holder is its finish degree weighed
+        // by its weight, so that the post's rows add up to the post's finish, which the page sums; objectives of no duty stay out.
+        [Fact]
+        public void A_posts_duties_add_up_to_the_posts_finish()
+        {
+            Guid solution = Guid.NewGuid(), period = Guid.NewGuid(), proc = Guid.NewGuid(), step = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO AP_Solutions (ID, Name, ExamType, MaxScore) VALUES (?, 'T', 0, 100)", G("ID", solution));
+            DbUtils.RunCommand("INSERT INTO AP_Periods (ID, SolutionID, Name) VALUES (?, ?, 'T')", G("ID", period), G("S", solution));
+            DbUtils.RunCommand("INSERT INTO AP_Objective_ProcInsts (ID, EmpID, PeriodID) VALUES (?, ?, ?)", G("ID", proc), G("E", Employee), G("P", period));
+            DbUtils.RunCommand("INSERT INTO AP_Objective_Activities (ID, ProcInstID, Nodeid) VALUES (?, ?, ?)", G("ID", step), G("P", proc), G("N", Guid.NewGuid()));
+            foreach (object[] objective in new[] { new object[] { 60m, 90m, true }, new object[] { 40m, 50m, true }, new object[] { 100m, 100m, false } })
+            {
+                Guid id = Guid.NewGuid();
+                DbUtils.RunCommand("INSERT INTO AP_Objective (ID, Weight, PerformerID, PeriodID, DutyID) VALUES (?, ?, ?, ?, ?)", G("ID", id),
+                    DbUtils.MakeDecimalInParam("W", (decimal)objective[0]), G("E", Employee), G("P", period),
+                    DbUtils.MakeGuidInParam("D", (bool)objective[2] ? Guid.NewGuid() : Guid.Empty));
+                DbUtils.RunCommand("INSERT INTO AP_Objective_DetailData (ID, ActivityInstID, ObjectiveID, Point) VALUES (?, ?, ?, ?)", G("ID", Guid.NewGuid()),
+                    G("A", step), G("O", id), DbUtils.MakeDecimalInParam("P", (decimal)objective[1]));
+            }
+            DbUtils.RunCommand("UPDATE AP_Objective SET DutyID = NULL WHERE PeriodID = ? AND Weight = 100", G("P", period));
+
+            DataTable rows = Select("SELECT PositionID, DutyFinishRate, DutyFinishRateString FROM v_Report_APD_PositionFinishDetail WHERE PeriodID = ? ORDER BY DutyFinishRate",
+                G("P", period));
+            Assert.Equal(2, rows.Rows.Count);
+            Assert.Equal(new Guid(Post), rows.Rows[0]["PositionID"]);
+            Assert.Equal(new object[] { "20.00%", "54.00%" }, new object[] { rows.Rows[0]["DutyFinishRateString"], rows.Rows[1]["DutyFinishRateString"] });
+            Assert.Equal(74m, Convert.ToDecimal(rows.Compute("SUM(DutyFinishRate)", "")));
+        }
+
         // CompetencyMatchReport compares, for a post's required competency, each employee's level with the required one by the
         // levels' order; an employee without a level of it stands at 0.
         [Fact]

@@ -71,7 +71,7 @@ namespace HrWebUIV92.Appraisal
          
             XmlDocument doc = null;
             doc = (XmlDocument)Session["ReportFilterDocument"];
-            XmlNode xnCurrent = doc.SelectSingleNode("descendant::Report[@currentInfo='" + HRResource.GetCultureInfo().Name + "']");
+            XmlNode xnCurrent = doc == null ? null : doc.SelectSingleNode("descendant::Report[@currentInfo='" + HRResource.GetCultureInfo().Name + "']");
 
             dt = SolutionPerformer.GetSolutionNotIncludeEmployee(xnCurrent, SolutionId, strFilter);
 
