@@ -105,5 +105,7 @@ create operator <> (leftarg = text, rightarg = uuid, function = tsql_text_ne_uui
 create operator <> (leftarg = uuid, rightarg = text, function = tsql_uuid_ne_text, commutator = <>, negator = =);
 -- insert/update of 0 or 1 into a bit column.
 update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and casttarget = 'bool'::regtype;
+-- insert/update of a string into an int column (T-SQL converts it: BaseInfo.ImportDataForHrPlan's RTRIM(LTRIM(…))).
+create cast (text as int) with inout as assignment;
 -- datalength: the bytes of a string as T-SQL stores it in an nvarchar column (two a character; unit codes are nvarchar).
 create function datalength(s text) returns int language sql immutable as $$ select 2 * char_length(s) $$;

@@ -62,10 +62,9 @@ create table if not exists ORG_PositionDescDuty (ID uuid primary key, PositionDe
 create table if not exists ORG_PositionDescExtraReq (ID uuid primary key, PositionDescriptionID uuid, Title varchar(200),
   Description varchar(2000), Importance int, ListOrder int default 0);
 create table if not exists ORG_PositionDescEditor (ID uuid primary key, EditorID uuid, PositionID uuid);
-create table if not exists Org_PositionPlan (ID uuid primary key, PositionID uuid, Year_ int, Qty int, M0 int, M1 int, M2 int,
-  M3 int, M4 int, M5 int, M6 int, M7 int, M8 int, M9 int, M10 int, M11 int, M12 int, CheckStatus int default 0);
-create or replace view v_Report_HrPlan as
-  select PositionID, Year_, Qty, M0, M1, M2, M3, M4, M5, M6, M7, M8, M9, M10, M11, M12, CheckStatus from Org_PositionPlan;
+-- The HR plan of a position, one row a month (BaseInfo.ImportDataForHrPlan: FMonth 0 the yearly plan, 1 to 12 the months).
+create table if not exists Org_PositionPlan (PositionID uuid, FYear int, FMonth int, Qty int, CheckStatus int default 0,
+  IsDeleted int default 0);
 
 -- Position systems: jobs, job classes (levels), job categories, grades, skills.
 create table if not exists ORG_Job (ID uuid primary key);

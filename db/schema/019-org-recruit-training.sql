@@ -38,15 +38,16 @@ insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
 -- expected start date) and the class plan and cost report (TRManage/TrainClassPlanAndCostReport, no report name given:
 -- the page's). 推断: no caller names the Type they open with, so it is the recruitment report name (FilterXmlDoc) whose
 -- fields fit the list; the fields of the report XML without a condition; the cost report's advanced conditions in the
--- seven '~' fields its advance page saves (name, unit IDs, "from,to", averaging, display, unit codes, employees
--- included), all empty: every record, no averaging.
+-- seven '~' fields its advance page saves (unit name, unit IDs, "from,to", averaging, display, unit codes, employees
+-- included): the company 总公司 (the list takes only the units named and averages by one of the page's three ways), every
+-- date, averaged over the records, the employees and unit totals shown, the units below included.
 insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
   ('B5D0A0E1-39A1-4C39-8A11-000000000037', null, '默认方案', 'ApplicantInfoSelect', true,
    '<Schema><Select><Field tableName="V_RECReport_Type" sysName="MainDiploma" showName="最高学历" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="Ages" showName="年龄" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ApplyDate" showName="应聘日期" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="AppStatus" showName="应聘状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance/><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),
   ('B5D0A0E1-39A1-4C39-8A11-000000000038', null, '默认方案', 'ApplicantHireSelect', true,
    '<Schema><Select><Field tableName="V_RECReport_Type" sysName="PositionName" showName="应聘职位名称" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="InterviewScore" showName="面试成绩" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ToPositionDate" showName="预计到职时间" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance/><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),
   ('B5D0A0E1-39A1-4C39-8A11-000000000039', null, '默认方案', 'TrainClassPlanAndCostReport', true,
-   '<Schema><Select><Field tableName="HR_P_TR_TrainClassPlanAndCostReport" sysName="Name" showName="姓名" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~,~~~~</Advance><StatMode/><From><FromTable>HR_P_TR_TrainClassPlanAndCostReport</FromTable></From></Schema>', 1, 'zh-chs')
+   '<Schema><Select><Field tableName="HR_P_TR_TrainClassPlanAndCostReport" sysName="Name" showName="姓名" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>总公司~6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101~,~attendEmpNum~EmployeeDisplay,UnitDisplay,DisplayIncludAllSubUnit~KD01.01~</Advance><StatMode/><From><FromTable>HR_P_TR_TrainClassPlanAndCostReport</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
 
 -- The service whose workflow switch the hire list reads (InterView_Result: 4B472EDB…, named "DD 转正审批" by
@@ -93,15 +94,19 @@ begin
 end $$;
 
 -- The yearly HR plan by position as PositionPlanManage and the plan reports read it (v_Report_HrPlan, Position.
--- GetPositionPlanInfo, WebReport: the unit, its department and company, the position's job, purpose and creation): the
--- columns of 011-human.sql first, then those (推断: the company of a department is ORG_Department.CompanyID, of any
--- other unit the unit itself; the department is the unit when it is one).
+-- GetPositionPlanInfo, WebReport: the months M0 (the year) to M12 of the position's plan rows in Org_PositionPlan, the
+-- unit, its department and company, the position's job, purpose and creation) (推断: the company of a department is
+-- ORG_Department.CompanyID, of any other unit the unit itself; the department is the unit when it is one).
 create or replace view v_Report_HrPlan as
-  select PP.PositionID, PP.Year_, PP.Qty, PP.M0, PP.M1, PP.M2, PP.M3, PP.M4, PP.M5, PP.M6, PP.M7, PP.M8, PP.M9, PP.M10, PP.M11,
-    PP.M12, PP.CheckStatus, P.Name as PositionName, P.Code as PositionCode, U.ID as UnitID, U.Code as UnitCode, J.Name as JobName,
+  select PP.*, P.Name as PositionName, P.Code as PositionCode, U.ID as UnitID, U.Code as UnitCode, J.Name as JobName,
     PD.Purpose, C.Name as CompanyName, C.Code as CompanyCode, DU.Name as DepartmentName, DU.Code as DepartmentCode,
     P.CreateTime as CreateDate
-  from Org_PositionPlan PP
+  from (select PositionID, FYear, max(Qty) filter (where FMonth = 0) as M0, max(Qty) filter (where FMonth = 1) as M1,
+      max(Qty) filter (where FMonth = 2) as M2, max(Qty) filter (where FMonth = 3) as M3, max(Qty) filter (where FMonth = 4) as M4,
+      max(Qty) filter (where FMonth = 5) as M5, max(Qty) filter (where FMonth = 6) as M6, max(Qty) filter (where FMonth = 7) as M7,
+      max(Qty) filter (where FMonth = 8) as M8, max(Qty) filter (where FMonth = 9) as M9, max(Qty) filter (where FMonth = 10) as M10,
+      max(Qty) filter (where FMonth = 11) as M11, max(Qty) filter (where FMonth = 12) as M12, max(CheckStatus) as CheckStatus
+    from Org_PositionPlan where IsDeleted = 0 group by PositionID, FYear) PP
   join ORG_Position P on P.ID = PP.PositionID
   join ORG_Unit U on U.ID = P.UnitID
   left join ORG_Department D on D.UnitID = U.ID
@@ -110,8 +115,34 @@ create or replace view v_Report_HrPlan as
   left join ORG_Job J on J.ID = P.JobID
   left join ORG_PositionDescription PD on PD.ID = P.DescriptionID;
 
+-- The original plan that PositionPlan_Run imports (BaseInfo.ImportDataForHrPlan: SourceID, CurrentYear, NeedingNumber, a
+-- string as ImportPositionPlan's position notes give it): each position in use with its headcount (Number_, as
+-- WebReport.GetHRPlanInfo names it NeedingNumber), for the plan year of t_SystemProfile (HRMS CurrentYear, which the
+-- import first sets to the ledger's year) (推断). The ledger's year (GL CurrentYear: the account set in use, which the
+-- account set manager outside this program writes) is this year, the plan's not imported yet ('0000') (推断).
+create or replace view v_Report_OriginalHrPlan as
+  select P.ID as SourceID, (select cast(FValue as int) from t_SystemProfile where FCategory = 'HRMS' and FKey = 'CurrentYear') as CurrentYear,
+    cast(P.Number_ as varchar(15)) as NeedingNumber
+  from ORG_Position P where P.IsDelete = 0;
+insert into t_SystemProfile (FCategory, FKey, FValue) values ('GL', 'CurrentYear', extract(year from current_date)::text),
+  ('HRMS', 'CurrentYear', '0000') on conflict (FCategory, FKey) do nothing;
+
 -- The service of the yearly HR plan's approval (PositionPlanManage starts the process that ProcessManage.CheckProcess
 -- finds for 753AC3D9…; the process wizard and ProcessUpdate take the operations of the HR plan service B8EB5BF4… for
 -- it): built in, through the workflow (推断: its name from the page).
 insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn) values ('753AC3D9-0190-4C87-8020-8933F78F62E9', '年度人力规划审批', 1, 1)
+  on conflict (ID) do nothing;
+
+-- The code lists of the training records (TRManage/EmpTrainNoteAdd, TrainNoteImport, TrainClassEdit, EmpTrainNoteBatchEdit),
+-- which no page of the tree writes (推断): the record statuses by the numbers the activities set (0 not started, as a leave
+-- sets it, 1 when the activity starts, 2 when it ends; named as the filters' Select_NoteStatus), the course natures
+-- (课程性质) and the training types (培训类别).
+insert into HR_TR_Code_NoteStatus (ID, Code, Description, Index_) values
+  ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0200', '0', '未进行', 0), ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0201', '1', '进行中', 1),
+  ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0202', '2', '已完成', 2) on conflict (ID) do nothing;
+insert into HR_TR_Code_ClassType (ID, Code, Description, Index_) values
+  ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0211', '01', '必修', 1), ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0212', '02', '选修', 2)
+  on conflict (ID) do nothing;
+insert into HR_TR_Code_TrainType (ID, Code, Description, Index_) values
+  ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0221', '01', '内部培训', 1), ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0222', '02', '外部培训', 2)
   on conflict (ID) do nothing;

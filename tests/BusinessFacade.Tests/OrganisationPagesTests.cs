@@ -127,5 +127,35 @@ namespace BusinessFacade.Tests
             Assert.True(Speciality.Create("工程师" + suffix, "本科", category, level));
             Assert.False(Speciality.Create("工程师" + suffix, "本科", category, level));
         }
+
+        // PositionPlan_Run imports the plan once (HrPlanInfoHasImported): the plan year from the ledger's, then thirteen rows a
+        // position in use, its headcount as the year (M0) and each month; PositionPlanManage_Edit saves a position's months, and
+        // the needed number is this month's.
+        [Fact]
+        public void The_plan_run_imports_each_positions_headcount_for_the_ledgers_year_and_an_edited_month_is_read_back()
+        {
+            Guid post = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201");
+            try
+            {
+                Assert.True(Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.DBHasBeenUsed());
+                Assert.False(Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.HrPlanInfoHasImported());
+                Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.ImportDataForHrPlan();
+                Assert.True(Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.HrPlanInfoHasImported());
+                Assert.Equal(Today.Year, Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.GetCurrentYear());
+                DataRow plan = Position.GetSelPositionPlanInfo(post).Rows.Cast<DataRow>().Single();
+                Assert.Equal(new object[] { Today.Year, "人事部", "0", 13 }, new object[] { plan["FYear"], plan["DepartmentName"],
+                    plan["CheckStatus"].ToString(), Enumerable.Range(0, 13).Count(m => plan["M" + m].Equals(1)) });
+
+                Position.UpdateSelPositionHRPlan("'" + post + "'", 3, 1, 1, 1, 1, 1, 1, 2, 2, 2, 3, 3, 3);
+                plan = Position.GetSelPositionPlanInfo(post).Rows[0];
+                Assert.Equal(new object[] { 3, 1, 2, 3 }, new object[] { plan["M0"], plan["M1"], plan["M7"], plan["M12"] });
+                Assert.Equal(new[] { 3, 1, 1, 1, 1, 1, 1, 2, 2, 2, 3, 3, 3 }[Today.Month], Position.GetPositionNeedingNumber(post));
+            }
+            finally
+            {
+                DbUtils.RunCommand("DELETE FROM Org_PositionPlan");
+                Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("CurrentYear", "0000");
+            }
+        }
     }
 }

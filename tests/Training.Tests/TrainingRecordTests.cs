@@ -69,6 +69,37 @@ namespace Training.Tests
             Assert.Empty(EmpTrainNote.GetList(activity.ToString(), course.ToString()).Rows.Cast<DataRow>());
         }
 
+        // EmpTrainNoteAdd: the record statuses it offers, the chosen course's training type and course nature with their names
+        // (lbClass), then one record a chosen employee with them and the chosen status (btnOK), which the record report names.
+        [Fact]
+        public void Records_added_for_a_course_take_its_types_and_the_chosen_status_for_each_employee()
+        {
+            Guid first = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301"), second = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, '李四', 1)", DbUtils.MakeGuidInParam("E", second),
+                DbUtils.MakeNVarCharInParam("C", TestDatabase.Unique("E9"), 50));
+            TrainClass course = new TrainClass();
+            course.ID = Guid.NewGuid();
+            course.Code = TestDatabase.Unique("C");
+            course.Name = "Excel";
+            course.Type = new Guid("5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0211");
+            course.TrainType = new Guid("5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0221");
+            course.SaveClass();
+
+            Assert.Equal(new[] { "0 未进行", "1 进行中", "2 已完成" },
+                EmpTrainNote.GetTrainNoteStatusList().Rows.Cast<DataRow>().Select(r => r["Code"] + " " + r["Description"]));
+            string[] types = TrainClass.GetType(course.ID).Split('|');
+            Assert.Equal("内部培训", TrainClass.GetClassTrainTypeNameById(new Guid(types[0]), "zh-chs"));
+            Assert.Equal("必修", TrainClass.GetClassTypeNameById(new Guid(types[1]), "zh-chs"));
+            EmpTrainNote.InsertTrainNote(new System.Collections.ArrayList { first.ToString(), second.ToString() }, course.ID, new Guid(types[0]),
+                new Guid(types[1]), 2);
+
+            DataTable notes;
+            DbUtils.RunSelectCommand("SELECT EmployeeName, TrainTypeName, ClassTypeName, NoteStatus FROM v_HR_EmpTrainNoteReport WHERE ClassID = ? ORDER BY EmployeeCode",
+                out notes, DbUtils.MakeGuidInParam("ClassID", course.ID));
+            Assert.Equal(new[] { "张三 内部培训 必修 已完成", "李四 内部培训 必修 已完成" },
+                notes.Rows.Cast<DataRow>().Select(r => string.Join(" ", r.ItemArray)));
+        }
+
         // TrainClassPlanAndCostReport: the employees' training records in the period, their real hours and costs summed per unit,
         // position and employee by the report's query over HR_P_TR_TrainClassPlanAndCostReport.
         [Fact]

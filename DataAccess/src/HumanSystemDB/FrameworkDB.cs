@@ -174,7 +174,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 	}
 
 	/// <summary>
-	/// 岗位的成批修改：编码与人力计划（Org_PositionPlan：PositionID、Year_、Qty、M0..M12、CheckStatus）。
+	/// 岗位的成批修改：编码与人力计划（Org_PositionPlan：PositionID、FYear、FMonth（0 为年度，1..12 为各月）、Qty、CheckStatus）。
 	/// </summary>
 	public class PositionDBUpdate : RowDB
 	{
@@ -197,11 +197,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		/// <summary>导入某年的人力计划：各月都为 qty</summary>
 		public void ImportHRPlan(Guid positionId, int year, int qty)
 		{
-			DbUtils.RunCommand("DELETE FROM Org_PositionPlan WHERE PositionID = ? AND Year_ = ?", P("PositionID", positionId), P("Year_", year));
-			DbUtils.RunCommand(@"INSERT INTO Org_PositionPlan (ID, PositionID, Year_, Qty, M0, M1, M2, M3, M4, M5, M6, M7, M8, M9, M10, M11, M12, CheckStatus)
-					VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, 0)",
-				P("ID", Guid.NewGuid()), P("PositionID", positionId), P("Year_", year), P("Qty", qty), P("M0", qty), P("M1", qty), P("M2", qty),
-				P("M3", qty), P("M4", qty), P("M5", qty), P("M6", qty), P("M7", qty), P("M8", qty), P("M9", qty), P("M10", qty), P("M11", qty), P("M12", qty));
+			DbUtils.RunCommand("DELETE FROM Org_PositionPlan WHERE PositionID = ? AND FYear = ?", P("PositionID", positionId), P("FYear", year));
+			for (int month = 0; month <= 12; month++)
+				DbUtils.RunCommand("INSERT INTO Org_PositionPlan (PositionID, FYear, FMonth, Qty, CheckStatus, IsDeleted) VALUES (?, ?, ?, ?, 0, 0)",
+					P("PositionID", positionId), P("FYear", year), P("FMonth", month), P("Qty", qty));
 		}
 
 		/// <summary>逗号分隔的岗位的人力计划（各月）</summary>
@@ -213,10 +212,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 				string trimmed = id.Trim().Trim('\'');
 				if (trimmed.Length == 0)
 					continue;
-				DbUtils.RunCommand(@"UPDATE Org_PositionPlan SET M0 = ?, M1 = ?, M2 = ?, M3 = ?, M4 = ?, M5 = ?, M6 = ?, M7 = ?, M8 = ?, M9 = ?,
-						M10 = ?, M11 = ?, M12 = ?, Qty = ? WHERE PositionID = ?",
-					P("M0", m0), P("M1", m1), P("M2", m2), P("M3", m3), P("M4", m4), P("M5", m5), P("M6", m6), P("M7", m7), P("M8", m8),
-					P("M9", m9), P("M10", m10), P("M11", m11), P("M12", m12), P("Qty", Math.Max(m0, m12)), P("PositionID", new Guid(trimmed)));
+				int[] qty = { m0, m1, m2, m3, m4, m5, m6, m7, m8, m9, m10, m11, m12 };
+				for (int month = 0; month <= 12; month++)
+					DbUtils.RunCommand("UPDATE Org_PositionPlan SET Qty = ? WHERE PositionID = ? AND FMonth = ?",
+						P("Qty", qty[month]), P("PositionID", new Guid(trimmed)), P("FMonth", month));
 			}
 		}
 
