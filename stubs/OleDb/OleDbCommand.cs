@@ -129,6 +129,7 @@ namespace Stubs.OleDb
                     return r.RecordsAffected;
                 }
             }
+            if (CommandType == CommandType.Text && TSqlBatch.IsProcedural(m_commandText)) return RunBatch().RecordsAffected;
             TranslatedSql sql;
             using (NpgsqlCommand cmd = Build(out sql))
             {
@@ -173,6 +174,7 @@ namespace Stubs.OleDb
         {
             if (m_connection != null && m_connection.Excel != null)
                 return m_connection.Excel.Select(m_commandText).CreateDataReader();
+            if (CommandType == CommandType.Text && TSqlBatch.IsProcedural(m_commandText)) return RunBatch().Results.CreateDataReader();
             TranslatedSql sql;
             NpgsqlCommand cmd = Build(out sql);
             try
@@ -192,6 +194,38 @@ namespace Stubs.OleDb
                 cmd.Dispose();
                 throw new OleDbException(e.Message, e);
             }
+        }
+
+        /// <summary>A T-SQL procedural batch, run by TSqlBatch; the ? markers bind the parameters in order.</summary>
+        TSqlBatch RunBatch()
+        {
+            TranslatedSql counted = new TranslatedSql();
+            TSqlTranslator.Tokenize(m_commandText, counted);
+            System.Collections.Generic.Dictionary<string, NpgsqlParameter> markers = new System.Collections.Generic.Dictionary<string, NpgsqlParameter>();
+            foreach (OleDbParameter p in m_parameters)
+            {
+                if (p.Direction == ParameterDirection.ReturnValue || p.Direction == ParameterDirection.Output) continue;
+                if (markers.Count == counted.MarkerCount) break;
+                string name = TSqlTranslator.MarkerPrefix + (markers.Count + 1);
+                markers.Add(name, p.ToNpgsql(name));
+            }
+            if (markers.Count < counted.MarkerCount)
+                throw new OleDbException(string.Format("The command has {0} ? markers but {1} parameters.", counted.MarkerCount, markers.Count), null);
+            TSqlBatch batch = new TSqlBatch(m_connection, m_transaction == null ? null : m_transaction.Inner, CommandTimeout, markers, null);
+            try
+            {
+                batch.Run(m_commandText);
+            }
+            catch (PostgresException e)
+            {
+                throw new OleDbException(e, batch.LastSql);
+            }
+            catch (NpgsqlException e)
+            {
+                throw new OleDbException(e.Message, e);
+            }
+            if (batch.Results.Tables.Count == 0) batch.Results.Tables.Add(new DataTable());
+            return batch;
         }
 
         /// <summary>Whether the procedure's function returns cursors (setof refcursor).</summary>

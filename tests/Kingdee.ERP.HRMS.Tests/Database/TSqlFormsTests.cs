@@ -75,5 +75,49 @@ namespace Kingdee.ERP.HRMS.Tests.Database
                 DbUtils.MakeGuidInParam("a", a), DbUtils.MakeGuidInParam("b", b));
             Assert.Equal(2, deleted);
         }
+
+        [Fact]
+        public void ProceduralBatchRunsItsVariablesLoopsConditionsAndExec()
+        {
+            TestDatabase.Connect();
+            // Levels as columns, as the appraisal level statistics build them: a row-by-row SELECT @v = @v + …, a WHILE
+            // over an identity column, IF … ELSE with RETURN, and EXEC of the T-SQL built.
+            const string batch = @"
+                SET NOCOUNT ON
+                Create Table #Levels(FID INT IDENTITY, ALEVEL NVARCHAR(100) NOT NULL)
+                INSERT INTO #Levels select 'A' union all select 'B' union all select char(67)
+                declare @fields nvarchar(1024)
+                set @fields = ''
+                select @fields = @fields + ',[' + ALEVEL + ']' from #Levels order by FID
+                DECLARE @I INT, @sql NVARCHAR(4000)
+                SELECT @I = 1
+                SET @sql = 'create table #r(N int'
+                WHILE @I <= (SELECT MAX(FID) FROM #Levels)
+                BEGIN
+                    DECLARE @level NVARCHAR(50)
+                    SELECT @level = ALEVEL FROM #Levels WHERE FID = @I
+                    set @sql = @sql + ', [' + @level + '] int'
+                    SET @I = @I + 1
+                END
+                IF (SELECT COUNT(1) FROM #Levels WHERE ALEVEL = ?) = 0
+                BEGIN
+                    SELECT 1 FROM #Levels
+                    DROP TABLE #Levels
+                    RETURN
+                END
+                ELSE
+                    set @sql = @sql + ') insert into #r values (3, 1, 2, 3) '
+                EXEC (@sql + 'select N' + @fields + ' from #r')
+                DROP TABLE #Levels
+                DROP TABLE #r";
+            DataTable dt;
+            DbUtils.RunSelectCommand(batch, out dt, DbUtils.MakeNVarCharInParam("L", "B", 10));
+            Assert.Equal(new[] { "N", "A", "B", "C" }, new[] { dt.Columns[0].ColumnName, dt.Columns[1].ColumnName, dt.Columns[2].ColumnName, dt.Columns[3].ColumnName });
+            Assert.Equal(new object[] { 3, 1, 2, 3 }, dt.Rows[0].ItemArray);
+
+            DbUtils.RunSelectCommand(batch, out dt, DbUtils.MakeNVarCharInParam("L", "Z", 10));
+            Assert.Equal(3, dt.Rows.Count);
+            Assert.Equal(1, dt.Columns.Count);
+        }
     }
 }
