@@ -595,3 +595,90 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000025', null, '默认方案', 'PositionCompetencyView', true,
    '<Schema><Select/><Where/><Order/><Advance>~~B5D0A0E1-39A1-4C39-8A11-100000000002~沟通能力</Advance><StatMode/><From><FromTable>HR_V_PositonCompetencyResultView</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
+
+-- The issued objectives and interview confirmations of each employee that a staff solution names, or that holds a post it
+-- names, in each of its periods (AppraisalInterviewTrackReport: v_HR_ReportAppraisalInterviewTrack, from the columns its given
+-- SQL reads): his primary post and unit, the period's dates as text (the SQL joins them into a string), his top objectives of
+-- the period and those issued (ObjCount, SentCount, SentWeight: their weights), the solution's weight type and WeightOver
+-- (fweightover), and the interview confirmation he filled (FSummary: his AP_PeriodSummary of type 1, 面谈确认).
+create or replace view v_HR_ReportAppraisalInterviewTrack as
+select U.ID as OrgID, U.Code as OrgCode, U.Name as OrgName, U.FullName as OrgFullName, PO.Name as PosName, E.EM_ID, E.Name as EM_Name,
+  E.Code as EmpCode, S.Name as SolutionName, P.ID as PeriodsID, to_char(P.ValidFrom, 'YYYY-MM-DD') as Period_From,
+  to_char(P.ValidTo, 'YYYY-MM-DD') as Period_To,
+  (select count(*) from AP_Objective O where O.PerformerID = E.EM_ID and O.PeriodID = P.ID and O.FParentID is null)::int as ObjCount,
+  (select count(*) from AP_Objective O where O.PerformerID = E.EM_ID and O.PeriodID = P.ID and O.FParentID is null and O.IsSendDown)::int as SentCount,
+  (select coalesce(sum(O.Weight), 0) from AP_Objective O where O.PerformerID = E.EM_ID and O.PeriodID = P.ID and O.FParentID is null
+     and O.IsSendDown) as SentWeight,
+  S.ObjectiveWeightType, S.WeightOver as fweightover,
+  (select PS.FSummary from AP_PeriodSummary PS where PS.FPerformerID = E.EM_ID and PS.FPeriodID = P.ID and PS.FType = 1 limit 1) as FSummary
+from (select distinct SP.solution_id, coalesce(H.EmID, SP.position_id) as EmpID
+      from AP_Solution_Performers SP
+      left join ORG_Position_Employee H on SP.FObjectType = 1 and H.PositionID = SP.position_id and H.IsPrimary = 1
+      where SP.FObjectType in (0, 1)) X
+join AP_Solutions S on S.ID = X.solution_id and S.ExamType = 0
+join AP_Periods P on P.SolutionID = S.ID
+join HM_Employees E on E.EM_ID = X.EmpID
+left join ORG_Position_Employee PE on PE.EmID = E.EM_ID and PE.IsPrimary = 1
+left join ORG_Position PO on PO.ID = PE.PositionID
+left join ORG_Unit U on U.ID = PO.UnitID;
+
+-- The names that the given SQL of the appraisal level statistics (Report_AppraisalLevelStatisticsReport) and of the custom 360°
+-- progress (EmpCustomSurveyReport) read beside the tables' own, kept equal to them: a period's solution_id, a solution's company_id
+-- (its OrgUnitID), an archived result's ConvertResult (its AppraiseLevel); an archived period's company; and the post, unit, job
+-- and grade an archived performer had in the period (HR_AP_PerformerHistoryInfo), which the period archive job writes (it is not
+-- in the tree: nothing fills this table or the other APD_ tables).
+alter table AP_Periods add column if not exists solution_id uuid;
+alter table AP_Solutions add column if not exists company_id uuid;
+alter table APD_Gather add column if not exists ConvertResult varchar(50);
+alter table APD_SolutionPeriod add column if not exists company_id uuid;
+create or replace function ap_periods_solution_id() returns trigger language plpgsql as $$
+begin new.solution_id := new.SolutionID; return new; end $$;
+create or replace function ap_solutions_company_id() returns trigger language plpgsql as $$
+begin new.company_id := new.OrgUnitID; return new; end $$;
+create or replace function apd_gather_convert_result() returns trigger language plpgsql as $$
+begin new.ConvertResult := new.AppraiseLevel; return new; end $$;
+drop trigger if exists ap_periods_solution_id on AP_Periods;
+create trigger ap_periods_solution_id before insert or update on AP_Periods for each row execute function ap_periods_solution_id();
+drop trigger if exists ap_solutions_company_id on AP_Solutions;
+create trigger ap_solutions_company_id before insert or update on AP_Solutions for each row execute function ap_solutions_company_id();
+drop trigger if exists apd_gather_convert_result on APD_Gather;
+create trigger apd_gather_convert_result before insert or update on APD_Gather for each row execute function apd_gather_convert_result();
+create table if not exists HR_AP_PerformerHistoryInfo (
+  FID uuid primary key,
+  FPeriodID uuid not null,
+  FPerformerEM_ID uuid not null,
+  FPerformerName varchar(100),
+  FPerformerPositionName varchar(200),
+  FPerformerUnitID uuid,
+  FPerformerUnitCode varchar(400),
+  FPerformerUnitName varchar(200),
+  FPerformerPositionTypeID uuid,
+  FPerformerPositionTypeName varchar(100),
+  FPerformerPositionCategoryTypeName varchar(200),
+  FPerformerJobID uuid,
+  FPerformerJobName varchar(200),
+  FPerformerJobCategoryID uuid,
+  FPerformerJobCategoryName varchar(200),
+  FPerformerJobClassID uuid,
+  FPerformerJobClassName varchar(200)
+);
+
+-- System default schemes of the other appraisal lists, under the Type of FilterXmlDoc (AppraisalInterviewTrackReport,
+-- AppraisalLevelStatistics) or, where no caller gives one, the page's name (推断): AppraisalScorePersonalReport,
+-- AppraiseLevelBatchEdit, EmpCustomSurveyReport (its total rows fill the columns 职员姓名, 考核周期名称, 考核方案名称, 评价总分),
+-- EmpSurveyStatisticReport (ordered by name and relation, as its SQL needs an order; its advanced condition names no period and
+-- questionary, which the list needs: a scheme saved with them lists). Their advanced conditions choose nothing.
+insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
+  ('B5D0A0E1-39A1-4C39-8A11-00000039D001', null, '默认方案', 'AppraisalInterviewTrackReport', true,
+   '<Schema><Select><Field tableName="v_HR_ReportAppraisalInterviewTrack" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="v_HR_ReportAppraisalInterviewTrack" sysName="CurrentPeriod" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="v_HR_ReportAppraisalInterviewTrack" sysName="OrgName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_HR_ReportAppraisalInterviewTrack" sysName="PosName" showName="职位" refTable="" refField="" showField=""/><Field tableName="v_HR_ReportAppraisalInterviewTrack" sysName="EM_Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_ReportAppraisalInterviewTrack" sysName="EmpCode" showName="职员代码" refTable="" refField="" showField=""/><Field tableName="v_HR_ReportAppraisalInterviewTrack" sysName="ObjCount" showName="目标总数" refTable="" refField="" showField=""/><Field tableName="v_HR_ReportAppraisalInterviewTrack" sysName="IsSentDown" showName="目标下达是否完成" refTable="" refField="" showField=""/><Field tableName="v_HR_ReportAppraisalInterviewTrack" sysName="SentCount" showName="已下达目标数" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~~~</Advance><StatMode/><From><FromTable>v_HR_ReportAppraisalInterviewTrack</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-00000039D002', null, '默认方案', 'AppraisalScorePersonalReport', true,
+   '<Schema><Select><Field tableName="v_HR_AP_ActivityObjectiveScoreInfo" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="v_HR_AP_ActivityObjectiveScoreInfo" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="v_HR_AP_ActivityObjectiveScoreInfo" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_HR_AP_ActivityObjectiveScoreInfo" sysName="EmpName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="v_HR_AP_ActivityObjectiveScoreInfo" sysName="AppraiserName" showName="评分人" refTable="" refField="" showField=""/><Field tableName="v_HR_AP_ActivityObjectiveScoreInfo" sysName="Weight" showName="权重" refTable="" refField="" showField=""/><Field tableName="v_HR_AP_ActivityObjectiveScoreInfo" sysName="TargetScore" showName="目标评估得分" refTable="" refField="" showField=""/><Field tableName="v_HR_AP_ActivityObjectiveScoreInfo" sysName="TotalScore" showName="总分" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~</Advance><StatMode/><From><FromTable>v_HR_AP_ActivityObjectiveScoreInfo</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-00000039D003', null, '默认方案', 'AppraiseLevelBatchEdit', true,
+   '<Schema><Select><Field tableName="AppraiseLevelBatchResult" sysName="UnitName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="AppraiseLevelBatchResult" sysName="PositionName" showName="职位" refTable="" refField="" showField=""/><Field tableName="AppraiseLevelBatchResult" sysName="PCode" showName="代码" refTable="" refField="" showField=""/><Field tableName="AppraiseLevelBatchResult" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="AppraiseLevelBatchResult" sysName="TotalScore" showName="总分" refTable="" refField="" showField=""/><Field tableName="AppraiseLevelBatchResult" sysName="AppraiseLevel" showName="绩效等级" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~</Advance><StatMode/><From><FromTable>AppraiseLevelBatchResult</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-00000039D004', null, '默认方案', 'EmpCustomSurveyReport', true,
+   '<Schema><Select><Field tableName="V" sysName="EMPNAME" showName="职员姓名" refTable="" refField="" showField=""/><Field tableName="V" sysName="PeriodName" showName="考核周期名称" refTable="" refField="" showField=""/><Field tableName="V" sysName="SOLUTIONNAME" showName="考核方案名称" refTable="" refField="" showField=""/><Field tableName="V" sysName="CheckSequence" showName="评价关系" refTable="" refField="" showField=""/><Field tableName="V" sysName="CheckerName" showName="评价人" refTable="" refField="" showField=""/><Field tableName="V" sysName="CheckStatus" showName="评价状态" refTable="" refField="" showField=""/><Field tableName="V" sysName="CheckTotalScore" showName="评价总分" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~~~</Advance><StatMode>~~~</StatMode><From><FromTable>V</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-00000039D005', null, '默认方案', 'EmpSurveyStatisticReport', true,
+   '<Schema><Select><Field tableName="AP_RESULT" sysName="OrgFullName" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="AP_RESULT" sysName="PositionName" showName="职位" refTable="" refField="" showField=""/><Field tableName="AP_RESULT" sysName="PersonName" showName="姓名" refTable="" refField="" showField=""/><Field tableName="AP_RESULT" sysName="Description" showName="评价关系" refTable="" refField="" showField=""/><Field tableName="AP_RESULT" sysName="QuestionariesScore" showName="总分" refTable="" refField="" showField=""/></Select><Where/><Order><Field tableName="AP_RESULT" sysName="PersonName" sort="ASC"/><Field tableName="AP_RESULT" sysName="Description" sort="ASC"/></Order><Advance>|||||||</Advance><StatMode/><From><FromTable>AP_RESULT</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-00000039D006', null, '默认方案', 'AppraisalLevelStatistics', true,
+   '<Schema><Select><Field tableName="#result" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="#result" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="#result" sysName="OrgName" showName="所属组织单元" refTable="" refField="" showField=""/><Field tableName="#result" sysName="JOBCLASSNAME" showName="职级" refTable="" refField="" showField=""/><Field tableName="#result" sysName="PERJOBCLASSNUM" showName="参与考核人数" refTable="" refField="" showField=""/><Field tableName="#result" sysName="ObjectiveStatus" showName="考核状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~</Advance><StatMode>false~</StatMode><From><FromTable>#result</FromTable></From></Schema>', 1, 'zh-chs')
+  on conflict (ID) do nothing;

@@ -55,7 +55,7 @@ namespace Stubs.OleDb
             InlineDeclaredVariables(tokens);
             Rewrite(tokens, result);
             MoveTopToLimit(tokens);
-            SelectAssignments(tokens);
+            SelectAssignments(tokens, result);
             UnqualifyUnionOrderBy(tokens);
             StringBuilder sb = new StringBuilder(sql == null ? 16 : sql.Length + 32);
             foreach (Token t in tokens) sb.Append(t.Value);
@@ -148,6 +148,14 @@ namespace Stubs.OleDb
             return list;
         }
 
+        /// <summary>An alias written as a string ('Alias'): the name in lower case as [Alias] is (T-SQL's names ignore case), remembered as written.</summary>
+        static string StringAlias(string text, TranslatedSql result)
+        {
+            string name = text.Substring(1, text.Length - 2).Replace("''", "'");
+            Remember(result, name);
+            return "\"" + name.ToLowerInvariant().Replace("\"", "\"\"") + "\"";
+        }
+
         static void Remember(TranslatedSql result, string word)
         {
             string key = word.ToLowerInvariant();
@@ -215,6 +223,7 @@ namespace Stubs.OleDb
                 i++;
                 first = w;
                 values = false;
+                selected = w == "select";
             }
         }
 
@@ -384,7 +393,7 @@ namespace Stubs.OleDb
                     if (p >= 0 && t[p].Is("as") && (parens.Count == 0 || parens.Peek() != 'c'))
                     {
                         tok.Kind = TokenKind.Name;
-                        tok.Value = "\"" + tok.Value.Substring(1, tok.Value.Length - 2).Replace("''", "'").Replace("\"", "\"\"") + "\"";
+                        tok.Value = StringAlias(tok.Value, result);
                     }
                     continue;
                 }
@@ -644,7 +653,7 @@ namespace Stubs.OleDb
         }
 
         /// <summary>select Alias = expression (or 'Alias' = ...), ... becomes select expression as Alias, ...</summary>
-        static void SelectAssignments(List<Token> t)
+        static void SelectAssignments(List<Token> t, TranslatedSql result)
         {
             for (int i = 0; i < t.Count; i++)
             {
@@ -671,7 +680,7 @@ namespace Stubs.OleDb
                         Token alias = t[start];
                         // 'Alias' = expr: the alias written as a string.
                         if (alias.Kind == TokenKind.Text)
-                            alias = new Token(TokenKind.Name, "\"" + alias.Value.Substring(1, alias.Value.Length - 2).Replace("''", "'").Replace("\"", "\"\"") + "\"");
+                            alias = new Token(TokenKind.Name, StringAlias(alias.Value, result));
                         int exprStart = eq + 1;
                         List<Token> tail = new List<Token>();
                         tail.Add(new Token(TokenKind.Space, " "));
