@@ -309,7 +309,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             List<IDbDataParameter> prams = new List<IDbDataParameter>();
             string sql = "SELECT " + select + " FROM AppraiseLevelBatchResult WHERE " + where +
                 " AND EXISTS (SELECT 1 FROM AP_Solution_Employee SE INNER JOIN AP_Solution_Performers SP ON SP.id = SE.FPerformerID " +
-                "WHERE SP.solution_id = AppraiseLevelBatchResult.SolutionID AND SP.position_id = AppraiseLevelBatchResult.PerformerId AND SE.FType = 2 AND SE.EM_ID = ?)";
+                "WHERE SP.solution_id = AppraiseLevelBatchResult.SolutionID AND (SP.position_id = AppraiseLevelBatchResult.PerformerId OR SP.position_id IN (SELECT PE.PositionID FROM ORG_Position_Employee PE WHERE PE.EmID = AppraiseLevelBatchResult.PerformerId AND PE.IsPrimary = 1)) AND SE.FType = 2 AND SE.EM_ID = ?)";
             prams.Add(DbUtils.MakeGuidInParam("EM_ID", confirmerId));
             string[] columns = { "Name", "SolutionName", "AppraiseLevel", "GroupName" };
             string[] values = { employeeName, solutionName, levelName, groupName };
