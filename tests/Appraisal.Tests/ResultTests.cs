@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Threading;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.Data;
@@ -147,25 +148,32 @@ namespace Appraisal.Tests
             Assert.Equal(90m, Convert.ToDecimal(table.Rows[1]["object_0"]));
         }
 
-        // AppraiseLevelBatchEdit: the current employee sees the results he confirms the level of (AP_Solution_Employee.FType 2).
+        // AppraiseLevelBatchEdit: the current employee sees the results he confirms the level of (AP_Solution_Employee.FType 2), for a
+        // performer named himself or by the post he holds.
         [Fact]
         public void The_batch_level_entry_lists_the_results_the_employee_confirms()
         {
             Guid solutionId = NewSolution(100, true);
             Guid periodId = NewPeriod(solutionId, Guid.NewGuid());
-            Guid g1, g2;
+            Guid g1, g2, g3;
             Guid mine = NewResult(periodId, "吴甲", 70, 0, out g1);
+            Guid byPost = NewResult(periodId, "王丙", 72, 0, out g3);
             NewResult(periodId, "郑乙", 75, 0, out g2);
-            Guid confirmer = Guid.NewGuid(), performerRecord = Guid.NewGuid();
-            DbUtils.RunCommand("INSERT INTO AP_Solution_Performers (id, solution_id, position_id, FObjectType) VALUES (?, ?, ?, 0)",
-                DbUtils.MakeGuidInParam("id", performerRecord), DbUtils.MakeGuidInParam("s", solutionId), DbUtils.MakeGuidInParam("p", mine));
-            DbUtils.RunCommand("INSERT INTO AP_Solution_Employee (FPerformerID, EM_ID, FType) VALUES (?, ?, 2)",
-                DbUtils.MakeGuidInParam("p", performerRecord), DbUtils.MakeGuidInParam("e", confirmer));
+            Guid confirmer = Guid.NewGuid(), performerRecord = Guid.NewGuid(), postRecord = Guid.NewGuid(), post = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)",
+                DbUtils.MakeGuidInParam("e", byPost), DbUtils.MakeGuidInParam("p", post));
+            DbUtils.RunCommand("INSERT INTO AP_Solution_Performers (id, solution_id, position_id, FObjectType) VALUES (?, ?, ?, 0), (?, ?, ?, 1)",
+                DbUtils.MakeGuidInParam("id", performerRecord), DbUtils.MakeGuidInParam("s", solutionId), DbUtils.MakeGuidInParam("p", mine),
+                DbUtils.MakeGuidInParam("id2", postRecord), DbUtils.MakeGuidInParam("s2", solutionId), DbUtils.MakeGuidInParam("p2", post));
+            DbUtils.RunCommand("INSERT INTO AP_Solution_Employee (FPerformerID, EM_ID, FType) VALUES (?, ?, 2), (?, ?, 2)",
+                DbUtils.MakeGuidInParam("p", performerRecord), DbUtils.MakeGuidInParam("e", confirmer),
+                DbUtils.MakeGuidInParam("p2", postRecord), DbUtils.MakeGuidInParam("e2", confirmer));
 
             DataTable table = AppraiseLevelBatchResult.GetBatchResult("0 AS 选择,*", "1 <> 2", "", "", "", "", "", " Order By AppraiseLevelBatchResult.PCode ",
                 new string[0], false, confirmer);
-            Assert.Single(table.Rows);
-            Assert.Equal(mine, table.Rows[0]["PerformerId"]);
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Contains(table.Rows.Cast<DataRow>(), r => byPost.Equals(r["PerformerId"]));
+            Assert.Contains(table.Rows.Cast<DataRow>(), r => mine.Equals(r["PerformerId"]));
         }
 
         // PeriodReset: a period whose levels were entered and audited in batch cannot be reset until they are un-audited.

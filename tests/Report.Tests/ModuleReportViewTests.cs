@@ -135,6 +135,30 @@ namespace Report.Tests
             Assert.Equal(4, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT IsUseKPICategory FROM v_Report_Appraisal WHERE PeriodID = ?", G("P", period))));
         }
 
+        // AppraisalInterviewTrackReport: a post named as performer brings its holder in, with his top objectives of the period, those
+        // issued and their weight, and his interview confirmation (a period summary of type 1); the level statistics read a period's
+        // solution as solution_id.
+        [Fact]
+        public void The_interview_track_counts_the_issued_objectives_and_keeps_the_confirmation()
+        {
+            Guid solution = Guid.NewGuid(), period = Guid.NewGuid(), parent = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO AP_Solutions (ID, Name, ExamType) VALUES (?, 'T', 0)", G("ID", solution));
+            DbUtils.RunCommand("INSERT INTO AP_Periods (ID, SolutionID, Name, ValidFrom) VALUES (?, ?, 'T', '2025-01-01')", G("ID", period), G("S", solution));
+            DbUtils.RunCommand("INSERT INTO AP_Solution_Performers (id, solution_id, position_id, FObjectType) VALUES (?, ?, ?, 1)", G("ID", Guid.NewGuid()),
+                G("S", solution), G("P", Post));
+            DbUtils.RunCommand("INSERT INTO AP_Objective (ID, Weight, PerformerID, PeriodID, IsSendDown, FParentID) VALUES (?, 60, ?, ?, true, NULL), " +
+                "(?, 40, ?, ?, false, NULL), (?, 30, ?, ?, true, ?)", G("A", parent), G("E", Employee), G("P", period), G("B", Guid.NewGuid()), G("E", Employee),
+                G("P", period), G("C", Guid.NewGuid()), G("E", Employee), G("P", period), G("F", parent));
+            DbUtils.RunCommand("INSERT INTO AP_PeriodSummary (FID, FPerformerID, FPeriodID, FType, FSummary) VALUES (?, ?, ?, 1, '<Rows/>')", G("ID", Guid.NewGuid()),
+                G("E", Employee), G("P", period));
+
+            DataRow row = Select("SELECT ObjCount, SentCount, SentWeight, Period_From, OrgCode, FSummary FROM v_HR_ReportAppraisalInterviewTrack WHERE PeriodsID = ?",
+                G("P", period)).Rows[0];
+            Assert.Equal(new object[] { 2, 1, 60m, "2025-01-01", "KD01.01.01", "<Rows/>" },
+                new object[] { row[0], row[1], Convert.ToDecimal(row[2]), row[3], row[4], row[5] });
+            Assert.Equal(solution, DbUtils.RunScalarCommand("SELECT solution_id FROM AP_Periods WHERE ID = ?", G("P", period)));
+        }
+
         // CompetencyMatchReport compares, for a post's required competency, each employee's level with the required one by the
         // levels' order; an employee without a level of it stands at 0.
         [Fact]

@@ -43,10 +43,12 @@ namespace Report.Tests
                 new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
             try
             {
-                foreach (string type in new[] { "DimissionEmployeeReport", "RetireEmployeeReport", "JQGL", "EmployeeSolutions", "ApplicantInfoSelect", "ApplicantHireSelect" })
+                foreach (string type in new[] { "DimissionEmployeeReport", "RetireEmployeeReport", "JQGL", "EmployeeSolutions", "ApplicantInfoSelect", "ApplicantHireSelect",
+                    "AppraisalInterviewTrackReport", "AppraisalScorePersonalReport", "AppraiseLevelBatchEdit", "EmpCustomSurveyReport", "EmpSurveyStatisticReport" })
                     Assert.NotNull(Read(type).SchemaContent);
                 Assert.Equal(7, Read("TrainClassPlanAndCostReport").SqlWhereAdvance.Split('~').Length);
                 Assert.Equal("~~", Read("YGKQ").SqlWhereAdvance);
+                Assert.Equal("false~", Read("AppraisalLevelStatistics").SqlStatistic);
                 Assert.Contains("HM_Employees.Name AS [姓名]", Read("YGKQ").SqlSelect);
 
                 Guid mine = Guid.NewGuid();
