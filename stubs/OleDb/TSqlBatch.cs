@@ -37,6 +37,16 @@ namespace Stubs.OleDb
         static readonly HashSet<string> ControlWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
             { "begin", "end", "if", "else", "while", "declare", "exec", "execute", "return", "print" };
 
+        /// <summary>The words after which IF is PostgreSQL's own (create table if not exists, add column if not exists …).</summary>
+        static readonly HashSet<string> ObjectWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+            { "table", "column", "index", "view", "sequence", "schema", "function", "trigger", "type", "constraint", "domain", "extension" };
+
+        static bool IsIf(List<Token> t, int i)
+        {
+            int prev = TSqlTranslator.PrevSignificant(t, i);
+            return t[i].Is("if") && !(prev >= 0 && t[prev].Kind == TokenKind.Word && ObjectWords.Contains(t[prev].Value));
+        }
+
         readonly OleDbConnection m_connection;
         readonly NpgsqlTransaction m_transaction;
         readonly int m_timeout;
@@ -72,7 +82,7 @@ namespace Stubs.OleDb
                 else if (t[i].IsPunct(")")) depth--;
                 if (depth != 0 || t[i].Kind != TokenKind.Word) continue;
                 int next = TSqlTranslator.NextSignificant(t, i);
-                if (t[i].Is("if") || t[i].Is("while") || t[i].Is("return")) return true;
+                if (IsIf(t, i) || t[i].Is("while") || t[i].Is("return")) return true;
                 if ((t[i].Is("exec") || t[i].Is("execute")) && next >= 0 && t[next].IsPunct("(")) return true;
                 if (t[i].Is("set") && next >= 0 && IsVariable(t[next])) return true;
                 if (t[i].Is("begin") && !(next >= 0 && (t[next].Is("tran") || t[next].Is("transaction")))) return true;
@@ -117,7 +127,7 @@ namespace Stubs.OleDb
                 if (tok.Kind != TokenKind.Word) continue;
                 if (tok.Is("case")) { cases++; continue; }
                 if (tok.Is("end") && cases > 0) { cases--; continue; }
-                if (depth != 0 || cases != 0 || !ControlWords.Contains(tok.Value)) continue;
+                if (depth != 0 || cases != 0 || !ControlWords.Contains(tok.Value) || (tok.Is("if") && !IsIf(t, i))) continue;
                 t.Insert(i++, new Token(TokenKind.Punct, ";"));
                 if (tok.Is("begin") || tok.Is("end") || tok.Is("else")) t.Insert(++i, new Token(TokenKind.Punct, ";"));
             }

@@ -168,7 +168,7 @@ namespace Stubs.OleDb
             return -1;
         }
 
-        static int PrevSignificant(List<Token> t, int i)
+        internal static int PrevSignificant(List<Token> t, int i)
         {
             for (int k = i - 1; k >= 0; k--) if (t[k].Kind != TokenKind.Space) return k;
             return -1;
