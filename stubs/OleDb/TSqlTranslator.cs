@@ -1,7 +1,8 @@
 // Part of the stand-in for System.Data.OleDb (see OleDbConnection.cs): turns the T-SQL that the
 // program sends into PostgreSQL. Only what cannot be a function in db/schema/00-functions.sql is
 // rewritten here: ? markers, [names], top n, isnull, convert, cast types, date parts, #temp
-// tables, @@identity, SET TRANSACTION, dbo. prefixes and statements of a batch without ';'.
+// tables, identity columns, char(n), @@identity, SET TRANSACTION, dbo. prefixes and statements of a
+// batch without ';'. Procedural batches (IF, WHILE, SET @v, EXEC (…)) run through TSqlBatch.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -51,10 +52,11 @@ namespace Stubs.OleDb
             List<Token> tokens = Tokenize(sql ?? string.Empty, result);
             tokens = IfExistsToWhere(tokens);
             SplitStatements(tokens);
+            IdentityColumns(tokens);
             InlineDeclaredVariables(tokens);
             Rewrite(tokens, result);
             MoveTopToLimit(tokens);
-            SelectAssignments(tokens);
+            SelectAssignments(tokens, result);
             UnqualifyUnionOrderBy(tokens);
             StringBuilder sb = new StringBuilder(sql == null ? 16 : sql.Length + 32);
             foreach (Token t in tokens) sb.Append(t.Value);
@@ -63,7 +65,7 @@ namespace Stubs.OleDb
         }
 
         #region tokens
-        static List<Token> Tokenize(string s, TranslatedSql result)
+        internal static List<Token> Tokenize(string s, TranslatedSql result)
         {
             List<Token> list = new List<Token>();
             int i = 0, n = s.Length;
@@ -147,26 +149,34 @@ namespace Stubs.OleDb
             return list;
         }
 
+        /// <summary>An alias written as a string ('Alias'): the name in lower case as [Alias] is (T-SQL's names ignore case), remembered as written.</summary>
+        static string StringAlias(string text, TranslatedSql result)
+        {
+            string name = text.Substring(1, text.Length - 2).Replace("''", "'");
+            Remember(result, name);
+            return "\"" + name.ToLowerInvariant().Replace("\"", "\"\"") + "\"";
+        }
+
         static void Remember(TranslatedSql result, string word)
         {
             string key = word.ToLowerInvariant();
             if (!result.Names.ContainsKey(key)) result.Names.Add(key, word);
         }
 
-        static int NextSignificant(List<Token> t, int i)
+        internal static int NextSignificant(List<Token> t, int i)
         {
             for (int k = i + 1; k < t.Count; k++) if (t[k].Kind != TokenKind.Space) return k;
             return -1;
         }
 
-        static int PrevSignificant(List<Token> t, int i)
+        internal static int PrevSignificant(List<Token> t, int i)
         {
             for (int k = i - 1; k >= 0; k--) if (t[k].Kind != TokenKind.Space) return k;
             return -1;
         }
 
         /// <summary>Index of the ')' that closes the '(' at open, or -1.</summary>
-        static int Close(List<Token> t, int open)
+        internal static int Close(List<Token> t, int open)
         {
             int depth = 0;
             for (int k = open; k < t.Count; k++)
@@ -234,7 +244,7 @@ namespace Stubs.OleDb
         /// PostgreSQL needs it. A ';' goes before a statement keyword at the outer level that does
         /// not continue the statement before it.
         /// </summary>
-        static void SplitStatements(List<Token> t)
+        internal static void SplitStatements(List<Token> t)
         {
             int depth = 0;
             string first = null;
@@ -265,6 +275,7 @@ namespace Stubs.OleDb
                 i++;
                 first = w;
                 values = false;
+                selected = w == "select";
             }
         }
 
@@ -325,6 +336,61 @@ namespace Stubs.OleDb
         }
 
         /// <summary>
+        /// create table T (… c int identity[(seed, step)] …): c becomes PostgreSQL's identity column, and an insert into T
+        /// without a column list (T-SQL leaves the identity column out) names T's other columns.
+        /// </summary>
+        static void IdentityColumns(List<Token> t)
+        {
+            Dictionary<string, string> others = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            for (int i = 0; i < t.Count; i++)
+            {
+                int table = t[i].Is("create") ? NextSignificant(t, i) : -1;
+                int name = table >= 0 && t[table].Is("table") ? NextSignificant(t, table) : -1;
+                int open = name >= 0 ? NextSignificant(t, name) : -1;
+                int close = open >= 0 && t[open].IsPunct("(") ? Close(t, open) : -1;
+                if (close < 0) continue;
+                List<string> columns = new List<string>();
+                bool identity = false, start = true;
+                int depth = 0;
+                for (int k = open + 1; k < close; k++)
+                {
+                    if (t[k].IsPunct("(")) depth++;
+                    else if (t[k].IsPunct(")")) depth--;
+                    else if (depth == 0 && t[k].IsPunct(",")) start = true;
+                    else if (depth == 0 && t[k].Kind != TokenKind.Space && start)
+                    {
+                        start = false;
+                        if (!(t[k].Is("constraint") || t[k].Is("primary") || t[k].Is("unique") || t[k].Is("foreign") || t[k].Is("check"))) columns.Add(t[k].Value);
+                    }
+                    else if (depth == 0 && t[k].Is("identity"))
+                    {
+                        identity = true;
+                        columns.RemoveAt(columns.Count - 1);
+                        t[k].Value = "generated by default as identity";
+                        int seed = NextSignificant(t, k);
+                        if (seed >= 0 && t[seed].IsPunct("("))
+                        {
+                            int end = Close(t, seed);
+                            t.RemoveRange(seed, end - seed + 1);
+                            close -= end - seed + 1;
+                        }
+                    }
+                }
+                if (identity) others[t[name].Value] = string.Join(", ", columns);
+            }
+            for (int i = 0; i < t.Count && others.Count > 0; i++)
+            {
+                int name = t[i].Is("insert") ? NextSignificant(t, i) : -1;
+                if (name >= 0 && t[name].Is("into")) name = NextSignificant(t, name);
+                string list;
+                if (name < 0 || !others.TryGetValue(t[name].Value, out list)) continue;
+                int next = NextSignificant(t, name);
+                if (next >= 0 && (t[next].Is("select") || t[next].Is("values")))
+                    t.Insert(name + 1, new Token(TokenKind.Word, " (" + list + ")"));
+            }
+        }
+
+        /// <summary>
         /// The ORDER BY of a UNION names result columns; T-SQL lets it write them as alias.column
         /// of the first query, PostgreSQL does not: the alias is dropped there.
         /// </summary>
@@ -379,7 +445,7 @@ namespace Stubs.OleDb
                     if (p >= 0 && t[p].Is("as") && (parens.Count == 0 || parens.Peek() != 'c'))
                     {
                         tok.Kind = TokenKind.Name;
-                        tok.Value = "\"" + tok.Value.Substring(1, tok.Value.Length - 2).Replace("''", "'").Replace("\"", "\"\"") + "\"";
+                        tok.Value = StringAlias(tok.Value, result);
                     }
                     continue;
                 }
@@ -389,6 +455,15 @@ namespace Stubs.OleDb
                 string w = tok.Value.ToLowerInvariant();
 
                 if (w == "isnull" && call) { tok.Value = "coalesce"; continue; }
+                if ((w == "char" || w == "nchar") && call && (parens.Count == 0 || parens.Peek() == ' '))
+                {
+                    // char(n) in an expression is the character of code n (a type after a column's name or AS).
+                    int prev = PrevSignificant(t, i);
+                    if (prev < 0 || (t[prev].Kind == TokenKind.Punct && !t[prev].IsPunct(".")) || t[prev].Is("select") || t[prev].Is("when")
+                        || t[prev].Is("then") || t[prev].Is("else"))
+                        tok.Value = "chr";
+                    continue;
+                }
                 // limit used as a name (T-SQL has no limit clause; a reserved word in PostgreSQL).
                 if (w == "limit")
                 {
@@ -630,7 +705,7 @@ namespace Stubs.OleDb
         }
 
         /// <summary>select Alias = expression (or 'Alias' = ...), ... becomes select expression as Alias, ...</summary>
-        static void SelectAssignments(List<Token> t)
+        static void SelectAssignments(List<Token> t, TranslatedSql result)
         {
             for (int i = 0; i < t.Count; i++)
             {
@@ -657,7 +732,7 @@ namespace Stubs.OleDb
                         Token alias = t[start];
                         // 'Alias' = expr: the alias written as a string.
                         if (alias.Kind == TokenKind.Text)
-                            alias = new Token(TokenKind.Name, "\"" + alias.Value.Substring(1, alias.Value.Length - 2).Replace("''", "'").Replace("\"", "\"\"") + "\"");
+                            alias = new Token(TokenKind.Name, StringAlias(alias.Value, result));
                         int exprStart = eq + 1;
                         List<Token> tail = new List<Token>();
                         tail.Add(new Token(TokenKind.Space, " "));
