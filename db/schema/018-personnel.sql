@@ -228,3 +228,28 @@ create table if not exists HR_MyTeam (ID uuid primary key, EM_ID uuid, SuperiorI
 -- The employees' monthly history (EmployeesHistoryDB, 推断): the employees in service on the first of each month, with their unit and post.
 create table if not exists HM_EmployeesHistory (HistoryMonth timestamp, EM_ID uuid, Code varchar(80), Name varchar(50), UnitID uuid,
   UnitName varchar(200), PositionID uuid, PositionName varchar(200));
+-- The personnel services whose pages submit redeploys, fires and dimissions (HumanRedeploy B313C077…, ____HumanFire
+-- E0C8A753…, HumanResignation 859816B9…): built in, through the workflow, their handlers (Service.BizInfoHandler) 4, 2 and 1
+-- (推断: the withdraw pages' business types), and the variables that the pages fill in and the handlers write into the bills
+-- (推断: the names the pages give; 13 employee, 14 position, 5 date, 2 number, 3 text).
+insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID, FTopClassID) values
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动', 1, 1, 4, 40), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退', 1, 1, 2, 40),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职', 1, 1, 1, 40) on conflict (ID) do nothing;
+insert into Wf_ServiceVariants (Id, ServiceId, Name, DataType)
+select md5(v.service || v.name)::uuid, v.service::uuid, v.name, v.type from (values
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象', 13), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动类型', 3),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动前的职位', 14), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动后的职位', 14),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动前的职级', 3), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动后的职级', 3),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动前的职称', 3), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动后的职称', 3),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动前的薪资', 2), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动后的薪资', 2),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '拟生效日期', 5), ('B313C077-9F2E-4229-A385-88F26E8A8383', '入司日期', 5),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '入部门日期', 5), ('B313C077-9F2E-4229-A385-88F26E8A8383', '具体原因', 3),
+  ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退对象', 13), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '职位', 14),
+  ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '部门', 15), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '职称', 3),
+  ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退日期', 5), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退类别', 3),
+  ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退原因', 3), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退后管理部门', 15),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '姓名', 13), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '职位', 14),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '部门', 15), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '职称', 3),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '拟离职日期', 5), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职类别', 3),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '离职原因', 3), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职后管理部门', 15)) v(service, name, type)
+where not exists (select 1 from Wf_ServiceVariants S where S.ServiceId = v.service::uuid and S.Name = v.name);

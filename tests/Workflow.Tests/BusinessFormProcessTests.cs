@@ -43,8 +43,8 @@ namespace Workflow.Tests
             }
             DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, FEmpID) VALUES (?, 'clerk', ?)",
                 DbUtils.MakeGuidInParam("ID", clerkUser), DbUtils.MakeGuidInParam("FEmpID", clerk));
-            // A personnel service (handler 1) whose process is this one.
-            DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID) VALUES (?, ?, 1, 0, 1)",
+            // A custom form service (handler 0, not built in) whose process is this one.
+            DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID) VALUES (?, ?, 1, 0, 0)",
                 DbUtils.MakeGuidInParam("ID", service), DbUtils.MakeNVarCharInParam("Name", "Leave " + service, 100));
             DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FServiceID, FPublishStatus) VALUES (?, 'Global', ?, 1)",
                 DbUtils.MakeVarCharInParam("FProcessID", processId, 36), DbUtils.MakeVarCharInParam("FServiceID", service.ToString(), 36));

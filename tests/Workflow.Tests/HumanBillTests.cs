@@ -1,8 +1,15 @@
 using System;
 using System.Data;
+using System.Linq;
+using Kingdee.BOS.SystemFramework;
+using Kingdee.Erp.Base.Workflow.Client;
+using Kingdee.Erp.Base.Workflow.Common;
 using Kingdee.ERP.HRMS.Base.Workflow;
+using Kingdee.ERP.HRMS.Human;
 using Xunit;
 using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
+using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;
+using WorkItem = Kingdee.Erp.Base.Workflow.Client.WorkItem;
 
 namespace Workflow.Tests
 {
@@ -173,6 +180,145 @@ namespace Workflow.Tests
             Assert.Equal("项目借调", TransferInHandler.GetTransferTypeName(type, "zh-chs"));
             Assert.Equal("Project secondment", TransferInHandler.GetTransferTypeName(type, "en"));
             Assert.Equal("", TransferInHandler.GetTransferTypeName(Guid.NewGuid(), "zh-chs"));
+        }
+
+        /// <summary>
+        /// A redeploy as HumanRedeploy submits it (the page checks the licence: its calls are run here) through the process the HR
+        /// clerk owns for the redeploy service: the bill waits in the flow (IsValidStatus 0) with the posts' units; the manager's
+        /// approval (engine → HR adapter → Service.BizInfoHandler, handler 4) puts it in force: the employee holds the new post and
+        /// job level from the bill's date, with a new current in-position row; withdrawing it brings back the post before.
+        /// </summary>
+        [Fact]
+        public void ARedeploySubmittedAndApprovedIsInForceUntilWithdrawn()
+        {
+            Guid emp = Guid.NewGuid(), unit = Unit(), before = Post(unit), after = Post(unit), level = Guid.NewGuid();
+            WfClientManager client = Affair("B313C077-9F2E-4229-A385-88F26E8A8383", emp, before);
+            Run("INSERT INTO Org_JobClass (ID, Name) VALUES (?, 'Level B')", level);
+            Service service = ServiceFactory.Instance.GetService(new Guid("B313C077-9F2E-4229-A385-88F26E8A8383"));
+            IProcessData data = Data(service, "异动对象", "Moved Clerk", emp);
+            Set(data, "异动对象异动前的职位", "Bill Post", before);
+            Set(data, "异动对象异动后的职位", "New Post", after);
+            Set(data, "异动对象异动后的职级", "Level B", level);
+            Set(data, "拟生效日期", "2026-03-01", Guid.Empty);
+            data.SetTempValue("申请日期", "2026-02-20");
+
+            string procInst = new ServiceOperation(data, service).Submit();
+
+            RedeployWithdraw withdraw = new RedeployWithdraw();
+            DataRow bill = withdraw.GetEmpLastRecord(emp).Rows[0];
+            Assert.Equal(new object[] { 0, unit, unit, "New Post", new DateTime(2026, 2, 20) }, new object[] { bill["IsValidStatus"],
+                bill["B_OrgUnitID"], bill["A_OrgUnitID"], bill["A_PositionName"], bill["ApplicationDate"] });
+            Approve(client, procInst);
+
+            Guid id = (Guid)bill["ID"];
+            Assert.Equal(1, new Redeploy(id).IsValidStatus);
+            Assert.Equal(after, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+            Assert.Equal(level, Scalar("SELECT GradeID FROM HM_Em_WorkInfo WHERE EM_ID = ?", emp));
+            Assert.Equal(after, Scalar("SELECT PositionID FROM Wf_biz_InPositionInfo WHERE EM_ID = ? AND IsCurStatus = 1", emp));
+
+            new RedeployWithdraw(id, 1, "wrong post").SaveWithTrans();
+            Assert.Equal(before, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+            Assert.Equal(before, Scalar("SELECT PositionID FROM Wf_biz_InPositionInfo WHERE EM_ID = ? AND IsCurStatus = 1", emp));
+            Assert.Empty(withdraw.GetEmpLastRecord(emp).Rows);
+        }
+
+        /// <summary>
+        /// A dimission as HumanResignation submits it (handler 1), approved: the employee is out of service and out of his post from
+        /// the dimission date, the bill in force; withdrawing it puts him back in service in that post.
+        /// </summary>
+        [Fact]
+        public void ADimissionSubmittedAndApprovedIsInForceUntilWithdrawn()
+        {
+            Guid emp = Guid.NewGuid(), unit = Unit(), post = Post(unit);
+            WfClientManager client = Affair("859816B9-5CB7-4B6D-9D06-63E61AF0F06D", emp, post);
+            Service service = ServiceFactory.Instance.GetService(new Guid("859816B9-5CB7-4B6D-9D06-63E61AF0F06D"));
+            IProcessData data = Data(service, "姓名", "Moved Clerk", emp);
+            Set(data, "职位", "Bill Post", post);
+            Set(data, "部门", "Bill Unit", unit);
+            Set(data, "拟离职日期", "2026-04-30", Guid.Empty);
+
+            string procInst = new ServiceOperation(data, service).Submit();
+            DimissionWithdraw withdraw = new DimissionWithdraw();
+            Guid id = (Guid)withdraw.GetEmpLastRecord(emp).Rows[0]["ID"];
+            Assert.Equal(0, new Dimission(id).IsValidStatus);
+            Approve(client, procInst);
+
+            Assert.Equal(1, new Dimission(id).IsValidStatus);
+            Assert.Equal(2, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
+            Assert.Equal(Guid.Empty, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ?", emp));
+
+            new DimissionWithdraw(id, 1, "came back").SaveWithTrans();
+            Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
+            Assert.Equal(post, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+            Assert.Equal(DBNull.Value, DbUtils.RunScalarCommand("SELECT DimissionDate FROM Wf_biz_InPositionInfo WHERE EM_ID = ?", G(emp)));
+        }
+
+        /// <summary>
+        /// The affair's employee in his post with his current in-position row, an HR clerk (the current user) who owns a published
+        /// process of the service (clerk fills in, manager approves), and its key data defined as the pages' CheckProcess does.
+        /// </summary>
+        private static WfClientManager Affair(string serviceId, Guid emp, Guid post)
+        {
+            Connect();
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION"), processId = Guid.NewGuid().ToString();
+            Guid clerk = Guid.NewGuid(), manager = Guid.NewGuid(), clerkUser = Guid.NewGuid();
+            foreach (Guid e in new[] { clerk, manager, emp })
+            {
+                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, 'Moved Clerk', 1)", G(e),
+                    DbUtils.MakeNVarCharInParam("Code", e.ToString().Substring(0, 8), 50));
+                Hold(e, e == emp ? post : Guid.NewGuid());
+            }
+            DbUtils.RunCommand("INSERT INTO HM_Em_WorkInfo (EM_ID, InPositionDate) VALUES (?, ?)", G(emp), D(2020, 1, 1));
+            DbUtils.RunCommand(@"INSERT INTO Wf_biz_InPositionInfo (ID, EM_ID, PositionID, IsPrimary, IsCurStatus, EnterCompanyDate, EnterDeptDate,
+                    InPositionDate) VALUES (?, ?, ?, 1, 1, ?, ?, ?)", G(Guid.NewGuid()), G(emp), G(post), D(2020, 1, 1), D(2020, 1, 1), D(2020, 1, 1));
+            DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, FEmpID) VALUES (?, ?, ?)", G(clerkUser),
+                DbUtils.MakeNVarCharInParam("Account", clerk.ToString().Substring(0, 8), 50), DbUtils.MakeGuidInParam("FEmpID", clerk));
+            WorkflowRuntime.DbSetting = new DefaultDbSetting(new KDConnectionInfo
+            {
+                ConnectionString = cs, UserID = clerkUser.ToString(), UserName = "Clerk", RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
+            });
+            DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FServiceID, FPublishStatus) VALUES (?, 'Global', ?, 1)",
+                DbUtils.MakeVarCharInParam("FProcessID", processId, 36), DbUtils.MakeVarCharInParam("FServiceID", serviceId.ToLower(), 36));
+            DbUtils.RunCommand("INSERT INTO HRMS_ServiceProcesses (ProcessId, OwnerId, OwnerType) VALUES (?, ?, 13)",
+                DbUtils.MakeVarCharInParam("ProcessId", processId, 36), DbUtils.MakeVarCharInParam("OwnerId", clerk.ToString(), 36));
+            WfClientManager client = new WfClientManager();
+            client.Client.LoadXpdlDocument(@"<Package Id='Global' Name='Global'><Applications><Application Id='app' Name='Form'><ExtendedAttributes>
+  <ExtendedAttribute Name='Url'>MessageCenter/WorkflowForm.aspx</ExtendedAttribute><ExtendedAttribute Name='Operate'>Approve</ExtendedAttribute>
+  </ExtendedAttributes></Application></Applications><Participants>
+  <Participant Id='p-clerk' Name='Clerk'><ParticipantType Type='Employee'/><ExtendedAttributes><ExtendedAttribute Name='ParterId'>" + clerk + @"</ExtendedAttribute></ExtendedAttributes></Participant>
+  <Participant Id='p-manager' Name='Manager'><ParticipantType Type='Employee'/><ExtendedAttributes><ExtendedAttribute Name='ParterId'>" + manager + @"</ExtendedAttribute></ExtendedAttributes></Participant>
+  </Participants><WorkflowProcesses><WorkflowProcess Id='" + processId + @"' Name='Affair'><ProcessHeader><Description>Affair</Description>
+  <ValidFrom>2000-01-01</ValidFrom><ValidTo>2099-12-31</ValidTo></ProcessHeader><Activities><Activity Id='a-start' Name='Start' Type='start'/>
+  <Activity Id='a-fill' Name='Fill in' Type='manpower'><Implementation><Tool Id='app' Type='APPLICATION'/></Implementation><Performer>p-clerk</Performer></Activity>
+  <Activity Id='a-manager' Name='Approve' Type='manpower'><Implementation><Tool Id='app' Type='APPLICATION'/></Implementation><Performer>p-manager</Performer></Activity>
+  <Activity Id='a-end' Name='End' Type='end'/></Activities><Transitions><Transition Id='t-1' From='a-start' To='a-fill'/>
+  <Transition Id='t-2' From='a-fill' To='a-manager'/><Transition Id='t-3' From='a-manager' To='a-end'/></Transitions>
+  <ExtendedAttributes><ExtendedAttribute Name='StartActivity'>a-start</ExtendedAttribute></ExtendedAttributes></WorkflowProcess></WorkflowProcesses></Package>");
+            Service service = ServiceFactory.Instance.GetService(new Guid(serviceId));
+            service.BizInfoHandler.DefineKeyData(processId, service);
+            Assert.Equal(processId, new ServiceOperation(service).GetProcessId());
+            return client;
+        }
+
+        private static IProcessData Data(Service service, string name, string value, Guid id)
+        {
+            IProcessData data = ProcessDataFactory.CreateProcessData(new ServiceOperation(service).GetProcessId());
+            Set(data, name, value, id);
+            return data;
+        }
+
+        private static void Set(IProcessData data, string name, string value, Guid id)
+        {
+            ProcessFormKeyData key = ProcessFormKeyData.GetInstance(new Guid(data.ProcessId), name);
+            data.SetValue(key, value);
+            if (id != Guid.Empty)
+                data.SetValueID(key, id.ToString());
+        }
+
+        private static void Approve(WfClientManager client, string procInst)
+        {
+            client.Client.GetWorkItemListByProcInst(procInst).Single(w => w.Status == AssignmentStatus.Assigned.ToString()).Complete();
+            Assert.Equal("closed.completed", client.Client.GetProcessInstance(procInst).State);
         }
 
         private static Guid Unit()

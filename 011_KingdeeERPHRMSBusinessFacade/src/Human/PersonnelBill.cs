@@ -60,6 +60,9 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         public string B_OrgUnitName { get { return GetString("B_OrgUnitName"); } }
         public Guid B_JobLevelID { get { return GetGuid("B_JobLevelID"); } }
         public Guid B_JobTitleID { get { return GetGuid("B_JobTitleID"); } }
+        public Guid A_PositionID { get { return GetGuid("A_PositionID"); } }
+        public Guid A_JobLevelID { get { return GetGuid("A_JobLevelID"); } }
+        public Guid A_JobTitleID { get { return GetGuid("A_JobTitleID"); } }
     }
 
     /// <summary>

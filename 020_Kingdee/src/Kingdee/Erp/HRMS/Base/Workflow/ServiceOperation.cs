@@ -38,7 +38,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 		}
 
 		/// <summary>
-		/// 以流程数据发起其流程，发起人为当前用户所属职员；返回流程实例ID
+		/// 以流程数据发起其流程，发起人为当前用户所属职员（业务另存表单数据，如人事业务的单据）；返回流程实例ID
 		/// </summary>
 		public string Submit()
 		{
@@ -46,6 +46,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 			Guid bizObjId = Guid.NewGuid();
 			new ProcessInstance().InsertProcessInstance(bizObjId, new Guid(m_data.ProcessId), 1, m_data.CopyToXmlString(),
 				employee == null ? Guid.Empty : employee.ID);
+			m_service.BizInfoHandler.TempSaveData(Kingdee.ERP.HRMS.Human.ProcessInstanceFactory.Instance.GetProcessInstance(bizObjId), m_data, bizObjId);
 			string processInstId;
 			Kingdee.Erp.Base.Workflow.Client.AssignmentManager.StartProcess(ProcessManage.CurrentConnectionInfo, m_data.ProcessId, bizObjId.ToString(), m_service.Name, m_service.Name, "",
 				m_service.Name, out processInstId);
