@@ -253,3 +253,23 @@ select md5(v.service || v.name)::uuid, v.service::uuid, v.name, v.type from (val
   ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '拟离职日期', 5), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职类别', 3),
   ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '离职原因', 3), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职后管理部门', 15)) v(service, name, type)
 where not exists (select 1 from Wf_ServiceVariants S where S.ServiceId = v.service::uuid and S.Name = v.name);
+-- The employees' skills that the contract lists join (ContractOfEmployees, ContractOfEmployeesManage: the current row) and
+-- the system default scheme of the contract management list (HTGL, printed through HRPrint; 推断 as the report lists' schemes:
+-- a few fields of the tables its FROM names, no condition, no contract type chosen: the user's contract types).
+create table if not exists HM_EM_SkillInfo (ID uuid primary key default newid(), EM_ID uuid, Skill varchar(200), Level_ int,
+  IsDefaultSingletonValue int default 1);
+alter table HM_EmployeesAddInfo add column if not exists FCostCenterID uuid, add column if not exists WorkAddress uuid,
+  add column if not exists OtherUnit uuid;
+-- The contract management list's right (539FA153…), given to the common user's position over 总公司 (推断, as the new-employee right).
+insert into HRMS_Permissions (ID, Name, RightType) values ('539FA153-B9FD-4270-9939-E9E13F5E347A', '职员合同管理', 1) on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '539FA153-B9FD-4270-9939-E9E13F5E347A'
+  where not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
+    and R.RightID = '539FA153-B9FD-4270-9939-E9E13F5E347A');
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201',
+  '539FA153-B9FD-4270-9939-E9E13F5E347A', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101'
+  where not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
+    and G.RightID = '539FA153-B9FD-4270-9939-E9E13F5E347A');
+insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
+  ('B5D0A0E1-39A1-4C39-8A11-0000000035C1', null, '默认方案', 'HTGL', true,
+   '<Schema><Select><Field tableName="s__HM_Employees" sysName="Code" showName="职员代码" refTable="" refField="" showField=""/><Field tableName="s__HM_Employees" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="s__ORG_Unit" sysName="Name" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="SerialNo" showName="合同编号" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="BeginDate" showName="合同开始日期" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="EndDate" showName="合同结束日期" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~false</Advance><StatMode/></Schema>', 1, 'zh-chs')
+  on conflict (ID) do nothing;
