@@ -273,3 +273,27 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-0000000035C1', null, '默认方案', 'HTGL', true,
    '<Schema><Select><Field tableName="s__HM_Employees" sysName="Code" showName="职员代码" refTable="" refField="" showField=""/><Field tableName="s__HM_Employees" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="s__ORG_Unit" sysName="Name" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="SerialNo" showName="合同编号" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="BeginDate" showName="合同开始日期" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="EndDate" showName="合同结束日期" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~false</Advance><StatMode/></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
+-- The reserve talents' table in the table catalogue (AD248BA8…: SysSetting/EmployeeTableInfoMultiEdit enters its rows through the
+-- singleton input control, ReserveManage lists it through TableFactory.GetReservedRightTables' category 7E3E6B30…; 推断 from
+-- the columns MothballManpowerDB reads: the relay position (an F7 on the position table), its order, the date the talent was
+-- confirmed, the remark and the current-row flag (an F7's parameter is "type~range~shown field"); the reserve type and relay job have no table in the catalogue to refer to).
+insert into HRMS_TableCategories (ID, Name) values ('7E3E6B30-4064-45D7-BD2A-A644D01E4781', '后备人才信息表') on conflict (ID) do nothing;
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
+  select 'AD248BA8-2428-435C-A966-DDA67B3CEF11', '后备人才信息', 2, 'HR_MothballManpower'
+  where not exists (select 1 from HRMS_Tables where ID = 'AD248BA8-2428-435C-A966-DDA67B3CEF11');
+insert into HRMS_TableCategoryMembers (TableID, CategoryID)
+  select 'AD248BA8-2428-435C-A966-DDA67B3CEF11', c.id::uuid from (values ('7E3E6B30-4064-45D7-BD2A-A644D01E4781'),
+    ('3D8926E5-AF3E-4F51-82F8-8665FAA2488D')) c(id)
+  where not exists (select 1 from HRMS_TableCategoryMembers M where M.TableID = 'AD248BA8-2428-435C-A966-DDA67B3CEF11' and M.CategoryID = c.id::uuid);
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_, InputType, RefFieldID, RefShowFieldID, IsLocked,
+    FF7Parameter)
+  select md5('AD248BA8' || f.sys)::uuid, 'AD248BA8-2428-435C-A966-DDA67B3CEF11', f.name, f.sys, f.typ, f.len, f.seq, f.input, f.ref::uuid,
+    f.show::uuid, case when f.sys = 'EM_ID' then 1 else 0 end, case when f.input = 'F7' then 'position~~' end from (values
+    ('ID', 'ID', 'UniqueIdentifier', 16, 0, null, null, null),
+    ('职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0, null, null, null),
+    ('接替职位', 'FRelayPositionID', 'UniqueIdentifier', 16, 1, 'F7', '5E0C1A10-0001-4C55-9A51-0D8E2B6F0007', '5E0C1A10-0001-4C55-9A51-0D8E2B6F0008'),
+    ('接替顺序', 'FPositionOrder', 'Int', 4, 2, 'TextBox', null, null),
+    ('认定日期', 'FCredenceDate', 'DateTime', 8, 3, null, null, null),
+    ('备注', 'FRemark', 'NVarChar', 500, 4, 'TextBox', null, null),
+    ('当前记录', 'IsDefaultSingletonValue', 'Bit', 1, 5, 'CheckBox', null, null)) f(name, sys, typ, len, seq, input, ref, show)
+  where not exists (select 1 from HRMS_Fields where ID = md5('AD248BA8' || f.sys)::uuid);

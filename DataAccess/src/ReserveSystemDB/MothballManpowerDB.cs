@@ -28,9 +28,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.ReserveSystemDB
 			}
 		}
 
-		private const string List = @"SELECT M.*, E.Name AS EmployeeName, E.Code AS EmployeeCode, P.Name AS RelayPositionName, J.Name AS RelayJobName
+		/// <summary>储备记录及页面所列的职员、储备类别（推断：公共代码）、接替岗位及其单元、职员当前主职位的名称</summary>
+		private const string List = @"SELECT M.*, E.Name AS EmployeeName, E.Code AS EmployeeCode, P.Name AS RelayPositionName, J.Name AS RelayJobName,
+				T.FName AS TypeName, RU.Name AS UnitName, CP.Name AS CurrPositionName
 				FROM HR_MothballManpower M INNER JOIN HM_Employees E ON E.EM_ID = M.EM_ID
-				LEFT OUTER JOIN ORG_Position P ON P.ID = M.FRelayPositionID LEFT OUTER JOIN ORG_Job J ON J.ID = M.FRelayJobID";
+				LEFT OUTER JOIN ORG_Position P ON P.ID = M.FRelayPositionID LEFT OUTER JOIN ORG_Job J ON J.ID = M.FRelayJobID
+				LEFT OUTER JOIN HR_Base_PublicCode T ON T.FID = M.FTypeID LEFT OUTER JOIN ORG_Unit RU ON RU.ID = P.UnitID
+				LEFT OUTER JOIN ORG_Position_Employee CPE ON CPE.EmID = M.EM_ID AND CPE.IsPrimary = 1 LEFT OUTER JOIN ORG_Position CP ON CP.ID = CPE.PositionID";
 
 		private static DataTable Select(string sql, params IDbDataParameter[] prams)
 		{
