@@ -16,6 +16,8 @@ namespace Kingdee.ERP.HRMS.DataAccess
 		{
 			if (value == null || value is DBNull)
 				return "NULL";
+			if (value is Guid)
+				return "'" + value + "'";
 			switch (type)
 			{
 				case SqlDbType.Bit:

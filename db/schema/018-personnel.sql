@@ -276,7 +276,7 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
 -- The reserve talents' table in the table catalogue (AD248BA8…: SysSetting/EmployeeTableInfoMultiEdit enters its rows through the
 -- singleton input control, ReserveManage lists it through TableFactory.GetReservedRightTables' category 7E3E6B30…; 推断 from
 -- the columns MothballManpowerDB reads: the relay position (an F7 on the position table), its order, the date the talent was
--- confirmed, the remark and the current-row flag (an F7's parameter is "type~range~shown field"); the reserve type and relay job have no table in the catalogue to refer to).
+-- confirmed, the remark and the current-row flag (an F7's parameter is "type~range~shown field"; the relay position must be given); the reserve type and relay job have no table in the catalogue to refer to).
 insert into HRMS_TableCategories (ID, Name) values ('7E3E6B30-4064-45D7-BD2A-A644D01E4781', '后备人才信息表') on conflict (ID) do nothing;
 insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
   select 'AD248BA8-2428-435C-A966-DDA67B3CEF11', '后备人才信息', 2, 'HR_MothballManpower'
@@ -286,9 +286,9 @@ insert into HRMS_TableCategoryMembers (TableID, CategoryID)
     ('3D8926E5-AF3E-4F51-82F8-8665FAA2488D')) c(id)
   where not exists (select 1 from HRMS_TableCategoryMembers M where M.TableID = 'AD248BA8-2428-435C-A966-DDA67B3CEF11' and M.CategoryID = c.id::uuid);
 insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_, InputType, RefFieldID, RefShowFieldID, IsLocked,
-    FF7Parameter)
+    FF7Parameter, AllowNull)
   select md5('AD248BA8' || f.sys)::uuid, 'AD248BA8-2428-435C-A966-DDA67B3CEF11', f.name, f.sys, f.typ, f.len, f.seq, f.input, f.ref::uuid,
-    f.show::uuid, case when f.sys = 'EM_ID' then 1 else 0 end, case when f.input = 'F7' then 'position~~' end from (values
+    f.show::uuid, case when f.sys = 'EM_ID' then 1 else 0 end, case when f.input = 'F7' then 'position~~' end, f.input is distinct from 'F7' from (values
     ('ID', 'ID', 'UniqueIdentifier', 16, 0, null, null, null),
     ('职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0, null, null, null),
     ('接替职位', 'FRelayPositionID', 'UniqueIdentifier', 16, 1, 'F7', '5E0C1A10-0001-4C55-9A51-0D8E2B6F0007', '5E0C1A10-0001-4C55-9A51-0D8E2B6F0008'),

@@ -174,6 +174,38 @@ namespace BusinessFacade.Tests
             Assert.Equal("助理", row["PosName"].ToString());
             Assert.Contains("已在团队中", team.AddMyTeamMember(junior + "\t\n赵六\t\n0\n" + boss));
         }
+
+        // The reserve talents (ReserveManage/EmployeeList): a talent entered in the reserve table (AD248BA8…) is listed for the
+        // post he may take over, with the names the list shows and searches: his name, the post, its unit and his own post.
+        [Fact]
+        public void A_reserve_talent_is_listed_for_his_relay_post()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid emid = NewEmployee(tag);
+            Guid post = Employee.GetEmployee(emid).PrimaryPosition.ID;
+            DbUtils.RunCommand("INSERT INTO HR_MothballManpower (ID, EM_ID, FRelayPositionID, FPositionOrder) VALUES (?, ?, ?, 1)",
+                DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("EM_ID", emid), DbUtils.MakeGuidInParam("Post", post));
+
+            DataRow row = Kingdee.ERP.HRMS.BusinessFacade.ReserveSystem.MothballManpower.GetReserveListByPositionID(post).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { "王五", "专员", "公司" + tag, "专员" }, new[] { row["EmployeeName"], row["RelayPositionName"], row["UnitName"],
+                row["CurrPositionName"] }.Select(v => v.ToString()).ToArray());
+        }
+
+        // Batch modify of several tables (EmployeeBatchModifyMultiChild): the multi-row input control shows the fields the batch
+        // filter chose but saves each row by the table's key columns, which the filter keeps; a row's key is written as a quoted
+        // Guid whatever type the control holds for it after its first row.
+        [Fact]
+        public void The_batch_filter_keeps_the_reserve_tables_keys()
+        {
+            TableFactory factory = new TableFactory();
+            TableFieldCollection chosen = new TableFieldCollection();
+            chosen.Add(TableField.GetTableField("HR_MothballManpower", "FRemark"));
+            DataTable fields = factory.GetFieldsFromFieldCollection(factory.GetFields(new Guid("AD248BA8-2428-435C-A966-DDA67B3CEF11")), chosen);
+
+            Assert.Equal(new[] { "EM_ID", "FRemark", "ID" }, fields.Rows.Cast<DataRow>().Select(r => r["SysName"].ToString()).OrderBy(n => n).ToArray());
+            Guid row = Guid.NewGuid();
+            Assert.Equal("'" + row + "'", TableFactory.GetValueSql(SqlDbType.BigInt, row));
+        }
     }
 
     [Collection(TestDatabase.Collection)]

@@ -35,7 +35,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		}
 
 		/// <summary>
-		/// 字段列表中在 filter 里的字段（过滤转来的字段）；filter 为空时原样返回
+		/// 字段列表中在 filter 里的字段（过滤转来的字段），以及表的主键 ID 与锁定的对象键（如 EM_ID：输入控件保存时按它们定位行）；
+		/// filter 为空时原样返回
 		/// </summary>
 		public DataTable GetFieldsFromFieldCollection(DataTable fields, TableFieldCollection filter)
 		{
@@ -48,7 +49,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 			DataTable result = fields.Clone();
 			foreach (DataRow row in fields.Rows)
 			{
-				if (ids.ContainsKey(new Guid(row["ID"].ToString()))) result.ImportRow(row);
+				if (ids.ContainsKey(new Guid(row["ID"].ToString())) || row["SysName"].ToString() == "ID"
+					|| (row.Table.Columns.Contains("IsLocked") && DbUtils.GetBooleanValue(row["IsLocked"]))) result.ImportRow(row);
 			}
 			return result;
 		}
