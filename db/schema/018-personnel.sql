@@ -228,3 +228,72 @@ create table if not exists HR_MyTeam (ID uuid primary key, EM_ID uuid, SuperiorI
 -- The employees' monthly history (EmployeesHistoryDB, 推断): the employees in service on the first of each month, with their unit and post.
 create table if not exists HM_EmployeesHistory (HistoryMonth timestamp, EM_ID uuid, Code varchar(80), Name varchar(50), UnitID uuid,
   UnitName varchar(200), PositionID uuid, PositionName varchar(200));
+-- The personnel services whose pages submit redeploys, fires and dimissions (HumanRedeploy B313C077…, ____HumanFire
+-- E0C8A753…, HumanResignation 859816B9…): built in, through the workflow, their handlers (Service.BizInfoHandler) 4, 2 and 1
+-- (推断: the withdraw pages' business types), and the variables that the pages fill in and the handlers write into the bills
+-- (推断: the names the pages give; 13 employee, 14 position, 5 date, 2 number, 3 text).
+insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID, FTopClassID) values
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动', 1, 1, 4, 40), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退', 1, 1, 2, 40),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职', 1, 1, 1, 40) on conflict (ID) do nothing;
+insert into Wf_ServiceVariants (Id, ServiceId, Name, DataType)
+select md5(v.service || v.name)::uuid, v.service::uuid, v.name, v.type from (values
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象', 13), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动类型', 3),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动前的职位', 14), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动后的职位', 14),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动前的职级', 3), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动后的职级', 3),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动前的职称', 3), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动后的职称', 3),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动前的薪资', 2), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象异动后的薪资', 2),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '拟生效日期', 5), ('B313C077-9F2E-4229-A385-88F26E8A8383', '入司日期', 5),
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '入部门日期', 5), ('B313C077-9F2E-4229-A385-88F26E8A8383', '具体原因', 3),
+  ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退对象', 13), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '职位', 14),
+  ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '部门', 15), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '职称', 3),
+  ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退日期', 5), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退类别', 3),
+  ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退原因', 3), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退后管理部门', 15),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '姓名', 13), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '职位', 14),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '部门', 15), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '职称', 3),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '拟离职日期', 5), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职类别', 3),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '离职原因', 3), ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职后管理部门', 15)) v(service, name, type)
+where not exists (select 1 from Wf_ServiceVariants S where S.ServiceId = v.service::uuid and S.Name = v.name);
+-- The employees' skills that the contract lists join (ContractOfEmployees, ContractOfEmployeesManage: the current row) and
+-- the system default scheme of the contract management list (HTGL, printed through HRPrint; 推断 as the report lists' schemes:
+-- a few fields of the tables its FROM names, no condition, no contract type chosen: the user's contract types).
+create table if not exists HM_EM_SkillInfo (ID uuid primary key default newid(), EM_ID uuid, Skill varchar(200), Level_ int,
+  IsDefaultSingletonValue int default 1);
+alter table HM_EmployeesAddInfo add column if not exists FCostCenterID uuid, add column if not exists WorkAddress uuid,
+  add column if not exists OtherUnit uuid;
+-- The contract management list's right (539FA153…), given to the common user's position over 总公司 (推断, as the new-employee right).
+insert into HRMS_Permissions (ID, Name, RightType) values ('539FA153-B9FD-4270-9939-E9E13F5E347A', '职员合同管理', 1) on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '539FA153-B9FD-4270-9939-E9E13F5E347A'
+  where not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
+    and R.RightID = '539FA153-B9FD-4270-9939-E9E13F5E347A');
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201',
+  '539FA153-B9FD-4270-9939-E9E13F5E347A', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101'
+  where not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
+    and G.RightID = '539FA153-B9FD-4270-9939-E9E13F5E347A');
+insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
+  ('B5D0A0E1-39A1-4C39-8A11-0000000035C1', null, '默认方案', 'HTGL', true,
+   '<Schema><Select><Field tableName="s__HM_Employees" sysName="Code" showName="职员代码" refTable="" refField="" showField=""/><Field tableName="s__HM_Employees" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="s__ORG_Unit" sysName="Name" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="SerialNo" showName="合同编号" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="BeginDate" showName="合同开始日期" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="EndDate" showName="合同结束日期" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~false</Advance><StatMode/></Schema>', 1, 'zh-chs')
+  on conflict (ID) do nothing;
+-- The reserve talents' table in the table catalogue (AD248BA8…: SysSetting/EmployeeTableInfoMultiEdit enters its rows through the
+-- singleton input control, ReserveManage lists it through TableFactory.GetReservedRightTables' category 7E3E6B30…; 推断 from
+-- the columns MothballManpowerDB reads: the relay position (an F7 on the position table), its order, the date the talent was
+-- confirmed, the remark and the current-row flag (an F7's parameter is "type~range~shown field"; the relay position must be given); the reserve type and relay job have no table in the catalogue to refer to).
+insert into HRMS_TableCategories (ID, Name) values ('7E3E6B30-4064-45D7-BD2A-A644D01E4781', '后备人才信息表') on conflict (ID) do nothing;
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
+  select 'AD248BA8-2428-435C-A966-DDA67B3CEF11', '后备人才信息', 2, 'HR_MothballManpower'
+  where not exists (select 1 from HRMS_Tables where ID = 'AD248BA8-2428-435C-A966-DDA67B3CEF11');
+insert into HRMS_TableCategoryMembers (TableID, CategoryID)
+  select 'AD248BA8-2428-435C-A966-DDA67B3CEF11', c.id::uuid from (values ('7E3E6B30-4064-45D7-BD2A-A644D01E4781'),
+    ('3D8926E5-AF3E-4F51-82F8-8665FAA2488D')) c(id)
+  where not exists (select 1 from HRMS_TableCategoryMembers M where M.TableID = 'AD248BA8-2428-435C-A966-DDA67B3CEF11' and M.CategoryID = c.id::uuid);
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_, InputType, RefFieldID, RefShowFieldID, IsLocked,
+    FF7Parameter, AllowNull)
+  select md5('AD248BA8' || f.sys)::uuid, 'AD248BA8-2428-435C-A966-DDA67B3CEF11', f.name, f.sys, f.typ, f.len, f.seq, f.input, f.ref::uuid,
+    f.show::uuid, case when f.sys = 'EM_ID' then 1 else 0 end, case when f.input = 'F7' then 'position~~' end, f.input is distinct from 'F7' from (values
+    ('ID', 'ID', 'UniqueIdentifier', 16, 0, null, null, null),
+    ('职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0, null, null, null),
+    ('接替职位', 'FRelayPositionID', 'UniqueIdentifier', 16, 1, 'F7', '5E0C1A10-0001-4C55-9A51-0D8E2B6F0007', '5E0C1A10-0001-4C55-9A51-0D8E2B6F0008'),
+    ('接替顺序', 'FPositionOrder', 'Int', 4, 2, 'TextBox', null, null),
+    ('认定日期', 'FCredenceDate', 'DateTime', 8, 3, null, null, null),
+    ('备注', 'FRemark', 'NVarChar', 500, 4, 'TextBox', null, null),
+    ('当前记录', 'IsDefaultSingletonValue', 'Bit', 1, 5, 'CheckBox', null, null)) f(name, sys, typ, len, seq, input, ref, show)
+  where not exists (select 1 from HRMS_Fields where ID = md5('AD248BA8' || f.sys)::uuid);
