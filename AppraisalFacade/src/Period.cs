@@ -7,7 +7,7 @@ using Kingdee.ERP.HRMS.BusinessFacade.Appraisal.Enums;
 namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
 {
     /// <summary>
-    /// 考核周期：属于一个考核方案；启动后为每个有目标的考核对象建立目标考核流程实例和考核结果汇总。
+    /// 考核周期：属于一个考核方案；启动后为每个有目标的考核对象建立目标考核流程实例和考核结果汇总，360 度考核的考核对象也有汇总。
     /// </summary>
     public partial class Period
     {
@@ -93,6 +93,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         {
             get { return DbUtils.GetDateTimeValue(_row["ValidTo"], DateTime.MinValue); }
             set { _row["ValidTo"] = value; }
+        }
+
+        /// <summary>
+        /// 起止日期，周期下拉列表（360 度过程管理、结果汇总）显示的文本，如“2026-01-01～2026-12-31”（推断）。
+        /// </summary>
+        public string ValidFrom_To
+        {
+            get { return ValidFrom.ToString("yyyy-MM-dd") + "～" + ValidTo.ToString("yyyy-MM-dd"); }
         }
 
         /// <summary>
@@ -210,7 +218,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
 
         /// <summary>
         /// 周期能否启动；不能时 result 为原因。
-        /// 周期须未启动、须有考核对象；按权重考核时每个考核对象第一级目标的权重合计须为 100
+        /// 周期须未启动、须有考核对象的目标（只做调查考核的方案除外）；按权重考核时每个考核对象第一级目标的权重合计须为 100
         /// （方案允许超过时不少于 100），按分值考核时须等于方案满分。
         /// </summary>
         public bool CanStart(ref string result)
@@ -221,12 +229,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
                 return false;
             }
             DataTable performers = ObjectiveDB.GetPerformers(Id);
-            if (performers.Rows.Count == 0)
+            Solution solution = Solution;
+            if (performers.Rows.Count == 0 && solution.AppraiseMethod != AppraiseMethod.Survey)
             {
                 result = "考核周期“" + Name + "”没有考核对象的目标，不能启动！";
                 return false;
             }
-            Solution solution = Solution;
             foreach (DataRow row in performers.Rows)
             {
                 decimal total = ObjectiveDB.GetTopLevelWeight(DbUtils.GetGuidValue(row["PerformerID"]), Id);
@@ -242,7 +250,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
 
         /// <summary>
         /// 启动考核周期：状态改为已启动，为每个有目标的考核对象建立目标考核流程实例（进行中）
-        /// 和考核结果汇总（目标、调查权重取自方案）。已有的不重建。
+        /// 和考核结果汇总（目标、调查权重取自方案），有调查考核的方案为其考核对象员工也建立汇总。已有的不重建。
         /// </summary>
         public static void StartPeriod(Guid periodId)
         {
@@ -273,23 +281,36 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
                     procInsts.Rows.Add(procInst);
                     ObjectiveProcInstsDB.Instance.Save(procInsts);
                 }
-                if (AppraiseGatherDB.GetGather(periodId, performerId).Rows.Count == 0)
+                AddGather(periodId, performerId, solution);
+            }
+            // 360 度考核的考核对象（方案中的员工及职位的任职者）没有目标时也有考核结果汇总，个人总结与调查得分记在其上。
+            if (solution.AppraiseMethod != AppraiseMethod.Objective)
+            {
+                foreach (DataRow row in SurveyGroupEmployee.GetEmployeeBySolutionId(solution.Id).Rows)
                 {
-                    DataTable gathers = AppraiseGatherDB.Instance.EmptyTable;
-                    DataRow gather = gathers.NewRow();
-                    gather["ID"] = Guid.NewGuid();
-                    gather["EmpID"] = performerId;
-                    gather["PeriodID"] = periodId;
-                    gather["ObjectiveWeight"] = solution.GetAppraiseMethodWeight(AppraiseMethod.Objective);
-                    gather["SurveyWeight"] = solution.GetAppraiseMethodWeight(AppraiseMethod.Survey);
-                    gather["ObjectiveScore"] = 0m;
-                    gather["SurveyScore"] = 0m;
-                    gather["TotalScore"] = 0m;
-                    gathers.Rows.Add(gather);
-                    AppraiseGatherDB.Instance.Save(gathers);
+                    AddGather(periodId, DbUtils.GetGuidValue(row["First"]), solution);
                 }
             }
             PeriodDB.UpdateStatus(periodId, (int)PeriodStatus.Started);
+        }
+
+        private static void AddGather(Guid periodId, Guid performerId, Solution solution)
+        {
+            if (AppraiseGatherDB.GetGather(periodId, performerId).Rows.Count == 0)
+            {
+                DataTable gathers = AppraiseGatherDB.Instance.EmptyTable;
+                DataRow gather = gathers.NewRow();
+                gather["ID"] = Guid.NewGuid();
+                gather["EmpID"] = performerId;
+                gather["PeriodID"] = periodId;
+                gather["ObjectiveWeight"] = solution.GetAppraiseMethodWeight(AppraiseMethod.Objective);
+                gather["SurveyWeight"] = solution.GetAppraiseMethodWeight(AppraiseMethod.Survey);
+                gather["ObjectiveScore"] = 0m;
+                gather["SurveyScore"] = 0m;
+                gather["TotalScore"] = 0m;
+                gathers.Rows.Add(gather);
+                AppraiseGatherDB.Instance.Save(gathers);
+            }
         }
 
         /// <summary>

@@ -360,6 +360,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             SolutionDB.Instance.Save(_row.Table);
         }
 
+        /// <summary>
+        /// 设置即保存（IsSaveImmediately）的属性在设置时保存（SolutionModify 的 360 度设置逐项设置后不再 SaveChanges）。
+        /// </summary>
+        private void SaveIfImmediately()
+        {
+            if (IsSaveImmediately)
+            {
+                SaveChanges();
+            }
+        }
+
         #endregion
     }
 }
@@ -438,7 +449,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public SurveySelfMarkMode SurveySelfMark
         {
             get { return (SurveySelfMarkMode)DbUtils.GetInt32Value(_row["SurveySelfMark"], 0); }
-            set { _row["SurveySelfMark"] = (int)value; }
+            set { _row["SurveySelfMark"] = (int)value; SaveIfImmediately(); }
         }
 
         /// <summary>

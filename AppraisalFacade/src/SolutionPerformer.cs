@@ -99,7 +99,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public SendSurveyModeEnum FSendSurveyMode
         {
             get { return (SendSurveyModeEnum)DbUtils.GetInt32Value(_row["FSendSurveyMode"], 0); }
-            set { _row["FSendSurveyMode"] = (int)value; }
+            set { _row["FSendSurveyMode"] = (int)value; SaveIfImmediately(); }
         }
 
         public SendSurveyModeEnum SendSurveyMode
@@ -114,7 +114,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public SurveyMustMarkMode SurveyMustMark
         {
             get { return (SurveyMustMarkMode)DbUtils.GetInt32Value(_row["SurveyMustMark"], 0); }
-            set { _row["SurveyMustMark"] = (int)value; }
+            set { _row["SurveyMustMark"] = (int)value; SaveIfImmediately(); }
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         public int CustomSequence
         {
             get { return DbUtils.GetInt32Value(_row["FCustomSequence"], 0); }
-            set { _row["FCustomSequence"] = value; }
+            set { _row["FCustomSequence"] = value; SaveIfImmediately(); }
         }
 
         /// <summary>

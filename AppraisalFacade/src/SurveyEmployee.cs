@@ -278,14 +278,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             return list;
         }
 
+        /// <summary>
+        /// 改待评记录的状态（QuestionarySurvey 打开问卷时置为进行中）；已提交的不改回，页面随后按它显示“已提交”。
+        /// </summary>
         public static void ModifyCheckMainStatus(Guid checkMainId, int status)
         {
-            SurveyEmployeeDB.SetCheckStatus(checkMainId, status);
+            SurveyEmployeeDB.SetCheckStatus(checkMainId, status, CheckStatusCompleted);
         }
 
         /// <summary>
         /// 待评记录的被调查者、问卷和周期：ID（被调查者）、PeriodID、solutionId、QuestionaryID、periodName、ExamType、
-        /// IsViewPlanProcess、PeriodStartDate、FWeekPlanIntervalID、PeriodStatus、EmpName、UnitUName。
+        /// IsViewPlanProcess、PeriodStartDate、FWeekPlanIntervalID、PeriodStatus、EmpName、UnitUName，员工的 EmpID、EmpUName、EmpPName，
+        /// 组织单元负责人 UnitEName、UnitPName，方案的 FSendSurveyMode，明细的 CheckType、surveyID，待评记录的 Status（1 已提交）。
         /// </summary>
         public static DataTable GetEmpNameAndQuestionaryId(Guid checkMainId)
         {

@@ -142,7 +142,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 写总结的考核对象、方案与周期（考核结果汇总 gatherId 的）：PeriodID、empName、solutionName、valid_from、valid_to、
+        /// 写总结的考核对象、方案与周期（考核结果汇总 gatherId 的）：PeriodID、empName（姓名,组织单元,主职位，PersonalSummary 按逗号拆分）、solutionName、valid_from、valid_to、
         /// FWorkPlanSummaryID、GatherID、SolutionID。
         /// </summary>
         public static DataTable GetEmployeeInfo(Guid gatherId, Guid employeeId)

@@ -151,5 +151,42 @@ namespace Appraisal.Tests
             Assert.Equal(1, notSent.Rows.Count);
             Assert.Equal(1, GroupPerformer.GetPerformerInGroupNotObjective(period.Id, other, "0").Rows.Count);
         }
+
+        // A 360-degree-only scheme as the pages run it: SolutionModify saves the send mode, PeriodStart starts the
+        // period without objectives and gives its performers a result, PersonalSummary reads it and sends the
+        // questionnaire, QuestionarySurvey opens it and the submitted score is gathered; opened again it stays submitted.
+        [Fact]
+        public void A_survey_only_period_starts_sends_and_gathers_the_answer()
+        {
+            Solution solution = Solution.CreateSolution(1, "360 " + Guid.NewGuid().ToString("N").Substring(0, 6), "", AppraiseMethod.Survey,
+                ObjectiveCreateMode.Free, null, Guid.Empty, 0, 100, 0m, 1m, false, 0, new DateTime(2026, 1, 1), DateTime.MinValue,
+                Guid.Empty, true, 100, 0, 0, 0, 0, 0, 0, Guid.Empty);
+            Period period = solution.CreatePeriod("2026", Guid.NewGuid(), "", new DateTime(2026, 1, 1), new DateTime(2026, 12, 31),
+                new DateTime(2026, 12, 1), new DateTime(2027, 1, 15), "评估表", "考核", 1, 1, Guid.Empty, PeriodStartMode.ahead, DateTime.MinValue);
+            solution.FSendSurveyMode = SendSurveyModeEnum.AutoSend;
+            Assert.Equal(SendSurveyModeEnum.AutoSend, Solution.GetSolution(solution.Id).FSendSurveyMode);
+
+            Guid positionId = Guid.NewGuid();
+            Guid performer = NewEmployee("甲", positionId), checker = NewEmployee("乙", Guid.NewGuid());
+            solution.AddPerformer(Position.GetPosition(positionId));
+            Questionary questionary = Questionary.GetQuestionary(Questionary.CreateQuestionary("问卷", Guid.NewGuid(), 0, 10, DateTime.Today));
+            questionary.AppendItem(1, "沟通", "", 100, 0, Guid.Empty, Guid.Empty);
+            solution.CreateSurveyGroup("默认评价", 1).SetSurvey(3, questionary, 1m, 0, 0).AddPerformer(Emp(checker));
+
+            Period.StartPeriod(period.Id);
+            DataRow gather = AppraiseGather.GetResult(period.Id, performer).Rows[0];
+            Assert.Equal("甲", WorkPlanSummary.GetEmployeeInfo((Guid)gather["ID"], performer).Rows[0]["empName"].ToString().Split(',')[0]);
+            Survey.DistributeQuestionary(period.Id, solution.Id, "", "", performer.ToString());
+            Guid checkMain = (Guid)SurveyEmployee.GetSelectedPerformerByChecker(checker, period.Id).Rows[0]["EMPCHECKMAINID"];
+            SurveyEmployee.ModifyCheckMainStatus(checkMain, SurveyEmployee.CheckStatusDoing);
+            DataRow opened = SurveyEmployee.GetEmpNameAndQuestionaryId(checkMain).Rows[0];
+            Assert.False(DbUtils.GetBooleanValue(opened["Status"]));
+            Assert.Equal(Survey.AssignerCheckType, DbUtils.GetInt32Value(opened["CheckType"], 0));
+
+            SurveyEmployee.GetSurveyEmployee((Guid)opened["ID"]).SetResultForChecker(checkMain, 70, "", true);
+            Assert.Equal(70m, DbUtils.GetDecimalValue(AppraiseGather.GetResult(period.Id, performer).Rows[0]["SurveyScore"], 0));
+            SurveyEmployee.ModifyCheckMainStatus(checkMain, SurveyEmployee.CheckStatusDoing);
+            Assert.True(DbUtils.GetBooleanValue(SurveyEmployee.GetEmpNameAndQuestionaryId(checkMain).Rows[0]["Status"]));
+        }
     }
 }

@@ -26,8 +26,8 @@
     <asp:Label id="Label2" runat="server" />
     <asp:LinkButton id="OKBtn" runat="server" />
     <asp:DropDownList id="ddlLevel" runat="server" />
-    <input type="radio" id="mode1" runat="server" />
-    <input type="radio" id="mode2" runat="server" />
+    <input type="radio" id="mode1" name="mode" runat="server" />
+    <input type="radio" id="mode2" name="mode" runat="server" />
     <input type="hidden" id="hidShow" runat="server" />
     <asp:LinkButton id="lbSend" runat="server" />
     <input type="checkbox" id="chkShow" runat="server" />

@@ -431,6 +431,17 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
                 DbUtils.MakeGuidInParam("ID", checkMainId));
         }
 
+        /// <summary>
+        /// 改状态，状态为 keptStatus 的记录不改。
+        /// </summary>
+        public static void SetCheckStatus(Guid checkMainId, int status, int keptStatus)
+        {
+            DbUtils.RunCommand("UPDATE AP_Survey_EmpCheckMain SET Status = ? WHERE ID = ? AND Status <> ?",
+                DbUtils.MakeInt32InParam("Status", status),
+                DbUtils.MakeGuidInParam("ID", checkMainId),
+                DbUtils.MakeInt32InParam("Status", keptStatus));
+        }
+
         public static object GetCheckMainDescription(Guid checkMainId)
         {
             return DbUtils.RunScalarCommand("SELECT Description FROM AP_Survey_EmpCheckMain WHERE ID = ?", DbUtils.MakeGuidInParam("ID", checkMainId));
@@ -490,11 +501,16 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             DataTable dataTable;
             DbUtils.RunSelectCommand("SELECT M.ID, M.PeriodID, P.SolutionID AS solutionId, S.QuestionaryID, P.Name AS periodName, M.ExamType, " +
                 "S.IsViewPlanProcess, P.ValidFrom AS PeriodStartDate, SO.FWeekPlanIntervalID, P.Status AS PeriodStatus, " +
-                "E.Name AS EmpName, U.Name AS UnitUName " +
+                "E.Name AS EmpName, U.Name AS UnitUName, E.EM_ID AS EmpID, EU.Name AS EmpUName, EP.Name AS EmpPName, " +
+                "(SELECT MIN(UE.Name) FROM ORG_Position UP INNER JOIN ORG_Position_Employee UPE ON UPE.PositionID = UP.ID INNER JOIN HM_Employees UE ON UE.EM_ID = UPE.EmID " +
+                "WHERE UP.UnitID = M.EmpID AND UP.IsPrincipal = 1) AS UnitEName, (SELECT MIN(UP.Name) FROM ORG_Position UP WHERE UP.UnitID = M.EmpID AND UP.IsPrincipal = 1) AS UnitPName, " +
+                "SO.FSendSurveyMode, D.CheckType, D.SurveyID AS surveyID, C.Status " +
                 "FROM AP_Survey_EmpCheckMain C INNER JOIN AP_Survey_EmpDetail D ON D.ID = C.EmpDetailID " +
                 "INNER JOIN AP_Survey_EmpMain M ON M.ID = D.MainID INNER JOIN AP_Survey S ON S.ID = D.SurveyID " +
                 "INNER JOIN AP_Periods P ON P.ID = M.PeriodID INNER JOIN AP_Solutions SO ON SO.ID = P.SolutionID " +
-                "LEFT JOIN HM_Employees E ON E.EM_ID = M.EmpID LEFT JOIN ORG_Unit U ON U.ID = M.EmpID WHERE C.ID = ?", out dataTable,
+                "LEFT JOIN HM_Employees E ON E.EM_ID = M.EmpID LEFT JOIN ORG_Unit U ON U.ID = M.EmpID " +
+                "LEFT JOIN ORG_Position_Employee EPE ON EPE.EmID = M.EmpID AND EPE.IsPrimary = 1 LEFT JOIN ORG_Position EP ON EP.ID = EPE.PositionID " +
+                "LEFT JOIN ORG_Unit EU ON EU.ID = EP.UnitID WHERE C.ID = ?", out dataTable,
                 DbUtils.MakeGuidInParam("ID", checkMainId));
             return dataTable;
         }
@@ -541,9 +557,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         public static DataTable GetGatherInfo(Guid gatherId, Guid employeeId)
         {
             DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT G.PeriodID, E.Name AS empName, S.Name AS solutionName, P.ValidFrom AS valid_from, P.ValidTo AS valid_to, " +
-                "G.FWorkPlanSummaryID, G.ID AS GatherID, S.ID AS SolutionID FROM AP_Gather G INNER JOIN AP_Periods P ON P.ID = G.PeriodID " +
-                "INNER JOIN AP_Solutions S ON S.ID = P.SolutionID LEFT JOIN HM_Employees E ON E.EM_ID = G.EmpID WHERE G.ID = ? AND G.EmpID = ?", out dataTable,
+            DbUtils.RunSelectCommand("SELECT G.PeriodID, COALESCE(E.Name, '') + ',' + COALESCE(U.Name, '') + ',' + COALESCE(PO.Name, '') AS empName, S.Name AS solutionName, " +
+                "P.ValidFrom AS valid_from, P.ValidTo AS valid_to, G.FWorkPlanSummaryID, G.ID AS GatherID, S.ID AS SolutionID FROM AP_Gather G INNER JOIN AP_Periods P ON P.ID = G.PeriodID " +
+                "INNER JOIN AP_Solutions S ON S.ID = P.SolutionID LEFT JOIN HM_Employees E ON E.EM_ID = G.EmpID LEFT JOIN ORG_Position_Employee PE ON PE.EmID = G.EmpID AND PE.IsPrimary = 1 " +
+                "LEFT JOIN ORG_Position PO ON PO.ID = PE.PositionID LEFT JOIN ORG_Unit U ON U.ID = PO.UnitID WHERE G.ID = ? AND G.EmpID = ?", out dataTable,
                 DbUtils.MakeGuidInParam("ID", gatherId),
                 DbUtils.MakeGuidInParam("EmpID", employeeId));
             return dataTable;
