@@ -146,3 +146,32 @@ insert into HR_TR_Code_ClassType (ID, Code, Description, Index_) values
 insert into HR_TR_Code_TrainType (ID, Code, Description, Index_) values
   ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0221', '01', '内部培训', 1), ('5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0222', '02', '外部培训', 2)
   on conflict (ID) do nothing;
+
+-- A unit's attached table (OrganizationalManage/PropOrganizationalAttach?UnitID=…&TableID=5E0C1A10-0037…), as the table
+-- designer (not in the tree) would define it (推断: the plainest one): a singleton table (TableType 1, one row a unit) keyed by
+-- UnitID, with the unit's office address (required text), its staff number (a whole number) and its founding date (required,
+-- a date picker); its fields are in the units' input field category 21315438… that 013's organisation input controls show
+-- for a unit (itemType 2; 推断: the category's name), and 张三, who holds the position 人事专员 in the sign-in seed, may change
+-- them, as FieldRightDB.SetEmployeeRightForField gives a position's holders (read when the employee data right EmpDataRight is on).
+create table if not exists ORG_UnitAttachInfo (ID uuid primary key, UnitID uuid not null, FAddress varchar(200),
+  FStaffNumber int, FFoundDate timestamp);
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
+  select '5E0C1A10-0037-4C55-9A51-0D8E2B6F0100', '组织单元附加信息', 1, 'ORG_UnitAttachInfo'
+  where not exists (select 1 from HRMS_Tables where ID = '5E0C1A10-0037-4C55-9A51-0D8E2B6F0100');
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_, InputType, AllowNull)
+  select f.id::uuid, '5E0C1A10-0037-4C55-9A51-0D8E2B6F0100', f.name, f.sys, f.typ, f.len, f.seq, f.input, f.nul from (values
+    ('5E0C1A10-0037-4C55-9A51-0D8E2B6F0101', 'ID', 'ID', 'UniqueIdentifier', 16, 0, null, false),
+    ('5E0C1A10-0037-4C55-9A51-0D8E2B6F0102', '组织单元ID', 'UnitID', 'UniqueIdentifier', 16, 1, null, false),
+    ('5E0C1A10-0037-4C55-9A51-0D8E2B6F0103', '办公地址', 'FAddress', 'NVarChar', 200, 2, 'TextBox', false),
+    ('5E0C1A10-0037-4C55-9A51-0D8E2B6F0104', '编制人数', 'FStaffNumber', 'Int', 4, 3, 'TextBox', true),
+    ('5E0C1A10-0037-4C55-9A51-0D8E2B6F0105', '成立日期', 'FFoundDate', 'DateTime', 8, 4, null, false)) f(id, name, sys, typ, len, seq, input, nul)
+  where not exists (select 1 from HRMS_Fields where ID = f.id::uuid);
+insert into HRMS_FieldCategories (ID, Name) values ('21315438-0125-4BC9-86B5-0CB77BC0385F', '组织单元信息录入字段') on conflict (ID) do nothing;
+insert into HRMS_FieldCategoryMembers (FieldID, CategoryID)
+  select F.ID, '21315438-0125-4BC9-86B5-0CB77BC0385F' from HRMS_Fields F
+  where F.TableID = '5E0C1A10-0037-4C55-9A51-0D8E2B6F0100' and F.sys_field_name_ not in ('ID', 'UnitID')
+    and not exists (select 1 from HRMS_FieldCategoryMembers M where M.FieldID = F.ID and M.CategoryID = '21315438-0125-4BC9-86B5-0CB77BC0385F');
+insert into HRMS_EmployeeRight_Field (ID, EM_ID, FieldID, rightType)
+  select md5('6C1E4A53-0301' || F.ID::text)::uuid, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301', F.ID, 2 from HRMS_Fields F
+  where F.TableID = '5E0C1A10-0037-4C55-9A51-0D8E2B6F0100'
+    and not exists (select 1 from HRMS_EmployeeRight_Field R where R.EM_ID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301' and R.FieldID = F.ID);

@@ -157,5 +157,27 @@ namespace BusinessFacade.Tests
                 Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.SaveSysParamSetting("CurrentYear", "0000");
             }
         }
+
+        // PropOrganizationalAttach over a unit's attached table (seeded 5E0C1A10-0037…, a singleton table keyed by UnitID): its
+        // input control shows the fields of the units' input category, adds the unit's row on the first save, updates it by the
+        // key on the next, writing the values as SQL text (an empty text as "NULL"), and reads the unit's row back.
+        [Fact]
+        public void A_units_attached_table_row_is_added_updated_and_read_back()
+        {
+            Guid table = new Guid("5E0C1A10-0037-4C55-9A51-0D8E2B6F0100"), unit = Guid.NewGuid();
+            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.TableFactory tables = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.TableFactory();
+            Assert.Equal(1, Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.TableFactory.GetTableType(table));
+            DataTable fields = tables.GetFieldsByCategory(table, new Guid("21315438-0125-4BC9-86B5-0CB77BC0385F"));
+            Assert.Equal(new[] { "FAddress", "FStaffNumber", "FFoundDate" },
+                fields.Rows.Cast<DataRow>().Where(r => r["CategoryID"] != DBNull.Value).Select(r => r["SysName"].ToString()));
+
+            Func<SqlDbType, object, string> sql = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.TableFactory.GetValueSql;
+            tables.CreateRow(table, ",[FAddress],[FStaffNumber],[FFoundDate]", "," + sql(SqlDbType.NVarChar, "总部大楼3层") + ","
+                + sql(SqlDbType.Int, 8) + "," + sql(SqlDbType.DateTime, new DateTime(2010, 7, 1)), unit, "UnitID");
+            tables.UpdateSingleton(table, "[FAddress] = " + sql(SqlDbType.NVarChar, "NULL") + ",[FStaffNumber] = " + sql(SqlDbType.Int, 10),
+                "([UnitID] = '" + unit + "')");
+            DataRow row = tables.GetTableData(table, tables.GetTableFieldBySysName(table, "UnitID"), unit).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { DBNull.Value, 10, new DateTime(2010, 7, 1) }, new[] { row["FAddress"], row["FStaffNumber"], row["FFoundDate"] });
+        }
     }
 }

@@ -90,11 +90,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		}
 
 		/// <summary>
-		/// 值的 SQL 字面量（字符串与日期、Guid 加引号，布尔为 1/0，空值为 NULL）
+		/// 值的 SQL 字面量（字符串与日期、Guid 加引号，布尔为 1/0，空值为 NULL）；
+		/// 013 的录入控件以 "NULL" 表示没有录入的文本与日期，也写为 NULL
 		/// </summary>
 		public static string GetValueSql(SqlDbType type, object value)
 		{
-			return DataAccess.Utils.GetValueSql(type, value);
+			return DataAccess.Utils.GetValueSql(type, "NULL".Equals(value) ? null : value);
 		}
 
 		/// <summary>
