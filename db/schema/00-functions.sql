@@ -109,3 +109,17 @@ update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and cast
 create cast (text as int) with inout as assignment;
 -- datalength: the bytes of a string as T-SQL stores it in an nvarchar column (two a character; unit codes are nvarchar).
 create function datalength(s text) returns int language sql immutable as $$ select 2 * char_length(s) $$;
+-- sysobjects: SQL Server's catalogue of the database's objects, with the columns the program reads (id, name,
+-- xtype): the tables (U) of this schema and their constraints (PK primary key, F foreign key, UQ unique, C check).
+create view sysobjects as
+  select c.oid::int as id, c.relname::varchar as name, 'U'::varchar as xtype from pg_class c
+    where c.relnamespace = current_schema()::regnamespace and c.relkind in ('r', 'p')
+  union all
+  select o.oid::int, o.conname::varchar, case o.contype when 'p' then 'PK' when 'f' then 'F' when 'u' then 'UQ' else 'C' end
+    from pg_constraint o where o.connamespace = current_schema()::regnamespace;
+-- object_id('[name]'): the id of the object of that name (names ignore case, as T-SQL's), null when there is none.
+create function object_id(name text) returns int language sql stable as $$
+  select id from sysobjects where name = lower(btrim(object_id.name, '[]')) limit 1 $$;
+-- objectproperty(id, 'IsUserTable'): 1 for a table, 0 for another object, null for an unknown object or property.
+create function objectproperty(id int, property text) returns int language sql stable as $$
+  select case when lower(property) = 'isusertable' then (select case xtype when 'U' then 1 else 0 end from sysobjects s where s.id = objectproperty.id) end $$;

@@ -4,12 +4,14 @@
 
 -- Loaded definition documents (Enactment/DefinitionManager).
 create table T_WF_RunXpdlDocument (
-  FId varchar(36) primary key,
-  FHashCode int not null,
+  FId varchar(36) not null unique,
+  FHashCode int not null constraint PKWfDefDocs primary key,
   FPackageId varchar(36),
   FPackageName varchar(50),
   FContent text,
-  FProcessCount int default 0
+  FProcessCount int default 0,
+  -- The new code that the upgrade page (ProcessUpgrade) gives a document before it renumbers it.
+  FNewHashCode int
 );
 create index IX_WF_RunXpdlDocument_FHashCode on T_WF_RunXpdlDocument (FHashCode);
 

@@ -1,8 +1,9 @@
 // Part of the stand-in for System.Data.OleDb (see OleDbConnection.cs): turns the T-SQL that the
 // program sends into PostgreSQL. Only what cannot be a function in db/schema/00-functions.sql is
 // rewritten here: ? markers, [names], top n, isnull, convert, cast types, date parts, #temp
-// tables, identity columns, char(n), @@identity, SET TRANSACTION, dbo. prefixes and statements of a
-// batch without ';'. Procedural batches (IF, WHILE, SET @v, EXEC (…)) run through TSqlBatch.
+// tables, identity columns, char(n), @@identity, SET TRANSACTION, dbo. prefixes, CLUSTERED and
+// ON [PRIMARY] of a key, and statements of a batch without ';'. Procedural batches (IF, WHILE,
+// SET @v, EXEC (…)) run through TSqlBatch.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -268,7 +269,7 @@ namespace Stubs.OleDb
                     || ((w == "delete" || w == "update") && prev != null && (prev.Is("on") || prev.Is("for")))
                     || (w == "select" && first == "set" && prev != null && prev.IsPunct("="))
                     || (first == "set" && prev != null && (prev.Is("level") || prev.Is("transaction")))
-                    || ((w == "alter" || w == "drop") && first == "alter" && NextSignificant(t, i) >= 0 && t[NextSignificant(t, i)].Is("column"));
+                    || ((w == "alter" || w == "drop") && first == "alter" && NextSignificant(t, i) >= 0 && (t[NextSignificant(t, i)].Is("column") || t[NextSignificant(t, i)].Is("constraint")));
                 if (w == "select") selected = true;
                 if (continues) continue;
                 t.Insert(i, new Token(TokenKind.Punct, ";"));
@@ -455,6 +456,18 @@ namespace Stubs.OleDb
                 string w = tok.Value.ToLowerInvariant();
 
                 if (w == "isnull" && call) { tok.Value = "coalesce"; continue; }
+                // primary key clustered (…) on [PRIMARY]: PostgreSQL has no clustered keys and no filegroups.
+                if (w == "clustered" && PrevSignificant(t, i) >= 0 && (t[PrevSignificant(t, i)].Is("key") || t[PrevSignificant(t, i)].Is("unique")))
+                {
+                    t.RemoveAt(i--);
+                    continue;
+                }
+                if (w == "on" && next >= 0 && t[next].Value == "\"primary\"" && (NextSignificant(t, next) < 0 || t[NextSignificant(t, next)].IsPunct(";")))
+                {
+                    t.RemoveRange(i, next - i + 1);
+                    i--;
+                    continue;
+                }
                 if ((w == "char" || w == "nchar") && call && (parens.Count == 0 || parens.Peek() == ' '))
                 {
                     // char(n) in an expression is the character of code n (a type after a column's name or AS).
@@ -625,7 +638,7 @@ namespace Stubs.OleDb
         /// <summary>
         /// update T set ... from T join ... where ... (T again as the first source, no alias) becomes
         /// update T set ... where T.ctid in (select T.ctid from T join ... where ...): PostgreSQL
-        /// refuses T named twice.
+        /// refuses T named twice. update T set ... from T, X ... where ... drops T from the sources.
         /// </summary>
         static void RewriteUpdateFrom(List<Token> t, int at, int target)
         {
@@ -647,6 +660,12 @@ namespace Stubs.OleDb
             if (after >= 0 && after < end && !(t[after].Is("join") || t[after].Is("left") || t[after].Is("right") || t[after].Is("inner")
                 || t[after].Is("full") || t[after].Is("cross") || t[after].Is("where") || t[after].IsPunct(","))) return;
             if (after >= 0 && after < end && (t[after].Is("inner") || t[after].Is("join")) && UpdateFromInnerJoins(t, source, after, end)) return;
+            if (after >= 0 && after < end && t[after].IsPunct(","))
+            {
+                // from T, X ... where ...: PostgreSQL's own from X ... where ..., so the set clause may read X.
+                t.RemoveRange(source, NextSignificant(t, after) - source);
+                return;
+            }
             string key = t[target].Value + ".ctid";
             t.Insert(end, new Token(TokenKind.Punct, ")"));
             t.InsertRange(from, new[] { new Token(TokenKind.Word, "where"), new Token(TokenKind.Space, " "), new Token(TokenKind.Word, key),

@@ -191,24 +191,61 @@ namespace Workflow.Tests
         }
 
         /// <summary>
-        /// An old definition (FProcessXml oldData) is found and upgraded (ProcessUpgrade): the XPDL the engine loads, with the
-        /// definition's name and an empty application that keeps it unpublished.
+        /// An old definition (FProcessXml oldData) is found and upgraded by the page's confirm (ProcessUpgrade.lbSure_Click):
+        /// the XPDL the engine loads, with the definition's name and an empty application that keeps it unpublished; on a
+        /// database without the old engine's tables, a runtime document that an older runtime stored under another code takes
+        /// its content's code, its process definition follows, and the workflow version becomes 3.
         /// </summary>
         [Fact]
         public void AnOldDefinitionIsFoundAndUpgradedToXpdlTheEngineLoads()
         {
             KDConnectionInfo connInfo = Connect();
-            string old = Guid.NewGuid().ToString();
-            DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FName, FProcessXml, FPublishStatus) VALUES (?, 'Global', 'Old request', 'oldData', 1)",
-                DbUtils.MakeVarCharInParam("FProcessID", old, 36));
+            string old = Guid.NewGuid().ToString(), released = Guid.NewGuid().ToString();
+            Guid service = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FName, FProcessXml, FPublishStatus, FServiceID) VALUES (?, 'Global', 'Old request', 'oldData', 1, ?)",
+                DbUtils.MakeVarCharInParam("FProcessID", old, 36), DbUtils.MakeVarCharInParam("FServiceID", service.ToString(), 36));
+            AddProcess(connInfo, released, "UP1", "Leave", service, AddEmployee("Upgrader"));
+            new ProcessManage().ProceDefRelease(connInfo, released);
+            const string codeSql = "SELECT FDocumentHashCode FROM T_WF_RunProcessDef WHERE FProcessId = ?";
+            int code = DbUtils.GetInt32Value(DbUtils.RunScalarCommand(codeSql, DbUtils.MakeVarCharInParam("FProcessId", released, 36)));
+            foreach (string table in new[] { "T_WF_RunXpdlDocument SET FHashCode = ? WHERE FHashCode", "T_WF_RunProcessDef SET FDocumentHashCode = ? WHERE FDocumentHashCode" })
+                DbUtils.RunCommand("UPDATE " + table + " = ?", DbUtils.MakeInt32InParam("", unchecked(code + 1)), DbUtils.MakeInt32InParam("", code));
             Assert.True(Process.IsNeedUpgradeOldWorkflow(connInfo));
 
-            System.Xml.XmlDocument xml = Kingdee.ERP.HRMS.Base.Workflow.Process.GetProcess(new Guid(old)).UpgradeToV102Xml(2);
+            // The application's paths, which the web host sets and the page's web settings read.
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            System.IO.StringWriter output = new System.IO.StringWriter();
+            System.Web.HttpContext context = new System.Web.HttpContext(new System.Web.HttpRequest("ProcessUpgrade.aspx", "http://127.0.0.1/Workflow/ProcessUpgrade.aspx", ""),
+                new System.Web.HttpResponse(output));
+            System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(context, new System.Web.SessionState.HttpSessionStateContainer("upgrade",
+                new System.Web.SessionState.SessionStateItemCollection(), new System.Web.HttpStaticObjectsCollection(), 20, true,
+                System.Web.HttpCookieMode.UseCookies, System.Web.SessionState.SessionStateMode.InProc, false));
+            context.Session["ConnectionInfo"] = connInfo;
+            System.Web.HttpContext.Current = context;
+            try
+            {
+                HrWebUIV92.Workflow.ProcessUpgrade page = new HrWebUIV92.Workflow.ProcessUpgrade();
+                // The request and response, as the host's ProcessRequest gives them to the page (Mono's Page.SetContext).
+                typeof(System.Web.UI.Page).GetMethod("SetContext", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(page, new object[] { context });
+                typeof(HrWebUIV92.Workflow.ProcessUpgrade).GetMethod("lbSure_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(page, new object[] { page, EventArgs.Empty });
+            }
+            finally { System.Web.HttpContext.Current = null; }
 
+            Assert.Contains("工作流已经升级成功", output.ToString());
+            Process upgraded = new Process(connInfo, old);
+            System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+            xml.LoadXml(upgraded.ProcessXml);
+            Assert.Equal(0, upgraded.PublishStatus);
             Assert.NotNull(xml.SelectSingleNode("/Package/WorkflowProcesses/WorkflowProcess/Applications/Application[@Id='" + Guid.Empty + "']"));
             Kingdee.Erp.Base.Workflow.Model.Process model = new Kingdee.Erp.Base.Workflow.Model.Package(xml).Processes[0];
             Assert.Equal("Old request", model.Name);
             Assert.Equal("end", model.StartActivity.OutgoingTransitions.Cast<Kingdee.Erp.Base.Workflow.Model.Transition>().Single().ToActivity.Type.ToString().ToLower());
+            Assert.Equal(code, DbUtils.GetInt32Value(DbUtils.RunScalarCommand(codeSql, DbUtils.MakeVarCharInParam("FProcessId", released, 36))));
+            Assert.Equal(code, Kingdee.Erp.Base.Workflow.Enactment.DefinitionManager.GetXpdlDocumentContent(code).GetHashCode());
+            Assert.Equal(3, new ProcessInfo().GetDataBaseWorkFlowVersionNO(connInfo));
             DbUtils.RunCommand("DELETE FROM t_Wf_DefProcess WHERE FProcessID = ?", DbUtils.MakeVarCharInParam("FProcessID", old, 36));
         }
     }
