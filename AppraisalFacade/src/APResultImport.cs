@@ -116,26 +116,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
                     _notValidToSave.Add(new Triplet(line + "|0", row, failed + " 的值不是分数或超出方案的满分。"));
                     continue;
                 }
+                Period.AddGather(periodId, objectId, solution);
                 DataTable gathers = AppraiseGatherDB.GetGather(periodId, objectId);
-                DataRow gather;
-                if (gathers.Rows.Count == 0)
-                {
-                    gathers = AppraiseGatherDB.Instance.EmptyTable;
-                    gather = gathers.NewRow();
-                    gather["ID"] = Guid.NewGuid();
-                    gather["EmpID"] = objectId;
-                    gather["PeriodID"] = periodId;
-                    gather["ObjectiveWeight"] = solution.GetAppraiseMethodWeight(AppraiseMethod.Objective);
-                    gather["SurveyWeight"] = solution.GetAppraiseMethodWeight(AppraiseMethod.Survey);
-                    gather["ObjectiveScore"] = 0m;
-                    gather["SurveyScore"] = 0m;
-                    gather["TotalScore"] = 0m;
-                    gathers.Rows.Add(gather);
-                }
-                else
-                {
-                    gather = gathers.Rows[0];
-                }
+                DataRow gather = gathers.Rows[0];
                 if (DbUtils.GetInt32Value(gather["IsAuditing"], 0) == 1)
                 {
                     _notValidToSave.Add(new Triplet(line + "|0", row, "考核结果已审核。"));

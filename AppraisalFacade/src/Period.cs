@@ -294,7 +294,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             PeriodDB.UpdateStatus(periodId, (int)PeriodStatus.Started);
         }
 
-        private static void AddGather(Guid periodId, Guid performerId, Solution solution)
+        /// <summary>
+        /// 建考核对象在周期的考核结果汇总（目标、调查权重取自方案）；已有的不重建。
+        /// </summary>
+        internal static void AddGather(Guid periodId, Guid performerId, Solution solution)
         {
             if (AppraiseGatherDB.GetGather(periodId, performerId).Rows.Count == 0)
             {
