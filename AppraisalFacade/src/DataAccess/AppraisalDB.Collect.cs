@@ -269,7 +269,6 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
 {
     #region 考核结果引用排序结果
 
-
     public static class RefSortResultDB
     {
         public static DataTable GetAffectedPerformers(Guid gatherId)
@@ -301,13 +300,15 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
                 {
                     continue;
                 }
+                List<IDbDataParameter> prams = new List<IDbDataParameter> { DbUtils.MakeGuidInParam("FSortResultID", DbUtils.GetGuidValue(row["SortResultID"])),
+                    DbUtils.MakeGuidInParam("EditorID", editor), DbUtils.MakeDateTimeInParam("EditDate", DateTime.Now) };
+                if (withLevel)
+                {
+                    prams.Add(DbUtils.MakeNVarCharInParam("AppraiseLevel", DbUtils.GetStringValue(row["FLevelName"]), 50));
+                }
+                prams.Add(DbUtils.MakeGuidInParam("ID", DbUtils.GetGuidValue(row["ID"])));
                 DbUtils.RunCommand("UPDATE AP_Gather SET FSortResultID = ?, EditorID = ?, EditDate = ?" + (withLevel ? ", AppraiseLevel = ?" : "") + " WHERE ID = ?",
-                    withLevel
-                        ? new IDbDataParameter[] { DbUtils.MakeGuidInParam("FSortResultID", DbUtils.GetGuidValue(row["SortResultID"])), DbUtils.MakeGuidInParam("EditorID", editor),
-                            DbUtils.MakeDateTimeInParam("EditDate", DateTime.Now), DbUtils.MakeNVarCharInParam("AppraiseLevel", DbUtils.GetStringValue(row["FLevelName"]), 50),
-                            DbUtils.MakeGuidInParam("ID", DbUtils.GetGuidValue(row["ID"])) }
-                        : new IDbDataParameter[] { DbUtils.MakeGuidInParam("FSortResultID", DbUtils.GetGuidValue(row["SortResultID"])), DbUtils.MakeGuidInParam("EditorID", editor),
-                            DbUtils.MakeDateTimeInParam("EditDate", DateTime.Now), DbUtils.MakeGuidInParam("ID", DbUtils.GetGuidValue(row["ID"])) });
+                    prams.ToArray());
             }
         }
     }
