@@ -118,7 +118,7 @@ namespace Kingdee.HR_SLBF
                     InertSalaryHistory(recID, Guid.Empty, emID, gradeVerID, 0, Guid.Empty);
                 }
                 CopyProps(recID, emID, tables, fields);
-                Grade(rule, recID, emID, props, spVerID);
+                Grade(rule, recID, props, spVerID);
             }
             return "";
         }
@@ -126,7 +126,7 @@ namespace Kingdee.HR_SLBF
         /// <summary>
         /// 按规则给一条记录定级
         /// </summary>
-        private static void Grade(Kingdee.GARTEDOR.Operator rule, Guid recID, Guid emID, DataTable props, Guid spVerID)
+        private static void Grade(Kingdee.GARTEDOR.Operator rule, Guid recID, DataTable props, Guid spVerID)
         {
             DataTable values = SelectTable("select * from HR_PL_SalaryLayout_DefProp where FID = ?", GuidParam("FID", recID));
             foreach (DictionaryEntry de in rule)
