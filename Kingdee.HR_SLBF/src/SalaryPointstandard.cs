@@ -265,8 +265,8 @@ namespace Kingdee.HR_SLBF
         /// </summary>
         private DataTable StandardRows(DataTable points)
         {
-            System.Text.StringBuilder sql = new System.Text.StringBuilder("select S.FID");
-            System.Text.StringBuilder joins = new System.Text.StringBuilder();
+            StringBuilder sql = new StringBuilder("select S.FID");
+            StringBuilder joins = new StringBuilder();
             for (int i = 0; i < points.Rows.Count; i++)
             {
                 string f = points.Rows[i]["FSPointFieldName"].ToString();
@@ -413,7 +413,7 @@ namespace Kingdee.HR_SLBF
         public static DataTable GetSLStandard(Guid versionID, string empIDs, ref Hashtable hash)
         {
             DataTable items = SalaryItem.GetValidSalaryItem();
-            System.Text.StringBuilder sql = new System.Text.StringBuilder("select E.Code as \"职员代码\", E.Name as \"姓名\"");
+            StringBuilder sql = new StringBuilder("select E.Code as \"职员代码\", E.Name as \"姓名\"");
             string width = "80|80", align = "1|1";
             foreach (DataRow item in items.Rows)
             {
