@@ -89,14 +89,6 @@ namespace Kingdee.HR_SLBF
         /// </summary>
         public DataTable getSalaryDataToPA(Guid gradeVerID, string empItemIDs)
         {
-            StringBuilder ids = new StringBuilder();
-            foreach (string s in empItemIDs.Split(','))
-            {
-                if (s.Trim() != "")
-                {
-                    ids.Append((ids.Length > 0 ? "," : "") + int.Parse(s.Trim()));
-                }
-            }
             StringBuilder sql = new StringBuilder("select E.FItemID, E.Name as FName");
             foreach (DataRow item in getSLItem().Rows)
             {
@@ -106,7 +98,7 @@ namespace Kingdee.HR_SLBF
                     + " and S.FValue = 1) then B." + f + " end as " + f);
             }
             sql.Append(" from HR_PL_SalaryLayout_DefProp A inner join HR_PL_SalaryLayout_DefAmount B on B.FID = A.FID inner join HM_Employees E on E.EM_ID = A.EM_ID"
-                + " where A.FVersionID = ? and A.FBillID is null and E.FItemID in (" + (ids.Length > 0 ? ids.ToString() : "null") + ") order by E.FItemID");
+                + " where A.FVersionID = ? and A.FBillID is null and E.FItemID in (" + SLGradeModify.IntList(empItemIDs) + ") order by E.FItemID");
             return SelectTable(sql.ToString(), GuidParam("FVersionID", gradeVerID));
         }
 

@@ -76,6 +76,22 @@ namespace Kingdee.HR_SLBF
         }
 
         /// <summary>
+        /// 以逗号分隔的整数串（职员的 FItemID）的 SQL 列表（空串得到 null，不匹配任何行）
+        /// </summary>
+        internal static string IntList(string ids)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (string id in ids.Split(','))
+            {
+                if (id.Trim() != "")
+                {
+                    sb.Append((sb.Length > 0 ? "," : "") + int.Parse(id.Trim()));
+                }
+            }
+            return sb.Length > 0 ? sb.ToString() : "null";
+        }
+
+        /// <summary>
         /// 方案的一列在结果中的字段名：表.字段
         /// </summary>
         internal static string FieldName(string expr)

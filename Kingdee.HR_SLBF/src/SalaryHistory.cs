@@ -44,17 +44,9 @@ namespace Kingdee.HR_SLBF
         {
             string field = Convert.ToString(Scalar("select FEmpField from t_PAItem where FItemID = ?", IntParam("FItemID", int.Parse(paItemID.Trim()))));
             SalaryItem.AddItemColumns(field);
-            StringBuilder ids = new StringBuilder();
-            foreach (string s in empItemIDs.Split(','))
-            {
-                if (s.Trim() != "")
-                {
-                    ids.Append((ids.Length > 0 ? "," : "") + int.Parse(s.Trim()));
-                }
-            }
             return SelectTable("select E.FItemID, B." + Col(field) + " as FValue, E.Name as FName from HR_PL_SalaryLayout_DefProp A"
                 + " inner join HR_PL_SalaryLayout_DefAmount B on B.FID = A.FID inner join HM_Employees E on E.EM_ID = A.EM_ID"
-                + " where B.FStatus = ? and E.FItemID in (" + (ids.Length > 0 ? ids.ToString() : "null") + ") order by E.FItemID, B.FEnabledDate desc",
+                + " where B.FStatus = ? and E.FItemID in (" + SLGradeModify.IntList(empItemIDs) + ") order by E.FItemID, B.FEnabledDate desc",
                 IntParam("FStatus", (int)OperateStatus.Enabled));
         }
 
