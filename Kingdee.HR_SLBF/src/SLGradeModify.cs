@@ -136,9 +136,7 @@ namespace Kingdee.HR_SLBF
             }
             if (advance.Length > 6 && advance[6].Trim() != "")
             {
-                sql.Append(" and (HR_V_SLDefGradeCalc_EmployeeInfo.K3UnitCode = ? or HR_V_SLDefGradeCalc_EmployeeInfo.K3UnitCode like ?)");
-                prams.Add(TextParam("Unit", advance[6].Trim()));
-                prams.Add(TextParam("UnitLike", advance[6].Trim() + ".%"));
+                sql.Append(RangeSql(new string[] { advance[6].Trim() }, "HR_V_SLDefGradeCalc_EmployeeInfo.K3UnitCode", prams));
             }
             sql.Append(RangeSql(ranges, "HR_V_SLDefGradeCalc_EmployeeInfo.K3UnitCode", prams));
             if (sqlWhere != null && sqlWhere.Trim() != "")
