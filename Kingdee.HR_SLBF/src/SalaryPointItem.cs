@@ -31,7 +31,6 @@ namespace Kingdee.HR_SLBF
             }
             return SelectTable(strSql + " order by FCode");
         }
-    
 
         #region 薪点项目的维护（SLDataDispose）
 
@@ -68,7 +67,7 @@ namespace Kingdee.HR_SLBF
                     + " values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
                     GuidParam("FID", newID), TextParam("FCode", Convert.ToString(lst[1]).Trim()), TextParam("FName", Convert.ToString(lst[2]).Trim()),
                     TextParam("FName_Cht", Convert.ToString(lst[3])), TextParam("FName_En", Convert.ToString(lst[4])),
-                    IntParam("FType", ToIntDef(lst[5], 1)), TextParam("FRemark", Convert.ToString(lst[6])),
+                    IntParam("FType", SalaryVersion.ToInt(Convert.ToString(lst[5]), 1)), TextParam("FRemark", Convert.ToString(lst[6])),
                     TextParam("FDefGradeSqlName", gradeField == "" ? field : gradeField), TextParam("FSPointFieldName", field),
                     Kingdee.ERP.HRMS.Data.DbUtils.MakeDateTimeInParam("FCreateDate", DateTime.Now));
                 EnsureColumn("HR_PL_SPStandard", field, "uuid");
@@ -80,11 +79,6 @@ namespace Kingdee.HR_SLBF
                     TextParam("FName_Cht", Convert.ToString(lst[3])), TextParam("FName_En", Convert.ToString(lst[4])),
                     TextParam("FRemark", Convert.ToString(lst[6])), GuidParam("FID", id));
             }
-        }
-
-        private static int ToIntDef(object value, int defVal)
-        {
-            return SalaryVersion.ToInt(Convert.ToString(value), defVal);
         }
 
         /// <summary>
