@@ -217,7 +217,7 @@ namespace Kingdee.HR_SLBF
         {
             Execute("insert into HR_PL_SalaryLayout_DefProp (FID, EM_ID, FVersionID, FBillID, FCreateUser, FCreateDate) values (?, ?, ?, ?, ?, ?)",
                 GuidParam("FID", hisID), GuidParam("EM_ID", emID), GuidParam("FVersionID", versionID),
-                ObjectGuidParam("FBillID", billID == Guid.Empty ? "" : billID.ToString()), ObjectGuidParam("FCreateUser", userID == Guid.Empty ? "" : userID.ToString()),
+                GuidParam("FBillID", billID), GuidParam("FCreateUser", userID),
                 Kingdee.ERP.HRMS.Data.DbUtils.MakeDateTimeInParam("FCreateDate", DateTime.Now));
             Execute("insert into HR_PL_SalaryLayout_DefAmount (FID, FStatus, FDataSource) values (?, ?, ?)",
                 GuidParam("FID", hisID), IntParam("FStatus", (int)OperateStatus.Plan), IntParam("FDataSource", dataSource));

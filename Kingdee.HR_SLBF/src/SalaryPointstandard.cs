@@ -359,7 +359,7 @@ namespace Kingdee.HR_SLBF
                             object found = Scalar("select FID from HR_PL_SPointItemData where FSPItemID = ? and FName = ?", GuidParam("FSPItemID", (Guid)point["FID"]), TextParam("FName", value));
                             dataID = found == null || found == DBNull.Value ? Guid.Empty : (Guid)found;
                         }
-                        Execute("update HR_PL_SPStandard set " + Col(f) + " = ? where FID = ?", ObjectGuidParam("Data", dataID == Guid.Empty ? "" : dataID.ToString()), GuidParam("FID", id));
+                        Execute("update HR_PL_SPStandard set " + Col(f) + " = ? where FID = ?", GuidParam("Data", dataID), GuidParam("FID", id));
                     }
                 }
                 if (data.Columns.Contains("FAmount"))
