@@ -206,6 +206,20 @@ namespace BusinessFacade.Tests
             Guid row = Guid.NewGuid();
             Assert.Equal("'" + row + "'", TableFactory.GetValueSql(SqlDbType.BigInt, row));
         }
+
+        // The workflow client's lists of leave and overtime types (ClientGetData): a code table's IDs and names, narrowed by
+        // the page's fixed " and …" condition when it gives one.
+        [Fact]
+        public void A_code_tables_names_are_listed_under_the_pages_condition()
+        {
+            Guid category = Guid.NewGuid(), code = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HR_Base_PublicCode (FID, FCategoryTypeID, FName) VALUES (?, ?, '调休')", DbUtils.MakeGuidInParam("FID", code),
+                DbUtils.MakeGuidInParam("FCategoryTypeID", category));
+            TableFactory tables = new TableFactory();
+            DataRow row = tables.GetTableData("HR_Base_PublicCode", "FID", "FName", "and FCategorytypeID='" + category + "'").Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { code, "调休" }, row.ItemArray);
+            Assert.Contains(tables.GetTableData("HR_Base_PublicCode", "FID", "FName", "").Rows.Cast<DataRow>(), r => (Guid)r["FID"] == code);
+        }
     }
 
     [Collection(TestDatabase.Collection)]

@@ -63,19 +63,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		}
 
 		/// <summary>
-		/// 表中字段等于给定值、并满足另加条件（" and 列 = 值" 形式的 SQL 文本）的行
-		/// </summary>
-		/// <summary>
-		/// 按名称取一张表的ID列与名称列（如考勤的假期类型）；condition 为页面给的固定条件，空串时不加
+		/// 按名称取一张表的ID列与名称列（如考勤的假期类型）；condition 为页面给的固定条件（" and 列 = 值" 形式的 SQL 文本，可为空串）
 		/// </summary>
 		public DataTable GetTableData(string tableName, string idField, string textField, string condition)
 		{
 			DataTable dt;
-			Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand("SELECT " + idField + ", " + textField + " FROM " + tableName
-				+ (string.IsNullOrEmpty(condition) ? "" : " WHERE " + condition), out dt);
+			Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand("SELECT " + idField + ", " + textField + " FROM " + tableName + " WHERE 1 = 1 " + condition, out dt);
 			return dt;
 		}
 
+		/// <summary>
+		/// 表中字段等于给定值、并满足另加条件（" and 列 = 值" 形式的 SQL 文本）的行
+		/// </summary>
 		public DataTable GetTableData(Guid tableID, Guid fieldID, object value, string andCondition)
 		{
 			return TableDB.GetTableData(tableID, new FieldValueInfo(fieldID, value), andCondition);
