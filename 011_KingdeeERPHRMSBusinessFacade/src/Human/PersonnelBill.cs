@@ -33,7 +33,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 
         protected Guid GetGuid(string column) { return DbUtils.GetGuidValue(m_row[column]); }
         protected string GetString(string column) { return DbUtils.GetStringValue(m_row[column]); }
-        protected DateTime GetDate(string column) { return m_row[column] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(m_row[column]); }
+        protected DateTime GetDate(string column) { return DbUtils.GetDateTimeValue(m_row[column]); }
 
         /// <summary>
         /// 职员是否已从该职位离岗（职位或组织撤消时进入人才库 HM_EmployeePool）：离岗职员的单据撤消不受生效日期限制
