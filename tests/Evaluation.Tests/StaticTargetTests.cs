@@ -220,7 +220,8 @@ namespace Evaluation.Tests
                 value += 1.5m;
             }
         }
-            // WebSalaryTargetInfo's recalculation of the average targets (SP_HR_TS_StaticAvg): last month's row of each unit, over
+
+        // WebSalaryTargetInfo's recalculation of the average targets (SP_HR_TS_StaticAvg): last month's row of each unit, over
         // the employees in service whose primary post is in the unit or below it; an employee out of service is not counted.
         [Fact]
         public void Recalculating_the_averages_stores_each_units_result_of_last_month()

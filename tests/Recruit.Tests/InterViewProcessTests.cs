@@ -181,7 +181,8 @@ namespace Recruit.Tests
             new HRPlanPosition(hp.ID).Delete();
             Assert.Equal(0, new ReqPosition(req.ID).UpdateStatus);
         }
-            // ApplicantResultImport and ApplicantImport find the applied post by its name and unit's full name: the post's ID in
+
+        // ApplicantResultImport and ApplicantImport find the applied post by its name and unit's full name: the post's ID in
         // the second column, the recruitment activity that publishes it in the first and the activity's start in the third.
         [Fact]
         public void An_imported_rows_post_is_found_with_the_activity_that_publishes_it()
