@@ -25,27 +25,11 @@ namespace Workflow.Tests
 
         private string StartProcess()
         {
-            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
-            Assert.False(string.IsNullOrEmpty(cs), "HR_DB_CONNECTION is not set: run the tests with scripts/test.sh");
-            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
-            m_clerk = Guid.NewGuid(); m_manager = Guid.NewGuid(); m_clerkUser = Guid.NewGuid(); m_managerUser = Guid.NewGuid();
-            foreach (Guid emp in new[] { m_clerk, m_manager })
-            {
-                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, ?, 1)",
-                    DbUtils.MakeGuidInParam("EM_ID", emp), DbUtils.MakeNVarCharInParam("Code", emp.ToString().Substring(0, 8), 50),
-                    DbUtils.MakeNVarCharInParam("Name", emp == m_clerk ? "Clerk" : "Manager", 50));
-                DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)",
-                    DbUtils.MakeGuidInParam("EmID", emp), DbUtils.MakeGuidInParam("PositionID", Guid.NewGuid()));
-                DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, FEmpID) VALUES (?, ?, ?)",
-                    DbUtils.MakeGuidInParam("ID", emp == m_clerk ? m_clerkUser : m_managerUser),
-                    DbUtils.MakeNVarCharInParam("Account", emp.ToString().Substring(0, 8), 50), DbUtils.MakeGuidInParam("FEmpID", emp));
-            }
-            m_connInfo = new KDConnectionInfo
-            {
-                ConnectionString = cs, UserID = m_managerUser.ToString(), UserName = "Manager",
-                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
-            };
-            WorkflowRuntime.DbSetting = new DefaultDbSetting(m_connInfo);
+            m_clerkUser = Guid.NewGuid(); m_managerUser = Guid.NewGuid();
+            m_connInfo = WorkflowDatabase.ConnectAs(m_managerUser.ToString(), "Manager");
+            m_clerk = WorkflowDatabase.AddEmployee("Clerk"); m_manager = WorkflowDatabase.AddEmployee("Manager");
+            WorkflowDatabase.AddUser(m_clerkUser, m_clerk);
+            WorkflowDatabase.AddUser(m_managerUser, m_manager);
             string processId = Guid.NewGuid().ToString();
             WfClient client = new WfClientManager().Client;
             string xpdl = @"<Package Id='Global' Name='Global'>

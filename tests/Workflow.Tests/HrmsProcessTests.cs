@@ -1,7 +1,5 @@
 using System;
-using Kingdee.BOS.SystemFramework;
 using Kingdee.Erp.Base.Workflow.Client;
-using Kingdee.Erp.Base.Workflow.Common;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Xunit;
 using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
@@ -20,26 +18,11 @@ namespace Workflow.Tests
         [Fact]
         public void AnApprovalResultTakesTheProcessBackToFillInOrToItsEnd()
         {
-            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
-            Assert.False(string.IsNullOrEmpty(cs), "HR_DB_CONNECTION is not set: run the tests with scripts/test.sh");
-            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
-            Guid clerk = Guid.NewGuid(), manager = Guid.NewGuid(), clerkUser = Guid.NewGuid(), managerUser = Guid.NewGuid();
-            foreach (Guid emp in new[] { clerk, manager })
-            {
-                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, ?, 1)",
-                    DbUtils.MakeGuidInParam("EM_ID", emp), DbUtils.MakeNVarCharInParam("Code", emp.ToString().Substring(0, 8), 50),
-                    DbUtils.MakeNVarCharInParam("Name", emp == clerk ? "Clerk" : "Manager", 50));
-                DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)",
-                    DbUtils.MakeGuidInParam("EmID", emp), DbUtils.MakeGuidInParam("PositionID", Guid.NewGuid()));
-                DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, FEmpID) VALUES (?, ?, ?)",
-                    DbUtils.MakeGuidInParam("ID", emp == clerk ? clerkUser : managerUser),
-                    DbUtils.MakeNVarCharInParam("Account", emp.ToString().Substring(0, 8), 50), DbUtils.MakeGuidInParam("FEmpID", emp));
-            }
-            WorkflowRuntime.DbSetting = new DefaultDbSetting(new KDConnectionInfo
-            {
-                ConnectionString = cs, UserID = clerkUser.ToString(), UserName = "Clerk",
-                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
-            });
+            Guid clerkUser = Guid.NewGuid(), managerUser = Guid.NewGuid();
+            WorkflowDatabase.ConnectAs(clerkUser.ToString(), "Clerk");
+            Guid clerk = WorkflowDatabase.AddEmployee("Clerk"), manager = WorkflowDatabase.AddEmployee("Manager");
+            WorkflowDatabase.AddUser(clerkUser, clerk);
+            WorkflowDatabase.AddUser(managerUser, manager);
             string processId = Guid.NewGuid().ToString();
             string xpdl = @"<Package Id='Global' Name='Global'>
   <Applications>

@@ -1,15 +1,11 @@
 using System;
 using System.Data;
 using System.Linq;
-using Kingdee.BOS.SystemFramework;
 using Kingdee.Erp.Base.Workflow.Client;
-using Kingdee.Erp.Base.Workflow.Common;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.Human;
 using Xunit;
 using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
-using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;
-using WorkItem = Kingdee.Erp.Base.Workflow.Client.WorkItem;
 
 namespace Workflow.Tests
 {
@@ -259,9 +255,9 @@ namespace Workflow.Tests
         /// </summary>
         private static WfClientManager Affair(string serviceId, Guid emp, Guid post)
         {
-            Connect();
-            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION"), processId = Guid.NewGuid().ToString();
+            string processId = Guid.NewGuid().ToString();
             Guid clerk = Guid.NewGuid(), manager = Guid.NewGuid(), clerkUser = Guid.NewGuid();
+            WorkflowDatabase.ConnectAs(clerkUser.ToString(), "Clerk");
             foreach (Guid e in new[] { clerk, manager, emp })
             {
                 DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, 'Moved Clerk', 1)", G(e),
@@ -271,12 +267,7 @@ namespace Workflow.Tests
             DbUtils.RunCommand("INSERT INTO HM_Em_WorkInfo (EM_ID, InPositionDate) VALUES (?, ?)", G(emp), D(2020, 1, 1));
             DbUtils.RunCommand(@"INSERT INTO Wf_biz_InPositionInfo (ID, EM_ID, PositionID, IsPrimary, IsCurStatus, EnterCompanyDate, EnterDeptDate,
                     InPositionDate) VALUES (?, ?, ?, 1, 1, ?, ?, ?)", G(Guid.NewGuid()), G(emp), G(post), D(2020, 1, 1), D(2020, 1, 1), D(2020, 1, 1));
-            DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, FEmpID) VALUES (?, ?, ?)", G(clerkUser),
-                DbUtils.MakeNVarCharInParam("Account", clerk.ToString().Substring(0, 8), 50), DbUtils.MakeGuidInParam("FEmpID", clerk));
-            WorkflowRuntime.DbSetting = new DefaultDbSetting(new KDConnectionInfo
-            {
-                ConnectionString = cs, UserID = clerkUser.ToString(), UserName = "Clerk", RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
-            });
+            WorkflowDatabase.AddUser(clerkUser, clerk);
             DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FServiceID, FPublishStatus) VALUES (?, 'Global', ?, 1)",
                 DbUtils.MakeVarCharInParam("FProcessID", processId, 36), DbUtils.MakeVarCharInParam("FServiceID", serviceId.ToLower(), 36));
             DbUtils.RunCommand("INSERT INTO HRMS_ServiceProcesses (ProcessId, OwnerId, OwnerType) VALUES (?, ?, 13)",

@@ -7,8 +7,6 @@ using Kingdee.Erp.Base.Workflow.Common;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Xunit;
-using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
-using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;
 using Process = Kingdee.Erp.Base.Workflow.Process;
 using ProcessInstance = Kingdee.ERP.HRMS.Base.Workflow.ProcessInstance;
 using ActivityInstance = Kingdee.ERP.HRMS.Base.Workflow.ActivityInstance;
@@ -30,22 +28,9 @@ namespace Workflow.Tests
         [Fact]
         public void A_units_plan_submitted_and_approved_ends_its_process_and_is_marked_approved()
         {
-            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
-            Assert.False(string.IsNullOrEmpty(cs), "HR_DB_CONNECTION is not set: run the tests with scripts/test.sh");
-            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
-            Guid manager = Guid.NewGuid(), managerUser = Guid.NewGuid();
-            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, '规划审批人', 1)", DbUtils.MakeGuidInParam("E", manager),
-                DbUtils.MakeNVarCharInParam("C", manager.ToString().Substring(0, 8), 50));
-            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)", DbUtils.MakeGuidInParam("E", manager),
-                DbUtils.MakeGuidInParam("P", Guid.NewGuid()));
-            DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, FEmpID) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", managerUser),
-                DbUtils.MakeNVarCharInParam("A", manager.ToString().Substring(0, 8), 50), DbUtils.MakeGuidInParam("E", manager));
-            KDConnectionInfo connInfo = new KDConnectionInfo
-            {
-                ConnectionString = cs, UserID = "6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0002", UserName = "employee",
-                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
-            };
-            WorkflowRuntime.DbSetting = new DefaultDbSetting(connInfo);
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs("6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0002", "employee");
+            Guid manager = WorkflowDatabase.AddEmployee("规划审批人"), managerUser = Guid.NewGuid();
+            WorkflowDatabase.AddUser(managerUser, manager);
             string processId = Guid.NewGuid().ToString();
             new ProcessManage().Add(connInfo, new Process
             {

@@ -8,7 +8,6 @@ using Kingdee.ERP.HRMS.BusinessFacade.ATSSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Xunit;
 using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
-using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;
 
 namespace Workflow.Tests
 {
@@ -22,22 +21,12 @@ namespace Workflow.Tests
         [Fact]
         public void StartProcessStartsTheServiceProcessTheEmployeeOwnsForTheBill()
         {
-            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
-            Assert.False(string.IsNullOrEmpty(cs), "HR_DB_CONNECTION is not set: run the tests with scripts/test.sh");
-            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
-
-            Guid clerk = Guid.NewGuid(), manager = Guid.NewGuid(), clerkUser = Guid.NewGuid(), service = Guid.NewGuid();
+            // The session's connection of the signed-in clerk (outside a request: the runtime's setting).
+            Guid clerkUser = Guid.NewGuid(), service = Guid.NewGuid();
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(clerkUser.ToString(), "Clerk");
+            Guid clerk = WorkflowDatabase.AddEmployee("Clerk"), manager = WorkflowDatabase.AddEmployee("Manager");
             string processId = Guid.NewGuid().ToString(), otherProcessId = Guid.NewGuid().ToString();
-            foreach (Guid emp in new[] { clerk, manager })
-            {
-                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, ?, 1)",
-                    DbUtils.MakeGuidInParam("EM_ID", emp), DbUtils.MakeNVarCharInParam("Code", emp.ToString().Substring(0, 8), 50),
-                    DbUtils.MakeNVarCharInParam("Name", emp == clerk ? "Clerk" : "Manager", 50));
-                DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)",
-                    DbUtils.MakeGuidInParam("EmID", emp), DbUtils.MakeGuidInParam("PositionID", Guid.NewGuid()));
-            }
-            DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, FEmpID) VALUES (?, 'clerk2', ?)",
-                DbUtils.MakeGuidInParam("ID", clerkUser), DbUtils.MakeGuidInParam("FEmpID", clerk));
+            WorkflowDatabase.AddUser(clerkUser, clerk);
             DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID) VALUES (?, ?, 1, 0, 0)",
                 DbUtils.MakeGuidInParam("ID", service), DbUtils.MakeNVarCharInParam("Name", "Leave bill " + service, 100));
             // Two processes of the service: the clerk owns the first, the manager the other (published).
@@ -49,13 +38,6 @@ namespace Workflow.Tests
                     DbUtils.MakeVarCharInParam("ProcessId", p[0], 36), DbUtils.MakeVarCharInParam("OwnerId", p[1], 36));
             }
 
-            // The session's connection of the signed-in clerk (outside a request: the runtime's setting).
-            KDConnectionInfo connInfo = new KDConnectionInfo
-            {
-                ConnectionString = cs, UserID = clerkUser.ToString(), UserName = "Clerk",
-                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
-            };
-            WorkflowRuntime.DbSetting = new DefaultDbSetting(connInfo);
             WfClientManager clientManager = new WfClientManager();
             ProcessManage manage = new ProcessManage();
             manage.Add(connInfo, new Process

@@ -2,7 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using Kingdee.BOS.SystemFramework;
 using Kingdee.Erp.Base.Workflow.Common;
+using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
 
 // The workflow runtime keeps its adapter and database setting in static fields: the tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -19,13 +21,54 @@ namespace Workflow.Tests
     {
         public static TestAdapter Connect()
         {
-            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
-            if (string.IsNullOrEmpty(cs))
-                throw new InvalidOperationException("HR_DB_CONNECTION is not set: run the tests with scripts/test.sh, which starts the database.");
-            WorkflowRuntime.DbSetting = new DefaultDbSetting(cs, DbServerType.SqlServer);
+            WorkflowRuntime.DbSetting = new DefaultDbSetting(ConnectionString(), DbServerType.SqlServer);
             TestAdapter adapter = new TestAdapter();
             WorkflowRuntime.Adapter = adapter;
             return adapter;
+        }
+
+        /// <summary>
+        /// The session's connection of the given user, as the pages run: the facade's DbUtils reads the connection from the
+        /// thread's slot (as WebDbSetting does) and the runtime gets the connection; WfClientManager hands in the HR adapter.
+        /// </summary>
+        public static KDConnectionInfo ConnectAs(string userId, string userName)
+        {
+            string cs = ConnectionString();
+            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
+            KDConnectionInfo connInfo = new KDConnectionInfo
+            {
+                ConnectionString = cs, UserID = userId, UserName = userName,
+                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
+            };
+            WorkflowRuntime.DbSetting = new DefaultDbSetting(connInfo);
+            return connInfo;
+        }
+
+        /// <summary>An employee in a post of his own (the HR adapter resolves an employee participant by it).</summary>
+        public static Guid AddEmployee(string name)
+        {
+            Guid emp = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, ?, 1)",
+                DbUtils.MakeGuidInParam("EM_ID", emp), DbUtils.MakeNVarCharInParam("Code", emp.ToString().Substring(0, 8), 50),
+                DbUtils.MakeNVarCharInParam("Name", name, 50));
+            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)",
+                DbUtils.MakeGuidInParam("EmID", emp), DbUtils.MakeGuidInParam("PositionID", Guid.NewGuid()));
+            return emp;
+        }
+
+        /// <summary>The employee's user account: the participant that his work items name.</summary>
+        public static void AddUser(Guid userId, Guid employee)
+        {
+            DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account, FEmpID) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", userId),
+                DbUtils.MakeNVarCharInParam("Account", employee.ToString().Substring(0, 8), 50), DbUtils.MakeGuidInParam("FEmpID", employee));
+        }
+
+        private static string ConnectionString()
+        {
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            if (string.IsNullOrEmpty(cs))
+                throw new InvalidOperationException("HR_DB_CONNECTION is not set: run the tests with scripts/test.sh, which starts the database.");
+            return cs;
         }
     }
 

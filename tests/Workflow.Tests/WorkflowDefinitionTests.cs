@@ -8,7 +8,6 @@ using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.Erp.Base.Workflow.Common;
 using Xunit;
 using DbUtils = Kingdee.ERP.HRMS.Data.DbUtils;
-using DefaultDbSetting = Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting;
 
 namespace Workflow.Tests
 {
@@ -19,20 +18,6 @@ namespace Workflow.Tests
     /// </summary>
     public class WorkflowDefinitionTests
     {
-        private static KDConnectionInfo Connect()
-        {
-            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
-            Assert.False(string.IsNullOrEmpty(cs), "HR_DB_CONNECTION is not set: run the tests with scripts/test.sh");
-            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
-            KDConnectionInfo connInfo = new KDConnectionInfo
-            {
-                ConnectionString = cs, UserID = Guid.NewGuid().ToString(), UserName = "administrator",
-                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
-            };
-            WorkflowRuntime.DbSetting = new DefaultDbSetting(connInfo);
-            return connInfo;
-        }
-
         /// <summary>A designer's definition: the initiator fills in the bill, the approver approves it.</summary>
         private static string Xpdl(string processId, string code, string name, Guid filler, Guid approver)
         {
@@ -77,22 +62,11 @@ namespace Workflow.Tests
             });
         }
 
-        private static Guid AddEmployee(string name)
-        {
-            Guid emp = Guid.NewGuid();
-            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, ?, 1)",
-                DbUtils.MakeGuidInParam("EM_ID", emp), DbUtils.MakeNVarCharInParam("Code", emp.ToString().Substring(0, 8), 50),
-                DbUtils.MakeNVarCharInParam("Name", name, 50));
-            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)",
-                DbUtils.MakeGuidInParam("EmID", emp), DbUtils.MakeGuidInParam("PositionID", Guid.NewGuid()));
-            return emp;
-        }
-
         [Fact]
         public void TheListShowsTheServicesProcessesInUseAndFindsTheServicesOperations()
         {
-            KDConnectionInfo connInfo = Connect();
-            Guid service = Guid.NewGuid(), other = Guid.NewGuid(), table = Guid.NewGuid(), key = Guid.NewGuid(), emp = AddEmployee("Lister");
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
+            Guid service = Guid.NewGuid(), other = Guid.NewGuid(), table = Guid.NewGuid(), key = Guid.NewGuid(), emp = WorkflowDatabase.AddEmployee("Lister");
             DbUtils.RunCommand("INSERT INTO HRMS_Tables (ID, Name, PrimaryKeyID) VALUES (?, 'Leave bills', ?)",
                 DbUtils.MakeGuidInParam("ID", table), DbUtils.MakeGuidInParam("PrimaryKeyID", key));
             DbUtils.RunCommand("INSERT INTO HRMS_Fields (ID, TableID, Name, sys_field_name_) VALUES (?, ?, 'Bill', 'BillID')",
@@ -122,8 +96,8 @@ namespace Workflow.Tests
         [Fact]
         public void ACopyToAnotherServiceIsANewProcessOfThatServiceWithTheGivenNameAndCode()
         {
-            KDConnectionInfo connInfo = Connect();
-            Guid service = Guid.NewGuid(), target = Guid.NewGuid(), emp = AddEmployee("Copier");
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
+            Guid service = Guid.NewGuid(), target = Guid.NewGuid(), emp = WorkflowDatabase.AddEmployee("Copier");
             foreach (Guid s in new[] { service, target })
             {
                 DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, IsUseWorkflow) VALUES (?, 'Copy service', 1)", DbUtils.MakeGuidInParam("ID", s));
@@ -152,9 +126,9 @@ namespace Workflow.Tests
         [Fact]
         public void TheWebServiceStartsTheWageProcessForAnOuterBillAndTheApproverGetsTheWorkItem()
         {
-            KDConnectionInfo connInfo = Connect();
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
             WfClientManager clientManager = new WfClientManager();
-            Guid service = Guid.NewGuid(), emp = AddEmployee("Wage clerk");
+            Guid service = Guid.NewGuid(), emp = WorkflowDatabase.AddEmployee("Wage clerk");
             const string wageProcess = "0bdb0a31-3b5f-477d-82ec-7baa85ae31a6";
             AddProcess(connInfo, wageProcess, "CS03", "Wage approval", service, emp);
             new ProcessManage().ProceDefRelease(connInfo, wageProcess);
@@ -173,8 +147,8 @@ namespace Workflow.Tests
         [Fact]
         public void TheWebServiceCopiesADefinitionAsANewProcessOfTheSameService()
         {
-            KDConnectionInfo connInfo = Connect();
-            Guid service = Guid.NewGuid(), emp = AddEmployee("Copier");
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
+            Guid service = Guid.NewGuid(), emp = WorkflowDatabase.AddEmployee("Copier");
             DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, IsUseWorkflow) VALUES (?, 'Copied service', 1)", DbUtils.MakeGuidInParam("ID", service));
             string source = Guid.NewGuid().ToString();
             AddProcess(connInfo, source, "WS1", "Request", service, emp);
@@ -199,12 +173,12 @@ namespace Workflow.Tests
         [Fact]
         public void AnOldDefinitionIsFoundAndUpgradedToXpdlTheEngineLoads()
         {
-            KDConnectionInfo connInfo = Connect();
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
             string old = Guid.NewGuid().ToString(), released = Guid.NewGuid().ToString();
             Guid service = Guid.NewGuid();
             DbUtils.RunCommand("INSERT INTO t_Wf_DefProcess (FProcessID, FPackageId, FName, FProcessXml, FPublishStatus, FServiceID) VALUES (?, 'Global', 'Old request', 'oldData', 1, ?)",
                 DbUtils.MakeVarCharInParam("FProcessID", old, 36), DbUtils.MakeVarCharInParam("FServiceID", service.ToString(), 36));
-            AddProcess(connInfo, released, "UP1", "Leave", service, AddEmployee("Upgrader"));
+            AddProcess(connInfo, released, "UP1", "Leave", service, WorkflowDatabase.AddEmployee("Upgrader"));
             new ProcessManage().ProceDefRelease(connInfo, released);
             const string codeSql = "SELECT FDocumentHashCode FROM T_WF_RunProcessDef WHERE FProcessId = ?";
             int code = DbUtils.GetInt32Value(DbUtils.RunScalarCommand(codeSql, DbUtils.MakeVarCharInParam("FProcessId", released, 36)));

@@ -21,24 +21,10 @@ namespace Workflow.Tests
     /// </summary>
     public class WorkflowPagesTests
     {
-        private static KDConnectionInfo Connect()
-        {
-            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
-            Assert.False(string.IsNullOrEmpty(cs), "HR_DB_CONNECTION is not set: run the tests with scripts/test.sh");
-            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
-            KDConnectionInfo connInfo = new KDConnectionInfo
-            {
-                ConnectionString = cs, UserID = Guid.NewGuid().ToString(), UserName = "administrator",
-                RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
-            };
-            WorkflowRuntime.DbSetting = new DefaultDbSetting(connInfo);
-            return connInfo;
-        }
-
         [Fact]
         public void ANewServiceHasTheEmployeeVariableAndItsDictionaryTableHasAColumnForEachVariable()
         {
-            Connect();
+            WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
             Kingdee.ERP.HRMS.Human.Service service = ServiceFactory.Instance.CreateService("Request " + Guid.NewGuid(), "requests", 0);
             ProcessServiceVariantFactory.Instance.CloneProcessServiceVariant(service.ID, 0);
             ProcessServiceVariantFactory.Instance.CreateProcessServiceVariant(service.ID, DataType.Decimal, "Amount", "0");
@@ -63,7 +49,7 @@ namespace Workflow.Tests
         [Fact]
         public void AManualOperationsParametersAreReadBackByTheAdapter()
         {
-            KDConnectionInfo connInfo = Connect();
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
             string businessObject = Guid.NewGuid().ToString(), operate = Guid.NewGuid().ToString();
             DbUtils.RunCommand("INSERT INTO T_WF_BusinessObject (FID, FName, FAlias) VALUES (?, 'RequestBill', 'Request bill')",
                 DbUtils.MakeVarCharInParam("FID", businessObject, 36));
@@ -86,7 +72,7 @@ namespace Workflow.Tests
         [Fact]
         public void AnOwnerOfAServicesProcessIsNamedBackAndMovedToAnotherProcessOfTheService()
         {
-            KDConnectionInfo connInfo = Connect();
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
             string service = ServiceFactory.Instance.CreateService("Owned " + Guid.NewGuid(), "owners", 0).ID.ToString();
             string first = Guid.NewGuid().ToString(), second = Guid.NewGuid().ToString(), unit = Guid.NewGuid().ToString();
             foreach (string id in new[] { first, second })
@@ -109,7 +95,7 @@ namespace Workflow.Tests
         [Fact]
         public void AnAccessoryKeepsWhoUploadedIt()
         {
-            Connect();
+            WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
             Guid bill = Guid.NewGuid(), employee = Guid.NewGuid();
             DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, 'Uploader', 1)",
                 DbUtils.MakeGuidInParam("EM_ID", employee), DbUtils.MakeNVarCharInParam("Code", employee.ToString().Substring(0, 8), 50));
