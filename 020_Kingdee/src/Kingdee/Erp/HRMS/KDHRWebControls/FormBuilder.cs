@@ -305,14 +305,7 @@ namespace Kingdee.ERP.HRMS.KDHRWebControls
                     new WfClientManager().Client.GetFirstToolActivityOutMode(ProcessID.ToString(), out first);
                     id = first == null ? null : first.Id;
                 }
-                try
-                {
-                    return string.IsNullOrEmpty(id) ? Guid.Empty : new Guid(id);
-                }
-                catch (FormatException)
-                {
-                    return Guid.Empty;
-                }
+                return ProcessInstanceFactory.ToGuid(id);
             }
         }
 
