@@ -1,12 +1,13 @@
 using System;
+using Kingdee.Erp.Base.Workflow.Common;
 using Kingdee.ERP.HRMS.Base.Workflow;
-using Kingdee.ERP.HRMS.Data;
 
 namespace Kingdee.HR.Base
 {
 	/// <summary>
-	/// 代理模式：代理人代委托人提交工作项时，在 using 块内持有代理设置（Proxy），并把代理人记为该工作项的代理人
-	/// （T_WF_RunAssignment.FAgentID，参与人列表与审批记录按它显示）。代理不存在或未启用时抛出异常。
+	/// 代理模式：代理人代委托人提交工作项时，在 using 块内持有代理设置（Proxy），并交给工作流运行时（WorkflowRuntime.WfProxy）：
+	/// 代理人接收该工作项时，适配器把他记为该工作项的代理人（T_WF_RunAssignment.FAgentID，参与人列表与审批记录按它显示）。
+	/// 代理不存在或未启用时抛出异常。
 	/// </summary>
 	public class ProxyModeLocker : IDisposable
 	{
@@ -19,9 +20,11 @@ namespace Kingdee.HR.Base
 			{
 				throw new InvalidOperationException("Proxy " + proxyId + " is not enabled.");
 			}
-			DbUtils.RunCommand("UPDATE T_WF_RunAssignment SET FAgentID = ? WHERE FID = ?",
-				DbUtils.MakeVarCharInParam("FAgentID", m_proxy.AgentID.ToString(), 36),
-				DbUtils.MakeVarCharInParam("FID", assignmentId, 36));
+			WfProxyInfo wfProxy = new WfProxyInfo();
+			wfProxy.AgentID = m_proxy.AgentID.ToString();
+			wfProxy.PrincipalID = m_proxy.PrincipalID.ToString();
+			wfProxy.AssignmentID = assignmentId;
+			WorkflowRuntime.WfProxy = wfProxy;
 		}
 
 		/// <summary>
@@ -34,6 +37,7 @@ namespace Kingdee.HR.Base
 
 		public void Dispose()
 		{
+			WorkflowRuntime.WfProxy = null;
 		}
 	}
 }

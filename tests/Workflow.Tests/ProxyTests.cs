@@ -121,6 +121,46 @@ namespace Workflow.Tests
             Assert.False(factory.ExistsVariant("Applicant", service));
         }
 
+        /// <summary>
+        /// An agent submitting in the principal's stead (ProxyModeLocker around the submit, as MultiApproveUI/ClientGetData and
+        /// the appraisal service do): the HR adapter records him as the work item's agent when he takes it; after the block
+        /// the runtime holds no proxy.
+        /// </summary>
+        [Fact]
+        public void TheAgentWhoSubmitsInProxyModeIsRecordedOnTheWorkItem()
+        {
+            Guid agentUser = Guid.NewGuid(), id = Guid.NewGuid();
+            WorkflowDatabase.ConnectAs(agentUser.ToString(), "Agent");
+            Guid agent = WorkflowDatabase.AddEmployee("Agent"), principal = WorkflowDatabase.AddEmployee("Principal");
+            WorkflowDatabase.AddUser(agentUser, agent);
+            string process = Guid.NewGuid().ToString();
+            DbUtils.RunCommand(@"INSERT INTO HR_WF_Proxy (FID, FAgentID, FPrincipalID, FStartDate, FEndDate, FCreatorID, FStatus)
+                    VALUES (?, ?, ?, ?, ?, ?, 0)", DbUtils.MakeGuidInParam("FID", id), DbUtils.MakeGuidInParam("FAgentID", agent),
+                DbUtils.MakeGuidInParam("FPrincipalID", principal), DbUtils.MakeDateTimeInParam("FStartDate", DateTime.Today),
+                DbUtils.MakeDateTimeInParam("FEndDate", DateTime.Today.AddDays(7)), DbUtils.MakeGuidInParam("FCreatorID", agentUser));
+            new Proxy().UpdateProxyStatus(ProxyStatus.Enabled, id);
+            Kingdee.Erp.Base.Workflow.Client.WfClient client = new Kingdee.Erp.Base.Workflow.Client.WfClientManager().Client;
+            client.LoadXpdlDocument(@"<Package Id='Global' Name='Global'><Applications><Application Id='app' Name='Bill'><ExtendedAttributes>
+  <ExtendedAttribute Name='Url'>Leave/Bill.aspx</ExtendedAttribute><ExtendedAttribute Name='Operate'>Approve</ExtendedAttribute></ExtendedAttributes></Application></Applications>
+  <Participants><Participant Id='p' Name='Principal'><ParticipantType Type='Employee'/><ExtendedAttributes><ExtendedAttribute Name='ParterId'>" + principal + @"</ExtendedAttribute></ExtendedAttributes></Participant></Participants>
+  <WorkflowProcesses><WorkflowProcess Id='" + process + @"' Name='Leave'><ProcessHeader><ValidFrom>2000-01-01</ValidFrom><ValidTo>2099-12-31</ValidTo></ProcessHeader>
+  <Activities><Activity Id='a-start' Name='Start' Type='start'/><Activity Id='a-approve' Name='Approve' Type='manpower'><Implementation><Tool Id='app' Type='APPLICATION'/></Implementation><Performer>p</Performer></Activity>
+  <Activity Id='a-end' Name='End' Type='end'/></Activities><Transitions><Transition Id='t-1' From='a-start' To='a-approve'/><Transition Id='t-2' From='a-approve' To='a-end'/></Transitions>
+  <ExtendedAttributes><ExtendedAttribute Name='StartActivity'>a-start</ExtendedAttribute></ExtendedAttributes></WorkflowProcess></WorkflowProcesses></Package>");
+            Kingdee.Erp.Base.Workflow.Client.ProcessInstance instance = client.CreateProcessInstance("Global", process);
+            instance.Start();
+            string item = client.GetWorkItemListByProcInst(instance.Id)[0].Id;
+
+            using (new Kingdee.HR.Base.ProxyModeLocker(id.ToString(), item))
+            {
+                client.CompleteAssignment(item);
+            }
+
+            Assert.Equal(agent, DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT FAgentID FROM T_WF_RunAssignment WHERE FID = ?",
+                DbUtils.MakeVarCharInParam("FID", item, 36))));
+            Assert.Null(Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.WfProxy);
+        }
+
         private static void Connect()
         {
             string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
