@@ -145,7 +145,7 @@ namespace Kingdee.Erp.Base.Workflow
 			copyParams["ValidFrom"] = source.ValidFrom == DateTime.MinValue ? DateTime.Today : source.ValidFrom;
 			copyParams["ValidTo"] = source.ValidTo == DateTime.MinValue ? new DateTime(2099, 12, 31) : source.ValidTo;
 			copyParams["SourceFormId"] = source.FormId;
-			copyParams["AuthorId"] = connInfo == null ? "" : connInfo.UserID;
+			copyParams["AuthorId"] = connInfo.UserID;
 			copyParams["CreateDate"] = DateTime.Now;
 			copyParams["CultureName"] = "zh-chs";
 			copyParams["IsCopyWFForm"] = true;
