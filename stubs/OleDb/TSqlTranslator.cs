@@ -51,7 +51,6 @@ namespace Stubs.OleDb
         {
             TranslatedSql result = new TranslatedSql();
             List<Token> tokens = Tokenize(sql ?? string.Empty, result);
-            tokens = IfExistsToWhere(tokens);
             SplitStatements(tokens);
             IdentityColumns(tokens);
             InlineDeclaredVariables(tokens);
@@ -188,57 +187,6 @@ namespace Stubs.OleDb
             return -1;
         }
         #endregion
-
-        /// <summary>
-        /// A batch IF [NOT] EXISTS (q) s1 [ELSE s2] of UPDATE or DELETE statements: s1 runs where the condition holds
-        /// (AND EXISTS (q) added to its WHERE, or a WHERE EXISTS (q)) and s2 where it does not. Markers keep their names.
-        /// </summary>
-        static List<Token> IfExistsToWhere(List<Token> t)
-        {
-            int i = NextSignificant(t, -1);
-            if (i < 0 || !t[i].Is("if")) return t;
-            int e = NextSignificant(t, i);
-            bool not = e >= 0 && t[e].Is("not");
-            if (not) e = NextSignificant(t, e);
-            int open = e < 0 || !t[e].Is("exists") ? -1 : NextSignificant(t, e);
-            int close = open < 0 || !t[open].IsPunct("(") ? -1 : Close(t, open);
-            if (close < 0) return t;
-            List<Token> cond = t.GetRange(open, close - open + 1);
-            List<List<Token>> parts = new List<List<Token>> { new List<Token>() };
-            int depth = 0;
-            for (int k = close + 1; k < t.Count; k++)
-            {
-                if (t[k].IsPunct("(")) depth++;
-                else if (t[k].IsPunct(")")) depth--;
-                if (depth == 0 && t[k].Is("else")) { parts.Add(new List<Token>()); continue; }
-                parts[parts.Count - 1].Add(t[k]);
-            }
-            List<Token> result = new List<Token>();
-            for (int p = 0; p < parts.Count; p++)
-            {
-                List<Token> part = parts[p];
-                int first = NextSignificant(part, -1), where = -1;
-                if (first < 0 || !(part[first].Is("update") || part[first].Is("delete"))) return t;
-                depth = 0;
-                for (int k = 0; k < part.Count; k++)
-                {
-                    if (part[k].IsPunct("(")) depth++;
-                    else if (part[k].IsPunct(")")) depth--;
-                    else if (depth == 0 && part[k].Is("where")) where = k;
-                }
-                while (part.Count > 0 && (part[part.Count - 1].Kind == TokenKind.Space || part[part.Count - 1].IsPunct(";"))) part.RemoveAt(part.Count - 1);
-                if (where >= 0) { part.Insert(where + 1, new Token(TokenKind.Punct, "(")); part.Add(new Token(TokenKind.Punct, ")")); }
-                part.Add(new Token(TokenKind.Space, " "));
-                part.Add(new Token(TokenKind.Word, where >= 0 ? "AND" : "WHERE"));
-                part.Add(new Token(TokenKind.Space, " "));
-                if (not == (p == 0)) { part.Add(new Token(TokenKind.Word, "NOT")); part.Add(new Token(TokenKind.Space, " ")); }
-                part.Add(new Token(TokenKind.Word, "EXISTS"));
-                part.AddRange(cond.ConvertAll(x => new Token(x.Kind, x.Value)));
-                if (p > 0) result.Add(new Token(TokenKind.Punct, ";"));
-                result.AddRange(part);
-            }
-            return result;
-        }
 
         /// <summary>
         /// T-SQL runs the statements of a batch one after the other without ';' between them;
