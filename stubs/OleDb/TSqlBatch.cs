@@ -71,7 +71,7 @@ namespace Stubs.OleDb
             Results = results ?? new DataSet();
         }
 
-        /// <summary>Whether the T-SQL is a procedural batch: IF, WHILE, RETURN, BEGIN … END, EXEC (…) or SET @v.</summary>
+        /// <summary>Whether the T-SQL is a procedural batch: DECLARE, IF, WHILE, RETURN, BEGIN … END, EXEC (…) or SET @v.</summary>
         public static bool IsProcedural(string sql)
         {
             List<Token> t = TSqlTranslator.Tokenize(sql ?? string.Empty, new TranslatedSql());
@@ -82,7 +82,7 @@ namespace Stubs.OleDb
                 else if (t[i].IsPunct(")")) depth--;
                 if (depth != 0 || t[i].Kind != TokenKind.Word) continue;
                 int next = TSqlTranslator.NextSignificant(t, i);
-                if (IsIf(t, i) || t[i].Is("while") || t[i].Is("return")) return true;
+                if (t[i].Is("declare") || IsIf(t, i) || t[i].Is("while") || t[i].Is("return")) return true;
                 if ((t[i].Is("exec") || t[i].Is("execute")) && next >= 0 && t[next].IsPunct("(")) return true;
                 if (t[i].Is("set") && next >= 0 && IsVariable(t[next])) return true;
                 if (t[i].Is("begin") && !(next >= 0 && (t[next].Is("tran") || t[next].Is("transaction")))) return true;

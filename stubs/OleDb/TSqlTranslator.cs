@@ -2,8 +2,8 @@
 // program sends into PostgreSQL. Only what cannot be a function in db/schema/00-functions.sql is
 // rewritten here: ? markers, [names], top n, isnull, convert, cast types, date parts, #temp
 // tables, identity columns, char(n), @@identity, SET TRANSACTION, dbo. prefixes, CLUSTERED and
-// ON [PRIMARY] of a key, and statements of a batch without ';'. Procedural batches (IF, WHILE,
-// SET @v, EXEC (…)) run through TSqlBatch.
+// ON [PRIMARY] of a key, and statements of a batch without ';'. Procedural batches (DECLARE, IF,
+// WHILE, SET @v, EXEC (…)) run through TSqlBatch.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -53,7 +53,6 @@ namespace Stubs.OleDb
             List<Token> tokens = Tokenize(sql ?? string.Empty, result);
             SplitStatements(tokens);
             IdentityColumns(tokens);
-            InlineDeclaredVariables(tokens);
             Rewrite(tokens, result);
             MoveTopToLimit(tokens);
             SelectAssignments(tokens, result);
@@ -225,62 +224,6 @@ namespace Stubs.OleDb
                 first = w;
                 values = false;
                 selected = w == "select";
-            }
-        }
-
-        /// <summary>
-        /// A batch that declares variables (DECLARE @v type), sets them from a query (SELECT @v = expr FROM ...) and
-        /// then uses them: each use becomes the query as a scalar subquery, (select expr from ... limit 1), and the
-        /// DECLARE and SELECT @v statements are dropped. Markers keep their names, so the parameters still bind.
-        /// </summary>
-        static void InlineDeclaredVariables(List<Token> t)
-        {
-            List<List<Token>> statements = new List<List<Token>>();
-            List<Token> current = new List<Token>();
-            int depth = 0;
-            foreach (Token tok in t)
-            {
-                if (tok.IsPunct("(")) depth++;
-                else if (tok.IsPunct(")")) depth--;
-                if (depth == 0 && tok.IsPunct(";")) { statements.Add(current); current = new List<Token>(); continue; }
-                current.Add(tok);
-            }
-            statements.Add(current);
-            HashSet<string> declared = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            foreach (List<Token> st in statements)
-            {
-                int first = NextSignificant(st, -1);
-                if (first < 0 || !st[first].Is("declare")) continue;
-                foreach (Token tok in st)
-                    if (tok.Kind == TokenKind.Word && tok.Value.StartsWith("@", StringComparison.Ordinal) && !tok.Value.StartsWith("@@", StringComparison.Ordinal)) declared.Add(tok.Value);
-                st.Clear();
-            }
-            if (declared.Count == 0) return;
-            Dictionary<string, List<Token>> values = new Dictionary<string, List<Token>>(StringComparer.OrdinalIgnoreCase);
-            foreach (List<Token> st in statements)
-            {
-                int first = NextSignificant(st, -1);
-                int name = first < 0 ? -1 : NextSignificant(st, first);
-                int eq = name < 0 ? -1 : NextSignificant(st, name);
-                if (eq < 0 || !st[first].Is("select") || !declared.Contains(st[name].Value) || !st[eq].IsPunct("=")) continue;
-                List<Token> query = new List<Token> { new Token(TokenKind.Punct, "("), new Token(TokenKind.Word, "select"), new Token(TokenKind.Space, " ") };
-                query.AddRange(st.GetRange(eq + 1, st.Count - eq - 1));
-                query.AddRange(new[] { new Token(TokenKind.Space, " "), new Token(TokenKind.Word, "limit"), new Token(TokenKind.Space, " "),
-                    new Token(TokenKind.Number, "1"), new Token(TokenKind.Punct, ")") });
-                values[st[name].Value] = query;
-                st.Clear();
-            }
-            t.Clear();
-            foreach (List<Token> st in statements)
-            {
-                if (NextSignificant(st, -1) < 0) continue;
-                if (t.Count > 0) t.Add(new Token(TokenKind.Punct, ";"));
-                foreach (Token tok in st)
-                {
-                    List<Token> query;
-                    if (tok.Kind == TokenKind.Word && values.TryGetValue(tok.Value, out query)) t.AddRange(query);
-                    else t.Add(tok);
-                }
             }
         }
 
