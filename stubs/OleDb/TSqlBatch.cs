@@ -25,7 +25,7 @@ namespace Stubs.OleDb
             public object Value = DBNull.Value;
         }
 
-        /// <summary>A statement: plain, declare, set, assign (select @v = …), exec, return, skip; if and while
+        /// <summary>A statement: plain, declare, set, assign (select @v = …), exec, return; if and while
         /// (Tokens their condition, Children their statement and the else statement); block (BEGIN … END).</summary>
         sealed class Node
         {
@@ -35,11 +35,10 @@ namespace Stubs.OleDb
         }
 
         static readonly HashSet<string> ControlWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-            { "begin", "end", "if", "else", "while", "declare", "exec", "execute", "return", "print" };
+            { "begin", "end", "if", "else", "while", "declare", "exec", "return" };
 
-        /// <summary>The words after which IF is PostgreSQL's own (create table if not exists, add column if not exists …).</summary>
-        static readonly HashSet<string> ObjectWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
-            { "table", "column", "index", "view", "sequence", "schema", "function", "trigger", "type", "constraint", "domain", "extension" };
+        /// <summary>The words after which IF is PostgreSQL's own (create table if not exists, add column if not exists).</summary>
+        static readonly HashSet<string> ObjectWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "table", "column" };
 
         static bool IsIf(List<Token> t, int i)
         {
@@ -83,7 +82,7 @@ namespace Stubs.OleDb
                 if (depth != 0 || t[i].Kind != TokenKind.Word) continue;
                 int next = TSqlTranslator.NextSignificant(t, i);
                 if (t[i].Is("declare") || IsIf(t, i) || t[i].Is("while") || t[i].Is("return")) return true;
-                if ((t[i].Is("exec") || t[i].Is("execute")) && next >= 0 && t[next].IsPunct("(")) return true;
+                if (t[i].Is("exec") && next >= 0 && t[next].IsPunct("(")) return true;
                 if (t[i].Is("set") && next >= 0 && IsVariable(t[next])) return true;
                 if (t[i].Is("begin") && !(next >= 0 && (t[next].Is("tran") || t[next].Is("transaction")))) return true;
             }
@@ -176,8 +175,7 @@ namespace Stubs.OleDb
                 }
             }
             else if (w.Is("declare") || w.Is("return")) n.Kind = w.Value.ToLowerInvariant();
-            else if (w.Is("print") || w.Is("end") || w.Is("else")) n.Kind = "skip";
-            else if ((w.Is("exec") || w.Is("execute")) && next >= 0 && st[next].IsPunct("(")) n.Kind = "exec";
+            else if (w.Is("exec") && next >= 0 && st[next].IsPunct("(")) n.Kind = "exec";
             else if (w.Is("set") && next >= 0 && IsVariable(st[next])) n.Kind = "set";
             else if (w.Is("select") && next >= 0 && IsVariable(st[next]))
             {
@@ -250,7 +248,7 @@ namespace Stubs.OleDb
             }
         }
 
-        /// <summary>DECLARE @a type [= value], @b type …: a variable keeps its value when its DECLARE runs again (in a loop).</summary>
+        /// <summary>DECLARE @a [AS] type, @b type …: a variable keeps its value when its DECLARE runs again (in a loop).</summary>
         void Declare(List<Token> t)
         {
             int depth = 0, start = 0;
@@ -265,34 +263,24 @@ namespace Stubs.OleDb
                 if (name < 0) continue;
                 int type = TSqlTranslator.NextSignificant(part, name);
                 if (type >= 0 && part[type].Is("as")) type = TSqlTranslator.NextSignificant(part, type);
-                string variable = part[name].Value;
-                if (!m_variables.ContainsKey(variable))
-                {
-                    Variable v = new Variable();
-                    v.Type = TypeOf(part[type].Value);
-                    int open = TSqlTranslator.NextSignificant(part, type);
-                    int length;
-                    if (open >= 0 && part[open].IsPunct("(") && int.TryParse(part[TSqlTranslator.NextSignificant(part, open)].Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out length))
-                        v.Length = length;
-                    m_variables.Add(variable, v);
-                }
-                for (int e = type; e < part.Count; e++)
-                    if (part[e].IsPunct("=")) { Assign(variable, Evaluate(part.GetRange(e + 1, part.Count - e - 1))); break; }
+                if (m_variables.ContainsKey(part[name].Value)) continue;
+                Variable v = new Variable();
+                v.Type = TypeOf(part[type].Value);
+                int open = TSqlTranslator.NextSignificant(part, type);
+                int length;
+                if (open >= 0 && part[open].IsPunct("(") && int.TryParse(part[TSqlTranslator.NextSignificant(part, open)].Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out length))
+                    v.Length = length;
+                m_variables.Add(part[name].Value, v);
             }
         }
 
+        /// <summary>The types the batches declare: int, bit and strings (nvarchar, varchar).</summary>
         static NpgsqlDbType TypeOf(string tsqlType)
         {
             switch (tsqlType.ToLowerInvariant())
             {
-                case "int": case "integer": return NpgsqlDbType.Integer;
-                case "bigint": return NpgsqlDbType.Bigint;
-                case "smallint": case "tinyint": return NpgsqlDbType.Smallint;
+                case "int": return NpgsqlDbType.Integer;
                 case "bit": return NpgsqlDbType.Boolean;
-                case "uniqueidentifier": return NpgsqlDbType.Uuid;
-                case "datetime": case "smalldatetime": case "date": return NpgsqlDbType.Timestamp;
-                case "float": case "real": return NpgsqlDbType.Double;
-                case "decimal": case "numeric": case "money": case "smallmoney": return NpgsqlDbType.Numeric;
                 default: return NpgsqlDbType.Text;
             }
         }
@@ -308,13 +296,7 @@ namespace Stubs.OleDb
             switch (v.Type)
             {
                 case NpgsqlDbType.Integer: v.Value = Convert.ToInt32(value, inv); break;
-                case NpgsqlDbType.Bigint: v.Value = Convert.ToInt64(value, inv); break;
-                case NpgsqlDbType.Smallint: v.Value = Convert.ToInt16(value, inv); break;
                 case NpgsqlDbType.Boolean: v.Value = Convert.ToBoolean(value, inv); break;
-                case NpgsqlDbType.Uuid: v.Value = value is Guid ? value : new Guid(Convert.ToString(value, inv)); break;
-                case NpgsqlDbType.Timestamp: v.Value = Convert.ToDateTime(value, inv); break;
-                case NpgsqlDbType.Double: v.Value = Convert.ToDouble(value, inv); break;
-                case NpgsqlDbType.Numeric: v.Value = Convert.ToDecimal(value, inv); break;
                 default:
                     string s = Convert.ToString(value, inv);
                     v.Value = v.Length > 0 && s.Length > v.Length ? s.Substring(0, v.Length) : s;
