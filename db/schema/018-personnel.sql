@@ -260,6 +260,16 @@ create table if not exists HM_EM_SkillInfo (ID uuid primary key default newid(),
   IsDefaultSingletonValue int default 1);
 alter table HM_EmployeesAddInfo add column if not exists FCostCenterID uuid, add column if not exists WorkAddress uuid,
   add column if not exists OtherUnit uuid;
+-- The right of the new-employee page (NewEmployee: positions it may fill), given to the common user's position over 总公司
+-- (推断, as the lists' rights in 018-report.sql).
+insert into HRMS_Permissions (ID, Name, RightType) values ('D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '新建职员', 1) on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C'
+  where not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
+    and R.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201',
+  'D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101'
+  where not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
+    and G.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');
 -- The contract management list's right (539FA153…), given to the common user's position over 总公司 (推断, as the new-employee right).
 insert into HRMS_Permissions (ID, Name, RightType) values ('539FA153-B9FD-4270-9939-E9E13F5E347A', '职员合同管理', 1) on conflict (ID) do nothing;
 insert into HRMS_PositionRight (PositionID, RightID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '539FA153-B9FD-4270-9939-E9E13F5E347A'

@@ -56,7 +56,7 @@ alter table HM_EM_OutOfPositionManageUnit add column if not exists EmployeeName 
   add column if not exists UnitName varchar(200), add column if not exists UnitCode varchar(400);
 
 -- The dimission bill as the dimission list reads it (its type and unit name, its reason from HM_EM_Code_DimmissionReason),
--- and the retirement bill's type (Wf_biz_RetireType), reason, unit name and date.
+-- and the retirement bill's type (Wf_biz_RetireType), reason and unit name.
 alter table Wf_biz_DimissionInfo add column if not exists DimissionType varchar(100), add column if not exists UnitName varchar(200);
 create or replace view HR_V_Wf_Dimission as
 select d.ID, d.EM_ID, d.DimissionDate, d.Reason, d.DimissionType, d.UnitName, m.OutOfPositionType
@@ -64,7 +64,7 @@ from Wf_biz_DimissionInfo d
 left join HM_EM_OutOfPositionManageUnit m on m.ProcessID = d.ID and m.IsCurStatus = 1;
 create table if not exists Wf_biz_RetireType (ID uuid primary key, Name varchar(100));
 alter table Wf_biz_RetireInfo add column if not exists typeid uuid, add column if not exists RetireReason uuid,
-  add column if not exists Unit varchar(200), add column if not exists RetireDate timestamp;
+  add column if not exists Unit varchar(200);
 
 -- The employees of the staff appraisal solutions (Report/EmployeeSolutions): a performer is an employee (FObjectType 0)
 -- or the holders of a position (1); one row for each period of the solution (Period: its name, or its description when
@@ -595,16 +595,6 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000025', null, '默认方案', 'PositionCompetencyView', true,
    '<Schema><Select/><Where/><Order/><Advance>~~B5D0A0E1-39A1-4C39-8A11-100000000002~沟通能力</Advance><StatMode/><From><FromTable>HR_V_PositonCompetencyResultView</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
--- The right of the new-employee page (NewEmployee: positions it may fill), given to the common user's position over 总公司
--- (推断, as the lists' rights in 018-report.sql).
-insert into HRMS_Permissions (ID, Name, RightType) values ('D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '新建职员', 1) on conflict (ID) do nothing;
-insert into HRMS_PositionRight (PositionID, RightID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C'
-  where not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
-    and R.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');
-insert into HRMS_PositionRight_Range (PositionID, RightID, Range) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201',
-  'D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101'
-  where not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
-    and G.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');
 
 -- The issued objectives and interview confirmations of each employee that a staff solution names, or that holds a post it
 -- names, in each of its periods (AppraisalInterviewTrackReport: v_HR_ReportAppraisalInterviewTrack, from the columns its given
