@@ -260,25 +260,19 @@ create table if not exists HM_EM_SkillInfo (ID uuid primary key default newid(),
   IsDefaultSingletonValue int default 1);
 alter table HM_EmployeesAddInfo add column if not exists FCostCenterID uuid, add column if not exists WorkAddress uuid,
   add column if not exists OtherUnit uuid;
--- The right of the new-employee page (NewEmployee: positions it may fill), given to the common user's position over 总公司
--- (推断, as the lists' rights in 018-report.sql).
-insert into HRMS_Permissions (ID, Name, RightType) values ('D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '新建职员', 1) on conflict (ID) do nothing;
-insert into HRMS_PositionRight (PositionID, RightID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C'
-  where not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
-    and R.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');
-insert into HRMS_PositionRight_Range (PositionID, RightID, Range) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201',
-  'D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101'
-  where not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
-    and G.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');
--- The contract management list's right (539FA153…), given to the common user's position over 总公司 (推断, as the new-employee right).
-insert into HRMS_Permissions (ID, Name, RightType) values ('539FA153-B9FD-4270-9939-E9E13F5E347A', '职员合同管理', 1) on conflict (ID) do nothing;
-insert into HRMS_PositionRight (PositionID, RightID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '539FA153-B9FD-4270-9939-E9E13F5E347A'
-  where not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
-    and R.RightID = '539FA153-B9FD-4270-9939-E9E13F5E347A');
-insert into HRMS_PositionRight_Range (PositionID, RightID, Range) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201',
-  '539FA153-B9FD-4270-9939-E9E13F5E347A', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101'
-  where not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
-    and G.RightID = '539FA153-B9FD-4270-9939-E9E13F5E347A');
+-- The rights of the new-employee page (NewEmployee: positions it may fill) and of the contract management list (539FA153…),
+-- given to the common user's position over 总公司 (推断, as the lists' rights in 018-report.sql).
+insert into HRMS_Permissions (ID, Name, RightType) values ('D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '新建职员', 1),
+  ('539FA153-B9FD-4270-9939-E9E13F5E347A', '职员合同管理', 1) on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID)
+  select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', P.ID from HRMS_Permissions P
+  where P.ID in ('D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '539FA153-B9FD-4270-9939-E9E13F5E347A')
+  and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = P.ID);
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
+  select R.PositionID, R.RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
+  where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
+  and R.RightID in ('D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '539FA153-B9FD-4270-9939-E9E13F5E347A')
+  and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
 insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
   ('B5D0A0E1-39A1-4C39-8A11-0000000035C1', null, '默认方案', 'HTGL', true,
    '<Schema><Select><Field tableName="s__HM_Employees" sysName="Code" showName="职员代码" refTable="" refField="" showField=""/><Field tableName="s__HM_Employees" sysName="Name" showName="姓名" refTable="" refField="" showField=""/><Field tableName="s__ORG_Unit" sysName="Name" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="SerialNo" showName="合同编号" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="BeginDate" showName="合同开始日期" refTable="" refField="" showField=""/><Field tableName="s__HM_EM_Contracts" sysName="EndDate" showName="合同结束日期" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~~false</Advance><StatMode/></Schema>', 1, 'zh-chs')
