@@ -485,19 +485,20 @@ left join ORG_Unit U on U.ID = PO.UnitID
 where O.DutyID is not null;
 
 -- The rights the appraisal lists ask for beyond 考核报表 (推断, as above): the employees' and units' business data
--- (ActualDetailList) and the entered results (AppraisalResultReport).
+-- (ActualDetailList), the entered results (AppraisalResultReport) and the custom 360° progress (EmpCustomSurveyReport:
+-- WebUtils.GetPermissionCode 697CF6D7…; its name from the list's title).
 insert into HRMS_Permissions (ID, Name, RightType) values
   ('E789063F-073F-4E0C-9DC2-7EC9C1B7F940', '人员业务数据报表', 1), ('6612619C-60C2-42B3-B3D3-CB325D61D927', '组织业务数据报表', 1),
-  ('2D2F9636-7A14-4DDB-BE18-9678B70D6364', '录入考核结果', 1)
+  ('2D2F9636-7A14-4DDB-BE18-9678B70D6364', '录入考核结果', 1), ('697CF6D7-E83A-4010-91F0-87C17001FD69', '360度自选评估进度跟踪', 1)
   on conflict (ID) do nothing;
 insert into HRMS_PositionRight (PositionID, RightID)
   select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', P.ID from HRMS_Permissions P where P.ID in ('E789063F-073F-4E0C-9DC2-7EC9C1B7F940',
-    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364')
+    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364', '697CF6D7-E83A-4010-91F0-87C17001FD69')
   and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = P.ID);
 insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
   select R.PositionID, R.RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
   where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID in ('E789063F-073F-4E0C-9DC2-7EC9C1B7F940',
-    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364')
+    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364', '697CF6D7-E83A-4010-91F0-87C17001FD69')
   and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
 
 -- The system default scheme of each appraisal report list (推断, as above: the fields of its view with the captions the page
@@ -682,13 +683,3 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-00000039D006', null, '默认方案', 'AppraisalLevelStatistics', true,
    '<Schema><Select><Field tableName="#result" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="#result" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="#result" sysName="OrgName" showName="所属组织单元" refTable="" refField="" showField=""/><Field tableName="#result" sysName="JOBCLASSNAME" showName="职级" refTable="" refField="" showField=""/><Field tableName="#result" sysName="PERJOBCLASSNUM" showName="参与考核人数" refTable="" refField="" showField=""/><Field tableName="#result" sysName="ObjectiveStatus" showName="考核状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~</Advance><StatMode>false~</StatMode><From><FromTable>#result</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
-
--- The right the custom 360° progress list asks for (EmpCustomSurveyReport: WebUtils.GetPermissionCode 697CF6D7…), given to the
--- common user's position over 总公司 as the other appraisal rights (its name 推断, from the list's title).
-insert into HRMS_Permissions (ID, Name, RightType) values ('697CF6D7-E83A-4010-91F0-87C17001FD69', '360度自选评估进度跟踪', 1)
-  on conflict (ID) do nothing;
-insert into HRMS_PositionRight (PositionID, RightID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '697CF6D7-E83A-4010-91F0-87C17001FD69')
-  on conflict do nothing;
-insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
-  values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '697CF6D7-E83A-4010-91F0-87C17001FD69', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101')
-  on conflict do nothing;
