@@ -56,7 +56,7 @@ alter table HM_EM_OutOfPositionManageUnit add column if not exists EmployeeName 
   add column if not exists UnitName varchar(200), add column if not exists UnitCode varchar(400);
 
 -- The dimission bill as the dimission list reads it (its type and unit name, its reason from HM_EM_Code_DimmissionReason),
--- and the retirement bill's type (Wf_biz_RetireType), reason, unit name and date.
+-- and the retirement bill's type (Wf_biz_RetireType), reason and unit name.
 alter table Wf_biz_DimissionInfo add column if not exists DimissionType varchar(100), add column if not exists UnitName varchar(200);
 create or replace view HR_V_Wf_Dimission as
 select d.ID, d.EM_ID, d.DimissionDate, d.Reason, d.DimissionType, d.UnitName, m.OutOfPositionType
@@ -64,7 +64,7 @@ from Wf_biz_DimissionInfo d
 left join HM_EM_OutOfPositionManageUnit m on m.ProcessID = d.ID and m.IsCurStatus = 1;
 create table if not exists Wf_biz_RetireType (ID uuid primary key, Name varchar(100));
 alter table Wf_biz_RetireInfo add column if not exists typeid uuid, add column if not exists RetireReason uuid,
-  add column if not exists Unit varchar(200), add column if not exists RetireDate timestamp;
+  add column if not exists Unit varchar(200);
 
 -- The employees of the staff appraisal solutions (Report/EmployeeSolutions): a performer is an employee (FObjectType 0)
 -- or the holders of a position (1); one row for each period of the solution (Period: its name, or its description when
@@ -485,19 +485,20 @@ left join ORG_Unit U on U.ID = PO.UnitID
 where O.DutyID is not null;
 
 -- The rights the appraisal lists ask for beyond 考核报表 (推断, as above): the employees' and units' business data
--- (ActualDetailList) and the entered results (AppraisalResultReport).
+-- (ActualDetailList), the entered results (AppraisalResultReport) and the custom 360° progress (EmpCustomSurveyReport:
+-- WebUtils.GetPermissionCode 697CF6D7…; its name from the list's title).
 insert into HRMS_Permissions (ID, Name, RightType) values
   ('E789063F-073F-4E0C-9DC2-7EC9C1B7F940', '人员业务数据报表', 1), ('6612619C-60C2-42B3-B3D3-CB325D61D927', '组织业务数据报表', 1),
-  ('2D2F9636-7A14-4DDB-BE18-9678B70D6364', '录入考核结果', 1)
+  ('2D2F9636-7A14-4DDB-BE18-9678B70D6364', '录入考核结果', 1), ('697CF6D7-E83A-4010-91F0-87C17001FD69', '360度自选评估进度跟踪', 1)
   on conflict (ID) do nothing;
 insert into HRMS_PositionRight (PositionID, RightID)
   select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', P.ID from HRMS_Permissions P where P.ID in ('E789063F-073F-4E0C-9DC2-7EC9C1B7F940',
-    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364')
+    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364', '697CF6D7-E83A-4010-91F0-87C17001FD69')
   and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = P.ID);
 insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
   select R.PositionID, R.RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
   where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID in ('E789063F-073F-4E0C-9DC2-7EC9C1B7F940',
-    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364')
+    '6612619C-60C2-42B3-B3D3-CB325D61D927', '2D2F9636-7A14-4DDB-BE18-9678B70D6364', '697CF6D7-E83A-4010-91F0-87C17001FD69')
   and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
 
 -- The system default scheme of each appraisal report list (推断, as above: the fields of its view with the captions the page
@@ -595,16 +596,6 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000025', null, '默认方案', 'PositionCompetencyView', true,
    '<Schema><Select/><Where/><Order/><Advance>~~B5D0A0E1-39A1-4C39-8A11-100000000002~沟通能力</Advance><StatMode/><From><FromTable>HR_V_PositonCompetencyResultView</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
--- The right of the new-employee page (NewEmployee: positions it may fill), given to the common user's position over 总公司
--- (推断, as the lists' rights in 018-report.sql).
-insert into HRMS_Permissions (ID, Name, RightType) values ('D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '新建职员', 1) on conflict (ID) do nothing;
-insert into HRMS_PositionRight (PositionID, RightID) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C'
-  where not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
-    and R.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');
-insert into HRMS_PositionRight_Range (PositionID, RightID, Range) select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201',
-  'D6388136-CC5E-43D9-B5A2-393FF0D2D10C', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101'
-  where not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201'
-    and G.RightID = 'D6388136-CC5E-43D9-B5A2-393FF0D2D10C');
 
 -- The issued objectives and interview confirmations of each employee that a staff solution names, or that holds a post it
 -- names, in each of its periods (AppraisalInterviewTrackReport: v_HR_ReportAppraisalInterviewTrack, from the columns its given
@@ -692,13 +683,3 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-00000039D006', null, '默认方案', 'AppraisalLevelStatistics', true,
    '<Schema><Select><Field tableName="#result" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="#result" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="#result" sysName="OrgName" showName="所属组织单元" refTable="" refField="" showField=""/><Field tableName="#result" sysName="JOBCLASSNAME" showName="职级" refTable="" refField="" showField=""/><Field tableName="#result" sysName="PERJOBCLASSNUM" showName="参与考核人数" refTable="" refField="" showField=""/><Field tableName="#result" sysName="ObjectiveStatus" showName="考核状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~</Advance><StatMode>false~</StatMode><From><FromTable>#result</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
-
--- The right the custom 360° progress list asks for (EmpCustomSurveyReport: WebUtils.GetPermissionCode 697CF6D7…), given to the
--- common user's position over 总公司 as the other appraisal rights (its name 推断, from the list's title).
-insert into HRMS_Permissions (ID, Name, RightType) values ('697CF6D7-E83A-4010-91F0-87C17001FD69', '360度自选评估进度跟踪', 1)
-  on conflict (ID) do nothing;
-insert into HRMS_PositionRight (PositionID, RightID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '697CF6D7-E83A-4010-91F0-87C17001FD69')
-  on conflict do nothing;
-insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
-  values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '697CF6D7-E83A-4010-91F0-87C17001FD69', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101')
-  on conflict do nothing;

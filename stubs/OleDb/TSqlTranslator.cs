@@ -2,8 +2,8 @@
 // program sends into PostgreSQL. Only what cannot be a function in db/schema/00-functions.sql is
 // rewritten here: ? markers, [names], top n, isnull, convert, cast types, date parts, #temp
 // tables, identity columns, char(n), @@identity, SET TRANSACTION, dbo. prefixes, CLUSTERED and
-// ON [PRIMARY] of a key, and statements of a batch without ';'. Procedural batches (IF, WHILE,
-// SET @v, EXEC (…)) run through TSqlBatch.
+// ON [PRIMARY] of a key, and statements of a batch without ';'. Procedural batches (DECLARE, IF,
+// WHILE, SET @v, EXEC (…)) run through TSqlBatch.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -51,10 +51,8 @@ namespace Stubs.OleDb
         {
             TranslatedSql result = new TranslatedSql();
             List<Token> tokens = Tokenize(sql ?? string.Empty, result);
-            tokens = IfExistsToWhere(tokens);
             SplitStatements(tokens);
             IdentityColumns(tokens);
-            InlineDeclaredVariables(tokens);
             Rewrite(tokens, result);
             MoveTopToLimit(tokens);
             SelectAssignments(tokens, result);
@@ -190,57 +188,6 @@ namespace Stubs.OleDb
         #endregion
 
         /// <summary>
-        /// A batch IF [NOT] EXISTS (q) s1 [ELSE s2] of UPDATE or DELETE statements: s1 runs where the condition holds
-        /// (AND EXISTS (q) added to its WHERE, or a WHERE EXISTS (q)) and s2 where it does not. Markers keep their names.
-        /// </summary>
-        static List<Token> IfExistsToWhere(List<Token> t)
-        {
-            int i = NextSignificant(t, -1);
-            if (i < 0 || !t[i].Is("if")) return t;
-            int e = NextSignificant(t, i);
-            bool not = e >= 0 && t[e].Is("not");
-            if (not) e = NextSignificant(t, e);
-            int open = e < 0 || !t[e].Is("exists") ? -1 : NextSignificant(t, e);
-            int close = open < 0 || !t[open].IsPunct("(") ? -1 : Close(t, open);
-            if (close < 0) return t;
-            List<Token> cond = t.GetRange(open, close - open + 1);
-            List<List<Token>> parts = new List<List<Token>> { new List<Token>() };
-            int depth = 0;
-            for (int k = close + 1; k < t.Count; k++)
-            {
-                if (t[k].IsPunct("(")) depth++;
-                else if (t[k].IsPunct(")")) depth--;
-                if (depth == 0 && t[k].Is("else")) { parts.Add(new List<Token>()); continue; }
-                parts[parts.Count - 1].Add(t[k]);
-            }
-            List<Token> result = new List<Token>();
-            for (int p = 0; p < parts.Count; p++)
-            {
-                List<Token> part = parts[p];
-                int first = NextSignificant(part, -1), where = -1;
-                if (first < 0 || !(part[first].Is("update") || part[first].Is("delete"))) return t;
-                depth = 0;
-                for (int k = 0; k < part.Count; k++)
-                {
-                    if (part[k].IsPunct("(")) depth++;
-                    else if (part[k].IsPunct(")")) depth--;
-                    else if (depth == 0 && part[k].Is("where")) where = k;
-                }
-                while (part.Count > 0 && (part[part.Count - 1].Kind == TokenKind.Space || part[part.Count - 1].IsPunct(";"))) part.RemoveAt(part.Count - 1);
-                if (where >= 0) { part.Insert(where + 1, new Token(TokenKind.Punct, "(")); part.Add(new Token(TokenKind.Punct, ")")); }
-                part.Add(new Token(TokenKind.Space, " "));
-                part.Add(new Token(TokenKind.Word, where >= 0 ? "AND" : "WHERE"));
-                part.Add(new Token(TokenKind.Space, " "));
-                if (not == (p == 0)) { part.Add(new Token(TokenKind.Word, "NOT")); part.Add(new Token(TokenKind.Space, " ")); }
-                part.Add(new Token(TokenKind.Word, "EXISTS"));
-                part.AddRange(cond.ConvertAll(x => new Token(x.Kind, x.Value)));
-                if (p > 0) result.Add(new Token(TokenKind.Punct, ";"));
-                result.AddRange(part);
-            }
-            return result;
-        }
-
-        /// <summary>
         /// T-SQL runs the statements of a batch one after the other without ';' between them;
         /// PostgreSQL needs it. A ';' goes before a statement keyword at the outer level that does
         /// not continue the statement before it.
@@ -277,62 +224,6 @@ namespace Stubs.OleDb
                 first = w;
                 values = false;
                 selected = w == "select";
-            }
-        }
-
-        /// <summary>
-        /// A batch that declares variables (DECLARE @v type), sets them from a query (SELECT @v = expr FROM ...) and
-        /// then uses them: each use becomes the query as a scalar subquery, (select expr from ... limit 1), and the
-        /// DECLARE and SELECT @v statements are dropped. Markers keep their names, so the parameters still bind.
-        /// </summary>
-        static void InlineDeclaredVariables(List<Token> t)
-        {
-            List<List<Token>> statements = new List<List<Token>>();
-            List<Token> current = new List<Token>();
-            int depth = 0;
-            foreach (Token tok in t)
-            {
-                if (tok.IsPunct("(")) depth++;
-                else if (tok.IsPunct(")")) depth--;
-                if (depth == 0 && tok.IsPunct(";")) { statements.Add(current); current = new List<Token>(); continue; }
-                current.Add(tok);
-            }
-            statements.Add(current);
-            HashSet<string> declared = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            foreach (List<Token> st in statements)
-            {
-                int first = NextSignificant(st, -1);
-                if (first < 0 || !st[first].Is("declare")) continue;
-                foreach (Token tok in st)
-                    if (tok.Kind == TokenKind.Word && tok.Value.StartsWith("@", StringComparison.Ordinal) && !tok.Value.StartsWith("@@", StringComparison.Ordinal)) declared.Add(tok.Value);
-                st.Clear();
-            }
-            if (declared.Count == 0) return;
-            Dictionary<string, List<Token>> values = new Dictionary<string, List<Token>>(StringComparer.OrdinalIgnoreCase);
-            foreach (List<Token> st in statements)
-            {
-                int first = NextSignificant(st, -1);
-                int name = first < 0 ? -1 : NextSignificant(st, first);
-                int eq = name < 0 ? -1 : NextSignificant(st, name);
-                if (eq < 0 || !st[first].Is("select") || !declared.Contains(st[name].Value) || !st[eq].IsPunct("=")) continue;
-                List<Token> query = new List<Token> { new Token(TokenKind.Punct, "("), new Token(TokenKind.Word, "select"), new Token(TokenKind.Space, " ") };
-                query.AddRange(st.GetRange(eq + 1, st.Count - eq - 1));
-                query.AddRange(new[] { new Token(TokenKind.Space, " "), new Token(TokenKind.Word, "limit"), new Token(TokenKind.Space, " "),
-                    new Token(TokenKind.Number, "1"), new Token(TokenKind.Punct, ")") });
-                values[st[name].Value] = query;
-                st.Clear();
-            }
-            t.Clear();
-            foreach (List<Token> st in statements)
-            {
-                if (NextSignificant(st, -1) < 0) continue;
-                if (t.Count > 0) t.Add(new Token(TokenKind.Punct, ";"));
-                foreach (Token tok in st)
-                {
-                    List<Token> query;
-                    if (tok.Kind == TokenKind.Word && values.TryGetValue(tok.Value, out query)) t.AddRange(query);
-                    else t.Add(tok);
-                }
             }
         }
 
