@@ -25,6 +25,7 @@
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="ItemDrop.aspx?DeleteItemsID=<%# Eval("ID") %>">删除</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
   </form>

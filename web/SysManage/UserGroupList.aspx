@@ -15,6 +15,7 @@
         <asp:BoundColumn DataField="Name" />
         <asp:BoundColumn DataField="GroupClassString" />
         <asp:BoundColumn DataField="Description" />
+        <asp:TemplateColumn><ItemTemplate><a href="UserGroupCopy.aspx?ItemID=<%# Eval("ID") %>">复制</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
   </form>

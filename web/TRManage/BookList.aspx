@@ -20,6 +20,7 @@
         <asp:BoundColumn DataField="CurrentAmount" />
         <asp:BoundColumn DataField="Price" />
         <asp:BoundColumn DataField="PublishHourse" />
+        <asp:TemplateColumn><ItemTemplate><a href="BookDelete.aspx?DeleteItemsID=<%# Eval("ID") %>">删除</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="projectid" runat="server" />

@@ -1,0 +1,34 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HSWebUI.ATSManage.RosterDetailRecord" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>RosterDetailRecord</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <input type="hidden" id="emp_id" runat="server" />
+    <input type="hidden" id="condition" runat="server" />
+    <asp:LinkButton id="lbRefresh" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="EmpCode" />
+        <asp:BoundColumn DataField="EmpName" />
+        <asp:BoundColumn DataField="FDate" />
+        <asp:BoundColumn DataField="ShiftCode" />
+        <asp:BoundColumn DataField="ShiftName" />
+        <asp:BoundColumn DataField="InOutTime" />
+        <asp:BoundColumn DataField="FLaborHour" />
+        <asp:BoundColumn DataField="FOperator" />
+        <asp:BoundColumn DataField="FOPerateTime" />
+        <asp:BoundColumn DataField="FOperatorIP" />
+        <asp:BoundColumn DataField="FOperatorHost" />
+      </Columns>
+    </kd:KDGrid>
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+  </form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.Appraisal.ItemDrop" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ItemDrop</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgHightLevel" runat="server" />
+    <asp:Literal id="ltDeleteItemInfo" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+  </form>
+</body>
+</html>

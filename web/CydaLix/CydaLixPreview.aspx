@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.CydaLix.CydaLixPreview" %>
+<%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>CydaLixPreview</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <uc1:framebase id="MyBanner1" runat="server" />
+    <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Name" />
+        <asp:TemplateColumn><ItemTemplate><%# GetRptType(Convert.ToInt32(Eval("ReportType"))) %></ItemTemplate></asp:TemplateColumn>
+      </Columns>
+    </kd:KDGrid>
+  </form>
+</body>
+</html>

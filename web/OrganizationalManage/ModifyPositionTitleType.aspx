@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.ModifyPositionTitleType" %>
+<%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>ModifyPositionTitleType</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <erp:KDErpButton id="imgBtn2" runat="server" />
+    <asp:TextBox id="txtName" runat="server" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidatorName" runat="server" ControlToValidate="txtName" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <asp:TextBox id="txtDescription" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+  </form>
+</body>
+</html>

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.OrganizationalManage.PositionDescExtraReqManage" %>
+<%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
+<!DOCTYPE html>
+<html>
+<head>
+  <meta charset="utf-8" />
+  <title>PositionDescExtraReqManage</title>
+</head>
+<body>
+  <form id="Form1" runat="server">
+    <asp:DropDownList id="PositionList" runat="server" />
+    <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Title" />
+        <asp:BoundColumn DataField="Description" />
+      </Columns>
+    </kd:KDGrid>
+    <input type="hidden" id="hdPositionID" runat="server" />
+    <asp:RadioButton id="SelectByPos" runat="server" />
+    <asp:RadioButton id="SelectByFree" runat="server" />
+    <input type="text" id="txtOwner" runat="server" />
+    <input type="hidden" id="hdOwnerId" runat="server" />
+    <asp:ImageButton id="Img_OK" runat="server" />
+    <asp:Literal id="ltTitle" runat="server" />
+  </form>
+</body>
+</html>
