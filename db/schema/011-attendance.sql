@@ -157,6 +157,13 @@ insert into HR_ATS_ShiftInfo (FShiftID, FName, FCheckIn1, FCheckOut1, FCheckIn2,
   values ('1000', '默认班次', '1900-01-01 08:00', '1900-01-01 12:00', '1900-01-01 13:00', '1900-01-01 17:00', 8)
   on conflict do nothing;
 create table if not exists HR_ATS_EmpRoster (FEmpID uuid, FDate timestamp, FShiftID varchar(50), primary key (FEmpID, FDate));
+-- What the roster detail list (ATSManage/RosterDetailRecord) reads: the shift's code and names, who set a roster day and from
+-- where, and the employees' shift rules with their periods (HR_ATS_CapacityShift, as the desktop client's employee F7 joins it).
+alter table HR_ATS_ShiftInfo add column if not exists FCode varchar(50), add column if not exists FName_EN varchar(100),
+  add column if not exists FName_CHT varchar(100);
+alter table HR_ATS_EmpRoster add column if not exists FOperateTime timestamp,
+  add column if not exists FOperatorIP varchar(50), add column if not exists FOperatorHost varchar(100);
+create table if not exists HR_ATS_CapacityShift (FEmpID uuid, FShiftRuleID uuid, FApplicationStartDate timestamp, FApplicationEndDate timestamp);
 
 -- Leave types, leave quotas and leave bills with their per-day details.
 create table if not exists HR_ATS_HolidayType (FID int primary key);

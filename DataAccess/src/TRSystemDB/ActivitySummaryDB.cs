@@ -33,12 +33,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return table.Rows.Count > 0 ? table.Rows[0] : null;
 		}
 
-		/// <summary>管理范围内（活动单位编码在范围内或其下级）的小结，带活动的编码、名称、预算。</summary>
+		/// <summary>管理范围内（活动单位编码在范围内或其下级）的小结，带活动的编码、名称、预算、单位名称及小结ID（列表的行属性 ActivitySummaryId）。</summary>
 		public static DataTable GetList(string[] codes, string condition, string sort)
 		{
 			ArrayList prams = new ArrayList();
 			return Select(@"SELECT HR_TR_ActivitySummary.*, HR_TR_TrainActivity.Code AS ActivityCode, HR_TR_TrainActivity.Name AS ActivityName,
-					HR_TR_TrainActivity.Budget FROM HR_TR_ActivitySummary INNER JOIN HR_TR_TrainActivity ON HR_TR_TrainActivity.ID = HR_TR_ActivitySummary.ActivityID
+					HR_TR_TrainActivity.Budget, ORG_Unit.Name AS UnitName, HR_TR_ActivitySummary.ID AS ActivitySummaryId FROM HR_TR_ActivitySummary INNER JOIN HR_TR_TrainActivity ON HR_TR_TrainActivity.ID = HR_TR_ActivitySummary.ActivityID
 					LEFT OUTER JOIN ORG_Unit ON ORG_Unit.ID = HR_TR_TrainActivity.UnitID WHERE 1 = 1"
 				+ RangeCondition("ORG_Unit.Code", codes, prams) + ConditionAndSort(condition, sort, "HR_TR_ActivitySummary.CreateDate DESC"), prams);
 		}
