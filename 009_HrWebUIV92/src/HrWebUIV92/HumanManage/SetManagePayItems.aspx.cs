@@ -18,6 +18,8 @@ namespace HrWebUIV92.HumanManage
     public class SetManagePayItems : Kingdee.HR.Base.KDBasePage
     {
         protected KDSpread KDSpread1;
+        protected Button btnOK;
+        protected HtmlInputHidden hdItemIds;
         protected string _useraccount;
 
         private void Page_Load(object sender, System.EventArgs e)
@@ -87,6 +89,17 @@ namespace HrWebUIV92.HumanManage
             }
             return tab;
         }
+
+        /// <summary>
+        /// 确定：勾选行的项目（hdItemIds，逗号分隔的 FItemID）存为管理视图显示的项目，再列出。
+        /// 页面原把勾选交给不在源码中的客户端脚本保存（推断）。
+        /// </summary>
+        private void btnOK_Click(object sender, System.EventArgs e)
+        {
+            PAItem.SaveManagerItems(hdItemIds.Value);
+            _useraccount = WebUtils.GetCurrentUserName();
+            KDSpread1.DataSource = GetDataSources();
+        }
         #region Web 窗体设计器生成的代码
         protected override void OnInit(EventArgs e)
         {
@@ -104,6 +117,7 @@ namespace HrWebUIV92.HumanManage
         private void InitializeComponent()
         {
             this.Load += new System.EventHandler(this.Page_Load);
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
         }
         #endregion
 

@@ -27,6 +27,8 @@ namespace HrWebUIV92.HumanManage
         protected System.Web.UI.HtmlControls.HtmlInputHidden hdClsId;
         protected System.Web.UI.HtmlControls.HtmlInputHidden hdClsName;
         protected System.Web.UI.WebControls.LinkButton lbFlush;
+        protected System.Web.UI.WebControls.Button btnOK;
+        protected System.Web.UI.HtmlControls.HtmlInputHidden hdItemIds;
 
         private void Page_Load(object sender, System.EventArgs e)
         {
@@ -109,6 +111,16 @@ namespace HrWebUIV92.HumanManage
             BindSpreadData();
         }
 
+        /// <summary>
+        /// 确定：勾选行的项目（hdItemIds，逗号分隔的 FItemID）存为该类别的项目，再列出。
+        /// 页面原把勾选交给不在源码中的客户端脚本保存（推断：按 PAItem.SavePayItemAndCls 的参数取值）。
+        /// </summary>
+        private void btnOK_Click(object sender, System.EventArgs e)
+        {
+            PAItem.SavePayItemAndCls(hdClsId.Value == "" ? 0 : int.Parse(hdClsId.Value), hdItemIds.Value, Kingdee.ERP.HRMS.WebUI.WebUtils.GetCurrentUserName());
+            BindSpreadData();
+        }
+
         #region Web 窗体设计器生成的代码
 
         override protected void OnInit(EventArgs e)
@@ -128,6 +140,7 @@ namespace HrWebUIV92.HumanManage
         {
             this.Load += new System.EventHandler(this.Page_Load);
             this.lbFlush.Click += new System.EventHandler(this.lbFlush_Click);
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
         }
 
 

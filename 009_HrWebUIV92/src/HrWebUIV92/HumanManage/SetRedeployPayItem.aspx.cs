@@ -23,6 +23,8 @@ namespace HrWebUIV92.HumanManage
 	{
 		#region BMP对象声明
 		protected KDSpread KDSpread1;
+		protected Button btnOK;
+		protected HtmlInputHidden hdItemIds;
         #endregion
         protected string _useraccount;
 		private void Page_Load(object sender, System.EventArgs e)
@@ -88,6 +90,17 @@ namespace HrWebUIV92.HumanManage
             }
             return dt;
         }
+
+		/// <summary>
+		/// 确定：勾选行的项目（hdItemIds，逗号分隔的 FItemID）存为调动所带的薪酬项目，再列出。
+		/// 页面原把勾选交给不在源码中的客户端脚本保存（推断）。
+		/// </summary>
+		private void btnOK_Click(object sender, System.EventArgs e)
+		{
+			PAItem.SaveRedeployItems(hdItemIds.Value);
+			_useraccount = WebUtils.GetCurrentUserName();
+			this.KDSpread1.DataSource = GetDataSources();
+		}
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
 		{
@@ -105,6 +118,7 @@ namespace HrWebUIV92.HumanManage
 		private void InitializeComponent()
 		{    
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
 		}
 		#endregion
 	}
