@@ -143,6 +143,12 @@ alter table HM_EM_Contracts add column if not exists FWorkContractType uuid, add
 insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
   select '95526CA7-4FDB-4584-9138-BC7715938274', '劳动合同', 2, 'HM_EM_Contracts'
   where not exists (select 1 from HRMS_Tables where ID = '95526CA7-4FDB-4584-9138-BC7715938274');
+-- It is one of the personnel information tables, whose HM_EM_Contracts InfoMain's menu opens in ContractManage (推断).
+insert into HRMS_TableCategoryMembers (TableID, CategoryID)
+  select '95526CA7-4FDB-4584-9138-BC7715938274', '6E1D1B8A-127D-4F92-AD56-3646A8CF0215'
+  where not exists (select 1 from HRMS_TableCategoryMembers M where M.TableID = '95526CA7-4FDB-4584-9138-BC7715938274'
+    and M.CategoryID = '6E1D1B8A-127D-4F92-AD56-3646A8CF0215');
+
 insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_)
   select md5('95526CA7' || f.sys)::uuid, '95526CA7-4FDB-4584-9138-BC7715938274', f.sys, f.sys, f.typ, f.seq from (values
     ('ID', 'UniqueIdentifier', 0),

@@ -18,6 +18,12 @@
       <ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab />
     </erp:KDTabStrip>
     <iframe src="<%= PageUrl %>"></iframe>
+    <script type="text/javascript">
+      // 页签：所点页签的序号（0 我的薪资，1 我的基金，2 薪酬变更历史）交给 hdTabIndex，由 lbTab 回发
+      var tabs = document.getElementById("KDTabStrip1").getElementsByTagName("a");
+      for (var i = 0; i < tabs.length; i++) tabs[i].onclick = new Function("document.getElementById('hdTabIndex').value = " + i + "; __doPostBack('lbTab', ''); return false;");
+    </script>
+
   </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:Literal id="lterrmsg" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="categoryName" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:TextBox id="categoryName" runat="server" />

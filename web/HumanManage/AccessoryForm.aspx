@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <asp:DropDownList id="category" runat="server" />
     <asp:Literal id="lterrmsg" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="accessoryName" />
     <input type="hidden" id="hdAccessoryID" runat="server" />
     <asp:TextBox id="accessoryName" runat="server" />

@@ -9,7 +9,10 @@
 <body>
   <form id="Form1" runat="server">
     <asp:Literal id="lterrmsg" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" />
+      // 查找条件"名称~类别~日期"交回打开它的文档列表
+      if (typeof pageReturnValue == "string" && window.opener) opener.f_search(pageReturnValue);</script>
+
     <asp:TextBox id="accessoryName" runat="server" />
     <input type="hidden" id="hdCategoryID" runat="server" />
     <input type="hidden" id="hdParentID" runat="server" />

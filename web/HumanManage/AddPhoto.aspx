@@ -13,7 +13,7 @@
     <asp:Literal id="errmsg" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
     <erp:KDErpButton id="btSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:Literal id="lterrmsg" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:TextBox id="categoryName" runat="server" />

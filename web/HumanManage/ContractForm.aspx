@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:Literal id="lterrmsg" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:LinkButton id="lbsave" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="serialNo" />
     <asp:TextBox id="serialNo" runat="server" />
@@ -62,7 +62,8 @@
     <erp:KDDropDownList id="ddlIsSureAcceptEndProvement" runat="server" />
     <input type="file" id="uploadFile" runat="server" />
     <asp:CheckBox id="delTemplate" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbsave', ''); return false;" />
+
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <erp:KDUpDown id="txtJobCompetitionRestrictTime" runat="server" />
     <erp:KDUpDown id="txtServicePeriodLength" runat="server" />

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:DropDownList id="category" runat="server" />
     <asp:TextBox id="remark" runat="server" />
     <asp:Literal id="lterrmsg" runat="server" />

@@ -13,7 +13,7 @@
     <asp:LinkButton id="lbnRefresh" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <input type="hidden" id="hdFilter" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

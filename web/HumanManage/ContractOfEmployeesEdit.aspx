@@ -10,6 +10,8 @@
   <form id="Form1" runat="server">
     <kd:KDSpread id="KDSpread1" runat="server" />
     <asp:LinkButton id="lbSelectEmp" runat="server" />
+    <a href="javascript:window.open('ContractRenewal_Batch.aspx')">批量延期</a>
+
     <input type="hidden" id="hdEmpIDs" runat="server" />
   </form>
 </body>

@@ -10,10 +10,13 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:LinkButton id="lbnRefresh" runat="server" />
+    <asp:LinkButton id="lbnRefresh" runat="server" Text="刷新" />
+    <a href="javascript:window.open('ContractOfEmployeesEdit.aspx?EditType=add&SchemaName=HTGL')">批量新增</a>
+    <a href="javascript:window.open('ContractOfEmployeesEdit.aspx?EditType=modify&SchemaName=HTGL')">批量修改</a>
+
     <hrp:HRPrint id="myLedger" runat="server" />
     <input type="hidden" id="PageRtnValue" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

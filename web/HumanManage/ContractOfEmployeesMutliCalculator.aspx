@@ -12,7 +12,7 @@
     <asp:DropDownList id="ContractCategory" runat="server" />
     <asp:DropDownList id="ContractCategory1" runat="server" />
     <asp:TextBox id="txtContent" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />

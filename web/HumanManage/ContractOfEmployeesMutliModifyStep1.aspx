@@ -18,10 +18,12 @@
     <input type="hidden" id="hdSelectedOwnerIDs" runat="server" />
     <input type="hidden" id="InOtherProcess" runat="server" />
     <input type="hidden" id="process_Id" runat="server" />
+    <a href="javascript:window.open('ContractOfEmployeesMutliCalculator.aspx')">计算</a>
     <asp:LinkButton id="lbCreate" runat="server" />
+
     <asp:LinkButton id="lbDelete" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

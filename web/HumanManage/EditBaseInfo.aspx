@@ -24,13 +24,26 @@
     <asp:TextBox id="txtEmployeeTypeCategory" runat="server" />
     <asp:TextBox id="txtEmployeeTypeLevel" runat="server" />
     <input type="hidden" id="hdtype" runat="server" />
-    <asp:RadioButton id="rbIDName" runat="server" />
-    <asp:RadioButton id="rbPassport" runat="server" />
+    <asp:RadioButton id="rbIDName" runat="server" onclick="document.getElementById('hdtype').value = 1" />
+    <asp:RadioButton id="rbPassport" runat="server" onclick="document.getElementById('hdtype').value = 3" />
+    <script type="text/javascript">
+      // 证件类别（hdtype）：1 身份证，3 护照，取所选的一项
+      document.getElementById("hdtype").value = document.getElementById("rbPassport").checked ? 3 : 1;
+    </script>
+
     <asp:TextBox id="emAddress" runat="server" />
     <asp:TextBox id="emPostalCode" runat="server" />
     <asp:TextBox id="emEmail" runat="server" />
     <asp:TextBox id="txtEmployeeTypeDr" runat="server" />
     <input type="hidden" id="hdEmployeeTypeDr" runat="server" />
+    <a href="javascript:window.open('PositionTitleSelect.aspx')">选择职称</a>
+    <a href="javascript:window.open('../SysSetting/EmployeeTableSingletonInputAttach.aspx?TableID=F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F&EmployeeID=<%= Request["EmployeeID"] %>&DisplayAll=True')">信息附表</a>
+
+    <script type="text/javascript">
+      // 职称：PositionTitleSelect 交回所选职称的 ID 与名称
+      function f_setTitle(id, name) { document.getElementById("hdEmployeeTypeDr").value = id; document.getElementById("txtEmployeeTypeDr").value = name; }
+    </script>
+
     <input type="hidden" id="emStartworkTime" runat="server" />
     <input type="hidden" id="emAwardDate" runat="server" />
     <asp:TextBox id="emContinueWorkTime" runat="server" />
@@ -58,6 +71,8 @@
     <asp:RegularExpressionValidator id="RegularExpressionValidator6" runat="server" ControlToValidate="emTel" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="emName" />
     <asp:Image id="Photo" runat="server" />
+    <a href="javascript:window.open('AddPhoto.aspx?emid=<%= Request["EmployeeID"] %>')">更换照片</a>
+
     <asp:Repeater id="tablelist" runat="server" />
     <asp:LinkButton id="LinkButton1" runat="server" />
     <asp:LinkButton id="lbnDeleteEmployee" runat="server" />

@@ -8,7 +8,11 @@
 </head>
 <body>
   <form id="Form1" runat="server">
+    <a href="javascript:window.open('INoteSetting.aspx')">选择模板</a>
     <hrp:CydaLix id="CydaLix1" runat="server" />
+
+    <iframe name="frmData" src="EmpResumeData.aspx" style="display:none"></iframe>
+
   </form>
 </body>
 </html>

@@ -7,7 +7,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdEmIds" runat="server" />
     <asp:LinkButton id="lbnCreate" runat="server" />
     <input type="hidden" id="hdStatus" runat="server" />

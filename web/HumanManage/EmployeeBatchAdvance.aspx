@@ -75,7 +75,7 @@
     <asp:DropDownList id="txtTrainMark" runat="server"><asp:ListItem Value="" /><asp:ListItem Value="0" /><asp:ListItem Value="1" /></asp:DropDownList>
     <asp:DropDownList id="txtTrainStatus" runat="server"><asp:ListItem Value="" /><asp:ListItem Value="0" /><asp:ListItem Value="1" /><asp:ListItem Value="2" /></asp:DropDownList>
     <asp:DropDownList id="ddlMultiTables" runat="server" AutoPostBack="true" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -9,6 +9,13 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="EmployeeBatchProject.aspx" target="frmBatch">批修改方案</a>
+    <a href="EmployeeBatchModifySingle.aspx?status=first&IsFromRedeploy=<%= IsFromRedeploy %>" target="frmBatch">单行信息批修改</a>
+    <a href="EmployeeBatchModifyMulti.aspx" target="frmBatch">多行信息批修改</a>
+    <a href="EmployeeBatchCopy.aspx" target="frmBatch">批量复制</a>
+    <a href="EmployeeMultiBatchInsert.aspx" target="frmBatch">批量新增</a>
+    <iframe name="frmBatch" src="EmployeeBatchModifySingle.aspx?status=first&IsFromRedeploy=<%= IsFromRedeploy %>"></iframe>
+
   </form>
 </body>
 </html>

@@ -4,6 +4,10 @@
 <head>
   <meta charset="utf-8" />
   <title>EmployeeBatchModifySingle</title>
+  <script type="text/javascript">
+    // 过滤：过滤页交回"条件$排序$修改字段$范围"（员工批查询 YGPCX），放入 hdSql 再按它列出
+    function f_filter(sql) { document.getElementById("hdSql").value = sql; __doPostBack("lbFilter", ""); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,6 +20,7 @@
     <input type="hidden" id="hdSql" runat="server" />
     <input type="hidden" id="filterReturn" runat="server" />
     <asp:LinkButton id="lb_Save" runat="server" />
+    <a href="javascript:window.open('../Public/ReportFilter.aspx?usedfor=HumanManage&Type=YGPCX')">过滤</a>
     <asp:LinkButton id="lbFilter" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltInfo" runat="server" />

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDXGrid id="KDXGrid1" runat="server">
       <erp:Header>
         <erp:HeaderColumn Type="dropdownlist" />
@@ -20,7 +20,9 @@
         <erp:HeaderColumn Type="dropdownlist" />
       </erp:Header>
     </erp:KDXGrid>
+    <a href="javascript:window.open('EmployeeCompetencySuit.aspx?EmployeeID=<%= Request["EmployeeID"] %>')">人职素质符合度</a>
     <asp:LinkButton id="DoSearch" runat="server" />
+
     <input type="hidden" id="hdSearchCondition" runat="server" />
     <input type="hidden" id="hdCmpIDSaved" runat="server" />
     <asp:DropDownList id="positions" runat="server" />

@@ -27,7 +27,7 @@
     <input type="hidden" id="PageRtnValue" runat="server" />
     <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpPos" runat="server" AutoPostBack="true" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

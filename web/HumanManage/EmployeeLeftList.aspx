@@ -10,7 +10,7 @@
     <asp:Repeater id="employeelist" runat="server">
       <ItemTemplate><a href='<%# GetHrefString(Eval("ID")) %>'><%# Eval("Name") %></a></ItemTemplate>
     </asp:Repeater>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

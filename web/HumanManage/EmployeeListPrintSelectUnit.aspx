@@ -19,7 +19,7 @@
     <asp:TextBox id="txtAddRate" runat="server" />
     <asp:TextBox id="txtRate" runat="server" />
     <asp:TextBox id="EmpolyeeName" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbAction" runat="server" />
     <asp:LinkButton id="lbRefreshData" runat="server" />
     <asp:LinkButton id="lbSelectDept" runat="server" />

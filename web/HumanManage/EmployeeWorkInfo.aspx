@@ -8,6 +8,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
+    <a href="javascript:window.open('../SysSetting/EmployeeTableSingletonInputAttach.aspx?TableID=261D3997-F993-4AA8-A349-6D79A5F8B0FD&EmployeeID=<%= Request["EmployeeID"] %>&DisplayAll=True')">任职附表</a>
+
     <asp:TextBox id="txtProbation" runat="server" />
     <asp:Button id="Button1" runat="server" />
     <div id="cerfinfo" runat="server"></div>

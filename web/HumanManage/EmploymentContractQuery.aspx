@@ -17,9 +17,10 @@
     <asp:Label id="lblContractInTime" runat="server" />
     <asp:Label id="lblNoContract" runat="server" />
     <asp:Label id="lblContractOnTime" runat="server" />
-    <asp:Label id="lblSearchNoContract" runat="server" />
-    <asp:Label id="lblSearchContractInTime" runat="server" />
-    <asp:Label id="lblSearchContractOnTime" runat="server" />
+    <a href="WorkContractForInvalidationReport.aspx"><asp:Label id="lblSearchNoContract" runat="server" /></a>
+    <a href="ContractOfEmployees.aspx?Type=YYXHT"><asp:Label id="lblSearchContractInTime" runat="server" /></a>
+    <a href="ContractOfEmployees.aspx?Type=YHTWYW"><asp:Label id="lblSearchContractOnTime" runat="server" /></a>
+
     <asp:RadioButtonList id="rblstSearchWay" runat="server"><asp:ListItem Value="0" /><asp:ListItem Value="1" /></asp:RadioButtonList>
     <uc1:framebase id="barTitle" runat="server" />
   </form>

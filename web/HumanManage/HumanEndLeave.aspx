@@ -8,6 +8,11 @@
 <body>
   <form id="Form1" runat="server">
     <input type="hidden" id="hdStartDate" runat="server" />
+    <a href="javascript:window.open('HumanEndLeaveSearch.aspx')">查询</a>
+    <script type="text/javascript">
+      // 查询：HumanEndLeaveSearch 交回起止日期，按它重列
+      function f_search(begin, end) { document.getElementById("hdStartDate").value = begin; document.getElementById("hdStopDate").value = end; __doPostBack("lbSearch", ""); }
+    </script>
     <input type="hidden" id="hdStopDate" runat="server" />
     <input type="hidden" id="hdIsSelectChange" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />

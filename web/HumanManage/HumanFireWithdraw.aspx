@@ -30,7 +30,7 @@
     <input type="hidden" id="hdEmpId" runat="server" />
     <asp:LinkButton id="lbSelect" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -9,6 +9,11 @@
 <body>
   <form id="Form1" runat="server">
     <input type="hidden" id="hdDate" runat="server" />
+    <a href="javascript:window.open('HumanIndueSearch.aspx')">查询</a>
+    <script type="text/javascript">
+      // 查询：HumanIndueSearch 交回起止日期，按它重列
+      function f_search(begin, end) { document.getElementById("hdDate").value = begin; document.getElementById("hdDate1").value = end; __doPostBack("lbSave", ""); }
+    </script>
     <input type="hidden" id="hdDate1" runat="server" />
     <input type="hidden" id="hdEmpIds" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />

@@ -8,7 +8,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <input type="date" id="txtBegin" /> <input type="date" id="txtEnd" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="opener.f_search(document.getElementById('txtBegin').value, document.getElementById('txtEnd').value); window.close(); return false;" />
   </form>
 </body>
 </html>

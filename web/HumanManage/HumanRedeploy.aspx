@@ -57,6 +57,8 @@
     <input type="hidden" id="hdIsSalaryDate" runat="server" />
     <input type="hidden" id="hdSalaryDate" runat="server" />
     <asp:Panel id="pnl_SalaryDate" runat="server" />
+    <a href="javascript:window.open('SalaryModifyInRedeploy.aspx')">维护职员薪酬</a>
+
     <input type="hidden" id="hdTabIndex" runat="server" />
   </form>
 </body>

@@ -19,7 +19,7 @@
     <asp:LinkButton id="lbCreate" runat="server" />
     <asp:LinkButton id="lbDelete" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdIsSalaryDate" runat="server" />
   </form>
 </body>

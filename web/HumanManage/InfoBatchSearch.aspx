@@ -15,7 +15,13 @@
     <input type="hidden" id="constr" runat="server" />
     <input type="hidden" id="hdtbfds" runat="server" />
     <asp:LinkButton id="lbselectTable" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <a href="javascript:window.open('SelectDataTable.aspx')">选择数据表</a>
+    <script type="text/javascript">
+      // 选择数据表：SelectDataTable 交回"表ID,…|字段ID,…"，按它重列条件
+      function f_setTables(value) { document.getElementById("hdtbfds").value = value; __doPostBack("lbselectTable", ""); }
+    </script>
+
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

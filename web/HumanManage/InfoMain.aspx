@@ -8,8 +8,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:DropDownList id="ddl_info1" runat="server" />
-    <asp:DropDownList id="ddl_info2" runat="server" />
+    <asp:DropDownList id="ddl_info1" runat="server" AutoPostBack="true" />
+    <asp:DropDownList id="ddl_info2" runat="server" AutoPostBack="true" />
     <input type="hidden" id="complexSearchResult" runat="server" />
     <input type="hidden" id="newEmployeeName" runat="server" />
     <input type="hidden" id="newEmployeeType" runat="server" />
@@ -17,6 +17,8 @@
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbRefresh" runat="server" />
     <uc1:framebase id="MyFrame1" runat="server" />
+    <iframe name="frmInfo" src="<%= m_IframeSrc %>"></iframe>
+
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:Label id="lbskillname" runat="server" />
     <asp:TextBox id="txtLevel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtLevel" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="txtLevel" ValidationExpression="[1-5]" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />

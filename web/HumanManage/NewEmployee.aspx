@@ -12,6 +12,8 @@
     <asp:TextBox id="txtIDName" runat="server" />
     <asp:TextBox id="txtPassportNum" runat="server" />
     <asp:TextBox id="txtAccount" runat="server" />
+    <a href="AddUserAccount.aspx">选择已有帐号</a>
+
     <asp:TextBox id="txtPassword" runat="server" />
     <asp:TextBox id="txtPasswordConfirm" runat="server" />
     <asp:TextBox id="txtPosition" runat="server" />

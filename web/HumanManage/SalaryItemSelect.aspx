@@ -14,8 +14,8 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="FClsID" />
-        <asp:BoundColumn DataField="FClsID" />
-        <asp:BoundColumn DataField="FClsName" />
+        <asp:TemplateColumn><ItemTemplate><a href="javascript:opener.f_setCls('<%# Eval("FClsID") %>', '<%# Eval("FClsName") %>'); window.close();"><%# Eval("FClsName") %></a></ItemTemplate></asp:TemplateColumn>
+
         <asp:BoundColumn DataField="UnitName" />
         <asp:BoundColumn DataField="FYear" />
         <asp:BoundColumn DataField="FPeriod" />

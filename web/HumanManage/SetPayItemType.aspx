@@ -19,6 +19,12 @@
       var rows = document.getElementById("KDSpread1").rows;
       for (var i = 1; i < rows.length; i++) f_cell(rows[i], "FIsChecked").firstChild.checked = checked;
     }
+    // 工资类别：SalaryItemSelect 交回所选类别，列出它的工资项目
+    function f_setCls(id, name) {
+      document.getElementById("hdClsId").value = id;
+      document.getElementById("hdClsName").value = name;
+      __doPostBack("lbFlush", "");
+    }
     function f_save() {
       var ids = [], rows = document.getElementById("KDSpread1").rows;
       for (var i = 1; i < rows.length; i++)
@@ -33,6 +39,8 @@
     <input type="hidden" id="hdItemIds" runat="server" />
     <asp:Button id="btnOK" runat="server" Text="确定" OnClientClick="f_save()" />
     <asp:TextBox id="txtClsName" runat="server" />
+    <a href="javascript:window.open('SalaryItemSelect.aspx')">选择工资类别</a>
+
     <input type="checkbox" id="chkSelectAll" runat="server" onclick="f_selectAll(this.checked)" />
     <input type="hidden" id="hdClsId" runat="server" />
     <input type="hidden" id="hdClsName" runat="server" />

@@ -7,7 +7,9 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <iframe name="frmleft" src="PayTypeList.aspx"></iframe>
+    <iframe name="frmright" src="SetPayItemType.aspx"></iframe>
   </form>
+
 </body>
 </html>

@@ -8,8 +8,9 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="var c = document.querySelector('input[type=radio]:checked'); if (c) opener.f_setEmploymentContract(c.value); window.close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
+
     <asp:Label id="lblNotice" runat="server" />
     <asp:Label id="lblRemark1" runat="server" />
     <asp:Label id="lblRemark2" runat="server" />

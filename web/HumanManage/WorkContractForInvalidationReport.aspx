@@ -14,7 +14,7 @@
     <hrp:HRPrint id="myLedger" runat="server" />
     <input type="hidden" id="hdRtnValue" runat="server" />
     <input type="hidden" id="hdFilter" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -15,7 +15,7 @@
     <hr:OrganizationalSingletonInputControl id="singletoninput" runat="server" />
     <asp:CheckBox id="continueflag" runat="server" />
     <asp:Label id="SuccessMsg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdBeginDate" runat="server" />
     <input type="hidden" id="hdPositionId" runat="server" />
     <input type="hidden" id="hdOldBeginDate" runat="server" />

@@ -11,7 +11,7 @@
     <asp:LinkButton id="lbsave" runat="server" />
     <hr:OrganizationalSingletonInputControl id="singletoninput" runat="server" />
     <hr:OrganizationalSingletonInputControl id="Employeesingletoninputcontrol1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdSalarySyn" runat="server" />
   </form>
 </body>

@@ -11,7 +11,7 @@
     <asp:LinkButton id="lbsave" runat="server" />
     <asp:LinkButton id="lbsaveWithClickTab" runat="server" />
     <hr:OrganizationalSingletonInputControl id="singletoninput" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>
