@@ -22,8 +22,9 @@
     <asp:CheckBox id="cat" runat="server" />
     <asp:CheckBox id="date" runat="server" />
     <asp:DropDownList id="categories" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
-    <erp:KDErpButton id="imgCancel" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
+    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="window.close(); return false;" />
+
     <asp:LinkButton id="lbSure" runat="server" />
   </form>
 </body>
