@@ -8,6 +8,12 @@ global using HrField = Kingdee.ERP.HRMS.Common.HrField;
 global using TableMetaDataType = Kingdee.ERP.HRMS.Common.TableMetaDataType;
 global using ResManager = Kingdee.K3.HR.Common.Resource.ResManager;
 global using SubSystemType = Kingdee.K3.HR.Common.Resource.SubSystemType;
+// DataTableSqlAccess opens its own SqlClient connection and adapter to save a form's rows: the stand-ins over the OLE DB
+// replacement (stubs/OleDb/SqlClient.cs); its SqlParameters stay the framework's.
+global using SqlConnection = Stubs.SqlClient.SqlConnection;
+global using SqlCommand = Stubs.SqlClient.SqlCommand;
+global using SqlDataAdapter = Stubs.SqlClient.SqlDataAdapter;
+global using SqlTransaction = Stubs.SqlClient.SqlTransaction;
 // Namespaces that DataTableSqlAccess, EmployeeProvider and HRFormProvider import and that hold no type here (no member
 // of them is used).
 namespace Kingdee.K3.HR.BusinessFacade.Public { }

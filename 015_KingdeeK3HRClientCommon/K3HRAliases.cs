@@ -14,5 +14,6 @@ global using HrTableMetaData = Kingdee.ERP.HRMS.Common.HrTableMetaData;
 global using HrFieldMetaData = Kingdee.ERP.HRMS.Common.HrFieldMetaData;
 global using HrControlShowType = Kingdee.ERP.HRMS.Common.HrControlShowType;
 global using TableMetaDataType = Kingdee.ERP.HRMS.Common.TableMetaDataType;
+global using TableShowStyle = Kingdee.ERP.HRMS.Common.TableShowStyle;
 // SchemaBaseSelector names the tree list column without importing DevExpress.XtraTreeList.Columns.
 global using TreeListColumn = DevExpress.XtraTreeList.Columns.TreeListColumn;

@@ -108,6 +108,8 @@ namespace DevExpress.Utils
         public bool UseFont { get; set; }
         public bool UseForeColor { get; set; }
         public bool UseTextOptions { get; set; }
+        /// <summary>These settings go before the view's own (a grid's selected row colour is the view's either way here).</summary>
+        public bool HighPriority { get; set; }
     }
 
     /// <summary>The look of an editor: colours, font and text alignment.</summary>

@@ -124,6 +124,7 @@ namespace DevExpress.XtraEditors
             editor.DoubleClick += delegate(object sender, EventArgs e) { OnDoubleClick(e); properties.RaiseDoubleClick(this, e); };
             editor.Validating += delegate(object sender, CancelEventArgs e) { OnValidating(e); properties.RaiseValidating(this, e); };
             editor.Enter += delegate(object sender, EventArgs e) { properties.RaiseEnter(this, e); };
+            editor.KeyPress += delegate(object sender, KeyPressEventArgs e) { properties.RaiseKeyPress(this, e); };
             editor.Leave += delegate(object sender, EventArgs e) { properties.RaiseLeave(this, e); };
             editor.KeyDown += delegate(object sender, KeyEventArgs e)
             {
@@ -1082,6 +1083,16 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         public event System.Windows.Forms.KeyEventHandler KeyDown;
+        public event System.Windows.Forms.KeyPressEventHandler KeyPress;
+
+        /// <summary>Any object the program keeps with the settings.</summary>
+        public object Tag { get; set; }
+
+        internal void RaiseKeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+        {
+            if (KeyPress != null)
+                KeyPress(sender, e);
+        }
         public event EventHandler DoubleClick;
         public event EventHandler EditValueChanged;
         public event EventHandler Enter;

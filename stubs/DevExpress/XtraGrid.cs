@@ -67,6 +67,9 @@ namespace DevExpress.XtraGrid
         /// <summary>The print engine; none here.</summary>
         public object PrintingSystem { get; set; }
 
+        /// <summary>Only the detail views set up beforehand are shown; no detail views here.</summary>
+        public bool ShowOnlyPredefinedDetails { get; set; }
+
         /// <summary>The focused view: the main view.</summary>
         public BaseView FocusedView
         {
@@ -77,6 +80,13 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid
 {
+    /// <summary>Whether a column filters by its values or by their shown text.</summary>
+    public enum ColumnFilterMode
+    {
+        Value,
+        DisplayText
+    }
+
     public enum ColumnSortMode
     {
         Default,
@@ -300,8 +310,11 @@ namespace DevExpress.XtraGrid.Columns
             get { return appearanceHeader; }
         }
 
-        /// <summary>The editor used in this column's cells.</summary>
+        /// <summary>The editor used in this column's cells: a lookup shows its display text for the value,
+        /// and its key presses reach the editor's KeyPress.</summary>
         public RepositoryItem ColumnEdit { get; set; }
+
+        public ColumnFilterMode FilterMode { get; set; }
 
         public GridView View { get; internal set; }
     }
@@ -329,6 +342,12 @@ namespace DevExpress.XtraGrid.Columns
         public int IndexOf(GridColumn column)
         {
             return columns.IndexOf(column);
+        }
+
+        /// <summary>The column of that name; null when there is none.</summary>
+        public GridColumn ColumnByName(string name)
+        {
+            return columns.Find(delegate(GridColumn c) { return c.Name == name; });
         }
 
         public GridColumn this[string fieldName]
@@ -436,11 +455,27 @@ namespace DevExpress.XtraGrid.Views.Base
             get { return gridControl == null ? null : gridControl.DataSource; }
         }
 
+        /// <summary>The rows the grid shows when they are a DataView (a table, or a relation's child rows
+        /// named by the grid's DataMember); null otherwise.</summary>
+        internal DataView BoundList
+        {
+            get
+            {
+                object source = DataSource;
+                if (source == null || gridControl.BindingContext == null)
+                    return source as DataView;
+                CurrencyManager manager = gridControl.BindingContext[source, gridControl.DataMember] as CurrencyManager;
+                return manager == null ? null : manager.List as DataView;
+            }
+        }
+
         /// <summary>The DataTable behind the data source, if any.</summary>
         internal DataTable DataTable
         {
             get
             {
+                DataView list = BoundList;
+                if (list != null) return list.Table;
                 object source = DataSource;
                 if (source is DataView) return ((DataView)source).Table;
                 if (source is DataTable) return (DataTable)source;
@@ -783,6 +818,53 @@ namespace DevExpress.XtraGrid.Views.Grid
                     SelectionChanged(this, new DevExpress.Data.SelectionChangedEventArgs(DevExpress.Data.CollectionChangeAction.Refresh, -1));
             };
             grid.DoubleClick += delegate(object sender, EventArgs e) { if (DoubleClick != null) DoubleClick(this, e); };
+            grid.CellValidating += delegate(object sender, DataGridViewCellValidatingEventArgs e)
+            {
+                if (CellValueChanging != null && grid.IsCurrentCellDirty && e.RowIndex >= 0)
+                    CellValueChanging(this, new CellValueChangedEventArgs(e.RowIndex, columns.Find(grid.Columns[e.ColumnIndex]), e.FormattedValue));
+            };
+            grid.CellFormatting += delegate(object sender, DataGridViewCellFormattingEventArgs e)
+            {
+                GridColumn column = e.ColumnIndex >= 0 ? columns.Find(grid.Columns[e.ColumnIndex]) : null;
+                if (column == null || e.RowIndex < 0)
+                    return;
+                if (column.AppearanceCell.BackColor != Color.Empty)
+                    e.CellStyle.BackColor = column.AppearanceCell.BackColor;
+                if (Appearance.SelectedRow.BackColor != Color.Empty)
+                    e.CellStyle.SelectionBackColor = Appearance.SelectedRow.BackColor;
+                RepositoryItemLookUpEditBase lookup = column.ColumnEdit as RepositoryItemLookUpEditBase;
+                object row = lookup == null || e.Value == null || e.Value == DBNull.Value ? null : lookup.GetDataSourceRowByKeyValue(e.Value);
+                if (row != null && !string.IsNullOrEmpty(lookup.DisplayMember))
+                {
+                    e.Value = Convert.ToString(((DataRowView)row)[lookup.DisplayMember]);
+                    e.FormattingApplied = true;
+                }
+            };
+            grid.CellParsing += delegate(object sender, DataGridViewCellParsingEventArgs e)
+            {
+                // A lookup cell takes the text typed as the display text of one of its rows.
+                GridColumn column = e.ColumnIndex >= 0 ? columns.Find(grid.Columns[e.ColumnIndex]) : null;
+                RepositoryItemLookUpEditBase lookup = column == null ? null : column.ColumnEdit as RepositoryItemLookUpEditBase;
+                DataView list = lookup == null ? null : lookup.DataSource as DataView ?? (lookup.DataSource is DataTable ? ((DataTable)lookup.DataSource).DefaultView : null);
+                if (list == null || string.IsNullOrEmpty(lookup.DisplayMember) || string.IsNullOrEmpty(lookup.ValueMember))
+                    return;
+                foreach (DataRowView item in list)
+                {
+                    if (Convert.ToString(item[lookup.DisplayMember]) == Convert.ToString(e.Value))
+                    {
+                        e.Value = item[lookup.ValueMember];
+                        e.ParsingApplied = true;
+                        return;
+                    }
+                }
+            };
+            grid.EditingControlShowing += delegate(object sender, DataGridViewEditingControlShowingEventArgs e)
+            {
+                GridColumn column = FocusedColumn;
+                e.Control.KeyPress -= RaiseColumnEditKeyPress;
+                if (column != null && column.ColumnEdit != null)
+                    e.Control.KeyPress += RaiseColumnEditKeyPress;
+            };
             grid.CellFormatting += delegate(object sender, DataGridViewCellFormattingEventArgs e)
             {
                 GridColumn column = e.ColumnIndex >= 0 ? columns.Find(grid.Columns[e.ColumnIndex]) : null;
@@ -811,6 +893,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (!string.IsNullOrEmpty(args.Info.DisplayText))
                     TextRenderer.DrawText(e.Graphics, args.Info.DisplayText, grid.RowHeadersDefaultCellStyle.Font ?? grid.Font, args.Bounds, grid.RowHeadersDefaultCellStyle.ForeColor);
             };
+        }
+
+        private void RaiseColumnEditKeyPress(object sender, KeyPressEventArgs e)
+        {
+            GridColumn column = FocusedColumn;
+            if (column != null && column.ColumnEdit != null)
+                column.ColumnEdit.RaiseKeyPress(sender, e);
         }
 
         /// <summary>Wraps the columns the DataGridView generated from the data source.</summary>
@@ -850,6 +939,24 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsBehavior OptionsBehavior { get { return optionsBehavior; } }
         public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
         public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
+
+        /// <summary>The look of the view's parts: the selected rows' colour.</summary>
+        public GridViewAppearances Appearance { get; } = new GridViewAppearances();
+
+        /// <summary>Raised when an edited cell is left with a new value, before the value is written to the row.</summary>
+        public event CellValueChangedEventHandler CellValueChanging;
+
+        /// <summary>The number of rows that hold a selected cell.</summary>
+        public int SelectedRowsCount
+        {
+            get { return GetSelectedRows().Length; }
+        }
+
+        /// <summary>Whether the handle is that of a data row.</summary>
+        public bool IsDataRow(int rowHandle)
+        {
+            return rowHandle >= 0 && rowHandle < DataRowCount;
+        }
 
         public string GroupPanelText { get; set; }
 
@@ -958,14 +1065,31 @@ namespace DevExpress.XtraGrid.Views.Grid
             SetRowCellValue(rowHandle, columns[fieldName], value);
         }
 
-        /// <summary>Adds a row to the bound table, focuses it and raises InitNewRow.</summary>
+        /// <summary>Adds a row to the bound rows (a relation's child rows get their parent's key), focuses it and raises InitNewRow.</summary>
         public void AddNewRow()
         {
             DataTable table = DataTable;
             if (table == null)
                 return;
-            table.Rows.Add(table.NewRow());
+            DataView list = BoundList;
+            DataRow row;
+            if (list != null)
+            {
+                DataRowView rowView = list.AddNew();
+                rowView.EndEdit();
+                row = rowView.Row;
+            }
+            else
+            {
+                row = table.NewRow();
+                table.Rows.Add(row);
+            }
             int handle = GridControl.Rows.Count - 1;
+            for (int i = 0; i < GridControl.Rows.Count; i++)
+            {
+                if (GetDataRow(i) == row)
+                    handle = i;
+            }
             FocusedRowHandle = handle;
             if (InitNewRow != null)
                 InitNewRow(this, new InitNewRowEventArgs(handle));
@@ -1093,6 +1217,20 @@ namespace DevExpress.XtraGrid.Views.Grid
                 info.Column = hit.ColumnIndex >= 0 ? columns.Find(GridControl.Columns[hit.ColumnIndex]) : null;
             }
             return info;
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    /// <summary>The look of a grid view's parts.</summary>
+    public class GridViewAppearances
+    {
+        private readonly DevExpress.Utils.AppearanceObject selectedRow = new DevExpress.Utils.AppearanceObject();
+
+        public DevExpress.Utils.AppearanceObject SelectedRow
+        {
+            get { return selectedRow; }
         }
     }
 }

@@ -64,6 +64,16 @@ namespace Kingdee.ERP.HRMS.Common
         /// <summary>
         /// Tabular display of several rows.
         /// </summary>
-        Grid
+        Grid,
+
+        // 客户端表单（015 HrForm）对已有类型的称呼（推断：按各类型建的编辑控件对应）
+        Text = TextBox,
+        Memo = MutiLineTextBox,
+        QueryDate = DateTime,
+        Lookup = F7Select,
+        Int = Number,
+        Decimal = Deciaml,
+        LookKey = Combox,
+        Checkbox = CheckBox
     }
 }

@@ -24,6 +24,10 @@ namespace Kingdee.ERP.HRMS.Common
         public bool ReadOnly;
         public int DataLength;
         public string AvailabilityString;
+        /// <summary>
+        /// 日期的显示格式；空时客户端表单用 yyyy-MM-dd（推断：没有调用处设置它）
+        /// </summary>
+        public string DataTypeFormat = string.Empty;
 
         // 表格对应当前列的名字
         public string GridShowName

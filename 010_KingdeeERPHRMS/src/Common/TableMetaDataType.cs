@@ -18,8 +18,8 @@ namespace Kingdee.ERP.HRMS.Common
         /// </summary>
         MetaFile,
         /// <summary>
-        /// 职员信息表（DataTableSqlAccess 把职员主表交给职员保存）
+        /// 职员信息表（DataTableSqlAccess 把职员主表交给职员保存）：客户端按元数据文件构造的职员维护记录表
         /// </summary>
-        EmployeeInfo
+        EmployeeInfo = MetaFile
     }
 }

@@ -14,6 +14,10 @@ namespace Kingdee.ERP.HRMS.Common
         /// <summary>
         /// 多行显示
         /// </summary>
-        MultiLine
+        MultiLine,
+        /// <summary>
+        /// 表格显示（客户端表单的称呼，推断：即多行显示）
+        /// </summary>
+        Grid = MultiLine
     }
 }

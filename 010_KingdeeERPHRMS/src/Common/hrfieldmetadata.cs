@@ -39,8 +39,9 @@ namespace Kingdee.ERP.HRMS.Common
 			// the optional columns are checked for DBNull.
 			iD= new Guid(dr["ID"].ToString());
 			name = dr["Name"].ToString();
-			name_Cht = dr["Name_Cht"].ToString();
-			name_En = dr["Name_En"].ToString();
+			// The desktop client's rows (015 DBInfo) carry only the name in the client's language.
+			name_Cht = dr.Table.Columns.Contains("Name_Cht") ? dr["Name_Cht"].ToString() : "";
+			name_En = dr.Table.Columns.Contains("Name_En") ? dr["Name_En"].ToString() : "";
 			sys_field_name_=dr["sys_field_name_"].ToString();
 			dataType=dr["DataType"].ToString();
 			tableID=new Guid(dr["TableID"].ToString());

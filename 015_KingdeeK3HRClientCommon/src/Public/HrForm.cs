@@ -1880,9 +1880,9 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                     //获得展现类型为LookKey的字段主从表关联的显示字段如K3Type的不重复数据
                     if (bindData)
                     {
-                        Kingdee.K3.HR.Common.Model.HrFieldMetaData fieldMetadata1 = DBInfo.GetHrFieldMetaData(field.DictField.RefShowFieldID);
-                        Kingdee.K3.HR.Common.Model.HrFieldMetaData fieldMetadata2 = DBInfo.GetHrFieldMetaData(field.DictField.RefFieldID);
-                        Kingdee.K3.HR.Common.Model.HrTableMetaData tableMetadata1 = DBInfo.GetHrTableMetaData(fieldMetadata1.TableID, false);
+                        HrFieldMetaData fieldMetadata1 = DBInfo.GetHrFieldMetaData(field.DictField.RefShowFieldID);
+                        HrFieldMetaData fieldMetadata2 = DBInfo.GetHrFieldMetaData(field.DictField.RefFieldID);
+                        HrTableMetaData tableMetadata1 = DBInfo.GetHrTableMetaData(fieldMetadata1.TableID, false);
 
                         DataTable reftabledt = null;
                         string strSql = "";
@@ -2068,11 +2068,11 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                     //获得展现类型为LookKey的字段主从表关联的显示字段如K3Type的不重复数据
                     if (bindData)
                     {
-                        Kingdee.K3.HR.Common.Model.HrFieldMetaData fieldMetadata1 = new Kingdee.K3.HR.Common.Model.HrFieldMetaData();
+                        HrFieldMetaData fieldMetadata1 = new HrFieldMetaData();
 
                         if (fieldInfoHT.Contains(field.DictField.RefShowFieldID.ToString()))
                         {
-                            fieldMetadata1 = (Kingdee.K3.HR.Common.Model.HrFieldMetaData)fieldInfoHT[field.DictField.RefShowFieldID.ToString()];
+                            fieldMetadata1 = (HrFieldMetaData)fieldInfoHT[field.DictField.RefShowFieldID.ToString()];
                         }
                         else
                         {
@@ -2083,11 +2083,11 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                         }
 
 
-                        Kingdee.K3.HR.Common.Model.HrFieldMetaData fieldMetadata2 = new Kingdee.K3.HR.Common.Model.HrFieldMetaData();
+                        HrFieldMetaData fieldMetadata2 = new HrFieldMetaData();
 
                         if (fieldInfoHT.Contains(field.DictField.RefFieldID.ToString()))
                         {
-                            fieldMetadata2 = (Kingdee.K3.HR.Common.Model.HrFieldMetaData)fieldInfoHT[field.DictField.RefFieldID.ToString()];
+                            fieldMetadata2 = (HrFieldMetaData)fieldInfoHT[field.DictField.RefFieldID.ToString()];
                         }
                         else
                         {
@@ -2095,10 +2095,10 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                         }
 
 
-                        Kingdee.K3.HR.Common.Model.HrTableMetaData tableMetadata1 = new Kingdee.K3.HR.Common.Model.HrTableMetaData();
+                        HrTableMetaData tableMetadata1 = new HrTableMetaData();
                         if (tabInfoHT.Contains(fieldMetadata1.TableID.ToString()))
                         {
-                            tableMetadata1 = (Kingdee.K3.HR.Common.Model.HrTableMetaData)tabInfoHT[fieldMetadata1.TableID.ToString()];
+                            tableMetadata1 = (HrTableMetaData)tabInfoHT[fieldMetadata1.TableID.ToString()];
                         }
                         else
                         {
@@ -2159,9 +2159,9 @@ namespace Kingdee.K3.HR.ClientCommon.Public
         /// <param name="field"></param>
         private void SetRespositoryItemLookUpEdit(RepositoryItemLookUpEdit LookUpEdit, HrField field)
         {
-            Kingdee.K3.HR.Common.Model.HrFieldMetaData fieldMetaData1 = DBInfo.GetHrFieldMetaData(field.DictField.RefShowFieldID);
-            Kingdee.K3.HR.Common.Model.HrFieldMetaData fieldMetaData2 = DBInfo.GetHrFieldMetaData(field.DictField.RefFieldID);
-            Kingdee.K3.HR.Common.Model.HrTableMetaData tableMetaData = DBInfo.GetHrTableMetaData(fieldMetaData2.TableID, false);
+            HrFieldMetaData fieldMetaData1 = DBInfo.GetHrFieldMetaData(field.DictField.RefShowFieldID);
+            HrFieldMetaData fieldMetaData2 = DBInfo.GetHrFieldMetaData(field.DictField.RefFieldID);
+            HrTableMetaData tableMetaData = DBInfo.GetHrTableMetaData(fieldMetaData2.TableID, false);
 
             DataTable dtRelationKey;
             string fkfilter = fieldMetaData2.Sys_field_name_.ToUpper();
@@ -2205,11 +2205,11 @@ namespace Kingdee.K3.HR.ClientCommon.Public
         /// <param name="field"></param>
         private void SetRespositoryItemLookUpEdit(RepositoryItemLookUpEdit LookUpEdit, HrField field, Hashtable tabInfoHT, Hashtable fieldInfoHT)
         {
-            Kingdee.K3.HR.Common.Model.HrFieldMetaData fieldMetadata1 = new Kingdee.K3.HR.Common.Model.HrFieldMetaData();
+            HrFieldMetaData fieldMetadata1 = new HrFieldMetaData();
 
             if (fieldInfoHT.Contains(field.DictField.RefShowFieldID.ToString()))
             {
-                fieldMetadata1 = (Kingdee.K3.HR.Common.Model.HrFieldMetaData)fieldInfoHT[field.DictField.RefShowFieldID.ToString()];
+                fieldMetadata1 = (HrFieldMetaData)fieldInfoHT[field.DictField.RefShowFieldID.ToString()];
             }
             else
             {
@@ -2217,11 +2217,11 @@ namespace Kingdee.K3.HR.ClientCommon.Public
             }
 
 
-            Kingdee.K3.HR.Common.Model.HrFieldMetaData fieldMetadata2 = new Kingdee.K3.HR.Common.Model.HrFieldMetaData();
+            HrFieldMetaData fieldMetadata2 = new HrFieldMetaData();
 
             if (fieldInfoHT.Contains(field.DictField.RefFieldID.ToString()))
             {
-                fieldMetadata2 = (Kingdee.K3.HR.Common.Model.HrFieldMetaData)fieldInfoHT[field.DictField.RefFieldID.ToString()];
+                fieldMetadata2 = (HrFieldMetaData)fieldInfoHT[field.DictField.RefFieldID.ToString()];
             }
             else
             {
@@ -2229,10 +2229,10 @@ namespace Kingdee.K3.HR.ClientCommon.Public
             }
 
 
-            Kingdee.K3.HR.Common.Model.HrTableMetaData tableMetaData = new Kingdee.K3.HR.Common.Model.HrTableMetaData();
+            HrTableMetaData tableMetaData = new HrTableMetaData();
             if (tabInfoHT.Contains(fieldMetadata2.TableID.ToString()))
             {
-                tableMetaData = (Kingdee.K3.HR.Common.Model.HrTableMetaData)tabInfoHT[fieldMetadata2.TableID.ToString()];
+                tableMetaData = (HrTableMetaData)tabInfoHT[fieldMetadata2.TableID.ToString()];
             }
             else
             {
@@ -3182,21 +3182,21 @@ namespace Kingdee.K3.HR.ClientCommon.Public
         /// </summary>
         /// <param name="metaTableID"></param>
         /// <returns></returns>
-        private Kingdee.K3.HR.Common.Model.HrTableMetaData FindMetaData(string key)
+        private HrTableMetaData FindMetaData(string key)
         {
             // Metadata is cached by lower-cased table id, so the same table is fetched from DBInfo
             // only once per form; ResetForm clears the cache.
             key = key.ToLower();
             if (HrTableMetaDataList.ContainsKey(key))
             {
-                return HrTableMetaDataList[key] as Kingdee.K3.HR.Common.Model.HrTableMetaData;
+                return HrTableMetaDataList[key] as HrTableMetaData;
             }
-            Kingdee.K3.HR.Common.Model.HrTableMetaData fd = DBInfo.CreateHrTableMetaData(key);
+            HrTableMetaData fd = DBInfo.CreateHrTableMetaData(key);
             HrTableMetaDataList.Add(key, fd);
             return fd;
         }
 
-        public void AddBindControl(Control control, string property, Kingdee.K3.HR.Common.Model.HrField field)
+        public void AddBindControl(Control control, string property, HrField field)
         {
             if (control.DataBindings[property] != null)
             {
@@ -3212,7 +3212,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
             // id. Keys made from Guid.ToString() are already lower case.
             if (HrTableList[0].HtFieldList.ContainsKey(key))
             {
-                AddBindControl(control, property, HrTableList[0].HtFieldList[key] as Kingdee.K3.HR.Common.Model.HrField);
+                AddBindControl(control, property, HrTableList[0].HtFieldList[key] as HrField);
             }
             else
             {

@@ -14,15 +14,17 @@ namespace Kingdee.K3.HR.Common.Model.DynamicMaintainScheme
     }
 
     /// <summary>
-    /// 字段权限类型
+    /// 字段权限类型：字段权限（RightType）0 无（不显示）、1 只读、2 可写（推断：方案按权限给出的 1、2 与强制可写、只读的字段）
     /// </summary>
     public enum FieldRihtType
     {
-        None,
-        READ,
-        ReadOnly,
-        Write,
-        ReadWrite
+        None = 0,
+        InVisible = None,
+        READ = 1,
+        ReadOnly = READ,
+        Disabled = READ,
+        Write = 2,
+        ReadWrite = Write
     }
 
     /// <summary>
@@ -44,6 +46,22 @@ namespace Kingdee.K3.HR.Common.Model.DynamicMaintainScheme
         public List<SchemeSingleGroup> SchemeSingleGroupList { get; set; } = new List<SchemeSingleGroup>();
         public List<SchemeMultiGroup> SchemeMultiGroupList { get; set; } = new List<SchemeMultiGroup>();
         public List<PAItemSchemeGroup> PAItemSchemeGroupList { get; set; } = new List<PAItemSchemeGroup>();
+
+        /// <summary>
+        /// 单行表的全部明细（各分组的明细依次）
+        /// </summary>
+        public List<SchemeSingleDetail> SchemeSingleDetail
+        {
+            get
+            {
+                List<SchemeSingleDetail> details = new List<SchemeSingleDetail>();
+                foreach (SchemeSingleGroup group in SchemeSingleGroupList)
+                {
+                    details.AddRange(group.SchemeSingleDetailList);
+                }
+                return details;
+            }
+        }
     }
 
     /// <summary>
