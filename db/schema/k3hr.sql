@@ -270,3 +270,62 @@ alter table HM_Em_WorkInfo
   add column if not exists FPAEffectiveDate timestamp, add column if not exists FDisposeState int default 0,
   add column if not exists FIsReview int default 0, add column if not exists FSLStandardType uuid;
 alter table ORG_Position_Employee add column if not exists IsInludedInUnitCount int default 1;
+
+-- The desktop employee form (015 HrForm; 015 DBInfo reads the table and field catalogue with these columns). Its
+-- employee table is the one the client builds (CE4B97EE…) over the employee maintenance view; the base fields its
+-- schemes name stand in the employee base table (F391BB6E…): name (required), code, sex (a reference to the sex codes,
+-- shown by their name) and birthday. The diploma rows are a multi-row employee table, with their "main" flag. 推断: the
+-- view's columns (the employee, his work information, primary post, unit and account), the field lengths, the catalogue
+-- IDs of the sex codes and the diploma table and fields.
+alter table hrms_fields add column if not exists ImpPaDisPlay int default 0, add column if not exists FIsWorkFlowLock int default 0,
+  add column if not exists FisNoTranToPa int default 0, add column if not exists FToteFieldName1 varchar(100),
+  add column if not exists FToteFieldName2 varchar(100), add column if not exists FToteFieldName3 varchar(100),
+  add column if not exists FRefViewFieldID uuid, add column if not exists FRefViewFieldName varchar(100),
+  add column if not exists FRefViewName varchar(100), add column if not exists FRefViewNameAS varchar(100),
+  add column if not exists FOperator uuid, add column if not exists FOperatorIP varchar(50), add column if not exists FOperateTime timestamp,
+  add column if not exists FOperatorHost varchar(100), add column if not exists FDataTypeFormat int default 0,
+  add column if not exists FRefShowFieldName_CHT varchar(100), add column if not exists FRefShowFieldName_EN varchar(100);
+alter table hrms_tables add column if not exists IsAllowAddNew boolean default true, add column if not exists IsAllowEditField boolean default true,
+  add column if not exists IsEditOption boolean default true, add column if not exists FIsSameStruct boolean default false,
+  add column if not exists FIsFormulaUpdate boolean default false, add column if not exists FOperator uuid,
+  add column if not exists FOperatorIP varchar(50), add column if not exists FOperateTime timestamp, add column if not exists FOperatorHost varchar(100);
+-- The owners of a data-right scheme (an employee, a position or a unit and its sub-units, 016 SchemeInitInfoDB): the
+-- fields a scheme's form shows are those the employee's own and his schemes' field rights give.
+create table if not exists HRMS_DataRightSchema_Owner (SchemaID uuid, OwnerID uuid, OwnerType varchar(20));
+create or replace view v_HR_EmployeeMaintainInfo as
+  select E.EM_ID, E.Code, E.Name, E.Sex, E.Birthday, E.IDCardID, E.PastportNum, E.Email, E.UniqueCertificateClass,
+    W.EnterDate, W.InDueDate, W.ReJoinGroupDate, W.FReviewStartDate, W.FReviewEndDate, W.FPAEffectiveDate, W.FInJobLevelDate,
+    W.GradeID, PE.PositionID, P.Name as PositionName, U.Name as UnitName, U.FullName as UnitFullName, US.Account
+  from HM_Employees E
+    left join HM_Em_WorkInfo W on W.EM_ID = E.EM_ID
+    left join ORG_Position_Employee PE on PE.EmID = E.EM_ID and PE.IsPrimary = 1
+    left join ORG_Position P on P.ID = PE.PositionID
+    left join ORG_Unit U on U.ID = P.UnitID
+    left join HRMS_Users US on US.FEmpID = E.EM_ID;
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name, PrimaryKeyID)
+  select t.id::uuid, t.name, t.typ, t.sys, t.pk::uuid from (values
+    ('52d6829e-5396-4564-8834-af09ba586bd6', '性别', 0, 'HM_EM_Sex_Code', 'cbbd916f-5272-443a-9659-ba5ff1aeeaf6'),
+    ('0ed03292-f0f2-4a0b-b770-80bc047b26ec', '学历信息', 2, 'HM_EM_Diploma_Degree', '1275e8ed-6e63-4e67-87e1-b46d73903431')) t(id, name, typ, sys, pk)
+  where not exists (select 1 from HRMS_Tables where ID = t.id::uuid);
+insert into HRMS_TableCategoryMembers (TableID, CategoryID)
+  select '0ed03292-f0f2-4a0b-b770-80bc047b26ec', c.id::uuid from (values ('6E1D1B8A-127D-4F92-AD56-3646A8CF0215'),
+    ('3D8926E5-AF3E-4F51-82F8-8665FAA2488D')) c(id)
+  where not exists (select 1 from HRMS_TableCategoryMembers M where M.TableID = '0ed03292-f0f2-4a0b-b770-80bc047b26ec' and M.CategoryID = c.id::uuid);
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_, AllowNull, RefFieldID, RefShowFieldID,
+    FRefTableName, FRefShowFieldName, IsLocked)
+  select f.id::uuid, f.tid::uuid, f.name, f.sys, f.typ, f.len, f.seq, f.nullable, f.ref::uuid, f.show::uuid, f.reftable, f.showname,
+    case when f.sys in ('ID', 'EM_ID') then 1 else 0 end from (values
+    ('CB25FACB-5849-47AB-8142-CDD91F1FA3A3', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '姓名', 'Name', 'NVarChar', 50, 1, false, null, null, null, null),
+    ('E4CF25D5-BE8E-44F5-B171-73E938735E8A', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '职员代码', 'Code', 'NVarChar', 80, 2, true, null, null, null, null),
+    ('9AF80184-3E19-4A05-AF69-37802AA6ADF0', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '性别', 'Sex', 'TinyInt', 1, 6, true,
+     'cbbd916f-5272-443a-9659-ba5ff1aeeaf6', '6d078970-ee76-4226-af5d-1e4c3cc8e524', 'HM_EM_Sex_Code', 'SexType'),
+    ('8BB8F360-7599-4768-B678-EDD447FA4B28', 'F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F', '出生日期', 'Birthday', 'DateTime', 8, 7, true, null, null, null, null),
+    ('cbbd916f-5272-443a-9659-ba5ff1aeeaf6', '52d6829e-5396-4564-8834-af09ba586bd6', '性别代码', 'ID', 'Int', 4, 0, false, null, null, null, null),
+    ('6d078970-ee76-4226-af5d-1e4c3cc8e524', '52d6829e-5396-4564-8834-af09ba586bd6', '性别', 'SexType', 'NVarChar', 20, 1, true, null, null, null, null),
+    ('1275e8ed-6e63-4e67-87e1-b46d73903431', '0ed03292-f0f2-4a0b-b770-80bc047b26ec', 'ID', 'ID', 'UniqueIdentifier', 16, 0, false, null, null, null, null),
+    ('06970988-e05c-4fe4-8fda-e14d20980b0a', '0ed03292-f0f2-4a0b-b770-80bc047b26ec', '职员ID', 'EM_ID', 'UniqueIdentifier', 16, 0, false, null, null, null, null),
+    ('b1633ec2-bbb6-4a90-86ec-cf4c76543f18', '0ed03292-f0f2-4a0b-b770-80bc047b26ec', '毕业学校', 'GradauteSchool', 'NVarChar', 255, 1, true, null, null, null, null),
+    ('3c057c4d-3d5c-4425-9439-aa409591fc40', '0ed03292-f0f2-4a0b-b770-80bc047b26ec', '毕业时间', 'GraduateTime', 'DateTime', 8, 2, true, null, null, null, null),
+    ('cf58e0a6-9f56-47d6-9757-0bf4f497552a', '0ed03292-f0f2-4a0b-b770-80bc047b26ec', '主要学历', 'IsDefaultSingletonValue', 'Bit', 1, 3, true, null, null, null, null))
+    f(id, tid, name, sys, typ, len, seq, nullable, ref, show, reftable, showname)
+  where not exists (select 1 from HRMS_Fields where ID = f.id::uuid);

@@ -15,6 +15,11 @@ using Kingdee.K3.HR.Common.Model;
 using Kingdee.K3.HR.Common.Model.DynamicMaintainScheme;
 using Kingdee.K3.HR.LoginAccess;
 using Kingdee.K3.HR.ServerCommon.Data;
+using DevExpress.XtraLayout;
+using DevExpress.XtraGrid.Views.Grid;
+using Kingdee.K3.HR.ClientCommon;
+using Kingdee.K3.HR.ClientCommon.Framework;
+using Kingdee.ERP.HRMS.Common;
 
 namespace K3HRExample
 {
@@ -23,13 +28,17 @@ namespace K3HRExample
     /// is registered as the current client, the user's default scheme for new employees is loaded
     /// with its groups and fields, and employees are filtered by name through the F7 search within
     /// the user's data rights; with a display, part 015's lookup editor is shown with the first
-    /// name found.
-    /// Usage: K3HRExample [account] [name filter]   (defaults: zhangwei, 张)
+    /// name found, and part 015's employee form opens the first employee found; values given after the name filter are
+    /// entered into the form and saved ("caption=value" for a field of the employee, "table:caption=value,caption=value"
+    /// for a new row of a multi-row table), and the employee is opened again.
+    /// Usage: K3HRExample [account] [name filter] [caption=value | table:caption=value,… …]   (defaults: zhangwei, 张)
     /// </summary>
     public static class Program
     {
         // 新增员工方案类型
         private static readonly Guid NewEmployeeSchemeType = new Guid("F335F7DB-BBBC-42D3-B0F4-6296C039B63A");
+        // 编辑员工方案类型
+        private static readonly Guid EditEmployeeSchemeType = new Guid("66E9B02C-7C69-4D0A-B776-2566210B79BE");
 
         public static int Main(string[] args)
         {
@@ -45,6 +54,7 @@ namespace K3HRExample
             client.HRUser = hrUser;
             new BaseSetting().RegisterClient(client);
             HRLoginAccess.HRLoginInfo = account;
+            ClientInfo.Session = client.Session;
             Console.WriteLine("Signed in: {0} {1} ({2}), unit {3}", hrUser.Code, hrUser.Name, HRLoginAccess.HRLoginInfo, hrUser.FullUnitName);
             Console.WriteLine("Data rights: {0}", string.Join(", ", hrUser.PermissionUnitCodes));
 
@@ -121,15 +131,81 @@ namespace K3HRExample
                     Uri server = new Uri(AppConfiguration.GetAppSettingValue("K3HRServerUrl"));
                     IDictionary channel = new Hashtable { { "name", "k3hrserver" }, { "port", server.Port }, { "bindTo", server.Host } };
                     ChannelServices.RegisterChannel(new TcpChannel(channel, null, null), false);
-                    RemotingConfiguration.RegisterWellKnownServiceType(typeof(F7Search), "F7Search.rem", WellKnownObjectMode.SingleCall);
+                    foreach (Type service in new[] { typeof(F7Search), typeof(BaseProvider), typeof(HrFormProvider) })
+                        RemotingConfiguration.RegisterWellKnownServiceType(service, service.Name + ".rem", WellKnownObjectMode.SingleCall);
                     DevExpress.XtraEditors.ButtonEdit f7Edit = new DevExpress.XtraEditors.ButtonEdit();
                     form.Controls.Add(f7Edit);
                     new F7Decorator(f7Edit, hrUser.EM_ID, "employee", false, DisplayMode.SingleList);
                     Console.WriteLine("F7 editor for {0}: '{1}'", hrUser.EM_ID, f7Edit.Text);
+
+                    // Part 015's employee form on a layout control, with the user's default scheme for editing employees
+                    // (the fields his rights show); its messages go to the status bar (here the console).
+                    SchemeInfo editScheme = new SchemeInfoMaintain().GetDefaultScheme(hrUser.HRUserID, EditEmployeeSchemeType, CallFromType.FromPM, hrUser.EM_ID);
+                    DialogFactory.DefaultMessageShowType = "1";
+                    DialogFactory.OnShowMessageInStatus += delegate(TipMessage message) { Console.WriteLine("Status: {0} {1}", message.Text, message.Advance.Trim()); };
+                    string empID = Convert.ToString(employees.Rows[0]["EM_ID"]);
+                    HrForm hrForm = OpenEmployee(form, editScheme, empID);
+                    if (args.Length > 2)
+                    {
+                        for (int i = 2; i < args.Length; i++)
+                            Enter(hrForm, args[i]);
+                        hrForm.SaveForm();
+                        OpenEmployee(form, editScheme, empID);
+                    }
                     form.Close();
                 }
             }
             return 0;
+        }
+
+        /// <summary>Puts an employee form for one employee on a new layout control of the window and prints its grids as shown.</summary>
+        private static HrForm OpenEmployee(Form form, SchemeInfo scheme, string empID)
+        {
+            form.Controls.Clear();
+            LayoutControl layout = new LayoutControl { Dock = DockStyle.Fill };
+            form.Controls.Add(layout);
+            HrForm hrForm = new HrForm(layout);
+            hrForm.InitHumanMaintain(scheme);
+            hrForm.SetParameter(new List<string> { empID });
+            hrForm.GenForm();
+            Application.DoEvents();
+            Console.WriteLine("Employee form for {0}:", empID);
+            foreach (HrTable table in hrForm.HrTableList)
+            {
+                DataGridView grid = ((UCGridControlNavigator)hrForm.HrFormControl[table.ID]).gridControl1;
+                Console.WriteLine("  {0}: {1} row(s)", table.Name, grid.Rows.Count);
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    List<string> cells = new List<string>();
+                    foreach (DataGridViewCell cell in row.Cells)
+                        cells.Add(grid.Columns[cell.ColumnIndex].HeaderText.Replace(System.Environment.NewLine, "/") + "=" + cell.FormattedValue);
+                    Console.WriteLine("    {0}", string.Join(", ", cells));
+                }
+            }
+            return hrForm;
+        }
+
+        /// <summary>Enters "caption=value,…" into the employee's row, or into a new row of the table a "table:" prefix names.</summary>
+        private static void Enter(HrForm hrForm, string input)
+        {
+            HrTable table = hrForm.primaryTable;
+            int colon = input.IndexOf(':');
+            if (colon > 0 && colon < input.IndexOf('='))
+            {
+                table = hrForm.HrTableList.Find(t => t.Name == input.Substring(0, colon));
+                hrForm.AddNewRowWithEvent(table);
+                input = input.Substring(colon + 1);
+            }
+            GridView view = ((UCGridControlNavigator)hrForm.HrFormControl[table.ID]).gridView1;
+            foreach (string pair in input.Split(','))
+            {
+                string[] parts = pair.Split(new[] { '=' }, 2);
+                foreach (HrField field in table.HtFieldList.Values)
+                {
+                    if (field.GridShowName == parts[0])
+                        view.SetRowCellValue(table == hrForm.primaryTable ? 0 : view.FocusedRowHandle, view.Columns.ColumnByName(field.key), parts[1]);
+                }
+            }
         }
     }
 }

@@ -2,7 +2,7 @@
 # Runs the example of the desktop-client libraries under Mono: starts the database
 # (scripts/db.sh), loads the example's rows, builds and runs K3HRExample (under Xvfb when
 # there is no display and xvfb-run is installed).
-#   bash examples/K3HRExample/run.sh [account] [name filter]
+#   bash examples/K3HRExample/run.sh [account] [name filter] [caption=value | table:caption=value,… …]
 set -euo pipefail
 cd "$(dirname "$0")/../.."
 eval "$(bash scripts/db.sh start)"
