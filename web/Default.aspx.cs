@@ -21,17 +21,17 @@ namespace HrWebUIV92
 		/// <summary>
 		/// 菜单：模块名称，及其入口页面（名称、相对站点根目录的地址）
 		/// </summary>
-		/// <remarks>报表列表带上其调用者所用的报表类型（Type），列表按用户在该报表上的默认过滤方案查询；员工报表的类型没有调用者给出（推断）。</remarks>
+		/// <remarks>报表列表经报表过滤页面打开（path 为列表，Type 为其调用者所用的报表类型），列表按过滤页面交来的方案查询；员工报表的类型没有调用者给出（推断）。</remarks>
 		public static readonly string[][] Menu = new string[][]
 		{
 			new string[] { "组织管理", "组织架构", "OrganizationalManage/OrganizationSetting.aspx",
 				"职位管理", "OrganizationalManage/PositionFrameset.aspx?framebasename=position&treeviewname=position&frmrighturl=../Public/WelCome.aspx",
 				"职务体系", "OrganizationalManage/JobSetting.aspx", "组织架构图", "OrganizationalManage/SVGFrame.aspx?type=org",
-				"离职人员", "OutOfPositionManage/DimissionEmployeeManagement.aspx?Type=DimissionEmployeeReport", "退休人员", "OutOfPositionManage/RetireEmployeeManagement.aspx?Type=RetireEmployeeReport",
+				"离职人员", "Public/ReportFilter.aspx?Type=DimissionEmployeeReport&path=../OutOfPositionManage/DimissionEmployeeManagement.aspx", "退休人员", "Public/ReportFilter.aspx?Type=RetireEmployeeReport&path=../OutOfPositionManage/RetireEmployeeManagement.aspx",
 				"后备人才", "ReserveManage/EmployeeFrameset.aspx" },
 			new string[] { "人事管理", "员工管理", "HumanManage/EmployeeFrameset.aspx", "合同管理", "HumanManage/ContractMain.aspx",
 				"人事事务", "HumanManage/HumanAffair.aspx", "文档管理", "HumanManage/AccessoryMain.aspx", "批修改", "HumanManage/EmployeeBatchHead.aspx",
-				"没有劳动合同记录报表", "HumanManage/WorkContractForInvalidationReport.aspx", "我的薪资", "HrPay/PersonnalPayFrame.aspx" },
+				"没有劳动合同记录报表", "HumanManage/WorkContractForInvalidationReport.aspx", "我的薪资", "Public/ReportFilter.aspx?Type=PersonalPayQuery&path=../HrPay/PersonnalPayFrame.aspx" },
 			new string[] { "招聘管理", "部门用工申请", "RCManage/ReqApplicationList.aspx", "用工申请处理", "RCManage/ReqPositionHandleList.aspx",
 				"用工征集管理", "RCManage/ReqRecruitList.aspx", "人力规划管理", "RCManage/HRPlanList.aspx", "招聘计划管理", "RCManage/RecruitPlanList.aspx",
 				"招聘管理", "RCManage/RecruitActivityMain.aspx", "招聘信息管理", "RCManage/RecruitInfoList.aspx", "招聘渠道管理", "RCManage/RecruitChannelList.aspx",
@@ -47,14 +47,14 @@ namespace HrWebUIV92
 				"排序方案", "Appraisal/SortSolutionList.aspx", "我的计划", "MyPlan/MyPlanAllViewFrame.aspx", "周计划", "MyPlan/PlanOfWeek.aspx" },
 			new string[] { "能力素质", "职位能力素质", "CMPManage/CMPPositionFrameset.aspx", "素质指标类别", "CMPManage/CompetencyCategoryList.aspx",
 				"素质测评项目", "CMPManage/Mcompetencyexamlist.aspx", "匹配规则方案", "CMPManage/RuleScheme.aspx" },
-			new string[] { "考勤管理", "考勤记录", "Attendance/AttendanceRecordMain.aspx?Type=YGKQ", "考勤设置", "Attendance/AttendanceSetMain.aspx",
+			new string[] { "考勤管理", "考勤记录", "Public/ReportFilter.aspx?Type=YGKQ&path=../Attendance/AttendanceRecordMain.aspx", "考勤设置", "Attendance/AttendanceSetMain.aspx",
 				"考勤规则", "Attendance/AttendanceRuleList.aspx", "假期期间", "Attendance/VocationPeriodSetList.aspx",
-				"假期管理", "Attendance/VocationManagement.aspx?Type=JQGL", "假期类型", "ATSManage/ATSHolidayType.aspx" },
+				"假期管理", "Public/ReportFilter.aspx?Type=JQGL&path=../Attendance/VocationManagement.aspx", "假期类型", "ATSManage/ATSHolidayType.aspx" },
 			new string[] { "薪酬管理", "薪酬", "WebSalary/WebSalary_Main.aspx", "薪酬项目设置", "SLSystem/SalaryCategoryFrm.aspx",
 				"薪点项目维护", "SLSystem/SLSalaryPoint.aspx", "薪酬方案", "SLSystem/SLVersionManage.aspx?verSel=1", "定级定薪版本", "SLSystem/SLVersionManage.aspx?verSel=2",
 				"计算公式", "SLSystem/SLFormulaList.aspx", "薪酬定级方案", "SLSystem/SLGradeSchemeList.aspx",
 				"定薪申请", "SLSystem/WfSLBillListFrameset.aspx?serviceType=1&working=1", "调薪申请", "SLSystem/WfSLBillListFrameset.aspx?serviceType=2&working=1" },
-			new string[] { "报表", "员工报表", "Report/EmployeeSolutions.aspx?Type=EmployeeSolutions", "套打设计", "CydaLix/CydaLixDesigner.aspx" },
+			new string[] { "报表", "员工报表", "Public/ReportFilter.aspx?Type=EmployeeSolutions&path=../Report/EmployeeSolutions.aspx", "套打设计", "CydaLix/CydaLixDesigner.aspx" },
 			new string[] { "系统管理", "用户管理", "SysManage/AccountManage.aspx", "权限组", "SysManage/AccountManage_Group.aspx",
 				"系统参数", "SysManage/SystemSettings.aspx?Type=common", "日志管理", "SysManage/Default.aspx" },
 			new string[] { "工作流", "流程定义", "Workflow/Default.aspx", "审批代理", "Workflow/wfProxyList.aspx" },
