@@ -21,7 +21,7 @@ namespace HrWebUIV92
 		/// <summary>
 		/// 菜单：模块名称，及其入口页面（名称、相对站点根目录的地址）
 		/// </summary>
-		/// <remarks>报表列表经报表过滤页面打开（path 为列表，Type 为其调用者所用的报表类型），列表按过滤页面交来的方案查询；员工报表的类型没有调用者给出（推断）。</remarks>
+		/// <remarks>报表列表经报表过滤页面打开（path 为列表，Type 为其调用者所用的报表类型），列表按过滤页面交来的方案查询；员工报表的类型没有调用者给出，工资项目设置页面的菜单名称（推断）。</remarks>
 		public static readonly string[][] Menu = new string[][]
 		{
 			new string[] { "组织管理", "组织架构", "OrganizationalManage/OrganizationSetting.aspx",
@@ -31,7 +31,8 @@ namespace HrWebUIV92
 				"后备人才", "ReserveManage/EmployeeFrameset.aspx" },
 			new string[] { "人事管理", "员工管理", "HumanManage/EmployeeFrameset.aspx", "合同管理", "HumanManage/ContractMain.aspx",
 				"人事事务", "HumanManage/HumanAffair.aspx", "文档管理", "HumanManage/AccessoryMain.aspx", "批修改", "HumanManage/EmployeeBatchHead.aspx",
-				"没有劳动合同记录报表", "HumanManage/WorkContractForInvalidationReport.aspx", "我的薪资", "Public/ReportFilter.aspx?Type=PersonalPayQuery&path=../HrPay/PersonnalPayFrame.aspx" },
+				"没有劳动合同记录报表", "HumanManage/WorkContractForInvalidationReport.aspx", "我的薪资", "Public/ReportFilter.aspx?Type=PersonalPayQuery&path=../HrPay/PersonnalPayFrame.aspx",
+				"工资类别项目", "HumanManage/SetPayItemTypeFrame.aspx", "员工管理工资项目", "HumanManage/SetManagePayItems.aspx", "调动工资项目", "HumanManage/SetRedeployPayItem.aspx" },
 			new string[] { "招聘管理", "部门用工申请", "RCManage/ReqApplicationList.aspx", "用工申请处理", "RCManage/ReqPositionHandleList.aspx",
 				"用工征集管理", "RCManage/ReqRecruitList.aspx", "人力规划管理", "RCManage/HRPlanList.aspx", "招聘计划管理", "RCManage/RecruitPlanList.aspx",
 				"招聘管理", "RCManage/RecruitActivityMain.aspx", "招聘信息管理", "RCManage/RecruitInfoList.aspx", "招聘渠道管理", "RCManage/RecruitChannelList.aspx",
