@@ -8,6 +8,8 @@
 <body>
   <form id="Form1" runat="server">
 
+    <iframe name="frmlist" src="ApplicantInfo_List.aspx<%= Request.Url.Query %>"></iframe>
+    <iframe name="frminfo" src="ApplicantAdd.aspx<%= Request.Url.Query %>"></iframe>
   </form>
 </body>
 </html>

@@ -10,6 +10,8 @@
   <form id="Form1" runat="server">
     <input type="hidden" id="SelectedType" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <iframe name="frmleft" src="ApplicantList.aspx"></iframe>
+    <iframe name="frmright" src="ApplicantInfo_Main.aspx?pageflag=<%= pageflag %>"></iframe>
   </form>
 </body>
 </html>

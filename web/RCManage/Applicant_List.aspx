@@ -11,13 +11,13 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:DropDownList id="drdApplicantType" AutoPostBack="true" runat="server" />
-    <asp:LinkButton id="lbQuery" runat="server" />
-    <asp:LinkButton id="lbConfirm" runat="server" />
-    <asp:LinkButton id="lbMothball" runat="server" />
-    <asp:LinkButton id="lbconvert2interview" runat="server" />
-    <asp:LinkButton id="lbconvert2hive" runat="server" />
-    <asp:LinkButton id="lbaddposition" runat="server" />
-    <asp:LinkButton id="lb2high" runat="server" />
+    <asp:LinkButton id="lbQuery" runat="server" Text="查询" />
+    <asp:LinkButton id="lbConfirm" runat="server" Text="提交部门筛选" />
+    <asp:LinkButton id="lbMothball" runat="server" Text="设为后备人才" />
+    <asp:LinkButton id="lbconvert2interview" runat="server" Text="转为面试" />
+    <asp:LinkButton id="lbconvert2hive" runat="server" Text="转为录用" />
+    <asp:LinkButton id="lbaddposition" runat="server" Text="增加应聘职位" />
+    <asp:LinkButton id="lb2high" runat="server" Text="转为高级人才" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <input type="hidden" id="hdSelectIds" runat="server" />
     <input type="hidden" id="hdCondition" runat="server" />
@@ -28,6 +28,10 @@
     <input type="hidden" id="applydates" runat="server" />
     <input type="hidden" id="otherpositions" runat="server" />
     <input type="hidden" id="delflag" runat="server" />
+    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); hdSelectIds.value = keys[1]; applicantids.value = keys[0]; positionids.value = keys[2]; } };</script>
+    <a href="#" onclick="open('ApplicantInfo.aspx?ApplicantID=' + keys[0])">简历</a>
+    <a href="#" onclick="open('Applicant2High.aspx?itemsid=' + keys[0])">转为高级人才</a>
+    <a href="#" onclick="open('DeleteApplicant.aspx?itemsid=' + keys[0])">删除</a>
   </form>
 </body>
 </html>

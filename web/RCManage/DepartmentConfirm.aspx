@@ -26,6 +26,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:DropDownList id="drdApplicantType" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
+    <a href="DepartmentConfirmStep2.aspx" target="_blank">下一步</a>
   </form>
 </body>
 </html>

@@ -21,12 +21,15 @@
     </kd:KDGrid>
     <input type="hidden" id="planid" runat="server" />
     <input type="hidden" id="canSubmit" runat="server" />
-    <asp:LinkButton id="LbSubmitApprove" runat="server" />
+    <asp:LinkButton id="LbSubmitApprove" runat="server" Text="提交审批" />
     <input type="hidden" id="selectids" runat="server" />
-    <asp:LinkButton id="LbDelete" runat="server" />
+    <asp:LinkButton id="LbDelete" runat="server" Text="删除" />
     <input type="hidden" id="Condition" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; planid.value = id; selectids.value = id; } };</script>
+    <a href="HRPlanEdit.aspx">新增</a>
+    <a href="#" onclick="location.href = 'HRPlanEdit.aspx?planid=' + itemid">修改</a>
   </form>
 </body>
 </html>

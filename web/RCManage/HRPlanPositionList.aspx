@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:LinkButton id="lbDelete" runat="server" />
+    <asp:LinkButton id="lbDelete" runat="server" Text="删除" />
     <asp:LinkButton id="lbQuery" runat="server" />
     <input type="hidden" id="planid" runat="server" />
     <input type="hidden" id="unitid" runat="server" />
@@ -32,6 +32,9 @@
     <input type="hidden" id="SelectIds" runat="server" />
     <input type="hidden" id="wfflag" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
+    <a href="#" onclick="location.href = 'HRPlanPositionEdit.aspx?planid=' + planid.value">新增</a>
+    <a href="#" onclick="location.href = 'HRPlanPositionEdit.aspx?planid=' + planid.value + '&amp;pid=' + itemid">修改</a>
   </form>
 </body>
 </html>

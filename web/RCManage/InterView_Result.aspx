@@ -11,12 +11,16 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:DropDownList id="drdApplicantType" AutoPostBack="true" runat="server" />
-    <asp:LinkButton id="lbQuery" runat="server" />
-    <asp:LinkButton id="lbBackUp" runat="server" />
+    <asp:LinkButton id="lbQuery" runat="server" Text="查询" />
+    <asp:LinkButton id="lbBackUp" runat="server" Text="设为后备" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <input type="hidden" id="hdSelectIds" runat="server" />
     <input type="hidden" id="hdCondition" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
+    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); hdSelectIds.value = keys[1]; } };</script>
+    <a href="#" onclick="open('HireOpinionEdit.aspx?applicantid=' + keys[0] + '&amp;interviewid=' + keys[1] + '&amp;positionid=' + keys[2] + '&amp;applicanttype=' + keys[3])">录用意见</a>
+    <a href="#" onclick="open('HireNotice.aspx?ItemsID=' + keys[1])">录用通知</a>
+    <a href="#" onclick="open('HireNoticeToOthers.aspx?ItemsID=' + keys[1])">通知相关人员</a>
   </form>
 </body>
 </html>

@@ -18,14 +18,19 @@
         <asp:TemplateColumn><ItemTemplate><%# GetRunStatus(Convert.ToInt32(DataBinder.Eval(Container.DataItem, "RunStatus"))) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <asp:LinkButton id="lbnDelete" runat="server" />
+    <asp:LinkButton id="lbnDelete" runat="server" Text="删除" />
     <asp:LinkButton id="lbnQuery" runat="server" />
-    <asp:LinkButton id="lbnStart" runat="server" />
+    <asp:LinkButton id="lbnStart" runat="server" Text="启动" />
     <input type="hidden" id="hdPlanId" runat="server" />
     <input type="hidden" id="hdPlanApproveStatus" runat="server" />
     <input type="hidden" id="hdActivityId" runat="server" />
     <input type="hidden" id="hdCondition" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdActivityId.value = id; } };</script>
+    <a href="#" onclick="open('RecruitActivityEdit.aspx?PlanID=' + hdPlanId.value)">新增</a>
+    <a href="#" onclick="open('RecruitActivityEdit.aspx?PlanID=' + hdPlanId.value + '&amp;ActivityID=' + itemid)">修改</a>
+    <a href="#" onclick="open('RecruitActivityEdit.aspx?view=1&amp;PlanID=' + hdPlanId.value + '&amp;ActivityID=' + itemid)">查看</a>
+    <a href="#" onclick="location.href = 'RecruitPositionList.aspx?PlanID=' + hdPlanId.value + '&amp;ActivityID=' + itemid">招聘职位</a>
   </form>
 </body>
 </html>

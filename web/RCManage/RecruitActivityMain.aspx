@@ -10,6 +10,8 @@
   <form id="Form1" runat="server">
     <input type="hidden" id="CompanyCode" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="RecruitReport.aspx?Type=RecruitReport">应聘人员综合报表</a>
+    <a href="TRMPhaseList.aspx?Type=TRMReport">高级人才列表</a>
   </form>
 </body>
 </html>

@@ -42,6 +42,8 @@
     <input type="checkbox" id="chkStatus11" runat="server" />
     <asp:DropDownList id="ddlTimeType" runat="server" />
     <asp:DropDownList id="ddlPhaseType" runat="server" />
+    <a href="#" onclick="open('ChoosePlanActivity.aspx')">招聘计划</a>
+    <a href="#" onclick="open('ChoosePlanActivity.aspx?activity=activity&amp;planid=' + hdPlanId.value)">招聘活动</a>
   </form>
 </body>
 </html>

@@ -27,6 +27,7 @@
     <asp:LinkButton id="lbQuery" runat="server" />
     <asp:LinkButton id="lbSubmit" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="RecruitInfo.aspx" target="_blank">内部招聘信息</a>
   </form>
 </body>
 </html>

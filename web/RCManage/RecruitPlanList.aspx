@@ -20,13 +20,17 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbnQuery" runat="server" />
-    <asp:LinkButton id="lbnDelete" runat="server" />
-    <asp:LinkButton id="lbnConfirm" runat="server" />
+    <asp:LinkButton id="lbnDelete" runat="server" Text="删除" />
+    <asp:LinkButton id="lbnConfirm" runat="server" Text="提交" />
     <input type="hidden" id="planId" runat="server" />
     <input type="hidden" id="canSubmit" runat="server" />
     <input type="hidden" id="hdCondition" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; planId.value = id; } };</script>
+    <a href="RecruitPlanEdit.aspx" target="_blank">新增</a>
+    <a href="#" onclick="open('RecruitPlanEdit.aspx?PlanID=' + itemid)">修改</a>
+    <a href="#" onclick="location.href = 'RecruitActivityList.aspx?PlanID=' + itemid">招聘活动</a>
   </form>
 </body>
 </html>

@@ -23,6 +23,7 @@
     <input type="hidden" id="hdInterviewDate" runat="server" />
     <asp:TextBox id="txtInterviewScore" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="Recommend.aspx?ViewID=<%= ViewId %>&amp;Sequence=<%= SequenceNo %>" target="_blank">推荐</a>
   </form>
 </body>
 </html>

@@ -27,6 +27,8 @@
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="conditions" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; planid.value = id; } };</script>
+    <a href="#" onclick="location.href = 'RecruitSummaryEdit.aspx?planid=' + itemid">招聘总结</a>
   </form>
 </body>
 </html>

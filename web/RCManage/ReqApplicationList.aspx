@@ -9,9 +9,9 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:LinkButton id="LbDelete" runat="server" />
+    <asp:LinkButton id="LbDelete" runat="server" Text="删除" />
     <asp:LinkButton id="LbQuery" runat="server" />
-    <asp:LinkButton id="LbApprove" runat="server" />
+    <asp:LinkButton id="LbApprove" runat="server" Text="提交" />
     <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Name" />
@@ -25,6 +25,10 @@
     <input type="hidden" id="hdCondition" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; AppId.value = id; } };</script>
+    <a href="ReqApplicationEdit.aspx" target="_blank">新增</a>
+    <a href="#" onclick="open('ReqApplicationEdit.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="open('ReqPositionList.aspx?appid=' + itemid + '&amp;apptype=' + row.getAttribute('AppType'))">申请职位</a>
   </form>
 </body>
 </html>

@@ -21,13 +21,15 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="LbQuery" runat="server" />
-    <asp:LinkButton id="LbUpdate" runat="server" />
-    <asp:LinkButton id="LbSubmit" runat="server" />
-    <asp:LinkButton id="LbDelete" runat="server" />
+    <asp:LinkButton id="LbUpdate" runat="server" Text="修改状态" />
+    <asp:LinkButton id="LbSubmit" runat="server" Text="提交" />
+    <asp:LinkButton id="LbDelete" runat="server" Text="删除" />
     <input type="hidden" id="hdSelectIds" runat="server" />
     <input type="hidden" id="hdCondition" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdSelectIds.value = id; } };</script>
+    <a href="#" onclick="open('ReqImport2Plan.aspx?ItemsID=' + itemid)">导入人力规划</a>
   </form>
 </body>
 </html>

@@ -23,8 +23,15 @@
     <input type="hidden" id="Condition" runat="server" />
     <input type="hidden" id="logid" runat="server" />
     <input type="hidden" id="selectedids" runat="server" />
-    <asp:LinkButton id="LinkDelete" runat="server" />
+    <asp:LinkButton id="LinkDelete" runat="server" Text="删除" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
+    <a href="ReqRecruitEdit.aspx">新增</a>
+    <a href="#" onclick="location.href = 'ReqRecruitEdit.aspx?logid=' + itemid">修改</a>
+    <a href="#" onclick="location.href = 'ReqRecruitEdit.aspx?flag=view&amp;logid=' + itemid">查看</a>
+    <a href="#" onclick="location.href = 'ReqRecruitNotice.aspx?logid=' + itemid">发送征集通知</a>
+    <a href="#" onclick="open('ReqNoticeReply.aspx?logid=' + itemid)">过程控制</a>
+    <a href="#" onclick="open('RequirementSum.aspx?rqid=' + itemid)">需求汇总</a>
   </form>
 </body>
 </html>

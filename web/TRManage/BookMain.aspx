@@ -9,6 +9,9 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="BookList.aspx">图书管理</a>
+    <a href="BookCategoryList.aspx">图书类别</a>
+    <a href="TR_BookBorrowList.aspx">借书管理</a>
   </form>
 </body>
 </html>

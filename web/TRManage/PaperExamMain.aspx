@@ -9,6 +9,9 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="PaperList.aspx">试卷管理</a>
+    <a href="PaperInstanceList.aspx">考试汇总管理</a>
+    <a href="TrainExamList.aspx">培训考试管理</a>
   </form>
 </body>
 </html>

@@ -22,12 +22,17 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbQuery" runat="server" />
-    <asp:LinkButton id="lbExport" runat="server" />
+    <asp:LinkButton id="lbExport" runat="server" Text="导出" />
     <input type="hidden" id="Condition" runat="server" />
     <input type="hidden" id="selectedids" runat="server" />
     <input type="hidden" id="companycode" runat="server" />
-    <asp:LinkButton id="LinkDelete" runat="server" />
+    <asp:LinkButton id="LinkDelete" runat="server" Text="删除" />
     <input type="hidden" id="selectcompanyids" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
+    <a href="../RCManage/QuestionnaireEdit.aspx" target="_blank">新增</a>
+    <a href="#" onclick="open('../RCManage/QuestionnaireEdit.aspx?qid=' + itemid)">修改</a>
+    <a href="#" onclick="open('QuestionnairePreview.aspx?qid=' + itemid)">预览</a>
+    <a href="#" onclick="location.href = 'QuestionnaireSend.aspx?qid=' + itemid">发送</a>
   </form>
 </body>
 </html>

@@ -9,6 +9,9 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="QuestionnaireList2.aspx">问卷管理</a>
+    <a href="QuestionnaireCollect.aspx">问卷调查汇总管理</a>
+    <a href="TrainQuestionaery.aspx">培训问卷汇总管理</a>
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" />
-    <asp:LinkButton id="lbDelete" runat="server" />
+    <asp:LinkButton id="lbDelete" runat="server" Text="删除" />
     <asp:LinkButton id="lbCancelQuery" runat="server" />
     <input type="hidden" id="projectid" runat="server" />
     <asp:LinkButton id="lbProject" runat="server" />
@@ -22,6 +22,8 @@
     <asp:LinkButton id="lbQuery" runat="server" />
     <input type="hidden" id="Condition" runat="server" />
     <input type="hidden" id="hdDelIds" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdDelIds.value = id; } };</script>
+    <a href="#" onclick="open('SuggestionView.aspx?logid=' + itemid)">查看</a>
   </form>
 </body>
 </html>

@@ -24,6 +24,9 @@
     <asp:LinkButton id="lbCancelQuery" runat="server" />
     <input type="hidden" id="Condition" runat="server" />
     <input type="hidden" id="CompanyCode" runat="server" />
+    <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
+    <a href="BookBorrowLend.aspx" target="_blank">借书</a>
+    <a href="#" onclick="open('BookBorrowReturn.aspx?ItemID=' + itemid)">还书</a>
   </form>
 </body>
 </html>

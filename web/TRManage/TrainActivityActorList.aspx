@@ -18,9 +18,12 @@
     <input type="hidden" id="hdSelectItemIds" runat="server" />
     <input type="hidden" id="hdEmployeeIds" runat="server" />
     <input type="hidden" id="hdIsReSendMessage" runat="server" />
-    <asp:LinkButton id="lbDelete" runat="server" />
+    <asp:LinkButton id="lbDelete" runat="server" Text="删除" />
     <asp:LinkButton id="lbAddEmployee" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdSelectItemIds.value = id; } };</script>
+    <a href="#" onclick="open('TrainActityActorRef.aspx' + location.search)">引入人员</a>
+    <a href="#" onclick="open('TrainActivityActorCopy.aspx' + location.search)">复制到其他课程</a>
   </form>
 </body>
 </html>

@@ -28,6 +28,7 @@
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
+    <a href="#" onclick="open('TrainActivityClassSelectPlan.aspx')">选择培训规划</a>
   </form>
 </body>
 </html>

@@ -24,16 +24,24 @@
     </kd:KDGrid>
     <asp:LinkButton id="lbnQuery" runat="server" />
     <input type="hidden" id="hdCondition" runat="server" />
-    <asp:LinkButton id="lbnDelete" runat="server" />
-    <asp:LinkButton id="lbnConfirm" runat="server" />
-    <asp:LinkButton id="lbnStart" runat="server" />
-    <asp:LinkButton id="lbnEnd" runat="server" />
+    <asp:LinkButton id="lbnDelete" runat="server" Text="删除" />
+    <asp:LinkButton id="lbnConfirm" runat="server" Text="提交" />
+    <asp:LinkButton id="lbnStart" runat="server" Text="启动" />
+    <asp:LinkButton id="lbnEnd" runat="server" Text="结束" />
     <input type="hidden" id="canSubmit" runat="server" />
     <asp:LinkButton id="lbnAntiAudit" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <input type="hidden" id="hdActivityId" runat="server" />
     <input type="hidden" id="hdKCKHTitle" runat="server" />
     <input type="hidden" id="hdGWPJTitle" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdActivityId.value = id; } };</script>
+    <a href="TrainActivityEdit.aspx" target="_blank">新增</a>
+    <a href="#" onclick="open('TrainActivityEdit.aspx?ActivityID=' + itemid)">修改</a>
+    <a href="#" onclick="open('TrainActivityClassList.aspx?ActivityID=' + itemid)">培训课程</a>
+    <a href="#" onclick="open('TrainApprival.aspx?activityid=' + itemid)">综合评价录入</a>
+    <a href="#" onclick="open('TrainActivityReportSet.aspx?ActivityID=' + itemid)">课程考核套打设置</a>
+    <a href="#" onclick="open('TrainActivityReportSet.aspx?flag=set&amp;ActivityID=' + itemid)">综合评价套打设置</a>
+    <a href="#" onclick="open('TrainActivityAntiApprove.aspx?ActivityID=' + itemid)">反审核</a>
   </form>
 </body>
 </html>

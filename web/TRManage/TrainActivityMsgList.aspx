@@ -24,9 +24,13 @@
     <asp:LinkButton id="lbQuery" runat="server" />
     <asp:LinkButton id="lbCancelQuery" runat="server" />
     <input type="hidden" id="Condition" runat="server" />
-    <asp:LinkButton id="lbnDelete" runat="server" />
-    <asp:LinkButton id="lbSend" runat="server" />
+    <asp:LinkButton id="lbnDelete" runat="server" Text="删除" />
+    <asp:LinkButton id="lbSend" runat="server" Text="发布" />
     <asp:Literal id="ltscript" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdActivityMsgId.value = id; } };</script>
+    <a href="TrainActivityMsgEdit.aspx" target="_blank">新增</a>
+    <a href="#" onclick="open('TrainActivityMsgEdit.aspx?logid=' + itemid)">修改</a>
+    <a href="#" onclick="open('TrainActivityMsgSend.aspx?msgid=' + itemid)">信息发送</a>
   </form>
 </body>
 </html>

@@ -31,6 +31,7 @@
     <asp:RegularExpressionValidator id="revCost" runat="server" ControlToValidate="txtPlanCost" />
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:LinkButton id="lbApprove" runat="server" />
+    <a href="TrainActivityClassSummaryList.aspx?ActivityID=<%= ActivityId %>&amp;approvestatus=<%= hdStatus.Value %>" target="_blank">课程总结</a>
   </form>
 </body>
 </html>

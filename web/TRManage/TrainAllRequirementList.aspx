@@ -27,6 +27,10 @@
     <input type="hidden" id="hdAppId" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
     <asp:LinkButton id="lbApprove" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
+    <a href="#" onclick="open('TrainRequirementEdit.aspx?hrapply=1&amp;id=' + itemid)">部门申请</a>
+    <a href="#" onclick="open('TrainApplicationEdit.aspx?hrapply=1&amp;id=' + row.getAttribute('itemApplicationID'))">个人申请</a>
+    <a href="#" onclick="open('TrainClassEdit.aspx?type=0&amp;sourceid=' + row.getAttribute('itemApplicationID') + '&amp;emid=' + row.getAttribute('itemEMId'))">建立课程</a>
   </form>
 </body>
 </html>

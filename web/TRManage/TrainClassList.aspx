@@ -21,6 +21,12 @@
         <asp:BoundColumn DataField="BaseTypeID" />
       </Columns>
     </kd:KDGrid>
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
+    <script>function hrefclick(id) { open('AttachDown.aspx?id=' + id); }</script>
+    <a href="#" onclick="open('TrainClassEdit.aspx' + location.search)">新增</a>
+    <a href="#" onclick="open('TrainClassEdit.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="open('TrainClassViewContent.aspx?id=' + itemid)">查看内容</a>
+    <a href="#" onclick="fetch('ClientGetData.aspx?source=sckc&amp;id=' + itemid).then(function () { location.reload(); })">删除</a>
   </form>
 </body>
 </html>

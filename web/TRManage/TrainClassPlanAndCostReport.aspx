@@ -15,6 +15,7 @@
       <%= m_javascript %>
     </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="TrainClassPlanAndCostReportAdvance.aspx" target="_blank">高级</a>
   </form>
 </body>
 </html>

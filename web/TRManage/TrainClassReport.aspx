@@ -12,6 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="TrainClassReportAdvance.aspx" target="_blank">高级</a>
   </form>
 </body>
 </html>

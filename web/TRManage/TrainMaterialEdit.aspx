@@ -33,6 +33,7 @@
       </erp:Header>
     </erp:KDXGrid>
     <script><asp:Literal id="ltScript" runat="server" /></script>
+    <a href="AttachmentFileEdit.aspx?materialid=<%= Id %>" target="_blank">上传附件</a>
   </form>
 </body>
 </html>

@@ -9,6 +9,10 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="TrainNoticeList.aspx">培训征集通知</a>
+    <a href="TrainRequirementList.aspx">部门培训申请</a>
+    <a href="TrainAllRequirementList.aspx">培训申请</a>
+    <a href="../RCManage/TrainRequirementReport.aspx?Type=TrainRequirementReport">培训需求列表</a>
   </form>
 </body>
 </html>

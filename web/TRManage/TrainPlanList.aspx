@@ -21,11 +21,15 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbnQuery" runat="server" />
-    <asp:LinkButton id="lbnDelete" runat="server" />
-    <asp:LinkButton id="lbnConfirm" runat="server" />
+    <asp:LinkButton id="lbnDelete" runat="server" Text="删除" />
+    <asp:LinkButton id="lbnConfirm" runat="server" Text="提交" />
     <input type="hidden" id="hdCondition" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <input type="hidden" id="hdPlanId" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdPlanId.value = id; } };</script>
+    <a href="TrainPlanEdit.aspx" target="_blank">新增</a>
+    <a href="#" onclick="open('TrainPlanEdit.aspx?PlanID=' + itemid)">修改</a>
+    <a href="#" onclick="open('TrainPlanClassList.aspx?PlanID=' + itemid)">规划课程</a>
   </form>
 </body>
 </html>

@@ -21,9 +21,15 @@
     <input type="hidden" id="hdFilter" runat="server" />
     <input type="hidden" id="hdAppId" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
-    <asp:LinkButton id="lbApprove" runat="server" />
-    <asp:LinkButton id="lbFinish" runat="server" />
+    <asp:LinkButton id="lbApprove" runat="server" Text="批准" />
+    <asp:LinkButton id="lbFinish" runat="server" Text="完成" />
     <script><asp:Literal id="ltScript" runat="server" /></script>
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdAppId.value = id; } };</script>
+    <a href="#" onclick="open('TrainRequirementEdit.aspx' + location.search)">新增</a>
+    <a href="#" onclick="open('TrainRequirementEdit.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="open('TrainRequirementEdit.aspx?view=1&amp;id=' + itemid)">查看</a>
+    <a href="#" onclick="open('RequirementClassList.aspx?id=' + itemid)">申请课程</a>
+    <a href="#" onclick="fetch('ClientGetData.aspx?source=scxq&amp;id=' + itemid).then(function () { location.reload(); })">删除</a>
   </form>
 </body>
 </html>
