@@ -34,15 +34,18 @@ insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
     and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
 
 -- The system default schemes of the applicant list (RCManage/Applicant_List: 资料筛选, the applicants first screened,
--- report ApplicantInfoSelect), the hire list (InterView_Result: 录用管理, report ApplicantHireSelect, which alone adds the
+-- report ApplicantInfoSelect; with the same fields the interview list InterViewMember_List: 面试管理, report
+-- ApplicantInterviewSelect), the hire list (InterView_Result: 录用管理, report ApplicantHireSelect, which alone adds the
 -- expected start date) and the class plan and cost report (TRManage/TrainClassPlanAndCostReport, no report name given:
--- the page's). 推断: no caller names the Type they open with, so it is the recruitment report name (FilterXmlDoc) whose
--- fields fit the list; the fields of the report XML without a condition; the cost report's advanced conditions in the
+-- the page's). 推断: the Type they open with (InterViewMain links the three lists) is the recruitment report name (FilterXmlDoc)
+-- whose fields fit the list; the fields of the report XML without a condition; the cost report's advanced conditions in the
 -- seven '~' fields its advance page saves (unit name, unit IDs, "from,to", averaging, display, unit codes, employees
 -- included): the company 总公司 (the list takes only the units named and averages by one of the page's three ways), every
 -- date, averaged over the records, the employees and unit totals shown, the units below included.
 insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) values
   ('B5D0A0E1-39A1-4C39-8A11-000000000037', null, '默认方案', 'ApplicantInfoSelect', true,
+   '<Schema><Select><Field tableName="V_RECReport_Type" sysName="MainDiploma" showName="最高学历" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="Ages" showName="年龄" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ApplyDate" showName="应聘日期" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="AppStatus" showName="应聘状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance/><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),
+  ('B5D0A0E1-39A1-4C39-8A11-000000000147', null, '默认方案', 'ApplicantInterviewSelect', true,
    '<Schema><Select><Field tableName="V_RECReport_Type" sysName="MainDiploma" showName="最高学历" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="Ages" showName="年龄" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ApplyDate" showName="应聘日期" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="AppStatus" showName="应聘状态" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance/><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),
   ('B5D0A0E1-39A1-4C39-8A11-000000000038', null, '默认方案', 'ApplicantHireSelect', true,
    '<Schema><Select><Field tableName="V_RECReport_Type" sysName="PositionName" showName="应聘职位名称" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="InterviewScore" showName="面试成绩" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ToPositionDate" showName="预计到职时间" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance/><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),

@@ -14,10 +14,10 @@
     <asp:TextBox id="txtinterviewscore" runat="server" />
     <asp:TextBox id="txtsynappraise" runat="server" />
     <asp:DropDownList id="drpinterviewappraise" runat="server" />
-    <asp:LinkButton id="lbsave" runat="server" />
+    <asp:LinkButton id="lbsave" runat="server" Text="保存" />
     <input type="hidden" id="hinterviewid" runat="server" />
-    <asp:LinkButton id="lbnCanBeHire" runat="server" />
-    <asp:LinkButton id="lbnNotHire" runat="server" />
+    <asp:LinkButton id="lbnCanBeHire" runat="server" Text="可录用" />
+    <asp:LinkButton id="lbnNotHire" runat="server" Text="不录用" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <kd:KDSpread id="KDSpread1" runat="server" />
   </form>

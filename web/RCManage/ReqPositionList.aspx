@@ -10,8 +10,8 @@
 <body>
   <form id="Form1" runat="server">
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <asp:LinkButton id="LbApprove" runat="server" />
-    <asp:LinkButton id="LbNoNeed" runat="server" />
+    <asp:LinkButton id="LbApprove" runat="server" Text="提交" />
+    <asp:LinkButton id="LbNoNeed" runat="server" Text="无需求" />
     <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:TemplateColumn><ItemTemplate><%# ((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem).PositionID == Guid.Empty ? ((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem).PositionName : ((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem).ApplyPosition.Name %></ItemTemplate></asp:TemplateColumn>
@@ -21,7 +21,7 @@
         <asp:TemplateColumn><ItemTemplate><%# GetRequirementType(((Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition)Container.DataItem)) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <asp:LinkButton id="LbDelete" runat="server" />
+    <asp:LinkButton id="LbDelete" runat="server" Text="删除" />
     <input type="hidden" id="Selects" runat="server" />
     <input type="hidden" id="Condition" runat="server" />
     <asp:LinkButton id="LbQuery" runat="server" />
@@ -34,6 +34,9 @@
     <input type="hidden" id="messageid" runat="server" />
     <input type="hidden" id="dealflag" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; Selects.value = id; } };</script>
+    <a href="#" onclick="open('ReqPositionEdit.aspx' + location.search + '&amp;mflag=' + mflag.value)">新增</a>
+    <a href="#" onclick="open('ReqPositionEdit.aspx' + location.search + '&amp;id=' + itemid)">修改</a>
   </form>
 </body>
 </html>

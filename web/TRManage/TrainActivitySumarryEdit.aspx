@@ -29,8 +29,8 @@
     <input type="hidden" id="hdStatus" runat="server" />
     <input type="hidden" id="hdRefresh" runat="server" />
     <asp:RegularExpressionValidator id="revCost" runat="server" ControlToValidate="txtPlanCost" />
-    <asp:LinkButton id="lbSave" runat="server" />
-    <asp:LinkButton id="lbApprove" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" Text="保存" />
+    <asp:LinkButton id="lbApprove" runat="server" Text="审批" />
     <a href="TrainActivityClassSummaryList.aspx?ActivityID=<%= ActivityId %>&amp;approvestatus=<%= hdStatus.Value %>" target="_blank">课程总结</a>
   </form>
 </body>

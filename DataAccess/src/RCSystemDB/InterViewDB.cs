@@ -104,12 +104,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 		}
 
 		/// <summary>
-		/// 面试过程中（状态 6）待录用的记录；rangs 为以逗号分隔的单元编码范围，为空时不限。
+		/// 已录用（状态 10，录用管理的“已录用人员”，HireNotice 录用确定所设）待入职的记录（推断）；rangs 为以逗号分隔的单元编码范围，为空时不限。
 		/// </summary>
 		public static DataTable GetToBeHireApplicant(string condition, string sort, string rangs)
 		{
 			ArrayList prams = new ArrayList();
-			string sql = "SELECT * FROM REC_InterView WHERE Status = 6" + Visible;
+			string sql = "SELECT * FROM REC_InterView WHERE Status = 10" + Visible;
 			if (rangs != null && rangs.Trim().Length > 0)
 				sql += RCSql.InUnits("UnitID", rangs.Split(','), prams);
 			return RCSql.Select(sql + RCSql.And(condition) + RCSql.OrderBy(sort, "ApplicantDate DESC"), prams);
@@ -123,7 +123,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 		}
 
 		/// <summary>
-		/// 录用：由应聘者基本信息建员工、任职于岗位、建登录账号（口令散列 pwdByte），面试记录改为已入职（9）。
+		/// 录用：由应聘者基本信息建员工、任职于岗位、建登录账号（口令散列 pwdByte），面试记录改为已入职（11，录用管理的“已入职人员”）。
 		/// 返回新用户的 ID。
 		/// </summary>
 		public static Guid ExportToEmployee(string account, byte[] pwdByte, Guid interviewId, Guid positionId, Guid applicantId)
@@ -147,7 +147,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 				RCSql.G("ID", userID), RCSql.S("Account", account), RCSql.S("FUserName", DbUtils.GetStringValue(row["ApplicantName"])),
 				RCSql.G("FEmpID", emID), DbUtils.MakeLongVarBinaryInParam("PasswordHashValue", pwdByte));
 			RCSql.Run("UPDATE REC_BaseInfo SET EmployeeID = ? WHERE ApplicantID = ?", RCSql.G("EmployeeID", emID), RCSql.G("ApplicantID", applicantId));
-			RCSql.Run("UPDATE REC_InterView SET Status = 9, HireDate = getdate() WHERE ID = ?", RCSql.G("ID", interviewId));
+			RCSql.Run("UPDATE REC_InterView SET Status = 11, HireDate = getdate() WHERE ID = ?", RCSql.G("ID", interviewId));
 			return userID;
 		}
 	}

@@ -13,8 +13,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 	{
 		private static ClassParticipatorDB s_instance;
 
-		/// <summary>直接指定的员工：ID, EmployeeID, EmployeeCode, EmployeeName, PositionID, PositionName, UnitName, IsRequired。</summary>
-		private const string EmployeeSql = @"SELECT P.ID, P.SourceID, P.Participator AS EmployeeID, E.Code AS EmployeeCode, E.Name AS EmployeeName,
+		/// <summary>直接指定的员工：ID, EmployeeID（及 EM_ID，培训对象列表以它为键）, EmployeeCode, EmployeeName, PositionID, PositionName, UnitName, IsRequired。</summary>
+		private const string EmployeeSql = @"SELECT P.ID, P.SourceID, P.Participator AS EmployeeID, E.EM_ID, E.Code AS EmployeeCode, E.Name AS EmployeeName,
 				POS.ID AS PositionID, POS.Name AS PositionName, U.Name AS UnitName, P.IsRequired
 				FROM HR_TR_ClassParticipator P INNER JOIN HM_Employees E ON E.EM_ID = P.Participator
 				LEFT OUTER JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1
@@ -126,14 +126,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return Select(EmployeeSql + " AND P.SourceID = ? ORDER BY E.Code", P("SourceID", activityClassId));
 		}
 
-		/// <summary>多个活动班级（ID 以逗号分隔）的参训员工，去重。</summary>
+		/// <summary>多个活动班级（ID 以逗号分隔）的参训员工，去重：EM_ID（复制参训人员页以它为键）, EmployeeCode, EmployeeName。</summary>
 		public static DataTable GetDistinctEmployeeListByActivityClassID(string activityClassIds)
 		{
 			ArrayList prams = new ArrayList();
 			string marks = InList(activityClassIds, prams);
 			if (prams.Count == 0)
 				return Select(EmployeeSql + " AND 1 = 0");
-			return Select(@"SELECT DISTINCT E.EM_ID AS EmployeeID, E.Code AS EmployeeCode, E.Name AS EmployeeName FROM HR_TR_ClassParticipator P
+			return Select(@"SELECT DISTINCT E.EM_ID, E.Code AS EmployeeCode, E.Name AS EmployeeName FROM HR_TR_ClassParticipator P
 					INNER JOIN HM_Employees E ON E.EM_ID = P.Participator WHERE P.ParticipatorType = 0 AND P.SourceID IN (" + marks + ") ORDER BY E.Code", prams);
 		}
 

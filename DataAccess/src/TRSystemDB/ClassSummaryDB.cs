@@ -73,12 +73,15 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return DbUtils.GetDecimalValue(others) + cost <= DbUtils.GetDecimalValue(real);
 		}
 
-		/// <summary>活动的各班级及其总结（没有总结时总结列为空）。</summary>
+		/// <summary>活动的各班级（ID 为班级 ID，课程总结列表以它打开 TrainClassSumarryEdit?acid=）及其总结（没有总结时总结列为空）；实际人数为该班级已出勤的培训记录数（推断）。</summary>
 		public static DataTable GetList(string activityId)
 		{
-			return Select(@"SELECT AC.ID AS ActivityClassID, AC.ClassID, C.Code AS ClassCode, C.Name AS ClassName, AC.PlanStartDate, AC.PlanEndDate,
-					S.ID, S.RealHours, S.RealCost, S.RealBeginDate, S.RealEndDate FROM HR_TR_TrainActivityClass AC
-					LEFT OUTER JOIN HR_TR_TrainClass C ON C.ID = AC.ClassID LEFT OUTER JOIN HR_TR_ClassSummary S ON S.ActivityClassID = AC.ID
+			return Select(@"SELECT AC.ID, AC.ID AS ActivityClassID, AC.ClassID, A.Name AS ActivityName, C.Code AS ClassCode, C.Name AS ClassName,
+					CT.Description AS ClassTypeName, AC.PlanStartDate, AC.PlanEndDate, S.ID AS SummaryID, S.RealHours, S.RealCost, S.RealBeginDate, S.RealEndDate,
+					(SELECT COUNT(*) FROM HR_TR_EmpTrainNote N WHERE N.ActivityID = AC.ActivityID AND N.ClassID = AC.ClassID AND N.HasAttended = 1) AS RealNum
+					FROM HR_TR_TrainActivityClass AC INNER JOIN HR_TR_TrainActivity A ON A.ID = AC.ActivityID
+					LEFT OUTER JOIN HR_TR_TrainClass C ON C.ID = AC.ClassID LEFT OUTER JOIN HR_TR_Code_ClassType CT ON CT.ID = AC.BaseTypeID
+					LEFT OUTER JOIN HR_TR_ClassSummary S ON S.ActivityClassID = AC.ID
 					WHERE AC.ActivityID = ? ORDER BY C.Code", G("ActivityID", activityId));
 		}
 	}
