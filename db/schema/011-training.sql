@@ -208,6 +208,8 @@ create table if not exists HR_TR_Paper (
   Origin int default 0,
   CreateDate timestamp
 );
+-- The papers under the name that the given check of a new paper's name and unit reads (Paper.IsHasExportToUnit).
+create or replace view HR_TR_ExamPaper as select * from HR_TR_Paper;
 create table if not exists HR_TR_PaperItem (
   ID uuid primary key,
   PaperID uuid,

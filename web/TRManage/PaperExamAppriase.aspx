@@ -20,8 +20,8 @@
     <input type="hidden" id="empid" runat="server" />
     <input type="hidden" id="examclassid" runat="server" />
     <input type="hidden" id="hditemnumber" runat="server" />
-    <asp:LinkButton id="LbSave" runat="server" />
-    <asp:LinkButton id="LbSubmit" runat="server" />
+    <asp:LinkButton id="LbSave" runat="server" Text="保存" />
+    <asp:LinkButton id="LbSubmit" runat="server" Text="提交" />
   </form>
 </body>
 </html>

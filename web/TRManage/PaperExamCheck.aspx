@@ -9,8 +9,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSave" runat="server" />
-    <erp:KDErpButton id="imgBtnSubmit" runat="server" />
+    <erp:KDErpButton id="imgBtnSave" runat="server" OnClientClick="__doPostBack('LbSave', ''); return false;" />
+    <erp:KDErpButton id="imgBtnSubmit" runat="server" OnClientClick="__doPostBack('LbSubmit', ''); return false;" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Table id="tbContent" runat="server" />

@@ -17,8 +17,8 @@
     <asp:RadioButton id="rbCheck1" runat="server" />
     <asp:RadioButton id="rbCheck2" runat="server" />
     <asp:RadioButton id="rbCheck3" runat="server" />
-    <asp:LinkButton id="lbDept" runat="server" />
-    <asp:LinkButton id="lbSend" runat="server" />
+    <asp:LinkButton id="lbDept" runat="server" Text="列出人员" />
+    <asp:LinkButton id="lbSend" runat="server" Text="发送" />
     <asp:ImageButton id="ImageAdd" runat="server" />
     <asp:ImageButton id="ImageDel" runat="server" />
     <asp:ImageButton id="ImageAddAll" runat="server" />

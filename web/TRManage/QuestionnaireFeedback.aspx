@@ -21,7 +21,7 @@
         <asp:BoundColumn DataField="EmpName" />
         <asp:BoundColumn DataField="PositionName" />
         <asp:BoundColumn DataField="Status" />
-        <asp:BoundColumn DataField="SubmitDate" />
+        <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
     <erp:KDErpButton id="btnOk" runat="server" />

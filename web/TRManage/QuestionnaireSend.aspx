@@ -11,8 +11,8 @@
     <asp:ListBox id="lbMemberSelected" runat="server" />
     <asp:ListBox id="lbMemberList" runat="server" />
     <img id="Img2" runat="server" />
-    <asp:LinkButton id="lbSend" runat="server" />
-    <asp:LinkButton id="lbEmp" runat="server" />
+    <asp:LinkButton id="lbSend" runat="server" Text="发送" />
+    <asp:LinkButton id="lbEmp" runat="server" Text="列出人员" />
     <asp:TextBox id="txtName" runat="server" />
     <input type="hidden" id="hdStopTime" runat="server" />
     <input type="hidden" id="EmpIDs" runat="server" />

@@ -9,7 +9,7 @@
   <form id="Form1" runat="server">
     <asp:ListBox id="lbMemberSelected" runat="server" />
     <asp:ListBox id="lbMemberList" runat="server" />
-    <asp:LinkButton id="lbSend" runat="server" />
+    <asp:LinkButton id="lbSend" runat="server" Text="发送" />
     <input type="hidden" id="hdStopTime" runat="server" />
     <input type="hidden" id="EmpIDs" runat="server" />
     <asp:DropDownList id="drpActivity" runat="server" AutoPostBack="true" />

@@ -38,11 +38,15 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 				+ RangeCondition("ORG_Unit.Code", unitCodes, prams) + ConditionAndSort(condition, sort, "HR_TR_ExamPaperInstance.CreateDate DESC"), prams);
 		}
 
-		/// <summary>试卷实例的在线考试，带考生编码、姓名。</summary>
+		/// <summary>试卷实例的在线考试，带考生编码、姓名（EmpName 及考试汇总列表所绑定的 EmployeeName）、主职位的组织单元 UnitName、试卷名称 PaperName 与总分 TotalScore。</summary>
 		public static DataTable GetOnlineExamList(Guid paperinstanceid, string condition, string sort)
 		{
-			return Select(@"SELECT HR_TR_OnLineExam.*, HM_Employees.Code AS EmpCode, HM_Employees.Name AS EmpName FROM HR_TR_OnLineExam
-					LEFT OUTER JOIN HM_Employees ON HM_Employees.EM_ID = HR_TR_OnLineExam.EmpID WHERE HR_TR_OnLineExam.PaperInstanceID = ?"
+			return Select(@"SELECT HR_TR_OnLineExam.*, HM_Employees.Code AS EmpCode, HM_Employees.Name AS EmpName, HM_Employees.Name AS EmployeeName,
+					ORG_Unit.Name AS UnitName, HR_TR_Paper.Name AS PaperName, HR_TR_Paper.TotalScore FROM HR_TR_OnLineExam
+					LEFT OUTER JOIN HM_Employees ON HM_Employees.EM_ID = HR_TR_OnLineExam.EmpID
+					LEFT OUTER JOIN ORG_Position_Employee ON ORG_Position_Employee.EmID = HR_TR_OnLineExam.EmpID AND ORG_Position_Employee.IsPrimary = 1
+					LEFT OUTER JOIN ORG_Position ON ORG_Position.ID = ORG_Position_Employee.PositionID LEFT OUTER JOIN ORG_Unit ON ORG_Unit.ID = ORG_Position.UnitID
+					LEFT OUTER JOIN HR_TR_Paper ON HR_TR_Paper.ID = HR_TR_OnLineExam.PaperID WHERE HR_TR_OnLineExam.PaperInstanceID = ?"
 				+ ConditionAndSort(condition, sort, "HR_TR_OnLineExam.ScoreSort, HR_TR_OnLineExam.CreateDate"), P("PaperInstanceID", paperinstanceid));
 		}
 

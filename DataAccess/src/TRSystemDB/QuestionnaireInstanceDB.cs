@@ -71,10 +71,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return DbUtils.GetDecimalValue(avg, 0).ToString("0.00");
 		}
 
-		/// <summary>每一大题（QuestionPoint）在已提交答卷中的平均得分（QuestionPoint, CodeName, AvgScore）。</summary>
+		/// <summary>每一大题（QuestionPoint）在已提交答卷中的平均得分（QuestionPoint 及 QuestionPointID——问卷项目统计以它为键, CodeName, AvgScore）。</summary>
 		public static DataTable GetQuestPointAvgScore(string qinstanceid)
 		{
-			return Select(@"SELECT T.QuestionPoint, MAX(T.CodeName) AS CodeName, AVG(T.Score) AS AvgScore FROM (
+			return Select(@"SELECT T.QuestionPoint, T.QuestionPoint AS QuestionPointID, MAX(T.CodeName) AS CodeName, AVG(T.Score) AS AvgScore FROM (
 					SELECT I.QuestionPoint, I.CodeName, L.ID AS LogID, SUM(R.Score) AS Score FROM HR_TR_QuestionnaireLog L
 					INNER JOIN HR_TR_QuestionEmpReply R ON R.QnLogID = L.ID INNER JOIN HR_TR_QuestionnaireItem I ON I.ID = R.QnItemID
 					WHERE L.QInstanceID = ? AND L.Status = 1 GROUP BY I.QuestionPoint, I.CodeName, L.ID) T GROUP BY T.QuestionPoint", G("QInstanceID", qinstanceid));

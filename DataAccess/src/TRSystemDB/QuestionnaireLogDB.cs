@@ -32,11 +32,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return Select("SELECT ID, QInstanceID, EmpID, Status FROM HR_TR_QuestionnaireLog WHERE QInstanceID = ? AND EmpID = ?", P("QInstanceID", qiid), P("EmpID", empid));
 		}
 
-		/// <summary>问卷实例的答卷员工：ID, EmpID, EmployeeCode, EmployeeName, Status。</summary>
+		/// <summary>问卷实例的答卷员工：ID（及 qnLogID，反馈统计以它为键）, EmpID, EmployeeCode, EmployeeName（及 EmpName）, 主职位 PositionName, Status（及 IntStatus）。</summary>
 		public static DataTable GetEmplistByInstanceID(Guid qnInstanceId)
 		{
-			return Select(@"SELECT L.ID, L.EmpID, E.Code AS EmployeeCode, E.Name AS EmployeeName, L.Status FROM HR_TR_QuestionnaireLog L
-					LEFT OUTER JOIN HM_Employees E ON E.EM_ID = L.EmpID WHERE L.QInstanceID = ? ORDER BY E.Code", P("QInstanceID", qnInstanceId));
+			return Select(@"SELECT L.ID, L.ID AS qnLogID, L.EmpID, E.Code AS EmployeeCode, E.Name AS EmployeeName, E.Name AS EmpName, POS.Name AS PositionName,
+					L.Status, L.Status AS IntStatus FROM HR_TR_QuestionnaireLog L LEFT OUTER JOIN HM_Employees E ON E.EM_ID = L.EmpID
+					LEFT OUTER JOIN ORG_Position_Employee PE ON PE.EmID = L.EmpID AND PE.IsPrimary = 1 LEFT OUTER JOIN ORG_Position POS ON POS.ID = PE.PositionID
+					WHERE L.QInstanceID = ? ORDER BY E.Code", P("QInstanceID", qnInstanceId));
 		}
 
 		/// <summary>给定员工（ID 以逗号分隔，可带引号）中是否有人在该活动该课程的问卷上尚未完成。</summary>
