@@ -28,7 +28,7 @@
     <img id="Img1" runat="server" />
     <asp:DropDownList id="drpStatus" runat="server" />
     <asp:LinkButton id="lbEmp" runat="server" />
-    <asp:LinkButton id="lbClass" runat="server" />
+    <asp:LinkButton id="lbClass" runat="server" Text="课程" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtClassType" runat="server" />
     <asp:TextBox id="txtTrainType" runat="server" />

@@ -33,10 +33,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		}
 
 		private const string ListSql = @"SELECT N.*, E.Code AS EmployeeCode, E.Name AS EmployeeName, C.Code AS ClassCode, C.Name AS ClassName,
-				A.Code AS ActivityCode, A.Name AS ActivityName FROM HR_TR_EmpTrainNote N LEFT OUTER JOIN HM_Employees E ON E.EM_ID = N.EmployeeID
+				A.Code AS ActivityCode, A.Name AS ActivityName, EU.Name AS UnitName FROM HR_TR_EmpTrainNote N LEFT OUTER JOIN HM_Employees E ON E.EM_ID = N.EmployeeID
+				LEFT OUTER JOIN ORG_Position_Employee EPE ON EPE.EmID = N.EmployeeID AND EPE.IsPrimary = 1 LEFT OUTER JOIN ORG_Position EPOS ON EPOS.ID = EPE.PositionID
+				LEFT OUTER JOIN ORG_Unit EU ON EU.ID = EPOS.UnitID
 				LEFT OUTER JOIN HR_TR_TrainClass C ON C.ID = N.ClassID LEFT OUTER JOIN HR_TR_TrainActivity A ON A.ID = N.ActivityID WHERE 1 = 1";
 
-		/// <summary>管理范围内（员工主岗位的单位编码在范围内或其下级）的培训记录。</summary>
+		/// <summary>管理范围内（员工主岗位的单位编码在范围内或其下级）的培训记录，带员工主岗位的单位 UnitName（培训记录列表的所属部门）。</summary>
 		public static DataTable GetEmpTrainList(string[] codes, string condition, string sort)
 		{
 			ArrayList prams = new ArrayList();
