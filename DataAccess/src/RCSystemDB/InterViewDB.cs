@@ -104,14 +104,17 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 		}
 
 		/// <summary>
-		/// 已录用（状态 10，录用管理的“已录用人员”，HireNotice 录用确定所设）待入职的记录（推断）；rangs 为以逗号分隔的单元编码范围，为空时不限。
+		/// 已录用（状态 10，录用管理的“已录用人员”，HireNotice 录用确定所设）待入职的记录（推断），带待入职列表所读的职务 jobName、单位 OrgName、证件号 PassportID；rangs 为以逗号分隔的单元编码范围，为空时不限。
 		/// </summary>
 		public static DataTable GetToBeHireApplicant(string condition, string sort, string rangs)
 		{
 			ArrayList prams = new ArrayList();
-			string sql = "SELECT * FROM REC_InterView WHERE Status = 10" + Visible;
+			string sql = @"SELECT I.*, J.Name AS jobName, U.Name AS OrgName, B.PassportID FROM REC_InterView I
+					LEFT OUTER JOIN ORG_Position P ON P.ID = I.PositionID LEFT OUTER JOIN ORG_Job J ON J.ID = P.JobID
+					LEFT OUTER JOIN ORG_Unit U ON U.ID = I.UnitID LEFT OUTER JOIN REC_BaseInfo B ON B.ApplicantID = I.ApplicantID
+					WHERE I.Status = 10 AND (I.FIsDelete IS NULL OR I.FIsDelete = false)";
 			if (rangs != null && rangs.Trim().Length > 0)
-				sql += RCSql.InUnits("UnitID", rangs.Split(','), prams);
+				sql += RCSql.InUnits("I.UnitID", rangs.Split(','), prams);
 			return RCSql.Select(sql + RCSql.And(condition) + RCSql.OrderBy(sort, "ApplicantDate DESC"), prams);
 		}
 
