@@ -307,3 +307,13 @@ insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLengt
     ('备注', 'FRemark', 'NVarChar', 500, 4, 'TextBox', null, null),
     ('当前记录', 'IsDefaultSingletonValue', 'Bit', 1, 5, 'CheckBox', null, null)) f(name, sys, typ, len, seq, input, ref, show)
   where not exists (select 1 from HRMS_Fields where ID = md5('AD248BA8' || f.sys)::uuid);
+-- The rank-change service (HumanRankChange FA952CF9…), seeded as the three above: its handler 8 (推断: the withdraw side's
+-- business type, PersonnelWithdraw) and the variables that the page fills in (推断: 15 unit; the job, job levels and change type
+-- as text carrying their IDs, as the redeploy's job levels).
+insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID, FTopClassID) values
+  ('FA952CF9-604D-4B24-9702-3D9E1D8174EF', '职级变动', 1, 1, 8, 40) on conflict (ID) do nothing;
+insert into Wf_ServiceVariants (Id, ServiceId, Name, DataType)
+select md5('FA952CF9-604D-4B24-9702-3D9E1D8174EF' || v.name)::uuid, 'FA952CF9-604D-4B24-9702-3D9E1D8174EF'::uuid, v.name, v.type from (values
+  ('职员', 13), ('组织单元', 15), ('组织单元全称', 3), ('职位', 14), ('职务', 3), ('变动前职级', 3), ('变动后职级', 3), ('变动类型', 3),
+  ('申请日期', 5), ('生效日期', 5), ('原因', 3), ('同步工资生效日期', 5)) v(name, type)
+where not exists (select 1 from Wf_ServiceVariants S where S.ServiceId = 'FA952CF9-604D-4B24-9702-3D9E1D8174EF'::uuid and S.Name = v.name);

@@ -10,7 +10,7 @@ using BaseDB = workflow::Kingdee.ERP.HRMS.Data.BaseDB;
 namespace Kingdee.ERP.HRMS.Base.Workflow
 {
     /// <summary>
-    /// 人事业务单据（异动、辞退、辞职）的数据处理程序：提交时以页面所填的关键数据另存单据（单据ID即业务对象ID，IsValidStatus 0
+    /// 人事业务单据（异动、辞退、辞职、职级变动）的数据处理程序：提交时以页面所填的关键数据另存单据（单据ID即业务对象ID，IsValidStatus 0
     /// 待生效），流程通过时单据生效（1）并作用于职员（推断：通过即生效，不另按生效日期排定时任务），不通过或终止时删除单据。
     /// Columns 每项为“列=关键数据名”，取关键数据的ID时为“列=关键数据名#ID”；不是关键数据的取同名附加值（如“申请日期”）。
     /// </summary>
@@ -22,7 +22,10 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         }
 
         /// <summary>单据表（019 的数据访问类）</summary>
-        protected abstract BaseDB BillDB { get; }
+        protected virtual BaseDB BillDB { get { return null; } }
+        /// <summary>单据表名及其状态列（职级变动单没有 019 的数据访问类，状态列为 FIsValidStatus）</summary>
+        protected virtual string TableName { get { return BillDB.TableName; } }
+        protected virtual string StatusColumn { get { return "IsValidStatus"; } }
         /// <summary>流程对象（职员）的关键数据名</summary>
         protected abstract string EmployeeKey { get; }
         protected abstract string[] Columns { get; }
@@ -36,7 +39,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 
         public override void TempSaveData(ProcessInstance instance, IProcessData data, Guid bizObjId)
         {
-            string names = "ID, EM_ID, IsValidStatus", marks = "?, ?, 0";
+            string names = "ID, EM_ID, " + StatusColumn, marks = "?, ?, 0";
             ArrayList prams = new ArrayList();
             prams.Add(DbUtils.MakeGuidInParam("ID", bizObjId));
             prams.Add(DbUtils.MakeGuidInParam("EM_ID", GetProcessEmpID(new Guid(data.ProcessId), data)));
@@ -52,7 +55,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
                     prams.Add(DbUtils.MakeNVarCharInParam(parts[0], value, 500));
                 }
             }
-            DbUtils.RunCommand("INSERT INTO " + BillDB.TableName + " (" + names + ") VALUES (" + marks + ")",
+            DbUtils.RunCommand("INSERT INTO " + TableName + " (" + names + ") VALUES (" + marks + ")",
                 (IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
         }
 
@@ -70,13 +73,13 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 
         private void Effect(Guid id)
         {
-            DbUtils.RunCommand("UPDATE " + BillDB.TableName + " SET IsValidStatus = 1 WHERE ID = ?", DbUtils.MakeGuidInParam("ID", id));
+            DbUtils.RunCommand("UPDATE " + TableName + " SET " + StatusColumn + " = 1 WHERE ID = ?", DbUtils.MakeGuidInParam("ID", id));
             TakeEffect(id);
         }
 
         public override void DeleteBusinissData(Guid bizObjId)
         {
-            DeleteBusinissData(BillDB.TableName, bizObjId);
+            DeleteBusinissData(TableName, bizObjId);
         }
 
         /// <summary>

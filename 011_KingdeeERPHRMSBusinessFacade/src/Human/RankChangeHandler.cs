@@ -7,14 +7,34 @@ using Kingdee.ERP.HRMS.Human;
 namespace Kingdee.ERP.HRMS.Base.Workflow
 {
     /// <summary>
-    /// 职级调整业务的数据处理程序：调整单为 HR_Wf_biz_RankChangeInfo（职级 Org_JobClass），
-    /// FIsValidStatus 0 未生效、1 已生效、2 已撤消（撤消见 RankChangeWithdrawDB）。
+    /// 职级调整业务（处理程序 8，推断同撤消页面的业务类型）的数据处理程序：调整单为 HR_Wf_biz_RankChangeInfo（职级 Org_JobClass），
+    /// FIsValidStatus 0 未生效、1 已生效、2 已撤消（撤消见 RankChangeWithdrawDB）。生效时职员的职级为变动后职级
+    /// （推断：通过即生效，如其他人事单据；RankChangeWithdrawDB 撤消时恢复）。
     /// </summary>
-    public class RankChangeHandler : BizInfoHandler
+    public class RankChangeHandler : PersonnelBillHandler
     {
         public RankChangeHandler(Service service)
             : base(service)
         {
+        }
+
+        protected override string TableName { get { return "HR_Wf_biz_RankChangeInfo"; } }
+        protected override string StatusColumn { get { return "FIsValidStatus"; } }
+        protected override string EmployeeKey { get { return "职员"; } }
+        protected override string[] Columns
+        {
+            get
+            {
+                return new string[] { "FUnitID=组织单元#ID", "FPositionID=职位#ID", "FJobID=职务#ID", "FOldJobLevelID=变动前职级#ID",
+                    "FNewJobLevelID=变动后职级#ID", "FRankChangeTypeID=变动类型#ID", "FRankChangeTypeName=变动类型", "FApplicationDate=申请日期",
+                    "FValidDate=生效日期", "FReason=原因" };
+            }
+        }
+
+        protected override void TakeEffect(Guid id)
+        {
+            DbUtils.RunCommand(@"UPDATE HM_Em_WorkInfo SET GradeID = (SELECT FNewJobLevelID FROM HR_Wf_biz_RankChangeInfo WHERE ID = ?)
+                    WHERE EM_ID = (SELECT EM_ID FROM HR_Wf_biz_RankChangeInfo WHERE ID = ?)", DbUtils.MakeGuidInParam("ID", id), DbUtils.MakeGuidInParam("ID2", id));
         }
 
         /// <summary>

@@ -202,11 +202,11 @@ namespace Kingdee.ERP.HRMS.Human
         }
 
         /// <summary>
-        /// 人事业务：处理程序为 1 到 7 的业务
+        /// 人事业务：有处理程序的业务（推断：人事事务页面所列的还有职级变动 8、不在职转在职 9、返聘 10（撤消页面的业务类型）与转正 12）
         /// </summary>
         public ServiceCollection GetHumanServices()
         {
-            return GetServices(" WHERE HandlerID > 0 AND HandlerID < 8");
+            return GetServices(" WHERE HandlerID > 0");
         }
 
         /// <summary>
