@@ -20,7 +20,7 @@
     <asp:Label id="lbUnitLevel" runat="server" />
     <asp:Label id="lbTrade" runat="server" />
     <asp:Label id="lbEconomyCategory" runat="server" />
-    <asp:Label id="lbEmployeeNum" runat="server" />
+    <a href="QueryUnitEmp.aspx?cate=u2el&amp;type=<%= type %>&amp;guid=<%= m_unit %>"><asp:Label id="lbEmployeeNum" runat="server" /></a>
     <asp:Label id="lbTel" runat="server" />
     <asp:Label id="lbFax" runat="server" />
     <asp:Label id="lbaddress" runat="server" />
@@ -32,7 +32,7 @@
     <asp:Label id="lbInPositionNum" runat="server" />
     <asp:Label id="lbUnitCode" runat="server" />
     <asp:Label id="lballcompanycnt" runat="server" />
-    <asp:Label id="lballpositioncnt" runat="server" />
+    <a href="QueryUnitEmp.aspx?cate=u2pl&amp;type=<%= type %>&amp;guid=<%= m_unit %>"><asp:Label id="lballpositioncnt" runat="server" /></a>
     <asp:DataList id="dlUnitPrincipal" runat="server" />
   </form>
 </body>

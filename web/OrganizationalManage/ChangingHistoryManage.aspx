@@ -9,6 +9,8 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="ChangingHistoryFilter.aspx?Type=3" target="_blank">过滤</a>
+    <iframe name="frmright" src="ChangingHistoryView.aspx"></iframe>
   </form>
 </body>
 </html>

@@ -19,7 +19,7 @@
     <asp:TextBox id="txtPositionType" runat="server" />
     <input type="hidden" id="hdPositionType" runat="server" />
     <asp:ListBox id="lbJobs" runat="server" />
-    <asp:TextBox id="lbUpPosition" runat="server" />
+    <asp:TextBox id="lbUpPosition" runat="server" /> <a href="PositionTree.aspx" target="_blank">选择上级职位</a>
     <asp:TextBox id="txtNumber" runat="server" />
     <asp:TextBox id="txtPositionSelfCode" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtPositionName" />

@@ -9,6 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <iframe name="frmright" src="FrameworkList.aspx"></iframe>
   </form>
 </body>
 </html>

@@ -19,8 +19,8 @@
     <asp:Label id="lbTel" runat="server" />
     <asp:Label id="lbFax" runat="server" />
     <asp:Label id="lbEmail" runat="server" />
-    <asp:Label id="lbPosition" runat="server" />
-    <asp:Label id="lbemployee" runat="server" />
+    <a href="QueryUnitEmp.aspx?cate=u2pl&amp;type=<%= type %>&amp;guid=<%= m_unit %>"><asp:Label id="lbPosition" runat="server" /></a>
+    <a href="QueryUnitEmp.aspx?cate=u2el&amp;type=<%= type %>&amp;guid=<%= m_unit %>"><asp:Label id="lbemployee" runat="server" /></a>
     <asp:Label id="lbNextDeptCnt" runat="server" />
     <asp:DataList id="dldept" runat="server"><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "Name") %></ItemTemplate></asp:DataList>
     <asp:Label id="lbOfficeCnt" runat="server" />

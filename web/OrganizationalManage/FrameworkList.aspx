@@ -5,6 +5,12 @@
 <head>
   <meta charset="utf-8" />
   <title>FrameworkList</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
+    var itemid = "";
+    document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,6 +21,9 @@
         <asp:BoundColumn DataField="Built_In" />
       </Columns>
     </kd:KDGrid>
+    <a href="CreateFramework.aspx" target="_blank">新建</a>
+    <a href="ModifyFramework.aspx?fid=" target="_blank" onclick="go(this)">修改</a>
+    <a href="DropFramework.aspx?DeleteItemsID=" target="_blank" onclick="go(this)">删除</a>
   </form>
 </body>
 </html>

@@ -6,6 +6,12 @@
 <head>
   <meta charset="utf-8" />
   <title>GradeControl</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
+    var itemid = "";
+    document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -17,6 +23,9 @@
         <asp:BoundColumn DataField="LastGradeName" />
       </Columns>
     </kd:KDGrid>
+    <a href="GradeControlSet.aspx" target="_blank">新建</a>
+    <a href="GradeControlSet.aspx?mode=modify&amp;unitID=" target="_blank" onclick="go(this)">修改</a>
+    <a href="DropGradeControl.aspx?GradeControlid=" target="_blank" onclick="go(this)">删除</a>
   </form>
 </body>
 </html>

@@ -5,6 +5,12 @@
 <head>
   <meta charset="utf-8" />
   <title>GradeSetting</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
+    var itemid = "";
+    document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -21,6 +27,12 @@
     <asp:LinkButton id="lbSort" runat="server" />
     <asp:LinkButton id="lbOpenControl" runat="server" />
     <asp:LinkButton id="lbLockControl" runat="server" />
+    <a href="InsertGrade.aspx?unitid=<%= Request.QueryString["unitid"] %>&amp;GradeSystemID=<%= GradeSystemID %>" target="_blank">插入职等</a>
+    <a href="ModifyGrade.aspx?gradeid=" target="_blank" onclick="go(this)">修改</a>
+    <a href="DropGrade.aspx?DeleteItemsID=" target="_blank" onclick="go(this)">删除</a>
+    <a href="GradeRangeSetting.aspx?unitid=<%= Request.QueryString["unitid"] %>&amp;GradeSystemID=<%= GradeSystemID %>" target="_blank">职等范围</a>
+    <a href="GradeSystemNew.aspx?unitid=<%= Request.QueryString["unitid"] %>" target="_blank">新建职等体系</a>
+    <a href="SetGradeSystemRefGs.aspx?unitid=<%= Request.QueryString["unitid"] %>" target="_blank">引用职等体系</a>
   </form>
 </body>
 </html>

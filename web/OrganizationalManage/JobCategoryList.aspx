@@ -6,6 +6,12 @@
 <head>
   <meta charset="utf-8" />
   <title>JobCategoryList</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
+    var itemid = "";
+    document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,6 +22,9 @@
       </Columns>
     </kd:KDGrid>
     <asp:Literal id="ltscript" runat="server" />
+    <a href="CreateJobCategory.aspx?unitid=<%= Request.QueryString["OrgUnitID"] %>" target="_blank">新建</a>
+    <a href="ModifyJobCategory.aspx?jobcategoryid=" target="_blank" onclick="go(this)">修改</a>
+    <a href="DropJobCategory.aspx?jobcategoryid=" target="_blank" onclick="go(this)">删除</a>
   </form>
 </body>
 </html>

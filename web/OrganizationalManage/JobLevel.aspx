@@ -5,6 +5,12 @@
 <head>
   <meta charset="utf-8" />
   <title>JobLevel</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
+    var itemid = "";
+    document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,6 +22,9 @@
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="hdRetValue" runat="server" />
+    <a href="CreateJobLevel.aspx?jobid=<%= Request.QueryString["selectedid"] %>" target="_blank">新建职级</a>
+    <a href="ModifyJobLevel.aspx?selectedid=" target="_blank" onclick="go(this)">修改</a>
+    <a href="DropJobLevel.aspx?DeleteItemsID=" target="_blank" onclick="go(this)">删除</a>
   </form>
 </body>
 </html>

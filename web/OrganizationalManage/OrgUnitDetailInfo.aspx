@@ -32,8 +32,8 @@
     <asp:Label id="superiorOrg" runat="server" />
     <asp:Label id="lballcompany" runat="server" />
     <asp:Label id="lbdepartment" runat="server" />
-    <asp:Label id="lbposition" runat="server" />
-    <asp:Label id="lbemployee" runat="server" />
+    <a href="QueryUnitEmp.aspx?cate=u2pl&amp;type=<%= type %>&amp;guid=<%= m_unit %>"><asp:Label id="lbposition" runat="server" /></a>
+    <a href="QueryUnitEmp.aspx?cate=u2el&amp;type=<%= type %>&amp;guid=<%= m_unit %>"><asp:Label id="lbemployee" runat="server" /></a>
     <asp:DataList id="dlUnitPrincipal" runat="server" />
   </form>
 </body>

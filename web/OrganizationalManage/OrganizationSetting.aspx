@@ -6,13 +6,52 @@
 <head>
   <meta charset="utf-8" />
   <title>OrganizationSetting</title>
+  <script type="text/javascript">
+    // The unit pages in frmright call push_command with the toolbar that fits the unit and the user's right.
+    function push_command(command) { eval(command); }
+    function showtoolbar(id) {
+      var bars = ["grouptoolbar", "companytoolbar", "depttoolbar", "searchbar"];
+      for (var i = 0; i < bars.length; i++) document.getElementById(bars[i]).style.display = bars[i] == id ? "" : "none";
+    }
+    function showgrouptoolbar() { showtoolbar("grouptoolbar"); }
+    function showcompanytoolbar() { showtoolbar("companytoolbar"); }
+    function showdepttoolbar() { showtoolbar("depttoolbar"); }
+    function searchtoolbar() { showtoolbar("searchbar"); }
+    // A toolbar link takes the unit shown in frmright as its last parameter.
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + /unitid=([^&]*)/i.exec(frmright.location.search)[1]); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <div id="grouptoolbar" style="display:none">
+      <a href="CreateCompany.aspx?pid=" target="frmright" onclick="go(this)">新建公司</a>
+      <a href="CreateDepartment.aspx?pid=" target="frmright" onclick="go(this)">新建部门</a>
+      <a href="ModifyBusinessGroup.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
+      <a href="OrgUnitHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">历史记录</a>
+    </div>
+    <div id="companytoolbar" style="display:none">
+      <a href="CreateCompany.aspx?pid=" target="frmright" onclick="go(this)">新建公司</a>
+      <a href="CreateDepartment.aspx?pid=" target="frmright" onclick="go(this)">新建部门</a>
+      <a href="ModifyCompany.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
+      <a href="ChooseMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
+      <a href="QuashOrganizationalUnit.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a>
+      <a href="OrgUnitHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">历史记录</a>
+    </div>
+    <div id="depttoolbar" style="display:none">
+      <a href="CreateDepartment.aspx?pid=" target="frmright" onclick="go(this)">新建部门</a>
+      <a href="ModifyDepartment.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
+      <a href="ChooseMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
+      <a href="QuashOrganizationalUnit.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a>
+      <a href="OrgUnitHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">历史记录</a>
+    </div>
+    <div id="searchbar" style="display:none">
+      <input type="text" id="txtKey" />
+      <a href="SearchUnitResult.aspx?fid=efd9de08-df92-48c9-9ad4-adfdbf66af2b&amp;key=" target="frmright" onclick="this.href = this.href.replace(/=[^=]*$/, '=' + encodeURIComponent(txtKey.value))">查找</a>
+    </div>
     <ie:TreeView id="treeview" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <iframe name="frmright"></iframe>
+    <iframe name="frmright" src="OrgWelcome.aspx"></iframe>
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

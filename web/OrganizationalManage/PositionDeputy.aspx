@@ -6,6 +6,12 @@
 <head>
   <meta charset="utf-8" />
   <title>PositionDeputy</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid; the delete dialog takes the row last clicked and its position name.
+    var itemid = "";
+    var itemname = "";
+    document.onclick = function (e) { var row = e.target.closest("tr[itemid]"); if (row) { itemid = row.getAttribute("itemid"); itemname = row.cells[2].innerText; } };
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -19,6 +25,10 @@
       </Columns>
     </kd:KDGrid>
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="PositionDeputyCreate.aspx" target="_blank">新建</a>
+    <a href="PositionDeputySetting.aspx" target="_blank">设置</a>
+    <a href="PositionDeputyDrop.aspx?DeleteItemsID=&amp;DeleteItemsName=" target="_blank" onclick="this.href = 'PositionDeputyDrop.aspx?DeleteItemsID=' + itemid + '&amp;DeleteItemsName=' + encodeURIComponent(itemname)">删除</a>
+    <a href="PositionDeputySelfList.aspx">本人任职情况</a>
   </form>
 </body>
 </html>

@@ -24,11 +24,29 @@
     <input type="hidden" id="msgDealStatus" runat="server" />
     <input type="hidden" id="path" runat="server" />
     <div><%= _year %> <%= _unitFullName %></div>
+    <table id="plan" border="1"></table>
     <script type="text/javascript">
       document.dict = { rows: <%= _rows %>, rowdata: [], rowid: [] };
       <%= _javascript %>
+      // A row's second field is its position; a button takes the row last clicked as its last parameter.
+      var positionid = "";
+      for (var i = 0; i < document.dict.rowdata.length; i++) {
+        var row = document.getElementById("plan").insertRow(-1);
+        row.insertCell(0).innerText = document.dict.rowdata[i];
+        row.onclick = function () { positionid = this.innerText.split("|")[1]; };
+      }
+      function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + positionid); }
     </script>
+    <a href="PositionPlanManage_Edit.aspx?PositionID=" target="_blank" onclick="go(this)">修改编制</a>
+    <a href="PositionPlan_Add.aspx?unitCode=<%= unitCode.Value %>&amp;id=" target="_blank" onclick="go(this)">新建职位</a>
+    <a href="DropPositionPlan.aspx?IsInPlanManage=true&amp;id=" target="_blank" onclick="go(this)">删除职位</a>
+    <a href="PositionPlan.aspx?FromPlanManage=Yes&amp;positionID=" target="_blank" onclick="go(this)">人员配置</a>
+    <a href="PositionPlan_NoPass.aspx" target="_blank">未通过的人力规划</a>
+    <a href="PositionPlan_Run.aspx" target="_blank">启动年度人力规划</a>
+    <a href="ImportPositionPlan.aspx" target="_blank">导入</a>
+    <a href="PositionPlan_Approve.aspx" target="_blank">审批意见</a>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="ListPosWithNoMember.aspx" target="_blank">负责人空缺的职位</a>
   </form>
 </body>
 </html>

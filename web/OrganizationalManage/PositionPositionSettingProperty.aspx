@@ -11,6 +11,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <asp:Literal id="ltblob" runat="server" />
+    <a href="HistoryPositionSettingManage.aspx?PositionId=<%= PositionId %>" target="_blank">新增编制</a>
   </form>
 </body>
 </html>

@@ -6,6 +6,12 @@
 <head>
   <meta charset="utf-8" />
   <title>PositionTitleSetting</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
+    var itemid = "";
+    document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -20,6 +26,10 @@
     </kd:KDGrid>
     <asp:LinkButton id="lbrefstandard" runat="server" />
     <input type="hidden" id="refstandard" runat="server" />
+    <a href="CreatePositionTitle.aspx" target="_blank">新建</a>
+    <a href="ModifyPositionTitle.aspx?id=" target="_blank" onclick="go(this)">修改</a>
+    <a href="DropPositionTitle.aspx?DeleteItemsID=" target="_blank" onclick="go(this)">删除</a>
+    <a href="PositionTitleSetDefault.aspx" target="_blank">默认职称体系</a>
   </form>
 </body>
 </html>

@@ -12,12 +12,12 @@
     <asp:Label id="lbareacnt" runat="server" />
     <asp:Label id="lbcompanycnt" runat="server" />
     <asp:Label id="lballcompanycnt" runat="server" />
-    <asp:Label id="lballpositioncnt" runat="server" />
+    <a href="OrgUnitDetail.aspx?unitID=<%= BusinessGroupID %>"><asp:Label id="lballpositioncnt" runat="server" /></a>
     <asp:Label id="lbCorp" runat="server" />
     <asp:DataList id="dlarea" runat="server" />
     <asp:DataList id="dlcompany" runat="server" />
     <asp:Label id="lbcreatetime" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="lbSelfCode" runat="server" />
     <asp:Label id="lbUnitCode" runat="server" />
     <asp:Label id="lbUnitLevel" runat="server" />

@@ -12,7 +12,7 @@
     <asp:Label id="lbCorp" runat="server" />
     <asp:Label id="lballcompany" runat="server" />
     <asp:Label id="superiorOrg" runat="server" />
-    <asp:Label id="lbposition" runat="server" />
+    <a href="OrgUnitDetail.aspx?unitID=<%= CompanyID %>"><asp:Label id="lbposition" runat="server" /></a>
     <asp:Label id="lbdepartment" runat="server" />
     <asp:Label id="lbemployee" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
@@ -31,7 +31,7 @@
     <asp:Label id="lbPostCode" runat="server" />
     <asp:Label id="lbUnitCode" runat="server" />
     <asp:Label id="lbEmail" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <hr:OrganizationalSingletonInfoControl id="singletonview" runat="server" />
     <hr:OrganizationalMultiViewerControl id="MultiViewerControl" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />

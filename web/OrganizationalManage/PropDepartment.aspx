@@ -13,13 +13,13 @@
     <asp:Label id="lbNextDeptCnt" runat="server" />
     <asp:Label id="lbOfficeCnt" runat="server" />
     <asp:Label id="lballdepartment" runat="server" />
-    <asp:Label id="lbPosition" runat="server" />
+    <a href="OrgUnitDetail.aspx?unitID=<%= DepartmentID %>"><asp:Label id="lbPosition" runat="server" /></a>
     <asp:Label id="lbHighUp" runat="server" />
     <asp:Label id="lbemployee" runat="server" />
     <asp:DataList id="dloffice" runat="server" />
     <asp:DataList id="dldept" runat="server" />
     <asp:Label id="lbcreatetime" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtResp" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
     <asp:Label id="lbSelfCode" runat="server" />

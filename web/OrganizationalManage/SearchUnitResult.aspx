@@ -13,9 +13,10 @@
         <asp:BoundColumn DataField="Name" />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="#" onclick="gotopage('<%# Eval("ID") %>'); return false;">转到</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltgotopage" runat="server" />
+    <script type="text/javascript">function gotopage(selectedid) { <asp:Literal id="ltgotopage" runat="server" /> }</script>
   </form>
 </body>
 </html>

@@ -6,6 +6,13 @@
 <head>
   <meta charset="utf-8" />
   <title>UnitEmployeeList</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid (and the employee's position as positionid); a button takes the row last clicked as its last parameter.
+    var itemid = "";
+    var positionid = "";
+    document.onclick = function (e) { var row = e.target.closest("tr[itemid]"); if (row) { itemid = row.getAttribute("itemid"); positionid = row.getAttribute("positionid"); } };
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -20,6 +27,8 @@
     <asp:DropDownList id="drpunitlevel" runat="server" />
     <input type="hidden" id="choosedlevel" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <a href="QueryUnitEmp.aspx?cate=e2u&amp;type=<%= type %>&amp;guid=" onclick="go(this)">所属组织单元</a>
+    <a href="QueryUnitEmp.aspx?cate=e2p&amp;type=<%= type %>&amp;guid=<%= unitID %>&amp;positionid=" onclick="this.href = this.href.replace(/=[^=]*$/, '=' + positionid)">职位详细</a>
   </form>
 </body>
 </html>

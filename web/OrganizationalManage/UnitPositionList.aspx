@@ -6,6 +6,12 @@
 <head>
   <meta charset="utf-8" />
   <title>UnitPositionList</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
+    var itemid = "";
+    document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -23,6 +29,7 @@
     <input type="hidden" id="choosedlevel" runat="server" />
     <input type="hidden" id="unitcode" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="QueryUnitEmp.aspx?cate=e2p&amp;type=<%= type %>&amp;guid=<%= unitID %>&amp;positionid=" onclick="go(this)">职位详细</a>
   </form>
 </body>
 </html>

@@ -17,6 +17,7 @@
     <input type="hidden" id="PageRtnValue" runat="server" />
     <input type="hidden" id="trainnoteflag" runat="server" />
     <input type="hidden" id="isFromWorkFlow" runat="server" />
+    <a href="CommunicationRecordsCard.aspx?IsFromWorkFlow=<%= isFromWorkFlow.Value %>&amp;EmployeeID=<%= Request.Params["EmployeeID"] %>" target="_blank">新增</a>
   </form>
 </body>
 </html>

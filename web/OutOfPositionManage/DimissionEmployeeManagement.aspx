@@ -15,8 +15,18 @@
     <script type="text/javascript">
       document.dict = { rowdata: [], rowid: [] };
       <%= m_javascript %>
-      for (var i = 0; i < document.dict.rowdata.length; i++) document.getElementById("ledger").insertRow(-1).insertCell(0).innerText = document.dict.rowdata[i];
+      // A row is "number|EM_ID|Type|…"; a button takes the employee of the row last clicked.
+      var row = [];
+      for (var i = 0; i < document.dict.rowdata.length; i++) {
+        var tr = document.getElementById("ledger").insertRow(-1);
+        tr.insertCell(0).innerText = document.dict.rowdata[i];
+        tr.onclick = function () { row = this.innerText.split("|"); };
+      }
+      function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + row[1]); }
     </script>
+    <a href="CommunicationRecordsCardList.aspx?TableID=E013AE15-5ED6-404E-A862-FF1E9230434F&amp;DisplayAll=true&amp;MultiInput=true&amp;EmployeeID=" target="_blank" onclick="go(this)">沟通记录</a>
+    <a href="SetManageUnit.aspx?type=&amp;em_ids=" target="_blank" onclick="this.href = 'SetManageUnit.aspx?type=' + row[2] + '&amp;em_ids=' + row[1]">管理部门</a>
+    <a href="ReEngageEmployeeMode.aspx" target="_blank">再聘用</a>
   </form>
 </body>
 </html>

@@ -5,6 +5,12 @@
 <head>
   <meta charset="utf-8" />
   <title>EmployeeList</title>
+  <script type="text/javascript">
+    // The rows carry the talent's employee as itemid; an information table opens for the row last clicked.
+    var itemid = "";
+    document.onclick = function (e) { var row = e.target.closest("tr[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    function showDetailInfo(tableid) { location.href = "InfoMain.aspx?emid=" + itemid + "&TableID=" + tableid; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

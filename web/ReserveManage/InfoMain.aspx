@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:DropDownList id="ddl_info2" runat="server" />
+    <asp:DropDownList id="ddl_info2" AutoPostBack="true" runat="server" />
     <asp:Label id="pName" runat="server" />
     <input type="hidden" id="complexSearchResult" runat="server" />
     <input type="hidden" id="newEmployeeName" runat="server" />
@@ -18,6 +18,8 @@
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbRefresh" runat="server" />
     <uc1:framebase id="MyFrame1" runat="server" />
+    <iframe src="EmpBaseInfo.aspx?emid=<%= m_emid %>"></iframe>
+    <iframe name="frmInfo" src="<%= m_IframeSrc %>"></iframe>
   </form>
 </body>
 </html>

@@ -9,6 +9,8 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="PersonalFuture.aspx?type=edit">修改</a>
+    <iframe src="<%= m_url %>"></iframe>
   </form>
 </body>
 </html>
