@@ -66,7 +66,10 @@ insert into ORG_Unit (ID, Code, SelfCode, OrderCode, Name, FullName, CategoryID,
   ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101', 'KD01.01', '01', '0000100001', '总公司', '集团_总公司', 2, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
   ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 'KD01.01.01', '01', '000010000100001', '人事部', '集团_总公司_人事部', 4, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01')
   on conflict (ID) do nothing;
-insert into ORG_BusinessGroup (UnitID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0100') on conflict (UnitID) do nothing;
+-- The group's job system key (PositionSytemKey, which BusinessGroupDB.Create gives a new group; 推断): its job and skill
+-- categories (JobLeftTree, CreateSkillCategory, PositionDescAddSkill) are those of this key.
+insert into ORG_BusinessGroup (UnitID, PositionSytemKey) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0100', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0500')
+  on conflict (UnitID) do nothing;
 insert into ORG_Company (UnitID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101') on conflict (UnitID) do nothing;
 insert into ORG_Department (UnitID, CompanyID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101')
   on conflict (UnitID) do nothing;

@@ -230,8 +230,8 @@ namespace HrWebUIV92.OrganizationalManage
 
             BuiltPositionTreeNode(tn, rootunit.UnitAllPositionsDT, rootid);
             // The whole tree is built from the positions table taken from the root unit and from
-            // the root's SubUnitsDT.
-            InitTreeViewSubNode(tn, rootunit.SubUnitsDT, rootunit.Code, dt);
+            // the root's SubUnitsDT; children are found by the root's order code, as deeper levels are.
+            InitTreeViewSubNode(tn, rootunit.SubUnitsDT, rootunit.OrderCode, dt);
         }
         /// <summary>
         /// A unit is a child of the unit whose code equals its OrderCode minus the last five
