@@ -28,7 +28,7 @@
     <input type="hidden" id="choosedlevel" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <a href="QueryUnitEmp.aspx?cate=e2u&amp;type=<%= type %>&amp;guid=" onclick="go(this)">所属组织单元</a>
-    <a href="QueryUnitEmp.aspx?cate=e2p&amp;type=<%= type %>&amp;guid=<%= unitID %>&amp;positionid=" onclick="this.href = this.href.replace(/=[^=]*$/, '=' + positionid)">职位详细</a>
+    <a href="QueryUnitEmp.aspx?cate=e2p&amp;type=<%= type %>&amp;guid=&amp;positionid=" onclick="this.href = 'QueryUnitEmp.aspx?cate=e2p&amp;type=<%= type %>&amp;guid=' + itemid + '&amp;positionid=' + positionid">职位详细</a>
   </form>
 </body>
 </html>

@@ -29,7 +29,7 @@
     <input type="hidden" id="choosedlevel" runat="server" />
     <input type="hidden" id="unitcode" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <a href="QueryUnitEmp.aspx?cate=e2p&amp;type=<%= type %>&amp;guid=<%= unitID %>&amp;positionid=" onclick="go(this)">职位详细</a>
+    <a href="QueryUnitEmp.aspx?cate=p2u&amp;type=<%= type %>&amp;guid=" onclick="go(this)">所属组织单元</a>
   </form>
 </body>
 </html>
