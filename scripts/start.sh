@@ -67,7 +67,9 @@ http {
 }
 CONF
 
-fastcgi-mono-server4 /applications=/:"$WEBROOT"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" >"$RUN/fastcgi.log" 2>&1 &
+# The given pages link some addresses in another case than their files (written for a case-insensitive host):
+# MONO_IOMAP=all lets Mono find them.
+MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$WEBROOT"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" >"$RUN/fastcgi.log" 2>&1 &
 FCGI_PID=$!
 nginx -c "$RUN/nginx/nginx.conf"
 
