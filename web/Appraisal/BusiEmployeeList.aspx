@@ -12,6 +12,8 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
+    <a href="EmployeeUnitSelect.aspx?busiType=<%= ViewState["busiTypeId"] %>&amp;examType=<%= ViewState["objType"].ToString() == "2" ? "1" : "0" %>" target="_blank">增加</a>
+    <iframe name="frmright" src="BusiEmployeeDetail.aspx?busiTypeId=<%= ViewState["busiTypeId"] %>&amp;objType=<%= ViewState["objType"] %>"></iframe>
   </form>
 </body>
 </html>

@@ -15,7 +15,9 @@
     <asp:TextBox id="txtCode" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="BusiItemDrop.aspx?DeleteItemsID=<%# Eval("ID") %>|<%= ViewState["objType"] %>|1|<%= ViewState["busiTypeId"] %>" target="_blank">删除</a>
+          <a href="BusiItemDrop.aspx?DeleteItemsID=<%# Eval("ID") %>|<%= ViewState["objType"] %>|2|<%= ViewState["busiTypeId"] %>" target="_blank">禁用</a>
+          <a href="BusiItemDrop.aspx?DeleteItemsID=<%# Eval("ID") %>|<%= ViewState["objType"] %>|0|<%= ViewState["busiTypeId"] %>" target="_blank">启用</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />

@@ -12,6 +12,8 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
+    <a href="ItemTypeSearch.aspx?busiTypeId=<%= ViewState["busiTypeId"] %>&amp;objType=<%= ViewState["objType"] %>" target="_blank">增加统计项目</a>
+    <iframe name="frmright" src="BusiItemDetail.aspx?busiTypeId=<%= ViewState["busiTypeId"] %>&amp;objType=<%= ViewState["objType"] %>"></iframe>
   </form>
 </body>
 </html>

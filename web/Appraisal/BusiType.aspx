@@ -19,7 +19,10 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Code" />
-        <asp:BoundColumn DataField="Name" />
+        <asp:TemplateColumn><ItemTemplate><a href="BusiTypeModify.aspx?id=<%# Eval("ID") %>&amp;objTypeId=<%= ViewState["objType"] %>" target="_blank"><%# Eval("Name") %></a>
+          <a href="BusiTypeDrop.aspx?DeleteItemsID=<%# Eval("ID") %>" target="_blank">删除</a>
+          <a href="BusiItemList.aspx?busiTypeId=<%# Eval("ID") %>&amp;objType=<%= ViewState["objType"] %>" target="_blank">统计项目</a>
+          <a href="BusiEmployeeList.aspx?busiTypeId=<%# Eval("ID") %>&amp;objType=<%= ViewState["objType"] %>" target="_blank"><%= ViewState["objType"].ToString() == "2" ? "组织单元" : "职员" %></a></ItemTemplate></asp:TemplateColumn>
         <asp:BoundColumn DataField="Description" />
         <asp:TemplateColumn><ItemTemplate><%# IsForbid(Eval("IsForbid").ToString()) %></ItemTemplate></asp:TemplateColumn>
       </Columns>

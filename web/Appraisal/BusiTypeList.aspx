@@ -15,6 +15,9 @@
     <asp:LinkButton id="lbQuery" runat="server" />
     <input type="hidden" id="txtObjType" runat="server" />
     <input type="hidden" id="hdFilter" runat="server" />
+    <a href="BusiTypeCreate.aspx?objTypeId=<%= ojbType %>" target="_blank">新增</a>
+    <a href="BusiAdvance.aspx" target="_blank">过滤</a>
+    <iframe name="frmright" src="BusiType.aspx?control=<%= control %>"></iframe>
   </form>
 </body>
 </html>

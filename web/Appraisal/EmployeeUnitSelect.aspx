@@ -13,11 +13,14 @@
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="javascript:void(0)" onclick="alert(callService('ClientGetData.aspx?source=selectEmpUnit&amp;busiTypeId=<%= ViewState["BusiType"] %>', '<root><%# Eval("Id") %></root>'))">选择</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
+    <script type="text/javascript">
+    function callService(url, body) { var x = new XMLHttpRequest(); x.open("POST", url, false); x.send(body); return x.responseText; }
+    </script>
   </form>
 </body>
 </html>

@@ -13,12 +13,16 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="FCode" />
-        <asp:BoundColumn DataField="FName" />
+        <asp:TemplateColumn><ItemTemplate><a href="GatherPeriodAdd.aspx?periodID=<%# Eval("FID") %>" target="_blank"><%# Eval("FName") %></a>
+          <a href="GatherPeriodDrop.aspx?DeletePeriodsID=<%# Eval("FID") %>" target="_blank">删除</a>
+          <a href="GatherPeriodSolutions.aspx?PeriodID=<%# Eval("FID") %>" target="_blank">关联的方案</a>
+          <a href="GatherPeriodCollect.aspx?PeriodID=<%# Eval("FID") %>" target="_blank">关联的汇总方案</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn><ItemTemplate><%# Eval("FStartDate", "{0:yyyy-MM-dd}") %> - <%# Eval("FEndDate", "{0:yyyy-MM-dd}") %></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn><ItemTemplate><%# GetTimeSpanName(Container.DataItem) %></ItemTemplate></asp:TemplateColumn>
         <asp:BoundColumn DataField="FDescription" />
       </Columns>
     </kd:KDGrid>
+    <a href="GatherPeriodAdd.aspx" target="_blank">新增</a>
   </form>
 </body>
 </html>

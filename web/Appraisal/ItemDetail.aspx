@@ -18,7 +18,8 @@
     <asp:Label id="txtCode" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><%# Request["pageType"] == "search" ? "" : "<a href=\"ItemModify.aspx?itemID=" + Eval("ID") + "&amp;typeId=" + Request["id"] + "\" target=\"_blank\">修改</a>" %>
+          <%# Request["pageType"] == "search" ? "<a href=\"javascript:void(0)\" onclick=\"alert(callService('ClientGetData.aspx?source=selectBusiItem&amp;busiTypeId=" + ViewState["busiTypeId"] + "', '<root>" + Eval("ID") + ",</root>'))\">选择</a>" : "" %></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
@@ -27,6 +28,13 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
+    <a href="ItemCreate.aspx?typeId=<%= Request["id"] %>" target="_blank">新增统计项目</a>
+    <a href="ItemTypeCreate.aspx?typeId=<%= Request["id"] %>" target="_blank">新增下级类别</a>
+    <a href="ItemTypeModify.aspx?typeId=<%= Request["id"] %>" target="_blank">修改类别</a>
+    <a href="ItemTypeDrop.aspx?typeId=<%= Request["id"] %>" target="_blank">删除类别</a>
+    <script type="text/javascript">
+    function callService(url, body) { var x = new XMLHttpRequest(); x.open("POST", url, false); x.send(body); return x.responseText; }
+    </script>
   </form>
 </body>
 </html>

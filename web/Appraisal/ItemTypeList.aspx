@@ -12,6 +12,8 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
+    <a href="ItemTypeCreate.aspx?typeId=<%= Guid.Empty %>" target="_blank">新增类别</a>
+    <iframe name="frmright"></iframe>
   </form>
 </body>
 </html>

@@ -12,6 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
+    <iframe name="frmright"></iframe>
   </form>
 </body>
 </html>

@@ -12,6 +12,8 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
+    <a href="KPICategoryCreate.aspx?categoryId=null" target="_blank">新增类型</a>
+    <iframe name="frmright" src="KPICategoryDetail.aspx"></iframe>
   </form>
 </body>
 </html>

@@ -18,6 +18,7 @@
     <input type="hidden" id="period_id" runat="server" />
     <input type="text" id="period_name" runat="server" />
     <asp:DropDownList id="ddlAppLevelList" runat="server" />
+    <a href="SolutionCreate_Step2.aspx">下一步</a>
   </form>
 </body>
 </html>

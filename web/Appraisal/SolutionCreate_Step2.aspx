@@ -10,6 +10,8 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_last_1" runat="server" />
     <erp:KDErpButton id="btn_next_1" runat="server" />
+    <a href="SolutionCreate.aspx">上一步</a>
+    <a href="SolutionCreate_Step3.aspx">下一步</a>
   </form>
 </body>
 </html>

@@ -8,6 +8,8 @@
 <body>
   <form id="Form1" runat="server">
 
+    <a href="SolutionCreate_Step2.aspx">上一步</a>
+    <a href="SolutionCreate_Step4.aspx">下一步</a>
   </form>
 </body>
 </html>

@@ -13,6 +13,7 @@
     <input type="hidden" id="hdShareInfo" runat="server" />
     <input type="hidden" id="hdAppraiseMethod" runat="server" />
     <asp:Literal id="ltScript" runat="server" />
+    <a href="SolutionCreate_Step3.aspx">上一步</a>
   </form>
 </body>
 </html>

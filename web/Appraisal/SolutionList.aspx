@@ -16,7 +16,8 @@
     <input type="hidden" id="closeSolutions" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="SolutionModify.aspx?id=<%# Eval("ID") %>&amp;ExamType=<%= Request["ExamType"] %>"><%# Eval("Name") %></a>
+          <a href="SolutionDrop.aspx?DeleteItemsID=<%# Eval("ID") %>" target="_blank">删除</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
@@ -27,6 +28,9 @@
     <input type="hidden" id="hdFilter" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <a href="SolutionCreate.aspx?ExamType=<%= Request["ExamType"] %>" target="_blank">新增</a>
+    <a href="SolutionSearch.aspx?Type=<%= Request["ExamType"] == "1" ? "" : "SolutionList" %>" target="_blank">过滤</a>
+    <a href="SolutionMemberSearch.aspx?ExamType=<%= Request["ExamType"] %>" target="_blank">查找考核对象</a>
   </form>
 </body>
 </html>

@@ -69,16 +69,19 @@
       <Columns>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><%# intExamType == 1 ? "<a href=\"SolutionEmployeeEdit.aspx?SolutionId=" + SolutionId + "&amp;ftype=0&amp;performerid=" + Eval("ObjectID") + "\" target=\"_blank\">组织单元负责人</a> <a href=\"UnitManagerSetting.aspx?performerid=" + Eval("ObjectID") + "\" target=\"_blank\">负责人任职人员</a>" : "" %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href="SolutionEmployeeEdit.aspx?SolutionId=<%= SolutionId %>&amp;ftype=1&amp;performerid=<%# Eval("ObjectID") %>&amp;fObjectTypes=<%# Eval("FObjectType") %>" target="_blank">指定目标下达人</a></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href="SolutionEmployeeEdit.aspx?SolutionId=<%= SolutionId %>&amp;ftype=2&amp;performerid=<%# Eval("ObjectID") %>&amp;fObjectType=<%# Eval("FObjectType") %>" target="_blank">指定等级确定人</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
     <kd:KDGrid id="dgGroupList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="PeriodGroupMaintain.aspx?periodid=<%= ddlPeriod.SelectedValue %>&amp;groupid=<%# Eval("ID") %>" target="_blank">修改</a>
+          <a href="PeriodGroupObjectiveList.aspx?periodid=<%= ddlPeriod.SelectedValue %>&amp;groupid=<%# Eval("ID") %>&amp;examtype=<%= intExamType %>&amp;currentperiodstatus=<%= CurrentPeriodStatus %>&amp;periodsendDowntype=<%= PeriodSendDownType %>&amp;useessentialitydesc=<%= UseEssentialityDesc %>&amp;kpicategoryandsendtypenew=<%= hdKPICategoryAndSendTypeNew.Value %>" target="_blank">设置分组目标</a>
+          <a href="PeriodGroupPerformerList.aspx?periodid=<%= ddlPeriod.SelectedValue %>&amp;groupid=<%# Eval("ID") %>&amp;examtype=<%= intExamType %>" target="_blank">设置考核对象</a>
+          <a href="PeriodKPICategoryList.aspx?periodId=<%= ddlPeriod.SelectedValue %>&amp;groupid=<%# Eval("ID") %>" target="_blank">指标类型</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
@@ -86,7 +89,10 @@
     </kd:KDGrid>
     <kd:KDGrid id="dgSurveyGroupList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="SurveyGroupModify.aspx?solutionId=<%= SolutionId %>&amp;groupId=<%# Eval("ID") %>&amp;ExamType=<%= intExamType %>&amp;companyCode=<%= UnitCode %>&amp;existAppraisalPeriod=<%= hdExistAppraisalPeriod.Value %>" target="_blank"><%# Eval("Name") %></a>
+          <a href="SurveyGroupDrop.aspx?selectedIds=<%# Eval("ID") %>&amp;ExamType=<%= intExamType %>" target="_blank">删除</a>
+          <a href="SurveyGroupCheckerManager.aspx?SolutionID=<%= SolutionId %>&amp;groupID=<%# Eval("ID") %>" target="_blank">评价人</a>
+          <a href="SurveyGroupEmployeeManage.aspx?solutionId=<%= SolutionId %>&amp;groupId=<%# Eval("ID") %>&amp;ExamType=<%= intExamType %>" target="_blank">评价对象</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
@@ -94,7 +100,13 @@
     </kd:KDGrid>
     <kd:KDGrid id="dgPeriodList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="PeriodModify.aspx?periodId=<%# Eval("ID") %>&amp;ExamType=<%= intExamType %>" target="_blank">修改</a>
+          <a href="PeriodDrop.aspx?DeleteItemsID=<%# Eval("ID") %>&amp;solutionid=<%= SolutionId %>" target="_blank">删除</a>
+          <a href="PeriodStart.aspx?periodid=<%# Eval("ID") %>" target="_blank">启动</a>
+          <a href="PeriodStop.aspx?periodid=<%# Eval("ID") %>" target="_blank">停止</a>
+          <a href="PeriodReset.aspx?periodid=<%# Eval("ID") %>" target="_blank">重置</a>
+          <a href="SolutionNotIncludeEmployeeSetting.aspx?SolutionId=<%= SolutionId %>&amp;periodID=<%# Eval("ID") %>" target="_blank">不参评人员</a>
+          <a href="SolutionWorkflowSelectForm.aspx?SolutionID=<%= SolutionId %>&amp;PeriodId=<%# Eval("ID") %>&amp;schemeID=<%# Eval("FConfigureItemSchemeID") %>" target="_blank">预览评估表</a></ItemTemplate></asp:TemplateColumn>
         <asp:BoundColumn DataField="Name" />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
@@ -110,7 +122,11 @@
     </kd:KDGrid>
     <kd:KDGrid id="dgWorkflow" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="SolutionProcessPositionManage.aspx?solutionId=<%= SolutionId %>&amp;processId=<%# Eval("Id") %>" target="_blank">职位</a>
+          <a href="SolutionProcessDrop.aspx?solutionid=<%= SolutionId %>&amp;selectedIds=<%# Eval("Id") %>" target="_blank">删除</a>
+          <a href="AppraisalActivityViewRightEdit.aspx?processId=<%# Eval("Id") %>&amp;OperationType=AppraisalFlowRightControl_point" target="_blank">评分查看</a>
+          <a href="AppraisalActivityViewRightEdit.aspx?processId=<%# Eval("Id") %>&amp;OperationType=AppraisalFlowRightControl_result" target="_blank">得分查看</a>
+          <a href="AppraisalActivityViewRightEdit.aspx?processId=<%# Eval("Id") %>&amp;OperationType=AppraisalFlowRightControl_summary" target="_blank">评语查看</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
@@ -198,6 +214,12 @@
     <asp:Panel id="summaryPanel_unit" runat="server" />
     <input type="hidden" id="hdGroupId" runat="server" />
     <asp:LinkButton id="lbDeleteGroupRecord" runat="server" />
+    <a href="PeriodAdd.aspx?solutionId=<%= SolutionId %>&amp;ExamType=<%= intExamType %>" target="_blank">新增周期</a>
+    <a href="PeriodGroupMaintain.aspx?periodid=<%= ddlPeriod.SelectedValue %>" target="_blank">新增分组</a>
+    <a href="SurveyGroupCreate.aspx?solutionId=<%= SolutionId %>&amp;ExamType=<%= intExamType %>&amp;companyCode=<%= UnitCode %>&amp;existAppraisalPeriod=<%= hdExistAppraisalPeriod.Value %>" target="_blank">新增评价分组</a>
+    <a href="SurveyGroupEmployeeSearch.aspx?ExamType=<%= intExamType %>" target="_blank">查找评价对象</a>
+    <a href="../WorkflowEnactment/CreateEvateProcessWizard_Step1.aspx?solutionid=<%= SolutionId %>&amp;appconfirmmode=<%= AppConfirmMode %>" target="_blank">新建考核流程</a>
+    <a href="APObjectiveProcActivitySet.aspx?solutionId=<%= SolutionId %>" target="_blank">考核流程节点</a>
   </form>
 </body>
 </html>
