@@ -12,7 +12,10 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:BoundColumn DataField="Name" />
+        <asp:TemplateColumn><ItemTemplate><%# Eval("Name") %>
+          <a href="AppraisalResult_ObjectiveList.aspx?ItemID=<%# Eval("ID") %>" target="_blank">目标考核结果</a>
+          <a href="AppraisalResult_QuestionaryList.aspx?ItemID=<%# Eval("ID") %>" target="_blank">360度考核结果</a>
+          <a href="AppraisalResult_Gather.aspx?ItemID=<%# Eval("ID") %>" target="_blank">考核结果</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:BoundColumn DataField="ValidFrom" DataFormatString="{0:yyyy-MM-dd}" />
       </Columns>

@@ -12,7 +12,8 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><%# Eval("EmployeeName") %>
+          <a href="AppraisalReport_PatchInput.aspx?id=<%# Eval("ID") %>" target="_blank">修订</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />

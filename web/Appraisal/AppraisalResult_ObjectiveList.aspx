@@ -13,7 +13,8 @@
     <input type="hidden" id="itemid" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="ObjectiveAppraisalHistoryForm.aspx?performerId=<%# Eval("PerformerId") %>&amp;periodId=<%= ddlPeriods.SelectedValue %>&amp;examtype=<%# (int)Eval("ExamineType") %>&amp;IsCheckLevelRight=false" target="_blank"><%# Eval("Performer.Name") %></a>
+          <a href="AppraisalResult_Objective_PatchInput.aspx?ObjectiveProcInstsId=<%# Eval("Id") %>" target="_blank">补录</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />

@@ -12,7 +12,9 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><%# Eval("EmployeeName") %>
+          <a href="AppraisalReport_Questionary.aspx?Id=<%# Eval("Id") %>&amp;EmployeeId=<%# Eval("EmployeeId") %>&amp;PeriodId=<%= ddlPeriods.SelectedValue %>&amp;ExamType=<%# (int)Eval("Period.Solution.ExamType") %>" target="_blank">360度反馈</a>
+          <a href="AppraisalResultQuestionaryPatchInput.aspx?ItemID=<%# Eval("Id") %>" target="_blank">补录</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />

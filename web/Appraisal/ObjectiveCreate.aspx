@@ -42,6 +42,14 @@
     <asp:Label id="BeCheckerOwnerName" runat="server" />
     <asp:Panel id="pnlUnitSelect" runat="server" />
     <asp:Panel id="pnlEmpSelect" runat="server" />
+    <a href="<%= IsUseKPICategory ? "APDObjectiveReferenceCategory.aspx?periodId=" + PeriodID + "&amp;performerId=" + EmployeeID : "SelectObjectiveCategory.aspx" %>" target="_blank">选择目标类型</a>
+    <a href="APDObjectiveReferenceCategoryTree.aspx" target="_blank">绩效指标类型</a>
+    <a href="ReadKPICategoryDetail.aspx?selectId=<%= hdCategoryId.Value %>" target="_blank">绩效指标</a>
+    <a href="ObjectiveRefKPI.aspx?<%= IsUseKPICategory ? "periodKPICategoryId" : "KPICategoryId" %>=<%= hdCategoryId.Value %>" target="_blank">引用指标</a>
+    <a href="ObjectiveSelectDuty.aspx?PositionID=<%= PositionID %>&amp;SolutionID=<%= ddlSolution.SelectedValue %>" target="_blank">引用职责</a>
+    <a href="ObjectiveSelectSkill.aspx?positionId=<%= PositionID %>" target="_blank">引用能力素质</a>
+    <a href="ObjectiveSelectByName.aspx?periodIds=<%= PeriodID %>" target="_blank">引用目标</a>
+    <a href="PositionDescription.aspx?emid=<%= EmployeeID %>" target="_blank">职位说明</a>
   </form>
 </body>
 </html>

@@ -21,7 +21,16 @@
     <input type="hidden" id="currentEmployeeId" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><asp:Image id="img" runat="server" /><asp:HyperLink id="hplLevel" runat="server" Text='<%# Eval("level") %>' Visible="false" />
+          <a href="ObjectiveView.aspx?id=<%# Eval("ID") %>" target="_blank">查看</a>
+          <a href="ObjectiveModify.aspx?id=<%# Eval("ID") %>" target="_blank">修改</a>
+          <a href="ObjectiveDrop.aspx?DeleteItemsID=<%# Eval("ID") %>&amp;PerformerID=<%# Eval("PerformerID") %>&amp;PeriodID=<%# Eval("periodid") %>" target="_blank">删除</a>
+          <a href="ObjectiveChildCreate.aspx?parentID=<%# Eval("ID") %>&amp;periodID=<%# Eval("periodid") %>&amp;performerID=<%# Eval("PerformerID") %>" target="_blank">分解</a>
+          <a href="ObjectiveChildModify.aspx?id=<%# Eval("ID") %>" target="_blank">修改分解</a>
+          <a href="ObjectiveChildView.aspx?id=<%# Eval("ID") %>" target="_blank">查看分解</a>
+          <a href="ObjectiveCopy.aspx?ids=<%# Eval("ID") %>&amp;ExamType=<%# Eval("ExamType") %>" target="_blank">复制</a>
+          <a href="objectivechanginglist.aspx?id=<%# Eval("ID") %>&amp;ExamType=<%# Eval("ExamType") %>&amp;employeeID=<%# Eval("PerformerID") %>&amp;periodid=<%# Eval("periodid") %>" target="_blank">变更记录</a>
+          <a href="ObjectiveRelateView.aspx?objectiveid=<%# Eval("ID") %>&amp;examtype=<%# Eval("ExamType") %>" target="_blank">关联目标</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
@@ -34,6 +43,9 @@
     <asp:LinkButton id="lbChangeUnit" runat="server" />
     <asp:Label id="SelectText" runat="server" />
     <asp:Label id="lblPerformers" runat="server" />
+    <a href="ObjectiveCreate.aspx?ExamType=<%= (int)ExamType %>&amp;employeeID=<%= IsCurrentPerformer ? currentEmployeeId.Value : ddlPerformers.SelectedValue %>&amp;PeriodID=<%= ddlAppraisalPeriod.SelectedValue %>&amp;periodId=<%= ddlAppraisalPeriod.SelectedValue %>" target="_blank">新增</a>
+    <a href="ObjectiveSubmit.aspx?PeriodID=<%= ddlAppraisalPeriod.SelectedValue %>" target="_blank">提交</a>
+    <a href="SearchNotSendDown.aspx?examType=<%= (int)ExamType %>" target="_blank">未下达目标</a>
   </form>
 </body>
 </html>

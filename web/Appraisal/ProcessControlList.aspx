@@ -12,7 +12,9 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:BoundColumn DataField="Name" />
+        <asp:TemplateColumn><ItemTemplate><%# Eval("Name") %>
+          <a href="ProcessControl_ObjectiveList.aspx?ItemID=<%# Eval("ID") %>" target="_blank">目标考核过程管理</a>
+          <a href="ProcessControl_QuestionaryList.aspx?ItemID=<%# Eval("ID") %>" target="_blank">360度考核过程管理</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:BoundColumn DataField="ValidFrom" DataFormatString="{0:yyyy-MM-dd}" />
       </Columns>
