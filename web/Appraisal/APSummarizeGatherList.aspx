@@ -12,12 +12,13 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="AppraiseSummarize.aspx?gatherperiodid=<%# Eval("FGatherPeriodID") %>&amp;performerId=<%= ddlPerformers.SelectedValue %>" target="_blank"><%# Eval("FName") %></a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
     <asp:DropDownList id="ddlPerformers" runat="server" />
+    <a href="APAddGatherPeriodSummarize.aspx" target="_blank">新建</a>
   </form>
 </body>
 </html>

@@ -12,7 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="ActualPeriodEdit.aspx?mode=edit&amp;id=<%# Eval("ID") %>&amp;examType=<%= ViewState["ExamType"] %>" target="_blank"><%# Eval("Name") %></a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
       </Columns>
@@ -21,6 +21,7 @@
     <asp:Literal id="ltscript" runat="server" />
     <input type="hidden" id="hdErrorMsg" runat="server" />
     <input type="hidden" id="hdSelectedIds" runat="server" />
+    <a href="ActualPeriodEdit.aspx?mode=add&amp;examType=<%= ViewState["ExamType"] %>" target="_blank">新增</a>
   </form>
 </body>
 </html>

@@ -20,6 +20,13 @@
     <asp:Label id="labGatherPeriod" runat="server" />
     <asp:Label id="labSolution" runat="server" />
     <asp:DropDownList id="ddlAppraisalPeriod" runat="server" />
+    <a href="APBaseFunction.aspx?performerId=<%= PerformerID %>&amp;gatherperiodid=<%= GatherPeriodId %>" target="frmTab">基本职责</a>
+    <a href="APObjectiveSummarize.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">目标总结</a>
+    <a href="APGeneralizeSummarize.aspx?performerId=<%= PerformerID %>&amp;gatherperiodid=<%= GatherPeriodId %>" target="frmTab">总体总结</a>
+    <a href="AperformerId=<%= PerformerID %>eriodSummarize.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">阶段总结</a>
+    <a href="AperformerId=<%= PerformerID %>eriodViewConfirm.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">面谈确认</a>
+    <a href="APTalkRecord.aspx?performerId=<%= PerformerID %>&amp;gatherperiodid=<%= GatherPeriodId %>" target="frmTab">面谈记录</a>
+    <iframe name="frmTab"></iframe>
   </form>
 </body>
 </html>

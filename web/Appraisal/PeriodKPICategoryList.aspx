@@ -12,7 +12,8 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn><ItemTemplate><%# GetKPICategoryName((Guid)Eval("KPICategoryID")) %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href="PeriodKPICategoryDetail.aspx?categoryId=<%# Eval("KPICategoryID") %>&amp;groupId=<%= _groupId %>" target="_blank"><%# GetKPICategoryName((Guid)Eval("KPICategoryID")) %></a>
+          <a href="PeriodKPICategoryDrop.aspx?DeleteItemsID=<%# Eval("ID") %>" target="_blank">删除</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn><ItemTemplate><%# Transfer((decimal)Eval("Weight")) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
@@ -21,6 +22,8 @@
     <input type="hidden" id="hdKPICategoryIds" runat="server" />
     <asp:LinkButton id="lbDelete" runat="server" />
     <asp:LinkButton id="lbAddKPICategory" runat="server" />
+    <a href="PeriodKPICategoryCreate.aspx?groupId=<%= _groupId %>" target="_blank">引入指标类型</a>
+    <a href="PeriodKPICategoryUpdate.aspx?periodId=<%= _periodId %>&amp;groupid=<%= _groupId %>" target="_blank">设置类型权重</a>
   </form>
 </body>
 </html>

@@ -9,6 +9,8 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <iframe name="frmleft" src="QuestionLevelGroupTree.aspx"></iframe>
+    <iframe name="frmright" src="QuestionLevelList.aspx"></iframe>
   </form>
 </body>
 </html>

@@ -11,7 +11,8 @@
   <form id="Form1" runat="server">
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="QuestionModify.aspx?QuestionaryID=<%= QuestionaryID.Value %>&amp;logid=<%# Eval("ID") %>" target="_blank">修改</a>
+          <a href="QuestionDrop.aspx?DeleteItemsID=<%# Eval("ID") %>" target="_blank">删除</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
       </Columns>
@@ -19,6 +20,8 @@
     <input type="hidden" id="Path" runat="server" />
     <input type="hidden" id="QuestionaryID" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="QuestionModify.aspx?QuestionaryID=<%= QuestionaryID.Value %>" target="_blank">新增</a>
+    <a href="QuestionModify.aspx?QuestionaryID=<%= QuestionaryID.Value %>&amp;continue=yes" target="_blank">连续新增</a>
   </form>
 </body>
 </html>

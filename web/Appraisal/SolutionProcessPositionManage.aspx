@@ -18,6 +18,7 @@
     <input type="hidden" id="hdSelectItemIds" runat="server" />
     <asp:LinkButton id="lbDelete" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <a href="SolutionProcessAddPosition.aspx?solutionId=<%= SolutionId %>&amp;processId=<%= ProcessId %>" target="_blank">增加职位</a>
   </form>
 </body>
 </html>

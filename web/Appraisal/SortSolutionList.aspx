@@ -12,7 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="SortSolutionModify.aspx?id=<%# Eval("FID") %>&amp;ExamType=<%= Request["ExamType"] %>" target="_blank"><%# Eval("FSortName") %></a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
       </Columns>
@@ -23,6 +23,8 @@
     <asp:LinkButton id="lbDrop" runat="server" />
     <asp:LinkButton id="lbnQuery" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <a href="SortSolutionCreate.aspx?ExamType=<%= Request["ExamType"] %>" target="_blank">新增</a>
+    <a href="SortSolutionSearch.aspx" target="_blank">过滤</a>
   </form>
 </body>
 </html>
