@@ -8,6 +8,8 @@
 <body>
   <form id="Form1" runat="server">
 
+    <iframe name="frmleft" src="APObjectiveGroupList.aspx?periodId=<%= Request["periodId"] %>"></iframe>
+    <iframe name="frmright" src="APObjectiveGroupSelect.aspx"></iframe>
   </form>
 </body>
 </html>

@@ -15,6 +15,8 @@
     <input type="hidden" id="hdBusi" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <a href="ActualPeriodSelect.aspx" target="_blank">选择业务统计期间</a>
+    <a href="BusiTypeSelect.aspx?Permission=actual&amp;examType=<%= Request["ExamType"] %>" target="_blank">选择业务类别</a>
   </form>
 </body>
 </html>

@@ -13,6 +13,14 @@
     <input type="hidden" id="hdSelected" runat="server" />
     <asp:LinkButton id="lbDelete" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="ActualDetailAdd1.aspx?examType=<%= ViewState["ExamType"] %>" target="_blank">新增</a>
+    <a href="ActualDetailWizard1.aspx?examType=<%= ViewState["ExamType"] %>" target="_blank">引入</a>
+    <a href="javascript:openChosen('ActualDetailEdit.aspx?ExamType=<%= ViewState["ExamType"] %>&amp;busiTypeId={3}&amp;selectedids={1}')">修改</a>
+    <script type="text/javascript">
+    var chosen = null;
+    document.getElementById("myLedger").onclick = function (e) { var t = e.target; while (t && t.tagName != "TR") t = t.parentNode; if (t) chosen = t.cells; };
+    function openChosen(url) { if (chosen) window.open(url.replace(/\{(\d)\}/g, function (m, c) { return chosen[c].innerText; })); }
+    </script>
   </form>
 </body>
 </html>

@@ -17,6 +17,26 @@
     <asp:LinkButton id="lbDeleteFormula" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <a href="AppraisalReport_Advance.aspx?advance=<%= Request["ExamType"] == "1" ? "menuOrgUnit" : "menuPersonal" %>" target="_blank">过滤</a>
+    <a href="AppraisalReport_Statistics.aspx?advance=<%= Request["ExamType"] == "1" ? "menuOrgUnit" : "menuPersonal" %>" target="_blank">统计</a>
+    <a href="AppraisalReport_Search.aspx" target="_blank">查询</a>
+    <a href="javascript:openChosen('AppraisalResult_Audit.aspx?examType=<%= Request["ExamType"] %>&amp;IDs={1}')">审核</a>
+    <a href="javascript:openChosen('AppraisalResult_antiAudit.aspx?examType=<%= Request["ExamType"] %>&amp;IDs={1}')">反审核</a>
+    <a href="javascript:openChosen('AppraisalReport_PatchInput.aspx?examType=<%= Request["ExamType"] %>&amp;id={1}')">修订结果</a>
+    <a href="javascript:openChosen('AppraisalResultModify.aspx?examType=<%= Request["ExamType"] %>&amp;periodid={3}&amp;ids={1}')">批量修订</a>
+    <a href="javascript:openChosen('AppraisalReport_Questionary.aspx?ExamType=<%= Request["ExamType"] %>&amp;EmployeeId={2}&amp;PeriodId={3}&amp;Id={2}')">360度反馈</a>
+    <a href="javascript:openChosen('AppraisalReport_HistoryQuestionary.aspx?EmployeeId={2}&amp;PeriodId={3}')">历史360度反馈</a>
+    <a href="javascript:openChosen('EmployeeEvaluationHistory.aspx?examtype=<%= Request["ExamType"] %>&amp;EmployeeID={2}')">历史考核结果</a>
+    <a href="javascript:openChosen('APDPeriodActualDetail.aspx?examtype=<%= Request["ExamType"] %>&amp;empId={2}')">业务完成数据</a>
+    <a href="javascript:openChosen('SelectSortSolution.aspx?examType=<%= Request["ExamType"] %>&amp;gatherPeriod={4}')">结果排序</a>
+    <script type="text/javascript">
+    var chosen = null;
+    document.getElementById("myLedger").onclick = function (e) { var t = e.target; while (t && t.tagName != "TR") t = t.parentNode; if (t) chosen = t.cells; };
+    function openChosen(url) { if (chosen) window.open(url.replace(/\{(\d)\}/g, function (m, c) { return chosen[c].innerText; })); }
+    </script>
+    
+    <a href="javascript:openChosen('RefSortSolution.aspx?examType=<%= Request["ExamType"] %>&amp;periodId={3}')">引用排序结果</a>
   </form>
+  <form method="post" action="AppraisalReport_BatchPatchInput.aspx" target="_blank"><input type="hidden" name="hdParam" /><input type="submit" value="批量结果修订" onclick="if (chosen) this.form.hdParam.value = chosen[1].innerText;" /></form>
 </body>
 </html>

@@ -61,6 +61,14 @@
       <ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab />
     </erp:KDTabStrip>
     <asp:Literal id="ltscript" runat="server" />
+    <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=5&amp;sequence=-1" target="frmTab">间接上级</a>
+    <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=1&amp;sequence=-1" target="frmTab">直接上级</a>
+    <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=7&amp;sequence=-1" target="frmTab">部门负责人</a>
+    <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=2&amp;sequence=-1" target="frmTab">同级评价</a>
+    <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=3&amp;sequence=-1" target="frmTab">直接下级</a>
+    <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=6&amp;sequence=-1" target="frmTab">所有下级</a>
+    <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=4&amp;sequence=-1" target="frmTab">指定人</a>
+    <iframe name="frmTab"></iframe>
   </form>
 </body>
 </html>

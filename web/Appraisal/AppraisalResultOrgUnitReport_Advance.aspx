@@ -11,6 +11,7 @@
     <input type="hidden" id="hdunitid" runat="server" />
     <asp:TextBox id="txtPeriodSolutionName" runat="server" />
     <input type="hidden" id="hdPeriodId" runat="server" />
+    <a href="HistoryPeriodSelect.aspx?Permission=AppraisalResultOrgUnitReport&amp;reportType=menu&amp;examType=1" target="_blank">选择考核周期</a>
   </form>
 </body>
 </html>

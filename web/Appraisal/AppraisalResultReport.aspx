@@ -12,6 +12,15 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <a href="AppraisalResultReport_Advance.aspx?advance=menu" target="_blank">过滤</a>
+    <a href="AppraisalResultReport_Static.aspx" target="_blank">统计</a>
+    <a href="javascript:openChosen('ObjectiveAppraisalHistoryModify.aspx?ExamType=0&amp;performerId={2}&amp;periodId={3}')">录入结果</a>
+    <a href="javascript:openChosen('APResultWizard1.aspx?examType=0&amp;status=menu1&amp;periodName=&amp;periodId={3}')">导入结果</a>
+    <script type="text/javascript">
+    var chosen = null;
+    document.getElementById("myLedger").onclick = function (e) { var t = e.target; while (t && t.tagName != "TR") t = t.parentNode; if (t) chosen = t.cells; };
+    function openChosen(url) { if (chosen) window.open(url.replace(/\{(\d)\}/g, function (m, c) { return chosen[c].innerText; })); }
+    </script>
   </form>
 </body>
 </html>

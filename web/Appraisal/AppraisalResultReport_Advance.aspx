@@ -13,6 +13,7 @@
     <input type="hidden" id="hdPerformerId" runat="server" />
     <asp:TextBox id="txtPeriodSolutionName" runat="server" />
     <input type="hidden" id="hdPeriodId" runat="server" />
+    <a href="HistoryPeriodSelect.aspx?Permission=AppraisalResultReport&amp;reportType=menu&amp;examType=0" target="_blank">选择考核周期</a>
   </form>
 </body>
 </html>

@@ -23,8 +23,8 @@
     <a href="APBaseFunction.aspx?performerId=<%= PerformerID %>&amp;gatherperiodid=<%= GatherPeriodId %>" target="frmTab">基本职责</a>
     <a href="APObjectiveSummarize.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">目标总结</a>
     <a href="APGeneralizeSummarize.aspx?performerId=<%= PerformerID %>&amp;gatherperiodid=<%= GatherPeriodId %>" target="frmTab">总体总结</a>
-    <a href="AperformerId=<%= PerformerID %>eriodSummarize.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">阶段总结</a>
-    <a href="AperformerId=<%= PerformerID %>eriodViewConfirm.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">面谈确认</a>
+    <a href="APPeriodSummarize.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">阶段总结</a>
+    <a href="APPeriodViewConfirm.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">面谈确认</a>
     <a href="APTalkRecord.aspx?performerId=<%= PerformerID %>&amp;gatherperiodid=<%= GatherPeriodId %>" target="frmTab">面谈记录</a>
     <iframe name="frmTab"></iframe>
   </form>

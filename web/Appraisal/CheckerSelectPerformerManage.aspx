@@ -25,7 +25,7 @@
     </kd:KDGrid>
     <kd:KDGrid id="dgSelectedPerformerList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="QuestionarySurvey.aspx?ItemID=<%# Eval("EMPCHECKMAINID") %>&amp;msgid=<%= Request["msgid"] %>" target="_blank">评价</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />

@@ -19,6 +19,7 @@
     <asp:CheckBox id="chkOnlyShowTotal" runat="server" />
     <input type="hidden" id="hdOnlyShowTotal" runat="server" />
     <input type="hidden" id="hdEmpId" runat="server" />
+    <a href="EmpSurveySelectPeriod.aspx?selectedUnitIds=<%= hdOrgId.Value %>" target="_blank">选择考核周期</a>
   </form>
 </body>
 </html>

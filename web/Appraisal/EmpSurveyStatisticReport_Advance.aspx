@@ -16,6 +16,7 @@
     <input type="hidden" id="hdQuestionaryId" runat="server" />
     <asp:TextBox id="txtPeriod" runat="server" />
     <input type="hidden" id="hdEmpId" runat="server" />
+    <a href="EmpSurveySelectPeriod.aspx?selectedUnitIds=<%= hdOrgId.Value %>" target="_blank">选择考核周期</a>
   </form>
 </body>
 </html>

@@ -15,6 +15,9 @@
     <erp:KDTabStrip id="KDTabStrip1" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
     <input type="hidden" id="hdPeriodSummaryData" runat="server" />
+    <a href="AppraiseGuide.aspx?periodId=<%= AppraisePeriod == null ? "" : AppraisePeriod.Id.ToString() %>" target="_blank">评价指南</a>
+    <a href="AppraiseSummarize.aspx?performerId=<%= AppraisePerformer == null ? "" : AppraisePerformer.ID.ToString() %>&amp;periodId=<%= AppraisePeriod == null ? "" : AppraisePeriod.Id.ToString() %>&amp;isFromObjectiveForm=true" target="_blank">绩效总结</a>
+    <a href="FillFeedback.aspx" target="_blank">退回意见</a>
   </form>
 </body>
 </html>

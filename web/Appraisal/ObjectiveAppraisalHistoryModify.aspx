@@ -20,6 +20,8 @@
     <input type="hidden" id="hdIsModofied" runat="server" />
     <input type="hidden" id="hdIsHaveFormulaScore" runat="server" />
     <asp:TextBox id="txtSchemeName" runat="server" />
+    <a href="ObjectiveRoleSchemeList.aspx?ExamType=<%= ExamType %>&amp;type=select" target="_blank">选择评估角色方案</a>
+    <a href="ObjectiveEvaluate.aspx?schemeid=<%= hdSchemeID.Value %>" target="_blank">评估角色</a>
   </form>
 </body>
 </html>

@@ -13,6 +13,12 @@
     <hrp:HRPrint id="myLedger" runat="server" />
     <asp:Label id="lblEmpName" runat="server" />
     <asp:Label id="lblUnitName" runat="server" />
+    <a href="ObjectiveReportHighLevel.aspx" target="_blank">过滤</a>
+    <a href="javascript:openChosen('ObjectiveReportView.aspx?id={1}&amp;number={0}')">查看</a><script type="text/javascript">
+    var chosen = null;
+    document.getElementById("myLedger").onclick = function (e) { var t = e.target; while (t && t.tagName != "TR") t = t.parentNode; if (t) chosen = t.cells; };
+    function openChosen(url) { if (chosen) window.open(url.replace(/\{(\d)\}/g, function (m, c) { return chosen[c].innerText; })); }
+    </script>
   </form>
 </body>
 </html>

@@ -14,10 +14,12 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="FCode" />
-        <asp:BoundColumn DataField="FName" />
+        <asp:TemplateColumn><ItemTemplate><a href="ObjectiveRoleModify.aspx?schemeID=<%# Eval("FID") %>&amp;schemeName=<%# Server.UrlEncode(Eval("FName").ToString()) %>" target="_blank"><%# Eval("FName") %></a>
+          <a href="ObjectiveRoleSchemeDrop.aspx?schemeIds=<%# Eval("FID") %>&amp;schemeNames=<%# Server.UrlEncode(Eval("FName").ToString()) %>" target="_blank">删除</a></ItemTemplate></asp:TemplateColumn>
         <asp:BoundColumn DataField="FRoles" />
       </Columns>
     </kd:KDGrid>
+    <a href="APDObjectiveRoleSchemeAdd.aspx?ExamType=<%= Request["ExamType"] %>" target="_blank">新增</a>
   </form>
 </body>
 </html>

@@ -65,6 +65,7 @@
     <a href="PeriodKPIDrop.aspx?PeriodID=<%= PeriodID %>&amp;groupid=<%= GroupID %>" target="_blank">删除指标</a>
     <a href="CopyKPI.aspx?periodId=<%= PeriodID %>&amp;groupid=<%= GroupID %>&amp;examtype=<%= ExamType %>" target="_blank">复制绩效指标</a>
     <a href="PeriodGroupPerformerList.aspx?periodid=<%= PeriodID %>&amp;groupid=<%= GroupID %>&amp;examtype=<%= ExamType %>" target="_blank">设置考核对象</a>
+    <a href="EditActualPeriod.aspx?id=<%= hdFormulaId.Value %>" target="_blank">公式业务期间</a>
   </form>
 </body>
 </html>

@@ -13,7 +13,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:BoundColumn DataField="FSortName" />
+        <asp:TemplateColumn><ItemTemplate><a href="RefSortResult.aspx?examType=<%= Request["examType"] %>&amp;periodid=<%= Request["periodId"] %>&amp;sortSolutionId=<%# Eval("FID") %>&amp;viewDimission=false" target="_blank"><%# Eval("FSortName") %></a></ItemTemplate></asp:TemplateColumn>
         <asp:BoundColumn DataField="PeriodName" />
         <asp:BoundColumn DataField="UnitName" />
       </Columns>

@@ -21,6 +21,7 @@
     <asp:Literal id="ltscript" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
     <input type="hidden" id="hdFilterSQL" runat="server" />
+    <a href="PerformerPositionLevel.aspx?SolutionIds=<%= SolutionId %>&amp;SelectedLevels=&amp;CurrentLevels=" target="_blank">职等</a>
   </form>
 </body>
 </html>

@@ -25,6 +25,8 @@
     <asp:LinkButton id="lbDelete" runat="server" />
     <asp:LinkButton id="lbAddEmployee" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <a href="SurveyPerformerTempSetting.aspx?ExamType=<%= ViewState["ExamType"] %>" target="_blank">设置评价对象</a>
+    <a href="SurveyPerformerDelConfirm.aspx?PerformerName=" target="_blank">删除评价对象</a>
   </form>
 </body>
 </html>

@@ -137,6 +137,10 @@
     <asp:Literal id="ltscript" runat="server" />
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
+    <a href="QuestionaryListTree.aspx" target="_blank">选择问卷</a>
+    <a href="SurveyGroupUnitTree.aspx?ExamType=<%= ViewState["ExamType"] %>&amp;solutionId=<%= solutionId %>" target="_blank">选择组织单元</a>
+    <a href="SurveyCheckerSetting.aspx" target="_blank">设置参评人员</a>
+    <a href="EmployeeSetting.aspx" target="_blank">选择参评人员</a>
   </form>
 </body>
 </html>
