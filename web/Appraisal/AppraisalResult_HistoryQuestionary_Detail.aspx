@@ -13,7 +13,7 @@
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
-        <asp:TemplateColumn><ItemTemplate><a href="AppraisalResult_HistoryQuestionary_View.aspx?employeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["periodId"] %>&amp;PeriodID=<%= Request["periodId"] %>&amp;appraiserType=<%= Request["surveytype"] %>&amp;questionariesId=<%# Eval("QuestionaryID") %>&amp;appraiserID=<%# Eval("CheckerID") %>&amp;checkMainID=<%# Eval("ID") %>" target="_blank">评价问卷</a></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href="AppraisalResult_HistoryQuestionary_View.aspx?employeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["periodId"] %>&amp;appraiserType=<%= Request["surveytype"] %>&amp;questionariesId=<%# Eval("QuestionaryID") %>&amp;appraiserID=<%# Eval("CheckerID") %>&amp;checkMainID=<%# Eval("ID") %>" target="_blank">评价问卷</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
   </form>

@@ -43,7 +43,7 @@
     <asp:LinkButton id="lbChangeUnit" runat="server" />
     <asp:Label id="SelectText" runat="server" />
     <asp:Label id="lblPerformers" runat="server" />
-    <a href="ObjectiveCreate.aspx?ExamType=<%= (int)ExamType %>&amp;employeeID=<%= IsCurrentPerformer ? currentEmployeeId.Value : ddlPerformers.SelectedValue %>&amp;PeriodID=<%= ddlAppraisalPeriod.SelectedValue %>&amp;periodId=<%= ddlAppraisalPeriod.SelectedValue %>" target="_blank">新增</a>
+    <a href="ObjectiveCreate.aspx?ExamType=<%= (int)ExamType %>&amp;employeeID=<%= IsCurrentPerformer ? currentEmployeeId.Value : ddlPerformers.SelectedValue %>&amp;PeriodID=<%= ddlAppraisalPeriod.SelectedValue %>" target="_blank">新增</a>
     <a href="ObjectiveSubmit.aspx?PeriodID=<%= ddlAppraisalPeriod.SelectedValue %>" target="_blank">提交</a>
     <a href="SearchNotSendDown.aspx?examType=<%= (int)ExamType %>" target="_blank">未下达目标</a>
   </form>

@@ -239,10 +239,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         {
         }
 
+        /// <summary>
+        /// 活动实例的评分明细，连同所评目标的权重（Weight，AppraiseProcessFormControl 按它算节点合计）。
+        /// </summary>
         public static DataTable GetByActivity(Guid activityInstId)
         {
             DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT * FROM AP_Objective_DetailData WHERE ActivityInstID = ?", out dataTable,
+            DbUtils.RunSelectCommand("SELECT D.*, O.Weight FROM AP_Objective_DetailData D LEFT JOIN AP_Objective O ON O.ID = D.ObjectiveID " +
+                "WHERE D.ActivityInstID = ?", out dataTable,
                 DbUtils.MakeGuidInParam("ActivityInstID", activityInstId));
             return dataTable;
         }

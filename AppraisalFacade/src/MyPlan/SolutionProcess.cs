@@ -47,6 +47,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             get { return _processType; }
         }
 
+        /// <summary>
+        /// 流程类型的值（同 ProcessType；SolutionModify 的流程列表按此名取行属性 type）。
+        /// </summary>
+        public int ProcessTypeValue
+        {
+            get { return _processType; }
+        }
+
         #endregion
 
         #region 方法
