@@ -46,3 +46,24 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000036002', null, '默认方案', 'AppraisalResultOrgUnitReport', true,
    '<Schema><Select><Field tableName="v_Report_Appraisal" sysName="Name" showName="组织单元" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="OrgFullName" showName="组织单元全称" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="SolutionName" showName="考核方案" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="PeriodName" showName="考核周期" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="ObjectiveScore" showName="目标评估总分" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="TotalScore" showName="总分" refTable="" refField="" showField=""/><Field tableName="v_Report_Appraisal" sysName="ConvertResult" showName="绩效等级" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>~~</Advance><StatMode/><From><FromTable>v_Report_Appraisal</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
+
+-- The rights the appraisal reports ask for when the main menu opens them (status=menu: the results, the entered results of
+-- persons and units, the progress of persons and units, the interview confirmations), held by 人事专员 over 总公司 as the
+-- rights above (names 推断 from the reports' titles).
+insert into HRMS_Permissions (ID, Name, RightType) values
+  ('D949FB8D-9165-4BA8-88B5-F04AE738F5B0', '个人绩效考核结果报表', 1), ('7E2E511F-C25F-49FE-9365-3FD9A4151462', '组织绩效考核结果报表', 1),
+  ('B45EFFB5-0C35-443A-87CE-044131886E8B', '录入个人考核结果（菜单）', 1), ('CBD97169-B16F-446D-B16B-DC711F9E8F53', '录入组织考核结果（菜单）', 1),
+  ('5DC8AD71-4A43-42D6-8E94-228960D937EF', '个人绩效考核进度跟踪表', 1), ('8B1503D0-268A-4B52-813D-714FB2694E94', '组织绩效考核进度跟踪表', 1),
+  ('EDFB04F6-03B4-4E33-9B5E-3E3F6ECCFDBC', '目标下达及面谈确认查询', 1)
+  on conflict (ID) do nothing;
+insert into HRMS_PositionRight (PositionID, RightID)
+  select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', P.ID from HRMS_Permissions P where P.ID in ('D949FB8D-9165-4BA8-88B5-F04AE738F5B0',
+    '7E2E511F-C25F-49FE-9365-3FD9A4151462', 'B45EFFB5-0C35-443A-87CE-044131886E8B', 'CBD97169-B16F-446D-B16B-DC711F9E8F53',
+    '5DC8AD71-4A43-42D6-8E94-228960D937EF', '8B1503D0-268A-4B52-813D-714FB2694E94', 'EDFB04F6-03B4-4E33-9B5E-3E3F6ECCFDBC')
+  and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = P.ID);
+insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
+  select R.PositionID, R.RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
+  where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID in ('D949FB8D-9165-4BA8-88B5-F04AE738F5B0',
+    '7E2E511F-C25F-49FE-9365-3FD9A4151462', 'B45EFFB5-0C35-443A-87CE-044131886E8B', 'CBD97169-B16F-446D-B16B-DC711F9E8F53',
+    '5DC8AD71-4A43-42D6-8E94-228960D937EF', '8B1503D0-268A-4B52-813D-714FB2694E94', 'EDFB04F6-03B4-4E33-9B5E-3E3F6ECCFDBC')
+  and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);

@@ -18,6 +18,7 @@
     <asp:TextBox id="txtPeriodName" runat="server" />
     <asp:TextBox id="txtFormulaName" runat="server" />
     <input type="hidden" id="hdFormulaId" runat="server" />
+    <a href="../FormulaManage/FormulaEditFrame.aspx?type=2&amp;id=<%= hdFormulaId.Value %>&amp;collectsolutionid=<%= Request["id"] %>" target="_blank">绩效等级转换公式</a>
   </form>
 </body>
 </html>

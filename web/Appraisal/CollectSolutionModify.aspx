@@ -39,7 +39,7 @@
     </kd:KDGrid>
     <kd:KDGrid id="dgItemFormula" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="../FormulaManage/FormulaEditFrame.aspx?type=1&amp;id=<%# Eval("FormulaID") %>&amp;collectsolutionid=<%= CollectSolutionID %>" target="_blank">汇总公式</a></ItemTemplate></asp:TemplateColumn>
         <asp:BoundColumn DataField="FItemName" />
         <asp:BoundColumn DataField="FormulaName" />
       </Columns>

@@ -66,6 +66,7 @@
     <a href="CopyKPI.aspx?periodId=<%= PeriodID %>&amp;groupid=<%= GroupID %>&amp;examtype=<%= ExamType %>" target="_blank">复制绩效指标</a>
     <a href="PeriodGroupPerformerList.aspx?periodid=<%= PeriodID %>&amp;groupid=<%= GroupID %>&amp;examtype=<%= ExamType %>" target="_blank">设置考核对象</a>
     <a href="EditActualPeriod.aspx?id=<%= hdFormulaId.Value %>" target="_blank">公式业务期间</a>
+    <a href="../FormulaManage/FormulaEditFrame.aspx?type=0&amp;id=<%= hdFormulaId.Value %>" target="_blank">目标公式</a>
   </form>
 </body>
 </html>

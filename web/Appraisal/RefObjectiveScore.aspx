@@ -15,6 +15,7 @@
     <input type="hidden" id="hdObjectid" runat="server" />
     <input type="hidden" id="hdperformerType" runat="server" />
     <asp:LinkButton id="lbSelectGatherPeriod" runat="server" />
+    <a href="PerformerList.aspx?datatype=<%= Request["datatype"] %>&amp;examtype=<%= hdperformerType.Value %>&amp;gatherperiodid=<%= hdGatherPeriodId.Value %>&amp;solutionid=<%= hdsolutionId.Value %>" target="_blank">考核对象</a>
   </form>
 </body>
 </html>

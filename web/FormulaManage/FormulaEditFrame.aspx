@@ -28,6 +28,7 @@
     <erp:KDErpButton id="btnRefObject" runat="server" />
     <asp:LinkButton id="lbRefObject" runat="server" />
     <input type="hidden" id="hdRefObjReturnValue" runat="server" />
+    <% if (Request["type"] == "0" || Request["type"] == "1" || Request["type"] == "2") { %><a href="../Appraisal/ReferenceObjectDefault.aspx?type=<%= Request["type"] %>&amp;BusiType=<%= Request["type"] == "0" ? "ForObject" : "" %>&amp;collectsolutionid=<%= Request["collectsolutionid"] %>" target="_blank">引用考核项目</a><% } %>
   </form>
 </body>
 </html>
