@@ -50,7 +50,7 @@ namespace HrWebUIV92
 				"组织单元业务统计期间", "Appraisal/ActualPeriodList.aspx?ExamType=1", "汇总方案", "Appraisal/CollectSolutionList.aspx?ExamType=0",
 				"组织单元汇总方案", "Appraisal/CollectSolutionList.aspx?ExamType=1", "360度评分等级", "Appraisal/QuestionLevel.aspx", "考核过程管理", "Appraisal/ProcessControlList.aspx",
 				"评价结果", "Appraisal/AppraisalResult.aspx", "个人绩效总结", "Appraisal/APSummarizeGatherList.aspx", "历史评估结果", "Appraisal/EmployeeAppraiseHistory.aspx",
-				"考核等级确认", "Appraisal/AppraiseLevelBatchEdit.aspx",
+				"考核等级确认", "Appraisal/AppraiseLevelBatchEdit.aspx?Type=AppraiseLevelBatchEdit",
 				"绩效考核结果报表", "Appraisal/AppraisalReport.aspx?Type=AppraisalReport&status=menu&ExamType=0",
 				"录入个人考核结果", "Appraisal/AppraisalResultReport.aspx?Type=AppraisalResultReport&status=menu&ExamType=0",
 				"录入组织考核结果", "Appraisal/appraisalresultorgunitreport.aspx?Type=AppraisalResultOrgUnitReport&status=menu&ExamType=1",

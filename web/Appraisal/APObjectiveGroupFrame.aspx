@@ -8,6 +8,7 @@
 <body>
   <form id="Form1" runat="server">
 
+    <iframe name="frmtree" src="APGatherPeriodSolutionTree.aspx?periodId=<%= Request["periodId"] %>&amp;examtype=<%= Request["examtype"] %>&amp;groupid=<%= Request["groupid"] %>"></iframe>
     <iframe name="frmleft" src="APObjectiveGroupList.aspx?periodId=<%= Request["periodId"] %>"></iframe>
     <iframe name="frmright" src="APObjectiveGroupSelect.aspx"></iframe>
   </form>

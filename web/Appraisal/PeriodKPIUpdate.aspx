@@ -11,7 +11,15 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <erp:KDXGrid id="KDXGrid1" runat="server" />
+    <erp:KDXGrid id="KDXGrid1" runat="server">
+      <erp:Header>
+        <erp:HeaderColumn Type="label" />
+        <erp:HeaderColumn Type="label" />
+        <erp:HeaderColumn Type="label" />
+        <erp:HeaderColumn Type="label" />
+        <erp:HeaderColumn />
+      </erp:Header>
+    </erp:KDXGrid>
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:TemplateColumn />

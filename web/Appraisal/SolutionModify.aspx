@@ -221,7 +221,7 @@
     <a href="../WorkflowEnactment/CreateEvateProcessWizard_Step1.aspx?solutionid=<%= SolutionId %>&amp;appconfirmmode=<%= AppConfirmMode %>" target="_blank">新建考核流程</a>
     <a href="APObjectiveProcActivitySet.aspx?solutionId=<%= SolutionId %>" target="_blank">考核流程节点</a>
     <a href="SurveyTypeModify.aspx" target="_blank">评价关系名词</a>
-    <a href="APObjectiveGroupFrame.aspx?periodId=<%= ddlPeriod.SelectedValue %>" target="_blank">复制评价分组</a>
+    <a href="APObjectiveGroupFrame.aspx?periodId=<%= ddlPeriod.SelectedValue %>&amp;examtype=<%= intExamType %>" target="_blank">复制评价分组</a>
   </form>
 </body>
 </html>
