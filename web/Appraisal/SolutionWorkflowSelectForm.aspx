@@ -13,7 +13,7 @@
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <kd:KDGrid id="dgWorkflow" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="ObjectiveAppraisalCustomFormPreview.aspx?ProcessID=<%# Eval("Id") %>&amp;PeriodId=<%= Request["PeriodId"] %>&amp;schemeID=<%= Request["schemeID"] %>&amp;ReadOnly=true" target="_blank"><%# Eval("Name") %></a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
       </Columns>
