@@ -57,6 +57,7 @@ namespace Stubs.OleDb
             MoveTopToLimit(tokens);
             SelectAssignments(tokens, result);
             UnqualifyUnionOrderBy(tokens);
+            BlankUnionColumns(tokens);
             StringBuilder sb = new StringBuilder(sql == null ? 16 : sql.Length + 32);
             foreach (Token t in tokens) sb.Append(t.Value);
             result.Text = sb.ToString();
@@ -305,6 +306,28 @@ namespace Stubs.OleDb
             }
         }
 
+        /// <summary>
+        /// A blank ' ' as a column of a UNION's selects: T-SQL converts it to the column's type (0 of a number), PostgreSQL
+        /// refuses it for a number. It becomes null, which a desc order puts last, where T-SQL's 0 goes.
+        /// </summary>
+        static void BlankUnionColumns(List<Token> t)
+        {
+            for (int i = 0; i < t.Count; i++)
+            {
+                int p = PrevSignificant(t, i), n = NextSignificant(t, i);
+                if (t[i].Kind != TokenKind.Text || t[i].Value != "' '" || p < 0 || !(t[p].Is("select") || t[p].IsPunct(","))
+                    || !(n < 0 || t[n].IsPunct(",") || t[n].Kind == TokenKind.Word || t[n].Kind == TokenKind.Name)) continue;
+                // A UNION at the select's own level, before or after the column.
+                for (int dir = -1; dir <= 1; dir += 2)
+                    for (int k = i + dir, depth = 0; k >= 0 && k < t.Count && depth >= 0 && !(depth == 0 && t[k].IsPunct(";")); k += dir)
+                    {
+                        if (t[k].IsPunct(dir < 0 ? ")" : "(")) depth++;
+                        else if (t[k].IsPunct(dir < 0 ? "(" : ")")) depth--;
+                        else if (depth == 0 && t[k].Is("union")) { t[i].Kind = TokenKind.Word; t[i].Value = "null"; }
+                    }
+            }
+        }
+
         static void Rewrite(List<Token> t, TranslatedSql result)
         {
             // For each open '(': 'c' in cast(...), 't' around the columns of create table, else ' '.
@@ -347,6 +370,8 @@ namespace Stubs.OleDb
                 string w = tok.Value.ToLowerInvariant();
 
                 if (w == "isnull" && call) { tok.Value = "coalesce"; continue; }
+                // T-SQL's NULL is its lowest value: last in a desc order (PostgreSQL's is first).
+                if (w == "desc") { tok.Value += " nulls last"; continue; }
                 // primary key clustered (…) on [PRIMARY]: PostgreSQL has no clustered keys and no filegroups.
                 if (w == "clustered" && PrevSignificant(t, i) >= 0 && (t[PrevSignificant(t, i)].Is("key") || t[PrevSignificant(t, i)].Is("unique")))
                 {
