@@ -14,6 +14,13 @@
     <asp:Literal id="ltscript" runat="server" />
     <input type="hidden" id="hdBeginDate" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："开始日期,结束日期"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        return v('hdBeginDate') + ',' + v('hdEndDate');
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -20,6 +20,15 @@
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："开始年,月,日,结束年,月,日,迟到,早退,旷工,加班,未打卡,正常"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var c = function (id) { return document.getElementById(id).checked; };
+        var d = function (id) { return v(id) == '' ? ',,' : v(id).split('-').join(','); };
+        return [d('hdBeginDate'), d('hdEndDate'), c('chkLate'), c('chkEarly'), c('chkAbsentHour'), c('chkOverTime'), c('chkNoCard'), c('chkNormal')].join(',');
+      }
+    </script>
   </form>
 </body>
 </html>

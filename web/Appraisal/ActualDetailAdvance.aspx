@@ -15,6 +15,14 @@
     <input type="hidden" id="hdBusi" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式：与 lbSure 存入 Session["ActualHighLevels"] 的相同："期间~ID~业务类型~ID~组织单元~ID~examType~busitype"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var m = /[?&]examType=([^&]*)/i.exec(location.search);
+        return [v('txtActualPeriod'), v('hdActualPeriod'), v('txtBusiType'), v('hdBusi'), v('txtUnitName'), v('hdUnitId'), m ? m[1] : '0', 'busitype'].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -29,6 +29,18 @@
     <asp:LinkButton id="lbnSelectPeriods" runat="server" />
     <input type="hidden" id="hdSchemeId" runat="server" />
     <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："周期名,ID~组织单元名,ID~执行人名,ID~是否下达~目标数比较,数~下达目标数比较,数~面谈项,确认~面谈项串"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var c = function (id) { return document.getElementById(id).checked; };
+        var p = function (text, id, sep) { return v(id) == '' ? '' : v(text) + sep + v(id); };
+        return [p('txtPeriodName', 'hdPeriodId', ','), p('txtUnitName', 'hdunitid', ','), p('txtPerformer', 'hdPerformerId', ','),
+          c('chbIsSentDown') ? v('kddlIsSentDown') : '', c('chbObjectiveCount') ? v('kddlObjCount') + ',' + v('kudObjCount') : '',
+          c('chbSentObjCount') ? v('kddlSentObjCount') + ',' + v('kudSentObjCount') : '',
+          c('chbEnsureInterview') ? v('kddlInterview') + ',' + v('kddlIsEnsured') : '', v('hdIterviewXml')].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>

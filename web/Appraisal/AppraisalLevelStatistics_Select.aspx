@@ -11,6 +11,13 @@
     <asp:TextBox id="txtUnits" runat="server" />
     <input type="hidden" id="hdSelectedSolutionIds" runat="server" />
     <input type="hidden" id="hdSelectedUnitIds" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："考核方案名;ID~组织单元名;ID"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        return v('txtSolutions') + ';' + v('hdSelectedSolutionIds') + '~' + v('txtUnits') + ';' + v('hdSelectedUnitIds');
+      }
+    </script>
   </form>
 </body>
 </html>

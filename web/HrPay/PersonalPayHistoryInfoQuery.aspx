@@ -20,6 +20,13 @@
     <asp:DropDownList id="ddlEndYear" runat="server" />
     <asp:DropDownList id="ddlEndPeriod" runat="server" />
     <input type="text" id="txtEndPutNo" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："起始年度,期间,次数,截止年度,期间,次数"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        return [v('ddlStartYear'), v('ddlStartPeriod'), v('txtStartPutNo'), v('ddlEndYear'), v('ddlEndPeriod'), v('txtEndPutNo')].join(',');
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -15,6 +15,14 @@
     <asp:DropDownList id="contractName" runat="server" />
     <asp:DropDownList id="category" runat="server" AutoPostBack="true" />
     <asp:CheckBox id="chooseContract" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："合同类别ID~合同ID~组织单元名!ID~选择合同~version:2"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        return [v('category'), v('contractName'), v('hdempid') == '' ? '' : v('txtUnitName') + '!' + v('hdempid'),
+          document.getElementById('chooseContract').checked, 'version:2'].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>

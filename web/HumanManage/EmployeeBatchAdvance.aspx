@@ -76,6 +76,13 @@
     <asp:DropDownList id="txtTrainStatus" runat="server"><asp:ListItem Value="" /><asp:ListItem Value="0" /><asp:ListItem Value="1" /><asp:ListItem Value="2" /></asp:DropDownList>
     <asp:DropDownList id="ddlMultiTables" runat="server" AutoPostBack="true" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："default"，或 "select~组织单元ID"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        return v('hdRadio') == 'select' && v('hdUnitId') != '' ? 'select~' + v('hdUnitId') : 'default';
+      }
+    </script>
   </form>
 </body>
 </html>

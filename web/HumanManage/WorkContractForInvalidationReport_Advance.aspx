@@ -20,6 +20,15 @@
     <erp:KDDropDownList id="kddlServiceTime" runat="server" />
     <erp:KDDropDownList id="kddlTimeCompare" runat="server" />
     <erp:KDUpDown id="kudTimeValue" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："合同名,ID~用工类型名,ID~组织单元名,ID~职员名,ID~截止日期~服务年限~比较~年数"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var p = function (text, id, sep) { return v(id) == '' ? '' : v(text) + sep + v(id); };
+        return [p('txtContractName', 'hdContractId', ','), p('txtEmpType', 'hdEmpType', ','), p('txtUnitName', 'hdUnitId', ','),
+          p('txtEmpName', 'hdEmployeeId', ','), v('hdEndDate'), v('kddlServiceTime'), v('kddlTimeCompare'), v('kudTimeValue')].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -15,6 +15,14 @@
     <asp:TextBox id="txtDeptName" runat="server" />
     <input type="hidden" id="unitcodes" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："按挂靠部门~组织单元代码~挂靠部门名~按部门名~部门名~开始日期~结束日期"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var c = function (id) { return document.getElementById(id).checked; };
+        return [c('rbnTempDeptName'), v('unitcodes'), v('txtTempDeptName'), c('rbnDeptName'), v('txtDeptName'), v('hdStartDate'), v('hdStopDate')].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -42,6 +42,18 @@
     <input type="checkbox" id="chkStatus11" runat="server" />
     <asp:DropDownList id="ddlTimeType" runat="server" />
     <asp:DropDownList id="ddlPhaseType" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式：35 项，以 "|" 分隔
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var c = function (id) { return document.getElementById(id).checked ? '1' : '0'; };
+        return [v('ddlTimeType'), v('hdDate1'), v('hdDate2'), v('hdPosUnitOption'), v('txtPos'), v('hdPosId'), c('chkUnit'), v('txtUnit'), v('hdUnitId'),
+          c('chkJob'), v('txtJob'), v('hdJobId'), c('chkJobType'), v('txtJobType'), v('hdJobTypeId'), v('hdType'),
+          c('chkStatus0'), c('chkStatus1'), c('chkStatus2'), c('chkStatus3'), c('chkStatus4'), c('chkStatus5'), c('chkStatus6'),
+          c('chkStatus7'), c('chkStatus8'), c('chkStatus9'), c('chkStatus10'), c('chkStatus11'), v('ddlPhaseType'),
+          c('chkPlan'), v('txtPlan'), v('hdPlanId'), c('chkActivity'), v('txtActivity'), v('hdActivityId')].join('|');
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -27,6 +27,17 @@
     <input type="hidden" id="GradeVerGUID" runat="server" />
     <input type="hidden" id="SPointVerGUID" runat="server" />
     <input type="hidden" id="SPRuleVerGUID" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："职员状态~更新薪酬属性~单位名~~~工资类别ID~名~~组织单元代码~~定级版本ID~薪点标准版本ID~定级规则ID~三者名称"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var c = function (id) { return document.getElementById(id).checked; };
+        var s = [];
+        [['ckb1', '1'], ['ckb2', '2'], ['ckb3', '3'], ['ckb4', '100'], ['ckb5', '4']].forEach(function (k) { if (c(k[0])) s.push(k[1]); });
+        return [s.join(','), c('ckbcover') ? '1' : '0', v('txtCompany'), '', '', v('jobid'), v('txtjob'), '', v('unitcode'), '',
+          v('GradeVerGUID'), v('SPointVerGUID'), v('SPRuleVerGUID'), v('txtGradeVerName'), v('txtSPointVerName'), v('txtSPRuleVerName')].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>

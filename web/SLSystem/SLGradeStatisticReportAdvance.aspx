@@ -20,6 +20,16 @@
     <input type="hidden" id="schemeid" runat="server" />
     <input type="hidden" id="jobid" runat="server" />
     <input type="hidden" id="GradeVerGUID" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："职员状态~单位名~工资类别ID~名~~~组织单元代码~定级版本ID~名"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var c = function (id) { return document.getElementById(id).checked; };
+        var s = [];
+        [['ckb1', '1'], ['ckb2', '2'], ['ckb3', '3'], ['ckb4', '4']].forEach(function (k) { if (c(k[0])) s.push(k[1]); });
+        return [s.join(','), v('txtCompany'), v('jobid'), v('txtjob'), '', '', v('unitcode'), v('GradeVerGUID'), v('txtGradeVerName')].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -20,6 +20,15 @@
     <input type="hidden" id="hdSLSchemaId" runat="server" />
     <input type="hidden" id="hdEmpId" runat="server" />
     <input type="hidden" id="hdUnitId" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："组织单元ID~代码~名~薪酬方案ID~名~职员ID~名~开始日期~结束日期~未启用~启用~禁用"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var c = function (id) { return document.getElementById(id).checked; };
+        return [v('hdUnitId'), v('hdUnitCode'), v('txtUnit'), v('hdSLSchemaId'), v('txtSLSchema'), v('hdEmpId'), v('txtEmp'), v('hdStartDate'), v('hdStopDate'),
+          c('ckbDisable'), c('ckbEnable'), c('ckbProhibit')].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>

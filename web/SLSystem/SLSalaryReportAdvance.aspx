@@ -13,6 +13,13 @@
     <input type="hidden" id="schemeid" runat="server" />
     <input type="hidden" id="jobid" runat="server" />
     <input type="hidden" id="GradeVerGUID" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："组织单元代码~定级版本ID~名"
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        return [v('unitcode'), v('GradeVerGUID'), v('txtGradeVerName')].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>
