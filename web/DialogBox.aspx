@@ -7,7 +7,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <iframe src="<%: Request.QueryString["DialogURL"] %>"></iframe>
   </form>
 </body>
 </html>

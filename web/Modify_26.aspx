@@ -18,7 +18,7 @@
     <input type="hidden" id="hdStopDate" runat="server" />
     <input type="hidden" id="hdEmpID" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -18,6 +18,7 @@
     <input type="hidden" id="hdSavePos" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:LinkButton id="lbCaculator" runat="server" />
+    <a href="Attendance/AttendanceCalculator.aspx" target="_blank">计算器</a>
   </form>
 </body>
 </html>

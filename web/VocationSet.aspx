@@ -16,7 +16,8 @@
     <input type="hidden" id="hdCaculator" runat="server" />
     <input type="hidden" id="hdSelectAll" runat="server" />
     <input type="hidden" id="hdChangeInputString" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="Attendance/AttendanceCalculator.aspx?IsVocationCaculator=true" target="_blank">计算器</a>
   </form>
 </body>
 </html>

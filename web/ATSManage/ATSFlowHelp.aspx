@@ -11,7 +11,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:Label id="lblHolidayDescription" runat="server" />
     <asp:Label id="lblTripDescription" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

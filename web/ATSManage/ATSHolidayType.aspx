@@ -26,7 +26,7 @@
         <asp:BoundColumn DataField="FIsOver" />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
     <input type="hidden" id="hdIsSubmit" runat="server" />
     <input type="hidden" id="hdSchemeId" runat="server" />
     <input type="checkbox" id="chkSelectSchema" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdBeginDate" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
   </form>

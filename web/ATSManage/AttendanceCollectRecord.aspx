@@ -16,7 +16,8 @@
     <input type="hidden" id="hdType" runat="server" />
     <input type="hidden" id="hdFilter" runat="server" />
     <asp:LinkButton id="lbFilter" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <script>function MsgWindow(url) { open(url); }</script>
   </form>
 </body>
 </html>

@@ -14,7 +14,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <input type="hidden" id="hdFilter" runat="server" />
     <input type="hidden" id="hdEmpId" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

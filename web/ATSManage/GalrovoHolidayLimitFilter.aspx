@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtBeginYear" runat="server" />
     <asp:DropDownList id="ddlBeginPeriod" runat="server" />
     <asp:TextBox id="txtEndYear" runat="server" />

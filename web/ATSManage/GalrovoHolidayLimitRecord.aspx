@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="EmpCode" />
@@ -41,6 +41,7 @@
     <input type="hidden" id="emp_id" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="GalrovoHolidayLimitFilter.aspx?EM_ID=<%= EM_ID %>" target="_blank">过滤</a>
   </form>
 </body>
 </html>

@@ -33,7 +33,7 @@
         <asp:BoundColumn DataField="Dept" />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -12,7 +12,7 @@
     <asp:TextBox id="txtContent" runat="server" />
     <asp:RadioButtonList id="rd_operator" runat="server" />
     <asp:RadioButtonList id="rd_selected" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSave" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />

@@ -11,7 +11,7 @@
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
     <asp:Label id="lbShowText" runat="server" />
     <input type="hidden" id="PageSize" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="LinkButton1" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="imgHightLevel" runat="server" />

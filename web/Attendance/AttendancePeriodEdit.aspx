@@ -19,7 +19,7 @@
     <input type="hidden" id="status" runat="server" />
     <input type="hidden" id="periodid" runat="server" />
     <asp:LinkButton id="LinkButton1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -13,7 +13,7 @@
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:RequiredFieldValidator id="Requiredfieldvalidator3" runat="server" ControlToValidate="txtStep" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtNum" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="ddlType" />
     <asp:RequiredFieldValidator id="validRuleName" runat="server" ControlToValidate="txtName" />

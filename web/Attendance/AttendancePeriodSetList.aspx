@@ -11,8 +11,13 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false" />
-    <asp:LinkButton id="LinkButton1" runat="server" />
+    <asp:LinkButton id="LinkButton1" runat="server" Text="生成考勤周期" />
     <input type="hidden" id="periodid" runat="server" />
+    <script>var itemid = ''; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; periodid.value = id; } };</script>
+    <a href="AttendancePeriodSetEdit.aspx?type=add" target="_blank">新增</a>
+    <a href="#" onclick="open('AttendancePeriodSetEdit.aspx?type=edit&amp;id=' + itemid)">修改</a>
+    <a href="#" onclick="open('AttendancePeriodDelete.aspx?DeleteType=periodtype&amp;DeleteItemID=' + itemid)">删除</a>
+    <a href="#" onclick="location.href = 'AttendancePeriodList.aspx?id=' + itemid">考勤周期</a>
   </form>
 </body>
 </html>

@@ -9,11 +9,11 @@
 <body>
   <form id="Form1" runat="server">
     <asp:LinkButton id="lbSure" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgBtnAdvance" runat="server" />
     <asp:Label id="lbShowText" runat="server" />
     <input type="hidden" id="hdActionType" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

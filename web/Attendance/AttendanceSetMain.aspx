@@ -9,6 +9,8 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="AttendancePeriodSetList.aspx">考勤周期类型</a>
+    <a href="SetAttendanceItemNotToDisplay.aspx">考勤项目设置</a>
   </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="title" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:Label id="message" runat="server" />

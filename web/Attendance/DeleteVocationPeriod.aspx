@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:LinkButton id="lbSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="message" runat="server" />
     <asp:Literal id="title" runat="server" />
     <erp:KDErpButton id="imgHightLevel" runat="server" />

@@ -17,9 +17,11 @@
         <asp:BoundColumn DataField="Desc" />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnSure" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
+    <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
+    <a href="#" onclick="location.href = 'AttendanceRuleExcute.aspx' + location.search + '&amp;ruleid=' + itemid">确定</a>
   </form>
 </body>
 </html>

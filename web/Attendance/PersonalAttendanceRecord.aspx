@@ -12,7 +12,8 @@
     <input type="hidden" id="condition" runat="server" />
     <input type="hidden" id="emp_id" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="PersonalRecordQuery.aspx?EM_ID=<%: Request["EM_ID"] %>" target="_blank">查询</a>
   </form>
 </body>
 </html>

@@ -12,7 +12,7 @@
     <input type="hidden" id="hdEndDate" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:DropDownList id="drpEmp" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />

@@ -29,8 +29,10 @@
     <asp:Label id="lblSelectText" runat="server" />
     <asp:Panel id="PanelVocationList" runat="server" />
     <asp:Panel id="PanelAttendanceList" runat="server" />
-    <erp:KDErpButton id="btn_confirm" runat="server" />
+    <erp:KDErpButton id="btn_confirm" runat="server" OnClientClick="confirmRef(); return false;" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
+    <script>var ids = []; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id && ids.indexOf(id) < 0) ids.push(id); };
+      function confirmRef() { var t = ddlCategory.value == 'vacation' ? 'Vocation' : 'Attendance'; opener['hd' + t + 'Type'].value = 'true'; opener['hd' + t + 'SelectIds'].value = ids.join(','); opener.__doPostBack('lbRefObject', ''); close(); }</script>
   </form>
 </body>
 </html>

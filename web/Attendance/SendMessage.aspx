@@ -12,7 +12,7 @@
     <asp:Table id="myTable" runat="server" />
     <asp:LinkButton id="lbselectAll" runat="server" />
     <span id="FONT1" runat="server"></span>
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Table id="TableHeader" runat="server" />
   </form>
 </body>

@@ -13,7 +13,7 @@
     <asp:Button id="Button1" runat="server" />
     <asp:LinkButton id="lb_save" runat="server" />
     <asp:Table id="TableHeader" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -24,7 +24,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -11,11 +11,11 @@
     <asp:LinkButton id="lbSaveSolution" runat="server" />
     <asp:LinkButton id="lbDeleteSolution" runat="server" />
     <asp:TextBox id="solutionName" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <asp:Literal id="returnMessage" runat="server" />
-    <asp:Literal id="ltscript1" runat="server" />
-    <asp:Literal id="ltscript2" runat="server" />
-    <asp:Literal id="ltscript3" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <script><asp:Literal id="returnMessage" runat="server" /></script>
+    <script><asp:Literal id="ltscript1" runat="server" /></script>
+    <script><asp:Literal id="ltscript2" runat="server" /></script>
+    <script><asp:Literal id="ltscript3" runat="server" /></script>
     <asp:Label id="message" runat="server" />
     <asp:Literal id="title" runat="server" />
     <asp:Table id="MainTable" runat="server" />

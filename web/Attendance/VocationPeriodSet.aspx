@@ -14,11 +14,12 @@
     <asp:TextBox id="txtPeriodName" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
     <asp:LinkButton id="lbAdd" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:CheckBox id="inputRepeat" runat="server" />
     <asp:Label id="SuccessMsg" runat="server" />
     <erp:KDErpButton id="ImageSure" runat="server" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <script>function MsgWindow(url) { open(url); }</script>
   </form>
 </body>
 </html>

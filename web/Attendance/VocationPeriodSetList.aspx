@@ -10,7 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="PeriodName" />
@@ -20,8 +20,12 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbAdd" runat="server" />
-    <asp:LinkButton id="lbRefresh" runat="server" />
+    <asp:LinkButton id="lbRefresh" runat="server" Text="刷新" />
     <asp:LinkButton id="lbDelete" runat="server" />
+    <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
+    <a href="VocationPeriodSet.aspx" target="_blank">新增</a>
+    <a href="#" onclick="open('VocationPeriodSet.aspx?recordID=' + itemid)">修改</a>
+    <a href="#" onclick="open('DeleteVocationPeriod.aspx?recordIDs=' + itemid)">删除</a>
   </form>
 </body>
 </html>

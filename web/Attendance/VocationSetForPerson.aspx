@@ -22,7 +22,8 @@
         <asp:BoundColumn DataField="VocationTypeRemainDays" />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="PersonalRecordQuery.aspx?EM_ID=<%: Request["EM_ID"] %>&amp;QueryVocation=true" target="_blank">查询</a>
   </form>
 </body>
 </html>

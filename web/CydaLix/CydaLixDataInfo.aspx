@@ -8,7 +8,7 @@
 <body>
   <form id="Form1" runat="server">
     <input type="hidden" id="rsXmlSrc" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

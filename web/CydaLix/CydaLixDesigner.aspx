@@ -9,9 +9,13 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdReportId" runat="server" />
     <input type="hidden" id="hdIsDefault" runat="server" />
+    <script>function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }
+      function f_AlertErrorMess() { alert(post('CydaLixDataInfo.aspx?Source=GetKDFErrorMess', '')); }</script>
+    <a href="CydaLixPreview.aspx">套打预览</a>
+    <a href="CydaLixDataInfo.aspx?Source=hrdb" target="_blank">数据字典</a>
   </form>
 </body>
 </html>

@@ -13,6 +13,7 @@
     <erp:KDErpButton id="btnSure" runat="server" />
     <erp:KDErpButton id="btn_reinstall_1" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="#" onclick="location.href = 'CydaLixDataInfo.aspx?Source=view&amp;' + location.search.substring(1)">确定</a>
   </form>
 </body>
 </html>

@@ -17,7 +17,9 @@
     </kd:KDGrid>
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
+    <a href="#" onclick="open('CydaLixDataInfo.aspx?Source=open&amp;NoteId=' + itemid)">打开</a>
   </form>
 </body>
 </html>

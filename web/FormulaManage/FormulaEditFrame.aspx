@@ -23,11 +23,16 @@
     <input type="hidden" id="hdVocationType" runat="server" />
     <input type="hidden" id="hdVocationSelectIds" runat="server" />
     <input type="hidden" id="hdFormulaOldName" runat="server" />
-    <asp:LinkButton id="lbSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <erp:KDErpButton id="btnRefObject" runat="server" />
+    <asp:LinkButton id="lbSure" runat="server" Text="保存" OnClientClick="HiddenFormula.value = formula();" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <erp:KDErpButton id="btnRefObject" runat="server" OnClientClick="open('../Attendance/ReferenceObjectAttendance.aspx'); return false;" />
     <asp:LinkButton id="lbRefObject" runat="server" />
     <input type="hidden" id="hdRefObjReturnValue" runat="server" />
+    <script>function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }
+      function formula() { var f = txtFormulaEditor.value, d = new DOMParser().parseFromString(hdNameIDXml.value, 'text/xml').getElementsByTagName('Leaf'); for (var i = 0; i < d.length; i++) f = f.split('[' + d[i].getAttribute('Text') + ']').join(d[i].getAttribute('ID')); return f; }
+      function check() { alert(post('FormulaData.aspx?flag=formula&formulatype=<%: Request["type"] %>', '<Root>' + formula().replace(/\n/g, '|n').replace(/\r/g, '|r').replace(/\+/g, '@').replace(/&/g, '&amp;').replace(/</g, '&lt;') + '</Root>')); }
+      function showErrorMsg(msg) { alert(msg); }</script>
+    <a href="#" onclick="check()">检查</a>
   </form>
 </body>
 </html>

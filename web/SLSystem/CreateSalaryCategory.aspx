@@ -14,7 +14,7 @@
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script><asp:Literal id="lbscript" runat="server" /></script>
     <asp:Literal id="lberrmsg" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldvalidator2" runat="server" ControlToValidate="txtCode" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtName" />

@@ -11,7 +11,7 @@
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script><asp:Literal id="lbscript" runat="server" /></script>
     <asp:Literal id="lberrmsg" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:TextBox id="Textbox1" runat="server" />

@@ -9,13 +9,14 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:Label id="Label1" runat="server" />
     <asp:RadioButtonList id="rbl_Category" runat="server" />
     <asp:Label id="Label2" runat="server" />
     <input type="hidden" id="hdSearchCondition" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
+    <a href="SLEmpAtbHelp.aspx" target="_blank">帮助</a>
   </form>
 </body>
 </html>

@@ -17,7 +17,7 @@
     <asp:CheckBox id="ckb5" runat="server" />
     <asp:TextBox id="txtGradeVerName" runat="server" />
     <input type="hidden" id="unitcode" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="schemeid" runat="server" />
     <input type="hidden" id="jobid" runat="server" />
     <input type="hidden" id="GradeVerGUID" runat="server" />

@@ -20,13 +20,15 @@
     <asp:TextBox id="txtSPointVerName" runat="server" />
     <asp:TextBox id="txtSPRuleVerName" runat="server" />
     <input type="hidden" id="unitcode" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltdesc" runat="server" />
     <input type="hidden" id="schemeid" runat="server" />
     <input type="hidden" id="jobid" runat="server" />
     <input type="hidden" id="GradeVerGUID" runat="server" />
     <input type="hidden" id="SPointVerGUID" runat="server" />
     <input type="hidden" id="SPRuleVerGUID" runat="server" />
+    <script>function setFormula(id, name) { SPRuleVerGUID.value = id; txtSPRuleVerName.value = name; }</script>
+    <a href="../FormulaManage/FormulaList.aspx?type=66" target="_blank">定级规则</a>
   </form>
 </body>
 </html>

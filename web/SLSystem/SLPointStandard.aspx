@@ -10,6 +10,10 @@
   <form id="Form1" runat="server">
     <kd:KDSpread id="KDSpread1" runat="server" />
     <asp:Button id="Button1" runat="server" />
+    <script>[].forEach.call(document.querySelectorAll('td[field=FAmount]'), function (td) { td.contentEditable = true; });
+      function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }
+      function rows() { var f = [].map.call(document.querySelector('tr td[field]').parentNode.querySelectorAll('td[field]'), function (td) { return td.getAttribute('field'); }); return '<root><col>' + f.map(function (c) { return '<c>' + c + '</c>'; }).join('') + '</col>' + [].map.call(document.querySelectorAll('tr'), function (tr) { var c = tr.querySelectorAll('td[field]'); return c.length ? '<row>' + [].map.call(c, function (td) { return '<c>' + td.innerText.replace(/&/g, '&amp;').replace(/</g, '&lt;') + '</c>'; }).join('') + '</row>' : ''; }).join('') + '</root>'; }</script>
+    <a href="#" onclick="alert(post('GetDataForClient.aspx?source=modifyStandardData', rows()))">保存</a>
   </form>
 </body>
 </html>

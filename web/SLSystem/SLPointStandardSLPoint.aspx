@@ -20,6 +20,11 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
+    <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };
+      function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }</script>
+    薪点项目 <input id="spitem" />
+    <a href="#" onclick="alert(post('GetDataForClient.aspx?source=addSLPoint', '&lt;Root&gt;<%= FStandardSItemID %>~' + spitem.value + '&lt;/Root&gt;')); location.reload()">增加薪点项目</a>
+    <a href="#" onclick="alert(post('GetDataForClient.aspx?source=deleteSPItemID', '&lt;Root&gt;<%= FStandardSItemID %>~' + itemid + '&lt;/Root&gt;')); location.reload()">删除薪点项目</a>
   </form>
 </body>
 </html>

@@ -7,7 +7,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtPosition" runat="server" />

@@ -11,7 +11,9 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="SLUseData.aspx" target="_blank">应用薪酬数据</a>
+    <a href="SLSalaryDataToPAAdvance.aspx" target="_blank">高级</a>
   </form>
 </body>
 </html>

@@ -11,7 +11,13 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <script>var row = {}; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[field]')) { row = {}; [].forEach.call(tr.querySelectorAll('td[field]'), function (td) { row[td.getAttribute('field')] = td.innerText; }); } };
+      function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }
+      function audit(status) { alert(post('SLDataDispose.aspx', '<Root><OpeType>SLSalaryAudit</OpeType><Value>' + row.FID + '\n</Value><Status>' + status + '</Status><Names>' + (row['HR_V_SLDefGradeCalc_EmployeeInfo.Name'] || '') + '\n</Names></Root>')); location.reload(); }</script>
+    <a href="#" onclick="audit(1)">审核</a>
+    <a href="#" onclick="audit(0)">反审核</a>
+    <a href="SLGradeEditAdvance.aspx?advance=Salary" target="_blank">高级</a>
   </form>
 </body>
 </html>

@@ -8,8 +8,13 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <uc1:framebase id="MyBanner1" runat="server" />
+    代码 <input data-f="FCode" /> 名称 <input data-f="FName" /> 备注 <input data-f="FRemark" />
+    <script>function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }
+      function data() { return [].map.call(document.querySelectorAll('input[data-f]'), function (i) { return i.getAttribute('data-f') + '\t' + i.value + '\n'; }).join('').replace(/&/g, '&amp;').replace(/</g, '&lt;'); }
+      function arg(name) { return decodeURIComponent((location.search.split(name + '=')[1] || '').split('&')[0]); }</script>
+    <a href="#" onclick="alert(post('SLDataDispose.aspx', '&lt;Root&gt;&lt;OpeType&gt;SaveSingleSalaryPointDataInfo&lt;/OpeType&gt;&lt;IDS&gt;' + (arg('IDS') || 'NULL') + '\t&lt;/IDS&gt;&lt;ItemID&gt;<%: Request["ItemID"] %>&lt;/ItemID&gt;&lt;RefID&gt;&lt;/RefID&gt;&lt;Data&gt;' + data() + '&lt;/Data&gt;&lt;/Root&gt;'))">保存</a>
   </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
     <asp:TextBox id="txtCode" runat="server" />

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
   <script>
     // 报表的台头和数据行（页面的 m_MergeTitle、m_javascript）

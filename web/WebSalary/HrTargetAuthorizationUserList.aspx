@@ -23,6 +23,8 @@
     <asp:LinkButton id="lbDeleteUser" runat="server" />
     <erp:KDErpButton id="btnAddUser" runat="server" />
     <erp:KDErpButton id="btnDeleteUser" runat="server" />
+    <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
+    <a href="#" onclick="open('HrTargetAuthorizationSchema.aspx?EM_ID=' + itemid, 'frmright')">授权方案</a>
   </form>
 </body>
 </html>

@@ -17,6 +17,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbUnCiteSchema" runat="server" />
+    <a href="HrTargetAddSchema.aspx?Category_ID=<%= Category_ID %>" target="_blank">增加方案</a>
   </form>
 </body>
 </html>

@@ -18,7 +18,7 @@
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="txtUnitCode" runat="server" />
     <input type="hidden" id="txtTargetID" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

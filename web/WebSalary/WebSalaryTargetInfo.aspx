@@ -43,6 +43,7 @@
     <input type="hidden" id="txtSerialCode" runat="server" />
     <input type="hidden" id="blnSerialCodeChanged" runat="server" />
     <asp:LinkButton id="lbDeleteSchema" runat="server" />
+    <a href="WebSalaryAddParamSetting.aspx?Target_ID=<%= Target_ID %>&amp;targetName=<%: txtTargetName.Text %>" target="_blank">增加参数方案</a>
   </form>
 </body>
 </html>

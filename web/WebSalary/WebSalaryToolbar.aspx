@@ -9,6 +9,9 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyFrame1" runat="server" />
+    <a href="WebSalary_Main.aspx?framebasename=TargetSetting" target="_top">指标项设置</a>
+    <a href="HRTargetAllocateSchemaSetting.aspx?framebasename=targetallocateschema" target="_top">指标项分配</a>
+    <a href="HrTargetAuthorizationSetting.aspx?framebasename=targetgrant" target="_top">指标项授权</a>
   </form>
 </body>
 </html>
