@@ -291,3 +291,37 @@ alter table HR_ATS_PeriodHolidayLimit
 -- A confirmed leave also carries its leave type's name, which the leave quota page (VocationSet, through
 -- VocationManagement.GetVocationDays) matches against the type it sets a quota for.
 alter table Wf_biz_ConfirmVacationInfo add column if not exists VacationType varchar(255);
+
+-- The attendance record table in the table catalogue (推断: the attendance pages name its ID 60213196 and its fixed
+-- fields' IDs, SetAttendanceItemNotToDisplay; the other fields' IDs and the two attendance items, 出勤天数 and 迟到次数,
+-- which the table designer, not in the tree, would add): the record import maps a workbook's columns to these fields
+-- (the begin and end dates required), the record pages show the items and their calculator offers the numeric ones;
+-- the fixed fields that the item setting page keeps out of its list are not displayed (the record queries add the
+-- employee and the dates themselves).
+alter table HM_EM_Attendance_Records
+  add column if not exists AttendDays numeric(18, 2), add column if not exists LateTimes int;
+insert into HRMS_Tables (ID, Name, sys_table_name) values ('60213196-D56F-45D6-AA1D-74BDD595977F', '考勤记录', 'HM_EM_Attendance_Records')
+  on conflict (ID) do nothing;
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_, AllowNull)
+  select f.id::uuid, '60213196-D56F-45D6-AA1D-74BDD595977F', f.name, f.sys, f.typ, f.len, f.seq, f.nul from (values
+    ('6469C59C-5BF4-4080-8097-69976C7CD2E9', 'ID', 'ID', 'uniqueidentifier', 16, 0, false),
+    ('B0B607D5-0EE4-4C6F-84B0-B5E1F54A970C', '职员', 'EM_ID', 'uniqueidentifier', 16, 1, false),
+    ('7F8D4A2A-8CEF-41E5-9D5F-8049A6993AFB', '职位', 'PositionID', 'uniqueidentifier', 16, 2, true),
+    ('B26467EC-23C5-4447-BF6F-FBDCA705FDC7', '组织单元', 'UnitID', 'uniqueidentifier', 16, 3, true),
+    ('3A354BD0-3062-4967-8383-7FEB1D3E6E39', '开始日期', 'BeginDate', 'datetime', 8, 4, false),
+    ('57408AC3-C9B8-4558-A83B-7AF2E58BFAEE', '结束日期', 'EndDate', 'datetime', 8, 5, false),
+    ('E17E4493-9CB6-4CA3-B9F3-DD772B5CDFA9', '考勤周期', 'PeriodID', 'uniqueidentifier', 16, 6, true),
+    ('484EB1B6-F686-4D66-91D1-A07A99038836', '录入人', 'RecorderID', 'uniqueidentifier', 16, 7, true),
+    ('60213196-D56F-45D6-AA1D-74BDD5950101', '录入人姓名', 'RecorderName', 'nvarchar', 255, 8, true),
+    ('60213196-D56F-45D6-AA1D-74BDD5950102', '审核状态', 'AuditStatus', 'int', 4, 9, true),
+    ('60213196-D56F-45D6-AA1D-74BDD5950103', '审核人', 'AuditOperator', 'uniqueidentifier', 16, 10, true),
+    ('60213196-D56F-45D6-AA1D-74BDD5950104', '审核日期', 'AuditDate', 'datetime', 8, 11, true),
+    ('60213196-D56F-45D6-AA1D-74BDD5950105', '已引用', 'IsReference', 'int', 4, 12, true),
+    ('60213196-D56F-45D6-AA1D-74BDD5950106', '出勤天数', 'AttendDays', 'decimal', 9, 13, true),
+    ('60213196-D56F-45D6-AA1D-74BDD5950107', '迟到次数', 'LateTimes', 'int', 4, 14, true)) f(id, name, sys, typ, len, seq, nul)
+  on conflict (ID) do nothing;
+insert into HM_EM_Attendance_ItemNotDisplay (FieldID) values ('6469C59C-5BF4-4080-8097-69976C7CD2E9'),
+  ('B0B607D5-0EE4-4C6F-84B0-B5E1F54A970C'), ('7F8D4A2A-8CEF-41E5-9D5F-8049A6993AFB'), ('B26467EC-23C5-4447-BF6F-FBDCA705FDC7'),
+  ('3A354BD0-3062-4967-8383-7FEB1D3E6E39'), ('57408AC3-C9B8-4558-A83B-7AF2E58BFAEE'), ('E17E4493-9CB6-4CA3-B9F3-DD772B5CDFA9'),
+  ('484EB1B6-F686-4D66-91D1-A07A99038836')
+  on conflict (FieldID) do nothing;

@@ -13,7 +13,7 @@
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgCancel" runat="server" />
   </form>
 </body>

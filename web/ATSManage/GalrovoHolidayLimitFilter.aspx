@@ -18,7 +18,7 @@
     <asp:CheckBox id="chkCarryed" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgCancel" runat="server" />
   </form>
 </body>

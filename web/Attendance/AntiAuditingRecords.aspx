@@ -12,7 +12,7 @@
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="message" runat="server" />
     <asp:Literal id="title" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgHightLevel" runat="server" />
   </form>
 </body>

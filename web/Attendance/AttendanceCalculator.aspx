@@ -14,7 +14,7 @@
     <asp:RadioButtonList id="rd_selected" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSave" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSave', ''); return false;" />
     <erp:KDErpButton id="imgCancel" runat="server" />
   </form>
 </body>

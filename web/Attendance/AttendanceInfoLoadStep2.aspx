@@ -11,7 +11,7 @@
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <erp:KDErpButton id="ImageNext" runat="server" />
     <asp:DropDownList id="ddlEmployeeCode" runat="server" />
-    <asp:DropDownList id="ddlPeriodID" runat="server" />
+    <asp:DropDownList id="ddlPeriodID" runat="server"><asp:ListItem Value="" /></asp:DropDownList>
     <asp:RadioButtonList id="RadioButtonList1" runat="server" />
     <span id="message" runat="server"></span>
   </form>

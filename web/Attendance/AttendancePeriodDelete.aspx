@@ -13,7 +13,7 @@
     <input type="hidden" id="PageSize" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="LinkButton1" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('LinkButton1', ''); return false;" />
     <erp:KDErpButton id="imgHightLevel" runat="server" />
   </form>
 </body>

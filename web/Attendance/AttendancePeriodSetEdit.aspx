@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('LinkButton2', ''); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:RequiredFieldValidator id="Requiredfieldvalidator3" runat="server" ControlToValidate="txtStep" />
@@ -30,6 +30,7 @@
     <input type="hidden" id="status" runat="server" />
     <input type="hidden" id="periodid" runat="server" />
     <asp:LinkButton id="LinkButton2" runat="server" />
+    开始日期 <input type="date" onchange="hdStartDate.value = this.value" /> 结束日期 <input type="date" onchange="hdEndDate.value = this.value" />
   </form>
 </body>
 </html>

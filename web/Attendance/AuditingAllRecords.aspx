@@ -13,7 +13,7 @@
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:Label id="message" runat="server" />
     <erp:KDErpButton id="imgHightLevel" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
   </form>
 </body>
 </html>

@@ -13,7 +13,7 @@
     <asp:Label id="message" runat="server" />
     <asp:Literal id="title" runat="server" />
     <erp:KDErpButton id="imgHightLevel" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
   </form>
 </body>
 </html>

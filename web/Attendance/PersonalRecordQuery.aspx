@@ -14,7 +14,7 @@
     <input type="hidden" id="hdIsSubmit" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:DropDownList id="drpEmp" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgCancel" runat="server" />
   </form>
 </body>

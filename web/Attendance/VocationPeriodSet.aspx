@@ -17,9 +17,10 @@
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:CheckBox id="inputRepeat" runat="server" />
     <asp:Label id="SuccessMsg" runat="server" />
-    <erp:KDErpButton id="ImageSure" runat="server" />
+    <erp:KDErpButton id="ImageSure" runat="server" OnClientClick="__doPostBack(location.search.indexOf('recordID=') < 0 ? 'lbAdd' : 'lbRefresh', ''); return false;" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <script>function MsgWindow(url) { open(url); }</script>
+    开始日期 <input type="date" onchange="hdDate.value = this.value" /> 结束日期 <input type="date" onchange="hdDate1.value = this.value" />
   </form>
 </body>
 </html>

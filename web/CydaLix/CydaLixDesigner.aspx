@@ -13,7 +13,8 @@
     <input type="hidden" id="hdReportId" runat="server" />
     <input type="hidden" id="hdIsDefault" runat="server" />
     <script>function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }
-      function f_AlertErrorMess() { alert(post('CydaLixDataInfo.aspx?Source=GetKDFErrorMess', '')); }</script>
+      function f_AlertErrorMess() { alert(post('CydaLixDataInfo.aspx?Source=GetKDFErrorMess', '')); }
+      function saveNote(name, type, remark, xml) { return post('CydaLixDataInfo.aspx?Source=save&ReportInfo=' + encodeURIComponent([name, type, remark, ''].join('|')), xml); }</script>
     <a href="CydaLixPreview.aspx">套打预览</a>
     <a href="CydaLixDataInfo.aspx?Source=hrdb" target="_blank">数据字典</a>
   </form>

@@ -25,6 +25,7 @@
     薪点项目 <input id="spitem" />
     <a href="#" onclick="alert(post('GetDataForClient.aspx?source=addSLPoint', '&lt;Root&gt;<%= FStandardSItemID %>~' + spitem.value + '&lt;/Root&gt;')); location.reload()">增加薪点项目</a>
     <a href="#" onclick="alert(post('GetDataForClient.aspx?source=deleteSPItemID', '&lt;Root&gt;<%= FStandardSItemID %>~' + itemid + '&lt;/Root&gt;')); location.reload()">删除薪点项目</a>
+    <a href="SLPointStandard.aspx?fStandardSItemID=<%= FStandardSItemID %>&amp;FState=<%= FState %>">薪酬标准</a>
   </form>
 </body>
 </html>

@@ -40,6 +40,10 @@
     <table><tr><td id="tab3" runat="server"></td></tr></table>
     <table><tr><td id="tab4" runat="server"></td></tr></table>
     <table><tr><td id="tab5" runat="server"></td></tr></table>
+    <script>function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }</script>
+    适用对象 <select id="objtype"><option value="0">职员</option><option value="1">职位</option><option value="2">组织单元</option></select> <input id="objids" /> <input id="objnames" />
+    <a href="#" onclick="alert(post('SLVersionDataDispose.aspx', '&lt;Root&gt;&lt;OpeType&gt;AddSchemeObject&lt;/OpeType&gt;&lt;IDS&gt;' + objids.value + '&lt;/IDS&gt;&lt;Names&gt;' + objnames.value + '&lt;/Names&gt;&lt;BusinessType&gt;1&lt;/BusinessType&gt;&lt;ObjectType&gt;' + objtype.value + '&lt;/ObjectType&gt;&lt;SchemeID&gt;' + hdSchemeID.value + '&lt;/SchemeID&gt;&lt;/Root&gt;')); location.reload()">增加适用对象</a>
+    <a href="SLPointStandardFrameset.aspx?schemeID=<%= SchemeID %>">薪酬标准</a>
   </form>
 </body>
 </html>

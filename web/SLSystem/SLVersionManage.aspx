@@ -18,7 +18,9 @@
     <a href="SLVersionEdit.aspx?verSel=<%= VerType %>" target="_blank">新增</a>
     <a href="#" onclick="open('SLVersionEdit.aspx?verSel=<%= VerType %>&amp;IDS=' + rowid)">修改</a>
     <a href="#" onclick="ver('BatchDelSalaryVersion')">删除</a>
-    <a href="#" onclick="ver('UpdateSalaryVersionStatus', '&lt;StatusVal&gt;1&lt;/StatusVal&gt;')">发布</a>
+    <a href="#" onclick="ver('UpdateSalaryVersionStatus', '&lt;StatusVal&gt;1&lt;/StatusVal&gt;')">审核</a>
+    <a href="#" onclick="ver('UpdateSalaryVersionStatus', '&lt;StatusVal&gt;0&lt;/StatusVal&gt;')">反审核</a>
+    <a href="#" onclick="ver('UpdateSalaryVersionStatus', '&lt;StatusVal&gt;2&lt;/StatusVal&gt;')">发布</a>
     <a href="#" onclick="ver('BatchCopyVersion')">复制</a>
     <a href="SLSalarySchemeEdit.aspx?editMode=add" target="_blank">新增方案</a>
     <a href="#" onclick="open('SLSalarySchemeEdit.aspx?editMode=edit&amp;schemeID=' + rowid)">方案设置</a>

@@ -28,8 +28,10 @@
     <a href="WfSLEmpSelect.aspx?Type=AdjustmentApply&amp;RangeCodes=<%= RangesCode %>&amp;VersionID=<%= VersionID %>" target="_blank">选择职员</a>
     <a href="WfSLApplyRpt.aspx?BillId=<%= BillID %>&amp;ServiceType=2" target="_blank">申请报表</a>
     流程 <input id="process" />
-    <a href="#" onclick="__doPostBack('lbSubmit', process.value)">提交</a>
-    <a href="#" onclick="__doPostBack('lbSave', '')">保存</a>
+    <script>[].forEach.call(document.querySelectorAll('td[field$="_B"], td[field="B.FValidDate"], td[field="B.FIsAgree"]'), function (td) { td.contentEditable = true; });
+      function rows() { var f = [].map.call(document.querySelector('tr td[field]').parentNode.querySelectorAll('td[field]'), function (td) { return td.getAttribute('field'); }); return '<root><col>' + f.map(function (c) { return '<c>' + c + '</c>'; }).join('') + '</col>' + [].map.call(document.querySelectorAll('tr'), function (tr) { var c = tr.querySelectorAll('td[field]'); return c.length ? '<row>' + [].map.call(c, function (td) { return '<c>' + td.innerText.replace(/&/g, '&amp;').replace(/</g, '&lt;') + '</c>'; }).join('') + '</row>' : ''; }).join('') + '</root>'; }</script>
+    <a href="#" onclick="hdUpdateData.value = rows(); __doPostBack('lbSubmit', process.value)">提交</a>
+    <a href="#" onclick="hdUpdateData.value = rows(); __doPostBack('lbSave', '')">保存</a>
   </form>
 </body>
 </html>

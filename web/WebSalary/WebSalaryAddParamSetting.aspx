@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <erp:KDErpButton id="imgSure" runat="server" />
+    <erp:KDErpButton id="imgSure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <asp:TextBox id="txtTargetName" runat="server" />
     <asp:TextBox id="txtUnit" runat="server" />
     <asp:DropDownList id="ddlInPositionType" runat="server" />

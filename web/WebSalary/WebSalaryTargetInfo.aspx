@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btnSure" runat="server" />
+    <erp:KDErpButton id="btnSure" runat="server" OnClientClick="__doPostBack('lbSave', ''); return false;" />
     <erp:KDErpButton id="btn_close_1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>

@@ -781,7 +781,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 		public void AuditingRecords(string recordIDs, Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User auditOperator)
 		{
 			string sqlCode="UPDATE HM_EM_Attendance_Records SET AuditStatus = '1',auditOperator = '" +
-				auditOperator.Owner.ID.ToString() +@"', AuditDate = ? WHERE AuditStatus = 0 And id in ("+ToGuidLiteralList(recordIDs)+")";
+				auditOperator.Owner.ID.ToString() +@"', AuditDate = ? WHERE AuditStatus = 0 And id in ("+recordIDs+")";
 			try
 			{
                 DbUtils.RunCommand(sqlCode, DbUtils.MakeDateTimeInParam("AuditDate", DateTime.Now));

@@ -1,0 +1,79 @@
+using System;
+using System.Data;
+using System.Xml;
+using Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace Attendance.Tests
+{
+    [Collection(TestDatabase.Collection)]
+    public class AttendanceImportAuditTests
+    {
+        public AttendanceImportAuditTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        // The record import (AttendanceInfoLoadStep3) maps the workbook's columns to the fields of the record table
+        // in the catalogue that bear the same names, the record page (Modify_26) reads the imported items back,
+        // and 全部审核 (AuditingAllRecords) audits the records that its list query selects.
+        [Fact]
+        public void Imported_records_are_read_back_and_audited_by_the_list_query()
+        {
+            AttBizPeriodType type = new AttBizPeriodType();
+            type.Number = TestDatabase.Unique("K");
+            type.Name = type.Number;
+            type.PeriodType = 3;
+            type.Step = 1;
+            type.StartDate = new DateTime(2027, 1, 1);
+            type.EndDate = new DateTime(2027, 1, 31);
+            type.Comment = "";
+            type.Create();
+            AttBizPeriod period = new AttBizPeriod();
+            period.BizPeriodTypeID = type.ID;
+            period.PeriodNo = 1;
+            period.FromDate = type.StartDate;
+            period.ToDate = type.EndDate;
+            period.Status = (int)BizPeriodStatusTypeEnum.Idle;
+            period.Create();
+
+            // The import writes every field of the catalogue: items that other tests describe without a column go.
+            DbUtils.RunCommand("DELETE FROM hrms_fields WHERE TableID = '60213196-D56F-45D6-AA1D-74BDD595977F' AND lower(sys_field_name_) NOT IN "
+                + "(SELECT column_name FROM information_schema.columns WHERE table_name = 'hm_em_attendance_records')");
+            DataTable sheet = new DataTable();
+            foreach (string column in new[] { "职员代码", "开始日期", "结束日期", "出勤天数", "迟到次数" })
+                sheet.Columns.Add(column);
+            sheet.Rows.Add("E0001", "2027-01-01", "2027-01-31", "21", "2");
+            XmlDocument mapping = new XmlDocument();
+            mapping.LoadXml("<root/>");
+            foreach (TableField field in new Table(new Guid("60213196-D56F-45D6-AA1D-74BDD595977F")).Fields)
+            {
+                if (sheet.Columns.Contains(field.Name))
+                {
+                    XmlElement map = mapping.CreateElement("mapping");
+                    map.SetAttribute("sourceid", field.Name);
+                    map.SetAttribute("destid", field.ID.ToString());
+                    mapping.DocumentElement.AppendChild(map);
+                }
+            }
+            DataLoader loader = new DataLoader(sheet, mapping.DocumentElement, "职员代码", period.ID.ToString());
+            loader.LoadFromSource(new[] { "KD01" }, sheet, period.ID, new Employee(new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301")), "overcome");
+            loader.SaveToDB();
+
+            string query = "SELECT ID FROM HM_EM_Attendance_Records WHERE PeriodID = '" + period.ID + "'";
+            Guid record = (Guid)DbUtils.RunScalarCommand(query);
+            AttendanceRecord records = new AttendanceRecord();
+            DataTable read = records.GetAttendanceRecord(record);
+            Assert.Equal(21m, Convert.ToDecimal(read.Rows[0]["AttendDays"]));
+            Assert.Equal(2, Convert.ToInt32(read.Rows[0]["LateTimes"]));
+
+            records.AuditingRecords(query, User.GetUser("employee"));
+            Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT AuditStatus FROM HM_EM_Attendance_Records WHERE ID = ?",
+                DbUtils.MakeGuidInParam("ID", record))));
+        }
+    }
+}
