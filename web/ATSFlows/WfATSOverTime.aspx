@@ -12,8 +12,8 @@
     <input type="hidden" id="hdEndDate" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgCancel" runat="server" />
   </form>
 </body>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtBeginYear" runat="server" />
     <asp:DropDownList id="ddlBeginPeriod" runat="server" />
     <asp:TextBox id="txtEndYear" runat="server" />
@@ -18,7 +18,7 @@
     <asp:CheckBox id="chkCarryed" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgCancel" runat="server" />
   </form>
 </body>

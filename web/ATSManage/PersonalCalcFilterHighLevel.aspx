@@ -19,7 +19,7 @@
     <input type="checkbox" id="chkSelectSchema" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script><asp:Literal id="ltscript" runat="server" /></script>
     <script type="text/javascript">
       // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："开始年,月,日,结束年,月,日,迟到,早退,旷工,加班,未打卡,正常"
       function GetHighLevels() {

@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btnSure" runat="server" />
+    <erp:KDErpButton id="btnSure" runat="server" OnClientClick="__doPostBack('lbSave', ''); return false;" />
     <erp:KDErpButton id="btn_close_1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
@@ -43,6 +43,7 @@
     <input type="hidden" id="txtSerialCode" runat="server" />
     <input type="hidden" id="blnSerialCodeChanged" runat="server" />
     <asp:LinkButton id="lbDeleteSchema" runat="server" />
+    <a href="WebSalaryAddParamSetting.aspx?Target_ID=<%= Target_ID %>&amp;targetName=<%: txtTargetName.Text %>" target="_blank">增加参数方案</a>
   </form>
 </body>
 </html>
