@@ -21,8 +21,10 @@ create table if not exists HM_EM_Attendance_BizPeriod (
   Status int default 0
 );
 
--- Attendance items (HRMS_Fields of HM_EM_Attendance_Records) that are not to be displayed (AttendanceItemDisplayRecordDB).
-create table if not exists HM_EM_Attendance_ItemNotDisplay (FieldID uuid primary key);
+-- Attendance items (HRMS_Fields of HM_EM_Attendance_Records) that are not to be displayed (AttendanceItemDisplayRecordDB);
+-- the record report's fields (Table.AttendanceFields) leave out those whose NotDisplay is not 0 (推断: a row the item
+-- setting page writes hides its item there too).
+create table if not exists HM_EM_Attendance_ItemNotDisplay (FieldID uuid primary key, NotDisplay int default 1);
 
 -- Leave types and each employee's leave quota per period (VocationType, VocationManagement).
 create table if not exists HRMS_VocationTypes (ID uuid primary key);
@@ -296,8 +298,9 @@ alter table Wf_biz_ConfirmVacationInfo add column if not exists VacationType var
 -- fields' IDs, SetAttendanceItemNotToDisplay; the other fields' IDs and the two attendance items, 出勤天数 and 迟到次数,
 -- which the table designer, not in the tree, would add): the record import maps a workbook's columns to these fields
 -- (the begin and end dates required), the record pages show the items and their calculator offers the numeric ones;
--- the fixed fields that the item setting page keeps out of its list are not displayed (the record queries add the
--- employee and the dates themselves).
+-- the fixed fields that the item setting page keeps out of its list are not displayed as items (the record queries add
+-- the employee and the dates themselves), but stay in the record report's fields (NotDisplay 0), whose employee, position
+-- and auditor fields the report turns into the employee's columns.
 alter table HM_EM_Attendance_Records
   add column if not exists AttendDays numeric(18, 2), add column if not exists LateTimes int;
 insert into HRMS_Tables (ID, Name, sys_table_name) values ('60213196-D56F-45D6-AA1D-74BDD595977F', '考勤记录', 'HM_EM_Attendance_Records')
@@ -320,8 +323,8 @@ insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLengt
     ('60213196-D56F-45D6-AA1D-74BDD5950106', '出勤天数', 'AttendDays', 'decimal', 9, 13, true),
     ('60213196-D56F-45D6-AA1D-74BDD5950107', '迟到次数', 'LateTimes', 'int', 4, 14, true)) f(id, name, sys, typ, len, seq, nul)
   on conflict (ID) do nothing;
-insert into HM_EM_Attendance_ItemNotDisplay (FieldID) values ('6469C59C-5BF4-4080-8097-69976C7CD2E9'),
-  ('B0B607D5-0EE4-4C6F-84B0-B5E1F54A970C'), ('7F8D4A2A-8CEF-41E5-9D5F-8049A6993AFB'), ('B26467EC-23C5-4447-BF6F-FBDCA705FDC7'),
-  ('3A354BD0-3062-4967-8383-7FEB1D3E6E39'), ('57408AC3-C9B8-4558-A83B-7AF2E58BFAEE'), ('E17E4493-9CB6-4CA3-B9F3-DD772B5CDFA9'),
-  ('484EB1B6-F686-4D66-91D1-A07A99038836')
+insert into HM_EM_Attendance_ItemNotDisplay (FieldID, NotDisplay) values ('6469C59C-5BF4-4080-8097-69976C7CD2E9', 0),
+  ('B0B607D5-0EE4-4C6F-84B0-B5E1F54A970C', 0), ('7F8D4A2A-8CEF-41E5-9D5F-8049A6993AFB', 0), ('B26467EC-23C5-4447-BF6F-FBDCA705FDC7', 0),
+  ('3A354BD0-3062-4967-8383-7FEB1D3E6E39', 0), ('57408AC3-C9B8-4558-A83B-7AF2E58BFAEE', 0), ('E17E4493-9CB6-4CA3-B9F3-DD772B5CDFA9', 0),
+  ('484EB1B6-F686-4D66-91D1-A07A99038836', 0)
   on conflict (FieldID) do nothing;

@@ -201,7 +201,6 @@ create table if not exists HRMS_Fields (ID uuid primary key, TableID uuid, Name 
 create table if not exists HRMS_TableCategories (ID uuid primary key, Name varchar(100));
 create table if not exists HRMS_TableCategoryMembers (TableID uuid, CategoryID uuid);
 create table if not exists HRMS_FieldCategoryMembers (FieldID uuid, CategoryID uuid);
-create table if not exists HM_EM_Attendance_ItemNotDisplay (fieldID uuid, NotDisplay int default 0);
 
 -- Messages and folders (MessageSystem: Message, MessageFolder, PersonalFolder).
 create table if not exists MS_Message (ID uuid primary key);

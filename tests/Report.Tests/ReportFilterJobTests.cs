@@ -107,7 +107,7 @@ namespace Report.Tests
             }
         }
 
-        // 考勤记录: the attendance record report's definition offers the record table's catalogue fields (019-report-filter.sql)
+        // 考勤记录: the attendance record report's definition offers the record table's catalogue items (011-attendance.sql)
         // as the list names them, the table it reads and its advanced page.
         [Fact]
         public void The_attendance_record_definition_offers_the_record_fields()
@@ -118,7 +118,7 @@ namespace Report.Tests
                 XmlNode report = new FilterXmlDoc().GetXmlDoc("YGKQ", account).SelectSingleNode("/ReportList/Report");
                 Assert.Equal("HM_EM_Attendance_Records", report.SelectSingleNode("From/FromTable").InnerText);
                 Assert.NotNull(report.SelectSingleNode("Condition/Variable[@table='HM_Employees' and @field='Code']"));
-                Assert.NotNull(report.SelectSingleNode("Condition/Variable[@table='HM_EM_Attendance_Records' and @field='BeginDate' and @valueType='datetime']"));
+                Assert.NotNull(report.SelectSingleNode("Condition/Variable[@table='HM_EM_Attendance_Records' and @field='AttendDays']"));
                 Assert.NotNull(report.SelectSingleNode("Sort/Variable[@table='ORG_Unit' and @field='Code']"));
                 Assert.NotNull(report.SelectSingleNode("Project/Variable[@table='HM_Employees' and @field='Name']"));
                 Assert.Equal("../Attendance/AttendanceReport_Advance.aspx", report.SelectSingleNode("HighLevel").InnerText);
