@@ -98,7 +98,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 分组下的必要程度（ID、Name、Code、Value、Description），按排序号。
+        /// 分组下的必要程度（ID、Name、Code、Value（又作 FValue）、Description），按排序号。
         /// </summary>
         public static DataTable List(Guid groupId)
         {

@@ -218,6 +218,8 @@ namespace Microsoft.Web.UI.WebControls
                     writer.AddAttribute(HtmlTextWriterAttribute.Href, Page.ClientScript.GetPostBackClientHyperlink(this, index));
                 }
                 if (!string.IsNullOrEmpty(node.ID)) writer.AddAttribute("nodeid", node.ID);
+                // 节点数据交给浏览器端脚本（如职位树的 "Position,名称,ID"）
+                if (!string.IsNullOrEmpty(node.NodeData)) writer.AddAttribute("nodedata", node.NodeData);
                 if (index == SelectedNodeIndex) writer.AddAttribute(HtmlTextWriterAttribute.Class, "selected");
                 writer.RenderBeginTag(HtmlTextWriterTag.A);
                 writer.WriteEncodedText(node.Text ?? string.Empty);

@@ -12,8 +12,8 @@
     <asp:CheckBox id="chkGeneralSummary" runat="server" />
     <asp:CheckBox id="chkTalkRecord" runat="server" />
     <asp:CheckBox id="chkForbidEditSummary" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <asp:LinkButton id="lbnSave" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <asp:LinkButton id="lbnSave" runat="server" Text="保存" />
   </form>
 </body>
 </html>

@@ -8,13 +8,13 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_sure_1" runat="server" OnClientClick="__doPostBack('lbnSave', ''); return false;" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:LinkButton id="lbnSave" runat="server" />
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtValue" runat="server" />
     <asp:TextBox id="txtRemark" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -8,8 +8,8 @@
 <body>
   <form id="Form1" runat="server">
     <asp:CheckBox id="chkUseCriticalIncidentCheck" runat="server" />
-    <asp:LinkButton id="lbnSave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <asp:LinkButton id="lbnSave" runat="server" Text="保存" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

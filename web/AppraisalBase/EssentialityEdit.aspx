@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="EssentialityGroupEdit" runat="server">
-    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_sure_1" runat="server" OnClientClick="__doPostBack('lbnSave', ''); return false;" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:LinkButton id="lbnSave" runat="server" />
     <asp:Label id="lbStatus" runat="server" />
@@ -19,7 +19,7 @@
     <input type="hidden" id="hdRefresh" runat="server" />
     <asp:TextBox id="txtValue" runat="server" />
     <asp:TextBox id="txtDescription" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
   </form>
 </body>
 </html>

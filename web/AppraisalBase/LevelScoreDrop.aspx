@@ -9,10 +9,10 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgHightLevel" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbnSave', ''); return false;" />
     <asp:LinkButton id="lbnSave" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="LevelScoreGroupEdit" runat="server">
-    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_sure_1" runat="server" OnClientClick="__doPostBack('lbnSave', ''); return false;" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:LinkButton id="lbnSave" runat="server" />
     <asp:Label id="lbStatus" runat="server" />
@@ -18,7 +18,7 @@
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtValue" runat="server" />
     <asp:TextBox id="txtDescription" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <asp:Label id="MessInfo" runat="server" />
   </form>
 </body>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_sure_1" runat="server" OnClientClick="__doPostBack('lbnSave', ''); return false;" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:DropDownList id="ddlDefault" runat="server" />
     <asp:CheckBox id="chkContinous" runat="server" />
@@ -18,7 +18,7 @@
     <input type="hidden" id="hdRefresh" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtLevelScoreMetric" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <asp:Label id="MessInfo" runat="server" />
   </form>
 </body>

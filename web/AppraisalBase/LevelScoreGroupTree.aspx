@@ -5,11 +5,20 @@
 <head>
   <meta charset="utf-8" />
   <title>LevelScoreGroupTree</title>
+  <script type="text/javascript">
+    // 选中的分组：点击树上的节点（CID 为分组 ID；根节点没有 CID），右框列出它的等级
+    var groupid = "<%= SelectedID %>";
+    document.onclick = function (e) { var l = e.target.closest("label[CID]"); if (l) groupid = l.getAttribute("CID"); };
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <kd:KDTreeView id="kdtreeview" runat="server" />
-    <asp:LinkButton id="lbRefresh" runat="server" />
+    <a href="javascript:window.open('LevelScoreGroupEdit.aspx?pageType=<%= pageType %>')">新增分组</a>
+    <a href="javascript:window.open('LevelScoreGroupEdit.aspx?pageType=<%= pageType %>&GroupId=' + groupid)">修改分组</a>
+    <a href="javascript:window.open('LevelScoreGroupDrop.aspx?pageType=<%= pageType %>&groupId=' + groupid)">删除分组</a>
+    <asp:LinkButton id="lbRefresh" runat="server" Text="刷新" />
+    <iframe name="right" src="LevelScoreList.aspx?selectType=tree&amp;groupId=<%= SelectedID == "" ? "null" : SelectedID %>&amp;pageType=<%= pageType %>"></iframe>
   </form>
 </body>
 </html>

@@ -6,6 +6,11 @@
 <head>
   <meta charset="utf-8" />
   <title>LevelScoreList</title>
+  <script type="text/javascript">
+    // 选中的等级：点击行首序号（KDGrid 以 itemid 给出该行的 ID）
+    var selectedid = "";
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -24,6 +29,11 @@
         <asp:BoundColumn DataField="Description" />
       </Columns>
     </kd:KDGrid>
+    <% if (!isRefFlag) { %>
+    <a href="javascript:window.open('LevelScoreEdit.aspx?groupId=<%= Request.QueryString["groupId"] %>&pageType=<%= pageType %>')">新增等级</a>
+    <a href="javascript:window.open('LevelScoreDrop.aspx?DeleteItemsID=' + selectedid + '&pageType=<%= pageType %>')">删除等级</a>
+    <% } %>
+    <a href="javascript:window.open('LevelScoreEdit.aspx?groupId=<%= Request.QueryString["groupId"] %>&pageType=<%= pageType %>&levelscoreId=' + selectedid)">修改等级</a>
   </form>
 </body>
 </html>

@@ -9,6 +9,10 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDTabStrip id="KDTabStrip1" runat="server" />
+    <a href="PlanManagementSetting.aspx?pageType=0" target="frmTab">计划列表设置</a>
+    <a href="PlanIssurerSetting.aspx" target="frmTab">计划下达人</a>
+    <a href="CriticalIncidentSettings.aspx" target="frmTab">关键事件管理</a>
+    <iframe name="frmTab" src="PlanManagementSetting.aspx?pageType=0"></iframe>
   </form>
 </body>
 </html>

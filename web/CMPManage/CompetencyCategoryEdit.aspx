@@ -8,11 +8,11 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_sure_1" runat="server" OnClientClick="__doPostBack('lknSave', ''); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtComment" runat="server" />
     <asp:LinkButton id="lknSave" runat="server" />

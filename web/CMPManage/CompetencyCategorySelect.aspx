@@ -9,6 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <kd:KDTreeView id="kdtreeview" runat="server" />
+    <iframe name="frmright" src="CompetencySelect.aspx?multi=<%= Request["multi"] %>&amp;type=root"></iframe>
   </form>
 </body>
 </html>

@@ -12,6 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
+    <a href="CompetencyDetailReportAdvance.aspx" target="_blank">过滤</a>
   </form>
 </body>
 </html>

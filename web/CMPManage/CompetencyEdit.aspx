@@ -11,10 +11,10 @@
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtComment" runat="server" />
     <asp:TextBox id="txtRemark" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <erp:KDXGrid id="KDXGrid1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:TextBox id="txtTrainClassName" runat="server" />
     <asp:TextBox id="txtTrainClassCode" runat="server" />

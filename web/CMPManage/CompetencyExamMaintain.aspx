@@ -11,11 +11,11 @@
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtUrl" runat="server" />
     <asp:TextBox id="txtDesp" runat="server" />
-    <erp:KDErpButton id="btnSure" runat="server" />
+    <erp:KDErpButton id="btnSure" runat="server" OnClientClick="__doPostBack('lknSave', ''); return false;" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <asp:LinkButton id="lknSave" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

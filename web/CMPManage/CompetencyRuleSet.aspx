@@ -22,8 +22,9 @@
         <erp:HeaderColumn Type="label" />
       </erp:Header>
     </erp:KDXGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSure" runat="server" />
+    <a href="javascript:window.open('CompetencyRuleSetCalculator.aspx')">符合程度</a>
   </form>
 </body>
 </html>

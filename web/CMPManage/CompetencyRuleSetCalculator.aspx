@@ -9,9 +9,9 @@
 <body>
   <form id="Form1" runat="server">
     <asp:DropDownList id="drpLevelItems" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSave" runat="server" />
-    <erp:KDErpButton id="btnOk" runat="server" />
+    <erp:KDErpButton id="btnOk" runat="server" OnClientClick="__doPostBack('lbSave', ''); return false;" />
     <erp:KDErpButton id="btnCancel" runat="server" />
   </form>
 </body>

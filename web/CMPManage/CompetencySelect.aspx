@@ -6,10 +6,15 @@
 <head>
   <meta charset="utf-8" />
   <title>CompetencySelect</title>
+  <script type="text/javascript">
+    // 所选的素质指标：点击行首序号加入（KDGrid 以 itemid 给出素质指标的 ID），确定交回打开选择页的窗口
+    var ids = [];
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) ids.push(a.getAttribute("itemid")); };
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="top.opener.f_setCompetency(ids.join(',')); top.close(); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
@@ -19,7 +24,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbDrop" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdErrorMsg" runat="server" />
     <input type="hidden" id="hdSelectedIds" runat="server" />
   </form>

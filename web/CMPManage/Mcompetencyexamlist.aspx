@@ -6,6 +6,12 @@
 <head>
   <meta charset="utf-8" />
   <title>CompetencyExamList</title>
+  <script type="text/javascript">
+    // 选中的行：点击行首序号（KDGrid 以 itemid 给出该行的 项目的 ID）
+    var selectedid = "";
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
+    function f_delete() { document.getElementById("hdDelID").value = selectedid; __doPostBack("lbDeleteProject", ""); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -18,7 +24,10 @@
     </kd:KDGrid>
     <asp:LinkButton id="lbDeleteProject" runat="server" />
     <input type="hidden" id="hdDelID" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="javascript:window.open('CompetencyExamMaintain.aspx')">新增</a>
+    <a href="javascript:window.open('CompetencyExamMaintain.aspx?id=' + selectedid)">修改</a>
+    <a href="javascript:f_delete()">删除</a>
   </form>
 </body>
 </html>

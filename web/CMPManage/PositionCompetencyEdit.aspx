@@ -5,6 +5,9 @@
 <head>
   <meta charset="utf-8" />
   <title>PositionCompetencyEdit</title>
+  <script type="text/javascript">
+    function showErrorMsg(msg) { alert(msg); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,7 +18,7 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:DropDownList id="ddlImport" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

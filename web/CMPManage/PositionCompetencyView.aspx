@@ -19,6 +19,7 @@
       </Columns>
     </kd:KDGrid>
     <uc1:framebase id="MyBanner1" runat="server" />
+    <a href="PositionCompetencyFilter.aspx" target="_blank">过滤</a>
   </form>
 </body>
 </html>

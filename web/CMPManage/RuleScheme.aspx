@@ -7,6 +7,12 @@
 <head>
   <meta charset="utf-8" />
   <title>RuleScheme</title>
+  <script type="text/javascript">
+    // 选中的行：点击行首序号（KDGrid 以 itemid 给出该行的 方案的 ID）
+    var selectedid = "";
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
+    function f_delete() { document.getElementById("hdSchemeId").value = selectedid; __doPostBack("lbnDelete", ""); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -22,7 +28,10 @@
     </kd:KDGrid>
     <asp:LinkButton id="lbnDelete" runat="server" />
     <input type="hidden" id="hdSchemeId" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="javascript:window.open('RuleSchemeEdit.aspx')">新增</a>
+    <a href="javascript:window.open('RuleSchemeEdit.aspx?SchemeID=' + selectedid)">修改</a>
+    <a href="javascript:f_delete()">删除</a>
   </form>
 </body>
 </html>

@@ -8,14 +8,14 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:TextBox id="txtSchemeName" runat="server" />
     <asp:TextBox id="txtRemark" runat="server" />
     <erp:KDXGrid id="KDXGrid1" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="lblStatus" runat="server" />
   </form>
 </body>

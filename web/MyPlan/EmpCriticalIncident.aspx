@@ -6,6 +6,11 @@
 <head>
   <meta charset="utf-8" />
   <title>EmpCriticalIncident</title>
+  <script type="text/javascript">
+    // 选中的行：点击行首序号（KDGrid 以 itemid 给出该行的 CriticalIncidentID）
+    var selectedid = "";
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -28,6 +33,11 @@
     <input type="hidden" id="ip_stopTime" runat="server" />
     <input type="hidden" id="selectedID" runat="server" />
     <input type="hidden" id="isOver" runat="server" />
+    <a href="javascript:window.open('createcriticalincident.aspx?employeeID=' + document.getElementById('ddl_Emp').value)">新增</a>
+    <a href="javascript:window.open('UpdateCriticalIncident.aspx?employeeID=' + document.getElementById('ddl_Emp').value + '&selectedID=' + selectedid)">修改</a>
+    <a href="javascript:window.open('EmpCriticalIncidentDrop.aspx?selectedID=' + selectedid)">删除</a>
+    <a href="javascript:window.open('CheckEmpCriticalIncident.aspx?selectedID=' + selectedid + ',1')">审核</a>
+    <a href="javascript:window.open('CheckEmpCriticalIncident.aspx?selectedID=' + selectedid + ',0')">反审核</a>
   </form>
 </body>
 </html>

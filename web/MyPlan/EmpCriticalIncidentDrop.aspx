@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:Literal id="Msg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDErpButton id="btnHightLevel" runat="server" />
   </form>

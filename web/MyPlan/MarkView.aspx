@@ -5,6 +5,11 @@
 <head>
   <meta charset="utf-8" />
   <title>MarkView</title>
+  <script type="text/javascript">
+    // 选中的周计划：点击行首序号（行上有 empid 与 time，即执行人与该周的周日）
+    var row = null;
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) row = a.closest("tr"); };
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -31,6 +36,8 @@
     <asp:LinkButton id="lbSingelSelect" runat="server" />
     <asp:LinkButton id="lbTimeChange" runat="server" />
     <input type="hidden" id="Condition" runat="server" />
+    <a href="javascript:window.open('PlanOfWeek.aspx?EmpID=' + row.getAttribute('empid') + '&StartDate=' + row.getAttribute('time'))">查看周计划</a>
+    <a href="javascript:window.open('DemocracyTable_Query.aspx')">查询</a>
   </form>
 </body>
 </html>

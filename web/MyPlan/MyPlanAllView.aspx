@@ -7,7 +7,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <iframe name="frmPlan" src="MyPlanAllViewFrame.aspx?EmpID=<%= ViewState["EmpId"] %>&amp;curPeriodID=<%= ViewState["curPeriodID"] %>&amp;perPeriodID=<%= ViewState["perPeriodID"] %>&amp;StartDate=<%= ViewState["curDate"] %>"></iframe>
   </form>
 </body>
 </html>

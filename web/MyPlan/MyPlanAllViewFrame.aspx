@@ -6,6 +6,9 @@
 <head>
   <meta charset="utf-8" />
   <title>MyPlanAllViewFrame</title>
+  <script type="text/javascript">
+    function f_val(id) { return document.getElementById(id).value; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -50,7 +53,7 @@
     <asp:LinkButton id="lbPreTime" runat="server" />
     <asp:LinkButton id="lbNextTime" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:LinkButton id="lbEventRecord" runat="server" />
+    <asp:LinkButton id="lbEventRecord" runat="server" Text="事件记录" OnClientClick="window.open('EmpCriticalIncident.aspx?employeeID=' + f_val('drpEmp') + '&startDate=' + f_val('beginTime') + '&endDate=' + f_val('endTime')); return false;" />
     <asp:LinkButton id="lbStart_date" runat="server" />
     <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpExmMode" runat="server" />
@@ -61,8 +64,10 @@
     <asp:TextBox id="tbPlanComplete" runat="server" />
     <asp:TextBox id="tbMeanUp" runat="server" />
     <asp:TextBox id="tbMarkUp" runat="server" />
-    <asp:Literal id="lt_script" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lt_script" runat="server" /></script>
     <kd:KDSpread id="KDSpread1" runat="server" />
+    <a href="javascript:window.open('MyPlan_MarkView.aspx?ExecutorID=' + f_val('drpEmp') + '&StartTime=' + f_val('beginTime'))">评分查看</a>
+    <a href="javascript:window.open('RecipientsList.aspx?SelEmpId=' + f_val('drpEmp') + '&CurrentPeriodID=' + f_val('hdCurPeriodID') + '&ForwardPeriodID=' + f_val('hdPerPeriodID'))">发送</a>
   </form>
 </body>
 </html>

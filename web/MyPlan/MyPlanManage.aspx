@@ -6,6 +6,13 @@
 <head>
   <meta charset="utf-8" />
   <title>MyPlanManage</title>
+  <script type="text/javascript">
+    // 保存后的提示
+    function f_savesuccess(ok) { if (ok) window.open("MyPlanSaveInfo.aspx"); }
+  </script>
+  <script type="text/javascript">
+    function f_val(id) { return document.getElementById(id).value; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -56,7 +63,7 @@
     <asp:LinkButton id="lbPreTime" runat="server" />
     <asp:LinkButton id="lbNextTime" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:LinkButton id="lbEventRecord" runat="server" />
+    <asp:LinkButton id="lbEventRecord" runat="server" Text="事件记录" OnClientClick="window.open('EmpCriticalIncident.aspx?employeeID=' + f_val('drpEmp') + '&startDate=' + f_val('beginTime') + '&endDate=' + f_val('endTime')); return false;" />
     <asp:LinkButton id="lbStart_date" runat="server" />
     <asp:LinkButton id="lbImportLastPlan" runat="server" />
     <asp:LinkButton id="lbImportPlan" runat="server" />
@@ -72,8 +79,14 @@
     <asp:TextBox id="tbPlanComplete" runat="server" />
     <asp:TextBox id="tbMeanUp" runat="server" />
     <asp:TextBox id="tbMarkUp" runat="server" />
-    <asp:Literal id="lt_script" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lt_script" runat="server" /></script>
     <kd:KDSpread id="KDSpread1" runat="server" />
+    <a href="javascript:window.open('MyPlan_MarkView.aspx?ExecutorID=' + f_val('drpEmp') + '&StartTime=' + f_val('beginTime'))">评分查看</a>
+    <a href="javascript:window.open('RecipientsList.aspx?SelEmpId=' + f_val('drpEmp') + '&CurrentPeriodID=' + f_val('hdCurPeriodID') + '&ForwardPeriodID=' + f_val('hdPerPeriodID'))">发送</a>
+    <a href="javascript:window.open('MyPlanAllView.aspx?EmpId=' + f_val('drpEmp') + '&curDate=' + f_val('hdCurDate'))">全部计划</a>
+    <a href="javascript:window.open('MyPlanInterval.aspx?employeeid=' + f_val('drpEmp'))">过程管理频度</a>
+    <a href="javascript:window.open('SetSenddown.aspx')">指定下达人</a>
+    <a href="javascript:window.open('MyPlanhelp.aspx')">帮助</a>
   </form>
 </body>
 </html>

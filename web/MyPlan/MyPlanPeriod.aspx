@@ -6,6 +6,11 @@
 <head>
   <meta charset="utf-8" />
   <title>MyPlanPeriod</title>
+  <script type="text/javascript">
+    // 选中的行：点击行首序号（KDGrid 以 itemid 给出该行的 FID）
+    var selectedid = "";
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -23,6 +28,10 @@
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="CompanyCodes" runat="server" />
+    <a href="javascript:window.open('MyPlanPeriodModify.aspx')">新增</a>
+    <a href="javascript:window.open('MyPlanPeriodMutiCreate.aspx')">批量新增</a>
+    <a href="javascript:window.open('MyPlanPeriodModify.aspx?logid=' + selectedid)">修改</a>
+    <a href="javascript:window.open('MyPlanPeriodDrop.aspx?DeleteItemsID=' + selectedid)">删除</a>
   </form>
 </body>
 </html>

@@ -8,9 +8,9 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_save" runat="server" />
+    <erp:KDErpButton id="btn_save" runat="server" OnClientClick="__doPostBack('OKBtn', ''); return false;" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtPlanName" runat="server" />
     <asp:DropDownList id="ddlInterval" runat="server" />
     <asp:TextBox id="txtCode" runat="server" />

@@ -9,9 +9,10 @@
 <body>
   <form id="Form1" runat="server">
     <asp:LinkButton id="lbsend" runat="server" />
-    <erp:KDErpButton id="btn_sure" runat="server" />
+    <erp:KDErpButton id="btn_sure" runat="server" OnClientClick="__doPostBack('lbsend', ''); return false;" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
     <erp:KDErpButton id="btn_close" runat="server" />
+    <%= Status %>
   </form>
 </body>
 </html>

@@ -6,6 +6,11 @@
 <head>
   <meta charset="utf-8" />
   <title>MyPlan_MarkView</title>
+  <script type="text/javascript">
+    // 选中的行：点击行首序号（KDGrid 以 itemid 给出该行的 RecordID）
+    var selectedid = "";
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -35,10 +40,12 @@
     <asp:LinkButton id="lbAllSelect" runat="server" />
     <asp:LinkButton id="lbTimeChange" runat="server" />
     <asp:Label id="lbAverage_mark" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltscript_drpEmp" runat="server" />
     <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpPeriod" runat="server" AutoPostBack="true" />
+    <a href="javascript:window.open('MyPlanContentView.aspx?RecordID=' + selectedid)">查看计划</a>
+    <a href="javascript:window.open('MarkView_Query.aspx?CurrentUser=' + document.getElementById('CurEmpID').value)">查询</a>
   </form>
 </body>
 </html>

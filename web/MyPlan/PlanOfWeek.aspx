@@ -21,18 +21,19 @@
     <asp:Label id="lbSuperiorJobName" runat="server" />
     <asp:Label id="lbMarkType" runat="server" />
     <input type="hidden" id="selectedids" runat="server" />
-    <asp:LinkButton id="lbPreTime" runat="server" />
-    <asp:LinkButton id="lbNextTime" runat="server" />
-    <asp:LinkButton id="lbSave" runat="server" />
-    <asp:LinkButton id="lbEventRecord" runat="server" />
+    <asp:LinkButton id="lbPreTime" runat="server" Text="上一周" />
+    <asp:LinkButton id="lbNextTime" runat="server" Text="下一周" />
+    <asp:LinkButton id="lbSave" runat="server" Text="保存" />
+    <asp:LinkButton id="lbEventRecord" runat="server" Text="事件记录" OnClientClick="window.open('EmpCriticalIncident.aspx?employeeID=' + document.getElementById('drpEmp').value); return false;" />
     <asp:LinkButton id="lbStart_date" runat="server" />
-    <asp:DropDownList id="drpEmp" runat="server" />
+    <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
     <asp:Panel id="PanelYes" runat="server" />
     <asp:Panel id="PanelInfo" runat="server" />
     <input type="hidden" id="isOver" runat="server" />
     <asp:TextBox id="tbPlanComplete" runat="server" />
     <asp:TextBox id="tbMeanUp" runat="server" />
     <asp:TextBox id="tbMarkUp" runat="server" />
+    <a href="javascript:window.open('MarkView.aspx?ExecutorID=' + document.getElementById('drpEmp').value + '&SundayInWeek=' + document.getElementById('hdCurDate').value)">评分查看</a>
   </form>
 </body>
 </html>

@@ -5,6 +5,11 @@
 <head>
   <meta charset="utf-8" />
   <title>RecipientsList</title>
+  <script type="text/javascript">
+    // 选中的行：点击行首序号（KDGrid 以 itemid 给出该行的 收件人的 ID）
+    var selectedid = "";
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -21,6 +26,8 @@
         <asp:BoundColumn DataField="EMail" />
       </Columns>
     </kd:KDGrid>
+    <a href="javascript:window.open('RecipientsDrop.aspx?senderId=<%= Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee.ID %>&DeleteItemsID=' + selectedid)">删除收件人</a>
+    <a href="javascript:window.open('MyPlanSendEmail.aspx?senderId=<%= Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee.ID %>&SelEmpId=' + document.getElementById('hdSelEmpID').value + '&CurrentPeriodID=' + document.getElementById('hdCurPeriodID').value + '&ForwardPeriodID=' + document.getElementById('hdPerPeriodID').value)">发送</a>
   </form>
 </body>
 </html>

@@ -7,7 +7,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:LinkButton id="lbsend" runat="server" />
+    <asp:LinkButton id="lbsend" runat="server" Text="发送" />
+    <%= Status %>
   </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_sure" runat="server" />
+    <erp:KDErpButton id="btn_sure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
     <erp:KDXGrid id="KDXGrid1" runat="server">
       <erp:Header>
@@ -18,7 +18,7 @@
       </erp:Header>
     </erp:KDXGrid>
     <asp:LinkButton id="lbSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_update" runat="server" />
+    <erp:KDErpButton id="btn_update" runat="server" OnClientClick="__doPostBack('lbUpdate', ''); return false;" />
     <erp:KDErpButton id="btn_close" runat="server" />
     <asp:Label id="employeeName" runat="server" />
     <asp:Label id="timeGenerated" runat="server" />
@@ -17,7 +17,7 @@
     <asp:TextBox id="txt_Score" runat="server" />
     <asp:LinkButton id="lbUpdate" runat="server" />
     <input type="hidden" id="employeeID" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_save" runat="server" />
+    <erp:KDErpButton id="btn_save" runat="server" OnClientClick="__doPostBack('lbSave', ''); return false;" />
     <erp:KDErpButton id="btn_close" runat="server" />
     <input type="hidden" id="ip_TimeGenerated" runat="server" />
     <asp:DropDownList id="ddl_Emp" runat="server" AutoPostBack="true" />
@@ -17,7 +17,7 @@
     <asp:TextBox id="txt_Score" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:CheckBox id="checked_flag" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_close_1" runat="server" />
+    <erp:KDErpButton id="btn_close_1" runat="server" OnClientClick="window.close(); return false;" />
   </form>
 </body>
 </html>

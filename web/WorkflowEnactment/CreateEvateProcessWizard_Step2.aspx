@@ -5,12 +5,25 @@
 <head>
   <meta charset="utf-8" />
   <title>CreateEvateProcessWizard_Step2</title>
+  <script type="text/javascript">
+    var solutionid = "<%= _solutionid %>";
+    // 向导的一步：本页的输入项以"名称=值|…"存入会话（ClientGetData?source=sessionAddValue），再转到 url
+    function f_go(url) {
+      var s = "", f = document.forms[0].elements;
+      for (var i = 0; i < f.length; i++)
+        if (f[i].name && f[i].name.indexOf("__") != 0 && f[i].type != "submit" && f[i].name != "hdIsExistFlow") s += f[i].name + "=" + f[i].value + "|";
+      var x = new XMLHttpRequest();
+      x.open("POST", "ClientGetData.aspx?source=sessionAddValue", false);
+      x.send("<root>" + s.replace(/&/g, "&amp;").replace(/</g, "&lt;") + "</root>");
+      location.href = url;
+    }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_cancel_1" runat="server" />
-    <erp:KDErpButton id="btn_previous_1" runat="server" />
-    <erp:KDErpButton id="btn_next_1" runat="server" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
+    <erp:KDErpButton id="btn_previous_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step1.aspx?return=1&solutionid=' + solutionid); return false;" />
+    <erp:KDErpButton id="btn_next_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step3_1.aspx'); return false;" />
     <input type="hidden" id="hdSpecial" runat="server" />
     <input type="hidden" id="hdIsExistFlow" runat="server" />
   </form>

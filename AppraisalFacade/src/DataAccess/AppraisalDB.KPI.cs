@@ -193,7 +193,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         public static DataTable GetByGroup(Guid groupId)
         {
             DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT * FROM AP_Essentiality WHERE GroupId = ? ORDER BY Code", out dataTable,
+            // 列表页（EssentialityList.aspx）按 FValue 读等级数值
+            DbUtils.RunSelectCommand("SELECT e.*, e.Value AS FValue FROM AP_Essentiality e WHERE e.GroupId = ? ORDER BY e.Code", out dataTable,
                 DbUtils.MakeGuidInParam("GroupId", groupId));
             return dataTable;
         }
