@@ -16,6 +16,7 @@
     <input type="hidden" id="inQueryReport" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <asp:LinkButton id="lbBack" runat="server" />
+    <a href="../Appraisal/MyPlanViewReport.aspx" target="_blank">过滤</a>
   </form>
 </body>
 </html>

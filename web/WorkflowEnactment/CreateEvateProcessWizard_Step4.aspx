@@ -22,7 +22,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDErpButton id="btn_previous_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step3.aspx'); return false;" />
-    <erp:KDErpButton id="btn_next_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard.Step5.aspx'); return false;" />
+    <erp:KDErpButton id="btn_next_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step5.aspx'); return false;" />
   </form>
 </body>
 </html>

@@ -21,7 +21,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
-    <erp:KDErpButton id="btn_previous_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard.Step5.aspx'); return false;" />
+    <erp:KDErpButton id="btn_previous_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step5.aspx'); return false;" />
     <erp:KDErpButton id="imageOK" runat="server" />
     <asp:TextBox id="txtDetails" runat="server" />
   </form>
