@@ -56,7 +56,11 @@ namespace HrWebUIV92
 				"定薪申请", "SLSystem/WfSLBillListFrameset.aspx?serviceType=1&working=1", "调薪申请", "SLSystem/WfSLBillListFrameset.aspx?serviceType=2&working=1" },
 			new string[] { "报表", "员工报表", "Report/EmployeeSolutions.aspx?Type=EmployeeSolutions", "套打设计", "CydaLix/CydaLixDesigner.aspx" },
 			new string[] { "系统管理", "用户管理", "SysManage/AccountManage.aspx", "权限组", "SysManage/AccountManage_Group.aspx",
-				"系统参数", "SysManage/SystemSettings.aspx?Type=common", "日志管理", "SysManage/Default.aspx" },
+				"系统参数", "SysManage/SystemSettings.aspx?Type=common", "日志管理", "SysManage/Default.aspx",
+				"职员参数", "SysManage/SystemSettings.aspx?Type=emp", "组织规划参数", "SysManage/SystemSettings.aspx?Type=unitplan", "绩效参数", "SysManage/SystemSettings.aspx?Type=appraise",
+				"招聘参数", "SysManage/SystemSettings.aspx?Type=recruit", "假期参数", "SysManage/SystemSettings.aspx?Type=attendance", "工资参数", "SysManage/SystemSettings.aspx?Type=pay",
+				"报表分类", "SysManage/SystemSettings.aspx?Type=schemetype", "工作台参数", "SysManage/SystemSettings.aspx?Type=workbench", "系统升级", "SysManage/SystemSettings.aspx?Type=systemdataupdate",
+				"控制中心设置", "SysManage/CCFrame.aspx", "所有权限", "SysManage/PopedomView.aspx", "个人权限查看", "SysManage/personalpermissionlist.aspx", "个人用户管理", "SysManage/PersonalInfoChange.aspx" },
 			new string[] { "工作流", "流程定义", "Workflow/Default.aspx", "审批代理", "Workflow/wfProxyList.aspx" },
 			new string[] { "消息" }
 		};

@@ -11,7 +11,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:Table id="oTable" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <input type="hidden" id="hdOldSerialNos" runat="server" />
   </form>
 </body>

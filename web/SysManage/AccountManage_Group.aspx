@@ -9,6 +9,8 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
+    <iframe name="frmList" src="UserGroupList.aspx"></iframe>
+    <iframe name="frmright"></iframe>
   </form>
 </body>
 </html>

@@ -13,11 +13,16 @@
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate>
+          <a href="CCAccountRight.aspx?accid=<%# Eval("FID") %>" target="_blank">授权</a>
+          <a href="#" onclick="document.getElementById('hdAccountID').value = '<%# Eval("FID") %>'; __doPostBack('lbDelete', ''); return false;">删除</a>
+        </ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbDelete" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdAccountID" runat="server" />
+    <a href="CCFindAccountList.aspx" target="_blank">获取集团用户</a>
   </form>
 </body>
 </html>

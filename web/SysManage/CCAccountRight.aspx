@@ -16,7 +16,7 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:Label id="txtAccount" runat="server" />
     <asp:Label id="txtName" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdWebsiteID" runat="server" />
   </form>
 </body>

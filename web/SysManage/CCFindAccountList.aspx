@@ -19,7 +19,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lkbUpdate" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdSelectedIds" runat="server" />
   </form>
 </body>

@@ -18,7 +18,7 @@
     <input type="hidden" id="hdAcctAddr" runat="server" />
     <input type="hidden" id="hdAcctName" runat="server" />
     <input type="hidden" id="hdAcctNumber" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

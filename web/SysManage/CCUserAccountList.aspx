@@ -13,6 +13,7 @@
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><a href="CCUserAccountFunctionList.aspx?SelectedID=<%# Eval("ID") %>">权限</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
   </form>

@@ -16,7 +16,7 @@
     <asp:TextBox id="txtLink" runat="server" />
     <asp:TextBox id="txtDescription" runat="server" />
     <asp:DropDownList id="dropDownKnot" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSelect" runat="server" />
     <input type="hidden" id="hdOldCode" runat="server" />
   </form>

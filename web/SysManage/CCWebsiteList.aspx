@@ -15,11 +15,16 @@
         <asp:TemplateColumn />
         <asp:TemplateColumn />
         <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate>
+          <a href="CCWebSiteEdit.aspx?mode=edit&amp;webID=<%# Eval("FID") %>" target="_blank">修改</a>
+          <a href="#" onclick="document.getElementById('hdSiteID').value = '<%# Eval("FID") %>'; __doPostBack('lbDelete', ''); return false;">删除</a>
+        </ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbDelete" runat="server" />
     <input type="hidden" id="hdSiteID" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="CCWebSiteEdit.aspx?mode=new&amp;webID=" target="_blank">新增</a>
   </form>
 </body>
 </html>

@@ -16,6 +16,7 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
+    <a href="EmployeeRightTableTree.aspx?Type=2&amp;SchemeID=<%= Request["id"] %>" target="_blank">设置</a>
   </form>
 </body>
 </html>

@@ -15,7 +15,7 @@
     <asp:CheckBox id="cbxPresident" runat="server" />
     <asp:CheckBox id="cbxCheckIn" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
     <asp:Table id="myTable" runat="server" />
     <asp:Table id="tableHeader" runat="server" />
     <asp:LinkButton id="lb_save" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="content" runat="server" />
   </form>
 </body>

@@ -11,6 +11,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDTreeView id="treeveiw" runat="server" />
+    <iframe name="frmright"></iframe>
   </form>
 </body>
 </html>

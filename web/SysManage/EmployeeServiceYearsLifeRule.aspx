@@ -10,7 +10,7 @@
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:RadioButton id="rbnCalculate" runat="server" />
     <asp:RadioButton id="rbnUnCalculate" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
     <asp:CheckBox id="OrgGroupViewSetting" runat="server" />
     <asp:CheckBox id="PositionGroupViewSetting" runat="server" />
     <asp:CheckBox id="EmpGroupViewSetting" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -12,7 +12,7 @@
     <asp:CheckBox id="chkRedeployAdjustPay" runat="server" />
     <asp:CheckBox id="chkResignationEditEmpInfo" runat="server" />
     <asp:CheckBox id="chkResignationAdjustPay" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

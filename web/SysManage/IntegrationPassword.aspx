@@ -11,7 +11,7 @@
     <asp:TextBox id="txtPassword" runat="server" />
     <asp:TextBox id="txtNewPassword" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSave" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
   </form>

@@ -13,7 +13,8 @@
     <asp:CompareValidator id="CompareValidator2" runat="server" ControlToValidate="txtPassword" ControlToCompare="txtConfirmPassword" />
     <asp:LinkButton id="lbSave" runat="server" />
     <input type="text" id="txtConfirmPassword" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="IntegrationPassword.aspx" target="_blank">集成密码</a>
   </form>
 </body>
 </html>

@@ -7,7 +7,9 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    确定要清除日志吗？
+    <input type="button" value="确定" onclick="opener.__doPostBack('lbClear', ''); close();" />
+    <input type="button" value="取消" onclick="close();" />
   </form>
 </body>
 </html>

@@ -13,9 +13,12 @@
         <asp:BoundColumn DataField="TimeGenerated" />
         <asp:BoundColumn DataField="Source" />
         <asp:BoundColumn DataField="UserAccount" />
+        <asp:TemplateColumn><ItemTemplate><a href="EventLogEntryViewer.aspx?EntryID=<%# Eval("ID") %>" target="_blank">查看</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbClear" runat="server" />
+    <a href="#" onclick="window.open('EventLogFilterOption.aspx?type=<%= Request["ID"] %>'); return false;">过滤</a>
+    <a href="#" onclick="window.open('LogClearMsgbox.aspx'); return false;">清除</a>
     <input type="hidden" id="logid" runat="server" />
   </form>
 </body>

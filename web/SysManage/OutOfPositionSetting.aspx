@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <asp:Table id="Table" runat="server" />
     <asp:LinkButton id="lbsave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDContainer id="KDContainerInPos" runat="server" />
     <erp:KDContainer id="KDContainerOutPos" runat="server" />
     <erp:KDContainer id="KDContainerDimission" runat="server" />

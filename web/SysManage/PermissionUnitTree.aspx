@@ -10,8 +10,20 @@
 <body>
   <form id="Form1" runat="server">
     <kd:KDTreeView id="kdtreeview" runat="server" />
-    <erp:KDErpButton id="cancel" runat="server" />
-    <erp:KDErpButton id="imgsure" runat="server" />
+    <erp:KDErpButton id="cancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgsure" runat="server" OnClientClick="return f_sure();" />
+    <script type="text/javascript">
+      // 勾选的组织单元交给打开本页的范围列表（hdMemberList）并由其保存
+      function f_sure() {
+        var ids = [];
+        var boxes = document.querySelectorAll("label[CID] > input[type=checkbox]");
+        for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].parentNode.getAttribute("CID"));
+        opener.document.getElementById("hdMemberList").value = ids.join(",");
+        opener.__doPostBack("lbAddMember", "");
+        close();
+        return false;
+      }
+    </script>
   </form>
 </body>
 </html>

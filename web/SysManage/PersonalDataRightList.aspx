@@ -16,10 +16,11 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtEmName" runat="server" />
     <asp:DropDownList id="ddlPosition" runat="server" />
     <asp:TextBox id="txtUnitName" runat="server" />
+    <a href="#" onclick="window.open('EmployeeRightTableTree.aspx?Type=1&EmployeeID=' + EmployeeFID + '&userid=<%= Request["userid"] %>'); return false;">设置</a>
   </form>
 </body>
 </html>

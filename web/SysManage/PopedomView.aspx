@@ -7,7 +7,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <iframe name="frmleft" src="PopedomList.aspx"></iframe>
+    <iframe name="frmright" src="PositionPermissionWelcome.aspx"></iframe>
   </form>
 </body>
 </html>

@@ -10,7 +10,8 @@
     <asp:TextBox id="txtUser" runat="server" />
     <asp:ImageButton id="imgBtnSure" runat="server" />
     <asp:TextBox id="txtSSOUser" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <a href="#" onclick="window.open('SSOUserList.aspx'); return false;">选择</a>
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -14,12 +14,13 @@
     <asp:TextBox id="txtpwd" runat="server" />
     <asp:TextBox id="txtcpwd" runat="server" />
     <asp:TextBox id="txtRange" runat="server" />
+    <a href="#" onclick="window.open('selectcompanytree.aspx'); return false;">选择</a>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtUser" />
     <asp:CompareValidator id="CompareValidator1" runat="server" ControlToValidate="txtcpwd" ControlToCompare="txtpwd" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="hdRangeID" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtRange" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdFlag" runat="server" />
     <asp:CheckBox id="chkIsStop" runat="server" />
     <asp:CheckBox id="chkFrenquency" runat="server" />

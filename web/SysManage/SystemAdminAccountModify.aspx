@@ -17,8 +17,8 @@
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtRange" />
     <input type="hidden" id="hdRangeID" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <img id="selectRange" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <img id="selectRange" runat="server" alt="选择" onclick="window.open('selectcompanytree.aspx')" />
     <asp:CheckBox id="chkIsStop" runat="server" />
     <asp:CheckBox id="chkFrenquency" runat="server" />
     <asp:TextBox id="txtFrenquencyValue" runat="server" />

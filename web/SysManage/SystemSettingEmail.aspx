@@ -8,7 +8,16 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_sendemail_1" runat="server" />
+    <erp:KDErpButton id="btn_sendemail_1" runat="server" OnClientClick="return f_test();" />
+    <script type="text/javascript">
+      // 以页面上的邮件服务器设置发一封测试消息
+      function f_test() {
+        var v = function (id) { return encodeURIComponent(document.getElementById(id).value); };
+        window.open("TestMessageSend.aspx?mode=tomail&m_stmp=" + v("txtmailaddr") + "&m_account=" + v("txtAuthenAccount") + "&m_password=" + v("txtAuthenPassword") +
+          "&m_authenType=" + document.getElementById("ckIsAuthen").checked + "&m_adminMail=" + v("txtAdminEmail"));
+        return false;
+      }
+    </script>
     <asp:LinkButton id="lbtsave" runat="server" />
     <asp:TextBox id="txtmailaddr" runat="server" />
     <asp:CheckBox id="ckIsAuthen" runat="server" />
@@ -20,7 +29,7 @@
     <asp:TextBox id="txtAdminEmail" runat="server" />
     <asp:CheckBox id="ckToMail" runat="server" />
     <asp:LinkButton id="lbsave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RegularExpressionValidator id="emailFamatValidate" runat="server" ControlToValidate="txtAdminEmail" />
     <asp:CheckBox id="ckIsMailDisplayLink" runat="server" />
     <asp:TextBox id="txtMailDispayLink" runat="server" />

@@ -14,7 +14,7 @@
     <asp:CheckBox id="chkRCManage" runat="server" />
     <asp:CheckBox id="chkCommonFiles" runat="server" />
     <asp:CheckBox id="chkSystemInfo" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbnsave" runat="server" />
   </form>
 </body>

@@ -11,7 +11,7 @@
     <input type="hidden" id="planEnableStatus" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:CheckBox id="checkShow" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -15,7 +15,7 @@
     <input type="radio" id="ckbCentralize" name="PlanMode" runat="server" />
     <input type="hidden" id="manageType" runat="server" />
     <input type="hidden" id="planEnableStatus" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -7,7 +7,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:CheckBox id="ckSecurityCtrl" runat="server" />
     <asp:TextBox id="txtSecurityCtrl" runat="server" />
     <asp:CheckBox id="ckPasswordPeriod" runat="server" />
@@ -16,6 +16,7 @@
     <input type="radio" id="GenPWDMethod_1" name="GenPWDMethod" runat="server" />
     <input type="radio" id="GenPWDMethod_2" name="GenPWDMethod" runat="server" />
     <input type="checkbox" id="chkMailPassword" runat="server" />
+    <a href="../SysManagel/EditMailTemplate.aspx" target="_blank">邮件模板</a>
     <input type="checkbox" id="chkMustEditWhenFirstLogin" runat="server" />
     <input type="checkbox" id="chkLockWhenHack" runat="server" />
     <input type="checkbox" id="chkResumeByTime" runat="server" />

@@ -9,6 +9,15 @@
 <body>
   <form id="Form1" runat="server">
     <kd:KDTreeView id="kdtreeview" runat="server" />
+    <script type="text/javascript">
+      // 所选节点的 ID（节点 CID）与名称
+      var selectedId = "", selectedText = "";
+      document.onclick = function (e) { var l = e.target.closest("label[CID]"); if (l) { selectedId = l.getAttribute("CID"); selectedText = l.getAttribute("Text"); } };
+      function f_open(url) { if (selectedId) window.open(url + selectedId); }
+    </script>
+    <a href="#" onclick="f_open('SchemeTypeCreate.aspx?mode=create&type=0&nodeid='); return false;">新增</a>
+    <a href="#" onclick="f_open('SchemeTypeModify.aspx?nodeid='); return false;">修改</a>
+    <a href="#" onclick="if (selectedId) window.open('schemeTypedrop.aspx?nodeText=' + encodeURIComponent(selectedText) + '&nodeid=' + selectedId); return false;">删除</a>
   </form>
 </body>
 </html>

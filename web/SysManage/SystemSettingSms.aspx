@@ -12,8 +12,8 @@
     <asp:CheckBox id="chkSendAllSms" runat="server" />
     <asp:CheckBox id="chkAim" runat="server" />
     <asp:CheckBox id="chkPerformance" runat="server" />
-    <erp:KDErpButton id="btnSendMsg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <erp:KDErpButton id="btnSendMsg" runat="server" OnClientClick="window.open('TestMessageSend.aspx?mode=tosms&m_authenType=false'); return false;" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

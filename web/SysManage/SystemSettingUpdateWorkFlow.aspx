@@ -7,7 +7,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <a href="../Workflow/ProcessUpgrade.aspx">工作流升级</a>
   </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
   <form id="Form1" runat="server">
     <asp:Table id="Table" runat="server" />
     <asp:LinkButton id="lbsave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
   <form id="Form1" runat="server">
     <asp:Table id="Table" runat="server" />
     <asp:LinkButton id="save_it" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
   <form id="Form1" runat="server">
     <asp:RadioButton id="rbnAutoShow" runat="server" />
     <asp:RadioButton id="rbnNotAutoShow" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbnsave" runat="server" />
   </form>
 </body>

@@ -13,7 +13,7 @@
     <input type="hidden" id="hdRecipientId" runat="server" />
     <asp:TextBox id="txtRecipient" runat="server" />
     <asp:LinkButton id="send" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

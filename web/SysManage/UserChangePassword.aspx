@@ -18,7 +18,7 @@
     <asp:Label id="lblComfirmPWD" runat="server" />
     <asp:Label id="lblMobilePWD" runat="server" />
     <asp:Label id="lblMobileComfirmPWD" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdFlag" runat="server" />
     <asp:CompareValidator id="CompareValidator1" runat="server" ControlToValidate="txtcpwd" ControlToCompare="txtpwd" />
     <asp:CompareValidator id="CompareValidator2" runat="server" ControlToValidate="txtpwd" ControlToCompare="txtcpwd" />

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:DropDownList id="drdFrameworkList" runat="server" />
     <asp:TextBox id="txtPosition" runat="server" />
     <input type="hidden" id="hdPositionValue" runat="server" />

@@ -15,7 +15,7 @@
     <asp:TextBox id="txtName" runat="server" />
     <erp:KDErpButton id="imgBtnSave" runat="server" />
     <asp:DropDownList id="ddlClass" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -11,13 +11,14 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Name" />
+        <asp:TemplateColumn><ItemTemplate><a href="UserGroupMemberDrop.aspx?GroupID=<%# Request["ItemID"] %>&amp;DeleteItemsID=<%# Eval("ID") %>" target="_blank">删除</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <asp:LinkButton id="lbAddMember" runat="server" />
+    <asp:LinkButton id="lbAddMember" runat="server" Text="添加成员" />
     <input type="hidden" id="hdMemberList" runat="server" />
     <input type="hidden" id="hdTitle" runat="server" />
     <input type="hidden" id="hdAdvanceMsg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -13,6 +13,7 @@
         <asp:TemplateColumn><ItemTemplate><%# getPermission(Container.DataItem) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
+    <a href="PermissionTree.aspx?Type=1&amp;OwnerId=<%= Request["GroupID"] %>&amp;GroupClass=<%= GroupClass %>" target="_blank">授权</a>
   </form>
 </body>
 </html>

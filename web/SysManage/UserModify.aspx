@@ -20,7 +20,7 @@
     <asp:TextBox id="txtupwd" runat="server" />
     <asp:RangeValidator id="Rangevalidator1" runat="server" ControlToValidate="txFrenquencyValue" MinimumValue="1" MaximumValue="2147483647" Type="Integer" />
     <asp:CheckBox id="Checkbox3" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RadioButton id="rdbAccountLogin" runat="server" GroupName="LoginType" />
     <asp:RadioButton id="rdbMobileLogin" runat="server" GroupName="LoginType" />
     <asp:Label id="lblPassword" runat="server" />

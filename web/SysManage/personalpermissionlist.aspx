@@ -12,6 +12,7 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="name" />
+        <asp:TemplateColumn><ItemTemplate><a href="#" onclick="window.open('UserPermissionRangeViewer.aspx?PermissionID=<%# Eval("ID") %>&PositionID=' + document.getElementById('ddlSelectedPosition').value); return false;">范围</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:DropDownList id="ddlSelectedPosition" runat="server" />

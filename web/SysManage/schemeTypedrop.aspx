@@ -12,7 +12,7 @@
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <asp:Literal id="ltQuestionInfo" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

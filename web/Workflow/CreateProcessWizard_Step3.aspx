@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnLast" runat="server" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:DropDownList id="ddlServiceList" runat="server" />
     <erp:KDErpButton id="imgBtnNext" runat="server" />
     <asp:TextBox id="txtStep" runat="server" />

@@ -20,7 +20,7 @@
     <asp:Label id="lblMessage" runat="server" />
     <asp:Label id="labCodeMsg" runat="server" />
     <erp:KDErpButton id="imgBtnNext" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtProcessDescribe" runat="server" />
   </form>
 </body>

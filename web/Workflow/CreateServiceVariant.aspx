@@ -23,7 +23,7 @@
     <asp:TextBox id="DefaultValue" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:CheckBox id="checked_flag" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="VariantName" />
     <input type="hidden" id="hdStatus" runat="server" />
   </form>

@@ -13,7 +13,7 @@
     <erp:KDErpButton id="btnCancel" runat="server" />
     <asp:ListBox id="lbxActive" runat="server" />
     <erp:KDTextBox id="txtAct" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
     <kd:KDTreeView id="tvwRefObject" runat="server" />
     <kd:KDTreeView id="tvwFunction" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="HiddenFormula" runat="server" />
     <input type="hidden" id="hdNameIDXml" runat="server" />
   </form>

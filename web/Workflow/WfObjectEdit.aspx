@@ -17,7 +17,7 @@
     <erp:KDErpButton id="btOK" runat="server" />
     <asp:CheckBox id="chkContinue" runat="server" />
     <erp:KDErpButton id="btCancel" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -27,7 +27,7 @@
     <erp:KDDatePicker id="validTo" runat="server" />
     <script>
       function f_CopyFinished(id) { window.returnValue = id; window.close(); }
-      <asp:Literal id="ltScript" runat="server" />
+      <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     </script>
   </form>
 </body>
