@@ -61,7 +61,9 @@ namespace HrWebUIV92
 				"招聘参数", "SysManage/SystemSettings.aspx?Type=recruit", "假期参数", "SysManage/SystemSettings.aspx?Type=attendance", "工资参数", "SysManage/SystemSettings.aspx?Type=pay",
 				"报表分类", "SysManage/SystemSettings.aspx?Type=schemetype", "工作台参数", "SysManage/SystemSettings.aspx?Type=workbench", "系统升级", "SysManage/SystemSettings.aspx?Type=systemdataupdate",
 				"控制中心设置", "SysManage/CCFrame.aspx", "所有权限", "SysManage/PopedomView.aspx", "个人权限查看", "SysManage/personalpermissionlist.aspx", "个人用户管理", "SysManage/PersonalInfoChange.aspx" },
-			new string[] { "工作流", "流程定义", "Workflow/Default.aspx", "审批代理", "Workflow/wfProxyList.aspx" },
+			new string[] { "工作流", "流程定义", "Workflow/Default.aspx", "审批代理", "Workflow/wfProxyList.aspx", "流程服务", "Workflow/ProcessServiceList.aspx",
+				"流程定义表", "Workflow/WfProcDefListFrame.aspx", "流程实例表", "Workflow/WfTableProcessInstance.aspx", "任务表", "Workflow/WfTableRole.aspx",
+				"工作流日志", "Workflow/WfEventLog.aspx", "手工任务维护", "Workflow/WfTaskMaintainFrame.aspx" },
 			new string[] { "消息" }
 		};
 

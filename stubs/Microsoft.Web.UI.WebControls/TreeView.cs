@@ -1,6 +1,7 @@
 // Stand-in for the IE Web Controls (Microsoft.Web.UI.WebControls), which cannot be had here.
 // TreeView: nodes kept in view state, rendered as nested lists; a click on a node without a
-// NavigateUrl posts back its index ("0.2.1") and selects it, check boxes post their state.
+// NavigateUrl posts back its index ("0.2.1") and selects it, check boxes post their state; a node's
+// NodeData is readable on the client (attribute nodedata).
 using System;
 using System.Collections;
 using System.Collections.Specialized;
@@ -218,6 +219,8 @@ namespace Microsoft.Web.UI.WebControls
                     writer.AddAttribute(HtmlTextWriterAttribute.Href, Page.ClientScript.GetPostBackClientHyperlink(this, index));
                 }
                 if (!string.IsNullOrEmpty(node.ID)) writer.AddAttribute("nodeid", node.ID);
+                // 节点数据在客户端可读，如原控件的 NodeData 属性
+                if (!string.IsNullOrEmpty(node.NodeData)) writer.AddAttribute("nodedata", node.NodeData);
                 if (index == SelectedNodeIndex) writer.AddAttribute(HtmlTextWriterAttribute.Class, "selected");
                 writer.RenderBeginTag(HtmlTextWriterTag.A);
                 writer.WriteEncodedText(node.Text ?? string.Empty);

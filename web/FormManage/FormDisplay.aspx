@@ -17,6 +17,8 @@
 <body>
   <form id="Form1" runat="server">
     <hr:FormBuilder id="MyForm" runat="server" />
+    <a href="AccessoryUpload.aspx?ProcessInstanceId=<%= Request["ProcessInstanceId"] %>&amp;ToBeCreatedID=<%= Request["ToBeCreatedID"] %>" target="_blank">附件</a>
+    <a href="../Workflow/FormManage/FormPrint.aspx?ProcessInstanceId=<%= Request["ProcessInstanceId"] %>" target="_blank">审批记录</a>
   </form>
 </body>
 </html>

@@ -10,6 +10,14 @@
   <form id="Form1" runat="server">
     <erp:KDTreeView id="tvBusiType" runat="server" />
     <asp:Xml id="xmlProcDef" runat="server" />
+    <script type="text/javascript">
+      // 所选节点的 ID（节点 CID）
+      var selectedId = "";
+      document.onclick = function (e) { var l = e.target.closest("label[CID]"); if (l) { selectedId = l.getAttribute("CID"); if (window.f_selected) f_selected(selectedId); } };
+    </script>
+    <script type="text/javascript">
+      function f_selected(id) { if ("<%= Request["FromType"] %>" == "" && parent.frames["frmright"]) parent.frames["frmright"].location.href = "WfObjectMaintainList.aspx?businesstypeid=" + id; }
+    </script>
   </form>
 </body>
 </html>

@@ -11,14 +11,24 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <erp:KDErpButton id="imgBtnOk" runat="server" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <erp:KDErpButton id="imgBtnOk" runat="server" OnClientClick="return f_ok();" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="FResourceName" />
         <asp:BoundColumn DataField="FActivityDefName" />
+        <asp:TemplateColumn><ItemTemplate><input type="radio" name="rdActivity" value="<%# Eval("FActivityDefId") %>" /></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
+    <script type="text/javascript">
+      // 所选活动交给打开本页的审批表单
+      function f_ok() {
+        var r = document.querySelector("input[name=rdActivity]:checked");
+        if (r) opener.f_setBackActivity(r.value);
+        close();
+        return false;
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -14,10 +14,20 @@
       <Columns>
         <asp:BoundColumn DataField="ManagerType" />
         <asp:BoundColumn DataField="Manager" />
+        <asp:TemplateColumn><ItemTemplate><a href="#" onclick="f_manager('scglz', '<%# Eval("ManagerId") %>'); return false;">删除</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbRefresh" runat="server" />
     <input type="hidden" id="hdAllID" runat="server" />
+    <script type="text/javascript">
+      // 管理者由 ClientGetData 增加（zjglz）或删除（scglz）
+      function f_manager(source, ids, type) {
+        var x = new XMLHttpRequest();
+        x.open("POST", "ClientGetData.aspx?source=" + source + "&type=" + (type || "") + "&processid=<%= Request["processid"] %>", false);
+        x.send("<Managers>" + ids + "</Managers>");
+        __doPostBack("lbRefresh", "");
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -9,17 +9,17 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnLast" runat="server" />
-    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="close(); return false;" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:DropDownList id="ddlServiceList" runat="server" />
     <erp:KDErpButton id="imgBtnNext" runat="server" />
     <asp:TextBox id="txtStep" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtCode" runat="server" />
-    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="ddlServiceList" />
-    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="ddlServiceList" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtName" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtStep" />
     <asp:RequiredFieldValidator id="RequiredFieldValidatorCode" runat="server" ControlToValidate="txtCode" />
-    <asp:RangeValidator id="RangeValidator1" runat="server" ControlToValidate="ddlServiceList" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <asp:RangeValidator id="RangeValidator1" runat="server" ControlToValidate="txtStep" MinimumValue="1" MaximumValue="20" Type="Integer" />
     <input type="hidden" id="hdValidFrom" runat="server" />
     <input type="hidden" id="hdValidThru" runat="server" />
     <asp:TextBox id="txtProcessDesc" runat="server" />

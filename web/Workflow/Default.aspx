@@ -11,6 +11,10 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDTreeView id="treeview" runat="server" />
+    <iframe name="frmright"></iframe>
+    <script type="text/javascript">
+      if ("<%= IsNeedUpgrade %>" == "1") location.href = "../SysManage/SystemSettings.aspx?Type=systemdataupdate&update=workflow";
+    </script>
   </form>
 </body>
 </html>

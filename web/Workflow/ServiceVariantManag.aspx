@@ -15,6 +15,7 @@
         <asp:BoundColumn DataField="Name" />
         <asp:TemplateColumn><ItemTemplate><%# GetVariantType(Eval("DataType")) %></ItemTemplate></asp:TemplateColumn>
         <asp:BoundColumn DataField="IsAllowChange" />
+        <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkVariant" value="<%# Eval("ID") %>" /></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="service_ID" runat="server" />
@@ -24,6 +25,16 @@
     <asp:LinkButton id="lbCreate" runat="server" />
     <asp:LinkButton id="lbDelete" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
+    <a href="#" onclick="window.open('CreateServiceVariant.aspx?serviceId=<%= Request["ServiceId"] %>'); return false;">新建</a>
+    <a href="#" onclick="f_delete(); return false;">删除</a>
+    <script type="text/javascript">
+      function f_delete() {
+        var ids = [], boxes = document.getElementsByName("chkVariant");
+        for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].value);
+        document.getElementById("hdSelectedVariantIDs").value = ids.join(",");
+        __doPostBack("lbDelete", "");
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -7,7 +7,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <iframe name="tree" src="WFProxy_ProcessTree.aspx"></iframe>
+    <iframe name="content"></iframe>
   </form>
 </body>
 </html>

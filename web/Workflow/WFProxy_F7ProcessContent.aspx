@@ -17,10 +17,23 @@
         <asp:BoundColumn DataField="FCreateDate" />
         <asp:BoundColumn DataField="FDescription" />
         <asp:BoundColumn DataField="UseStatus" />
+        <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkProcess" value="<%# Eval("FProcessID") %>" /></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <erp:KDErpButton id="imgsure" runat="server" />
-    <erp:KDErpButton id="cancel" runat="server" />
+    <erp:KDErpButton id="imgsure" runat="server" OnClientClick="return f_sure();" />
+    <erp:KDErpButton id="cancel" runat="server" OnClientClick="top.close(); return false;" />
+    <script type="text/javascript">
+      // 所选流程交给代理编辑页（hidProcessIds 为 {"process":[{"id":…}]}），由其刷新流程列表
+      function f_sure() {
+        var list = [], boxes = document.getElementsByName("chkProcess");
+        for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) list.push({ id: boxes[i].value });
+        var w = top.opener;
+        w.document.getElementById("hidProcessIds").value = JSON.stringify({ process: list });
+        w.__doPostBack("btnPostBack", "");
+        top.close();
+        return false;
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -227,6 +227,9 @@
     <erp:KDIcon id="KdiconAddReturnCondition" runat="server" />
     <erp:KDIcon id="KdiconDeleteReturnCondition" runat="server" />
     <erp:KDF7Selector id="F7sSubflowBinding" runat="server" />
+    <a href="#" onclick="window.open('WfRelationList.aspx'); return false;">职员关系</a>
+    <a href="#" onclick="window.open('WfActExpressPerformer.aspx?PerformerType=activity'); return false;">条件判断处理人</a>
+    <iframe name="frmPara" src="WfProcGetParaList.aspx" style="display:none"></iframe>
   </form>
 </body>
 </html>

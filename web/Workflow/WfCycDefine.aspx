@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <erp:KDDropDownList id="TimeUnit" runat="server" />
     <erp:KDUpDown id="KDUpDownDay" runat="server" />
-    <erp:KDErpButton id="KDBtnSelectMonth" runat="server" />
+    <erp:KDErpButton id="KDBtnSelectMonth" runat="server" OnClientClick="window.open('WfSelectMonth.aspx'); return false;" />
     <erp:KDTextBox id="KDTextStartTime" runat="server" />
     <erp:KDErpButton id="KDBtnOk" runat="server" />
     <erp:KDErpButton id="KDBtnCancel" runat="server" />
@@ -41,7 +41,7 @@
     <asp:Label id="lblDay1" runat="server" />
     <asp:Label id="lblWeek" runat="server" />
     <asp:Label id="lblUserType" runat="server" />
-    <erp:KDButton id="KDBtnAdvance" runat="server" />
+    <erp:KDButton id="KDBtnAdvance" runat="server" OnClientClick="window.open('WfCycAdvance.aspx'); return false;" />
   </form>
 </body>
 </html>

@@ -11,6 +11,8 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
+    <a href="#" onclick="if (confirm('<%= IfClearEventLog %>')) { var d = frames['frmEdit'].document; d.getElementById('txtTableType').value = 'EventLog'; d.forms[0].submit(); } return false;">清空</a>
+    <iframe name="frmEdit" src="WfTableEdit.aspx" style="display:none"></iframe>
   </form>
 </body>
 </html>

@@ -19,6 +19,8 @@
         <erp:HeaderColumn />
       </erp:Header>
     </erp:KDXGrid>
+    <a href="WfObjectEdit.aspx?businesstypeid=<%= Request["businesstypeid"] %>" target="_blank">新增</a>
+    <a href="#" onclick="var id = document.getElementById('hdId').value; if (id) window.open('WfObjectEdit.aspx?businesstypeid=<%= Request["businesstypeid"] %>&id=' + id); return false;">修改</a>
   </form>
 </body>
 </html>

@@ -9,6 +9,9 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDToolBar id="KDtbrMenu" runat="server" />
+    <iframe name="frmToolBar" src="WfProcDefToolBar.aspx"></iframe>
+    <iframe name="frmCanvas" src="WfProcDefCanvas.aspx?action=<%= strAction %>&amp;sID=<%= strID %>"></iframe>
+    <iframe name="frmSave" src="WfProcDefSave.aspx" style="display:none"></iframe>
   </form>
 </body>
 </html>

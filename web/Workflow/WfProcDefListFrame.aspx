@@ -7,7 +7,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <iframe name="frmTree" src="BusiTypeTree.aspx?ProcessModelType=Wf"></iframe>
+    <iframe name="frmright" src="WfTableProcessDef.aspx"></iframe>
   </form>
 </body>
 </html>

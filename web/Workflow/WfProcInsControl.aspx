@@ -19,6 +19,18 @@
     <asp:Label id="lblInitiatorName" runat="server" />
     <erp:KDTextBox id="txtInitiatorName" runat="server" />
     <erp:KDToolBar id="KDToolBar" runat="server" />
+    <a href="#" onclick="f_change('terminated'); return false;">终止</a>
+    <a href="#" onclick="f_change('suspended'); return false;">挂起</a>
+    <a href="#" onclick="f_change('resume'); return false;">恢复</a>
+    <iframe name="frmState" src="WfInstanceStateChange.aspx" style="display:none"></iframe>
+    <script type="text/javascript">
+      function f_change(action) {
+        var d = frames["frmState"].document;
+        d.getElementById("txtInstanceType").value = "Process"; d.getElementById("txtAction").value = action;
+        d.getElementById("txtInstanceId").value = "<%= Request["itemId"] %>";
+        d.forms[0].submit();
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -58,10 +58,12 @@
       </erp:KDXGrid>
     </asp:Panel>
     <input type="hidden" id="Hidden1" runat="server" />
-    <erp:KDErpButton id="btnCyc" runat="server" />
+    <erp:KDErpButton id="btnCyc" runat="server" OnClientClick="window.open('WfCycDefine.aspx'); return false;" />
     <erp:KDErpButton id="btnVarSave" runat="server" />
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
+    <a href="#" onclick="window.open('SysDataTree.aspx'); return false;">系统数据</a>
+    <a href="#" onclick="window.open('BObjectFrame.aspx'); return false;">业务对象</a>
   </form>
 </body>
 </html>

@@ -7,7 +7,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <iframe name="frmTree" src="BusiTypeTree.aspx?FromType=ProcSelect&amp;ProcessModelType=<%= Request["ProcessModelType"] %>"></iframe>
+    <iframe name="frmButton" src="WfProcSelectButton.aspx"></iframe>
   </form>
 </body>
 </html>

@@ -12,6 +12,7 @@
     <asp:Button id="btnPostBack" runat="server" OnClick="btnPostBack_Click" />
     <asp:Button id="btnSave" runat="server" OnClick="btnSave_Click" />
     <input type="hidden" id="hidProcessIds" runat="server" />
+    <a href="#" onclick="window.open('WFProxy_DefProcessList.aspx'); return false;">选择流程</a>
     <input type="text" id="txtPrincipal" runat="server" />
     <img id="imgSearchPrincipalEmployee" runat="server" />
     <input type="hidden" id="hidPrincipalEmployee" runat="server" />

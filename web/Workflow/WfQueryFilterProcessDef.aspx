@@ -16,8 +16,21 @@
     <erp:KDDatePicker id="KDDatePickerCreationDateStart" runat="server" />
     <asp:Label id="LabelCreationDateEnd" runat="server" />
     <erp:KDDatePicker id="KDDatePickerCreationDateEnd" runat="server" />
-    <erp:KDErpButton id="KDButtonQuery" runat="server" />
-    <erp:KDErpButton id="KDButtonQuit" runat="server" />
+    <erp:KDErpButton id="KDButtonQuery" runat="server" OnClientClick="return f_query();" />
+    <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="close(); return false;" />
+    <script type="text/javascript">
+      // 所填条件组成 QueryFilterCondition，交给打开本页的表重新查询
+      function f_query() {
+        var c = [], v;
+        v = document.getElementById("KDTextBoxProcessName").value.replace(/'/g, "''"); if (v) c.push("FProcessName like N'%" + v + "%'");
+        v = document.getElementById("KDTextBoxProcessDesc").value.replace(/'/g, "''"); if (v) c.push("FProcessVerDesc like N'%" + v + "%'");
+        v = document.getElementById("KDDatePickerCreationDateStart").value.replace(/'/g, "''"); if (v) c.push("FCreationDate >= '" + v + "'");
+        v = document.getElementById("KDDatePickerCreationDateEnd").value.replace(/'/g, "''"); if (v) c.push("FCreationDate <= '" + v + "'");
+        opener.location.href = "WfTableProcessDef.aspx?QueryFilterCondition=" + encodeURIComponent(c.join(" and "));
+        close();
+        return false;
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -9,6 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <hrp:HRPrint id="myLedger" runat="server" />
+    <a href="#" onclick="window.open('BASE/workflow/WfQueryFilterRole.aspx'); return false;">过滤</a>
   </form>
 </body>
 </html>

@@ -7,7 +7,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <iframe name="frmTree" src="WfTaskTree.aspx?actType=<%= Request["actType"] %>"></iframe>
+    <iframe name="frmList"></iframe>
   </form>
 </body>
 </html>

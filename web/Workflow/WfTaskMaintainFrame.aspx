@@ -7,7 +7,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    <iframe name="frmTree" src="WfTaskMaintainTree.aspx"></iframe>
+    <iframe name="frmList"></iframe>
   </form>
 </body>
 </html>

@@ -21,7 +21,8 @@
     <erp:KDErpButton id="btCancel" runat="server" />
     <asp:Label id="lblLabel" runat="server" />
     <asp:Label id="lblComment" runat="server" />
-    <erp:KDErpButton id="btScriptTransCond" runat="server" />
+    <erp:KDErpButton id="btScriptTransCond" runat="server" OnClientClick="window.open('WfExpressionEditFrame.aspx'); return false;" />
+    <a href="#" onclick="window.open('WfTransVarTree.aspx'); return false;">变量</a>
     <erp:KDTextBox id="txtLabel" runat="server" />
     <erp:KDTextBox id="txtComment" runat="server" />
     <erp:KDXGrid id="XGridCondition" runat="server">

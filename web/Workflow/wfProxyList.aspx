@@ -24,6 +24,13 @@
         <asp:BoundColumn DataField="FCreateDate" />
         <asp:BoundColumn DataField="FAccount" />
         <asp:BoundColumn DataField="FNote" />
+        <asp:TemplateColumn><ItemTemplate>
+          <a href="WfProxyEdit.aspx?Id=<%# Eval("FID") %>" target="_blank">修改</a>
+          <a href="WfProxyEdit.aspx?operate=copy&amp;Id=<%# Eval("FID") %>" target="_blank">复制</a>
+          <a href="wfProxyList.aspx?action=updatestatus&amp;status=Enabled&amp;id=<%# Eval("FID") %>">启用</a>
+          <a href="wfProxyList.aspx?action=updatestatus&amp;status=Disabled&amp;id=<%# Eval("FID") %>">停用</a>
+          <a href="wfProxyList.aspx?action=delete&amp;id=<%# Eval("FID") %>">删除</a>
+        </ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <uc1:framebase id="MyBanner1" runat="server" />
@@ -33,6 +40,7 @@
     <input type="hidden" id="hdSort" runat="server" />
     <input type="hidden" id="hdSelectedIds" runat="server" />
     <asp:Button id="lbQuery" runat="server" OnClick="lbQuery_Click" />
+    <a href="WfProxyEdit.aspx" target="_blank">新增</a>
   </form>
 </body>
 </html>

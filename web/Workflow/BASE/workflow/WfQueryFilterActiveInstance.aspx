@@ -24,8 +24,21 @@
     <erp:KDDatePicker id="KDDatePickerCompletedDateTimeEnd" runat="server" />
     <asp:Label id="LabelInitiator" runat="server" />
     <erp:KDTextBox id="KDTextBoxInitiator" runat="server" />
-    <erp:KDErpButton id="KDButtonQuery" runat="server" />
-    <erp:KDErpButton id="KDButtonQuit" runat="server" />
+    <erp:KDErpButton id="KDButtonQuery" runat="server" OnClientClick="return f_query();" />
+    <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="close(); return false;" />
+    <script type="text/javascript">
+      // 所填条件组成 QueryFilterCondition，交给打开本页的表重新查询
+      function f_query() {
+        var c = [], v;
+        v = document.getElementById("KDTextBoxName").value.replace(/'/g, "''"); if (v) c.push("a.FProcessInstName like N'%" + v + "%'");
+        v = document.getElementById("KDDropDownListState").value.replace(/'/g, "''"); if (v) c.push("a.FState = '" + v + "'");
+        v = document.getElementById("KDDatePickerCreationTimeStart").value.replace(/'/g, "''"); if (v) c.push("a.FCreationTime >= '" + v + "'");
+        v = document.getElementById("KDDatePickerCreationTimeEnd").value.replace(/'/g, "''"); if (v) c.push("a.FCreationTime <= '" + v + "'");
+        opener.location.href = "../../WfTableActiveInstance.aspx?QueryFilterCondition=" + encodeURIComponent(c.join(" and "));
+        close();
+        return false;
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -28,8 +28,21 @@
     <erp:KDDatePicker id="KDDatePickerCompleteDateTimeEnd" runat="server" />
     <erp:KDTextBox id="KDTextBoxProcessDef" runat="server" />
     <erp:KDDatePicker id="KDDatePickerFromDateTimeEnd" runat="server" />
-    <erp:KDErpButton id="KDButtonQuery" runat="server" />
-    <erp:KDErpButton id="KDButtonQuit" runat="server" />
+    <erp:KDErpButton id="KDButtonQuery" runat="server" OnClientClick="return f_query();" />
+    <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="close(); return false;" />
+    <script type="text/javascript">
+      // 所填条件组成 QueryFilterCondition，交给打开本页的表重新查询
+      function f_query() {
+        var c = [], v;
+        v = document.getElementById("KDTextBoxResource").value.replace(/'/g, "''"); if (v) c.push("FResourceName like N'%" + v + "%'");
+        v = document.getElementById("KDTextBoxActivityDef").value.replace(/'/g, "''"); if (v) c.push("FActivityDefName like N'%" + v + "%'");
+        v = document.getElementById("KDTextBoxProcessDef").value.replace(/'/g, "''"); if (v) c.push("FProcessDefName like N'%" + v + "%'");
+        v = document.getElementById("KDDropDownListStatus").value.replace(/'/g, "''"); if (v) c.push("FStatus = '" + v + "'");
+        opener.location.href = "../../WfTableRole.aspx?QueryFilterCondition=" + encodeURIComponent(c.join(" and "));
+        close();
+        return false;
+      }
+    </script>
   </form>
 </body>
 </html>
