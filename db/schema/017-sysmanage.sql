@@ -54,3 +54,15 @@ create or replace view v_HR_HRUsersList as
     left join ORG_Position_Employee PE on PE.EmID = E.EM_ID and PE.IsPrimary = 1
     left join ORG_Position P on P.ID = PE.PositionID left join ORG_Unit O on O.ID = P.UnitID
   where U.Deleted = false;
+-- The K3 platform's list of the tables that refer to its objects, which user deletion reads
+-- (User.IsExistBusinessDataByUser, ...InHR: a user, FObjectType -1, FItemClassID 0, is in use when a
+-- listed table's column holds his K3 user ID). Inferred: no table of this program is listed, so a user
+-- with no employee is deleted unless the list names a table.
+create table if not exists t_Base_ObjectInUsed (FObjectType int, FItemClassID int, FSystemType int, FOrder int,
+  FTable varchar(100), FColumn varchar(100), FDescription varchar(255));
+-- A position's rights (V_PositionRight: PositionID, RightID; Position.GetPermissions, Employee.GetPermissions,
+-- Right.IsUserHasRight): its own (HRMS_PositionRight) and those of the right groups it is a member of, the two
+-- that Right's position-right count unites (inferred).
+create or replace view V_PositionRight as
+  select PositionID, RightID from HRMS_PositionRight
+  union select A.PositionID, B.RightID from HRMS_RightGroup_Position A inner join HRMS_RightGroup_Right B on A.GroupID = B.GroupID;

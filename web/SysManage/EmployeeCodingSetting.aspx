@@ -17,12 +17,24 @@
       <asp:TableRow><asp:TableCell /><asp:TableCell /></asp:TableRow>
       <asp:TableRow><asp:TableCell /><asp:TableCell /></asp:TableRow>
     </asp:Table>
-    <asp:Literal id="message" runat="server" />
+    <script type="text/javascript"><asp:Literal id="message" runat="server" /></script>
     <input type="hidden" id="setUseGenValue" runat="server" />
     <input type="hidden" id="clearFlag" runat="server" />
     <asp:Label id="state" runat="server" />
     <asp:RadioButtonList id="rd_selected" runat="server" />
     <asp:CheckBox id="ckbReInPosSystemRule" runat="server" />
+    <a href="#" onclick="f_setUseGen(); return false;">启用并生成职员代码</a>
+    <a href="#" onclick="document.getElementById('setUseGenValue').value = '0'; __doPostBack('lbSetUseGen', ''); return false;">禁用</a>
+    <script type="text/javascript">
+      // 按所选规则（系统默认 1，用户自定义 2）启用代码生成器
+      function f_setUseGen() {
+        var r = document.querySelector("input[name=rd_selected]:checked");
+        if (!r) return;
+        document.getElementById("setUseGenValue").value = String(Number(r.value) + 1);
+        document.getElementById("clearFlag").value = "0";
+        __doPostBack("lbSetUseGen", "");
+      }
+    </script>
   </form>
 </body>
 </html>

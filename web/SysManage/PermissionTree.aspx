@@ -9,13 +9,27 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtn1" runat="server" />
-    <erp:KDErpButton id="imgBtn2" runat="server" />
+    <erp:KDErpButton id="imgBtn1" runat="server" OnClientClick="return f_sure();" />
+    <erp:KDErpButton id="imgBtn2" runat="server" OnClientClick="close(); return false;" />
     <ie:TreeView id="treeView" runat="server" />
     <input type="hidden" id="hdUserSelectedItems" runat="server" />
     <input type="hidden" id="hdSeletedItems" runat="server" />
     <asp:LinkButton id="lkbUpdate" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript">
+      // 勾选框所在节点的权限 ID（节点数据）；已有的权限（hdSeletedItems）先勾上，确定时所勾的交给 lkbUpdate 保存
+      function f_right(box) { var a = box.parentNode.querySelector(":scope > a"); return a ? a.getAttribute("nodedata") : ""; }
+      var boxes = document.querySelectorAll("li > input[type=checkbox]");
+      var owned = "," + document.getElementById("hdSeletedItems").value.toLowerCase() + ",";
+      for (var i = 0; i < boxes.length; i++) if (owned.indexOf("," + f_right(boxes[i]).toLowerCase() + ",") >= 0) boxes[i].checked = true;
+      function f_sure() {
+        var ids = [];
+        for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(f_right(boxes[i]));
+        document.getElementById("hdUserSelectedItems").value = ids.join(",");
+        __doPostBack("lkbUpdate", "");
+        return false;
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><%# Eval("name") %></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn><ItemTemplate>
           <a href="PositionRangeView.aspx?Type=0&amp;PositionID=<%# m_positionID %>&amp;RightID=<%# Eval("ID") %>" target="_blank">范围</a>
           <a href="PositionFunctionDrop.aspx?PositionID=<%# m_positionID %>&amp;DeleteItemsID=<%# Eval("ID") %>" target="_blank">删除</a>

@@ -29,6 +29,11 @@
     <asp:TextBox id="txtAdminEmail" runat="server" />
     <asp:CheckBox id="ckToMail" runat="server" />
     <asp:LinkButton id="lbsave" runat="server" />
+    <script type="text/javascript">
+      // 代码写入的答复：发到邮件而没有系统管理员邮箱时（推断的提示），保存成功时
+      function f_alert() { alert("消息和任务发送到邮件时，须填写系统管理员的邮箱！"); }
+      function f_savesucceed() { alert("保存成功！"); }
+    </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RegularExpressionValidator id="emailFamatValidate" runat="server" ControlToValidate="txtAdminEmail" />
     <asp:CheckBox id="ckIsMailDisplayLink" runat="server" />

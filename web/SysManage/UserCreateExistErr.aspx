@@ -7,7 +7,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-
+    用户名已经存在：<%= Server.HtmlEncode(Request["Account"]) %>
+    <a href="UserCreate.aspx?Account=<%= Server.UrlEncode(Request["Account"]) %>">返回</a>
   </form>
 </body>
 </html>

@@ -8,6 +8,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
+    权限组名已经存在：<%= Server.HtmlEncode(Request["GroupName"]) %>
+    <a href="UserGroupCreate.aspx?GroupName=<%= Server.UrlEncode(Request["GroupName"]) %>">返回</a>
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
   </form>
 </body>

@@ -18,6 +18,10 @@
     <input type="hidden" id="hdMemberList" runat="server" />
     <input type="hidden" id="hdTitle" runat="server" />
     <input type="hidden" id="hdAdvanceMsg" runat="server" />
+    <script type="text/javascript">
+      // 代码写入的答复：未能加入的职位（标题与详细）
+      function f_showMsg() { alert(document.getElementById("hdTitle").value + "\n" + document.getElementById("hdAdvanceMsg").value); }
+    </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
