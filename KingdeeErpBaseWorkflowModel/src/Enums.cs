@@ -30,13 +30,13 @@ namespace Kingdee.Erp.Base.Workflow.Model
 		Paythrough = 6
 	}
 
-	/// <summary>活动的开始、完成方式 (StartMode / FinishMode)</summary>
+	/// <summary>活动的开始、完成方式 (StartMode / FinishMode)：XPDL 的 StartMode/Manual 为 Assisted，引擎让这种活动等人开始</summary>
 	public enum AutomationMode
 	{
 		Automatic = 0,
 		Assisted = 1,
-		/// <summary>XPDL 的 StartMode/Manual，页面以此名称称呼 Assisted</summary>
-		Manual = Assisted
+		/// <summary>页面（表单项的活动列表、流程升级给表单项授权的活动）不列的方式，不是 Assisted：人工活动要列出（推断）</summary>
+		Manual = 2
 	}
 
 	/// <summary>

@@ -12,11 +12,11 @@
     最多 <input type="text" id="txtMaxReturn" value="500" />
     日期从 <input type="text" id="txtFrom" /> 到 <input type="text" id="txtTo" />
     来源 <input type="text" id="txtSource" />
-    <input type="checkbox" name="chkType" value="1" />错误
-    <input type="checkbox" name="chkType" value="2" />警告
-    <input type="checkbox" name="chkType" value="4" />信息
-    <input type="checkbox" name="chkType" value="8" />成功审计
-    <input type="checkbox" name="chkType" value="16" />失败审计
+    <input type="checkbox" name="chkType" value="1" checked="checked" />错误
+    <input type="checkbox" name="chkType" value="2" checked="checked" />警告
+    <input type="checkbox" name="chkType" value="4" checked="checked" />信息
+    <input type="checkbox" name="chkType" value="8" checked="checked" />成功审计
+    <input type="checkbox" name="chkType" value="16" checked="checked" />失败审计
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="return f_sure();" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
     <script type="text/javascript">

@@ -8,9 +8,25 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btnStart" runat="server" />
-    <erp:KDErpButton id="btnExit" runat="server" />
+    <erp:KDErpButton id="btnStart" runat="server" OnClientClick="return f_release();" />
+    <erp:KDErpButton id="btnExit" runat="server" OnClientClick="close(); return false;" />
     <erp:KDTextBox id="txtInfor" runat="server" />
+    <script type="text/javascript">
+      // 待发布的流程（procIdArray，本页代码写出）逐个由 defWebService 的 Release 发布，结果写入信息框
+      function f_release() {
+        var info = document.getElementById("txtInfor"), text = "<%= Ready %>\n";
+        for (var i = 0; i < procIdArray.length; i++) {
+          var x = new XMLHttpRequest();
+          x.open("POST", "defWebService.asmx/Release", false);
+          x.setRequestHeader("Content-Type", "application/x-www-form-urlencoded");
+          x.send("sProcID=" + encodeURIComponent(procIdArray[i]) + "&bRelease=true");
+          var result = (x.responseXML && x.responseXML.documentElement) ? x.responseXML.documentElement.textContent : x.responseText;
+          text += procNameArray[i] + " " + (result == "true" ? "<%= Succeed %>" : "<%= Failed %>" + " " + result) + "\n";
+        }
+        info.value = text + "<%= Over %>";
+        return false;
+      }
+    </script>
   </form>
 </body>
 </html>

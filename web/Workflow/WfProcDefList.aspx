@@ -41,7 +41,7 @@
     <a href="#" onclick="f_open('WfApproveOptionRight.aspx?processId={id}'); return false;">审批意见查看</a>
     <a href="#" onclick="f_open('WfExpressionEditFrame.aspx?processdefid={id}'); return false;">表达式</a>
     <a href="#" onclick="f_open('WfTableActiveInstance.aspx?processid={id}'); return false;">流程实例</a>
-    <a href="#" onclick="f_open('../FormManage/FormRander.aspx?ServiceID=' + serviceId + '&ProcessID={id}'); return false;">填写表单</a>
+    <a href="#" onclick="f_open('../FormManage/FormRander.aspx?isStarter=true&ServiceID=' + serviceId + '&ProcessID={id}'); return false;">填写表单</a>
   </form>
 </body>
 </html>

@@ -139,10 +139,19 @@ namespace Kingdee.ERP.HRMS.Human
         }
 
         /// <summary>
-        /// 通用业务的表单数据随流程实例保存（Wf_ProcessInstances），不另存
+        /// 通用业务的表单数据随流程实例保存（Wf_ProcessInstances）；业务导入了数据字典的，另在业务表中记下业务对象
+        /// （ID 为业务对象ID，EM_ID 为流程对象职员）：流程发起时引擎从业务表读业务对象，通过或删除时处理的也是这一行（推断）
         /// </summary>
         public virtual void TempSaveData(ProcessInstance instance, IProcessData data, Guid bizObjId)
         {
+            if (m_service == null || m_service.Table == null)
+            {
+                return;
+            }
+            string tableName = m_service.Table.SchemaData.TableName;
+            DbUtils.RunCommand("DELETE FROM " + tableName + " WHERE ID = ?", DbUtils.MakeGuidInParam("ID", bizObjId));
+            DbUtils.RunCommand("INSERT INTO " + tableName + " (ID, EM_ID) VALUES (?, ?)", DbUtils.MakeGuidInParam("ID", bizObjId),
+                DbUtils.MakeGuidInParam("EM_ID", GetProcessEmpID(new Guid(data.ProcessId), data)));
         }
 
         public virtual string EmployeeName

@@ -324,13 +324,13 @@ namespace Kingdee.ERP.HRMS.Human
 
         #region 维护
         /// <summary>
-        /// 建立自定义业务（不走工作流，非内置）
+        /// 建立自定义业务（非内置）：流程业务页建立的业务走工作流（IsUseWorkflow 1），流程业务列表与流程定义树只列走工作流的业务（推断）
         /// </summary>
         public Service CreateService(string name, string description, int type)
         {
             Guid id = Guid.NewGuid();
             DbUtils.RunCommand(@"INSERT INTO HRMS_Services (ID, Name, Description, IsUseWorkflow, IsBuildIn, HandlerID, FTopClassID)
-                    VALUES (?, ?, ?, 0, 0, 0, ?)",
+                    VALUES (?, ?, ?, 1, 0, 0, ?)",
                 DbUtils.MakeGuidInParam("ID", id), DbUtils.MakeNVarCharInParam("Name", name, 100),
                 DbUtils.MakeNVarCharInParam("Description", description, 500), DbUtils.MakeInt32InParam("FTopClassID", type));
             return GetService(id);

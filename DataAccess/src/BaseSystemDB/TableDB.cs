@@ -109,7 +109,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.BaseSystemDB
 		{
 			DbUtils.RunCommand("CREATE TABLE " + sysname + " (ID uuid PRIMARY KEY)");
 			Guid id = RegisteTable(tablename, sysname);
-			InsertField(Guid.NewGuid(), id, "ID", "ID", "UniqueIdentifier", 16, "", false, 0, 0, "");
+			Guid keyId = Guid.NewGuid();
+			InsertField(keyId, id, "ID", "ID", "UniqueIdentifier", 16, "", false, 0, 0, "");
+			// 表的主键字段（HRMS_Tables.PrimaryKeyID），如业务的操作查询（ServiceDB.GetServiceOperate）所读
+			DbUtils.RunCommand("UPDATE HRMS_Tables SET PrimaryKeyID = ? WHERE ID = ?", P("PrimaryKeyID", keyId), P("ID", id));
 			return id;
 		}
 

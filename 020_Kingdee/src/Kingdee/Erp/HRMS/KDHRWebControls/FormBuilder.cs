@@ -378,6 +378,11 @@ namespace Kingdee.ERP.HRMS.KDHRWebControls
                 {
                     html.Append("<input type=\"button\" value=\"提交\" onclick=\"__doPostBack('agreeTo','')\" />");
                 }
+                else if (ProcessInstanceID != Guid.Empty)
+                {
+                    // 在流程中（如打回后）重新填写的表单：页面的 restart 重新提交
+                    html.Append("<input type=\"button\" value=\"提交\" onclick=\"__doPostBack('restart','')\" />");
+                }
                 html.Append("<input type=\"button\" value=\"保存\" onclick=\"__doPostBack('save','')\" />");
                 html.Append("</div>");
             }

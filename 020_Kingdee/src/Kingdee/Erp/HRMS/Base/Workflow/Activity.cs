@@ -45,7 +45,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 		}
 
 		/// <summary>
-		/// 后继活动：本活动的转移所到的活动（按定义顺序）
+		/// 后继活动：本活动的转移所到的活动（按定义顺序）；不回到本活动就到不了结束的（如审批打回所到的活动）不算（推断）
 		/// </summary>
 		public ActivityCollection PostActivities
 		{
@@ -55,13 +55,37 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
 				foreach (Transition transition in m_definition.OutgoingTransitions)
 				{
 					Activity activity = m_process.Activities[transition.To];
-					if (activity != null && !activities.Contains(activity))
+					if (activity != null && !activities.Contains(activity) && ReachesEnd(transition.ToActivity, new Hashtable()))
 					{
 						activities.Add(activity);
 					}
 				}
 				return activities;
 			}
+		}
+
+		/// <summary>
+		/// 从某活动不经过本活动能否到达一个结束活动（没有外出转移的活动）
+		/// </summary>
+		private bool ReachesEnd(Kingdee.Erp.Base.Workflow.Model.Activity from, Hashtable seen)
+		{
+			if (from == null || from == m_definition || seen.Contains(from.Id))
+			{
+				return false;
+			}
+			if (from.OutgoingTransitions.Count == 0)
+			{
+				return true;
+			}
+			seen[from.Id] = true;
+			foreach (Transition transition in from.OutgoingTransitions)
+			{
+				if (ReachesEnd(transition.ToActivity, seen))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		internal Kingdee.Erp.Base.Workflow.Model.Activity Definition
