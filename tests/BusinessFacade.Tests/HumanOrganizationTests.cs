@@ -81,7 +81,7 @@ namespace BusinessFacade.Tests
             Service service = factory.CreateService(name, "说明", 0);
             Assert.True(factory.Exists(name));
             Assert.False(factory.Exists(service.ID, name));
-            Assert.Equal(0, service.IsUseWorkflow);
+            Assert.Equal(1, service.IsUseWorkflow);
             Assert.False(service.IsBuildIn);
 
             factory.SetIsUseWorkFlow(service, ServiceOperationType.Both);

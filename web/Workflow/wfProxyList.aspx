@@ -27,9 +27,9 @@
         <asp:TemplateColumn><ItemTemplate>
           <a href="WfProxyEdit.aspx?Id=<%# Eval("FID") %>" target="_blank">修改</a>
           <a href="WfProxyEdit.aspx?operate=copy&amp;Id=<%# Eval("FID") %>" target="_blank">复制</a>
-          <a href="wfProxyList.aspx?action=updatestatus&amp;status=Enabled&amp;id=<%# Eval("FID") %>">启用</a>
-          <a href="wfProxyList.aspx?action=updatestatus&amp;status=Disabled&amp;id=<%# Eval("FID") %>">停用</a>
-          <a href="wfProxyList.aspx?action=delete&amp;id=<%# Eval("FID") %>">删除</a>
+          <a href="wfProxyList.aspx?action=updatestatus&amp;status=Enabled&amp;id=<%# Eval("FID") %>" onclick="return f_check('CheckChangeToEnable', '<%# Eval("FID") %>');">启用</a>
+          <a href="wfProxyList.aspx?action=updatestatus&amp;status=Disabled&amp;id=<%# Eval("FID") %>" onclick="return f_check('CheckChangeToDisable', '<%# Eval("FID") %>');">停用</a>
+          <a href="wfProxyList.aspx?action=delete&amp;id=<%# Eval("FID") %>" onclick="return f_check('CheckDelete', '<%# Eval("FID") %>');">删除</a>
         </ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
@@ -41,6 +41,18 @@
     <input type="hidden" id="hdSelectedIds" runat="server" />
     <asp:Button id="lbQuery" runat="server" OnClick="lbQuery_Click" />
     <a href="WfProxyEdit.aspx" target="_blank">新增</a>
+    <script type="text/javascript">
+      // 启用、停用、删除前由本页的检查方法（WebMethod）判断所选代理能否如此处理，不能的显示其原因
+      function f_check(method, id) {
+        var x = new XMLHttpRequest();
+        x.open("POST", "wfProxyList.aspx/" + method, false);
+        x.setRequestHeader("Content-Type", "application/json; charset=utf-8");
+        x.send(JSON.stringify({ strIDs: id + "," }));
+        var result = JSON.parse(JSON.parse(x.responseText).d)[0];
+        if (!result.result) alert(result.message);
+        return result.result;
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -80,7 +80,7 @@ namespace HRWebUI.FormManage
         {
             if (processInstId != null) //需要进行流程图的刷新
             {
-                string script = "../workflow/WfProcInsWatch.aspx?src=mysrv&sProcID=" + this.Request["ProcessID"]
+                string script = "../Workflow/WfProcInsWatch.aspx?src=mysrv&sProcID=" + this.Request["ProcessID"]
                                 + "&sProcInsID=" + processInstId;
                 if (this.Request["emid"] != null || this.Request["interviewid"] != null || IsLoginFromPortal)
                 {

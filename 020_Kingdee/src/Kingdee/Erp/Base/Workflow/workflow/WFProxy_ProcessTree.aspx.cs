@@ -75,7 +75,7 @@ namespace Kingdee.Erp.Base.Workflow.workflow
                 // The root URL ends in "svcid=". Each child appends its ID and a comma, so the
                 // root opens the content for all of its children, e.g. "svcid=id1,id2,". With no
                 // children the list stays empty.
-                node.NavigateUrl = "../workflow/WFProxy_F7ProcessContent.aspx?type="
+                node.NavigateUrl = "../Workflow/WFProxy_F7ProcessContent.aspx?type="
                     + type.ToString() + "&svcid=";
                 kdtreeview.Nodes.Add(node);
 
@@ -93,7 +93,7 @@ namespace Kingdee.Erp.Base.Workflow.workflow
                             solutionNode.Text = row["name"].ToString();
                             solutionNode.ID = row["Id"].ToString();
                             solutionNode.LeafImageUrl = "../images/tree-task.gif";
-                            solutionNode.NavigateUrl = "../workflow/WFProxy_F7ProcessContent.aspx?type="
+                            solutionNode.NavigateUrl = "../Workflow/WFProxy_F7ProcessContent.aspx?type="
                                 + ProcessType.APP.ToString() + "&svcid=" + solutionNode.ID;
                             solutionNode.Target = "content";
                             node.Nodes.Add(solutionNode);
@@ -125,7 +125,7 @@ namespace Kingdee.Erp.Base.Workflow.workflow
                 node.Text = service.Name;
                 node.ID = service.ID.ToString();
                 node.NodeData = service.ID.ToString();
-                node.NavigateUrl = "../workflow/WFProxy_F7ProcessContent.aspx?type="
+                node.NavigateUrl = "../Workflow/WFProxy_F7ProcessContent.aspx?type="
                     + type.ToString() + "&svcid=" + node.ID;
                 node.LeafImageUrl = "../images/tree-task.gif";
                 node.Target = "content";
