@@ -1,6 +1,7 @@
 // Stand-in for the IE Web Controls (Microsoft.Web.UI.WebControls), which cannot be had here.
 // TreeView: nodes kept in view state, rendered as nested lists; a click on a node without a
-// NavigateUrl posts back its index ("0.2.1") and selects it, check boxes post their state.
+// NavigateUrl posts back its index ("0.2.1") and selects it, check boxes post their state; a node's
+// NodeData is readable on the client (attribute nodedata).
 using System;
 using System.Collections;
 using System.Collections.Specialized;

@@ -8,8 +8,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_save" runat="server" />
-    <erp:KDErpButton id="btn_close" runat="server" />
+    <erp:KDErpButton id="btn_save" runat="server" OnClientClick="__doPostBack('lbSave', ''); return false;" />
+    <erp:KDErpButton id="btn_close" runat="server" OnClientClick="close(); return false;" />
     <asp:DropDownList id="drpVariant" runat="server">
       <asp:ListItem Value="13" />
       <asp:ListItem Value="14" />
@@ -23,7 +23,7 @@
     <asp:TextBox id="DefaultValue" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:CheckBox id="checked_flag" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="VariantName" />
     <input type="hidden" id="hdStatus" runat="server" />
   </form>
