@@ -12,6 +12,7 @@
     <input type="hidden" id="CompanyCode" runat="server" />
     <a href="TrainPlanList.aspx">培训规划管理</a>
     <a href="TrainActivityList.aspx">培训活动管理</a>
+    <a href="TrainActivitySumarryList.aspx">培训活动总结管理</a>
     <a href="TrainActivityMsgList.aspx">培训信息发布管理</a>
     <a href="EmpTrainNoteList.aspx">培训记录</a>
     <a href="SuggestionList.aspx">培训建议管理</a>

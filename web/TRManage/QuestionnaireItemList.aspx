@@ -10,21 +10,24 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <a href="QuestionnaireItemEdit.aspx?qid=<%= qid.Value %>">新建</a>
     <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Name" />
         <asp:BoundColumn DataField="Number" />
         <asp:BoundColumn DataField="QuestionPointName" />
         <asp:BoundColumn DataField="Score" />
-        <asp:TemplateColumn><ItemTemplate><a href="QuestionnaireItemEdit.aspx?qid=<%# Eval("QnID") %>&amp;qiid=<%# Eval("ID") %>">修改</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="qid" runat="server" />
     <input type="hidden" id="selectedids" runat="server" />
-    <asp:LinkButton id="LinkDelete" runat="server" />
+    <asp:LinkButton id="LinkDelete" runat="server" Text="删除" />
     <input type="hidden" id="usedstatus" runat="server" />
     <input type="hidden" id="condi" runat="server" />
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
+    <a href="#" onclick="open('QuestionnaireItemEdit.aspx?qid=' + qid.value)">新增</a>
+    <a href="#" onclick="open('QuestionnaireItemEdit.aspx?qid=' + qid.value + '&amp;qiid=' + itemid)">修改</a>
+    <a href="#" onclick="open('QuestionnaireItemEdit.aspx?view=true&amp;qid=' + qid.value + '&amp;qiid=' + itemid)">查看</a>
+    <a href="#" onclick="location.href = 'QuestionnaireList2.aspx?condi=' + encodeURIComponent(condi.value)">返回</a>
   </form>
 </body>
 </html>

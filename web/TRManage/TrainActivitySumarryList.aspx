@@ -20,12 +20,14 @@
         <asp:BoundColumn DataField="Budget" />
         <asp:BoundColumn DataField="RealCost" />
         <asp:BoundColumn DataField="Status" />
-        <asp:TemplateColumn><ItemTemplate><a href="TrainActivitySumarryEdit.aspx?view=1&amp;id=<%# Eval("ID") %>&amp;activityid=<%# Eval("ActivityID") %>">查看</a></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href="#" onclick="hdActivity.value = '<%# Eval("ID") %>|' + this.closest('tr').getAttribute('itemActivityName') + '|<%# Eval("ActivityID") %>'">选择</a>
+          <a href="TrainActivitySumarryEdit.aspx?activityid=<%# Eval("ActivityID") %>" target="_blank">修改</a>
+          <a href="TrainActivitySumarryEdit.aspx?view=1&amp;id=<%# Eval("ID") %>&amp;activityid=<%# Eval("ActivityID") %>" target="_blank">查看</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="hdFilter" runat="server" />
-    <asp:LinkButton id="lbQuery" runat="server" />
-    <asp:LinkButton id="lbApprove" runat="server" />
+    <asp:LinkButton id="lbQuery" runat="server" Text="查询" />
+    <asp:LinkButton id="lbApprove" runat="server" Text="提交审批" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <input type="hidden" id="hdActivity" runat="server" />
   </form>

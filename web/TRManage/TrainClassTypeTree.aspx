@@ -12,6 +12,10 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDTreeView id="kdTreeView" runat="server" />
     <iframe name="frmright"></iframe>
+    <script>var node; document.onclick = function (e) { var l = e.target.closest('label'); if (l && l.getAttribute('CID')) node = l; };</script>
+    <a href="#" onclick="open('ClasstypeEdit.aspx?parentid=' + node.getAttribute('CID') + '&amp;parenttext=' + encodeURIComponent(node.getAttribute('Text')))">新增类别</a>
+    <a href="#" onclick="open('ClasstypeEdit.aspx?id=' + node.getAttribute('CID'))">修改类别</a>
+    <a href="#" onclick="fetch('ClientGetData.aspx?source=sckclx&amp;id=' + node.getAttribute('CID')).then(function () { location.reload(); })">删除类别</a>
   </form>
 </body>
 </html>

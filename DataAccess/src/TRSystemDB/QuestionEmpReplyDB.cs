@@ -26,8 +26,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			}
 		}
 
-		private const string ReplySql = @"SELECT R.*, L.EmpID, L.QInstanceID, E.Code AS EmployeeCode, E.Name AS EmployeeName FROM HR_TR_QuestionEmpReply R
-				INNER JOIN HR_TR_QuestionnaireLog L ON L.ID = R.QnLogID LEFT OUTER JOIN HM_Employees E ON E.EM_ID = L.EmpID WHERE L.QInstanceID = ?";
+		/// <summary>回答带回答人及其主岗位的单位 UnitName（调查评价列表的所属组织单元）。</summary>
+		private const string ReplySql = @"SELECT R.*, L.EmpID, L.QInstanceID, E.Code AS EmployeeCode, E.Name AS EmployeeName, EU.Name AS UnitName FROM HR_TR_QuestionEmpReply R
+				INNER JOIN HR_TR_QuestionnaireLog L ON L.ID = R.QnLogID LEFT OUTER JOIN HM_Employees E ON E.EM_ID = L.EmpID
+				LEFT OUTER JOIN ORG_Position_Employee EPE ON EPE.EmID = L.EmpID AND EPE.IsPrimary = 1 LEFT OUTER JOIN ORG_Position EPOS ON EPOS.ID = EPE.PositionID
+				LEFT OUTER JOIN ORG_Unit EU ON EU.ID = EPOS.UnitID WHERE L.QInstanceID = ?";
 
 		public static DataTable GetEmpReplyRecord(Guid emid, Guid qnItemID, Guid qInstanceID)
 		{
