@@ -45,7 +45,7 @@
     <asp:DropDownList id="YearsalaryDr" runat="server" />
     <asp:DropDownList id="WorktimeDr" runat="server" />
     <asp:DropDownList id="HomeplaceDr" runat="server" />
-    <asp:DropDownList id="applytypeDrp" runat="server" />
+    <asp:DropDownList id="applytypeDrp" AutoPostBack="true" runat="server" />
     <asp:DropDownList id="phaseDrp" runat="server" />
     <asp:DropDownList id="drpTradeSimilarity" runat="server" />
     <asp:DropDownList id="drpPositionSimilarity" runat="server" />

@@ -12,7 +12,7 @@
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <script type="text/javascript"><asp:Literal id="ltmessage" runat="server" /></script>
     <input type="file" id="uploadFile" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
   </form>

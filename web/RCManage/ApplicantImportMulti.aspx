@@ -12,7 +12,7 @@
     <script type="text/javascript"><asp:Literal id="ltmessage" runat="server" /></script>
     <asp:Literal id="ltscript" runat="server" />
     <input type="file" id="uploadFile" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbnSure', ''); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:LinkButton id="lbnSure" runat="server" />
     <asp:DropDownList id="ddlApplicantMulti" runat="server" />

@@ -17,7 +17,7 @@
     <asp:ListBox id="placelist2" runat="server" />
     <asp:ListBox id="companykindlist" runat="server" />
     <asp:ListBox id="companykindlist2" runat="server" />
-    <asp:DropDownList id="salarydrp" runat="server" />
+    <asp:DropDownList id="salarydrp" AutoPostBack="true" runat="server" />
     <asp:ListBox id="functionlist" runat="server" />
     <asp:ImageButton id="ibnAddtra" runat="server" />
     <asp:ImageButton id="ibnDeltra" runat="server" />

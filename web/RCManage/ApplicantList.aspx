@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:LinkButton id="lbQuery" runat="server" Text="查询" />
-    <asp:DropDownList id="drdApplicantType" runat="server" />
+    <asp:DropDownList id="drdApplicantType" AutoPostBack="true" runat="server" />
     <kd:KDGrid id="KDGrid1" runat="server" />
     <input type="hidden" id="logid" runat="server" />
     <input type="hidden" id="appstatus" runat="server" />

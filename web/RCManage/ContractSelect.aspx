@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgCancel" runat="server" />
-    <asp:DropDownList id="ddlcontracttype" runat="server" />
+    <asp:DropDownList id="ddlcontracttype" AutoPostBack="true" runat="server" />
     <asp:DropDownList id="ddlcontractname" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>

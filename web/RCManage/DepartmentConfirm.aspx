@@ -24,7 +24,7 @@
     <input type="hidden" id="hdSelectIds" runat="server" />
     <input type="hidden" id="hdSelectPositionID" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:DropDownList id="drdApplicantType" runat="server" />
+    <asp:DropDownList id="drdApplicantType" AutoPostBack="true" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <a href="DepartmentConfirmStep2.aspx" target="_blank">下一步</a>
   </form>

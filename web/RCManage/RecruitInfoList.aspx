@@ -20,7 +20,7 @@
         <asp:TemplateColumn><ItemTemplate><%# GetAnnouceType(DataBinder.Eval(Container.DataItem, "AnnouceType")) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <asp:DropDownList id="drdApplicantType" runat="server" />
+    <asp:DropDownList id="drdApplicantType" AutoPostBack="true" runat="server" />
     <input type="hidden" id="hdCondition" runat="server" />
     <input type="hidden" id="hdSelectIds" runat="server" />
     <input type="hidden" id="hdStatus" runat="server" />

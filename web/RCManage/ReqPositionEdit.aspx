@@ -26,7 +26,7 @@
     <asp:CheckBox id="ContinuChk" runat="server" />
     <asp:Label id="Status" runat="server" />
     <erp:KDErpButton id="BtnOk" runat="server" />
-    <asp:DropDownList id="RequirementType" runat="server" />
+    <asp:DropDownList id="RequirementType" AutoPostBack="true" runat="server" />
     <asp:Label id="PosInfo" runat="server" />
     <asp:LinkButton id="LbRefresh" runat="server" />
     <img id="LookUp" runat="server" />
