@@ -53,14 +53,34 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return Select(ListSql + " AND N.ID = ?", P("ID", noteid));
 		}
 
-		/// <summary>多条记录（ID 以逗号分隔，可带引号）。</summary>
+		/// <summary>
+		/// 多条记录（ID 以逗号分隔，可带引号），列为批量修改表格（EmpTrainNoteBatchEdit）的字段：日期为 yyyy-MM-dd、时间为 HH:mm 的文本
+		/// （保存时拼回开始、结束时间），未填的填写日期为 1900-01-01（保存时不改），数值列空为 0。
+		/// </summary>
 		public static DataTable GetEmpTrainBatchNote(string noteids)
 		{
 			ArrayList prams = new ArrayList();
 			string marks = InList(noteids, prams);
-			if (prams.Count == 0)
-				return Select(ListSql + " AND 1 = 0");
-			return Select(ListSql + " AND N.ID IN (" + marks + ") ORDER BY E.Code", prams);
+			return Select(@"SELECT N.ID, N.EmployeeID, E.Name AS EmployeeName, N.ClassID, C.Code AS ClassCode, C.Name AS ClassName,
+					COALESCE(N.ClassHours, 0) AS ClassHours, COALESCE(N.NoteStatus, 0) AS NoteStatus, N.ChannelID, CH.Name AS ChannelName,
+					CHT.Name AS ChannelTypeName, N.TeacherID, T.Code AS TeacherCode, T.Name AS TeacherName, N.BaseTrainClassID,
+					TT.Description AS BaseTrainClassName, N.BaseTypeID, CT.Description AS BaseTypeName, N.ExamClassID, N.ExamPaperName,
+					COALESCE(N.ExamPoint, 0) AS ExamMark, N.ExamCode AS ExamMarkGrade, COALESCE(N.FIsPass, 0) AS IsPass, N.TrainPlace,
+					to_char(N.StartDate, 'YYYY-MM-DD') AS FinalStartDate, to_char(N.StartDate, 'HH24:MI') AS FinalStartTime,
+					to_char(N.EndDate, 'YYYY-MM-DD') AS FinalEndDate, to_char(N.EndDate, 'HH24:MI') AS FinalEndTime,
+					COALESCE(N.HasAttended, 0) AS TrainAttendence, COALESCE(N.FIsClassHasCertificate, 0) AS HasCertificate,
+					COALESCE(N.FIsClassHasContract, 0) AS HasContract, N.AbilityAppraisal, N.Remark,
+					COALESCE(to_char(N.WriteDate, 'YYYY-MM-DD'), '1900-01-01') AS WDate, CLT.Code AS ClassTypeCode, CLT.Name AS ClassTypeName,
+					A.Name AS ActivityName, A.RunStatus AS ActivityStatus, C.Content AS ClassContent, C.Aim AS ClassAim,
+					W.EnterDate, W.InPositionDate, J.Name AS JobName, JC.Name AS JobCategotyName, EPOS.Name AS PositionName, EU.Name AS UnitName
+				FROM HR_TR_EmpTrainNote N LEFT OUTER JOIN HM_Employees E ON E.EM_ID = N.EmployeeID LEFT OUTER JOIN HM_EM_WorkInfo W ON W.EM_ID = N.EmployeeID
+				LEFT OUTER JOIN ORG_Position_Employee EPE ON EPE.EmID = N.EmployeeID AND EPE.IsPrimary = 1 LEFT OUTER JOIN ORG_Position EPOS ON EPOS.ID = EPE.PositionID
+				LEFT OUTER JOIN ORG_Unit EU ON EU.ID = EPOS.UnitID LEFT OUTER JOIN ORG_Job J ON J.ID = EPOS.JobID LEFT OUTER JOIN ORG_JobCategory JC ON JC.ID = J.JobCategoryID
+				LEFT OUTER JOIN HR_TR_TrainClass C ON C.ID = N.ClassID LEFT OUTER JOIN HR_TR_TrainClassType CLT ON CLT.ID = C.ClassTypeID
+				LEFT OUTER JOIN HR_TR_TrainActivity A ON A.ID = N.ActivityID LEFT OUTER JOIN HR_TR_TrainChannel CH ON CH.ID = N.ChannelID
+				LEFT OUTER JOIN HR_TR_Code_ChannelType CHT ON CHT.ID = CH.ChannelType LEFT OUTER JOIN HR_TR_TrainTeacher T ON T.ID = N.TeacherID
+				LEFT OUTER JOIN HR_TR_Code_TrainType TT ON TT.ID = N.BaseTrainClassID LEFT OUTER JOIN HR_TR_Code_ClassType CT ON CT.ID = N.BaseTypeID
+				WHERE " + (prams.Count == 0 ? "1 = 0" : "N.ID IN (" + marks + ")") + " ORDER BY E.Code", prams);
 		}
 
 		public static DataTable GetEmployeeAllTrainNote(Guid employeeId)
