@@ -422,11 +422,11 @@ create table if not exists REC_TRM_PositionPhase (
   FinishDate timestamp,
   CreateDate timestamp
 );
--- 面试状态说明（InterViewStatus 的值）。
+-- 面试状态说明（InterViewStatus 的值）；11 为入职建员工后的已入职（录用管理的“已入职人员”，推断）。
 create table if not exists REC_Code_InterviewStatus (Code int primary key, Description varchar(100));
 insert into REC_Code_InterviewStatus (Code, Description) values
   (0, '初始化阶段'), (1, '筛选阶段'), (2, '笔试面试确认阶段'), (3, '淘汰'), (4, '不需面试'), (5, '阶段已经确认，无计划'),
-  (6, '过程中'), (7, '未通过'), (8, '已通过不准备录用'), (9, '已经入职'), (10, '当即建员工')
+  (6, '过程中'), (7, '未通过'), (8, '已通过不准备录用'), (9, '已经入职'), (10, '当即建员工'), (11, '已入职')
   on conflict do nothing;
 alter table REC_InterView
   add column if not exists CanBeViewed int default 0;

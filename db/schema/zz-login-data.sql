@@ -39,6 +39,11 @@ insert into HRMS_Users (ID, Account, FUserID, Deleted, PasswordHashValue, Built_
 values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0001', 'administrator', 16394, false,
   decode('c36725de6a71af4a302b55c0ab4fabcc', 'hex'), true, true, 1, 0, 0, 'administrator', 'Administrator')
 on conflict (ID) do nothing;
+-- The built-in user System, the sender of the program's own messages (User.SystemUser reads the account System: the new
+-- employee's welcome, interview notices, reminders); 推断: built in, without a password and stopped, so it never signs in.
+insert into HRMS_Users (ID, Account, Deleted, Built_In, SysUser, IsAdmin, IsStop, MobileAuthen, FUserName, Description)
+values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0003', 'System', false, true, true, 0, 1, 0, 'System', '系统')
+on conflict (ID) do nothing;
 
 -- The database's version (SystemVersion.IsCurrentVersion: parts 1, 2 and 4 against 3, 0, 09).
 create table if not exists t_SystemProfile (
