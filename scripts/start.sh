@@ -30,6 +30,10 @@ mkdir -p "$WEBROOT/bin" "$RUN/nginx"
 # Markup and settings from web/; the code-behinds are compiled into bin/.
 (cd web && find . \( -name '*.aspx' -o -name '*.ascx' -o -name '*.asmx' -o -name 'Global.asax' -o -name 'Web.config' -o -name '*.svg' \) \
   -not -path './bin/*' -not -path './obj/*' -exec cp --parents {} "$WEBROOT/" \;)
+# A few given links name a page in another case than its file (written for a case-insensitive host, e.g. MyTrainMain's
+# ../trmanage/booklist.aspx): each folder and page also answers at its lower-case name.
+(cd "$WEBROOT" && find . -depth -mindepth 1 \( -type d -o -name '*.as[pcm]x' \) | while read -r p; do
+  l="$(dirname "$p")/$(basename "$p" | tr 'A-Z' 'a-z')"; [ -e "$l" ] || ln -s "$(basename "$p")" "$l"; done)
 sed -i "s|<add key=\"ConnectionString\" value=\"\" />|<add key=\"ConnectionString\" value=\"$HR_DB_CONNECTION\" />|" "$WEBROOT/Web.config"
 # The log settings that the program hands to LogApp at start (Global.asax), from part 011.
 mkdir -p "$WEBROOT/Public" && cp 011_KingdeeERPHRMSBusinessFacade/Public/LogSetting.xml "$WEBROOT/Public/"
@@ -67,9 +71,7 @@ http {
 }
 CONF
 
-# The given pages link some addresses in another case than their files (written for a case-insensitive host):
-# MONO_IOMAP=all lets Mono find them.
-MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$WEBROOT"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" >"$RUN/fastcgi.log" 2>&1 &
+fastcgi-mono-server4 /applications=/:"$WEBROOT"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" >"$RUN/fastcgi.log" 2>&1 &
 FCGI_PID=$!
 nginx -c "$RUN/nginx/nginx.conf"
 
