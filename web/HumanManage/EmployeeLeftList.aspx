@@ -8,7 +8,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:Repeater id="employeelist" runat="server">
-      <ItemTemplate><a href='<%# GetHrefString(Eval("ID")) %>'><%# Eval("Name") %></a></ItemTemplate>
+      <ItemTemplate><a href='<%# GetHrefString(Eval("ID")) %>' target="frmright"><%# Eval("Name") %></a></ItemTemplate>
     </asp:Repeater>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>

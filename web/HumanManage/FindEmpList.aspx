@@ -15,7 +15,10 @@
     </kd:KDGrid>
     <asp:Literal id="ltwinload" runat="server" />
     <asp:Literal id="lbPsMsg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript">
+      // A row clicked (its itemid) opens that employee in the organisation page beside this list.
+      document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (!row) return; var selectedid = row.getAttribute("itemid"); <asp:Literal id="ltscript" runat="server" /> };
+    </script>
   </form>
 </body>
 </html>

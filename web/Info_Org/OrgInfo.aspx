@@ -9,6 +9,9 @@
 <body>
   <form id="Form1" runat="server">
     <ie:TreeView id="treeveiw" runat="server" />
+    <input type="text" id="txtEmName" />
+    <a href="../HumanManage/FindEmpList.aspx?emname=" target="frmfind" onclick="this.href = this.href.replace(/=[^=]*$/, '=' + encodeURIComponent(txtEmName.value))">查找</a>
+    <iframe name="frmfind"></iframe>
   </form>
 </body>
 </html>

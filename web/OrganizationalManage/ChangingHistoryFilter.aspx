@@ -15,11 +15,12 @@
     <asp:TextBox id="txtEmName" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:TextBox id="txtEvent" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbRefresh', ''); return false;" />
     <input type="hidden" id="hdDate" runat="server" />
     <input type="hidden" id="hdDate1" runat="server" />
     <asp:TextBox id="txtPerson" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript">var m_dictReturn; <asp:Literal id="ltscript" runat="server" />
+      if (typeof m_dictReturn == "string" && window.opener) opener.f_search(m_dictReturn);</script>
     <asp:LinkButton id="lbRefresh" runat="server" />
   </form>
 </body>

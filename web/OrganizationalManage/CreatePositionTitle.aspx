@@ -17,7 +17,7 @@
     <asp:DropDownList id="ddlTypeName" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:DropDownList id="ddl_level" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -14,7 +14,7 @@
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:TextBox id="txtDescription" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

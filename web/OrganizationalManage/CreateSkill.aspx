@@ -10,10 +10,10 @@
   <form id="Form1" runat="server">
     <asp:Label id="level" runat="server" />
     <asp:TextBox id="gradename" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:CheckBox id="inputRepeat" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgCancel" runat="server" />
   </form>
 </body>

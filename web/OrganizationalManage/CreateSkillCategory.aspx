@@ -8,10 +8,10 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_sure_1" runat="server" OnClientClick="__doPostBack('LinkButton1', ''); return false;" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:TextBox id="txtSkillName" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:TextBox id="txtGradeName" runat="server" />
     <asp:LinkButton id="LinkButton1" runat="server" />
     <asp:CheckBox id="inputRepeat" runat="server" />

@@ -20,6 +20,7 @@
       <a href="JobFrameSet.aspx?unitid=<%= OrgUnitID %>" target="_blank">职务</a>
       <a href="GradeSetting.aspx?unitid=<%= OrgUnitID %>" target="frmright">职等</a>
       <a href="GradeControl.aspx" target="frmright">职等控制</a>
+      <a href="SkillList.aspx" target="frmright">技能</a>
       <a href="JobSystemNew.aspx?unitid=<%= OrgUnitID %>" target="_blank">新建职务体系</a>
       <a href="JobSystemCopyAdd.aspx?unitid=<%= OrgUnitID %>" target="_blank">复制职务体系</a>
       <a href="JobSystemRefPs.aspx?unitid=<%= OrgUnitID %>" target="_blank">引用职务体系</a>

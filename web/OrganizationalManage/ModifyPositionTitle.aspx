@@ -16,7 +16,7 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:DropDownList id="ddl_category" runat="server" />
     <asp:DropDownList id="ddl_level" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

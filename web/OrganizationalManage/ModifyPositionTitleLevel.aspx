@@ -13,7 +13,7 @@
     <asp:RequiredFieldValidator id="RequiredFieldValidatorName" runat="server" ControlToValidate="txtName" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:TextBox id="txtDescription" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

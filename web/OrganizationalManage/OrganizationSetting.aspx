@@ -29,6 +29,7 @@
       <a href="CreateDepartment.aspx?pid=" target="frmright" onclick="go(this)">新建部门</a>
       <a href="ModifyBusinessGroup.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
       <a href="OrgUnitHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">历史记录</a>
+      <a href="OrgUnitChangingHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">变更历史</a>
     </div>
     <div id="companytoolbar" style="display:none">
       <a href="CreateCompany.aspx?pid=" target="frmright" onclick="go(this)">新建公司</a>
@@ -37,6 +38,7 @@
       <a href="ChooseMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
       <a href="QuashOrganizationalUnit.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a>
       <a href="OrgUnitHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">历史记录</a>
+      <a href="OrgUnitChangingHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">变更历史</a>
     </div>
     <div id="depttoolbar" style="display:none">
       <a href="CreateDepartment.aspx?pid=" target="frmright" onclick="go(this)">新建部门</a>
@@ -44,6 +46,7 @@
       <a href="ChooseMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
       <a href="QuashOrganizationalUnit.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a>
       <a href="OrgUnitHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">历史记录</a>
+      <a href="OrgUnitChangingHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">变更历史</a>
     </div>
     <div id="searchbar" style="display:none">
       <input type="text" id="txtKey" />

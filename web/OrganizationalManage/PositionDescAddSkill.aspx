@@ -24,10 +24,10 @@
       <asp:ListItem Value="4" />
       <asp:ListItem Value="5" />
     </asp:DropDownList>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="lterrmsg" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <asp:DropDownList id="ddlSkillCategory" runat="server" />
+    <asp:DropDownList id="ddlSkillCategory" runat="server" AutoPostBack="true" />
   </form>
 </body>
 </html>

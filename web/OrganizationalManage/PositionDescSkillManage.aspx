@@ -17,9 +17,9 @@
     <asp:DropDownList id="PositionList" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="Name" />
+        <asp:BoundColumn DataField="Importance" />
+        <asp:BoundColumn DataField="Level" />
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="hdPositionID" runat="server" />

@@ -26,6 +26,7 @@
     <input type="hidden" id="jobSkills" runat="server" />
     <input type="hidden" id="jobPurpose" runat="server" />
     <input type="hidden" id="AbleEdit" runat="server" />
+    <iframe src="PositionDescriptionDutyList.aspx?PositionID=<%= m_PositionID %>&amp;AbleEdit=<%= AbleEdit.Value %>"></iframe>
     <iframe src="PositionDescriptionSkillsList.aspx?PositionID=<%= m_PositionID %>&amp;AbleEdit=<%= AbleEdit.Value %>"></iframe>
     <iframe src="PositionDescriptionRequireList.aspx?PositionID=<%= m_PositionID %>&amp;AbleEdit=<%= AbleEdit.Value %>"></iframe>
   </form>

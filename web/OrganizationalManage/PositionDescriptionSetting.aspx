@@ -43,6 +43,7 @@
     <a href="PositionDescDutyManage.aspx?PositionID=<%= Request.QueryString["pdid"] %>" target="_blank">复制职责</a>
     <a href="PositionDescAddSkill.aspx?id=<%= Request.QueryString["pdid"] %>" target="_blank">新增技能</a>
     <a href="PositionDescSkillManage.aspx?PositionID=<%= Request.QueryString["pdid"] %>" target="_blank">技能</a>
+    <a href="PositionDescExtraReqManage.aspx?PositionID=<%= Request.QueryString["pdid"] %>" target="_blank">任职要求</a>
     <a href="PositionDescExtraReqAdd.aspx?Mode=Add&amp;PositionID=<%= Request.QueryString["pdid"] %>" target="_blank">新增任职要求</a>
     <a href="PositionDescExtraReqAdd.aspx?Mode=Edit&amp;PositionID=<%= Request.QueryString["pdid"] %>&amp;ExtraReqID=" target="_blank" onclick="go(this)">修改任职要求</a>
     <a href="PositionDescExtraReqRef.aspx?Mode=Drop&amp;PositionID=<%= Request.QueryString["pdid"] %>&amp;ExtraReqID=" target="_blank" onclick="go(this)">删除任职要求</a>

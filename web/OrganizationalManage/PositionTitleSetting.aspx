@@ -30,6 +30,8 @@
     <a href="ModifyPositionTitle.aspx?id=" target="_blank" onclick="go(this)">修改</a>
     <a href="DropPositionTitle.aspx?DeleteItemsID=" target="_blank" onclick="go(this)">删除</a>
     <a href="PositionTitleSetDefault.aspx" target="_blank">默认职称体系</a>
+    <a href="PositionTitleTypeList.aspx">职称类别</a>
+    <a href="PositionTitleLevelList.aspx">职称级别</a>
   </form>
 </body>
 </html>

@@ -5,6 +5,12 @@
 <head>
   <meta charset="utf-8" />
   <title>SetAccreditEditPosition</title>
+  <script type="text/javascript">
+    // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
+    var itemid = "";
+    document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -20,6 +26,7 @@
     <input type="hidden" id="hdEmpId" runat="server" />
     <asp:LinkButton id="lbCreate" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
+    <a href="DeleteAccreditEditPosition.aspx?EmpID=<%= EmpID %>&amp;DeleteItemsID=" target="_blank" onclick="go(this)">删除</a>
     <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>

@@ -14,7 +14,7 @@
     <asp:RequiredFieldValidator id="RequiredFieldValidatorName" runat="server" ControlToValidate="txtName" />
     <asp:TextBox id="txtDescription" runat="server" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtName" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="send" runat="server" />
     <input type="file" id="template" runat="server" />
     <asp:TextBox id="txtSubject" runat="server" />

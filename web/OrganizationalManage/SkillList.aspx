@@ -12,7 +12,8 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Name" />
-        <asp:TemplateColumn><ItemTemplate><a href="ModifySkillCategory.aspx?skillid=<%# Eval("ID") %>">修改</a> <a href="DropSkillCategory.aspx?skillcategoryid=<%# Eval("ID") %>">删除</a></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href="ModifySkillCategory.aspx?skillid=<%# Eval("ID") %>">修改</a> <a href="DropSkillCategory.aspx?skillcategoryid=<%# Eval("ID") %>">删除</a> <a href="CreateSkill.aspx?skillcategoryid=<%# Eval("ID") %>">新建技能</a>
+          <asp:Repeater runat="server" DataSource='<%# Eval("Skills") %>'><ItemTemplate><br /><%# Eval("Name") %> <a href="ModifySkill.aspx?selectedid=<%# Eval("ID") %>">修改</a> <a href="DropSkill.aspx?DeleteItemsID=<%# Eval("ID") %>">删除</a></ItemTemplate></asp:Repeater></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <script><asp:Literal id="ltwinload" runat="server" /></script>
