@@ -19,18 +19,21 @@ select U.ID as UnitID, U.Code, U.Name as UnitName, P.Name as PositionName, E.Nam
 insert into HRMS_Permissions (ID, Name) values
   ('AFBE9C24-1F30-4A35-9AEA-0E26AAA8AFFC', '组织插入/修改'), ('203D5E11-F06B-4EA2-8835-1638C341E534', '部门插入/修改'),
   ('CE990C5C-0939-4C44-9942-1BC7BFBC6F70', '组织结构（职位）'), ('55B31ED1-7D0F-4C49-B2B8-49C709BB2F4A', '组织单元移动'),
-  ('1037690E-E424-4017-8D19-B86876B31161', '年度人力规划')
+  ('1037690E-E424-4017-8D19-B86876B31161', '年度人力规划'), ('8E4941BA-0346-4BBE-BDD6-50AA6539311B', '组织单位历史记录查看权限'),
+  ('37FEF6C8-E846-4A06-8521-F8B7D537A8D1', '职员历史记录查看权限'), ('A3A13D3E-762A-4C0A-AFEE-AB71FEC8FC43', '职位历史记录查看权限')
   on conflict (ID) do nothing;
 insert into HRMS_PositionRight (PositionID, RightID)
   select '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', ID from HRMS_Permissions
   where ID in ('AFBE9C24-1F30-4A35-9AEA-0E26AAA8AFFC', '203D5E11-F06B-4EA2-8835-1638C341E534', 'CE990C5C-0939-4C44-9942-1BC7BFBC6F70',
-    '55B31ED1-7D0F-4C49-B2B8-49C709BB2F4A', '1037690E-E424-4017-8D19-B86876B31161')
+    '55B31ED1-7D0F-4C49-B2B8-49C709BB2F4A', '1037690E-E424-4017-8D19-B86876B31161', '8E4941BA-0346-4BBE-BDD6-50AA6539311B',
+    '37FEF6C8-E846-4A06-8521-F8B7D537A8D1', 'A3A13D3E-762A-4C0A-AFEE-AB71FEC8FC43')
     and not exists (select 1 from HRMS_PositionRight R where R.PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and R.RightID = HRMS_Permissions.ID);
 insert into HRMS_PositionRight_Range (PositionID, RightID, Range)
   select PositionID, RightID, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101' from HRMS_PositionRight R
   where PositionID = '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201' and RightID in ('AFBE9C24-1F30-4A35-9AEA-0E26AAA8AFFC',
     '203D5E11-F06B-4EA2-8835-1638C341E534', 'CE990C5C-0939-4C44-9942-1BC7BFBC6F70', '55B31ED1-7D0F-4C49-B2B8-49C709BB2F4A',
-    '1037690E-E424-4017-8D19-B86876B31161')
+    '1037690E-E424-4017-8D19-B86876B31161', '8E4941BA-0346-4BBE-BDD6-50AA6539311B', '37FEF6C8-E846-4A06-8521-F8B7D537A8D1',
+    'A3A13D3E-762A-4C0A-AFEE-AB71FEC8FC43')
     and not exists (select 1 from HRMS_PositionRight_Range G where G.PositionID = R.PositionID and G.RightID = R.RightID);
 
 -- The system default schemes of the applicant list (RCManage/Applicant_List: 资料筛选, the applicants first screened,
@@ -50,7 +53,7 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
   ('B5D0A0E1-39A1-4C39-8A11-000000000038', null, '默认方案', 'ApplicantHireSelect', true,
    '<Schema><Select><Field tableName="V_RECReport_Type" sysName="PositionName" showName="应聘职位名称" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="UnitFullName" showName="应聘公司部门" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="InterviewScore" showName="面试成绩" refTable="" refField="" showField=""/><Field tableName="V_RECReport_Type" sysName="ToPositionDate" showName="预计到职时间" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance/><StatMode/><From><FromTable>V_RECReport_Type</FromTable></From></Schema>', 1, 'zh-chs'),
   ('B5D0A0E1-39A1-4C39-8A11-000000000039', null, '默认方案', 'TrainClassPlanAndCostReport', true,
-   '<Schema><Select><Field tableName="HR_P_TR_TrainClassPlanAndCostReport" sysName="Name" showName="姓名" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>总公司~6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101~,~attendEmpNum~EmployeeDisplay,UnitDisplay,DisplayIncludAllSubUnit~KD01.01~</Advance><StatMode/><From><FromTable>HR_P_TR_TrainClassPlanAndCostReport</FromTable></From></Schema>', 1, 'zh-chs')
+   '<Schema><Select><Field tableName="HR_P_TR_TrainClassPlanAndCostReport" sysName="Name" showName="姓名" refTable="" refField="" showField=""/></Select><Where/><Order/><Advance>总公司~6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101~,~attendEmpNum~EmployeeDisplay,UnitDisplay,DisplayIncludAllSubUnit~KD01.0001~</Advance><StatMode/><From><FromTable>HR_P_TR_TrainClassPlanAndCostReport</FromTable></From></Schema>', 1, 'zh-chs')
   on conflict (ID) do nothing;
 
 -- The service whose workflow switch the hire list reads (InterView_Result: 4B472EDB…, named "DD 转正审批" by

@@ -63,8 +63,8 @@ on conflict (ID) do nothing;
 -- employee (password employee123, the same digest as above) signing in as that employee.
 insert into ORG_Unit (ID, Code, SelfCode, OrderCode, Name, FullName, CategoryID, StatusID, FrameworkID, CreateTime) values
   ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0100', 'KD01', 'KD01', '00001', '集团', '集团', 1, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
-  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101', 'KD01.01', '01', '0000100001', '总公司', '集团_总公司', 2, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
-  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 'KD01.01.01', '01', '000010000100001', '人事部', '集团_总公司_人事部', 4, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01')
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101', 'KD01.0001', '01', '0000100001', '总公司', '集团_总公司', 2, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01'),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 'KD01.0001.0001', '01', '000010000100001', '人事部', '集团_总公司_人事部', 4, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B', '2024-01-01')
   on conflict (ID) do nothing;
 -- The group's position system (its skill categories, grades and job categories), with its grade system, as BusinessGroupDB.Create
 -- makes them (推断: the key).
@@ -76,8 +76,23 @@ insert into ORG_JobGradeSystem (GradeSystemID, PositionSystemKey, IsReferrence_g
 insert into ORG_Company (UnitID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101') on conflict (UnitID) do nothing;
 insert into ORG_Department (UnitID, CompanyID) values ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101')
   on conflict (UnitID) do nothing;
-insert into ORG_Position (ID, Code, PositionSelfCode, Name, UnitID, Number_, IsPrincipal, CreateTime) values
-  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', 'KD01.01.01.001', '001', '人事专员', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 1, 0, '2024-01-01')
+insert into ORG_Position (ID, Code, PositionSelfCode, Name, UnitID, Number_, IsPrincipal, DescriptionID, CreateTime) values
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', 'KD01.0001.0001.001', '001', '人事专员', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', 1, 0, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0211', '2024-01-01')
+  on conflict (ID) do nothing;
+-- The units' principal posts (IsPrincipal), each under the principal post of the unit above, and the posts' (empty)
+-- descriptions, as CreateCompany/CreateDepartment/CreatePosition make them: ModifyCompany/ModifyDepartment read the
+-- principal post and its higher-up, the description pages the description; a post's code begins with its unit's code, as
+-- the history filters read it (ORG_Position.Code LIKE the unit's code) (推断: the names and codes).
+insert into ORG_Position (ID, Code, PositionSelfCode, Name, UnitID, ParentID, Number_, IsPrincipal, DescriptionID, CreateTime, IsDelete) values
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0202', 'KD01.P01', 'P01', '总裁', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0100', null, 1, 1, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0212', '2024-01-01', 0),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0203', 'KD01.0001.P02', 'P02', '总经理', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0202', 1, 1, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0213', '2024-01-01', 0),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0204', 'KD01.0001.0001.P03', 'P03', '人事经理', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0203', 1, 1, '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0214', '2024-01-01', 0)
+  on conflict (ID) do nothing;
+insert into ORG_PositionDescription (ID, PositionID, CreateTime) values
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0211', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0201', '2024-01-01'),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0212', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0202', '2024-01-01'),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0213', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0203', '2024-01-01'),
+  ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0214', '6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0204', '2024-01-01')
   on conflict (ID) do nothing;
 insert into HM_Employees (EM_ID, Code, Name, Sex, Status) values
   ('6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301', 'E0001', '张三', 1, 1)

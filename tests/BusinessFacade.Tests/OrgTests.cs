@@ -22,7 +22,7 @@ namespace BusinessFacade.Tests
         public OrgTests()
         {
             TestDatabase.Connect();
-            group = BusinessGroup.Create("集团" + suffix, Today, "G" + suffix, Guid.Empty, Guid.Empty, "", "", "", "", Guid.Empty, Today, Today);
+            group = BusinessGroup.Create("集团" + suffix, Today, suffix.Substring(0, 4), Guid.Empty, Guid.Empty, "", "", "", "", Guid.Empty, Today, Today);
             company1 = Company.Create(group, "一公司", Today, "C1", Guid.Empty, Guid.Empty, "", "", "", Guid.Empty, Guid.Empty,
                 "", "", "", "", "", "", Guid.Empty, "", Guid.Empty, Today, Today, Guid.Empty);
             company2 = Company.Create(group, "二公司", Today, "C2", Guid.Empty, Guid.Empty, "", "", "", Guid.Empty, Guid.Empty,
@@ -71,7 +71,7 @@ namespace BusinessFacade.Tests
             OrganizationalUnit.ChangeParent(department, company2);
 
             OrganizationalUnit moved = Unit(department);
-            Assert.Equal(Unit(company2).Code + ".D1", moved.Code);
+            Assert.Equal(Unit(company2).Code + ".0002", moved.Code);
             Assert.Equal(company2, OrganizationalUnit.GetParentUnitID(moved.FrameworkID, moved.Code));
             Assert.Equal(Unit(company2).OrderCode + "00002", moved.OrderCode);
             Assert.Equal("K" + suffix + ".02.02", moved.K3UnitCode);

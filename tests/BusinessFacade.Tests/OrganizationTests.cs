@@ -41,7 +41,7 @@ namespace BusinessFacade.Tests
             Guid position = CreatePosition(suffix, out department);
             Department dept = (Department)OrganizationalUnit.GetOrganizationalUnit(department);
             Assert.Equal("人事部", dept.Name);
-            Assert.Equal("G" + suffix + ".C1.D1", dept.Code);
+            Assert.Equal("G" + suffix + ".0001.0001", dept.Code);
             Assert.Equal(OrganizationalUnitCategory.Company, dept.Company.Category);
             Assert.Contains(dept.Company.SubDepartments.Cast<Department>(), d => d.ID == department);
 

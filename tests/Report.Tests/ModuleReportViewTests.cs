@@ -11,7 +11,7 @@ namespace Report.Tests
     [Collection(TestDatabase.Collection)]
     public class ModuleReportViewTests
     {
-        // The seeded unit 人事部 (KD01.01.01), its post 人事专员 and the employee 张三 who holds it.
+        // The seeded unit 人事部 (KD01.0001.0001), its post 人事专员 and the employee 张三 who holds it.
         private const string Unit = "6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0102", Post = "6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0201",
             Employee = "6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0301";
 
@@ -50,7 +50,7 @@ namespace Report.Tests
             {
                 Guid id = (Guid)row["ApplicationID"];
                 Assert.Equal(id == own ? "部门申请|未审核" : id == answer ? "需求征集|已审核" : "个人申请|审批中", row["Type"] + "|" + row["StatusShowed"]);
-                Assert.Equal("KD01.01.01", row["UnitCode"]);
+                Assert.Equal("KD01.0001.0001", row["UnitCode"]);
             }
         }
 
@@ -69,7 +69,7 @@ namespace Report.Tests
             DataTable trm = Select("SELECT ApplicantID, PositionID FROM v_Report_TRMInfo WHERE ApplicantID IN (?, ?, ?)", G("A", inPhase), G("B", noPhase), G("C", common));
             Assert.Equal(2, trm.Rows.Count);
             Assert.Equal(1, trm.Select("PositionID IS NULL").Length);
-            Assert.Equal("KD01.01.01", DbUtils.RunScalarCommand("SELECT UnitCode FROM V_RECReport_Type1 WHERE ApplicantID = ?", G("A", inPhase)));
+            Assert.Equal("KD01.0001.0001", DbUtils.RunScalarCommand("SELECT UnitCode FROM V_RECReport_Type1 WHERE ApplicantID = ?", G("A", inPhase)));
         }
 
         // A training record's attendance rate is its real times in percent of the required times, and TrainNoteReport's
@@ -83,7 +83,7 @@ namespace Report.Tests
             string sql = "SELECT AttendanceRate, UCode FROM v_HR_EmpTrainNoteReport WHERE Id = ? And CAST(CONVERT(char,v_HR_EmpTrainNoteReport.StartDate,101) as DATETIME)>= '{0}'";
             DataTable dt = Select(string.Format(sql, "2026-10-08"), G("ID", note));
             Assert.Equal(75m, Convert.ToDecimal(dt.Rows[0]["AttendanceRate"]));
-            Assert.Equal("KD01.01.01", dt.Rows[0]["UCode"]);
+            Assert.Equal("KD01.0001.0001", dt.Rows[0]["UCode"]);
             Assert.Equal(0, Select(string.Format(sql, "2026-10-09"), G("ID", note)).Rows.Count);
         }
 
@@ -102,7 +102,7 @@ namespace Report.Tests
                 G("E", Employee), G("C", competency), G("L", real));
 
             DataRow detail = Select("SELECT MatchID, CompetencyPositionID, UCode FROM v_HR_CompetencyDetailReport WHERE Id = ?", G("ID", row)).Rows[0];
-            Assert.Equal(new object[] { match, new Guid(Post), "KD01.01.01" }, detail.ItemArray);
+            Assert.Equal(new object[] { match, new Guid(Post), "KD01.0001.0001" }, detail.ItemArray);
         }
 
         // The appraisal lists: a post named as performer brings its holder into the progress list (ProcessControlReport), with the
@@ -120,7 +120,7 @@ namespace Report.Tests
             DbUtils.RunCommand("INSERT INTO AP_Objective (ID, Weight, PerformerID, PeriodID) VALUES (?, 60, ?, ?)", G("ID", objective), G("E", Employee), G("P", period));
             DataRow progress = Select("SELECT ObjectiveWeightSum, ObjectiveStatus, PCode FROM v_Report_Appraisal_Process WHERE PeriodID = ? AND EmpID = ?",
                 G("P", period), G("E", Employee)).Rows[0];
-            Assert.Equal(new object[] { 60m, "未启动", "KD01.01.01.001" }, new object[] { Convert.ToDecimal(progress[0]), progress[1], progress[2] });
+            Assert.Equal(new object[] { 60m, "未启动", "KD01.0001.0001.001" }, new object[] { Convert.ToDecimal(progress[0]), progress[1], progress[2] });
 
             DbUtils.RunCommand("INSERT INTO AP_Objective_ProcInsts (ID, EmpID, PeriodID) VALUES (?, ?, ?)", G("ID", proc), G("E", Employee), G("P", period));
             foreach (object[] step in new[] { new object[] { a1, 7m, 90m }, new object[] { a2, 3m, 60m } })
@@ -183,7 +183,7 @@ namespace Report.Tests
 
             DataRow row = Select("SELECT ObjCount, SentCount, SentWeight, Period_From, OrgCode, FSummary FROM v_HR_ReportAppraisalInterviewTrack WHERE PeriodsID = ?",
                 G("P", period)).Rows[0];
-            Assert.Equal(new object[] { 2, 1, 60m, "2025-01-01", "KD01.01.01", "<Rows/>" },
+            Assert.Equal(new object[] { 2, 1, 60m, "2025-01-01", "KD01.0001.0001", "<Rows/>" },
                 new object[] { row[0], row[1], Convert.ToDecimal(row[2]), row[3], row[4], row[5] });
             Assert.Equal(solution, DbUtils.RunScalarCommand("SELECT solution_id FROM AP_Periods WHERE ID = ?", G("P", period)));
         }

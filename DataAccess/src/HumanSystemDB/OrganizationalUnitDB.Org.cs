@@ -40,7 +40,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		}
 
 		/// <summary>
-		/// 单元（连同其所有下级）移到新上级下：编码为新上级编码加“.”加本级编码，排序码为新上级下的下一个排序码，
+		/// 单元（连同其所有下级）移到新上级下：编码为新上级下的下一个编码，排序码为新上级下的下一个排序码，
 		/// 全称为新上级全称加“_”加名称；下级的编码、排序码与全称的开头随之改变。
 		/// </summary>
 		public static void SetParent(Guid unitID, Guid parentID)
@@ -48,7 +48,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			OrganizationalUnitDB unit = new OrganizationalUnitDB(unitID);
 			OrganizationalUnitDB parent = new OrganizationalUnitDB(parentID);
 			string oldCode = unit.Code, oldOrder = unit.OrderCode, oldFull = unit.FullName;
-			string newCode = parent.Code + "." + unit.SelfCode;
+			string newCode = NextCode(unit.FrameworkID, parent.Code);
 			string newOrder = NextOrderCode(unit.FrameworkID, parent.OrderCode);
 			string newFull = parent.FullName + "_" + unit.Name;
 			// 先改下级（以旧编码找），再改本单元

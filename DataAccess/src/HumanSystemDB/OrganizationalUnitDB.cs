@@ -5,7 +5,7 @@ using Kingdee.ERP.HRMS.Data;
 namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 {
 	/// <summary>
-	/// 组织单元（ORG_Unit）。单元的上下级由编码决定：下级的编码是上级编码加“.”再加本级编码。
+	/// 组织单元（ORG_Unit）。单元的上下级由编码决定：下级的编码是上级编码加“.”再加四位序号。
 	/// 类别 CategoryID：1 集团、2 公司、3 团队、4 部门、5 非部门虚拟单位。
 	/// </summary>
 	public partial class OrganizationalUnitDB : RowDB
@@ -228,13 +228,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		}
 
 		/// <summary>
-		/// 新建组织单元：编码为上级编码加“.”加本级编码，返回新单元的ID。
+		/// 新建组织单元：编码为上级编码加“.”加四位序号（没有上级时为本级编码），返回新单元的ID。
 		/// </summary>
 		public static Guid CreateUnit(Guid parentID, string name, DateTime createTime, string selfCode, Guid unitLevelID, int categoryID)
 		{
 			OrganizationalUnitDB parent = new OrganizationalUnitDB(parentID);
 			Guid frameworkID = parent.Exists ? parent.FrameworkID : AdminFrameworkID;
-			string code = parent.Exists ? parent.Code + "." + selfCode : selfCode;
+			string code = parent.Exists ? NextCode(frameworkID, parent.Code) : selfCode;
 			string fullName = parent.Exists ? parent.FullName + "_" + name : name;
 			string orderCode = NextOrderCode(frameworkID, parent.Exists ? parent.OrderCode : "");
 			Guid id = Guid.NewGuid();
@@ -244,6 +244,22 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 				P("OrderCode", orderCode), P("CategoryID", categoryID), P("UnitLevel", unitLevelID), P("FrameworkID", frameworkID),
 				P("CreateTime", createTime));
 			return id;
+		}
+
+		/// <summary>
+		/// 上级编码为 parentCode 的新下级的编码：上级编码加“.”加四位序号，序号为同级中最大的加一（推断：给定的页面
+		/// AddNewPosition、JobFrameSet、MoveOrganizationalUnit、OrgView 从单元的编码去掉末尾五个字符得上级的编码，最上一级为 KD01）。
+		/// </summary>
+		public static string NextCode(Guid frameworkID, string parentCode)
+		{
+			int last = 0, number;
+			foreach (DataRow row in Select("SELECT Code FROM ORG_Unit WHERE FrameworkID = ? AND Code LIKE ?",
+				P("FrameworkID", frameworkID), P("Code", parentCode + ".____")).Rows)
+			{
+				if (int.TryParse(row[0].ToString().Substring(parentCode.Length + 1), out number) && number > last)
+					last = number;
+			}
+			return parentCode + "." + (last + 1).ToString("D4");
 		}
 
 		/// <summary>
@@ -259,23 +275,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		}
 
 		/// <summary>
-		/// 修改组织单元的名称、成立时间、本级编码（及由此而来的编码）与级别。
+		/// 修改组织单元的名称、成立时间、本级编码与级别（编码不变）。
 		/// </summary>
 		public static void UpdateUnit(Guid id, string name, DateTime createTime, string selfCode, Guid unitLevelID)
 		{
-			OrganizationalUnitDB unit = new OrganizationalUnitDB(id);
-			string code = unit.Code;
-			int dot = code.LastIndexOf('.');
-			string newCode = (dot < 0 ? "" : code.Substring(0, dot + 1)) + selfCode;
-			DbUtils.RunCommand("UPDATE ORG_Unit SET Name = ?, CreateTime = ?, SelfCode = ?, Code = ?, UnitLevel = ? WHERE ID = ?",
-				P("Name", name), P("CreateTime", createTime), P("SelfCode", selfCode), P("Code", newCode),
-				P("UnitLevel", unitLevelID), P("ID", id));
-			if (newCode != code)
-			{
-				// 下级单元的编码随之改变
-				DbUtils.RunCommand("UPDATE ORG_Unit SET Code = ? || substring(Code from ?) WHERE Code LIKE ?",
-					P("NewCode", newCode), P("Start", code.Length + 1), P("Code", code + ".%"));
-			}
+			DbUtils.RunCommand("UPDATE ORG_Unit SET Name = ?, CreateTime = ?, SelfCode = ?, UnitLevel = ? WHERE ID = ?",
+				P("Name", name), P("CreateTime", createTime), P("SelfCode", selfCode), P("UnitLevel", unitLevelID), P("ID", id));
 		}
 
 		/// <summary>
