@@ -8,16 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_sendemail_1" runat="server" OnClientClick="return f_test();" />
-    <script type="text/javascript">
-      // 以页面上的邮件服务器设置发一封测试消息
-      function f_test() {
-        var v = function (id) { return encodeURIComponent(document.getElementById(id).value); };
-        window.open("TestMessageSend.aspx?mode=tomail&m_stmp=" + v("txtmailaddr") + "&m_account=" + v("txtAuthenAccount") + "&m_password=" + v("txtAuthenPassword") +
-          "&m_authenType=" + document.getElementById("ckIsAuthen").checked + "&m_adminMail=" + v("txtAdminEmail"));
-        return false;
-      }
-    </script>
+    <erp:KDErpButton id="btn_sendemail_1" runat="server" OnClientClick="window.open('../OrganizationalManage/ShowSendTestMail.aspx?m_stmp=' + encodeURIComponent(txtmailaddr.value) + '&m_authenType=' + ckIsAuthen.checked + '&m_senderauthen=' + chkIsSenderAuthen.checked + '&m_isotitle=' + chkIsISO.checked + '&m_account=' + encodeURIComponent(txtAuthenAccount.value) + '&m_password=' + encodeURIComponent(txtAuthenPassword.value) + '&m_adminMail=' + encodeURIComponent(txtAdminEmail.value)); return false;" />
     <asp:LinkButton id="lbtsave" runat="server" />
     <asp:TextBox id="txtmailaddr" runat="server" />
     <asp:CheckBox id="ckIsAuthen" runat="server" />
