@@ -181,8 +181,8 @@ namespace Report.Tests
             DbUtils.RunCommand("INSERT INTO AP_PeriodSummary (FID, FPerformerID, FPeriodID, FType, FSummary) VALUES (?, ?, ?, 1, '<Rows/>')", G("ID", Guid.NewGuid()),
                 G("E", Employee), G("P", period));
 
-            DataRow row = Select("SELECT ObjCount, SentCount, SentWeight, Period_From, OrgCode, FSummary FROM v_HR_ReportAppraisalInterviewTrack WHERE PeriodsID = ?",
-                G("P", period)).Rows[0];
+            DataRow row = Select("SELECT ObjCount, SentCount, SentWeight, Period_From, OrgCode, FSummary FROM v_HR_ReportAppraisalInterviewTrack WHERE PeriodsID = ? AND EM_ID = ?",
+                G("P", period), G("E", Employee)).Rows[0];
             Assert.Equal(new object[] { 2, 1, 60m, "2025-01-01", "KD01.0001.0001", "<Rows/>" },
                 new object[] { row[0], row[1], Convert.ToDecimal(row[2]), row[3], row[4], row[5] });
             Assert.Equal(solution, DbUtils.RunScalarCommand("SELECT solution_id FROM AP_Periods WHERE ID = ?", G("P", period)));
