@@ -20,6 +20,7 @@
     <input type="hidden" id="hdOnlyShowTotal" runat="server" />
     <input type="hidden" id="hdEmpId" runat="server" />
     <a href="EmpSurveySelectPeriod.aspx?selectedUnitIds=<%= hdOrgId.Value %>" target="_blank">选择考核周期</a>
+    <a href="javascript:window.open('../Trees/PeriodSurveyRole.aspx?periodid=' + document.getElementById('hdPeriodId').value)">选择评价关系</a>
   </form>
 </body>
 </html>

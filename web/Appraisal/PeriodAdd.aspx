@@ -26,6 +26,11 @@
     <input type="hidden" id="hdStartMode" runat="server" />
     <input type="hidden" id="hdFormMode" runat="server" />
     <input type="hidden" id="hdFormSchemeID" runat="server" />
+    <a href="ObjectiveFormSchemeTree.aspx" target="_blank">选择评估表方案</a>
+    <script type="text/javascript">
+      // 评估表方案选择页交回所选方案：评估表模式 1 用该方案
+      function f_setFormScheme(id, name) { document.getElementById("hdFormSchemeID").value = id; document.getElementById("hdFormMode").value = "1"; }
+    </script>
     <asp:Literal id="ltscript" runat="server" />
   </form>
 </body>

@@ -25,6 +25,11 @@
     <input type="hidden" id="operate_from" runat="server" />
     <input type="hidden" id="operate_to" runat="server" />
     <input type="hidden" id="hdFormSchemeID" runat="server" />
+    <a href="ObjectiveFormSchemeTree.aspx" target="_blank">选择评估表方案</a>
+    <script type="text/javascript">
+      // 评估表方案选择页交回所选方案：评估表模式 1 用该方案
+      function f_setFormScheme(id, name) { document.getElementById("hdFormSchemeID").value = id; document.getElementById("hdFormMode").value = "1"; document.getElementById("txtFormScheme").value = name; }
+    </script>
     <input type="hidden" id="hdFormMode" runat="server" />
     <input type="hidden" id="periodStartDate" runat="server" />
     <input type="hidden" id="hdStartMode" runat="server" />

@@ -176,6 +176,7 @@
     <asp:LinkButton id="lbDoSender" runat="server" />
     <asp:LinkButton id="lbUnDoSender" runat="server" />
     <asp:RadioButtonList id="rbnWeekPlan" runat="server" />
+    <a href="../MyPlan/MyPlanDelete.aspx?solutionID=<%= SolutionId %>" target="_blank">删除过程管理记录</a>
     <asp:RadioButtonList id="rbnObjectiveWeightType" runat="server" />
     <asp:RadioButton id="AssessmentMode1" runat="server" />
     <asp:RadioButton id="AssessmentMode2" runat="server" />
