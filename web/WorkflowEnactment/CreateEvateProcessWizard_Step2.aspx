@@ -23,9 +23,28 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDErpButton id="btn_previous_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step1.aspx?return=1&solutionid=' + solutionid); return false;" />
-    <erp:KDErpButton id="btn_next_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step3_1.aspx'); return false;" />
+    <erp:KDErpButton id="btn_next_1" runat="server" OnClientClick="f_next(); return false;" />
+    流程名称 <input type="text" name="processName" />
+    流程编码 <input type="text" name="processCode" />
+    <label><input type="checkbox" id="chkSpecial" onclick="f_special()" />作为方案的考核流程</label>
+    流程级数 <input type="text" name="levelNum" value="1" />
+    并发流程级总数 <input type="text" name="concurrentNum" value="0" />
     <input type="hidden" id="hdSpecial" runat="server" />
     <input type="hidden" id="hdIsExistFlow" runat="server" />
+    <script type="text/javascript">
+      // 方案已有考核流程时，新流程默认作为职位的考核流程（hdSpecial 为 "true" 时作为方案的流程，推断）
+      function f_special() { document.getElementById("hdSpecial").value = document.getElementById("chkSpecial").checked ? "true" : "false"; }
+      document.getElementById("chkSpecial").checked = document.getElementById("hdIsExistFlow").value != "true";
+      f_special();
+      // 流程名称、编码已存在时（ClientGetData?source=checkprocess 交回提示）不往下走
+      function f_next() {
+        var f = document.forms[0], x = new XMLHttpRequest();
+        x.open("GET", "ClientGetData.aspx?source=checkprocess&processcode=" + encodeURIComponent(f.processCode.value) + "&processname=" + encodeURIComponent(f.processName.value), false);
+        x.send();
+        if (x.responseText != "") { alert(x.responseText); return; }
+        f_go('CreateEvateProcessWizard_Step3_1.aspx');
+      }
+    </script>
   </form>
 </body>
 </html>

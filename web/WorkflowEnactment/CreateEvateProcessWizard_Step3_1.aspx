@@ -23,7 +23,9 @@
     <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDErpButton id="btn_previous_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step2.aspx'); return false;" />
     <erp:KDErpButton id="btn_next_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step3.aspx'); return false;" />
-    <asp:Repeater id="myRepeater" runat="server" />
+    <asp:Repeater id="myRepeater" runat="server">
+      <ItemTemplate><div>并发 <%# Container.DataItem %>：流程级 <input type="text" name="concurrent<%# Container.DataItem %>_level" /> 并发节点数 <input type="text" name="concurrent<%# Container.DataItem %>_num" value="2" /></div></ItemTemplate>
+    </asp:Repeater>
   </form>
 </body>
 </html>

@@ -23,6 +23,13 @@
     <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDErpButton id="btn_previous_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step4.aspx'); return false;" />
     <erp:KDErpButton id="btn_next_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_confirm.aspx'); return false;" />
+    <%-- 各节点是否为面谈人、绩效等级评定人（等级确认方式为 1 时没有评定人一项） --%>
+    <% int n = 0; for (int level = 1; level <= counter; level++) { int count = IsExistConcurrent(level) ? GetTheLevelConcurrentCount(level) : 1; for (int i = 1; i <= count; i++) { n++; %>
+    <div><%= GetParameter("customName_" + n) %>（第 <%= level %> 级）：
+      面谈人 <select name="activity<%= n %>_interviewMan"><option value="false">否</option><option value="true" <%= GetParameter("activity" + n + "_interviewMan") == "true" ? "selected" : "" %>>是</option></select>
+      <% if (appconfirmmode != 1) { %>绩效等级评定人 <select name="activity<%= n %>_setLevelMan"><option value="false">否</option><option value="true" <%= GetParameter("activity" + n + "_setLevelMan") == "true" ? "selected" : "" %>>是</option></select><% } %>
+    </div>
+    <% } } %>
   </form>
 </body>
 </html>

@@ -23,7 +23,7 @@
     <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDErpButton id="btn_previous_1" runat="server" OnClientClick="f_go('CreateEvateProcessWizard_Step5.aspx'); return false;" />
     <erp:KDErpButton id="imageOK" runat="server" />
-    <asp:TextBox id="txtDetails" runat="server" />
+    <asp:TextBox id="txtDetails" runat="server" TextMode="MultiLine" Rows="12" Columns="80" />
   </form>
 </body>
 </html>
