@@ -249,6 +249,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 case "CompetencyResultView":
                     xmlDoc = GetCompetencyResultViewDoc(type);
                     break;
+                //素质符合度查询报表（推断：树中没有其定义；高级页面 CompetencyMatchReportAdvance 按 SchemaId 读回方案）
+                case "CompetencyMatchReport":
+                    xmlDoc = GetRptXmlDoc("CompetencyMatchReport", "素质符合度查询报表", "../CMPManage/CompetencyMatchReportAdvance.aspx");
+                    break;
                 /**************************************
                  * 组织任职人数分类统计  组织任职人数分类统计
                  * ***********************************/

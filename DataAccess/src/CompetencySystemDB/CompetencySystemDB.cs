@@ -121,14 +121,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.CompetencySystemDB
 		}
 
 		/// <summary>
-		/// 以逗号分隔的胜任力标准 ID：标准（描述、备注 LevelComment）、胜任力内容、类别全称与等级名称。
+		/// 以逗号分隔的胜任力标准 ID：标准（描述、备注 LevelComment）、胜任力内容、类别全称、类别名称与等级名称，比较方式 CompareMethod 为 0（素质符合度报表的高级页面读后两者）。
 		/// </summary>
 		public DataTable GetList(string competencyStandardIds)
 		{
 			ArrayList prams = new ArrayList();
 			string marks = InList(competencyStandardIds, prams);
 			return Select(@"SELECT S.ID AS CompetencyStandardID, S.CompetencyID, S.LevelID, S.LevelDescription, S.Comment AS LevelComment,
-					C.Code, C.Content, K.FullName, L.Name AS LevelName, L.Index_
+					C.Code, C.Content, K.FullName, K.Name AS CategoryName, 0 AS CompareMethod, L.Name AS LevelName, L.Index_
 				FROM HR_CMP_CompetencyStandard S INNER JOIN HR_CMP_Competency C ON C.ID = S.CompetencyID
 				INNER JOIN HR_CMP_CompetencyCategory K ON K.ID = C.CategoryID
 				INNER JOIN HR_CMP_CompetencyLevel L ON L.ID = S.LevelID
@@ -512,7 +512,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.CompetencySystemDB
 
 		public DataTable List(Guid positionId)
 		{
-			return Select(@"SELECT PC.*, C.Code, C.Content, K.FullName, L.Name AS LevelName, L.Index_, S.LevelDescription
+			// CategoryName 与比较方式 CompareMethod（0：空）为素质符合度报表的高级页面（CompetencyMatchReportAdvance）所读
+			return Select(@"SELECT PC.*, C.Code, C.Content, K.FullName, K.Name AS CategoryName, 0 AS CompareMethod, L.Name AS LevelName, L.Index_, S.LevelDescription
 				FROM HR_CMP_PositionCompetency PC INNER JOIN HR_CMP_Competency C ON C.ID = PC.CompetencyID
 				INNER JOIN HR_CMP_CompetencyCategory K ON K.ID = C.CategoryID
 				LEFT JOIN HR_CMP_CompetencyLevel L ON L.ID = PC.LevelID
