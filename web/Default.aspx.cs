@@ -93,7 +93,7 @@ namespace HrWebUIV92
 			new string[] { "工作流", "流程定义", "Workflow/Default.aspx", "审批代理", "Workflow/wfProxyList.aspx", "流程服务", "Workflow/ProcessServiceList.aspx",
 				"流程定义表", "Workflow/WfProcDefListFrame.aspx", "流程实例表", "Workflow/WfTableProcessInstance.aspx", "任务表", "Workflow/WfTableRole.aspx",
 				"工作流日志", "Workflow/WfEventLog.aspx", "手工任务维护", "Workflow/WfTaskMaintainFrame.aspx" },
-			new string[] { "消息" }
+			new string[] { "消息", "我的工作台", "MessageCenter/EmployeeAssistant.aspx" }
 		};
 
 		private void Page_Load(object sender, System.EventArgs e)
