@@ -59,7 +59,7 @@ namespace Kingdee.Erp.Base.Workflow.Model
 				string name = Attr(ea, "Name");
 				if (name == null || ht.ContainsKey(name)) continue;
 				string value = Attr(ea, "Value");
-				ht.Add(name, value ?? ea.InnerXml);
+				ht.Add(name, value ?? ea.InnerText);
 			}
 			return ht;
 		}
