@@ -71,7 +71,7 @@ namespace HrWebUIV92
 				"目标下达及面谈确认查询", "Appraisal/AppraisalInterviewTrackReport.aspx?Type=AppraisalInterviewTrackReport&status=menu",
 				"个人绩效目标评分查询表", "Appraisal/AppraisalScorePersonalReport.aspx?Type=AppraisalScorePersonalReport",
 				"360度自选评估进度跟踪表", "Appraisal/EmpCustomSurveyReport.aspx?Type=EmpCustomSurveyReport",
-				"360度评估统计表", "Report/EmpSurveyStatisticReport.aspx?Type=EmpSurveyStatisticReport" },
+				"360度评估统计表", "Public/ReportFilter.aspx?Type=EmpSurveyStatisticReport&path=../Report/EmpSurveyStatisticReport.aspx" },
 			new string[] { "能力素质", "职位能力素质", "CMPManage/CMPPositionFrameset.aspx", "素质指标类别", "CMPManage/CompetencyCategoryList.aspx",
 				"素质测评项目", "CMPManage/Mcompetencyexamlist.aspx", "匹配规则方案", "CMPManage/RuleScheme.aspx",
 				"素质明细表", "CMPManage/CompetencyDetailReport.aspx?Type=CompetencyDetailReport", "素质统计表", "CMPManage/CompetencyStatisticReport.aspx?Type=CompetencyStatisticReport",

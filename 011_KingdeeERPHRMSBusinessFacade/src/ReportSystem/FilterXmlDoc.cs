@@ -253,6 +253,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 case "CompetencyMatchReport":
                     xmlDoc = GetRptXmlDoc("CompetencyMatchReport", "素质符合度查询报表", "../CMPManage/CompetencyMatchReportAdvance.aspx");
                     break;
+                //360度评估统计分析报表（推断：树中没有其定义；高级页面 EmpSurveyStatisticReport_Advance 按 SchemaId 读回方案）
+                case "EmpSurveyStatisticReport":
+                    xmlDoc = GetRptXmlDoc("EmpSurveyStatisticReport", "360度评估统计分析报表", "../Appraisal/EmpSurveyStatisticReport_Advance.aspx");
+                    break;
                 /**************************************
                  * 组织任职人数分类统计  组织任职人数分类统计
                  * ***********************************/

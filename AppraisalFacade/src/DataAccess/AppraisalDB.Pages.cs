@@ -249,7 +249,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     public partial class SurveyEmployeeDB
     {
         /// <summary>
-        /// 周期中被调查的员工（ID 员工、Code、Name、PositionName、UnitName），主职位所在单元编码以 rangeCodes 之一开头；
+        /// 周期中被调查的员工（ID 员工、Code、EName 姓名：PeriodEmpSelect 按此名取、PositionName、UnitName），主职位所在单元编码以 rangeCodes 之一开头；
         /// rangeCodes 为空时没有。
         /// </summary>
         public static DataTable GetEmployeesOfPeriod(Guid periodId, string[] rangeCodes)
@@ -263,7 +263,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
                 prams.Add(DbUtils.MakeNVarCharInParam("Code" + prams.Count, code.Trim() + "%", 400));
             }
             DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT DISTINCT E.EM_ID AS ID, E.Code, E.Name, P.Name AS PositionName, U.Name AS UnitName FROM AP_Survey_EmpMain M " +
+            DbUtils.RunSelectCommand("SELECT DISTINCT E.EM_ID AS ID, E.Code, E.Name AS EName, P.Name AS PositionName, U.Name AS UnitName FROM AP_Survey_EmpMain M " +
                 "INNER JOIN HM_Employees E ON E.EM_ID = M.EmpID INNER JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1 " +
                 "INNER JOIN ORG_Position P ON P.ID = PE.PositionID INNER JOIN ORG_Unit U ON U.ID = P.UnitID " +
                 "WHERE M.PeriodID = ? AND M.ExamType = 0 AND (" + codes + ") ORDER BY E.Code", out dataTable, prams.ToArray());
