@@ -17,7 +17,8 @@
     <input type="hidden" id="hdStartDate" runat="server" />
     <input type="hidden" id="hdStopDate" runat="server" />
     <input type="hidden" id="hdEmpID" runat="server" />
-    <asp:LinkButton id="lbSave" runat="server" />
+    开始日期 <input type="date" onchange="hdStartDate.value = this.value" /> 结束日期 <input type="date" onchange="hdStopDate.value = this.value" />
+    <asp:LinkButton id="lbSave" runat="server" Text="保存" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>

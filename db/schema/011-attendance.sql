@@ -31,7 +31,8 @@ create table if not exists HRMS_VocationTypes (ID uuid primary key);
 alter table HRMS_VocationTypes
   add column if not exists VocationTypeID uuid,
   add column if not exists Name varchar(255),
-  add column if not exists IsLimited int default 0;
+  add column if not exists IsLimited int default 0,
+  add column if not exists Index_ int;
 create table if not exists HRMS_VocationTypeQuota (ID uuid primary key);
 alter table HRMS_VocationTypeQuota
   add column if not exists EM_ID uuid,

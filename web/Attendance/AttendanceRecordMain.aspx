@@ -18,7 +18,6 @@
     <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); } };
       function MsgWindow(url) { open(url); }</script>
     <a href="../Public/ReportFilter.aspx?usedfor=Attendance&amp;Type=YGKQ&amp;path=../Attendance/AttendanceRecordMain.aspx&amp;URL=../Report/WebReport_Main.aspx?ReportType=2">过滤</a>
-    <a href="Attendance_advance.aspx" target="_blank">高级</a>
     <a href="../Modify_26.aspx?Mode=add&amp;PeriodID=<%= periodid %>&amp;Type=<%: Request["Type"] %>" target="_blank">新增</a>
     <a href="#" onclick="open('../Modify_26.aspx?Mode=edit&amp;ID=' + keys[0] + '&amp;PeriodID=<%= periodid %>&amp;Type=<%: Request["Type"] %>')">修改</a>
     <a href="#" onclick="open('../MutliModifyAttendanceRecord.aspx?Mode=edit&amp;RecordIds=' + keys[0] + '&amp;periodid=<%= periodid %>&amp;Type=<%: Request["Type"] %>')">批量修改</a>

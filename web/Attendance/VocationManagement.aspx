@@ -18,7 +18,6 @@
     <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); } };
       function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }</script>
     <a href="../Public/ReportFilter.aspx?usedfor=Attendance&amp;Type=JQGL&amp;path=../Attendance/VocationManagement.aspx">过滤</a>
-    <a href="VocationManagement_Advance.aspx" target="_blank">高级</a>
     <a href="#" onclick="open('../VocationSet.aspx?EmployeeIDs=' + keys[0] + '&amp;BeginDate=<%= BeginTime %>&amp;EndDate=<%= EndTime %>')">修改额度</a>
     <a href="../VocationSet.aspx?AllModifay=true&amp;BeginDate=<%= BeginTime %>&amp;EndDate=<%= EndTime %>" target="_blank">全部修改</a>
     <a href="#" onclick="open('DeleteVocationSet.aspx?EmployeeIDs=' + keys[0])">删除额度</a>
