@@ -622,9 +622,9 @@ namespace Kingdee.HR_SLWeb.SLSystem
                         _user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(System.Web.HttpContext.Current.User.Identity.Name);
                         opinion = string.Format(opinion, this.Subject);
 
-                        _wfSLBill.SetStatus(2);//提交时置于待定薪生效状态
 
                         ProcessManage.StartProcess(_user.Owner, strAction, this._wfSLBill, strSubUrl, opinion);
+                        _wfSLBill.SetStatus(2);//提交时置于待定薪生效状态
 
 
                     }
