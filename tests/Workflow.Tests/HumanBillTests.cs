@@ -250,6 +250,79 @@ namespace Workflow.Tests
         }
 
         /// <summary>
+        /// A fire as HumanFire submits it (handler 2): the bill waits in the flow (IsValidStatus 0) with the fire type, reason and
+        /// post; the manager's approval puts it in force: the employee is out of service and out of his post from the fire date.
+        /// </summary>
+        [Fact]
+        public void AFireSubmittedAndApprovedTakesTheEmployeeOutOfService()
+        {
+            Guid emp = Guid.NewGuid(), unit = Unit(), post = Post(unit);
+            WfClientManager client = Affair("E0C8A753-D8E6-4224-AF80-9751D09A2120", emp, post);
+            Service service = ServiceFactory.Instance.GetService(new Guid("E0C8A753-D8E6-4224-AF80-9751D09A2120"));
+            IProcessData data = Data(service, "辞退对象", "Moved Clerk", emp);
+            Set(data, "职位", "Bill Post", post);
+            Set(data, "部门", "Bill Unit", unit);
+            Set(data, "辞退日期", "2026-07-31", Guid.Empty);
+            Set(data, "辞退类别", "违纪", Guid.Empty);
+            Set(data, "辞退原因", "屡次旷工", Guid.Empty);
+
+            string procInst = new ServiceOperation(data, service).Submit();
+            Guid id = (Guid)new FireWithdraw().GetEmpLastRecord(emp).Rows[0]["ID"];
+            Assert.Equal(0, new Fire(id).IsValidStatus);
+            DataTable bill;
+            DbUtils.RunSelectCommand("SELECT FireType, Reason, PositionID FROM Wf_biz_FireInfo WHERE ID = ?", out bill, G(id));
+            Assert.Equal(new object[] { "违纪", "屡次旷工", post }, bill.Rows[0].ItemArray);
+            Approve(client, procInst);
+
+            Assert.Equal(1, new Fire(id).IsValidStatus);
+            Assert.Equal(2, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
+            Assert.Equal(new DateTime(2026, 7, 31), DbUtils.RunScalarCommand("SELECT DimissionTime FROM HM_Employees WHERE EM_ID = ?", G(emp)));
+            Assert.Equal(0L, Convert.ToInt64(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM ORG_Position_Employee WHERE EmID = ?", G(emp))));
+        }
+
+        /// <summary>
+        /// A rank change as HumanRankChange submits it (handler 8): the bill waits in the flow (FIsValidStatus 0) with the old and
+        /// new job level, type, dates and reason; the manager's approval puts it in force: the employee's job level is the new one,
+        /// and the withdraw page lists the bill as in force.
+        /// </summary>
+        [Fact]
+        public void ARankChangeSubmittedAndApprovedGivesTheEmployeeTheNewJobLevel()
+        {
+            Guid emp = Guid.NewGuid(), unit = Unit(), post = Post(unit), job = Guid.NewGuid(), oldLevel = Guid.NewGuid(), newLevel = Guid.NewGuid(),
+                type = Guid.NewGuid();
+            WfClientManager client = Affair("FA952CF9-604D-4B24-9702-3D9E1D8174EF", emp, post);
+            Run("INSERT INTO ORG_Job (ID, Name) VALUES (?, 'Rank Job')", job);
+            DbUtils.RunCommand("INSERT INTO Org_JobClass (ID, Name, JobID) VALUES (?, 'Rank 1', ?), (?, 'Rank 2', ?)", G(oldLevel), G(job), G(newLevel), G(job));
+            DbUtils.RunCommand("UPDATE HM_Em_WorkInfo SET GradeID = ? WHERE EM_ID = ?", G(oldLevel), G(emp));
+            Service service = ServiceFactory.Instance.GetService(new Guid("FA952CF9-604D-4B24-9702-3D9E1D8174EF"));
+            IProcessData data = Data(service, "职员", "Moved Clerk", emp);
+            Set(data, "组织单元", "Bill Unit", unit);
+            Set(data, "职位", "Bill Post", post);
+            Set(data, "职务", "Rank Job", job);
+            Set(data, "变动前职级", "Rank 1", oldLevel);
+            Set(data, "变动后职级", "Rank 2", newLevel);
+            Set(data, "变动类型", "晋升", type);
+            Set(data, "组织单元全称", "总公司_Bill Unit", Guid.Empty);
+            Set(data, "申请日期", "2026/7/20", Guid.Empty);
+            Set(data, "生效日期", "2026/8/1", Guid.Empty);
+            Set(data, "原因", "考核优秀", Guid.Empty);
+            Set(data, "同步工资生效日期", "2026/8/1", Guid.Empty);
+
+            string procInst = new ServiceOperation(data, service).Submit();
+            DataTable bills;
+            DbUtils.RunSelectCommand("SELECT * FROM HR_Wf_biz_RankChangeInfo WHERE EM_ID = ?", out bills, G(emp));
+            DataRow bill = bills.Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { 0, unit, post, job, oldLevel, newLevel, type, "晋升", new DateTime(2026, 8, 1), "考核优秀" },
+                new[] { "FIsValidStatus", "FUnitID", "FPositionID", "FJobID", "FOldJobLevelID", "FNewJobLevelID", "FRankChangeTypeID",
+                    "FRankChangeTypeName", "FValidDate", "FReason" }.Select(c => bill[c]).ToArray());
+            Approve(client, procInst);
+
+            Assert.Equal(newLevel, Scalar("SELECT GradeID FROM HM_Em_WorkInfo WHERE EM_ID = ?", emp));
+            DataRow listed = RankChangeHandler.GetRankChangeInfo(new[] { emp.ToString() }).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { bill["ID"], 1, "Rank 2" }, new[] { listed["ID"], listed["FISVALIDSTATUS_NUM"], listed["FNewJobLevelName"] });
+        }
+
+        /// <summary>
         /// The affair's employee in his post with his current in-position row, an HR clerk (the current user) who owns a published
         /// process of the service (clerk fills in, manager approves), and its key data defined as the pages' CheckProcess does.
         /// </summary>
