@@ -84,9 +84,10 @@ namespace Salary.Tests
         }
 
         // A wage bill submitted as WfSLWageApply does it (ProcessManage.StartProcess with the bill, then SetStatus(2)) waits
-        // for the approver of the process's first activity, its rows in approval.
+        // for the approver of the process's first activity, its rows in approval; the approver's submit as the page's resubmit
+        // does it (AssignmentSubmit: operation EditFixedBill, the bill as business object WfSalaryBill) ends the process.
         [Fact]
-        public void Wage_bill_is_submitted_to_a_published_process()
+        public void Wage_bill_is_submitted_to_a_published_process_and_approved()
         {
             SalarySetup s = new SalarySetup();
             string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
@@ -96,6 +97,10 @@ namespace Salary.Tests
                 RepositoryConnInfo = new KDConnectionInfo { ConnectionString = cs }
             };
             WorkflowRuntime.DbSetting = new DefaultDbSetting(connInfo);
+            // The process's service, as the process service page creates one (the end of the process reads it).
+            Guid service = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn) VALUES (?, ?, 1, 0)",
+                DbUtils.MakeGuidInParam("ID", service), DbUtils.MakeNVarCharInParam("Name", s.Code + "审批", 100));
             string processId = Guid.NewGuid().ToString(), fill = Guid.NewGuid().ToString(), approve = Guid.NewGuid().ToString(), end = Guid.NewGuid().ToString();
             string xpdl = "<Package Id='Global' Name='Global'><Applications><Application Id='app' Name='Bill'><ExtendedAttributes>"
                 + "<ExtendedAttribute Name='Url'>SLSystem/WfSLWageApply.aspx</ExtendedAttribute><ExtendedAttribute Name='Operate'>Approve</ExtendedAttribute>"
@@ -110,7 +115,7 @@ namespace Salary.Tests
                 + "<ExtendedAttributes><ExtendedAttribute Name='StartActivity'>start</ExtendedAttribute></ExtendedAttributes></WorkflowProcess></WorkflowProcesses></Package>";
             new ProcessManage().Add(connInfo, new Process
             {
-                ProcessID = processId, Code = s.Code, Name = "定薪审批", ServiceId = Guid.NewGuid().ToString(), CreateDate = DateTime.Today,
+                ProcessID = processId, Code = s.Code, Name = "定薪审批", ServiceId = service.ToString(), CreateDate = DateTime.Today,
                 ValidFrom = new DateTime(2000, 1, 1), ValidTo = new DateTime(2099, 12, 31), AuthorID = connInfo.UserID, ProcessXml = xpdl
             });
             new ProcessManage().ProceDefRelease(connInfo, processId);
@@ -133,6 +138,10 @@ namespace Salary.Tests
             Assert.Equal(s.Employees[1].ToString(), approval.ResourceId);
             Assert.Equal(2, new WfSLBillInfo(bill.ID).State);
             Assert.Equal(2, Convert.ToInt32(DbUtils.RunScalarCommand("select FStatus from HR_PL_SalaryLayout_DefAmount where FID = ?", DbUtils.MakeGuidInParam("FID", row))));
+
+            Assert.True(AssignmentManager.SubmitAssignment(connInfo, null, s.Employees[1].ToString(), approval.ResourceName, "EditFixedBill", approval.Id,
+                bill.ID.ToString(), "WfSalaryBill", "", "", ""));
+            Assert.DoesNotContain(new WfClientManager().Client.GetWorkItemListByProcInst(procInst), w => w.Status == AssignmentStatus.Assigned.ToString());
         }
     }
 }
