@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Training.Tests
 {
-    /// <summary>Lending and returning books (TRSystem BookBorrow) and the exams sent for an activity's course (ActivityExam).</summary>
+    /// <summary>Lending, returning and deleting books (TRSystem BookBorrow, BookDelete) and the exams sent for an activity's course (ActivityExam).</summary>
     [Collection(TestDatabase.Collection)]
     public class BookBorrowAndActivityExamTests
     {
@@ -22,6 +22,18 @@ namespace Training.Tests
             DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name) VALUES (?, ?, ?)",
                 DbUtils.MakeGuidInParam("ID", unit), DbUtils.MakeNVarCharInParam("Code", code, 40), DbUtils.MakeNVarCharInParam("Name", code, 40));
             return unit;
+        }
+
+        private static Book NewBook(string code, string number)
+        {
+            Book book = new Book();
+            book.ID = Guid.NewGuid();
+            book.Number = number;
+            book.Name = "Book " + number;
+            book.UnitID = NewUnit(code + number);
+            book.TotalAmount = 2;
+            book.Save();
+            return book;
         }
 
         // As BookBorrowLend/BookBorrowReturn do: a loan is listed in its book's unit range and counts
@@ -58,6 +70,30 @@ namespace Training.Tests
 
             new BookBorrow(borrow.ID).Delete();
             Assert.Equal(0, new Book(book.ID).BorrowedTotal);
+        }
+
+        // As BookDelete's OK does: a book out on loan is kept, one not lent is deleted and leaves the list.
+        [Fact]
+        public void A_book_not_lent_is_deleted_and_a_lent_one_kept()
+        {
+            string code = TestDatabase.Unique("D");
+            Book lent = NewBook(code, "1"), free = NewBook(code, "2");
+            BookBorrow borrow = new BookBorrow();
+            borrow.ID = Guid.NewGuid();
+            borrow.BookID = lent.ID;
+            borrow.BorrowAmount = 1;
+            borrow.BorrowDate = DateTime.Today;
+            borrow.EmpID = Guid.NewGuid();
+            borrow.Save();
+
+            foreach (Book book in new[] { lent, free })
+            {
+                if (!Book.IsExistBookBorrowRef(book.ID))
+                    new Book(book.ID).Delete();
+            }
+
+            Guid[] listed = Book.GetBookList(new[] { code + "1", code + "2" }, "", "").Rows.Cast<DataRow>().Select(r => (Guid)r["ID"]).ToArray();
+            Assert.Equal(new[] { lent.ID }, listed);
         }
 
         // As TrainExamSend/TrainExamList do: once an exam is sent for an activity's course it is known

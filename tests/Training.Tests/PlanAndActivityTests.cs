@@ -146,5 +146,34 @@ namespace Training.Tests
             Assert.ThrowsAny<Exception>(() => new TrainActivity(activity.ID));
             Assert.Equal(0, TrainActivity.GetActivityClassList(activity.ID).Rows.Count);
         }
+
+        // The summary list (ActivitySummary.GetList) shows the summaries of the activities in the user's unit range, with the
+        // activity's code, name and budget, its unit and the summary's ID that the list's rows carry (ActivitySummaryId).
+        [Fact]
+        public void Activity_summaries_are_listed_in_the_unit_range()
+        {
+            string code = TestDatabase.Unique("S");
+            TrainActivity activity = new TrainActivity();
+            activity.ID = Guid.NewGuid();
+            activity.UnitID = NewUnit(code);
+            activity.Code = code;
+            activity.Name = "Activity " + code;
+            activity.Budget = 800;
+            activity.CreateDate = DateTime.Now;
+            activity.Save();
+            ActivitySummary summary = new ActivitySummary();
+            summary.ID = Guid.NewGuid();
+            summary.ActivityID = activity.ID;
+            summary.RealCost = 650;
+            summary.RealStartDate = new DateTime(2026, 5, 4);
+            summary.RealEndDate = new DateTime(2026, 5, 6);
+            summary.CreateDate = DateTime.Now;
+            summary.Save();
+
+            DataRow row = ActivitySummary.GetList(new[] { code }, "", "").Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { summary.ID, code, "Activity " + code, 800m, code, 650m },
+                new[] { row["ActivitySummaryId"], row["ActivityCode"], row["ActivityName"], row["Budget"], row["UnitName"], row["RealCost"] });
+            Assert.Empty(ActivitySummary.GetList(new[] { code + "X" }, "", "").Rows);
+        }
     }
 }
