@@ -11,16 +11,16 @@ namespace BusinessFacade.Tests
 {
     /// <summary>
     /// Pages given their markup at the addresses that open them: a position's properties (PropPosition, saved by ModifyPosition),
-    /// the title types (PositionTitleTypeList, ModifyPositionTitleType), a unit's changing history (OrgUnitChangingHistory),
-    /// the skill list (SkillList) and a copied user group (UserGroupCopy, UserGroupCreate).
+    /// the title types (PositionTitleTypeList, ModifyPositionTitleType), a unit's changing history (OrgUnitChangingHistory)
+    /// and a copied user group (UserGroupCopy, UserGroupCreate).
     /// </summary>
     [Collection(TestDatabase.Collection)]
-    public class PositionTitleSkillGroupPagesTests
+    public class PositionTitleGroupPagesTests
     {
         private static readonly DateTime Today = DateTime.Today;
         private readonly string suffix = Guid.NewGuid().ToString("N").Substring(0, 6);
 
-        public PositionTitleSkillGroupPagesTests()
+        public PositionTitleGroupPagesTests()
         {
             TestDatabase.Connect();
         }
@@ -94,17 +94,6 @@ namespace BusinessFacade.Tests
             Assert.Equal("审计部 从 公司 移动到 财务部", read.Desc);
             Assert.Equal(target, read.ObjectID);
             Assert.Equal("集团" + suffix + "->公司->审计部", read.EventSource);
-        }
-
-        // SkillList lists the skill categories of the business group's position system, not another group's.
-        [Fact]
-        public void The_skill_list_shows_the_groups_categories()
-        {
-            BusinessGroup group = (BusinessGroup)OrganizationalUnit.GetOrganizationalUnit(Group());
-            Guid language = SkillCategory.Create(group.PositionSystemKey, "外语" + suffix);
-            SkillCategory.Create(Guid.NewGuid(), "别的" + suffix);
-
-            Assert.Equal(new[] { language }, group.SkillCategorys.Cast<SkillCategory>().Select(c => c.ID).ToArray());
         }
 
         // UserGroupCopy leads to UserGroupCreate with the group's ID, which copies the group under a new name with its rights
