@@ -1,9 +1,6 @@
 using System;
 using System.Data;
-using System.IO;
-using System.Security.Principal;
 using System.Web;
-using System.Web.SessionState;
 using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
@@ -44,10 +41,7 @@ namespace Report.Tests
             DbUtils.RunCommand("INSERT INTO AP_Solutions (ID, Name) VALUES (?, '360')", G("ID", solution));
             DbUtils.RunCommand("INSERT INTO AP_Periods (ID, SolutionID) VALUES (?, ?)", G("ID", period), G("S", solution));
             DbUtils.RunCommand("INSERT INTO AP_Survey_EmpMain (ID, PeriodID, EmpID, ExamType) VALUES (?, ?, ?, 0)", G("ID", Guid.NewGuid()), G("P", period), G("E", employee));
-            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
-            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(account), new string[0]);
-            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
-                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            TestDatabase.SignIn(account);
             try
             {
                 XmlDocument definition = new FilterXmlDoc(0, Guid.Empty).GetXmlDoc("EmpSurveyStatisticReport", account);

@@ -1,9 +1,6 @@
 using System;
 using System.Data;
-using System.IO;
-using System.Security.Principal;
 using System.Web;
-using System.Web.SessionState;
 using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.Data;
@@ -29,14 +26,6 @@ namespace Report.Tests
             account = "f" + user.ToString("N").Substring(0, 8);
             DbUtils.RunCommand("INSERT INTO HRMS_Users (ID, Account) VALUES (?, ?)", DbUtils.MakeGuidInParam("ID", user),
                 DbUtils.MakeNVarCharInParam("Account", account, 50));
-        }
-
-        private void SignIn()
-        {
-            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
-            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(account), new string[0]);
-            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
-                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
         }
 
         private static DataTable Select(string sql)
@@ -70,7 +59,7 @@ namespace Report.Tests
         [Fact]
         public void A_name_condition_saved_as_the_default_narrows_the_dimission_list()
         {
-            SignIn();
+            TestDatabase.SignIn(account);
             try
             {
                 foreach (string name in new[] { "甲" + token, "乙" + token + "乙", "丙" })
@@ -112,7 +101,7 @@ namespace Report.Tests
         [Fact]
         public void The_attendance_record_definition_offers_the_record_fields()
         {
-            SignIn();
+            TestDatabase.SignIn(account);
             try
             {
                 XmlNode report = new FilterXmlDoc().GetXmlDoc("YGKQ", account).SelectSingleNode("/ReportList/Report");
@@ -134,7 +123,7 @@ namespace Report.Tests
         [Fact]
         public void The_contract_list_is_narrowed_by_its_contract_number()
         {
-            SignIn();
+            TestDatabase.SignIn(account);
             try
             {
                 foreach (string serial in new[] { "HT-" + token + "-1", "HT-" + token + "-2", "HT-X-" + token })
@@ -161,7 +150,7 @@ namespace Report.Tests
         [Fact]
         public void A_period_and_a_unit_chosen_list_their_business_data()
         {
-            SignIn();
+            TestDatabase.SignIn(account);
             try
             {
                 Guid busiType = Guid.NewGuid(), first = Guid.NewGuid(), second = Guid.NewGuid(), unit = Guid.NewGuid(), other = Guid.NewGuid();
