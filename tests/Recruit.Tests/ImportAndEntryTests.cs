@@ -9,7 +9,10 @@ using Xunit;
 
 namespace Recruit.Tests
 {
-    /// <summary>The applicant import (ApplicantImport), the written test's scores (InterviewPenScoreInput) and entering service with a login (AppExportWithUser).</summary>
+    /// <summary>
+    /// The applicant import (ApplicantImport), the written test's scores (InterviewPenScoreInput), the hire confirmation (HireNotice)
+    /// and the list of those to join (HiredList), and entering service with a login (AppExportWithUser).
+    /// </summary>
     [Collection(TestDatabase.Collection)]
     public class ImportAndEntryTests
     {
@@ -71,6 +74,26 @@ namespace Recruit.Tests
             InterView.SavePenScore(new[] { first.ID.ToString(), second.ID.ToString() }, new[] { "86.5", "0" });
 
             Assert.Equal(new[] { 86.5m, 0m }, new[] { new InterView(first.ID).PenScore, new InterView(second.ID).PenScore });
+        }
+
+        // HireNotice's 录用确定 sets a passed applicant (9) to hired (10) with the start date; HiredList
+        // (待入职人员列表) lists him in the whole group's range, and no longer once he joined (11).
+        [Fact]
+        public void A_hired_applicant_waits_in_the_list_of_those_to_join()
+        {
+            InterView view = NewInterview(Applicant.AddApplicant(new object[] { "Zhou Li", "", "13900000000", "Shenzhen", "zhou@example.com", "2" }, 0), 9);
+            Func<bool> listed = () => InterView.GetToBeHireApplicant("", "", "KD01").Rows.Cast<DataRow>()
+                .Any(r => r["ID"].ToString().Equals(view.ID.ToString(), StringComparison.OrdinalIgnoreCase));
+            Assert.False(listed());
+
+            view = new InterView(view.ID);
+            view.Status = 10;
+            view.ToPositionDate = new DateTime(2027, 4, 1);
+            view.Save();
+            Assert.True(listed());
+
+            InterView.UpdateStatus(view.ID.ToString(), 11);
+            Assert.False(listed());
         }
 
         // AppExportWithUser turns a hired applicant (10) into an employee on the post with a new login, welcomed by the user
