@@ -123,6 +123,31 @@ namespace Appraisal.Tests
             Assert.Equal(1, AppraisalResultManage.GetIsAuditing(period.Id, performer));
         }
 
+        // The scoring form that an appraiser's message opens (ObjectiveAppraisalForm with its AppraiseProcessFormControl) adds
+        // each step's column from the step's detail rows and weighs each score by the objective's weight (drs[0]["Weight"]):
+        // the rows carry the weights of the objectives they score.
+        [Fact]
+        public void A_steps_detail_rows_carry_the_weights_of_the_objectives_they_score()
+        {
+            Period period = NewPeriod(NewSolution(ObjectiveWeightEnum.Weight, 100, 0));
+            PeriodKPICategoryGroup group = new PeriodKPICategoryGroup();
+            group.PeriodId = period.Id;
+            group.Name = "默认评价分组";
+            group.DefaultFlag = 1;
+            group.Insert();
+            Guid performer = Guid.NewGuid();
+            AddObjective(period, performer, "S01", 60);
+            AddObjective(period, performer, "S02", 40);
+            Period.StartPeriod(period.Id);
+            ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(performer, period.Id);
+            Score(procInsts, (int)ObjectiveProcInstsType.OK, 90, 85);
+
+            ObjectiveActivityInsts step = (ObjectiveActivityInsts)Assert.Single(ObjectiveProcInsts.GetObjectiveProcInsts(procInsts.Id).ObjectiveActivityInstsCollection);
+            DataTable details = step.DetailData;
+            Assert.Equal(new[] { 40m, 60m }, details.Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r["Weight"])).OrderBy(w => w).ToArray());
+            Assert.Equal(60m, Convert.ToDecimal(details.Select("Point = 90")[0]["Weight"]));
+        }
+
         // As AppealMaintain.aspx saves an appeal against the scheme's appeal process and finds it again;
         // a period reset (AppraiseProcessService) removes the period's appeals.
         [Fact]
