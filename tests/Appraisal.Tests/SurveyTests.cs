@@ -188,5 +188,29 @@ namespace Appraisal.Tests
             SurveyEmployee.ModifyCheckMainStatus(checkMain, SurveyEmployee.CheckStatusDoing);
             Assert.True(DbUtils.GetBooleanValue(SurveyEmployee.GetEmpNameAndQuestionaryId(checkMain).Rows[0]["Status"]));
         }
+
+        // SurveyGroupEmployeeManage frames Trees/SurveyGroupEmployeeTree: the solution's performer posts with the employees
+        // who hold them; the employee ticked there is added to the survey group and listed as its member.
+        [Fact]
+        public void The_survey_groups_performer_tree_lists_a_posts_employee_who_then_joins_the_group()
+        {
+            Solution solution;
+            NewSchemeAndPeriod(out solution);
+            Guid position = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, UnitID, IsDelete) VALUES (?, '评价专员', ?, 0)",
+                DbUtils.MakeGuidInParam("ID", position), DbUtils.MakeGuidInParam("UnitID", new Guid("6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0102")));
+            Guid employee = NewEmployee("抽样对象", position);
+            solution.AddPerformer(Position.GetPosition(position));
+
+            Solution again = Solution.GetSolution(solution.Id);
+            Assert.Equal(position, again.Performes[0].ID);
+            DataRow node = Assert.Single(SurveyGroupEmployee.GetEmployeeByTree(solution.Id, position).Rows.Cast<DataRow>());
+            Assert.Equal(new object[] { employee, "抽样对象" }, new object[] { node["EM_ID"], node["Name"].ToString().Trim() });
+
+            SurveyGroup group = solution.CreateSurveyGroup("抽样群体", 0);
+            SurveyGroupEmployee.AddSurveyGroupEmployee(group.Id, employee, 0);
+            DataRow member = Assert.Single(SurveyGroupEmployee.GetEmployeeBySolutionSurveyGroup(group.Id, "").Rows.Cast<DataRow>());
+            Assert.Equal(employee, member["Id"]);
+        }
     }
 }
