@@ -24,22 +24,8 @@ namespace Attendance.Tests
         [Fact]
         public void Imported_records_are_read_back_and_audited_by_the_list_query()
         {
-            AttBizPeriodType type = new AttBizPeriodType();
-            type.Number = TestDatabase.Unique("K");
-            type.Name = type.Number;
-            type.PeriodType = 3;
-            type.Step = 1;
-            type.StartDate = new DateTime(2027, 1, 1);
-            type.EndDate = new DateTime(2027, 1, 31);
-            type.Comment = "";
-            type.Create();
-            AttBizPeriod period = new AttBizPeriod();
-            period.BizPeriodTypeID = type.ID;
-            period.PeriodNo = 1;
-            period.FromDate = type.StartDate;
-            period.ToDate = type.EndDate;
-            period.Status = (int)BizPeriodStatusTypeEnum.Idle;
-            period.Create();
+            AttBizPeriod period = AttendancePeriodTests.NewPeriod(AttendancePeriodTests.NewType(new DateTime(2027, 1, 1), new DateTime(2027, 1, 31)).ID, 1,
+                new DateTime(2027, 1, 1), new DateTime(2027, 1, 31));
 
             // The import writes every field of the catalogue: items that other tests describe without a column go.
             DbUtils.RunCommand("DELETE FROM hrms_fields WHERE TableID = '60213196-D56F-45D6-AA1D-74BDD595977F' AND lower(sys_field_name_) NOT IN "

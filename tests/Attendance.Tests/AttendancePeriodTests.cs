@@ -14,7 +14,7 @@ namespace Attendance.Tests
             TestDatabase.Connect();
         }
 
-        private static AttBizPeriodType NewType(DateTime start, DateTime end)
+        internal static AttBizPeriodType NewType(DateTime start, DateTime end)
         {
             AttBizPeriodType type = new AttBizPeriodType();
             type.Number = TestDatabase.Unique("P");
@@ -28,7 +28,7 @@ namespace Attendance.Tests
             return type;
         }
 
-        private static AttBizPeriod NewPeriod(Guid typeID, int no, DateTime from, DateTime to)
+        internal static AttBizPeriod NewPeriod(Guid typeID, int no, DateTime from, DateTime to)
         {
             AttBizPeriod period = new AttBizPeriod();
             period.BizPeriodTypeID = typeID;
