@@ -18,8 +18,6 @@
       var selectedRow = null;
       document.onclick = function (e) { var r = e.target.closest("tr"); if (r && r.cells.length > 1 && r.parentNode.rows[0] != r) selectedRow = r; };
       function f_cell(i) { return selectedRow ? selectedRow.cells[i].innerText.trim() : ""; }
-    </script>
-    <script type="text/javascript">
       var serviceId = "<%= Request["ServiceId"] %>";
       function f_open(url) { var id = f_cell(1); if (id) window.open(url.replace("{id}", id).replace("{name}", encodeURIComponent(f_cell(3)))); }
     </script>
