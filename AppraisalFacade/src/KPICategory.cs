@@ -356,11 +356,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 分组的指标类别：ID、GroupID、KPICategoryID、Weight 及类别的 Code、Name、FullName、ParentId。
+        /// 分组的指标类别：ID、GroupID、KPICategoryID、Weight 及类别的 Code、Name、FullName、ParentId；
+        /// 小写的 id 为类别的 ID（KPICategoryID），指标类别树以它连 PeriodKPICreate 的 categoryId、找下级（推断：与 ID 只差大小写）。
         /// </summary>
         public static DataTable DataTableListInGroup(Guid groupId)
         {
-            return PeriodKPICategoryDB.GetByGroup(groupId);
+            DataTable table = PeriodKPICategoryDB.GetByGroup(groupId);
+            table.Columns.Add("id", typeof(Guid), "KPICategoryID");
+            return table;
         }
 
         /// <summary>

@@ -10,6 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <kd:KDTreeView id="kdtreeview" runat="server" />
+    <iframe name="frmright"></iframe>
     <asp:LinkButton id="lbRefresh" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />

@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <erp:KDXGrid id="KDXGrid1" runat="server">
       <erp:Header>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <erp:KDErpButton id="imgBtnClose" runat="server" />
     <asp:Label id="lbShowText" runat="server" />

@@ -174,6 +174,18 @@
     <asp:LinkButton id="lbInsertFormula" runat="server" />
     <asp:LinkButton id="lbDeleteFormula" runat="server" />
     <asp:LinkButton id="lbDoSender" runat="server" />
+    <input type="button" value="下达" onclick="f_senddown()" />
+    <script type="text/javascript">
+      // 统一下达所选周期各分组的指标（ClientGetData?source=senddownobjective；已下达时 sendType=again 重新下达），成功后 lbDoSender 记下已下达
+      function f_senddown() {
+        var x = new XMLHttpRequest();
+        x.open("GET", "ClientGetData.aspx?source=senddownobjective&periodid=<%= ddlPeriod.SelectedValue %>&employeeid=<%= CurrentEmployee.ID %>&solutionid=<%= SolutionId %>&examtype=<%= intExamType %>&isuseessentiality=<%= UseEssentialityDesc %>" + (<%= PeriodSendDownType %> == 1 ? "&sendType=again" : ""), false);
+        x.send();
+        if (x.responseText != "true") { alert(x.responseText); return; }
+        document.getElementById("hdSenddownFlag").value = "1";
+        __doPostBack("lbDoSender", "");
+      }
+    </script>
     <asp:LinkButton id="lbUnDoSender" runat="server" />
     <asp:RadioButtonList id="rbnWeekPlan" runat="server" />
     <a href="../MyPlan/MyPlanDelete.aspx?solutionID=<%= SolutionId %>" target="_blank">删除过程管理记录</a>
