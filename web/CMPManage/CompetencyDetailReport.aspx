@@ -12,7 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
-    <a href="CompetencyDetailReportAdvance.aspx" target="_blank">过滤</a>
+    <a href="../Public/ReportFilter.aspx?Type=CompetencyDetailReport&amp;path=../CMPManage/CompetencyDetailReport.aspx">过滤</a>
   </form>
 </body>
 </html>

@@ -7,14 +7,14 @@
   <meta charset="utf-8" />
   <title>CompetencySelect</title>
   <script type="text/javascript">
-    // 所选的素质指标：点击行首序号加入（KDGrid 以 itemid 给出素质指标的 ID），确定交回打开选择页的窗口
-    var ids = [];
-    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) ids.push(a.getAttribute("itemid")); };
+    // 所选的素质指标：点击行首序号加入（KDGrid 以 itemid 给出素质指标的 ID，行的 content 给出其内容），确定交回打开选择页的窗口
+    var ids = [], names = [];
+    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) { ids.push(a.getAttribute("itemid")); names.push(a.closest("tr").getAttribute("content")); } };
   </script>
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="top.opener.f_setCompetency(ids.join(',')); top.close(); return false;" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="top.opener.f_setCompetency(ids.join(','), names); top.close(); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>

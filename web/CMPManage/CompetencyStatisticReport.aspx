@@ -22,7 +22,7 @@
         <asp:BoundColumn DataField="Comment" />
       </Columns>
     </kd:KDGrid>
-    <a href="CompetencyStatisticReportAdvance.aspx" target="_blank">过滤</a>
+    <a href="../Public/ReportFilter.aspx?Type=CompetencyStatisticReport&amp;path=../CMPManage/CompetencyStatisticReport.aspx">过滤</a>
   </form>
 </body>
 </html>

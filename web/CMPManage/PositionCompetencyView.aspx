@@ -19,7 +19,7 @@
       </Columns>
     </kd:KDGrid>
     <uc1:framebase id="MyBanner1" runat="server" />
-    <a href="PositionCompetencyFilter.aspx" target="_blank">过滤</a>
+    <a href="../Public/ReportFilter.aspx?Type=PositionCompetencyView&amp;path=../CMPManage/PositionCompetencyView.aspx">过滤</a>
   </form>
 </body>
 </html>

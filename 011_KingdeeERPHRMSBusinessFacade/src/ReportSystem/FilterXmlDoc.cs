@@ -253,6 +253,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 case "CompetencyMatchReport":
                     xmlDoc = GetRptXmlDoc("CompetencyMatchReport", "素质符合度查询报表", "../CMPManage/CompetencyMatchReportAdvance.aspx");
                     break;
+                //素质指标明细、统计报表与职位素质要求分配结果（推断：树中没有其定义；高级页面按 SchemaId 读回方案）
+                case "CompetencyDetailReport":
+                    xmlDoc = GetRptXmlDoc("CompetencyDetailReport", "素质指标明细报表", "../CMPManage/CompetencyDetailReportAdvance.aspx");
+                    break;
+                case "CompetencyStatisticReport":
+                    xmlDoc = GetRptXmlDoc("CompetencyStatisticReport", "素质指标统计报表", "../CMPManage/CompetencyStatisticReportAdvance.aspx");
+                    break;
+                case "PositionCompetencyView":
+                    xmlDoc = GetRptXmlDoc("PositionCompetencyView", "职位素质要求分配结果", "../CMPManage/PositionCompetencyFilter.aspx");
+                    break;
                 //360度评估统计分析报表（推断：树中没有其定义；高级页面 EmpSurveyStatisticReport_Advance 按 SchemaId 读回方案）
                 case "EmpSurveyStatisticReport":
                     xmlDoc = GetRptXmlDoc("EmpSurveyStatisticReport", "360度评估统计分析报表", "../Appraisal/EmpSurveyStatisticReport_Advance.aspx");
