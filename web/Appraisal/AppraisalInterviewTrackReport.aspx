@@ -12,6 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <input type="hidden" id="hdType" runat="server" />
+    <a href="../Public/ReportFilter.aspx?Type=AppraisalInterviewTrackReport&amp;path=../Appraisal/AppraisalInterviewTrackReport.aspx%3Fstatus%3D<%= Server.UrlEncode(Request["status"]) %>">过滤</a>
   </form>
 </body>
 </html>

@@ -29,7 +29,10 @@
     <asp:LinkButton id="lbnSelectPeriods" runat="server" />
     <input type="hidden" id="hdSchemeId" runat="server" />
     <asp:Literal id="ltScript" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a>
     <script type="text/javascript">
+      // 组织单元树交回所选节点 "名称~ID~代码~类别"
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("hdunitid").value = n[1]; document.getElementById("txtUnitName").value = n[0]; }
       // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："周期名,ID~组织单元名,ID~执行人名,ID~是否下达~目标数比较,数~下达目标数比较,数~面谈项,确认~面谈项串"
       function GetHighLevels() {
         var v = function (id) { return document.getElementById(id).value; };

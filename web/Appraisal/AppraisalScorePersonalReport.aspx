@@ -10,8 +10,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
-    <a href="AppraisalScorePersonalReport_Select.aspx" target="_blank">选择</a>
-    <a href="AppraisalScorePersonalReport_Advance.aspx" target="_blank">过滤</a>
+    <a href="../Public/ReportFilter.aspx?Type=AppraisalScorePersonalReport&amp;path=../Appraisal/AppraisalScorePersonalReport.aspx">过滤</a>
   </form>
 </body>
 </html>

@@ -11,6 +11,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
+    <a href="../Public/ReportFilter.aspx?Type=ObjectiveDetailReport&amp;path=../Appraisal/ObjectiveDetailReport.aspx">过滤</a>
   </form>
 </body>
 </html>

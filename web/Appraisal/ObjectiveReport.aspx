@@ -13,7 +13,7 @@
     <hrp:HRPrint id="myLedger" runat="server" />
     <asp:Label id="lblEmpName" runat="server" />
     <asp:Label id="lblUnitName" runat="server" />
-    <a href="ObjectiveReportHighLevel.aspx" target="_blank">过滤</a>
+    <a href="../Public/ReportFilter.aspx?Type=<%= Server.UrlEncode(Request["Type"]) %>&amp;path=../Appraisal/ObjectiveReport.aspx%3Fexamtype%3D<%= Server.UrlEncode(Request["examtype"]) %>">过滤</a>
     <a href="javascript:openChosen('ObjectiveReportView.aspx?id={1}&amp;number={0}')">查看</a><script type="text/javascript">
     var chosen = null;
     document.getElementById("myLedger").onclick = function (e) { var t = e.target; while (t && t.tagName != "TR") t = t.parentNode; if (t) chosen = t.cells; };

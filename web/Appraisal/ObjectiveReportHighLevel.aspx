@@ -14,6 +14,17 @@
     <input type="hidden" id="hdradio" runat="server" />
     <asp:TextBox id="txtUnitName" runat="server" />
     <input type="hidden" id="hdunitid" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a>
+    <script type="text/javascript">
+      // 组织单元树交回所选节点 "名称~ID~代码~类别"
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("hdunitid").value = n[1]; document.getElementById("txtUnitName").value = n[0]; }
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回、列表读的格式："~~组织单元名,ID~周期名~周期ID~solution 或 gatherperiod"（前两项推断为空）
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; }, gather = v("hdradio") == "gatherperiod";
+        return ["", "", v("hdunitid") == "" ? "" : v("txtUnitName") + "," + v("hdunitid"), v(gather ? "txtGatherPeriodName" : "txtPeriodName"),
+          v(gather ? "hdGatherPeriodId" : "hdPeriodId"), v("hdradio")].join("~");
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
-    <a href="PositionFinishDetailReport_Advance.aspx" target="_blank">过滤</a>
+    <a href="../Public/ReportFilter.aspx?Type=PositionFinishDetailReport&amp;path=../Appraisal/PositionFinishDetailReport.aspx">过滤</a>
   </form>
 </body>
 </html>

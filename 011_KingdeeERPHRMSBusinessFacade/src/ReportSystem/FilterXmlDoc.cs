@@ -257,6 +257,27 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 case "EmpSurveyStatisticReport":
                     xmlDoc = GetRptXmlDoc("EmpSurveyStatisticReport", "360度评估统计分析报表", "../Appraisal/EmpSurveyStatisticReport_Advance.aspx");
                     break;
+                //业务目标查询、业务目标考核结果查询、员工工作职责完成度报表（推断：树中没有其定义；四个列表按高级页面
+                //ObjectiveReportHighLevel 按 SchemaId 读回的同一格式读高级条件），职位工作职责完成度报表，个人绩效目标评分查询表
+                //（推断：_Select 按 SchemaId 读回列表所读的高级条件，_Advance 读回统计方式）
+                case "ObjectiveReport":
+                    xmlDoc = GetRptXmlDoc("ObjectiveReport", "个人业务目标查询", "../Appraisal/ObjectiveReportHighLevel.aspx");
+                    break;
+                case "ObjectiveUnitReport":
+                    xmlDoc = GetRptXmlDoc("ObjectiveUnitReport", "组织业务目标查询", "../Appraisal/ObjectiveReportHighLevel.aspx");
+                    break;
+                case "ObjectiveDetailReport":
+                    xmlDoc = GetRptXmlDoc("ObjectiveDetailReport", "业务目标考核结果查询", "../Appraisal/ObjectiveReportHighLevel.aspx");
+                    break;
+                case "EmployeeDutyDetailReport":
+                    xmlDoc = GetRptXmlDoc("EmployeeDutyDetailReport", "员工工作职责完成度报表", "../Appraisal/ObjectiveReportHighLevel.aspx");
+                    break;
+                case "PositionFinishDetailReport":
+                    xmlDoc = GetRptXmlDoc("PositionFinishDetailReport", "职位工作职责完成度报表", "../Appraisal/PositionFinishDetailReport_Advance.aspx");
+                    break;
+                case "AppraisalScorePersonalReport":
+                    xmlDoc = GetRptXmlDoc("AppraisalScorePersonalReport", "个人绩效目标评分查询表", "../Appraisal/AppraisalScorePersonalReport_Select.aspx", "../Appraisal/AppraisalScorePersonalReport_Advance.aspx");
+                    break;
                 /**************************************
                  * 组织任职人数分类统计  组织任职人数分类统计
                  * ***********************************/

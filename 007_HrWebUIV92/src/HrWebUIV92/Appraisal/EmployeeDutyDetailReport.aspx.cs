@@ -287,14 +287,14 @@ namespace HrWebUIV92.Appraisal
             {
                 strSQL = "SELECT " + sqlSelect + " FROM V_Report_EmployeeDutyDetail WHERE "
                     + sqlWhere + gatherIdsByGatPeriod + periodidsEventsByGatPeriod
-                    + StrCode
+                    + StrCode + endOrgStr
                     + " ORDER BY " + sqlOrder;
             }
             else
             {
                 strSQL = "SELECT " + sqlSelect + " FROM V_Report_EmployeeDutyDetail WHERE "
                     + sqlWhere + gatherIdsByGatPeriod + periodidsEventsByGatPeriod
-                    + StrCode;
+                    + StrCode + endOrgStr;
             }
             expMsg = "";
             try
