@@ -12,6 +12,14 @@
     <asp:TextBox id="txtPeriodSolutionName" runat="server" />
     <input type="hidden" id="hdPeriodId" runat="server" />
     <a href="HistoryPeriodSelect.aspx?Permission=AppraisalResultOrgUnitReport&amp;reportType=menu&amp;examType=1" target="_blank">选择考核周期</a>
+    <script type="text/javascript">
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回、列表读的格式："周期名,ID~组织名,ID~"（末项下级组织，本页不选）
+      function GetHighLevels() {
+        var v = function (id) { return document.getElementById(id).value; };
+        var p = function (text, id) { return v(id) == "" ? "" : v(text) + "," + v(id); };
+        return [p("txtPeriodSolutionName", "hdPeriodId"), p("txtUnitName", "hdunitid"), ""].join("~");
+      }
+    </script>
   </form>
 </body>
 </html>

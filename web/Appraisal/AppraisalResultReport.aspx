@@ -12,7 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
-    <a href="AppraisalResultReport_Advance.aspx?advance=menu" target="_blank">过滤</a>
+    <a href="../Public/ReportFilter.aspx?Type=AppraisalResultReport&amp;path=<%= Server.UrlEncode("../Appraisal/AppraisalResultReport.aspx?status=" + Request["status"] + "&ExamType=" + Request["ExamType"]) %>">过滤</a>
     <a href="AppraisalResultReport_Static.aspx" target="_blank">统计</a>
     <a href="javascript:openChosen('ObjectiveAppraisalHistoryModify.aspx?ExamType=0&amp;performerId={2}&amp;periodId={3}')">录入结果</a>
     <a href="javascript:openChosen('APResultWizard1.aspx?examType=0&amp;status=menu1&amp;periodName=&amp;periodId={3}')">导入结果</a>

@@ -13,7 +13,7 @@
     <hrp:HRPrint id="myLedger" runat="server" />
     <input type="hidden" id="hdID" runat="server" />
     <asp:LinkButton id="lkbCancelRight" runat="server" />
-    <a href="ProcessControlReport_Advance.aspx?advance=menuCustomSurvey" target="_blank">过滤</a>
+    <a href="../Public/ReportFilter.aspx?Type=EmpCustomSurveyReport&amp;path=../Appraisal/EmpCustomSurveyReport.aspx">过滤</a>
   </form>
 </body>
 </html>

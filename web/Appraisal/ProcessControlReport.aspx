@@ -12,7 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <input type="hidden" id="hdType" runat="server" />
-    <a href="ProcessControlReport_Advance.aspx?advance=<%= Request["ExamType"] == "1" ? "menuOrgUnit" : "menuPersonal" %>" target="_blank">过滤</a>
+    <a href="../Public/ReportFilter.aspx?Type=ProcessControlReport&amp;path=<%= Server.UrlEncode("../Appraisal/ProcessControlReport.aspx?status=" + Request["status"] + "&ExamType=" + Request["ExamType"]) %>">过滤</a>
     <a href="ProcessControlReport_Statistics.aspx?advance=<%= Request["ExamType"] == "1" ? "menuOrgUnit" : "menuPersonal" %>" target="_blank">统计</a>
     <a href="SendMsgForAppraiseNotFinish.aspx" target="_blank">催办</a>
     <a href="javascript:openChosen('ProcessControl_Reset.aspx?examType=<%= Request["ExamType"] %>&amp;EmpId={2}&amp;PeriodId={3}')">重新启动</a>

@@ -23,7 +23,26 @@
     <a href="PeriodQuery.aspx?Permission=<%= Request["advance"] %>&amp;type=" target="_blank">选择考核周期</a>
     <a href="HistoryPeriodSelect.aspx?Permission=<%= Request["advance"] %>&amp;examType=<%= Request["advance"] == "menuOrgUnit" ? "1" : "0" %>&amp;selectedUnitIds=<%= hdunitid.Value %>" target="_blank">选择历史考核周期</a>
     <a href="SolutionSelect.aspx?Permission=menu&amp;ExamType=<%= Request["advance"] == "menuOrgUnit" ? "1" : "0" %>&amp;selectedUnitIds=<%= hdunitid.Value %>" target="_blank">选择考核方案</a>
-    <a href="PeriodEmpSelect.aspx?periodId=<%= hdperiodId.Value %>&amp;selectedUnitIds=<%= hdunitid.Value %>" target="_blank">选择考核对象</a>
+    <a href="javascript:void window.open('PeriodEmpSelect.aspx?periodId=' + v('hdperiodId') + '&amp;selectedUnitIds=' + v('hdunitid'))">选择考核对象</a>
+    <label><input type="radio" name="mode" value="period" />考核周期</label> <label><input type="radio" name="mode" value="solution" />考核方案</label>
+    <label><input type="radio" name="mode" value="gatherperiod" />汇总周期</label>
+    <script type="text/javascript">
+      var e = function (id) { return document.getElementById(id); }, v = function (id) { return e(id).value; };
+      // 查询方式 hdradio（未设时为考核周期）以单选框选
+      if (v("hdradio") == "") e("hdradio").value = "period";
+      var modes = document.getElementsByName("mode");
+      for (var i = 0; i < modes.length; i++) { modes[i].checked = modes[i].value == v("hdradio"); modes[i].onclick = function () { e("hdradio").value = this.value; }; }
+      // 考核对象选择页交回的职员（";" 分隔）
+      function f_setEmployees(ids, names) { e("hdPerformerId").value = ids; e("txtPerformer").value = names; }
+      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回、两个进度跟踪表读的格式：
+      // "方案名,ID~周期名,ID~组织名,ID~~汇总周期名,ID~考核对象名,ID"（menuOrgUnit 时考核对象为组织单元）
+      function GetHighLevels() {
+        var p = function (text, id) { return v(id) == "" ? "" : v(text) + "," + v(id); }, m = v("hdradio");
+        var performer = <%= Request["advance"] == "menuOrgUnit" ? "p('txtPerformerOrgUnit', 'hdPerformerOrgUnitId')" : "p('txtPerformer', 'hdPerformerId')" %>;
+        return [m == "solution" ? p("txtSolution", "hdSolutionId") : "", m == "period" ? p("txtPeriodName", "hdperiodId") : "", p("txtUnitName", "hdunitid"), "",
+          m == "gatherperiod" ? p("txtGatherPeriodName", "hdGatherPeriodId") : "", performer].join("~");
+      }
+    </script>
   </form>
 </body>
 </html>

@@ -338,6 +338,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 case "AppraisalLevelStatistics":
                     xmlDoc = GetAppraisalLevelStatisticsXmlDoc();
                     break;
+                //绩效考核结果、录入个人/组织考核结果、考核进度跟踪报表（推断：树中没有其定义；高级页面为各列表“过滤”所开的页面，按 SchemaId 读回方案）
+                case "AppraisalReport":
+                    xmlDoc = GetRptXmlDoc("AppraisalReport", "绩效考核结果报表", "../Appraisal/AppraisalReport_Advance.aspx?advance=menuPersonal");
+                    break;
+                case "AppraisalResultReport":
+                    xmlDoc = GetRptXmlDoc("AppraisalResultReport", "录入个人考核结果", "../Appraisal/AppraisalResultReport_Advance.aspx?advance=menu");
+                    break;
+                case "AppraisalResultOrgUnitReport":
+                    xmlDoc = GetRptXmlDoc("AppraisalResultOrgUnitReport", "录入组织考核结果", "../Appraisal/AppraisalResultOrgUnitReport_Advance.aspx?advance=menuOrgUnit");
+                    break;
+                case "ProcessControlReport":
+                    xmlDoc = GetRptXmlDoc("ProcessControlReport", "绩效考核进度跟踪表", "../Appraisal/ProcessControlReport_Advance.aspx?advance=menuPersonal");
+                    break;
+                case "EmpCustomSurveyReport":
+                    xmlDoc = GetRptXmlDoc("EmpCustomSurveyReport", "360度自选评估进度跟踪表", "../Appraisal/ProcessControlReport_Advance.aspx?advance=menuCustomSurvey");
+                    break;
                 case "PaTypeScheme":
                     xmlDoc = GetPaTypeSchemeXmlDoc();
                     break;
