@@ -241,7 +241,7 @@ create table if not exists HM_EM_OutOfPositionManageUnit (ID uuid primary key, E
   Description varchar(500));
 
 -- Workflow business services (Kingdee.ERP.HRMS.Human: Service, ServiceFactory). IsUseWorkflow 0 without workflow, 1 only
--- through the workflow, 2 both; HandlerID 1-7 personnel services, 0 built-in or custom form, < 0 outside handler.
+-- through the workflow, 2 both; HandlerID > 0 personnel services, 0 built-in or custom form, < 0 outside handler.
 -- HRMS_ServiceProcesses: who owns a process (OwnerType 13 employee, 14 position, 15 unit, 16 job).
 create table if not exists HRMS_Services (ID uuid primary key, Name varchar(100), Description varchar(500), TableID uuid,
   IsUseWorkflow int default 0, IsBuildIn int default 0, HandlerID int default 0, FTopClassID int default 0);

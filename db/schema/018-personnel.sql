@@ -235,12 +235,13 @@ create table if not exists HR_MyTeam (ID uuid primary key, EM_ID uuid, SuperiorI
 create table if not exists HM_EmployeesHistory (HistoryMonth timestamp, EM_ID uuid, Code varchar(80), Name varchar(50), UnitID uuid,
   UnitName varchar(200), PositionID uuid, PositionName varchar(200));
 -- The personnel services whose pages submit redeploys, fires and dimissions (HumanRedeploy B313C077…, ____HumanFire
--- E0C8A753…, HumanResignation 859816B9…): built in, through the workflow, their handlers (Service.BizInfoHandler) 4, 2 and 1
+-- E0C8A753…, HumanResignation 859816B9…): built in, IsUseWorkflow 0 (人事事务 HumanAffair lists 0, its head 0 and 2;
+-- 工作流开关 switches it), their handlers (Service.BizInfoHandler) 4, 2 and 1
 -- (推断: the withdraw pages' business types), and the variables that the pages fill in and the handlers write into the bills
 -- (推断: the names the pages give; 13 employee, 14 position, 5 date, 2 number, 3 text).
 insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID, FTopClassID) values
-  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动', 1, 1, 4, 40), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退', 1, 1, 2, 40),
-  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职', 1, 1, 1, 40) on conflict (ID) do nothing;
+  ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动', 0, 1, 4, 40), ('E0C8A753-D8E6-4224-AF80-9751D09A2120', '辞退', 0, 1, 2, 40),
+  ('859816B9-5CB7-4B6D-9D06-63E61AF0F06D', '辞职', 0, 1, 1, 40) on conflict (ID) do nothing;
 insert into Wf_ServiceVariants (Id, ServiceId, Name, DataType)
 select md5(v.service || v.name)::uuid, v.service::uuid, v.name, v.type from (values
   ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动对象', 13), ('B313C077-9F2E-4229-A385-88F26E8A8383', '异动类型', 3),
@@ -311,9 +312,48 @@ insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLengt
 -- business type, PersonnelWithdraw) and the variables that the page fills in (推断: 15 unit; the job, job levels and change type
 -- as text carrying their IDs, as the redeploy's job levels).
 insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID, FTopClassID) values
-  ('FA952CF9-604D-4B24-9702-3D9E1D8174EF', '职级变动', 1, 1, 8, 40) on conflict (ID) do nothing;
+  ('FA952CF9-604D-4B24-9702-3D9E1D8174EF', '职级变动', 0, 1, 8, 40) on conflict (ID) do nothing;
 insert into Wf_ServiceVariants (Id, ServiceId, Name, DataType)
 select md5('FA952CF9-604D-4B24-9702-3D9E1D8174EF' || v.name)::uuid, 'FA952CF9-604D-4B24-9702-3D9E1D8174EF'::uuid, v.name, v.type from (values
   ('职员', 13), ('组织单元', 15), ('组织单元全称', 3), ('职位', 14), ('职务', 3), ('变动前职级', 3), ('变动后职级', 3), ('变动类型', 3),
   ('申请日期', 5), ('生效日期', 5), ('原因', 3), ('同步工资生效日期', 5)) v(name, type)
 where not exists (select 1 from Wf_ServiceVariants S where S.ServiceId = 'FA952CF9-604D-4B24-9702-3D9E1D8174EF'::uuid and S.Name = v.name);
+-- The other personnel affairs that HumanAffairHead opens (HumanInToUn has no page), seeded as the four above: named as the
+-- withdraw side's business types, their handlers 5 离退休, 6 借调调回, 7 借调调出, 9 不在职转在职, 10 返聘 (推断, PersonnelWithdraw)
+-- and 12 转正 (the workflow adapter's InDutyHandler), 请假 11 and 销假 13 (推断: no withdraw side names them), and the
+-- variables that each page fills in (推断: 转正's page fills in none; 职员姓名 is the key the adapter reads when it is not passed,
+-- 转正日期 its grid's date; 借调调出ID 16 a bill's ID).
+insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID, FTopClassID) values
+  ('F0BE0253-9325-49BD-810F-7D81A5FAFD55', '请假', 0, 1, 11, 40), ('E868EBFA-3527-46DD-90E3-1B19B05F4BEA', '销假', 0, 1, 13, 40),
+  ('01BE7EE3-81FA-4542-BB1C-82C2477F428C', '离退休', 0, 1, 5, 40), ('0FD0D226-6C6C-47DF-83E0-CC138203C18B', '转正', 0, 1, 12, 40),
+  ('F2441AB5-E15E-4E2C-844C-FC2E7E28AAAD', '不在职转在职', 0, 1, 9, 40), ('9921E892-A3D2-4876-A899-4BEF52F469E3', '借调调出', 0, 1, 7, 40),
+  ('3DA11C5D-F378-45DA-B27A-7FD587DFA266', '借调调回', 0, 1, 6, 40), ('ED63DF0B-AF91-4AE2-8A4C-0C3852DEF212', '返聘', 0, 1, 10, 40)
+  on conflict (ID) do nothing;
+insert into Wf_ServiceVariants (Id, ServiceId, Name, DataType)
+select md5(v.service || n.name)::uuid, v.service::uuid, n.name, n.type from (values
+  ('F0BE0253-9325-49BD-810F-7D81A5FAFD55', 'L'), ('E868EBFA-3527-46DD-90E3-1B19B05F4BEA', 'L'), ('01BE7EE3-81FA-4542-BB1C-82C2477F428C', 'R'),
+  ('0FD0D226-6C6C-47DF-83E0-CC138203C18B', 'I'), ('F2441AB5-E15E-4E2C-844C-FC2E7E28AAAD', 'U'), ('9921E892-A3D2-4876-A899-4BEF52F469E3', 'O'),
+  ('3DA11C5D-F378-45DA-B27A-7FD587DFA266', 'T'), ('ED63DF0B-AF91-4AE2-8A4C-0C3852DEF212', 'E')) v(service, page)
+join (values ('L', '姓名', 13), ('L', '部门', 15), ('L', '职位', 14), ('L', '请假类型', 3), ('L', '请假开始时间', 5), ('L', '请假结束时间', 5),
+  ('L', '请假时间长度', 2),
+  ('R', '离退休人员', 13), ('R', '职位', 14), ('R', '部门', 15), ('R', '职称', 3), ('R', '离退类别', 3), ('R', '离退日期', 5),
+  ('R', '同步工资生效日期', 5), ('R', '离退原因', 3), ('R', '离退休后管理部门', 15), ('R', '备注', 3),
+  ('I', '职员姓名', 13), ('I', '转正日期', 5),
+  ('U', '不在职转在职对象', 13), ('U', '不在职转在职类型', 3), ('U', '不在职转在职前的职位', 14), ('U', '不在职转在职后的职位', 14),
+  ('U', '职员类型', 3), ('U', '不在职转在职前的职级', 3), ('U', '不在职转在职后的职级', 3), ('U', '不在职转在职前的职称', 3),
+  ('U', '不在职转在职后的职称', 3), ('U', '不在职转在职前的薪资', 2), ('U', '不在职转在职后的薪资', 2), ('U', '拟生效日期', 5),
+  ('U', '同步工资生效日期', 5), ('U', '不在职转在职原因', 3),
+  ('O', '借调对象', 13), ('O', '借调类型', 3), ('O', '借调前的职位', 14), ('O', '借调后的职位', 14), ('O', '借调前的职级', 3),
+  ('O', '借调后的职级', 3), ('O', '借调前的职称', 3), ('O', '借调后的职称', 3), ('O', '借调前的薪资', 2), ('O', '借调后的薪资', 2),
+  ('O', '拟生效日期', 5), ('O', '拟报到日期', 5), ('O', '拟借调结束日期', 5), ('O', '同步工资生效日期', 5), ('O', '借调原因', 3),
+  ('O', '主管领导意见', 3), ('O', '借调后从属组织单元', 3), ('O', '是否占非所属组织单元人数', 3), ('O', '是否占非所属组织单元职位编制', 3),
+  ('T', '借调调出ID', 16), ('T', '借调对象', 13), ('T', '借调后调回的职位', 14), ('T', '借调调回类型', 3), ('T', '借调后调回的职级', 3),
+  ('T', '借调后调回的职称', 3), ('T', '借调后调回的薪资', 2), ('T', '拟生效日期', 5), ('T', '同步工资生效日期', 5), ('T', '拟报到日期', 5),
+  ('T', '借调期工作总结', 3), ('T', '备注', 3),
+  ('E', '返聘对象', 13), ('E', '返聘类型', 3), ('E', '离退休前的职位', 14), ('E', '返聘后的职位', 14), ('E', '返聘后职员类型', 3),
+  ('E', '离退休前的职级', 3), ('E', '返聘后的职级', 3), ('E', '离退休前的职称', 3), ('E', '返聘后的职称', 3), ('E', '离退休前的薪资', 2),
+  ('E', '返聘后的薪资', 2), ('E', '申请日期', 5), ('E', '离退休日期', 5), ('E', '返聘开始日期', 5), ('E', '返聘结束日期', 5),
+  ('E', '同步工资生效日期', 5), ('E', '返聘原因', 3), ('E', '返聘续聘', 3)) n(page, name, type) on n.page = v.page
+where not exists (select 1 from Wf_ServiceVariants S where S.ServiceId = v.service::uuid and S.Name = n.name);
+-- The transfer-in bill names the transfer-out bill it brings back (TransferInHandler, 推断).
+alter table Wf_biz_TransferInInfo add column if not exists TransferOutID uuid;

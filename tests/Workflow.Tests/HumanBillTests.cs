@@ -323,6 +323,148 @@ namespace Workflow.Tests
         }
 
         /// <summary>
+        /// 人事事务 (HumanAffair lists the human services whose IsUseWorkflow is 0, its head those of 0 and 2) offers every affair whose
+        /// page the head's switch opens, each with the handler of its bill.
+        /// </summary>
+        [Fact]
+        public void EveryPersonnelAffairIsOfferedWithItsHandler()
+        {
+            Connect();
+            var offered = ServiceFactory.Instance.GetHumanServices().Cast<Service>().Where(s => s.IsUseWorkflow == 0)
+                .ToDictionary(s => s.ID.ToString().ToUpper().Substring(0, 8), s => s.BizInfoHandler.Name);
+            Assert.Equal(new[] { "VocationHandler", "VocationConfirmHandler", "RetireHandler", "InDutyHandler", "UnToInHandler",
+                    "TransferOutHandler", "TransferInHandler", "ReEngageHandler", "RedeployHandler", "FireHandler", "DimissionHandler", "RankChangeHandler" },
+                new[] { "F0BE0253", "E868EBFA", "01BE7EE3", "0FD0D226", "F2441AB5", "9921E892", "3DA11C5D", "ED63DF0B", "B313C077", "E0C8A753",
+                    "859816B9", "FA952CF9" }.Select(id => offered[id]).ToArray());
+        }
+
+        /// <summary>
+        /// 请假 as HumanLeave submits it for two employees (handler 11): approved, each leave is confirmed and listed by 销假
+        /// (HumanEndLeave's list); 销假 as HumanEndLeave submits it (handler 13, the leave's ID as a temp value): approved, the leave
+        /// ends earlier.
+        /// </summary>
+        [Fact]
+        public void LeavesOfTwoEmployeesApprovedAreListedAndOneIsEnded()
+        {
+            Guid emp = Guid.NewGuid(), other = Guid.NewGuid(), unit = Unit(), post = Post(unit);
+            string unitCode = DbUtils.RunScalarCommand("SELECT Code FROM ORG_Unit WHERE ID = ?", G(unit)).ToString(), type = "年假" + unitCode;
+            WfClientManager client = Affair("F0BE0253-9325-49BD-810F-7D81A5FAFD55", emp, post);
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, 'LV02', 'Other Clerk', 1)", G(other));
+            DbUtils.RunCommand("INSERT INTO HRMS_VocationTypes (ID, VocationTypeID, Name) VALUES (?, ?, ?)", G(Guid.NewGuid()), G(Guid.NewGuid()),
+                DbUtils.MakeNVarCharInParam("Name", type, 255));
+            foreach (Guid e in new[] { emp, other })
+                Approve(client, new ServiceOperation(Leave("F0BE0253-9325-49BD-810F-7D81A5FAFD55", e, unit, post, type, "2026-03-03 18:0:00", "2"),
+                    ServiceFactory.Instance.GetService(new Guid("F0BE0253-9325-49BD-810F-7D81A5FAFD55"))).Submit());
+
+            DataTable leaves = VocationHandler.GetAnnualVacationList(new[] { unitCode }, "2026-03-01", "2026-03-31");
+            Assert.Equal(new[] { type, type }, leaves.Rows.Cast<DataRow>().Select(r => r["VacationType"].ToString()).ToArray());
+            DataRow leave = leaves.Rows.Cast<DataRow>().Single(r => (Guid)r["EM_ID"] == emp);
+
+            client = Affair("E868EBFA-3527-46DD-90E3-1B19B05F4BEA", Guid.NewGuid(), Post(unit));
+            IProcessData data = Leave("E868EBFA-3527-46DD-90E3-1B19B05F4BEA", emp, unit, post, type, "2026-03-02 18:0:00", "1");
+            data.SetTempValue(VocationConfirmHandler.VacationInfoIDName, leave["ID"].ToString());
+            Approve(client, new ServiceOperation(data, ServiceFactory.Instance.GetService(new Guid("E868EBFA-3527-46DD-90E3-1B19B05F4BEA"))).Submit());
+
+            leave = VocationHandler.GetAnnualVacationList(new[] { unitCode }, "2026-03-01", "2026-03-31").Rows.Cast<DataRow>().Single(r => (Guid)r["EM_ID"] == emp);
+            Assert.Equal(new object[] { new DateTime(2026, 3, 2, 18, 0, 0), 1m }, new[] { leave["EndTime"], leave["VacationInterval"] });
+        }
+
+        /// <summary>
+        /// 离退休 as HumanRetire submits it (handler 5): approved, the employee is retired (Status 3) in his post, and 返聘 reads his retire
+        /// date; 返聘 as HumanReEngage submits it (handler 10): approved, he is in service again as re-engaged (EngagerType 2) in the new post.
+        /// </summary>
+        [Fact]
+        public void ARetiredEmployeeIsReEngaged()
+        {
+            Guid emp = Guid.NewGuid(), unit = Unit(), post = Post(unit), later = Post(unit);
+            WfClientManager client = Affair("01BE7EE3-81FA-4542-BB1C-82C2477F428C", emp, post);
+            IProcessData data = Data(ServiceFactory.Instance.GetService(new Guid("01BE7EE3-81FA-4542-BB1C-82C2477F428C")), "离退休人员", "Moved Clerk", emp);
+            Set(data, "部门", "Bill Unit", unit);
+            Set(data, "离退日期", "2026-09-30", Guid.Empty);
+            Approve(client, new ServiceOperation(data, ServiceFactory.Instance.GetService(new Guid("01BE7EE3-81FA-4542-BB1C-82C2477F428C"))).Submit());
+
+            Assert.Equal(3, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
+            Assert.Equal(post, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+            Assert.Equal(new DateTime(2026, 9, 30), Retire.GetEmployeeReitreDate(emp));
+
+            client = Affair("ED63DF0B-AF91-4AE2-8A4C-0C3852DEF212", Guid.NewGuid(), Post(unit));
+            data = Data(ServiceFactory.Instance.GetService(new Guid("ED63DF0B-AF91-4AE2-8A4C-0C3852DEF212")), "返聘对象", "Moved Clerk", emp);
+            Set(data, "返聘后的职位", "Bill Post", later);
+            Set(data, "返聘开始日期", "2026-10-01", Guid.Empty);
+            Approve(client, new ServiceOperation(data, ServiceFactory.Instance.GetService(new Guid("ED63DF0B-AF91-4AE2-8A4C-0C3852DEF212"))).Submit());
+
+            Assert.Equal("1 2", DbUtils.RunScalarCommand("SELECT CONCAT(Status, ' ', EngagerType) FROM HM_Employees WHERE EM_ID = ?", G(emp)).ToString());
+            Assert.Equal(later, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+        }
+
+        /// <summary>
+        /// 借调调出 as HumanTransferOut submits it (handler 7): approved, the employee is seconded (Employee.IsTransfering, which the
+        /// retire, dimission and fire pages refuse) to the post after, the bill in force with the units before and after, not yet back;
+        /// 借调调回 as HumanTransferIn submits it for that bill (handler 6): approved, he holds the post he is brought back to, no longer
+        /// seconded, and the transfer-out bill is back.
+        /// </summary>
+        [Fact]
+        public void ATransferOutApprovedIsBroughtBack()
+        {
+            Guid emp = Guid.NewGuid(), unit = Unit(), post = Post(unit), awayUnit = Unit(), away = Post(awayUnit), type = Guid.NewGuid();
+            WfClientManager client = Affair("9921E892-A3D2-4876-A899-4BEF52F469E3", emp, post);
+            IProcessData data = Data(ServiceFactory.Instance.GetService(new Guid("9921E892-A3D2-4876-A899-4BEF52F469E3")), "借调对象", "Moved Clerk", emp);
+            Set(data, "借调类型", "项目借调", type);
+            Set(data, "借调前的职位", "Bill Post", post);
+            Set(data, "借调后的职位", "Bill Post", away);
+            Set(data, "拟生效日期", "2026-05-01", Guid.Empty);
+            Approve(client, new ServiceOperation(data, ServiceFactory.Instance.GetService(new Guid("9921E892-A3D2-4876-A899-4BEF52F469E3"))).Submit());
+
+            Assert.True(Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.IsTransfering(emp));
+            DataTable bills;
+            DbUtils.RunSelectCommand("SELECT ID, TransferOutType, A_UnitID, B_UnitID, IsValidStatus, IsTransferIn FROM Wf_biz_TransferOutInfo WHERE EM_ID = ?", out bills, G(emp));
+            DataRow bill = bills.Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { type, unit, awayUnit, 1, 0 }, bill.ItemArray.Skip(1).ToArray());
+
+            client = Affair("3DA11C5D-F378-45DA-B27A-7FD587DFA266", Guid.NewGuid(), Post(unit));
+            data = Data(ServiceFactory.Instance.GetService(new Guid("3DA11C5D-F378-45DA-B27A-7FD587DFA266")), "借调调出ID", bill["ID"].ToString(), (Guid)bill["ID"]);
+            Set(data, "借调对象", "Moved Clerk", emp);
+            Set(data, "借调后调回的职位", "Bill Post", post);
+            Approve(client, new ServiceOperation(data, ServiceFactory.Instance.GetService(new Guid("3DA11C5D-F378-45DA-B27A-7FD587DFA266"))).Submit());
+
+            Assert.False(Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.IsTransfering(emp));
+            Assert.Equal(post, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ?", emp));
+            Assert.Equal(1, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT IsTransferIn FROM Wf_biz_TransferOutInfo WHERE ID = ?", G((Guid)bill["ID"])), 0));
+        }
+
+        /// <summary>
+        /// 不在职转在职 as HumanUnToIn submits it for an employee out of service (Status 4, no post; handler 9): approved, he is in
+        /// service in the post after.
+        /// </summary>
+        [Fact]
+        public void AnEmployeeOutOfServiceIsBackInAPost()
+        {
+            Guid emp = Guid.NewGuid(), unit = Unit(), post = Post(unit), after = Post(unit);
+            WfClientManager client = Affair("F2441AB5-E15E-4E2C-844C-FC2E7E28AAAD", emp, post);
+            Run("UPDATE HM_Employees SET Status = 4 WHERE EM_ID = ?", emp);
+            Run("DELETE FROM ORG_Position_Employee WHERE EmID = ?", emp);
+            IProcessData data = Data(ServiceFactory.Instance.GetService(new Guid("F2441AB5-E15E-4E2C-844C-FC2E7E28AAAD")), "不在职转在职对象", "Moved Clerk", emp);
+            Set(data, "不在职转在职后的职位", "Bill Post", after);
+            Set(data, "拟生效日期", "2026-06-01", Guid.Empty);
+            Approve(client, new ServiceOperation(data, ServiceFactory.Instance.GetService(new Guid("F2441AB5-E15E-4E2C-844C-FC2E7E28AAAD"))).Submit());
+
+            Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
+            Assert.Equal(after, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+        }
+
+        private static IProcessData Leave(string serviceId, Guid emp, Guid unit, Guid post, string type, string end, string length)
+        {
+            IProcessData data = Data(ServiceFactory.Instance.GetService(new Guid(serviceId)), "姓名", "Moved Clerk", emp);
+            Set(data, "部门", "Bill Unit", unit);
+            Set(data, "职位", "Bill Post", post);
+            Set(data, "请假类型", type, Guid.Empty);
+            Set(data, "请假开始时间", "2026-03-02 9:0:00", Guid.Empty);
+            Set(data, "请假结束时间", end, Guid.Empty);
+            Set(data, "请假时间长度", length, Guid.Empty);
+            return data;
+        }
+
+        /// <summary>
         /// The affair's employee in his post with his current in-position row, an HR clerk (the current user) who owns a published
         /// process of the service (clerk fills in, manager approves), and its key data defined as the pages' CheckProcess does.
         /// </summary>

@@ -84,7 +84,7 @@ namespace Kingdee.ERP.HRMS.Human
         }
 
         /// <summary>
-        /// 处理程序：1 到 7 为人事业务，0 为内置或自定义表单，小于 0 为外部处理程序
+        /// 处理程序：大于 0 为人事业务，0 为内置或自定义表单，小于 0 为外部处理程序
         /// </summary>
         public int HandleId
         {
@@ -202,7 +202,7 @@ namespace Kingdee.ERP.HRMS.Human
         }
 
         /// <summary>
-        /// 人事业务：有处理程序的业务（推断：人事事务页面所列的还有职级变动 8、不在职转在职 9、返聘 10（撤消页面的业务类型）与转正 12）
+        /// 人事业务：有处理程序的业务（推断：人事事务页面所列的还有离退休 5 到返聘 10（撤消页面的业务类型）、请假 11、转正 12 与销假 13）
         /// </summary>
         public ServiceCollection GetHumanServices()
         {

@@ -7,13 +7,51 @@ using Kingdee.ERP.HRMS.Human;
 namespace Kingdee.ERP.HRMS.Base.Workflow
 {
     /// <summary>
-    /// 请假业务的数据处理程序：请假记录为 Wf_biz_ConfirmVacationInfo（请假类型 HRMS_VocationTypes）。
+    /// 请假业务（处理程序 11，推断）的数据处理程序：请假记录为 Wf_biz_ConfirmVacationInfo（请假类型 HRMS_VocationTypes）。
+    /// 流程通过时请假记为已确认的请假（ID 为业务对象ID，请假类型按名称取；推断：通过即确认，如人事单据）。
     /// </summary>
     public class VocationHandler : BizInfoHandler
     {
         public VocationHandler(Service service)
             : base(service)
         {
+        }
+
+        public override void Handle(ProcessInstance instance, IProcessData data, Guid bizObjId)
+        {
+            Confirm(data, bizObjId);
+            base.Handle(instance, data, bizObjId);
+        }
+
+        public override void Handle(ProcessInstance instance, IProcessData data, string operatorAccount)
+        {
+            Confirm(data, instance.Id);
+            base.Handle(instance, data, operatorAccount);
+        }
+
+        /// <summary>所确认的请假记录的ID</summary>
+        protected virtual Guid VacationId(IProcessData data, Guid bizObjId)
+        {
+            return bizObjId;
+        }
+
+        private void Confirm(IProcessData data, Guid bizObjId)
+        {
+            Guid id = VacationId(data, bizObjId);
+            string type = data.GetValue(GetKeyData(data.ProcessId, "请假类型"));
+            DbUtils.RunCommand("INSERT INTO Wf_biz_ConfirmVacationInfo (ID) SELECT ? WHERE NOT EXISTS (SELECT 1 FROM Wf_biz_ConfirmVacationInfo WHERE ID = ?)",
+                DbUtils.MakeGuidInParam("ID", id), DbUtils.MakeGuidInParam("ID2", id));
+            DbUtils.RunCommand(@"UPDATE Wf_biz_ConfirmVacationInfo SET EM_ID = ?, OrgUnitID = ?, PositionID = ?, VacationType = ?,
+                    VocationTypeID = (SELECT VocationTypeID FROM HRMS_VocationTypes WHERE Name = ?), BeginTime = ?, EndTime = ?, VacationInterval = ?
+                    WHERE ID = ?",
+                DbUtils.MakeGuidInParam("EM_ID", data.GetID(GetKeyData(data.ProcessId, "姓名"))),
+                DbUtils.MakeGuidInParam("OrgUnitID", data.GetID(GetKeyData(data.ProcessId, "部门"))),
+                DbUtils.MakeGuidInParam("PositionID", data.GetID(GetKeyData(data.ProcessId, "职位"))),
+                DbUtils.MakeNVarCharInParam("VacationType", type, 255), DbUtils.MakeNVarCharInParam("Name", type, 255),
+                DbUtils.MakeDateTimeInParam("BeginTime", DateTime.Parse(data.GetValue(GetKeyData(data.ProcessId, "请假开始时间")))),
+                DbUtils.MakeDateTimeInParam("EndTime", DateTime.Parse(data.GetValue(GetKeyData(data.ProcessId, "请假结束时间")))),
+                DbUtils.MakeDecimalInParam("VacationInterval", decimal.Parse(data.GetValue(GetKeyData(data.ProcessId, "请假时间长度")))),
+                DbUtils.MakeGuidInParam("ID", id));
         }
 
         /// <summary>
@@ -61,9 +99,10 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
     }
 
     /// <summary>
-    /// 销假（请假确认）业务的数据处理程序：发起流程的页面把所销的请假记录 ID 作为临时值交给流程。
+    /// 销假（请假确认）业务（处理程序 13，推断）的数据处理程序：发起流程的页面把所销的请假记录 ID 作为临时值交给流程；
+    /// 流程通过时该请假记录记为所销的类型、起止时间与时长（推断）。
     /// </summary>
-    public class VocationConfirmHandler : BizInfoHandler
+    public class VocationConfirmHandler : VocationHandler
     {
         /// <summary>流程数据中所销请假记录 ID 的临时值名称</summary>
         public const string VacationInfoIDName = "VacationInfoID";
@@ -71,6 +110,11 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         public VocationConfirmHandler(Service service)
             : base(service)
         {
+        }
+
+        protected override Guid VacationId(IProcessData data, Guid bizObjId)
+        {
+            return new Guid(data.GetTempValue(VacationInfoIDName));
         }
     }
 }
