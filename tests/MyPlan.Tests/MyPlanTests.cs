@@ -1,6 +1,14 @@
 using System;
+using System.Collections;
 using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Principal;
 using System.Threading;
+using System.Web;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.MyPlan;
@@ -203,6 +211,50 @@ namespace MyPlan.Tests
             Assert.Equal(executor.ToString(), executors.Rows[0]["ExecutorID"].ToString());
             Assert.Equal(new DateTime(2032, 1, 1), (DateTime)times.Rows[0]["StartTime"]);
             Assert.Equal(new DateTime(2032, 1, 14), (DateTime)times.Rows[times.Rows.Count - 1]["StopTime"]);
+        }
+
+        // PlanOfWeek's 评分查看 opens MarkView with the week's date: the page lists the executor's week plans from the
+        // month before to the Sunday on or before that date (SundayOfWeek), with the superior's marks and their average.
+        [Fact]
+        public void The_mark_view_lists_the_week_plans_of_its_range()
+        {
+            Guid executor = Guid.NewGuid();
+            foreach (DateTime day in new[] { new DateTime(2031, 3, 12), new DateTime(2031, 3, 19) })
+            {
+                WeekPlan plan = new WeekPlan(executor, day);
+                plan.Mark = day.Day == 12 ? 88m : 75m;
+                plan.Save();
+            }
+
+            Assert.Equal("88,75 81.50", MarkViewList(executor, "2031/02/24", "2031/03/24"));
+            Assert.Equal(" 0.00", MarkViewList(executor, "2031/02/10", "2031/03/10"));
+        }
+
+        // MarkView's grid source (dgItemList_DataSource) and average (dgItemList_DataBind) for ExecutorID and its dates
+        // hdDate, hdDate1, signed in as employee.
+        private static string MarkViewList(Guid executor, string from, string to)
+        {
+            // The application's paths, which the web host sets and the page's web settings read.
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("MarkView.aspx", "http://127.0.0.1/MyPlan/MarkView.aspx", "ExecutorID=" + executor),
+                new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            try
+            {
+                HrWebUIV92.MyPlan.MarkView page = new HrWebUIV92.MyPlan.MarkView();
+                typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+                DropDownList employees = new DropDownList();
+                employees.Items.Add(executor.ToString());
+                object[] controls = { "drpEmp", employees, "Condition", new HtmlInputHidden(), "hdDate", new HtmlInputHidden { Value = from },
+                    "hdDate1", new HtmlInputHidden { Value = to }, "lbAverage_mark", new Label() };
+                for (int i = 0; i < controls.Length; i += 2)
+                    page.GetType().GetField((string)controls[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, controls[i + 1]);
+                ICollection list = (ICollection)page.GetType().GetMethod("dgItemList_DataSource", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+                page.GetType().GetMethod("dgItemList_DataBind", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+                return string.Join(",", list.Cast<WeekPlan>().Select(p => p.Mark.ToString("0"))) + " " + ((Label)controls[9]).Text;
+            }
+            finally { HttpContext.Current = null; }
         }
 
         // MyPlanManage saves the work-item grid (a blank row is dropped by the page's filter), the superior

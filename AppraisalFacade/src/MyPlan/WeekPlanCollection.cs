@@ -27,11 +27,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 执行人在 fromDate 所在一周至 toDate 所在一周的周计划，按周。
+        /// 执行人的周计划，周日在 fromDate 与 toDate 当日或之前的周日之间（评分查看页面 SundayOfWeek 所取的范围，推断），按周。
         /// </summary>
         public WeekPlanCollection(Guid executorId, DateTime fromDate, DateTime toDate)
         {
-            AddRows(WeekPlanQueryDB.GetByExecutor(executorId, WeekPlan.SundayOf(fromDate), WeekPlan.SundayOf(toDate)));
+            AddRows(WeekPlanQueryDB.GetByExecutor(executorId, fromDate.Date.AddDays(-(int)fromDate.DayOfWeek), toDate.Date.AddDays(-(int)toDate.DayOfWeek)));
         }
 
         public WeekPlan this[int index]
@@ -68,7 +68,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             WeekPlanCollection answer = new WeekPlanCollection();
             foreach (Guid id in ids)
             {
-                answer.AddRows(WeekPlanQueryDB.GetByExecutor(id, DateTime.MinValue, DateTime.MaxValue), true);
+                // DbUtils 把 DateTime.MinValue 写作 NULL（无日期），故自其次日起。
+                answer.AddRows(WeekPlanQueryDB.GetByExecutor(id, DateTime.MinValue.AddDays(1), DateTime.MaxValue), true);
             }
             return answer;
         }

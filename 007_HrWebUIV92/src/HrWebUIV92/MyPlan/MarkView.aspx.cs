@@ -309,7 +309,7 @@ namespace HrWebUIV92.MyPlan
 			DateTime Sunday = curDateTime.AddDays(i);  //获取周末的日期
  
 			Monday = Sunday.AddDays(-6);  //获取周一的日期
-			SundayTime = Monday.Year.ToString() + HRResource.GetResource("从", "009036039748") + Monday.Month.ToString() + HRResource.GetResource("从", "009036039748") + Monday.Day.ToString();
+			SundayTime = Monday.Year.ToString() + "/" + Monday.Month.ToString() + "/" + Monday.Day.ToString(); //日期分隔符（推断）
 			return SundayTime;
 		}
 
