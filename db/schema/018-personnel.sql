@@ -321,8 +321,8 @@ where not exists (select 1 from Wf_ServiceVariants S where S.ServiceId = 'FA952C
 -- The other personnel affairs that HumanAffairHead opens (HumanInToUn has no page), seeded as the four above: named as the
 -- withdraw side's business types, their handlers 5 离退休, 6 借调调回, 7 借调调出, 9 不在职转在职, 10 返聘 (推断, PersonnelWithdraw)
 -- and 12 转正 (the workflow adapter's InDutyHandler), 请假 11 and 销假 13 (推断: no withdraw side names them), and the
--- variables that each page fills in (推断: 转正's page fills in none; 职员姓名 is the key the adapter reads when it is not passed,
--- 转正日期 its grid's date; 借调调出ID 16 a bill's ID).
+-- variables that each page fills in (推断: 转正's 职员姓名 is the key the adapter reads, 转正日期 its grid's date, and its new job
+-- level and change type the two that a form binds together, whose IDs ServiceDB.CheckForm names; 借调调出ID 16 a bill's ID).
 insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn, HandlerID, FTopClassID) values
   ('F0BE0253-9325-49BD-810F-7D81A5FAFD55', '请假', 0, 1, 11, 40), ('E868EBFA-3527-46DD-90E3-1B19B05F4BEA', '销假', 0, 1, 13, 40),
   ('01BE7EE3-81FA-4542-BB1C-82C2477F428C', '离退休', 0, 1, 5, 40), ('0FD0D226-6C6C-47DF-83E0-CC138203C18B', '转正', 0, 1, 12, 40),
@@ -355,5 +355,8 @@ join (values ('L', '姓名', 13), ('L', '部门', 15), ('L', '职位', 14), ('L'
   ('E', '返聘后的薪资', 2), ('E', '申请日期', 5), ('E', '离退休日期', 5), ('E', '返聘开始日期', 5), ('E', '返聘结束日期', 5),
   ('E', '同步工资生效日期', 5), ('E', '返聘原因', 3), ('E', '返聘续聘', 3)) n(page, name, type) on n.page = v.page
 where not exists (select 1 from Wf_ServiceVariants S where S.ServiceId = v.service::uuid and S.Name = n.name);
+insert into Wf_ServiceVariants (Id, ServiceId, Name, DataType) values
+  ('7D68A59C-D603-437e-905B-A4A44ACF6057', '0FD0D226-6C6C-47DF-83E0-CC138203C18B', '转正后职级', 3),
+  ('588121DF-41A7-4602-8BE4-2957012C2269', '0FD0D226-6C6C-47DF-83E0-CC138203C18B', '职级变动类型', 3) on conflict (Id) do nothing;
 -- The transfer-in bill names the transfer-out bill it brings back (TransferInHandler, 推断).
 alter table Wf_biz_TransferInInfo add column if not exists TransferOutID uuid;

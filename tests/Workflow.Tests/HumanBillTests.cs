@@ -452,6 +452,31 @@ namespace Workflow.Tests
             Assert.Equal(after, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
         }
 
+        /// <summary>
+        /// 转正 as HumanIndue submits it for an employee on probation (handler 12): the record waits in the flow; approved, he is a
+        /// regular employee (Type_ 1) from the date given, in the new job level, and the indue withdraw page lists the record.
+        /// </summary>
+        [Fact]
+        public void AProbationerConfirmedIsRegular()
+        {
+            Guid emp = Guid.NewGuid(), level = Guid.NewGuid();
+            WfClientManager client = Affair("0FD0D226-6C6C-47DF-83E0-CC138203C18B", emp, Post(Unit()));
+            Run("UPDATE HM_Em_WorkInfo SET Type_ = 2 WHERE EM_ID = ?", emp);
+            Run("INSERT INTO Org_JobClass (ID, Name) VALUES (?, 'Level C')", level);
+            IProcessData data = Data(ServiceFactory.Instance.GetService(new Guid("0FD0D226-6C6C-47DF-83E0-CC138203C18B")), "职员姓名", "Moved Clerk", emp);
+            Set(data, "转正日期", "2026-07-01", Guid.Empty);
+            Set(data, "转正后职级", "Level C", level);
+
+            string procInst = new ServiceOperation(data, ServiceFactory.Instance.GetService(new Guid("0FD0D226-6C6C-47DF-83E0-CC138203C18B"))).Submit();
+            Assert.True(Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployee(emp).IsStartInDueFlow);
+            Approve(client, procInst);
+
+            Assert.False(Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployee(emp).IsStartInDueFlow);
+            DataRow work = EmployInDueHandler.GetIndueInfo(new[] { emp.ToString() }).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { 1, new DateTime(2026, 7, 1) }, new object[] { Convert.ToInt32(work["Type_NUM"]), work["IndueDate"] });
+            Assert.Equal(level, Scalar("SELECT GradeID FROM HM_Em_WorkInfo WHERE EM_ID = ?", emp));
+        }
+
         private static IProcessData Leave(string serviceId, Guid emp, Guid unit, Guid post, string type, string end, string length)
         {
             IProcessData data = Data(ServiceFactory.Instance.GetService(new Guid(serviceId)), "姓名", "Moved Clerk", emp);

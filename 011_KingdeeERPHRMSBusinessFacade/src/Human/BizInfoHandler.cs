@@ -193,12 +193,47 @@ namespace Kingdee.ERP.HRMS.Human
 
     /// <summary>
     /// 转正业务（处理程序 12）的数据处理程序：另管职员的流程状态（HM_Employees.ProcessStatus）。
+    /// 提交时记下转正记录（Wf_biz_EmployeeIndueInfo，ID 为业务对象ID，IsValidStatus 0），流程通过时记录生效（1），职员为正式职员
+    /// （HM_Em_WorkInfo.Type_ 1，转正撤消恢复为试用 2）、转正日期为所填日期，有转正后职级时为该职级（推断：通过即转正，如人事单据，
+    /// 不另按转正日期排定时任务），不通过或终止时删除记录。
     /// </summary>
     public class InDutyHandler : BizInfoHandler
     {
         public InDutyHandler(Service service)
             : base(service)
         {
+        }
+
+        public override void TempSaveData(ProcessInstance instance, IProcessData data, Guid bizObjId)
+        {
+            DbUtils.RunCommand("INSERT INTO Wf_biz_EmployeeIndueInfo (ID, EM_ID, IsValidStatus) VALUES (?, ?, 0)", DbUtils.MakeGuidInParam("ID", bizObjId),
+                DbUtils.MakeGuidInParam("EM_ID", GetProcessEmpID(new Guid(data.ProcessId), data)));
+        }
+
+        public override void Handle(ProcessInstance instance, IProcessData data, Guid bizObjId)
+        {
+            InDue(data, bizObjId);
+            base.Handle(instance, data, bizObjId);
+        }
+
+        public override void Handle(ProcessInstance instance, IProcessData data, string operatorAccount)
+        {
+            InDue(data, instance.Id);
+            base.Handle(instance, data, operatorAccount);
+        }
+
+        private void InDue(IProcessData data, Guid id)
+        {
+            DbUtils.RunCommand("UPDATE Wf_biz_EmployeeIndueInfo SET IsValidStatus = 1 WHERE ID = ?", DbUtils.MakeGuidInParam("ID", id));
+            DbUtils.RunCommand("UPDATE HM_Em_WorkInfo SET Type_ = 1, InDueDate = ?, GradeID = COALESCE(?, GradeID) WHERE EM_ID = ?",
+                DbUtils.MakeDateTimeInParam("InDueDate", DateTime.Parse(data.GetValue(GetKeyData(data.ProcessId, "转正日期")))),
+                DbUtils.MakeGuidInParam("GradeID", data.GetID(GetKeyData(data.ProcessId, "转正后职级"))),
+                DbUtils.MakeGuidInParam("EM_ID", GetProcessEmpID(new Guid(data.ProcessId), data)));
+        }
+
+        public override void DeleteBusinissData(Guid bizObjId)
+        {
+            DeleteBusinissData("Wf_biz_EmployeeIndueInfo", bizObjId);
         }
 
         /// <summary>

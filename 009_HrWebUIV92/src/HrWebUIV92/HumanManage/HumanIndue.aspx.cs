@@ -474,7 +474,25 @@ namespace HrWebUIV92.HumanManage
         /// <param name="e"></param>
         private void lbSure_Click(object sender, System.EventArgs e)
         { 
-        
+            // 所选的行（hdEmpIds，逗号分隔）各提交一个转正流程
+            string[] rows = hdEmpIds.Value.Split(',');
+            for (int i = 0; i < rows.Length; i++)
+            {
+                try
+                {
+                    Operate(i);
+                    sb.Append(HRResource.GetResource("提交成功，将在生效日期正式生效！", "009019032106"));
+                }
+                catch (Exception ex)
+                {
+                    sb.Append(HRResource.GetResource("提交失败！", "009019031450"));
+                    sb.Append(ex.Message);
+                }
+                sb.Append(Environment.NewLine);
+            }
+            hdEmpIds.Value = "";
+            this.Page.ClientScript.RegisterClientScriptBlock(typeof(HumanIndue), Guid.NewGuid().ToString(),
+                ShowMessage.ShowMsg("notice", HRResource.GetResource("操作提示", "009019031879"), sb.ToString()));
         }
 
         /// <summary>
@@ -489,9 +507,27 @@ namespace HrWebUIV92.HumanManage
         }
         #endregion
 
+        private StringBuilder sb = new StringBuilder();
+
+        /// <summary>
+        /// 第 index 个所选的行：“职员ID|转正日期”，有职级变动时另有“|转正后职级ID|职级变动类型ID”（推断：表格所选行的可填列）；
+        /// 职员须在表格中
+        /// </summary>
         protected override void PutData(int index, Kingdee.ERP.HRMS.Base.Workflow.IProcessData data)
         {
-
+            string[] values = hdEmpIds.Value.Split(',')[index].Split('|');
+            DataRow row = ((DataTable)KDSpread1.DataSource).Select("EM_ID = '" + EscapeSql(values[0]) + "'")[0];
+            sb.Append(HRResource.GetResource("职员", "009019031785") + "[" + row["EName"] + "]");
+            SetProcessData("职员姓名", row["EName"].ToString(), data);
+            SetProcessDataID("职员姓名", values[0], data);
+            SetProcessData("转正日期", values[1], data);
+            if (IsHasJobLevelChange)
+            {
+                SetProcessData("转正后职级", new JobLevel(new Guid(values[2])).Name, data);
+                SetProcessDataID("转正后职级", values[2], data);
+                SetProcessData("职级变动类型", GetChageType().Select("ID = '" + EscapeSql(values[3]) + "'")[0]["Name"].ToString(), data);
+                SetProcessDataID("职级变动类型", values[3], data);
+            }
         }
 
         
