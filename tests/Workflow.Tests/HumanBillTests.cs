@@ -1,6 +1,9 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Security.Principal;
+using System.Web;
 using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.ERP.HRMS.Base.Workflow;
 using Kingdee.ERP.HRMS.Human;
@@ -89,7 +92,7 @@ namespace Workflow.Tests
             Assert.Empty(withdraw.getPositionInUnitInfo(before, Guid.NewGuid()).Rows);
             Assert.Equal(1, new Redeploy(bill).IsValidStatus);
 
-            new RedeployWithdraw(bill, 1, "wrong post").SaveWithTrans();
+            Withdraw(new RedeployWithdraw(bill, 1, "wrong post"));
 
             Assert.Equal(before, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
             Assert.Equal(level, Scalar("SELECT GradeID FROM HM_Em_WorkInfo WHERE EM_ID = ?", emp));
@@ -123,7 +126,7 @@ namespace Workflow.Tests
             Assert.Equal("8", after.Rows[0]["Type"].ToString());
             Assert.Equal("Left Clerk", after.Rows[0]["EmployeeName"].ToString());
 
-            new DimissionWithdraw(bill, 1, "came back").SaveWithTrans();
+            Withdraw(new DimissionWithdraw(bill, 1, "came back"));
 
             Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
             Assert.Equal(post, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
@@ -156,11 +159,14 @@ namespace Workflow.Tests
             DbUtils.RunCommand("INSERT INTO HM_EmployeePool (EM_ID, PositionID) VALUES (?, ?)", G(emp), G(post));
             Assert.True(Fire.IsLost(emp, post, new Fire(bill).FireDate));
 
-            new FireWithdraw(bill, 0, "kept on").SaveWithTrans();
+            Withdraw(new FireWithdraw(bill, 0, "kept on"));
 
             Assert.Empty(new FireWithdraw().GetEmpLastRecord(emp).Rows);
             Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
             Assert.Equal(post, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
+            // The withdraw is in the operation log: the fire's type, the reason, the signed-in user.
+            Assert.Equal("kept on", DbUtils.RunScalarCommand(@"SELECT L.FRemark FROM HR_EmployeeLog L JOIN HRMS_Users U ON U.ID = L.FOperator
+                    WHERE L.FSourceID = ? AND L.FOperateType = '988FEABD-8073-4271-A60A-793573561DBA' AND U.Account = 'administrator'", G(bill)));
         }
 
         /// <summary>
@@ -212,7 +218,7 @@ namespace Workflow.Tests
             Assert.Equal(level, Scalar("SELECT GradeID FROM HM_Em_WorkInfo WHERE EM_ID = ?", emp));
             Assert.Equal(after, Scalar("SELECT PositionID FROM Wf_biz_InPositionInfo WHERE EM_ID = ? AND IsCurStatus = 1", emp));
 
-            new RedeployWithdraw(id, 1, "wrong post").SaveWithTrans();
+            Withdraw(new RedeployWithdraw(id, 1, "wrong post"));
             Assert.Equal(before, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
             Assert.Equal(before, Scalar("SELECT PositionID FROM Wf_biz_InPositionInfo WHERE EM_ID = ? AND IsCurStatus = 1", emp));
             Assert.Empty(withdraw.GetEmpLastRecord(emp).Rows);
@@ -243,7 +249,7 @@ namespace Workflow.Tests
             Assert.Equal(2, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
             Assert.Equal(Guid.Empty, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ?", emp));
 
-            new DimissionWithdraw(id, 1, "came back").SaveWithTrans();
+            Withdraw(new DimissionWithdraw(id, 1, "came back"));
             Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT Status FROM HM_Employees WHERE EM_ID = ?", G(emp))));
             Assert.Equal(post, Scalar("SELECT PositionID FROM ORG_Position_Employee WHERE EmID = ? AND IsPrimary = 1", emp));
             Assert.Equal(DBNull.Value, DbUtils.RunScalarCommand("SELECT DimissionDate FROM Wf_biz_InPositionInfo WHERE EM_ID = ?", G(emp)));
@@ -617,6 +623,17 @@ namespace Workflow.Tests
             Assert.Equal(1, categories.Count);
             foreach (Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.TableFieldCategory c in categories)
                 Assert.Equal(category, c.ID);
+        }
+
+        /// <summary>
+        /// A withdraw page's 确定: the signed-in user withdraws the bill and is its log row's operator.
+        /// </summary>
+        private static void Withdraw(PersonnelWithdraw withdraw)
+        {
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("administrator"), new string[0]);
+            try { withdraw.SaveWithTrans(); }
+            finally { HttpContext.Current = null; }
         }
 
         private static void Connect()

@@ -5,6 +5,7 @@ using Kingdee.ERP.HRMS.Data;
 using workflow::Kingdee.Erp.Base.Workflow;
 using BaseDB = workflow::Kingdee.ERP.HRMS.Data.BaseDB;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem;
 
 namespace Kingdee.ERP.HRMS.Base.Workflow
 {
@@ -38,6 +39,8 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         protected abstract string Type { get; }
         /// <summary>已生效的单据撤消时，把职员恢复到单据之前</summary>
         protected abstract void UndoEffect(Guid id);
+        /// <summary>撤消记入操作日志时的操作类型（HistoryControl 中本业务的类型，推断）</summary>
+        protected abstract Guid LogType { get; }
 
         /// <summary>
         /// 职员最近一张未撤消的单据（单据的各列，及职员代码 Code、状态名称 StatusName）；没有时为空表
@@ -106,7 +109,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         }
 
         /// <summary>
-        /// 撤消单据：已生效的先恢复职员，再把单据记为已撤消并记下撤消原因
+        /// 撤消单据：已生效的先恢复职员，再把单据记为已撤消并记下撤消原因，并由当前用户记入操作日志（HistoryControl.RecordWithdrawLog）
         /// </summary>
         public void SaveWithTrans()
         {
@@ -116,6 +119,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
             }
             DbUtils.RunCommand("UPDATE " + BillDB.TableName + " SET IsValidStatus = 2, UndoReason = ? WHERE " + BillDB.PrimaryKeyName + " = ?",
                 DbUtils.MakeNVarCharInParam("UndoReason", m_reason, 500), DbUtils.MakeGuidInParam("ID", m_id));
+            new HistoryControl().RecordWithdrawLog(m_id, LogType, m_reason, Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser.ID);
         }
 
         /// <summary>
@@ -143,6 +147,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         protected override BaseDB BillDB { get { return RedeployDB.Instance; } }
         protected override string DateColumn { get { return "RedployDate"; } }
         protected override string Type { get { return "4"; } }
+        protected override Guid LogType { get { return HistoryControl.RedeployType; } }
 
         protected override void UndoEffect(Guid id)
         {
@@ -163,6 +168,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         protected override BaseDB BillDB { get { return FireDB.Instance; } }
         protected override string DateColumn { get { return "FireDate"; } }
         protected override string Type { get { return "2"; } }
+        protected override Guid LogType { get { return HistoryControl.FireType; } }
 
         protected override void UndoEffect(Guid id)
         {
@@ -182,6 +188,7 @@ namespace Kingdee.ERP.HRMS.Base.Workflow
         protected override BaseDB BillDB { get { return DimissionDB.Instance; } }
         protected override string DateColumn { get { return "DimissionDate"; } }
         protected override string Type { get { return "1"; } }
+        protected override Guid LogType { get { return HistoryControl.DimissionType; } }
 
         protected override void UndoEffect(Guid id)
         {

@@ -1743,7 +1743,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 							dr["uID"] = posUnitID;
 							drNew["Type"] = dr["Type"];
 							drNew["RightID"] = dr["RightID"];
-							drNew["uFullName"] = dr["uFullName"];
 							drNew["MenuLevel"] = dr["MenuLevel"];
 							drNew["uOrderCode"] = dr["uOrderCode"];
 							drNew["MenuSequence"] = dr["MenuSequence"];
