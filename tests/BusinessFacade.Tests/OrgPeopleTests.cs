@@ -49,28 +49,43 @@ namespace BusinessFacade.Tests
             Assert.Equal(user, DbUtils.GetGuidValue(log.Rows[0]["FOperator"]));
         }
 
-        // EditBaseInfo's 生成代码 under the user rule codes the employee afresh; EmployeeCodingSetting's 按用户规则 codes every
-        // employee without a code in order of entry, passing over a number that someone already holds.
+        // EditBaseInfo's 生成代码 under the user rule codes the employee afresh, passing over a number someone holds;
+        // EmployeeCodingSetting's 按用户规则 codes every employee afresh in order of entry.
         [Fact]
-        public void The_user_rule_codes_one_employee_and_then_all_without_a_code()
+        public void The_user_rule_codes_one_employee_and_then_all_in_order_of_entry()
         {
             EmployeeCoding coding = new EmployeeCoding();
             Guid first = Hire("u", "X" + suffix, 0);
-            Guid later = Hire("v", null, 6);
-            Guid earlier = Hire("w", null, 5);
+            Guid later = Hire("v", "Y" + suffix, 6);
+            Guid earlier = Hire("w", "Z" + suffix, 5);
+            DataTable codes;
+            DbUtils.RunSelectCommand("SELECT EM_ID, Code FROM HM_Employees", out codes);
+            object serial = DbUtils.RunScalarCommand("SELECT MaxValue FROM HM_AutoCodingBase WHERE ID = '015A2B4D-BAF2-4FC1-AF6C-358293A3DDA2'");
+            try
+            {
+                Assert.True(coding.GenerateCodingByUserRule(0, first));
+                int number = int.Parse(new Employee(first).Code);
+                Assert.Equal(number.ToString("000000"), new Employee(first).Code);
+                // The next number is already someone's code (typed in by hand).
+                Hire("h", (number + 1).ToString("000000"), 0);
+                Assert.True(coding.GenerateCodingByUserRule(0, later));
+                Assert.Equal((number + 2).ToString("000000"), new Employee(later).Code);
+                Assert.False(coding.GenerateCodingByUserRule(0, Guid.NewGuid()));
 
-            Assert.True(coding.GenerateCodingByUserRule(0, first));
-            int number = int.Parse(new Employee(first).Code);
-            Assert.Equal(6, new Employee(first).Code.Length);
-            Assert.False(coding.GenerateCodingByUserRule(0, Guid.NewGuid()));
-            // The next number is already someone's code (typed in by hand).
-            Hire("h", (number + 1).ToString("000000"), 0);
+                coding.GenerateAllCodingByUserRule(0);
 
-            coding.GenerateAllCodingByUserRule(0);
-
-            Assert.Equal(number.ToString("000000"), new Employee(first).Code);
-            int a = int.Parse(new Employee(earlier).Code), b = int.Parse(new Employee(later).Code);
-            Assert.True(number + 1 < a && a < b, a + " " + b);
+                int a = int.Parse(new Employee(earlier).Code), b = int.Parse(new Employee(later).Code);
+                Assert.True(number + 2 < a && a < b, a + " " + b);
+            }
+            finally
+            {
+                // The other tests' employees keep their codes (the seed employee's code is read by the attendance import).
+                foreach (DataRow row in codes.Rows)
+                    DbUtils.RunCommand("UPDATE HM_Employees SET Code = ? WHERE EM_ID = ?", DbUtils.MakeNVarCharInParam("Code", row["Code"] as string, 100),
+                        DbUtils.MakeGuidInParam("EM_ID", DbUtils.GetGuidValue(row["EM_ID"])));
+                DbUtils.RunCommand("UPDATE HM_AutoCodingBase SET MaxValue = ? WHERE ID = '015A2B4D-BAF2-4FC1-AF6C-358293A3DDA2'",
+                    DbUtils.MakeNVarCharInParam("MaxValue", serial.ToString(), 20));
+            }
         }
 
         private Guid Hire(string account, string code, int yearsOn)
