@@ -13,7 +13,7 @@
       // 选中的记录：点击表中的一行（行上 itemID 为记录的 ID）；附件表（InputFile）先上传附件
       var rowid = "", query = "TableID=<%= Request["TableID"] %>&EmployeeID=<%= Request["EmployeeID"] %>&DisplayAll=<%= Request["DisplayAll"] %>";
       document.onclick = function (e) { var r = e.target.closest("tr[itemID]"); if (r) rowid = r.getAttribute("itemID"); };
-      function f_doadd() { window.open(<%= InputFile ? "\"../HumanManage/AccessoryForm.aspx?Mode=Add&IsApplicant=&\"" : "\"EmployeeTableInfoMultiEdit.aspx?\"" %> + query); }
+      function f_doadd() { window.open(<%= InputFile ? "\"../HumanManage/AccessoryForm.aspx?Mode=Add&IsApplicant=&\"" : "\"EmployeeTableInfoMultiEdit.aspx?MultiInput=true&\"" %> + query); }
       function f_domodify() { window.open("EmployeeTableInfoMultiEdit.aspx?" + query + "&RowId=" + rowid); }
     </script>
     <a href="javascript:f_doadd()">新增</a>
