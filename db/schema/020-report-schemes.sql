@@ -1,4 +1,4 @@
--- The résumé print (HumanManage/EmpResume frames EmpResumeData, whose 生成 reads ReportSystem CydaLixRpt for the chosen
+-- The résumé print (HumanManage/EmpResume frames EmpResumeData, whose lbnCreate reads ReportSystem CydaLixRpt for the chosen
 -- employees): base details, work history beside the diplomas, and family members.
 
 -- An employee's base details as the résumé shows them: the code tables' names, the main diploma (as V_HM_EM_TOPDiplomaDetail,

@@ -7,7 +7,7 @@ using Xunit;
 namespace Report.Tests
 {
     /// <summary>
-    /// The résumé print (HumanManage/EmpResume, whose frame EmpResumeData's 生成 reads CydaLixRpt for the chosen employees, with
+    /// The résumé print (HumanManage/EmpResume, whose frame EmpResumeData's lbnCreate reads CydaLixRpt for the chosen employees, with
     /// the quoted ID list the page builds): base details, work history beside the diplomas, family members.
     /// </summary>
     [Collection(TestDatabase.Collection)]
