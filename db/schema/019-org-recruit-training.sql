@@ -62,20 +62,22 @@ insert into PUB_Filter_Schema (ID, UserId, SchemaName, ReportName, IsPublic, Con
 insert into HRMS_Services (ID, Name, IsUseWorkflow, IsBuildIn) values ('4B472EDB-8AB3-4BFA-BA16-5CED7FAD41DA', '转正审批', 0, 1)
   on conflict (ID) do nothing;
 
--- The average statistics recalculated by their targets (HRStaticTarget AvgAge, AvgServiceTime, AvgTrainClassHours,
--- AvgTrainFee: Target.HandCalculate deletes the period's rows, then calls the procedure with the period's first and last
+-- The average statistics recalculated by their targets (HRStaticTarget AvgAge, AvgServiceTime, AvgWorkTime,
+-- AvgTrainClassHours, AvgTrainFee, the targets coded by those names or as 020-hr-targets.sql ships them: Target.HandCalculate deletes the period's rows, then calls the procedure with the period's first and last
 -- day and the target ID; QueryResult reads Result by unit code, target and period). For each unit in use, the result
 -- row of the period built now: the employees in service (Status 1) whose primary post is in the unit or below it.
 -- 推断 (no file shows the procedure): by the target's Code, the average age (years at the period's end, of those with
 -- a birthday), the average length of service (years from HM_Em_WorkInfo.EnterDate to the period's end, of those with
--- one), and the training hours and costs per employee (HR_TR_EmpTrainNote ended in the period, over the unit's
+-- one), the average working years (from HM_Employees.StartWordTime, 参加工作时间, likewise), and the training hours and costs per employee (HR_TR_EmpTrainNote ended in the period, over the unit's
 -- employees); rounded to two decimals; a unit without such employees gets no row; any other code is refused.
 create or replace function SP_HR_TS_StaticAvg(PeriodStart timestamp, PeriodEnd timestamp, TargetID text) returns void
 language plpgsql as $$
 declare
-  target_code text := (select T.Code from HR_TS_Target T where T.Target_ID = TargetID::uuid);
+  target_code text := (select case T.Code when 'HR_TARGET_AverageAge' then 'AvgAge' when 'HR_TARGET_AverageServiceTime' then 'AvgServiceTime'
+    when 'HR_TARGET_AverageWorkTime' then 'AvgWorkTime' when 'HR_TARGET_AverageTrainClassHours' then 'AvgTrainClassHours'
+    when 'HR_TARGET_AverageTrainFee' then 'AvgTrainFee' else T.Code end from HR_TS_Target T where T.Target_ID = TargetID::uuid);
 begin
-  if target_code is null or target_code not in ('AvgAge', 'AvgServiceTime', 'AvgTrainClassHours', 'AvgTrainFee') then
+  if target_code is null or target_code not in ('AvgAge', 'AvgServiceTime', 'AvgWorkTime', 'AvgTrainClassHours', 'AvgTrainFee') then
     raise exception 'SP_HR_TS_StaticAvg: no average for the target %', coalesce(target_code, TargetID);
   end if;
   insert into HR_TS_StaticData (Unit_ID, Target_ID, StaticStartTime, StaticEndTime, DataBuildTime, Result)
@@ -85,6 +87,7 @@ begin
           case target_code
             when 'AvgAge' then extract(year from age(PeriodEnd, E.Birthday)) + extract(month from age(PeriodEnd, E.Birthday)) / 12.0
             when 'AvgServiceTime' then extract(year from age(PeriodEnd, W.EnterDate)) + extract(month from age(PeriodEnd, W.EnterDate)) / 12.0
+            when 'AvgWorkTime' then extract(year from age(PeriodEnd, E.StartWordTime)) + extract(month from age(PeriodEnd, E.StartWordTime)) / 12.0
             when 'AvgTrainClassHours' then (select coalesce(sum(N.ClassHours), 0) from HR_TR_EmpTrainNote N
               where N.EmployeeID = E.EM_ID and N.EndDate between PeriodStart and PeriodEnd + interval '1 day' - interval '1 second')
             else (select coalesce(sum(N.TrainCost), 0) from HR_TR_EmpTrainNote N

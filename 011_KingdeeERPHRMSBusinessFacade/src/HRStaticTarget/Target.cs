@@ -8,8 +8,8 @@ using Kingdee.ERP.HRMS.DataAccess.HRStaticTargetDB;
 namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 {
 	/// <summary>
-	/// 人力资源统计指标（HR_TS_Target）。指标的计算由与其编码（Code）同名的 ICalculator 类完成，
-	/// 例如编码 DimissionRate 的指标由 DimissionRate 计算；统计期间为上一个月，
+	/// 人力资源统计指标（HR_TS_Target）。指标的计算由其编码（Code）对应的 ICalculator 类完成，
+	/// 例如编码 HR_TARGET_DimissionRate（或 DimissionRate）的指标由 DimissionRate 计算；统计期间为上一个月，
 	/// 数据生成期间由重算规则（Regular）的数据保存方式决定。
 	/// </summary>
 	public class Target
@@ -162,13 +162,26 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 
 		#region 计算
 		/// <summary>
-		/// 与编码同名的计算类；没有时抛出异常。
+		/// 页面与 UserGrantManager 所用的指标编码（HR_TARGET_…）对应的计算类（推断：按编码与类名的含义对应）。
+		/// </summary>
+		private static readonly Hashtable CalculatorNames = new Hashtable {
+			{ "HR_TARGET_CurrentTotalPersons", "CurrentTotalPersons" }, { "HR_TARGET_LastMonthTotalPersons", "LastMonthEndPersons" },
+			{ "HR_TARGET_ThisMonthInPositionPersons", "NewEmployees" }, { "HR_TARGET_ThisMonthDimissionPersons", "DimissionEmployee" },
+			{ "HR_TARGET_InnerRedpolyPersons", "InnerRedploy" }, { "HR_TARGET_RedployInPersons", "RedployIn" },
+			{ "HR_TARGET_RedployOutPersons", "RedployOut" }, { "HR_TARGET_NetIncreaseDecreasePersons", "NetIncreaseDecrease" },
+			{ "HR_TARGET_DimissionRate", "DimissionRate" }, { "HR_TARGET_NewInnerRate", "NewInnerRate" },
+			{ "HR_TARGET_AverageAge", "AvgAge" }, { "HR_TARGET_AverageServiceTime", "AvgServiceTime" },
+			{ "HR_TARGET_AverageWorkTime", "AvgWorkTime" }, { "HR_TARGET_AverageTrainClassHours", "AvgTrainClassHours" },
+			{ "HR_TARGET_AverageTrainFee", "AvgTrainFee" } };
+
+		/// <summary>
+		/// 编码对应的计算类，或与编码同名的计算类；没有时抛出异常。
 		/// </summary>
 		private ICalculator Calculator
 		{
 			get
 			{
-				Type type = typeof(Target).Assembly.GetType(typeof(Target).Namespace + "." + _code, false);
+				Type type = typeof(Target).Assembly.GetType(typeof(Target).Namespace + "." + (CalculatorNames[_code ?? ""] as string ?? _code), false);
 				if (type == null || !typeof(ICalculator).IsAssignableFrom(type))
 					throw new Exception(HRResource.GetResource("指标没有计算方法：", "") + _code);
 				return (ICalculator)Activator.CreateInstance(type, new object[] { this });
