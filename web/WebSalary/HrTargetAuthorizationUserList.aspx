@@ -25,6 +25,7 @@
     <erp:KDErpButton id="btnDeleteUser" runat="server" />
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
     <a href="#" onclick="open('HrTargetAuthorizationSchema.aspx?EM_ID=' + itemid, 'frmright')">授权方案</a>
+    <a href="#" onclick="open('../SysManage/HrTargetUserAuthorized_Main.aspx?EM_ID=' + itemid, 'frmright')">授权</a>
   </form>
 </body>
 </html>

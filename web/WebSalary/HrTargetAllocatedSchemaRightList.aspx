@@ -10,9 +10,9 @@
   <form id="Form1" runat="server">
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="SchemaName" />
+        <asp:BoundColumn DataField="Org_Unit" />
+        <asp:BoundColumn DataField="InPositionType" />
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="txtAddedParameterSchemaIDs" runat="server" />
