@@ -78,9 +78,6 @@ begin
       'HR_TARGET_DimissionRate', 'HR_TARGET_NewInnerRate') then
     raise exception 'SP_HR_TS_StaticCount: no count for the target %', coalesce(target_code, TargetID);
   end if;
-  create temporary table if not exists hr_ts_count (Unit_ID uuid, Result numeric(18, 4)) on commit drop;
-  delete from hr_ts_count;
-  insert into hr_ts_count
   with Emp as (
     select E.EM_ID, E.Status, W.EnterDate, coalesce(E.DimissionTime, W.DimissionDate) as LeaveDate,
       coalesce((select U.Code from ORG_Position_Employee PE join ORG_Position P on P.ID = PE.PositionID join ORG_Unit U on U.ID = P.UnitID
@@ -114,8 +111,8 @@ begin
           and coalesce(M.ToCode = U.Code or M.ToCode like U.Code || '.%', false)) from Moves M) as In_,
       (select count(*) filter (where coalesce(M.FromCode = U.Code or M.FromCode like U.Code || '.%', false)
           and not coalesce(M.ToCode = U.Code or M.ToCode like U.Code || '.%', false)) from Moves M) as Out_
-    from ORG_Unit U where U.StatusID = 1)
-  select F.ID, case target_code
+    from ORG_Unit U where U.StatusID = 1),
+  Results as (select F.ID as Unit_ID, case target_code
       when 'HR_TARGET_CurrentTotalPersons' then F.Now_
       when 'HR_TARGET_LastMonthTotalPersons' then F.AtEnd
       when 'HR_TARGET_ThisMonthInPositionPersons' then F.Hired
@@ -125,13 +122,12 @@ begin
       when 'HR_TARGET_RedployOutPersons' then F.Out_
       when 'HR_TARGET_NetIncreaseDecreasePersons' then F.Hired + F.In_ - F.Left_ - F.Out_
       when 'HR_TARGET_DimissionRate' then coalesce(round(F.Left_ * 100.0 / nullif(F.AtEnd + F.Left_, 0), 2), 0)
-      else coalesce(round(F.Hired * 100.0 / nullif(F.AtEnd, 0), 2), 0) end
-  from Figures F;
-  if target_code = 'HR_TARGET_CurrentTotalPersons' then
-    insert into HR_TS_TotalPersonsStaticData (Unit_ID, Target_ID, StaticStartTime, StaticEndTime, DataBuildTime, InPositionType, Result)
-    select C.Unit_ID, TargetID::uuid, PeriodStart, PeriodEnd, localtimestamp, SP_HR_TS_StaticCount.InPositionType, C.Result from hr_ts_count C;
-  else
-    insert into HR_TS_StaticData (Unit_ID, Target_ID, StaticStartTime, StaticEndTime, DataBuildTime, InPositionType, Result)
-    select C.Unit_ID, TargetID::uuid, PeriodStart, PeriodEnd, localtimestamp, SP_HR_TS_StaticCount.InPositionType, C.Result from hr_ts_count C;
-  end if;
+      else coalesce(round(F.Hired * 100.0 / nullif(F.AtEnd, 0), 2), 0) end as Result
+    from Figures F),
+  Persons as (insert into HR_TS_TotalPersonsStaticData (Unit_ID, Target_ID, StaticStartTime, StaticEndTime, DataBuildTime, InPositionType, Result)
+    select R.Unit_ID, TargetID::uuid, PeriodStart, PeriodEnd, localtimestamp, SP_HR_TS_StaticCount.InPositionType, R.Result from Results R
+    where target_code = 'HR_TARGET_CurrentTotalPersons')
+  insert into HR_TS_StaticData (Unit_ID, Target_ID, StaticStartTime, StaticEndTime, DataBuildTime, InPositionType, Result)
+  select R.Unit_ID, TargetID::uuid, PeriodStart, PeriodEnd, localtimestamp, SP_HR_TS_StaticCount.InPositionType, R.Result from Results R
+  where target_code <> 'HR_TARGET_CurrentTotalPersons';
 end $$;
