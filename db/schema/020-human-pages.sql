@@ -38,14 +38,6 @@ insert into Wf_biz_RedeployType (ID, Name, Index_, FEnum) values ('A4CBE662-16B9
   ('F0C37EF2-52E8-43F8-91D9-6628F3BD05EC', '离职返聘', 2, 2), ('5E0F6C1A-7A55-4C43-9B1D-3C2A0F9D7101', '晋升', 3, 3),
   ('5E0F6C1A-7A55-4C43-9B1D-3C2A0F9D7102', '降级', 4, 4) on conflict (ID) do nothing;
 
--- The out-of-service list (OutOfPositionManage/InUnactivatedServiceEmployeeManagement: 不在职类型 and 不在职原因, the report
--- fields WBIT.Name and HECI.Name, chosen on its statistics page by ID): the types and reasons, and the bill's two columns
--- that name them (推断, as the retirement bill's type and reason in 018-report.sql; no built page writes the bill).
-create table if not exists Wf_biz_InUnActivatedServiceType (ID uuid primary key, Name varchar(100));
-create table if not exists HM_EM_Code_InUnActServReason (ID uuid primary key, Code varchar(50), Name varchar(200), Index_ int default 0);
-alter table Wf_biz_InUnActivatedServiceInfo add column if not exists InUnActivatedServiceType uuid,
-  add column if not exists InUnActivatedServiceReason uuid;
-
 -- Rights by user (SysManage/ShowRightByUsers, opened from the user list's 权限查看): a row per user tied to an employee, with his
 -- primary post and its unit, and the two columns the page fills from the post's rights (功能菜单权限, 组织单元查看范围权限).
 create or replace view v_HR_UserRight as

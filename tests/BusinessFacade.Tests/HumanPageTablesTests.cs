@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
 using System.Web;
@@ -8,11 +10,12 @@ using Xunit;
 
 namespace BusinessFacade.Tests
 {
-    /// <summary>The employee list's 打印 (HumanManage/EmployeeListPrintSelectUnit): a unit's headcount of this and last month.</summary>
+    /// <summary>The tables and views that HumanManage's pages read: the employee list's 打印 (EmployeeListPrintSelectUnit) and
+    /// the title list of 返聘 (HumanReEngage), the level-change types of 转正 (HumanIndue).</summary>
     [Collection(TestDatabase.Collection)]
-    public class HumanPrintHeadcountTests
+    public class HumanPageTablesTests
     {
-        public HumanPrintHeadcountTests()
+        public HumanPageTablesTests()
         {
             TestDatabase.Connect();
         }
@@ -39,6 +42,14 @@ namespace BusinessFacade.Tests
             return emid;
         }
 
+        private static void SetUpPage(string page, string query)
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest(page, "http://127.0.0.1/HumanManage/" + page, query), new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+        }
+
         private static object Call(object page, string method, params object[] args)
         {
             return page.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, args);
@@ -58,11 +69,7 @@ namespace BusinessFacade.Tests
             Hire(code, firstOfMonth.AddYears(-1), firstOfMonth.AddDays(2));
             Hire("X" + code, firstOfMonth.AddYears(-1));
 
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-            HttpContext.Current = new HttpContext(new HttpRequest("EmployeeListPrintSelectUnit.aspx", "http://127.0.0.1/HumanManage/EmployeeListPrintSelectUnit.aspx",
-                "ActionFrom=employeeprint&emid=" + emid), new HttpResponse(TextWriter.Null));
-            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            SetUpPage("EmployeeListPrintSelectUnit.aspx", "ActionFrom=employeeprint&emid=" + emid);
             try
             {
                 object page = new HrWebUIV92.HumanManage.EmployeeListPrintSelectUnit();
@@ -79,6 +86,47 @@ namespace BusinessFacade.Tests
                 object[] saved = { unitid, "UnitIndex", null, null, null, null };
                 Call(page, "GetUnitRecordValue", saved);
                 Assert.Equal(new object[] { "100", "4", "2", "2" }, new[] { saved[2], saved[3], saved[4], saved[5] });
+            }
+            finally { HttpContext.Current = null; }
+        }
+    
+        // 返聘's grid (HumanReEngage, behind its licence check) lists the chosen retired employees with the title of the
+        // speciality each holds (v_HM_EM_TitleCode); an employee in service and not re-engaged is left out.
+        [Fact]
+        public void Re_engage_lists_the_retired_employees_with_their_title()
+        {
+            string code = "T" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid retired = Hire(code, DateTime.Today.AddYears(-30)), working = Hire(code, DateTime.Today.AddYears(-1));
+            DbUtils.RunCommand("UPDATE HM_Employees SET Status = 3 WHERE EM_ID = ?", DbUtils.MakeGuidInParam("EM_ID", retired));
+            Guid speciality = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_EM_Speciality (ID, Name) VALUES (?, '高级工程师')", DbUtils.MakeGuidInParam("ID", speciality));
+            foreach (Guid emid in new[] { retired, working })
+                DbUtils.RunCommand("INSERT INTO HM_EM_Speciality_Employee (EM_ID, SpecialityID) VALUES (?, ?)", DbUtils.MakeGuidInParam("EM_ID", emid),
+                    DbUtils.MakeGuidInParam("SpecialityID", speciality));
+
+            SetUpPage("HumanReEngage.aspx", "");
+            try
+            {
+                object page = new HrWebUIV92.HumanManage.HumanReEngage();
+                page.GetType().GetField("hdEmpId", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(page, new System.Web.UI.HtmlControls.HtmlInputHidden { Value = "'" + retired + "','" + working + "'" });
+                DataTable grid = (DataTable)Call(page, "GetDataSource");
+                Assert.Equal(retired, (Guid)grid.Rows[0]["EM_ID"]);
+                Assert.Equal(new object[] { 1, "高级工程师", speciality }, new[] { grid.Rows.Count, grid.Rows[0]["SpecialityName"], grid.Rows[0]["SpecialityID"] });
+            }
+            finally { HttpContext.Current = null; }
+        }
+    
+        // 转正's 职级变动类型 (HumanIndue.GetChageType, the combo of its grid and the name PutData hands on) offers the change
+        // types but 在职转岗 and 离职返聘.
+        [Fact]
+        public void Indue_offers_the_level_change_types_but_the_two_it_hides()
+        {
+            SetUpPage("HumanIndue.aspx", "");
+            try
+            {
+                DataTable types = (DataTable)Call(new HrWebUIV92.HumanManage.HumanIndue(), "GetChageType");
+                Assert.Equal(new[] { "晋升", "降级" }, types.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()).OrderBy(n => n, StringComparer.Ordinal));
             }
             finally { HttpContext.Current = null; }
         }
