@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Security.Principal;
+using System.Web;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+
+namespace Attendance.Tests
+{
+    /// <summary>The record list's 同步假期 (Attendance/SynchronizeConfirm): the user's sync solutions.</summary>
+    [Collection(TestDatabase.Collection)]
+    public class SyncSolutionTests
+    {
+        public SyncSolutionTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        private static void Call(object page, string method, params object[] args)
+        {
+            page.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                Array.ConvertAll(args, a => a.GetType()), null).Invoke(page, args);
+        }
+
+        // 保存方案 saves a named solution with its conditions for the signed-in employee, refuses a name already taken and an
+        // empty one, and choosing the solution in the list puts its conditions back (HRMS_SyncAttendanceSolution).
+        [Fact]
+        public void A_sync_solution_is_saved_with_its_conditions_under_a_unique_name_and_read_back()
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("SynchronizeConfirm.aspx", "http://127.0.0.1/Attendance/SynchronizeConfirm.aspx", "periodID="),
+                new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            try
+            {
+                HrWebUIV92.Attendance.SynchronizeConfirm page = new HrWebUIV92.Attendance.SynchronizeConfirm();
+                typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+                page.PrepareResources(page.GetType(), "zh-chs");
+                Literal message = new Literal();
+                object[] controls = { "MainTable", new Table(), "SqlCondition", new Table(), "list", new DropDownList(), "solutionName", new TextBox(),
+                    "returnMessage", message, "ltscript1", new Literal(), "ltscript2", new Literal(), "ltscript3", new Literal() };
+                for (int i = 0; i < controls.Length; i += 2)
+                {
+                    page.GetType().GetField((string)controls[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, controls[i + 1]);
+                    page.Controls.Add((System.Web.UI.Control)controls[i + 1]);
+                }
+                Call(page, "GenerateList");
+                Call(page, "GenerateTableRow");
+                Call(page, "GenerateSqlCondition");
+                string name = "年假" + Guid.NewGuid().ToString("N").Substring(0, 6);
+                HtmlInputHidden start = (HtmlInputHidden)page.FindControl("hdDate_StartTime");
+                ((TextBox)controls[7]).Text = name;
+                start.Value = "2026-12-01";
+                Call(page, "lbSaveSolution_onclick", page, EventArgs.Empty);
+                Assert.Contains("保存成功", message.Text);
+                DropDownList list = (DropDownList)controls[5];
+                Assert.Equal(name, list.SelectedItem.Text);
+
+                list.SelectedIndex = 0;
+                Call(page, "lbSaveSolution_onclick", page, EventArgs.Empty);
+                Assert.Contains("方案名已经存在", message.Text);
+                ((TextBox)controls[7]).Text = " ";
+                Call(page, "lbSaveSolution_onclick", page, EventArgs.Empty);
+                Assert.Contains("请输入同步方案名称", message.Text);
+                Assert.Equal(1, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HRMS_SyncAttendanceSolution WHERE Name = ?",
+                    DbUtils.MakeNVarCharInParam("Name", name, 100))));
+
+                start.Value = "";
+                list.SelectedIndex = list.Items.IndexOf(list.Items.FindByText(name));
+                Call(page, "dg_ListSelected_Changed", page, EventArgs.Empty);
+                Assert.Equal("2026-12-01", start.Value);
+            }
+            finally { HttpContext.Current = null; }
+        }
+    }
+}
