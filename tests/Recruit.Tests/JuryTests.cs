@@ -86,6 +86,9 @@ namespace Recruit.Tests
                 HttpContext.Current = null;
                 DbUtils.RunCommand("DELETE FROM REC_TRM_Jury");
                 DbUtils.RunCommand("DELETE FROM REC_TRM_PhaseActivity WHERE PositionPhaseID = ?", DbUtils.MakeGuidInParam("PositionPhaseID", new Guid(phase)));
+                DbUtils.RunCommand("DELETE FROM MS_Message WHERE Subject LIKE '%：高才'");
+                DbUtils.RunCommand("DELETE FROM REC_TRM_PositionPhase WHERE ApplicantID = ?", DbUtils.MakeGuidInParam("ApplicantID", applicant));
+                DbUtils.RunCommand("DELETE FROM REC_BaseInfo WHERE ApplicantID = ?", DbUtils.MakeGuidInParam("ApplicantID", applicant));
             }
         }
     }
