@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Security.Principal;
 using System.Web;
+using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
@@ -87,6 +89,69 @@ namespace Recruit.Tests
                 DbUtils.RunCommand("DELETE FROM REC_TRM_Jury");
                 DbUtils.RunCommand("DELETE FROM REC_TRM_PhaseActivity WHERE PositionPhaseID = ?", DbUtils.MakeGuidInParam("PositionPhaseID", new Guid(phase)));
                 DbUtils.RunCommand("DELETE FROM MS_Message WHERE Subject LIKE '%：高才'");
+                DbUtils.RunCommand("DELETE FROM REC_TRM_PositionPhase WHERE ApplicantID = ?", DbUtils.MakeGuidInParam("ApplicantID", applicant));
+                DbUtils.RunCommand("DELETE FROM REC_BaseInfo WHERE ApplicantID = ?", DbUtils.MakeGuidInParam("ApplicantID", applicant));
+            }
+        }
+
+        // The evaluator's task opened from his message (TRMPhaseFeedback): it names the phase and offers the conclusions of their fixed
+        // sets; 保存并提交 without an evaluation date is refused and changes nothing, with one it records his conclusion and remark and
+        // marks the message handled.
+        [Fact]
+        public void The_evaluator_submits_his_conclusion_on_the_phase_and_the_message_is_handled()
+        {
+            Guid applicant = Applicant.AddApplicant(new object[] { "高才乙", "", "", "", "gcy@example.com", "0" }, 1);
+            Applicant.AddApplicantToHighType(applicant.ToString(), new[] { "6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0204" }, 2);
+            string phase = DbUtils.RunScalarCommand("SELECT ID FROM REC_TRM_PositionPhase WHERE ApplicantID = ?", DbUtils.MakeGuidInParam("ApplicantID", applicant)).ToString();
+            try
+            {
+                ListBox chosen = new ListBox();
+                chosen.Items.Add(new ListItem("张三", Zhang));
+                Click(Page<HrWebUIV92.RCManage.TRMPhaseSendAppraise>("selectedIds=" + phase, "lbxSelectedJury", chosen, "ltscript", new Literal(),
+                    "hdEndDate", new HtmlInputHidden { Value = DateTime.Today.ToShortDateString() }, "txtDescription", new TextBox(),
+                    "cbxIsPub", new CheckBox(), "selectedIds", phase), "imgBtnSure_Click", EventArgs.Empty);
+                System.Data.DataTable message;
+                DbUtils.RunSelectCommand("SELECT ID, SourceID FROM MS_Message WHERE Subject LIKE '%：高才乙'", out message);
+
+                TextBox phaseName = new TextBox(), remark = new TextBox();
+                DropDownList conclusions = new DropDownList();
+                HtmlInputHidden date = new HtmlInputHidden();
+                Literal script = new Literal();
+                HrWebUIV92.RCManage.TRMPhaseFeedback feedback = Page<HrWebUIV92.RCManage.TRMPhaseFeedback>(
+                    "id=" + message.Rows[0]["SourceID"] + "&msgid=" + message.Rows[0]["ID"], "txtPhase", phaseName, "ddlConclusion", conclusions,
+                    "hdHappenDate", date, "txtRemark", remark, "ltscript", script, "hdConnectionString", new HtmlInputHidden(),
+                    "txtDescription", new TextBox(), "hdEndDate", new HtmlInputHidden(), "txtApplicantName", new TextBox(), "txtPosition", new TextBox(),
+                    "ltResumeAccessory", new Literal(), "ltIsPub", new Literal(), "txtActorName", new TextBox(), "txtActorPosition", new TextBox(),
+                    "txtRecorderName", new TextBox());
+                SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("feedback", new SessionStateItemCollection(),
+                    new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+                HttpContext.Current.Session["ConnectionString"] = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+                HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), null);
+                Click(feedback, "Page_Load", EventArgs.Empty);
+                Assert.Equal("面试", phaseName.Text);
+                Assert.Equal(new[] { "通过", "暂定", "未通过" }, conclusions.Items.Cast<ListItem>().Select(i => i.Text));
+
+                string task = "SELECT Status, ConclusionID, Remark, RecorderName FROM REC_TRM_PhaseActivity WHERE ID = '" + message.Rows[0]["SourceID"] + "'";
+                conclusions.SelectedIndex = 1;
+                remark.Text = "专业扎实";
+                date.Value = "";
+                Click(feedback, "imgBtnSure_Click", EventArgs.Empty);
+                Assert.Contains("请设置评价日期", script.Text);
+                System.Data.DataTable row;
+                DbUtils.RunSelectCommand(task, out row);
+                Assert.Equal(new object[] { 0, DBNull.Value, DBNull.Value, DBNull.Value }, row.Rows[0].ItemArray);
+
+                date.Value = DateTime.Today.ToShortDateString();
+                Click(feedback, "imgBtnSure_Click", EventArgs.Empty);
+                DbUtils.RunSelectCommand(task, out row);
+                Assert.Equal(new object[] { 2, 2, "专业扎实", "张三" }, row.Rows[0].ItemArray);
+                Assert.Equal(true, DbUtils.RunScalarCommand("SELECT IsDeal FROM MS_Message WHERE ID = '" + message.Rows[0]["ID"] + "'"));
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                DbUtils.RunCommand("DELETE FROM REC_TRM_PhaseActivity WHERE PositionPhaseID = ?", DbUtils.MakeGuidInParam("PositionPhaseID", new Guid(phase)));
+                DbUtils.RunCommand("DELETE FROM MS_Message WHERE Subject LIKE '%：高才乙'");
                 DbUtils.RunCommand("DELETE FROM REC_TRM_PositionPhase WHERE ApplicantID = ?", DbUtils.MakeGuidInParam("ApplicantID", applicant));
                 DbUtils.RunCommand("DELETE FROM REC_BaseInfo WHERE ApplicantID = ?", DbUtils.MakeGuidInParam("ApplicantID", applicant));
             }

@@ -23,6 +23,7 @@
     <asp:TextBox id="txtRemark" runat="server" />
     <asp:DropDownList id="ddlConclusion" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript">function OpenOtherOpinion(id) { open('TRMPhaseActivityView.aspx?ApplicantID=' + id); }</script>
     <asp:Literal id="ltIsPub" runat="server" />
     <asp:Literal id="ltResumeAccessory" runat="server" />
     <input type="hidden" id="hdConnectionString" runat="server" />
