@@ -25,8 +25,8 @@
         <asp:BoundColumn DataField="PhaseTypeName" />
       </Columns>
     </kd:KDGrid>
-    <asp:ListBox id="lbxJury" runat="server" />
-    <asp:ListBox id="lbxSelectedJury" runat="server" />
+    <asp:ListBox id="lbxJury" runat="server" SelectionMode="Multiple" />
+    <asp:ListBox id="lbxSelectedJury" runat="server" SelectionMode="Multiple" />
     <asp:LinkButton id="lbAddEmployee" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
     <input type="hidden" id="hdSelectedEmloyee" runat="server" />
