@@ -19,10 +19,10 @@
       </Columns>
     </kd:KDGrid>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <asp:ListBox id="hireAssigner" runat="server" />
+    <asp:ListBox id="hireAssigner" runat="server" SelectionMode="Multiple" />
     <asp:ImageButton id="imgBtnRight" runat="server" />
     <asp:ImageButton id="imgBtnLeft" runat="server" />
-    <asp:ListBox id="SelectedAssigner" runat="server" />
+    <asp:ListBox id="SelectedAssigner" runat="server" SelectionMode="Multiple" />
     <asp:TextBox id="txtMessBody" runat="server" />
     <asp:ImageButton id="imgBtnDelEmployee" runat="server" />
     <asp:LinkButton id="lbAddEmployee" runat="server" />
