@@ -13,3 +13,6 @@ if [ ${#need[@]} -gt 0 ]; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null
 fi
+# The control-centre pages compile their web service proxy against "System.XML.dll" (CCSetting.InvokeWebservice), a name
+# that a case-insensitive file system finds: Mono's is System.Xml.dll.
+[ -e /usr/lib/mono/4.5/System.XML.dll ] || ln -s System.Xml.dll /usr/lib/mono/4.5/System.XML.dll

@@ -30,6 +30,8 @@ mkdir -p "$WEBROOT/bin" "$RUN/nginx"
 # Markup and settings from web/; the code-behinds are compiled into bin/.
 (cd web && find . \( -name '*.aspx' -o -name '*.ascx' -o -name '*.asmx' -o -name 'Global.asax' -o -name 'Web.config' -o -name '*.svg' \) \
   -not -path './bin/*' -not -path './obj/*' -exec cp --parents {} "$WEBROOT/" \;)
+# The group's control-centre site that CCSetting's address names, a stand-in (stubs/ControlCenterService) on this machine.
+cp -r stubs/ControlCenterService "$WEBROOT/WebServices"
 # A few given links name a page in another case than its file (written for a case-insensitive host, e.g. MyTrainMain's
 # ../trmanage/booklist.aspx): each folder and page also answers at its lower-case name.
 (cd "$WEBROOT" && find . -depth -mindepth 1 \( -type d -o -name '*.as[pcm]x' \) | while read -r p; do

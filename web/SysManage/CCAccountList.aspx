@@ -10,9 +10,9 @@
   <form id="Form1" runat="server">
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="FAccount" />
+        <asp:BoundColumn DataField="FName" />
+        <asp:BoundColumn DataField="FRemark" />
         <asp:TemplateColumn><ItemTemplate>
           <a href="CCAccountRight.aspx?accid=<%# Eval("FID") %>" target="_blank">授权</a>
           <a href="#" onclick="document.getElementById('hdAccountID').value = '<%# Eval("FID") %>'; __doPostBack('lbDelete', ''); return false;">删除</a>

@@ -44,6 +44,9 @@ namespace Kingdee.ERP.HRMS.Security
 				DbUtils.MakeBitInParam("Deleted", false),
 				DbUtils.MakeBitInParam("Built_In", false),
 				DbUtils.MakeBitInParam("SysUser", false));
+			// 集团用户（UserTypeEnum.CCUser = 3，获取集团用户所建）也记入集团用户帐号，集团用户列表（CCAccountList）由它列出
+			if (userType == 3)
+				Kingdee.ERP.HRMS.DataAccess.UserSystemDB.CCAccountDB.Create(account, userName, description);
 			return id;
 		}
 
