@@ -88,6 +88,35 @@ namespace BusinessFacade.Tests
             Assert.Throws<ArgumentNullException>(() => new CCAccount(id));
         }
 
+        // 获取集团用户: the control centre lists its group users (User.GetCCUser over the account set's connection, as
+        // its service does for CCFindAccountList), and the page takes the chosen ones in (lkbUpdate): a new account
+        // becomes a group user that CCAccountList lists, one taken again is updated, a common user's account is refused.
+        [Fact]
+        public void The_control_centres_group_users_are_listed_and_taken_into_the_group_user_list()
+        {
+            string a = "a" + Code(), b = "b" + Code();
+            foreach (string account in new[] { b, a })
+                Kingdee.ERP.HRMS.Data.DbUtils.RunCommand("INSERT INTO HR_CC_Account (FID, FAccount, FName, FRemark) VALUES (?, ?, ?, ?)",
+                    Kingdee.ERP.HRMS.Data.DbUtils.MakeGuidInParam("FID", Guid.NewGuid()),
+                    Kingdee.ERP.HRMS.Data.DbUtils.MakeNVarCharInParam("FAccount", account, 50),
+                    Kingdee.ERP.HRMS.Data.DbUtils.MakeNVarCharInParam("FName", "Name " + account, 100),
+                    Kingdee.ERP.HRMS.Data.DbUtils.MakeNVarCharInParam("FRemark", "Group", 255));
+            DataTable offered = User.GetCCUser(Environment.GetEnvironmentVariable("HR_DB_CONNECTION"));
+            string[] accounts = offered.Rows.Cast<DataRow>().Select(r => (string)r["FAccount"]).ToArray();
+            Assert.True(Array.IndexOf(accounts, a) >= 0 && Array.IndexOf(accounts, a) < Array.IndexOf(accounts, b));
+
+            Assert.Null(User.GetUser(a));
+            User.CreateUser(a, "", "Name " + a, "Group", UserTypeEnum.cccenter);
+            User taken = User.GetUser(a);
+            Assert.Equal(UserTypeEnum.cccenter, taken.UserType);
+            Func<DataRow> listed = () => new CCAccount().GetAccountList().Rows.Cast<DataRow>().Single(r => (string)r["FAccount"] == a);
+            Assert.Equal("Name " + a, listed()["FName"]);
+
+            taken.UpdateCCUserInfo("Renamed", "Group");
+            Assert.Equal("Renamed", listed()["FName"]);
+            Assert.NotEqual(UserTypeEnum.cccenter, User.GetUser("administrator").UserType);
+        }
+
         private static int Selected(DataTable sites, Guid site)
         {
             DataRow row = sites.Rows.Cast<DataRow>().Single(r => (Guid)r["FWebsiteID"] == site);
