@@ -32,6 +32,7 @@ namespace HrWebUIV92
 				"年度人力规划", "OrganizationalManage/PositionPlanManage.aspx", "我的职位", "OrganizationalManage/MyPosition.aspx",
 				"职位代理", "OrganizationalManage/PositionDeputy.aspx", "个人发展意愿", "ReserveManage/PersonalFuture.aspx",
 				"离职人员", "Public/ReportFilter.aspx?Type=DimissionEmployeeReport&path=../OutOfPositionManage/DimissionEmployeeManagement.aspx", "退休人员", "Public/ReportFilter.aspx?Type=RetireEmployeeReport&path=../OutOfPositionManage/RetireEmployeeManagement.aspx",
+				"不在职人员", "Public/ReportFilter.aspx?Type=InUnactivatedServiceEmployeeReport&path=../OutOfPositionManage/InUnactivatedServiceEmployeeManagement.aspx",
 				"后备人才", "ReserveManage/EmployeeFrameset.aspx" },
 			new string[] { "人事管理", "员工管理", "HumanManage/EmployeeFrameset.aspx", "合同管理", "HumanManage/ContractMain.aspx",
 				"人事事务", "HumanManage/HumanAffair.aspx", "文档管理", "HumanManage/AccessoryMain.aspx", "批修改", "HumanManage/EmployeeBatchHead.aspx",

@@ -11,6 +11,12 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <asp:Literal id="ltblob" runat="server" />
+    <table id="ledger" border="1"><tr><td><%= m_title %></td></tr></table>
+    <script type="text/javascript">
+      document.dict = { rowdata: [], rowid: [] };
+      <%= m_javascript %>
+      for (var i = 0; i < document.dict.rowdata.length; i++) document.getElementById("ledger").insertRow(-1).insertCell(0).innerText = document.dict.rowdata[i];
+    </script>
   </form>
 </body>
 </html>

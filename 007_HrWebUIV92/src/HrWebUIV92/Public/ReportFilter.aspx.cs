@@ -30,6 +30,7 @@ namespace HrWebUIV92.Public
 		protected Repeater rptSort;
 		protected CheckBoxList cblProject;
 		protected HtmlInputHidden hdHighLevels;
+		protected HtmlInputHidden hdStatMode;
 		protected KDErpButton btnOK;
 		protected Literal ltScript;
 
@@ -55,6 +56,15 @@ namespace HrWebUIV92.Public
 		{
 			get { return ViewState["HighLevelUrl"] == null ? "" : ViewState["HighLevelUrl"].ToString(); }
 			set { ViewState["HighLevelUrl"] = value; }
+		}
+
+		/// <summary>
+		/// 统计方式页面地址（报表定义的 StatisticMode，带所选方案的 SchemaId），没有时为空串
+		/// </summary>
+		protected string StatModeUrl
+		{
+			get { return ViewState["StatModeUrl"] == null ? "" : ViewState["StatModeUrl"].ToString(); }
+			set { ViewState["StatModeUrl"] = value; }
 		}
 
 		/// <summary>
@@ -160,6 +170,12 @@ namespace HrWebUIV92.Public
 			{
 				string url = report.SelectSingleNode("HighLevel").InnerText.Trim();
 				HighLevelUrl = schema == null ? url : url + (url.IndexOf('?') == -1 ? "?" : "&") + "SchemaId=" + schema.Id.ToString();
+			}
+			StatModeUrl = hdStatMode.Value = "";
+			if (report != null && report.SelectSingleNode("StatisticMode") != null && report.SelectSingleNode("StatisticMode").InnerText.Trim() != "")
+			{
+				string url = report.SelectSingleNode("StatisticMode").InnerText.Trim();
+				StatModeUrl = schema == null ? url : url + (url.IndexOf('?') == -1 ? "?" : "&") + "SchemaId=" + schema.Id.ToString();
 			}
 
 			//条件：方案中的条件及两个空行
@@ -346,6 +362,11 @@ namespace HrWebUIV92.Public
 			if (baseContent != null && baseContent.SelectSingleNode("/Schema/StatMode") != null)
 			{
 				schemaElement.SelectSingleNode("StatMode").InnerXml = baseContent.SelectSingleNode("/Schema/StatMode").InnerXml;
+			}
+			//统计方式页面交出的统计方式（推断：GetStatMode()），代替所选方案的
+			if (hdStatMode.Value != "")
+			{
+				schemaElement.SelectSingleNode("StatMode").InnerText = hdStatMode.Value;
 			}
 
 			//条件
