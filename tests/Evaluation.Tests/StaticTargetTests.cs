@@ -8,8 +8,8 @@ using Xunit;
 namespace Evaluation.Tests
 {
     /// <summary>
-    /// The HR statistics pages' jobs through HRStaticTarget, against PostgreSQL. Targets and their
-    /// parameter definitions are shipped rows, so the tests insert them.
+    /// The HR statistics pages' jobs through HRStaticTarget, against PostgreSQL. The tests insert a target
+    /// and its parameter definitions of their own, beside the shipped ones (db/schema/020-hr-targets.sql).
     /// </summary>
     [Collection(TestDatabase.Collection)]
     public class StaticTargetTests
