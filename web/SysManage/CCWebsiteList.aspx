@@ -11,10 +11,11 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="FCode" />
+        <asp:BoundColumn DataField="FName" />
+        <asp:BoundColumn DataField="FURL" />
+        <asp:BoundColumn DataField="FAccountName" />
+        <asp:BoundColumn DataField="FRemark" />
         <asp:TemplateColumn><ItemTemplate>
           <a href="CCWebSiteEdit.aspx?mode=edit&amp;webID=<%# Eval("FID") %>" target="_blank">修改</a>
           <a href="#" onclick="document.getElementById('hdSiteID').value = '<%# Eval("FID") %>'; __doPostBack('lbDelete', ''); return false;">删除</a>
