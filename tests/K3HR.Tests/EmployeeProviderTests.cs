@@ -39,6 +39,17 @@ namespace K3HR.Tests
                 Array.ConvertAll(args, a => a.GetType()), null).Invoke(provider, args);
         }
 
+        // The deployment's setting (not linked with K/3 ERP users) and the signed-in client.
+        private static void RegisterClient()
+        {
+            System.Environment.SetEnvironmentVariable("kingdeeVersion", "false");
+            Client client = new Client();
+            client.Session = new LoginSession { UserName = "k3test", Language = "CHS" };
+            client.User = new User { UserName = "k3test" };
+            client.HRUser = new Employee { HRUserID = Guid.NewGuid() };
+            new BaseSetting().RegisterClient(client);
+        }
+
         [Fact]
         public void EmployeeIsValidatedAndAddedBehindTheLicenceCheck()
         {
@@ -49,13 +60,7 @@ namespace K3HR.Tests
             DbUtils.ExecuteNonQuery("delete from ORG_Unit where ID = '" + UnitID + "'");
             DbUtils.ExecuteNonQuery("insert into ORG_Unit (ID, Code, Name, FullName, StatusID) values ('" + UnitID + "', 'KD01.K3TC', '测试丙部', '总公司_测试丙部', 1)");
             DbUtils.ExecuteNonQuery("insert into ORG_Position (ID, Name, UnitID, IsDelete, Number_, IsAllowExceed) values ('" + PositionID + "', '测试岗丙', '" + UnitID + "', 0, 1, 0)");
-            // The deployment's setting: not linked with K/3 ERP users.
-            System.Environment.SetEnvironmentVariable("kingdeeVersion", "false");
-            Client client = new Client();
-            client.Session = new LoginSession { UserName = "k3test", Language = "CHS" };
-            client.User = new User { UserName = "k3test" };
-            client.HRUser = new Employee { HRUserID = Guid.NewGuid() };
-            new BaseSetting().RegisterClient(client);
+            RegisterClient();
             EmployeeProvider provider = new EmployeeProvider();
 
             // Through the save, a nameless row is refused and a named one stops at the licence check.
@@ -85,6 +90,42 @@ namespace K3HR.Tests
             Assert.StartsWith("职位的编制", new EmployeeWorkInfoMaintain().ValidateInsert(emp.EmpWorkInfo, emp.PositionID, emp.Birthday));
             emp.EM_ID = Guid.NewGuid();
             Assert.Equal("填写的身份证号码是唯一标识且已经在系统中存在,不允许重复！", Call(provider, "ValidateEmployeeIDCardAndPassport", emp));
+        }
+
+        /// <summary>
+        /// A new employee's password mail (CreateEmployee behind the licence check, as above), switched on by the system setting
+        /// MailPWD: it is sent from the admin mail of the mail settings page's row (RC_MailSetting, which the server reads as
+        /// RC_SmtpAddress); 1 without that mail, 2 without the employee's.
+        /// </summary>
+        [Fact]
+        public void PasswordMailNeedsTheAdminMailOfTheMailSettingsAndTheEmployeesMail()
+        {
+            DbUtils.ExecuteNonQuery("delete from HM_Employees where Name like '测K3丁%'");
+            RegisterClient();
+            string adminMail = Convert.ToString(DbUtils.ExecuteScalar("select AdminEmail from RC_MailSetting"));
+            DbUtils.ExecuteNonQuery("update t_SystemProfile set FValue = '1' where FCategory = 'HRMS' and FKey = 'MailPWD'");
+            try
+            {
+                DbUtils.ExecuteNonQuery("update RC_MailSetting set AdminEmail = ''");
+                Assert.Equal("1", CreateWithoutMail("测K3丁一"));
+                DbUtils.ExecuteNonQuery("update RC_MailSetting set AdminEmail = 'hr@example.org'");
+                Assert.Equal("2", CreateWithoutMail("测K3丁二"));
+            }
+            finally
+            {
+                DbUtils.ExecuteNonQuery("update t_SystemProfile set FValue = '0' where FCategory = 'HRMS' and FKey = 'MailPWD'");
+                DbUtils.ExecuteNonQuery("update RC_MailSetting set AdminEmail = '" + adminMail.Replace("'", "''") + "'");
+            }
+        }
+
+        // The employee form's new row without a mail address, created as Insert does after its checks.
+        private static string CreateWithoutMail(string name)
+        {
+            DataRow row = NewEmployeeRow(Guid.NewGuid(), name, "").Rows[0];
+            EmployeeProvider provider = new EmployeeProvider();
+            Employee emp = (Employee)Call(provider, "GetEmployee", row);
+            emp.EmpWorkInfo = new EmployeeWorkInfoMaintain().GetEmployeeWorkInfo(row);
+            return (string)Call(provider, "CreateEmployee", emp);
         }
     }
 }

@@ -13,6 +13,7 @@ namespace Message.Tests
     public class PreviseRuleTests
     {
         private static readonly Guid ProbationProject = new Guid("1B74F140-D628-4A0A-98D9-C7A880069797");
+        private static readonly Guid BirthdayProject = new Guid("95E33B6B-8117-4067-B728-EC9546C84B56");
 
         public PreviseRuleTests()
         {
@@ -87,6 +88,38 @@ namespace Message.Tests
 
             next.Delete();
             Assert.Null(PreviseRule.GetPreviseRule(ruleId));
+        }
+
+        // A birthday rule over a unit for the two weeks from today: its run lists the employee whose birthday
+        // falls in them (in three days) and not the one whose birthday is in forty days.
+        [Fact]
+        public void A_birthday_rule_alerts_the_birthdays_inside_its_window_only()
+        {
+            Guid unit = Guid.NewGuid();
+            string code = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid position = NewPosition(unit, code);
+            Guid officer = NewEmployee(position, "B" + code, DateTime.Today.AddYears(-2));
+            NewEmployee(position, "L" + code, DateTime.Today.AddYears(-2));
+            Run("update HM_Employees set Birthday = ? where Name = ?", DateTime.Today.AddDays(3).AddYears(-30), "B" + code);
+            Run("update HM_Employees set Birthday = ? where Name = ?", DateTime.Today.AddDays(40).AddYears(-30), "L" + code);
+            if (DbUtils.GetInt32Value(DbUtils.RunScalarCommand("select count(*) from RC_MailSetting"), 0) == 0)
+                Run("insert into RC_MailSetting (ID, SMTPAddress, IsSendEmail, IsSendSms) values (?, ?, ?, ?)", Guid.NewGuid(), "", false, false);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/PreviseRule.aspx", ""), new HttpResponse(TextWriter.Null));
+            // No lead time, run each week, the window two weeks (unit 1) from the start.
+            Guid ruleId = PreviseRule.Create(BirthdayProject, "Birthday " + code, "", unit.ToString(), officer.ToString(), false, 0m, 1,
+                DateTime.Today, Guid.Empty, "", "", Guid.Empty, Guid.Empty, 0, 1, 2m, 1, "");
+            JobEntry job = SimpleSchedulerService.Instance.GetJob(PreviseRule.GetPreviseRule(ruleId).JobId);
+            HttpContext.Current = null;
+            new PreviseJob().Execute(job);
+
+            DataTable sent;
+            DbUtils.RunSelectCommand("select Body from MS_Message where RecieverID = ? and Subject like ?", out sent,
+                DbUtils.MakeGuidInParam("", officer), DbUtils.MakeNVarCharInParam("", "%[Birthday " + code + "]%", 100));
+            Assert.Equal(1, sent.Rows.Count);
+            Assert.Contains("B" + code, sent.Rows[0]["Body"].ToString());
+            Assert.DoesNotContain("L" + code, sent.Rows[0]["Body"].ToString());
+            PreviseRule.GetPreviseRule(ruleId).Delete();
         }
 
         // The period units of a rule: 1 week, 2 month, 3 quarter, 4 year, anything else days.
