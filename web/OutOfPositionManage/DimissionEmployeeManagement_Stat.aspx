@@ -18,6 +18,13 @@
     <asp:LinkButton id="lbAction" runat="server" />
     <input type="hidden" id="unitName" runat="server" />
     <input type="hidden" id="unitCode" runat="server" />
+    <script type="text/javascript">
+      // 报表过滤页取本页的统计方式（推断），本页按 SchemaId 读回的格式："多行表~姓名~离职类别ID~类别~离职原因ID~原因"
+      function GetStatMode() {
+        var v = function (id) { return document.getElementById(id).value; };
+        return [v('ddlMultiTables'), v('txtEmp'), v('dimTypeIds'), v('txtDimType'), v('dimReasonIds'), v('txtDimReason')].join('~');
+      }
+    </script>
   </form>
 </body>
 </html>
