@@ -1,6 +1,9 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
 using Kingdee.ERP.HRMS.BusinessFacade.HistorySystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
@@ -10,7 +13,7 @@ using Xunit;
 namespace BusinessFacade.Tests
 {
     /// <summary>
-    /// The operation log that LogSetting switches on, the employee code by the user rule (EditBaseInfo, EmployeeCodingSetting)
+    /// The operation log that LogSetting switches on, the employee code by the user and system rules (EditBaseInfo, EmployeeCodingSetting)
     /// and the positions' rights that ShowRightByUsers lists.
     /// </summary>
     [Collection(TestDatabase.Collection)]
@@ -58,9 +61,7 @@ namespace BusinessFacade.Tests
             Guid first = Hire("u", "X" + suffix, 0);
             Guid later = Hire("v", "Y" + suffix, 6);
             Guid earlier = Hire("w", "Z" + suffix, 5);
-            DataTable codes;
-            DbUtils.RunSelectCommand("SELECT EM_ID, Code FROM HM_Employees", out codes);
-            object serial = DbUtils.RunScalarCommand("SELECT MaxValue FROM HM_AutoCodingBase WHERE ID = '015A2B4D-BAF2-4FC1-AF6C-358293A3DDA2'");
+            Action restore = KeepCodes();
             try
             {
                 Assert.True(coding.GenerateCodingByUserRule(0, first));
@@ -79,18 +80,60 @@ namespace BusinessFacade.Tests
             }
             finally
             {
-                // The other tests' employees keep their codes (the seed employee's code is read by the attendance import).
+                restore();
+            }
+        }
+
+        // EmployeeCodingSetting's 系统默认规则 codes every employee afresh in order of entry by the rule the page states: the birth
+        // year's last two digits, M or F, the entry year's last two and a five-digit serial; one without a birthday keeps no code.
+        // The years are read from the dates' text, in the culture the program runs in (web/Web.config's globalization).
+        [Fact]
+        public void The_system_rule_codes_all_by_birth_year_sex_and_entry_year_in_order_of_entry()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo((string)XDocument.Load(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Web.config"))
+                .Descendants("globalization").Single().Attribute("culture"));
+            Guid later = Hire("m", null, 61, "Sex", 1, "Birthday", new DateTime(1990, 5, 30));
+            Guid none = Hire("n", null, 60, "Sex", 1);
+            Guid earlier = Hire("f", null, 59, "Sex", 2, "Birthday", new DateTime(1980, 11, 30));
+            Action restore = KeepCodes();
+            try
+            {
+                new EmployeeCoding().GenerateAllCoding();
+
+                string a = new Employee(earlier).Code, b = new Employee(later).Code;
+                Assert.Equal("80F" + Today.AddYears(59).ToString("yy"), a.Substring(0, 5));
+                Assert.Equal("90M" + Today.AddYears(61).ToString("yy"), b.Substring(0, 5));
+                Assert.Equal(int.Parse(a.Substring(5)) + 1, int.Parse(b.Substring(5)));
+                Assert.Equal("", new Employee(none).Code);
+            }
+            finally
+            {
+                restore();
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        // The codes and the serial as they stand, given back after a rebuild: the other tests' employees keep their codes (the
+        // seed employee's code is read by the attendance import).
+        private static Action KeepCodes()
+        {
+            DataTable codes;
+            DbUtils.RunSelectCommand("SELECT EM_ID, Code FROM HM_Employees", out codes);
+            object serial = DbUtils.RunScalarCommand("SELECT MaxValue FROM HM_AutoCodingBase WHERE ID = '015A2B4D-BAF2-4FC1-AF6C-358293A3DDA2'");
+            return () =>
+            {
                 foreach (DataRow row in codes.Rows)
                     DbUtils.RunCommand("UPDATE HM_Employees SET Code = ? WHERE EM_ID = ?", DbUtils.MakeNVarCharInParam("Code", row["Code"] as string, 100),
                         DbUtils.MakeGuidInParam("EM_ID", DbUtils.GetGuidValue(row["EM_ID"])));
                 DbUtils.RunCommand("UPDATE HM_AutoCodingBase SET MaxValue = ? WHERE ID = '015A2B4D-BAF2-4FC1-AF6C-358293A3DDA2'",
                     DbUtils.MakeNVarCharInParam("MaxValue", serial.ToString(), 20));
-            }
+            };
         }
 
-        private Guid Hire(string account, string code, int yearsOn)
+        private Guid Hire(string account, string code, int yearsOn, params object[] more)
         {
-            object[] fields = code == null ? new object[] { "Name", account + suffix } : new object[] { "Name", account + suffix, "Code", code };
+            object[] fields = (code == null ? new object[] { "Name", account + suffix } : new object[] { "Name", account + suffix, "Code", code }).Concat(more).ToArray();
             DateTime enter = Today.AddYears(yearsOn);
             return Employee.Create(account + suffix, Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue("secret"), fields, 1, 3,
                 enter, enter, enter, Guid.Empty, Guid.Empty, enter, enter, enter, enter, enter, enter);
