@@ -67,6 +67,8 @@ alter table HM_Employees
   add column if not exists UniqueCertificateClass int default 1;
 create table if not exists HM_EM_Sex_Code (ID int primary key);
 alter table HM_EM_Sex_Code add column if not exists SexType varchar(20);
+-- 性别代码 1 男、2 女：EmployeeCoding 与职员参数页的规则（男为M，女为F）所取之值（推断）
+insert into HM_EM_Sex_Code (ID, SexType) values (1, '男'), (2, '女') on conflict (ID) do nothing;
 create table if not exists HM_EM_WorkType (ID uuid primary key);
 create table if not exists HM_Em_WorkInfo (EM_ID uuid primary key);
 alter table HM_Em_WorkInfo
