@@ -1361,9 +1361,8 @@ namespace Kingdee.ERP.HRMS.WebControls
                 // Emptying the list lets the caller start the next table's group from scratch.
                 stacks.Clear();
 			}
-        	// Returns only the IsValidValue result; a group dropped for a missing required value
-        	// still returns true, so the caller does not count it as a failure.
-        	return bIsValid;
+        	// A group dropped for a missing required value is a failure too, so the caller reports it.
+        	return bIsValid && !bRecovery;
 		}
 	}
 }

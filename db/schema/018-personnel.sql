@@ -66,6 +66,10 @@ insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLengt
     f(id, tid, name, sys, typ, len, seq)
   where not exists (select 1 from HRMS_Fields where ID = f.id::uuid);
 
+-- The employees' certificates (附件: HM_EM_Accessories, whose name the batch query's training condition compares, joined on the
+-- training note's certificate; 推断: the plainest table of an ID and a name).
+create table if not exists HM_EM_Accessories (ID uuid primary key, Name varchar(200));
+
 -- The employees the batch pages modify (ReportSystem EmployeeBatchXmlDoc: the columns its filter scheme and queries name):
 -- employees in service with their primary position, unit, job, grade and job title.
 create or replace view v_EmployeeBatch as

@@ -28,6 +28,8 @@ left join ORG_Job j on j.ID = p.JobID;
 -- and the work done.
 create table if not exists HM_EM_Resumes (ID uuid primary key default newid(), EM_ID uuid, StartTime timestamp, EndTime timestamp,
   UbietyCorporation varchar(255), DoWork varchar(255));
+-- Like every multi-row table, it has the default-row flag that EmployeeMultiBatchInsert sets on each row it adds.
+alter table HM_EM_Resumes add column if not exists IsDefaultSingletonValue boolean default false;
 
 -- Family members and their relation to the employee (a code of HM_EM_FamilyRelation_Code, which CodeTableDB lists: the résumé
 -- names it HM_FamilyRelation_Code), with their company and duty.

@@ -331,3 +331,12 @@ insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLengt
     ('cf58e0a6-9f56-47d6-9757-0bf4f497552a', '0ed03292-f0f2-4a0b-b770-80bc047b26ec', '主要学历', 'IsDefaultSingletonValue', 'Bit', 1, 3, true, null, null, null, null))
     f(id, tid, name, sys, typ, len, seq, nullable, ref, show, reftable, showname)
   where not exists (select 1 from HRMS_Fields where ID = f.id::uuid);
+
+-- The fields that the employee batch query (员工批查询 YGPCX: EmployeeBatchXmlDoc's conditions and sorts) offers: category
+-- 3FC99AC2… over the one-row employee tables (推断: its name, and that it holds those tables' fields but the employee ID).
+insert into HRMS_FieldCategories (ID, Name) values ('3FC99AC2-5938-4FD2-B559-D4C4562B25E4', '员工批查询字段') on conflict (ID) do nothing;
+insert into HRMS_FieldCategoryMembers (FieldID, CategoryID)
+  select F.ID, '3FC99AC2-5938-4FD2-B559-D4C4562B25E4' from HRMS_Fields F
+    join HRMS_TableCategoryMembers T on T.TableID = F.TableID and T.CategoryID = 'A0BD2295-E955-488E-AE6B-974918722F77'
+  where F.sys_field_name_ <> 'EM_ID'
+    and not exists (select 1 from HRMS_FieldCategoryMembers M where M.FieldID = F.ID and M.CategoryID = '3FC99AC2-5938-4FD2-B559-D4C4562B25E4');

@@ -76,11 +76,23 @@
     <asp:DropDownList id="txtTrainStatus" runat="server"><asp:ListItem Value="" /><asp:ListItem Value="0" /><asp:ListItem Value="1" /><asp:ListItem Value="2" /></asp:DropDownList>
     <asp:DropDownList id="ddlMultiTables" runat="server" AutoPostBack="true" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a>
     <script type="text/javascript">
-      // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式："default"，或 "select~组织单元ID"
+      // 组织单元树交回所选节点 "名称~ID~代码~类别"，范围改为所选组织单元
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("hdUnitId").value = n[1]; document.getElementById("txtUnitName").value = n[0]; document.getElementById("hdRadio").value = "select"; }
+      // 报表过滤页取本页的高级条件（推断），EmployeeBatchXmlDoc.GetDataSourceByFilter 读作范围："default~权限范围代码,…" 或 "select~组织单元ID"，
+      // 勾选考核时加 "~enableApprail!期间ID!客观分!调查分!总分!调整总分"，勾选培训时加 "~enableTrain!" 及十二项（推断：Hidden1、Hidden2 为培训活动、课程的 ID；
+      // 树中没有起止日期的输入框，两项为 null）；每项为 运算符*值*AND|OR，没有值时为 null。本页 Page_Load 按 SchemaId 读回前两段
       function GetHighLevels() {
         var v = function (id) { return document.getElementById(id).value; };
-        return v('hdRadio') == 'select' && v('hdUnitId') != '' ? 'select~' + v('hdUnitId') : 'default';
+        var item = function (n, id) { return v(id) == '' ? 'null' : v('oper' + n) + '*' + v(id) + '*' + v('relation' + n).toUpperCase(); };
+        var s = v('hdRadio') == 'select' && v('hdUnitId') != '' ? 'select~' + v('hdUnitId') : 'default~<%= RangesCode %>';
+        if (document.getElementById('check1').checked)
+          s += '~enableApprail!' + [v('Period'), item(1, 'objectMark'), item(2, 'surveyMark'), item(3, 'totalMark'), item(4, 'editMark')].join('!');
+        if (document.getElementById('Check2').checked)
+          s += '~enableTrain!' + [item(5, 'Hidden1'), item(6, 'Hidden2'), item(7, 'txtRealOutNum'), item(8, 'txtTrainExp'), item(9, 'txtTrainCont'), item(10, 'txtTrainCer'),
+            item(11, 'txtTrainExamMark'), item(12, 'txtTrainMark'), item(13, 'txtTrainMarkLevel'), item(14, 'txtTrainStatus'), 'null', 'null'].join('!');
+        return s;
       }
     </script>
   </form>

@@ -5,8 +5,8 @@
   <meta charset="utf-8" />
   <title>EmployeeBatchModifySingle</title>
   <script type="text/javascript">
-    // 过滤：过滤页交回"条件$排序$修改字段$范围"（员工批查询 YGPCX），放入 hdSql 再按它列出
-    function f_filter(sql) { document.getElementById("hdSql").value = sql; __doPostBack("lbFilter", ""); }
+    // 过滤：过滤页交回"条件$排序$修改字段$范围"（员工批查询 YGPCX），放入 hdSql 再按它列出（filterReturn：回发时不按旧的列表翻页）
+    function f_filter(sql) { document.getElementById("hdSql").value = sql; document.getElementById("filterReturn").value = "true"; __doPostBack("lbFilter", ""); }
   </script>
 </head>
 <body>

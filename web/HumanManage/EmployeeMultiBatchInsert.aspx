@@ -28,6 +28,10 @@
     <asp:Literal id="message" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />
     <asp:Literal id="ltInfo" runat="server" />
+    <script type="text/javascript">
+      // 回发时要 Page_Load 按 Session 中的新增行重建输入行（refresh 为 required），保存、新增行才读得到所填的值（推断）
+      document.getElementById("Form1").onsubmit = function () { document.getElementById("refresh").value = "required"; };
+    </script>
   </form>
 </body>
 </html>

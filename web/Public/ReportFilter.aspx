@@ -39,15 +39,20 @@
     <% if (HighLevelUrl != "") { %>
     <iframe id="frmHighLevel" name="frmHighLevel" src="<%= HighLevelUrl %>"></iframe>
     <% } %>
+    <input type="hidden" id="hdProject" runat="server" />
+    <% if (ProjectUrl != "") { %>
+    <iframe id="frmProject" name="frmProject" src="<%= ProjectUrl %>"></iframe>
+    <% } %>
     <input type="hidden" id="hdStatMode" runat="server" />
     <% if (StatModeUrl != "") { %>
     <iframe id="frmStatMode" name="frmStatMode" src="<%= StatModeUrl %>"></iframe>
     <% } %>
     <erp:KDErpButton id="btnOK" runat="server" />
     <script type="text/javascript">
-      // 保存、确定前取高级页面的条件串和统计方式页面的统计方式（推断：两页以 GetHighLevels()、GetStatMode() 交出）
+      // 保存、确定前取高级页面的条件串、显示项目页面所选的字段和统计方式页面的统计方式（推断：各页以 GetHighLevels()、GetProjects()、GetStatMode() 交出）
       document.getElementById('Form1').onsubmit = function () {
         try { var v = frames['frmHighLevel'].GetHighLevels(); if (v != null) document.getElementById('hdHighLevels').value = v; } catch (e) { }
+        try { var p = frames['frmProject'].GetProjects(); if (p != null) document.getElementById('hdProject').value = p; } catch (e) { }
         try { var m = frames['frmStatMode'].GetStatMode(); if (m != null) document.getElementById('hdStatMode').value = m; } catch (e) { }
       };
       <asp:Literal id="ltScript" runat="server" />

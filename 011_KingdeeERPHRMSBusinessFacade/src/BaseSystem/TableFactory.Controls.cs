@@ -3,6 +3,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 	using System;
 	using System.Collections;
 	using System.Data;
+	using System.Text.RegularExpressions;
 	using Kingdee.ERP.HRMS.Data;
 	using Kingdee.ERP.HRMS.DataAccess;
 	using Kingdee.ERP.HRMS.DataAccess.BaseSystemDB;
@@ -74,11 +75,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 
 		/// <summary>
 		/// 职员批量修改：表中字段等于给定值、并满足批量过滤条件的行。
-		/// 推断：conditionSql 是批量高级过滤（Session["BatchAdvanceSql"]）给出的、本表列上的条件表达式，作为 AND 条件加上。
+		/// conditionSql 是员工批查询的条件（Session["BatchAdvanceSql"]），按 表.字段 写在 v_EmployeeBatch、单行表和本表上；
+		/// 本表以外的表按 EM_ID 联上（同 EmployeeBatchXmlDoc.GetDataSourceByFilter），引号中的值不算表名。
 		/// </summary>
 		public DataTable GetTableDataInEmployeeBatch(Guid tableID, Guid fieldID, object value, string conditionSql)
 		{
-			return GetTableData(tableID, fieldID, value, " AND (" + conditionSql + ")");
+			string table = TableDB.GetTableSysName(tableID), joins = "";
+			foreach (Match match in Regex.Matches(conditionSql.Replace("''", ""), @"'[^']*'|([A-Za-z_]\w*)\.\w+"))
+			{
+				string name = match.Groups[1].Value;
+				if (name != "" && name.ToUpper() != table.ToUpper() && joins.ToUpper().IndexOf(" " + name.ToUpper() + " ON ") < 0)
+				{
+					joins += " LEFT JOIN " + name + " ON " + name + ".EM_ID = " + table + ".EM_ID";
+				}
+			}
+			return GetTableData(tableID, fieldID, value, " AND ID IN (SELECT " + table + ".ID FROM " + table + joins + " WHERE " + conditionSql + ")");
 		}
 
 		private static IDbDataParameter ValueParam(string name, object value)

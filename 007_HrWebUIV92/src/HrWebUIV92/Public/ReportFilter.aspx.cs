@@ -15,7 +15,8 @@ namespace HrWebUIV92.Public
 	/// 报表过滤页面（树中没有这一页，按其调用者写成）：Type 指定报表，FilterXmlDoc 给出其定义（条件、排序、显示项目、高级页面）；
 	/// 用户在该报表上的方案可选用、保存（同名者拒绝）、删除、设为个人默认；确定时按页面上的条件生成方案内容，
 	/// 以 SchemaSessionFactory.SaveSchemaSession(Type, …) 交给列表（列表用 GetSchemaSession(Type) 读取），
-	/// 报表定义放入 Session["ReportFilterDocument"]，然后打开 path（ReLoadMain=True 时在父框架中打开），并带上 Type。
+	/// 报表定义放入 Session["ReportFilterDocument"]，然后打开 path（ReLoadMain=True 时在父框架中打开），并带上 Type；
+	/// 没有 path 而报表定义有显示项目页面（员工批查询）时，把条件、排序、所选字段和范围交给打开本页的页面。
 	/// 方案内容的组成同桌面端 FrmConditionOfSelect：内容（Content）、条件（Conditions）、排序（Sorts）、显示项目（Projects）。
 	/// </summary>
 	public class ReportFilter : Kingdee.HR.Base.KDBasePage
@@ -30,6 +31,7 @@ namespace HrWebUIV92.Public
 		protected Repeater rptSort;
 		protected CheckBoxList cblProject;
 		protected HtmlInputHidden hdHighLevels;
+		protected HtmlInputHidden hdProject;
 		protected HtmlInputHidden hdStatMode;
 		protected KDErpButton btnOK;
 		protected Literal ltScript;
@@ -65,6 +67,14 @@ namespace HrWebUIV92.Public
 		{
 			get { return ViewState["StatModeUrl"] == null ? "" : ViewState["StatModeUrl"].ToString(); }
 			set { ViewState["StatModeUrl"] = value; }
+		}
+
+		/// <summary>
+		/// 显示项目页面地址（报表定义的 Project/Url，如员工批查询选修改字段的页面），没有时为空串
+		/// </summary>
+		protected string ProjectUrl
+		{
+			get { return Report == null || Report.SelectSingleNode("Project/Url") == null ? "" : Report.SelectSingleNode("Project/Url").InnerText.Trim(); }
 		}
 
 		/// <summary>
@@ -675,6 +685,12 @@ namespace HrWebUIV92.Public
 			string path = Request["path"];
 			if (path == null || path == "")
 			{
+				//员工批查询：把"条件$排序$修改字段$范围"交给打开本页的批修改页面（f_filter），然后关闭本页
+				if (ProjectUrl != "")
+				{
+					string filter = schemaSession.SqlWhere.Trim() + "$" + schemaSession.SqlOrder + "$" + hdProject.Value + "$" + hdHighLevels.Value;
+					ltScript.Text = "opener.f_filter('" + filter.Replace("\\", "\\\\").Replace("'", "\\'") + "'); window.close();";
+				}
 				return;
 			}
 			path = path + (path.IndexOf('?') == -1 ? "?" : "&") + "Type=" + Server.UrlEncode(ReportType);
