@@ -17,9 +17,8 @@
         return rows;
       }
       // 勾选（取消）一张表时勾选（取消）它的全部字段（推断）
-      function cbxTable_onclick(el) {
-        var cbx = el.tagName == 'INPUT' ? el : el.getElementsByTagName('input')[0];
-        var rows = rowsOf(el.parentNode.getAttribute('TableSysName') || el.parentNode.parentNode.getAttribute('TableSysName'));
+      function cbxTable_onclick(cbx) {
+        var rows = rowsOf(cbx.parentNode.getAttribute('TableSysName'));
         for (var i = 0; i < rows.length; i++) rows[i].cells[1].getElementsByTagName('input')[0].checked = cbx.checked;
       }
       // 报表过滤页取所勾选的表中勾选的字段（推断）："表.字段,…"，有多行表时再加 "&表.字段,…"（EmployeeBatchXmlDoc.GetDataSourceByFilter 如此读取修改字段）

@@ -542,7 +542,15 @@ namespace HrWebUIV92.Public
 
 		private void Alert(string message)
 		{
-			ltScript.Text = "alert('" + message.Replace("\\", "\\\\").Replace("'", "\\'") + "');";
+			ltScript.Text = "alert(" + JsString(message) + ");";
+		}
+
+		/// <summary>
+		/// 脚本中的字符串常量（单引号括起）
+		/// </summary>
+		private static string JsString(string value)
+		{
+			return "'" + value.Replace("\\", "\\\\").Replace("'", "\\'") + "'";
 		}
 		#endregion
 
@@ -689,7 +697,7 @@ namespace HrWebUIV92.Public
 				if (ProjectUrl != "")
 				{
 					string filter = schemaSession.SqlWhere.Trim() + "$" + schemaSession.SqlOrder + "$" + hdProject.Value + "$" + hdHighLevels.Value;
-					ltScript.Text = "opener.f_filter('" + filter.Replace("\\", "\\\\").Replace("'", "\\'") + "'); window.close();";
+					ltScript.Text = "opener.f_filter(" + JsString(filter) + "); window.close();";
 				}
 				return;
 			}
