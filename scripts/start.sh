@@ -66,6 +66,9 @@ http {
     listen 127.0.0.1:$HTTP_PORT;
     root $WEBROOT;
     index Default.aspx;
+    # The images that a control loads from its page's own folder (KDTabStripOld's images/, KDTreeView's Images/, the
+    # workflow trees' ../../IMAGES/) are web/images/'s placeholders.
+    rewrite "(?i)^(/.*)?/images/([^/]+\.gif)\$" /images/\$2 last;
     location / {
       fastcgi_pass 127.0.0.1:$FCGI_PORT;
       include /etc/nginx/fastcgi_params;
