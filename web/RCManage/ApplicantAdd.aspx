@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ApplicantAdd</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -31,6 +32,7 @@
     <asp:TextBox id="Email" runat="server" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator5" runat="server" ControlToValidate="Email" />
     <input type="hidden" id="Birthday" runat="server" />
+    <kdweb:DatePicker id="dpBirthday" for="Birthday"></kdweb:DatePicker>
     <asp:ImageButton id="btnOK" runat="server" />
     <span id="intit" runat="server"></span>
     <asp:ImageButton id="btnCancle" runat="server" />
@@ -52,7 +54,18 @@
     <asp:DropDownList id="MinZu" runat="server" />
     <asp:RadioButton id="addother" runat="server" />
     <asp:RadioButton id="continuadd" runat="server" />
-    <img id="lookup" runat="server" />
+    <img id="lookup" runat="server" alt="应聘职位" onclick="window.open('../OrganizationalManage/PositionTree.aspx')" />
+    <script type="text/javascript">
+      // The position tree's 确定 hands its node "Position,name,id": one more post applied for, with no activity, applied today
+      function f_setPosition(node) {
+        var n = node.split(","), id = n[n.length - 1], name = n.slice(1, n.length - 1).join(",");
+        var ids = document.getElementById("selectedposids"), d = new Date();
+        if (n[0] != "Position" || ("," + ids.value + ",").indexOf("," + id + ",") >= 0) return;
+        function add(f, v) { f = document.getElementById(f); f.value = f.value ? f.value + "," + v : v; }
+        add("selectedposids", id); add("activityids", "no"); add("delflags", "1");
+        add("applydates", d.getFullYear() + "-" + (d.getMonth() + 1) + "-" + d.getDate()); add("txtPosition", name);
+      }
+    </script>
     <input type="hidden" id="selectedposids" runat="server" />
     <input type="hidden" id="activityids" runat="server" />
     <input type="hidden" id="applydates" runat="server" />
@@ -78,11 +91,13 @@
     <asp:TextBox id="ContinuWorkTime" runat="server" />
     <asp:TextBox id="CurrentTrade" runat="server" />
     <input type="hidden" id="hdBeginWorkTime" runat="server" />
+    <kdweb:DatePicker id="dpBeginWorkTime" for="hdBeginWorkTime"></kdweb:DatePicker>
     <asp:TextBox id="txtrecommenderphone" runat="server" />
     <asp:TextBox id="txtrecommenderplace" runat="server" />
     <asp:TextBox id="txtrecommenderrelation" runat="server" />
     <asp:TextBox id="txtFNowAbode" runat="server" />
     <input type="hidden" id="hdBDDate" runat="server" />
+    <kdweb:DatePicker id="dpBDDate" for="hdBDDate"></kdweb:DatePicker>
     <asp:TextBox id="txtFWeight" runat="server" />
     <asp:TextBox id="txtFStature" runat="server" />
     <asp:TextBox id="txtFFilePlace" runat="server" />
@@ -90,10 +105,12 @@
     <asp:TextBox id="txtFMerit" runat="server" />
     <asp:TextBox id="txtFHobby" runat="server" />
     <input type="hidden" id="hdFGetCPTime" runat="server" />
+    <kdweb:DatePicker id="dpFGetCPTime" for="hdFGetCPTime"></kdweb:DatePicker>
     <asp:TextBox id="txtFOtherApplyPos" runat="server" />
     <asp:DropDownList id="FFoodTypeDr" runat="server" />
     <asp:CheckBox id="FPledge" runat="server" />
     <input type="hidden" id="hdFApplyDate" runat="server" />
+    <kdweb:DatePicker id="dpFApplyDate" for="hdFApplyDate"></kdweb:DatePicker>
     <asp:RegularExpressionValidator id="Validator1" runat="server" ControlToValidate="CompanyTel" />
     <asp:RegularExpressionValidator id="Validator2" runat="server" ControlToValidate="HomeTel" />
     <asp:Label id="lblEnglishName" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HRPlanEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -22,6 +23,7 @@
     <input type="hidden" id="logid" runat="server" />
     <input type="hidden" id="AppDeptID" runat="server" />
     <input type="hidden" id="h_reminddate" runat="server" />
+    <kdweb:DatePicker id="dpReminddate" for="h_reminddate"></kdweb:DatePicker>
     <input type="hidden" id="unitid" runat="server" />
     <input type="hidden" id="unitname" runat="server" />
   </form>

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HRPlanPositionEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -33,6 +34,7 @@
     <img id="LookUp" runat="server" />
     <img id="LookUp2" runat="server" />
     <input type="hidden" id="HiddenDate" runat="server" />
+    <kdweb:DatePicker id="dpHiddenDate" for="HiddenDate"></kdweb:DatePicker>
     <input type="hidden" id="HiddenPositionID" runat="server" />
     <input type="hidden" id="Hiddenappdeptid" runat="server" />
     <input type="hidden" id="planid" runat="server" />

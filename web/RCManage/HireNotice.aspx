@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HireNotice</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -14,6 +15,7 @@
     <asp:TextBox id="txtSelectedApp" runat="server" />
     <asp:LinkButton id="lbNoView" runat="server" />
     <input type="hidden" id="hdViewDate" runat="server" />
+    <kdweb:DatePicker id="dpViewDate" for="hdViewDate"></kdweb:DatePicker>
     <erp:KDErpButton id="btnHireConfirm" runat="server" />
     <erp:KDErpButton id="btnHireNotice" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>

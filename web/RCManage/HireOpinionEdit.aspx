@@ -4,6 +4,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HireOpinionEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -108,15 +109,25 @@
     <asp:DropDownList id="ddlregfen" runat="server" />
     <asp:DropDownList id="ddlregmiao" runat="server" />
     <input type="hidden" id="hduserdeptappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpUserdeptappraisedate" for="hduserdeptappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdhrinitappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpHrinitappraisedate" for="hdhrinitappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdrelateappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpRelateappraisedate" for="hdrelateappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdhrappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpHrappraisedate" for="hdhrappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdofficeappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpOfficeappraisedate" for="hdofficeappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdceoappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpCeoappraisedate" for="hdceoappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdregregisterdate" runat="server" />
+    <kdweb:DatePicker id="dpRegregisterdate" for="hdregregisterdate"></kdweb:DatePicker>
     <input type="hidden" id="hdhrplanregisterdate" runat="server" />
+    <kdweb:DatePicker id="dpHrplanregisterdate" for="hdhrplanregisterdate"></kdweb:DatePicker>
     <input type="hidden" id="hdregappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpRegappraisedate" for="hdregappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hduserdeptplandate" runat="server" />
+    <kdweb:DatePicker id="dpUserdeptplandate" for="hduserdeptplandate"></kdweb:DatePicker>
     <input type="hidden" id="hdhrinitappraiserid" runat="server" />
     <input type="hidden" id="hduserdeptappraiserid" runat="server" />
     <input type="hidden" id="hdrelatedeptappraiserid" runat="server" />

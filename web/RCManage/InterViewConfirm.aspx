@@ -5,12 +5,15 @@
 <head>
   <meta charset="utf-8" />
   <title>InterViewConfirm</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <asp:TextBox id="txtSelectedApp" TextMode="MultiLine" runat="server" />
     <input type="hidden" id="hdInterviewStartDate" runat="server" />
+    <kdweb:DatePicker id="dpInterviewStartDate" for="hdInterviewStartDate"></kdweb:DatePicker>
     <input type="hidden" id="hdinterviewCloseDate" runat="server" />
+    <kdweb:DatePicker id="dpInterviewCloseDate" for="hdinterviewCloseDate"></kdweb:DatePicker>
     <erp:KDErpButton id="btnInterview" runat="server" />
     <erp:KDErpButton id="imgNoView" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />

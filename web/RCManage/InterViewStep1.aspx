@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>InterViewStep1</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,7 +16,9 @@
     <asp:TextBox id="txtPostionName" runat="server" />
     <erp:KDErpButton id="btnNextStep" runat="server" />
     <input type="hidden" id="hdInterviewStartDate" runat="server" />
+    <kdweb:DatePicker id="dpInterviewStartDate" for="hdInterviewStartDate"></kdweb:DatePicker>
     <input type="hidden" id="hdInterviewCloseDate" runat="server" />
+    <kdweb:DatePicker id="dpInterviewCloseDate" for="hdInterviewCloseDate"></kdweb:DatePicker>
     <input type="hidden" id="hdInterviewStatus" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
   </form>

@@ -5,12 +5,15 @@
 <head>
   <meta charset="utf-8" />
   <title>RecruitPlanEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgCancel" runat="server" />
     <input type="hidden" id="h_planstartdate" runat="server" />
+    <kdweb:DatePicker id="dpPlanstartdate" for="h_planstartdate"></kdweb:DatePicker>
     <input type="hidden" id="h_planenddate" runat="server" />
+    <kdweb:DatePicker id="dpPlanenddate" for="h_planenddate"></kdweb:DatePicker>
     <input type="hidden" id="hdUnitID" runat="server" />
     <input type="hidden" id="hdPrincipalDeptID" runat="server" />
     <input type="hidden" id="hdPrincipalDeptCode" runat="server" />

@@ -5,11 +5,13 @@
 <head>
   <meta charset="utf-8" />
   <title>RecruitPositionEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgCancel" runat="server" />
     <input type="hidden" id="h_validdate" runat="server" />
+    <kdweb:DatePicker id="dpValiddate" for="h_validdate"></kdweb:DatePicker>
     <input type="hidden" id="hdUnitID" runat="server" />
     <input type="hidden" id="hdEntityID" runat="server" />
     <input type="hidden" id="hdNewPositionID" runat="server" />

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>RecruitProcessForm</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -21,6 +22,7 @@
     <asp:TextBox id="txtPosition" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <input type="hidden" id="hdInterviewDate" runat="server" />
+    <kdweb:DatePicker id="dpInterviewDate" for="hdInterviewDate"></kdweb:DatePicker>
     <asp:TextBox id="txtInterviewScore" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <a href="Recommend.aspx?ViewID=<%= ViewId %>&amp;Sequence=<%= SequenceNo %>" target="_blank">推荐</a>

@@ -6,13 +6,16 @@
 <head>
   <meta charset="utf-8" />
   <title>RecruitSummaryEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btnOK" runat="server" />
     <input type="hidden" id="hasCompleted" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdStartDate" runat="server" />
+    <kdweb:DatePicker id="dpStartDate" for="hdStartDate"></kdweb:DatePicker>
     <input type="hidden" id="hid" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <input type="hidden" id="rangecodes" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ReqApplicationEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -25,6 +26,7 @@
     <input type="hidden" id="hdDepId" runat="server" />
     <input type="hidden" id="hdAppEmpId" runat="server" />
     <input type="hidden" id="hdAppDate" runat="server" />
+    <kdweb:DatePicker id="dpAppDate" for="hdAppDate"></kdweb:DatePicker>
     <asp:Label id="Status" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ReqPositionEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -31,6 +32,7 @@
     <asp:LinkButton id="LbRefresh" runat="server" />
     <img id="LookUp" runat="server" />
     <input type="hidden" id="HiddenDate" runat="server" />
+    <kdweb:DatePicker id="dpHiddenDate" for="HiddenDate"></kdweb:DatePicker>
     <input type="hidden" id="HiddenPositionID" runat="server" />
     <input type="hidden" id="mflag" runat="server" />
     <input type="hidden" id="noticeid" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ReqRecruitEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,7 +16,9 @@
     <erp:KDErpButton id="btnOK" runat="server" />
     <asp:Label id="status" runat="server" />
     <input type="hidden" id="h_startdate" runat="server" />
+    <kdweb:DatePicker id="dpStartdate" for="h_startdate"></kdweb:DatePicker>
     <input type="hidden" id="h_enddate" runat="server" />
+    <kdweb:DatePicker id="dpEnddate" for="h_enddate"></kdweb:DatePicker>
     <input type="hidden" id="logid" runat="server" />
     <input type="hidden" id="SaveSuccess" runat="server" />
     <asp:RequiredFieldValidator id="namerequire" runat="server" ControlToValidate="title" />

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TRMPhaseActivityCreate</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -21,6 +22,7 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="hdActorID" runat="server" />
     <input type="hidden" id="hdHappenDate" runat="server" />
+    <kdweb:DatePicker id="dpHappenDate" for="hdHappenDate"></kdweb:DatePicker>
     <input type="hidden" id="hdActorOrgFullName" runat="server" />
     <input type="hidden" id="hdRecorderID" runat="server" />
     <asp:LinkButton id="lbSelectEmployee" runat="server" />

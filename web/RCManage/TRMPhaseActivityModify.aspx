@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TRMPhaseActivityModify</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -20,6 +21,7 @@
     <asp:DropDownList id="ddlConclusion" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="hdHappenDate" runat="server" />
+    <kdweb:DatePicker id="dpHappenDate" for="hdHappenDate"></kdweb:DatePicker>
     <asp:LinkButton id="lbSelectEmployee" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TRMPhaseFeedback</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,6 +16,7 @@
     <asp:TextBox id="txtApplicantName" runat="server" />
     <asp:TextBox id="txtPosition" runat="server" />
     <input type="hidden" id="hdHappenDate" runat="server" />
+    <kdweb:DatePicker id="dpHappenDate" for="hdHappenDate"></kdweb:DatePicker>
     <asp:TextBox id="txtActorPosition" runat="server" />
     <asp:TextBox id="txtActorName" runat="server" />
     <asp:TextBox id="txtRecorderName" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TRMPhaseSendAppraise</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -29,6 +30,7 @@
     <asp:ListBox id="lbxSelectedJury" runat="server" SelectionMode="Multiple" />
     <asp:LinkButton id="lbAddEmployee" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSelectedEmloyee" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:CheckBox id="cbxIsPub" runat="server" />
