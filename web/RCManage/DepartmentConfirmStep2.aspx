@@ -9,8 +9,11 @@
 <body>
   <form id="Form1" runat="server">
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
-    <erp:KDErpButton id="imgOk" runat="server" />
-    <erp:KDErpButton id="imgCancel" runat="server" />
+    <label><input type="radio" name="rdResult" value="1" checked="checked" />通过</label>
+    <label><input type="radio" name="rdResult" value="0" />不通过</label>
+    面试时间 <input type="datetime-local" id="txtViewTime" />
+    <erp:KDErpButton id="imgOk" runat="server" OnClientClick="var r = document.querySelector('input[name=rdResult]:checked').value, t = document.getElementById('txtViewTime').value; if (r == '1') { if (t) r = t.replace('T', ' '); } opener.f_handle(r); close(); return false;" />
+    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="close(); return false;" />
   </form>
 </body>
 </html>
