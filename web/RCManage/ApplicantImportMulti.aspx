@@ -10,7 +10,8 @@
   <form id="Form1" runat="server">
     <asp:TextBox id="txtSheetName" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltmessage" runat="server" /></script>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript">var objW = null; // no progress window is opened here
+      <asp:Literal id="ltscript" runat="server" /></script>
     <input type="file" id="uploadFile" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbnSure', ''); return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />

@@ -25,7 +25,9 @@
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="hdAppDate" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript">
+      function AlertRecordNotFoundError() { alert("该记录不存在，可能刚刚被删除！"); }
+      <asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>
