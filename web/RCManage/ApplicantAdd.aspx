@@ -171,7 +171,7 @@
     <input type="hidden" id="pageflag" runat="server" />
     <erp:KDErpButton id="imgOk" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />
-    <a href="#" onclick="open('AddPhoto.aspx?entryid=<%= Request.QueryString["ApplicantID"] %>')">上传照片</a>
+    <a href="#" onclick="window.open('AddPhoto.aspx?entryid=<%= Request.QueryString["ApplicantID"] %>')">上传照片</a>
     <a href="PhotoDownload.aspx?entryid=<%= Request.QueryString["ApplicantID"] %>" target="_blank">下载照片</a>
   </form>
 </body>

@@ -32,7 +32,7 @@
     <asp:Label id="lbSalaryRequire" runat="server" />
     <asp:TextBox id="txtSalaryRequire" runat="server" />
     <asp:RangeValidator id="RangeValidator1" runat="server" ControlToValidate="txtSalaryRequire" MinimumValue="0" MaximumValue="999999999" Type="Double" />
-    <a href="#" onclick="open('IssuedPositionList.aspx?applicantid=<%= applicantid %>')">应聘职位</a>
+    <a href="#" onclick="window.open('IssuedPositionList.aspx?applicantid=<%= applicantid %>')">应聘职位</a>
   </form>
 </body>
 </html>

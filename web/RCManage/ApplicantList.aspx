@@ -19,9 +19,9 @@
     <input type="hidden" id="Condition" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
     <a href="ApplicantInfo_Main.aspx" target="frmright">新增</a>
-    <a href="#" onclick="open('ApplicantInfo_Main.aspx?ApplicantID=' + itemid, 'frmright')">修改</a>
-    <a href="#" onclick="open('DeleteApplicant.aspx?itemsid=' + itemid)">删除</a>
-    <a href="#" onclick="open('Applicant2High.aspx?itemsid=' + itemid)">转为高级人才</a>
+    <a href="#" onclick="window.open('ApplicantInfo_Main.aspx?ApplicantID=' + itemid, 'frmright')">修改</a>
+    <a href="#" onclick="window.open('DeleteApplicant.aspx?itemsid=' + itemid)">删除</a>
+    <a href="#" onclick="window.open('Applicant2High.aspx?itemsid=' + itemid)">转为高级人才</a>
     <a href="ApplicantImport.aspx" target="_blank">导入</a>
     <a href="ApplicantExport.aspx" target="_blank">导出模板</a>
   </form>

@@ -12,7 +12,7 @@
     <hr:OrganizationalSingletonInputControl id="singletoninput" runat="server" />
     <hr:OrganizationalSingletonInputControl id="Employeesingletoninputcontrol1" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <a href="#" onclick="open('ApplicantMultInputEdit.aspx' + location.search)">新增</a>
+    <a href="#" onclick="window.open('ApplicantMultInputEdit.aspx' + location.search)">新增</a>
     <a href="ApplicantExportMulti.aspx?tableId=<%= tableid %>" target="_blank">导出模板</a>
     <a href="ApplicantImportMulti.aspx" target="_blank">导入</a>
   </form>

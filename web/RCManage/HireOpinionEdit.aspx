@@ -144,7 +144,7 @@
     <asp:CheckBoxList id="cbxListHr" runat="server" />
     <asp:CheckBoxList id="cbxListRegister" runat="server" />
     <asp:LinkButton id="lbsave" runat="server" />
-    <a href="#" onclick="open('ContractSelect.aspx')">合同</a>
+    <a href="#" onclick="window.open('ContractSelect.aspx')">合同</a>
   </form>
 </body>
 </html>

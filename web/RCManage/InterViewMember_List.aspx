@@ -23,13 +23,13 @@
     <asp:DropDownList id="drdApplicantType" AutoPostBack="true" runat="server" />
     <input type="hidden" id="htype" runat="server" />
     <script>var keys = [], chosen; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { chosen = tr; keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); hdSelectIds.value = keys[1]; } };</script>
-    <a href="#" onclick="open('InterviewSetPage.aspx?interviewStatus=' + drdApplicantType.value + '&amp;ItemsID=' + keys[1])">安排面试</a>
-    <a href="#" onclick="open('InterViewConfirm.aspx?ItemsID=' + keys[1])">面试确认</a>
+    <a href="#" onclick="window.open('InterviewSetPage.aspx?interviewStatus=' + drdApplicantType.value + '&amp;ItemsID=' + keys[1])">安排面试</a>
+    <a href="#" onclick="window.open('InterViewConfirm.aspx?ItemsID=' + keys[1])">面试确认</a>
     <script>function shown(header) { var i = [].map.call(chosen.closest('table').rows[0].cells, function (c) { return c.innerText.trim(); }).indexOf(header); return i < 0 ? '' : chosen.cells[i].innerText.trim(); }</script>
-    <a href="#" onclick="open('InterviewPenScoreInput.aspx?ids=' + keys[1] + '&amp;names=' + encodeURIComponent(keys[4]) + '&amp;positions=' + encodeURIComponent(shown('应聘职位名称')) + '&amp;scores=' + encodeURIComponent(shown('笔试成绩')))">录入笔试成绩</a>
-    <a href="#" onclick="open('InterViewShowOrEdit.aspx?id=' + keys[1])">面试流程</a>
-    <a href="#" onclick="open('InterviewResultInput.aspx?interviewid=' + keys[1] + '&amp;isuseworkflow=' + hdUseWorkFlow.value)">录入面试结果</a>
-    <a href="#" onclick="open('frmShowInterviewResult.aspx?interviewid=' + keys[1] + '&amp;isuseworkflow=' + hdUseWorkFlow.value)">查看面试结果</a>
+    <a href="#" onclick="window.open('InterviewPenScoreInput.aspx?ids=' + keys[1] + '&amp;names=' + encodeURIComponent(keys[4]) + '&amp;positions=' + encodeURIComponent(shown('应聘职位名称')) + '&amp;scores=' + encodeURIComponent(shown('笔试成绩')))">录入笔试成绩</a>
+    <a href="#" onclick="window.open('InterViewShowOrEdit.aspx?id=' + keys[1])">面试流程</a>
+    <a href="#" onclick="window.open('InterviewResultInput.aspx?interviewid=' + keys[1] + '&amp;isuseworkflow=' + hdUseWorkFlow.value)">录入面试结果</a>
+    <a href="#" onclick="window.open('frmShowInterviewResult.aspx?interviewid=' + keys[1] + '&amp;isuseworkflow=' + hdUseWorkFlow.value)">查看面试结果</a>
     <a href="ApplicantResultExport.aspx" target="_blank">导出面试结果模板</a>
     <a href="ApplicantResultImport.aspx" target="_blank">导入面试结果</a>
   </form>

@@ -29,9 +29,9 @@
     </asp:Panel>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
-    <a href="#" onclick="open('MaintainInterviewProcessRecord.aspx?ActionType=Add&amp;ViewProcessID=' + itemid + '&amp;sequence=' + row.getAttribute('Sequence'))">插入面试轮次</a>
-    <a href="#" onclick="open('MaintainInterviewProcessRecord.aspx?ActionType=Edit&amp;ViewProcessID=' + itemid + '&amp;sequence=' + row.getAttribute('Sequence'))">修改</a>
-    <a href="#" onclick="open('MaintainInterviewProcessRecord.aspx?ActionType=view&amp;ViewProcessID=' + itemid + '&amp;sequence=' + row.getAttribute('Sequence'))">查看</a>
+    <a href="#" onclick="window.open('MaintainInterviewProcessRecord.aspx?ActionType=Add&amp;ViewProcessID=' + itemid + '&amp;sequence=' + row.getAttribute('Sequence'))">插入面试轮次</a>
+    <a href="#" onclick="window.open('MaintainInterviewProcessRecord.aspx?ActionType=Edit&amp;ViewProcessID=' + itemid + '&amp;sequence=' + row.getAttribute('Sequence'))">修改</a>
+    <a href="#" onclick="window.open('MaintainInterviewProcessRecord.aspx?ActionType=view&amp;ViewProcessID=' + itemid + '&amp;sequence=' + row.getAttribute('Sequence'))">查看</a>
   </form>
 </body>
 </html>

@@ -18,11 +18,11 @@
     <input type="hidden" id="hdCondition" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); hdSelectIds.value = keys[1]; } };</script>
-    <a href="#" onclick="open('HireOpinionEdit.aspx?applicantid=' + keys[0] + '&amp;interviewid=' + keys[1] + '&amp;positionid=' + keys[2] + '&amp;applicanttype=' + keys[3])">录用意见</a>
-    <a href="#" onclick="open('InterViewExamineForHR.aspx?id=' + keys[1])">面试记录</a>
-    <a href="#" onclick="open('HireNotice.aspx?ItemsID=' + keys[1])">录用通知</a>
-    <a href="#" onclick="open('HireNoticeToOthers.aspx?ItemsID=' + keys[0])">通知相关人员</a>
-    <a href="#" onclick="open('AppExportWithUser.aspx?appid=' + keys[1])">入职并建用户</a>
+    <a href="#" onclick="window.open('HireOpinionEdit.aspx?applicantid=' + keys[0] + '&amp;interviewid=' + keys[1] + '&amp;positionid=' + keys[2] + '&amp;applicanttype=' + keys[3])">录用意见</a>
+    <a href="#" onclick="window.open('InterViewExamineForHR.aspx?id=' + keys[1])">面试记录</a>
+    <a href="#" onclick="window.open('HireNotice.aspx?ItemsID=' + keys[1])">录用通知</a>
+    <a href="#" onclick="window.open('HireNoticeToOthers.aspx?ItemsID=' + keys[0])">通知相关人员</a>
+    <a href="#" onclick="window.open('AppExportWithUser.aspx?appid=' + keys[1])">入职并建用户</a>
   </form>
 </body>
 </html>

@@ -21,7 +21,7 @@
     <asp:Panel id="PanelBtn" runat="server" />
     <asp:RegularExpressionValidator id="revTime" runat="server" ControlToValidate="InterViewTime" />
     <erp:KDErpButton id="imgOK" runat="server" />
-    <a href="#" onclick="open('InterviewTime.aspx')">面试时间</a>
+    <a href="#" onclick="window.open('InterviewTime.aspx')">面试时间</a>
   </form>
 </body>
 </html>

@@ -27,9 +27,9 @@
     <input type="hidden" id="hdCondition" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdActivityId.value = id; } };</script>
-    <a href="#" onclick="open('RecruitActivityEdit.aspx?PlanID=' + hdPlanId.value)">新增</a>
-    <a href="#" onclick="open('RecruitActivityEdit.aspx?PlanID=' + hdPlanId.value + '&amp;ActivityID=' + itemid)">修改</a>
-    <a href="#" onclick="open('RecruitActivityEdit.aspx?view=1&amp;PlanID=' + hdPlanId.value + '&amp;ActivityID=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('RecruitActivityEdit.aspx?PlanID=' + hdPlanId.value)">新增</a>
+    <a href="#" onclick="window.open('RecruitActivityEdit.aspx?PlanID=' + hdPlanId.value + '&amp;ActivityID=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('RecruitActivityEdit.aspx?view=1&amp;PlanID=' + hdPlanId.value + '&amp;ActivityID=' + itemid)">查看</a>
     <a href="#" onclick="location.href = 'RecruitPositionList.aspx?PlanID=' + hdPlanId.value + '&amp;ActivityID=' + itemid">招聘职位</a>
   </form>
 </body>

@@ -42,8 +42,8 @@
     <input type="checkbox" id="chkStatus11" runat="server" />
     <asp:DropDownList id="ddlTimeType" runat="server" />
     <asp:DropDownList id="ddlPhaseType" runat="server" />
-    <a href="#" onclick="open('ChoosePlanActivity.aspx')">招聘计划</a>
-    <a href="#" onclick="open('ChoosePlanActivity.aspx?activity=activity&amp;planid=' + hdPlanId.value)">招聘活动</a>
+    <a href="#" onclick="window.open('ChoosePlanActivity.aspx')">招聘计划</a>
+    <a href="#" onclick="window.open('ChoosePlanActivity.aspx?activity=activity&amp;planid=' + hdPlanId.value)">招聘活动</a>
     <script type="text/javascript">
       // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式：35 项，以 "|" 分隔
       function GetHighLevels() {

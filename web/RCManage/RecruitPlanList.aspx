@@ -29,7 +29,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; planId.value = id; } };</script>
     <a href="RecruitPlanEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('RecruitPlanEdit.aspx?PlanID=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('RecruitPlanEdit.aspx?PlanID=' + itemid)">修改</a>
     <a href="#" onclick="location.href = 'RecruitActivityList.aspx?PlanID=' + itemid">招聘活动</a>
   </form>
 </body>

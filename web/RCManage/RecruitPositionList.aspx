@@ -27,9 +27,9 @@
     <input type="hidden" id="hdCondition" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdPositionId.value = id; } };</script>
-    <a href="#" onclick="open('RecruitPositionEdit.aspx?PlanID=' + hdPlanId.value + '&amp;ActivityID=' + hdActivityId.value + '&amp;PlanApproveStatus=' + hdPlanApproveStatus.value)">新增</a>
-    <a href="#" onclick="open('RecruitPositionEdit.aspx?PlanID=' + hdPlanId.value + '&amp;ActivityID=' + hdActivityId.value + '&amp;PlanApproveStatus=' + hdPlanApproveStatus.value + '&amp;PositionID=' + itemid)">修改</a>
-    <a href="#" onclick="open('RecruitPositionEdit.aspx?view=1&amp;PlanID=' + hdPlanId.value + '&amp;ActivityID=' + hdActivityId.value + '&amp;PositionID=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('RecruitPositionEdit.aspx?PlanID=' + hdPlanId.value + '&amp;ActivityID=' + hdActivityId.value + '&amp;PlanApproveStatus=' + hdPlanApproveStatus.value)">新增</a>
+    <a href="#" onclick="window.open('RecruitPositionEdit.aspx?PlanID=' + hdPlanId.value + '&amp;ActivityID=' + hdActivityId.value + '&amp;PlanApproveStatus=' + hdPlanApproveStatus.value + '&amp;PositionID=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('RecruitPositionEdit.aspx?view=1&amp;PlanID=' + hdPlanId.value + '&amp;ActivityID=' + hdActivityId.value + '&amp;PositionID=' + itemid)">查看</a>
   </form>
 </body>
 </html>

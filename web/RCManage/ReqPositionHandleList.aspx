@@ -29,7 +29,7 @@
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdSelectIds.value = id; } };</script>
-    <a href="#" onclick="open('ReqImport2Plan.aspx?ItemsID=' + itemid)">导入人力规划</a>
+    <a href="#" onclick="window.open('ReqImport2Plan.aspx?ItemsID=' + itemid)">导入人力规划</a>
   </form>
 </body>
 </html>

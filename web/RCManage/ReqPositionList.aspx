@@ -35,8 +35,8 @@
     <input type="hidden" id="dealflag" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; Selects.value = id; } };</script>
-    <a href="#" onclick="open('ReqPositionEdit.aspx' + location.search + '&amp;mflag=' + mflag.value)">新增</a>
-    <a href="#" onclick="open('ReqPositionEdit.aspx' + location.search + '&amp;id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('ReqPositionEdit.aspx' + location.search + '&amp;mflag=' + mflag.value)">新增</a>
+    <a href="#" onclick="window.open('ReqPositionEdit.aspx' + location.search + '&amp;id=' + itemid)">修改</a>
   </form>
 </body>
 </html>

@@ -30,8 +30,8 @@
     <a href="#" onclick="location.href = 'ReqRecruitEdit.aspx?logid=' + itemid">修改</a>
     <a href="#" onclick="location.href = 'ReqRecruitEdit.aspx?flag=view&amp;logid=' + itemid">查看</a>
     <a href="#" onclick="location.href = 'ReqRecruitNotice.aspx?logid=' + itemid">发送征集通知</a>
-    <a href="#" onclick="open('ReqNoticeReply.aspx?logid=' + itemid)">过程控制</a>
-    <a href="#" onclick="open('RequirementSum.aspx?rqid=' + itemid)">需求汇总</a>
+    <a href="#" onclick="window.open('ReqNoticeReply.aspx?logid=' + itemid)">过程控制</a>
+    <a href="#" onclick="window.open('RequirementSum.aspx?rqid=' + itemid)">需求汇总</a>
   </form>
 </body>
 </html>

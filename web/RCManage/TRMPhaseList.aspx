@@ -12,13 +12,13 @@
     <hrp:HRPrint id="myLedger" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); } };</script>
-    <a href="#" onclick="open('TRMPositionSet.aspx?selectedIds=' + keys[0])">设置应聘职位</a>
-    <a href="#" onclick="open('TRMPositionDrop.aspx?selectedIds=' + keys[1])">删除应聘职位</a>
-    <a href="#" onclick="open('TRM_PhasePush.aspx?selectedIds=' + keys[0] + ',' + keys[1])">推进阶段</a>
-    <a href="#" onclick="open('TRM_PhaseSendAppraise.aspx?selectedIds=' + keys[1])">发送评价</a>
-    <a href="#" onclick="open('TRMPhaseActivityCreate.aspx?PositionPhaseId=' + keys[1])">新增评价跟踪</a>
-    <a href="#" onclick="open('TRMPhaseActivityList.aspx?applicantId=' + keys[0])">评价跟踪</a>
-    <a href="#" onclick="open('TRMPhaseActivityView.aspx?ApplicantID=' + keys[0])">查看评价</a>
+    <a href="#" onclick="window.open('TRMPositionSet.aspx?selectedIds=' + keys[0])">设置应聘职位</a>
+    <a href="#" onclick="window.open('TRMPositionDrop.aspx?selectedIds=' + keys[1])">删除应聘职位</a>
+    <a href="#" onclick="window.open('TRM_PhasePush.aspx?selectedIds=' + keys[0] + ',' + keys[1])">推进阶段</a>
+    <a href="#" onclick="window.open('TRM_PhaseSendAppraise.aspx?selectedIds=' + keys[1])">发送评价</a>
+    <a href="#" onclick="window.open('TRMPhaseActivityCreate.aspx?PositionPhaseId=' + keys[1])">新增评价跟踪</a>
+    <a href="#" onclick="window.open('TRMPhaseActivityList.aspx?applicantId=' + keys[0])">评价跟踪</a>
+    <a href="#" onclick="window.open('TRMPhaseActivityView.aspx?ApplicantID=' + keys[0])">查看评价</a>
   </form>
 </body>
 </html>
