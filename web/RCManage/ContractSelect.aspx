@@ -12,6 +12,10 @@
     <asp:DropDownList id="ddlcontracttype" AutoPostBack="true" runat="server" />
     <asp:DropDownList id="ddlcontractname" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
+    <script type="text/javascript">
+      // 确定 sets m_dictReturn to "contractid|name" and closes: it goes to the opener's f_setContract
+      Object.defineProperty(window, "m_dictReturn", { set: function (v) { if (opener) opener.f_setContract(v); } });
+    </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>

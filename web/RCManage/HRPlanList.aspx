@@ -27,7 +27,7 @@
     <input type="hidden" id="Condition" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; planid.value = id; selectids.value = id; } };</script>
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; planid.value = id; selectids.value = id; selectedid.value = id; } };</script>
     <a href="HRPlanEdit.aspx">新增</a>
     <a href="#" onclick="location.href = 'HRPlanEdit.aspx?planid=' + itemid">修改</a>
   </form>

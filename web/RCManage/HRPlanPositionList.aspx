@@ -32,7 +32,7 @@
     <input type="hidden" id="SelectIds" runat="server" />
     <input type="hidden" id="wfflag" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; SelectIds.value = id; } };</script>
     <a href="#" onclick="location.href = 'HRPlanPositionEdit.aspx?planid=' + planid.value">新增</a>
     <a href="#" onclick="location.href = 'HRPlanPositionEdit.aspx?planid=' + planid.value + '&amp;pid=' + itemid">修改</a>
   </form>

@@ -143,8 +143,18 @@
     <asp:CheckBoxList id="cbxListHrinit" runat="server" />
     <asp:CheckBoxList id="cbxListHr" runat="server" />
     <asp:CheckBoxList id="cbxListRegister" runat="server" />
-    <asp:LinkButton id="lbsave" runat="server" />
-    <a href="#" onclick="window.open('ContractSelect.aspx')">合同</a>
+    <asp:LinkButton id="lbsave" runat="server" Text="保存" />
+    <script type="text/javascript">
+      // ContractSelect hands "contractid|name" into the contract whose link opened it (人力资源部 or 报到)
+      var contractFor = "hr";
+      function f_setContract(v) {
+        var n = v.split("|");
+        document.getElementById(contractFor == "hr" ? "hdhrcontractid" : "hdregistercontractid").value = n[0];
+        document.getElementById(contractFor == "hr" ? "txthrcontracttype" : "txtregistercontract").value = n.slice(1).join("|");
+      }
+    </script>
+    <a href="#" onclick="contractFor = 'hr'; window.open('ContractSelect.aspx'); return false;">合同</a>
+    <a href="#" onclick="contractFor = 'register'; window.open('ContractSelect.aspx'); return false;">报到合同</a>
   </form>
 </body>
 </html>

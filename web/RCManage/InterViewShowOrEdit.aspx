@@ -24,11 +24,11 @@
     <input type="hidden" id="hdkdGridRowCount" runat="server" />
     <input type="hidden" id="hdSequence" runat="server" />
     <asp:Panel id="SpanMainButton" runat="server">
-      <asp:LinkButton id="lbAction" runat="server" />
-      <asp:LinkButton id="lbArrangmentSave" runat="server" />
+      <asp:LinkButton id="lbAction" runat="server" Text="删除" />
+      <asp:LinkButton id="lbArrangmentSave" runat="server" Text="面试安排" />
     </asp:Panel>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
+    <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdInterviewProcessID.value = id; hdSequence.value = row.getAttribute('Sequence'); } };</script>
     <a href="#" onclick="window.open('MaintainInterviewProcessRecord.aspx?ActionType=Add&amp;ViewProcessID=' + itemid + '&amp;sequence=' + row.getAttribute('Sequence'))">插入面试轮次</a>
     <a href="#" onclick="window.open('MaintainInterviewProcessRecord.aspx?ActionType=Edit&amp;ViewProcessID=' + itemid + '&amp;sequence=' + row.getAttribute('Sequence'))">修改</a>
     <a href="#" onclick="window.open('MaintainInterviewProcessRecord.aspx?ActionType=view&amp;ViewProcessID=' + itemid + '&amp;sequence=' + row.getAttribute('Sequence'))">查看</a>

@@ -22,7 +22,8 @@
     <input type="hidden" id="hdCondition" runat="server" />
     <input type="hidden" id="hdSelectIds" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
-    <asp:LinkButton id="lbSubmit" runat="server" />
+    <asp:LinkButton id="lbSubmit" runat="server" Text="应聘" />
+    <script>document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) hdSelectIds.value = id; };</script>
     <uc1:framebase id="MyBanner1" runat="server" />
   </form>
 </body>
