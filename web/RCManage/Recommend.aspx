@@ -15,6 +15,18 @@
     <asp:LinkButton id="lbAction" runat="server" />
     <asp:TextBox id="OrgUnitID" runat="server" />
     <asp:TextBox id="PositionID" runat="server" />
+    <a href="#" onclick="window.open('../OrganizationalManage/OrgUnitTree.aspx'); return false;">选择组织单元</a>
+    <a href="#" onclick="window.open('../OrganizationalManage/PositionTree.aspx'); return false;">选择职位</a>
+    <script type="text/javascript">
+      // The unit tree's 确定 hands "name~id~code~category", the position tree's "Position,name,id": the unit or post recommended to
+      function f_setUnit(node) { var n = node.split("~"); if (!n[1]) return; document.getElementById("hdOrgUnitID").value = n[1]; document.getElementById("OrgUnitID").value = n[0]; }
+      function f_setPosition(node) {
+        var n = node.split(",");
+        if (n[0] != "Position") return;
+        document.getElementById("hdPositionID").value = n[n.length - 1];
+        document.getElementById("PositionID").value = n.slice(1, n.length - 1).join(",");
+      }
+    </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>

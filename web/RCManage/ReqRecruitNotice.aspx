@@ -16,7 +16,11 @@
     <asp:ImageButton id="ibnDelAll" runat="server" />
     <asp:LinkButton id="lbDept" runat="server" />
     <asp:LinkButton id="lbSend" runat="server" />
-    <img id="Img1" runat="server" />
+    <img id="Img1" runat="server" alt="选择部门" onclick="window.open('../OrganizationalManage/OrgUnitTree.aspx')" />
+    <script type="text/javascript">
+      // The unit tree's 确定 hands "name~id~code~category": its departments are listed to choose from
+      function f_setUnit(node) { var n = node.split("~"); if (!n[1]) return; document.getElementById("DeptID").value = n[1]; __doPostBack("lbDept", ""); }
+    </script>
     <input type="hidden" id="checkid" runat="server" />
     <input type="hidden" id="SaveSuccess" runat="server" />
     <input type="hidden" id="SubPageSize" runat="server" />
