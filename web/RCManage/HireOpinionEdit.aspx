@@ -145,6 +145,12 @@
     <asp:CheckBoxList id="cbxListRegister" runat="server" />
     <asp:LinkButton id="lbsave" runat="server" Text="保存" />
     <script type="text/javascript">
+      // The appraisal dates come prefilled with their time, and the save joins the hour and minute lists to them: each keeps the date that its box shows
+      ["hdceoappraisedate", "hdhrinitappraisedate", "hdhrappraisedate", "hduserdeptappraisedate", "hdrelateappraisedate", "hdofficeappraisedate", "hdregappraisedate"].forEach(function (id) {
+        var h = document.getElementById(id); h.value = h.value.split(" ")[0];
+      });
+    </script>
+    <script type="text/javascript">
       // ContractSelect hands "contractid|name" into the contract whose link opened it (人力资源部 or 报到)
       var contractFor = "hr";
       function f_setContract(v) {
