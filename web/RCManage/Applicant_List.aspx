@@ -35,7 +35,7 @@
         if (n[0] != "Position") return;
         positionids.value = n[n.length - 1]; activityids.value = "no"; delflag.value = "1";
         applydates.value = d.getFullYear() + "-" + (d.getMonth() + 1) + "-" + d.getDate();
-        __doPostBack("lbaddposition", "");
+        setTimeout(function () { __doPostBack("lbaddposition", ""); }, 0);
       }</script>
     <a href="#" onclick="window.open('ApplicantInfo.aspx?ApplicantID=' + keys[0])">简历</a>
     <a href="#" onclick="window.open('Applicant2High.aspx?itemsid=' + keys[0])">转为高级人才</a>

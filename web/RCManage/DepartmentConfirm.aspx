@@ -33,7 +33,7 @@
         var ids = [].map.call(document.querySelectorAll('input[name="cbxSelect"]:checked'), function (c) { return c.value; });
         document.getElementById("hdSelectIds").value = ids.join(",");
         document.getElementById("hdResult").value = result;
-        __doPostBack("lbHandle", "");
+        setTimeout(function () { __doPostBack("lbHandle", ""); }, 0);
       }
     </script>
     <a href="DepartmentConfirmStep2.aspx" target="_blank">下一步</a>

@@ -15,7 +15,7 @@
     <asp:LinkButton id="lbAction" runat="server" />
     <asp:TextBox id="OrgUnitID" runat="server" />
     <asp:TextBox id="PositionID" runat="server" />
-    <a href="#" onclick="window.open('../OrganizationalManage/OrgUnitTree.aspx'); return false;">选择组织单元</a>
+    <a href="#" onclick="window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b'); return false;">选择组织单元</a>
     <a href="#" onclick="window.open('../OrganizationalManage/PositionTree.aspx'); return false;">选择职位</a>
     <script type="text/javascript">
       // The unit tree's 确定 hands "name~id~code~category", the position tree's "Position,name,id": the unit or post recommended to

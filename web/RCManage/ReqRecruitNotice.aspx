@@ -16,10 +16,10 @@
     <asp:ImageButton id="ibnDelAll" runat="server" />
     <asp:LinkButton id="lbDept" runat="server" />
     <asp:LinkButton id="lbSend" runat="server" />
-    <img id="Img1" runat="server" alt="选择部门" onclick="window.open('../OrganizationalManage/OrgUnitTree.aspx')" />
+    <img id="Img1" runat="server" alt="选择部门" onclick="window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')" />
     <script type="text/javascript">
       // The unit tree's 确定 hands "name~id~code~category": its departments are listed to choose from
-      function f_setUnit(node) { var n = node.split("~"); if (!n[1]) return; document.getElementById("DeptID").value = n[1]; __doPostBack("lbDept", ""); }
+      function f_setUnit(node) { var n = node.split("~"); if (!n[1]) return; document.getElementById("DeptID").value = n[1]; setTimeout(function () { __doPostBack("lbDept", ""); }, 0); }
     </script>
     <input type="hidden" id="checkid" runat="server" />
     <input type="hidden" id="SaveSuccess" runat="server" />
