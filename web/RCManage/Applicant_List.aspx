@@ -28,7 +28,7 @@
     <input type="hidden" id="applydates" runat="server" />
     <input type="hidden" id="otherpositions" runat="server" />
     <input type="hidden" id="delflag" runat="server" />
-    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); hdSelectIds.value = keys[1]; applicantids.value = keys[0]; } };
+    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.textContent; }); hdSelectIds.value = keys[1]; applicantids.value = keys[0]; } };
       // 增加应聘职位: the position tree's 确定 hands "Position,name,id", added to the clicked applicant, with no activity, applied today
       function f_setPosition(node) {
         var n = node.split(","), d = new Date();

@@ -22,10 +22,10 @@
     <hrp:HRPrint id="myLedger" runat="server" />
     <asp:DropDownList id="drdApplicantType" AutoPostBack="true" runat="server" />
     <input type="hidden" id="htype" runat="server" />
-    <script>var keys = [], chosen; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { chosen = tr; keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); hdSelectIds.value = keys[1]; } };</script>
+    <script>var keys = [], chosen; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { chosen = tr; keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.textContent; }); hdSelectIds.value = keys[1]; } };</script>
     <a href="#" onclick="window.open('InterviewSetPage.aspx?interviewStatus=' + drdApplicantType.value + '&amp;ItemsID=' + keys[1])">安排面试</a>
     <a href="#" onclick="window.open('InterViewConfirm.aspx?ItemsID=' + keys[1])">面试确认</a>
-    <script>function shown(header) { var i = [].map.call(chosen.closest('table').rows[0].cells, function (c) { return c.innerText.trim(); }).indexOf(header); return i < 0 ? '' : chosen.cells[i].innerText.trim(); }</script>
+    <script>function shown(header) { var i = [].map.call(chosen.closest('table').rows[0].cells, function (c) { return c.textContent.trim(); }).indexOf(header); return i < 0 ? '' : chosen.cells[i].textContent.trim(); }</script>
     <a href="#" onclick="window.open('InterviewPenScoreInput.aspx?ids=' + keys[1] + '&amp;names=' + encodeURIComponent(keys[4]) + '&amp;positions=' + encodeURIComponent(shown('应聘职位名称')) + '&amp;scores=' + encodeURIComponent(shown('笔试成绩')))">录入笔试成绩</a>
     <a href="#" onclick="window.open('InterViewShowOrEdit.aspx?id=' + keys[1])">面试流程</a>
     <a href="#" onclick="window.open('InterviewResultInput.aspx?interviewid=' + keys[1] + '&amp;isuseworkflow=' + hdUseWorkFlow.value)">录入面试结果</a>

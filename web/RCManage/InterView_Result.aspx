@@ -17,7 +17,7 @@
     <input type="hidden" id="hdSelectIds" runat="server" />
     <input type="hidden" id="hdCondition" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
-    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); hdSelectIds.value = keys[1]; } };</script>
+    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.textContent; }); hdSelectIds.value = keys[1]; } };</script>
     <a href="#" onclick="window.open('HireOpinionEdit.aspx?applicantid=' + keys[0] + '&amp;interviewid=' + keys[1] + '&amp;positionid=' + keys[2] + '&amp;applicanttype=' + keys[3])">录用意见</a>
     <a href="#" onclick="window.open('InterViewExamineForHR.aspx?id=' + keys[1])">面试记录</a>
     <a href="#" onclick="window.open('HireNotice.aspx?ItemsID=' + keys[1])">录用通知</a>

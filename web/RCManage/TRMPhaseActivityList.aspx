@@ -21,7 +21,7 @@
     <asp:CheckBox id="cbxDisplayAll" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); } };</script>
+    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.textContent; }); } };</script>
     <a href="#" onclick="window.open('TRMPhaseActivityModify.aspx?id=' + keys[0])">修改</a>
     <a href="#" onclick="window.open('TRMPhaseActivityDrop.aspx?selectedIds=' + keys[0])">删除</a>
   </form>

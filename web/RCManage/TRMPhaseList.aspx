@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <hrp:HRPrint id="myLedger" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.innerText; }); } };</script>
+    <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.textContent; }); } };</script>
     <a href="#" onclick="window.open('TRMPositionSet.aspx?selectedIds=' + keys[0])">设置应聘职位</a>
     <a href="#" onclick="window.open('TRMPositionDrop.aspx?selectedIds=' + keys[1])">删除应聘职位</a>
     <a href="#" onclick="window.open('TRM_PhasePush.aspx?selectedIds=' + keys[0] + ',' + keys[1])">推进阶段</a>
