@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>MaintainInterviewProcessRecord</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -12,6 +13,7 @@
     <input type="hidden" id="hdInterViewPersonId" runat="server" />
     <input type="hidden" id="hdInterViewPersonIdOld" runat="server" />
     <input type="hidden" id="hdInterViewDate" runat="server" />
+    <kdweb:DatePicker id="dpInterViewDate" for="hdInterViewDate"></kdweb:DatePicker>
     <asp:Label id="Sequence" runat="server" />
     <asp:LinkButton id="lbAction" runat="server" />
     <asp:TextBox id="InterViewPerson" runat="server" />

@@ -4,6 +4,7 @@
 <head>
   <meta charset="utf-8" />
   <title>RecruitAdvanceFilter</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,7 +16,9 @@
     <asp:TextBox id="txtJobType" runat="server" />
     <asp:TextBox id="txtJob" runat="server" />
     <input type="hidden" id="hdDate1" runat="server" />
+    <kdweb:DatePicker id="dpDate1" for="hdDate1"></kdweb:DatePicker>
     <input type="hidden" id="hdDate2" runat="server" />
+    <kdweb:DatePicker id="dpDate2" for="hdDate2"></kdweb:DatePicker>
     <input type="checkbox" id="chkPlan" runat="server" />
     <input type="checkbox" id="chkActivity" runat="server" />
     <input type="hidden" id="hdPosId" runat="server" />
