@@ -48,6 +48,13 @@
     <a href="#" onclick="window.open('ChoosePlanActivity.aspx')">招聘计划</a>
     <a href="#" onclick="window.open('ChoosePlanActivity.aspx?activity=activity&amp;planid=' + hdPlanId.value)">招聘活动</a>
     <script type="text/javascript">
+      // ChoosePlanActivity hands the chosen plans ("0") or activities ("1"): their IDs and names
+      function f_setPlanActivity(kind, ids, names) {
+        document.getElementById(kind == "1" ? "hdActivityId" : "hdPlanId").value = ids;
+        document.getElementById(kind == "1" ? "txtActivity" : "txtPlan").value = names;
+      }
+    </script>
+    <script type="text/javascript">
       // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式：35 项，以 "|" 分隔
       function GetHighLevels() {
         var v = function (id) { return document.getElementById(id).value; };
