@@ -13,7 +13,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <asp:LinkButton id="lbExport" runat="server" />
+    <asp:LinkButton id="lbExport" runat="server" Text="导出" />
     <erp:KDXGrid id="xgPosition" runat="server">
       <erp:Header>
         <erp:HeaderColumn Type="label" />

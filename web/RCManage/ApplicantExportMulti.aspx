@@ -13,7 +13,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <asp:LinkButton id="lbnExport" runat="server" />
+    <asp:LinkButton id="lbnExport" runat="server" Text="导出" />
     <input type="hidden" id="hdData" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
   </form>

@@ -14,7 +14,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <asp:LinkButton id="lbExport" runat="server" />
+    <asp:LinkButton id="lbExport" runat="server" Text="导出" />
     <input type="hidden" id="hbData" runat="server" />
     <erp:KDXGrid id="xgPosition" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
