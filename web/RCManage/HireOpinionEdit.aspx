@@ -4,6 +4,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HireOpinionEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -108,15 +109,25 @@
     <asp:DropDownList id="ddlregfen" runat="server" />
     <asp:DropDownList id="ddlregmiao" runat="server" />
     <input type="hidden" id="hduserdeptappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpUserdeptappraisedate" for="hduserdeptappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdhrinitappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpHrinitappraisedate" for="hdhrinitappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdrelateappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpRelateappraisedate" for="hdrelateappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdhrappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpHrappraisedate" for="hdhrappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdofficeappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpOfficeappraisedate" for="hdofficeappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdceoappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpCeoappraisedate" for="hdceoappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hdregregisterdate" runat="server" />
+    <kdweb:DatePicker id="dpRegregisterdate" for="hdregregisterdate"></kdweb:DatePicker>
     <input type="hidden" id="hdhrplanregisterdate" runat="server" />
+    <kdweb:DatePicker id="dpHrplanregisterdate" for="hdhrplanregisterdate"></kdweb:DatePicker>
     <input type="hidden" id="hdregappraisedate" runat="server" />
+    <kdweb:DatePicker id="dpRegappraisedate" for="hdregappraisedate"></kdweb:DatePicker>
     <input type="hidden" id="hduserdeptplandate" runat="server" />
+    <kdweb:DatePicker id="dpUserdeptplandate" for="hduserdeptplandate"></kdweb:DatePicker>
     <input type="hidden" id="hdhrinitappraiserid" runat="server" />
     <input type="hidden" id="hduserdeptappraiserid" runat="server" />
     <input type="hidden" id="hdrelatedeptappraiserid" runat="server" />
@@ -132,8 +143,24 @@
     <asp:CheckBoxList id="cbxListHrinit" runat="server" />
     <asp:CheckBoxList id="cbxListHr" runat="server" />
     <asp:CheckBoxList id="cbxListRegister" runat="server" />
-    <asp:LinkButton id="lbsave" runat="server" />
-    <a href="#" onclick="open('ContractSelect.aspx')">合同</a>
+    <asp:LinkButton id="lbsave" runat="server" Text="保存" />
+    <script type="text/javascript">
+      // The appraisal dates come prefilled with their time, and the save joins the hour and minute lists to them: each keeps the date that its box shows
+      ["hdceoappraisedate", "hdhrinitappraisedate", "hdhrappraisedate", "hduserdeptappraisedate", "hdrelateappraisedate", "hdofficeappraisedate", "hdregappraisedate"].forEach(function (id) {
+        var h = document.getElementById(id); h.value = h.value.split(" ")[0];
+      });
+    </script>
+    <script type="text/javascript">
+      // ContractSelect hands "contractid|name" into the contract whose link opened it (人力资源部 or 报到)
+      var contractFor = "hr";
+      function f_setContract(v) {
+        var n = v.split("|");
+        document.getElementById(contractFor == "hr" ? "hdhrcontractid" : "hdregistercontractid").value = n[0];
+        document.getElementById(contractFor == "hr" ? "txthrcontracttype" : "txtregistercontract").value = n.slice(1).join("|");
+      }
+    </script>
+    <a href="#" onclick="contractFor = 'hr'; window.open('ContractSelect.aspx'); return false;">合同</a>
+    <a href="#" onclick="contractFor = 'register'; window.open('ContractSelect.aspx'); return false;">报到合同</a>
   </form>
 </body>
 </html>

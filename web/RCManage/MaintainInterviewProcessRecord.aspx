@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>MaintainInterviewProcessRecord</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -12,6 +13,7 @@
     <input type="hidden" id="hdInterViewPersonId" runat="server" />
     <input type="hidden" id="hdInterViewPersonIdOld" runat="server" />
     <input type="hidden" id="hdInterViewDate" runat="server" />
+    <kdweb:DatePicker id="dpInterViewDate" for="hdInterViewDate"></kdweb:DatePicker>
     <asp:Label id="Sequence" runat="server" />
     <asp:LinkButton id="lbAction" runat="server" />
     <asp:TextBox id="InterViewPerson" runat="server" />
@@ -21,7 +23,7 @@
     <asp:Panel id="PanelBtn" runat="server" />
     <asp:RegularExpressionValidator id="revTime" runat="server" ControlToValidate="InterViewTime" />
     <erp:KDErpButton id="imgOK" runat="server" />
-    <a href="#" onclick="open('InterviewTime.aspx')">面试时间</a>
+    <a href="#" onclick="window.open('InterviewTime.aspx')">面试时间</a>
   </form>
 </body>
 </html>

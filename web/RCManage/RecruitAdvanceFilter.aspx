@@ -4,6 +4,7 @@
 <head>
   <meta charset="utf-8" />
   <title>RecruitAdvanceFilter</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,7 +16,9 @@
     <asp:TextBox id="txtJobType" runat="server" />
     <asp:TextBox id="txtJob" runat="server" />
     <input type="hidden" id="hdDate1" runat="server" />
+    <kdweb:DatePicker id="dpDate1" for="hdDate1"></kdweb:DatePicker>
     <input type="hidden" id="hdDate2" runat="server" />
+    <kdweb:DatePicker id="dpDate2" for="hdDate2"></kdweb:DatePicker>
     <input type="checkbox" id="chkPlan" runat="server" />
     <input type="checkbox" id="chkActivity" runat="server" />
     <input type="hidden" id="hdPosId" runat="server" />
@@ -42,8 +45,15 @@
     <input type="checkbox" id="chkStatus11" runat="server" />
     <asp:DropDownList id="ddlTimeType" runat="server" />
     <asp:DropDownList id="ddlPhaseType" runat="server" />
-    <a href="#" onclick="open('ChoosePlanActivity.aspx')">招聘计划</a>
-    <a href="#" onclick="open('ChoosePlanActivity.aspx?activity=activity&amp;planid=' + hdPlanId.value)">招聘活动</a>
+    <a href="#" onclick="window.open('ChoosePlanActivity.aspx')">招聘计划</a>
+    <a href="#" onclick="window.open('ChoosePlanActivity.aspx?activity=activity&amp;planid=' + hdPlanId.value)">招聘活动</a>
+    <script type="text/javascript">
+      // ChoosePlanActivity hands the chosen plans ("0") or activities ("1"): their IDs and names
+      function f_setPlanActivity(kind, ids, names) {
+        document.getElementById(kind == "1" ? "hdActivityId" : "hdPlanId").value = ids;
+        document.getElementById(kind == "1" ? "txtActivity" : "txtPlan").value = names;
+      }
+    </script>
     <script type="text/javascript">
       // 报表过滤页取本页的高级条件（推断），本页按 SchemaId 读回的格式：35 项，以 "|" 分隔
       function GetHighLevels() {
