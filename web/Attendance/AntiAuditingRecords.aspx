@@ -9,6 +9,12 @@
 <body>
   <form id="Form1" runat="server">
     <asp:LinkButton id="lbSure" runat="server" />
+    <script type="text/javascript">
+      // 信息框：显示标题、信息及其详细内容，确定时返回 'ok!' 加 info.retvalue
+      function KDMsgBox(path, type, info) {
+        return confirm(info.title + '\n' + info.msg + '\n' + info.advanced) ? 'ok!' + (info.retvalue || '') : 'cancel';
+      }
+    </script>
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="message" runat="server" />
     <asp:Literal id="title" runat="server" />

@@ -12,10 +12,12 @@
     <asp:TextBox id="txtContent" runat="server" />
     <asp:RadioButtonList id="rd_operator" runat="server" />
     <asp:RadioButtonList id="rd_selected" runat="server" />
-    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <script><asp:Literal id="ltscript" runat="server" />
+      // 计算方式"数值,项目,运算符,范围,"交回打开本页的修改页面
+      if (typeof pageReturnValue == "string" && window.opener && opener.f_caculator) opener.f_caculator(pageReturnValue);</script>
     <asp:LinkButton id="lbSave" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSave', ''); return false;" />
-    <erp:KDErpButton id="imgCancel" runat="server" />
+    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="close(); return false;" />
   </form>
 </body>
 </html>

@@ -2,6 +2,6 @@
 <%@ Register TagPrefix="erp" Namespace="Kingdee.ERP.Web.UI.WebControls" Assembly="Kingdee" %>
   <erp:KDErpButton id="imgBtnSure" runat="server" />
   <erp:KDErpButton id="imgHightLevel" runat="server" />
-  <asp:Literal id="ltscript" runat="server" />
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   <asp:Literal id="ltQuestionInfo" runat="server" />
   <asp:Literal id="ltDeleteItemInfo" runat="server" />

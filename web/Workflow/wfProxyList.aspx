@@ -41,7 +41,13 @@
     <input type="hidden" id="hdSelectedIds" runat="server" />
     <asp:Button id="lbQuery" runat="server" OnClick="lbQuery_Click" />
     <a href="WfProxyEdit.aspx" target="_blank">新增</a>
+    <a href="#" onclick="window.open('WfProxyCondition.aspx'); return false;">过滤</a>
     <script type="text/javascript">
+      // 过滤页（WfProxyCondition）交回的高级条件放入 hdWhereAdvance，再查询
+      function f_filter(advance) {
+        document.getElementById("hdWhereAdvance").value = advance;
+        document.getElementById("lbQuery").click();
+      }
       // 启用、停用、删除前由本页的检查方法（WebMethod）判断所选代理能否如此处理，不能的显示其原因
       function f_check(method, id) {
         var x = new XMLHttpRequest();
