@@ -30,11 +30,11 @@
       function f_caculator(value) {
         var v = value.split(","), ids = [], cbs = document.getElementsByName("cbEmp");
         for (var i = 0; i < cbs.length; i++) if (cbs[i].checked) ids.push(cbs[i].value);
-        hdCaculator.value = [v[0], v[1], v[2], ids.join(",")].join("~");
-        hdSelectAll.value = v[3] == "all" ? "true" : "false";
+        document.getElementById("hdCaculator").value = [v[0], v[1], v[2], ids.join(",")].join("~");
+        document.getElementById("hdSelectAll").value = v[3] == "all" ? "true" : "false";
         __doPostBack("lbCaculator", "");
       }
-      hdCaculator.value = ""; // 已算过的计算方式不再随保存送回
+      document.getElementById("hdCaculator").value = ""; // 已算过的计算方式不再随保存送回
     </script>
     <a href="Attendance/AttendanceCalculator.aspx?IsVocationCaculator=true" target="_blank">计算器</a>
   </form>

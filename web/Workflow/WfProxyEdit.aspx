@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>WfProxyEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="form1" runat="server">
@@ -18,8 +19,10 @@
     <input type="hidden" id="hidPrincipalEmployee" runat="server" />
     <input type="text" id="txtAgentEmployee" runat="server" />
     <input type="hidden" id="hidAgentEmployee" runat="server" />
-    <input type="hidden" id="hidStartDate" runat="server" />
-    <input type="hidden" id="hidEndDate" runat="server" />
+    生效日期 <input type="hidden" id="hidStartDate" runat="server" />
+    <kdweb:DatePicker id="dpStartDate" for="hidStartDate"></kdweb:DatePicker>
+    失效日期 <input type="hidden" id="hidEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hidEndDate"></kdweb:DatePicker>
     <textarea id="txtNote" runat="server"></textarea>
     <asp:UpdatePanel id="gridPanel" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false" OnGetDataSource="dgItemList_GetDataSource">
@@ -36,6 +39,15 @@
     </kd:KDGrid>
     <asp:UpdatePanel id="UpdatePanel1" runat="server" />
     <input type="hidden" id="hidProxyId" runat="server" />
+    <script type="text/javascript">
+      // 信息框：显示标题、信息及其详细内容，确定后返回 'ok!'（询问时由用户确认）
+      function KDMsgBox(path, type, info) {
+        var text = info.title + "\n" + info.msg + (info.advanced ? "\n" + info.advanced : "");
+        if (type == "question") return confirm(text) ? "ok!" : "cancel";
+        alert(text);
+        return "ok!";
+      }
+    </script>
   </form>
 </body>
 </html>
