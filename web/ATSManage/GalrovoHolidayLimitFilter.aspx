@@ -8,7 +8,9 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <script><asp:Literal id="ltscript" runat="server" /></script>
+    <script><asp:Literal id="ltscript" runat="server" />
+      // 查询条件交回打开本页的记录页面
+      if (typeof m_dictReturn == "string" && window.opener && opener.f_filter) opener.f_filter(m_dictReturn);</script>
     <asp:TextBox id="txtBeginYear" runat="server" />
     <asp:DropDownList id="ddlBeginPeriod" runat="server" />
     <asp:TextBox id="txtEndYear" runat="server" />
@@ -19,7 +21,7 @@
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
-    <erp:KDErpButton id="imgCancel" runat="server" />
+    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="close(); return false;" />
   </form>
 </body>
 </html>

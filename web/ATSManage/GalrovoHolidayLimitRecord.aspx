@@ -42,6 +42,10 @@
     <asp:LinkButton id="lbRefresh" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <a href="GalrovoHolidayLimitFilter.aspx?EM_ID=<%= EM_ID %>" target="_blank">过滤</a>
+    <script type="text/javascript">
+      // 查询页交回的条件放入 condition，再刷新列表
+      function f_filter(v) { document.getElementById("condition").value = v; __doPostBack("lbRefresh", ""); }
+    </script>
   </form>
 </body>
 </html>

@@ -24,6 +24,10 @@
     </kd:KDGrid>
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <a href="PersonalRecordQuery.aspx?EM_ID=<%: Request["EM_ID"] %>&amp;QueryVocation=true" target="_blank">查询</a>
+    <script type="text/javascript">
+      // 查询页交回的条件放入 condition，再刷新列表
+      function f_filter(v) { document.getElementById("condition").value = v; __doPostBack("lbRefresh", ""); }
+    </script>
   </form>
 </body>
 </html>

@@ -9,8 +9,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btnAdd" runat="server" />
-    <erp:KDErpButton id="btnClose" runat="server" />
+    <erp:KDErpButton id="btnAdd" runat="server" OnClientClick="if (frames['ifrmright'].f_cite) frames['ifrmright'].f_cite(); return false;" />
+    <erp:KDErpButton id="btnClose" runat="server" OnClientClick="close(); return false;" />
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <iframe name="ifrmright"></iframe>
   </form>

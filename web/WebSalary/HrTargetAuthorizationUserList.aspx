@@ -15,6 +15,7 @@
         <asp:BoundColumn DataField="PositionName" />
         <asp:BoundColumn DataField="UnitName" />
         <asp:BoundColumn DataField="JobName" />
+        <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkUser" value="<%# Eval("EM_ID") %>" /></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="txtEmployeesIDs" runat="server" />
@@ -22,7 +23,11 @@
     <asp:LinkButton id="lbAddUser" runat="server" />
     <asp:LinkButton id="lbDeleteUser" runat="server" />
     <erp:KDErpButton id="btnAddUser" runat="server" />
-    <erp:KDErpButton id="btnDeleteUser" runat="server" />
+    <erp:KDErpButton id="btnDeleteUser" runat="server" OnClientClick="var ids = f_checked('chkUser'); if (ids != '') { document.getElementById('txtDeletedEmployeesIDs').value = ids; __doPostBack('lbDeleteUser', ''); } return false;" />
+    <script type="text/javascript">
+      // 勾选的授权用户（职员 ID）以逗号连接
+      function f_checked(name) { var ids = [], boxes = document.getElementsByName(name); for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].value); return ids.join(","); }
+    </script>
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
     <a href="#" onclick="open('HrTargetAuthorizationSchema.aspx?EM_ID=' + itemid, 'frmright')">授权方案</a>
     <a href="#" onclick="open('../SysManage/HrTargetUserAuthorized_Main.aspx?EM_ID=' + itemid, 'frmright')">授权</a>

@@ -14,9 +14,14 @@
         <asp:BoundColumn DataField="SchemaName" />
         <asp:BoundColumn DataField="Org_Unit" />
         <asp:BoundColumn DataField="InPositionType" />
+        <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkSchema" value="<%# Eval("SchemaID") %>" /></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <asp:LinkButton id="lbUnCiteSchema" runat="server" />
+    <asp:LinkButton id="lbUnCiteSchema" runat="server" Text="取消引用" OnClientClick="var ids = f_checked(); if (ids == '') return false; document.getElementById('txtUnCitedParameterSchemaIDs').value = ids;" />
+    <script type="text/javascript">
+      // 勾选的参数方案（SchemaID）以逗号连接
+      function f_checked() { var ids = [], boxes = document.getElementsByName("chkSchema"); for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].value); return ids.join(","); }
+    </script>
     <a href="HrTargetAddSchema.aspx?Category_ID=<%= Category_ID %>" target="_blank">增加方案</a>
   </form>
 </body>

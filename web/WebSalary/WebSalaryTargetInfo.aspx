@@ -16,6 +16,7 @@
         <asp:BoundColumn DataField="SchemaName" />
         <asp:BoundColumn DataField="Org_Unit" />
         <asp:BoundColumn DataField="InPositionType" />
+        <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkSchema" value="<%# Eval("SchemaID") %>" /></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:DropDownList id="ddlweek" runat="server" />
@@ -42,7 +43,11 @@
     <input type="hidden" id="txtDeletedParameterSchemaIDs" runat="server" />
     <input type="hidden" id="txtSerialCode" runat="server" />
     <input type="hidden" id="blnSerialCodeChanged" runat="server" />
-    <asp:LinkButton id="lbDeleteSchema" runat="server" />
+    <asp:LinkButton id="lbDeleteSchema" runat="server" Text="删除参数方案" OnClientClick="var ids = f_checked('chkSchema'); if (ids == '') return false; document.getElementById('txtDeletedParameterSchemaIDs').value = ids;" />
+    <script type="text/javascript">
+      // 勾选的参数方案（SchemaID）以逗号连接
+      function f_checked(name) { var ids = [], boxes = document.getElementsByName(name); for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].value); return ids.join(","); }
+    </script>
     <a href="WebSalaryAddParamSetting.aspx?Target_ID=<%= Target_ID %>&amp;targetName=<%: txtTargetName.Text %>" target="_blank">增加参数方案</a>
   </form>
 </body>
