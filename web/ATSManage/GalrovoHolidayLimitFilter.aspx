@@ -21,7 +21,7 @@
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
-    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="window.close(); return false;" />
   </form>
 </body>
 </html>

@@ -17,7 +17,7 @@
       if (typeof pageReturnValue == "string" && window.opener && opener.f_caculator) opener.f_caculator(pageReturnValue);</script>
     <asp:LinkButton id="lbSave" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSave', ''); return false;" />
-    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="window.close(); return false;" />
   </form>
 </body>
 </html>

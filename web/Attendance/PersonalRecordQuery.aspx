@@ -20,7 +20,7 @@
       if (typeof m_dictReturn == "string" && window.opener && opener.f_filter) opener.f_filter(m_dictReturn);</script>
     <asp:DropDownList id="drpEmp" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
-    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="window.close(); return false;" />
   </form>
 </body>
 </html>

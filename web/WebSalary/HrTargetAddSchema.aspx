@@ -10,7 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btnAdd" runat="server" OnClientClick="if (frames['ifrmright'].f_cite) frames['ifrmright'].f_cite(); return false;" />
-    <erp:KDErpButton id="btnClose" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btnClose" runat="server" OnClientClick="window.close(); return false;" />
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <iframe name="ifrmright"></iframe>
   </form>

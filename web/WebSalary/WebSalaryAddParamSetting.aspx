@@ -17,6 +17,11 @@
     <asp:TextBox id="txtSchemaName" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="txtUnitCode" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a>
+    <script type="text/javascript">
+      // 组织单元树交回"名称~ID~代码…"，本页存组织单元代码
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("txtUnit").value = n[0]; document.getElementById("txtUnitCode").value = n[2]; }
+    </script>
     <input type="hidden" id="txtTargetID" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>

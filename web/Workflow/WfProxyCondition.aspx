@@ -23,7 +23,7 @@
     <input type="hidden" id="hdAgent" runat="server" />
     <input type="hidden" id="hdPrincipal" runat="server" />
     <input type="button" value="确定" onclick="f_ok()" />
-    <input type="button" value="取消" onclick="close()" />
+    <input type="button" value="取消" onclick="window.close()" />
     <script type="text/javascript">
       function v(id) { return document.getElementById(id).value; }
       // 各状态勾选时为 "1"（列表按 "1" 取该状态），名称框显示代码交回的姓名
