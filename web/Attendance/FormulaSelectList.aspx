@@ -18,8 +18,8 @@
       </Columns>
     </kd:KDGrid>
     <script><asp:Literal id="ltscript" runat="server" /></script>
-    <erp:KDErpButton id="btnSure" runat="server" />
-    <erp:KDErpButton id="btnCancel" runat="server" />
+    <erp:KDErpButton id="btnSure" runat="server" OnClientClick="if (itemid) location.href = 'AttendanceRuleExcute.aspx' + location.search + '&amp;ruleid=' + itemid; return false;" />
+    <erp:KDErpButton id="btnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
     <a href="#" onclick="location.href = 'AttendanceRuleExcute.aspx' + location.search + '&amp;ruleid=' + itemid">确定</a>
   </form>
