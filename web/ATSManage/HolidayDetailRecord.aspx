@@ -34,6 +34,11 @@
       </Columns>
     </kd:KDGrid>
     <script><asp:Literal id="ltscript" runat="server" /></script>
+    <a href="../ATSFlows/WfATSOverTime.aspx?EM_ID=<%: Request["EM_ID"] %>" target="_blank">查询</a>
+    <script type="text/javascript">
+      // 查询页（推断：WfATSOverTime 交回本页读的"开始日期,结束日期,…"）交回的条件放入 condition，再刷新列表
+      function f_filter(v) { document.getElementById("condition").value = v; __doPostBack("lbRefresh", ""); }
+    </script>
   </form>
 </body>
 </html>
