@@ -32,6 +32,21 @@
       function rows() { var f = [].map.call(document.querySelector('tr td[field]').parentNode.querySelectorAll('td[field]'), function (td) { return td.getAttribute('field'); }); return '<root><col>' + f.map(function (c) { return '<c>' + c + '</c>'; }).join('') + '</col>' + [].map.call(document.querySelectorAll('tr'), function (tr) { var c = tr.querySelectorAll('td[field]'); return c.length ? '<row>' + [].map.call(c, function (td) { return '<c>' + td.innerText.replace(/&/g, '&amp;').replace(/</g, '&lt;') + '</c>'; }).join('') + '</row>' : ''; }).join('') + '</root>'; }</script>
     <a href="#" onclick="hdUpdateData.value = rows(); __doPostBack('lbSubmit', process.value)">提交</a>
     <a href="#" onclick="hdUpdateData.value = rows(); __doPostBack('lbSave', '')">保存</a>
+    <script type="text/javascript">
+      // 每条薪酬行（A.FID 为记录 ID）一个勾选框；删除所选时勾选的记录 ID 以逗号连接放入 hdSelDelIds
+      [].forEach.call(document.querySelectorAll('td[field="A.FID"]'), function (td) {
+        var cb = document.createElement("input"); cb.type = "checkbox"; cb.name = "chkRecord"; cb.value = td.textContent;
+        td.parentNode.cells[0].appendChild(cb);
+      });
+      function f_delete() {
+        var ids = [], boxes = document.getElementsByName("chkRecord");
+        for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].value);
+        if (ids.length == 0) return;
+        document.getElementById("hdSelDelIds").value = ids.join(",");
+        __doPostBack("lbDelEmpApply", "");
+      }
+    </script>
+    <a href="#" onclick="f_delete(); return false;">删除职员</a>
   </form>
 </body>
 </html>
