@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyAttendanceRecord</title>
+  <script src="BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -17,7 +18,7 @@
     <input type="hidden" id="hdStartDate" runat="server" />
     <input type="hidden" id="hdStopDate" runat="server" />
     <input type="hidden" id="hdEmpID" runat="server" />
-    开始日期 <input type="date" onchange="hdStartDate.value = this.value" /> 结束日期 <input type="date" onchange="hdStopDate.value = this.value" />
+    开始日期 <kdweb:DatePicker id="dpStartDate" for="hdStartDate"></kdweb:DatePicker> 结束日期 <kdweb:DatePicker id="dpStopDate" for="hdStopDate"></kdweb:DatePicker>
     <asp:LinkButton id="lbSave" runat="server" Text="保存" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>

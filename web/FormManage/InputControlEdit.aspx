@@ -25,6 +25,8 @@
     <input type="hidden" id="hdRefFlag" runat="server" />
     <input type="hidden" id="hdRefTableField" runat="server" />
     <input type="hidden" id="hdSysModify" runat="server" />
+    <label><input type="checkbox" id="cbSysModify" onclick="document.getElementById('hdSysModify').value = this.checked ? '1' : '0'" />系统数据允许修改（所选活动可编辑）</label>
+    <script type="text/javascript">document.getElementById("cbSysModify").checked = document.getElementById("hdSysModify").value == "1";</script>
     <input type="hidden" id="ProcessId" runat="server" />
     <input type="hidden" id="FormItemId" runat="server" />
     <input type="hidden" id="FormItemName" runat="server" />

@@ -15,7 +15,7 @@
     <asp:Label id="lblCreateTime" runat="server" /><erp:KDTextBox id="txtCreateTime" runat="server" />
     <asp:Label id="lblCompleteTime" runat="server" /><erp:KDTextBox id="txtCompleteTime" runat="server" />
     <asp:Label id="lblImplementationPerson" runat="server" />
-    <asp:ListBox id="lbPerson" runat="server" />
+    <asp:ListBox id="lbPerson" runat="server" onchange="document.getElementById('hdPersonSelectedIndex').value = this.selectedIndex" />
     <input type="hidden" id="hdPersonSelectedIndex" runat="server" />
     <asp:Label id="lblChangeParticipant" runat="server" />
     <input type="checkbox" id="ckbChangeParticipant" runat="server" />

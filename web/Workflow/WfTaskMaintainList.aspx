@@ -25,6 +25,8 @@
       <erp:Header><erp:HeaderColumn /><erp:HeaderColumn /><erp:HeaderColumn Type="Drop" /><erp:HeaderColumn Type="Drop" /><erp:HeaderColumn /></erp:Header>
     </erp:KDXGrid>
     <input type="hidden" id="tbParent" runat="server" />
+    <input type="submit" value="保存" />
+    <input type="submit" value="删除" onclick="document.getElementById('tbParent').value = 'delete';" />
     <input type="hidden" id="functionId" runat="server" />
     <input type="hidden" id="methodId" runat="server" />
   </form>
