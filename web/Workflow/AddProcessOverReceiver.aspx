@@ -8,9 +8,9 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="ImgButton_confirm" runat="server" />
-    <erp:KDErpButton id="btn_cancel_1" runat="server" />
-    <asp:TextBox id="tx_Name" runat="server" />
+    <erp:KDErpButton id="ImgButton_confirm" runat="server" OnClientClick="f_confirm(); return false;" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
+    <asp:TextBox id="tx_Name" runat="server" /> <a href="#" onclick="f_select(); return false;">选择</a>
     <asp:DropDownList id="droplist_Condition" runat="server">
       <asp:ListItem Value="All" />
       <asp:ListItem Value="Agree" />
@@ -28,9 +28,23 @@
     <input type="hidden" id="obj_receiverID" runat="server" />
     <input type="hidden" id="obj_receiverType" runat="server" />
     <input type="hidden" id="obj_condition" runat="server" />
-    <asp:Literal id="message" runat="server" />
+    <script type="text/javascript"><asp:Literal id="message" runat="server" /></script>
     <input type="hidden" id="has_change" runat="server" />
     <asp:LinkButton id="lb_create" runat="server" />
+    <script type="text/javascript">
+      function v(id) { return document.getElementById(id).value; }
+      // 抄送者类别改变时清空已选的抄送者
+      function dropList_class_onchanged() { document.getElementById("tx_Name").value = ""; document.getElementById("obj_name").value = ""; document.getElementById("obj_receiverID").value = ""; }
+      // 职位类别从职位树选（职位节点为"Position,名称,ID"）；员工、节点的选择页不在程序中
+      function f_select() { if (v("droplist_Class") == "position") window.open("../OrganizationalManage/PositionTree.aspx"); }
+      function f_setPosition(node) { var n = node.split(","); if (n[0] != "Position") return; document.getElementById("tx_Name").value = n[1]; document.getElementById("obj_name").value = n[1]; document.getElementById("obj_receiverID").value = n[2]; }
+      // 确定：所选抄送者、类别与条件交给 lb_create
+      function f_confirm() {
+        document.getElementById("obj_receiverType").value = v("droplist_Class");
+        document.getElementById("obj_condition").value = v("droplist_Condition");
+        __doPostBack("lb_create", "");
+      }
+    </script>
   </form>
 </body>
 </html>
