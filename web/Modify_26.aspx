@@ -20,6 +20,10 @@
     <input type="hidden" id="hdEmpID" runat="server" />
     开始日期 <kdweb:DatePicker id="dpStartDate" for="hdStartDate"></kdweb:DatePicker> 结束日期 <kdweb:DatePicker id="dpStopDate" for="hdStopDate"></kdweb:DatePicker>
     <asp:LinkButton id="lbSave" runat="server" Text="保存" />
+    <script type="text/javascript">
+      // 日期型考勤项目：代码写的日期框 DatePicker_字段 改变时填入其 hdDate_字段
+      function hdDate_Onchange(id) { document.getElementById(id).value = document.getElementById(id.replace(/^hdDate_/, "DatePicker_")).value; }
+    </script>
     <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
