@@ -17,7 +17,7 @@
         <asp:BoundColumn DataField="OwnerTypeNum" />
         <asp:BoundColumn DataField="Status" />
         <asp:TemplateColumn><ItemTemplate>
-          <a href="WfProcessRangeView.aspx?ProcessID=<%# Request["processid"] %>&amp;OwnerID=<%# Eval("OwnerId") %>&amp;OwnerName=<%# Server.UrlEncode(Convert.ToString(Eval("Owner"))) %>" target="_blank">范围</a>
+          <a href="WfProcessRangeView.aspx?ProcessID=<%# Request["processid"] %>&amp;OwnerID=<%# Eval("OwnerId") %>&amp;OwnerName=<%# Server.UrlEncode(Convert.ToString(Eval("Owner"))) %>&amp;OwnerType=<%# Eval("OwnerTypeNum") %>" target="_blank">范围</a>
           <a href="#" onclick="f_owner('scyyz', '<%# Eval("OwnerId") %>'); return false;">删除</a>
         </ItemTemplate></asp:TemplateColumn>
       </Columns>

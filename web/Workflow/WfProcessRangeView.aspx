@@ -13,7 +13,7 @@
         <asp:BoundColumn DataField="FULLNAME" />
       </Columns>
     </kd:KDGrid>
-    <a href="#" onclick="window.open('WfPermissionUnitTree.aspx?processid=<%= Request["ProcessID"] %>&ownerid=<%= Request["OwnerID"] %>'); return false;">设置范围</a>
+    <a href="#" onclick="window.open('WfPermissionUnitTree.aspx?processid=<%= Request["ProcessID"] %>&ownerid=<%= Request["OwnerID"] %>&ownertype=<%: Request["OwnerType"] %>'); return false;">设置范围</a>
   </form>
 </body>
 </html>
