@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyAttendanceRecord</title>
+  <script src="BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -17,8 +18,12 @@
     <input type="hidden" id="hdStartDate" runat="server" />
     <input type="hidden" id="hdStopDate" runat="server" />
     <input type="hidden" id="hdEmpID" runat="server" />
-    开始日期 <input type="date" onchange="hdStartDate.value = this.value" /> 结束日期 <input type="date" onchange="hdStopDate.value = this.value" />
+    开始日期 <kdweb:DatePicker id="dpStartDate" for="hdStartDate"></kdweb:DatePicker> 结束日期 <kdweb:DatePicker id="dpStopDate" for="hdStopDate"></kdweb:DatePicker>
     <asp:LinkButton id="lbSave" runat="server" Text="保存" />
+    <script type="text/javascript">
+      // 日期型考勤项目：代码写的日期框 DatePicker_字段 改变时填入其 hdDate_字段
+      function hdDate_Onchange(id) { document.getElementById(id).value = document.getElementById(id.replace(/^hdDate_/, "DatePicker_")).value; }
+    </script>
     <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
