@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>BookBorrowLend</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -23,6 +24,7 @@
     <input type="hidden" id="Path" runat="server" />
     <asp:TextBox id="txtNumber" runat="server" />
     <input type="hidden" id="hdLendTime" runat="server" />
+    <kdweb:DatePicker id="dpLendTime" for="hdLendTime"></kdweb:DatePicker>
     <img id="Img1" runat="server" />
     <asp:TextBox id="txtLender" runat="server" />
     <input type="hidden" id="txtLenderID" runat="server" />

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>BookEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -25,6 +26,7 @@
     <asp:TextBox id="txtPrice" runat="server" />
     <asp:TextBox id="txtQuantity" runat="server" />
     <input type="hidden" id="hdPublishTime" runat="server" />
+    <kdweb:DatePicker id="dpPublishTime" for="hdPublishTime"></kdweb:DatePicker>
     <input type="hidden" id="hdUnitId" runat="server" />
     <input type="hidden" id="CompanyCode" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>

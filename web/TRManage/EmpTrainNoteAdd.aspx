@@ -10,6 +10,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgCancel" runat="server" />
     <asp:TextBox id="txtclassname" runat="server" />
+    <a href="javascript:void window.open('TrainClassTypeTree.aspx?from=EmpTrainNoteAdd&amp;code=' + document.getElementById('RangeCodes').value)">选择课程</a>
     <asp:TextBox id="txtemp" runat="server" />
     <asp:ImageButton id="ImageAdd" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
@@ -29,6 +30,15 @@
     <asp:DropDownList id="drpStatus" runat="server" />
     <asp:LinkButton id="lbEmp" runat="server" />
     <asp:LinkButton id="lbClass" runat="server" Text="课程" />
+    <script type="text/javascript">
+      // 课程选择（TrainClassTypeTree 中课程列表的确定）交回所选课程，再由 lbClass 带出其培训类型与课程性质
+      function f_setClass(id, name) {
+        document.getElementById("hdclassid").value = id;
+        document.getElementById("hdclassname").value = name;
+        document.getElementById("txtclassname").value = name;
+        __doPostBack("lbClass", "");
+      }
+    </script>
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtClassType" runat="server" />
     <asp:TextBox id="txtTrainType" runat="server" />

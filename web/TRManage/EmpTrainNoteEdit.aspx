@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>EmpTrainNoteEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -51,8 +52,11 @@
     <asp:TextBox id="txtRTimes" runat="server" />
     <asp:TextBox id="txtRealTimes" runat="server" />
     <input type="hidden" id="hdStartDate" runat="server" />
+    <kdweb:DatePicker id="dpStartDate" for="hdStartDate"></kdweb:DatePicker>
     <input type="hidden" id="hdEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdWriteDate" runat="server" />
+    <kdweb:DatePicker id="dpWriteDate" for="hdWriteDate"></kdweb:DatePicker>
     <asp:TextBox id="starttime" runat="server" />
     <asp:TextBox id="endtime" runat="server" />
     <asp:RegularExpressionValidator id="revStartTime" runat="server" ControlToValidate="starttime" />
@@ -72,6 +76,10 @@
     <asp:DropDownList id="drpHasContract" runat="server" />
     <asp:DropDownList id="ddlMarkCode" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
+    <script type="text/javascript">
+      // 保存时该员工在这段时间里已有这门课程的培训记录
+      function f_AlertMess() { alert("该员工在此期间已有该课程的培训记录，保存失败！"); }
+    </script>
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdExamClassID" runat="server" />
     <input type="hidden" id="vflag" runat="server" />

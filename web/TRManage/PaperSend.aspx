@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>PaperSend</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -30,7 +31,13 @@
     <asp:TextBox id="txtEmp" runat="server" />
     <input type="hidden" id="DeptID" runat="server" />
     <asp:TextBox id="txtDept" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择部门</a>
+    <script type="text/javascript">
+      // 组织单元选择（OrgUnitTree 的确定）交回"名称~ID~编码"：部门 ID 与名称，"列出人员"（lbDept）据 DeptID 列出其人员
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("DeptID").value = n[1]; document.getElementById("txtDept").value = n[0]; }
+    </script>
     <input type="hidden" id="hdStopTime" runat="server" />
+    <kdweb:DatePicker id="dpStopTime" for="hdStopTime"></kdweb:DatePicker>
     <input type="hidden" id="RangesCode" runat="server" />
     <input type="hidden" id="pid" runat="server" />
   </form>

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>QuestionnairePropery</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -14,7 +15,9 @@
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <input type="hidden" id="hdStopTime" runat="server" />
+    <kdweb:DatePicker id="dpStopTime" for="hdStopTime"></kdweb:DatePicker>
     <input type="hidden" id="hdStartTime" runat="server" />
+    <kdweb:DatePicker id="dpStartTime" for="hdStartTime"></kdweb:DatePicker>
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="qiid" runat="server" />
     <erp:KDXGrid id="KDXGrid1" runat="server" />

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>QuestionnaireSend</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,10 +16,12 @@
     <asp:LinkButton id="lbEmp" runat="server" Text="列出人员" />
     <asp:TextBox id="txtName" runat="server" />
     <input type="hidden" id="hdStopTime" runat="server" />
+    <kdweb:DatePicker id="dpStopTime" for="hdStopTime"></kdweb:DatePicker>
     <input type="hidden" id="EmpIDs" runat="server" />
     <input type="hidden" id="EmpNames" runat="server" />
     <input type="text" id="lbShowText" runat="server" />
     <input type="hidden" id="hdStartTime" runat="server" />
+    <kdweb:DatePicker id="dpStartTime" for="hdStartTime"></kdweb:DatePicker>
     <input type="hidden" id="rangeCodes" runat="server" />
     <input type="hidden" id="qid" runat="server" />
     <input type="hidden" id="hunitid" runat="server" />

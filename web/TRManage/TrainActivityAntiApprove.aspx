@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainActivityAntiApprove</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,6 +16,7 @@
     <input type="hidden" id="hdAntiApproverID" runat="server" />
     <input type="hidden" id="hdActivityID" runat="server" />
     <input type="hidden" id="hdAntiApproverDate" runat="server" />
+    <kdweb:DatePicker id="dpAntiApproverDate" for="hdAntiApproverDate"></kdweb:DatePicker>
     <input type="hidden" id="hdActivityName" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>

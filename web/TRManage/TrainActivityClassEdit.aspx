@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainActivityClassEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -33,8 +34,10 @@
     <input type="hidden" id="SubPageSize" runat="server" />
     <input type="hidden" id="checkid" runat="server" />
     <input type="hidden" id="hdStartDate" runat="server" />
+    <kdweb:DatePicker id="dpStartDate" for="hdStartDate"></kdweb:DatePicker>
     <input type="hidden" id="hdClassId" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <asp:TextBox id="txtCost" runat="server" />
     <asp:TextBox id="txtInstructor" runat="server" />
     <asp:TextBox id="txtAddress" runat="server" />

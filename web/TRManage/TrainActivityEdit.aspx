@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainActivityEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,7 +17,9 @@
     <asp:RequiredFieldValidator id="ActivityPricipal_RFV" runat="server" ControlToValidate="txtPricipal" />
     <erp:KDErpButton id="imgCancel" runat="server" />
     <input type="hidden" id="h_planstartdate" runat="server" />
+    <kdweb:DatePicker id="dpPlanstartdate" for="h_planstartdate"></kdweb:DatePicker>
     <input type="hidden" id="h_planenddate" runat="server" />
+    <kdweb:DatePicker id="dpPlanenddate" for="h_planenddate"></kdweb:DatePicker>
     <input type="hidden" id="hdUnitID" runat="server" />
     <input type="hidden" id="hdApproverID" runat="server" />
     <input type="hidden" id="hdPricipalID" runat="server" />
@@ -36,6 +39,10 @@
     <asp:Panel id="pnSubmit" runat="server" />
     <asp:CheckBoxList id="chkblTrainStyle" runat="server" />
     <asp:CheckBoxList id="chkblExamStyle" runat="server" />
+    <script type="text/javascript">
+      // 提示框：info.title、info.msg 与出错的项（info.advanced）
+      function KDMsgBox(path, type, info) { alert(info.msg + (info.advanced ? "\n" + info.advanced : "")); }
+    </script>
     <script><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>

@@ -5,10 +5,12 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainActivityReportSet</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <input type="hidden" id="hdApprivalDate" runat="server" />
+    <kdweb:DatePicker id="dpApprivalDate" for="hdApprivalDate"></kdweb:DatePicker>
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <input type="hidden" id="hdActivityCode" runat="server" />

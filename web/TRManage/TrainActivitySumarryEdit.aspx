@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainActivitySumarryEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -20,18 +21,33 @@
     <asp:TextBox id="txtPlanCost" runat="server" />
     <asp:TextBox id="txtRealCost" runat="server" />
     <asp:TextBox id="txtSumarry" runat="server" />
-    <script><asp:Literal id="ltScript" runat="server" /></script>
     <input type="hidden" id="hdRealBeginDate" runat="server" />
+    <kdweb:DatePicker id="dpRealBeginDate" for="hdRealBeginDate"></kdweb:DatePicker>
     <input type="hidden" id="hdRealEndDate" runat="server" />
+    <kdweb:DatePicker id="dpRealEndDate" for="hdRealEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSumarryDate" runat="server" />
+    <kdweb:DatePicker id="dpSumarryDate" for="hdSumarryDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSumarryId" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <input type="hidden" id="hdStatus" runat="server" />
     <input type="hidden" id="hdRefresh" runat="server" />
     <asp:RegularExpressionValidator id="revCost" runat="server" ControlToValidate="txtPlanCost" />
-    <asp:LinkButton id="lbSave" runat="server" Text="保存" />
-    <asp:LinkButton id="lbApprove" runat="server" Text="审批" />
+    <span id="toolbar">
+      <asp:LinkButton id="lbSave" runat="server" Text="保存" />
+      <asp:LinkButton id="lbApprove" runat="server" Text="审批" />
+    </span>
     <a href="TrainActivityClassSummaryList.aspx?ActivityID=<%= ActivityId %>&amp;approvestatus=<%= hdStatus.Value %>" target="_blank">课程总结</a>
+    <script type="text/javascript">
+      // 工具条 bar 的第 first 到 last 个按钮停用（disabled 为真）或再用
+      function DisableToolbarGroup(bar, first, last, disabled) {
+        var b = bar.getElementsByTagName("a");
+        for (var i = first - 1; i < last && i < b.length; i++) {
+          if (disabled) { b[i].setAttribute("data-href", b[i].getAttribute("href")); b[i].removeAttribute("href"); }
+          else if (b[i].getAttribute("data-href")) b[i].setAttribute("href", b[i].getAttribute("data-href"));
+        }
+      }
+    </script>
+    <script><asp:Literal id="ltScript" runat="server" /></script>
   </form>
 </body>
 </html>

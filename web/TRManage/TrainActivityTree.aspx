@@ -24,6 +24,19 @@
       </Columns>
     </kd:KDGrid>
     <script><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript">
+      // 所点的活动行（行带 itemid 即活动 ID）；确定交回打开本页的培训记录列表：按该活动过滤（Condition 为"条件|排序"）后查询
+      var row = null;
+      document.onclick = function (e) { var r = e.target.closest("tr[itemid]"); if (r) row = r; };
+      function f_ok() {
+        if (!row) return;
+        opener.document.getElementById("Condition").value = "N.ActivityID = '" + row.getAttribute("itemid") + "'|";
+        opener.__doPostBack("lbQuery", "");
+        close();
+      }
+    </script>
+    <a href="javascript:f_ok()">确定</a>
+    <a href="javascript:close()">取消</a>
   </form>
 </body>
 </html>

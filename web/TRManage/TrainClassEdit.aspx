@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainClassEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -29,7 +30,9 @@
     <asp:TextBox id="txtPlanHours" runat="server" />
     <asp:TextBox id="txtDownFile" runat="server" />
     <input type="hidden" id="hdBeginDate" runat="server" />
+    <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
     <input type="hidden" id="hdEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdRefresh" runat="server" />
     <input type="hidden" id="hdUnitID" runat="server" />
     <input type="hidden" id="hdCompetencyId" runat="server" />

@@ -9,8 +9,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtn1" runat="server" />
-    <erp:KDErpButton id="imgBtn2" runat="server" />
+    <erp:KDErpButton id="imgBtn1" runat="server" OnClientClick="f_ok(); return false;" />
+    <erp:KDErpButton id="imgBtn2" runat="server" OnClientClick="if (top.opener) top.close(); return false;" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Code" />
@@ -18,10 +18,14 @@
         <asp:BoundColumn DataField="PlanHours" />
         <asp:BoundColumn DataField="FFileDownloadUrl" />
         <asp:BoundColumn DataField="IsPublic" />
-        <asp:BoundColumn DataField="BaseTypeID" />
+        <asp:BoundColumn DataField="Type" />
       </Columns>
     </kd:KDGrid>
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
+    <script type="text/javascript">
+      // 确定：课程类别树（TrainClassTypeTree）作为课程选择窗口打开时，把所点的课程（行的 itemid、itemName）交给打开它的页面的 f_setClass
+      function f_ok() { var o = top.opener; if (!o || !o.f_setClass || !row) return; o.f_setClass(itemid, row.getAttribute("itemName")); top.close(); }
+    </script>
     <script>function hrefclick(id) { open('AttachDown.aspx?id=' + id); }</script>
     <a href="#" onclick="open('TrainClassEdit.aspx' + location.search)">新增</a>
     <a href="#" onclick="open('TrainClassEdit.aspx?id=' + itemid)">修改</a>

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainClassSumarryEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -37,7 +38,9 @@
     <asp:TextBox id="txtClassOpinion" runat="server" />
     <input type="hidden" id="hdRefresh" runat="server" />
     <input type="hidden" id="hdBeginDate" runat="server" />
+    <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
     <input type="hidden" id="hdEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSummaryID" runat="server" />
     <input type="hidden" id="hdActivityID" runat="server" />
     <input type="hidden" id="hdClassID" runat="server" />

@@ -4,6 +4,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainExamSend</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -22,6 +23,7 @@
     <input type="hidden" id="EmpID" runat="server" />
     <asp:TextBox id="txtEmp" runat="server" />
     <input type="hidden" id="hdStopTime" runat="server" />
+    <kdweb:DatePicker id="dpStopTime" for="hdStopTime"></kdweb:DatePicker>
     <input type="hidden" id="RangesCode" runat="server" />
     <input type="hidden" id="PositionID" runat="server" />
     <input type="hidden" id="pid" runat="server" />

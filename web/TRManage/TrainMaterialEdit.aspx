@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainMaterialEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -17,6 +18,7 @@
     <erp:KDErpButton id="imgBtnOk" runat="server" />
     <input type="hidden" id="hdRefresh" runat="server" />
     <input type="hidden" id="hdDate" runat="server" />
+    <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <input type="hidden" id="hdDelFiles" runat="server" />
     <erp:KDXGrid id="xgFile" runat="server">
       <erp:Header>

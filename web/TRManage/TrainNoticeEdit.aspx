@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainNoticeEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,7 +17,9 @@
     <asp:TextBox id="txtSender" runat="server" />
     <input type="hidden" id="hdDeadLine" runat="server" />
     <input type="hidden" id="hdBeginDate" runat="server" />
+    <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
     <input type="hidden" id="hdEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdUnitId" runat="server" />
     <input type="hidden" id="hdEmpId" runat="server" />
     <asp:TextBox id="txtContent" runat="server" />

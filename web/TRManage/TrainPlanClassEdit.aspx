@@ -5,12 +5,15 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainPlanClassEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgCancel" runat="server" />
     <input type="hidden" id="h_planstartdate" runat="server" />
+    <kdweb:DatePicker id="dpPlanstartdate" for="h_planstartdate"></kdweb:DatePicker>
     <input type="hidden" id="h_planenddate" runat="server" />
+    <kdweb:DatePicker id="dpPlanenddate" for="h_planenddate"></kdweb:DatePicker>
     <input type="hidden" id="hdClassId" runat="server" />
     <input type="hidden" id="hdPlanId" runat="server" />
     <input type="hidden" id="hdRefresh" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainQuestionnaireStat</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -13,6 +14,7 @@
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtFill" runat="server" />
     <input type="hidden" id="hdlogTime" runat="server" />
+    <kdweb:DatePicker id="dpLogTime" for="hdlogTime"></kdweb:DatePicker>
     <erp:KDErpButton id="imgBtnSubmit" runat="server" />
     <erp:KDErpButton id="imgBtnSave" runat="server" />
     <input type="hidden" id="hdtrainNoteID" runat="server" />

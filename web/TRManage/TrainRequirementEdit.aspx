@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainRequirementEdit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -51,8 +52,11 @@
     <asp:Label id="lblStatus" runat="server" />
     <input type="hidden" id="hdRefresh" runat="server" />
     <input type="hidden" id="hdApplyDate" runat="server" />
+    <kdweb:DatePicker id="dpApplyDate" for="hdApplyDate"></kdweb:DatePicker>
     <input type="hidden" id="hdBeginDate" runat="server" />
+    <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
     <input type="hidden" id="hdEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdClassTypeId" runat="server" />
     <input type="hidden" id="hdUnitId" runat="server" />
     <erp:KDErpButton id="btnOk" runat="server" />

@@ -4,6 +4,7 @@
 <head>
   <meta charset="utf-8" />
   <title>TrainQuestionnaireSend</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -11,6 +12,7 @@
     <asp:ListBox id="lbMemberList" runat="server" />
     <asp:LinkButton id="lbSend" runat="server" Text="发送" />
     <input type="hidden" id="hdStopTime" runat="server" />
+    <kdweb:DatePicker id="dpStopTime" for="hdStopTime"></kdweb:DatePicker>
     <input type="hidden" id="EmpIDs" runat="server" />
     <asp:DropDownList id="drpActivity" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpClass" runat="server" AutoPostBack="true" />

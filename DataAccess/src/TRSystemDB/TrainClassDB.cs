@@ -18,6 +18,17 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 				LEFT OUTER JOIN HR_TR_TrainClassType ON HR_TR_TrainClassType.ID = HR_TR_TrainClass.ClassTypeID
 				LEFT OUTER JOIN ORG_Unit ON ORG_Unit.ID = HR_TR_TrainClass.UnitID WHERE HR_TR_TrainClass.ClassTypeID = ?";
 
+		/// <summary>
+		/// 课程列表页（TrainClassList）的列，依它按位置抄行的次序：ID、名称、编码、课时、是否公开、固定费用、课程性质（Type，
+		/// 繁体 Type_CHT、英文 Type_EN：代码表只有一种描述，三者同为它，推断）、课程类别名称 TypeName、附件（FFileDownloadUrl）。
+		/// </summary>
+		private const string PageListSql = @"SELECT HR_TR_TrainClass.ID, HR_TR_TrainClass.Name, HR_TR_TrainClass.Code, HR_TR_TrainClass.PlanHours,
+				HR_TR_TrainClass.IsPublic, HR_TR_TrainClass.FixedCost, HR_TR_Code_ClassType.Description AS Type, HR_TR_Code_ClassType.Description AS Type_CHT,
+				HR_TR_Code_ClassType.Description AS Type_EN, HR_TR_TrainClassType.Name AS TypeName, HR_TR_TrainClass.FFileDownloadUrl FROM HR_TR_TrainClass
+				LEFT OUTER JOIN HR_TR_TrainClassType ON HR_TR_TrainClassType.ID = HR_TR_TrainClass.ClassTypeID
+				LEFT OUTER JOIN HR_TR_Code_ClassType ON HR_TR_Code_ClassType.ID = HR_TR_TrainClass.BaseTypeID
+				LEFT OUTER JOIN ORG_Unit ON ORG_Unit.ID = HR_TR_TrainClass.UnitID WHERE HR_TR_TrainClass.ClassTypeID = ?";
+
 		/// <summary>公开课程，或员工本人、其岗位被指定参训的课程。</summary>
 		private const string ParticipatorCondition = @" AND (HR_TR_TrainClass.IsPublic = 1 OR HR_TR_TrainClass.ID IN (SELECT SourceID FROM HR_TR_ClassParticipator
 				WHERE SourceType = 0 AND ((ParticipatorType = 0 AND Participator = ?) OR (ParticipatorType = 1 AND Participator = ?))))";
@@ -58,14 +69,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		{
 			ArrayList prams = new ArrayList();
 			prams.Add(G("ClassTypeID", typeId));
-			return Select(ListSql + RangeCondition("ORG_Unit.Code", new string[] { code }, prams) + " ORDER BY HR_TR_TrainClass.Code", prams);
+			return Select(PageListSql + RangeCondition("ORG_Unit.Code", new string[] { code }, prams) + " ORDER BY HR_TR_TrainClass.Code", prams);
 		}
 
 		public static DataTable GetPublicListByType(string code, string typeId)
 		{
 			ArrayList prams = new ArrayList();
 			prams.Add(G("ClassTypeID", typeId));
-			return Select(ListSql + RangeCondition("ORG_Unit.Code", new string[] { code }, prams)
+			return Select(PageListSql + RangeCondition("ORG_Unit.Code", new string[] { code }, prams)
 				+ " AND HR_TR_TrainClass.IsPublic = 1 ORDER BY HR_TR_TrainClass.Code", prams);
 		}
 
@@ -94,7 +105,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			string range = RangeCondition("ORG_Unit.Code", new string[] { code }, prams);
 			prams.Add(P("EmID", emid));
 			prams.Add(P("EmID2", emid));
-			return Select(ListSql + range + EmployeeCondition + " ORDER BY HR_TR_TrainClass.Code", prams);
+			return Select(PageListSql + range + EmployeeCondition + " ORDER BY HR_TR_TrainClass.Code", prams);
 		}
 
 		/// <summary>课程性质（ID, Name）。</summary>

@@ -22,7 +22,7 @@ namespace HHrWebUIV92.TRManage
             }
             else
             {
-                ltScript.Text = "alert('Error!');window.close();";
+                ltScript.Text = "<script type=\"text/javascript\">alert('Error!');window.close();</script>";
             }
         }
 
