@@ -28,6 +28,17 @@
     <input type="hidden" id="Rangecodes" runat="server" />
     <asp:LinkButton id="LinkDelete" runat="server" Text="删除" />
     <input type="hidden" id="selectcompanyids" runat="server" />
+    <span id="companynames"></span>
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择公司</a>
+    <script type="text/javascript">
+      // 导出到的公司：每次在组织单元选择（OrgUnitTree 的确定，"名称~ID~编码"）中选一个，ID 以逗号连入 selectcompanyids
+      function f_setUnit(node) {
+        var n = node.split("~"), ids = document.getElementById("selectcompanyids");
+        if (("," + ids.value + ",").indexOf("," + n[1] + ",") >= 0) return;
+        ids.value = ids.value ? ids.value + "," + n[1] : n[1];
+        document.getElementById("companynames").textContent += (ids.value == n[1] ? "" : "，") + n[0];
+      }
+    </script>
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
     <a href="../RCManage/PaperEdit.aspx" target="_blank">新增</a>
     <a href="#" onclick="open('../RCManage/PaperEdit.aspx?pid=' + itemid)">修改</a>

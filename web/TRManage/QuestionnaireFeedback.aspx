@@ -22,9 +22,20 @@
         <asp:BoundColumn DataField="PositionName" />
         <asp:BoundColumn DataField="Status" />
         <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="pick" /></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <erp:KDErpButton id="btnOk" runat="server" />
+    <script type="text/javascript">
+      // 取消资格前把勾选行的调查记录（行的 itemid）与评价者（ItemEmpID）以逗号连入 hdQnLogID、hdEmpID
+      function f_collect() {
+        var logs = [], emps = [], b = document.querySelectorAll("input[name=pick]:checked");
+        for (var i = 0; i < b.length; i++) { var r = b[i].closest("tr"); logs.push(r.getAttribute("itemid")); emps.push(r.getAttribute("ItemEmpID")); }
+        document.getElementById("hdQnLogID").value = logs.join(",");
+        document.getElementById("hdEmpID").value = emps.join(",");
+        return logs.length > 0;
+      }
+    </script>
+    <erp:KDErpButton id="btnOk" runat="server" OnClientClick="return f_collect();" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <input type="hidden" id="hdQnLogID" runat="server" />
     <input type="hidden" id="hdEmpID" runat="server" />

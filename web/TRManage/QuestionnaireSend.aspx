@@ -26,6 +26,11 @@
     <input type="hidden" id="qid" runat="server" />
     <input type="hidden" id="hunitid" runat="server" />
     <asp:TextBox id="txtunitname" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a>
+    <script type="text/javascript">
+      // 组织单元选择（OrgUnitTree 的确定，"名称~ID~编码"）：单元 ID 与名称，"列出人员"（lbEmp）据 hunitid 列出其人员
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("hunitid").value = n[1]; document.getElementById("txtunitname").value = n[0]; }
+    </script>
     <asp:ImageButton id="ImageAdd" runat="server" />
     <asp:ImageButton id="ImageDel" runat="server" />
     <asp:ImageButton id="ImageAddAll" runat="server" />

@@ -16,6 +16,11 @@
     <asp:LinkButton id="lbUnitAdd" runat="server" />
     <input type="hidden" id="hdEmp" runat="server" />
     <input type="hidden" id="hdUnit" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">增加接收部门</a>
+    <script type="text/javascript">
+      // 组织单元选择（OrgUnitTree 的确定，"名称~ID~编码"）交回的部门以"ID*名称"交给 lbUnitAdd，加入接收部门
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("hdUnit").value = n[1] + "*" + n[0]; __doPostBack("lbUnitAdd", ""); }
+    </script>
     <asp:Label id="lblStatus" runat="server" />
     <erp:KDErpButton id="imgBtnOk" runat="server" />
     <asp:ListBox id="lbEmpSelected" runat="server" />

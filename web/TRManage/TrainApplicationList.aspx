@@ -21,6 +21,11 @@
     <input type="hidden" id="hdAppId" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
     <asp:LinkButton id="lbApprove" runat="server" />
+    <script type="text/javascript">
+      // 所点的申请（行序号的 itemid）放入 hdAppId，"提交审批"（lbApprove）提交它
+      document.onclick = function (e) { var id = e.target.getAttribute("itemid"); if (id) document.getElementById("hdAppId").value = id; };
+    </script>
+    <a href="javascript:__doPostBack('lbApprove', '')">提交审批</a>
   </form>
 </body>
 </html>

@@ -19,13 +19,21 @@
     <asp:TextBox id="txtDescription" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
     <asp:Label id="lblStatus" runat="server" />
-    <erp:KDErpButton id="imgBtnOk" runat="server" />
+    <erp:KDErpButton id="imgBtnOk" runat="server" OnClientClick="f_spreadXml();" />
     <input type="hidden" id="hdRefresh" runat="server" />
     <script><asp:Literal id="ltScript" runat="server" /></script>
     <asp:RegularExpressionValidator id="revCost" runat="server" ControlToValidate="txtCost" />
     <asp:RequiredFieldValidator id="rfvName" runat="server" ControlToValidate="txtName" />
     <input type="hidden" id="hdSpreadXml" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
+    <script type="text/javascript">
+      // 保存前把讲师表格各行的 ID 以 <DATA><ROWGROUP><ROW><CELL value='ID' …/></ROW>…</ROWGROUP></DATA> 交给 hdSpreadXml
+      function f_spreadXml() {
+        var xml = "<DATA><ROWGROUP>", ids = document.querySelectorAll("#KDSpread1 td[field=ID]");
+        for (var i = 0; i < ids.length; i++) xml += "<ROW><CELL text='' value='" + ids[i].textContent.trim() + "' tag=''></CELL></ROW>";
+        document.getElementById("hdSpreadXml").value = xml + "</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>";
+      }
+    </script>
   </form>
 </body>
 </html>
