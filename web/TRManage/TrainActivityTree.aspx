@@ -14,10 +14,10 @@
       <Columns>
         <asp:BoundColumn DataField="Code" />
         <asp:BoundColumn DataField="Name" />
-        <asp:BoundColumn DataField="UnitName" />
+        <asp:BoundColumn DataField="fullName" />
         <asp:BoundColumn DataField="StartDate" />
         <asp:BoundColumn DataField="EndDate" />
-        <asp:BoundColumn DataField="RunStatus" />
+        <asp:BoundColumn DataField="Status" />
         <asp:BoundColumn DataField="CreateDate" />
         <asp:BoundColumn DataField="ApproveDate" />
         <asp:BoundColumn DataField="Budget" />
