@@ -38,9 +38,9 @@
     </span>
     <a href="TrainActivityClassSummaryList.aspx?ActivityID=<%= ActivityId %>&amp;approvestatus=<%= hdStatus.Value %>" target="_blank">课程总结</a>
     <script type="text/javascript">
-      // 工具条 bar 的第 first 到 last 个按钮停用（disabled 为真）或再用
+      // 工具条的第 first 到 last 个按钮停用（disabled 为真）或再用；代码传的 toolbar 在浏览器里是 window.toolbar，故按 id 取本页的工具条
       function DisableToolbarGroup(bar, first, last, disabled) {
-        var b = bar.getElementsByTagName("a");
+        var b = document.getElementById("toolbar").getElementsByTagName("a");
         for (var i = first - 1; i < last && i < b.length; i++) {
           if (disabled) { b[i].setAttribute("data-href", b[i].getAttribute("href")); b[i].removeAttribute("href"); }
           else if (b[i].getAttribute("data-href")) b[i].setAttribute("href", b[i].getAttribute("data-href"));
