@@ -22,8 +22,8 @@
     <input type="hidden" id="CompanyCode" runat="server" />
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
     <a href="BookCategoryEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('BookCategoryEdit.aspx?logid=' + itemid)">修改</a>
-    <a href="#" onclick="open('BookCategoryDelete.aspx?DeleteItemsID=' + itemid)">删除</a>
+    <a href="#" onclick="window.open('BookCategoryEdit.aspx?logid=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('BookCategoryDelete.aspx?DeleteItemsID=' + itemid)">删除</a>
   </form>
 </body>
 </html>

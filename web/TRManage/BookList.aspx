@@ -32,8 +32,8 @@
     <input type="hidden" id="Condition" runat="server" />
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
     <a href="BookEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('BookEdit.aspx?logid=' + itemid)">修改</a>
-    <a href="#" onclick="open('BookEdit.aspx?flag=view&amp;logid=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('BookEdit.aspx?logid=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('BookEdit.aspx?flag=view&amp;logid=' + itemid)">查看</a>
   </form>
 </body>
 </html>

@@ -21,7 +21,7 @@
     <script><asp:Literal id="ltScript" runat="server" /></script>
     <asp:RequiredFieldValidator id="rfvName" runat="server" ControlToValidate="txtName" />
     <asp:RequiredFieldValidator id="rfvCode" runat="server" ControlToValidate="txtCode" />
-    <a href="#" onclick="open('ClassTypeTree.aspx?omitid=<%= Id %>')">所属分类</a>
+    <a href="#" onclick="window.open('ClassTypeTree.aspx?omitid=<%= Id %>')">所属分类</a>
   </form>
 </body>
 </html>

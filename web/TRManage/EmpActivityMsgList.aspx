@@ -25,7 +25,7 @@
     <input type="hidden" id="Condition" runat="server" />
     <asp:LinkButton id="lbnDelete" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdActivityMsgId.value = id; } };</script>
-    <a href="#" onclick="open('TrainActivityMsgEdit.aspx?from=EmpView&amp;logid=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('TrainActivityMsgEdit.aspx?from=EmpView&amp;logid=' + itemid)">查看</a>
   </form>
 </body>
 </html>

@@ -26,9 +26,9 @@
     <input type="hidden" id="Rangecodes" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = selectedids.value.split(',').indexOf(id) < 0 ? (selectedids.value ? selectedids.value + ',' : '') + id : selectedids.value; } };</script>
     <a href="EmpTrainNoteAdd.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('EmpTrainNoteEdit.aspx?noteid=' + itemid)">修改</a>
-    <a href="#" onclick="open('EmpTrainNoteEdit.aspx?flag=view&amp;noteid=' + itemid)">查看</a>
-    <a href="#" onclick="open('EmpTrainNoteBatchEdit.aspx?noteids=' + selectedids.value)">批量修改</a>
+    <a href="#" onclick="window.open('EmpTrainNoteEdit.aspx?noteid=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('EmpTrainNoteEdit.aspx?flag=view&amp;noteid=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('EmpTrainNoteBatchEdit.aspx?noteids=' + selectedids.value)">批量修改</a>
     <a href="EmpTrainNoteFilter.aspx" target="_blank">过滤</a>
     <a href="TrainActivityTree.aspx?menu=record&amp;SelectMode=single" target="_blank">培训活动</a>
     <a href="TrainNoteExport.aspx" target="_blank">导出模板</a>

@@ -30,8 +30,8 @@
     <input type="hidden" id="condi" runat="server" />
     <input type="hidden" id="pageflag" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
-    <a href="#" onclick="open('PaperExamResultShow.aspx?examid=' + itemid)">查看试卷</a>
-    <a href="#" onclick="open('PaperExamAppriase.aspx?examid=' + itemid)">阅卷</a>
+    <a href="#" onclick="window.open('PaperExamResultShow.aspx?examid=' + itemid)">查看试卷</a>
+    <a href="#" onclick="window.open('PaperExamAppriase.aspx?examid=' + itemid)">阅卷</a>
   </form>
 </body>
 </html>

@@ -21,9 +21,9 @@
     <input type="hidden" id="Condition" runat="server" />
     <input type="hidden" id="selectedids" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
-    <a href="#" onclick="open('PaperExamCollect.aspx?paperinstanceid=' + itemid)">考试人员</a>
-    <a href="#" onclick="open('PaperExamFeedback.aspx?paperinstanceid=' + itemid + '&amp;paperid=' + row.getAttribute('itemPaperID'))">考试统计</a>
-    <a href="#" onclick="open('PaperExamGradeSet.aspx?paperinstanceid=' + itemid + '&amp;paperid=' + row.getAttribute('itemPaperID'))">考试等级设置</a>
+    <a href="#" onclick="window.open('PaperExamCollect.aspx?paperinstanceid=' + itemid)">考试人员</a>
+    <a href="#" onclick="window.open('PaperExamFeedback.aspx?paperinstanceid=' + itemid + '&amp;paperid=' + row.getAttribute('itemPaperID'))">考试统计</a>
+    <a href="#" onclick="window.open('PaperExamGradeSet.aspx?paperinstanceid=' + itemid + '&amp;paperid=' + row.getAttribute('itemPaperID'))">考试等级设置</a>
   </form>
 </body>
 </html>

@@ -22,9 +22,9 @@
     <asp:LinkButton id="LinkDelete" runat="server" Text="删除" />
     <input type="hidden" id="usedstatus" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
-    <a href="#" onclick="open('EditPaperItem.aspx?pid=' + pid.value)">新增</a>
-    <a href="#" onclick="open('EditPaperItem.aspx?pid=' + pid.value + '&amp;piid=' + itemid)">修改</a>
-    <a href="#" onclick="open('EditPaperItem.aspx?view=true&amp;pid=' + pid.value + '&amp;piid=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('EditPaperItem.aspx?pid=' + pid.value)">新增</a>
+    <a href="#" onclick="window.open('EditPaperItem.aspx?pid=' + pid.value + '&amp;piid=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('EditPaperItem.aspx?view=true&amp;pid=' + pid.value + '&amp;piid=' + itemid)">查看</a>
   </form>
 </body>
 </html>

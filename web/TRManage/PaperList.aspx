@@ -41,10 +41,10 @@
     </script>
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
     <a href="../RCManage/PaperEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('../RCManage/PaperEdit.aspx?pid=' + itemid)">修改</a>
-    <a href="#" onclick="open('../RCManage/PaperEdit.aspx?view=true&amp;pid=' + itemid)">查看</a>
-    <a href="#" onclick="open('PaperItemList.aspx?pid=' + itemid + '&amp;isused=' + row.getAttribute('itemIsUsed'))">试卷题目</a>
-    <a href="#" onclick="open('PaperPreview.aspx?pid=' + itemid)">预览</a>
+    <a href="#" onclick="window.open('../RCManage/PaperEdit.aspx?pid=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('../RCManage/PaperEdit.aspx?view=true&amp;pid=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('PaperItemList.aspx?pid=' + itemid + '&amp;isused=' + row.getAttribute('itemIsUsed'))">试卷题目</a>
+    <a href="#" onclick="window.open('PaperPreview.aspx?pid=' + itemid)">预览</a>
     <a href="#" onclick="location.href = 'PaperSend.aspx?pid=' + itemid">发送</a>
   </form>
 </body>

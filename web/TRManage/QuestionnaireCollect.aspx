@@ -23,11 +23,11 @@
     <input type="hidden" id="companycode" runat="server" />
     <input type="hidden" id="selectcompanyids" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
-    <a href="#" onclick="open('QuestionnaireFeedback.aspx?qiid=' + itemid)">反馈统计</a>
-    <a href="#" onclick="open('QuestionnaireExport.aspx?qiid=' + itemid)">问卷项目统计</a>
-    <a href="#" onclick="open('QuestionnaireGradeSet.aspx?qinstanceid=' + itemid)">分数等级设置</a>
-    <a href="#" onclick="open('TrainQuestionnaireReplyEdit.aspx?qiid=' + itemid)">调查结果录入</a>
-    <a href="#" onclick="open('QuestionnairePropery.aspx?qiid=' + itemid)">问卷属性</a>
+    <a href="#" onclick="window.open('QuestionnaireFeedback.aspx?qiid=' + itemid)">反馈统计</a>
+    <a href="#" onclick="window.open('QuestionnaireExport.aspx?qiid=' + itemid)">问卷项目统计</a>
+    <a href="#" onclick="window.open('QuestionnaireGradeSet.aspx?qinstanceid=' + itemid)">分数等级设置</a>
+    <a href="#" onclick="window.open('TrainQuestionnaireReplyEdit.aspx?qiid=' + itemid)">调查结果录入</a>
+    <a href="#" onclick="window.open('QuestionnairePropery.aspx?qiid=' + itemid)">问卷属性</a>
   </form>
 </body>
 </html>

@@ -20,7 +20,7 @@
     </kd:KDGrid>
     <input type="hidden" id="qiid" runat="server" />
     <script>var qnitemid = ''; document.onclick = function (e) { var tr = e.target.closest('#QuestionItemList tr'); if (tr && tr.cells[0].tagName == 'TD') qnitemid = tr.cells[0].innerText; };</script>
-    <a href="#" onclick="open('QuestionnaireEvaluteList.aspx?qnitemid=' + qnitemid + '&amp;qninstanceid=' + qiid.value)">评价内容</a>
+    <a href="#" onclick="window.open('QuestionnaireEvaluteList.aspx?qnitemid=' + qnitemid + '&amp;qninstanceid=' + qiid.value)">评价内容</a>
   </form>
 </body>
 </html>

@@ -24,9 +24,9 @@
     <input type="hidden" id="usedstatus" runat="server" />
     <input type="hidden" id="condi" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
-    <a href="#" onclick="open('QuestionnaireItemEdit.aspx?qid=' + qid.value)">新增</a>
-    <a href="#" onclick="open('QuestionnaireItemEdit.aspx?qid=' + qid.value + '&amp;qiid=' + itemid)">修改</a>
-    <a href="#" onclick="open('QuestionnaireItemEdit.aspx?view=true&amp;qid=' + qid.value + '&amp;qiid=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('QuestionnaireItemEdit.aspx?qid=' + qid.value)">新增</a>
+    <a href="#" onclick="window.open('QuestionnaireItemEdit.aspx?qid=' + qid.value + '&amp;qiid=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('QuestionnaireItemEdit.aspx?view=true&amp;qid=' + qid.value + '&amp;qiid=' + itemid)">查看</a>
     <a href="#" onclick="location.href = 'QuestionnaireList2.aspx?condi=' + encodeURIComponent(condi.value)">返回</a>
   </form>
 </body>

@@ -41,9 +41,9 @@
     </script>
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
     <a href="../RCManage/QuestionnaireEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('../RCManage/QuestionnaireEdit.aspx?qid=' + itemid)">修改</a>
-    <a href="#" onclick="open('QuestionnaireItemList.aspx?qid=' + itemid + '&amp;isused=' + row.getAttribute('itemIsUsed') + '&amp;con=' + encodeURIComponent(Condition.value))">问卷题目</a>
-    <a href="#" onclick="open('QuestionnairePreview.aspx?qid=' + itemid)">预览</a>
+    <a href="#" onclick="window.open('../RCManage/QuestionnaireEdit.aspx?qid=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('QuestionnaireItemList.aspx?qid=' + itemid + '&amp;isused=' + row.getAttribute('itemIsUsed') + '&amp;con=' + encodeURIComponent(Condition.value))">问卷题目</a>
+    <a href="#" onclick="window.open('QuestionnairePreview.aspx?qid=' + itemid)">预览</a>
     <a href="#" onclick="location.href = 'QuestionnaireSend.aspx?qid=' + itemid">发送</a>
   </form>
 </body>

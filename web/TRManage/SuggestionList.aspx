@@ -23,7 +23,7 @@
     <input type="hidden" id="Condition" runat="server" />
     <input type="hidden" id="hdDelIds" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdDelIds.value = id; } };</script>
-    <a href="#" onclick="open('SuggestionView.aspx?logid=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('SuggestionView.aspx?logid=' + itemid)">查看</a>
   </form>
 </body>
 </html>

@@ -26,7 +26,7 @@
     <input type="hidden" id="CompanyCode" runat="server" />
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
     <a href="BookBorrowLend.aspx" target="_blank">借书</a>
-    <a href="#" onclick="open('BookBorrowReturn.aspx?ItemID=' + itemid)">还书</a>
+    <a href="#" onclick="window.open('BookBorrowReturn.aspx?ItemID=' + itemid)">还书</a>
   </form>
 </body>
 </html>

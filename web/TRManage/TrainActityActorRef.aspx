@@ -23,7 +23,7 @@
     <img id="Lookup0" runat="server" />
     <asp:LinkButton id="lbnReq" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
-    <a href="#" onclick="open('TrainActivityActorSelectReq.aspx?classId=<%= TrainClassId %>')">选择培训需求</a>
+    <a href="#" onclick="window.open('TrainActivityActorSelectReq.aspx?classId=<%= TrainClassId %>')">选择培训需求</a>
   </form>
 </body>
 </html>

@@ -22,8 +22,8 @@
     <asp:LinkButton id="lbAddEmployee" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdSelectItemIds.value = id; } };</script>
-    <a href="#" onclick="open('TrainActityActorRef.aspx' + location.search)">引入人员</a>
-    <a href="#" onclick="open('TrainActivityActorCopy.aspx' + location.search)">复制到其他课程</a>
+    <a href="#" onclick="window.open('TrainActityActorRef.aspx' + location.search)">引入人员</a>
+    <a href="#" onclick="window.open('TrainActivityActorCopy.aspx' + location.search)">复制到其他课程</a>
     <a href="../CMPManage/ClassCompetencySearch.aspx?competencyId=<%= CompetencyId %>&amp;menuType=activity" target="_blank">按素质查找培训对象</a>
   </form>
 </body>

@@ -18,7 +18,7 @@
       </Columns>
     </kd:KDGrid>
     <p>
-      <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="opener.hdReqId.value = itemid; opener.txtReqName.value = row.getAttribute('reqName'); opener.hdReqType.value = row.getAttribute('type'); opener.__doPostBack('lbnReq', ''); close(); return false;" />
+      <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="opener.hdReqId.value = itemid; opener.txtReqName.value = row.getAttribute('reqName'); opener.hdReqType.value = row.getAttribute('type'); opener.__doPostBack('lbnReq', ''); window.close(); return false;" />
       <erp:KDErpButton id="CancleBtn" runat="server" />
     </p>
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>

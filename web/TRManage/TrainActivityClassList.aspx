@@ -29,11 +29,11 @@
     <input type="hidden" id="hdIsReSendMessage" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdClassId.value = id; } };</script>
-    <a href="#" onclick="open('TrainActivityClassEdit.aspx?ActivityID=' + hdActivityId.value)">新增</a>
-    <a href="#" onclick="open('TrainActivityClassEdit.aspx?ActivityID=' + hdActivityId.value + '&amp;ActivityClassID=' + itemid)">修改</a>
-    <a href="#" onclick="open('TrainActivityClassEdit.aspx?flag=view&amp;ActivityID=' + hdActivityId.value + '&amp;ActivityClassID=' + itemid)">查看</a>
-    <a href="#" onclick="open('TrainActivityClassRefPlan.aspx?TrainActivityId=' + hdActivityId.value)">引入规划课程</a>
-    <a href="#" onclick="open('TrainActivityActorList.aspx?ActivityClassId=' + itemid)">培训对象</a>
+    <a href="#" onclick="window.open('TrainActivityClassEdit.aspx?ActivityID=' + hdActivityId.value)">新增</a>
+    <a href="#" onclick="window.open('TrainActivityClassEdit.aspx?ActivityID=' + hdActivityId.value + '&amp;ActivityClassID=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainActivityClassEdit.aspx?flag=view&amp;ActivityID=' + hdActivityId.value + '&amp;ActivityClassID=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('TrainActivityClassRefPlan.aspx?TrainActivityId=' + hdActivityId.value)">引入规划课程</a>
+    <a href="#" onclick="window.open('TrainActivityActorList.aspx?ActivityClassId=' + itemid)">培训对象</a>
   </form>
 </body>
 </html>

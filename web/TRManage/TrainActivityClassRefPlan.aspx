@@ -38,7 +38,7 @@
     </script>
     <erp:KDErpButton id="btnOk" runat="server" OnClientClick="f_collect();" />
     <erp:KDErpButton id="btnCancel" runat="server" />
-    <a href="#" onclick="open('TrainActivityClassSelectPlan.aspx')">选择培训规划</a>
+    <a href="#" onclick="window.open('TrainActivityClassSelectPlan.aspx')">选择培训规划</a>
   </form>
 </body>
 </html>

@@ -19,7 +19,7 @@
         <asp:BoundColumn DataField="ApproveStatus" />
       </Columns>
     </kd:KDGrid>
-    <erp:KDErpButton id="btnOk" runat="server" OnClientClick="opener.hdPlanId.value = itemid; opener.txtPlanName.value = row.getAttribute('name'); opener.__doPostBack('lbnSelect', ''); close(); return false;" />
+    <erp:KDErpButton id="btnOk" runat="server" OnClientClick="opener.hdPlanId.value = itemid; opener.txtPlanName.value = row.getAttribute('name'); opener.__doPostBack('lbnSelect', ''); window.close(); return false;" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
   </form>

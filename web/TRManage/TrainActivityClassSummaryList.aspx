@@ -26,8 +26,8 @@
     <input type="hidden" id="hdActivityId" runat="server" />
     <input type="hidden" id="hdCondition" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
-    <a href="#" onclick="open('TrainClassSumarryEdit.aspx?acid=' + itemid + '&amp;approvestatus=<%= ApproveStatus %>')">课程总结</a>
-    <a href="#" onclick="open('ClassTrainNoteList.aspx?activityid=' + hdActivityId.value + '&amp;classid=' + row.getAttribute('itemClassID'))">培训记录</a>
+    <a href="#" onclick="window.open('TrainClassSumarryEdit.aspx?acid=' + itemid + '&amp;approvestatus=<%= ApproveStatus %>')">课程总结</a>
+    <a href="#" onclick="window.open('ClassTrainNoteList.aspx?activityid=' + hdActivityId.value + '&amp;classid=' + row.getAttribute('itemClassID'))">培训记录</a>
   </form>
 </body>
 </html>

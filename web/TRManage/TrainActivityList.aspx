@@ -36,13 +36,13 @@
     <input type="hidden" id="hdGWPJTitle" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdActivityId.value = id; } };</script>
     <a href="TrainActivityEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('TrainActivityEdit.aspx?ActivityID=' + itemid)">修改</a>
-    <a href="#" onclick="open('TrainActivityClassList.aspx?ActivityID=' + itemid)">培训课程</a>
-    <a href="#" onclick="open('TrainActivitySumarryEdit.aspx?activityid=' + itemid)">活动总结</a>
-    <a href="#" onclick="open('TrainApprival.aspx?activityid=' + itemid)">综合评价录入</a>
-    <a href="#" onclick="open('TrainActivityReportSet.aspx?ActivityID=' + itemid)">课程考核套打设置</a>
-    <a href="#" onclick="open('TrainActivityReportSet.aspx?flag=set&amp;ActivityID=' + itemid)">综合评价套打设置</a>
-    <a href="#" onclick="open('TrainActivityAntiApprove.aspx?ActivityID=' + itemid)">反审核</a>
+    <a href="#" onclick="window.open('TrainActivityEdit.aspx?ActivityID=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainActivityClassList.aspx?ActivityID=' + itemid)">培训课程</a>
+    <a href="#" onclick="window.open('TrainActivitySumarryEdit.aspx?activityid=' + itemid)">活动总结</a>
+    <a href="#" onclick="window.open('TrainApprival.aspx?activityid=' + itemid)">综合评价录入</a>
+    <a href="#" onclick="window.open('TrainActivityReportSet.aspx?ActivityID=' + itemid)">课程考核套打设置</a>
+    <a href="#" onclick="window.open('TrainActivityReportSet.aspx?flag=set&amp;ActivityID=' + itemid)">综合评价套打设置</a>
+    <a href="#" onclick="window.open('TrainActivityAntiApprove.aspx?ActivityID=' + itemid)">反审核</a>
   </form>
 </body>
 </html>

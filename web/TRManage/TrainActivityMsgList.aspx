@@ -29,8 +29,8 @@
     <asp:Literal id="ltscript" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdActivityMsgId.value = id; } };</script>
     <a href="TrainActivityMsgEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('TrainActivityMsgEdit.aspx?logid=' + itemid)">修改</a>
-    <a href="#" onclick="open('TrainActivityMsgSend.aspx?msgid=' + itemid)">信息发送</a>
+    <a href="#" onclick="window.open('TrainActivityMsgEdit.aspx?logid=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainActivityMsgSend.aspx?msgid=' + itemid)">信息发送</a>
   </form>
 </body>
 </html>

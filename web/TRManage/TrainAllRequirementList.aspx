@@ -34,9 +34,9 @@
     </script>
     <a href="javascript:f_approve('confirm')">同意</a>
     <a href="javascript:f_approve('back')">退回</a>
-    <a href="#" onclick="open('TrainRequirementEdit.aspx?hrapply=1&amp;id=' + itemid)">部门申请</a>
-    <a href="#" onclick="open('TrainApplicationEdit.aspx?hrapply=1&amp;id=' + row.getAttribute('itemApplicationID'))">个人申请</a>
-    <a href="#" onclick="open('TrainClassEdit.aspx?type=0&amp;sourceid=' + row.getAttribute('itemApplicationID') + '&amp;emid=' + row.getAttribute('itemEMId'))">建立课程</a>
+    <a href="#" onclick="window.open('TrainRequirementEdit.aspx?hrapply=1&amp;id=' + itemid)">部门申请</a>
+    <a href="#" onclick="window.open('TrainApplicationEdit.aspx?hrapply=1&amp;id=' + row.getAttribute('itemApplicationID'))">个人申请</a>
+    <a href="#" onclick="window.open('TrainClassEdit.aspx?type=0&amp;sourceid=' + row.getAttribute('itemApplicationID') + '&amp;emid=' + row.getAttribute('itemEMId'))">建立课程</a>
   </form>
 </body>
 </html>

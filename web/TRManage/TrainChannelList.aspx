@@ -28,7 +28,7 @@
     <erp:KDErpButton id="btnCancel" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
     <a href="TrainChannelEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('TrainChannelEdit.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainChannelEdit.aspx?id=' + itemid)">修改</a>
     <a href="#" onclick="fetch('ClientGetData.aspx?source=scqd&amp;id=' + itemid).then(function () { location.reload(); })">删除</a>
   </form>
 </body>

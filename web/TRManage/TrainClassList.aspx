@@ -27,9 +27,9 @@
       function f_ok() { var o = top.opener; if (!o || !o.f_setClass || !row) return; o.f_setClass(itemid, row.getAttribute("itemName")); top.close(); }
     </script>
     <script>function hrefclick(id) { open('AttachDown.aspx?id=' + id); }</script>
-    <a href="#" onclick="open('TrainClassEdit.aspx' + location.search)">新增</a>
-    <a href="#" onclick="open('TrainClassEdit.aspx?id=' + itemid)">修改</a>
-    <a href="#" onclick="open('TrainClassViewContent.aspx?id=' + itemid)">查看内容</a>
+    <a href="#" onclick="window.open('TrainClassEdit.aspx' + location.search)">新增</a>
+    <a href="#" onclick="window.open('TrainClassEdit.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainClassViewContent.aspx?id=' + itemid)">查看内容</a>
     <a href="#" onclick="fetch('ClientGetData.aspx?source=sckc&amp;id=' + itemid).then(function () { location.reload(); })">删除</a>
   </form>
 </body>

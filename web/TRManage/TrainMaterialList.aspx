@@ -26,7 +26,7 @@
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
     <script>function hrefclick(id) { open('AttachDown.aspx?id=' + id); }</script>
     <a href="TrainMaterialEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('TrainMaterialEdit.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainMaterialEdit.aspx?id=' + itemid)">修改</a>
     <a href="#" onclick="fetch('ClientGetData.aspx?source=sczl&amp;id=' + itemid).then(function () { location.reload(); })">删除</a>
   </form>
 </body>

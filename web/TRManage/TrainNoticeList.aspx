@@ -25,11 +25,11 @@
     <asp:LinkButton id="lbApprove" runat="server" Text="批准" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
     <a href="TrainNoticeEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('TrainNoticeEdit.aspx?id=' + itemid)">修改</a>
-    <a href="#" onclick="open('TrainNoticeEdit.aspx?view=1&amp;id=' + itemid)">查看</a>
-    <a href="#" onclick="open('SendTrainNotice.aspx?notice=' + itemid)">发送</a>
-    <a href="#" onclick="open('TrainNoticeProcess.aspx?noticeid=' + itemid)">征集过程</a>
-    <a href="#" onclick="open('TrainNoticeRequirmentList.aspx?noticeid=' + itemid)">需求汇总</a>
+    <a href="#" onclick="window.open('TrainNoticeEdit.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainNoticeEdit.aspx?view=1&amp;id=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('SendTrainNotice.aspx?notice=' + itemid)">发送</a>
+    <a href="#" onclick="window.open('TrainNoticeProcess.aspx?noticeid=' + itemid)">征集过程</a>
+    <a href="#" onclick="window.open('TrainNoticeRequirmentList.aspx?noticeid=' + itemid)">需求汇总</a>
     <a href="#" onclick="fetch('ClientGetData.aspx?source=sctz&amp;id=' + itemid).then(function () { location.reload(); })">删除</a>
   </form>
 </body>

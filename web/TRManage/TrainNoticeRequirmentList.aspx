@@ -25,8 +25,8 @@
     <asp:LinkButton id="lbQuery" runat="server" />
     <asp:LinkButton id="lbApprove" runat="server" Text="批准" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdAppId.value = id; } };</script>
-    <a href="#" onclick="open('TrainRequirementEdit.aspx?view=1&amp;id=' + itemid)">查看</a>
-    <a href="#" onclick="open('RequirementClassList.aspx?view=1&amp;id=' + itemid)">申请课程</a>
+    <a href="#" onclick="window.open('TrainRequirementEdit.aspx?view=1&amp;id=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('RequirementClassList.aspx?view=1&amp;id=' + itemid)">申请课程</a>
   </form>
 </body>
 </html>

@@ -28,9 +28,9 @@
     <input type="hidden" id="hdCondition" runat="server" />
     <input type="hidden" id="hdPlanStatus" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdClassId.value = id; } };</script>
-    <a href="#" onclick="open('TrainPlanClassEdit.aspx?PlanID=' + hdPlanId.value)">新增</a>
-    <a href="#" onclick="open('TrainPlanClassEdit.aspx?PlanID=' + hdPlanId.value + '&amp;PlanClassID=' + itemid)">修改</a>
-    <a href="#" onclick="open('TrainRequirementPart.aspx?planid=' + hdPlanId.value + '&amp;planclassid=' + itemid)">参与人</a>
+    <a href="#" onclick="window.open('TrainPlanClassEdit.aspx?PlanID=' + hdPlanId.value)">新增</a>
+    <a href="#" onclick="window.open('TrainPlanClassEdit.aspx?PlanID=' + hdPlanId.value + '&amp;PlanClassID=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainRequirementPart.aspx?planid=' + hdPlanId.value + '&amp;planclassid=' + itemid)">参与人</a>
   </form>
 </body>
 </html>

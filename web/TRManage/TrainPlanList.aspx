@@ -28,8 +28,8 @@
     <input type="hidden" id="hdPlanId" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdPlanId.value = id; } };</script>
     <a href="TrainPlanEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('TrainPlanEdit.aspx?PlanID=' + itemid)">修改</a>
-    <a href="#" onclick="open('TrainPlanClassList.aspx?PlanID=' + itemid)">规划课程</a>
+    <a href="#" onclick="window.open('TrainPlanEdit.aspx?PlanID=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainPlanClassList.aspx?PlanID=' + itemid)">规划课程</a>
   </form>
 </body>
 </html>

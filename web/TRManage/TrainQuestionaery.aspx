@@ -26,9 +26,9 @@
     <input type="hidden" id="selectedids" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; selectedids.value = id; } };</script>
     <a href="../TrainingManage/TrainQuestionnaireSend.aspx" target="_blank">发送培训问卷</a>
-    <a href="#" onclick="open('QuestionnaireFeedback.aspx?qiid=' + itemid + '&amp;activityName=' + encodeURIComponent(row.getAttribute('itemActivityName')) + '&amp;className=' + encodeURIComponent(row.getAttribute('itemClassName')))">反馈统计</a>
-    <a href="#" onclick="open('QuestionnaireExport.aspx?qiid=' + itemid)">问卷项目统计</a>
-    <a href="#" onclick="open('TrainTeacherEvaluteSumList.aspx?qninstanceid=' + itemid)">讲师评价</a>
+    <a href="#" onclick="window.open('QuestionnaireFeedback.aspx?qiid=' + itemid + '&amp;activityName=' + encodeURIComponent(row.getAttribute('itemActivityName')) + '&amp;className=' + encodeURIComponent(row.getAttribute('itemClassName')))">反馈统计</a>
+    <a href="#" onclick="window.open('QuestionnaireExport.aspx?qiid=' + itemid)">问卷项目统计</a>
+    <a href="#" onclick="window.open('TrainTeacherEvaluteSumList.aspx?qninstanceid=' + itemid)">讲师评价</a>
   </form>
 </body>
 </html>

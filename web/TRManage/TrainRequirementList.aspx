@@ -25,10 +25,10 @@
     <asp:LinkButton id="lbFinish" runat="server" Text="完成" />
     <script><asp:Literal id="ltScript" runat="server" /></script>
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdAppId.value = id; } };</script>
-    <a href="#" onclick="open('TrainRequirementEdit.aspx' + location.search)">新增</a>
-    <a href="#" onclick="open('TrainRequirementEdit.aspx?id=' + itemid)">修改</a>
-    <a href="#" onclick="open('TrainRequirementEdit.aspx?view=1&amp;id=' + itemid)">查看</a>
-    <a href="#" onclick="open('RequirementClassList.aspx?id=' + itemid)">申请课程</a>
+    <a href="#" onclick="window.open('TrainRequirementEdit.aspx' + location.search)">新增</a>
+    <a href="#" onclick="window.open('TrainRequirementEdit.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainRequirementEdit.aspx?view=1&amp;id=' + itemid)">查看</a>
+    <a href="#" onclick="window.open('RequirementClassList.aspx?id=' + itemid)">申请课程</a>
     <a href="#" onclick="fetch('ClientGetData.aspx?source=scxq&amp;id=' + itemid).then(function () { location.reload(); })">删除</a>
   </form>
 </body>

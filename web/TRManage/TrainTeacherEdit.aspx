@@ -38,7 +38,7 @@
     <input type="hidden" id="hdTypeID" runat="server" />
     <input type="hidden" id="hdTeacherLevelId" runat="server" />
     <img id="imgLookUp" runat="server" />
-    <a href="#" onclick="open('TrainTeacherTypeTree.aspx')">讲师类别</a>
+    <a href="#" onclick="window.open('TrainTeacherTypeTree.aspx')">讲师类别</a>
   </form>
 </body>
 </html>

@@ -14,8 +14,8 @@
     <asp:Literal id="ltscript" runat="server" />
     <iframe name="frmright"></iframe>
     <script>var node; document.onclick = function (e) { var l = e.target.closest('label'); if (l && l.getAttribute('CID')) node = l; };</script>
-    <a href="#" onclick="open('TrainTeacherTypeEdit.aspx?parentid=' + node.getAttribute('CID') + '&amp;parenttext=' + encodeURIComponent(node.getAttribute('Text')))">新增类别</a>
-    <a href="#" onclick="open('TrainTeacherTypeEdit.aspx?id=' + node.getAttribute('CID'))">修改类别</a>
+    <a href="#" onclick="window.open('TrainTeacherTypeEdit.aspx?parentid=' + node.getAttribute('CID') + '&amp;parenttext=' + encodeURIComponent(node.getAttribute('Text')))">新增类别</a>
+    <a href="#" onclick="window.open('TrainTeacherTypeEdit.aspx?id=' + node.getAttribute('CID'))">修改类别</a>
     <a href="#" onclick="fetch('ClientGetData.aspx?source=scjxlx&amp;id=' + node.getAttribute('CID')).then(function () { location.reload(); })">删除类别</a>
   </form>
 </body>

@@ -26,9 +26,9 @@
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
-    <a href="#" onclick="open('TrainTeacherEdit.aspx?ctgyid=' + new URLSearchParams(location.search).get('typeid'))">新增</a>
-    <a href="#" onclick="open('TrainTeacherEdit.aspx?id=' + itemid)">修改</a>
-    <a href="#" onclick="open('TrainTeacherEvaluteList.aspx?teacherid=' + itemid)">课程评价</a>
+    <a href="#" onclick="window.open('TrainTeacherEdit.aspx?ctgyid=' + new URLSearchParams(location.search).get('typeid'))">新增</a>
+    <a href="#" onclick="window.open('TrainTeacherEdit.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('TrainTeacherEvaluteList.aspx?teacherid=' + itemid)">课程评价</a>
     <a href="#" onclick="fetch('ClientGetData.aspx?source=scjs&amp;id=' + itemid).then(function () { location.reload(); })">删除</a>
   </form>
 </body>
