@@ -35,6 +35,9 @@ namespace Kingdee.ERP.HRMS.WebControls
         //RaisePostDataChangedEvent 方法用于当LoadPostData 方法处理为true时激发响应事件。
         public virtual bool LoadPostData(string postDataKey, NameValueCollection values)
         {
+            // 浏览器中的列表以 name=UniqueID 交回所选项的值
+            ListItem posted = values[postDataKey] == null ? null : Items.FindByValue(values[postDataKey]);
+            if (posted != null) SelectedIndex = Items.IndexOf(posted);
             return true;
         }
 
@@ -134,6 +137,9 @@ namespace Kingdee.ERP.HRMS.WebControls
             output.WriteLine("<?IMPORT NAMESPACE=Kingdee IMPLEMENTATION=\"../BehaviorLibrary/DropDownList.htc\"/>");
 
             output.Write("<Kingdee:DropDownList");
+            // id、name（回发时 LoadPostData 按它取所选值）与控件的属性（如 onchange），供浏览器中的列表使用
+            output.Write(" id=\"" + ClientID + "\" name=\"" + UniqueID + "\"");
+            Attributes.Render(output);
             output.Write(" selectedindex=\"" + SelectedIndex.ToString() + "\"");
 
             // The value is lower-cased to give "true" or "false" in the markup.
