@@ -80,9 +80,20 @@ namespace Kingdee.ERP.HRMS.KDHRWebControls
             return o != null && (bool)o;
         }
 
+        /// <summary>
+        /// 台账的客户端脚本 js/HRPrint.js（导出 iLdgExportData）
+        /// </summary>
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            Page.ClientScript.RegisterClientScriptInclude(typeof(HRPrint), "HRPrint", ResolveUrl("~/js/HRPrint.js"));
+        }
+
         protected override void AddAttributesToRender(HtmlTextWriter writer)
         {
             base.AddAttributesToRender(writer);
+            // 标出台账（值为标题），供 iLdgExportData 找到它并命名导出的文件
+            writer.AddAttribute("ledger", Tag);
             writer.AddStyleAttribute("overflow", AutoHeight ? "visible" : "auto");
         }
 

@@ -466,6 +466,8 @@ namespace Kingdee.Web.UI.WebControls
             // TSNS:TabStrip tag written below gets its client behaviour.
             writer.Write("<?XML:NAMESPACE PREFIX=\"TSNS\" /><?IMPORT NAMESPACE=\"TSNS\" IMPLEMENTATION=\"" + this.BehaviorPath + "tabstrip.htc\" />");
             writer.WriteLine();
+            // 浏览器不载入 tabstrip.htc：由其替身 BehaviorLibrary/behaviors.js 把所点页签的序号交给服务器
+            writer.WriteLine("<script src=\"" + ResolveUrl("~/BehaviorLibrary/behaviors.js") + "\"></script>");
             this.AddAttributesToRender(writer);
             string cssString;
             int index = this.SelectedIndex;

@@ -173,6 +173,8 @@ namespace Kingdee.Web.UI.WebControls
             RenderContents(output);
             RenderEndTag(output);
             output.WriteLine("</div>");
+            // 浏览器不载入 Treeview.htc：由其替身 BehaviorLibrary/behaviors.js 开合节点
+            output.WriteLine("<script src=\"" + ResolveUrl("~/BehaviorLibrary/behaviors.js") + "\"></script>");
         }
 
         /// <summary>
