@@ -131,6 +131,9 @@ namespace Stubs.OleDb
                 {
                     while (i < n && (char.IsDigit(s[i]) || s[i] == '.')) i++;
                     list.Add(new Token(TokenKind.Number, s.Substring(start, i - start)));
+                    // T-SQL reads a word right after a number ("Status = 1AND ...") as the next word; PostgreSQL refuses it.
+                    if (i < n && char.IsLetter(s[i]) && !((s[i] == 'e' || s[i] == 'E') && i + 1 < n && (char.IsDigit(s[i + 1]) || s[i + 1] == '-' || s[i + 1] == '+')))
+                        list.Add(new Token(TokenKind.Space, " "));
                 }
                 else if (c == '?')
                 {

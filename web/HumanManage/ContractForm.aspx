@@ -5,6 +5,13 @@
 <head>
   <meta charset="utf-8" />
   <title>ContractForm</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    // 金额框：只收数字与小数点（按键、键入后、粘贴后）
+    function money_OnKeyPress() { var e = window.event; if (e && e.key && e.key.length == 1 && !/[0-9.]/.test(e.key)) e.preventDefault(); }
+    function money_OnKeyUp() { var e = window.event, box = e && e.target; if (box && /[^0-9.]/.test(box.value)) box.value = box.value.replace(/[^0-9.]/g, ""); }
+    function money_OnPaste() { var e = window.event, box = e && e.target; setTimeout(function () { if (box) box.value = box.value.replace(/[^0-9.]/g, ""); }, 0); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -24,14 +31,14 @@
     <asp:TextBox id="txtContractInfoName" runat="server" />
     <asp:TextBox id="txtCategoryName" runat="server" />
     <asp:TextBox id="txtProbationTime" runat="server" />
-    <input type="hidden" id="hdSignureDate" runat="server" />
-    <input type="hidden" id="hdTerminateDate" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
+    签订日期 <input type="hidden" id="hdSignureDate" runat="server" /><kdweb:DatePicker id="dpSignureDate" for="hdSignureDate"></kdweb:DatePicker>
+    终止日期 <input type="hidden" id="hdTerminateDate" runat="server" /><kdweb:DatePicker id="dpTerminateDate" for="hdTerminateDate"></kdweb:DatePicker>
+    开始日期 <input type="hidden" id="hdBeginDate" runat="server" /><kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
     <input type="hidden" id="hdPreEndDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
-    <input type="hidden" id="hdPreviousUnfreezeDate" runat="server" />
+    结束日期 <input type="hidden" id="hdEndDate" runat="server" /><kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
+    原合同解除日期 <input type="hidden" id="hdPreviousUnfreezeDate" runat="server" /><kdweb:DatePicker id="dpPreviousUnfreezeDate" for="hdPreviousUnfreezeDate"></kdweb:DatePicker>
     <input type="hidden" id="hdCategoryID" runat="server" />
-    <input type="hidden" id="hdExpiationDate" runat="server" />
+    经济补偿日期 <input type="hidden" id="hdExpiationDate" runat="server" /><kdweb:DatePicker id="dpExpiationDate" for="hdExpiationDate"></kdweb:DatePicker>
     <input type="hidden" id="hdContractInfoID" runat="server" />
     <input type="hidden" id="hdEnterDate" runat="server" />
     <input type="hidden" id="hdInDueDate" runat="server" />

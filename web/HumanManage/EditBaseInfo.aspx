@@ -5,9 +5,25 @@
 <head>
   <meta charset="utf-8" />
   <title>EditBaseInfo</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    // 唯一标识（证件类别 hdtype：1 身份证，3 护照）：选中一项，另一项取消
+    function selectChanged(id) {
+      document.getElementById("rbIDName").checked = id == "rbIDName";
+      document.getElementById("rbPassport").checked = id == "rbPassport";
+      document.getElementById("hdtype").value = id == "rbPassport" ? 3 : 1;
+    }
+    // 证件号码离开时：身份证号应为 15 位数字或 17 位数字加校验位（推断）
+    function checkIt(id) {
+      var v = document.getElementById(id).value;
+      if (id == "txtIDName" && v != "" && !/^(\d{15}|\d{17}[\dXx])$/.test(v)) alert("身份证号码不正确！");
+    }
+    // 生成代码之后：重新打开本页，显示新代码
+    function f_Refresh() { window.location.replace(window.location.href); }
+  </script>
 </head>
 <body>
-  <form id="Form1" runat="server">
+  <form id="EditBaseInfo" runat="server">
     <asp:TextBox id="txtIDName" runat="server" />
     <asp:TextBox id="txtPassportNum" runat="server" />
     <asp:TextBox id="emNativePlace" runat="server" />
@@ -24,8 +40,8 @@
     <asp:TextBox id="txtEmployeeTypeCategory" runat="server" />
     <asp:TextBox id="txtEmployeeTypeLevel" runat="server" />
     <input type="hidden" id="hdtype" runat="server" />
-    <asp:RadioButton id="rbIDName" runat="server" onclick="document.getElementById('hdtype').value = 1" />
-    <asp:RadioButton id="rbPassport" runat="server" onclick="document.getElementById('hdtype').value = 3" />
+    <asp:RadioButton id="rbIDName" runat="server" />
+    <asp:RadioButton id="rbPassport" runat="server" />
     <script type="text/javascript">
       // 证件类别（hdtype）：1 身份证，3 护照，取所选的一项
       document.getElementById("hdtype").value = document.getElementById("rbPassport").checked ? 3 : 1;
@@ -40,12 +56,13 @@
     <a href="javascript:window.open('../SysSetting/EmployeeTableSingletonInputAttach.aspx?TableID=F391BB6E-AD63-42A1-BA7A-4BFEE9A2F07F&EmployeeID=<%= Request["EmployeeID"] %>&DisplayAll=True')">信息附表</a>
 
     <script type="text/javascript">
-      // 职称：PositionTitleSelect 交回所选职称的 ID 与名称
-      function f_setTitle(id, name) { document.getElementById("hdEmployeeTypeDr").value = id; document.getElementById("txtEmployeeTypeDr").value = name; }
+      // 职称：PositionTitleSelect 交回所选职称的 ID 与名称，回发 Linkbutton2 取其类别与级别
+      function f_setTitle(id, name) { document.getElementById("hdEmployeeTypeDr").value = id; document.getElementById("txtEmployeeTypeDr").value = name; __doPostBack("Linkbutton2", ""); }
     </script>
 
     <input type="hidden" id="emStartworkTime" runat="server" />
     <input type="hidden" id="emAwardDate" runat="server" />
+    <kdweb:DatePicker id="dpAwardDate" for="emAwardDate"></kdweb:DatePicker>
     <asp:TextBox id="emContinueWorkTime" runat="server" />
     <asp:TextBox id="emWorkTerm" runat="server" />
     <asp:TextBox id="emIDCardAddress" runat="server" />
@@ -79,7 +96,7 @@
     <asp:LinkButton id="Linkbutton2" runat="server" />
     <asp:LinkButton id="LbGenerateCoding" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
-    <asp:Literal id="ltscript1" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript1" runat="server" /></script>
     <asp:TextBox id="emCode" runat="server" />
     <asp:TextBox id="emName" runat="server" />
     <asp:TextBox id="txtK3Number" runat="server" />

@@ -22,6 +22,7 @@
     <asp:TextBox id="editMark" runat="server" />
     <input type="hidden" id="hdStatus" runat="server" />
     <asp:TextBox id="selectedPeriod" runat="server" />
+    <input type="hidden" id="hdPeriodId" /><input type="hidden" id="txtPeriod" />
     <asp:RangeValidator id="RangeValidator1" runat="server" ControlToValidate="objectMark" MinimumValue="0" MaximumValue="999999999" Type="Double" />
     <asp:DropDownList id="relation1" runat="server"><asp:ListItem Value="and" /><asp:ListItem Value="or" /></asp:DropDownList>
     <asp:RangeValidator id="Rangevalidator2" runat="server" ControlToValidate="surveyMark" MinimumValue="0" MaximumValue="999999999" Type="Double" />
@@ -93,6 +94,26 @@
           s += '~enableTrain!' + [item(5, 'Hidden1'), item(6, 'Hidden2'), item(7, 'txtRealOutNum'), item(8, 'txtTrainExp'), item(9, 'txtTrainCont'), item(10, 'txtTrainCer'),
             item(11, 'txtTrainExamMark'), item(12, 'txtTrainMark'), item(13, 'txtTrainMarkLevel'), item(14, 'txtTrainStatus'), 'null', 'null'].join('!');
         return s;
+      }
+      // 考核周期：打开考核周期选择页 EmpSurveySelectPeriod，它的确定把所选周期的 ID、名称写入打开它的页面的 hdPeriodId、txtPeriod，
+      // 本页以 Period、selectedPeriod 收下
+      function selectPeriod_onclick() { window.open("../Appraisal/EmpSurveySelectPeriod.aspx"); }
+      function forward(from, to) {
+        Object.defineProperty(document.getElementById(from), "value", {
+          get: function () { return document.getElementById(to).value; }, set: function (x) { document.getElementById(to).value = x; } });
+      }
+      forward("hdPeriodId", "Period");
+      forward("txtPeriod", "selectedPeriod");
+      // 勾选考核（培训）时才可填它的条件
+      function enable(ids, on) { for (var i = 0; i < ids.length; i++) document.getElementById(ids[i]).disabled = !on; }
+      function f_click1onClick(id) {
+        enable(["selectedPeriod", "objectMark", "surveyMark", "totalMark", "editMark", "oper1", "oper2", "oper3", "oper4", "relation1", "relation2", "relation3", "relation4"],
+          document.getElementById("check1").checked);
+      }
+      function f_click2onClick(id) {
+        var ids = ["txtTrainActivity", "txtTrainClass", "txtRealOutNum", "txtTrainExp", "txtTrainCont", "txtTrainCer", "txtTrainExamMark", "txtTrainMark", "txtTrainMarkLevel", "txtTrainStatus"];
+        for (var n = 5; n <= 14; n++) ids.push("oper" + n, "relation" + n);
+        enable(ids, document.getElementById("Check2").checked);
       }
     </script>
   </form>

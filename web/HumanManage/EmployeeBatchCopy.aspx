@@ -8,6 +8,14 @@
   <script type="text/javascript">
     // 过滤：过滤页交回"条件$排序$修改字段$范围"（员工批查询 YGPCX），放入 hdSql 再按它列出
     function f_filter(sql) { document.getElementById("hdSql").value = sql; __doPostBack("lbFilter", ""); }
+    // 职称的查找按钮是图像按钮：不让它回发（推断）。
+    // 职称与任职单位的查找：记下该行的隐藏框（ID）与文本框（名称），职称打开 PositionTitleSelect（交回 f_setTitle），
+    // 单位打开组织单元树 OrgUnitTree（交回 f_setUnit："名称~ID~代码~类别"）
+    var lookupFields = null;
+    function showSpecialityTree(hdId, txtId) { lookupFields = [hdId, txtId]; if (window.event) window.event.preventDefault(); window.open("PositionTitleSelect.aspx"); }
+    function showEmployeementUnitTree(hdId, txtId) { lookupFields = [hdId, txtId]; if (window.event) window.event.preventDefault(); window.open("../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b"); }
+    function f_setTitle(id, name) { document.getElementById(lookupFields[0]).value = id; document.getElementById(lookupFields[1]).value = name; }
+    function f_setUnit(node) { var n = node.split("~"); document.getElementById(lookupFields[0]).value = n[1]; document.getElementById(lookupFields[1]).value = n[0]; }
   </script>
 </head>
 <body>
@@ -22,11 +30,15 @@
     <a href="javascript:window.open('../Public/ReportFilter.aspx?usedfor=HumanManage&Type=YGPCX')">过滤</a>
     <asp:LinkButton id="lbFilter" runat="server" />
     <input type="hidden" id="refresh" runat="server" />
-    <asp:Literal id="message" runat="server" />
+    <script type="text/javascript"><asp:Literal id="message" runat="server" /></script>
     <uc1:framebase id="MyBanner1" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />
     <input type="hidden" id="hdSalarySynSucess" runat="server" />
-    <asp:Literal id="ltInfo" runat="server" />
+    <script type="text/javascript">
+      // 保存之后（ltInfo 交来 window_info()）：hdSalarySyn 带回未同步到薪资的职员时，告知之（推断）
+      function window_info() { var s = document.getElementById("hdSalarySyn").value; if (s != "") alert(s); }
+    </script>
+    <script type="text/javascript"><asp:Literal id="ltInfo" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -14,6 +14,26 @@
     };
     // 详细视图：选中职员的一张信息表
     function showDetailInfo(tableId) { window.open("ShowEmployeeViewer.aspx?EmployeeID=" + selectedid + "&TableID=" + tableId); }
+    // 新增职员之后：NewEmployee 交回新职员的 ID，列出它们（theStatus 为 true 时按 complexSearchResult 列出）
+    function f_showNew(ids) {
+      document.getElementById("complexSearchResult").value = ids;
+      document.getElementById("theStatus").value = "true";
+      __doPostBack("lbRefresh", "");
+    }
+    // 查找：FindEmpList 按姓名或代码的一部分找出职员（行的 itemid 为职员 ID），以 | 连接放入 hdMultiSearchResults 后列出
+    function f_search() {
+      var req = new XMLHttpRequest();
+      req.open("GET", "FindEmpList.aspx?emname=" + encodeURIComponent(document.getElementById("txtSearchName").value));
+      req.onload = function () {
+        var ids = [], found = new DOMParser().parseFromString(req.responseText, "text/html").querySelectorAll("[itemid]");
+        for (var i = 0; i < found.length; i++) if (ids.indexOf(found[i].getAttribute("itemid")) < 0) ids.push(found[i].getAttribute("itemid"));
+        if (ids.length == 0) { alert("没有找到职员！"); return; }
+        document.getElementById("theStatus").value = "";
+        document.getElementById("hdMultiSearchResults").value = ids.join("|");
+        __doPostBack("lbRefresh", "");
+      };
+      req.send(null);
+    }
   </script>
 </head>
 <body>
@@ -29,7 +49,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:Table id="detailInfo" runat="server" />
-    <a href="javascript:window.open('NewEmployee.aspx?positionId=<%= PositionID == Guid.Empty ? "" : PositionID.ToString() %>')">新增职员</a>
+    <a href="javascript:window.open('NewEmployee.aspx?positionId=' + (positionid || '<%= PositionID == Guid.Empty ? "" : PositionID.ToString() %>'))">新增职员</a>
     <a href="javascript:window.open('InfoMain.aspx?emid=' + selectedid)">维护</a>
     <a href="javascript:window.open('DropEmployee.aspx?id=' + selectedid)">删除</a>
     <a href="javascript:window.open('PositionChange.aspx?employeeID=' + selectedid + '&positionId=' + positionid)">调整任职</a>
@@ -38,6 +58,7 @@
     <a href="javascript:window.open('EmployeeListPrintSelectUnit.aspx?ActionFrom=employeeprint&emid=' + selectedid)">打印</a>
     <asp:LinkButton id="lbnDeleteEmployee" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" Text="刷新" />
+    姓名 <input type="text" id="txtSearchName" /> <a href="javascript:f_search()">查找</a>
 
     <asp:RadioButton id="cbxAll" runat="server" />
     <asp:RadioButton id="cbxSelect" runat="server" />

@@ -25,9 +25,13 @@
     <a href="javascript:window.open('../Public/ReportFilter.aspx?usedfor=HumanManage&Type=YGPCX')">过滤</a>
     <asp:LinkButton id="lbFilter" runat="server" />
     <input type="hidden" id="refresh" runat="server" />
-    <asp:Literal id="message" runat="server" />
+    <script type="text/javascript"><asp:Literal id="message" runat="server" /></script>
     <input type="hidden" id="hdSalarySyn" runat="server" />
-    <asp:Literal id="ltInfo" runat="server" />
+    <script type="text/javascript">
+      // 保存之后（ltInfo 交来 window_info()）：hdSalarySyn 带回未同步到薪资的职员时，告知之（推断）
+      function window_info() { var s = document.getElementById("hdSalarySyn").value; if (s != "") alert(s); }
+    </script>
+    <script type="text/javascript"><asp:Literal id="ltInfo" runat="server" /></script>
     <script type="text/javascript">
       // 回发时要 Page_Load 按 Session 中的新增行重建输入行（refresh 为 required），保存、新增行才读得到所填的值（推断）
       document.getElementById("Form1").onsubmit = function () { document.getElementById("refresh").value = "required"; };

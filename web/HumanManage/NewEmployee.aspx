@@ -5,6 +5,13 @@
 <head>
   <meta charset="utf-8" />
   <title>NewEmployee</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    // 职称的查找：PositionTitleSelect 交回所选职称（f_setTitle），放入该行的隐藏框（ID）与文本框（名称）
+    var titleFields = null;
+    function showSpecialityTree(hdId, txtId) { titleFields = [hdId, txtId]; window.open("PositionTitleSelect.aspx"); }
+    function f_setTitle(id, name) { document.getElementById(titleFields[0]).value = id; document.getElementById(titleFields[1]).value = name; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -22,11 +29,11 @@
     <asp:TextBox id="txtjob" runat="server" />
     <asp:TextBox id="txtMessage" runat="server" />
     <asp:TextBox id="TxtEmail" runat="server" />
-    <input type="hidden" id="hdInPostDate" runat="server" />
-    <input type="hidden" id="hdEnterDate" runat="server" />
-    <input type="hidden" id="hdEnterGroupDate" runat="server" />
-    <input type="hidden" id="hdEnterDeptDate" runat="server" />
-    <input type="hidden" id="hdPaDate" runat="server" />
+    到岗日期 <input type="hidden" id="hdInPostDate" runat="server" /><kdweb:DatePicker id="dpInPostDate" for="hdInPostDate"></kdweb:DatePicker>
+    入职日期 <input type="hidden" id="hdEnterDate" runat="server" /><kdweb:DatePicker id="dpEnterDate" for="hdEnterDate"></kdweb:DatePicker>
+    进入集团日期 <input type="hidden" id="hdEnterGroupDate" runat="server" /><kdweb:DatePicker id="dpEnterGroupDate" for="hdEnterGroupDate"></kdweb:DatePicker>
+    进入部门日期 <input type="hidden" id="hdEnterDeptDate" runat="server" /><kdweb:DatePicker id="dpEnterDeptDate" for="hdEnterDeptDate"></kdweb:DatePicker>
+    薪资生效日期 <input type="hidden" id="hdPaDate" runat="server" /><kdweb:DatePicker id="dpPaDate" for="hdPaDate"></kdweb:DatePicker>
     <asp:Table id="DynamicItems" runat="server" />
     <erp:KDErpButton id="cancel" runat="server" />
     <erp:KDErpButton id="imgsure" runat="server" />
@@ -49,6 +56,10 @@
     <asp:TextBox id="txtK3Number" runat="server" />
     <asp:Label id="PositionInfo" runat="server" />
     <script><asp:Literal id="ltScript" runat="server" /></script>
+    <script type="text/javascript">
+      // 新建成功（hdNewEmpIds 带回新职员）：打开本页的职员列表列出新职员
+      if (document.getElementById("hdNewEmpIds").value != "" && window.opener && window.opener.f_showNew) window.opener.f_showNew(document.getElementById("hdNewEmpIds").value);
+    </script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtPosition" />
     <asp:RequiredFieldValidator id="Requiredfieldvalidator2" runat="server" ControlToValidate="txtEmpType" />
     <asp:RequiredFieldValidator id="Requiredfieldvalidator3" runat="server" ControlToValidate="txtAccount" />
@@ -57,7 +68,7 @@
     <asp:RequiredFieldValidator id="txtCodeNotNull" runat="server" ControlToValidate="txtK3Number" />
     <asp:CompareValidator id="ComparevalidatorFirst" runat="server" ControlToValidate="txtPasswordConfirm" ControlToCompare="txtPassword" />
     <asp:CompareValidator id="ComparevalidatorSecond" runat="server" ControlToValidate="txtPassword" ControlToCompare="txtPasswordConfirm" />
-    <input type="hidden" id="hdReEnterGroupDate" runat="server" />
+    再入集团日期 <input type="hidden" id="hdReEnterGroupDate" runat="server" /><kdweb:DatePicker id="dpReEnterGroupDate" for="hdReEnterGroupDate"></kdweb:DatePicker>
     <asp:Label id="defaultNull" runat="server" />
     <input type="hidden" id="hdGenPWDMethod" runat="server" />
     <input type="hidden" id="hdHasRequiredEmail" runat="server" />

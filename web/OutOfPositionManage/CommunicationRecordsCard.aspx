@@ -13,7 +13,7 @@
     <hr:OrganizationalSingletonInputControl id="singletoninput" runat="server" />
     <asp:CheckBox id="continueflag" runat="server" />
     <asp:Label id="SuccessMsg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btn_sure" runat="server" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
   </form>
