@@ -34,12 +34,12 @@
       // 保存之后（ltInfo 交来 window_info()）：hdSalarySyn 带回未同步到薪资的职员时，告知之（推断）
       function window_info() { var s = document.getElementById("hdSalarySyn").value; if (s != "") alert(s); }
     </script>
-    <script type="text/javascript"><asp:Literal id="ltInfo" runat="server" /></script>
     <asp:CheckBox id="cbxAutoSave" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />
     <input type="hidden" id="hdSalarySynSucess" runat="server" />
     <asp:TextBox id="txtChangePageIndex" runat="server" />
     <asp:Table id="tblPager" runat="server"><asp:TableRow><asp:TableCell id="First" runat="server" /><asp:TableCell id="Previous" runat="server" /><asp:TableCell id="Next" runat="server" /><asp:TableCell id="Last" runat="server" /><asp:TableCell id="ChangePageIndex" runat="server" /><asp:TableCell id="Ok" runat="server" /></asp:TableRow></asp:Table>
+    <script type="text/javascript"><asp:Literal id="ltInfo" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -6,7 +6,7 @@
   <meta charset="utf-8" />
   <title>EmployeeList</title>
   <script type="text/javascript">
-    // 选中的职员：点击行首序号（KDGrid 以 itemid 给出该行的 EM_ID，行上有 positionID）
+    // 选中的职员：点击行首序号（KDGrid 以 itemid 给出该行的 EM_ID，行上有 positionID）；按组织单元列出时，新增职员与排序用所选行的职位
     var selectedid = "", positionid = "";
     document.onclick = function (e) {
       var a = e.target.closest("[itemid]");
@@ -53,7 +53,7 @@
     <a href="javascript:window.open('InfoMain.aspx?emid=' + selectedid)">维护</a>
     <a href="javascript:window.open('DropEmployee.aspx?id=' + selectedid)">删除</a>
     <a href="javascript:window.open('PositionChange.aspx?employeeID=' + selectedid + '&positionId=' + positionid)">调整任职</a>
-    <a href="javascript:window.open('EmployeeSort.aspx?positionid=<%= PositionID %>')">排序</a>
+    <a href="javascript:window.open('EmployeeSort.aspx?positionid=' + (positionid || '<%= PositionID %>'))">排序</a>
     <a href="javascript:window.open('EmpResume.aspx')">简历</a>
     <a href="javascript:window.open('EmployeeListPrintSelectUnit.aspx?ActionFrom=employeeprint&emid=' + selectedid)">打印</a>
     <asp:LinkButton id="lbnDeleteEmployee" runat="server" />
