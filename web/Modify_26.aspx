@@ -5,6 +5,11 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyAttendanceRecord</title>
+  <script src="BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    // 日期字段的日期框（DatePicker_字段）改变时把所选日期放入 hdDate_字段
+    function hdDate_Onchange(hdId) { document.getElementById(hdId).value = document.getElementById("DatePicker_" + hdId.substring(7)).value; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

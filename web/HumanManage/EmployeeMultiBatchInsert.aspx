@@ -5,9 +5,17 @@
 <head>
   <meta charset="utf-8" />
   <title>EmployeeMultiBatchInsert</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
   <script type="text/javascript">
     // 过滤：过滤页交回"条件$排序$修改字段$范围"（员工批查询 YGPCX），放入 hdSql 再按它列出
     function f_filter(sql) { document.getElementById("hdSql").value = sql; __doPostBack("lbFilter", ""); }
+    // 新增行的日期框（DatePicker_字段_行）改变时把所选日期放入 hdDate_字段_行
+    function hdDate_Onchange(id) { document.getElementById("hdDate_" + id).value = document.getElementById("DatePicker_" + id).value; }
+    // 多行表的"默认"勾选框：一行勾上时，表中其它行的取消（每位职员只有一行默认值，推断）
+    function SetDefaultSingletonValue(tableId, id) {
+      var me = window.event.target, boxes = document.getElementById(tableId).querySelectorAll("[name=defaultSingletonValueSet] input");
+      if (me.checked) for (var i = 0; i < boxes.length; i++) if (boxes[i] != me) boxes[i].checked = false;
+    }
   </script>
 </head>
 <body>

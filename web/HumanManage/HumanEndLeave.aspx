@@ -4,6 +4,12 @@
 <head>
   <meta charset="utf-8" />
   <title>HumanEndLeave</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    // 每行：开始、结束日期框（ltStartTime_行、ltStopTime_行）改变时把所选日期放入该行的 hdBeginDate_、hdEndDate_
+    function startTime_Onchange(row) { document.getElementById("hdBeginDate_" + row).value = document.getElementById("ltStartTime_" + row).value; }
+    function StopTime_Onchange(row) { document.getElementById("hdEndDate_" + row).value = document.getElementById("ltStopTime_" + row).value; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
