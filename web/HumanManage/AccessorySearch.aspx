@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>AccessorySearch</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,7 +17,7 @@
     <asp:TextBox id="accessoryName" runat="server" />
     <input type="hidden" id="hdCategoryID" runat="server" />
     <input type="hidden" id="hdParentID" runat="server" />
-    <input type="hidden" id="hdCreateDate" runat="server" />
+    创建日期 <input type="hidden" id="hdCreateDate" runat="server" /><kdweb:DatePicker id="dpCreateDate" for="hdCreateDate"></kdweb:DatePicker>
     <input type="text" id="SuccessMsg" runat="server" />
     <asp:CheckBox id="accName" runat="server" />
     <asp:CheckBox id="cat" runat="server" />

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HumanReEngage</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -33,13 +34,13 @@
     <input type="hidden" id="hdEmpId" runat="server" />
     <input type="hidden" id="hdPositionId" runat="server" />
     <input type="hidden" id="hdTypeId" runat="server" />
-    <input type="hidden" id="hdApplyDate" runat="server" />
-    <input type="hidden" id="hdPaDate" runat="server" />
-    <input type="hidden" id="hdstartDate" runat="server" />
+    申请日期 <input type="hidden" id="hdApplyDate" runat="server" /><kdweb:DatePicker id="dpApplyDate" for="hdApplyDate"></kdweb:DatePicker>
+    薪资生效日期 <input type="hidden" id="hdPaDate" runat="server" /><kdweb:DatePicker id="dpPaDate" for="hdPaDate"></kdweb:DatePicker>
+    开始日期 <input type="hidden" id="hdstartDate" runat="server" /><kdweb:DatePicker id="dpstartDate" for="hdstartDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSpecialityId" runat="server" />
     <input type="hidden" id="hdStatus" runat="server" />
     <input type="hidden" id="hdEmpType" runat="server" />
-    <input type="hidden" id="hdendDate" runat="server" />
+    结束日期 <input type="hidden" id="hdendDate" runat="server" /><kdweb:DatePicker id="dpendDate" for="hdendDate"></kdweb:DatePicker>
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:LinkButton id="lbSetPosition" runat="server" />
     <asp:LinkButton id="lbSelect" runat="server" />

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HumanRedeploy</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -32,12 +33,12 @@
     <input type="hidden" id="hdNormalEmpId" runat="server" />
     <input type="hidden" id="hdAdvancedEmpId" runat="server" />
     <input type="hidden" id="hdPositionId" runat="server" />
-    <input type="hidden" id="hdApplyDate" runat="server" />
-    <input type="hidden" id="hdEffectDate" runat="server" />
-    <input type="hidden" id="hdenterdepartmentDate" runat="server" />
+    申请日期 <input type="hidden" id="hdApplyDate" runat="server" /><kdweb:DatePicker id="dpApplyDate" for="hdApplyDate"></kdweb:DatePicker>
+    生效日期 <input type="hidden" id="hdEffectDate" runat="server" /><kdweb:DatePicker id="dpEffectDate" for="hdEffectDate"></kdweb:DatePicker>
+    进入部门日期 <input type="hidden" id="hdenterdepartmentDate" runat="server" /><kdweb:DatePicker id="dpenterdepartmentDate" for="hdenterdepartmentDate"></kdweb:DatePicker>
     <input type="hidden" id="hdoldentercompanyDate" runat="server" />
     <input type="hidden" id="hdoldenterdepartmentDate" runat="server" />
-    <input type="hidden" id="hdentercompanyDate" runat="server" />
+    进入公司日期 <input type="hidden" id="hdentercompanyDate" runat="server" /><kdweb:DatePicker id="dpentercompanyDate" for="hdentercompanyDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSpecialityId" runat="server" />
     <input type="hidden" id="hdStatus" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
@@ -49,13 +50,13 @@
     <asp:Literal id="ltScript" runat="server" />
     <asp:TextBox id="txtselecttype" runat="server" />
     <input type="hidden" id="hdselecttype" runat="server" />
-    <input type="hidden" id="hdInJobDate" runat="server" />
-    <input type="hidden" id="hdInJobLevelDate" runat="server" />
+    任职务日期 <input type="hidden" id="hdInJobDate" runat="server" /><kdweb:DatePicker id="dpInJobDate" for="hdInJobDate"></kdweb:DatePicker>
+    任职级日期 <input type="hidden" id="hdInJobLevelDate" runat="server" /><kdweb:DatePicker id="dpInJobLevelDate" for="hdInJobLevelDate"></kdweb:DatePicker>
     <input type="hidden" id="hdEnterGroupDate" runat="server" />
     <asp:Label id="lblInfo" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
     <input type="hidden" id="hdIsSalaryDate" runat="server" />
-    <input type="hidden" id="hdSalaryDate" runat="server" />
+    薪资生效日期 <input type="hidden" id="hdSalaryDate" runat="server" /><kdweb:DatePicker id="dpSalaryDate" for="hdSalaryDate"></kdweb:DatePicker>
     <asp:Panel id="pnl_SalaryDate" runat="server" />
     <a href="javascript:window.open('SalaryModifyInRedeploy.aspx')">维护职员薪酬</a>
 

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HumanTransferIn</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -46,10 +47,10 @@
     <input type="hidden" id="hdEmpId" runat="server" />
     <input type="hidden" id="hdPositionId" runat="server" />
     <input type="hidden" id="hdTypeId" runat="server" />
-    <input type="hidden" id="hdApplyDate" runat="server" />
-    <input type="hidden" id="hdEffectDate" runat="server" />
-    <input type="hidden" id="hdtoDate" runat="server" />
-    <input type="hidden" id="hdPAEffectDate" runat="server" />
+    申请日期 <input type="hidden" id="hdApplyDate" runat="server" /><kdweb:DatePicker id="dpApplyDate" for="hdApplyDate"></kdweb:DatePicker>
+    生效日期 <input type="hidden" id="hdEffectDate" runat="server" /><kdweb:DatePicker id="dpEffectDate" for="hdEffectDate"></kdweb:DatePicker>
+    调入日期 <input type="hidden" id="hdtoDate" runat="server" /><kdweb:DatePicker id="dptoDate" for="hdtoDate"></kdweb:DatePicker>
+    薪资生效日期 <input type="hidden" id="hdPAEffectDate" runat="server" /><kdweb:DatePicker id="dpPAEffectDate" for="hdPAEffectDate"></kdweb:DatePicker>
     <input type="hidden" id="hdStatus" runat="server" />
     <input type="hidden" id="hdSpecialityId" runat="server" />
     <input type="hidden" id="hdtxtTransferInType" runat="server" />

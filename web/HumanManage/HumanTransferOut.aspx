@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HumanTransferOut</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -37,11 +38,11 @@
     <input type="hidden" id="hdEmpId" runat="server" />
     <input type="hidden" id="hdPositionId" runat="server" />
     <input type="hidden" id="hdTypeId" runat="server" />
-    <input type="hidden" id="hdApplyDate" runat="server" />
-    <input type="hidden" id="hdEffectDate" runat="server" />
-    <input type="hidden" id="hdtoDate" runat="server" />
-    <input type="hidden" id="hdendDate" runat="server" />
-    <input type="hidden" id="hdPAEffectDate" runat="server" />
+    申请日期 <input type="hidden" id="hdApplyDate" runat="server" /><kdweb:DatePicker id="dpApplyDate" for="hdApplyDate"></kdweb:DatePicker>
+    生效日期 <input type="hidden" id="hdEffectDate" runat="server" /><kdweb:DatePicker id="dpEffectDate" for="hdEffectDate"></kdweb:DatePicker>
+    调入日期 <input type="hidden" id="hdtoDate" runat="server" /><kdweb:DatePicker id="dptoDate" for="hdtoDate"></kdweb:DatePicker>
+    结束日期 <input type="hidden" id="hdendDate" runat="server" /><kdweb:DatePicker id="dpendDate" for="hdendDate"></kdweb:DatePicker>
+    薪资生效日期 <input type="hidden" id="hdPAEffectDate" runat="server" /><kdweb:DatePicker id="dpPAEffectDate" for="hdPAEffectDate"></kdweb:DatePicker>
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:LinkButton id="lbSetPosition" runat="server" />
     <asp:LinkButton id="lbSelect" runat="server" />

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HumanUnToIn</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -32,9 +33,9 @@
     <input type="hidden" id="hdEmpId" runat="server" />
     <input type="hidden" id="hdPositionId" runat="server" />
     <input type="hidden" id="hdTypeId" runat="server" />
-    <input type="hidden" id="hdApplyDate" runat="server" />
-    <input type="hidden" id="hdPaDate" runat="server" />
-    <input type="hidden" id="hdEffectDate" runat="server" />
+    申请日期 <input type="hidden" id="hdApplyDate" runat="server" /><kdweb:DatePicker id="dpApplyDate" for="hdApplyDate"></kdweb:DatePicker>
+    薪资生效日期 <input type="hidden" id="hdPaDate" runat="server" /><kdweb:DatePicker id="dpPaDate" for="hdPaDate"></kdweb:DatePicker>
+    生效日期 <input type="hidden" id="hdEffectDate" runat="server" /><kdweb:DatePicker id="dpEffectDate" for="hdEffectDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSpecialityId" runat="server" />
     <input type="hidden" id="hdStatus" runat="server" />
     <input type="hidden" id="hdEmpType" runat="server" />

@@ -19,8 +19,8 @@
     <input type="hidden" id="hdEnterDate" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:LinkButton id="lbSetPosition" runat="server" />
-    <asp:Literal id="ltMsg" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltMsg" runat="server" /></script>
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />
   </form>
