@@ -34,7 +34,7 @@
     <asp:TextBox id="txtPositionTypeProperty" runat="server" />
     <asp:TextBox id="txtPositionTypeLongevity" runat="server" />
     <hr:OrganizationalSingletonInputControl id="SingletonInput" runat="server" />
-    <asp:Literal id="initm" runat="server" />
+    <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="psid" runat="server" />
     <asp:DataList id="dlup" runat="server" />

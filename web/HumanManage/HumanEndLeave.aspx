@@ -23,7 +23,7 @@
     <input type="hidden" id="hdIsSelectChange" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:LinkButton id="lbSearch" runat="server" />
-    <asp:Literal id="message" runat="server" />
+    <script type="text/javascript"><asp:Literal id="message" runat="server" /></script>
     <asp:Table id="Table" runat="server" />
   </form>
 </body>

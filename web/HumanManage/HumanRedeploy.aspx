@@ -47,7 +47,7 @@
     <asp:LinkButton id="lbDelete" runat="server" />
     <asp:RangeValidator id="rvNewCompensation" runat="server" ControlToValidate="txtNewCompensation" MinimumValue="0" MaximumValue="999999999" Type="Double" />
     <asp:RangeValidator id="rvOldCompensation" runat="server" ControlToValidate="txtOldCompensation" MinimumValue="0" MaximumValue="999999999" Type="Double" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <asp:TextBox id="txtselecttype" runat="server" />
     <input type="hidden" id="hdselecttype" runat="server" />
     任职务日期 <input type="hidden" id="hdInJobDate" runat="server" /><kdweb:DatePicker id="dpInJobDate" for="hdInJobDate"></kdweb:DatePicker>

@@ -14,7 +14,7 @@
     <asp:DropDownList id="ddlMultiTables" runat="server" />
     <asp:TextBox id="txtEmp" runat="server" />
     <input type="hidden" id="schemeid" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbAction" runat="server" />
     <input type="hidden" id="unitName" runat="server" />
     <input type="hidden" id="unitCode" runat="server" />

@@ -14,7 +14,7 @@
     <input type="hidden" id="outOfPosTypeIds" runat="server" />
     <input type="hidden" id="schemeid" runat="server" />
     <input type="hidden" id="outOfPosReasonIds" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbAction" runat="server" />
     <input type="hidden" id="unitName" runat="server" />
     <input type="hidden" id="unitCode" runat="server" />

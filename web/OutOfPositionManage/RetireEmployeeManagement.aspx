@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltblob" runat="server" />
     <table id="ledger" border="1"><tr><td><%= m_title %></td></tr></table>
     <script type="text/javascript">

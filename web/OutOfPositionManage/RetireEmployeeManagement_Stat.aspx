@@ -17,7 +17,7 @@
     <input type="hidden" id="unitName" runat="server" />
     <input type="hidden" id="unitCode" runat="server" />
     <input type="hidden" id="retireTypeIds" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <script type="text/javascript">
       // 报表过滤页取本页的统计方式（推断），本页按 SchemaId 读回的格式："多行表~姓名~离退休类别ID~类别~离退休原因ID~原因"
       function GetStatMode() {
