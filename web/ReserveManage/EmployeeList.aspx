@@ -10,6 +10,19 @@
     var itemid = "";
     document.onclick = function (e) { var row = e.target.closest("tr[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
     function showDetailInfo(tableid) { location.href = "InfoMain.aspx?emid=" + itemid + "&TableID=" + tableid; }
+    // 查找：人事的职员查找 FindEmpList 按姓名或代码的一部分找出职员（行的 itemid），以逗号连接放入 hdMultiSearchResults，列出其中的后备人才
+    function f_search() {
+      var req = new XMLHttpRequest();
+      req.open("GET", "../HumanManage/FindEmpList.aspx?emname=" + encodeURIComponent(document.getElementById("txtSearchName").value));
+      req.onload = function () {
+        var ids = [], found = new DOMParser().parseFromString(req.responseText, "text/html").querySelectorAll("[itemid]");
+        for (var i = 0; i < found.length; i++) if (ids.indexOf(found[i].getAttribute("itemid")) < 0) ids.push(found[i].getAttribute("itemid"));
+        if (ids.length == 0) { alert("没有找到职员！"); return; }
+        document.getElementById("hdMultiSearchResults").value = ids.join(",");
+        __doPostBack("lbRefresh", "");
+      };
+      req.send(null);
+    }
   </script>
 </head>
 <body>
@@ -33,6 +46,7 @@
     <input type="hidden" id="hdFromCEO" runat="server" />
     <input type="hidden" id="selectemployee" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
+    姓名 <input type="text" id="txtSearchName" /> <a href="javascript:f_search()">查找</a>
     <asp:DropDownList id="drpEmpLevel" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbchangePosition" runat="server" />
