@@ -15,7 +15,7 @@
       </Columns>
     </kd:KDGrid>
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
-    <a href="#" onclick="open('../ATSManage/WfATSSegmentTye.aspx?BillId=' + itemid + '&amp;serviceType=<%: Request["serviceType"] %>&amp;rankcode=<%= PermissionString %>&amp;ProcessID=<%: Request["processID"] %>')">修改</a>
+    <a href="#" onclick="window.open('../ATSManage/WfATSSegmentTye.aspx?BillId=' + itemid + '&amp;serviceType=<%: Request["serviceType"] %>&amp;rankcode=<%= PermissionString %>&amp;ProcessID=<%: Request["processID"] %>')">修改</a>
     <a href="#" onclick="var x = new XMLHttpRequest(); x.open('POST', 'WfATSSubjectList.aspx?method=delete&amp;serviceType=<%: Request["serviceType"] %>&amp;processID=<%: Request["processID"] %>', false); x.send('&lt;Root&gt;' + itemid + '&lt;/Root&gt;'); if (x.responseText == 'true') location.reload()">删除</a>
   </form>
 </body>

@@ -24,8 +24,8 @@
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
     <a href="AttendancePeriodEdit.aspx?type=add&amp;id=<%: Request["id"] %>" target="_blank">新增</a>
-    <a href="#" onclick="open('AttendancePeriodEdit.aspx?type=edit&amp;id=' + itemid)">修改</a>
-    <a href="#" onclick="open('AttendancePeriodDelete.aspx?DeleteType=period&amp;DeleteItemID=' + itemid)">删除</a>
+    <a href="#" onclick="window.open('AttendancePeriodEdit.aspx?type=edit&amp;id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('AttendancePeriodDelete.aspx?DeleteType=period&amp;DeleteItemID=' + itemid)">删除</a>
     <a href="#" onclick="changetype.value = 'start!' + itemid; __doPostBack('LinkButton1', '')">启用</a>
     <a href="#" onclick="changetype.value = 'end!' + itemid; __doPostBack('LinkButton1', '')">关闭</a>
   </form>

@@ -15,8 +15,8 @@
     <input type="hidden" id="periodid" runat="server" />
     <script>var itemid = ''; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; periodid.value = id; } };</script>
     <a href="AttendancePeriodSetEdit.aspx?type=add" target="_blank">新增</a>
-    <a href="#" onclick="open('AttendancePeriodSetEdit.aspx?type=edit&amp;id=' + itemid)">修改</a>
-    <a href="#" onclick="open('AttendancePeriodDelete.aspx?DeleteType=periodtype&amp;DeleteItemID=' + itemid)">删除</a>
+    <a href="#" onclick="window.open('AttendancePeriodSetEdit.aspx?type=edit&amp;id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('AttendancePeriodDelete.aspx?DeleteType=periodtype&amp;DeleteItemID=' + itemid)">删除</a>
     <a href="#" onclick="location.href = 'AttendancePeriodList.aspx?id=' + itemid">考勤周期</a>
   </form>
 </body>

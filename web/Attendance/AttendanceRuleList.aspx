@@ -18,7 +18,7 @@
     <script>var dict, rowid = '', rowname = ''; if (window.ldgdata) eval(ldgdata.split('~|$').join(';')); for (var i = 0; dict &amp;&amp; i < dict.facerows; i++) { var tr = ldg.insertRow(); dict.rowdata[i].split('|').forEach(function (v) { tr.insertCell().innerText = v; }); if (i) tr.onclick = function () { rowid = this.cells[0].innerText; rowname = this.cells[2].innerText; }; }
       function MsgWindow(url) { open(url); }</script>
     <a href="../FormulaManage/FormulaEditFrame.aspx?type=70" target="_blank">新增</a>
-    <a href="#" onclick="open('../FormulaManage/FormulaEditFrame.aspx?type=70&amp;id=' + rowid)">修改</a>
+    <a href="#" onclick="window.open('../FormulaManage/FormulaEditFrame.aspx?type=70&amp;id=' + rowid)">修改</a>
     <a href="#" onclick="hdSelectId.value = rowid; __doPostBack('lbCopy', '')">复制</a>
     <a href="#" onclick="hdSelectId.value = rowid; __doPostBack('lbDelete', '')">删除</a>
   </form>

@@ -24,8 +24,8 @@
     <asp:LinkButton id="lbDelete" runat="server" />
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
     <a href="VocationPeriodSet.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('VocationPeriodSet.aspx?recordID=' + itemid)">修改</a>
-    <a href="#" onclick="open('DeleteVocationPeriod.aspx?recordIDs=' + itemid)">删除</a>
+    <a href="#" onclick="window.open('VocationPeriodSet.aspx?recordID=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('DeleteVocationPeriod.aspx?recordIDs=' + itemid)">删除</a>
   </form>
 </body>
 </html>

@@ -17,8 +17,8 @@
       </Columns>
     </kd:KDGrid>
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
-    <a href="#" onclick="open('CydaLixPreviewFilter.aspx?NoteId=' + itemid)">预览</a>
-    <a href="#" onclick="open('CydaLixDataInfo.aspx?Source=view&amp;NoteId=' + itemid)">套打表</a>
+    <a href="#" onclick="window.open('CydaLixPreviewFilter.aspx?NoteId=' + itemid)">预览</a>
+    <a href="#" onclick="window.open('CydaLixDataInfo.aspx?Source=view&amp;NoteId=' + itemid)">套打表</a>
   </form>
 </body>
 </html>

@@ -19,7 +19,7 @@
     <erp:KDErpButton id="btnCancel" runat="server" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
-    <a href="#" onclick="open('CydaLixDataInfo.aspx?Source=open&amp;NoteId=' + itemid)">打开</a>
+    <a href="#" onclick="window.open('CydaLixDataInfo.aspx?Source=open&amp;NoteId=' + itemid)">打开</a>
   </form>
 </body>
 </html>

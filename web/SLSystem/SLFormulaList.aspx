@@ -15,7 +15,7 @@
       function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }
       function MsgWindow(url) { open(url); }</script>
     <a href="../FormulaManage/FormulaEditFrame.aspx?type=66" target="_blank">新增</a>
-    <a href="#" onclick="open('../FormulaManage/FormulaEditFrame.aspx?type=66&amp;id=' + rowid)">修改</a>
+    <a href="#" onclick="window.open('../FormulaManage/FormulaEditFrame.aspx?type=66&amp;id=' + rowid)">修改</a>
     <a href="#" onclick="alert(post('SLDataDispose.aspx', '&lt;Root&gt;&lt;OpeType&gt;BatchDelSLCalcFormulate&lt;/OpeType&gt;&lt;IDS&gt;' + rowid + '\t&lt;/IDS&gt;&lt;Names&gt;' + rowname + '\t&lt;/Names&gt;&lt;Args&gt;&lt;/Args&gt;&lt;/Root&gt;')); location.reload()">删除</a>
   </form>
 </body>

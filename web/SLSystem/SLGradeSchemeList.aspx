@@ -18,7 +18,7 @@
       function MsgWindow(url) { open(url); }
       function calc() { var r = post('GetDataForClient.aspx?source=calculGradeCheck', '<Root>' + rowid + '</Root>'); if (r != 'true') { alert(r); return; } alert(post('GetDataForClient.aspx?source=clculateGrade', '<Root><IDS>' + rowid + '</IDS><Ranges><%= RangesCode %></Ranges></Root>')); }</script>
     <a href="SLGradeSchemeAdvance.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('SLGradeSchemeAdvance.aspx?SchemaId=' + rowid)">修改</a>
+    <a href="#" onclick="window.open('SLGradeSchemeAdvance.aspx?SchemaId=' + rowid)">修改</a>
     <a href="#" onclick="hdSchemeID.value = rowid; __doPostBack('lbnSchemeDeleted', '')">删除</a>
     <a href="#" onclick="calc()">定级计算</a>
     <a href="#" onclick="alert(post('GetDataForClient.aspx?source=clculateSalary', '&lt;Root&gt;&lt;IDS&gt;' + rowid + '\t&lt;/IDS&gt;&lt;/Root&gt;'))">定薪计算</a>

@@ -15,7 +15,7 @@
       function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }
       function MsgWindow(url) { open(url); }</script>
     <a href="SLSalaryPointEdit.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('SLSalaryPointEdit.aspx?IDS=' + rowid)">修改</a>
+    <a href="#" onclick="window.open('SLSalaryPointEdit.aspx?IDS=' + rowid)">修改</a>
     <a href="#" onclick="alert(post('SLDataDispose.aspx', '&lt;Root&gt;&lt;OpeType&gt;BatchDelSalaryPointItem&lt;/OpeType&gt;&lt;IDS&gt;' + rowid + '\t&lt;/IDS&gt;&lt;Names&gt;' + rowname + '\t&lt;/Names&gt;&lt;/Root&gt;')); location.reload()">删除</a>
     <a href="#" onclick="location.href = 'SLSalaryPointData.aspx?inpIDs=' + rowid + '&amp;retUrl=SLSalaryPoint.aspx'">明细数据</a>
   </form>

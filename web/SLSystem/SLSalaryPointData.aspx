@@ -14,8 +14,8 @@
     <script>var dict, rowid = '', rowname = ''; if (window.ldgdata) eval(ldgdata.split('~|$').join(';')); for (var i = 0; dict &amp;&amp; i < dict.facerows; i++) { var tr = ldg.insertRow(); dict.rowdata[i].split('|').forEach(function (v) { tr.insertCell().innerText = v; }); if (i) tr.onclick = function () { rowid = this.cells[0].innerText; rowname = this.cells[2].innerText; }; }
       function post(url, xml) { var x = new XMLHttpRequest(); x.open('POST', url, false); x.send(xml); return x.responseText; }
       function MsgWindow(url) { open(url); }</script>
-    <a href="#" onclick="open('SLSalaryPointDataEdit.aspx?ItemID=' + ItemID)">新增</a>
-    <a href="#" onclick="open('SLSalaryPointDataEdit.aspx?ItemID=' + ItemID + '&amp;IDS=' + rowid)">修改</a>
+    <a href="#" onclick="window.open('SLSalaryPointDataEdit.aspx?ItemID=' + ItemID)">新增</a>
+    <a href="#" onclick="window.open('SLSalaryPointDataEdit.aspx?ItemID=' + ItemID + '&amp;IDS=' + rowid)">修改</a>
     <a href="#" onclick="alert(post('SLDataDispose.aspx', '&lt;Root&gt;&lt;OpeType&gt;BatchDelSalaryPointItemData&lt;/OpeType&gt;&lt;IDS&gt;' + rowid + '\t&lt;/IDS&gt;&lt;Names&gt;' + rowname + '\t&lt;/Names&gt;&lt;/Root&gt;')); location.reload()">删除</a>
     <a href="#" onclick="location.href = retUrl">返回</a>
   </form>

@@ -16,17 +16,17 @@
       function MsgWindow(url) { open(url); }
       function ver(op, more) { alert(post('SLVersionDataDispose.aspx', '<Root><OpeType>' + op + '</OpeType><IDS>' + rowid + '\t</IDS><Names>' + rowname + '\t</Names>' + (more || '') + '</Root>')); location.reload(); }</script>
     <a href="SLVersionEdit.aspx?verSel=<%= VerType %>" target="_blank">新增</a>
-    <a href="#" onclick="open('SLVersionEdit.aspx?verSel=<%= VerType %>&amp;IDS=' + rowid)">修改</a>
+    <a href="#" onclick="window.open('SLVersionEdit.aspx?verSel=<%= VerType %>&amp;IDS=' + rowid)">修改</a>
     <a href="#" onclick="ver('BatchDelSalaryVersion')">删除</a>
     <a href="#" onclick="ver('UpdateSalaryVersionStatus', '&lt;StatusVal&gt;1&lt;/StatusVal&gt;')">审核</a>
     <a href="#" onclick="ver('UpdateSalaryVersionStatus', '&lt;StatusVal&gt;0&lt;/StatusVal&gt;')">反审核</a>
     <a href="#" onclick="ver('UpdateSalaryVersionStatus', '&lt;StatusVal&gt;2&lt;/StatusVal&gt;')">发布</a>
     <a href="#" onclick="ver('BatchCopyVersion')">复制</a>
     <a href="SLSalarySchemeEdit.aspx?editMode=add" target="_blank">新增方案</a>
-    <a href="#" onclick="open('SLSalarySchemeEdit.aspx?editMode=edit&amp;schemeID=' + rowid)">方案设置</a>
-    <a href="#" onclick="open('SLPointStandardFrameset.aspx?schemeID=' + rowid)">薪酬标准</a>
-    <a href="#" onclick="open('SLSchemeEmpList.aspx?VersionID=' + rowid)">适用职员</a>
-    <a href="#" onclick="open('SLStandardRpt.aspx?VersionID=' + rowid)">薪酬标准表</a>
+    <a href="#" onclick="window.open('SLSalarySchemeEdit.aspx?editMode=edit&amp;schemeID=' + rowid)">方案设置</a>
+    <a href="#" onclick="window.open('SLPointStandardFrameset.aspx?schemeID=' + rowid)">薪酬标准</a>
+    <a href="#" onclick="window.open('SLSchemeEmpList.aspx?VersionID=' + rowid)">适用职员</a>
+    <a href="#" onclick="window.open('SLStandardRpt.aspx?VersionID=' + rowid)">薪酬标准表</a>
     <a href="SLDefGradeDetailRpt.aspx?Type=SLRptDefGradeDetail" target="_blank">定级报表</a>
     <a href="SLDefValueDetailRpt.aspx?Type=SLRptDefValueDetail" target="_blank">定薪报表</a>
     <a href="SLDefValueStatisticRpt.aspx?Type=SLRptDefValueStatistic" target="_blank">定薪统计报表</a>

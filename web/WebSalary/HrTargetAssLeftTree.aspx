@@ -16,7 +16,7 @@
     <script>document.onclick = function (e) { var n = e.target.closest('label[CID]'); if (n) document.getElementById('txtCategoryID').value = n.getAttribute('CID'); };
       function setRelease(s) { document.getElementById('txtReleaseStatus').value = s; __doPostBack('lbReleaseStatus', ''); }</script>
     <a href="../SysManage/HrAddTargetAllocatedSchema.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('../SysManage/HrTargetAllocatedSchemaModify.aspx?Category_ID=' + document.getElementById('txtCategoryID').value, '_blank')">修改</a>
+    <a href="#" onclick="window.open('../SysManage/HrTargetAllocatedSchemaModify.aspx?Category_ID=' + document.getElementById('txtCategoryID').value, '_blank')">修改</a>
     <a href="#" onclick="setRelease(1)">发布</a>
     <a href="#" onclick="setRelease(0)">取消发布</a>
   </form>

@@ -29,8 +29,8 @@
       function f_checked(name) { var ids = [], boxes = document.getElementsByName(name); for (var i = 0; i < boxes.length; i++) if (boxes[i].checked) ids.push(boxes[i].value); return ids.join(","); }
     </script>
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
-    <a href="#" onclick="open('HrTargetAuthorizationSchema.aspx?EM_ID=' + itemid, 'frmright')">授权方案</a>
-    <a href="#" onclick="open('../SysManage/HrTargetUserAuthorized_Main.aspx?EM_ID=' + itemid, 'frmright')">授权</a>
+    <a href="#" onclick="window.open('HrTargetAuthorizationSchema.aspx?EM_ID=' + itemid, 'frmright')">授权方案</a>
+    <a href="#" onclick="window.open('../SysManage/HrTargetUserAuthorized_Main.aspx?EM_ID=' + itemid, 'frmright')">授权</a>
   </form>
 </body>
 </html>
