@@ -25,7 +25,7 @@
     <input type="hidden" id="hdFormulaOldName" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" Text="保存" OnClientClick="HiddenFormula.value = formula();" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
-    <erp:KDErpButton id="btnRefObject" runat="server" OnClientClick="open('../Attendance/ReferenceObjectAttendance.aspx'); return false;" />
+    <erp:KDErpButton id="btnRefObject" runat="server" OnClientClick="window.open('../Attendance/ReferenceObjectAttendance.aspx'); return false;" />
     <asp:LinkButton id="lbRefObject" runat="server" />
     <input type="hidden" id="hdRefObjReturnValue" runat="server" />
     <% if (Request["type"] == "0" || Request["type"] == "1" || Request["type"] == "2") { %><a href="../Appraisal/ReferenceObjectDefault.aspx?type=<%= Request["type"] %>&amp;BusiType=<%= Request["type"] == "0" ? "ForObject" : "" %>&amp;collectsolutionid=<%= Request["collectsolutionid"] %>" target="_blank">引用考核项目</a><% } %>

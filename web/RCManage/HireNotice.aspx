@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgHireNoticeToOthers" runat="server" OnClientClick="open('HireNoticeToOthers.aspx?ItemsID=' + applicantsID); return false;" /><script type="text/javascript">var applicantsID = '<%= ApplicantsID %>';</script>
+    <erp:KDErpButton id="imgHireNoticeToOthers" runat="server" OnClientClick="window.open('HireNoticeToOthers.aspx?ItemsID=' + applicantsID); return false;" /><script type="text/javascript">var applicantsID = '<%= ApplicantsID %>';</script>
     <erp:KDErpButton id="imgCancel" runat="server" />
     <asp:TextBox id="txtComment" runat="server" />
     <asp:TextBox id="txtSelectedApp" runat="server" />
