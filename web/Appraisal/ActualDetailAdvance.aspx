@@ -14,7 +14,7 @@
     <input type="hidden" id="hdActualPeriod" runat="server" />
     <input type="hidden" id="hdBusi" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="ActualPeriodSelect.aspx" target="_blank">选择业务统计期间</a>
     <a href="BusiTypeSelect.aspx?Permission=actual&amp;examType=<%= Request["ExamType"] %>" target="_blank">选择业务类别</a>
     <script type="text/javascript">

@@ -13,7 +13,7 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="hdValidFrom" runat="server" />
     <input type="hidden" id="hdValidTo" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -18,7 +18,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbDrop" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdErrorMsg" runat="server" />
     <input type="hidden" id="hdSelectedIds" runat="server" />
     <a href="ActualPeriodEdit.aspx?mode=add&amp;examType=<%= ViewState["ExamType"] %>" target="_blank">新增</a>

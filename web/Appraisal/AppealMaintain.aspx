@@ -49,7 +49,7 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtEmpName" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:Panel id="pnlEmp" runat="server" />

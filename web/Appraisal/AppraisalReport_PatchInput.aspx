@@ -12,7 +12,7 @@
     <erp:KDErpButton id="btn_close" runat="server" />
     <asp:Label id="lbError" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtEmployeeName" runat="server" />
     <asp:TextBox id="txtPosition" runat="server" />
     <asp:TextBox id="txtSolution" runat="server" />

@@ -13,7 +13,7 @@
     <erp:KDErpButton id="btnCancel" runat="server" />
     <erp:KDErpButton id="btnCaculate" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdArrayID" runat="server" />
     <input type="hidden" id="hdArrayObjectiveScore" runat="server" />
     <input type="hidden" id="hdArraySurveyScore" runat="server" />

@@ -11,7 +11,7 @@
     <asp:Label id="lbError" runat="server" />
     <input type="hidden" id="itemid" runat="server" />
     <asp:TextBox id="txtTop" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

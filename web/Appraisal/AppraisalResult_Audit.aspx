@@ -11,7 +11,7 @@
     <asp:LinkButton id="lbSure" runat="server" />
     <erp:KDErpButton id="btnSure" runat="server" />
     <erp:KDErpButton id="btnHightLevel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="message" runat="server" />
     <asp:Literal id="title" runat="server" />
   </form>

@@ -12,7 +12,7 @@
     <asp:Label id="lbError" runat="server" />
     <input type="hidden" id="projectId" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtTop" runat="server" />
   </form>
 </body>

@@ -13,7 +13,7 @@
     <asp:TextBox id="txtName" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
     <asp:LinkButton id="lknSave" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtComment" runat="server" />
   </form>

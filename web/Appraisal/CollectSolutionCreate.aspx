@@ -16,7 +16,7 @@
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:RequiredFieldValidator id="rfvName" runat="server" ControlToValidate="txtName" />
     <asp:RequiredFieldValidator id="rfvCompany" runat="server" ControlToValidate="txtCompanyName" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="lblUnitTitle" runat="server" />
     <asp:Panel id="pnlPeriod" runat="server" />
     <asp:TextBox id="txtPeriod" runat="server" />

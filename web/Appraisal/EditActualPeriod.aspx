@@ -15,7 +15,7 @@
     <input type="hidden" id="HiddenNewIds" runat="server" />
     <input type="hidden" id="hdNameIDXml" runat="server" />
     <input type="hidden" id="hdOldPeriodNames" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <kd:KDSpread id="KDSpread1" runat="server" />
   </form>
 </body>

@@ -19,7 +19,7 @@
     <asp:DropDownList id="ddlInterval" runat="server" />
     <input type="hidden" id="hdStartDate" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

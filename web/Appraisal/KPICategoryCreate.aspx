@@ -12,7 +12,7 @@
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtComment" runat="server" />
     <asp:LinkButton id="lknSave" runat="server" />

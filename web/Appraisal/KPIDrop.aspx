@@ -13,7 +13,7 @@
     <asp:Literal id="ltFailureItemInfo" runat="server" />
     <asp:Literal id="ltSuccessItemInfo" runat="server" />
     <input type="hidden" id="hdIDs" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

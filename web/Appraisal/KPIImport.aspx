@@ -12,7 +12,7 @@
     <input type="file" id="uploadFile" runat="server" />
     <erp:KDErpButton id="imgBtn2" runat="server" />
     <erp:KDErpButton id="imgBtnOk" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbRefresh" runat="server" />
     <input type="hidden" id="hdFilePath" runat="server" />
     <erp:KDErpButton id="imgBtnNext" runat="server" />

@@ -11,7 +11,7 @@
     <erp:KDErpButton id="btn_sure_1" runat="server" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtStandard" runat="server" />
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtContent" runat="server" />

@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <input type="hidden" id="msgid" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <uc1:AppraiseProcessFormControl id="appraiseProcessFormControl" runat="server" />
     <a href="ObjectiveAppraisalHelp.aspx?minScore=<%= _miniScore %>&amp;maxScore=<%= _maxScore %>" target="_blank">评分说明</a>
     <a href="AppraiseGuide.aspx?periodId=<%= _period == null ? "" : _period.Id.ToString() %>" target="_blank">评价指南</a>

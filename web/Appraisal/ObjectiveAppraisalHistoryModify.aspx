@@ -11,7 +11,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:Repeater id="dgItemList" runat="server" />
     <table id="remarkTable" runat="server"><tr><td></td></tr></table>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbnRefreshTable" runat="server" />
     <input type="hidden" id="hdSchemeID" runat="server" />
     <input type="hidden" id="hdObjectiveCount" runat="server" />

@@ -28,7 +28,7 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:ListBox id="lbxPerformers" runat="server" />
     <asp:ListBox id="lbxSelectedPerformers" runat="server" />
     <asp:DropDownList id="ddlSolutions" runat="server" />

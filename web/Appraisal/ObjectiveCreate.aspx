@@ -37,7 +37,7 @@
     <input type="hidden" id="hdRefID" runat="server" />
     <input type="hidden" id="hdCategoryId" runat="server" />
     <input type="hidden" id="hdEssentialityId" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="BeCheckerName" runat="server" />
     <asp:Label id="BeCheckerOwnerName" runat="server" />
     <asp:Panel id="pnlUnitSelect" runat="server" />

@@ -35,7 +35,7 @@
     <input type="hidden" id="hdCategoryId" runat="server" />
     <input type="hidden" id="hdFlagValue" runat="server" />
     <input type="hidden" id="hdEssentialityId" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Image id="imgSelectType" runat="server" />
     <asp:Label id="BeCheckerName" runat="server" />
     <asp:Label id="BeCheckerOwnerName" runat="server" />
