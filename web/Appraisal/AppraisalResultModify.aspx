@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btnOK" runat="server" />
+    <erp:KDErpButton id="btnOK" runat="server" OnClientClick="spreadScores();" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <erp:KDErpButton id="btnCaculate" runat="server" />
     <kd:KDSpread id="KDSpread1" runat="server" />
@@ -21,6 +21,17 @@
     <input type="hidden" id="hdArrayToTalEditScore" runat="server" />
     <input type="hidden" id="hdArrayConvertResult" runat="server" />
     <input type="hidden" id="hdGatherIds" runat="server" />
+    <script type="text/javascript">
+      // The scores are edited in the spread's cells; the save hands each row's ID and scores to the hdArray inputs,
+      // comma-separated in row order, as Save splits them.
+      var spread = document.getElementById('KDSpread1');
+      [].forEach.call(spread.querySelectorAll('td[field=ObjectiveScore],td[field=SurveyScore],td[field=TotalScore],td[field=ConvertResult]'), function (td) { td.contentEditable = 'true'; });
+      function spreadScores() {
+        var col = function (f) { return [].map.call(spread.querySelectorAll('td[field=' + f + ']'), function (td) { return td.textContent.replace(/,/g, '').trim(); }).join(','); };
+        hdArrayID.value = col('ID'); hdArrayObjectiveScore.value = col('ObjectiveScore'); hdArraySurveyScore.value = col('SurveyScore');
+        hdArrayTotalScore.value = col('TotalScore'); hdArrayConvertResult.value = col('ConvertResult');
+      }
+    </script>
   </form>
 </body>
 </html>
