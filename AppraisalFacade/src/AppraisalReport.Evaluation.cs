@@ -22,11 +22,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 修改一条历史考核结果（APD_Gather）的目标得分、360 度得分、总分和考核等级。
+        /// 修改一条考核结果（AP_Gather：考核结果修改页由 v_Report_Appraisal 列出的 ID）的目标得分、360 度得分、总分和考核等级。
         /// </summary>
         public static void UpdateHistoryResult(Guid id, decimal objectiveScore, decimal surveyScore, decimal totalScore, string convertResult)
         {
-            DbUtils.RunCommand("UPDATE APD_Gather SET ObjectiveScore = ?, SurveyScore = ?, TotalScore = ?, AppraiseLevel = ? WHERE ID = ?",
+            DbUtils.RunCommand("UPDATE AP_Gather SET ObjectiveScore = ?, SurveyScore = ?, TotalScore = ?, AppraiseLevel = ? WHERE ID = ?",
                 DbUtils.MakeDecimalInParam("ObjectiveScore", objectiveScore),
                 DbUtils.MakeDecimalInParam("SurveyScore", surveyScore),
                 DbUtils.MakeDecimalInParam("TotalScore", totalScore),

@@ -32,12 +32,12 @@
     <script type="text/javascript">
     var chosen = null;
     document.getElementById("myLedger").onclick = function (e) { var t = e.target; while (t && t.tagName != "TR") t = t.parentNode; if (t) chosen = t.cells; };
-    function openChosen(url) { if (chosen) window.open(url.replace(/\{(\d)\}/g, function (m, c) { return chosen[c].innerText; })); }
+    function openChosen(url) { if (chosen) window.open(url.replace(/\{(\d)\}/g, function (m, c) { return chosen[c].textContent; })); }
     </script>
     
     <a href="javascript:openChosen('RefSortSolution.aspx?examType=<%= Request["ExamType"] %>&amp;periodId={3}')">引用排序结果</a>
     <a href="../FormulaManage/FormulaEditFrame.aspx?type=2" target="_blank">等级转换公式</a>
   </form>
-  <form method="post" action="AppraisalReport_BatchPatchInput.aspx" target="_blank"><input type="hidden" name="hdParam" /><input type="submit" value="批量结果修订" onclick="if (chosen) this.form.hdParam.value = chosen[1].innerText;" /></form>
+  <form method="post" action="AppraisalReport_BatchPatchInput.aspx" target="_blank"><input type="hidden" name="hdParam" /><input type="submit" value="批量结果修订" onclick="if (chosen) this.form.hdParam.value = chosen[1].textContent;" /></form>
 </body>
 </html>

@@ -22,12 +22,14 @@
     <input type="hidden" id="hdArrayConvertResult" runat="server" />
     <input type="hidden" id="hdGatherIds" runat="server" />
     <script type="text/javascript">
-      // The scores are edited in the spread's cells; the save hands each row's ID and scores to the hdArray inputs,
+      // The scores are edited in boxes in the spread's cells; the save hands each row's ID and scores to the hdArray inputs,
       // comma-separated in row order, as Save splits them.
       var spread = document.getElementById('KDSpread1');
-      [].forEach.call(spread.querySelectorAll('td[field=ObjectiveScore],td[field=SurveyScore],td[field=TotalScore],td[field=ConvertResult]'), function (td) { td.contentEditable = 'true'; });
+      [].forEach.call(spread.querySelectorAll('td[field=ObjectiveScore],td[field=SurveyScore],td[field=TotalScore],td[field=ConvertResult]'), function (td) {
+        var box = document.createElement('input'); box.value = td.textContent; box.size = 8; td.textContent = ''; td.appendChild(box);
+      });
       function spreadScores() {
-        var col = function (f) { return [].map.call(spread.querySelectorAll('td[field=' + f + ']'), function (td) { return td.textContent.replace(/,/g, '').trim(); }).join(','); };
+        var col = function (f) { return [].map.call(spread.querySelectorAll('td[field=' + f + ']'), function (td) { return (td.firstChild && td.firstChild.value !== undefined ? td.firstChild.value : td.textContent).replace(/,/g, '').trim(); }).join(','); };
         hdArrayID.value = col('ID'); hdArrayObjectiveScore.value = col('ObjectiveScore'); hdArraySurveyScore.value = col('SurveyScore');
         hdArrayTotalScore.value = col('TotalScore'); hdArrayConvertResult.value = col('ConvertResult');
       }

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>CollectSolutionCreate</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -13,6 +14,11 @@
     <asp:TextBox id="txtComment" runat="server" />
     <asp:TextBox id="txtCompanyName" runat="server" />
     <input type="hidden" id="company_id" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a>
+    <script type="text/javascript">
+      // 组织单元树交回所选节点 "名称~ID~代码~类别"：所属组织单元的名称与 ID
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("company_id").value = n[1]; document.getElementById("txtCompanyName").value = n[0]; }
+    </script>
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:RequiredFieldValidator id="rfvName" runat="server" ControlToValidate="txtName" />
     <asp:RequiredFieldValidator id="rfvCompany" runat="server" ControlToValidate="txtCompanyName" />
@@ -20,11 +26,13 @@
     <asp:Label id="lblUnitTitle" runat="server" />
     <asp:Panel id="pnlPeriod" runat="server" />
     <asp:TextBox id="txtPeriod" runat="server" />
-    <input type="hidden" id="hdPeriodEndDate" runat="server" />
     <input type="hidden" id="hdPeriodStartDate" runat="server" />
+    <kdweb:DatePicker id="dpPeriodStartDate" for="hdPeriodStartDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdPeriodEndDate" runat="server" />
+    <kdweb:DatePicker id="dpPeriodEndDate" for="hdPeriodEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdPeriodId" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" Text="确定" OnClientClick="__doPostBack('lbSure', ''); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" Text="取消" OnClientClick="window.close(); return false;" />
   </form>
 </body>
 </html>

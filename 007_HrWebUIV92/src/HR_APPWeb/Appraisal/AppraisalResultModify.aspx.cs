@@ -232,7 +232,7 @@ namespace HR_APPWeb.Appraisal
         
 		private void btnOk_Click(object sender, System.EventArgs e)
 		{
-            System.Web.Util.Transactions.InvokeTransacted(new System.Web.Util.TransactedCallback(this.Save), System.EnterpriseServices.TransactionOption.Required);
+            Transactions.InvokeTransacted(new System.Web.Util.TransactedCallback(this.Save), System.EnterpriseServices.TransactionOption.Required);
             ltscript.Text = "pageReturnValue=true;window.close();"; 
 		}
 

@@ -267,7 +267,7 @@ namespace HR_APPWeb.Appraisal
                             hdSchemeID.Value = request;
                             txtSchemeName.Text = Server.UrlDecode(Request["SchemeName"]);
                             //调用处理事务
-                            System.Web.Util.Transactions.InvokeTransacted(new System.Web.Util.TransactedCallback(DoRefreshTable), System.EnterpriseServices.TransactionOption.Required);
+                            Transactions.InvokeTransacted(new System.Web.Util.TransactedCallback(DoRefreshTable), System.EnterpriseServices.TransactionOption.Required);
 
                         }
                         else
@@ -464,7 +464,7 @@ namespace HR_APPWeb.Appraisal
             ViewState["IsSchemeChanged"] = "true";
 
             //调用处理事务
-            System.Web.Util.Transactions.InvokeTransacted(new System.Web.Util.TransactedCallback(DoRefreshTable), System.EnterpriseServices.TransactionOption.Required);
+            Transactions.InvokeTransacted(new System.Web.Util.TransactedCallback(DoRefreshTable), System.EnterpriseServices.TransactionOption.Required);
 
             ViewState["IsSchemeChanged"] = "false";
         }
