@@ -12,7 +12,7 @@
     <erp:KDErpButton id="btn_new" runat="server" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
     <asp:LinkButton id="lbNew" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdGatherPeriodId" runat="server" />
   </form>
 </body>

@@ -7,7 +7,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbnSave" runat="server" />
     <asp:TextBox id="txtBaseFuction" runat="server" />
     <asp:Label id="lblUpdateDate" runat="server" />

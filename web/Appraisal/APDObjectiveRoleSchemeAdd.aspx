@@ -13,7 +13,7 @@
     <asp:TextBox id="txtCode" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtCount" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="schemeID" runat="server" />
   </form>
 </body>

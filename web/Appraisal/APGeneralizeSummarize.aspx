@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <kd:KDSpread id="KDSpread1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:TextBox id="txtSummarize" runat="server" />
     <asp:Label id="labUpdateDate" runat="server" />

@@ -10,7 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdSelfName" runat="server" />
     <input type="hidden" id="hdSelfUnitId" runat="server" />
     <input type="hidden" id="hdSelfUnitName" runat="server" />

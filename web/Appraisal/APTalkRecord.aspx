@@ -7,7 +7,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <table id="tbTalkRecord" runat="server"><tr><td></td></tr></table>
     <input type="hidden" id="hdSelfSign" runat="server" />
     <input type="hidden" id="hdSeniorSign" runat="server" />

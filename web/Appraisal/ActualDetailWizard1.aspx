@@ -14,7 +14,7 @@
     <erp:KDErpButton id="ImageNext" runat="server" />
     <span id="message" runat="server"></span>
     <input type="hidden" id="examType" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <kd:KDSpread id="KDSpread1" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <input type="hidden" id="hdProcessDefXml" runat="server" />
     <input type="hidden" id="hdRelationId" runat="server" />
     <asp:LinkButton id="lbnSave" runat="server" />

@@ -28,7 +28,7 @@
     <erp:KDDropDownList id="kddlInterview" runat="server" />
     <asp:LinkButton id="lbnSelectPeriods" runat="server" />
     <input type="hidden" id="hdSchemeId" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a>
     <script type="text/javascript">
       // 组织单元树交回所选节点 "名称~ID~代码~类别"

@@ -16,7 +16,7 @@
     <asp:LinkButton id="lbInsertFormula" runat="server" />
     <asp:LinkButton id="lbDeleteFormula" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="../Public/ReportFilter.aspx?Type=AppraisalReport&amp;path=<%= Server.UrlEncode("../Appraisal/AppraisalReport.aspx?status=" + Request["status"] + "&ExamType=" + Request["ExamType"]) %>">过滤</a>
     <a href="AppraisalReport_Statistics.aspx?advance=<%= Request["ExamType"] == "1" ? "menuOrgUnit" : "menuPersonal" %>" target="_blank">统计</a>
     <a href="AppraisalReport_Search.aspx" target="_blank">查询</a>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="BatchModifyAppraisalResult" runat="server">
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <kd:KDSpread id="KDSpread1" runat="server" />
   </form>
 </body>

@@ -60,7 +60,7 @@
     <erp:KDTabStrip id="KDTabStrip1" runat="server">
       <ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab />
     </erp:KDTabStrip>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=5&amp;sequence=-1" target="frmTab">间接上级</a>
     <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=1&amp;sequence=-1" target="frmTab">直接上级</a>
     <a href="AppraisalResult_HistoryQuestionary_Detail.aspx?EmployeeId=<%= Request["EmployeeId"] %>&amp;periodId=<%= Request["PeriodId"] %>&amp;surveytype=7&amp;sequence=-1" target="frmTab">部门负责人</a>

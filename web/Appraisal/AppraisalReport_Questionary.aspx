@@ -57,7 +57,7 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDTabStrip id="KDTabStrip1" runat="server">
       <ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab /><ie:TabSeparator /><ie:Tab />
     </erp:KDTabStrip>

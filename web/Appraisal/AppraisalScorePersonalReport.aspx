@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="../Public/ReportFilter.aspx?Type=AppraisalScorePersonalReport&amp;path=../Appraisal/AppraisalScorePersonalReport.aspx">过滤</a>
   </form>
 </body>

@@ -27,7 +27,7 @@
     <input type="file" id="UploadedFile" runat="server" />
     <asp:Panel id="container" runat="server" />
     <asp:TextBox id="txtSummarize" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDTabStrip id="KDTabStrip1" runat="server" />
     <asp:Label id="labPerformer" runat="server" />
     <asp:Label id="labOrgUnit" runat="server" />

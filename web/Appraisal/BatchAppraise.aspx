@@ -16,7 +16,7 @@
     <input type="hidden" id="empId" runat="server" />
     <input type="hidden" id="hdAppraiseLevelInputMode" runat="server" />
     <input type="hidden" id="hdIsDeal" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <iframe name="frmBatch" src="BatchAppraiseIFrame.aspx?periodid=<%= Request["PeriodId"] %>&amp;nodedefineid=<%= definedId %>&amp;allowremark=<%= IsAllowRemark %>&amp;Issetlevelman=<%= IsSetLevelMan %>&amp;examType=<%= period == null ? "" : ((int)period.Solution.ExamType).ToString() %>&amp;msgid=<%= Request["msgid"] %>&amp;ReadOnly=<%= hdIsDeal.Value %>"></iframe>
     <a href="TotalScoreList.aspx?periodid=<%= period == null ? "" : period.Id.ToString() %>&amp;nodedefineid=<%= definedId %>&amp;actorid=<%= Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee.ID %>&amp;msgid=<%= Request["msgid"] %>&amp;ExamType=<%= period == null ? "" : ((int)period.Solution.ExamType).ToString() %>" target="_blank">总分排序</a>
     <a href="BatchAppraisalHelp.aspx?ExamType=<%= period == null ? "" : ((int)period.Solution.ExamType).ToString() %>" target="_blank">评分说明</a>

@@ -10,8 +10,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
-    <asp:Literal id="ltscriptReturnValue" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript"><asp:Literal id="ltscriptReturnValue" runat="server" /></script>
     <asp:TextBox id="txtCustomerSearch" runat="server" />
     <input type="hidden" id="hdUpHeight" runat="server" />
     <kd:KDGrid id="dgPerformerList" runat="server" AutoGenerateColumns="false">

@@ -50,7 +50,7 @@
     <asp:LinkButton id="lbAddEmployee" runat="server" />
     <asp:LinkButton id="lbDropEmployee" runat="server" />
     <asp:LinkButton id="lbAddUnit" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtPeriod" runat="server" />
     <input type="hidden" id="hdPeriodEndDate" runat="server" />
     <input type="hidden" id="hdPeriodStartDate" runat="server" />

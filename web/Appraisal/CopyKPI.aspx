@@ -9,12 +9,12 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
     <erp:KDErpButton id="btn_sure" runat="server" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <input type="hidden" id="periodID" runat="server" />
     <input type="hidden" id="FromGroupID" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -27,7 +27,7 @@
     <input type="hidden" id="hdValidFrom" runat="server" />
     <input type="hidden" id="hdValidTo" runat="server" />
     <asp:LinkButton id="lbRedirect" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
     <erp:KDErpButton id="imgBtn2" runat="server" />
     <asp:TextBox id="txtSheetName" runat="server" />
     <erp:KDErpButton id="imgBtnOk" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="file" id="uploadFile" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
     <asp:DropDownList id="ddlSheetName" runat="server" />

@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Table id="tbInfo" runat="server" />
     <asp:Panel id="EditInfo" runat="server" />
     <erp:KDTabStrip id="KDTabStrip1" runat="server" />

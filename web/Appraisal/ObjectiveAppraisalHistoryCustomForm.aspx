@@ -17,7 +17,7 @@
     <erp:KDContainer id="KDContainerAppraiseSummary" runat="server" />
     <erp:KDContainer id="KDContainerAppraiseLevel" runat="server" />
     <erp:KDContainer id="KDContainerAppraiseRemark" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Table id="tbInfo" runat="server" />
     <asp:Panel id="EditInfo" runat="server" />
     <erp:KDTabStrip id="KDTabStrip1" runat="server" />

@@ -24,7 +24,7 @@
     <asp:Label id="lbDepartment" runat="server" />
     <asp:Label id="lbName" runat="server" />
     <table id="remarkTable" runat="server"><tr><td></td></tr></table>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="labAppraiseLevel" runat="server" />
   </form>
 </body>

@@ -19,7 +19,7 @@
     <asp:TextBox id="txtSolution" runat="server" />
     <asp:TextBox id="txtPeriod" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <input type="hidden" id="hdIsSelf" runat="server" />
     <input type="hidden" id="hdSpreadHiddenCol" runat="server" />
   </form>

@@ -29,7 +29,7 @@
     <asp:RadioButtonList id="rblAppraisal" runat="server" />
     <asp:LinkButton id="lbPrior" runat="server" />
     <asp:LinkButton id="lbNext" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <hrp:HRPrint id="myLedger" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="../Public/ReportFilter.aspx?Type=AppraisalResultOrgUnitReport&amp;path=<%= Server.UrlEncode("../Appraisal/appraisalresultorgunitreport.aspx?status=" + Request["status"] + "&ExamType=" + Request["ExamType"]) %>">过滤</a>
     <a href="AppraisalResultOrgUnitReport_Static.aspx?parent=appraisal" target="_blank">统计</a>
     <a href="javascript:openChosen('ObjectiveAppraisalHistoryModify.aspx?ExamType=1&amp;performerId={2}&amp;periodId={3}')">录入结果</a>
