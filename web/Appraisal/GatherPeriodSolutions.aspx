@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:BoundColumn DataField="PeriodName" />
+        <asp:TemplateColumn><ItemTemplate><input type="radio" name="rdSolution" onclick="f_setSolution('<%# Eval("SolutionID") %>', '<%# Eval("PeriodID") %>', '<%# Eval("Category") %>')" /> <%# Eval("PeriodName") %></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn><ItemTemplate><%# Eval("ValidFrom", "{0:yyyy-MM-dd}") %> - <%# Eval("ValidTo", "{0:yyyy-MM-dd}") %></ItemTemplate></asp:TemplateColumn>
         <asp:BoundColumn DataField="SolutionName" />
         <asp:BoundColumn DataField="UnitName" />
@@ -26,7 +26,20 @@
     <input type="hidden" id="hdCategory" runat="server" />
     <input type="hidden" id="hdValidFrom" runat="server" />
     <input type="hidden" id="hdValidTo" runat="server" />
-    <asp:LinkButton id="lbRedirect" runat="server" />
+    <iframe id="frmGatherPeriods" name="frmGatherPeriods" src="../Workflow/ChooseGatherPeriods.aspx" onload="f_watchPeriods(this)"></iframe>
+    <asp:LinkButton id="lbRedirect" runat="server" Text="一键对应" />
+    <script type="text/javascript">
+      // 一键对应：所选方案（本页的行：方案 ID、其考核周期 ID、方案类别）对应到下方所点的考核周期（汇总周期选择页的行带
+      // itemid 即周期 ID、name、startdate、enddate），交给 lbRedirect 读的隐藏域。
+      function set(id, v) { document.getElementById(id).value = v; }
+      function f_setSolution(solutionId, periodId, category) { set('hdSolutionID', solutionId); set('hdOldPeriodID', periodId); set('hdCategory', category); }
+      function f_watchPeriods(frame) {
+        frame.contentWindow.document.addEventListener('click', function (e) {
+          var r = e.target.closest('tr[itemid]');
+          if (r) { set('hdNewGatherPeriodID', r.getAttribute('itemid')); set('hdNewGatherPeriodName', r.getAttribute('name')); set('hdValidFrom', r.getAttribute('startdate')); set('hdValidTo', r.getAttribute('enddate')); }
+        });
+      }
+    </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
