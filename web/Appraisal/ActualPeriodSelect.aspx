@@ -9,8 +9,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (row) { opener.document.getElementById('hdActualPeriod').value = row.getAttribute('itemid'); opener.document.getElementById('txtActualPeriod').value = row.cells[1].textContent.trim(); close(); } return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Name" />
@@ -18,6 +18,11 @@
         <asp:BoundColumn DataField="ValidTo" DataFormatString="{0:yyyy-MM-dd}" />
       </Columns>
     </kd:KDGrid>
+    <script type="text/javascript">
+      // 所点的期间行（KDGrid 的行带 itemid 即期间 ID，第二格为期间名称），确定交回打开本页的业务数据高级页面的 hdActualPeriod、txtActualPeriod
+      var row = null;
+      document.onclick = function (e) { var r = e.target.closest("tr[itemid]"); if (r) row = r; };
+    </script>
   </form>
 </body>
 </html>

@@ -5,11 +5,12 @@
 <head>
   <meta charset="utf-8" />
   <title>ObjectiveCreate</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <asp:TextBox id="txtCategory" runat="server" />
     <asp:DropDownList id="ddlPeriod" runat="server" />
     <asp:DropDownList id="ddlSolution" runat="server" />
@@ -29,9 +30,16 @@
     <asp:TextBox id="txtRemark" runat="server" />
     <input type="hidden" id="hdCreateID" runat="server" />
     <input type="hidden" id="hdDate" runat="server" />
+    <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <input type="hidden" id="hdDate1" runat="server" />
+    <kdweb:DatePicker id="dpDate1" for="hdDate1"></kdweb:DatePicker>
     <input type="hidden" id="hdCanSendDown" runat="server" />
     <input type="hidden" id="hdSendDown" runat="server" />
+    <label id="lblSendDown"><input type="checkbox" id="cbxSendDown" onclick="document.getElementById('hdSendDown').value = this.checked ? 'true' : 'false';" />下达</label>
+    <script type="text/javascript">
+      // 能下达时（代码不把 hdCanSendDown 置为 false）勾选“下达”即在 hdSendDown 置 true，保存时目标随即下达
+      if (document.getElementById('hdCanSendDown').value == 'false') document.getElementById('lblSendDown').style.display = 'none';
+    </script>
     <input type="hidden" id="hdIsSubmit" runat="server" />
     <input type="hidden" id="hdFlagValue" runat="server" />
     <input type="hidden" id="hdRefID" runat="server" />

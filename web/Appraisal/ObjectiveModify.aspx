@@ -5,11 +5,12 @@
 <head>
   <meta charset="utf-8" />
   <title>ObjectiveModify</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbSure', ''); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <asp:TextBox id="txtCategory" runat="server" />
     <asp:DropDownList id="ddlPeriod" runat="server" />
     <asp:DropDownList id="ddlSolution" runat="server" />
@@ -28,7 +29,9 @@
     <asp:TextBox id="txtRemark" runat="server" />
     <input type="hidden" id="hdCreateID" runat="server" />
     <input type="hidden" id="hdDate" runat="server" />
+    <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <input type="hidden" id="hdDate1" runat="server" />
+    <kdweb:DatePicker id="dpDate1" for="hdDate1"></kdweb:DatePicker>
     <input type="hidden" id="hdSendDown" runat="server" />
     <input type="hidden" id="hdIsSelf" runat="server" />
     <input type="hidden" id="hdRefID" runat="server" />
