@@ -9,8 +9,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (row) { opener.document.getElementById('hdActualPeriod').value = row.getAttribute('itemid'); opener.document.getElementById('txtActualPeriod').value = row.cells[1].textContent.trim(); close(); } return false;" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (row) { opener.document.getElementById('hdActualPeriod').value = row.getAttribute('itemid'); opener.document.getElementById('txtActualPeriod').value = row.cells[1].textContent.trim(); window.close(); } return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Name" />

@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (row) { opener.document.getElementById('hdPeriodId').value = row.getAttribute('itemid'); opener.document.getElementById('txtPeriod').value = row.getAttribute('name'); close(); } return false;" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (row) { opener.document.getElementById('hdPeriodId').value = row.getAttribute('itemid'); opener.document.getElementById('txtPeriod').value = row.getAttribute('name'); window.close(); } return false;" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="SolutionName" />
@@ -18,7 +18,7 @@
         <asp:BoundColumn DataField="PeriodTo" DataFormatString="{0:yyyy-MM-dd}" />
       </Columns>
     </kd:KDGrid>
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <asp:CheckBox id="cbxIsShowExaminingPeriod" runat="server" AutoPostBack="true" />
     <script type="text/javascript">
       // 所点的周期行（KDGrid 的行带 itemid 即 PeriodID、name 即 PeriodName），确定交回打开本页的高级页面的 hdPeriodId、txtPeriod

@@ -16,8 +16,8 @@
         <asp:BoundColumn DataField="FRemark" />
       </Columns>
     </kd:KDGrid>
-    <erp:KDErpButton id="btnSure" runat="server" OnClientClick="if (row) { opener.f_setFormScheme(row.getAttribute('itemid'), row.getAttribute('name')); close(); } return false;" />
-    <erp:KDErpButton id="btnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btnSure" runat="server" OnClientClick="if (row) { opener.f_setFormScheme(row.getAttribute('itemid'), row.getAttribute('name')); window.close(); } return false;" />
+    <erp:KDErpButton id="btnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 所点的方案行（KDGrid 的行带 itemid 与 name）
       var row = null;

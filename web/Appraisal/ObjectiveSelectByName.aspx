@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <kd:KDSpread id="KDSpread1" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="f_return(); return false;" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <asp:Literal id="ltscript" runat="server" />
     <script type="text/javascript">
       // 选择格（IsChecked）为勾选框；确定把所勾的第一个目标的内容交回打开本页的新建/修改目标页的目标内容（列表不带目标 ID，故不作引用）

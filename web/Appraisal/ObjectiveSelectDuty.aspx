@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="f_return(true); return false;" />
     <erp:KDErpButton id="imgBtnSure1" runat="server" OnClientClick="f_return(false); return false;" />
-    <erp:KDErpButton id="imgBtnClose" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnClose" runat="server" OnClientClick="window.close(); return false;" />
     <asp:HyperLink id="hplSubject" runat="server" />
     <asp:HyperLink id="hplReceiveTime" runat="server" />
     <asp:HyperLink id="Hyperlink1" runat="server" />

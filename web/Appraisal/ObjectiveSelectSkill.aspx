@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnRef" runat="server" OnClientClick="f_return(true); return false;" />
     <erp:KDErpButton id="imgBtnCopy" runat="server" OnClientClick="f_return(false); return false;" />
-    <erp:KDErpButton id="imgBtnClose" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnClose" runat="server" OnClientClick="window.close(); return false;" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="CategoryName" />

@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <kd:KDTreeView id="KDTreeView1" runat="server" />
     <erp:KDErpButton id="btnOk" runat="server" OnClientClick="f_ok(); return false;" />
-    <erp:KDErpButton id="btnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 勾选的评价关系（节点 ID 为关系序号）交回打开本页的高级页面：hdRole 序号、txtRole 名称，逗号分隔（推断）
       function f_ok() {
