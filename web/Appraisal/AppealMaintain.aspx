@@ -9,11 +9,11 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <erp:KDErpButton id="imgBtnSave" runat="server" />
-    <erp:KDErpButton id="btnResubmit" runat="server" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
+    <erp:KDErpButton id="imgBtnSave" runat="server" OnClientClick="f_save('0'); return false;" />
+    <erp:KDErpButton id="btnResubmit" runat="server" OnClientClick="f_save('1'); return false;" />
     <erp:KDErpButton id="btnTerminate" runat="server" />
-    <erp:KDErpButton id="imgBtnSaveAndSubmit" runat="server" />
+    <erp:KDErpButton id="imgBtnSaveAndSubmit" runat="server" OnClientClick="__doPostBack('lbSaveAndSubmit', ''); return false;" />
     <kd:KDGrid id="dgObjectiveList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:TemplateColumn />
@@ -49,7 +49,11 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript">
+      // 保存（hdIsReSubmit 为 0）与重新提交（为 1）都经 lbSave 保存申诉；重新提交保存后由 f_resubmit 再把申诉提交到流程（lbSaveAndSubmit）
+      function f_save(isReSubmit) { document.getElementById('hdIsReSubmit').value = isReSubmit; __doPostBack('lbSave', ''); }
+      function f_resubmit() { __doPostBack('lbSaveAndSubmit', ''); }
+    </script>
     <asp:TextBox id="txtEmpName" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:Panel id="pnlEmp" runat="server" />
@@ -66,6 +70,7 @@
     <input type="hidden" id="hdIsReSubmit" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:LinkButton id="lbSaveAndSubmit" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -35,6 +35,10 @@
       </Columns>
     </kd:KDGrid>
     <uc1:framebase id="MyBanner1" runat="server" />
+    <script type="text/javascript">
+      // 代码的“评价”链接（ShowUrl）：打开该评价的问卷页
+      function f_ShowDialog(url, status, empCheckMainId) { window.open(url); }
+    </script>
     <erp:KDErpButton id="btnAddSurveyType" runat="server" />
     <erp:KDErpButton id="btnDeleteSurveyType" runat="server" />
     <asp:DropDownList id="ddlSurvey" runat="server" />

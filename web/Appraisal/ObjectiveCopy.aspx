@@ -30,6 +30,16 @@
     </kd:KDGrid>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:ListBox id="lbxPerformers" runat="server" />
+    <script type="text/javascript">
+      // 确定前提示：所复制的目标中引用了计算公式的（行的 FormulaName），问是否照复制（推断的提示文字）
+      function alertFormula() {
+        var names = [].filter.call(document.querySelectorAll('#dgItemList tr[FormulaName]'), function (r) { return r.getAttribute('FormulaName') != ''; })
+          .map(function (r) { return r.getAttribute('FormulaName'); });
+        return names.length == 0 || confirm('所选目标引用了计算公式（' + names.join('，') + '），确定复制吗？');
+      }
+      // 待选的考核对象：所选的项由 imgBtnRight 移入右侧，选择本身无需另做什么
+      function selectPerformer() { }
+    </script>
     <asp:ListBox id="lbxSelectedPerformers" runat="server" />
     <asp:DropDownList id="ddlSolutions" runat="server" />
     <asp:DropDownList id="ddlPeriods" runat="server" />
