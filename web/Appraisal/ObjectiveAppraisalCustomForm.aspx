@@ -9,6 +9,12 @@
 </head>
 <body>
   <form id="Form1" runat="server">
+    <script type="text/javascript">
+      // 评语框的 onkeydown：不许输入 Shift+220（“|”，表单数据的分隔符）
+      function f_disableShift220() { var e = window.event; if (e && e.shiftKey && e.keyCode == 220) { e.preventDefault(); return false; } return true; }
+      // 总结/评语标题行的箭头：收起或展开其下的评语行
+      function f_rowimgclick(img) { [].slice.call(img.closest('table').rows, 1).forEach(function (r) { r.style.display = r.style.display == 'none' ? '' : 'none'; }); return false; }
+    </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Table id="tbInfo" runat="server" />
     <asp:Panel id="EditInfo" runat="server" />

@@ -9,6 +9,10 @@
 </head>
 <body>
   <form id="Form1" runat="server">
+    <script type="text/javascript">
+      // 评语框的 onkeydown：不许输入 Shift+220（“|”，表单数据的分隔符）
+      function f_disableShift220() { var e = window.event; if (e && e.shiftKey && e.keyCode == 220) { e.preventDefault(); return false; } return true; }
+    </script>
     <asp:Table id="tbInfo" runat="server" />
     <asp:Panel id="EditInfo" runat="server" />
     <erp:KDTabStrip id="KDTabStrip1" runat="server" />

@@ -9,6 +9,10 @@
 </head>
 <body>
   <form id="Form1" runat="server">
+    <script type="text/javascript">
+      // 评语框的 onkeydown：不许输入 Shift+220（“|”，表单数据的分隔符）
+      function f_disableShift220() { var e = window.event; if (e && e.shiftKey && e.keyCode == 220) { e.preventDefault(); return false; } return true; }
+    </script>
     <kd:KDSpread id="KDSpread1" runat="server" />
     <erp:KDContainer id="KDContainerEmpInfo" runat="server" />
     <erp:KDContainer id="KDContainerBaseResponsibility" runat="server" />
