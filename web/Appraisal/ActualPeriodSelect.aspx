@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (row) { opener.document.getElementById('hdActualPeriod').value = row.getAttribute('itemid'); opener.document.getElementById('txtActualPeriod').value = row.cells[1].textContent.trim(); window.close(); } return false;" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (row) { opener.f_setActualPeriod(row.getAttribute('itemid'), row.cells[1].textContent.trim()); window.close(); } return false;" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
@@ -19,7 +19,7 @@
       </Columns>
     </kd:KDGrid>
     <script type="text/javascript">
-      // 所点的期间行（KDGrid 的行带 itemid 即期间 ID，第二格为期间名称），确定交回打开本页的业务数据高级页面的 hdActualPeriod、txtActualPeriod
+      // 所点的期间行（KDGrid 的行带 itemid 即期间 ID，第二格为期间名称），确定交给打开本页的页面的 f_setActualPeriod
       var row = null;
       document.onclick = function (e) { var r = e.target.closest("tr[itemid]"); if (r) row = r; };
     </script>
