@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <hrp:HRPrint id="myLedger" runat="server" />
     <input type="hidden" id="hdSelected" runat="server" />
-    <asp:LinkButton id="lbDelete" runat="server" />
+    <asp:LinkButton id="lbDelete" runat="server" Text="删除" OnClientClick="if (!chosen) return false; document.getElementById('hdSelected').value = chosen[1].textContent;" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <a href="ActualDetailAdd1.aspx?examType=<%= ViewState["ExamType"] %>" target="_blank">新增</a>
     <a href="ActualDetailWizard1.aspx?examType=<%= ViewState["ExamType"] %>" target="_blank">引入</a>
@@ -19,7 +19,7 @@
     <script type="text/javascript">
     var chosen = null;
     document.getElementById("myLedger").onclick = function (e) { var t = e.target; while (t && t.tagName != "TR") t = t.parentNode; if (t) chosen = t.cells; };
-    function openChosen(url) { if (chosen) window.open(url.replace(/\{(\d)\}/g, function (m, c) { return chosen[c].innerText; })); }
+    function openChosen(url) { if (chosen) window.open(url.replace(/\{(\d)\}/g, function (m, c) { return chosen[c].textContent; })); }
     </script>
   </form>
 </body>

@@ -12,17 +12,17 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkFile" value="<%# Eval("FID") %>" /></ItemTemplate></asp:TemplateColumn>
+        <asp:BoundColumn DataField="FFileName" />
+        <asp:TemplateColumn><ItemTemplate><%# Convert.ToInt32(Eval("FFileSize")) / 1024 %></ItemTemplate></asp:TemplateColumn>
+        <asp:BoundColumn DataField="FUploadDate" />
       </Columns>
     </kd:KDGrid>
     <asp:Label id="lblStatus" runat="server" />
     <input type="hidden" id="selectedids" runat="server" />
     <input type="hidden" id="guideData" runat="server" />
     <asp:LinkButton id="lbnUpload" runat="server" />
-    <asp:LinkButton id="lbnDelete" runat="server" />
+    <asp:LinkButton id="lbnDelete" runat="server" Text="删除" OnClientClick="document.getElementById('selectedids').value = [].map.call(document.querySelectorAll('input[name=chkFile]:checked'), function (c) { return c.value; }).join(','); return document.getElementById('selectedids').value != '';" />
     <asp:LinkButton id="lbnSave" runat="server" />
     <input type="file" id="UploadedFile" runat="server" />
     <asp:Panel id="container" runat="server" />

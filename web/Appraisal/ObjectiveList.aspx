@@ -11,17 +11,24 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:DropDownList id="ddlObjectiveStatus" runat="server" />
-    <asp:LinkButton id="lbCancel" runat="server" />
+    <asp:LinkButton id="lbCancel" runat="server" Text="取消下达" OnClientClick="f_selectObjectives(false);" />
     <asp:DropDownList id="ddlAppraisalPeriod" runat="server" />
-    <asp:LinkButton id="lbPutIn" runat="server" />
-    <asp:LinkButton id="lbnAllPutIn" runat="server" />
+    <asp:LinkButton id="lbPutIn" runat="server" Text="下达" OnClientClick="f_selectObjectives(false);" />
+    <asp:LinkButton id="lbnAllPutIn" runat="server" Text="全部下达" OnClientClick="f_selectObjectives(true);" />
     <asp:LinkButton id="lbStart" runat="server" />
     <asp:LinkButton id="lbFresh" runat="server" />
     <input type="hidden" id="hdSelectedObjectiveID" runat="server" />
+    <script type="text/javascript">
+      // 下达、取消下达：勾选的目标 ID 以逗号分隔放入 hdSelectedObjectiveID；全部下达：列表的全部目标
+      function f_selectObjectives(all) {
+        document.getElementById('hdSelectedObjectiveID').value = [].filter.call(document.querySelectorAll('input[name=chkObjective]'), function (c) { return all || c.checked; })
+          .map(function (c) { return c.value; }).join(',');
+      }
+    </script>
     <input type="hidden" id="currentEmployeeId" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn><ItemTemplate><asp:Image id="img" runat="server" /><asp:HyperLink id="hplLevel" runat="server" Text='<%# Eval("level") %>' Visible="false" />
+        <asp:TemplateColumn><ItemTemplate><input type="checkbox" name="chkObjective" value="<%# Eval("ID") %>" /><asp:Image id="img" runat="server" /><asp:HyperLink id="hplLevel" runat="server" Text='<%# Eval("level") %>' Visible="false" />
           <a href="ObjectiveView.aspx?id=<%# Eval("ID") %>" target="_blank">查看</a>
           <a href="ObjectiveModify.aspx?id=<%# Eval("ID") %>" target="_blank">修改</a>
           <a href="ObjectiveDrop.aspx?DeleteItemsID=<%# Eval("ID") %>&amp;PerformerID=<%# Eval("PerformerID") %>&amp;PeriodID=<%# Eval("periodid") %>" target="_blank">删除</a>
