@@ -14,7 +14,7 @@
     <input type="hidden" id="hdFormulaId" runat="server" />
     <input type="hidden" id="hdPeriodId" runat="server" />
     <asp:LinkButton id="lbInsertFormula" runat="server" />
-    <asp:LinkButton id="lbDeleteFormula" runat="server" />
+    <asp:LinkButton id="lbDeleteFormula" runat="server" Text="删除等级转换公式" OnClientClick="if (!chosen) return false; document.getElementById('hdPeriodId').value = chosen[3].textContent;" />
     <asp:LinkButton id="lbRefresh" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="../Public/ReportFilter.aspx?Type=AppraisalReport&amp;path=<%= Server.UrlEncode("../Appraisal/AppraisalReport.aspx?status=" + Request["status"] + "&ExamType=" + Request["ExamType"]) %>">过滤</a>
@@ -32,11 +32,14 @@
     <script type="text/javascript">
     var chosen = null;
     document.getElementById("myLedger").onclick = function (e) { var t = e.target; while (t && t.tagName != "TR") t = t.parentNode; if (t) chosen = t.cells; };
+    // 所选行的考核周期用公式列表所选的等级转换公式（lbInsertFormula 读 hdFormulaId、hdPeriodId）
+    function setFormula(id, name) { if (!chosen || !id) return; document.getElementById('hdFormulaId').value = id; document.getElementById('hdPeriodId').value = chosen[3].textContent; setTimeout(function () { __doPostBack('lbInsertFormula', ''); }, 0); }
     function openChosen(url) { if (chosen) window.open(url.replace(/\{(\d)\}/g, function (m, c) { return chosen[c].textContent; })); }
     </script>
     
     <a href="javascript:openChosen('RefSortSolution.aspx?examType=<%= Request["ExamType"] %>&amp;periodId={3}')">引用排序结果</a>
     <a href="../FormulaManage/FormulaEditFrame.aspx?type=2" target="_blank">等级转换公式</a>
+    <a href="../FormulaManage/FormulaList.aspx?type=2" target="_blank">选用等级转换公式</a>
   </form>
   <form method="post" action="AppraisalReport_BatchPatchInput.aspx" target="_blank"><input type="hidden" name="hdParam" /><input type="submit" value="批量结果修订" onclick="if (chosen) this.form.hdParam.value = chosen[1].textContent;" /></form>
 </body>

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>AppraisalReport_PatchInput</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -27,6 +28,7 @@
     <asp:TextBox id="txtConvertResult" runat="server" />
     <asp:TextBox id="txtEditor" runat="server" />
     <input type="hidden" id="hdEditDate" runat="server" />
+    <kdweb:DatePicker id="dpEditDate" for="hdEditDate"></kdweb:DatePicker>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtTo" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtTo" />
     <asp:RangeValidator id="valueRangeValidator1" runat="server" ControlToValidate="txtRange" MinimumValue="0" MaximumValue="999999999" Type="Double" />
