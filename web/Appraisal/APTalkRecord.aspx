@@ -18,7 +18,14 @@
     <input type="hidden" id="hdEmployeeCode" runat="server" />
     <input type="hidden" id="hdEmployeeJob" runat="server" />
     <input type="hidden" id="hdSuperiorPosition" runat="server" />
-    <asp:LinkButton id="lbnSave" runat="server" />
+    <asp:LinkButton id="lbnSave" runat="server" Text="保存" OnClientClick="f_collect();" />
+    <script type="text/javascript">
+      // 保存：面谈记录表中的签字框与缺点、措施、帮助、备注各框（代码给的 id）放入 lbnSave 读的隐藏域
+      function f_collect() {
+        var pairs = { txrSelfSign: 'hdSelfSign', txrSeniorSign: 'hdSeniorSign', txrshortComing: 'hdshortComing', txrMeasure: 'hdMeasure', txrSupport: 'hdSupport', txrRemark: 'hdRemark' };
+        for (var box in pairs) { var el = document.getElementById(box); if (el) document.getElementById(pairs[box]).value = el.value; }
+      }
+    </script>
   </form>
 </body>
 </html>
