@@ -27,6 +27,10 @@
     <a href="APPeriodViewConfirm.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">面谈确认</a>
     <a href="APTalkRecord.aspx?performerId=<%= PerformerID %>&amp;gatherperiodid=<%= GatherPeriodId %>" target="frmTab">面谈记录</a>
     <iframe name="frmTab"></iframe>
+    <script type="text/javascript">
+      // 各总结页保存后调 parent.f_setBottomDisable(1, false) 让底部按钮重新可用；本页的保存在各总结页自身，没有底部按钮可设
+      function f_setBottomDisable(index, disabled) { }
+    </script>
   </form>
 </body>
 </html>
