@@ -26,7 +26,7 @@
     <input type="hidden" id="hdCategory" runat="server" />
     <input type="hidden" id="hdValidFrom" runat="server" />
     <input type="hidden" id="hdValidTo" runat="server" />
-    <iframe id="frmGatherPeriods" name="frmGatherPeriods" src="../Workflow/ChooseGatherPeriods.aspx" onload="f_watchPeriods(this)"></iframe>
+    <iframe id="frmGatherPeriods" name="frmGatherPeriods" src="../Workflow/ChooseGatherPeriods.aspx"></iframe>
     <asp:LinkButton id="lbRedirect" runat="server" Text="一键对应" />
     <script type="text/javascript">
       // 一键对应：所选方案（本页的行：方案 ID、其考核周期 ID、方案类别）对应到下方所点的考核周期（汇总周期选择页的行带
@@ -34,11 +34,17 @@
       function set(id, v) { document.getElementById(id).value = v; }
       function f_setSolution(solutionId, periodId, category) { set('hdSolutionID', solutionId); set('hdOldPeriodID', periodId); set('hdCategory', category); }
       function f_watchPeriods(frame) {
-        frame.contentWindow.document.addEventListener('click', function (e) {
+        var doc = frame.contentWindow.document;
+        if (doc.__watched) return;
+        doc.__watched = true;
+        doc.addEventListener('click', function (e) {
           var r = e.target.closest('tr[itemid]');
           if (r) { set('hdNewGatherPeriodID', r.getAttribute('itemid')); set('hdNewGatherPeriodName', r.getAttribute('name')); set('hdValidFrom', r.getAttribute('startdate')); set('hdValidTo', r.getAttribute('enddate')); }
         });
       }
+      var frm = document.getElementById('frmGatherPeriods');
+      frm.addEventListener('load', function () { f_watchPeriods(frm); });
+      if (frm.contentDocument && frm.contentDocument.readyState == 'complete') f_watchPeriods(frm);
     </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
