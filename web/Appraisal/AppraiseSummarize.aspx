@@ -10,7 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDTabStrip id="KDTabStrip1" runat="server" />
     <asp:Label id="labPerformer" runat="server" />
     <asp:Label id="labOrgUnit" runat="server" />
@@ -27,6 +27,10 @@
     <a href="APPeriodViewConfirm.aspx?performerId=<%= PerformerID %>&amp;periodId=<%= PeriodId %>" target="frmTab">面谈确认</a>
     <a href="APTalkRecord.aspx?performerId=<%= PerformerID %>&amp;gatherperiodid=<%= GatherPeriodId %>" target="frmTab">面谈记录</a>
     <iframe name="frmTab"></iframe>
+    <script type="text/javascript">
+      // 各总结页保存后调 parent.f_setBottomDisable(1, false) 让底部按钮重新可用；本页的保存在各总结页自身，没有底部按钮可设
+      function f_setBottomDisable(index, disabled) { }
+    </script>
   </form>
 </body>
 </html>
