@@ -11,8 +11,8 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (row) opener.f_setHolidayType(row.getAttribute('itemid'), row.getAttribute('FName'), row.getAttribute('Unit')); close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (row) opener.f_setHolidayType(row.getAttribute('itemid'), row.getAttribute('FName'), row.getAttribute('Unit')); window.close(); return false;" />
     <script>var row = null; document.onclick = function (e) { row = e.target.closest("tr[itemid]") || row; };</script>
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>

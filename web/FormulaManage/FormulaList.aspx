@@ -14,7 +14,7 @@
         <asp:BoundColumn DataField="Name" />
       </Columns>
     </kd:KDGrid>
-    <erp:KDErpButton id="btnSure" runat="server" OnClientClick="opener.setFormula(itemid, name); close(); return false;" />
+    <erp:KDErpButton id="btnSure" runat="server" OnClientClick="opener.setFormula(itemid, name); window.close(); return false;" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <script>var itemid = '', name = ''; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; name = e.target.closest('tr').getAttribute('name'); } };</script>
   </form>

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgOk" runat="server" OnClientClick="__doPostBack('lbAction', ''); return false;" />
-    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgCancel" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDErpButton id="btn_recalculation_1" runat="server" OnClientClick="__doPostBack('lbRefreshData', ''); return false;" />
     <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a>
     <input type="hidden" id="hdUnitCode" runat="server" />

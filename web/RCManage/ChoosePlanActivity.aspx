@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="f_ok(); return false;" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDXGrid id="kdxGrid" runat="server">
       <erp:Header>
         <erp:HeaderColumn Type="dropdownlist" />

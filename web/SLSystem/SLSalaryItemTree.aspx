@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtn1" runat="server" OnClientClick="opener.addItems(nodeid, nodetext); close(); return false;" />
+    <erp:KDErpButton id="imgBtn1" runat="server" OnClientClick="opener.addItems(nodeid, nodetext); window.close(); return false;" />
     <erp:KDErpButton id="imgBtn2" runat="server" />
     <erp:KDTreeView id="kdtreeview" runat="server" />
     <script>var nodeid = '', nodetext = ''; document.onclick = function (e) { var l = e.target.closest('[cid]'); if (l) { nodeid = l.getAttribute('cid'); nodetext = l.innerText; } };</script>

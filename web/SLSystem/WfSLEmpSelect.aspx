@@ -12,7 +12,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="opener.addEmps(ids.join(','), names.join(','), hdVersionID.value); close(); return false;" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="opener.addEmps(ids.join(','), names.join(','), hdVersionID.value); window.close(); return false;" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Name" />

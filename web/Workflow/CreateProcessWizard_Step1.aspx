@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDErpButton id="btn_next_1" runat="server" OnClientClick="f_next(); return false;" />
     <script type="text/javascript">
       function f_next() { location.href = "CreateProcessWizard_Step3.aspx?ServiceId=<%= Request["ServiceId"] %>&examtype=<%= Request["examtype"] %>"; }

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnLast" runat="server" />
-    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:DropDownList id="ddlServiceList" runat="server" />
     <erp:KDErpButton id="imgBtnNext" runat="server" />

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDErpButton id="btn_last_1" runat="server" />
     <asp:Label id="labProcessServiceName" runat="server" />
     <asp:Label id="labProcessStep" runat="server" />

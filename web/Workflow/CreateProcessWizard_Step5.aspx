@@ -14,7 +14,7 @@
     <div id="divSteps"></div>
     <erp:KDErpButton id="btnPre" runat="server" OnClientClick="f_pre(); return false;" />
     <erp:KDErpButton id="btnNext" runat="server" OnClientClick="return f_next();" />
-    <erp:KDErpButton id="btnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 每一级审批的处理人：与流程发起人（或上一级处理人）的关系，选自关系列表
       var counter = <%= counter %>, current = 0;

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_save" runat="server" OnClientClick="__doPostBack('lbSave', ''); return false;" />
-    <erp:KDErpButton id="btn_close" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btn_close" runat="server" OnClientClick="window.close(); return false;" />
     <asp:DropDownList id="drpVariant" runat="server">
       <asp:ListItem Value="13" />
       <asp:ListItem Value="14" />

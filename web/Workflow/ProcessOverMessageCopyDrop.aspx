@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="lbSave" runat="server" OnClientClick="opener.__doPostBack('Btn_delete', ''); close(); return false;" />
+    <erp:KDErpButton id="lbSave" runat="server" OnClientClick="opener.__doPostBack('Btn_delete', ''); window.close(); return false;" />
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <asp:Literal id="Msg" runat="server" />
   </form>

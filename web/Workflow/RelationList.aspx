@@ -13,7 +13,7 @@
     <input type="hidden" id="hdUserSelectedItems" runat="server" />
     <input type="hidden" id="hdSeletedItems" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="return f_sure();" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 所选关系：节点数据为关系的 ID；选定的关系交给打开本页的向导
       document.onclick = function (e) {

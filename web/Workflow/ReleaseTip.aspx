@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btnStart" runat="server" OnClientClick="return f_release();" />
-    <erp:KDErpButton id="btnExit" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btnExit" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDTextBox id="txtInfor" runat="server" />
     <script type="text/javascript">
       // 待发布的流程（procIdArray，本页代码写出）逐个由 defWebService 的 Release 发布，结果写入信息框

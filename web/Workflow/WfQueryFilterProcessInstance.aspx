@@ -20,7 +20,7 @@
     <asp:Label id="LabelCreationTimeEnd" runat="server" />
     <erp:KDDatePicker id="KDDatePickerCreationTimeEnd" runat="server" />
     <erp:KDErpButton id="KDButtonQuery" runat="server" OnClientClick="return f_query();" />
-    <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDDatePicker id="KDDatePickerCreationTimeStart" runat="server" />
     <script type="text/javascript">
       // 所填条件组成 QueryFilterCondition，交给打开本页的表重新查询

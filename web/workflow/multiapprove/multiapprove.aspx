@@ -19,7 +19,7 @@
     <input type="hidden" id="hdSourceID" runat="server" />
     <input type="hidden" id="hdAttachType" runat="server" />
     <erp:KDErpButton id="btnApprove" runat="server" OnClientClick="return f_submit();" />
-    <erp:KDErpButton id="btnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <input type="hidden" id="hdBackActivityId" />
     <script type="text/javascript">
       function f_xml(s) { return String(s || "").replace(/&/g, "&amp;").replace(/</g, "&lt;").replace(/>/g, "&gt;").replace(/"/g, "&quot;"); }

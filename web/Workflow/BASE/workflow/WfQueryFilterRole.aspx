@@ -29,7 +29,7 @@
     <erp:KDTextBox id="KDTextBoxProcessDef" runat="server" />
     <erp:KDDatePicker id="KDDatePickerFromDateTimeEnd" runat="server" />
     <erp:KDErpButton id="KDButtonQuery" runat="server" OnClientClick="return f_query();" />
-    <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 所填条件组成 QueryFilterCondition，交给打开本页的表重新查询
       function f_query() {
