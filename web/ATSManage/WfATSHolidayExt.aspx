@@ -52,7 +52,7 @@
     <a href="#" onclick="f_save('SaveATSFlowData', 0); return false;">保存</a>
     <a href="#" onclick="f_save('SubmitATSFlowData', 1); return false;">提交</a>
     <% } %>
-    <a href="#" onclick="f_post('HolidayLimitView.aspx', f_row()); open('HolidayLimitView.aspx?Mothed=Open'); return false;">假期额度</a>
+    <a href="#" onclick="f_post('HolidayLimitView.aspx', f_row()); window.open('HolidayLimitView.aspx?Mothed=Open'); return false;">假期额度</a>
     <a href="WfATSDetailView.aspx?BillID=<%= BillID %>&amp;IDs=<%= Row["FHolidayID"] %>&amp;ServiceType=1" target="_blank">查看明细</a>
   </form>
 </body>
