@@ -31,7 +31,7 @@
       // 评估表方案选择页交回所选方案：评估表模式 1 用该方案
       function f_setFormScheme(id, name) { document.getElementById("hdFormSchemeID").value = id; document.getElementById("hdFormMode").value = "1"; }
     </script>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

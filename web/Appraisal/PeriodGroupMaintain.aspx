@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgOk" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtGroupName" runat="server" />
     <asp:TextBox id="txtRemark" runat="server" />
     <asp:Label id="lblType" runat="server" />

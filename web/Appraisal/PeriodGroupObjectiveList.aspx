@@ -53,7 +53,7 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="lsErrorMsg" runat="server" />
     <asp:Label id="lblGroupName" runat="server" />
     <asp:Label id="lblPeriodText" runat="server" />

@@ -11,7 +11,7 @@
   <form id="Form1" runat="server">
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
   </form>

@@ -25,7 +25,7 @@
     <asp:TextBox id="txtWeight" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <input type="hidden" id="hdKPIIds" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

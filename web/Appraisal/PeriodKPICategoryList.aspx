@@ -17,7 +17,7 @@
         <asp:TemplateColumn><ItemTemplate><%# Transfer((decimal)Eval("Weight")) %></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdSelectItemIds" runat="server" />
     <input type="hidden" id="hdKPICategoryIds" runat="server" />
     <asp:LinkButton id="lbDelete" runat="server" />

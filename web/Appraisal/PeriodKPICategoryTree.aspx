@@ -12,7 +12,7 @@
     <kd:KDTreeView id="kdtreeview" runat="server" />
     <iframe name="frmright"></iframe>
     <asp:LinkButton id="lbRefresh" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
   </form>

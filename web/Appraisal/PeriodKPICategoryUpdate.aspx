@@ -16,7 +16,7 @@
         <erp:HeaderColumn />
       </erp:Header>
     </erp:KDXGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSure" runat="server" />
   </form>
 </body>

@@ -26,7 +26,7 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSure" runat="server" />
   </form>
 </body>

@@ -14,7 +14,7 @@
     <asp:TextBox id="txtTaskTitleName" runat="server" />
     <asp:TextBox id="txtFormScheme" runat="server" />
     <asp:TextBox id="txtStartTime" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <asp:CheckBox id="chkAllowScore" runat="server" />

@@ -24,7 +24,7 @@
     <asp:TextBox id="txtValue" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
     <asp:DropDownList id="ddlPeriodStatus" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Table id="tbContent" runat="server" />
     <asp:TextBox id="tbSummary" runat="server" />
     <table id="tbNo1" runat="server"><tr><td></td></tr></table>

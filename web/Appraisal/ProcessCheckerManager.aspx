@@ -9,7 +9,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <kd:KDGrid id="dgCheckerList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:TemplateColumn />

@@ -19,7 +19,7 @@
     <input type="hidden" id="itemid" runat="server" />
     <input type="hidden" id="hdStutas" runat="server" />
     <erp:KDErpButton id="CancleBtn" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -22,7 +22,7 @@
     <input type="hidden" id="selectedIds" runat="server" />
     <erp:KDErpButton id="CancelRightBtn" runat="server" />
     <erp:KDErpButton id="CancleBtn" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -14,7 +14,7 @@
     </erp:KDTabStrip>
     <input type="hidden" id="hdStutas" runat="server" />
     <input type="hidden" id="itemid" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="ProcessControl_QIndividual.aspx?ItemID=<%= itemid.Value %>&amp;ExamType=<%= ViewState["ExamType"] %>&amp;status=<%= hdStutas.Value %>" target="frmTab">提交情况</a>
     <a href="ProcessControl_QIndividual_IndirectTop.aspx?ItemID=<%= itemid.Value %>&amp;ExamType=<%= ViewState["ExamType"] %>&amp;status=<%= hdStutas.Value %>" target="frmTab">间接上级</a>
     <a href="ProcessControl_QIndividual_Top.aspx?ItemID=<%= itemid.Value %>&amp;ExamType=<%= ViewState["ExamType"] %>&amp;status=<%= hdStutas.Value %>" target="frmTab">直接上级</a>

@@ -20,7 +20,7 @@
     <input type="hidden" id="itemid" runat="server" />
     <input type="hidden" id="hdStutas" runat="server" />
     <input type="hidden" id="selectedIds" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="CancelRightBtn" runat="server" />
     <erp:KDErpButton id="CancleBtn" runat="server" />
   </form>

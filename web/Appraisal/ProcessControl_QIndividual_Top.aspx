@@ -21,7 +21,7 @@
     <input type="hidden" id="hdStutas" runat="server" />
     <input type="hidden" id="itemid" runat="server" />
     <asp:LinkButton id="lbCancelRight" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="selectedIds" runat="server" />
   </form>
 </body>

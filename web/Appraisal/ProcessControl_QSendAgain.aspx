@@ -11,7 +11,7 @@
     <input type="hidden" id="hdUserSelectedItems" runat="server" />
     <input type="hidden" id="hdSeletedItems" runat="server" />
     <asp:LinkButton id="lkbUpdate" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <erp:KDTreeView id="trvActor" runat="server" />

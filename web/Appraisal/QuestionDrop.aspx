@@ -12,7 +12,7 @@
     <erp:KDErpButton id="btSave" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
     <asp:Label id="lbShowText" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_sure_1" runat="server" />
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="logid" runat="server" />
     <input type="checkbox" id="cbContinue" runat="server" />
     <asp:TextBox id="txtContent" runat="server" />

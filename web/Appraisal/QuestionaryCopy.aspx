@@ -17,7 +17,7 @@
     <asp:TextBox id="txtPointHigh" runat="server" />
     <asp:Label id="lbError" runat="server" />
     <asp:DropDownList id="ddlCompany" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

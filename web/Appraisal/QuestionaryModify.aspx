@@ -20,7 +20,7 @@
     <asp:TextBox id="txtName" runat="server" />
     <input type="hidden" id="hdCompanyId" runat="server" />
     <asp:DropDownList id="ddlCompany" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
     <erp:KDErpButton id="ImageSave" runat="server" />
     <erp:KDErpButton id="ImageSubmit" runat="server" />
     <erp:KDErpButton id="ImageClose" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltscript1" runat="server" />
     <asp:Table id="tbContent" runat="server" />
     <asp:TextBox id="tbSummary" runat="server" />

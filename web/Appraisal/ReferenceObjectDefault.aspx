@@ -11,7 +11,7 @@
     <erp:KDErpButton id="btn_confirm" runat="server" />
     <asp:DropDownList id="ddlObjectType" runat="server" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <iframe src="<%= _srcPath %>"></iframe>
   </form>
 </body>

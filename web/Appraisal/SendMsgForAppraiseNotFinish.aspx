@@ -23,7 +23,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbSend" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:CheckBox id="chkChecked" runat="server" />
     <asp:CheckBox id="chkObjectSender" runat="server" />
     <asp:CheckBox id="chkSendPerson" runat="server" />

@@ -12,7 +12,7 @@
     <erp:KDErpButton id="btn_save_1" runat="server" />
     <input type="hidden" id="hdShareInfo" runat="server" />
     <input type="hidden" id="hdAppraiseMethod" runat="server" />
-    <asp:Literal id="ltScript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
     <a href="SolutionCreate_Step3.aspx">上一步</a>
   </form>
 </body>

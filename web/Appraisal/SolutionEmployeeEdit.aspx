@@ -19,7 +19,7 @@
     <asp:LinkButton id="lbAdd" runat="server" />
     <asp:LinkButton id="lbRemove" runat="server" />
     <asp:LinkButton id="lbSaveSetting" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="addEmployeeText" runat="server" />
     <input type="hidden" id="removeEmployeeText" runat="server" />
   </form>

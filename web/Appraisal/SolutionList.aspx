@@ -27,7 +27,7 @@
     </kd:KDGrid>
     <input type="hidden" id="hdFilter" runat="server" />
     <asp:LinkButton id="lbQuery" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="SolutionCreate.aspx?ExamType=<%= Request["ExamType"] %>" target="_blank">新增</a>
     <a href="SolutionSearch.aspx?Type=<%= Request["ExamType"] == "1" ? "" : "SolutionList" %>" target="_blank">过滤</a>
     <a href="SolutionMemberSearch.aspx?ExamType=<%= Request["ExamType"] %>" target="_blank">查找考核对象</a>

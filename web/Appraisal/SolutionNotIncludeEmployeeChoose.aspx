@@ -21,7 +21,7 @@
     </kd:KDGrid>
     <asp:LinkButton id="lbSave" runat="server" />
     <input type="hidden" id="addEmployeeText" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdCondition" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />

@@ -22,7 +22,7 @@
     <input type="hidden" id="addEmployeeText" runat="server" />
     <input type="hidden" id="removeEmployeeText" runat="server" />
     <input type="hidden" id="restric_from" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="SolutionNotIncludeEmployeeChoose.aspx?SolutionId=<%= Request["SolutionId"] %>&amp;Condition=initial" target="_blank">选择不参评人员</a>
     <a href="SolutionNotIncludeEmployeeSelect.aspx?id=<%= Request["SolutionId"] %>" target="_blank">按组织选择</a>
     <a href="SolutionEmployeeTree.aspx?id=<%= Request["SolutionId"] %>" target="_blank">方案人员</a>

@@ -18,7 +18,7 @@
     </kd:KDGrid>
     <input type="hidden" id="hdSelectItemIds" runat="server" />
     <asp:LinkButton id="lbSelect" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbQuery" runat="server" />
     <input type="hidden" id="hdFilterSQL" runat="server" />
     <a href="PerformerPositionLevel.aspx?SolutionIds=<%= SolutionId %>&amp;SelectedLevels=&amp;CurrentLevels=" target="_blank">职等</a>

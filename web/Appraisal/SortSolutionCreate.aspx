@@ -28,7 +28,7 @@
     <input type="hidden" id="hdUnitId" runat="server" />
     <input type="hidden" id="hdRefresh" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -22,7 +22,7 @@
     <input type="hidden" id="hdFilter" runat="server" />
     <asp:LinkButton id="lbDrop" runat="server" />
     <asp:LinkButton id="lbnQuery" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="SortSolutionCreate.aspx?ExamType=<%= Request["ExamType"] %>" target="_blank">新增</a>
     <a href="SortSolutionSearch.aspx" target="_blank">过滤</a>
   </form>

@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <asp:TextBox id="txt_survey_name" runat="server" />
     <asp:CheckBox id="chkDefaultFlag" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Label id="lbAssigner1" runat="server" />
     <asp:Label id="lbAssigner2" runat="server" />
     <asp:Label id="lbAssigner3" runat="server" />

@@ -134,7 +134,7 @@
     <asp:Panel id="panel_c" runat="server" />
     <asp:TextBox id="txt_survey_name" runat="server" />
     <asp:CheckBox id="chkDefaultFlag" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnOk" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <a href="QuestionaryListTree.aspx" target="_blank">选择问卷</a>

@@ -13,7 +13,7 @@
       <asp:ListItem Value="ASC" />
     </asp:DropDownList>
     <asp:ImageButton id="imgBtnSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:TemplateColumn />

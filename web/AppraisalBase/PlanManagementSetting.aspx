@@ -14,7 +14,7 @@
     <asp:LinkButton id="lbSave" runat="server" />
     <input type="hidden" id="hdModifyXml" runat="server" />
     <input type="hidden" id="hdPageType" runat="server" />
-    <asp:Literal id="lt_script" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lt_script" runat="server" /></script>
   </form>
 </body>
 </html>

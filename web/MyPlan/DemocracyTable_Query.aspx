@@ -28,7 +28,7 @@
     <select id="Select1" runat="server"></select>
     <select id="Select2" runat="server"></select>
     <input type="text" id="Text1" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>
 </html>

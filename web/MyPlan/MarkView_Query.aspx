@@ -30,7 +30,7 @@
     <input type="hidden" id="Hidden1" runat="server" />
     <input type="hidden" id="Hidden2" runat="server" />
     <input type="hidden" id="Hidden3" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btn_new_Condition" runat="server" />
     <erp:KDErpButton id="btn_dele_Condition" runat="server" />
     <erp:KDErpButton id="btn_new_a1" runat="server" />
