@@ -5,6 +5,13 @@
 <head>
   <meta charset="utf-8" />
   <title>SolutionDrop</title>
+  <script type="text/javascript">
+    // btSave's onclick: asks with the page's own question (the label); 取消 keeps the page from posting.
+    function f_confirm() {
+      var e = window.event, l = document.getElementById("lbShowText");
+      if (!confirm(l ? l.innerText || l.textContent : "") && e) e.preventDefault();
+    }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

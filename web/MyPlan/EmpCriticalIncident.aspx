@@ -11,6 +11,7 @@
     var selectedid = "";
     document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
   </script>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -30,7 +31,9 @@
     </kd:KDGrid>
     <asp:DropDownList id="ddl_Emp" runat="server" AutoPostBack="true" />
     <input type="hidden" id="ip_startTime" runat="server" />
+    <kdweb:DatePicker id="dpIp_startTime" for="ip_startTime" onchange="document.forms[0].submit()"></kdweb:DatePicker>
     <input type="hidden" id="ip_stopTime" runat="server" />
+    <kdweb:DatePicker id="dpIp_stopTime" for="ip_stopTime" onchange="document.forms[0].submit()"></kdweb:DatePicker>
     <input type="hidden" id="selectedID" runat="server" />
     <input type="hidden" id="isOver" runat="server" />
     <a href="javascript:window.open('createcriticalincident.aspx?employeeID=' + document.getElementById('ddl_Emp').value)">新增</a>

@@ -10,6 +10,7 @@
     var row = null;
     document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) row = a.closest("tr"); };
   </script>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -21,7 +22,9 @@
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="hdDate" runat="server" />
+    <kdweb:DatePicker id="dpDate" for="hdDate" onchange="__doPostBack('lbTimeChange','')"></kdweb:DatePicker>
     <input type="hidden" id="hdDate1" runat="server" />
+    <kdweb:DatePicker id="dpDate1" for="hdDate1" onchange="__doPostBack('lbTimeChange','')"></kdweb:DatePicker>
     <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
     <asp:DropDownList id="drpPeriod" runat="server" AutoPostBack="true" />
     <asp:LinkButton id="lbAllSelect" runat="server" />

@@ -7,12 +7,17 @@
   <meta charset="utf-8" />
   <title>MyPlanManage</title>
   <script type="text/javascript">
+    // 当前没有员工需要填写计划: the page's toolbar (its buttons and links) is taken away, so nothing is left to run.
+    function clear_toolbar() { [].forEach.call(document.forms[0].getElementsByTagName("a"), function (a) { a.style.display = "none"; }); }
+    // The "..." after the superior's name (more than one holder of the superior post): the superior posts and their holders.
+    function GoToUpPostionList() { window.open("../SysManage/MyPlanUpPositionList.aspx?EmpID=" + f_val("drpEmp")); }
     // 保存后的提示
     function f_savesuccess(ok) { if (ok) window.open("MyPlanSaveInfo.aspx"); }
   </script>
   <script type="text/javascript">
     function f_val(id) { return document.getElementById(id).value; }
   </script>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -21,6 +26,7 @@
     <input type="hidden" id="hdCurPeriodID" runat="server" />
     <input type="hidden" id="hdNextPeriodID" runat="server" />
     <input type="hidden" id="hdCurDate" runat="server" />
+    <kdweb:DatePicker id="dpCurDate" for="hdCurDate" onchange="__doPostBack('lbStart_date','')"></kdweb:DatePicker>
     <input type="hidden" id="hdCurDateEnd" runat="server" />
     <input type="hidden" id="hdFlag1" runat="server" />
     <input type="hidden" id="beginTime" runat="server" />

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>MyPlanPeriodModify</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -21,6 +22,7 @@
     <asp:CheckBox id="cbContinue" runat="server" />
     <input type="hidden" id="hdStartTimeOld" runat="server" />
     <input type="hidden" id="hdStartTime" runat="server" />
+    <kdweb:DatePicker id="dpStartTime" for="hdStartTime"></kdweb:DatePicker>
     <input type="hidden" id="hdEndTime" runat="server" />
     <input type="hidden" id="logid" runat="server" />
     <input type="hidden" id="hdPlanName" runat="server" />

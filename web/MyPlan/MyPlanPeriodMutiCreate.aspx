@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>MyPlanPeriodMutiCreate</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -15,7 +16,9 @@
     <asp:Label id="lbError" runat="server" />
     <asp:LinkButton id="OKBtn" runat="server" />
     <input type="hidden" id="hdStartTime" runat="server" />
+    <kdweb:DatePicker id="dpStartTime" for="hdStartTime"></kdweb:DatePicker>
     <input type="hidden" id="hdEndTime" runat="server" />
+    <kdweb:DatePicker id="dpEndTime" for="hdEndTime"></kdweb:DatePicker>
   </form>
 </body>
 </html>

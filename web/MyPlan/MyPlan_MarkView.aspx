@@ -11,6 +11,11 @@
     var selectedid = "";
     document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
   </script>
+  <script type="text/javascript">
+    // No team member to show: the page returns (closes the window it was opened in).
+    function f_return() { window.close(); }
+  </script>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -25,7 +30,9 @@
       </Columns>
     </kd:KDGrid>
     <input type="hidden" id="hdDate" runat="server" />
+    <kdweb:DatePicker id="dpDate" for="hdDate" onchange="__doPostBack('lbTimeChange','')"></kdweb:DatePicker>
     <input type="hidden" id="hdDate1" runat="server" />
+    <kdweb:DatePicker id="dpDate1" for="hdDate1" onchange="__doPostBack('lbTimeChange','')"></kdweb:DatePicker>
     <input type="hidden" id="isOver" runat="server" />
     <input type="hidden" id="isNoSolution" runat="server" />
     <input type="hidden" id="isNoPeriod" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ReadEmpCriticalIncident</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -26,7 +27,9 @@
     <asp:Label id="lb_period" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <input type="hidden" id="ip_startTime" runat="server" />
+    <kdweb:DatePicker id="dpIp_startTime" for="ip_startTime" onchange="document.forms[0].submit()"></kdweb:DatePicker>
     <input type="hidden" id="ip_stopTime" runat="server" />
+    <kdweb:DatePicker id="dpIp_stopTime" for="ip_stopTime" onchange="document.forms[0].submit()"></kdweb:DatePicker>
   </form>
 </body>
 </html>
