@@ -6,6 +6,17 @@
 <head>
   <meta charset="utf-8" />
   <title>ProcessControl_QIndividual_IndirectTop</title>
+  <script type="text/javascript">
+    // 所点的列表行（行带 itemid，即行的键）选中，再点取消；f_chosen 在提交前把选中行的键以 sep 连接放进隐藏域，返回是否有选中行
+    document.addEventListener("click", function (e) { var r = e.target.closest && e.target.closest("tr[itemid]"); if (r) r.classList.toggle("chosen"); });
+    function f_chosen(id, sep) {
+      var ids = [], rows = document.querySelectorAll("tr.chosen[itemid]");
+      for (var i = 0; i < rows.length; i++) ids.push(rows[i].getAttribute("itemid"));
+      document.getElementById(id).value = ids.join(sep || ",");
+      return ids.length > 0;
+    }
+  </script>
+  <style>tr.chosen { background: #fae9b0; }</style>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,7 +27,7 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <asp:LinkButton id="lbCancelRight" runat="server" />
+    <asp:LinkButton id="lbCancelRight" runat="server" Text="撤销权限" OnClientClick="f_chosen('selectedIds');" />
     <input type="hidden" id="itemid" runat="server" />
     <input type="hidden" id="hdStutas" runat="server" />
     <input type="hidden" id="selectedIds" runat="server" />

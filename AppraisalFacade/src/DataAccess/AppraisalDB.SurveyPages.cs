@@ -188,13 +188,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
     public class SurveyGroupCheckerDB
     {
         /// <summary>
-        /// 评价方案的评价人（ID 为评价人的员工 ID），除去 exceptId（Guid.Empty 不除），按姓名。
+        /// 评价方案的评价人（ID 为评价人的员工 ID），除去 exceptId（Guid.Empty 不除：它作为 NULL 传入，COALESCE 让比较不落空），按姓名。
         /// </summary>
         public static DataTable GetCheckers(Guid groupId, Guid exceptId)
         {
             DataTable dataTable;
             DbUtils.RunSelectCommand("SELECT E.EM_ID AS ID, " + CheckerColumns.Columns + "FROM AP_SurveyGroupChecker C INNER JOIN HM_Employees E ON E.EM_ID = C.CheckerID " +
-                CheckerColumns.Joins + "WHERE C.GroupID = ? AND C.CheckerID <> ? ORDER BY E.Name", out dataTable,
+                CheckerColumns.Joins + "WHERE C.GroupID = ? AND C.CheckerID <> COALESCE(?, '00000000-0000-0000-0000-000000000000') ORDER BY E.Name", out dataTable,
                 DbUtils.MakeGuidInParam("GroupID", groupId),
                 DbUtils.MakeGuidInParam("CheckerID", exceptId));
             return dataTable;
