@@ -7,6 +7,8 @@
   <meta charset="utf-8" />
   <title>SortSolutionList</title>
   <script type="text/javascript">
+    // 删除后: the message that the page keeps in hdErrorMsg.
+    function f_showError() { alert(document.getElementById("hdErrorMsg").value); }
     // 所点的列表行（行带 itemid，即行的键）选中，再点取消；f_chosen 在提交前把选中行的键以 sep 连接放进隐藏域，返回是否有选中行
     document.addEventListener("click", function (e) { var r = e.target.closest && e.target.closest("tr[itemid]"); if (r) r.classList.toggle("chosen"); });
     function f_chosen(id, sep) {

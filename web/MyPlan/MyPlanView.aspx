@@ -8,7 +8,10 @@
   <title>MyPlanView</title>
   <script type="text/javascript">
     // 当前没有员工需要填写计划: the page's toolbar (its buttons and links) is taken away, so nothing is left to run.
-    function clear_toolbar() { [].forEach.call(document.forms[0].getElementsByTagName("a"), function (a) { a.style.display = "none"; }); }
+    function clear_toolbar() {
+      var hide = function () { [].forEach.call(document.forms[0].getElementsByTagName("a"), function (a) { a.style.display = "none"; }); };
+      if (document.readyState == "loading") document.addEventListener("DOMContentLoaded", hide); else hide();
+    }
     function f_val(id) { return document.getElementById(id).value; }
   </script>
   <script src="../BehaviorLibrary/behaviors.js"></script>
