@@ -10,6 +10,10 @@
     var row = null;
     document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) row = a.closest("tr"); };
   </script>
+  <script type="text/javascript">
+    // The query page's 确定 hands its condition; 查询 lists by it.
+    function f_query(c) { document.getElementById("Condition").value = c; __doPostBack("lbQuery", ""); }
+  </script>
   <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>

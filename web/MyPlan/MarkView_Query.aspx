@@ -5,21 +5,38 @@
 <head>
   <meta charset="utf-8" />
   <title>MarkView_Query</title>
+  <script type="text/javascript">
+    // 执行人 as the condition with no one given: the underlings (CategoryItem: "id,name;…") offered as a list that fills the keyword.
+    function Executor_OnChange() {
+      var box = document.getElementById("keyword1"), list = document.getElementById("executors");
+      if (!list) {
+        list = document.createElement("select"); list.id = "executors";
+        list.onchange = function () { box.value = list.value; };
+        list.add(new Option("", ""));
+        document.getElementById("CategoryItem").value.split(";").forEach(function (s) { var p = s.split(","); if (p[0]) list.add(new Option(p[1], p[0])); });
+        box.parentNode.insertBefore(list, box.nextSibling);
+      }
+      alert("请选择执行人！");
+    }
+    // 评分 as the condition with a keyword that is no whole number.
+    function MarkUp_OnChange() { alert("评分请输入整数！"); document.getElementById("keyword1").focus(); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="close(); return false;" />
     <asp:LinkButton id="lbAddSort" runat="server" />
     <asp:LinkButton id="lbDelSort" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:Label id="LabelCondition" runat="server" />
-    <select id="sname1" runat="server"></select>
-    <select id="con1" runat="server"></select>
+    <select id="sname1" runat="server"><option value="ExecutorID">执行人</option><option value="Mark">评分</option></select>
+    <select id="con1" runat="server"><option value="=">等于</option><option value="&lt;&gt;">不等于</option><option value="&gt;">大于</option><option value="&gt;=">大于等于</option><option value="&lt;">小于</option><option value="&lt;=">小于等于</option><option value="like">包含</option><option value="not like">不包含</option></select>
     <input type="text" id="keyword1" runat="server" />
-    <select id="ItemSelect1" runat="server"></select>
+    <select id="ItemSelect1" runat="server"><option value=""></option><option value="StartTime">开始日期</option><option value="Mark">评分</option></select>
+    <select name="SortSelect1"><option value="asc">升序</option><option value="desc">降序</option></select>
     <input type="hidden" id="CategoryItem" runat="server" />
-    <input type="hidden" id="ConditionNum" runat="server" />
-    <input type="hidden" id="SortNum" runat="server" />
+    <input type="hidden" id="ConditionNum" runat="server" value="1" /><%-- one condition row --%>
+    <input type="hidden" id="SortNum" runat="server" value="1" /><%-- one sort row --%>
     <asp:TextBox id="tbText" runat="server" />
     <asp:Button id="OkBtn" runat="server" />
     <asp:Label id="Label1" runat="server" />
@@ -30,7 +47,9 @@
     <input type="hidden" id="Hidden1" runat="server" />
     <input type="hidden" id="Hidden2" runat="server" />
     <input type="hidden" id="Hidden3" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" />
+      // 确定: the condition (m_dictReturn) goes to the page that opened this one, which lists by it.
+      if (typeof m_dictReturn == "string" && window.opener && opener.f_query) opener.f_query(m_dictReturn);</script>
     <erp:KDErpButton id="btn_new_Condition" runat="server" />
     <erp:KDErpButton id="btn_dele_Condition" runat="server" />
     <erp:KDErpButton id="btn_new_a1" runat="server" />

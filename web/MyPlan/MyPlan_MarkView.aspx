@@ -15,6 +15,10 @@
     // No team member to show: the page returns (closes the window it was opened in).
     function f_return() { window.close(); }
   </script>
+  <script type="text/javascript">
+    // The query page's 确定 hands its condition; 查询 lists by it.
+    function f_query(c) { document.getElementById("Condition").value = c; __doPostBack("lbQuery", ""); }
+  </script>
   <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
