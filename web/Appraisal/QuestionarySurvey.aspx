@@ -5,6 +5,14 @@
 <head>
   <meta charset="utf-8" />
   <title>QuestionarySurvey</title>
+  <script type="text/javascript">
+    // A question scored by level: the chosen level's score (ClientGetData getLevelScore) goes into that question's Score box.
+    function getLevel(num) {
+      var x = new XMLHttpRequest(), id = document.getElementById("levelScore" + num).value;
+      x.open("GET", "ClientGetData.aspx?source=getLevelScore&levelScoreId=" + encodeURIComponent(id), false); x.send();
+      document.getElementsByName("Score" + num)[0].value = x.responseText;
+    }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

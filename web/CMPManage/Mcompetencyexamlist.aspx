@@ -7,6 +7,10 @@
   <meta charset="utf-8" />
   <title>CompetencyExamList</title>
   <script type="text/javascript">
+    // A project's name links to ShowUrl(its address): the test opens there; a project with no address opens nothing.
+    function ShowUrl(url) { if (url) window.open(url); }
+  </script>
+  <script type="text/javascript">
     // 选中的行：点击行首序号（KDGrid 以 itemid 给出该行的 项目的 ID）
     var selectedid = "";
     document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) selectedid = a.getAttribute("itemid"); };
@@ -19,7 +23,7 @@
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="ProjectDesc" />
-        <asp:BoundColumn DataField="ProjectName" />
+        <asp:TemplateColumn><ItemTemplate><a href="<%# Eval("ProjectURL") %>"><%# Eval("ProjectName") %></a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbDeleteProject" runat="server" />
