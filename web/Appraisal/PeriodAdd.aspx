@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>PeriodAdd</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -17,14 +18,21 @@
     <asp:TextBox id="txtStartTime" runat="server" />
     <asp:CheckBox id="chkAllowScore" runat="server" />
     <input type="hidden" id="valid_from" runat="server" />
+    周期开始 <kdweb:DatePicker id="dpvalid_from" for="valid_from"></kdweb:DatePicker>
     <input type="hidden" id="valid_to" runat="server" />
+    周期截止 <kdweb:DatePicker id="dpvalid_to" for="valid_to"></kdweb:DatePicker>
     <input type="hidden" id="prePeriod_valid_to" runat="server" />
     <input type="hidden" id="gatherPeriodId" runat="server" />
     <input type="hidden" id="operate_from" runat="server" />
+    评估开始 <kdweb:DatePicker id="dpoperate_from" for="operate_from"></kdweb:DatePicker>
     <input type="hidden" id="operate_to" runat="server" />
+    评估截止 <kdweb:DatePicker id="dpoperate_to" for="operate_to"></kdweb:DatePicker>
     <input type="hidden" id="periodStartDate" runat="server" />
-    <input type="hidden" id="hdStartMode" runat="server" />
-    <input type="hidden" id="hdFormMode" runat="server" />
+    定时启动日期 <kdweb:DatePicker id="dpperiodStartDate" for="periodStartDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdStartMode" runat="server" value="Manual" />
+    <label><input type="radio" name="startMode" checked onclick="hdStartMode.value = 'Manual'" />手动启动</label>
+    <label><input type="radio" name="startMode" onclick="hdStartMode.value = 'Scheduled'" />定时启动</label>
+    <input type="hidden" id="hdFormMode" runat="server" value="0" /><%-- 评估表模式: 0 unless a scheme is chosen (推断) --%>
     <input type="hidden" id="hdFormSchemeID" runat="server" />
     <a href="ObjectiveFormSchemeTree.aspx" target="_blank">选择评估表方案</a>
     <script type="text/javascript">
