@@ -21,6 +21,11 @@
       <asp:ListItem Value="DESC" />
     </asp:DropDownList>
     <asp:TextBox id="txtUnitName" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a>
+    <script type="text/javascript">
+      // OrgUnitTree's 确定 hands the unit as "name~id~…": 所属组织单元 (txtUnitName, hdUnitId).
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("txtUnitName").value = n[0]; document.getElementById("hdUnitId").value = n[1]; }
+    </script>
     <asp:TextBox id="txtPeriodName" runat="server" />
     <asp:TextBox id="txtSortName" runat="server" />
     <asp:TextBox id="txtExamTypeName" runat="server" />
