@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="HrWebUIV92.MyPlan.MyPlanManage" %>
+<%@ Page Language="C#" ValidateRequest="false" AutoEventWireup="false" Inherits="HrWebUIV92.MyPlan.MyPlanManage" %>
 <%@ Register TagPrefix="uc1" TagName="framebase" Src="~/UserControls/framebase.ascx" %>
 <%@ Register TagPrefix="kd" Namespace="Kingdee.Web.UI.WebControls" Assembly="Kingdee" %>
 <!DOCTYPE html>
@@ -71,12 +71,13 @@
     <input type="hidden" id="selectedids" runat="server" />
     <asp:LinkButton id="lbPreTime" runat="server" />
     <asp:LinkButton id="lbNextTime" runat="server" />
-    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" Text="保存" OnClientClick="spreadChanges();" />
     <asp:LinkButton id="lbEventRecord" runat="server" Text="事件记录" OnClientClick="window.open('EmpCriticalIncident.aspx?employeeID=' + f_val('drpEmp') + '&startDate=' + f_val('beginTime') + '&endDate=' + f_val('endTime')); return false;" />
     <asp:LinkButton id="lbStart_date" runat="server" />
     <asp:LinkButton id="lbImportLastPlan" runat="server" />
     <asp:LinkButton id="lbImportPlan" runat="server" />
-    <asp:LinkButton id="lbIssurePlan" runat="server" />
+    <asp:LinkButton id="lbIssurePlan" runat="server" Text="下达" OnClientClick="f_issue('1');" />
+    <a href="javascript:f_issue('0'); __doPostBack('lbIssurePlan', '')">撤销下达</a>
     <asp:Panel id="plSuperiorName" runat="server" />
     <asp:Panel id="plMark" runat="server" />
     <asp:DropDownList id="drpEmp" runat="server" AutoPostBack="true" />
@@ -90,6 +91,32 @@
     <asp:TextBox id="tbMarkUp" runat="server" />
     <script type="text/javascript"><asp:Literal id="lt_script" runat="server" /></script>
     <kd:KDSpread id="KDSpread1" runat="server" />
+    <script type="text/javascript">
+      // The plan's items are edited in place; 保存 hands the changed rows to hdModifyXml as KDSpread.GetDataTableByChangedXmlDoc reads them
+      // (root/col the fields, each root/row the row's values in that order). A tick in a row's 选择 cell (FSelected) chooses it for 下达 / 撤销下达.
+      var spread = document.getElementById("KDSpread1");
+      if (spread) {
+        [].forEach.call(spread.querySelectorAll("td[field]"), function (td) {
+          if (td.getAttribute("field") != "FSelected") { td.contentEditable = "true"; return; }
+          var box = document.createElement("input"); box.type = "checkbox"; td.textContent = ""; td.appendChild(box);
+        });
+        spread.oninput = function (e) { e.target.closest("tr").changed = true; };
+      }
+      function spreadChanges() {
+        var h = document.getElementById("hdModifyXml"), esc = function (s) { return s.replace(/&/g, "&amp;").replace(/</g, "&lt;"); };
+        var rows = spread ? [].filter.call(spread.rows, function (tr) { return tr.changed; }) : [];
+        if (!rows.length) { h.value = ""; return; }
+        h.value = "<root><col>" + [].map.call(rows[0].querySelectorAll("td[field]"), function (td) { return "<c>" + td.getAttribute("field") + "</c>"; }).join("") + "</col>"
+          + rows.map(function (tr) { return "<row>" + [].map.call(tr.querySelectorAll("td[field]"), function (td) { return "<v>" + esc(td.textContent) + "</v>"; }).join("") + "</row>"; }).join("") + "</root>";
+      }
+      // 下达 (1) or 撤销下达 (0) of the ticked items: their FIDs, comma-separated, and the type.
+      function f_issue(type) {
+        var ids = [];
+        if (spread) [].forEach.call(spread.querySelectorAll("td[field=FSelected] input:checked"), function (b) { ids.push(b.closest("tr").querySelector("td[field=FID]").textContent); });
+        document.getElementById("hdOtherWorkItemIds").value = ids.join(",");
+        document.getElementById("hdIssureType").value = type;
+      }
+    </script>
     <a href="javascript:window.open('MyPlan_MarkView.aspx?ExecutorID=' + f_val('drpEmp') + '&StartTime=' + f_val('beginTime'))">评分查看</a>
     <a href="javascript:window.open('RecipientsList.aspx?SelEmpId=' + f_val('drpEmp') + '&CurrentPeriodID=' + f_val('hdCurPeriodID') + '&ForwardPeriodID=' + f_val('hdPerPeriodID'))">发送</a>
     <a href="javascript:window.open('MyPlanAllView.aspx?EmpId=' + f_val('drpEmp') + '&curDate=' + f_val('hdCurDate'))">全部计划</a>
