@@ -13,6 +13,14 @@
     <asp:TextBox id="txtEmployee" runat="server" />
     <input type="hidden" id="hdSelectedIds" runat="server" />
     <input type="hidden" id="hdRadio" runat="server" />
+    <label><input type="radio" name="searchMode" onclick="hdRadio.value = '0'" />查所选对象的考核方案</label>
+    <label><input type="radio" name="searchMode" onclick="hdRadio.value = '1'" />查未参加考核方案的对象</label>
+    <script type="text/javascript">if (hdRadio.value) document.getElementsByName("searchMode")[hdRadio.value == "0" ? 0 : 1].checked = true;</script>
+    <% if (Request["ExamType"] == "1") { %><a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择组织单元</a><% } %>
+    <script type="text/javascript">
+      // OrgUnitTree's 确定 hands the unit as "name~id~…": the unit whose plans are searched ('id', as the query's IN list takes it).
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("txtEmployee").value = n[0]; document.getElementById("hdSelectedIds").value = "'" + n[1] + "'"; hdRadio.value = "0"; document.getElementsByName("searchMode")[0].checked = true; }
+    </script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
