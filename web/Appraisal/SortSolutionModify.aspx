@@ -6,13 +6,30 @@
 <head>
   <meta charset="utf-8" />
   <title>SortSolutionModify</title>
+  <script type="text/javascript">
+    // 所点的列表行（行带 itemid，即行的键）选中，再点取消；f_chosen 在提交前把选中行的键以 sep 连接放进隐藏域，返回是否有选中行
+    document.addEventListener("click", function (e) { var r = e.target.closest && e.target.closest("tr[itemid]"); if (r) r.classList.toggle("chosen"); });
+    // SortAttendSolutionList's 确定 hands the chosen solutions; SortPerformerList's the chosen objects and their periods (in the same order).
+    function f_addSolutions(ids) { document.getElementById("hdSelectedIds").value = ids; __doPostBack("lbAddSolution", ""); }
+    function f_addObjects(periodIds, objectIds) {
+      document.getElementById("hdSelectedPeriodIds").value = periodIds; document.getElementById("hdSelectedObjectIds").value = objectIds;
+      __doPostBack("lbAddSortObject", "");
+    }
+    function f_chosen(id, sep) {
+      var ids = [], rows = document.querySelectorAll("tr.chosen[itemid]");
+      for (var i = 0; i < rows.length; i++) ids.push(rows[i].getAttribute("itemid"));
+      document.getElementById(id).value = ids.join(sep || ",");
+      return ids.length > 0;
+    }
+  </script>
+  <style>tr.chosen { background: #fae9b0; }</style>
 </head>
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <asp:LinkButton id="lbAddSolution" runat="server" />
-    <asp:LinkButton id="lbDelSolution" runat="server" />
+    <asp:LinkButton id="lbDelSolution" runat="server" Text="删除参加排序方案" OnClientClick="return f_chosen('hdSelectedIds');" />
     <asp:LinkButton id="lbAddSortObject" runat="server" />
     <asp:LinkButton id="lbDelSortObject" runat="server" />
     <asp:LinkButton id="lbDoAuditing" runat="server" />
