@@ -18,7 +18,20 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <asp:LinkButton id="lbSend" runat="server" />
+    <asp:LinkButton id="lbSend" runat="server" Text="发送消息" OnClientClick="return f_send('0');" />
+    <a href="javascript:f_send('1'); __doPostBack('lbSend', '')">发送短信</a>
+    <script type="text/javascript">
+      // 所点的行（行带 itemid，即职员 ID），再点取消；发送前把它们交给 hdSelectedId（逗号相隔；有所点的行时只发给它们，hdSelectedDataSource 为 1），hdSendType 为 0 发消息、1 发短信
+      document.addEventListener("click", function (e) { var r = e.target.closest && e.target.closest("tr[itemid]"); if (r) r.classList.toggle("chosen"); });
+      function f_send(type) {
+        var rows = document.querySelectorAll("tr.chosen[itemid]");
+        document.getElementById("hdSelectedId").value = [].map.call(rows, function (r) { return r.getAttribute("itemid"); }).join(",");
+        document.getElementById("hdSendType").value = type;
+        document.getElementById("hdSelectedDataSource").value = rows.length ? "1" : ""; return true;
+      }
+    </script>
+    <style>tr.chosen { background: #fae9b0; }</style>
+
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:CheckBox id="chkChecked" runat="server" />
     <asp:CheckBox id="chkObjectSender" runat="server" />

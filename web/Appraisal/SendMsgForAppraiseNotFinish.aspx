@@ -22,7 +22,20 @@
         <asp:BoundColumn DataField="ActorUnitName" />
       </Columns>
     </kd:KDGrid>
-    <asp:LinkButton id="lbSend" runat="server" />
+    <asp:LinkButton id="lbSend" runat="server" Text="发送消息" OnClientClick="return f_send('0');" />
+    <a href="javascript:if (f_send('1')) __doPostBack('lbSend', '')">发送短信</a>
+    <script type="text/javascript">
+      // 所点的行（行带 itemid，及 PerformerUserId、ActorUserId），再点取消；发送前把它们交给 hdSelectedId（“被考核人|评价人”，逗号相隔），hdSendType 为 0 发消息、1 发短信
+      document.addEventListener("click", function (e) { var r = e.target.closest && e.target.closest("tr[itemid]"); if (r) r.classList.toggle("chosen"); });
+      function f_send(type) {
+        var rows = document.querySelectorAll("tr.chosen[itemid]");
+        document.getElementById("hdSelectedId").value = [].map.call(rows, function (r) { return r.getAttribute("PerformerUserId") + "|" + r.getAttribute("ActorUserId"); }).join(",");
+        document.getElementById("hdSendType").value = type;
+        return rows.length > 0;
+      }
+    </script>
+    <style>tr.chosen { background: #fae9b0; }</style>
+
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:CheckBox id="chkChecked" runat="server" />
     <asp:CheckBox id="chkObjectSender" runat="server" />
