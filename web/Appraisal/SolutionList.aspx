@@ -21,7 +21,8 @@
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:LinkButton id="lbPerformerSearch" runat="server" />
+    考核对象 <input type="text" id="txtPerformerKeyword" />
+    <asp:LinkButton id="lbPerformerSearch" runat="server" Text="查找" OnClientClick="document.getElementById('performerSearchKeyword').value = document.getElementById('txtPerformerKeyword').value;" />
     <asp:LinkButton id="lbCloseSolution" runat="server" Text="关闭方案" OnClientClick="f_chosen('closeSolutions');" />
     <input type="hidden" id="performerSearchKeyword" runat="server" />
     <input type="hidden" id="closeSolutions" runat="server" />
