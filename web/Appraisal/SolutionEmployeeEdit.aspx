@@ -6,6 +6,17 @@
 <head>
   <meta charset="utf-8" />
   <title>SolutionEmployeeEdit</title>
+  <script type="text/javascript">
+    // 所点的列表行（行带 itemid，即行的键）选中，再点取消；f_chosen 在提交前把选中行的键以 sep 连接放进隐藏域，返回是否有选中行
+    document.addEventListener("click", function (e) { var r = e.target.closest && e.target.closest("tr[itemid]"); if (r) r.classList.toggle("chosen"); });
+    function f_chosen(id, sep) {
+      var ids = [], rows = document.querySelectorAll("tr.chosen[itemid]");
+      for (var i = 0; i < rows.length; i++) ids.push(rows[i].getAttribute("itemid"));
+      document.getElementById(id).value = ids.join(sep || ",");
+      return ids.length > 0;
+    }
+  </script>
+  <style>tr.chosen { background: #fae9b0; }</style>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -17,7 +28,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:LinkButton id="lbAdd" runat="server" />
-    <asp:LinkButton id="lbRemove" runat="server" />
+    <asp:LinkButton id="lbRemove" runat="server" Text="删除" OnClientClick="return f_chosen('removeEmployeeText');" />
     <asp:LinkButton id="lbSaveSetting" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="addEmployeeText" runat="server" />
