@@ -70,11 +70,11 @@
     <asp:Label id="lblPeriodText" runat="server" />
     <asp:Label id="lblObjectiveWeightCountText" runat="server" />
     <a href="PeriodKPICategoryList.aspx?periodId=<%= PeriodID %>&amp;groupid=<%= GroupID %>" target="_blank">指标类型</a>
-    <a href="PeriodKPICategoryTree.aspx?periodId=<%= PeriodID %>&amp;groupid=<%= GroupID %>" target="_blank">引入绩效指标</a>
+    <a href="PeriodKPICategoryTree.aspx?periodId=<%= PeriodID %>&amp;groupid=<%= GroupID %>" target="_blank" rel="opener">引入绩效指标</a>
     <a href="../CMPManage/PeriodCompetencyRef.aspx?periodId=<%= PeriodID %>&amp;groupid=<%= GroupID %>" target="_blank">引入素质指标</a>
     <a href="PeriodKPIUpdate.aspx?periodId=<%= PeriodID %>&amp;groupid=<%= GroupID %>&amp;objectiveWeightType=<%= ObjectiveWeightType %>" target="_blank">设置权重</a>
     <a href="PeriodKPIUpdateEssentiality.aspx?periodId=<%= PeriodID %>&amp;groupid=<%= GroupID %>" target="_blank">设置重要性</a>
-    <a href="PeriodKPIDrop.aspx?PeriodID=<%= PeriodID %>&amp;groupid=<%= GroupID %>" target="_blank">删除指标</a>
+    <a href="PeriodKPIDrop.aspx?PeriodID=<%= PeriodID %>&amp;groupid=<%= GroupID %>" target="_blank" rel="opener">删除指标</a>
     <a href="CopyKPI.aspx?periodId=<%= PeriodID %>&amp;groupid=<%= GroupID %>&amp;examtype=<%= ExamType %>" target="_blank">复制绩效指标</a>
     <a href="PeriodGroupPerformerList.aspx?periodid=<%= PeriodID %>&amp;groupid=<%= GroupID %>&amp;examtype=<%= ExamType %>" target="_blank">设置考核对象</a>
     <a href="EditActualPeriod.aspx?id=<%= hdFormulaId.Value %>" target="_blank">公式业务期间</a>

@@ -43,7 +43,7 @@
     <input type="hidden" id="hdKPICategoryIds" runat="server" />
     <asp:LinkButton id="lbDelete" runat="server" />
     <asp:LinkButton id="lbAddKPICategory" runat="server" />
-    <a class="modtype" href="PeriodKPICategoryCreate.aspx?groupId=<%= _groupId %>" target="_blank">引入指标类型</a>
+    <a class="modtype" href="PeriodKPICategoryCreate.aspx?groupId=<%= _groupId %>" target="_blank" rel="opener">引入指标类型</a>
     <a href="PeriodKPICategoryUpdate.aspx?periodId=<%= _periodId %>&amp;groupid=<%= _groupId %>" target="_blank">设置类型权重</a>
   </form>
 </body>

@@ -63,8 +63,8 @@
     </kd:KDGrid>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <kd:KDSpread id="KDSpread1" runat="server" />
-    <a href="SortAttendSolutionList.aspx?periodid=<%= hdPeriodsId.Value %>&amp;ExamType=<%= Request["ExamType"] %>" target="_blank">增加参加排序方案</a>
-    <a href="SortPerformerList.aspx?sortid=<%= Request["id"] %>&amp;ExamType=<%= Request["ExamType"] %>" target="_blank">增加排序对象</a>
+    <a href="SortAttendSolutionList.aspx?periodid=<%= hdPeriodsId.Value %>&amp;ExamType=<%= Request["ExamType"] %>" target="_blank" rel="opener">增加参加排序方案</a>
+    <a href="SortPerformerList.aspx?sortid=<%= Request["id"] %>&amp;ExamType=<%= Request["ExamType"] %>" target="_blank" rel="opener">增加排序对象</a>
     <a href="SortSettingEdit.aspx?sortid=<%= Request["id"] %>" target="_blank">排序参数设置</a>
   </form>
 </body>
