@@ -31,6 +31,11 @@
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtSequence" runat="server" />
     <asp:TextBox id="txtCompany" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择所属组织单元</a>
+    <script type="text/javascript">
+      // OrgUnitTree's 确定 hands the unit as "name~id~…": the solution's 所属组织单元 (txtCompany, company_id).
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("txtCompany").value = n[0]; document.getElementById("company_id").value = n[1]; }
+    </script>
     <input type="checkbox" id="appraiseMethod_objective" runat="server" />
     <input type="checkbox" id="appraiseMethod_survey" runat="server" />
     <asp:DropDownList id="ddlTimeSpan" runat="server" />
@@ -158,7 +163,25 @@
     <asp:RadioButton id="rbLevelScoreFromTo" runat="server" />
     <asp:LinkButton id="lknSave" runat="server" />
     <asp:LinkButton id="lknSave360" runat="server" />
-    <asp:LinkButton id="lknRemovePosition" runat="server" />
+    <asp:LinkButton id="lknRemovePosition" runat="server" Text="删除考核对象" OnClientClick="return f_removePositions();" />
+    <script type="text/javascript">
+      // A click marks a row of a list (its itemid), a second click unmarks it.
+      document.addEventListener("click", function (e) { var r = e.target.closest && e.target.closest("tr[itemid]"); if (r) r.classList.toggle("chosen"); });
+      function f_marked(grid) { return [].slice.call(document.querySelectorAll("#" + grid + " tr.chosen[itemid]")); }
+      // 删除考核对象: the marked performers' record IDs (","), and with "^" their names, object types and object IDs, in the same order.
+      function f_removePositions() {
+        var rows = f_marked("dgPositionList"), set = function (id, v) { document.getElementById(id).value = v; };
+        set("removePositionArrayText", rows.map(function (r) { return r.getAttribute("itemid"); }).join(","));
+        set("hdSelectedNames", rows.map(function (r) { return r.cells[1].textContent.trim(); }).join("^"));
+        set("hdCurObjectType", rows.map(function (r) { return r.getAttribute("fObjectType"); }).join("^"));
+        set("hdSelectedTypes", rows.map(function (r) { return r.getAttribute("fObjectType"); }).join("^"));
+        set("hdSelectedObjectIDs", rows.map(function (r) { return r.getAttribute("ObjectID"); }).join("^"));
+        return rows.length > 0;
+      }
+      // 删除分组: the marked evaluation-object group.
+      function f_deleteGroup() { var rows = f_marked("dgGroupList"); document.getElementById("hdGroupId").value = rows.length ? rows[0].getAttribute("itemid") : ""; return rows.length > 0; }
+    </script>
+    <style>tr.chosen { background: #fae9b0; }</style>
     <asp:LinkButton id="lknAddPosition" runat="server" />
     <asp:LinkButton id="lknAddEmployee" runat="server" />
     <asp:LinkButton id="lknAddUnit" runat="server" />
@@ -226,7 +249,7 @@
     <asp:Panel id="summaryPanel" runat="server" />
     <asp:Panel id="summaryPanel_unit" runat="server" />
     <input type="hidden" id="hdGroupId" runat="server" />
-    <asp:LinkButton id="lbDeleteGroupRecord" runat="server" />
+    <asp:LinkButton id="lbDeleteGroupRecord" runat="server" Text="删除分组" OnClientClick="return f_deleteGroup();" />
     <a href="PeriodAdd.aspx?solutionId=<%= SolutionId %>&amp;ExamType=<%= intExamType %>" target="_blank">新增周期</a>
     <a href="PeriodGroupMaintain.aspx?periodid=<%= ddlPeriod.SelectedValue %>" target="_blank">新增分组</a>
     <a href="SurveyGroupCreate.aspx?solutionId=<%= SolutionId %>&amp;ExamType=<%= intExamType %>&amp;companyCode=<%= UnitCode %>&amp;existAppraisalPeriod=<%= hdExistAppraisalPeriod.Value %>" target="_blank">新增评价分组</a>
