@@ -162,7 +162,7 @@
     <asp:RadioButton id="rbLevelScore" runat="server" />
     <asp:RadioButton id="rbLevelScoreFromTo" runat="server" />
     <asp:LinkButton id="lknSave" runat="server" />
-    <asp:LinkButton id="lknSave360" runat="server" />
+    <asp:LinkButton id="lknSave360" runat="server" Text="保存360度评估设置" OnClientClick="document.getElementById('chks').value = ['chk10', 'chk20', 'chk21', 'chk22'].map(function (id) { return document.getElementById(id).checked; }).join(',');" />
     <asp:LinkButton id="lknRemovePosition" runat="server" Text="删除考核对象" OnClientClick="return f_removePositions();" />
     <script type="text/javascript">
       // A click marks a row of a list (its itemid), a second click unmarks it.
