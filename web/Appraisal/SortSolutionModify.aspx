@@ -15,6 +15,15 @@
       document.getElementById("hdSelectedPeriodIds").value = periodIds; document.getElementById("hdSelectedObjectIds").value = objectIds;
       __doPostBack("lbAddSortObject", "");
     }
+    // The sort objects are rows of the spread (KDSpread1, a row's FID and Name cells): a click marks one; 删除排序对象, 审核 and
+    // 反审核 take the marked rows' FIDs and names, comma-separated, in the same order.
+    document.addEventListener("click", function (e) { var r = e.target.closest && e.target.closest("#KDSpread1 tr"); if (r && r.querySelector("td[field=FID]")) r.classList.toggle("chosen"); });
+    function f_chosenObjects() {
+      var rows = [].slice.call(document.querySelectorAll("#KDSpread1 tr.chosen")), cell = function (r, f) { return r.querySelector("td[field=" + f + "]").textContent.trim(); };
+      document.getElementById("hdSelectedObjectIds").value = rows.map(function (r) { return cell(r, "FID"); }).join(",");
+      document.getElementById("hdSelectedObjectNames").value = rows.map(function (r) { return cell(r, "Name"); }).join(",");
+      return rows.length > 0;
+    }
     function f_chosen(id, sep) {
       var ids = [], rows = document.querySelectorAll("tr.chosen[itemid]");
       for (var i = 0; i < rows.length; i++) ids.push(rows[i].getAttribute("itemid"));
@@ -31,9 +40,9 @@
     <asp:LinkButton id="lbAddSolution" runat="server" />
     <asp:LinkButton id="lbDelSolution" runat="server" Text="删除参加排序方案" OnClientClick="return f_chosen('hdSelectedIds');" />
     <asp:LinkButton id="lbAddSortObject" runat="server" />
-    <asp:LinkButton id="lbDelSortObject" runat="server" />
-    <asp:LinkButton id="lbDoAuditing" runat="server" />
-    <asp:LinkButton id="lbDoUnAuditing" runat="server" />
+    <asp:LinkButton id="lbDelSortObject" runat="server" Text="删除排序对象" OnClientClick="return f_chosenObjects();" />
+    <asp:LinkButton id="lbDoAuditing" runat="server" Text="审核" OnClientClick="return f_chosenObjects();" />
+    <asp:LinkButton id="lbDoUnAuditing" runat="server" Text="反审核" OnClientClick="return f_chosenObjects();" />
     <asp:DropDownList id="drSortType" runat="server">
       <asp:ListItem Value="0" />
       <asp:ListItem Value="1" />
