@@ -5,13 +5,21 @@
 <head>
   <meta charset="utf-8" />
   <title>QuestionarySurvey</title>
+  <script type="text/javascript">
+    // A question scored by level: the chosen level's score (ClientGetData getLevelScore) goes into that question's Score box.
+    function getLevel(num) {
+      var x = new XMLHttpRequest(), id = document.getElementById("levelScore" + num).value;
+      x.open("GET", "ClientGetData.aspx?source=getLevelScore&levelScoreId=" + encodeURIComponent(id), false); x.send();
+      document.getElementsByName("Score" + num)[0].value = x.responseText;
+    }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="ImageSave" runat="server" />
     <erp:KDErpButton id="ImageSubmit" runat="server" />
     <erp:KDErpButton id="ImageClose" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltscript1" runat="server" />
     <asp:Table id="tbContent" runat="server" />
     <asp:TextBox id="tbSummary" runat="server" />
