@@ -16,6 +16,10 @@
     <asp:Label id="lblStatus" runat="server" />
     <asp:TextBox id="txtParent" runat="server" />
     <input type="hidden" id="hdParent" runat="server" />
+    <script type="text/javascript">
+      // 上级类别选择窗口（ClassTypeTree）的确定交回所选类别
+      function f_setClassType(id, name) { document.getElementById("hdParent").value = id; document.getElementById("txtParent").value = name; }
+    </script>
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
     <asp:TextBox id="txtCode" runat="server" />
     <script><asp:Literal id="ltScript" runat="server" /></script>
