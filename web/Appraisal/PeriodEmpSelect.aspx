@@ -10,7 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="f_ok(); return false;" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <asp:CheckBox id="cbxIsShowDropUnitPeriod" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>

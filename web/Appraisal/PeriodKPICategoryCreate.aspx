@@ -13,7 +13,7 @@
     <asp:LinkButton id="lbRefresh" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="f_ok(); return false;" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 确定: the ticked categories (a node's CID), each followed by ",", to the opener's 指标类型 list, which adds them.
       function f_ok() {

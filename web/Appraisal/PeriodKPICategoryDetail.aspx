@@ -19,7 +19,7 @@
     <asp:LinkButton id="lknSave" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="f_addKPIs(); return false;" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 所点的指标行（行带 itemid），再点取消；确定把它们的 ID，各带一个 ","，交给 lknSave
       document.addEventListener("click", function (e) { var r = e.target.closest && e.target.closest("tr[itemid]"); if (r) r.classList.toggle("chosen"); });

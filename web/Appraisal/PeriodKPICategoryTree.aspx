@@ -14,8 +14,8 @@
     <asp:LinkButton id="lbRefresh" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <%-- The right frame (PeriodKPICreate) adds the chosen KPIs itself; 确定 shows them in the opener's list and closes. --%>
-    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (opener) opener.location.reload(); close(); return false;" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (opener) opener.location.reload(); window.close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
   </form>
 </body>
 </html>

@@ -13,7 +13,7 @@
     <asp:LinkButton id="lkbUpdate" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="f_sendAgain(); return false;" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 确定: the ticked checkers (a node's CID is "checker/detail"), comma-separated, to hdUserSelectedItems; lkbUpdate sends them the questionnaire again.
       function f_sendAgain() {

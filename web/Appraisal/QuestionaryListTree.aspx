@@ -10,8 +10,8 @@
   <form id="Form1" runat="server">
     <input type="hidden" id="hdUserSelectedItems" runat="server" />
     <input type="hidden" id="hdSeletedItems" runat="server" />
-    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (node) { opener.f_setQuestionary(node.getAttribute('Tag'), node.getAttribute('Text')); close(); } return false;" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="if (node) { opener.f_setQuestionary(node.getAttribute('Tag'), node.getAttribute('Text')); window.close(); } return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDTreeView id="treeView" runat="server" />
     <script type="text/javascript">
       // 所点的问卷节点（节点的 Tag 为问卷 ID、Text 为问卷名），确定交回打开本页的窗口

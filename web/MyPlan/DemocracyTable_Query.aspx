@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_new_a1" runat="server" />
     <erp:KDErpButton id="btn_dele_1" runat="server" />
-    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <asp:LinkButton id="lbAddSort" runat="server" />
     <asp:LinkButton id="lbDelSort" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
