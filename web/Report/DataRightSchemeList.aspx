@@ -17,9 +17,9 @@
     </kd:KDGrid>
     <script>var itemid = ''; document.onclick = function (e) { itemid = e.target.getAttribute('itemid') || itemid; };</script>
     <a href="../SysManage/NewDataRightScheme.aspx" target="_blank">新增</a>
-    <a href="#" onclick="open('../SysManage/NewDataRightScheme.aspx?id=' + itemid)">修改</a>
-    <a href="#" onclick="open('../SysManage/DataRightSchemeTableList.aspx?id=' + itemid)">数据权限</a>
-    <a href="#" onclick="open('../SysManage/DataRightSchemeUserList.aspx?id=' + itemid)">适用用户</a>
+    <a href="#" onclick="window.open('../SysManage/NewDataRightScheme.aspx?id=' + itemid)">修改</a>
+    <a href="#" onclick="window.open('../SysManage/DataRightSchemeTableList.aspx?id=' + itemid)">数据权限</a>
+    <a href="#" onclick="window.open('../SysManage/DataRightSchemeUserList.aspx?id=' + itemid)">适用用户</a>
   </form>
 </body>
 </html>
