@@ -48,7 +48,7 @@ namespace BusinessFacade.Tests
         public void The_batch_query_gives_the_employment_unit_and_the_title()
         {
             DbUtils.RunCommand("UPDATE HM_Em_WorkInfo SET EmploymentUnitID = '6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0102', EmploymentUnitName = '人事部' WHERE EM_ID = '6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0301'");
-            new EmployeeBatchXmlDoc().GetDataSourceByFilter("v_EmployeeBatch.EName = '张三'$$HM_Em_WorkInfo.EmploymentUnitName,HM_EM_Speciality_Employee.Name$default~");
+            new EmployeeBatchXmlDoc().GetDataSourceByFilter("v_EmployeeBatch.EM_ID = '6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0301'$$HM_Em_WorkInfo.EmploymentUnitName,HM_EM_Speciality_Employee.Name$default~");
 
             Assert.Equal(new[] { "1cc9063c-52d1-416d-ab69-f25a5f9f7e37", "c3dbc58c-2556-44b8-95f1-df73e96981e1" },
                 ((TableFieldCollection)HttpContext.Current.Session["SingleModifyFields"]).Cast<TableField>().Select(f => f.ID.ToString()));

@@ -137,6 +137,8 @@ namespace WebControls.Tests
             dept.Nodes.Add(team);
             root.Nodes.Add(dept);
             tree.Nodes.Add(root);
+            // as in a page at the web root, where the tree resolves the behaviours' stand-in
+            tree.AppRelativeTemplateSourceDirectory = "~/";
 
             string html = Render(tree);
 
