@@ -19,7 +19,7 @@
     <asp:RadioButton id="cbxMoveStep" runat="server" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtPrevStep" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="txtPrevStep" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgCancel" runat="server" />
     <erp:KDErpButton id="Imagebutton1" runat="server" />
   </form>

@@ -16,7 +16,7 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <asp:TextBox id="txtUnitCode" runat="server" />
     <asp:TextBox id="lbUnitCode" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdDate" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:DropDownList id="ddljc" runat="server" />

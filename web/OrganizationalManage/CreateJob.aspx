@@ -12,7 +12,8 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <asp:TextBox id="txtJobname" runat="server" />
     <asp:TextBox id="txtIndex" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <span id="indexerrorMsg" style="display:none">序号必须是不小于0的整数！</span>
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:Literal id="lberrmsg" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:Label id="SuccessMsg" runat="server" />

@@ -13,7 +13,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <uc1:framebase id="MyBanner" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="lbscriptCloseWindow" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:TextBox id="txtPositionType" runat="server" />

@@ -13,8 +13,8 @@
     <asp:DropDownList id="dllCompany" runat="server" />
     <asp:DropDownList id="dllFirstGrade" runat="server" />
     <asp:DropDownList id="dllLastGrade" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
-    <asp:Literal id="lberrmsg" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
+    <script type="text/javascript"><asp:Literal id="lberrmsg" runat="server" /></script>
     <input type="hidden" id="hdfirstGradeID" runat="server" />
     <input type="hidden" id="hdlastGradeID" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />

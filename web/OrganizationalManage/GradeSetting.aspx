@@ -20,7 +20,7 @@
         <asp:BoundColumn DataField="Name" />
       </Columns>
     </kd:KDGrid>
-    <asp:Literal id="ltwinload" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltwinload" runat="server" /></script>
     <asp:Literal id="lbPsMsg" runat="server" />
     <asp:HyperLink id="hplNum" runat="server" />
     <asp:HyperLink id="hplSubject" runat="server" />

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:LinkButton id="lbSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
   </form>

@@ -22,7 +22,7 @@
       </Columns>
     </kd:KDGrid>
     <asp:DropDownList id="ddl_jobs" runat="server" />
-    <asp:Literal id="ltwinload" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltwinload" runat="server" /></script>
     <input type="hidden" id="lbHasJobType" runat="server" />
     <input type="hidden" id="hdSelectedPositionID" runat="server" />
     <input type="hidden" id="hdJobID" runat="server" />

@@ -7,7 +7,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Table id="tbPsReport" runat="server" />
     <input type="hidden" id="hdCompanyId" runat="server" />
     <input type="hidden" id="hdJobCategoryId" runat="server" />

@@ -10,7 +10,7 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:DataGrid id="dgcom" runat="server" AutoGenerateColumns="true" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:Literal id="lbmsg" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
   </form>

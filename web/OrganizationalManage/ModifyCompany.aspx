@@ -15,12 +15,12 @@
     <asp:TextBox id="txtCorp" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtCompanyname" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtCompanyname" />
     <input type="hidden" id="hdDate" runat="server" />
     <input type="hidden" id="hdemid" runat="server" />
-    <asp:Literal id="initm" runat="server" />
+    <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
     <asp:TextBox id="txtTel" runat="server" />
     <asp:TextBox id="txtFax" runat="server" />
     <asp:TextBox id="txtSelfCode" runat="server" />

@@ -13,8 +13,8 @@
     <asp:TextBox id="txtDeptname" runat="server" />
     <asp:TextBox id="txtResp" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <asp:Literal id="initm" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
     <input type="hidden" id="hdDate" runat="server" />
     <input type="hidden" id="hdemid" runat="server" />
     <asp:TextBox id="txtTel" runat="server" />

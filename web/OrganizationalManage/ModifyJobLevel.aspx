@@ -11,7 +11,7 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:DropDownList id="ddlJobGrade" runat="server" />
     <asp:TextBox id="txtJobLevel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:RequiredFieldValidator id="rfvJobLevel" runat="server" ControlToValidate="txtJobLevel" />
   </form>

@@ -18,7 +18,7 @@
     <asp:TextBox id="txtPositionType" runat="server" />
     <input type="hidden" id="hdPositionType" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:DropDownList id="ddljc" runat="server" />
     <input type="hidden" id="positionid" runat="server" />
     <asp:TextBox id="txtPositionSelfCode" runat="server" />

@@ -24,7 +24,7 @@
       <asp:ListItem Value="4" />
       <asp:ListItem Value="5" />
     </asp:DropDownList>
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnModify" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="lbskillname" />
     <asp:CheckBox id="cbContinue" runat="server" />

@@ -12,8 +12,8 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:Label id="lbDelMsg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <asp:Literal id="ltscript2" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <script type="text/javascript"><asp:Literal id="ltscript2" runat="server" /></script>
     <span id="yesno" runat="server"></span>
     <ie:TreeView id="treeveiw" runat="server" />
     <span id="showtree" runat="server"></span>

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:LinkButton id="LinkButton1" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <input type="hidden" id="hdParentId" runat="server" />
     <asp:TextBox id="lbUpPosition" runat="server" />
     <erp:KDErpButton id="cancel" runat="server" />

@@ -12,7 +12,7 @@
     <asp:TextBox id="DutyDesc" runat="server" />
     <asp:ImageButton id="btnOK" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <input type="hidden" id="hdPositionID" runat="server" />
     <input type="hidden" id="hdDutyID" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="DutySerialNo" />

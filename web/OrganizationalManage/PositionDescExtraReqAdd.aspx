@@ -12,7 +12,7 @@
     <asp:DropDownList id="txtLevel" runat="server" />
     <asp:Label id="lterrmsg" runat="server" />
     <asp:Literal id="ltTitle" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="hdExtraReqID" runat="server" />
     <input type="hidden" id="hdPositionID" runat="server" />

@@ -15,7 +15,7 @@
     <input type="hidden" id="hdBeginDate" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="fdata" runat="server" />
     <input type="hidden" id="jobName" runat="server" />
     <input type="hidden" id="jobUnit" runat="server" />

@@ -27,7 +27,7 @@
     <input type="hidden" id="hdUnitId" runat="server" />
     <asp:LinkButton id="lbRefreshPosition" runat="server" />
     <asp:TextBox id="txtUnitName" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgCancel" runat="server" />
     <erp:KDErpButton id="btnView" runat="server" />
   </form>

@@ -12,7 +12,7 @@
     <asp:LinkButton id="lbnSave" runat="server" />
     <asp:TextBox id="txtPosition" runat="server" />
     <input type="hidden" id="hasSaved" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtM0" runat="server" />
     <asp:TextBox id="txtM1" runat="server" />
     <asp:TextBox id="txtM2" runat="server" />

@@ -24,7 +24,7 @@
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="lbUpPosition" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="lbUpPosition" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="lbUpPosition" />
-    <asp:Literal id="lbscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
   </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <asp:Label id="lbQuashMsg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />

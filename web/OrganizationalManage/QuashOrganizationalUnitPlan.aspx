@@ -20,7 +20,7 @@
     </kd:KDGrid>
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbRefresh" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />
   </form>

@@ -16,7 +16,7 @@
     <asp:CompareValidator id="CompareValidator1" runat="server" ControlToValidate="txtPwdConfirm" ControlToCompare="txtPassword" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtAccount" />
     <asp:CompareValidator id="CompareValidator2" runat="server" ControlToValidate="txtPassword" ControlToCompare="txtPwdConfirm" />
-    <asp:Literal id="ltPwdChangeInfo" runat="server" />
+    <script type="text/javascript"><asp:Literal id="ltPwdChangeInfo" runat="server" /></script>
     <asp:Literal id="ltInfo" runat="server" />
     <asp:LinkButton id="imgBtnChangePassword" runat="server" />
     <asp:LinkButton id="lbCancel" runat="server" />
