@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <ie:TreeView id="treeveiw" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -19,9 +19,9 @@
     <asp:RadioButton id="cbxMoveStep" runat="server" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtPrevStep" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="txtPrevStep" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgCancel" runat="server" />
     <erp:KDErpButton id="Imagebutton1" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -18,8 +18,8 @@
     <asp:CheckBox id="cbxMoveStep" runat="server" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtPrevStep" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="txtPrevStep" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -21,9 +21,9 @@
     <input type="hidden" id="hdBeginDate" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
     <asp:CheckBox id="PassByEndDate" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidatorBusinessGroup" runat="server" ControlToValidate="txtGroupname" />
     <asp:RequiredFieldValidator id="RequiredFieldValidatorPostion" runat="server" ControlToValidate="txtPositionName" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

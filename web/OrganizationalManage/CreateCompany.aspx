@@ -16,7 +16,6 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <asp:TextBox id="txtUnitCode" runat="server" />
     <asp:TextBox id="lbUnitCode" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdDate" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:DropDownList id="ddljc" runat="server" />
@@ -49,5 +48,6 @@
     <asp:TextBox id="txtPositionType" runat="server" />
     <input type="hidden" id="hdPositionType" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -14,7 +14,6 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <asp:TextBox id="txtUnitCode" runat="server" />
     <asp:TextBox id="lbUnitCode" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidatorDepartment" runat="server" ControlToValidate="txtDeptname" />
     <asp:RequiredFieldValidator id="RequiredFieldValidatorPostion" runat="server" ControlToValidate="txtPositionName" />
     <asp:RequiredFieldValidator id="RequiredUnitCode" runat="server" ControlToValidate="txtUnitCode" />
@@ -46,5 +45,6 @@
     <asp:DropDownList id="ddljc" runat="server" />
     <asp:DropDownList id="ddljobs" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

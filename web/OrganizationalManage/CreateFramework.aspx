@@ -12,7 +12,7 @@
     <asp:TextBox id="txtFramework" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtFramework" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -11,11 +11,11 @@
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <erp:KDErpButton id="btn_sure_1" runat="server" />
     <asp:TextBox id="txtGradeName" runat="server" />
-    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:LinkButton id="LinkButton1" runat="server" />
     <asp:CheckBox id="inputRepeat" runat="server" />
     <asp:Label id="SuccessMsg" runat="server" />
     <asp:TextBox id="txtIndex" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
 </body>
 </html>

@@ -11,11 +11,11 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:DropDownList id="ddlJobGrade" runat="server" />
     <asp:TextBox id="txtJobLevel" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="rfvJobLevel" runat="server" ControlToValidate="txtJobLevel" />
     <asp:CheckBox id="inputRepeat" runat="server" />
     <asp:Label id="SuccessMsg" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -13,7 +13,6 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <uc1:framebase id="MyBanner" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="lbscriptCloseWindow" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:TextBox id="txtPositionType" runat="server" />
@@ -38,5 +37,6 @@
     <input type="hidden" id="hdOrgUnit" runat="server" />
     <input type="hidden" id="hdOrgUnitID" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -10,10 +10,10 @@
   <form id="Form1" runat="server">
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
     <asp:ImageButton id="imgBtnSure" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSure" runat="server" />
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

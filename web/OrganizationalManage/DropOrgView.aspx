@@ -11,8 +11,8 @@
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="ltTitle" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -10,9 +10,9 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <asp:Literal id="ltdelmsg" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="hdStatus" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

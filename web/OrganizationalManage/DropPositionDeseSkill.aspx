@@ -11,8 +11,8 @@
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
     <asp:Literal id="ltTitleInfo" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

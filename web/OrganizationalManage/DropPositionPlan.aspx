@@ -19,8 +19,8 @@
         <asp:TemplateColumn />
       </Columns>
     </kd:KDGrid>
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -13,8 +13,6 @@
     <asp:DropDownList id="dllCompany" runat="server" />
     <asp:DropDownList id="dllFirstGrade" runat="server" />
     <asp:DropDownList id="dllLastGrade" runat="server" />
-    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
-    <script type="text/javascript"><asp:Literal id="lberrmsg" runat="server" /></script>
     <input type="hidden" id="hdfirstGradeID" runat="server" />
     <input type="hidden" id="hdlastGradeID" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
@@ -22,5 +20,7 @@
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="dllCompany" />
     <asp:CheckBox id="inputRepeat" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="lberrmsg" runat="server" /></script>
+  <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
 </body>
 </html>

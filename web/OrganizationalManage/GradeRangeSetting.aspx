@@ -13,8 +13,8 @@
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtGradeStop" />
     <erp:KDErpButton id="imgSure" runat="server" />
     <asp:RangeValidator id="RangeValidator1" runat="server" ControlToValidate="txtGradeStop" MinimumValue="0" MaximumValue="999999999" Type="Double" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:LinkButton id="lbSure" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

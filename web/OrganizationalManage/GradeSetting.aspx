@@ -20,7 +20,6 @@
         <asp:BoundColumn DataField="Name" />
       </Columns>
     </kd:KDGrid>
-    <script type="text/javascript"><asp:Literal id="ltwinload" runat="server" /></script>
     <asp:Literal id="lbPsMsg" runat="server" />
     <asp:HyperLink id="hplNum" runat="server" />
     <asp:HyperLink id="hplSubject" runat="server" />
@@ -34,5 +33,6 @@
     <a href="GradeSystemNew.aspx?unitid=<%= Request.QueryString["unitid"] %>" target="_blank">新建职等体系</a>
     <a href="SetGradeSystemRefGs.aspx?unitid=<%= Request.QueryString["unitid"] %>" target="_blank">引用职等体系</a>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltwinload" runat="server" /></script>
 </body>
 </html>

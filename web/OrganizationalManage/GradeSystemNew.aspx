@@ -9,9 +9,9 @@
 <body>
   <form id="Form1" runat="server">
     <asp:LinkButton id="lbSure" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

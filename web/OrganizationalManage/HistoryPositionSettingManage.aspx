@@ -19,7 +19,7 @@
     <input type="hidden" id="hdYearValue" runat="server" />
     <input type="hidden" id="hdStartYear" runat="server" />
     <input type="hidden" id="hdStartMonth" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -13,9 +13,9 @@
     <asp:TextBox id="txtGradeStop" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtGradeStop" />
     <asp:RangeValidator id="RangeValidator1" runat="server" ControlToValidate="txtGradeStop" MinimumValue="0" MaximumValue="999999999" Type="Double" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtDescription" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -22,7 +22,6 @@
       </Columns>
     </kd:KDGrid>
     <asp:DropDownList id="ddl_jobs" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltwinload" runat="server" /></script>
     <input type="hidden" id="lbHasJobType" runat="server" />
     <input type="hidden" id="hdSelectedPositionID" runat="server" />
     <input type="hidden" id="hdJobID" runat="server" />
@@ -35,5 +34,6 @@
     <a href="JobView.aspx?unitid=<%= m_unitid %>&amp;jobid=" target="_blank" onclick="go(this)">任职人员</a>
     <a href="JobViewPosition.aspx?unitid=<%= m_unitid %>&amp;jobid=" target="_blank" onclick="go(this)">职位</a>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltwinload" runat="server" /></script>
 </body>
 </html>

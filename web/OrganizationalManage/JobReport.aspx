@@ -7,7 +7,6 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Table id="tbPsReport" runat="server" />
     <input type="hidden" id="hdCompanyId" runat="server" />
     <input type="hidden" id="hdJobCategoryId" runat="server" />
@@ -16,5 +15,6 @@
     <asp:LinkButton id="lbJobToPosition" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -10,9 +10,9 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:DataGrid id="dgcom" runat="server" AutoGenerateColumns="true" />
-    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:Literal id="lbmsg" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
 </body>
 </html>

@@ -11,7 +11,6 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgCancel" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
     <asp:TextBox id="txtGroupname" runat="server" />
     <asp:TextBox id="txtTel" runat="server" />
     <asp:TextBox id="txtFax" runat="server" />
@@ -31,9 +30,10 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidatorBusiness" runat="server" ControlToValidate="txtGroupname" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredUnitCode" runat="server" ControlToValidate="txtUnitCode" />
     <asp:RegularExpressionValidator id="RequiredUnitCode2" runat="server" ControlToValidate="txtUnitCode" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+  <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
 </body>
 </html>

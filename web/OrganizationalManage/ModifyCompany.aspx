@@ -15,12 +15,10 @@
     <asp:TextBox id="txtCorp" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtCompanyname" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtCompanyname" />
     <input type="hidden" id="hdDate" runat="server" />
     <input type="hidden" id="hdemid" runat="server" />
-    <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
     <asp:TextBox id="txtTel" runat="server" />
     <asp:TextBox id="txtFax" runat="server" />
     <asp:TextBox id="txtSelfCode" runat="server" />
@@ -46,5 +44,7 @@
     <asp:TextBox id="lbUpPosition" runat="server" />
     <input type="hidden" id="hdUpPositionId" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -13,8 +13,6 @@
     <asp:TextBox id="txtDeptname" runat="server" />
     <asp:TextBox id="txtResp" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
     <input type="hidden" id="hdDate" runat="server" />
     <input type="hidden" id="hdemid" runat="server" />
     <asp:TextBox id="txtTel" runat="server" />
@@ -38,5 +36,7 @@
     <asp:TextBox id="lbUpPosition" runat="server" />
     <input type="hidden" id="hdUpPositionId" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

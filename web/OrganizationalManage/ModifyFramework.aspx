@@ -10,9 +10,9 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:TextBox id="txtFramework" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtFramework" />
     <erp:KDErpButton id="imgBtnAmend" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

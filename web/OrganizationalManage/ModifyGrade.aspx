@@ -12,7 +12,7 @@
     <asp:TextBox id="txtGradeStop" runat="server" />
     <asp:TextBox id="txtDescription" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -11,9 +11,9 @@
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <erp:KDErpButton id="btn_sure_1" runat="server" />
     <asp:TextBox id="txtJobCategoryName" runat="server" />
-    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:LinkButton id="LinkButton1" runat="server" />
     <asp:TextBox id="txtIndex" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
 </body>
 </html>

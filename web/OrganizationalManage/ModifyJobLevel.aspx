@@ -11,9 +11,9 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:DropDownList id="ddlJobGrade" runat="server" />
     <asp:TextBox id="txtJobLevel" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:RequiredFieldValidator id="rfvJobLevel" runat="server" ControlToValidate="txtJobLevel" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

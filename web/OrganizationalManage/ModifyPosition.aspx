@@ -18,7 +18,6 @@
     <asp:TextBox id="txtPositionType" runat="server" />
     <input type="hidden" id="hdPositionType" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <asp:DropDownList id="ddljc" runat="server" />
     <input type="hidden" id="positionid" runat="server" />
     <asp:TextBox id="txtPositionSelfCode" runat="server" />
@@ -32,5 +31,6 @@
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <input type="hidden" id="hdOldNumber" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
 </body>
 </html>

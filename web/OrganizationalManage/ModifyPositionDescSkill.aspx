@@ -24,11 +24,11 @@
       <asp:ListItem Value="4" />
       <asp:ListItem Value="5" />
     </asp:DropDownList>
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnModify" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="lbskillname" />
     <asp:CheckBox id="cbContinue" runat="server" />
     <asp:DropDownList id="skillCategory" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -17,10 +17,10 @@
     <asp:TextBox id="txtSchedule" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtTeamtname" />
     <input type="hidden" id="hdDate" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
 </body>
 </html>

@@ -11,8 +11,8 @@
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:Label id="normalMsg" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="hdSalarySyn" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -12,8 +12,6 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:Label id="lbDelMsg" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <script type="text/javascript"><asp:Literal id="ltscript2" runat="server" /></script>
     <span id="yesno" runat="server"></span>
     <ie:TreeView id="treeveiw" runat="server" />
     <span id="showtree" runat="server"></span>
@@ -28,5 +26,7 @@
     <asp:Button id="btnConfirm" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript2" runat="server" /></script>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -9,7 +9,6 @@
 <body>
   <form id="Form1" runat="server">
     <asp:LinkButton id="LinkButton1" runat="server" />
-    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <input type="hidden" id="hdParentId" runat="server" />
     <asp:TextBox id="lbUpPosition" runat="server" />
     <erp:KDErpButton id="cancel" runat="server" />
@@ -17,5 +16,6 @@
     <asp:CheckBox id="chbRedely" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
 </body>
 </html>

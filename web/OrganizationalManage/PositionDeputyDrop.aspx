@@ -11,7 +11,7 @@
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

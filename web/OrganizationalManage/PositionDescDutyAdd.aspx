@@ -12,7 +12,6 @@
     <asp:TextBox id="DutyDesc" runat="server" />
     <asp:ImageButton id="btnOK" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
-    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
     <input type="hidden" id="hdPositionID" runat="server" />
     <input type="hidden" id="hdDutyID" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="DutySerialNo" />
@@ -24,5 +23,6 @@
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="DutySerialNo" />
   </form>
+  <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
 </body>
 </html>

@@ -25,7 +25,7 @@
     <asp:LinkButton id="lbRefresh" runat="server" />
     <erp:KDErpButton id="btnNewCopy" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -12,7 +12,6 @@
     <asp:DropDownList id="txtLevel" runat="server" />
     <asp:Label id="lterrmsg" runat="server" />
     <asp:Literal id="ltTitle" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="hdExtraReqID" runat="server" />
     <input type="hidden" id="hdPositionID" runat="server" />
@@ -22,5 +21,6 @@
     <span id="TitleDesc" runat="server"></span>
     <asp:TextBox id="txtTitle" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

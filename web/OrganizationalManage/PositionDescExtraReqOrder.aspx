@@ -12,12 +12,12 @@
     <asp:DropDownList id="txtLevel" runat="server" />
     <asp:Literal id="lterrmsg" runat="server" />
     <asp:Literal id="ltTitle" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="hdPositionID" runat="server" />
     <input type="hidden" id="hdExReqIDOeder" runat="server" />
     <input type="hidden" id="hdExtraReqID" runat="server" />
     <asp:ListBox id="TitleList" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -10,9 +10,9 @@
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgHightLevel" runat="server" />
     <asp:Literal id="ltTitle" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:Literal id="ltDeleteItemInfo" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

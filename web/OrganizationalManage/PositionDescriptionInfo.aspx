@@ -15,7 +15,6 @@
     <input type="hidden" id="hdBeginDate" runat="server" />
     <asp:LinkButton id="lbSave" runat="server" />
     <input type="hidden" id="hdEndDate" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <input type="hidden" id="fdata" runat="server" />
     <input type="hidden" id="jobName" runat="server" />
     <input type="hidden" id="jobUnit" runat="server" />
@@ -30,5 +29,6 @@
     <iframe src="PositionDescriptionSkillsList.aspx?PositionID=<%= m_PositionID %>&amp;AbleEdit=<%= AbleEdit.Value %>"></iframe>
     <iframe src="PositionDescriptionRequireList.aspx?PositionID=<%= m_PositionID %>&amp;AbleEdit=<%= AbleEdit.Value %>"></iframe>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

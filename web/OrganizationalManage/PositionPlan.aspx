@@ -27,9 +27,9 @@
     <input type="hidden" id="hdUnitId" runat="server" />
     <asp:LinkButton id="lbRefreshPosition" runat="server" />
     <asp:TextBox id="txtUnitName" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="imgCancel" runat="server" />
     <erp:KDErpButton id="btnView" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

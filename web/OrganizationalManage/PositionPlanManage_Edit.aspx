@@ -12,7 +12,6 @@
     <asp:LinkButton id="lbnSave" runat="server" />
     <asp:TextBox id="txtPosition" runat="server" />
     <input type="hidden" id="hasSaved" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtM0" runat="server" />
     <asp:TextBox id="txtM1" runat="server" />
     <asp:TextBox id="txtM2" runat="server" />
@@ -53,5 +52,6 @@
     <asp:RequiredFieldValidator id="Number_RFV12" runat="server" ControlToValidate="txtM12" />
     <asp:RegularExpressionValidator id="Number_REV12" runat="server" ControlToValidate="txtM12" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -12,7 +12,6 @@
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:Literal id="lbscriptCloseWindow" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:ListBox id="lbJobs" runat="server" />
@@ -33,5 +32,6 @@
     <input type="hidden" id="positionId" runat="server" />
     <asp:Label id="lbSuccess" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

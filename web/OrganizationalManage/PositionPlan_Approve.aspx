@@ -9,7 +9,7 @@
   <form id="Form1" runat="server">
     <asp:TextBox id="txtCause" runat="server" />
     <asp:ImageButton id="btnOK" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -24,7 +24,7 @@
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="lbUpPosition" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="lbUpPosition" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="lbUpPosition" />
-    <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
 </body>
 </html>

@@ -10,8 +10,8 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:Literal id="ltscript" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltblob" runat="server" /></script>
     <a href="HistoryPositionSettingManage.aspx?PositionId=<%= PositionId %>" target="_blank">新增编制</a>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltblob" runat="server" /></script>
 </body>
 </html>

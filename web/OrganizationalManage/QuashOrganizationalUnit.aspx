@@ -9,11 +9,11 @@
 <body>
   <form id="Form1" runat="server">
     <asp:Label id="lbQuashMsg" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <erp:KDErpButton id="btnOK" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />
     <asp:LinkButton id="lbRefresh" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

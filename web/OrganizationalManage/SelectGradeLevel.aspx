@@ -12,7 +12,7 @@
     <erp:KDErpButton id="imgBtn1" runat="server" />
     <erp:KDErpButton id="imgBtn2" runat="server" />
     <ie:TreeView id="treeview" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

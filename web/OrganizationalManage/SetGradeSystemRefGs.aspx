@@ -13,10 +13,10 @@
     <erp:KDErpButton id="imgBtnCancel1" runat="server" />
     <asp:Literal id="ltmsg" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:TextBox id="txtCompanyName" runat="server" />
     <input type="hidden" id="hdCompanyId" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtCompanyName" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -26,9 +26,9 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:DropDownList id="drpunitlevel" runat="server" />
     <input type="hidden" id="choosedlevel" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="QueryUnitEmp.aspx?cate=e2u&amp;type=<%= type %>&amp;guid=" onclick="go(this)">所属组织单元</a>
     <a href="QueryUnitEmp.aspx?cate=e2p&amp;type=<%= type %>&amp;guid=&amp;positionid=" onclick="this.href = 'QueryUnitEmp.aspx?cate=e2p&amp;type=<%= type %>&amp;guid=' + itemid + '&amp;positionid=' + positionid">职位详细</a>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -17,7 +17,7 @@
     <asp:Label id="lbcreatetime" runat="server" />
     <asp:DataList id="dlmembers" runat="server" />
     <asp:Label id="lbmemcnt" runat="server" />
-    <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

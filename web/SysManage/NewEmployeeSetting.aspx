@@ -13,11 +13,11 @@
     <asp:Label id="label1" runat="server" />
     <span id="FONT1" runat="server"></span>
     <asp:LinkButton id="lbSave" runat="server" />
-    <script type="text/javascript"><asp:Literal id="message" runat="server" /></script>
     <asp:ListBox id="fields" runat="server" />
     <input type="hidden" id="refresh" runat="server" />
     <asp:DropDownList id="tables" runat="server" />
     <asp:Table id="Table1" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="message" runat="server" /></script>
 </body>
 </html>

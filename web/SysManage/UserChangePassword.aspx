@@ -5,15 +5,24 @@
 <head>
   <meta charset="utf-8" />
   <title>UserChangePassword</title>
+  <script type="text/javascript">
+    // Before 保存 posts: hdFlag "1" when the new password keeps the safe-password rule (at least <%= _passwordLength %>
+    // characters, letters and digits, 推断 from the rule's "*密码必须是{0}位的字母和数字组合").
+    function f_setFlag() {
+      var box = document.getElementById("txtpwd"), pwd = (box.disabled ? document.getElementById("txtMobilePassword") : box).value;
+      var len = parseInt("<%= _passwordLength %>", 10) || 0;
+      document.getElementById("hdFlag").value = pwd.length >= len && /[A-Za-z]/.test(pwd) && /\d/.test(pwd) ? "1" : "0";
+    }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <asp:TextBox id="txtcpwd" runat="server" />
-    <asp:TextBox id="txtpwd" runat="server" />
-    <erp:KDErpButton id="imgBtnSave" runat="server" />
-    <asp:TextBox id="txtMobilePassword" runat="server" />
-    <asp:TextBox id="txtMobilePwdConfirm" runat="server" />
+    <erp:KDErpButton id="imgBtnCancel" OnClientClick="window.close(); return false;" runat="server" />
+    <asp:TextBox id="txtcpwd" TextMode="Password" runat="server" />
+    <asp:TextBox id="txtpwd" TextMode="Password" runat="server" />
+    <erp:KDErpButton id="imgBtnSave" OnClientClick="f_setFlag();" runat="server" />
+    <asp:TextBox id="txtMobilePassword" TextMode="Password" runat="server" />
+    <asp:TextBox id="txtMobilePwdConfirm" TextMode="Password" runat="server" />
     <asp:Label id="lblPWD" runat="server" />
     <asp:Label id="lblComfirmPWD" runat="server" />
     <asp:Label id="lblMobilePWD" runat="server" />
