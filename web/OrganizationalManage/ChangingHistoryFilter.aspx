@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ChangingHistoryFilter</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,8 +17,8 @@
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:TextBox id="txtEvent" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="__doPostBack('lbRefresh', ''); return false;" />
-    <input type="hidden" id="hdDate" runat="server" />
-    <input type="hidden" id="hdDate1" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdDate1" runat="server" /> <kdweb:DatePicker id="dpDate1" for="hdDate1"></kdweb:DatePicker>
     <asp:TextBox id="txtPerson" runat="server" />
     <script type="text/javascript">var m_dictReturn; <asp:Literal id="ltscript" runat="server" />
       if (typeof m_dictReturn == "string" && window.opener) opener.f_search(m_dictReturn);</script>

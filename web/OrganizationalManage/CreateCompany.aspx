@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>CreateCompany</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,13 +17,13 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <asp:TextBox id="txtUnitCode" runat="server" />
     <asp:TextBox id="lbUnitCode" runat="server" />
-    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:DropDownList id="ddljc" runat="server" />
     <asp:DropDownList id="ddljobs" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <asp:TextBox id="lbUpPosition" runat="server" />
     <input type="hidden" id="hdUpPositionId" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>CreateDepartment</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -20,10 +21,10 @@
     <asp:RegularExpressionValidator id="RequiredUnitCode2" runat="server" ControlToValidate="txtUnitCode" />
     <asp:RequiredFieldValidator id="RequiredFieldValidatorNumber" runat="server" ControlToValidate="txtNumber" />
     <asp:RegularExpressionValidator id="RegularExpressionNumber" runat="server" ControlToValidate="txtNumber" />
-    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <asp:TextBox id="lbUpPosition" runat="server" />
     <input type="hidden" id="hdUpPositionId" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyBusinessGroup</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,7 +17,7 @@
     <asp:TextBox id="txtFax" runat="server" />
     <asp:TextBox id="txtSelfCode" runat="server" />
     <asp:TextBox id="txtUnitCode" runat="server" />
-    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <asp:TextBox id="txtAddress" runat="server" />
     <asp:TextBox id="txtUnitLevelName" runat="server" />
     <input type="hidden" id="hdUnitLevelId" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyCompany</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -17,7 +18,7 @@
     <erp:KDErpButton id="btnOK" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtCompanyname" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtCompanyname" />
-    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <input type="hidden" id="hdemid" runat="server" />
     <asp:TextBox id="txtTel" runat="server" />
     <asp:TextBox id="txtFax" runat="server" />
@@ -38,8 +39,8 @@
     <asp:DropDownList id="ddljc" runat="server" />
     <asp:DropDownList id="ddljobs" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <asp:TextBox id="lbUpPosition" runat="server" />
     <input type="hidden" id="hdUpPositionId" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyDepartment</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -13,7 +14,7 @@
     <asp:TextBox id="txtDeptname" runat="server" />
     <asp:TextBox id="txtResp" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
-    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <input type="hidden" id="hdemid" runat="server" />
     <asp:TextBox id="txtTel" runat="server" />
     <asp:TextBox id="txtFax" runat="server" />
@@ -28,8 +29,8 @@
     <asp:DropDownList id="ddljc" runat="server" />
     <asp:DropDownList id="ddljobs" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <erp:KDErpButton id="cancel" runat="server" />
     <erp:KDErpButton id="imgsure" runat="server" />
     <asp:CheckBox id="PassByEndDate" runat="server" />

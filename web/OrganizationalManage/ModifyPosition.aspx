@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyPosition</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -24,8 +25,8 @@
     <input type="hidden" id="hdOldPositionCode" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtPositionName" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtPositionName" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdUpPositionId" runat="server" />
     <input type="hidden" id="hdUpPositionName" runat="server" />
     <asp:CheckBox id="PassByEndDate" runat="server" />

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyTeam</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -18,7 +19,7 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtTeamtname" />
-    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <uc1:framebase id="MyBanner1" runat="server" />
   </form>
   <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>

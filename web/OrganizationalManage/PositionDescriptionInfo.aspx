@@ -4,6 +4,7 @@
 <head>
   <meta charset="utf-8" />
   <title>PositionDescriptionInfo</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -12,9 +13,9 @@
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <asp:TextBox id="txtPurpose" runat="server" />
     <asp:TextBox id="txtDesc" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
     <asp:LinkButton id="lbSave" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="fdata" runat="server" />
     <input type="hidden" id="jobName" runat="server" />
     <input type="hidden" id="jobUnit" runat="server" />

@@ -4,6 +4,7 @@
 <head>
   <meta charset="utf-8" />
   <title>PositionDescriptionSetting</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
   <script type="text/javascript">
     // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
     var itemid = "";
@@ -15,8 +16,8 @@
   <form id="Form1" runat="server">
     <asp:Literal id="txtPurpose" runat="server" />
     <asp:TextBox id="txtResp" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <asp:DataGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:TemplateColumn />

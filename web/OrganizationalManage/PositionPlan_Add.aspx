@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>PositionPlan_Add</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -25,8 +26,8 @@
     <asp:DropDownList id="ddljc" runat="server" />
     <input type="hidden" id="isUpdatePosition" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <input type="hidden" id="unitCode" runat="server" />
     <input type="hidden" id="positionId" runat="server" />

@@ -6,14 +6,15 @@
 <head>
   <meta charset="utf-8" />
   <title>PositionPlan_Edit</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:TextBox id="lbUpPosition" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <asp:DropDownList id="ddljc" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
