@@ -5,6 +5,9 @@
 <head>
   <meta charset="utf-8" />
   <title>CreateSkill</title>
+  <script type="text/javascript">
+    function MsgWindow(url) { open(url); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

@@ -10,6 +10,7 @@
     var itemid = "";
     document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
     function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
+    function MsgWindow(url) { open(url); }
   </script>
 </head>
 <body>

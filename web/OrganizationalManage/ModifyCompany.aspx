@@ -7,6 +7,9 @@
   <meta charset="utf-8" />
   <title>ModifyCompany</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    function MsgWindow(url) { open(url); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

@@ -7,6 +7,9 @@
   <meta charset="utf-8" />
   <title>ModifyDepartment</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    function MsgWindow(url) { open(url); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
