@@ -9,7 +9,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <erp:KDErpButton id="btn_sure_1" runat="server" />
+    <erp:KDErpButton id="btn_sure_1" OnClientClick="__doPostBack('LinkButton1', ''); return false;" runat="server" />
     <asp:TextBox id="txtGradeName" runat="server" />
     <asp:LinkButton id="LinkButton1" runat="server" />
     <asp:CheckBox id="inputRepeat" runat="server" />

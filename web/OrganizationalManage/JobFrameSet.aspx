@@ -6,6 +6,19 @@
 <head>
   <meta charset="utf-8" />
   <title>JobFrameSet</title>
+  <script type="text/javascript">
+    // The job list in frmright calls these with the toolbar that fits the unit and the user's right: its edit bar
+    // (jobtoolbar) and its view bar (viewtoolbar).
+    function bar(edit, view) {
+      var d = frames["frmright"].document;
+      d.getElementById("jobtoolbar").style.display = edit ? "" : "none";
+      d.getElementById("viewtoolbar").style.display = view ? "" : "none";
+    }
+    function showjobtoolbar() { bar(true, true); }
+    function showjobtoolbarcom() { bar(true, true); }
+    function readonlytoolbar() { bar(false, true); }
+    function cleartoolbar() { bar(false, false); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
