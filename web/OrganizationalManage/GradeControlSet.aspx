@@ -5,11 +5,19 @@
 <head>
   <meta charset="utf-8" />
   <title>GradeControlSet</title>
+  <script type="text/javascript">
+    // 确定: the chosen first and last grades of the range into hdfirstGradeID and hdlastGradeID, then the save (lbSure).
+    function f_sure() {
+      document.getElementById("hdfirstGradeID").value = document.getElementById("dllFirstGrade").value;
+      document.getElementById("hdlastGradeID").value = document.getElementById("dllLastGrade").value;
+      __doPostBack("lbSure", "");
+    }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
-    <erp:KDErpButton id="imgsure" runat="server" />
+    <erp:KDErpButton id="imgsure" OnClientClick="f_sure(); return false;" runat="server" />
     <asp:DropDownList id="dllCompany" runat="server" />
     <asp:DropDownList id="dllFirstGrade" runat="server" />
     <asp:DropDownList id="dllLastGrade" runat="server" />
