@@ -9,6 +9,8 @@
   <script src="../BehaviorLibrary/behaviors.js"></script>
   <script type="text/javascript">
     function MsgWindow(url) { open(url); }
+    // PositionTree's 确定: the upper post of the new one (positionId, which the code takes before the page's id).
+    function f_setPosition(id, name) { document.getElementById("lbUpPosition").value = name; document.getElementById("positionId").value = id; }
   </script>
 </head>
 <body>
@@ -19,7 +21,7 @@
     <asp:Literal id="lbscriptCloseWindow" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:ListBox id="lbJobs" runat="server" />
-    <asp:TextBox id="lbUpPosition" runat="server" />
+    <asp:TextBox id="lbUpPosition" runat="server" /> <a href="PositionTree.aspx" onclick="window.open(this.href); return false;">选择上级职位</a>
     <asp:TextBox id="txtNumber" runat="server" />
     <asp:TextBox id="txtPurpose" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtPositionName" />

@@ -5,6 +5,10 @@
 <head>
   <meta charset="utf-8" />
   <title>UserGroupMemberList</title>
+  <script type="text/javascript">
+    // 添加成员: PositionTree's 确定 hands the post, which joins the group at once (hdMemberList, lbAddMember).
+    function f_setPosition(id, name) { document.getElementById("hdMemberList").value = id; __doPostBack("lbAddMember", ""); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -14,7 +18,8 @@
         <asp:TemplateColumn><ItemTemplate><a href="UserGroupMemberDrop.aspx?GroupID=<%# Request["ItemID"] %>&amp;DeleteItemsID=<%# Eval("ID") %>" target="_blank">删除</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
-    <asp:LinkButton id="lbAddMember" runat="server" Text="添加成员" />
+    <a href="../OrganizationalManage/PositionTree.aspx" onclick="window.open(this.href); return false;">添加成员</a>
+    <asp:LinkButton id="lbAddMember" runat="server" />
     <input type="hidden" id="hdMemberList" runat="server" />
     <input type="hidden" id="hdTitle" runat="server" />
     <input type="hidden" id="hdAdvanceMsg" runat="server" />
