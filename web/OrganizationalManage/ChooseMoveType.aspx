@@ -12,6 +12,8 @@
       var id = window.showModalDialog ? window.showModalDialog("OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b") : null;
       if (id) { document.getElementById("hdpid").value = id; __doPostBack("lbMoveStep", ""); }
     }
+    // The message box of the code (info.title, info.msg, info.advanced), shown as a message.
+    function KDMsgBox(path, type, info) { alert(info.title + "\n" + info.msg + (info.advanced && info.advanced != info.msg ? "\n" + info.advanced : "")); return true; }
   </script>
 </head>
 <body>

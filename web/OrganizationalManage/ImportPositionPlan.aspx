@@ -5,6 +5,10 @@
 <head>
   <meta charset="utf-8" />
   <title>ImportPositionPlan</title>
+  <script type="text/javascript">
+    // 确定 asks before the import posts (推断 text).
+    function f_confirm() { if (!confirm("是否导入人力规划？") && window.event) window.event.preventDefault(); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

@@ -6,6 +6,10 @@
 <head>
   <meta charset="utf-8" />
   <title>MoveOrganizationalUnit</title>
+  <script type="text/javascript">
+    // 取消 when a unit of that name is there already: no move, the window closes.
+    function btnCancel_onClick() { window.close(); return false; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

@@ -5,6 +5,9 @@
 <head>
   <meta charset="utf-8" />
   <title>OrgUnitDetailInfo</title>
+  <script type="text/javascript">
+    function employeedetail(id) { location.href = '../HumanManage/InfoMain.aspx?emid=' + id; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

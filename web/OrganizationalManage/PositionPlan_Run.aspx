@@ -5,6 +5,10 @@
 <head>
   <meta charset="utf-8" />
   <title>PositionPlan_Run</title>
+  <script type="text/javascript">
+    // 确定 asks before the plan starts (推断 text).
+    function f_confirm() { if (!confirm("是否启动人力规划？") && window.event) window.event.preventDefault(); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

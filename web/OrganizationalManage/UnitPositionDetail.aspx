@@ -5,6 +5,10 @@
 <head>
   <meta charset="utf-8" />
   <title>UnitPositionDetail</title>
+  <script type="text/javascript">
+    function employee_onclick(id) { location.href = '../HumanManage/InfoMain.aspx?emid=' + id; }
+    function positioninfo(id) { location.href = 'UnitPositionDetail.aspx?positionid=' + id; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

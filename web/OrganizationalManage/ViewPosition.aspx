@@ -5,6 +5,9 @@
 <head>
   <meta charset="utf-8" />
   <title>ViewPosition</title>
+  <script type="text/javascript">
+    function employee_onclick(id) { location.href = '../HumanManage/InfoMain.aspx?emid=' + id; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

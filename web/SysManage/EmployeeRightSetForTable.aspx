@@ -4,6 +4,10 @@
 <head>
   <meta charset="utf-8" />
   <title>EmployeeRightSetForTable</title>
+  <script type="text/javascript">
+    // The message box of the code (info.title, info.msg, info.advanced), shown as a message.
+    function KDMsgBox(path, type, info) { alert(info.title + "\n" + info.msg + (info.advanced && info.advanced != info.msg ? "\n" + info.advanced : "")); return true; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">

@@ -5,6 +5,10 @@
 <head>
   <meta charset="utf-8" />
   <title>IntegrationPassword</title>
+  <script type="text/javascript">
+    // The password typed is not the integration user's (推断 text).
+    function f_showError() { alert("集成密码不正确，请重新输入！"); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
