@@ -10,6 +10,19 @@
     // The page's unit (OrgUnitID) opens its job system; a user without the right over it gets the view pages only.
     function init_toolbar() { document.getElementById("toolbar").style.display = ""; document.getElementById("readonlytoolbar").style.display = ""; }
     function readonlytoolbar() { document.getElementById("toolbar").style.display = "none"; document.getElementById("readonlytoolbar").style.display = ""; }
+    // 职等 (GradeSetting in frmright) calls one of these for its bars (推断 from its code's cases): view only; a referenced
+    // system (new or other reference); its own system; the group's, with grade control to open or to lock.
+    function gradebars(bars) {
+      var d = frames["frmright"].document, all = ["gradeset", "gradesys", "opencontrol", "lockcontrol"];
+      for (var i = 0; i < all.length; i++) d.getElementById(all[i]).style.display = bars.indexOf(all[i]) >= 0 ? "" : "none";
+    }
+    function showgradeviewtoolbar() { gradebars([]); }
+    function showgradereftoolbar() { gradebars(["gradesys"]); }
+    function showgradesettoolbar() { gradebars(["gradeset", "gradesys"]); }
+    function showbusinessgroupgradesettoolbar() { gradebars(["gradeset", "opencontrol"]); }
+    function showbusinessgroupgradesetLockGradeControltoolbar() { gradebars(["gradeset", "lockcontrol"]); }
+    // 技能 (SkillList) has its buttons in its own rows; the frameset's bar stays as it is.
+    function showSkillCategorytoolbar() { init_toolbar(); }
   </script>
 </head>
 <body>

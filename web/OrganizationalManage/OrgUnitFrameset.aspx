@@ -8,13 +8,14 @@
     // The unit pages in frmright call push_command with the toolbar that fits the unit and the user's right.
     function push_command(command) { eval(command); }
     function showtoolbar(id) {
-      var bars = ["grouptoolbar", "companytoolbar", "depttoolbar", "searchbar"];
+      var bars = ["grouptoolbar", "companytoolbar", "depttoolbar", "teamtoolbar", "searchbar"];
       for (var i = 0; i < bars.length; i++) document.getElementById(bars[i]).style.display = bars[i] == id ? "" : "none";
     }
     function showgrouptoolbar() { showtoolbar("grouptoolbar"); }
     function showcompanytoolbar() { showtoolbar("companytoolbar"); }
     function showdepttoolbar() { showtoolbar("depttoolbar"); }
     function searchtoolbar() { showtoolbar("searchbar"); }
+    function showteamtoolbar() { showtoolbar("teamtoolbar"); }
     // A toolbar link takes the unit shown in frmright as its last parameter.
     function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + /unitid=([^&]*)/i.exec(frmright.location.search)[1]); }
   </script>
@@ -38,6 +39,10 @@
       <a href="ModifyDepartment.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
       <a href="ChooseMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
       <% if (PlanStatus == "1") { %><a href="QuashOrganizationalUnitPlan.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a><% } else { %><a href="QuashOrganizationalUnit.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a><% } %>
+    </div>
+    <div id="teamtoolbar" style="display:none">
+      <a href="ModifyTeam.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
+      <a href="ChooseTeamMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
     </div>
     <div id="searchbar" style="display:none">
       <input type="text" id="txtKey" />
