@@ -38,6 +38,8 @@
     <input type="hidden" id="hdpid" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+    <!-- a move done (the code sets m_dictReturn and closes): the opening frameset shows its tree again -->
+    <script type="text/javascript">if (window.m_dictReturn && window.opener && !opener.closed) opener.location.reload();</script>
   </form>
 </body>
 </html>

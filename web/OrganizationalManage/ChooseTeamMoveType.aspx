@@ -21,5 +21,7 @@
     <erp:KDErpButton id="imgBtnSure" runat="server" />
   </form>
   <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+  <!-- a move done (the code sets m_dictReturn and closes): the opening frameset shows its tree again -->
+  <script type="text/javascript">if (window.m_dictReturn && window.opener && !opener.closed) opener.location.reload();</script>
 </body>
 </html>

@@ -31,18 +31,18 @@
       <a href="CreateCompany.aspx?pid=" target="frmright" onclick="go(this)">新建公司</a>
       <a href="CreateDepartment.aspx?pid=" target="frmright" onclick="go(this)">新建部门</a>
       <a href="ModifyCompany.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
-      <a href="ChooseMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
+      <a href="ChooseMoveType.aspx?unitid=" onclick="go(this); window.open(this.href); return false;">移动</a>
       <% if (PlanStatus == "1") { %><a href="QuashOrganizationalUnitPlan.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a><% } else { %><a href="QuashOrganizationalUnit.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a><% } %>
     </div>
     <div id="depttoolbar" style="display:none">
       <a href="CreateDepartment.aspx?pid=" target="frmright" onclick="go(this)">新建部门</a>
       <a href="ModifyDepartment.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
-      <a href="ChooseMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
+      <a href="ChooseMoveType.aspx?unitid=" onclick="go(this); window.open(this.href); return false;">移动</a>
       <% if (PlanStatus == "1") { %><a href="QuashOrganizationalUnitPlan.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a><% } else { %><a href="QuashOrganizationalUnit.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a><% } %>
     </div>
     <div id="teamtoolbar" style="display:none">
       <a href="ModifyTeam.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
-      <a href="ChooseTeamMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
+      <a href="ChooseTeamMoveType.aspx?unitid=" onclick="go(this); window.open(this.href); return false;">移动</a>
     </div>
     <div id="searchbar" style="display:none">
       <input type="text" id="txtKey" />

@@ -36,7 +36,7 @@
       <a href="CreateCompany.aspx?pid=" target="frmright" onclick="go(this)">新建公司</a>
       <a href="CreateDepartment.aspx?pid=" target="frmright" onclick="go(this)">新建部门</a>
       <a href="ModifyCompany.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
-      <a href="ChooseMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
+      <a href="ChooseMoveType.aspx?unitid=" onclick="go(this); window.open(this.href); return false;">移动</a>
       <a href="QuashOrganizationalUnit.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a>
       <a href="OrgUnitHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">历史记录</a>
       <a href="OrgUnitChangingHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">变更历史</a>
@@ -44,14 +44,14 @@
     <div id="depttoolbar" style="display:none">
       <a href="CreateDepartment.aspx?pid=" target="frmright" onclick="go(this)">新建部门</a>
       <a href="ModifyDepartment.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
-      <a href="ChooseMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
+      <a href="ChooseMoveType.aspx?unitid=" onclick="go(this); window.open(this.href); return false;">移动</a>
       <a href="QuashOrganizationalUnit.aspx?unitid=" target="_blank" onclick="go(this)">撤销</a>
       <a href="OrgUnitHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">历史记录</a>
       <a href="OrgUnitChangingHistory.aspx?OrgUnitID=" target="frmright" onclick="go(this)">变更历史</a>
     </div>
     <div id="teamtoolbar" style="display:none">
       <a href="ModifyTeam.aspx?unitid=" target="frmright" onclick="go(this)">修改</a>
-      <a href="ChooseTeamMoveType.aspx?unitid=" target="_blank" onclick="go(this)">移动</a>
+      <a href="ChooseTeamMoveType.aspx?unitid=" onclick="go(this); window.open(this.href); return false;">移动</a>
     </div>
     <div id="searchbar" style="display:none">
       <input type="text" id="txtKey" />

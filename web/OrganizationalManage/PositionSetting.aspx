@@ -36,7 +36,7 @@
       <a href="ModifyPosition.aspx?id=" target="frmright" onclick="go(this)">修改</a>
       <a href="DropPosition.aspx?id=" target="_blank" onclick="go(this)">删除</a>
       <a href="MovePosition.aspx?pid=" target="frmright" onclick="go(this)">移动</a>
-      <a href="ChoosePositionMoveType.aspx?pid=" target="_blank" onclick="go(this)">排序</a>
+      <a href="ChoosePositionMoveType.aspx?pid=" onclick="go(this); window.open(this.href); return false;">排序</a>
       <a href="PositionDescriptionSetting.aspx?pdid=" target="frmright" onclick="go(this)">职位说明书</a>
       <a href="PositionPlan.aspx?menu=positionsystem&amp;positionID=" target="_blank" onclick="go(this)">人员配置</a>
       <a href="PositionPositionSettingProperty.aspx?positionID=" target="frmright" onclick="go(this)">编制</a>
