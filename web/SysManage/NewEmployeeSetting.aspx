@@ -4,6 +4,10 @@
 <head>
   <meta charset="utf-8" />
   <title>NewEmployeeSetting</title>
+  <script type="text/javascript">
+    // Before 删除 (Delete) posts: Table1 is rebuilt on that post, so the ticked rows are read (refresh "requested").
+    function img2_Click() { document.getElementById("refresh").value = "requested"; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
