@@ -11,8 +11,8 @@
     <asp:Label id="lbCheckStatus" runat="server" />
     <asp:LinkButton id="lbnChangeUnit" runat="server" />
     <asp:LinkButton id="lbnConfirm" runat="server" />
-    <asp:LinkButton id="lbnAgree" runat="server" />
-    <asp:LinkButton id="lbnNoAgree" runat="server" />
+    <asp:LinkButton id="lbnAgree" Text="同意" runat="server" />
+    <asp:LinkButton id="lbnNoAgree" Text="不同意" runat="server" />
     <input type="hidden" id="unitCode" runat="server" />
     <input type="hidden" id="unitId" runat="server" />
     <input type="hidden" id="principalId" runat="server" />
@@ -36,6 +36,8 @@
         row.onclick = function () { positionid = this.innerText.split("|")[1]; };
       }
       function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + positionid); }
+      // 审批意见's opinion, which 同意 and 不同意 post with (feedback).
+      function f_setFeedback(text) { document.getElementById("feedback").value = text; }
     </script>
     <a href="PositionPlanManage_Edit.aspx?PositionID=" target="_blank" onclick="go(this)">修改编制</a>
     <a href="PositionPlan_Add.aspx?unitCode=<%= unitCode.Value %>&amp;id=" target="_blank" onclick="go(this)">新建职位</a>
@@ -44,7 +46,7 @@
     <a href="PositionPlan_NoPass.aspx" target="_blank">未通过的人力规划</a>
     <a href="PositionPlan_Run.aspx" target="_blank">启动年度人力规划</a>
     <a href="ImportPositionPlan.aspx" target="_blank">导入</a>
-    <a href="PositionPlan_Approve.aspx" target="_blank">审批意见</a>
+    <a href="PositionPlan_Approve.aspx" onclick="window.open(this.href); return false;">审批意见</a>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <a href="ListPosWithNoMember.aspx" target="_blank">负责人空缺的职位</a>
   </form>

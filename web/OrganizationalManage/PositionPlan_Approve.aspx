@@ -11,5 +11,7 @@
     <asp:ImageButton id="btnOK" runat="server" />
   </form>
   <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+  <!-- the opinion typed (m_dictReturn) goes to the plan page that opened this one -->
+  <script type="text/javascript">if (window.m_dictReturn && window.opener && opener.f_setFeedback) opener.f_setFeedback(m_dictReturn);</script>
 </body>
 </html>

@@ -8,6 +8,8 @@
   <script type="text/javascript">
     // 确定 asks before the plan starts (推断 text).
     function f_confirm() { if (!confirm("是否启动人力规划？") && window.event) window.event.preventDefault(); }
+    // The principal posts with no employee, which stop the start (负责人空缺的职位).
+    function showPosList() { window.open("ListPosWithNoMember.aspx"); }
   </script>
 </head>
 <body>

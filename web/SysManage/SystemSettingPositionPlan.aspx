@@ -4,6 +4,10 @@
 <head>
   <meta charset="utf-8" />
   <title>SystemSettingPositionPlan</title>
+  <script type="text/javascript">
+    // The principal posts with no employee, which stop the start (负责人空缺的职位).
+    function showPosList() { window.open("../OrganizationalManage/ListPosWithNoMember.aspx"); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
