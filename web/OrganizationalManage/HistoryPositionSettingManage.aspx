@@ -5,6 +5,16 @@
 <head>
   <meta charset="utf-8" />
   <title>HistoryPositionSettingManage</title>
+  <script type="text/javascript">
+    // Before 确定 posts: the chosen year (the list's text) in hdYearValue, the twelve months' headcounts
+    // (the boxes 0_TextBox … 11_TextBox) in hdMonthValue, "|" between them.
+    function f_setValues() {
+      var y = document.getElementById("ddlYear"), m = [];
+      document.getElementById("hdYearValue").value = y.options[y.selectedIndex].text;
+      for (var i = 0; i < 12; i++) { var b = document.getElementById(i + "_TextBox"); m.push(b ? b.value : ""); }
+      document.getElementById("hdMonthValue").value = m.join("|");
+    }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -12,7 +22,7 @@
     <asp:DropDownList id="ddlYear" runat="server" />
     <asp:Table id="tableHeader" runat="server" />
     <asp:Table id="myTable" runat="server" />
-    <erp:KDErpButton id="btnOk" runat="server" />
+    <erp:KDErpButton id="btnOk" OnClientClick="f_setValues();" runat="server" />
     <erp:KDErpButton id="btnCancel" runat="server" />
     <asp:CheckBox id="rbnContinue" runat="server" />
     <input type="hidden" id="hdMonthValue" runat="server" />
