@@ -20,5 +20,18 @@
       </Columns>
     </kd:KDGrid>
   </form>
+  <script type="text/javascript">
+    // Opened by 所有权限's tree with the right (rightID) and its level (typeName): they go into the hidden fields that the
+    // list's query (lb_emp) reads, once.
+    (function () {
+      var q = {}, p = location.search.replace(/^\?/, "").split("&");
+      for (var i = 0; i < p.length; i++) { var kv = p[i].split("="); if (kv[0]) q[kv[0]] = decodeURIComponent(kv[1] || ""); }
+      if (q.rightID && document.getElementById("rightID").value != q.rightID) {
+        document.getElementById("rightID").value = q.rightID;
+        document.getElementById("typeName").value = q.typeName || "";
+        __doPostBack("lb_emp", "");
+      }
+    })();
+  </script>
 </body>
 </html>
