@@ -59,6 +59,8 @@
     </div>
     <ie:TreeView id="treeview" runat="server" />
     <iframe name="frmright" src="OrgWelcome.aspx"></iframe>
+    <script type="text/javascript">// IE's navigate(url), which the code's script calls on this frame
+      frmright.navigate = function (url) { frmright.location.href = url; };</script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>

@@ -51,6 +51,8 @@
     <a href="PositionDescAccreditEdit.aspx" target="frmright">职位说明书编写授权</a>
     <ie:TreeView id="treeveiw" runat="server" />
     <iframe name="frmright"></iframe>
+    <script type="text/javascript">// IE's navigate(url), which the code's script calls on this frame
+      frmright.navigate = function (url) { frmright.location.href = url; };</script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>

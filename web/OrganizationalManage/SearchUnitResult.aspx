@@ -16,6 +16,8 @@
         <asp:TemplateColumn><ItemTemplate><a href="#" onclick="gotopage('<%# Eval("ID") %>'); return false;">转到</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
+    <script type="text/javascript">// IE's navigate(url), which gotopage calls on the frameset
+      if (!parent.navigate) parent.navigate = function (url) { parent.location.href = url; };</script>
     <script type="text/javascript">function gotopage(selectedid) { <asp:Literal id="ltgotopage" runat="server" /> }</script>
   </form>
 </body>
