@@ -19,9 +19,11 @@
     <asp:RadioButton id="cbxMoveStep" runat="server" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtPrevStep" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="txtPrevStep" />
-    <asp:Literal id="ltscript" runat="server" />
     <erp:KDErpButton id="imgCancel" runat="server" />
     <erp:KDErpButton id="Imagebutton1" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+  <!-- a move done (the code sets m_dictReturn and closes): the opening frameset shows its tree again -->
+  <script type="text/javascript">if (window.m_dictReturn && window.opener && !opener.closed) opener.location.reload();</script>
 </body>
 </html>

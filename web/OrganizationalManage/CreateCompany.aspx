@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>CreateCompany</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -16,14 +17,13 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <asp:TextBox id="txtUnitCode" runat="server" />
     <asp:TextBox id="lbUnitCode" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:DropDownList id="ddljc" runat="server" />
     <asp:DropDownList id="ddljobs" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <asp:TextBox id="lbUpPosition" runat="server" />
     <input type="hidden" id="hdUpPositionId" runat="server" />
@@ -49,5 +49,6 @@
     <asp:TextBox id="txtPositionType" runat="server" />
     <input type="hidden" id="hdPositionType" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>CreateDepartment</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -14,17 +15,16 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <asp:TextBox id="txtUnitCode" runat="server" />
     <asp:TextBox id="lbUnitCode" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidatorDepartment" runat="server" ControlToValidate="txtDeptname" />
     <asp:RequiredFieldValidator id="RequiredFieldValidatorPostion" runat="server" ControlToValidate="txtPositionName" />
     <asp:RequiredFieldValidator id="RequiredUnitCode" runat="server" ControlToValidate="txtUnitCode" />
     <asp:RegularExpressionValidator id="RequiredUnitCode2" runat="server" ControlToValidate="txtUnitCode" />
     <asp:RequiredFieldValidator id="RequiredFieldValidatorNumber" runat="server" ControlToValidate="txtNumber" />
     <asp:RegularExpressionValidator id="RegularExpressionNumber" runat="server" ControlToValidate="txtNumber" />
-    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <asp:TextBox id="lbUpPosition" runat="server" />
     <input type="hidden" id="hdUpPositionId" runat="server" />
@@ -46,5 +46,6 @@
     <asp:DropDownList id="ddljc" runat="server" />
     <asp:DropDownList id="ddljobs" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

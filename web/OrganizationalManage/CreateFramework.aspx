@@ -5,6 +5,9 @@
 <head>
   <meta charset="utf-8" />
   <title>CreateFramework</title>
+  <script type="text/javascript">
+    function MsgWindow(url) { open(url); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -12,7 +15,7 @@
     <asp:TextBox id="txtFramework" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtFramework" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -6,18 +6,21 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyBusinessGroup</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    function MsgWindow(url) { open(url); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgCancel" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
-    <asp:Literal id="initm" runat="server" />
     <asp:TextBox id="txtGroupname" runat="server" />
     <asp:TextBox id="txtTel" runat="server" />
     <asp:TextBox id="txtFax" runat="server" />
     <asp:TextBox id="txtSelfCode" runat="server" />
     <asp:TextBox id="txtUnitCode" runat="server" />
-    <input type="hidden" id="hdDate" runat="server" />
+    <input type="hidden" id="hdDate" runat="server" /> <kdweb:DatePicker id="dpDate" for="hdDate"></kdweb:DatePicker>
     <asp:TextBox id="txtAddress" runat="server" />
     <asp:TextBox id="txtUnitLevelName" runat="server" />
     <input type="hidden" id="hdUnitLevelId" runat="server" />
@@ -31,9 +34,10 @@
     <asp:TextBox id="txtDesc" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidatorBusiness" runat="server" ControlToValidate="txtGroupname" />
-    <asp:Literal id="ltscript" runat="server" />
     <asp:RequiredFieldValidator id="RequiredUnitCode" runat="server" ControlToValidate="txtUnitCode" />
     <asp:RegularExpressionValidator id="RequiredUnitCode2" runat="server" ControlToValidate="txtUnitCode" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
+  <script type="text/javascript"><asp:Literal id="initm" runat="server" /></script>
 </body>
 </html>

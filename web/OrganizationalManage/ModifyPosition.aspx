@@ -6,6 +6,10 @@
 <head>
   <meta charset="utf-8" />
   <title>ModifyPosition</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    function MsgWindow(url) { open(url); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -18,19 +22,19 @@
     <asp:TextBox id="txtPositionType" runat="server" />
     <input type="hidden" id="hdPositionType" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <asp:Literal id="lbscript" runat="server" />
     <asp:DropDownList id="ddljc" runat="server" />
     <input type="hidden" id="positionid" runat="server" />
     <asp:TextBox id="txtPositionSelfCode" runat="server" />
     <input type="hidden" id="hdOldPositionCode" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtPositionName" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="txtPositionName" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdUpPositionId" runat="server" />
     <input type="hidden" id="hdUpPositionName" runat="server" />
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <input type="hidden" id="hdOldNumber" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="lbscript" runat="server" /></script>
 </body>
 </html>

@@ -6,14 +6,16 @@
 <head>
   <meta charset="utf-8" />
   <title>MoveOrganizationalUnit</title>
+  <script type="text/javascript">
+    // 取消 when a unit of that name is there already: no move, the window closes.
+    function btnCancel_onClick() { window.close(); return false; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <erp:KDErpButton id="imgBtnCancel" runat="server" />
     <asp:Label id="lbDelMsg" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
-    <asp:Literal id="ltscript2" runat="server" />
     <span id="yesno" runat="server"></span>
     <ie:TreeView id="treeveiw" runat="server" />
     <span id="showtree" runat="server"></span>
@@ -28,5 +30,7 @@
     <asp:Button id="btnConfirm" runat="server" />
     <input type="hidden" id="hdSalarySyn" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript2" runat="server" /></script>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>

@@ -6,17 +6,22 @@
 <head>
   <meta charset="utf-8" />
   <title>PositionPlan_Add</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script type="text/javascript">
+    function MsgWindow(url) { open(url); }
+    // PositionTree's 确定: the upper post of the new one (positionId, which the code takes before the page's id).
+    function f_setPosition(id, name) { document.getElementById("lbUpPosition").value = name; document.getElementById("positionId").value = id; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <erp:KDErpButton id="imgBtnSure" runat="server" />
-    <asp:Literal id="ltscript" runat="server" />
     <asp:Literal id="lbscriptCloseWindow" runat="server" />
     <asp:TextBox id="txtPositionName" runat="server" />
     <asp:ListBox id="lbJobs" runat="server" />
-    <asp:TextBox id="lbUpPosition" runat="server" />
+    <asp:TextBox id="lbUpPosition" runat="server" /> <a href="PositionTree.aspx" onclick="window.open(this.href); return false;">选择上级职位</a>
     <asp:TextBox id="txtNumber" runat="server" />
     <asp:TextBox id="txtPurpose" runat="server" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtPositionName" />
@@ -26,12 +31,13 @@
     <asp:DropDownList id="ddljc" runat="server" />
     <input type="hidden" id="isUpdatePosition" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    <input type="hidden" id="hdEndDate" runat="server" /> <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <asp:CheckBox id="PassByEndDate" runat="server" />
     <input type="hidden" id="unitCode" runat="server" />
     <input type="hidden" id="positionId" runat="server" />
     <asp:Label id="lbSuccess" runat="server" />
   </form>
+  <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
 </body>
 </html>
