@@ -9,8 +9,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="imgBtn1" runat="server" OnClientClick="var a = document.querySelector('a.selected[nodedata]'); if (a) { window.returnValue = a.getAttribute('nodedata'); if (opener) opener.f_setUnit(returnValue); close(); } return false;" />
-    <erp:KDErpButton id="imgBtn2" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtn1" runat="server" OnClientClick="var a = document.querySelector('a.selected[nodedata]'); if (a) { window.returnValue = a.getAttribute('nodedata'); if (opener) opener.f_setUnit(returnValue); window.close(); } return false;" />
+    <erp:KDErpButton id="imgBtn2" runat="server" OnClientClick="window.close(); return false;" />
     <ie:TreeView id="treeveiw" runat="server" />
   </form>
 </body>

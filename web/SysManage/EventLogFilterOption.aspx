@@ -18,7 +18,7 @@
     <input type="checkbox" name="chkType" value="8" checked="checked" />成功审计
     <input type="checkbox" name="chkType" value="16" checked="checked" />失败审计
     <erp:KDErpButton id="imgBtnSure" runat="server" OnClientClick="return f_sure();" />
-    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtnCancel" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 日志列表按 SearchOption（用户;最多条数;日期从;日期到;来源;类型）过滤
       function f_sure() {

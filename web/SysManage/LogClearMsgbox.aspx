@@ -8,8 +8,8 @@
 <body>
   <form id="Form1" runat="server">
     确定要清除日志吗？
-    <input type="button" value="确定" onclick="opener.__doPostBack('lbClear', ''); close();" />
-    <input type="button" value="取消" onclick="close();" />
+    <input type="button" value="确定" onclick="opener.__doPostBack('lbClear', ''); window.close();" />
+    <input type="button" value="取消" onclick="window.close();" />
   </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtn1" runat="server" OnClientClick="return f_sure();" />
-    <erp:KDErpButton id="imgBtn2" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtn2" runat="server" OnClientClick="window.close(); return false;" />
     <ie:TreeView id="treeView" runat="server" />
     <input type="hidden" id="hdUserSelectedItems" runat="server" />
     <input type="hidden" id="hdSeletedItems" runat="server" />

@@ -10,7 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <kd:KDTreeView id="kdtreeview" runat="server" />
-    <erp:KDErpButton id="cancel" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="cancel" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDErpButton id="imgsure" runat="server" OnClientClick="return f_sure();" />
     <script type="text/javascript">
       // 勾选的组织单元交给打开本页的范围列表（hdMemberList）并由其保存

@@ -12,7 +12,7 @@
       <Columns>
         <asp:BoundColumn DataField="UserName" />
         <asp:BoundColumn DataField="Description" />
-        <asp:TemplateColumn><ItemTemplate><a href="#" onclick="opener.document.getElementById('txtSSOUser').value = this.getAttribute('data-user'); close(); return false;" data-user="<%# Eval("UserName") %>">选择</a></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href="#" onclick="opener.document.getElementById('txtSSOUser').value = this.getAttribute('data-user'); window.close(); return false;" data-user="<%# Eval("UserName") %>">选择</a></ItemTemplate></asp:TemplateColumn>
       </Columns>
     </kd:KDGrid>
   </form>

@@ -10,7 +10,7 @@
 <body>
   <form id="Form1" runat="server">
     <erp:KDErpButton id="imgBtn1" runat="server" OnClientClick="return f_sure();" />
-    <erp:KDErpButton id="imgBtn2" runat="server" OnClientClick="close(); return false;" />
+    <erp:KDErpButton id="imgBtn2" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
       // 所选组织单元：节点的 Tag 为 名称~ID~代码
       var selectedTag = null;
