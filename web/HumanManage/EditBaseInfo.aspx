@@ -78,7 +78,7 @@
     <asp:DropDownList id="emContractTypeDr" runat="server" />
     <asp:DropDownList id="emPoliticsDr" runat="server" />
     <asp:TextBox id="txtDiplomaDegree" runat="server" />
-    <asp:Button id="Button1" runat="server" />
+    <asp:Button id="Button1" runat="server" Text="保存" />
     <asp:Button id="Button2" runat="server" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator1" runat="server" ControlToValidate="emEmail" />
     <asp:RegularExpressionValidator id="RegularExpressionValidator2" runat="server" ControlToValidate="emPostalCode" />
@@ -92,9 +92,9 @@
 
     <asp:Repeater id="tablelist" runat="server" />
     <asp:LinkButton id="LinkButton1" runat="server" />
-    <asp:LinkButton id="lbnDeleteEmployee" runat="server" />
+    <asp:LinkButton id="lbnDeleteEmployee" runat="server" Text="删除职员" />
     <asp:LinkButton id="Linkbutton2" runat="server" />
-    <asp:LinkButton id="LbGenerateCoding" runat="server" />
+    <asp:LinkButton id="LbGenerateCoding" runat="server" Text="生成代码" />
     <script><asp:Literal id="ltscript" runat="server" /></script>
     <script type="text/javascript"><asp:Literal id="ltscript1" runat="server" /></script>
     <asp:TextBox id="emCode" runat="server" />

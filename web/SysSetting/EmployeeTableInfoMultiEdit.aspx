@@ -9,8 +9,8 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_sure_1" runat="server" />
-    <erp:KDErpButton id="btn_cancel_1" runat="server" />
+    <erp:KDErpButton id="btn_sure_1" runat="server" OnClientClick="__doPostBack('lbsave', ''); return false;" />
+    <erp:KDErpButton id="btn_cancel_1" runat="server" OnClientClick="window.close(); return false;" />
     <asp:LinkButton id="lbsave" runat="server" />
     <hr:OrganizationalSingletonInputControl id="singletoninput" runat="server" />
     <asp:CheckBox id="continueflag" runat="server" />
