@@ -109,6 +109,18 @@
         h.value = "<root><col>" + [].map.call(rows[0].querySelectorAll("td[field]"), function (td) { return "<c>" + td.getAttribute("field") + "</c>"; }).join("") + "</col>"
           + rows.map(function (tr) { return "<row>" + [].map.call(tr.querySelectorAll("td[field]"), function (td) { return "<v>" + esc(td.textContent) + "</v>"; }).join("") + "</row>"; }).join("") + "</root>";
       }
+      // 新增: an empty row at the spread's end, its cells those of the header's fields (the hidden ones hidden, FID empty).
+      // What is typed in it goes to hdModifyXml on 保存 like a changed row; WorkItem.ModifyWorkItemData stores a row without
+      // FID as a new item, and its filter (FItemName <> '' …) drops a row left blank.
+      function f_addRow() {
+        var head = spread.rows[0], tr = head.parentNode.appendChild(document.createElement("tr"));
+        [].forEach.call(head.cells, function (th) {
+          var td = tr.appendChild(document.createElement("td")), field = th.getAttribute("field");
+          if (!field) { td.textContent = tr.rowIndex; return; }
+          td.setAttribute("field", field); td.style.cssText = th.style.cssText;
+          if (field != "FSelected") td.contentEditable = "true";
+        });
+      }
       // 下达 (1) or 撤销下达 (0) of the ticked items: their FIDs, comma-separated, and the type.
       function f_issue(type) {
         var ids = [];
@@ -117,6 +129,7 @@
         document.getElementById("hdIssureType").value = type;
       }
     </script>
+    <a href="javascript:f_addRow()">新增</a>
     <a href="javascript:window.open('MyPlan_MarkView.aspx?ExecutorID=' + f_val('drpEmp') + '&StartTime=' + f_val('beginTime'))">评分查看</a>
     <a href="javascript:window.open('RecipientsList.aspx?SelEmpId=' + f_val('drpEmp') + '&CurrentPeriodID=' + f_val('hdCurPeriodID') + '&ForwardPeriodID=' + f_val('hdPerPeriodID'))">发送</a>
     <a href="javascript:window.open('MyPlanAllView.aspx?EmpId=' + f_val('drpEmp') + '&curDate=' + f_val('hdCurDate'))">全部计划</a>

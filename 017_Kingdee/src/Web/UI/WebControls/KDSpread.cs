@@ -12,7 +12,7 @@ namespace Kingdee.Web.UI.WebControls
 	/// <summary>
 	/// 表格控件：HeaderText、FieldText、CellTypes、ColsWidth 都以 | 分隔，一项对应一列；
 	/// 数据取自 DataSource（DataTable、DataSet 的第一个表或 DataView）中 FieldText 所列的字段。
-	/// 呈现为 id 为 CtrlID 的表格，宽度为 0 的列隐藏（值仍在行中）。
+	/// 呈现为 id 为 CtrlID 的表格，宽度为 0 的列隐藏（值仍在行中）；表头与数据的单元格都以 field 标出字段。
 	/// </summary>
 	[ToolboxData("<{0}:KDSpread runat=server></{0}:KDSpread>")]
 	public class KDSpread : Control
@@ -118,6 +118,8 @@ namespace Kingdee.Web.UI.WebControls
 				for (int c = 0; c < fields.Length; c++)
 				{
 					AddColumnStyle(writer, widths, c);
+					// 表头也标出字段：页面的脚本据此添加新行（没有数据行时也可）
+					writer.AddAttribute("field", fields[c]);
 					writer.RenderBeginTag(HtmlTextWriterTag.Th);
 					writer.WriteEncodedText(c < headers.Length ? headers[c] : fields[c]);
 					writer.RenderEndTag();

@@ -380,14 +380,42 @@ namespace Kingdee.ERP.Web.UI.WebControls
             writer.RenderEndTag();
             if (!ReadOnly)
             {
-                // 行数：改大即在末尾添加空行（客户端添加行的替代）
+                // 新增行的样子：各列取 DefaultValue 的空单元格，输入框名中的行号记作 #
+                writer.RenderBeginTag("template");
+                writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+                XmlElement empty = new XmlDocument().CreateElement("CELL");
+                for (int c = 0; c < columns.Count; c++)
+                {
+                    empty.SetAttribute("text", columns[c].DefaultValue);
+                    if (columns[c].CellStyle.Length > 0)
+                    {
+                        writer.AddAttribute(HtmlTextWriterAttribute.Style, columns[c].CellStyle);
+                    }
+                    writer.RenderBeginTag(HtmlTextWriterTag.Td);
+                    RenderCell(writer, columns[c], empty, this.UniqueID + "$#$" + c.ToString());
+                    writer.RenderEndTag();
+                }
+                writer.RenderEndTag();
+                writer.RenderEndTag();
+                // 行数：改大即在表格末尾添加空行（回发时按行数补上，与已有的行一样写回），改小去掉新添的行
+                writer.Write("行数");
                 writer.AddAttribute(HtmlTextWriterAttribute.Type, "number");
                 writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID + "$rows");
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, rows.Count.ToString());
+                writer.AddAttribute("min", rows.Count.ToString());
+                writer.AddAttribute("onchange", RowsScript);
                 writer.RenderBeginTag(HtmlTextWriterTag.Input);
                 writer.RenderEndTag();
             }
         }
+
+        /// <summary>行数框的 onchange：按行数在表格末尾添加（取自 template）或去掉新添的空行。</summary>
+        private const string RowsScript = "var g = this.parentNode, t = g.getElementsByTagName('table')[0], "
+            + "n = Math.max(parseInt(this.value, 10) || 0, parseInt(this.min, 10)); this.value = n; "
+            + "while (t.rows.length - 1 > n) t.rows[t.rows.length - 1].parentNode.removeChild(t.rows[t.rows.length - 1]); "
+            + "while (t.rows.length - 1 < n) { var r = g.getElementsByTagName('template')[0].content.firstElementChild.cloneNode(true), i = t.rows.length - 1; "
+            + "[].forEach.call(r.querySelectorAll('[name]'), function (e) { e.name = e.name.replace('$#$', '$' + i + '$'); }); "
+            + "t.rows[0].parentNode.appendChild(r); }";
 
         private void RenderCell(HtmlTextWriter writer, HeaderColumn column, XmlElement cell, string name)
         {
