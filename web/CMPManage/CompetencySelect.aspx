@@ -6,11 +6,6 @@
 <head>
   <meta charset="utf-8" />
   <title>CompetencySelect</title>
-  <script type="text/javascript">
-    // 所选的素质指标：点击行首序号加入（KDGrid 以 itemid 给出素质指标的 ID，行的 content 给出其内容），确定交回打开选择页的窗口
-    var ids = [], names = [];
-    document.onclick = function (e) { var a = e.target.closest("[itemid]"); if (a) { ids.push(a.getAttribute("itemid")); names.push(a.closest("tr").getAttribute("content")); } };
-  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
