@@ -28,7 +28,7 @@
       function f_setUnit(node) { var n = node.split("~"); document.getElementById("orgname_text").value = n[0]; document.getElementById("orgname_value").value = n[1]; }
       // 职位：职位树的职位节点为"Position,名称,ID"
       function showPositionTree() { window.open("../OrganizationalManage/PositionTree.aspx"); }
-      function f_setPosition(node) { var n = node.split(","); if (n[0] != "Position") return; document.getElementById("posname_text").value = n[1]; document.getElementById("posname_value").value = n[2]; }
+      function f_setPosition(id, name) { document.getElementById("posname_text").value = name; document.getElementById("posname_value").value = id; }
     </script>
     <script src="../BehaviorLibrary/behaviors.js"></script>
     <script><asp:Literal id="ltscript" runat="server" /></script>

@@ -8,7 +8,11 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <asp:TextBox id="txtPosition" runat="server" />
+    <asp:TextBox id="txtPosition" runat="server" /> <a href="../OrganizationalManage/PositionTree.aspx" onclick="window.open(this.href); return false;">选择职位</a>
+    <script type="text/javascript">
+      // 职位选择窗口（PositionTree）的确定交回所选职位：lbSetPosition 查其是否可调入并带出其单位、职务与职级
+      function f_setPosition(id, name) { document.getElementById("hdNewPositionId").value = id; document.getElementById("txtPosition").value = name; __doPostBack("lbSetPosition", ""); }
+    </script>
     <asp:TextBox id="txtUnit" runat="server" />
     <asp:TextBox id="txtJob" runat="server" />
     <asp:DropDownList id="ddlJobLevel" runat="server" />

@@ -57,10 +57,9 @@
     <img id="lookup" runat="server" alt="应聘职位" onclick="window.open('../OrganizationalManage/PositionTree.aspx')" />
     <script type="text/javascript">
       // The position tree's 确定 hands its node "Position,name,id": one more post applied for, with no activity, applied today
-      function f_setPosition(node) {
-        var n = node.split(","), id = n[n.length - 1], name = n.slice(1, n.length - 1).join(",");
+      function f_setPosition(id, name) {
         var ids = document.getElementById("selectedposids"), d = new Date();
-        if (n[0] != "Position" || ("," + ids.value + ",").indexOf("," + id + ",") >= 0) return;
+        if (("," + ids.value + ",").indexOf("," + id + ",") >= 0) return;
         function add(f, v) { f = document.getElementById(f); f.value = f.value ? f.value + "," + v : v; }
         add("selectedposids", id); add("activityids", "no"); add("delflags", "1");
         add("applydates", d.getFullYear() + "-" + (d.getMonth() + 1) + "-" + d.getDate()); add("txtPosition", name);

@@ -30,10 +30,9 @@
     <input type="hidden" id="delflag" runat="server" />
     <script>var keys = []; document.onclick = function (e) { var tr = e.target.closest('tr'); if (tr && tr.querySelector('td[style*="display:none"]')) { keys = [].map.call(tr.querySelectorAll('td[style*="display:none"]'), function (td) { return td.textContent; }); hdSelectIds.value = keys[1]; applicantids.value = keys[0]; } };
       // 增加应聘职位: the position tree's 确定 hands "Position,name,id", added to the clicked applicant, with no activity, applied today
-      function f_setPosition(node) {
-        var n = node.split(","), d = new Date();
-        if (n[0] != "Position") return;
-        positionids.value = n[n.length - 1]; activityids.value = "no"; delflag.value = "1";
+      function f_setPosition(id, name) {
+        var d = new Date();
+        positionids.value = id; activityids.value = "no"; delflag.value = "1";
         applydates.value = d.getFullYear() + "-" + (d.getMonth() + 1) + "-" + d.getDate();
         setTimeout(function () { __doPostBack("lbaddposition", ""); }, 0);
       }</script>

@@ -20,11 +20,9 @@
     <script type="text/javascript">
       // The unit tree's 确定 hands "name~id~code~category", the position tree's "Position,name,id": the unit or post recommended to
       function f_setUnit(node) { var n = node.split("~"); if (!n[1]) return; document.getElementById("hdOrgUnitID").value = n[1]; document.getElementById("OrgUnitID").value = n[0]; }
-      function f_setPosition(node) {
-        var n = node.split(",");
-        if (n[0] != "Position") return;
-        document.getElementById("hdPositionID").value = n[n.length - 1];
-        document.getElementById("PositionID").value = n.slice(1, n.length - 1).join(",");
+      function f_setPosition(id, name) {
+        document.getElementById("hdPositionID").value = id;
+        document.getElementById("PositionID").value = name;
       }
     </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>

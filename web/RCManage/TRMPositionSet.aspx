@@ -27,11 +27,9 @@
     <a href="#" onclick="window.open('../OrganizationalManage/PositionTree.aspx'); return false;">选择职位</a>
     <script type="text/javascript">
       // The position tree's 确定 hands "Position,name,id"
-      function f_setPosition(node) {
-        var n = node.split(",");
-        if (n[0] != "Position") return;
-        document.getElementById("hdPositionId").value = n[n.length - 1];
-        document.getElementById("txtPosition").value = n.slice(1, n.length - 1).join(",");
+      function f_setPosition(id, name) {
+        document.getElementById("hdPositionId").value = id;
+        document.getElementById("txtPosition").value = name;
       }
     </script>
   </form>

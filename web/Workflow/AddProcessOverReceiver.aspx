@@ -37,7 +37,7 @@
       function dropList_class_onchanged() { document.getElementById("tx_Name").value = ""; document.getElementById("obj_name").value = ""; document.getElementById("obj_receiverID").value = ""; }
       // 职位类别从职位树选（职位节点为"Position,名称,ID"）；员工、节点的选择页不在程序中
       function f_select() { if (v("droplist_Class") == "position") window.open("../OrganizationalManage/PositionTree.aspx"); }
-      function f_setPosition(node) { var n = node.split(","); if (n[0] != "Position") return; document.getElementById("tx_Name").value = n[1]; document.getElementById("obj_name").value = n[1]; document.getElementById("obj_receiverID").value = n[2]; }
+      function f_setPosition(id, name) { document.getElementById("tx_Name").value = name; document.getElementById("obj_name").value = name; document.getElementById("obj_receiverID").value = id; }
       // 确定：所选抄送者、类别与条件交给 lb_create
       function f_confirm() {
         document.getElementById("obj_receiverType").value = v("droplist_Class");
