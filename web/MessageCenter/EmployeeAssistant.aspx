@@ -31,6 +31,24 @@
       </asp:Repeater>
     </table>
     <asp:Literal id="ltNotice" runat="server" />
+    <script type="text/javascript">
+      // 流程结束通知的“点击这里查看”（WfProcess）：ClientGetData 取流程实例的单据地址（hqdjdz，相对于站点根目录），在新窗口打开
+      function f_bill(processInstId) {
+        var x = new XMLHttpRequest();
+        x.open("GET", "../Workflow/ClientGetData.aspx?source=hqdjdz&ProcInsID=" + encodeURIComponent(processInstId));
+        x.onload = function () { if (x.responseText != "") window.open("../" + x.responseText); };
+        x.send();
+      }
+      // 证照到期、离退、借调到期预警的表格（PreviseJob…）：双击一行，打开该行职员（行的 id 为 EM_ID）的档案
+      function f_openEmployeeRow() {
+        var el = window.event ? (window.event.target || window.event.srcElement) : null;
+        while (el && el.tagName != "TR") el = el.parentNode;
+        if (el && el.id) window.open("../HumanManage/InfoMain.aspx?emid=" + encodeURIComponent(el.id));
+      }
+      function f_Certificate_tableClick() { f_openEmployeeRow(); }
+      function f_retire_tableClick() { f_openEmployeeRow(); }
+      function f_TempTransfer_tableClick() { f_openEmployeeRow(); }
+    </script>
     <ul>
       <asp:Repeater id="rptLinks" runat="server">
         <ItemTemplate>

@@ -28,6 +28,7 @@
     <script type="text/javascript">function OpenOtherOpinion(id) { open('TRMPhaseActivityView.aspx?ApplicantID=' + id); }</script>
     <asp:Literal id="ltIsPub" runat="server" />
     <asp:Literal id="ltResumeAccessory" runat="server" />
+    <script type="text/javascript">function getResumeAccessory() { open('ApplicantAccessoryEdit.aspx?ApplicantID=<%= ApplicantID %>&TableID=9B262E37-B055-4C74-8665-BA570919B5A9'); }</script>
     <input type="hidden" id="hdConnectionString" runat="server" />
   </form>
 </body>
