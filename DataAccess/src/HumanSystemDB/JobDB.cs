@@ -121,8 +121,9 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 	}
 
 	/// <summary>
-	/// 职务体系：管理模式（ORG_JobSystem.Type：0 集中、1 分布）与各单位使用的职务体系
-	/// （ORG_JobSystemUnit：JobSystemID、UnitID、IsReferrence）。
+	/// 职务体系：管理模式（ORG_JobSystem.Type：0 集中、1 分布）与各单位使用的职务体系。体系的键在单位上，
+	/// 如给定代码所读：ORG_Company.PositionSystemKey（IsReferrence_PS 0 为公司自己建立的，1 为引用的）与
+	/// ORG_BusinessGroup.PositionSytemKey（集团的）。
 	/// </summary>
 	public class JobSystemDB : RowDB
 	{
@@ -136,48 +137,52 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			DbUtils.RunCommand("INSERT INTO ORG_JobSystem (ID, Type) VALUES (?, ?)", P("ID", Guid.NewGuid()), P("Type", type));
 		}
 
-		/// <summary>单位建立自己的职务体系</summary>
+		/// <summary>单位建立自己的职务体系（公司的 PositionSystemKey，及其职等体系）</summary>
 		public static void CreateJobSystem(Guid compId)
 		{
-			DbUtils.RunCommand("DELETE FROM ORG_JobSystemUnit WHERE UnitID = ?", P("UnitID", compId));
-			DbUtils.RunCommand("INSERT INTO ORG_JobSystemUnit (JobSystemID, UnitID, IsReferrence) VALUES (?, ?, 0)", P("JobSystemID", Guid.NewGuid()), P("UnitID", compId));
+			new CompanyDB(compId).CreatePositionSystem();
 		}
 
 		/// <summary>单位引用已有的职务体系</summary>
 		public static void RefJobSystem(Guid compId, Guid jobSystemKey)
 		{
-			DbUtils.RunCommand("DELETE FROM ORG_JobSystemUnit WHERE UnitID = ?", P("UnitID", compId));
-			DbUtils.RunCommand("INSERT INTO ORG_JobSystemUnit (JobSystemID, UnitID, IsReferrence) VALUES (?, ?, 1)", P("JobSystemID", jobSystemKey), P("UnitID", compId));
+			DbUtils.RunCommand("UPDATE ORG_Company SET PositionSystemKey = ?, IsReferrence_PS = 1 WHERE UnitID = ?", P("PositionSystemKey", jobSystemKey), P("UnitID", compId));
 		}
 
 		/// <summary>建立职务体系的单位（不是引用的）</summary>
 		public static Guid GetOrgUnitByJobSystemKey(Guid jobSystemKey)
 		{
-			return DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT UnitID FROM ORG_JobSystemUnit WHERE JobSystemID = ? AND IsReferrence = 0",
+			return DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT UnitID FROM (" + Owners + ") S WHERE JobSystemID = ?",
 				P("JobSystemID", jobSystemKey)));
 		}
 
 		/// <summary>使用职务体系的各单位（UnitID 列）</summary>
 		public static DataTable GetOrgUnitListByKey(Guid jobSystemKey)
 		{
-			return Select("SELECT UnitID FROM ORG_JobSystemUnit WHERE JobSystemID = ?", P("JobSystemID", jobSystemKey));
+			return Select("SELECT UnitID FROM ORG_Company WHERE PositionSystemKey = ? UNION SELECT UnitID FROM ORG_BusinessGroup WHERE PositionSytemKey = ?",
+				P("PositionSystemKey", jobSystemKey), P("PositionSytemKey", jobSystemKey));
 		}
 
-		private const string SelectList = @"SELECT S.JobSystemID, S.UnitID, U.Name AS UnitName FROM ORG_JobSystemUnit S
-				INNER JOIN ORG_Unit U ON U.ID = S.UnitID WHERE S.IsReferrence = 0";
+		// The units that own a job system: the companies with their own (IsReferrence_PS = 0) and the groups.
+		private const string Owners = @"SELECT A.PositionSystemKey AS JobSystemID, A.UnitID, B.Name AS UnitName, B.CategoryID AS UnitCategoryID,
+				B.Code AS UnitCode FROM ORG_Company A INNER JOIN ORG_Unit B ON A.UnitID = B.ID
+				WHERE A.IsReferrence_PS = 0 AND A.PositionSystemKey IS NOT NULL AND B.StatusID = 1
+			UNION SELECT A.PositionSytemKey, A.UnitID, B.Name, B.CategoryID, B.Code FROM ORG_BusinessGroup A
+				INNER JOIN ORG_Unit B ON A.UnitID = B.ID WHERE A.PositionSytemKey IS NOT NULL AND B.StatusID = 1";
 
-		/// <summary>所有职务体系（JobSystemID、UnitID、UnitName）</summary>
+		private const string SelectList = "SELECT * FROM (" + Owners + ") S WHERE 1 = 1";
+
+		/// <summary>所有职务体系（JobSystemID、UnitID、UnitName、UnitCategoryID）</summary>
 		public static DataTable GetJobSystemList()
 		{
-			return Select(SelectList + " ORDER BY U.Code");
+			return Select(SelectList + " ORDER BY S.UnitCode");
 		}
 
 		/// <summary>单位使用的职务体系</summary>
 		public static DataTable GetJobSystemByUnit(Guid unitId)
 		{
-			return Select(@"SELECT S.JobSystemID, O.UnitID, U.Name AS UnitName FROM ORG_JobSystemUnit S
-					INNER JOIN ORG_JobSystemUnit O ON O.JobSystemID = S.JobSystemID AND O.IsReferrence = 0
-					INNER JOIN ORG_Unit U ON U.ID = O.UnitID WHERE S.UnitID = ?", P("UnitID", unitId));
+			return Select(SelectList + @" AND S.JobSystemID IN (SELECT PositionSystemKey FROM ORG_Company WHERE UnitID = ?
+					UNION SELECT PositionSytemKey FROM ORG_BusinessGroup WHERE UnitID = ?)", P("UnitID", unitId), P("GroupID", unitId));
 		}
 
 		/// <summary>逗号分隔的单位ID所建立的职务体系</summary>
@@ -195,7 +200,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			}
 			if (marks.Length == 0)
 				marks.Append("NULL");
-			return Select(SelectList + " AND S.UnitID IN (" + marks + ") ORDER BY U.Code", (IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
+			return Select(SelectList + " AND S.UnitID IN (" + marks + ") ORDER BY S.UnitCode", (IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
 		}
 
 		/// <summary>逗号分隔的单位编码（含下级）范围内建立的职务体系</summary>
@@ -208,13 +213,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 				string trimmed = code.Trim().Trim('\'');
 				if (trimmed.Length == 0)
 					continue;
-				where.Append(where.Length == 0 ? "" : " OR ").Append("U.Code = ? OR U.Code LIKE ?");
+				where.Append(where.Length == 0 ? "" : " OR ").Append("S.UnitCode = ? OR S.UnitCode LIKE ?");
 				prams.Add(P("C" + prams.Count, trimmed));
 				prams.Add(P("L" + prams.Count, trimmed + ".%"));
 			}
 			if (where.Length == 0)
 				where.Append("1 = 0");
-			return Select(SelectList + " AND (" + where + ") ORDER BY U.Code", (IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
+			return Select(SelectList + " AND (" + where + ") ORDER BY S.UnitCode", (IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
 		}
 	}
 }
