@@ -357,12 +357,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			higherUp = new HigherUpInfo[count];
 
 			// HigherUpInfo is assigned through the array element, so it must be a struct. A NULL
-			// transfer type becomes an empty string, and a NULL IsPrimary makes the cast throw.
+			// transfer type becomes an empty string; IsPrimary (int 1/0) is read as DbUtils reads a flag.
 			for (int i = 0; i < count; i++)
 			{
 				higherUp[i].EmployeeID = (Guid)dtb.Rows[i]["EmployeeID"];
 				higherUp[i].EmployeeName = dtb.Rows[i]["EmployeeName"].ToString();
-				higherUp[i].IsPrimary = (bool)dtb.Rows[i]["IsPrimary"];
+				higherUp[i].IsPrimary = DbUtils.GetBooleanValue(dtb.Rows[i]["IsPrimary"]);
 				higherUp[i].TempTransferType = dtb.Rows[i]["temptransfertype"].ToString();
 			}
 
