@@ -193,7 +193,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 			Guid id = Guid.NewGuid();
 			Guid descriptionID = Guid.NewGuid();
 			string selfCode = positionSelfCode != null && positionSelfCode.Length > 0 ? positionSelfCode : id.ToString("N").Substring(0, 8).ToUpper();
-			DbUtils.RunCommand("INSERT INTO ORG_PositionDescription (ID, PositionID) VALUES (?, ?)", P("ID", descriptionID), P("PositionID", id));
+			DbUtils.RunCommand("INSERT INTO ORG_PositionDescription (ID, PositionID, CreateTime) VALUES (?, ?, ?)", P("ID", descriptionID), P("PositionID", id), P("CreateTime", createTime));
 			DbUtils.RunCommand(@"INSERT INTO ORG_Position (ID, Code, Name, UnitID, JobID, ParentID, Number_, PositionSelfCode, PositionType,
 					IsPrincipal, IsAllowExceed, DescriptionID, CreateTime, PositionEndTime, IsDelete) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, 0, ?, ?, ?, 0)",
 				P("ID", id), P("Code", NewCode(parentid, unitid, selfCode)), P("Name", name), P("UnitID", unitid), P("JobID", jobid),
