@@ -11,6 +11,11 @@
   <form id="Form1" runat="server">
     <hrp:HRPrint id="myLedger" runat="server" />
     <asp:LinkButton id="lbFilter" runat="server" />
+    <a href="javascript:void window.open('../Public/ReportFilter.aspx?Type=PersinalCalcAttendQuery')">查询</a>
+    <script type="text/javascript">
+      // 查询设置界面（报表过滤页）的确定交回"显示字段$条件$排序$高级条件"，放入 hdFilter，由 lbFilter 回发
+      function f_filter(v) { document.getElementById('hdFilter').value = v; __doPostBack('lbFilter', ''); }
+    </script>
     <uc1:framebase id="MyBanner1" runat="server" />
     <input type="hidden" id="hdFilter" runat="server" />
     <input type="hidden" id="hdEmpId" runat="server" />

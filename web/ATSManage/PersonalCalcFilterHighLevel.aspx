@@ -4,11 +4,14 @@
 <head>
   <meta charset="utf-8" />
   <title>PersonalCalcFilterHighLevel</title>
+  <script src="../BehaviorLibrary/behaviors.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
-    <input type="hidden" id="hdBeginDate" runat="server" />
-    <input type="hidden" id="hdEndDate" runat="server" />
+    开始日期 <input type="hidden" id="hdBeginDate" runat="server" />
+    <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>
+    结束日期 <input type="hidden" id="hdEndDate" runat="server" />
+    <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSchemeId" runat="server" />
     <input type="checkbox" id="chkLate" runat="server" />
     <input type="checkbox" id="chkEarly" runat="server" />

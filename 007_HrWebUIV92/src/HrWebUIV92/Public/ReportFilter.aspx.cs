@@ -693,12 +693,11 @@ namespace HrWebUIV92.Public
 			string path = Request["path"];
 			if (path == null || path == "")
 			{
-				//员工批查询：把"条件$排序$修改字段$范围"交给打开本页的批修改页面（f_filter），然后关闭本页
-				if (ProjectUrl != "")
-				{
-					string filter = schemaSession.SqlWhere.Trim() + "$" + schemaSession.SqlOrder + "$" + hdProject.Value + "$" + hdHighLevels.Value;
-					ltScript.Text = "opener.f_filter(" + JsString(filter) + "); window.close();";
-				}
+				//员工批查询：把"条件$排序$修改字段$范围"交给打开本页的批修改页面（f_filter）；其他报表（我的考勤汇总、明细记录，我的薪资）：
+				//把 SchemaSession 的"显示字段$条件$排序$高级条件"交给打开本页的列表（f_filter，推断：列表的 hdFilter 按此解析），然后关闭本页
+				string filter = ProjectUrl != "" ? schemaSession.SqlWhere.Trim() + "$" + schemaSession.SqlOrder + "$" + hdProject.Value + "$" + hdHighLevels.Value
+					: schemaSession.SqlSelect + "$" + schemaSession.SqlWhere.Trim() + "$" + schemaSession.SqlOrder + "$" + schemaSession.SqlWhereAdvance;
+				ltScript.Text = "opener.f_filter(" + JsString(filter) + "); window.close();";
 				return;
 			}
 			path = path + (path.IndexOf('?') == -1 ? "?" : "&") + "Type=" + Server.UrlEncode(ReportType);
