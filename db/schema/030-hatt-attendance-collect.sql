@@ -1,8 +1,9 @@
 -- The table catalogue's table names compare as on the given SQL Server (case-insensitive): given SQL names catalogue tables
 -- in lower case (AttendanceCollectXmlDoc's 'hm_employees', 'org_unit', 'hr_ats_empattendtotal', …) where the catalogue
--- holds them as HM_Employees, ORG_Unit; PostgreSQL compares text case-sensitively (a fix to the given table HRMS_Tables).
-create collation if not exists hr_ci (provider = icu, locale = 'und-u-ks-level2', deterministic = false);
-alter table HRMS_Tables alter column Sys_Table_Name type varchar(100) collate hr_ci;
+-- holds them as HM_Employees, ORG_Unit; PostgreSQL compares text case-sensitively (a fix to the given table HRMS_Tables:
+-- citext compares a name with a literal regardless of case, and keeps lower(…) LIKE working).
+create extension if not exists citext;
+alter table HRMS_Tables alter column Sys_Table_Name type citext;
 
 -- 我的考勤汇总记录 (ATSManage/AttendanceCollectRecord): the daily attendance totals in the table catalogue, which the report's
 -- definition (ATSCollectQuery, AttendanceCollectXmlDoc) reads for its condition, sort and column fields, so that the report
