@@ -600,7 +600,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         public static DataTable GetObjectives(Guid performerId, Guid periodId)
         {
             DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT * FROM APD_Objective WHERE EM_ID = ? AND PeriodID = ? ORDER BY Code", out dataTable,
+            // 结果录入（ObjectiveAppraisalHistoryModify）按 ObjectiveWeight 读目标权重
+            DbUtils.RunSelectCommand("SELECT O.*, O.Weight AS ObjectiveWeight FROM APD_Objective O WHERE O.EM_ID = ? AND O.PeriodID = ? ORDER BY O.Code", out dataTable,
                 DbUtils.MakeGuidInParam("EM_ID", performerId),
                 DbUtils.MakeGuidInParam("PeriodID", periodId));
             return dataTable;
@@ -638,7 +639,9 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         public static DataTable GetDetail(Guid activityId)
         {
             DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT * FROM APD_ObjectiveDetail WHERE ActivityID = ?", out dataTable,
+            // 历史考核表与结果录入读 Score（分数）、LevelScoreFValue（等级的分值）、LevelScoreName（等级名称）
+            DbUtils.RunSelectCommand("SELECT D.*, D.Point AS Score, L.FValue AS LevelScoreFValue, L.Name AS LevelScoreName FROM APD_ObjectiveDetail D"
+                + " LEFT JOIN AP_LevelScore L ON L.ID = D.LevelScoreID WHERE D.ActivityID = ?", out dataTable,
                 DbUtils.MakeGuidInParam("ActivityID", activityId));
             return dataTable;
         }
@@ -740,7 +743,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
         public static DataTable GetByGroup(Guid groupId)
         {
             DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT * FROM AP_LevelScore WHERE GroupId = ? ORDER BY Code", out dataTable,
+            // 评分下拉框的值 dataValue 为“等级ID（大写）|分值”（AppraiseProcessFormControl 按 | 拆开，推断）
+            DbUtils.RunSelectCommand("SELECT L.*, UPPER(CAST(L.ID AS varchar)) || '|' || CAST(COALESCE(L.FValue, 0) AS varchar) AS dataValue FROM AP_LevelScore L WHERE L.GroupId = ? ORDER BY L.Code", out dataTable,
                 DbUtils.MakeGuidInParam("GroupId", groupId));
             return dataTable;
         }
