@@ -291,9 +291,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         Score = 0,
         ScoreSect = 0,
         FromTo = 0,
-        TextInput = 0,
         /// <summary>等级</summary>
         LevelScore = 1,
+        /// <summary>批量评估表的框架页以 TextInput 为等级评分（其父页 BatchAppraise 以 groupAppraise，两处都设 inputtype 1，推断）</summary>
+        TextInput = 1,
         LevelAndScore = 1,
         LevelSet = 1,
         Group = 1,
@@ -349,13 +350,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         None = 0,
         Draft = 0,
         Opened = 0,
-        Start = 0,
         Running = 0,
         Doing = 0,
         Evaluate = 0,
         Reopened = 0,
         /// <summary>已提交</summary>
         Submitted = 1,
+        /// <summary>批量评估表（BatchAppraiseIFrame）以 Start 为该人已交出的节点：只读，显示“已提交”（推断）</summary>
+        Start = 1,
         Occured = 1,
         同意 = 1,
         /// <summary>已打回</summary>

@@ -431,13 +431,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
 
         /// <summary>
         /// 这些流程实例中各评分节点对目标的评分：ProcInstID、ActivityInstID、ObjectiveID、Point、LevelScoreID、LevelScoreName。
+        /// ActivityInstID 为节点的工作流活动实例（AP_Objective_Activities.NodeID）：批量评估表以它对照 FActivityInstID。
         /// </summary>
         public static DataTable GetDetailsOfProcInsts(Guid[] procInstIds)
         {
             string marks;
             IDbDataParameter[] prams = IdParams(procInstIds, out marks);
             DataTable dataTable;
-            DbUtils.RunSelectCommand("SELECT A.ProcInstID, D.ActivityInstID, D.ObjectiveID, D.Point, D.LevelScoreID, L.Name AS LevelScoreName"
+            DbUtils.RunSelectCommand("SELECT A.ProcInstID, A.NodeID AS ActivityInstID, D.ObjectiveID, D.Point, D.LevelScoreID, L.Name AS LevelScoreName"
                 + " FROM AP_Objective_DetailData D INNER JOIN AP_Objective_Activities A ON A.ID = D.ActivityInstID"
                 + " LEFT JOIN AP_LevelScore L ON L.ID = D.LevelScoreID WHERE A.ProcInstID IN (" + marks + ")", out dataTable, prams);
             return dataTable;
