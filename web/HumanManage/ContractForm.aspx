@@ -28,7 +28,15 @@
     <asp:TextBox id="b_address" runat="server" />
     <asp:TextBox id="b_cardid" runat="server" />
     <asp:TextBox id="txtEmployeeCode" runat="server" />
-    <asp:TextBox id="txtContractInfoName" runat="server" />
+    <asp:TextBox id="txtContractInfoName" runat="server" /> <a href="../RCManage/ContractSelect.aspx" onclick="window.open(this.href); return false;">选择合同</a>
+    <script type="text/javascript">
+      // 合同选择窗口（ContractSelect）的确定交回 "合同ID|名称" 与其合同类别
+      function f_setContract(v, categoryId, categoryName) {
+        var n = v.split("|");
+        document.getElementById("hdContractInfoID").value = n[0]; document.getElementById("txtContractInfoName").value = n.slice(1).join("|");
+        document.getElementById("hdCategoryID").value = categoryId; document.getElementById("txtCategoryName").value = categoryName;
+      }
+    </script>
     <asp:TextBox id="txtCategoryName" runat="server" />
     <asp:TextBox id="txtProbationTime" runat="server" />
     签订日期 <input type="hidden" id="hdSignureDate" runat="server" /><kdweb:DatePicker id="dpSignureDate" for="hdSignureDate"></kdweb:DatePicker>

@@ -13,8 +13,11 @@
     <asp:DropDownList id="ddlcontractname" runat="server" />
     <erp:KDErpButton id="btnOK" runat="server" />
     <script type="text/javascript">
-      // 确定 sets m_dictReturn to "contractid|name" and closes: it goes to the opener's f_setContract
-      Object.defineProperty(window, "m_dictReturn", { set: function (v) { if (opener) opener.f_setContract(v); } });
+      // 确定 sets m_dictReturn to "contractid|name" and closes: it goes to the opener's f_setContract, with the chosen type
+      Object.defineProperty(window, "m_dictReturn", { set: function (v) {
+        var t = document.getElementById("ddlcontracttype");
+        if (opener) opener.f_setContract(v, t.value, t.selectedIndex < 0 ? "" : t.options[t.selectedIndex].text);
+      } });
     </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
