@@ -477,7 +477,7 @@ create table if not exists REC_BaseInfo (
   MainDiplomaCode int, GraduateSchool varchar(255), DiplomaCode varchar(50), SpecialityName varchar(255),
   EmployeeID uuid, CreateDate timestamp, IdentityTypeCode int default 0
 );
-create table if not exists rec_app_resume (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, Content text);
+-- rec_app_resume (an applicant's resume in single values, ApplicantInfo) is a view: 030-hrc2-recruit.sql.
 create table if not exists rec_app_workcourse (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, StartDate timestamp, EndDate timestamp, Company varchar(255), Position varchar(255), Remark text);
 create table if not exists rec_app_prjexperience (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, StartDate timestamp, EndDate timestamp, ProjectName varchar(255), Remark text);
 create table if not exists rec_app_educourse (ID uuid primary key default gen_random_uuid(), ApplicantID uuid, StartDate timestamp, EndDate timestamp, School varchar(255), DiplomaCode int, SpecialityCode varchar(50));
@@ -706,15 +706,18 @@ create table if not exists RC_DPR_NoticeDept (
   primary key (Notice_ID, Dept_ID)
 );
 -- 应聘者（RecruitSystemDB.ApplicantDB，列的顺序见 ApplicantDB.Fields）与简历各表。
+-- Sex, MarriedStatus, ContinueWorkTime and Status are T-SQL tinyint (RecruitSystem.Applicant unboxes them as byte);
+-- the columns it unboxes without a null check default as DemoCreate writes them (0; the texts '': 推断).
 create table if not exists RC_Applicant (
   ID uuid primary key,
-  name varchar(100), EverName varchar(100), Sex smallint, IDCardID varchar(50), Birthday timestamp, NativePlace varchar(255),
+  name varchar(100), EverName varchar(100), Sex tinyint default 0, IDCardID varchar(50), Birthday timestamp, NativePlace varchar(255),
   BirthPlace varchar(255), Nationality varchar(50), Telphone varchar(50), Address varchar(255), Postalcode varchar(20),
-  EMail varchar(100), Health varchar(50), MarriedStatus smallint, FamilyOrigin varchar(50), PersonalIngredient varchar(50),
-  StartWordTime timestamp, ContinueWorkTime smallint, EmploymentType varchar(50), NowWorkSpeciality varchar(255),
-  IDCardAddress varchar(255), PoliticsStatus varchar(50), Status smallint, Stature int, BloodType varchar(20),
-  CurrentSalary int, CurrenPlace varchar(255), OfficeTel varchar(50), MobilePhone varchar(50), Pager varchar(50),
-  ComeFrom int, PositionID uuid, AppLanguage text, AppEducation text, AppTraining text, AppCert text, AppWork text,
+  EMail varchar(100), Health varchar(50), MarriedStatus tinyint default 0, FamilyOrigin varchar(50), PersonalIngredient varchar(50),
+  StartWordTime timestamp, ContinueWorkTime tinyint default 0, EmploymentType varchar(50), NowWorkSpeciality varchar(255),
+  IDCardAddress varchar(255), PoliticsStatus varchar(50), Status tinyint default 0, Stature int default 0, BloodType varchar(20),
+  CurrentSalary int default 0, CurrenPlace varchar(255), OfficeTel varchar(50), MobilePhone varchar(50), Pager varchar(50),
+  ComeFrom int default 0, PositionID uuid, AppLanguage text default '', AppEducation text default '', AppTraining text default '',
+  AppCert text default '', AppWork text default '',
   InnerEmployee varchar(10), CompanyCode varchar(80), DeptID uuid, CreateDate timestamp
 );
 -- The applicants with their position and its unit, as the applicant list and RecruitSystem.Applicant read them.
@@ -755,14 +758,23 @@ create table if not exists rec_code_appraisegrade (ID uuid primary key, Name var
 
 -- The applicant's resume attachments: a multi-row info set registered under the fixed table and
 -- field ids that ApplicantAccessoryEdit.aspx and RCSystem/Applicant.LoadResumeAccessory name
--- (table 9B262E37…, its applicant field 2A1AF9A3…).
-create table if not exists RC_AppAccessory (ID uuid primary key, Applicant_ID uuid, Name varchar(255), FileName varchar(255));
+-- (table 9B262E37…, its applicant field 2A1AF9A3… named ApplicantID, the key the page gives the list).
+create table if not exists RC_AppAccessory (ID uuid primary key, ApplicantID uuid, Name varchar(255), FileName varchar(255));
 insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
   select '9B262E37-B055-4C74-8665-BA570919B5A9', '简历附件', 2, 'RC_AppAccessory'
   where not exists (select 1 from HRMS_Tables where ID = '9B262E37-B055-4C74-8665-BA570919B5A9');
 insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, Sequence_)
-  select '2A1AF9A3-A5FA-4485-894F-F2F222194222', '9B262E37-B055-4C74-8665-BA570919B5A9', '应聘者ID', 'Applicant_ID', 'UniqueIdentifier', 1
+  select '2A1AF9A3-A5FA-4485-894F-F2F222194222', '9B262E37-B055-4C74-8665-BA570919B5A9', '应聘者ID', 'ApplicantID', 'UniqueIdentifier', 1
   where not exists (select 1 from HRMS_Fields where ID = '2A1AF9A3-A5FA-4485-894F-F2F222194222');
+-- Its Name (the attachment's name, which LoadResumeAccessory and the attachment list show; field ID 推断), an
+-- applicant input field (the list's category F753C4F2…, itemType 4).
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_)
+  select '9B262E37-0000-4000-8000-000000000002', '9B262E37-B055-4C74-8665-BA570919B5A9', '名称', 'Name', 'NVarChar', 255, 2
+  where not exists (select 1 from HRMS_Fields where ID = '9B262E37-0000-4000-8000-000000000002');
+insert into HRMS_FieldCategories (ID, Name) values ('F753C4F2-DBF6-417E-AEAA-C259343E445C', '应聘者信息录入字段') on conflict (ID) do nothing;
+insert into HRMS_FieldCategoryMembers (FieldID, CategoryID)
+  select '9B262E37-0000-4000-8000-000000000002', 'F753C4F2-DBF6-417E-AEAA-C259343E445C'
+  where not exists (select 1 from HRMS_FieldCategoryMembers where FieldID = '9B262E37-0000-4000-8000-000000000002');
 
 -- Applicants' photos (RCSystem.Photo): FEntryID is the applicant (REC_BaseInfo.ID), FType 1 an ID photo.
 create table if not exists REC_Photo (FID uuid primary key, FEntryID uuid, FType int default 0, FData bytea, FFileName varchar(255), FPhotoType varchar(100), FCreateDate timestamp);

@@ -19,8 +19,8 @@ namespace Recruit.Tests
 
         private static void Attach(Guid applicant, Guid id, string name)
         {
-            TestDatabase.Run("INSERT INTO RC_AppAccessory (ID, Applicant_ID, Name) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", id),
-                DbUtils.MakeGuidInParam("Applicant_ID", applicant), DbUtils.MakeNVarCharInParam("Name", name, 255));
+            TestDatabase.Run("INSERT INTO RC_AppAccessory (ID, ApplicantID, Name) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", id),
+                DbUtils.MakeGuidInParam("ApplicantID", applicant), DbUtils.MakeNVarCharInParam("Name", name, 255));
         }
 
         [Fact]

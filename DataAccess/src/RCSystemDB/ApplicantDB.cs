@@ -217,10 +217,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.RCSystemDB
 			RCSql.Run("UPDATE REC_BaseInfo SET PersonalCategory = 2 WHERE ApplicantID = ?", RCSql.G("ApplicantID", applicantid));
 		}
 
-		/// <summary>删除应聘者及其面试记录、职位阶段、求职意向、家庭成员与简历各表。</summary>
+		/// <summary>删除应聘者及其面试记录、职位阶段、求职意向、家庭成员与简历各表（rec_app_resume 是 REC_BaseInfo 上的视图，随之而去）。</summary>
 		public void DeleteApplicant(string applicantid)
 		{
-			foreach (string table in new string[] { "REC_InterView", "REC_TRM_PositionPhase", "REC_App_JobWill", "rec_app_resume", "rec_app_workcourse",
+			foreach (string table in new string[] { "REC_InterView", "REC_TRM_PositionPhase", "REC_App_JobWill", "rec_app_workcourse",
 				"rec_app_prjexperience", "rec_app_educourse", "rec_app_trainingcourse", "rec_app_certificate", "rec_app_languageability",
 				"rec_app_itskill", "rec_app_attach", "REC_BaseInfo" })
 				RCSql.Run("DELETE FROM " + table + " WHERE ApplicantID = ?", RCSql.G("ApplicantID", applicantid));

@@ -22,9 +22,6 @@ namespace Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB
 			"CurrenPlace", "OfficeTel", "MobilePhone", "Pager", "ComeFrom", "PositionID", "AppLanguage", "AppEducation", "AppTraining",
 			"AppCert", "AppWork", "InnerEmployee" };
 
-		/// <summary>以 T-SQL tinyint 存放、读出时为 byte 的列。</summary>
-		private static readonly string[] ByteColumns = new string[] { "Sex", "MarriedStatus", "ContinueWorkTime", "Status" };
-
 		private readonly Guid m_id;
 
 		public ApplicantDB(Guid id)
@@ -32,18 +29,12 @@ namespace Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB
 			m_id = id;
 		}
 
-		/// <summary>应聘者的一行；Sex、MarriedStatus、ContinueWorkTime、Status 为 byte。</summary>
+		/// <summary>应聘者的一行；Sex、MarriedStatus、ContinueWorkTime、Status 为 T-SQL tinyint 列，读出为 byte。</summary>
 		public DataTable GetApplicantBaseInfo()
 		{
 			DataTable table;
 			DbUtils.RunSelectCommand("SELECT * FROM RC_Applicant WHERE ID = ?", out table, DbUtils.MakeGuidInParam("ID", m_id));
-			DataTable result = table.Clone();
-			foreach (string column in ByteColumns)
-				if (result.Columns.Contains(column))
-					result.Columns[column].DataType = typeof(byte);
-			foreach (DataRow row in table.Rows)
-				result.ImportRow(row);
-			return result;
+			return table;
 		}
 
 		public void Drop()
