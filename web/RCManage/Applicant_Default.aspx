@@ -11,7 +11,9 @@
     <input type="hidden" id="SelectedType" runat="server" />
     <uc1:framebase id="MyBanner1" runat="server" />
     <iframe name="frmleft" src="ApplicantList.aspx"></iframe>
-    <iframe name="frmright" src="ApplicantInfo_Main.aspx?pageflag=<%= pageflag %>"></iframe>
+    <iframe name="frmright" src="ApplicantInfo_Main.aspx<%= Request.Url.Query %>"></iframe>
+    <script type="text/javascript">// IE's navigate(url), which ApplicantAdd's 确定 (保存并录入其他信息, 连续添加) calls on this frameset
+      window.navigate = function (url) { window.open(url, "_self"); };</script>
   </form>
 </body>
 </html>
