@@ -24,8 +24,8 @@
     <asp:Panel id="LeftPanel" runat="server" />
     <asp:Panel id="RightPanel" runat="server" />
     <asp:Table id="RightTable" runat="server" />
-    <asp:LinkButton id="lb_Save" runat="server" />
-    <asp:LinkButton id="lb_Add" runat="server" />
+    <asp:LinkButton id="lb_Save" runat="server" Text="保存" />
+    <asp:LinkButton id="lb_Add" runat="server" Text="新增行" />
     <asp:Table id="LeftTable" runat="server" />
     <asp:DropDownList id="tableList" runat="server" />
     <input type="hidden" id="windowMode" runat="server" />
