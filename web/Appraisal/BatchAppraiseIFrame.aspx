@@ -112,9 +112,10 @@
         document.getElementById("hddefaultunitname").value = unitName;
         document.getElementById("hddefaultfullunitname").value = fullUnitName;
       }
-      // 该人的评估表（批量评估表的场合，isBatch=true；只看时 ReadOnly=true）：填写总结与评语（推断）
+      // 该人的评估表（批量评估表的场合，isBatch=true；只看时 ReadOnly=true）：填写总结与评语（推断）。
+      // 同流程消息的地址只带 PeriodId 与 EmployeeId（页面再带 ObjectiveProcInstsId 时两路各绑一次，合计翻倍）
       function f_viewsummary(empId, procInstId, actInstId, readOnly, index) {
-        window.open("ObjectiveAppraisalForm.aspx?PeriodId=<%= Server.UrlEncode(Request["periodid"]) %>&EmployeeId=" + empId + "&ObjectiveProcInstsId=" + procInstId
+        window.open("ObjectiveAppraisalForm.aspx?PeriodId=<%= Server.UrlEncode(Request["periodid"]) %>&EmployeeId=" + empId
           + "&activityInstId=" + actInstId + "&isBatch=true&ReadOnly=" + readOnly + "&msgid=<%= Server.UrlEncode(Request["msgid"]) %>");
       }
       // 等级框中回车不提交表单，只读框中退格不让浏览器后退
