@@ -347,9 +347,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
     public enum ObjectiveActivityType
     {
         /// <summary>进行中</summary>
-        None = 0,
         Draft = 0,
-        Opened = 0,
         Running = 0,
         Doing = 0,
         Evaluate = 0,
@@ -367,7 +365,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         不同意 = 2,
         /// <summary>已完成</summary>
         Completed = 3,
-        End = 3
+        End = 3,
+        /// <summary>被打回未处理：流程打回到的评分节点（AppraiseProcessService 设 Opened，批量评估表对 None 显示“被打回未处理”）（推断）</summary>
+        None = 4,
+        Opened = 4
     }
 
     /// <summary>
