@@ -51,8 +51,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
-        /// 按等级（节点配置 nodeConfigId）或按指标类别（kpiCategoryId，分组下达时）记下评分：
-        /// 分数同时作为等级分。
+        /// 按等级（nodeConfigId：考核流程服务所传的所选等级的 ID，记在 LevelScoreID）或按指标类别（kpiCategoryId，分组下达时）
+        /// 记下评分：分数同时作为等级分。
         /// </summary>
         public static void UpdateObjectiveDetailData(Guid activityInstId, Guid objectiveId, string remark, decimal score,
             Guid nodeConfigId, Guid kpiCategoryId)
@@ -71,7 +71,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             if (nodeConfigId != Guid.Empty || kpiCategoryId != Guid.Empty)
             {
                 row["LevelScore"] = score;
-                row["NodeConfigID"] = nodeConfigId;
+                row["LevelScoreID"] = nodeConfigId == Guid.Empty ? (object)DBNull.Value : nodeConfigId;
                 row["KPICategoryID"] = kpiCategoryId;
             }
             ObjectiveDetailDataDB.Instance.Save(table);
