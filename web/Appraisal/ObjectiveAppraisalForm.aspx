@@ -66,6 +66,14 @@
       }
 <% } %>
     </script>
+    <script type="text/javascript">
+      // 评分控件各行的等级下拉框（ddl）选中已存的等级：控件的 dropdownvalues 按行序记“等级ID|分值,”
+      (function () {
+        var v = "<%= appraiseProcessFormControl.dropdownvalues %>".split(","), l = document.querySelectorAll("select[name$='$ddl']");
+        for (var i = 0; i < l.length && i < v.length; i++)
+          for (var k = 0; k < l[i].options.length; k++) if (l[i].options[k].value == v[i]) l[i].selectedIndex = k;
+      })();
+    </script>
   </form>
 </body>
 </html>
