@@ -706,24 +706,8 @@ create table if not exists RC_DPR_NoticeDept (
   primary key (Notice_ID, Dept_ID)
 );
 -- 应聘者（RecruitSystemDB.ApplicantDB，列的顺序见 ApplicantDB.Fields）与简历各表。
--- Sex, MarriedStatus, ContinueWorkTime and Status are T-SQL tinyint (RecruitSystem.Applicant unboxes them as byte);
--- the columns it unboxes without a null check default as DemoCreate writes them (0; the texts '': 推断).
-create table if not exists RC_Applicant (
-  ID uuid primary key,
-  name varchar(100), EverName varchar(100), Sex tinyint default 0, IDCardID varchar(50), Birthday timestamp, NativePlace varchar(255),
-  BirthPlace varchar(255), Nationality varchar(50), Telphone varchar(50), Address varchar(255), Postalcode varchar(20),
-  EMail varchar(100), Health varchar(50), MarriedStatus tinyint default 0, FamilyOrigin varchar(50), PersonalIngredient varchar(50),
-  StartWordTime timestamp, ContinueWorkTime tinyint default 0, EmploymentType varchar(50), NowWorkSpeciality varchar(255),
-  IDCardAddress varchar(255), PoliticsStatus varchar(50), Status tinyint default 0, Stature int default 0, BloodType varchar(20),
-  CurrentSalary int default 0, CurrenPlace varchar(255), OfficeTel varchar(50), MobilePhone varchar(50), Pager varchar(50),
-  ComeFrom int default 0, PositionID uuid, AppLanguage text default '', AppEducation text default '', AppTraining text default '',
-  AppCert text default '', AppWork text default '',
-  InnerEmployee varchar(10), CompanyCode varchar(80), DeptID uuid, CreateDate timestamp
-);
--- The applicants with their position and its unit, as the applicant list and RecruitSystem.Applicant read them.
-create or replace view vRC_Applicant as
-  select A.ID, A.name as Name, A.Status, A.CompanyCode, A.CreateDate, P.Name as PositionName, U.Name as EmpDept
-  from RC_Applicant A left join ORG_Position P on P.ID = A.PositionID left join ORG_Unit U on U.ID = P.UnitID;
+-- RC_Applicant and vRC_Applicant (RecruitSystem.Applicant, 应聘人员信息's left list) are views over REC_BaseInfo, the
+-- applicants that ApplicantAdd and the import pages store: 030-hrc3-applicant-list.sql.
 create table if not exists RC_AppResume (ID uuid primary key, Applicant_ID uuid, StartTime timestamp, EndTime timestamp, Corp varchar(255), DoWork varchar(255), Prover varchar(100));
 create table if not exists RC_AppFamilyRelation (ID uuid primary key, Applicant_ID uuid, Name varchar(100), Self_Relation varchar(50), BirthDay timestamp, WorkCompany varchar(255), PoliticsStatus varchar(50));
 create table if not exists RC_AppDiploma (ID uuid primary key, Applicant_ID uuid, Diploma varchar(50), Speciality varchar(100), EnrollmentTime timestamp, StudyModality varchar(50), SchoolingLength int, GraduateTime timestamp, GraduateSchool varchar(255), Degree varchar(50), DegreeTime timestamp, DegreeState varchar(50), DegreeUnit varchar(255));

@@ -8,7 +8,7 @@ using Kingdee.ERP.HRMS.SystemFrameworks;
 namespace Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB
 {
 	/// <summary>
-	/// 应聘者（RC_Applicant）的基本信息读取、列表、按位置给出各项的新增与修改、删除。
+	/// 应聘者（RC_Applicant，REC_BaseInfo 上的视图，经其触发器写入）的基本信息读取、列表、按位置给出各项的新增与修改、删除。
 	/// </summary>
 	public class ApplicantDB
 	{
@@ -29,12 +29,21 @@ namespace Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB
 			m_id = id;
 		}
 
-		/// <summary>应聘者的一行；Sex、MarriedStatus、ContinueWorkTime、Status 为 T-SQL tinyint 列，读出为 byte。</summary>
+		/// <summary>以 T-SQL tinyint 读出（byte）的列；RC_Applicant 是 REC_BaseInfo 上的视图，这几列由它算出，读出为 smallint。</summary>
+		private static readonly string[] ByteColumns = new string[] { "Sex", "MarriedStatus", "ContinueWorkTime", "Status" };
+
+		/// <summary>应聘者的一行；Sex、MarriedStatus、ContinueWorkTime、Status 为 byte。</summary>
 		public DataTable GetApplicantBaseInfo()
 		{
 			DataTable table;
 			DbUtils.RunSelectCommand("SELECT * FROM RC_Applicant WHERE ID = ?", out table, DbUtils.MakeGuidInParam("ID", m_id));
-			return table;
+			DataTable result = table.Clone();
+			foreach (string column in ByteColumns)
+				if (result.Columns.Contains(column))
+					result.Columns[column].DataType = typeof(byte);
+			foreach (DataRow row in table.Rows)
+				result.ImportRow(row);
+			return result;
 		}
 
 		public void Drop()
