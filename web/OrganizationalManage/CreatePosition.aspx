@@ -38,7 +38,7 @@
     <asp:RegularExpressionValidator id="RegularExpressionValidator3" runat="server" ControlToValidate="txtPositionName" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtPositionName" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator3" runat="server" ControlToValidate="txtPositionName" />
-    <asp:DropDownList id="ddljc" runat="server" />
+    <asp:DropDownList id="ddljc" runat="server" AutoPostBack="True" />
     <input type="hidden" id="isUpdatePosition" runat="server" />
     <asp:CheckBox id="cbxContinueAdd" runat="server" />
     <input type="hidden" id="hdBeginDate" runat="server" /> <kdweb:DatePicker id="dpBeginDate" for="hdBeginDate"></kdweb:DatePicker>

@@ -305,31 +305,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		}
 
 		/// <summary>
-		/// 岗位的编制情况：PositionID、positionName、positionNumber（编制）、nextInPositionNumberOwnerCount（占编人数）、
-		/// nextExceedCount（超编人数）、IsAllowExceed。positionids 为逗号分隔的岗位ID，空时为所有岗位。
+		/// 岗位的编制情况：存储过程 HR_SP_PositionOwnerCount（016 PositionMaintainDB 所调，db/schema/030-horg3-position-owner-count.sql）
+		/// 的结果，编制页（PositionPositionSettingProperty）所读的形状：0-6 列为岗位（PositionID、FullName、PositionName 等），
+		/// 7 列起为职位编制、目前/应有人数、即将离职/到职人数，末列 IsAllowExceed；其他调用者按名读 positionName、positionNumber、
+		/// PositionOwnerCount、nextInPositionNumberOwnerCount（应有在编人数）、nextExceedCount。positionids 为逗号分隔的岗位ID，空时为所有岗位。
 		/// </summary>
 		public static DataTable GetPositionSettingsProperty(string positionids)
 		{
-			System.Collections.ArrayList prams = new System.Collections.ArrayList();
-			StringBuilder where = new StringBuilder("P.IsDelete = 0");
-			if (positionids != null && positionids.Trim().Length > 0)
-			{
-				where.Append(" AND P.ID IN (");
-				string[] ids = positionids.Split(',');
-				for (int i = 0; i < ids.Length; i++)
-				{
-					where.Append(i == 0 ? "?" : ", ?");
-					prams.Add(P("ID" + i, new Guid(ids[i].Trim())));
-				}
-				where.Append(")");
-			}
-			string sql = @"SELECT P.ID AS PositionID, P.Name AS positionName, P.Number_ AS positionNumber, P.IsAllowExceed,
-					(SELECT COUNT(*) FROM ORG_Position_Employee A INNER JOIN HM_Employees B ON A.EmID = B.EM_ID
-						WHERE A.PositionID = P.ID AND A.IsPrimary = 1 AND A.TempTransferType IS NULL AND B.Status = 1) AS nextInPositionNumberOwnerCount,
-					GREATEST((SELECT COUNT(*) FROM ORG_Position_Employee A INNER JOIN HM_Employees B ON A.EmID = B.EM_ID
-						WHERE A.PositionID = P.ID AND A.IsPrimary = 1 AND A.TempTransferType IS NULL AND B.Status = 1) - P.Number_, 0) AS nextExceedCount
-					FROM ORG_Position P WHERE " + where + " ORDER BY P.Code";
-			return Select(sql, (IDbDataParameter[])prams.ToArray(typeof(IDbDataParameter)));
+			return Select("SELECT * FROM HR_SP_PositionOwnerCount(?, ?)", P("PositionIDs", positionids ?? ""), P("ReturnMessage", ""));
 		}
 
 		/// <summary>
