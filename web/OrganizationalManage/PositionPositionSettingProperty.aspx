@@ -21,7 +21,7 @@
       var rows = ['<%= m_MergeTitle %>', '<%= m_title %>'].concat(document.dict.rowdata.filter(function (r) { return r != null; }));
       for (var i = 0; i < rows.length; i++) {
         var cells = rows[i].split("|"), tr = document.getElementById("ledger").insertRow(-1);
-        for (var j = 0; j < cells.length - 1; j++) tr.insertCell(-1).innerText = cells[j];
+        for (var j = 0; j < cells.length - 1; j++) tr.insertCell(-1).textContent = cells[j];
       }
     })();
   </script>
