@@ -1,10 +1,10 @@
 // Part of the stand-in for System.Data.OleDb (see OleDbConnection.cs): runs a T-SQL procedural
 // batch (DECLARE @v, SET @v = …, SELECT @v = … FROM …, IF … ELSE, WHILE, BEGIN … END, RETURN,
-// EXEC (string)) on PostgreSQL, one statement after the other as SQL Server runs it. The
+// EXEC (string), EXEC sp_executesql) on PostgreSQL, one statement after the other as SQL Server runs it. The
 // variables live here: each expression, condition and assigning select is translated
 // (TSqlTranslator) and run with the variables bound as parameters, and SELECT @v = … assigns row
 // by row, so @v = @v + … gathers every row. The statements between are translated and run
-// together; EXEC runs the string it builds as a batch of its own. The rows of the selects are
+// together; EXEC runs the string it builds as a batch of its own, sp_executesql with its parameters as that batch's variables. The rows of the selects are
 // the batch's results, in order.
 using System;
 using System.Collections.Generic;
@@ -25,7 +25,7 @@ namespace Stubs.OleDb
             public object Value = DBNull.Value;
         }
 
-        /// <summary>A statement: plain, declare, set, assign (select @v = …), exec, return; if and while
+        /// <summary>A statement: plain, declare, set, assign (select @v = …), exec, executesql, return; if and while
         /// (Tokens their condition, Children their statement and the else statement); block (BEGIN … END).</summary>
         sealed class Node
         {
@@ -70,7 +70,7 @@ namespace Stubs.OleDb
             Results = results ?? new DataSet();
         }
 
-        /// <summary>Whether the T-SQL is a procedural batch: DECLARE, IF, WHILE, RETURN, BEGIN … END, EXEC (…) or SET @v.</summary>
+        /// <summary>Whether the T-SQL is a procedural batch: DECLARE, IF, WHILE, RETURN, BEGIN … END, EXEC (…), EXEC sp_executesql or SET @v.</summary>
         public static bool IsProcedural(string sql)
         {
             List<Token> t = TSqlTranslator.Tokenize(sql ?? string.Empty, new TranslatedSql());
@@ -82,7 +82,7 @@ namespace Stubs.OleDb
                 if (depth != 0 || t[i].Kind != TokenKind.Word) continue;
                 int next = TSqlTranslator.NextSignificant(t, i);
                 if (t[i].Is("declare") || IsIf(t, i) || t[i].Is("while") || t[i].Is("return")) return true;
-                if (t[i].Is("exec") && next >= 0 && t[next].IsPunct("(")) return true;
+                if (t[i].Is("exec") && next >= 0 && (t[next].IsPunct("(") || t[next].Is("sp_executesql"))) return true;
                 if (t[i].Is("set") && next >= 0 && IsVariable(t[next])) return true;
                 if (t[i].Is("begin") && !(next >= 0 && (t[next].Is("tran") || t[next].Is("transaction")))) return true;
             }
@@ -176,6 +176,7 @@ namespace Stubs.OleDb
             }
             else if (w.Is("declare") || w.Is("return")) n.Kind = w.Value.ToLowerInvariant();
             else if (w.Is("exec") && next >= 0 && st[next].IsPunct("(")) n.Kind = "exec";
+            else if (w.Is("exec") && next >= 0 && st[next].Is("sp_executesql")) n.Kind = "executesql";
             else if (w.Is("set") && next >= 0 && IsVariable(st[next])) n.Kind = "set";
             else if (w.Is("select") && next >= 0 && IsVariable(st[next]))
             {
@@ -242,10 +243,43 @@ namespace Stubs.OleDb
                     finally { LastSql = inner.LastSql; RecordsAffected += inner.RecordsAffected; }
                     break;
                 }
+                case "executesql":
+                {
+                    // EXEC sp_executesql N'statement'[, N'@a type, …', @a = value, …]: the statement runs as a batch of its own,
+                    // its parameters declared there and holding the values given (read in this batch).
+                    List<List<Token>> args = Arguments(t.GetRange(TSqlTranslator.NextSignificant(t, first) + 1, t.Count - TSqlTranslator.NextSignificant(t, first) - 1));
+                    TSqlBatch inner = new TSqlBatch(m_connection, m_transaction, m_timeout, null, Results);
+                    if (args.Count > 1) inner.Declare(TSqlTranslator.Tokenize(Convert.ToString(Evaluate(args[1]), CultureInfo.InvariantCulture), new TranslatedSql()));
+                    for (int a = 2; a < args.Count; a++)
+                    {
+                        int name = TSqlTranslator.NextSignificant(args[a], -1);
+                        int eq = TSqlTranslator.NextSignificant(args[a], name);
+                        inner.Assign(args[a][name].Value, Evaluate(args[a].GetRange(eq + 1, args[a].Count - eq - 1)));
+                    }
+                    try { inner.Run(Evaluate(args[0]) as string); }
+                    finally { LastSql = inner.LastSql; RecordsAffected += inner.RecordsAffected; }
+                    break;
+                }
                 case "plain":
                     RunPlain(new List<Node> { n });
                     break;
             }
+        }
+
+        /// <summary>The arguments of a call, split at the commas outside parentheses.</summary>
+        static List<List<Token>> Arguments(List<Token> t)
+        {
+            List<List<Token>> args = new List<List<Token>>();
+            int depth = 0, start = 0;
+            for (int k = 0; k <= t.Count; k++)
+            {
+                if (k < t.Count && t[k].IsPunct("(")) depth++;
+                else if (k < t.Count && t[k].IsPunct(")")) depth--;
+                if (k < t.Count && !(depth == 0 && t[k].IsPunct(","))) continue;
+                if (TSqlTranslator.NextSignificant(t.GetRange(start, k - start), -1) >= 0) args.Add(t.GetRange(start, k - start));
+                start = k + 1;
+            }
+            return args;
         }
 
         /// <summary>DECLARE @a [AS] type, @b type …: a variable keeps its value when its DECLARE runs again (in a loop).</summary>

@@ -194,13 +194,13 @@ namespace Stubs.OleDb
         /// <summary>
         /// T-SQL runs the statements of a batch one after the other without ';' between them;
         /// PostgreSQL needs it. A ';' goes before a statement keyword at the outer level that does
-        /// not continue the statement before it.
+        /// not continue the statement before it (an UPDATE's one SET continues it; a second SET begins a new statement).
         /// </summary>
         internal static void SplitStatements(List<Token> t)
         {
             int depth = 0;
             string first = null;
-            bool values = false, selected = false;
+            bool values = false, selected = false, updateSet = false;
             for (int i = 0; i < t.Count; i++)
             {
                 Token tok = t[i];
@@ -208,7 +208,7 @@ namespace Stubs.OleDb
                 if (tok.IsPunct(")")) { depth--; continue; }
                 if (tok.IsPunct(";")) { if (depth == 0) first = null; continue; }
                 if (tok.Kind == TokenKind.Space || depth != 0) continue;
-                if (first == null) { first = tok.Kind == TokenKind.Word ? tok.Value.ToLowerInvariant() : ""; values = false; selected = false; continue; }
+                if (first == null) { first = tok.Kind == TokenKind.Word ? tok.Value.ToLowerInvariant() : ""; values = false; selected = false; updateSet = false; continue; }
                 if (tok.Is("values")) values = true;
                 if (tok.Kind != TokenKind.Word || !StatementStarts.Contains(tok.Value)) continue;
                 int p = PrevSignificant(t, i);
@@ -216,18 +216,20 @@ namespace Stubs.OleDb
                 string w = tok.Value.ToLowerInvariant();
                 bool continues =
                     (w == "select" && (((first == "insert" || first == "with") && !values && !selected) || (prev != null && (prev.Is("union") || prev.Is("all") || prev.Is("except") || prev.Is("intersect") || prev.Is("as")))))
-                    || (w == "set" && (first == "update" || (prev != null && (prev.Is("null") || prev.Is("default") || prev.Is("on")))))
+                    || (w == "set" && ((first == "update" && !updateSet) || (prev != null && (prev.Is("null") || prev.Is("default") || prev.Is("on")))))
                     || ((w == "delete" || w == "update") && prev != null && (prev.Is("on") || prev.Is("for")))
                     || (w == "select" && first == "set" && prev != null && prev.IsPunct("="))
                     || (first == "set" && prev != null && (prev.Is("level") || prev.Is("transaction")))
                     || ((w == "alter" || w == "drop") && first == "alter" && NextSignificant(t, i) >= 0 && (t[NextSignificant(t, i)].Is("column") || t[NextSignificant(t, i)].Is("constraint")));
                 if (w == "select") selected = true;
+                if (w == "set" && first == "update") updateSet = true;
                 if (continues) continue;
                 t.Insert(i, new Token(TokenKind.Punct, ";"));
                 i++;
                 first = w;
                 values = false;
                 selected = w == "select";
+                updateSet = false;
             }
         }
 
@@ -419,6 +421,13 @@ namespace Stubs.OleDb
                     continue;
                 }
                 if (w == "@@identity") { tok.Value = "lastval()"; continue; }
+                if ((w == "clustered" || w == "nonclustered") && next >= 0 && t[next].Is("index"))
+                {
+                    // create [unique] clustered index: PostgreSQL's index has no such kind (its table is a heap).
+                    t.RemoveRange(i, next - i);
+                    i--;
+                    continue;
+                }
                 if (w.StartsWith("#", StringComparison.Ordinal))
                 {
                     // #temp tables: a temporary table of the session, named with its '#'.
@@ -585,7 +594,7 @@ namespace Stubs.OleDb
                 t.RemoveRange(source, NextSignificant(t, after) - source);
                 return;
             }
-            string key = t[target].Value + ".ctid";
+            string key = (name.StartsWith("#", StringComparison.Ordinal) ? "\"" + name.ToLowerInvariant() + "\"" : t[target].Value) + ".ctid";
             t.Insert(end, new Token(TokenKind.Punct, ")"));
             t.InsertRange(from, new[] { new Token(TokenKind.Word, "where"), new Token(TokenKind.Space, " "), new Token(TokenKind.Word, key),
                 new Token(TokenKind.Space, " "), new Token(TokenKind.Word, "in"), new Token(TokenKind.Space, " "), new Token(TokenKind.Punct, "("),
