@@ -35,6 +35,8 @@ alter table HR_ATS_EmpCalcAttend
 -- The leave types refer to HR_ATS_HolidayType (FID, shown by FName), which the query page limits with FStatus=1.
 -- 9750D31C-… is the field whose caption the list and the query page give the card-correction sheet number
 -- (异常冲销单号, "设置补签卡单号的名称为异常冲销单号"): here HR_ATS_EmpEditAttend.FSheetNo itself (推断).
+-- FDataTypeFormat as k3hr.sql adds it (that file runs after this one).
+alter table HRMS_Fields add column if not exists FDataTypeFormat int default 0;
 insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
   select t.id::uuid, t.name, 0, t.sys from (values
     ('A7C3E5D1-2B4F-4A6E-8C0D-1E2F3A4B5C60', '计算考勤记录', 'HR_ATS_EmpCalcAttend'),
