@@ -13,12 +13,12 @@
     结束日期 <input type="hidden" id="hdEndDate" runat="server" />
     <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSchemeId" runat="server" />
-    <input type="checkbox" id="chkLate" runat="server" />
-    <input type="checkbox" id="chkEarly" runat="server" />
-    <input type="checkbox" id="chkAbsentHour" runat="server" />
-    <input type="checkbox" id="chkOverTime" runat="server" />
-    <input type="checkbox" id="chkNoCard" runat="server" />
-    <input type="checkbox" id="chkNormal" runat="server" />
+    <label><input type="checkbox" id="chkLate" runat="server" />迟到</label>
+    <label><input type="checkbox" id="chkEarly" runat="server" />早退</label>
+    <label><input type="checkbox" id="chkAbsentHour" runat="server" />旷工</label>
+    <label><input type="checkbox" id="chkOverTime" runat="server" />加班</label>
+    <label><input type="checkbox" id="chkNoCard" runat="server" />未打卡</label>
+    <label><input type="checkbox" id="chkNormal" runat="server" />正常</label>
     <input type="checkbox" id="chkSelectSchema" runat="server" />
     <asp:LinkButton id="lbSure" runat="server" />
     <input type="hidden" id="hdIsSubmit" runat="server" />
