@@ -1,20 +1,45 @@
 using System;
 using System.Data;
 using System.Reflection;
+using System.Text;
 using System.Web;
 using System.Web.UI.HtmlControls;
 using Kingdee.Erp.Base.Workflow.Client;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal.Enums;
+using Kingdee.ERP.HRMS.Data;
 using Xunit;
 
 namespace Appraisal.Tests
 {
-    // 批量评分 (BatchAppraiseIFrame): an appraiser's open step is a column he can score, its cells find their scores by the step's
-    // workflow activity (FActivityInstID), and once the step is submitted the column is read-only and shown as submitted.
+    // 批量评分 (BatchAppraiseIFrame): an appraiser's open step is a column he can score, shown 未提交; its cells find their scores by the
+    // step's workflow activity (FActivityInstID); once the step is submitted the column is read-only and shown as submitted; only a step
+    // that the process was returned to (AppraiseProcessService sets it Opened) shows 被打回未处理; a level saved by the process service
+    // is found again with its name.
     [Collection("Database")]
     public class BatchScoringFrameTests
     {
+        private static readonly Type Frame = typeof(HrWebUIV92.Appraisal.BatchAppraiseIFrame);
+
+        // The frame as its host gives it, for the process of the step.
+        private static HrWebUIV92.Appraisal.BatchAppraiseIFrame Open(ObjectiveProcInsts procInsts, out ProcessInstance process)
+        {
+            var page = new HrWebUIV92.Appraisal.BatchAppraiseIFrame();
+            Frame.GetField("hdActivityIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden());
+            typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+            process = new WfClientManager().Client.GetProcessInstance(ObjectiveProcInsts.GetObjectiveProcInsts(procInsts.Id).WfProcInstID.ToString());
+            return page;
+        }
+
+        // Whether the step's column can be scored, and the step's status as the frame reads it.
+        private static bool Editable(object page, ProcessInstance process, ObjectiveProcInsts procInsts, string activity, out object status)
+        {
+            object[] args = { process, Guid.Empty, procInsts.Id, new Guid(activity), null };
+            bool canEdit = (bool)Frame.GetMethod("GetEditColumnIndex", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, args);
+            status = args[4];
+            return canEdit;
+        }
+
         [Fact]
         public void An_open_step_can_be_scored_in_the_batch_frame_until_it_is_submitted()
         {
@@ -36,19 +61,64 @@ namespace Appraisal.Tests
                 DataTable details = ObjectiveDetailData.GetDetailDataByEmps(listed);
                 Assert.Equal(2, details.Select("ProcInstID='" + procInsts.Id + "' and ActivityInstId='" + activity + "'").Length);
 
-                var page = new HrWebUIV92.Appraisal.BatchAppraiseIFrame();
-                typeof(HrWebUIV92.Appraisal.BatchAppraiseIFrame).GetField("hdActivityIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden());
-                typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
-                MethodInfo editable = typeof(HrWebUIV92.Appraisal.BatchAppraiseIFrame).GetMethod("GetEditColumnIndex", BindingFlags.NonPublic | BindingFlags.Instance);
-                ProcessInstance process = new WfClientManager().Client.GetProcessInstance(ObjectiveProcInsts.GetObjectiveProcInsts(procInsts.Id).WfProcInstID.ToString());
-                object[] args = { process, Guid.Empty, procInsts.Id, new Guid(activity), null };
-                Assert.True((bool)editable.Invoke(page, args));
+                ProcessInstance process;
+                var page = Open(procInsts, out process);
+                object status;
+                Assert.True(Editable(page, process, procInsts, activity, out status));
 
                 ObjectiveActivityInsts.UpdateActivityInsts(procInsts.Id, new Guid(activity), 86m, "", "", (int)ObjectiveProcInstsType.OK, true);
-                Assert.False((bool)editable.Invoke(page, args));
-                Assert.Equal(ObjectiveActivityType.Submitted, (ObjectiveActivityType)args[4]);
+                Assert.False(Editable(page, process, procInsts, activity, out status));
+                Assert.Equal(ObjectiveActivityType.Submitted, (ObjectiveActivityType)status);
             }
             finally { HttpContext.Current = null; }
+        }
+
+        [Fact]
+        public void A_new_step_shows_not_submitted_and_a_returned_one_returned_not_handled()
+        {
+            ScoringProcess scoring = ScoringProcess.Create();
+            ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(scoring.Employee, scoring.Period.Id);
+            try
+            {
+                string activity = scoring.Service.CreateProcessInstance(scoring.ProcessId, procInsts.Id.ToString());
+                ObjectiveActivityInsts step = ObjectiveActivityInsts.CreateActivityInsts(procInsts.Id, new Guid(activity), scoring.Employee);
+                ProcessInstance process;
+                var page = Open(procInsts, out process);
+                Func<string> shown = () =>
+                {
+                    object status;
+                    bool canEdit = Editable(page, process, procInsts, activity, out status);
+                    return Frame.GetMethod("CreateStatus", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(page, new object[] { new StringBuilder(), "王五", "0", canEdit, status }).ToString();
+                };
+
+                Assert.Contains("value='未提交'", shown());
+                step.Status = ObjectiveActivityType.Opened;
+                Assert.Contains("value='被打回未处理'", shown());
+            }
+            finally { HttpContext.Current = null; }
+        }
+
+        [Fact]
+        public void A_saved_level_is_shown_by_name_in_the_batch_frame()
+        {
+            ScoringProcess scoring = ScoringProcess.Create();
+            ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(scoring.Employee, scoring.Period.Id);
+            Guid group = Guid.NewGuid(), good = Guid.NewGuid();
+            DbUtils.RunCommand("insert into AP_LevelScoreGroup (ID, Name) values (?, ?)", DbUtils.MakeGuidInParam("ID", group), DbUtils.MakeNVarCharInParam("Name", "等级 " + group.ToString("N").Substring(0, 6), 100));
+            DbUtils.RunCommand("insert into AP_LevelScore (ID, GroupId, Name, FValue) values (?, ?, ?, ?)", DbUtils.MakeGuidInParam("ID", good),
+                DbUtils.MakeGuidInParam("GroupId", group), DbUtils.MakeNVarCharInParam("Name", "良", 100), DbUtils.MakeDecimalInParam("FValue", 80m));
+            Guid wfActivity = Guid.NewGuid();
+            ObjectiveActivityInsts step = ObjectiveActivityInsts.CreateActivityInsts(procInsts.Id, wfActivity, scoring.Employee);
+            Objective objective = (Objective)procInsts.ObjectiveCollection[0];
+            ObjectiveDetailData.UpdateObjectiveDetailData(step.Id, objective.Id, "", 80m, good, Guid.Empty);
+
+            DataTable listed = new DataTable();
+            listed.Columns.Add("Procinstid", typeof(Guid));
+            listed.Rows.Add(procInsts.Id);
+            DataRow detail = ObjectiveDetailData.GetDetailDataByEmps(listed).Select("ObjectiveID='" + objective.Id + "'")[0];
+            Assert.Equal(good, DbUtils.GetGuidValue(detail["LevelScoreID"]));
+            Assert.Equal("良", detail["LevelScoreName"]);
         }
     }
 }

@@ -15,15 +15,18 @@ using Xunit;
 
 namespace Attendance.Tests
 {
-    /// <summary>我的考勤明细记录 (ATSManage/AttendanceDetailRecord) filtered on its query page (Public/ReportFilter.aspx?Type=PersinalCalcAttendQuery):
-    /// the page builds the definition (PersonalCalcAttendFilterXmlDoc's T-SQL batch), its 确定 hands the list the chosen columns with the
-    /// advanced page's dates, and the list shows the employee's calculated days of that range with their roster's shift.</summary>
+    /// <summary>我的考勤汇总记录 and 我的考勤明细记录 (ATSManage/AttendanceCollectRecord, AttendanceDetailRecord) filtered on their query
+    /// pages (Public/ReportFilter.aspx, opened by the lists' 查询 without a path): the filter page's 确定 hands the list
+    /// "columns$condition$sort$advance", which the list keeps from its hdFilter and lists the employee's days of the advanced page's date
+    /// range by (the detail list's definition is PersonalCalcAttendFilterXmlDoc's T-SQL batch).</summary>
     [Collection(TestDatabase.Collection)]
-    public class AttendanceDetailFilterTests
+    public class AttendanceFilterTests
     {
-        public AttendanceDetailFilterTests()
+        public AttendanceFilterTests()
         {
             TestDatabase.Connect();
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
         }
 
         private static void Set(object page, string field, object value)
@@ -41,6 +44,7 @@ namespace Attendance.Tests
             return page.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, args);
         }
 
+        // A request of the page, as the host's ProcessRequest gives it (Mono's Page.SetContext), with the session of the user.
         private static void Open(object page, string path, string query, SessionStateItemCollection session)
         {
             HttpContext.Current = new HttpContext(new HttpRequest(path, "http://127.0.0.1/" + path, query), new HttpResponse(TextWriter.Null));
@@ -50,11 +54,61 @@ namespace Attendance.Tests
             typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
         }
 
+        // The filter page of the definition, the given columns ticked and the advanced page's value: what its 确定 hands the opener.
+        private static string Filter(string type, string highLevels, string[] columns, SessionStateItemCollection session)
+        {
+            HrWebUIV92.Public.ReportFilter filter = new HrWebUIV92.Public.ReportFilter();
+            Open(filter, "Public/ReportFilter.aspx", "Type=" + type, session);
+            session["ReportFilterDocument"] = new FilterXmlDoc().GetXmlDoc(type, "employee");
+            CheckBoxList projects = new CheckBoxList();
+            Literal script = new Literal();
+            foreach (object[] f in new[] { new object[] { "ddlSchema", new DropDownList() }, new object[] { "rptCondition", new Repeater() },
+                new object[] { "rptSort", new Repeater() }, new object[] { "cblProject", projects }, new object[] { "ltScript", script },
+                new object[] { "hdHighLevels", new HtmlInputHidden { Value = highLevels } }, new object[] { "hdProject", new HtmlInputHidden() },
+                new object[] { "hdStatMode", new HtmlInputHidden() } })
+                Set(filter, (string)f[0], f[1]);
+            Call(filter, "BindVariables", projects, "Project");
+            foreach (ListItem item in projects.Items)
+                item.Selected = columns.Contains(item.Text);
+            Call(filter, "btnOK_Click", null, EventArgs.Empty);
+
+            const string start = "opener.f_filter('", end = "'); window.close();";
+            Assert.StartsWith(start, script.Text);
+            Assert.EndsWith(end, script.Text);
+            return script.Text.Substring(start.Length, script.Text.Length - start.Length - end.Length).Replace("\\'", "'").Replace("\\\\", "\\");
+        }
+
+        [Fact]
+        public void The_date_range_chosen_on_the_query_page_narrows_the_collect_list()
+        {
+            Guid emp = Guid.NewGuid();
+            foreach (DateTime day in new[] { new DateTime(2026, 1, 31), new DateTime(2026, 2, 5), new DateTime(2026, 2, 20) })
+                DbUtils.RunCommand("INSERT INTO HR_ATS_EmpAttendTotal (FEmpID, FAttendDay, FWorkHours) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("FEmpID", emp),
+                    DbUtils.MakeDateTimeInParam("FAttendDay", day), DbUtils.MakeDecimalInParam("FWorkHours", day.Day));
+            SessionStateItemCollection session = new SessionStateItemCollection();
+            try
+            {
+                string handed = Filter("ATSCollectQuery", "2026-02-01,2026-02-28", new[] { "日汇总日期", "工作小时" }, session);
+
+                // The list posted back with it in hdFilter, which its Page_Load keeps in the session it reads.
+                HSWebUI.ATSManage.AttendanceCollectRecord list = new HSWebUI.ATSManage.AttendanceCollectRecord();
+                Open(list, "ATSManage/AttendanceCollectRecord.aspx", "EM_ID=" + emp, session);
+                session["ATSCollectQuery"] = handed;
+                Set(list, "EM_ID", emp.ToString());
+                Set(list, "ltscript", new Literal());
+                DataTable rows = (DataTable)Call(list, "GetDataSource");
+
+                Assert.Equal(new[] { 5m, 20m }, rows.Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r["工作小时"])).OrderBy(d => d).ToArray());
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
         [Fact]
         public void The_date_range_chosen_on_the_query_page_narrows_the_detail_list()
         {
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
             User user = User.GetUser("employee");
             Guid emp = user.Owner.ID;
             DateTime[] days = { new DateTime(2025, 1, 31), new DateTime(2025, 2, 5), new DateTime(2025, 2, 20) };
@@ -70,25 +124,8 @@ namespace Attendance.Tests
             SessionStateItemCollection session = new SessionStateItemCollection();
             try
             {
-                // The query page with the definition it shows, 考勤日期 and 实际工时 ticked and the advanced page's dates and flags.
-                HrWebUIV92.Public.ReportFilter filter = new HrWebUIV92.Public.ReportFilter();
-                Open(filter, "Public/ReportFilter.aspx", "Type=PersinalCalcAttendQuery", session);
-                session["ReportFilterDocument"] = new FilterXmlDoc().GetXmlDoc("PersinalCalcAttendQuery", "employee");
-                CheckBoxList projects = new CheckBoxList();
-                Literal script = new Literal();
-                foreach (object[] f in new[] { new object[] { "ddlSchema", new DropDownList() }, new object[] { "rptCondition", new Repeater() },
-                    new object[] { "rptSort", new Repeater() }, new object[] { "cblProject", projects }, new object[] { "ltScript", script },
-                    new object[] { "hdHighLevels", new HtmlInputHidden { Value = "2025,02,01,2025,02,28,false,false,false,false,false,false" } },
-                    new object[] { "hdProject", new HtmlInputHidden() }, new object[] { "hdStatMode", new HtmlInputHidden() } })
-                    Set(filter, (string)f[0], f[1]);
-                Call(filter, "BindVariables", projects, "Project");
-                foreach (ListItem item in projects.Items)
-                    item.Selected = item.Text == "考勤日期" || item.Text == "实际工时";
-                Call(filter, "btnOK_Click", null, EventArgs.Empty);
-
-                const string start = "opener.f_filter('", end = "'); window.close();";
-                Assert.StartsWith(start, script.Text);
-                string handed = script.Text.Substring(start.Length, script.Text.Length - start.Length - end.Length).Replace("\\'", "'").Replace("\\\\", "\\");
+                string handed = Filter("PersinalCalcAttendQuery", "2025,02,01,2025,02,28,false,false,false,false,false,false",
+                    new[] { "考勤日期", "实际工时" }, session);
 
                 // The list posted back with it in hdFilter, which its Page_Load keeps in the session it reads.
                 HSWebUI.ATSManage.AttendanceDetailRecord list = new HSWebUI.ATSManage.AttendanceDetailRecord();
