@@ -6,6 +6,7 @@
   <meta charset="utf-8" />
   <title>ContractForm</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
   <script type="text/javascript">
     // 金额框：只收数字与小数点（按键、键入后、粘贴后）
     function money_OnKeyPress() { var e = window.event; if (e && e.key && e.key.length == 1 && !/[0-9.]/.test(e.key)) e.preventDefault(); }
@@ -52,6 +53,14 @@
     <input type="hidden" id="hdInDueDate" runat="server" />
     <input type="hidden" id="hdEmployeeID" runat="server" />
     <asp:TextBox id="txtEmployee" runat="server" />
+    <% if (ChooseEmployee) { %><a href="#" onclick="F7Open('employee', false, 'f_setEmployee', '<%= RangesCode %>'); return false;">选择职员</a><% } %>
+    <script type="text/javascript">
+      // 未带 EmployeeID 新增时选择职员：F7 页（employee）交回所选职员，其 ID 放入 hdEmployeeID（确定时按它新增合同），姓名放入姓名框
+      function f_setEmployee(ids, names) {
+        document.getElementById("hdEmployeeID").value = ids[0];
+        document.getElementById("txtEmployee").value = names[0]; document.getElementById("employeeName").value = names[0];
+      }
+    </script>
     <input type="text" id="employeeName" runat="server" />
     <input type="hidden" id="a_hdEmployeeID" runat="server" />
     <asp:TextBox id="a_txtEmployee" runat="server" />

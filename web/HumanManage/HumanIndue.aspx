@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>HumanIndue</title>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -20,6 +21,11 @@
     <asp:LinkButton id="lbSave" runat="server" />
     <asp:Literal id="ltScript" runat="server" />
     <input type="hidden" id="hdEmployeeName" runat="server" />
+    <a href="#" onclick="F7Open('employee', true, 'f_setEmployees'); return false;">选择职员</a>
+    <script type="text/javascript">
+      // 选择职员：F7 页（employee）交回所选职员，其姓名以逗号相连放入 hdEmployeeName（表格按姓名过滤），回发 lbSave 重列
+      function f_setEmployees(ids, names) { document.getElementById("hdEmployeeName").value = names.join(","); __doPostBack("lbSave", ""); }
+    </script>
     <kd:KDSpread id="KDSpread1" runat="server" />
   </form>
 </body>

@@ -6,6 +6,15 @@
   <meta charset="utf-8" />
   <title>HumanRedeploy</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
+  <script type="text/javascript">
+    // 选择职员：F7 页（employee，本页的权限范围）交回所选职员，ID 以逗号相连放入表格（hdTabIndex 0：hdNormalEmpId）
+    // 或成批编辑表（1：hdAdvancedEmpId），回发 lbSelect 列出。
+    function f_setEmployees(ids) { document.getElementById("hdTabIndex").value = "0"; document.getElementById("hdNormalEmpId").value = ids.join(","); __doPostBack("lbSelect", ""); }
+    function f_setSpreadEmployees(ids) { document.getElementById("hdTabIndex").value = "1"; document.getElementById("hdAdvancedEmpId").value = ids.join(","); __doPostBack("lbSelect", ""); }
+    // 职位：F7 页（position）交回所选职位，放入 hdPositionId 与 txtPosition，回发 lbSetPosition 列出其单位、职务与职级。
+    function f_setPosition(ids, names) { document.getElementById("hdPositionId").value = ids[0]; document.getElementById("txtPosition").value = names[0]; __doPostBack("lbSetPosition", ""); }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -21,7 +30,9 @@
         <asp:BoundColumn DataField="SpecialityName" />
       </Columns>
     </kd:KDGrid>
-    <asp:TextBox id="txtPosition" runat="server" />
+    <a href="#" onclick="F7Open('employee', true, 'f_setEmployees', '<%= RangesCode %>'); return false;">选择职员</a>
+    <a href="#" onclick="F7Open('employee', true, 'f_setSpreadEmployees', '<%= RangesCode %>'); return false;">选择职员（成批编辑）</a>
+    异动后的职位 <asp:TextBox id="txtPosition" runat="server" /> <a href="#" onclick="F7Open('position', false, 'f_setPosition', '<%= RangesCode %>'); return false;">选择</a>
     <asp:TextBox id="txtA_PositionProperty" runat="server" />
     <asp:TextBox id="txtUnit" runat="server" />
     <asp:TextBox id="txtJob" runat="server" />

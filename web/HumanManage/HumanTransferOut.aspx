@@ -6,6 +6,15 @@
   <meta charset="utf-8" />
   <title>HumanTransferOut</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
+  <script type="text/javascript">
+    // 选择职员：F7 页（employee，本页的权限范围）交回所选职员，ID 以逗号相连放入 hdEmpId，回发 lbSelect 列出。
+    function f_setEmployees(ids) { document.getElementById("hdEmpId").value = ids.join(","); __doPostBack("lbSelect", ""); }
+    // 职位：F7 页（position）交回所选职位，放入 hdPositionId 与 txtPosition，回发 lbSetPosition 列出其单位、职务与职级。
+    function f_setPosition(ids, names) { document.getElementById("hdPositionId").value = ids[0]; document.getElementById("txtPosition").value = names[0]; __doPostBack("lbSetPosition", ""); }
+    // 借调类型：基础资料项目（hrbaseitem，类别 93067158-…，推断）的 F7 页交回所选项目，放入 hdTypeId（ID）与 txtType（名称）。
+    function f_setType(ids, names) { document.getElementById("hdTypeId").value = ids[0]; document.getElementById("txtType").value = names[0]; }
+  </script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -19,7 +28,8 @@
         <asp:BoundColumn DataField="SpecialityName" />
       </Columns>
     </kd:KDGrid>
-    <asp:TextBox id="txtPosition" runat="server" />
+    <a href="#" onclick="F7Open('employee', true, 'f_setEmployees', '<%= RangesCode %>'); return false;">选择职员</a>
+    借调后的职位 <asp:TextBox id="txtPosition" runat="server" /> <a href="#" onclick="F7Open('position', false, 'f_setPosition', '<%= RangesCode %>'); return false;">选择</a>
     <asp:TextBox id="txtUnit" runat="server" />
     <asp:TextBox id="txtJob" runat="server" />
     <asp:TextBox id="txtNewCompensation" runat="server" />
@@ -27,7 +37,7 @@
     <asp:TextBox id="txtSpeciality" runat="server" />
     <asp:TextBox id="txtIdea" runat="server" />
     <asp:TextBox id="txtReason" runat="server" />
-    <asp:TextBox id="txtType" runat="server" />
+    借调类型 <asp:TextBox id="txtType" runat="server" /> <a href="#" onclick="F7Open('hrbaseitem', false, 'f_setType', '', '93067158-0114-4C5F-A3AF-50E86A167A08'); return false;">选择</a>
     <asp:DropDownList id="ddlJobLevel" runat="server" />
     <asp:DropDownList id="ddlBehindUnit" runat="server" />
     <asp:RadioButton id="isFrontYes" runat="server" />

@@ -6,11 +6,18 @@
   <meta charset="utf-8" />
   <title>NewEmployee</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
   <script type="text/javascript">
     // 职称的查找：PositionTitleSelect 交回所选职称（f_setTitle），放入该行的隐藏框（ID）与文本框（名称）
     var titleFields = null;
     function showSpecialityTree(hdId, txtId) { titleFields = [hdId, txtId]; window.open("PositionTitleSelect.aspx"); }
     function f_setTitle(id, name) { document.getElementById(titleFields[0]).value = id; document.getElementById(titleFields[1]).value = name; }
+    // 职员类型：F7 页（emptype，HM_EM_WorkType）交回所选类型，其 ID 放入 hdtype（确定新建职员时的职员类型）与 hdEmpCategoryID
+    // （所选职位的编制检查按它是否计入编制），名称放入 txtEmpType 与 txtEmpCategory（推断：二者同为职员类型）。
+    function f_setEmpType(ids, names) {
+      document.getElementById("hdtype").value = ids[0]; document.getElementById("hdEmpCategoryID").value = ids[0];
+      document.getElementById("txtEmpType").value = names[0]; document.getElementById("txtEmpCategory").value = names[0];
+    }
   </script>
 </head>
 <body>
@@ -24,7 +31,7 @@
     <asp:TextBox id="txtPassword" runat="server" />
     <asp:TextBox id="txtPasswordConfirm" runat="server" />
     <asp:TextBox id="txtPosition" runat="server" />
-    <asp:TextBox id="txtEmpType" runat="server" />
+    职员类型 <asp:TextBox id="txtEmpType" runat="server" /> <a href="#" onclick="F7Open('emptype', false, 'f_setEmpType'); return false;">选择</a>
     <asp:TextBox id="txtOrg" runat="server" />
     <asp:TextBox id="txtjob" runat="server" />
     <asp:TextBox id="txtMessage" runat="server" />
