@@ -27,9 +27,9 @@ dotnet build HR.slnx -c Release -nologo -v q
 RUN="$(mktemp -d /tmp/hr-web.XXXXXX)"
 WEBROOT="$RUN/webroot"
 mkdir -p "$WEBROOT/bin" "$RUN/nginx"
-# Markup, settings, scripts and images from web/; the code-behinds are compiled into bin/.
+# Markup, settings, scripts, F7 descriptors (XMLF7) and images from web/; the code-behinds are compiled into bin/.
 (cd web && find . \( -name '*.aspx' -o -name '*.ascx' -o -name '*.asmx' -o -name 'Global.asax' -o -name 'Web.config' -o -name '*.svg' \
-  -o -name '*.js' -o -name '*.gif' -o -name '*.jpg' \) \
+  -o -name '*.js' -o -name '*.xml' -o -name '*.gif' -o -name '*.jpg' \) \
   -not -path './bin/*' -not -path './obj/*' -exec cp --parents {} "$WEBROOT/" \;)
 # The stand-in for the maker's IE behaviours (BehaviorLibrary/*.htc), at the address the code loads them from.
 cp -r stubs/BehaviorLibrary "$WEBROOT/BehaviorLibrary"

@@ -123,6 +123,9 @@ create table if not exists HM_EM_WorkType (ID smallint primary key, Name varchar
   InPositionType int default 0);
 insert into HM_EM_WorkType (ID, Name, InPositionNumber) values (1, '正式', 1), (2, '试用', 1), (3, '临时', 0)
   on conflict (ID) do nothing;
+-- The order that the employee-type F7 (F7EmployeeType: order by index_) lists them in (推断: the ID's order).
+alter table HM_EM_WorkType add column if not exists Index_ int;
+update HM_EM_WorkType set Index_ = ID where Index_ is null;
 create table if not exists HM_Em_WorkInfo (EM_ID uuid primary key);
 alter table HM_Em_WorkInfo
   add column if not exists Type_ tinyint, add column if not exists EmpTypeID uuid, add column if not exists ProbationTerm tinyint,

@@ -95,3 +95,10 @@ language sql stable as $$
     IsAllowExceed
   from f order by Code
 $$;
+
+-- The posts' headcount as the position F7 (F7Position) and 016 F7PositionDB join it: v_HR_PositionOwnerCount.PositionID and
+-- nextRequireNumber. 推断: nextRequireNumber is what the post still needs once the pending bills are done, 职位编制 less
+-- 即将在编人数 (never below 0).
+create or replace view v_HR_PositionOwnerCount as
+  select "PositionID" as PositionID, greatest("PositionNumber" - "nextInPositionNumberOwnerCount", 0) as nextRequireNumber
+  from HR_SP_PositionOwnerCount('', '');

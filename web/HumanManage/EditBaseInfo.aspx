@@ -21,6 +21,7 @@
     // 生成代码之后：重新打开本页，显示新代码
     function f_Refresh() { window.location.replace(window.location.href); }
   </script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="EditBaseInfo" runat="server">

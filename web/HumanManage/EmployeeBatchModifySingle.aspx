@@ -15,6 +15,7 @@
     function f_setTitle(id, name) { document.getElementById(lookupFields[0]).value = id; document.getElementById(lookupFields[1]).value = name; }
     function f_setUnit(node) { var n = node.split("~"); document.getElementById(lookupFields[0]).value = n[1]; document.getElementById(lookupFields[1]).value = n[0]; }
   </script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">

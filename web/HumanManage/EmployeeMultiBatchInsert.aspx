@@ -17,6 +17,7 @@
       if (me.checked) for (var i = 0; i < boxes.length; i++) if (boxes[i] != me) boxes[i].checked = false;
     }
   </script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">

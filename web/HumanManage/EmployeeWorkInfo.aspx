@@ -6,6 +6,7 @@
   <meta charset="utf-8" />
   <title>EmployeeWorkInfo</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>EmployeeTableInfoMultiEdit</title>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">

@@ -8,6 +8,7 @@
   <script type="text/javascript">
     function MsgWindow(url) { open(url); }
   </script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">

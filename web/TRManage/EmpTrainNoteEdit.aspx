@@ -7,6 +7,7 @@
   <meta charset="utf-8" />
   <title>EmpTrainNoteEdit</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
