@@ -10,7 +10,16 @@
   <form id="Form1" runat="server">
     <asp:LinkButton id="lbQuery" runat="server" Text="查询" />
     <asp:DropDownList id="drdApplicantType" AutoPostBack="true" runat="server" />
-    <kd:KDGrid id="KDGrid1" runat="server" />
+    <kd:KDGrid id="KDGrid1" runat="server" AutoGenerateColumns="false">
+      <Columns>
+        <asp:BoundColumn DataField="Name" HeaderText="姓名" />
+        <asp:TemplateColumn HeaderText="性别"><ItemTemplate><%# GetSexName((Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.Applicant)Container.DataItem) %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn HeaderText="职位"><ItemTemplate><%# GetPositionName((Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.Applicant)Container.DataItem) %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn HeaderText="部门"><ItemTemplate><%# GetDeptName((Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.Applicant)Container.DataItem) %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn HeaderText="公司"><ItemTemplate><%# GetCompanyName((Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.Applicant)Container.DataItem) %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn HeaderText="来源"><ItemTemplate><%# GetComeFromName((Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.Applicant)Container.DataItem) %></ItemTemplate></asp:TemplateColumn>
+      </Columns>
+    </kd:KDGrid>
     <input type="hidden" id="logid" runat="server" />
     <input type="hidden" id="appstatus" runat="server" />
     <input type="hidden" id="CompanyCode" runat="server" />
