@@ -10,6 +10,8 @@
 <body>
   <form id="Form1" runat="server">
     <script type="text/javascript">
+      // 评价指南附件的链接：按 FileID 下载 PubAttachmentFile（FormManage/AccessoryDownload.aspx 的 flag=0 分支），在新窗口中打开，表单不动
+      function GOTO(fileId) { window.open('../FormManage/AccessoryDownload.aspx?flag=0&FileID=' + fileId); }
       // 评语框的 onkeydown：不许输入 Shift+220（“|”，表单数据的分隔符）
       function f_disableShift220() { var e = window.event; if (e && e.shiftKey && e.keyCode == 220) { e.preventDefault(); return false; } return true; }
     </script>
