@@ -107,6 +107,10 @@ create operator <> (leftarg = uuid, rightarg = text, function = tsql_uuid_ne_tex
 update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and casttarget = 'bool'::regtype;
 -- insert/update of a string into an int column (T-SQL converts it: BaseInfo.ImportDataForHrPlan's RTRIM(LTRIM(…))).
 create cast (text as int) with inout as assignment;
+-- A string column compared with a number: T-SQL converts the string (HumanIndue's list: HRMS_JobSchedulers.ConnectionString,
+-- the job's run count, < 5).
+create function tsql_text_lt_int(a text, b int) returns boolean language sql immutable as $$ select a::int < b $$;
+create operator < (leftarg = text, rightarg = int, function = tsql_text_lt_int);
 -- datalength: the bytes of a string as T-SQL stores it in an nvarchar column (two a character; unit codes are nvarchar).
 create function datalength(s text) returns int language sql immutable as $$ select 2 * char_length(s) $$;
 -- sysobjects: SQL Server's catalogue of the database's objects, with the columns the program reads (id, name,

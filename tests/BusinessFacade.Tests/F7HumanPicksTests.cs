@@ -2,6 +2,11 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Security.Principal;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI.HtmlControls;
 using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.F7Search;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
@@ -91,6 +96,50 @@ namespace BusinessFacade.Tests
                     DbUtils.MakeGuidInParam("ProcessID", bill), DbUtils.MakeNVarCharInParam("EmployeeName", "待岗" + i, 50));
             }
             Assert.Equal(new[] { employees[0].ToString().ToUpper() + "|待岗0" }, Pick("outofposition", "", code));
+        }
+        // 转正's 选择职员 (HumanIndue, behind its licence check: the picked employees' names, joined by commas, into hdEmployeeName,
+        // which the grid filters by): of two probationers in the user's range, only the one picked is listed.
+        [Fact]
+        public void Indue_lists_the_probationer_picked()
+        {
+            string code = "Z" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid unit = Guid.NewGuid(), position = Guid.NewGuid();
+            DbUtils.RunCommand(@"INSERT INTO ORG_Unit (ID, Code, Name, CategoryID, StatusID, FrameworkID) VALUES (?, ?, '转正部', 2, 1,
+                'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B')", DbUtils.MakeGuidInParam("ID", unit), DbUtils.MakeNVarCharInParam("Code", code, 50));
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, UnitID, IsDelete) VALUES (?, '专员', ?, 0)", DbUtils.MakeGuidInParam("ID", position),
+                DbUtils.MakeGuidInParam("UnitID", unit));
+            Guid[] employees = { Guid.NewGuid(), Guid.NewGuid() };
+            for (int i = 0; i < 2; i++)
+            {
+                DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Code, Name, Status) VALUES (?, ?, ?, 1)", DbUtils.MakeGuidInParam("EM_ID", employees[i]),
+                    DbUtils.MakeNVarCharInParam("Code", code + i, 50), DbUtils.MakeNVarCharInParam("Name", (i == 0 ? "甲" : "乙") + code, 50));
+                DbUtils.RunCommand("INSERT INTO HM_Em_WorkInfo (EM_ID, Type_, EnterDate, ProbationTerm) VALUES (?, 2, ?, 3)", DbUtils.MakeGuidInParam("EM_ID", employees[i]),
+                    DbUtils.MakeDateTimeInParam("EnterDate", DateTime.Today));
+                DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (ID, EmID, PositionID, IsPrimary) VALUES (?, ?, ?, 1)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
+                    DbUtils.MakeGuidInParam("EmID", employees[i]), DbUtils.MakeGuidInParam("PositionID", position));
+            }
+
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("HumanIndue.aspx", "http://127.0.0.1/HumanManage/HumanIndue.aspx", ""), new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            DataTable rights = new DataTable();
+            rights.Columns.Add("RightID");
+            rights.Columns.Add("uCode");
+            rights.Rows.Add("7E29C2F0-199C-4E53-9C49-91897A784B50".ToLower(), code);
+            HttpContext.Current.Session["Permissions"] = rights;
+            try
+            {
+                object page = new HrWebUIV92.HumanManage.HumanIndue();
+                foreach (string field in new[] { "hdDate", "hdDate1", "hdEmployeeName" })
+                    page.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden { Value = "" });
+                ((HtmlInputHidden)page.GetType().GetField("hdEmployeeName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Value = "甲" + code;
+                DataTable grid = (DataTable)page.GetType().GetMethod("GetDataSource", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+                Assert.Equal(new[] { employees[0] }, grid.Rows.Cast<DataRow>().Select(r => (Guid)r["EM_ID"]));
+            }
+            finally { HttpContext.Current = null; }
         }
     }
 }

@@ -33,7 +33,7 @@
     <asp:LinkButton id="lbCreate" runat="server" />
 
     <asp:LinkButton id="lbDelete" runat="server" />
-    <asp:LinkButton id="lbSave" runat="server" />
+    <asp:LinkButton id="lbSave" runat="server" Text="保存" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
   </form>
 </body>

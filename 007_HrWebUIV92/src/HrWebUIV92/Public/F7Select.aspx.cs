@@ -60,6 +60,19 @@ namespace HrWebUIV92.Public
 				return range == null || range == "" ? new string[0] : range.Split(',');
 			}
 		}
+
+		/// <summary>
+		/// 查询的参数：基础资料类别（hrbaseitem）、公共代码类别（pubcode）这类查询所取的 ID（Parameter）；只收 GUID，其余为空
+		/// （其它查询把参数当作 SQL 条件接上，不从地址取）
+		/// </summary>
+		private string Parameter
+		{
+			get
+			{
+				Guid id;
+				return Guid.TryParse(Request["Parameter"], out id) ? id.ToString() : "";
+			}
+		}
 		#endregion
 
 		private void Page_Load(object sender, System.EventArgs e)
@@ -84,7 +97,7 @@ namespace HrWebUIV92.Public
 		{
 			XmlNode report = Report;
 			IF7Manager search = Search;
-			DataTable dt = search.GetSearchResult(ddlField.SelectedValue.ToLower(), txtValue.Text.Trim(), report, Ranges, "", "");
+			DataTable dt = search.GetSearchResult(ddlField.SelectedValue.ToLower(), txtValue.Text.Trim(), report, Ranges, Parameter, "");
 
 			System.Collections.ArrayList columns = new System.Collections.ArrayList();
 			string nameField = Request["displayField"];
