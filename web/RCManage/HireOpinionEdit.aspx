@@ -5,6 +5,7 @@
   <meta charset="utf-8" />
   <title>HireOpinionEdit</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -69,6 +70,17 @@
     <asp:TextBox id="txtregistercontractperiod" runat="server" />
     <asp:DropDownList id="ddlregistermentor" runat="server" />
     <asp:TextBox id="txtmentor" runat="server" />
+    <a href="#" onclick="F7Open('employee', false, 'f_setMentor'); return false;">导师</a>
+    <script type="text/javascript">
+      // The F7 page's employee is the mentor: his EM_ID into hdregistermentorid (the save's FMentorID), his name and unit into the boxes
+      // (the page shows his post again once saved).
+      function f_setMentor(ids, names, fullnames) {
+        document.getElementById("hdregistermentorid").value = ids[0];
+        document.getElementById("txtmentor").value = names[0];
+        document.getElementById("txtmentordept").value = fullnames[0];
+        document.getElementById("txtmentorposition").value = "";
+      }
+    </script>
     <asp:CheckBox id="ckregisteridcard" runat="server" />
     <asp:CheckBox id="ckregisterdegree" runat="server" />
     <asp:CheckBox id="ckregisterpositiontitle" runat="server" />

@@ -7,6 +7,7 @@
   <meta charset="utf-8" />
   <title>TRMPhaseSendAppraise</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -32,6 +33,17 @@
     <input type="hidden" id="hdEndDate" runat="server" />
     <kdweb:DatePicker id="dpEndDate" for="hdEndDate"></kdweb:DatePicker>
     <input type="hidden" id="hdSelectedEmloyee" runat="server" />
+    <input type="text" id="txtSelectedEmployees" readonly="readonly" />
+    <a href="#" onclick="F7Open('employee', true, 'f_setEmployees'); return false;">选择职员</a>
+    <script type="text/javascript">
+      // The F7 page's employees (EM_ID) go ","-joined, as lbAddEmployee splits them, into hdSelectedEmloyee, their names into the box;
+      // lbAddEmployee adds them to the evaluators (REC_TRM_Jury, FType 1).
+      function f_setEmployees(ids, names) {
+        document.getElementById("hdSelectedEmloyee").value = ids.join(",");
+        document.getElementById("txtSelectedEmployees").value = names.join(",");
+        __doPostBack("lbAddEmployee", "");
+      }
+    </script>
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
     <asp:CheckBox id="cbxIsPub" runat="server" />
     <asp:TextBox id="txtDescription" runat="server" />

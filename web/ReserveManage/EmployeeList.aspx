@@ -24,6 +24,7 @@
       req.send(null);
     }
   </script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -42,6 +43,19 @@
     <asp:RadioButton id="cbxAll" runat="server" />
     <asp:RadioButton id="cbxSelect" runat="server" />
     <input type="hidden" id="hdReservedType" runat="server" />
+    后备类别 <input type="text" id="txtReservedTypeNames" readonly="readonly" />
+    <a href="#" onclick="F7Open('pubcode', true, 'f_setReservedTypes', '', 'F7A1B2C3-0081-4E00-8000-000000000100'); return false;">选择</a>
+    <script type="text/javascript">
+      // 后备类别: the reserve types (public codes of the category 后备类别, 推断) chosen in the F7 page go ","-joined, as the list's
+      // query splits them, into hdReservedType, their names into the box; the list then shows the talents of those types (a name
+      // search's result, which the list reads first, is dropped).
+      function f_setReservedTypes(ids, names) {
+        document.getElementById("hdReservedType").value = ids.join(",");
+        document.getElementById("txtReservedTypeNames").value = names.join(",");
+        document.getElementById("hdMultiSearchResults").value = "";
+        __doPostBack("lbRefresh", "");
+      }
+    </script>
     <input type="hidden" id="hdMultiSearchResults" runat="server" />
     <input type="hidden" id="hdFromCEO" runat="server" />
     <input type="hidden" id="selectemployee" runat="server" />
