@@ -68,7 +68,12 @@
     <asp:TextBox id="txtregisterposition" runat="server" />
     <asp:TextBox id="txtregistercontract" runat="server" />
     <asp:TextBox id="txtregistercontractperiod" runat="server" />
-    <asp:DropDownList id="ddlregistermentor" runat="server" />
+    <asp:DropDownList id="ddlregistermentor" runat="server">
+      <%-- 导师协议: the code names items 1 and 2 (未签, 已签) and saves the value as FHasMentorContract (推断: "", 0, 1) --%>
+      <asp:ListItem Value="" />
+      <asp:ListItem Value="0">未签</asp:ListItem>
+      <asp:ListItem Value="1">已签</asp:ListItem>
+    </asp:DropDownList>
     <asp:TextBox id="txtmentor" runat="server" />
     <a href="#" onclick="F7Open('employee', false, 'f_setMentor'); return false;">导师</a>
     <script type="text/javascript">

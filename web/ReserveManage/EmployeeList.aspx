@@ -19,6 +19,7 @@
         for (var i = 0; i < found.length; i++) if (ids.indexOf(found[i].getAttribute("itemid")) < 0) ids.push(found[i].getAttribute("itemid"));
         if (ids.length == 0) { alert("没有找到职员！"); return; }
         document.getElementById("hdMultiSearchResults").value = ids.join(",");
+        document.getElementById("hdReservedType").value = document.getElementById("txtReservedTypeNames").value = "";
         __doPostBack("lbRefresh", "");
       };
       req.send(null);
@@ -43,12 +44,12 @@
     <asp:RadioButton id="cbxAll" runat="server" />
     <asp:RadioButton id="cbxSelect" runat="server" />
     <input type="hidden" id="hdReservedType" runat="server" />
-    后备类别 <input type="text" id="txtReservedTypeNames" readonly="readonly" />
+    后备类别 <input type="text" id="txtReservedTypeNames" runat="server" readonly="readonly" />
     <a href="#" onclick="F7Open('pubcode', true, 'f_setReservedTypes', '', 'F7A1B2C3-0081-4E00-8000-000000000100'); return false;">选择</a>
     <script type="text/javascript">
       // 后备类别: the reserve types (public codes of the category 后备类别, 推断) chosen in the F7 page go ","-joined, as the list's
-      // query splits them, into hdReservedType, their names into the box; the list then shows the talents of those types (a name
-      // search's result, which the list reads first, is dropped).
+      // query splits them, into hdReservedType, their names into the box (kept over the post); the list then shows the talents of
+      // those types (a name search's result, which the list reads first, is dropped, as a name search drops the types).
       function f_setReservedTypes(ids, names) {
         document.getElementById("hdReservedType").value = ids.join(",");
         document.getElementById("txtReservedTypeNames").value = names.join(",");

@@ -1,9 +1,11 @@
 // F7 选择：打开 Public/F7Select.aspx（相对本脚本所在的 js 目录），所选行交给 callback（打开本页的页面上的函数）。
 var F7Root = document.currentScript ? document.currentScript.src.replace(/js\/F7\.js.*$/i, '') : '../';
 
-function F7Open(type, multi, callback, range) {
+// parameter（可省）：查询的参数，如公共代码（pubcode）的类别。
+function F7Open(type, multi, callback, range, parameter) {
   window.open(F7Root + 'Public/F7Select.aspx?SelectType=' + encodeURIComponent(type) + '&AllowMultiSelect=' + (multi ? 'true' : 'false')
-    + '&Range=' + encodeURIComponent(range || '') + '&Callback=' + encodeURIComponent(callback), 'F7Select', 'width=720,height=480,resizable=yes,scrollbars=yes');
+    + '&Range=' + encodeURIComponent(range || '') + '&Parameter=' + encodeURIComponent(parameter || '') + '&Callback=' + encodeURIComponent(callback),
+    'F7Select', 'width=720,height=480,resizable=yes,scrollbars=yes');
 }
 
 // 控件生成的 F7 字段函数同步地取 ret（ret.id、ret.name、ret.fullname）：第一次调用打开 F7 页面并返回 null，
