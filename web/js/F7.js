@@ -20,3 +20,6 @@ function F7Answered(ids, names, fullnames) {
   var field = F7Field; F7Field = null;
   if (field) field();
 }
+
+// 字段函数以 document.all('id') 取元素：浏览器的 document.all 可以这样调用；不能调用时（如 jsdom）按 id 取。
+try { document.all(''); } catch (e) { Object.defineProperty(document, 'all', { value: function (id) { return document.getElementById(id); } }); }
