@@ -5,6 +5,7 @@
   <meta charset="utf-8" />
   <title>TrainExamSend</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -14,14 +15,19 @@
     <asp:RadioButton id="rbCheck2" runat="server" />
     <asp:RadioButton id="rbCheck3" runat="server" />
     <asp:LinkButton id="lbSend" runat="server" Text="发送" />
-    <asp:ImageButton id="ImageAdd" runat="server" />
-    <asp:ImageButton id="ImageDel" runat="server" />
-    <asp:ImageButton id="ImageAddAll" runat="server" />
-    <asp:ImageButton id="ImageDelAll" runat="server" />
+    <asp:ImageButton id="ImageAdd" runat="server" AlternateText="添加" />
+    <asp:ImageButton id="ImageDel" runat="server" AlternateText="删除" />
+    <asp:ImageButton id="ImageAddAll" runat="server" AlternateText="全部添加" />
+    <asp:ImageButton id="ImageDelAll" runat="server" AlternateText="全部删除" />
     <asp:ListBox id="lbMemberList" runat="server" />
     <asp:ListBox id="lbMemberSelected" runat="server" />
     <input type="hidden" id="EmpID" runat="server" />
     <asp:TextBox id="txtEmp" runat="server" />
+    <a href="#" onclick="F7Open('employee', false, 'f_setEmp', document.getElementById('RangesCode').value); return false;">选择指定人</a>
+    <script type="text/javascript">
+      // 职员选择（F7 页 employee，单选）交回"指定人"：ID 入 EmpID，姓名入 txtEmp
+      function f_setEmp(ids, names) { document.getElementById("EmpID").value = ids[0]; document.getElementById("txtEmp").value = names[0]; }
+    </script>
     <input type="hidden" id="hdStopTime" runat="server" />
     <kdweb:DatePicker id="dpStopTime" for="hdStopTime"></kdweb:DatePicker>
     <input type="hidden" id="RangesCode" runat="server" />

@@ -126,15 +126,19 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return Select(EmployeeSql + " AND P.SourceID = ? ORDER BY E.Code", P("SourceID", activityClassId));
 		}
 
-		/// <summary>多个活动班级（ID 以逗号分隔）的参训员工，去重：EM_ID（复制参训人员页以它为键）, EmployeeCode, EmployeeName。</summary>
+		/// <summary>多个活动班级（ID 以逗号分隔）的参训员工，去重：EM_ID（复制参训人员页以它为键）, EmployeeCode, EmployeeName，
+		/// 主岗位的 PositionName、UnitName（复制页的列表所列）。</summary>
 		public static DataTable GetDistinctEmployeeListByActivityClassID(string activityClassIds)
 		{
 			ArrayList prams = new ArrayList();
 			string marks = InList(activityClassIds, prams);
 			if (prams.Count == 0)
 				return Select(EmployeeSql + " AND 1 = 0");
-			return Select(@"SELECT DISTINCT E.EM_ID, E.Code AS EmployeeCode, E.Name AS EmployeeName FROM HR_TR_ClassParticipator P
-					INNER JOIN HM_Employees E ON E.EM_ID = P.Participator WHERE P.ParticipatorType = 0 AND P.SourceID IN (" + marks + ") ORDER BY E.Code", prams);
+			return Select(@"SELECT DISTINCT E.EM_ID, E.Code AS EmployeeCode, E.Name AS EmployeeName, POS.Name AS PositionName, U.Name AS UnitName
+					FROM HR_TR_ClassParticipator P INNER JOIN HM_Employees E ON E.EM_ID = P.Participator
+					LEFT OUTER JOIN ORG_Position_Employee PE ON PE.EmID = E.EM_ID AND PE.IsPrimary = 1
+					LEFT OUTER JOIN ORG_Position POS ON POS.ID = PE.PositionID LEFT OUTER JOIN ORG_Unit U ON U.ID = POS.UnitID
+					WHERE P.ParticipatorType = 0 AND P.SourceID IN (" + marks + ") ORDER BY E.Code", prams);
 		}
 
 		public static void DeletePartByActivityClass(Guid activityClassId, Guid employeeId)
