@@ -216,12 +216,30 @@ namespace Training.Tests
         }
 
         // An activity class's trainees (TrainActivityActorList): lbAddEmployee makes each picked employee ("id,id,") a trainee once;
-        // 复制 (TrainActivityActorCopy) lists the picked classes' trainees with their unit and post, and without 全部复制 adds the
-        // ticked ones (hdEmpIds) to its class.
+        // 复制 (TrainActivityActorCopy) finds the other class in the class picker (trainactivityclass, XMLF7/F7TrainActivityClassXML.xml)
+        // by its course, lists its trainees with their unit and post, and without 全部复制 adds the ticked ones (hdEmpIds) to its class.
         [Fact]
         public void Picked_employees_become_trainees_and_ticked_ones_are_copied()
         {
-            Guid li = NewEmployee("李四"), from = Guid.NewGuid(), to = Guid.NewGuid();
+            Guid li = NewEmployee("李四"), activity = Guid.NewGuid(), course = Guid.NewGuid(), to = Guid.NewGuid();
+            string name = TestDatabase.Unique("课程");
+            DbUtils.RunCommand("INSERT INTO HR_TR_TrainActivity (ID, UnitID, Code, Name) VALUES (?, ?, ?, '入职培训')", DbUtils.MakeGuidInParam("ID", activity),
+                DbUtils.MakeGuidInParam("UnitID", new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102")), DbUtils.MakeNVarCharInParam("Code", name, 80));
+            DbUtils.RunCommand("INSERT INTO HR_TR_TrainClass (ID, Code, Name, ClassTypeID) VALUES (?, ?, ?, '3CA034F3-B99A-4A4D-99E9-9B9B352B6CD7')",
+                DbUtils.MakeGuidInParam("ID", course), DbUtils.MakeNVarCharInParam("Code", name, 80), DbUtils.MakeNVarCharInParam("Name", name, 200));
+            foreach (Guid id in new[] { to, Guid.NewGuid() })
+                DbUtils.RunCommand("INSERT INTO HR_TR_TrainActivityClass (ID, ActivityID, ClassID, CreateDate) VALUES (?, ?, ?, ?)", DbUtils.MakeGuidInParam("ID", id),
+                    DbUtils.MakeGuidInParam("ActivityID", activity), DbUtils.MakeGuidInParam("ClassID", id == to ? Guid.NewGuid() : course),
+                    DbUtils.MakeDateTimeInParam("CreateDate", DateTime.Now));
+            System.Xml.XmlDocument descriptor = new System.Xml.XmlDocument();
+            DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "web", "XMLF7")))
+                dir = dir.Parent;
+            descriptor.Load(Path.Combine(dir.FullName, "web", "XMLF7", "F7TrainActivityClassXML.xml"));
+            DataRow picked = Kingdee.ERP.HRMS.BusinessFacade.F7Search.F7Manager.Instance.GetF7Search("trainactivityclass").GetSearchResult("hr_tr_trainclass.name",
+                name, descriptor.SelectSingleNode("ReportList/Report"), new string[0], "", "").Rows.Cast<DataRow>().Single();
+            Assert.Equal(name + " 入职培训 人事部", picked["ClassName"] + " " + picked["ActivityName"] + " " + picked["UnitName"]);
+            Guid from = (Guid)picked["ID"];
             try
             {
                 HrWebUIV92.TRManage.TrainActivityActorList actors = Page<HrWebUIV92.TRManage.TrainActivityActorList>("",

@@ -12,6 +12,11 @@
     <erp:KDErpButton id="btn_cancel_1" runat="server" />
     <asp:TextBox id="txtName" runat="server" />
     <asp:TextBox id="txtUnit" runat="server" />
+    <a href="javascript:void window.open('../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b')">选择单位</a>
+    <script type="text/javascript">
+      // 组织单元选择（OrgUnitTree 的确定）交回"名称~ID~编码"：图书的所属单位 ID 入 hdUnitId，名称入 txtUnit
+      function f_setUnit(node) { var n = node.split("~"); document.getElementById("hdUnitId").value = n[1]; document.getElementById("txtUnit").value = n[0]; }
+    </script>
     <erp:KDErpButton id="OKBtn" runat="server" />
     <input type="hidden" id="logid" runat="server" />
     <asp:CheckBox id="cbContinue" runat="server" />
