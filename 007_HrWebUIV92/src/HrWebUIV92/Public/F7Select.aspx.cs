@@ -12,7 +12,7 @@ namespace HrWebUIV92.Public
 	/// <summary>
 	/// F7 选择页面（树中没有这一页，按其调用者写成）：SelectType 指定 F7Manager 的查询，xmlPath 指定其字段描述
 	/// （缺省为 ../XMLF7/查询类名XML.xml），Range 为单位编码（逗号分隔，缺省取当前用户的权限编码），Parameter 为查询的参数
-	/// （conditionParams，如公共代码 pubcode 的类别）。
+	/// （conditionParams，如公共代码 pubcode 的类别 ID；只取 Guid，因有的查询把它直接接进 SQL）。
 	/// 用户选字段、输入值、查询，选中一行（AllowMultiSelect=true 时可勾选多行），确定时把所选行的主键、名称（displayField，
 	/// 缺省为描述的第一个显示字段）和单位全称交给打开本页的页面的 Callback 函数。
 	/// </summary>
@@ -85,8 +85,9 @@ namespace HrWebUIV92.Public
 		{
 			XmlNode report = Report;
 			IF7Manager search = Search;
-			string parameter = Request["Parameter"];
-			DataTable dt = search.GetSearchResult(ddlField.SelectedValue.ToLower(), txtValue.Text.Trim(), report, Ranges, parameter == null ? "" : parameter, "");
+			Guid parameter;
+			DataTable dt = search.GetSearchResult(ddlField.SelectedValue.ToLower(), txtValue.Text.Trim(), report, Ranges,
+				Guid.TryParse(Request["Parameter"], out parameter) ? parameter.ToString() : "", "");
 
 			System.Collections.ArrayList columns = new System.Collections.ArrayList();
 			string nameField = Request["displayField"];
