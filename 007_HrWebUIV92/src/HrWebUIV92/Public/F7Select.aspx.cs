@@ -87,7 +87,7 @@ namespace HrWebUIV92.Public
 			IF7Manager search = Search;
 			Guid parameter;
 			DataTable dt = search.GetSearchResult(ddlField.SelectedValue.ToLower(), txtValue.Text.Trim(), report, Ranges,
-				Guid.TryParse(Request["Parameter"], out parameter) ? parameter.ToString() : "", "");
+				Guid.TryParse(Request["Parameter"], out parameter) ? Request["Parameter"] : "", "");
 
 			System.Collections.ArrayList columns = new System.Collections.ArrayList();
 			string nameField = Request["displayField"];
