@@ -6,6 +6,7 @@
   <meta charset="utf-8" />
   <title>PeriodAdd</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -23,6 +24,11 @@
     周期截止 <kdweb:DatePicker id="dpvalid_to" for="valid_to"></kdweb:DatePicker>
     <input type="hidden" id="prePeriod_valid_to" runat="server" />
     <input type="hidden" id="gatherPeriodId" runat="server" />
+    汇总期间 <input type="text" id="txtGatherPeriod" runat="server" readonly /> <a href="#" onclick="F7Open('gatherperiod', false, 'f_setGatherPeriod'); return false;">选择</a>
+    <script type="text/javascript">
+      // F7（汇总期间，单选）交回的期间：ID 放进 gatherPeriodId（周期所属的汇总期间；不选为不关联），名称显示在 txtGatherPeriod
+      function f_setGatherPeriod(ids, names) { document.getElementById("gatherPeriodId").value = ids[0]; document.getElementById("txtGatherPeriod").value = names[0]; }
+    </script>
     <input type="hidden" id="operate_from" runat="server" />
     评估开始 <kdweb:DatePicker id="dpoperate_from" for="operate_from"></kdweb:DatePicker>
     <input type="hidden" id="operate_to" runat="server" />

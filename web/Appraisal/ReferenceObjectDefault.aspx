@@ -12,7 +12,7 @@
     <asp:DropDownList id="ddlObjectType" runat="server" />
     <erp:KDErpButton id="btn_cancel" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <iframe src="<%= _srcPath %>"></iframe>
+    <iframe name="frmRef" src="<%= _srcPath %>"></iframe>
   </form>
 </body>
 </html>

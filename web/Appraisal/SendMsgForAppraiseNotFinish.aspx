@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>SendMsgForAppraiseNotFinish</title>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -37,13 +38,18 @@
     <style>tr.chosen { background: #fae9b0; }</style>
 
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>
-    <asp:CheckBox id="chkChecked" runat="server" />
-    <asp:CheckBox id="chkObjectSender" runat="server" />
-    <asp:CheckBox id="chkSendPerson" runat="server" />
+    <asp:CheckBox id="chkChecked" runat="server" Text="当前流程处理者" />
+    <asp:CheckBox id="chkObjectSender" runat="server" Text="目标下达人" />
+    <asp:CheckBox id="chkSendPerson" runat="server" Text="指定接收人" />
     <input type="hidden" id="hdRecipientId" runat="server" />
     <input type="hidden" id="hdSelectedId" runat="server" />
     <input type="hidden" id="hdSendType" runat="server" />
     <asp:TextBox id="txtRecipient" runat="server" />
+    <a href="#" onclick="F7Open('employee', true, 'f_setRecipients', '<%= RangesCode %>'); return false;">选择接收人</a>
+    <script type="text/javascript">
+      // F7（职员，可多选）交回的接收人：ID 以逗号相隔（AppraiseNotFinishManager.AssignReceiverEmIds）放进 hdRecipientId，姓名显示在 txtRecipient；勾选“指定接收人”时发给他们
+      function f_setRecipients(ids, names) { document.getElementById("hdRecipientId").value = ids.join(","); document.getElementById("txtRecipient").value = names.join(","); }
+    </script>
     <input type="hidden" id="hdSelectedDataSource" runat="server" />
     <asp:Panel id="pnlVisible" runat="server" />
   </form>

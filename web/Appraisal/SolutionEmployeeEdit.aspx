@@ -17,17 +17,28 @@
     }
   </script>
   <style>tr.chosen { background: #fae9b0; }</style>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
-        <asp:TemplateColumn />
-        <asp:TemplateColumn />
+        <asp:BoundColumn DataField="EmpName" />
+        <asp:BoundColumn DataField="PositionName" />
       </Columns>
     </kd:KDGrid>
-    <asp:LinkButton id="lbAdd" runat="server" />
+    <asp:LinkButton id="lbAdd" runat="server" Text="增加" OnClientClick="F7Open('employee', true, 'f_addEmployees', rangesCode); return false;" />
+    <script type="text/javascript">
+      // F7（职员，可多选）交回所选行，由“增加”存下：组织单元负责人（ftype 0）为职员 ID（逗号相隔）；目标下达人、等级确定人为
+      // “所在职位 ID…|职员 ID…”（两列同序，逗号相隔；F7 没有交回职位时职位为空）
+      var rangesCode = "<%= RangesCode %>";
+      function f_addEmployees(ids, names, fullnames, positions) {
+        document.getElementById("addEmployeeText").value = <%= ftype %> == 0 ? ids.join(",")
+          : ids.map(function (id, i) { return positions && positions[i] || ""; }).join(",") + "|" + ids.join(",");
+        __doPostBack("lbAdd", "");
+      }
+    </script>
     <asp:LinkButton id="lbRemove" runat="server" Text="删除" OnClientClick="return f_chosen('removeEmployeeText');" />
     <asp:LinkButton id="lbSaveSetting" runat="server" />
     <script type="text/javascript"><asp:Literal id="ltscript" runat="server" /></script>

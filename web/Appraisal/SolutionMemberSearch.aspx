@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>SolutionMemberSearch</title>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -20,6 +21,11 @@
     <script type="text/javascript">
       // OrgUnitTree's 确定 hands the unit as "name~id~…": the unit whose plans are searched ('id', as the query's IN list takes it).
       function f_setUnit(node) { var n = node.split("~"); document.getElementById("txtEmployee").value = n[0]; document.getElementById("hdSelectedIds").value = "'" + n[1] + "'"; hdRadio.value = "0"; document.getElementsByName("searchMode")[0].checked = true; }
+    </script>
+    <% if (Request["ExamType"] != "1") { %><a href="#" onclick="F7Open('employee', true, 'f_setEmployees', '<%= RangesCode %>'); return false;">选择员工</a><% } %>
+    <script type="text/javascript">
+      // F7（职员，可多选）交回的员工：姓名显示在 txtEmployee，ID 以 'id','id' 放进 hdSelectedIds（查询的 IN 列表），查所选对象的考核方案
+      function f_setEmployees(ids, names) { document.getElementById("txtEmployee").value = names.join(","); document.getElementById("hdSelectedIds").value = ids.map(function (id) { return "'" + id + "'"; }).join(","); hdRadio.value = "0"; document.getElementsByName("searchMode")[0].checked = true; }
     </script>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">

@@ -6,6 +6,7 @@
 <head>
   <meta charset="utf-8" />
   <title>SolutionModify</title>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -74,9 +75,9 @@
       <Columns>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
-        <asp:TemplateColumn><ItemTemplate><%# intExamType == 1 ? "<a href=\"SolutionEmployeeEdit.aspx?SolutionId=" + SolutionId + "&amp;ftype=0&amp;performerid=" + Eval("ObjectID") + "\" target=\"_blank\">组织单元负责人</a> <a href=\"UnitManagerSetting.aspx?performerid=" + Eval("ObjectID") + "\" target=\"_blank\">负责人任职人员</a>" : "" %></ItemTemplate></asp:TemplateColumn>
-        <asp:TemplateColumn><ItemTemplate><a href="SolutionEmployeeEdit.aspx?SolutionId=<%= SolutionId %>&amp;ftype=1&amp;performerid=<%# Eval("ObjectID") %>&amp;fObjectTypes=<%# Eval("FObjectType") %>" target="_blank">指定目标下达人</a></ItemTemplate></asp:TemplateColumn>
-        <asp:TemplateColumn><ItemTemplate><a href="SolutionEmployeeEdit.aspx?SolutionId=<%= SolutionId %>&amp;ftype=2&amp;performerid=<%# Eval("ObjectID") %>&amp;fObjectType=<%# Eval("FObjectType") %>" target="_blank">指定等级确定人</a></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><%# intExamType == 1 ? "<a href=\"SolutionEmployeeEdit.aspx?SolutionId=" + SolutionId + "&amp;ftype=0&amp;performerid=" + Eval("ID") + "\" target=\"_blank\">组织单元负责人</a> <a href=\"UnitManagerSetting.aspx?performerid=" + Eval("ObjectID") + "\" target=\"_blank\">负责人任职人员</a>" : "" %></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href="SolutionEmployeeEdit.aspx?SolutionId=<%= SolutionId %>&amp;ftype=1&amp;performerid=<%# Eval("ID") %>&amp;fObjectTypes=<%# Eval("FObjectType") %>" target="_blank">指定目标下达人</a></ItemTemplate></asp:TemplateColumn>
+        <asp:TemplateColumn><ItemTemplate><a href="SolutionEmployeeEdit.aspx?SolutionId=<%= SolutionId %>&amp;ftype=2&amp;performerid=<%# Eval("ID") %>&amp;fObjectType=<%# Eval("FObjectType") %>" target="_blank">指定等级确定人</a></ItemTemplate></asp:TemplateColumn>
         <asp:TemplateColumn />
         <asp:TemplateColumn />
       </Columns>
@@ -183,9 +184,52 @@
     </script>
     <style>tr.chosen { background: #fae9b0; }</style>
     <asp:LinkButton id="lknAddPosition" runat="server" />
-    <asp:LinkButton id="lknAddEmployee" runat="server" />
-    <asp:LinkButton id="lknAddUnit" runat="server" />
-    <asp:LinkButton id="lbSetUnitManager" runat="server" />
+    <asp:LinkButton id="lknAddEmployee" runat="server" Text="增加职员考核对象" OnClientClick="F7Open('employee', true, 'f_addEmployees', rangesCode); return false;" />
+    <asp:LinkButton id="lknAddUnit" runat="server" Text="增加组织单元考核对象" OnClientClick="F7Open('orgunit', true, 'f_addUnits', rangesCode); return false;" />
+    <asp:LinkButton id="lbSetUnitManager" runat="server" Text="设置组织单元负责人" OnClientClick="return f_unitManager();" />
+    <script type="text/javascript">
+      var rangesCode = "<%= RangesCode %>", unitForManager = "";
+      function f_call(source, body, next) { var x = new XMLHttpRequest(); x.open("POST", "ClientGetData.aspx?source=" + source); x.onload = function () { next(x.responseText); }; x.send("<r>" + body + "</r>"); }
+      // F7（职员，可多选）交回的职员成为考核对象（ClientGetData）：所选周期中已在考核的不加；其职位已是考核对象时问是否移去职位（推断的提示）；
+      // 加上后 hdAlertEmpIds 为这些职员（逗号相隔），allowalert 为 true，lbRefresh 重列考核对象
+      var solutionId = "<%= SolutionId %>", periodId = "<%= ddlPeriod.SelectedValue %>";
+      function f_addEmployees(ids) {
+        if (!periodId) { f_addPerformers(ids.join(",")); return; }
+        f_call("getAddOrNotEmps&periodID=" + periodId, solutionId + "^" + ids.join(","), function (r) {
+          r = r.split("|");
+          if (r[1]) alert("以下职员在所选周期中已在考核，不能增加：" + r[1]);
+          if (r[0]) f_addPerformers(r[0]);
+        });
+      }
+      function f_addPerformers(ids) {
+        f_call("getEmpPerformer", solutionId + "^" + ids, function (positions) {
+          var remove = positions && confirm("职位【" + positions + "】已是考核对象，是否移去这些职位，改为考核所选职员？") ? "1" : "0";
+          f_call("addEmpDelPosition", solutionId + "^" + ids + "^" + remove, function (ok) {
+            if (ok != "true") { alert("增加考核对象失败！"); return; }
+            document.getElementById("hdAlertEmpIds").value = ids;
+            document.getElementById("allowalert").value = "true";
+            __doPostBack("lbRefresh", "");
+          });
+        });
+      }
+      // F7（组织单元，可多选）交回的单元成为考核对象：arraySerializeText 为“单元 ID~名称|…”（UnitArrayDeserialize 的格式），由 lknAddUnit 加上
+      function f_addUnits(ids, names) {
+        document.getElementById("arraySerializeText").value = ids.map(function (id, i) { return id + "~" + names[i]; }).join("|");
+        __doPostBack("lknAddUnit", "");
+      }
+      // 设置组织单元负责人：所点的组织单元考核对象行（其 ObjectID），F7（职员，单选）交回的负责人，hdUnitManager 为“职员 ID|单元 ID|职员所在职位 ID”
+      function f_unitManager() {
+        var rows = f_marked("dgPositionList");
+        if (!rows.length) { alert("请选择组织单元！"); return false; }
+        unitForManager = rows[0].getAttribute("ObjectID");
+        F7Open('employee', false, 'f_setUnitManager', rangesCode);
+        return false;
+      }
+      function f_setUnitManager(ids, names, fullnames, positions) {
+        document.getElementById("hdUnitManager").value = ids[0] + "|" + unitForManager + "|" + (positions && positions[0] || "");
+        __doPostBack("lbSetUnitManager", "");
+      }
+    </script>
     <asp:LinkButton id="lbProcess" runat="server" />
     <asp:LinkButton id="lbProcessDrop" runat="server" />
     <asp:LinkButton id="lknRemovePeriod" runat="server" />

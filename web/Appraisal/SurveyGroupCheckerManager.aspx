@@ -16,6 +16,7 @@
     }
   </script>
   <style>tr.chosen { background: #fae9b0; }</style>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -30,7 +31,12 @@
     <input type="hidden" id="hdSelectItemIDs" runat="server" />
     <input type="hidden" id="hdCheckerIDs" runat="server" />
     <asp:LinkButton id="lbDelete" runat="server" Text="删除" OnClientClick="return f_chosen('hdSelectItemIDs');" />
-    <asp:LinkButton id="lbAddChecker" runat="server" />
+    <asp:LinkButton id="lbAddChecker" runat="server" Text="增加评价人" OnClientClick="F7Open('employee', true, 'f_addCheckers', rangesCode); return false;" />
+    <script type="text/javascript">
+      // F7（职员，可多选，方案的权限范围）交回所选职员：其 ID 以逗号相隔放进 hdCheckerIDs，由“增加评价人”存为本组评价人
+      var rangesCode = "<%= RangesCode %>";
+      function f_addCheckers(ids) { document.getElementById("hdCheckerIDs").value = ids.join(","); __doPostBack("lbAddChecker", ""); }
+    </script>
   </form>
 </body>
 </html>

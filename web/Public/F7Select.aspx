@@ -15,13 +15,13 @@
     <input type="button" value="取消" onclick="window.close()" />
   </form>
   <script>
-    // 确定：把所选行的主键、名称和单位全称交给打开本页的页面的 Callback 函数；没有选中时只关闭。
+    // 确定：把所选行的主键、名称、单位全称和职位（职员行所在的职位，别的查询为空）交给打开本页的页面的 Callback 函数；没有选中时只关闭。
     function f_ok() {
-      var ids = [], names = [], fullnames = [], boxes = document.getElementsByName('f7choice');
+      var ids = [], names = [], fullnames = [], positions = [], boxes = document.getElementsByName('f7choice');
       for (var i = 0; i < boxes.length; i++)
-        if (boxes[i].checked) { ids.push(boxes[i].value); names.push(boxes[i].getAttribute('data-name')); fullnames.push(boxes[i].getAttribute('data-fullname')); }
+        if (boxes[i].checked) { ids.push(boxes[i].value); names.push(boxes[i].getAttribute('data-name')); fullnames.push(boxes[i].getAttribute('data-fullname')); positions.push(boxes[i].getAttribute('data-position')); }
       var callback = new URLSearchParams(location.search).get('Callback');
-      if (ids.length > 0 && window.opener && callback) window.opener[callback](ids, names, fullnames);
+      if (ids.length > 0 && window.opener && callback) window.opener[callback](ids, names, fullnames, positions);
       window.close();
     }
   </script>

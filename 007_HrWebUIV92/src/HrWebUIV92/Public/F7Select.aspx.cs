@@ -13,7 +13,7 @@ namespace HrWebUIV92.Public
 	/// F7 选择页面（树中没有这一页，按其调用者写成）：SelectType 指定 F7Manager 的查询，xmlPath 指定其字段描述
 	/// （缺省为 ../XMLF7/查询类名XML.xml），Range 为单位编码（逗号分隔，缺省取当前用户的权限编码）。
 	/// 用户选字段、输入值、查询，选中一行（AllowMultiSelect=true 时可勾选多行），确定时把所选行的主键、名称（displayField，
-	/// 缺省为描述的第一个显示字段）和单位全称交给打开本页的页面的 Callback 函数。
+	/// 缺省为描述的第一个显示字段）、单位全称和职位（查询有 PositionID 列时，否则为空）交给打开本页的页面的 Callback 函数。
 	/// </summary>
 	public class F7Select : Kingdee.HR.Base.KDBasePage
 	{
@@ -98,6 +98,8 @@ namespace HrWebUIV92.Public
 			}
 			string fullField = dt.Columns.Contains("UnitFullName") ? "UnitFullName" : dt.Columns.Contains("FullName") ? "FullName" : nameField;
 			string inputType = Request["AllowMultiSelect"] == "true" ? "checkbox" : "radio";
+			// 职员行的职位（F7Employee 每行为一个任职：职员与其职位），确定时随所选行交回
+			bool hasPosition = dt.Columns.Contains("PositionID");
 
 			StringBuilder html = new StringBuilder("<table id=\"tbResult\" border=\"1\"><tr><th></th>");
 			foreach (XmlElement variable in columns)
@@ -107,7 +109,8 @@ namespace HrWebUIV92.Public
 			{
 				html.Append("<tr><td><input type=\"" + inputType + "\" name=\"f7choice\" value=\"" + HttpUtility.HtmlAttributeEncode(row[search.PrimaryKeyField].ToString())
 					+ "\" data-name=\"" + HttpUtility.HtmlAttributeEncode(row[nameField].ToString())
-					+ "\" data-fullname=\"" + HttpUtility.HtmlAttributeEncode(row[fullField].ToString()) + "\"></td>");
+					+ "\" data-fullname=\"" + HttpUtility.HtmlAttributeEncode(row[fullField].ToString())
+					+ "\" data-position=\"" + (hasPosition ? HttpUtility.HtmlAttributeEncode(row["PositionID"].ToString()) : "") + "\"></td>");
 				foreach (XmlElement variable in columns)
 					html.Append("<td>" + HttpUtility.HtmlEncode(row[variable.GetAttribute("fieldName")].ToString()) + "</td>");
 				html.Append("</tr>");
