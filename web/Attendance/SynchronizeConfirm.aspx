@@ -4,6 +4,7 @@
 <head>
   <meta charset="utf-8" />
   <title>SynchronizeConfirm</title>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -26,6 +27,9 @@
       // 组织单元：组织单元树交回"名称~ID~…"
       function showOrgTree() { window.open("../OrganizationalManage/OrgUnitTree.aspx?frameworkid=efd9de08-df92-48c9-9ad4-adfdbf66af2b"); }
       function f_setUnit(node) { var n = node.split("~"); document.getElementById("orgname_text").value = n[0]; document.getElementById("orgname_value").value = n[1]; }
+      // 姓名：员工 F7（单选，本页的 RangesCode 内）交回的职员 ID 放入 name_value（条件 EM_ID），姓名放入 name_text
+      function showEmployeeTree() { F7Open("employee", false, "f_setEmployee", "<%= RangesCode %>"); }
+      function f_setEmployee(ids, names) { document.getElementById("name_text").value = names[0]; document.getElementById("name_value").value = ids[0]; }
       // 职位：职位树的职位节点为"Position,名称,ID"
       function showPositionTree() { window.open("../OrganizationalManage/PositionTree.aspx"); }
       function f_setPosition(id, name) { document.getElementById("posname_text").value = name; document.getElementById("posname_value").value = id; }

@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>RecipientsList</title>
+  <script src="../js/F7.js"></script>
   <script type="text/javascript">
     // 选中的行：点击行首序号（KDGrid 以 itemid 给出该行的 收件人的 ID）
     var selectedid = "";
@@ -19,6 +20,16 @@
     <input type="hidden" id="hdSelEmpID" runat="server" />
     <input type="hidden" id="hdemids" runat="server" />
     <asp:LinkButton id="lbInsertRecipients" runat="server" />
+    <input type="text" id="txtRecipientNames" readonly="readonly" />
+    <a href="#" onclick="F7Open('employee', true, 'f_setRecipients'); return false;">添加收件人</a>
+    <script type="text/javascript">
+      // 员工 F7 交回所选职员：其 ID 以逗号连接放入 hdemids（lbInsertRecipients 逐个加为收件人），姓名显示在名称框
+      function f_setRecipients(ids, names) {
+        document.getElementById("hdemids").value = ids.join(",");
+        document.getElementById("txtRecipientNames").value = names.join(",");
+        __doPostBack("lbInsertRecipients", "");
+      }
+    </script>
     <kd:KDGrid id="dgItemList" runat="server" AutoGenerateColumns="false">
       <Columns>
         <asp:BoundColumn DataField="Name" />

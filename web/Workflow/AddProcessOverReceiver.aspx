@@ -5,6 +5,7 @@
 <head>
   <meta charset="utf-8" />
   <title>AddProcessOverReceiver</title>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -35,9 +36,13 @@
       function v(id) { return document.getElementById(id).value; }
       // 抄送者类别改变时清空已选的抄送者
       function dropList_class_onchanged() { document.getElementById("tx_Name").value = ""; document.getElementById("obj_name").value = ""; document.getElementById("obj_receiverID").value = ""; }
-      // 职位类别从职位树选（职位节点为"Position,名称,ID"）；员工、节点的选择页不在程序中
-      function f_select() { if (v("droplist_Class") == "position") window.open("../OrganizationalManage/PositionTree.aspx"); }
+      // 职位类别从职位树选（职位节点为"Position,名称,ID"），员工类别从员工 F7（单选，本页的 RangesCode 内）选；节点的选择页不在程序中
+      function f_select() {
+        if (v("droplist_Class") == "position") window.open("../OrganizationalManage/PositionTree.aspx");
+        else if (v("droplist_Class") == "employee") F7Open("employee", false, "f_setEmployee", "<%= RangesCode %>");
+      }
       function f_setPosition(id, name) { document.getElementById("tx_Name").value = name; document.getElementById("obj_name").value = name; document.getElementById("obj_receiverID").value = id; }
+      function f_setEmployee(ids, names) { f_setPosition(ids[0], names[0]); }
       // 确定：所选抄送者、类别与条件交给 lb_create
       function f_confirm() {
         document.getElementById("obj_receiverType").value = v("droplist_Class");
