@@ -21,8 +21,10 @@
     <input type="hidden" id="hdemids" runat="server" />
     <asp:LinkButton id="lbInsertRecipients" runat="server" />
     <input type="text" id="txtRecipientNames" readonly="readonly" />
-    <a href="#" onclick="F7Open('employee', true, 'f_setRecipients'); return false;">添加收件人</a>
+    <a href="#" onclick="F7Open('employee', true, 'f_setRecipients', f7Range); return false;">添加收件人</a>
     <script type="text/javascript">
+      // 收件人在整个集团中选（推断：本页不给范围，计划人多无管理范围，按用户权限则选不到人）
+      var f7Range = "<%= Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit.GetBusinessGroup() == null ? "" : Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit.GetBusinessGroup().Code %>";
       // 员工 F7 交回所选职员：其 ID 以逗号连接放入 hdemids（lbInsertRecipients 逐个加为收件人），姓名显示在名称框
       function f_setRecipients(ids, names) {
         document.getElementById("hdemids").value = ids.join(",");
