@@ -499,7 +499,7 @@ namespace Workflow.Tests
         /// The affair's employee in his post with his current in-position row, an HR clerk (the current user) who owns a published
         /// process of the service (clerk fills in, manager approves), and its key data defined as the pages' CheckProcess does.
         /// </summary>
-        private static WfClientManager Affair(string serviceId, Guid emp, Guid post)
+        internal static WfClientManager Affair(string serviceId, Guid emp, Guid post)
         {
             string processId = Guid.NewGuid().ToString();
             Guid clerk = Guid.NewGuid(), manager = Guid.NewGuid(), clerkUser = Guid.NewGuid();
@@ -537,14 +537,14 @@ namespace Workflow.Tests
             return client;
         }
 
-        private static IProcessData Data(Service service, string name, string value, Guid id)
+        internal static IProcessData Data(Service service, string name, string value, Guid id)
         {
             IProcessData data = ProcessDataFactory.CreateProcessData(new ServiceOperation(service).GetProcessId());
             Set(data, name, value, id);
             return data;
         }
 
-        private static void Set(IProcessData data, string name, string value, Guid id)
+        internal static void Set(IProcessData data, string name, string value, Guid id)
         {
             ProcessFormKeyData key = ProcessFormKeyData.GetInstance(new Guid(data.ProcessId), name);
             data.SetValue(key, value);
@@ -558,14 +558,14 @@ namespace Workflow.Tests
             Assert.Equal("closed.completed", client.Client.GetProcessInstance(procInst).State);
         }
 
-        private static Guid Unit()
+        internal static Guid Unit()
         {
             Guid id = Guid.NewGuid();
             DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name, StatusID) VALUES (?, ?, 'Bill Unit', 1)", G(id), DbUtils.MakeNVarCharInParam("Code", "T" + id.ToString("N").Substring(0, 8), 400));
             return id;
         }
 
-        private static Guid Post(Guid unit)
+        internal static Guid Post(Guid unit)
         {
             Guid id = Guid.NewGuid();
             DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, UnitID, IsDelete) VALUES (?, 'Bill Post', ?, 0)", G(id), G(unit));

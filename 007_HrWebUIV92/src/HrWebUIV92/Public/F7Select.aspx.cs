@@ -79,7 +79,7 @@ namespace HrWebUIV92.Public
 		}
 
 		/// <summary>
-		/// 按所选字段和值查询，列出描述中显示的字段，每行带主键、名称和单位全称供确定时交回
+		/// 按所选字段和值查询，列出描述中显示的字段，每行带主键、名称、单位全称和职位供确定时交回
 		/// </summary>
 		private void BindResult()
 		{
