@@ -14,6 +14,8 @@
     function f_setSpreadEmployees(ids) { document.getElementById("hdTabIndex").value = "1"; document.getElementById("hdAdvancedEmpId").value = ids.join(","); __doPostBack("lbSelect", ""); }
     // 职位：F7 页（position）交回所选职位，放入 hdPositionId 与 txtPosition，回发 lbSetPosition 列出其单位、职务与职级。
     function f_setPosition(ids, names) { document.getElementById("hdPositionId").value = ids[0]; document.getElementById("txtPosition").value = names[0]; __doPostBack("lbSetPosition", ""); }
+    // 异动类型：F7 页（表 Wf_biz_RedeployType，显示 name）交回所选类型，名称放入 txtselecttype，ID 放入 hdselecttype。
+    function f_setSelectType(ids, names) { document.getElementById("hdselecttype").value = ids[0]; document.getElementById("txtselecttype").value = names[0]; }
   </script>
 </head>
 <body>
@@ -59,7 +61,7 @@
     <asp:RangeValidator id="rvNewCompensation" runat="server" ControlToValidate="txtNewCompensation" MinimumValue="0" MaximumValue="999999999" Type="Double" />
     <asp:RangeValidator id="rvOldCompensation" runat="server" ControlToValidate="txtOldCompensation" MinimumValue="0" MaximumValue="999999999" Type="Double" />
     <script type="text/javascript"><asp:Literal id="ltScript" runat="server" /></script>
-    <asp:TextBox id="txtselecttype" runat="server" />
+    异动类型 <asp:TextBox id="txtselecttype" runat="server" /> <a href="#" onclick="window.open('../Public/F7Select.aspx?SelectType=Wf_biz_RedeployType&AllowMultiSelect=false&ShowLevel=3&CustomRootItemData=KD01&TableXml=&displayField=name&xmlPath=&Callback=f_setSelectType', 'F7Select', 'width=720,height=480,resizable=yes,scrollbars=yes'); return false;">选择</a>
     <input type="hidden" id="hdselecttype" runat="server" />
     任职务日期 <input type="hidden" id="hdInJobDate" runat="server" /><kdweb:DatePicker id="dpInJobDate" for="hdInJobDate"></kdweb:DatePicker>
     任职级日期 <input type="hidden" id="hdInJobLevelDate" runat="server" /><kdweb:DatePicker id="dpInJobLevelDate" for="hdInJobLevelDate"></kdweb:DatePicker>

@@ -29,7 +29,18 @@ namespace HrWebUIV92.Public
 		/// </summary>
 		private IF7Manager Search
 		{
-			get { return F7Manager.Instance.GetF7Search(Request["SelectType"]); }
+			get
+			{
+				IF7Manager search = F7Manager.Instance.GetF7Search(Request["SelectType"]);
+				// 未登记的类型得到 F7Item：SelectType 为其表名，displayField 为其显示字段
+				F7Item item = search as F7Item;
+				if (item != null)
+				{
+					item.TableName = Request["SelectType"];
+					item.DisplayFieldName = Request["displayField"];
+				}
+				return search;
+			}
 		}
 
 		/// <summary>
@@ -40,10 +51,13 @@ namespace HrWebUIV92.Public
 			get
 			{
 				string path = Request["xmlPath"];
-				if (path == null || path == "")
-					path = "../XMLF7/" + Search.GetType().Name + "XML.xml";
+				IF7Manager search = Search;
 				XmlDocument doc = new XmlDocument();
-				doc.Load(Server.MapPath(path));
+				// F7Item 没有 xmlPath 时，描述由数据字典按其表名生成
+				if ((path == null || path == "") && search is F7Item)
+					doc = ((F7Item)search).GetXmlDoc();
+				else
+					doc.Load(Server.MapPath(path == null || path == "" ? "../XMLF7/" + search.GetType().Name + "XML.xml" : path));
 				return doc.SelectSingleNode("ReportList/Report");
 			}
 		}
