@@ -19,9 +19,12 @@
     <asp:Repeater id="rptCondition" runat="server">
       <ItemTemplate>
         <div>
-          <asp:DropDownList id="ddlField" runat="server" />
+          <asp:DropDownList id="ddlField" runat="server" CssClass="field" onchange="f_field(this, true)" />
           <asp:DropDownList id="ddlCompare" runat="server" />
-          <asp:TextBox id="txtValue" runat="server" />
+          <asp:TextBox id="txtValue" runat="server" CssClass="value" />
+          <select class="choice" style="display:none" onchange="f_choose(this)"></select>
+          <input type="button" class="pick" value="..." style="display:none" onclick="f_pick(this)" />
+          <input type="hidden" id="hdValue" runat="server" class="key" />
           <asp:DropDownList id="ddlLink" runat="server" />
         </div>
       </ItemTemplate>
@@ -55,6 +58,43 @@
         try { var p = frames['frmProject'].GetProjects(); if (p != null) document.getElementById('hdProject').value = p; } catch (e) { }
         try { var m = frames['frmStatMode'].GetStatMode(); if (m != null) document.getElementById('hdStatMode').value = m; } catch (e) { }
       };
+      // 条件的取值（代码页的 ValueRefs）：select 字段在列表中选，dialog 字段打开其 F7 选择页面（以 Callback 交回）；
+      // 所选的值（主键）放入 hdValue，文字（名称）放入比较值框；换字段时清空。其他字段照旧输入
+      var valueRefs = <%= ValueRefs %>, pickRow = null;
+      function f_parts(el) {
+        var row = el.parentNode;
+        return { field: row.querySelector('.field'), text: row.querySelector('.value'), choice: row.querySelector('.choice'), pick: row.querySelector('.pick'), key: row.querySelector('.key') };
+      }
+      function f_field(field, changed) {
+        var p = f_parts(field), ref = valueRefs[field.value];
+        if (changed) { p.text.value = ''; p.key.value = ''; }
+        p.text.readOnly = !!ref;
+        p.text.style.display = ref && ref.options ? 'none' : '';
+        p.choice.style.display = ref && ref.options ? '' : 'none';
+        p.pick.style.display = ref && ref.url ? '' : 'none';
+        p.choice.options.length = 0;
+        if (ref && ref.options) {
+          p.choice.options.add(new Option('', ''));
+          for (var i = 0; i < ref.options.length; i++) {
+            var chosen = ref.options[i][0] == p.key.value;
+            p.choice.options.add(new Option(ref.options[i][1], ref.options[i][0], chosen, chosen));
+          }
+        }
+      }
+      function f_choose(choice) {
+        var p = f_parts(choice);
+        p.key.value = choice.value;
+        p.text.value = choice.value == '' ? '' : choice.options[choice.selectedIndex].text;
+      }
+      function f_pick(button) {
+        pickRow = f_parts(button);
+        window.open(valueRefs[pickRow.field.value].url + '&Callback=f_picked', 'F7Select', 'width=700,height=500,resizable=yes,scrollbars=yes');
+      }
+      function f_picked(ids, names) {
+        if (pickRow && ids.length > 0) { pickRow.key.value = ids[0]; pickRow.text.value = names[0]; }
+      }
+      var conditionFields = document.querySelectorAll('select.field');
+      for (var i = 0; i < conditionFields.length; i++) f_field(conditionFields[i], false);
       <asp:Literal id="ltScript" runat="server" />
     </script>
   </form>

@@ -11,7 +11,7 @@ namespace HrWebUIV92.Public
 {
 	/// <summary>
 	/// F7 选择页面（树中没有这一页，按其调用者写成）：SelectType 指定 F7Manager 的查询，xmlPath 指定其字段描述
-	/// （缺省为 ../XMLF7/查询类名XML.xml），Range 为单位编码（逗号分隔，缺省取当前用户的权限编码），Parameter 为查询的参数
+	/// （缺省为 ../XMLF7/查询类名XML.xml），Range 为单位编码（逗号分隔，没有时取 CustomRootItemData，都没有时取当前用户的权限编码），Parameter（没有时为 InParam）为查询的参数
 	/// （conditionParams，如公共代码 pubcode 的类别 ID；只取 Guid，因有的查询把它直接接进 SQL）。
 	/// 用户选字段、输入值、查询，选中一行（AllowMultiSelect=true 时可勾选多行），确定时把所选行的主键、名称（displayField，
 	/// 缺省为描述的第一个显示字段）、单位全称和职位（查询有 PositionID 列时，否则为空）交给打开本页的页面的 Callback 函数。
@@ -57,6 +57,8 @@ namespace HrWebUIV92.Public
 			{
 				string range = Request["Range"];
 				if (range == null || range == "")
+					range = Request["CustomRootItemData"];
+				if (range == null || range == "")
 					range = WebUtils.GetPermissionCode();
 				return range == null || range == "" ? new string[0] : range.Split(',');
 			}
@@ -86,8 +88,9 @@ namespace HrWebUIV92.Public
 			XmlNode report = Report;
 			IF7Manager search = Search;
 			Guid parameter;
+			string given = Request["Parameter"] == null || Request["Parameter"] == "" ? Request["InParam"] : Request["Parameter"];
 			DataTable dt = search.GetSearchResult(ddlField.SelectedValue.ToLower(), txtValue.Text.Trim(), report, Ranges,
-				Guid.TryParse(Request["Parameter"], out parameter) ? Request["Parameter"] : "", "");
+				Guid.TryParse(given, out parameter) ? given : "", "");
 
 			System.Collections.ArrayList columns = new System.Collections.ArrayList();
 			string nameField = Request["displayField"];

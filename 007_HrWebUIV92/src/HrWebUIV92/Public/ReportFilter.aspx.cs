@@ -18,6 +18,7 @@ namespace HrWebUIV92.Public
 	/// 报表定义放入 Session["ReportFilterDocument"]，然后打开 path（ReLoadMain=True 时在父框架中打开），并带上 Type；
 	/// 没有 path 而报表定义有显示项目页面（员工批查询）时，把条件、排序、所选字段和范围交给打开本页的页面。
 	/// 方案内容的组成同桌面端 FrmConditionOfSelect：内容（Content）、条件（Conditions）、排序（Sorts）、显示项目（Projects）。
+	/// 条件字段为 select 时在其选项中选，为 dialog 时在其 F7 选择页面中选：条件比较所选的值（主键），方案的条件中保存值和名称（valueName）。
 	/// </summary>
 	public class ReportFilter : Kingdee.HR.Base.KDBasePage
 	{
@@ -75,6 +76,44 @@ namespace HrWebUIV92.Public
 		protected string ProjectUrl
 		{
 			get { return Report == null || Report.SelectSingleNode("Project/Url") == null ? "" : Report.SelectSingleNode("Project/Url").InnerText.Trim(); }
+		}
+
+		/// <summary>
+		/// 条件字段的取值方式（脚本对象，键为条件变量的序号）：displayType="select" 的字段列出其 valueRef 的选项（options：值、文字），
+		/// displayType="dialog" 的字段给出其 valueRef 的地址（url，加上 Callback 后打开，选中行的主键为值、名称为文字）；
+		/// 其他字段照旧输入
+		/// </summary>
+		protected string ValueRefs
+		{
+			get
+			{
+				StringBuilder js = new StringBuilder("{");
+				XmlNodeList variables = Report == null ? null : Report.SelectNodes("Condition/Variable");
+				for (int i = 0; variables != null && i < variables.Count; i++)
+				{
+					XmlElement variable = (XmlElement)variables[i];
+					string chooser = Chooser(variable);
+					if (chooser == "")
+					{
+						continue;
+					}
+					js.Append(js.Length > 1 ? "," : "").Append("'" + i + "':{");
+					if (chooser == "select")
+					{
+						js.Append("options:[");
+						foreach (XmlElement option in ValueRefNodes(variable))
+						{
+							js.Append("[" + JsString(option.GetAttribute("value")) + "," + JsString(option.GetAttribute("text")) + "],");
+						}
+						js.Append("]}");
+					}
+					else
+					{
+						js.Append("url:" + JsString("../" + ((XmlElement)ValueRefNodes(variable)[0]).GetAttribute("url")) + "}");
+					}
+				}
+				return js.Append("}").ToString();
+			}
 		}
 
 		/// <summary>
@@ -211,6 +250,7 @@ namespace HrWebUIV92.Public
 					SelectVariable(ddlField, "Condition", condition.GetAttribute("table"), condition.GetAttribute("field"));
 					Select(ddlCompare, condition.GetAttribute("compare"));
 					((TextBox)item.FindControl("txtValue")).Text = condition.GetAttribute("valueName");
+					((HtmlInputHidden)item.FindControl("hdValue")).Value = condition.GetAttribute("value");
 					Select(ddlLink, condition.GetAttribute("link"));
 				}
 			}
@@ -330,6 +370,41 @@ namespace HrWebUIV92.Public
 			}
 		}
 
+		/// <summary>
+		/// 条件变量的 valueRef 所指的节点（同一 Condition 中以其为名的选项或地址）
+		/// </summary>
+		private static System.Collections.ArrayList ValueRefNodes(XmlElement variable)
+		{
+			System.Collections.ArrayList nodes = new System.Collections.ArrayList();
+			string valueRef = variable.GetAttribute("valueRef");
+			foreach (XmlNode node in variable.ParentNode.ChildNodes)
+			{
+				if (valueRef != "" && node.Name == valueRef)
+				{
+					nodes.Add(node);
+				}
+			}
+			return nodes;
+		}
+
+		/// <summary>
+		/// 条件变量的取值方式："select"（有选项）、"dialog"（地址为 F7 选择页面；Trees/….aspx 等页面树中没有）或 ""（输入）
+		/// </summary>
+		private static string Chooser(XmlElement variable)
+		{
+			System.Collections.ArrayList nodes = ValueRefNodes(variable);
+			string displayType = variable.GetAttribute("displayType").ToLower();
+			if (displayType == "select" && nodes.Count > 0)
+			{
+				return "select";
+			}
+			if (displayType == "dialog" && nodes.Count > 0 && ((XmlElement)nodes[0]).GetAttribute("url").ToLower().StartsWith("public/f7select.aspx"))
+			{
+				return "dialog";
+			}
+			return "";
+		}
+
 		private XmlElement Variable(string part, string index)
 		{
 			return (XmlElement)Report.SelectNodes(part + "/Variable")[int.Parse(index)];
@@ -395,34 +470,36 @@ namespace HrWebUIV92.Public
 				DropDownList ddlLink = (DropDownList)item.FindControl("ddlLink");
 				string compare = ddlCompare.SelectedValue;
 				string text = ((TextBox)item.FindControl("txtValue")).Text.Trim();
+				//选项或 F7 选择页面所选的字段：比较所选的值（主键），文字（名称）只作显示
+				string given = Chooser(variable) == "" ? text : ((HtmlInputHidden)item.FindControl("hdValue")).Value.Trim();
 				string valueType = variable.GetAttribute("valueType").ToLower();
 				string value = "";
 				if (compare != "is null" && compare != "is not null")
 				{
 					decimal number;
 					DateTime date;
-					if (text == "")
+					if (given == "")
 					{
 						Alert(string.Format(HRResource.GetResource("第{0}行比较值列不能为空。", ""), i + 1));
 						return null;
 					}
 					if (valueType == "int" || valueType == "numeric" || valueType == "decimal" || valueType == "bit")
 					{
-						if (!decimal.TryParse(text, out number))
+						if (!decimal.TryParse(given, out number))
 						{
 							Alert(string.Format(HRResource.GetResource("第{0}行比较值不是数字。", ""), i + 1));
 							return null;
 						}
 						value = number.ToString();
 					}
-					else if (valueType == "datetime" && !DateTime.TryParse(text, out date))
+					else if (valueType == "datetime" && !DateTime.TryParse(given, out date))
 					{
 						Alert(string.Format(HRResource.GetResource("第{0}行比较值不是日期。", ""), i + 1));
 						return null;
 					}
 					else
 					{
-						value = "'" + (compare.EndsWith("like") ? "%" + text + "%" : text).Replace("'", "''") + "'";
+						value = "'" + (compare.EndsWith("like") ? "%" + given + "%" : given).Replace("'", "''") + "'";
 					}
 				}
 				last = content.CreateElement("Field");
@@ -442,7 +519,7 @@ namespace HrWebUIV92.Public
 				}
 				//left,table,field,fieldName,valueType,compare,compareName,value,valueName,displayType,valueRef,right,link,linkName
 				sbConditions.Append(string.Join(",", new string[] { "", variable.GetAttribute("table"), variable.GetAttribute("field"),
-					variable.GetAttribute("fieldName"), variable.GetAttribute("valueType"), compare, ddlCompare.SelectedItem.Text, text, text,
+					variable.GetAttribute("fieldName"), variable.GetAttribute("valueType"), compare, ddlCompare.SelectedItem.Text, given, text,
 					variable.GetAttribute("displayType"), variable.GetAttribute("valueRef"), "", ddlLink.SelectedValue, ddlLink.SelectedItem.Text }));
 			}
 			//最后一个条件之后没有逻辑连接
