@@ -11,6 +11,7 @@
   <form id="Form1" runat="server">
     <uc1:framebase id="MyBanner1" runat="server" />
     <asp:LinkButton id="lbnRefresh" runat="server" Text="刷新" />
+    <a href="../Public/ReportFilter.aspx?usedfor=HumanManage&Type=HTGL&path=../HumanManage/ContractOfEmployeesManage.aspx&URL=../Report/WebReport_Main.aspx?ReportType=2">过滤</a>
     <a href="javascript:window.open('ContractOfEmployeesEdit.aspx?EditType=add&SchemaName=HTGL')">批量新增</a>
     <a href="javascript:window.open('ContractOfEmployeesEdit.aspx?EditType=modify&SchemaName=HTGL')">批量修改</a>
 
