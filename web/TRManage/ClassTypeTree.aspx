@@ -15,7 +15,7 @@
       <erp:KDErpButton id="imgBtn2" runat="server" OnClientClick="window.close(); return false;" />
     </p>
     <script type="text/javascript">
-      // 所点的类别节点（label 的 cid、text）；选择窗口（有 opener）里点节点只选中它，确定交给打开本页者的 f_setClassType（课程类别编辑页 ClasstypeEdit 的上级类别、能力素质 CompetencyEdit 的课程类别）
+      // 所点的类别节点（label 的 cid、text）；选择窗口（有 opener）里点节点只选中它，确定交给打开本页者的 f_setClassType（课程类别编辑页 ClasstypeEdit 的上级类别、能力素质 CompetencyEdit 的课程类别、培训需求 TrainRequirementEdit 与培训申请 TrainApplicationEdit 的课程类型）
       var node = null;
       document.onclick = function (e) { var l = e.target.closest("label[cid]"); if (l && opener) { node = l; e.preventDefault(); } };
       function f_ok() {

@@ -6,6 +6,7 @@
   <meta charset="utf-8" />
   <title>TrainActivityClassEdit</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -27,7 +28,14 @@
     <asp:TextBox id="txtBeginTime" runat="server" />
     <asp:TextBox id="txtEndTime" runat="server" />
     <asp:TextBox id="txtClassType" runat="server" />
+    <a href="#" onclick="F7Open('classtype', false, 'f_setClassType', '', 'D2EE548F-2598-4007-BB8C-17F1BADCF344'); return false;">选择课程性质</a>
     <asp:TextBox id="txtTrainType" runat="server" />
+    <a href="#" onclick="F7Open('traintype', false, 'f_setTrainType', '', '6CAFD403-E4FF-4369-B6B2-88151C509438'); return false;">选择培训类别</a>
+    <script type="text/javascript">
+      // 课程性质、培训类别（F7 页 classtype、traintype，参数为其基础资料类别）交回所选的一项：ID 入保存所读的 hdClassTypeId、hdTrainTypeId
+      function f_setClassType(ids, names) { document.getElementById("hdClassTypeId").value = ids[0]; document.getElementById("txtClassType").value = names[0]; }
+      function f_setTrainType(ids, names) { document.getElementById("hdTrainTypeId").value = ids[0]; document.getElementById("txtTrainType").value = names[0]; }
+    </script>
     <input type="hidden" id="hdClassTypeId" runat="server" />
     <input type="hidden" id="hdTrainTypeId" runat="server" />
     <input type="hidden" id="hasCompleted" runat="server" />

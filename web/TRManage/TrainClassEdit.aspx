@@ -6,6 +6,7 @@
   <meta charset="utf-8" />
   <title>TrainClassEdit</title>
   <script src="../BehaviorLibrary/behaviors.js"></script>
+  <script src="../js/F7.js"></script>
 </head>
 <body>
   <form id="Form1" runat="server">
@@ -25,7 +26,14 @@
     <asp:TextBox id="txtContent" runat="server" />
     <asp:TextBox id="txtAim" runat="server" />
     <asp:TextBox id="txtClassType" runat="server" />
+    <a href="#" onclick="F7Open('classtype', false, 'f_setClassType', '', 'D2EE548F-2598-4007-BB8C-17F1BADCF344'); return false;">选择课程性质</a>
     <asp:TextBox id="txtTrainType" runat="server" />
+    <a href="#" onclick="F7Open('traintype', false, 'f_setTrainType', '', '6CAFD403-E4FF-4369-B6B2-88151C509438'); return false;">选择培训类别</a>
+    <script type="text/javascript">
+      // 课程性质、培训类别（F7 页 classtype、traintype，参数为其基础资料类别）交回所选的一项：ID 入保存所读的 hdClassTypeId、hdTrainTypeId
+      function f_setClassType(ids, names) { document.getElementById("hdClassTypeId").value = ids[0]; document.getElementById("txtClassType").value = names[0]; }
+      function f_setTrainType(ids, names) { document.getElementById("hdTrainTypeId").value = ids[0]; document.getElementById("txtTrainType").value = names[0]; }
+    </script>
     <asp:TextBox id="txtFixedCost" runat="server" />
     <asp:TextBox id="txtPlanHours" runat="server" />
     <asp:TextBox id="txtDownFile" runat="server" />

@@ -17,6 +17,11 @@
     <asp:TextBox id="txtUnit" runat="server" />
     <asp:TextBox id="txtClassName" runat="server" />
     <asp:TextBox id="txtClassType" runat="server" />
+    <a href="#" onclick="window.open('ClassTypeTree.aspx'); return false;">选择课程类型</a>
+    <script type="text/javascript">
+      // 课程类型是课程类别（保存读 hdClassTypeId，载入以 TrainClassType.GetFullName 显示）：类别选择窗口 ClassTypeTree 的确定交回所选类别
+      function f_setClassType(id, name) { document.getElementById("hdClassTypeId").value = id; document.getElementById("txtClassType").value = name; }
+    </script>
     <asp:TextBox id="txtContent" runat="server" />
     <asp:TextBox id="txtAim" runat="server" />
     <asp:TextBox id="txtChannel" runat="server" />

@@ -25,7 +25,8 @@
     <asp:LinkButton id="lbFinish" runat="server" Text="完成" />
     <script><asp:Literal id="ltScript" runat="server" /></script>
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; hdAppId.value = id; } };</script>
-    <a href="#" onclick="window.open('TrainRequirementEdit.aspx' + location.search)">新增</a>
+    <%-- 新增：code 为本页按用户的培训需求权限范围算出的 Code，新需求据此带出用户所在的申请部门 --%>
+    <a href="#" onclick="window.open('TrainRequirementEdit.aspx?code=<%= Code %>' + location.search.replace('?', '&amp;'))">新增</a>
     <a href="#" onclick="window.open('TrainRequirementEdit.aspx?id=' + itemid)">修改</a>
     <a href="#" onclick="window.open('TrainRequirementEdit.aspx?view=1&amp;id=' + itemid)">查看</a>
     <a href="#" onclick="window.open('RequirementClassList.aspx?id=' + itemid)">申请课程</a>
