@@ -130,7 +130,7 @@ namespace Report.Tests
                     DbUtils.RunCommand("INSERT INTO HM_EM_Contracts (ID, SerialNo) VALUES (?, ?)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
                         DbUtils.MakeNVarCharInParam("SerialNo", serial, 100));
                 XmlNode report = new FilterXmlDoc().GetXmlDoc("HTGL", account).SelectSingleNode("/ReportList/Report");
-                XmlDocument content = Content(report, "~~~false", (XmlElement)report.SelectSingleNode("Project/Variable[@field='SerialNo']"),
+                XmlDocument content = Content(report, "~~~false", (XmlElement)report.SelectSingleNode("Project/Variable[@field='serialno']"),
                     (XmlElement)report.SelectSingleNode("Condition/Variable[@table='s__HM_EM_Contracts' and @field='serialno']"), "'HT-" + token + "%'");
 
                 DataTable rows = Select("SELECT " + SchemaConvert.GetSqlSelect(content) + " FROM HM_EM_Contracts s__HM_EM_Contracts WHERE "

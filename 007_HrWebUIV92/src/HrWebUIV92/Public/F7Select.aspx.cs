@@ -107,7 +107,8 @@ namespace HrWebUIV92.Public
 				Guid.TryParse(given, out parameter) ? given : "", "");
 
 			System.Collections.ArrayList columns = new System.Collections.ArrayList();
-			string nameField = Request["displayField"];
+			// displayField 不是结果的列时（如公共代码的 Name，其列为 FName），取描述的第一个显示字段
+			string nameField = dt.Columns.Contains(Request["displayField"] + "") ? Request["displayField"] : null;
 			foreach (XmlElement variable in report.SelectNodes("Project/Variable[@checked='true']"))
 			{
 				if (!dt.Columns.Contains(variable.GetAttribute("fieldName")))
