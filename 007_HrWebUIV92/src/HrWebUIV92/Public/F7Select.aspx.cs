@@ -50,7 +50,7 @@ namespace HrWebUIV92.Public
 		{
 			get
 			{
-				string path = Request["xmlPath"];
+				string path = Request["xmlPath"]?.Trim();
 				IF7Manager search = Search;
 				XmlDocument doc = new XmlDocument();
 				// F7Item 没有 xmlPath 时，描述由数据字典按其表名生成
