@@ -133,6 +133,15 @@ create table if not exists HR_TR_TrainClass (
   FContentView text,
   FFileDownloadUrl varchar(1000)
 );
+-- TrainClass reads the course's UnitName with the row and saves only UnitID: the unit's name follows UnitID.
+create or replace function hr_tr_trainclass_unit() returns trigger language plpgsql as $$
+begin
+    select Name into new.UnitName from ORG_Unit where ID = new.UnitID;
+    return new;
+end $$;
+drop trigger if exists hr_tr_trainclass_unit on HR_TR_TrainClass;
+create trigger hr_tr_trainclass_unit before insert or update on HR_TR_TrainClass
+    for each row execute function hr_tr_trainclass_unit();
 create table if not exists HR_TR_ClassChannel (ID uuid primary key, ClassID uuid, ChannelID uuid, Type int default 0);
 create table if not exists HR_TR_ClassTeacher (ID uuid primary key, ClassID uuid, TeacherID uuid, Type int default 0);
 create table if not exists HR_TR_ClassMaterial (ID uuid primary key, ClassID uuid, MaterialID uuid);
@@ -327,6 +336,15 @@ create table if not exists HR_TR_TrainActivityClass (
   IsSent boolean default false,
   CreateDate timestamp
 );
+-- TrainActivityClass reads ClassName (read-only) with the row and saves only ClassID: the course's name follows ClassID.
+create or replace function hr_tr_trainactivityclass_class() returns trigger language plpgsql as $$
+begin
+    select Name into new.ClassName from HR_TR_TrainClass where ID = new.ClassID;
+    return new;
+end $$;
+drop trigger if exists hr_tr_trainactivityclass_class on HR_TR_TrainActivityClass;
+create trigger hr_tr_trainactivityclass_class before insert or update on HR_TR_TrainActivityClass
+    for each row execute function hr_tr_trainactivityclass_class();
 create table if not exists HR_TR_Code_TrainStyle (FID uuid primary key, FName varchar(200), FIndex int default 0);
 create table if not exists HR_TR_Code_ExamStyle (FID uuid primary key, FName varchar(200), FIndex int default 0);
 create table if not exists HR_TR_ActivityTrainStyle (FActivityID uuid, FTrainStyle varchar(100));

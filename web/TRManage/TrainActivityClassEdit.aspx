@@ -15,6 +15,7 @@
     <asp:RegularExpressionValidator id="revBeginTime" runat="server" ControlToValidate="txtBeginTime" />
     <asp:RequiredFieldValidator id="ClassName_RFV" runat="server" ControlToValidate="txtClass" />
     <asp:TextBox id="txtClass" runat="server" />
+    <a href="javascript:void window.open('TrainClassTypeTree.aspx?from=TrainActivityClassEdit&amp;code=<%= RangesCode %>')">选择课程</a>
     <erp:KDErpButton id="imgBtnSure" runat="server" />
     <input type="hidden" id="SaveSuccess" runat="server" />
     <input type="hidden" id="logid" runat="server" />
@@ -35,6 +36,8 @@
       // 课程性质、培训类别（F7 页 classtype、traintype，参数为其基础资料类别）交回所选的一项：ID 入保存所读的 hdClassTypeId、hdTrainTypeId
       function f_setClassType(ids, names) { document.getElementById("hdClassTypeId").value = ids[0]; document.getElementById("txtClassType").value = names[0]; }
       function f_setTrainType(ids, names) { document.getElementById("hdTrainTypeId").value = ids[0]; document.getElementById("txtTrainType").value = names[0]; }
+      // 课程选择（TrainClassTypeTree 中课程列表的确定）交回所选课程，再由 lknSelectClass 带出课程的内容、课时、费用与类型
+      function f_setClass(id, name) { document.getElementById("hdClassId").value = id; document.getElementById("txtClass").value = name; __doPostBack("lknSelectClass", ""); }
     </script>
     <input type="hidden" id="hdClassTypeId" runat="server" />
     <input type="hidden" id="hdTrainTypeId" runat="server" />

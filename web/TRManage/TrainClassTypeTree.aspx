@@ -12,7 +12,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <kd:KDTreeView id="kdTreeView" runat="server" />
     <iframe name="frmright"></iframe>
-    <%-- 作为课程选择窗口打开时（EmpTrainNoteAdd 的"选择课程"），右框课程列表 TrainClassList 的确定把所点的课程交给本窗口的 opener.f_setClass --%>
+    <%-- 作为课程选择窗口打开时（EmpTrainNoteAdd、TrainActivityClassEdit 的"选择课程"），右框课程列表 TrainClassList 的确定把所点的课程交给本窗口的 opener.f_setClass --%>
     <script>var node; document.onclick = function (e) { var l = e.target.closest('label'); if (l && l.getAttribute('CID')) node = l; };</script>
     <a href="#" onclick="window.open('ClasstypeEdit.aspx?parentid=' + node.getAttribute('CID') + '&amp;parenttext=' + encodeURIComponent(node.getAttribute('Text')))">新增类别</a>
     <a href="#" onclick="window.open('ClasstypeEdit.aspx?id=' + node.getAttribute('CID'))">修改类别</a>
