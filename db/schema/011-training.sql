@@ -461,6 +461,26 @@ create table if not exists HR_TR_TrainApplication (
 -- Custom fields of training records (their columns are added by the field setup) and the
 -- record statuses.
 create table if not exists HR_TR_TrainNoteEx (ID uuid primary key, TrainningNoteID uuid);
+-- Their table definition FA535440…, which EmpTrainNoteEdit's extension control NoteEx reads (itemType 5, key TrainningNoteID;
+-- TrainNoteImport/TrainNoteExport find the table by this name and take its fields with Built_in 0 as the custom ones):
+-- 推断, the plainest one, as the field setup (not in the tree) would define it: a singleton table (TableType 1, one row a
+-- record) with its built-in ID and TrainningNoteID and one custom text field 培训心得 (FExperience; its type in lower case, as
+-- TrainNoteImport's check of a custom column compares it), in the training records' input field category F75774F2… that
+-- the control shows for itemType 5 (推断: the category's name).
+alter table HR_TR_TrainNoteEx add column if not exists FExperience varchar(500);
+insert into HRMS_Tables (ID, Name, TableType, Sys_Table_Name)
+  select 'FA535440-4B90-47DD-A48F-CD66C060EF9C', '培训记录附加信息', 1, 'HR_TR_TrainNoteEx'
+  where not exists (select 1 from HRMS_Tables where ID = 'FA535440-4B90-47DD-A48F-CD66C060EF9C');
+insert into HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType, DataLength, Sequence_, InputType, AllowNull, Built_in)
+  select f.id::uuid, 'FA535440-4B90-47DD-A48F-CD66C060EF9C', f.name, f.sys, f.typ, f.len, f.seq, f.input, true, f.bi from (values
+    ('FA535440-0000-4000-8000-000000000001', 'ID', 'ID', 'UniqueIdentifier', 16, 0, null, 1),
+    ('FA535440-0000-4000-8000-000000000002', '培训记录ID', 'TrainningNoteID', 'UniqueIdentifier', 16, 1, null, 1),
+    ('FA535440-0000-4000-8000-000000000003', '培训心得', 'FExperience', 'nvarchar', 500, 2, 'TextBox', 0)) f(id, name, sys, typ, len, seq, input, bi)
+  where not exists (select 1 from HRMS_Fields where ID = f.id::uuid);
+insert into HRMS_FieldCategories (ID, Name) values ('F75774F2-DBF6-417E-AEAA-C259343E445C', '培训记录信息录入字段') on conflict (ID) do nothing;
+insert into HRMS_FieldCategoryMembers (FieldID, CategoryID)
+  select 'FA535440-0000-4000-8000-000000000003', 'F75774F2-DBF6-417E-AEAA-C259343E445C'
+  where not exists (select 1 from HRMS_FieldCategoryMembers where FieldID = 'FA535440-0000-4000-8000-000000000003');
 create table if not exists HR_TR_Code_NoteStatus (ID uuid primary key, Code varchar(80), Description varchar(200), Index_ int default 0);
 
 -- Questionnaires given in an activity, combined questionnaires, employees' answer sheets and

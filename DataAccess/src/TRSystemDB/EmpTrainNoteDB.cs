@@ -48,9 +48,32 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 			return Select(sql + ConditionAndSort(condition, sort, "N.StartDate DESC"), prams);
 		}
 
+		/// <summary>
+		/// 一条记录，带记录修改页面（EmpTrainNoteEdit）所读的列：员工的主岗位、单位、职员类型（任职信息的 Type_）、入职与到岗日期、
+		/// 职务与职务类别，课程的内容、目标与课程类别，活动的名称与状态、该活动中本课程的计划时间（PlanStartTime、PlanEndTime，
+		/// 推断：活动课程的计划开始、结束日期），记录本身的时间（SDate、EDate、WDate）、出勤、考核、合同与证书（空为 0）、讲师与渠道。
+		/// </summary>
 		public static DataTable GetEmpTrainNote(Guid noteid)
 		{
-			return Select(ListSql + " AND N.ID = ?", P("ID", noteid));
+			return Select(@"SELECT N.*, E.Code AS EmployeeCode, E.Name AS EmployeeName, EPOS.Name AS PositionName, EU.Name AS UnitName, WT.Name AS EmpType,
+					W.EnterDate, W.InPositionDate, J.Name AS JobName, JC.Name AS JobCategotyName, C.Code AS ClassCode, C.Name AS ClassName,
+					C.Content AS ClassContent, C.Aim AS ClassAim, CLT.Code AS ClassTypeCode, CLT.Name AS ClassTypeName, A.Code AS ActivityCode,
+					A.Name AS ActivityName, A.RunStatus AS ActivityStatus, AC.PlanStartDate AS PlanStartTime, AC.PlanEndDate AS PlanEndTime,
+					N.StartDate AS SDate, N.EndDate AS EDate, N.WriteDate AS WDate, COALESCE(N.FIsClassHasContract, 0) AS HasContract,
+					COALESCE(N.FIsClassHasCertificate, 0) AS HasCertificate, N.HasAttended AS TrainAttendence, N.AttendRecord AS TrainAttendenceRecord,
+					N.AttendMemo AS TrainAttendenceRemark, N.Note AS TrainNote, N.NoteLogDate AS TrainNoteDate, N.ExamPoint AS ExamMark,
+					N.ExamCode AS ExamMarkGrade, N.FIsPass AS IsPass, T.Code AS TeacherCode, T.Name AS TeacherName, CH.Name AS ChannelName,
+					CHT.Name AS ChannelTypeName
+				FROM HR_TR_EmpTrainNote N LEFT OUTER JOIN HM_Employees E ON E.EM_ID = N.EmployeeID LEFT OUTER JOIN HM_EM_WorkInfo W ON W.EM_ID = N.EmployeeID
+				LEFT OUTER JOIN HM_EM_WorkType WT ON WT.ID = W.Type_
+				LEFT OUTER JOIN ORG_Position_Employee EPE ON EPE.EmID = N.EmployeeID AND EPE.IsPrimary = 1 LEFT OUTER JOIN ORG_Position EPOS ON EPOS.ID = EPE.PositionID
+				LEFT OUTER JOIN ORG_Unit EU ON EU.ID = EPOS.UnitID LEFT OUTER JOIN ORG_Job J ON J.ID = EPOS.JobID LEFT OUTER JOIN ORG_JobCategory JC ON JC.ID = J.JobCategoryID
+				LEFT OUTER JOIN HR_TR_TrainClass C ON C.ID = N.ClassID LEFT OUTER JOIN HR_TR_TrainClassType CLT ON CLT.ID = C.ClassTypeID
+				LEFT OUTER JOIN HR_TR_TrainActivity A ON A.ID = N.ActivityID
+				LEFT OUTER JOIN HR_TR_TrainActivityClass AC ON AC.ActivityID = N.ActivityID AND AC.ClassID = N.ClassID
+				LEFT OUTER JOIN HR_TR_TrainChannel CH ON CH.ID = N.ChannelID LEFT OUTER JOIN HR_TR_Code_ChannelType CHT ON CHT.ID = CH.ChannelType
+				LEFT OUTER JOIN HR_TR_TrainTeacher T ON T.ID = N.TeacherID
+				WHERE N.ID = ?", P("ID", noteid));
 		}
 
 		/// <summary>

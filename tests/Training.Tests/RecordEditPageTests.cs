@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Kingdee.ERP.HRMS.BusinessFacade.TRSystem;
+using Xunit;
+
+namespace Training.Tests
+{
+    [Collection(TestDatabase.Collection)]
+    public class RecordEditPageTests
+    {
+        public RecordEditPageTests()
+        {
+            TestDatabase.Connect();
+        }
+
+        // 培训记录 修改 (EmpTrainNoteEdit) opened on a record: its load fills the employee's post, the record's own times, its course
+        // nature by name and its attendance record from the record's row (EmpTrainNote.GetEmpTrainNote).
+        [Fact]
+        public void The_record_page_shows_the_record_it_opens()
+        {
+            EmpTrainNote note = new EmpTrainNote();
+            note.ID = Guid.NewGuid();
+            note.EmployeeID = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301");
+            note.ClassID = Guid.NewGuid();
+            note.StartDate = new DateTime(2026, 5, 4, 9, 0, 0);
+            note.EndDate = new DateTime(2026, 5, 4, 17, 0, 0);
+            note.ClassType = new Guid("5E0C2B61-2D6A-4E0B-9C1A-7A1D0C3B0211");
+            note.AttendRecord = "all days";
+            note.CreateDate = DateTime.Now;
+            note.Save();
+
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("EmpTrainNoteEdit.aspx", "http://127.0.0.1/TRManage/EmpTrainNoteEdit.aspx", ""),
+                new HttpResponse(TextWriter.Null));
+            try
+            {
+                object page = new HrWebUIV92.TRManage.EmpTrainNoteEdit();
+                foreach (FieldInfo field in page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                    if (typeof(Control).IsAssignableFrom(field.FieldType) && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                        field.SetValue(page, Activator.CreateInstance(field.FieldType));
+                Func<string, object> control = name => page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                Action<string, object[]> run = (name, args) => page.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, args);
+                ((HtmlInputHidden)control("noteid")).Value = note.ID.ToString();
+                // what Page_Load runs for a record, in its order (the page's resources in the signed-in user's language)
+                page.GetType().GetMethod("PrepareResources", new[] { typeof(Type), typeof(string) }).Invoke(page, new object[] { page.GetType(), "zh-CHS" });
+                run("InitdrpAttendee", null);
+                run("InitDrpStatus", null);
+                run("InitDrpIsPass", null);
+                run("InitdrpHasOrNo", new object[] { control("drpHasCertificate") });
+                run("InitdrpHasOrNo", new object[] { control("drpHasContract") });
+                run("InitTrainNote", null);
+
+                Assert.Equal("张三", ((TextBox)control("txtEmpName")).Text);
+                Assert.Equal("人事专员", ((TextBox)control("txtPosition")).Text);
+                Assert.Equal("2026-05-04", ((HtmlInputHidden)control("hdStartDate")).Value);
+                Assert.Equal("17:00", ((TextBox)control("endtime")).Text);
+                Assert.Equal("必修", ((TextBox)control("txtClassType")).Text);
+                Assert.Equal("all days", ((TextBox)control("txtAttendRecord")).Text);
+            }
+            finally { HttpContext.Current = null; }
+        }
+    }
+}
