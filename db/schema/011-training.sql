@@ -284,6 +284,15 @@ create table if not exists HR_TR_TrainPlanClass (
   ExecuteStatus int default 0,
   CreateDate timestamp
 );
+-- TrainPlanClass reads ClassName (read-only) with the row and saves only ClassID: the course's name follows ClassID.
+create or replace function hr_tr_trainplanclass_class() returns trigger language plpgsql as $$
+begin
+    select Name into new.ClassName from HR_TR_TrainClass where ID = new.ClassID;
+    return new;
+end $$;
+drop trigger if exists hr_tr_trainplanclass_class on HR_TR_TrainPlanClass;
+create trigger hr_tr_trainplanclass_class before insert or update on HR_TR_TrainPlanClass
+    for each row execute function hr_tr_trainplanclass_class();
 create table if not exists HR_TR_TrainPlanSummary (
   ID uuid primary key,
   TrainPlanID uuid,

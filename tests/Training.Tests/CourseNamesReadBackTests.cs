@@ -43,10 +43,10 @@ namespace Training.Tests
             Assert.Equal("Finance", new TrainClass(course.ID).UnitName);
         }
 
-        // 培训课程 of an activity (TrainActivityClassEdit) saves only the chosen course's ID; its list and 修改 show the
-        // course's name as ClassName.
+        // 培训课程 of an activity (TrainActivityClassEdit) and a plan's course save only the chosen course's ID; their lists and
+        // 修改 show the course's name as ClassName.
         [Fact]
-        public void An_activity_class_read_back_names_its_course()
+        public void Activity_and_plan_classes_read_back_name_their_course()
         {
             TrainClass course = new TrainClass();
             course.ID = Guid.NewGuid();
@@ -62,6 +62,38 @@ namespace Training.Tests
             tac.SaveWithTrans();
             Assert.Equal("Teamwork", new TrainActivityClass(tac.ID).ClassName);
             Assert.Equal("Teamwork", TrainActivityClass.GetItemList(tac.ActivityID.ToString(), "").Rows[0]["ClassName"]);
+
+            // A training plan's course (TrainPlanClassEdit) likewise.
+            TrainPlanClass planClass = new TrainPlanClass();
+            planClass.ID = Guid.NewGuid();
+            planClass.TrainPlanID = Guid.NewGuid();
+            planClass.ClassID = course.ID;
+            planClass.Save();
+            Assert.Equal("Teamwork", new TrainPlanClass(planClass.ID).ClassName);
+        }
+
+        // The course list of a category (TrainClassList) takes the user's ranges as one comma-joined code: the courses of
+        // each range are listed.
+        [Fact]
+        public void A_category_lists_the_courses_of_each_range()
+        {
+            Guid category = Guid.NewGuid();
+            string[] codes = { TestDatabase.Unique("R"), TestDatabase.Unique("R") };
+            foreach (string code in codes)
+            {
+                Guid unit = Guid.NewGuid();
+                DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name) VALUES (?, ?, 'Range')",
+                    DbUtils.MakeGuidInParam("ID", unit), DbUtils.MakeNVarCharInParam("Code", code, 20));
+                TrainClass course = new TrainClass();
+                course.ID = Guid.NewGuid();
+                course.Code = TestDatabase.Unique("K");
+                course.Name = code;
+                course.ClassTypeID = category;
+                course.UnitID = unit;
+                course.PartEmployees = course.PartPositions = course.Channels = course.Teachers = course.Materials = TestDatabase.Rows();
+                course.Save();
+            }
+            Assert.Equal(2, TrainClass.GetListByType(string.Join(",", codes), category.ToString()).Rows.Count);
         }
     }
 }

@@ -69,14 +69,14 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		{
 			ArrayList prams = new ArrayList();
 			prams.Add(G("ClassTypeID", typeId));
-			return Select(PageListSql + RangeCondition("ORG_Unit.Code", new string[] { code }, prams) + " ORDER BY HR_TR_TrainClass.Code", prams);
+			return Select(PageListSql + RangeCondition("ORG_Unit.Code", (code ?? "").Split(','), prams) + " ORDER BY HR_TR_TrainClass.Code", prams);
 		}
 
 		public static DataTable GetPublicListByType(string code, string typeId)
 		{
 			ArrayList prams = new ArrayList();
 			prams.Add(G("ClassTypeID", typeId));
-			return Select(PageListSql + RangeCondition("ORG_Unit.Code", new string[] { code }, prams)
+			return Select(PageListSql + RangeCondition("ORG_Unit.Code", (code ?? "").Split(','), prams)
 				+ " AND HR_TR_TrainClass.IsPublic = 1 ORDER BY HR_TR_TrainClass.Code", prams);
 		}
 
@@ -85,7 +85,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		{
 			ArrayList prams = new ArrayList();
 			prams.Add(G("ClassTypeID", typeId));
-			string range = RangeCondition("ORG_Unit.Code", new string[] { code }, prams);
+			string range = RangeCondition("ORG_Unit.Code", (code ?? "").Split(','), prams);
 			prams.Add(P("EmID", emid));
 			prams.Add(P("PositionID", positionid));
 			return Select(ListSql + range + ParticipatorCondition + " ORDER BY HR_TR_TrainClass.Code", prams);
@@ -102,7 +102,7 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 		{
 			ArrayList prams = new ArrayList();
 			prams.Add(G("ClassTypeID", typeId));
-			string range = RangeCondition("ORG_Unit.Code", new string[] { code }, prams);
+			string range = RangeCondition("ORG_Unit.Code", (code ?? "").Split(','), prams);
 			prams.Add(P("EmID", emid));
 			prams.Add(P("EmID2", emid));
 			return Select(PageListSql + range + EmployeeCondition + " ORDER BY HR_TR_TrainClass.Code", prams);
