@@ -284,15 +284,16 @@ create table if not exists HR_TR_TrainPlanClass (
   ExecuteStatus int default 0,
   CreateDate timestamp
 );
--- TrainPlanClass reads ClassName (read-only) with the row and saves only ClassID: the course's name follows ClassID.
-create or replace function hr_tr_trainplanclass_class() returns trigger language plpgsql as $$
+-- TrainPlanClass and TrainActivityClass read ClassName (read-only) with the row and save only ClassID: the course's name
+-- follows ClassID.
+create or replace function hr_tr_class_name() returns trigger language plpgsql as $$
 begin
     select Name into new.ClassName from HR_TR_TrainClass where ID = new.ClassID;
     return new;
 end $$;
 drop trigger if exists hr_tr_trainplanclass_class on HR_TR_TrainPlanClass;
 create trigger hr_tr_trainplanclass_class before insert or update on HR_TR_TrainPlanClass
-    for each row execute function hr_tr_trainplanclass_class();
+    for each row execute function hr_tr_class_name();
 create table if not exists HR_TR_TrainPlanSummary (
   ID uuid primary key,
   TrainPlanID uuid,
@@ -345,15 +346,9 @@ create table if not exists HR_TR_TrainActivityClass (
   IsSent boolean default false,
   CreateDate timestamp
 );
--- TrainActivityClass reads ClassName (read-only) with the row and saves only ClassID: the course's name follows ClassID.
-create or replace function hr_tr_trainactivityclass_class() returns trigger language plpgsql as $$
-begin
-    select Name into new.ClassName from HR_TR_TrainClass where ID = new.ClassID;
-    return new;
-end $$;
 drop trigger if exists hr_tr_trainactivityclass_class on HR_TR_TrainActivityClass;
 create trigger hr_tr_trainactivityclass_class before insert or update on HR_TR_TrainActivityClass
-    for each row execute function hr_tr_trainactivityclass_class();
+    for each row execute function hr_tr_class_name();
 create table if not exists HR_TR_Code_TrainStyle (FID uuid primary key, FName varchar(200), FIndex int default 0);
 create table if not exists HR_TR_Code_ExamStyle (FID uuid primary key, FName varchar(200), FIndex int default 0);
 create table if not exists HR_TR_ActivityTrainStyle (FActivityID uuid, FTrainStyle varchar(100));

@@ -50,14 +50,14 @@ namespace HrWebUIV92.Public
 		{
 			get
 			{
-				string path = Request["xmlPath"]?.Trim();
+				string path = (Request["xmlPath"] + "").Trim();
 				IF7Manager search = Search;
 				XmlDocument doc = new XmlDocument();
 				// F7Item 没有 xmlPath 时，描述由数据字典按其表名生成
-				if ((path == null || path == "") && search is F7Item)
+				if (path == "" && search is F7Item)
 					doc = ((F7Item)search).GetXmlDoc();
 				else
-					doc.Load(Server.MapPath(path == null || path == "" ? "../XMLF7/" + search.GetType().Name + "XML.xml" : path));
+					doc.Load(Server.MapPath(path == "" ? "../XMLF7/" + search.GetType().Name + "XML.xml" : path));
 				return doc.SelectSingleNode("ReportList/Report");
 			}
 		}
