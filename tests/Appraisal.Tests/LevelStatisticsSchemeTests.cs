@@ -1,0 +1,51 @@
+using System;
+using System.Security.Principal;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using Kingdee.ERP.HRMS.Data;
+using Xunit;
+using static Appraisal.Tests.F7GatherPeriodTests;
+
+namespace Appraisal.Tests
+{
+    // 个人绩效等级分布表's filter frames AppraisalLevelStatistics_Select with the scheme chosen: the page reads its advanced part
+    // back as "solution names;period ids~unit names;unit ids", the seeded default scheme's too.
+    [Collection("Database")]
+    public class LevelStatisticsSchemeTests
+    {
+        private static HR_APPWeb.Appraisal.AppraisalLevelStatistics_Select Open(Guid scheme, TextBox solutions, TextBox units, HtmlInputHidden unitIds)
+        {
+            var page = Page<HR_APPWeb.Appraisal.AppraisalLevelStatistics_Select>("SchemaId=" + scheme, "txtSolutions", solutions, "txtUnits", units,
+                "hdSelectedSolutionIds", new HtmlInputHidden(), "hdSelectedUnitIds", unitIds);
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            Click(page, "Page_Load");
+            return page;
+        }
+
+        [Fact]
+        public void The_default_scheme_opens_empty_and_a_saved_scheme_shows_its_solution_and_unit()
+        {
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
+            TextBox solutions = new TextBox(), units = new TextBox();
+            var unitIds = new HtmlInputHidden();
+            try
+            {
+                Open(new Guid("B5D0A0E1-39A1-4C39-8A11-00000039D006"), solutions, units, unitIds);
+                Assert.Equal("", solutions.Text + units.Text + unitIds.Value);
+
+                Guid saved = Guid.NewGuid(), period = Guid.NewGuid(), unit = new Guid("6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0102");
+                DbUtils.RunCommand("INSERT INTO PUB_Filter_Schema (ID, SchemaName, ReportName, IsPublic, Content, schemetype, languagetype) VALUES (?, '年度人事部', 'AppraisalLevelStatistics', true, ?, 1, 'zh-chs')",
+                    DbUtils.MakeGuidInParam("ID", saved), DbUtils.MakeNVarCharInParam("Content", "<Schema><Select/><Where/><Order/><Advance>年度绩效考核;" + period + "~人事部;" + unit
+                        + "</Advance><StatMode>false~</StatMode><From><FromTable>#result</FromTable></From></Schema>", 4000));
+                Open(saved, solutions, units, unitIds);
+                Assert.Equal(new[] { "年度绩效考核", "人事部", unit.ToString() }, new[] { solutions.Text, units.Text, unitIds.Value });
+            }
+            finally { HttpContext.Current = null; }
+        }
+    }
+}
