@@ -5,9 +5,11 @@
 -- user has no personal default scheme of the report. Employee status: 1 in service, 2 dimission, 3 retired.
 
 -- Employees with their primary post, unit, job, grade and title (v_Report_StatInfo: every employee; v_Report_WorkInfo:
--- those in service); TopDiploma: no file shows where an employee's education is kept.
+-- those in service); TopDiploma: the code of his main diploma, as V_HM_EM_TOPDiplomaDetail finds it.
 create or replace view v_Report_StatInfo as
-select e.EM_ID, e.Name as EmployeeName, null::uuid as TopDiploma,
+select e.EM_ID, e.Name as EmployeeName,
+  (select d.Diploma from HM_EM_Diploma_Degree d join HM_EM_Diploma_Code c on c.ID = d.Diploma
+     where d.EM_ID = e.EM_ID and d.IsDefaultSingletonValue limit 1) as TopDiploma,
   (extract(year from age(now(), e.Birthday)))::int as Age,
   j.ID as JobID, j.Name as JobName, jc.ID as JobCatergoryID, jc.Name as JobCatergory,
   (select c.Name from Org_JobClass c where c.JobID = j.ID and c.GradeID = pe.JobGradeID limit 1) as JobLevelName,

@@ -58,7 +58,7 @@
         try { var p = frames['frmProject'].GetProjects(); if (p != null) document.getElementById('hdProject').value = p; } catch (e) { }
         try { var m = frames['frmStatMode'].GetStatMode(); if (m != null) document.getElementById('hdStatMode').value = m; } catch (e) { }
       };
-      // 条件的取值（代码页的 ValueRefs）：select 字段在列表中选，dialog 字段打开其 F7 选择页面（以 Callback 交回）；
+      // 条件的取值（代码页的 ValueRefs）：select 字段在列表中选，dialog 字段打开其 F7 选择页面或 Trees/ 页面（以 Callback 交回）；
       // 所选的值（主键）放入 hdValue，文字（名称）放入比较值框；换字段时清空。其他字段照旧输入
       var valueRefs = <%= ValueRefs %>, pickRow = null;
       function f_parts(el) {
@@ -88,7 +88,8 @@
       }
       function f_pick(button) {
         pickRow = f_parts(button);
-        window.open(valueRefs[pickRow.field.value].url + '&Callback=f_picked', 'F7Select', 'width=700,height=500,resizable=yes,scrollbars=yes');
+        var url = valueRefs[pickRow.field.value].url;
+        window.open(url + (url.indexOf('?') == -1 ? '?' : '&') + 'Callback=f_picked', 'F7Select', 'width=700,height=500,resizable=yes,scrollbars=yes');
       }
       function f_picked(ids, names) {
         if (pickRow && ids.length > 0) { pickRow.key.value = ids[0]; pickRow.text.value = names[0]; }

@@ -388,7 +388,8 @@ namespace HrWebUIV92.Public
 		}
 
 		/// <summary>
-		/// 条件变量的取值方式："select"（有选项）、"dialog"（地址为 F7 选择页面；Trees/….aspx 等页面树中没有）或 ""（输入）
+		/// 条件变量的取值方式："select"（有选项）、"dialog"（地址为 F7 选择页面，或交给它的 Trees/….aspx；
+		/// Trees/QuickTree.aspx、Trees/NationTree.aspx 树中没有）或 ""（输入）
 		/// </summary>
 		private static string Chooser(XmlElement variable)
 		{
@@ -398,7 +399,8 @@ namespace HrWebUIV92.Public
 			{
 				return "select";
 			}
-			if (displayType == "dialog" && nodes.Count > 0 && ((XmlElement)nodes[0]).GetAttribute("url").ToLower().StartsWith("public/f7select.aspx"))
+			string url = nodes.Count > 0 ? ((XmlElement)nodes[0]).GetAttribute("url").ToLower() : "";
+			if (displayType == "dialog" && (url.StartsWith("public/f7select.aspx") || url.StartsWith("trees/") && !url.StartsWith("trees/quicktree.aspx") && !url.StartsWith("trees/nationtree.aspx")))
 			{
 				return "dialog";
 			}
