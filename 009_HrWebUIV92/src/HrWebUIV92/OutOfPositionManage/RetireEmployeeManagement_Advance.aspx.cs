@@ -72,6 +72,22 @@ namespace HrWebUIV92.OutOfPositionManage
                 this.ViewState["RangesCode"] = value;
             }
         }
+
+        /// <summary>
+        /// 权限范围所属的菜单（离职人员的高级页面取离职职员管理的）
+        /// </summary>
+        protected virtual Guid MenuID
+        {
+            get { return new Guid("4B4EF567-B65B-4C24-8AD9-D8755DC05558"); }
+        }
+
+        /// <summary>
+        /// 统计页面存放所选组织单元的会话项
+        /// </summary>
+        protected virtual string SelectedUnitSession
+        {
+            get { return "selectedUnitInfoRetire"; }
+        }
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			this.PrepareResources(typeof(RetireEmployeeManagement_Advance));
@@ -98,7 +114,7 @@ namespace HrWebUIV92.OutOfPositionManage
 			this.hdStopDate.Value = "";
             this.rbnTempDeptName.Text = HRResource.GetResource("按挂靠部门名称", "009019029297");
             this.rbnDeptName.Text = HRResource.GetResource("按部门名称", "009019029298");
-            string[] strControlRange = WebUtils.GetPermissionCode(new Guid("4B4EF567-B65B-4C24-8AD9-D8755DC05558"));
+            string[] strControlRange = WebUtils.GetPermissionCode(MenuID);
 
             if (strControlRange.Length == 0)
             {
@@ -203,18 +219,18 @@ namespace HrWebUIV92.OutOfPositionManage
 			}
 
 			//判断是否组织机构设置模块选择人员返回后返回本窗口时带回选择的信息
-			if(Session["selectedUnitInfoRetire"]!=null)
+			if(Session[SelectedUnitSession]!=null)
 			{
 				try
 				{
-					ArrayList strs= (ArrayList) Session["selectedUnitInfoRetire"];
+					ArrayList strs= (ArrayList) Session[SelectedUnitSession];
 					txtTempDeptName.Text=strs[0].ToString();
 					unitcodes.Value=strs[1].ToString();	
-					this.Session["selectedUnitInfoRetire"]=null;				
+					this.Session[SelectedUnitSession]=null;				
 				}
 				catch (Exception)
 				{
-					this.Session["selectedUnitInfoRetire"]=null;
+					this.Session[SelectedUnitSession]=null;
 				}
 			}
 		}
