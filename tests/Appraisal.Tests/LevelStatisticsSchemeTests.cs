@@ -1,5 +1,6 @@
 using System;
 using System.Security.Principal;
+using System.Threading;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI.HtmlControls;
@@ -15,6 +16,14 @@ namespace Appraisal.Tests
     [Collection("Database")]
     public class LevelStatisticsSchemeTests
     {
+        public LevelStatisticsSchemeTests()
+        {
+            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+            if (string.IsNullOrEmpty(cs))
+                throw new InvalidOperationException("HR_DB_CONNECTION is not set: run the tests with scripts/test.sh, which starts the database.");
+            Thread.SetData(Thread.GetNamedDataSlot("ConnectionString"), cs);
+        }
+
         private static HR_APPWeb.Appraisal.AppraisalLevelStatistics_Select Open(Guid scheme, TextBox solutions, TextBox units, HtmlInputHidden unitIds)
         {
             var page = Page<HR_APPWeb.Appraisal.AppraisalLevelStatistics_Select>("SchemaId=" + scheme, "txtSolutions", solutions, "txtUnits", units,
@@ -29,8 +38,6 @@ namespace Appraisal.Tests
         [Fact]
         public void The_default_scheme_opens_empty_and_a_saved_scheme_shows_its_solution_and_unit()
         {
-            string cs = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
-            System.Threading.Thread.SetData(System.Threading.Thread.GetNamedDataSlot("ConnectionString"), cs);
             TextBox solutions = new TextBox(), units = new TextBox();
             var unitIds = new HtmlInputHidden();
             try

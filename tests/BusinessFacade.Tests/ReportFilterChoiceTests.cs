@@ -24,7 +24,7 @@ namespace BusinessFacade.Tests
         private readonly HrWebUIV92.Public.ReportFilter page = new HrWebUIV92.Public.ReportFilter();
 
         // The rows of the markup's repeaters.
-        private class Row : ITemplate
+        internal class Row : ITemplate
         {
             private readonly Control[] controls;
             public Row(params Control[] controls) { this.controls = controls; }

@@ -24,22 +24,6 @@ namespace BusinessFacade.Tests
     {
         private readonly string token = Guid.NewGuid().ToString("N").Substring(0, 8);
 
-        // The rows of the markup's repeaters.
-        private class Row : ITemplate
-        {
-            private readonly Control[] controls;
-            public Row(params Control[] controls) { this.controls = controls; }
-            public void InstantiateIn(Control container)
-            {
-                foreach (Control c in controls)
-                {
-                    Control copy = (Control)Activator.CreateInstance(c.GetType());
-                    copy.ID = c.ID;
-                    container.Controls.Add(copy);
-                }
-            }
-        }
-
         public ReportFilterTreeChoiceTests()
         {
             TestDatabase.Connect();
@@ -99,9 +83,9 @@ namespace BusinessFacade.Tests
                 HrWebUIV92.Public.ReportFilter filter = Open(new HrWebUIV92.Public.ReportFilter(), "Public/ReportFilter.aspx", "Type=DimissionEmployeeReport",
                     "lblReport", new Label(), "ddlSchema", new DropDownList(), "txtSchemaName", new TextBox(), "cblProject", new CheckBoxList(),
                     "ltScript", new Literal(), "hdHighLevels", new HtmlInputHidden(), "hdProject", new HtmlInputHidden(), "hdStatMode", new HtmlInputHidden(),
-                    "rptCondition", new Repeater { ItemTemplate = new Row(new DropDownList { ID = "ddlField" }, new DropDownList { ID = "ddlCompare" },
+                    "rptCondition", new Repeater { ItemTemplate = new ReportFilterChoiceTests.Row(new DropDownList { ID = "ddlField" }, new DropDownList { ID = "ddlCompare" },
                         new TextBox { ID = "txtValue" }, new HtmlInputHidden { ID = "hdValue" }, new DropDownList { ID = "ddlLink" }) },
-                    "rptSort", new Repeater { ItemTemplate = new Row(new DropDownList { ID = "ddlSortField" }, new DropDownList { ID = "ddlSort" }) });
+                    "rptSort", new Repeater { ItemTemplate = new ReportFilterChoiceTests.Row(new DropDownList { ID = "ddlSortField" }, new DropDownList { ID = "ddlSort" }) });
                 Call(filter, "ShowSchema", Guid.Empty);
                 XmlNodeList variables = ((XmlDocument)filter.Session["ReportFilterDocument"]).SelectNodes("/ReportList/Report/Condition/Variable");
                 int index = 0;
