@@ -18,7 +18,7 @@ namespace HrWebUIV92.Public
 	/// 报表定义放入 Session["ReportFilterDocument"]，然后打开 path（ReLoadMain=True 时在父框架中打开），并带上 Type；
 	/// 没有 path 而报表定义有显示项目页面（员工批查询）时，把条件、排序、所选字段和范围交给打开本页的页面。
 	/// 方案内容的组成同桌面端 FrmConditionOfSelect：内容（Content）、条件（Conditions）、排序（Sorts）、显示项目（Projects）。
-	/// 条件字段为 select 时在其选项中选，为 dialog 时在其 F7 选择页面中选：条件比较所选的值（主键），方案的条件中保存值和名称（valueName）。
+	/// 条件字段为 select 时在其选项中选，为 dialog 时在其 F7 选择页面中选：条件比较所选的值（主键，string 型的 dialog 字段比较名称），方案的条件中保存值和名称（valueName）。
 	/// </summary>
 	public class ReportFilter : Kingdee.HR.Base.KDBasePage
 	{
@@ -472,9 +472,9 @@ namespace HrWebUIV92.Public
 				DropDownList ddlLink = (DropDownList)item.FindControl("ddlLink");
 				string compare = ddlCompare.SelectedValue;
 				string text = ((TextBox)item.FindControl("txtValue")).Text.Trim();
-				//选项或 F7 选择页面所选的字段：比较所选的值（主键），文字（名称）只作显示
-				string given = Chooser(variable) == "" ? text : ((HtmlInputHidden)item.FindControl("hdValue")).Value.Trim();
 				string valueType = variable.GetAttribute("valueType").ToLower();
+				//选项或 F7 选择页面所选的字段：比较所选的值（主键），文字（名称）只作显示；string 型的 dialog 字段（职称类别、职称级别）比较所选的名称
+				string given = Chooser(variable) == "" || Chooser(variable) == "dialog" && valueType == "string" ? text : ((HtmlInputHidden)item.FindControl("hdValue")).Value.Trim();
 				string value = "";
 				if (compare != "is null" && compare != "is not null")
 				{
