@@ -132,6 +132,39 @@ namespace BusinessFacade.Tests
             }
         }
 
+        // 职称类别 (a dialog of valueType string, over the category's name) = 工程类 picked: the condition compares the name, not the
+        // key the picker handed back, and the scheme keeps the name as value and name; of two who left, the 工程师 is listed.
+        [Fact]
+        public void A_string_typed_dialog_condition_compares_the_picked_name()
+        {
+            Guid engineering = Insert("INSERT INTO HM_EM_Speciality_Category (ID, Name) VALUES (?, ?)", "工程类" + token);
+            Guid finance = Insert("INSERT INTO HM_EM_Speciality_Category (ID, Name) VALUES (?, ?)", "财务类" + token);
+            foreach (Guid category in new[] { engineering, finance })
+            {
+                Guid employee = Insert("INSERT INTO HM_Employees (EM_ID, Name, Status) VALUES (?, ?, 2)", (category == engineering ? "甲" : "乙") + token);
+                Insert("INSERT INTO HM_EM_Speciality (ID, Name, CategoryID) VALUES (?, ?, ?)", token, category);
+                DbUtils.RunCommand("INSERT INTO HM_EM_Speciality_Employee (EM_ID, SpecialityID) SELECT ?, ID FROM HM_EM_Speciality WHERE CategoryID = ?",
+                    DbUtils.MakeGuidInParam("EM_ID", employee), DbUtils.MakeGuidInParam("CategoryID", category));
+            }
+            try
+            {
+                Choose("DimissionEmployeeReport", "v_Report_StatInfo", "SpecialityCatergory", engineering.ToString(), "工程类" + token);
+                object[] args = { null, null, null };
+                XmlDocument content = (XmlDocument)Call("BuildContent", args);
+                Assert.Contains(",=,等于,工程类" + token + ",工程类" + token + ",dialog,SpecialityCategoryTree,", (string)args[0]);
+
+                DataTable employees;
+                DbUtils.RunSelectCommand("SELECT EmployeeName FROM v_Report_StatInfo WHERE " + SchemaConvert.GetSqlWhere(content) + " AND EmployeeName LIKE ?",
+                    out employees, DbUtils.MakeNVarCharInParam("N", "%" + token, 100));
+                Assert.Equal("甲" + token, employees.Rows[0][0]);
+                Assert.Equal(1, employees.Rows.Count);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
         // FIsHasTrain (a bit field of the contract, select_yesno) = 是: the condition compares the option's value 1, and lists the contracts that have it.
         [Fact]
         public void A_select_condition_compares_the_options_value()

@@ -65,56 +65,6 @@ namespace BusinessFacade.Tests
             return id;
         }
 
-        // 离职人员's filter page as the administrator opens it, with its controls and no scheme.
-        private static HrWebUIV92.Public.ReportFilter Filter()
-        {
-            HrWebUIV92.Public.ReportFilter filter = Open(new HrWebUIV92.Public.ReportFilter(), "Public/ReportFilter.aspx", "Type=DimissionEmployeeReport",
-                "lblReport", new Label(), "ddlSchema", new DropDownList(), "txtSchemaName", new TextBox(), "cblProject", new CheckBoxList(),
-                "ltScript", new Literal(), "hdHighLevels", new HtmlInputHidden(), "hdProject", new HtmlInputHidden(), "hdStatMode", new HtmlInputHidden(),
-                "rptCondition", new Repeater { ItemTemplate = new ReportFilterChoiceTests.Row(new DropDownList { ID = "ddlField" }, new DropDownList { ID = "ddlCompare" },
-                    new TextBox { ID = "txtValue" }, new HtmlInputHidden { ID = "hdValue" }, new DropDownList { ID = "ddlLink" }) },
-                "rptSort", new Repeater { ItemTemplate = new ReportFilterChoiceTests.Row(new DropDownList { ID = "ddlSortField" }, new DropDownList { ID = "ddlSort" }) });
-            Call(filter, "ShowSchema", Guid.Empty);
-            return filter;
-        }
-
-        // The index of the filter's condition variable of the field.
-        private static int Index(HrWebUIV92.Public.ReportFilter filter, string field)
-        {
-            XmlNodeList variables = ((XmlDocument)filter.Session["ReportFilterDocument"]).SelectNodes("/ReportList/Report/Condition/Variable");
-            int index = 0;
-            while (((XmlElement)variables[index]).GetAttribute("field") != field)
-                index++;
-            return index;
-        }
-
-        // The first row's condition "field 等于" what its picker handed back (key in hdValue, name in the box), as BuildContent makes it.
-        private static XmlDocument Condition(HrWebUIV92.Public.ReportFilter filter, int index, string key, string name, out string conditions)
-        {
-            RepeaterItem row = ((Repeater)Field(filter, "rptCondition").GetValue(filter)).Items[0];
-            ((DropDownList)row.FindControl("ddlField")).SelectedValue = index.ToString();
-            ((DropDownList)row.FindControl("ddlCompare")).SelectedValue = "=";
-            ((HtmlInputHidden)row.FindControl("hdValue")).Value = key;
-            ((TextBox)row.FindControl("txtValue")).Text = name;
-            ((HtmlInputHidden)Field(filter, "hdHighLevels").GetValue(filter)).Value = "~~~false";
-            object[] args = { null, null, null };
-            XmlDocument content = (XmlDocument)Call(filter, "BuildContent", args);
-            conditions = (string)args[0];
-            return content;
-        }
-
-        // The names of this test's employees that the content's condition keeps.
-        private object[] Employees(XmlDocument content)
-        {
-            DataTable employees;
-            DbUtils.RunSelectCommand("SELECT EmployeeName FROM v_Report_StatInfo WHERE " + SchemaConvert.GetSqlWhere(content) + " AND EmployeeName LIKE ? ORDER BY EmployeeName",
-                out employees, DbUtils.MakeNVarCharInParam("N", "%" + token, 100));
-            object[] names = new object[employees.Rows.Count];
-            for (int i = 0; i < names.Length; i++)
-                names[i] = employees.Rows[i][0];
-            return names;
-        }
-
         // Two employees who have left, one with 本科 and one with 硕士 as main diploma (the other's 本科 not the main one): the
         // Trees page's F7 list holds both codes, and 最高学历 = the 本科 picked there lists only the first.
         [Fact]
@@ -130,8 +80,17 @@ namespace BusinessFacade.Tests
             try
             {
                 // The filter page offers the dialog of 最高学历 at its Trees/ address.
-                HrWebUIV92.Public.ReportFilter filter = Filter();
-                int index = Index(filter, "TopDiploma");
+                HrWebUIV92.Public.ReportFilter filter = Open(new HrWebUIV92.Public.ReportFilter(), "Public/ReportFilter.aspx", "Type=DimissionEmployeeReport",
+                    "lblReport", new Label(), "ddlSchema", new DropDownList(), "txtSchemaName", new TextBox(), "cblProject", new CheckBoxList(),
+                    "ltScript", new Literal(), "hdHighLevels", new HtmlInputHidden(), "hdProject", new HtmlInputHidden(), "hdStatMode", new HtmlInputHidden(),
+                    "rptCondition", new Repeater { ItemTemplate = new ReportFilterChoiceTests.Row(new DropDownList { ID = "ddlField" }, new DropDownList { ID = "ddlCompare" },
+                        new TextBox { ID = "txtValue" }, new HtmlInputHidden { ID = "hdValue" }, new DropDownList { ID = "ddlLink" }) },
+                    "rptSort", new Repeater { ItemTemplate = new ReportFilterChoiceTests.Row(new DropDownList { ID = "ddlSortField" }, new DropDownList { ID = "ddlSort" }) });
+                Call(filter, "ShowSchema", Guid.Empty);
+                XmlNodeList variables = ((XmlDocument)filter.Session["ReportFilterDocument"]).SelectNodes("/ReportList/Report/Condition/Variable");
+                int index = 0;
+                while (((XmlElement)variables[index]).GetAttribute("field") != "TopDiploma")
+                    index++;
                 string url = Regex.Match((string)filter.GetType().GetProperty("ValueRefs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(filter),
                     "'" + index + "':\\{url:'([^']*)'").Groups[1].Value;
                 Assert.Equal("../Trees/DiplomaDegreeTree.aspx", url);
@@ -151,37 +110,21 @@ namespace BusinessFacade.Tests
 
                 // 最高学历 等于 the 本科 picked: its key in hdValue, its name in the box.
                 HttpContext.Current = context;
-                string conditions;
-                XmlDocument content = Condition(filter, index, bachelor.ToString(), "本科" + token, out conditions);
-                Assert.Contains("," + bachelor + ",本科" + token + ",dialog,DiplomaDegreeTree,", conditions);
-                Assert.Equal(new object[] { "甲" + token }, Employees(content));
-            }
-            finally
-            {
-                HttpContext.Current = null;
-            }
-        }
+                RepeaterItem row = ((Repeater)Field(filter, "rptCondition").GetValue(filter)).Items[0];
+                ((DropDownList)row.FindControl("ddlField")).SelectedValue = index.ToString();
+                ((DropDownList)row.FindControl("ddlCompare")).SelectedValue = "=";
+                ((HtmlInputHidden)row.FindControl("hdValue")).Value = bachelor.ToString();
+                ((TextBox)row.FindControl("txtValue")).Text = "本科" + token;
+                ((HtmlInputHidden)Field(filter, "hdHighLevels").GetValue(filter)).Value = "~~~false";
+                object[] args = { null, null, null };
+                XmlDocument content = (XmlDocument)Call(filter, "BuildContent", args);
+                Assert.Contains("," + bachelor + ",本科" + token + ",dialog,DiplomaDegreeTree,", (string)args[0]);
 
-        // 职称类别 is a string-typed dialog field over the category's name: 工程类 picked (its key handed back, its name shown) keeps only
-        // the 工程师, and the scheme's condition holds the name as value and as name, so the row chosen again compares the same.
-        [Fact]
-        public void A_string_typed_dialog_field_compares_the_picked_name()
-        {
-            Guid engineering = Insert("INSERT INTO HM_EM_Speciality_Category (ID, Name) VALUES (?, ?)", "工程类" + token);
-            Guid finance = Insert("INSERT INTO HM_EM_Speciality_Category (ID, Name) VALUES (?, ?)", "财务类" + token);
-            Guid engineer = Insert("INSERT INTO HM_EM_Speciality (ID, Name, CategoryID) VALUES (?, ?, ?)", "工程师" + token, engineering);
-            Guid accountant = Insert("INSERT INTO HM_EM_Speciality (ID, Name, CategoryID) VALUES (?, ?, ?)", "会计师" + token, finance);
-            Guid first = Insert("INSERT INTO HM_Employees (EM_ID, Name, Status) VALUES (?, ?, 2)", "甲" + token);
-            Guid second = Insert("INSERT INTO HM_Employees (EM_ID, Name, Status) VALUES (?, ?, 2)", "乙" + token);
-            DbUtils.RunCommand("INSERT INTO HM_EM_Speciality_Employee (EM_ID, SpecialityID) VALUES (?, ?), (?, ?)", DbUtils.MakeGuidInParam("A", first),
-                DbUtils.MakeGuidInParam("B", engineer), DbUtils.MakeGuidInParam("C", second), DbUtils.MakeGuidInParam("D", accountant));
-            try
-            {
-                HrWebUIV92.Public.ReportFilter filter = Filter();
-                string conditions;
-                XmlDocument content = Condition(filter, Index(filter, "SpecialityCatergory"), engineering.ToString(), "工程类" + token, out conditions);
-                Assert.Contains(",工程类" + token + ",工程类" + token + ",dialog,SpecialityCategoryTree,", conditions);
-                Assert.Equal(new object[] { "甲" + token }, Employees(content));
+                DataTable employees;
+                DbUtils.RunSelectCommand("SELECT EmployeeName FROM v_Report_StatInfo WHERE " + SchemaConvert.GetSqlWhere(content) + " AND EmployeeName LIKE ?",
+                    out employees, DbUtils.MakeNVarCharInParam("N", "%" + token, 100));
+                Assert.Equal("甲" + token, employees.Rows[0][0]);
+                Assert.Equal(1, employees.Rows.Count);
             }
             finally
             {

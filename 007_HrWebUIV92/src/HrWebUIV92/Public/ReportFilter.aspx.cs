@@ -474,7 +474,8 @@ namespace HrWebUIV92.Public
 				string text = ((TextBox)item.FindControl("txtValue")).Text.Trim();
 				string valueType = variable.GetAttribute("valueType").ToLower();
 				//选项或 F7 选择页面所选的字段：比较所选的值（主键），文字（名称）只作显示；string 型的 dialog 字段（职称类别、职称级别）比较所选的名称
-				string given = Chooser(variable) == "" || Chooser(variable) == "dialog" && valueType == "string" ? text : ((HtmlInputHidden)item.FindControl("hdValue")).Value.Trim();
+				string chooser = Chooser(variable);
+				string given = chooser == "" || chooser == "dialog" && valueType == "string" ? text : ((HtmlInputHidden)item.FindControl("hdValue")).Value.Trim();
 				string value = "";
 				if (compare != "is null" && compare != "is not null")
 				{
