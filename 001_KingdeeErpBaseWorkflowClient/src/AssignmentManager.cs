@@ -359,8 +359,16 @@ namespace Kingdee.Erp.Base.Workflow.Client
             }
 
             string[] workflowDataFields;
+            if (assignmentId == null || assignmentId.Length == 0)
+            {
+                assignmentId = GetAssignmentId(businessObjId, userId, operation);
+            }
             //获取任务实体
             WfAssignment assign = WfAssignmentManager.GetWfAssignment(assignmentId);
+            if (assign == null)
+            {
+                return false;
+            }
             Hashtable processContext = assign.Process.ProcessContext;
 
             //在ProcessContext中保存下一环节Id和下一环节的参与者ID
