@@ -552,7 +552,7 @@ namespace Kingdee.Erp.Base.Workflow.Client
 
         public override int GetActivityInstancesListCountByFilter(string filter)
         {
-            return WfFactory.GetWfActivityInfoCollectionCount(string.Empty, string.Empty);
+            return WfFactory.GetWfActivityInfoCollectionCountByFilter(filter);
         }
 
         /// <summary>
@@ -1034,9 +1034,10 @@ namespace Kingdee.Erp.Base.Workflow.Client
 
             if (assignmentIds != null)
             {
+                hashT = new Hashtable();
                 for (int index = 0; index < assignmentIds.Length; index++)
                 {
-                    hashT.Add(assignmentIds[index], properties[index]);
+                    hashT[properties[index]] = assignmentIds[index];
                 }
             }
 
@@ -1940,6 +1941,9 @@ namespace Kingdee.Erp.Base.Workflow.Client
 
             int result = 0;
 
+            bool hadResult = table.ContainsKey("ApproveResult");
+            object oldResult = table["ApproveResult"];
+
             if (table.ContainsKey("ApproveResult"))
             {
                 table["ApproveResult"] = result;
@@ -1950,7 +1954,23 @@ namespace Kingdee.Erp.Base.Workflow.Client
             }
             wfProcess.ProcessContext = table;
 
-            ArrayList arrAtivity = wfProcess.QueueNextActivity(activity);
+            ArrayList arrAtivity;
+            try
+            {
+                arrAtivity = wfProcess.QueueNextActivity(activity);
+            }
+            finally
+            {
+                if (hadResult)
+                {
+                    table["ApproveResult"] = oldResult;
+                }
+                else
+                {
+                    table.Remove("ApproveResult");
+                }
+                wfProcess.ProcessContext = table;
+            }
 
             foreach (Activity act in arrAtivity)
             {
