@@ -37,20 +37,25 @@ namespace Kingdee.Erp.Base.Workflow.Client
         {
             // Resolution order: the ConnectionInfo object in the web session, then the runtime
             // DbSetting's own connection info, then a new one built from the DbSetting fields. The
-            // first non-null result is kept for this instance's lifetime.
+            // session value is read on every call; the first non-null result from the runtime
+            // settings is kept for this instance's lifetime.
             get
             {
+                System.Web.HttpContext current = System.Web.HttpContext.Current;
+                // Outside a web request, or in a request without session state, this skips
+                // straight to the runtime settings.
+                if (current != null && current.Session != null)
+                {
+                    // The cast throws if the session holds a different type under this key.
+                    Kingdee.BOS.SystemFramework.KDConnectionInfo sessionConnInfo = (Kingdee.BOS.SystemFramework.KDConnectionInfo)current.Session["ConnectionInfo"];
+                    if (sessionConnInfo != null)
+                    {
+                        return sessionConnInfo;
+                    }
+                }
+
                 if (this._connInfo == null)
                 {
-                    System.Web.HttpContext current = System.Web.HttpContext.Current;
-                    // Outside a web request, or in a request without session state, this skips
-                    // straight to the runtime settings.
-                    if (current != null && current.Session != null)
-                    {
-                        // The cast throws if the session holds a different type under this key.
-                        this._connInfo = (Kingdee.BOS.SystemFramework.KDConnectionInfo)current.Session["ConnectionInfo"];
-                    }
-
                     if (this._connInfo == null)
                     {
                         // Only DefaultDbSetting carries a ready-made KDConnectionInfo. Any other
