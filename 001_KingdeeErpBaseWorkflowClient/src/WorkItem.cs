@@ -185,7 +185,7 @@ namespace Kingdee.Erp.Base.Workflow.Client
 			{
 				throw new ArgumentNullException("resourceId");
 			}
-			_client.RejectAssignment(resourceId);
+			_client.RejectAssignment(Id);
 		}
 		public string Status
 		{
