@@ -658,6 +658,10 @@ namespace Kingdee.Erp.Base.Workflow.Common
             {
                 return defaultValue;
             }
+            else if (inValue is byte)
+            {
+                return (byte)inValue;
+            }
             else if (inValue is short)
             {
                 return (byte)(short)inValue;
@@ -1052,9 +1056,17 @@ namespace Kingdee.Erp.Base.Workflow.Common
                     dataCommand.Parameters.Add(parameter);
             }
 
-            dataCommand.Connection.Open();
-            int count = dataCommand.ExecuteNonQuery();
-            dataCommand.Connection.Close();
+            int count;
+            try
+            {
+                dataCommand.Connection.Open();
+                count = dataCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                dataCommand.Connection.Close();
+                dataCommand.Connection.Dispose();
+            }
 
             return count;
         }
@@ -1116,9 +1128,17 @@ namespace Kingdee.Erp.Base.Workflow.Common
                     dataCommand.Parameters.Add(parameter);
             }
 
-            dataCommand.Connection.Open();
+            try
+            {
+                dataCommand.Connection.Open();
 
-            dataCommand.ExecuteNonQuery();
+                dataCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                dataCommand.Connection.Close();
+                dataCommand.Connection.Dispose();
+            }
         }
 
         public static Object RunScalarCommand(string commandString, params IDbDataParameter[] prams)
