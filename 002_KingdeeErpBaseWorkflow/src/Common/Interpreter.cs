@@ -98,11 +98,11 @@ namespace Kingdee.Erp.Base.Workflow.Common
                         if (express[i + 1] == '=')
                         {
                             // A name or number directly in front of a two-character operator, as
-                            // in "a>=1", is emitted first. Its type is the operator type just set,
-                            // not Variant or NumberLiteral.
+                            // in "a>=1", is emitted first. Its type is NumberLiteral if it starts
+                            // with a digit, and Variant otherwise.
                             if (sb.Length > 0)
                             {
-                                token = new Token(sb.ToString(), lastTokenType);
+                                token = new Token(sb.ToString(), char.IsNumber(sb[0]) ? TokenType.NumberLiteral : TokenType.Variant);
                                 list.Add(token);
                                 sb = new StringBuilder();
                             }
@@ -157,7 +157,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
                         {
                             if (sb.Length > 0)
                             {
-                                token = new Token(sb.ToString(), lastTokenType);
+                                token = new Token(sb.ToString(), char.IsNumber(sb[0]) ? TokenType.NumberLiteral : TokenType.Variant);
                                 list.Add(token);
                                 sb = new StringBuilder();
                             }
@@ -175,7 +175,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
                         {
                             if (sb.Length > 0)
                             {
-                                token = new Token(sb.ToString(), lastTokenType);
+                                token = new Token(sb.ToString(), char.IsNumber(sb[0]) ? TokenType.NumberLiteral : TokenType.Variant);
                                 list.Add(token);
                                 sb = new StringBuilder();
                             }
@@ -188,7 +188,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
                         {
                             if (sb.Length > 0)
                             {
-                                token = new Token(sb.ToString(), lastTokenType);
+                                token = new Token(sb.ToString(), char.IsNumber(sb[0]) ? TokenType.NumberLiteral : TokenType.Variant);
                                 list.Add(token);
                                 sb = new StringBuilder();
                             }
@@ -272,15 +272,15 @@ namespace Kingdee.Erp.Base.Workflow.Common
                             continue;
                         }
 
-                        // "and"/"or" is matched in any letter case as soon as the buffer equals
-                        // it, even before a delimiter is seen. A name such as "order" is therefore
-                        // split after its first two letters.
-                        if (tokenString.ToLower(CultureInfo.CurrentCulture) == "and")
+                        // "and"/"or" is matched in any letter case when the buffer equals it and
+                        // the next character ends a token. A name such as "order" therefore
+                        // stays whole.
+                        if (tokenString.ToLower(CultureInfo.CurrentCulture) == "and" && "!()+-/*<>= ".IndexOf(express[i + 1]) >= 0)
                         {
                             lastTokenType = TokenType.ConditionalOperator;
                             needCommit = false;
                         }
-                        else if (tokenString.ToLower(CultureInfo.CurrentCulture) == "or")
+                        else if (tokenString.ToLower(CultureInfo.CurrentCulture) == "or" && "!()+-/*<>= ".IndexOf(express[i + 1]) >= 0)
                         {
                             lastTokenType = TokenType.ConditionalOperator;
                             needCommit = false;
@@ -495,7 +495,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
                                 int z;
                                 // With no "and"/"or" and no comparison, precedence comes from the
                                 // split point. If both kinds of operator appear, the list is split
-                                // at the first "+" or "-" (line 520), so "a * b + c" becomes (a *
+                                // at the last "+" or "-" (line 520), so "a * b + c" becomes (a *
                                 // b) + (c). If only one kind appears, the operators are folded
                                 // left to right, so "a - b - c" becomes (a - b) - c.
                                 for (z = 0; ((z < tokens.Length)); z++)
@@ -585,12 +585,12 @@ namespace Kingdee.Erp.Base.Workflow.Common
                                 }
                                 else
                                 {
-                                    // Splitting at the first "+" or "-" leaves every "*" and "/"
+                                    // Splitting at the last "+" or "-" leaves every "*" and "/"
                                     // inside one side, so they bind tighter. With two additive
-                                    // operators the right side is parsed again, so "a + b * c - d"
-                                    // becomes a + ((b * c) - d), and the operand order differs
-                                    // from the left fold at line 486.
-                                    for (i = 0; ((i < tokens.Length)); i++)
+                                    // operators the left side is parsed again, so "a + b * c - d"
+                                    // becomes (a + (b * c)) - d, the same operand order as the
+                                    // left fold at line 486.
+                                    for (i = tokens.Length - 1; i >= 0; i--)
                                     {
                                         if ((tokens[i].Name == "+") || (tokens[i].Name == "-"))
                                         {
@@ -633,11 +633,19 @@ namespace Kingdee.Erp.Base.Workflow.Common
                     else
                     {
                         // "and"/"or" is split before anything else, so it has the lowest
-                        // precedence. The split is at the first one, so "a and b or c" becomes a
-                        // and (b or c).
+                        // precedence. The split is at the first "or", or at the first "and" when
+                        // there is no "or", so "a and b or c" becomes (a and b) or c.
+                        bool hasOr = false;
+                        foreach (Token t in tokens)
+                        {
+                            if ((t.Type == TokenType.ConditionalOperator) && (t.Name.ToLower(CultureInfo.CurrentCulture) == "or"))
+                            {
+                                hasOr = true;
+                            }
+                        }
                         for (i = (0); ((i < tokens.Length)); i++)
                         {
-                            if ((tokens[i].Type == TokenType.ConditionalOperator))
+                            if ((tokens[i].Type == TokenType.ConditionalOperator) && (!hasOr || (tokens[i].Name.ToLower(CultureInfo.CurrentCulture) == "or")))
                             {
                                 Token[] ls = (new Token[i]);
                                 Token[] rs = (new Token[(((tokens.Length - i) - 1))]);
@@ -661,7 +669,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
             /// <summary>
             /// Handles lists that contain parentheses. The order of steps is: strip one enclosing
             /// pair, then a unary operator in front of a group, then "and"/"or" outside all groups,
-            /// then arithmetic.
+            /// then a comparison outside all groups, then arithmetic.
             /// </summary>
             private static Express GetExpressHasSperatoer(Token[] tokens)
             {
@@ -716,6 +724,24 @@ namespace Kingdee.Erp.Base.Workflow.Common
                     if (hasConditionalNotInSperator)
                     {
                         int innerSpr = 0;
+                        // As without parentheses, the first "or" at depth 0 splits before any
+                        // "and", so "(a) and (b) or (c)" becomes ((a) and (b)) or (c).
+                        bool hasOr = false;
+                        foreach (Token t in tokens)
+                        {
+                            if (t.Name == "(")
+                            {
+                                innerSpr += 1;
+                            }
+                            if (t.Name == ")")
+                            {
+                                innerSpr -= 1;
+                            }
+                            if ((t.Type == TokenType.ConditionalOperator) && (innerSpr == 0) && (t.Name.ToLower(CultureInfo.CurrentCulture) == "or"))
+                            {
+                                hasOr = true;
+                            }
+                        }
                         // innerSpr is the current nesting depth. Only an "and"/"or" at depth 0 may
                         // split the list, so "(a or b) and c" splits at the "and".
                         for (int i = 0; i < tokens.Length; i++)
@@ -728,7 +754,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
                             {
                                 innerSpr -= 1;
                             }
-                            if (tokens[i].Type == TokenType.ConditionalOperator)
+                            if ((tokens[i].Type == TokenType.ConditionalOperator) && (!hasOr || (tokens[i].Name.ToLower(CultureInfo.CurrentCulture) == "or")))
                             {
                                 if (innerSpr == 0)
                                 {
@@ -745,6 +771,26 @@ namespace Kingdee.Erp.Base.Workflow.Common
                     }
                     else
                     {
+                        int compareDepth = 0;
+                        for (int i = 0; i < tokens.Length; i++)
+                        {
+                            if (tokens[i].Name == "(")
+                            {
+                                compareDepth += 1;
+                            }
+                            if (tokens[i].Name == ")")
+                            {
+                                compareDepth -= 1;
+                            }
+                            if (tokens[i].Type == TokenType.CompareOperator && compareDepth == 0)
+                            {
+                                Token[] cls = new Token[i];
+                                Token[] crs = new Token[(tokens.Length - i) - 1];
+                                System.Array.Copy(tokens, 0, cls, 0, i);
+                                System.Array.Copy(tokens, (i + 1), crs, 0, (tokens.Length - i) - 1);
+                                return new ThirdExpress(GetExpress(cls), GetExpress(crs), tokens[i].Name);
+                            }
+                        }
                         int definePosition = 0;
                         System.Collections.Hashtable st = new System.Collections.Hashtable();
 
@@ -773,7 +819,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
                             }
                             if (t.Type == TokenType.AlgorithmOperator && innerSpr == 0)
                             {
-                                st.Add(definePosition, innerSpr);
+                                st.Add(definePosition, System.Array.IndexOf(tokens, t));
                                 definePosition++;
                             }
                         }
@@ -782,7 +828,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
 
                         for (int i = 0; i < tokens.Length; i++)
                         {
-                            if (tokens[i].Type == TokenType.AlgorithmOperator && !st.ContainsValue(i))
+                            if (tokens[i].Type == TokenType.AlgorithmOperator && st.ContainsValue(i))
                             {
 
                                 index++;
@@ -791,6 +837,13 @@ namespace Kingdee.Erp.Base.Workflow.Common
                                     ls = new Token[i];
                                     System.Array.Copy(tokens, 0, ls, 0, i);
                                     leftExpress = GetExpress(ls);
+                                    if (index == (definePosition - 1))
+                                    {
+                                        rs = new Token[(tokens.Length - i) - 1];
+                                        System.Array.Copy(tokens, i + 1, rs, 0, (tokens.Length - i) - 1);
+                                        rightExpress = GetExpress(rs);
+                                        return new ThirdExpress(leftExpress, rightExpress, tokens[i].Name);
+                                    }
                                 }
                                 else
                                 {
@@ -901,7 +954,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
             private object _literal;
 
             /// <summary>
-            /// Number literals are parsed as decimal using the current culture, so every numeric
+            /// Number literals are parsed as decimal using the invariant culture, so every numeric
             /// literal evaluates as decimal. For string literals the first and last characters are
             /// cut off, so "\"abc\"" becomes abc. The text must be at least two characters long.
             /// </summary>
@@ -909,7 +962,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
             {
                 if (type == TokenType.NumberLiteral)
                 {
-                    _literal = decimal.Parse(literal);
+                    _literal = decimal.Parse(literal, CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -1047,7 +1100,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
             /// <summary>
             /// Both sides are converted to the first type in this order that either side has:
             /// DateTime, string, decimal, float, long, int. So 5 = "5" compares the text "5" with
-            /// "5" and is true. Other types, including bool, are compared by reference.
+            /// "5" and is true. Other types, including bool, are compared with Equals.
             /// </summary>
             private bool EvalEqual(object leftResult, object rightResult)
             {
@@ -1078,7 +1131,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
                 {
                     return Convert.ToInt32(leftResult) == Convert.ToInt32(rightResult);
                 }
-                return (leftResult == rightResult);
+                return object.Equals(leftResult, rightResult);
             }
 
             private bool EvalNotEqual(object leftResult, object rightResult)
@@ -1110,7 +1163,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
                 {
                     return (Convert.ToInt32(leftResult) != Convert.ToInt32(rightResult));
                 }
-                return (leftResult != rightResult);
+                return !object.Equals(leftResult, rightResult);
             }
 
             /// <summary>
