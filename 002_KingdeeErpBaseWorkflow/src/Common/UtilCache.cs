@@ -63,7 +63,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
 		/** Returns the Keys (iterator) for this cache */
 		public ICollection Keys
 		{
-			get { return _keyLRUList; }
+			get { return _maxSize > 0 ? (ICollection)_keyLRUList : _valueTable.Keys; }
 		}
 
 		/** Returns the Values (iterator) for this cache */
