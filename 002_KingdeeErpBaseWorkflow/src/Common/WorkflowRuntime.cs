@@ -28,8 +28,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
 			{
 				///暂时解决WEB中多线程公用IDbSetting的问题
 				HttpContext cx = HttpContext.Current;
-				// Outside a web request, the last stored setting is reused, which may be the one
-				// built by the most recent request.
+				// Outside a web request, the last stored setting is reused.
 				if (_dbSetting != null && cx == null)
 				{
 					return _dbSetting;
@@ -42,7 +41,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
 				{
 					//Session中包含对象的ConnectionInfo，用于获取CultureInfo
 					KDConnectionInfo ci = (KDConnectionInfo)HttpContext.Current.Session["ConnectionInfo"];
-					_dbSetting = new DefaultDbSetting(ci);
+					return new DefaultDbSetting(ci);
 				}
 				else 
 				{
