@@ -37,13 +37,14 @@ namespace Kingdee.Erp.Base.Workflow.Common{
 		public static XmlDocument Serialize(Hashtable hashtable){
 			XmlDocument xmlDoc = new XmlDocument();
 			XmlElement xmlElement;
-			// A document allows only one root element, so a table with two or more entries fails
-			// on the second AppendChild.
+			// A document allows only one root element, so entries are appended under a single root.
+			XmlElement root=xmlDoc.CreateElement("Hashtable");
+			xmlDoc.AppendChild(root);
 			foreach(DictionaryEntry dictionaryEntry in hashtable){
 				xmlElement=xmlDoc.CreateElement((string)dictionaryEntry.Key);
 				// A null value throws here; every value is stored as its ToString text.
 				xmlElement.InnerText=dictionaryEntry.Value.ToString();
-				xmlDoc.AppendChild(xmlElement);
+				root.AppendChild(xmlElement);
 			}
 			return xmlDoc;
 		}
