@@ -23,7 +23,7 @@ namespace Kingdee.Erp.Base.Workflow.Security.Permissions
 
         public override System.Security.IPermission Copy()
         {
-            return new WorkflowPermission(PermissionState.None);
+            return new WorkflowPermission(_unrestricted ? PermissionState.Unrestricted : PermissionState.None);
 
         }
         public override System.Security.IPermission Intersect(System.Security.IPermission target)
