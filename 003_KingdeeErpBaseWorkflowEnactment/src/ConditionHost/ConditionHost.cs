@@ -240,8 +240,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
             {
                 if (_vsaEngine.IsRunning)
                     _vsaEngine.Reset();
-                if (_vsaEngine.IsCompiled)
-                    Run();
+                Run();
             }
             catch (Exception e)
             {
@@ -322,10 +321,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
                 list.Add(de);
             }
 
-            functionTemplet += @"
+            functionTemplet += string.Format(@"
 							RunCondition.Result  = ({0})
-							";
-            functionTemplet = string.Format(functionTemplet, _expression);
+							", _expression);
 
             functionTemplet += @"
 							End Sub
