@@ -528,7 +528,8 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 
             int docHashCode = DbUtils.GetInt32Value(table.Rows[0]["FDocumentHashCode"]);
             ProcessCollection col = GetProcessDefListByDocHashCode(docHashCode);
-            Process procDef = col[docHashCode, procDefUniqueId];
+            string procDefId = DbUtils.GetStringValue(table.Rows[0]["FProcessId"]);
+            Process procDef = col[docHashCode, procDefId];
             return procDef;
         }
 
@@ -952,7 +953,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
             }
 		    string cmdText = @"
 				UPDATE T_WF_RunProcessDef 
-					SET FPublishStatus=?
+					SET FPubStatus=?
 						WHERE FProcessId=?
 				";
 		    DbUtils.RunCommand(cmdText,
