@@ -239,12 +239,15 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 							T_WF_RefBusinessObject B ON A.FProcessInstID = B.FProcInstId
 						WHERE (A.FProcessInstID = B.FProcInstId) AND (B.FBOId = ?)	
 								AND (A.FResourceId = ?) AND (A.FOperate = ?)
+								AND (A.FStatus = ? OR A.FStatus = ?)
 						";
 			DataTable dt;
-			// This query has no status filter; the first row the database returns is used.
+			// Only tasks in status 0 or 1 are taken; the first row the database returns is used.
 			DbUtils.RunSelectCommand(sqlStr,out dt,DbUtils.MakeNVarCharInParam("",businessObjId,36),
 													 DbUtils.MakeNVarCharInParam("",userId,50),
-													 DbUtils.MakeNVarCharInParam("",operation,50));
+													 DbUtils.MakeNVarCharInParam("",operation,50),
+													 DbUtils.MakeNVarCharInParam("FStatus",1.ToString(),50),
+													 DbUtils.MakeNVarCharInParam("FStatus",0.ToString(),50));
 
 			string assignId = null;
 			foreach(DataRow row in dt.Rows)//保证Assignment已Open，返回唯一的Assignment
