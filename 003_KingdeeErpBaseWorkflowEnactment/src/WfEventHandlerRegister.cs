@@ -122,9 +122,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 			// The location is read as "assembly,type", with the assembly first. This is the
 			// reverse of the "type, assembly" order that Type.GetType expects. For
 			// "Handlers.dll,My.Handler", assemblyName is "Handlers.dll" and typeFullName is
-			// "My.Handler". Without a comma the whole string is the type name and the assembly
-			// column stays null.
-			if (eventHandlerLocatoin.IndexOf(",") >= 0)
+			// "My.Handler". Without a comma, or when Type.GetType resolves the whole string, the
+			// whole string is the type name and the assembly column stays null.
+			if (eventHandlerLocatoin.IndexOf(",") >= 0 && Type.GetType(eventHandlerLocatoin) == null)
 			{
 			    string[] parts = eventHandlerLocatoin.Split(',');
 				assemblyName = parts[0];
