@@ -49,29 +49,20 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 			DbUtils.GetValue(data, "FInitiatorId", out _initiatorId);
 			DbUtils.GetValue(data, "FInitiatorName", out _initiatorName);
 			
-			// 用try来防止因为反序列化而导致的错误
+			// 反序列化失败时抛出InvalidDataException
 			try
 			{
 				byte[] bytes = DbUtils.GetBinaryValue(data["FContextData"]);
 				WfRelevantDataManager.DeserializedData(bytes, out _context);
 			}
-			catch
+			catch(Exception e)
 			{
-				// The fallback table is serialized and then read back through DeserializedData, so
-				// _context is set by the same path as a stored value.
-				Hashtable ht0 = new Hashtable();
-				ht0.Add("myKey", "myValue");
-				using(MemoryStream stream0 = new MemoryStream())
-				{
-                    BinaryFormatter formatter0 = new BinaryFormatter();
-					formatter0.Serialize(stream0, ht0);
-					byte[] bytes0 = stream0.ToArray();
-					stream0.Close();
-					WfRelevantDataManager.DeserializedData(bytes0, out _context);
-				}
+				// A context that cannot be read is reported to the caller, so the stored
+				// variables are never replaced by a substitute table.
+				throw new InvalidDataException(e.Message, e);
 			}
 
-			// FResultData uses the same fallback as the context.
+			// FResultData falls back to a placeholder table when it cannot be read.
 			try
 			{
 				byte[] bytes = DbUtils.GetBinaryValue(data["FResultData"]);
