@@ -1902,7 +1902,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
             DataTable dt;
             const string sqlText = @"
 					SELECT * FROM T_WF_RunObject 
-						WHERE FState LIKE 'open.running%'
+						WHERE FState LIKE 'open.running%' AND (FObjectType = N'WfActivity')
 
 					";
             DbUtils.RunSelectCommand(sqlText, out dt, DbUtils.MakeDateTimeInParam("", DateTime.Now));
@@ -1918,7 +1918,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
                     if (result)
                     {
                         String key = DbUtils.GetStringValue(dr["FKey"]);
-                        WfActivity act = (WfActivity)_activities[key];
+                        WfActivity act = GetWfActivity(key);
                         ht.Add(act);
                     }
                 }
@@ -2038,7 +2038,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
                         break;
                     case AutoCreateRuleType.Week:
                         result = (int)(DateTime.Now.DayOfWeek) == int.Parse(autoCreateDate)
-                                                && DateTime.Now.DayOfYear > lastCreationTime.DayOfYear;
+                                                && DateTime.Now.Date > lastCreationTime.Date;
                         break;
                     case AutoCreateRuleType.Year:
                         stime = autoCreateDate.Split('/');
