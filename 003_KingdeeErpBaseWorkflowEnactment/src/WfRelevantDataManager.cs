@@ -139,6 +139,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
             MemoryStream mem = new MemoryStream();
 
             formatter.Serialize(mem, data);
+            mem.Position = 0;
             dataStream = mem;
         }
 
