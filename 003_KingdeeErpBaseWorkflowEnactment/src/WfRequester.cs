@@ -69,7 +69,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
         {
             WfStateEventHandler stateChange = this.Events[EventStateChange] as WfStateEventHandler;
 
-            if (stateChange != null)
+            if (stateChange != null && evt is WfStateEventAudit)
             {
                 stateChange(this, new WfStateEventArgs((WfStateEventAudit)evt));
                 if (evt.ActivityKey == null)
@@ -79,7 +79,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
             {
                 WfDataEventHandler dataChange = this.Events[EventDataChange] as WfDataEventHandler;
 
-                if (dataChange != null)
+                if (dataChange != null && evt is WfDataEventAudit)
                 {
                     dataChange(this, new WfDataEventArgs((WfDataEventAudit)evt));
                     return;
@@ -88,7 +88,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
                 {
                     WfCreateProcessEventHandler processCreate = this.Events[EventProcessCreate] as WfCreateProcessEventHandler;
 
-                    if (processCreate != null)
+                    if (processCreate != null && evt is WfCreateProcessEventAudit)
                     {
                         processCreate(this, new WfCreateProcessEventArgs((WfCreateProcessEventAudit)evt));
                         return;
@@ -97,7 +97,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
                     {
                         WfAssignmentEventHandler resourceAssignment = this.Events[EventResourceAssignment] as WfAssignmentEventHandler;
 
-                        if (resourceAssignment != null)
+                        if (resourceAssignment != null && evt is WfAssignmentEventAudit)
                         {
                             resourceAssignment(this, new WfAssignmentEventArgs((WfAssignmentEventAudit)evt));
                             return;
