@@ -99,7 +99,8 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 					if (rrct == RelationRefercenceType.TheObject)
 					{
 						WfResourceCollection wrc = GetRelationTargetResourceList(refId,rt);
-						resources.AddRange(wrc);
+						if (wrc != null)
+							resources.AddRange(wrc);
 					}
 					else{
 						throw new Exception("Not supported.");
