@@ -116,7 +116,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				if(!vsaEngine.VsaEngine.Compile()) 
 					return false; 
 
-				bool useDebug = true;
+				bool useDebug = false;
 				if (useDebug)
 				{
 					vsaEngine.ShowIDE(true); 
@@ -154,6 +154,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 			}
 			catch(Exception)
 			{
+				return false;
 				
 			}
 
