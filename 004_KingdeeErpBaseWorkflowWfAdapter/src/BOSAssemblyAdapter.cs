@@ -333,8 +333,8 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
             }
             Type objectType = obj.GetType();
             
-            // MethodParams is read before the null check below, so a null array throws here.
-            for (int i = 0; i < ((object[])businessInfo.MethodParams).Length; i++)
+            // A null MethodParams skips this loop and is replaced with an empty array below.
+            for (int i = 0; businessInfo.MethodParams != null && i < ((object[])businessInfo.MethodParams).Length; i++)
             {
                 if (((object[])businessInfo.MethodParams)[i] != null)
                 {
@@ -690,23 +690,23 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
             if (propName.IndexOf(".") > 0)
             {
                 string[] levels = propName.Split('.');
-                for (int i = 0; i < levels.Length - 1; i ++)
+                for (int i = 0; i < levels.Length; i ++)
                 {
                     for (int j = 0; j < objProps.Length; j ++)
                     {
                         if (objProps[j].Name.ToLower() == levels[i].ToLower())
                         {
                             obj = objProps[j].GetValue(obj, null);
-                        }
                         
-                        if (obj == null)
-                        {
-                            return null;
-                        }
+                            if (obj == null)
+                            {
+                                return null;
+                            }
                         
-                        objType = obj.GetType();
-                        objProps = objType.GetProperties();
-                        break;
+                            objType = obj.GetType();
+                            objProps = objType.GetProperties();
+                            break;
+                        }
                     }
                 }
             }
@@ -862,7 +862,7 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
             Service service = ServiceFactory.Instance.GetServiceByProcessId(_processDefId, -1);
             ProcessInstance instance = ProcessInstanceFactory.Instance.GetProcessInstance(new Guid(bizObjId));
 
-            IBizInfoHandler bizInfoHandler = service.BizInfoHandler;
+            IBizInfoHandler bizInfoHandler = service == null ? null : service.BizInfoHandler;
             if (bizInfoHandler == null || instance == null)
             {
                 employeeUnitName = "";
