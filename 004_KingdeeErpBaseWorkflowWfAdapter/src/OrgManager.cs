@@ -88,15 +88,15 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                     if (strCode.Length > 4)
                         strOtherGrade = strCode.Substring(0, strCode.Length - 5);
                     // Colleagues are active employees in undeleted positions under the same parent
-                    // prefix at the same depth; the OR on the two ids only drops a row when both
-                    // the employee id and the user id equal the given id.
+                    // prefix at the same depth; a row is dropped when either the employee id or
+                    // the user id equals the given id.
                     strSQL = @"SELECT B.EM_ID,B.Name AS EmployeeName,B.Mobile,B.Email,C.ID AS PositionID 
 								FROM ORG_Position_Employee A 
 								INNER JOIN HM_Employees B ON A.EmID = B.EM_ID 
                                 INNER JOIN HRMS_Users U ON U.FEmpID = B.EM_ID 
 								INNER JOIN ORG_Position C ON A.PositionID = C.ID  
 									WHERE B.status=1  
-									AND (A.EmID <> '" + safeEmpId + @"' OR U.ID <> '" + safeEmpId + @"') 
+									AND (A.EmID <> '" + safeEmpId + @"' AND U.ID <> '" + safeEmpId + @"') 
 									AND C.IsDelete=0 
 									AND C.Code LIKE '" + strOtherGrade + @".%' 
 									AND Length(C.Code)=" + strCode.Length.ToString();
@@ -151,7 +151,7 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                                     INNER JOIN HRMS_Users U ON U.FEmpID = B.EM_ID
 								    INNER JOIN ORG_Position C ON A.PositionID = C.ID 
 								WHERE B.status=1 
-									AND (A.EmID <> '" + safeEmpId + @"' OR U.ID <> '" + safeEmpId + @"') 
+									AND (A.EmID <> '" + safeEmpId + @"' AND U.ID <> '" + safeEmpId + @"') 
 									AND C.IsDelete=0 
 									AND C.Code LIKE '" + strCode + @".%' 
 									AND Length(C.Code)=" + (strCode.Length + 5).ToString();
