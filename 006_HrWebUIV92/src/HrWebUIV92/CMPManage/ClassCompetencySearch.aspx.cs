@@ -188,7 +188,7 @@ namespace HrWebUIV92.CMPManage
 								Inner Join ORG_Position_Employee B ON A.EM_ID = B.EmID 
 								Inner Join ORG_Position C ON B.PositionID = C.ID And C.IsDelete = 0
 								Inner Join ORG_Unit D ON C.UnitID = D.ID And D.StatusID = 1
-								Left Join HR_CMP_EmployeeCompetency E ON A.EM_ID = E.EM_ID
+								Left Join HR_CMP_EmployeeCompetency E ON A.EM_ID = E.EM_ID And E.CompetencyID = ?
 								Left Join HR_CMP_Competency F ON E.CompetencyID = F.ID
 								Left Join HR_CMP_CompetencyLevel G ON E.LevelID = G.ID
 								Left Join HR_CMP_PositionCompetency H ON C.ID = H.PositionID And H.CompetencyID = ?
@@ -199,7 +199,6 @@ namespace HrWebUIV92.CMPManage
 								Left Join HR_CMP_Match M ON I.MatchID = M.ID
 								Left Join HR_CMP_CompetencyCategory N ON F.CategoryID = N.ID
 								Where A.Status = 1
-								And (E.CompetencyID = ? OR E.CompetencyID is null)
 								And C.ID IN 
 								(
 								Select distinct PositionID From HR_CMP_PositionCompetency Where CompetencyID = ?
