@@ -81,11 +81,11 @@ namespace HrWebUIV92.CMPManage
 			{
 				sb.Append("<row>");
 				sb.Append("<col name='CompetencyStandardID'>" + dt.Rows[i]["CompetencyStandardID"].ToString() + "</col>");
-				sb.Append("<col name='FullName'>" + dt.Rows[i]["FullName"].ToString() + "</col>");
-				sb.Append("<col name='Content'>" + dt.Rows[i]["Content"].ToString() + "</col>");
-				sb.Append("<col name='LevelName'>" + dt.Rows[i]["LevelName"].ToString() + "</col>");
-				sb.Append("<col name='LevelDescription'>" + dt.Rows[i]["LevelDescription"].ToString() + "</col>");
-				sb.Append("<col name='LevelComment'>" + dt.Rows[i]["LevelComment"].ToString() + "</col>");
+				sb.Append("<col name='FullName'>" + System.Security.SecurityElement.Escape(dt.Rows[i]["FullName"].ToString()) + "</col>");
+				sb.Append("<col name='Content'>" + System.Security.SecurityElement.Escape(dt.Rows[i]["Content"].ToString()) + "</col>");
+				sb.Append("<col name='LevelName'>" + System.Security.SecurityElement.Escape(dt.Rows[i]["LevelName"].ToString()) + "</col>");
+				sb.Append("<col name='LevelDescription'>" + System.Security.SecurityElement.Escape(dt.Rows[i]["LevelDescription"].ToString()) + "</col>");
+				sb.Append("<col name='LevelComment'>" + System.Security.SecurityElement.Escape(dt.Rows[i]["LevelComment"].ToString()) + "</col>");
 				sb.Append("<col name='CompetencyID'>" + dt.Rows[i]["CompetencyID"].ToString() + "</col>");
 				sb.Append("</row>");
 			}
