@@ -57,18 +57,18 @@ namespace HrWebUIV92.CMPManage
 				CompetencyCategory categoryM = new CompetencyCategory(new Guid(Request["id"]));
 				if(categoryM.IsLeaf == true)
 				{
-                    ltMsgInfo.Text = HRResource.GetResource("指标类型“", "009039048016") + categoryM.Name + HRResource.GetResource("”下已经建立了素质指标，请先删除素质指标，然后再删除此指标类型！", "009039048017");
+                    ltMsgInfo.Text = HRResource.GetResource("指标类型“", "009039048016") + HttpUtility.HtmlEncode(categoryM.Name) + HRResource.GetResource("”下已经建立了素质指标，请先删除素质指标，然后再删除此指标类型！", "009039048017");
                     Status = "false";
 					return;
 				}
 				if(categoryM.IsExistSubCategory() == true)
 				{
-                    ltMsgInfo.Text = HRResource.GetResource("指标类型“", "009039048016") + categoryM.Name + HRResource.GetResource("”下已经建立了子类型，请先删除子类型，或者移走子类型，然后再删除此指标类型！", "009039048018");
+                    ltMsgInfo.Text = HRResource.GetResource("指标类型“", "009039048016") + HttpUtility.HtmlEncode(categoryM.Name) + HRResource.GetResource("”下已经建立了子类型，请先删除子类型，或者移走子类型，然后再删除此指标类型！", "009039048018");
 					Status = "false";
 					return;
 				}
                 ltMsgInfo.Text = HRResource.GetResource("您真的要删除指标类型吗?", "009039049031");
-                ltDeleteItemInfo.Text = HRResource.GetResource("您选择了删除以下指标类型", "009039048014") + "<br>" + categoryM.Name;
+                ltDeleteItemInfo.Text = HRResource.GetResource("您选择了删除以下指标类型", "009039048014") + "<br>" + HttpUtility.HtmlEncode(categoryM.Name);
 				Status = "true";
 			}
 		}
