@@ -301,9 +301,10 @@ namespace HrWebUIV92.CMPManage
                     if (dotIndex != -1)
                     {
                         string parCode = code.Substring(0, dotIndex);
-                        // A new parent code equal to the category's own current code would make
-                        // the category its own parent, so it is refused.
-                        if (parCode != oCompetencyCategory.Code)
+                        // A new parent code equal to the category's own current code, or to the
+                        // code of one of its descendants, would make the category its own parent
+                        // or ancestor, so it is refused.
+                        if (parCode != oCompetencyCategory.Code && !parCode.StartsWith(oCompetencyCategory.Code + ".", StringComparison.Ordinal))
                         {
                             if (!CompetencyCategory.IsExistCompetencyCategory(parCode))
                             {
