@@ -55,7 +55,7 @@ namespace HrWebUIV92.CMPManage
 		private void Init_TreeView(DataTable dt)
 		{    
             
-            string flag = (Request["flag"] == null) ? "" : Request["flag"];
+            string flag = (Request["flag"] == null) ? "" : HttpUtility.UrlEncode(Request["flag"]);
             // Level为0的表示TreeView的头一级菜单，会有checkBox.
             DataRow[] drs = dt.Select(" flevel = 1 ");
 
@@ -85,7 +85,7 @@ namespace HrWebUIV92.CMPManage
         private void AddSubNode(DataTable dt,KDTreeNode parentNode, string parentId)
 		{
 			DataRow[] drs = dt.Select(" parentId = '"+parentId+"'");
-            string flag = (Request["flag"] == null) ? "" : Request["flag"];
+            string flag = (Request["flag"] == null) ? "" : HttpUtility.UrlEncode(Request["flag"]);
             for (int i = 0; i < drs.Length; i++)
 			{
                 KDTreeNode tn = new KDTreeNode();
