@@ -96,8 +96,8 @@ namespace HrWebUIV92.CMPManage
                             string[] strContent = strconditions[2].Split(';');
                             this.txtCompetencyName.Text = strContent[0];
                             hdCompetencyId.Value = strContent[1];
-                            // The match list is filled only in this branch or when there is no
-                            // schema; other schema paths leave ddlMatch empty.
+                            // The match list is filled here with the saved match; the other
+                            // paths fill it with nothing selected.
                             Init_DDLMatch(strContent[2]);
 
                             return;
@@ -111,6 +111,7 @@ namespace HrWebUIV92.CMPManage
                             string[] strContent = strconditions[3].Split(';');
                             this.txtPositionName.Text = strContent[0];
                             hdPositionIds.Value = strContent[1];
+                            Init_DDLMatch("");
                             return;
                         }
                     }
@@ -119,8 +120,10 @@ namespace HrWebUIV92.CMPManage
                         string[] strContent = strconditions[4].Split(';');
                         this.txtEmployeeName.Text = strContent[0];
                         hdEmployeeIds.Value = strContent[1];
+                        Init_DDLMatch("");
                         return;
                     }
+                    Init_DDLMatch("");
                 }
                 else
                 {
