@@ -68,7 +68,7 @@ namespace HrWebUIV92.CMPManage
             string temp = "";
             DataTable tb = GetDataSource(out columnsText,out columnsName);
             hrPrint.DataSource = tb;
-            for ( int i = 0; i < tb.Columns.Count; i++ )
+            for ( int i = 0; tb != null && i < tb.Columns.Count; i++ )
             {
                 // The unit name column is 200 wide and every other column is 100. The trailing '|'
                 // is cut off below.
@@ -81,10 +81,10 @@ namespace HrWebUIV92.CMPManage
             hrPrint.Tag = HRResource.GetResource("素质指标统计报表", "009039048198");
 
             // columnsText is empty when no competency is chosen, and tb is then null, so
-            // tb.Columns throws first.
+            // no column widths are added.
             hrPrint.HeaderText = columnsText+ "|";
             hrPrint.FieldText = columnsName;
-            hrPrint.ItemWidthText = temp.Substring(0, temp.Length - 1);
+            hrPrint.ItemWidthText = temp.TrimEnd('|');
         }
 
         private DataTable GetDataSource(out string columnsText,out string columnsName)
