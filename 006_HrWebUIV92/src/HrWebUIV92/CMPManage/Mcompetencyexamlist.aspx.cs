@@ -172,9 +172,9 @@ namespace HrWebUIV92.CMPManage
                     this.dgItemList.DataBind();
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    RedirectErrorPage(this, ex);
                 }
             }
         }
