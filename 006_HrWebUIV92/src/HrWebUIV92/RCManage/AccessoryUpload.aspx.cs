@@ -137,7 +137,7 @@ namespace HrWebUIV92.RCManage
         {
             // With no posted file, only the name and category change, and the stored content is
             // kept.
-            if (uploadFile.PostedFile == null)
+            if (uploadFile.PostedFile == null || uploadFile.PostedFile.FileName.Trim() == string.Empty)
             {
                 Accessory.Update(new Guid(hdAccessoryID.Value), accessoryName.Text, new Guid(category.SelectedItem.Value));
 
