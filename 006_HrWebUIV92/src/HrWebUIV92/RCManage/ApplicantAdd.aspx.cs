@@ -266,7 +266,7 @@ namespace HrWebUIV92.RCManage
                 OrganizationalUnit unit = OrganizationalUnit.GetOrganizationalUnit(BaseFramework.ID, range);
                 if (unit.Category != (OrganizationalUnitCategory)4) //如果不是HR部门则，用于判断的序列设置为“无”
                 {
-                    Code = range + ",";
+                    Code += range + ",";
                 }
             }
             this.rangeCodes = Code;
@@ -371,8 +371,12 @@ namespace HrWebUIV92.RCManage
 
 
                 // creatapp shows its own failure message and returns Guid.Empty instead of
-                // throwing, so the navigation scripts below still run after a failed save.
+                // throwing, so an empty id stops the navigation scripts below.
                 Guid newID = creatapp();
+                if (newID == Guid.Empty)
+                {
+                    return;
+                }
                 if (addother.Checked == true)
                 {
                     ltscript.Text = "parent.parent.navigate('Applicant_Default.aspx?ApplicantID=" + newID.ToString() + "&PositionIDs=" + EncodeQueryValue(selectedposids.Value) + "&pageflag=" + EncodeQueryValue(pageflag.Value) + "');";
