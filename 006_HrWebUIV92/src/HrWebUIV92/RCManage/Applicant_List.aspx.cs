@@ -122,7 +122,14 @@ namespace HrWebUIV92.RCManage
                     strCondition += " or V_RECReport_Type0.UnitCode like '" + SqlText(perRanges[i]) + "%'  ";
                 }
             }
-            strCondition += ") ";
+            if (perRanges.Length > 0)
+            {
+                strCondition += ") ";
+            }
+            else
+            {
+                strCondition += " and 1<>1 ";
+            }
             //自定义筛选条件
 
             if (iAdv != "")
