@@ -88,10 +88,10 @@ namespace HrWebUIV92.RCManage
                 foreach (DataRow row in dt.Rows)
                 {
                     sb.Append("<ROW><CELL text='' value='0' tag=''></CELL>");
-                    sb.Append("<CELL text='" + row["Name"].ToString() + "' value='" + row["ID"].ToString() + "' tag=''></CELL>");
+                    sb.Append("<CELL text='" + System.Security.SecurityElement.Escape(row["Name"].ToString()) + "' value='" + System.Security.SecurityElement.Escape(row["ID"].ToString()) + "' tag=''></CELL>");
                     if (type == 1)
                     {
-                        sb.Append("<CELL text='" + row["ActivityName"].ToString() + "' value='' tag=''></CELL>");
+                        sb.Append("<CELL text='" + System.Security.SecurityElement.Escape(row["ActivityName"].ToString()) + "' value='' tag=''></CELL>");
                     }
                     sb.Append("</ROW>");
                 }
