@@ -373,7 +373,7 @@ namespace HrWebUIV92.RCManage
 
                                 for (int k = 0; k < vPid.Length; k++)
                                 {
-                                    string sAid = vAid[k];
+                                    string sAid = k < vAid.Length ? vAid[k] : "";
                                     string sDate = vDate[k];
                                     string sDealflag = vDealflag[k];
 
@@ -473,7 +473,7 @@ namespace HrWebUIV92.RCManage
                                             if (sDealflag == "1")
                                             {
                                                 //已确认的则更新应聘通知时间
-                                                InterView.InterviewUpdate(new Guid(vApids[m]), new Guid(vPid[k]), vAid[k], DateTime.Parse(vDate[k]));
+                                                InterView.InterviewUpdate(new Guid(vApids[m]), new Guid(vPid[k]), sAid, DateTime.Parse(vDate[k]));
                                             }
                                             else
                                             {
@@ -532,6 +532,7 @@ namespace HrWebUIV92.RCManage
                                         }
                                         catch (Exception)
                                         {
+                                            throw;
                                         }
                                     }
                                 }
