@@ -51,9 +51,25 @@ namespace HrWebUIV92.RCManage
         }
         protected void btnOK_Click(object sender, EventArgs e)
         {
+            if (ddlcontractname.SelectedItem == null)
+            {
+                return;
+            }
             string id = ddlcontractname.SelectedItem.Value;
             string name = ddlcontractname.SelectedItem.Text;
-            ltscript.Text = "m_dictReturn ='" + id + "|" + name + "';window.close();";
+            ltscript.Text = "m_dictReturn ='" + JsEscape(id) + "|" + JsEscape(name) + "';window.close();";
+        }
+        private static string JsEscape(string s)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in s)
+            {
+                if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < 0x20 || c == '\u2028' || c == '\u2029')
+                    sb.Append("\\u").Append(((int)c).ToString("x4"));
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
         }
         #region Web 窗体设计器生成的代码
         override protected void OnInit(EventArgs e)
