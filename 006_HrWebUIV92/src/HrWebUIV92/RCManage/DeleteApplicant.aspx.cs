@@ -35,7 +35,7 @@ namespace HrWebUIV92.RCManage
                     if (Applicant.IsHasOperation(itemId) == false)
                     {
                         Applicant SalaryObj = new Applicant(new Guid(itemId));
-                        strItemInfo += SalaryObj.AppName + ",";
+                        strItemInfo += HttpUtility.HtmlEncode(SalaryObj.AppName) + ",";
                         num++;
                     }
 				}
