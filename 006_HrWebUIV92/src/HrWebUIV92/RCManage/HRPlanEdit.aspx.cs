@@ -97,12 +97,14 @@ namespace HrWebUIV92.RCManage {
             string planid = Request["logid"];
             if (planid != null && planid != "") {
                 Kingdee.ERP.HRMS.BusinessFacade.RCSystem.HRPlan planedit = new Kingdee.ERP.HRMS.BusinessFacade.RCSystem.HRPlan(new Guid(planid));
+                if (planedit.ApproveStatus == 1 || planedit.ApproveStatus == 2) {
+                    return;
+                }
 
                 planedit.Name = AppName.Text;
                 planedit.UnitID = unitid;
                 planedit.ExecutionDate = DateTime.Parse(h_reminddate.Value);
                 planedit.Remark = Remark.Text;
-                planedit.CreateDate = DateTime.Now;
                 planedit.ApproveStatus = 0;
                 planedit.Save();
             } else {
