@@ -201,6 +201,8 @@ namespace HrWebUIV92.RCManage
             {
                 foreach (string id in ids)
                 {
+                    if (id == "")
+                        continue;
                     hrplan = new HRPlan(new Guid(id));
                     col = new HRPlanPositionCollection(new Guid(id));
                     if (col.Count == 0)
