@@ -245,6 +245,10 @@ namespace HrWebUIV92.RCManage
 						bUpdate=true;
 					}
 				}
+				if(!bUpdate)
+				{
+					throw new InvalidOperationException("职位空余编制数不足，无法缩减编制。");
+				}
 			}
 			if(bUpdate)
 			{
