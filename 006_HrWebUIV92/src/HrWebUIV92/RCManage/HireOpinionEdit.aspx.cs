@@ -1144,7 +1144,7 @@ namespace HrWebUIV92.RCManage
             CEOObj.FAppraiseUnitName = txtceodept.Text;
             if (hdceoappraisedate.Value != null && hdceoappraisedate.Value != "")
             {
-                CEOObj.FAppraiseDate = DateTime.Parse(hdceoappraisedate.Value
+                CEOObj.FAppraiseDate = DateTime.Parse(DateTime.Parse(hdceoappraisedate.Value).ToString("yyyy-MM-dd")
                     + " "+ddlceofen.SelectedValue
                     + ":"+ddlceomiao.SelectedValue+":00");
             }
@@ -1176,7 +1176,7 @@ namespace HrWebUIV92.RCManage
             
             if (hdhrinitappraisedate.Value != null && hdhrinitappraisedate.Value != "")
             {
-                HRObj.FAppraiseDate = DateTime.Parse(hdhrinitappraisedate.Value
+                HRObj.FAppraiseDate = DateTime.Parse(DateTime.Parse(hdhrinitappraisedate.Value).ToString("yyyy-MM-dd")
                     + " " + dllhrinitfen.SelectedValue
                     + ":" + dllhrinitmiao.SelectedValue + ":00");
             }
@@ -1223,7 +1223,7 @@ namespace HrWebUIV92.RCManage
             HRObj.FAppraiseUnitName = txthrdept.Text;
             if (hdhrappraisedate.Value != null && hdhrappraisedate.Value != "")
             {
-                HRObj.FAppraiseDate = DateTime.Parse(hdhrappraisedate.Value
+                HRObj.FAppraiseDate = DateTime.Parse(DateTime.Parse(hdhrappraisedate.Value).ToString("yyyy-MM-dd")
                         + " " + ddlhrfen.SelectedValue
                         + ":" + ddlhrmiao.SelectedValue + ":00");
             }
@@ -1308,7 +1308,7 @@ namespace HrWebUIV92.RCManage
 
             if (hduserdeptappraisedate.Value != null && hduserdeptappraisedate.Value != "")
             {
-                UserObj.FAppraiseDate = DateTime.Parse(hduserdeptappraisedate.Value
+                UserObj.FAppraiseDate = DateTime.Parse(DateTime.Parse(hduserdeptappraisedate.Value).ToString("yyyy-MM-dd")
                     + " " + ddluserdeptfen.SelectedValue
                     + ":" + ddluserdeptmiao.SelectedValue + ":00");
             }
@@ -1352,7 +1352,7 @@ namespace HrWebUIV92.RCManage
 
             if (hdrelateappraisedate.Value != null && hdrelateappraisedate.Value != "")
             {
-                RelateObj.FAppraiseDate = DateTime.Parse(hdrelateappraisedate.Value
+                RelateObj.FAppraiseDate = DateTime.Parse(DateTime.Parse(hdrelateappraisedate.Value).ToString("yyyy-MM-dd")
                     + " " + ddlrelatedeptfen.SelectedValue
                     + ":" + ddlrelatedeptmiao.SelectedValue + ":00");
             }
@@ -1387,7 +1387,7 @@ namespace HrWebUIV92.RCManage
             OfficeObj.FAppraiseUnitName = txtofficedept.Text;
             if (hdofficeappraisedate.Value != null && hdofficeappraisedate.Value != "")
             {
-                OfficeObj.FAppraiseDate = DateTime.Parse(hdofficeappraisedate.Value
+                OfficeObj.FAppraiseDate = DateTime.Parse(DateTime.Parse(hdofficeappraisedate.Value).ToString("yyyy-MM-dd")
                     + " " + ddlofficefen.SelectedValue
                     + ":" + ddlofficemiao.SelectedValue + ":00");
             }
@@ -1414,7 +1414,7 @@ namespace HrWebUIV92.RCManage
             RegObj.FAppraiseUnitName = txtregisterappraiserdept.Text;
             if (hdregappraisedate.Value != null && hdregappraisedate.Value != "")
             {
-                RegObj.FAppraiseDate = DateTime.Parse(hdregappraisedate.Value
+                RegObj.FAppraiseDate = DateTime.Parse(DateTime.Parse(hdregappraisedate.Value).ToString("yyyy-MM-dd")
                     + " " + ddlregfen.SelectedValue
                     + ":" + ddlregmiao.SelectedValue + ":00");
             }
