@@ -107,6 +107,7 @@ namespace HrWebUIV92.RCManage
                             li_interview.StartDate = DateTime.Parse(hdInterviewStartDate.Value);
                             li_interview.CloseDate = DateTime.Parse(hdinterviewCloseDate.Value);
                             li_interview.Save();
+                            errorMsg += SendRelations(li_interview);
                         }
                     }
                 }
