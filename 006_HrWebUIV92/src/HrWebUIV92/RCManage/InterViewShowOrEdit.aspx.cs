@@ -32,6 +32,7 @@ namespace HrWebUIV92.RCManage
 
         protected string View;
         protected string SourceType;
+        private bool tranFailed;
 
         private string ViewID
         {
@@ -77,6 +78,7 @@ namespace HrWebUIV92.RCManage
         {
             RunInTransactionDelegate funtion = new RunInTransactionDelegate(doDelete);
             this.doTran(funtion);
+            if (tranFailed) return;
             kdGrid.DataBind();
             this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("notice", "", HRResource.GetResource("删除成功!", "009039047043"), ""));
         }
@@ -84,6 +86,7 @@ namespace HrWebUIV92.RCManage
         {
             RunInTransactionDelegate funtion = new RunInTransactionDelegate(doArrangmentSave);
             this.doTran(funtion);
+            if (tranFailed) return;
             this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("notice", "", HRResource.GetResource("面试安排成功!", "009039047044"), ""));
             closeWindow();
         }
@@ -168,6 +171,7 @@ namespace HrWebUIV92.RCManage
             catch (Exception exc)
             {
                 this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", "", exc.Message, ""));
+                tranFailed = true;
                 return;
             }
             finally
