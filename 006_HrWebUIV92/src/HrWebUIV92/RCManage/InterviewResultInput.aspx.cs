@@ -30,6 +30,7 @@ namespace HrWebUIV92.RCManage
         protected System.Web.UI.WebControls.LinkButton lbsave;
         protected System.Web.UI.HtmlControls.HtmlInputHidden hinterviewid;
         protected DataTable dt;
+        private bool saveOk = false;
         protected System.Web.UI.WebControls.LinkButton lbnCanBeHire;
         protected System.Web.UI.WebControls.LinkButton lbnNotHire;
         protected System.Web.UI.WebControls.Literal ltscript;
@@ -58,11 +59,12 @@ namespace HrWebUIV92.RCManage
                 txtpenscore.Text = m.PenScore.ToString();
                 txtinterviewscore.Text = m.InterviewScore.ToString();
                 txtsynappraise.Text = m.Comment;
+                drpinterviewappraise.SelectedIndex = 0;
                 for (int i = 0; i < drpinterviewappraise.Items.Count; i++)
                 {
-                    drpinterviewappraise.SelectedIndex = i;
                     if (drpinterviewappraise.Items[i].Value.ToString() == m.AppraiseID.ToString())
                     {
+                        drpinterviewappraise.SelectedIndex = i;
                         break;
                     }
                 }
@@ -139,7 +141,8 @@ namespace HrWebUIV92.RCManage
         private void lbsave_Click(object sender, System.EventArgs e)
         {
             save();
-            closewindow();
+            if (saveOk)
+                closewindow();
         }
 
         private void save()
@@ -174,6 +177,7 @@ namespace HrWebUIV92.RCManage
                 itm.Comment = comment;
                 itm.AppraiseID = appraiseid;
                 itm.Save();
+                saveOk = true;
             }
             catch (Exception ex)
             {
@@ -184,6 +188,8 @@ namespace HrWebUIV92.RCManage
         private void dohandle(int result)
         {
             this.save();
+            if (!saveOk)
+                return;
             try
             {
                 if (result == 0)
@@ -204,13 +210,15 @@ namespace HrWebUIV92.RCManage
         private void lbnCanBeHire_Click(object sender, System.EventArgs e)
         {
             dohandle(1);
-            closewindow();
+            if (saveOk)
+                closewindow();
         }
 
         private void lbnNotHire_Click(object sender, System.EventArgs e)
         {
             dohandle(0);
-            closewindow();
+            if (saveOk)
+                closewindow();
         }
 
         private void closewindow()
