@@ -114,7 +114,7 @@ namespace HrWebUIV92.RCManage
                 ranges = WebUtils.GetPermissionCode(menuGUID);
             }
             string rangeString = string.Empty;
-            foreach (string range in ranges)
+            foreach (string range in ranges ?? new string[0])
             {
                 if (rangeString != string.Empty)
                 {
@@ -197,14 +197,14 @@ namespace HrWebUIV92.RCManage
                                     // 先查找到对应的招聘活动信息
                                     activity = new Kingdee.ERP.HRMS.BusinessFacade.RCSystem.RecruitActivity(new Guid(pos.Rows[i]["activityid"].ToString()));
                                     recordid = activity.ID.ToString();
-                                    activityname = activity.Name;
+                                    activityname = System.Security.SecurityElement.Escape(activity.Name);
                                     activity.RecruitPlanID.ToString();
                                     date = Convert.ToDateTime(activity.StartDate.ToString()).ToShortDateString().ToString() + " ~ " + Convert.ToDateTime(activity.EndDate.ToString()).ToShortDateString().ToString();
                                     orgID = pos.Rows[i]["positionid"].ToString();
                                     //根据职位Id查找 职位信息
                                     position = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Position(new Guid(pos.Rows[i]["positionid"].ToString()));
-                                    positionname = position.Name;
-                                    orgfullname = position.OrganizationalUnit.Name;
+                                    positionname = System.Security.SecurityElement.Escape(position.Name);
+                                    orgfullname = System.Security.SecurityElement.Escape(position.OrganizationalUnit.Name);
                                     activityid = position.OrganizationalUnit.ID.ToString();
                                     rs = position.RepNumber.ToString();
 
@@ -220,8 +220,8 @@ namespace HrWebUIV92.RCManage
                                 {
                                     orgID = pos.Rows[i]["positionid"].ToString();
                                     position = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Position(new Guid(pos.Rows[i]["positionid"].ToString()));
-                                    positionname = position.Name;
-                                    orgfullname = position.OrganizationalUnit.Name;
+                                    positionname = System.Security.SecurityElement.Escape(position.Name);
+                                    orgfullname = System.Security.SecurityElement.Escape(position.OrganizationalUnit.Name);
                                     activityid = position.OrganizationalUnit.ID.ToString();
                                     date = Convert.ToDateTime(pos.Rows[i]["ApplicantDate"].ToString()).ToShortDateString();
                                     rs = "";
