@@ -305,10 +305,10 @@ namespace HrWebUIV92.RCManage
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             for (int i = 0; i < id.Length; i++)
             {
-                sb.Append("<ROW><CELL text='" + (i + 1).ToString() + "' value='" + id[i] + "' tag=''></CELL>");
-                sb.Append("<CELL text='" + name[i] + "' value='' tag=''></CELL>");
-                sb.Append("<CELL text='" + position[i] + "' value='' tag=''></CELL>");
-                sb.Append("<CELL text='" + score[i] + "' value='' tag=''></CELL>");
+                sb.Append("<ROW><CELL text='" + (i + 1).ToString() + "' value='" + System.Security.SecurityElement.Escape(id[i]) + "' tag=''></CELL>");
+                sb.Append("<CELL text='" + System.Security.SecurityElement.Escape(name[i]) + "' value='' tag=''></CELL>");
+                sb.Append("<CELL text='" + System.Security.SecurityElement.Escape(position[i]) + "' value='' tag=''></CELL>");
+                sb.Append("<CELL text='" + System.Security.SecurityElement.Escape(score[i]) + "' value='' tag=''></CELL>");
                 sb.Append("</ROW>");
             }
             DataXml = DataXml.Replace("@@rows", sb.ToString());
