@@ -255,7 +255,10 @@ namespace HrWebUIV92.RCManage
                 entity.Budget = decimal.Parse(this.txtBudget.Text);
                 entity.CoverArea = this.txtCoverArea.Text;
                 entity.Remark = this.txtRemark.Text;
-                entity.CreateDate = DateTime.Now;
+                if (Request.QueryString["PlanID"] == null || Request.QueryString["PlanID"].ToString() == string.Empty)
+                {
+                    entity.CreateDate = DateTime.Now;
+                }
 
                 entity.Save();
 
