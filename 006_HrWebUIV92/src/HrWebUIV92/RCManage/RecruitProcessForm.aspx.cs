@@ -236,6 +236,7 @@ namespace HrWebUIV92.RCManage
                 if (Type == null)
                 {
                     ltscript.Text = "<script language=javascript>alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("找不到相应的面试流程记录，请与系统管理员联系！", "009039047408") + "');window.close();</script>";
+                    return;
                 }
                 else
                 {
@@ -260,6 +261,7 @@ namespace HrWebUIV92.RCManage
                     newIVP.Sequence = 1;
                     newIVP.InterviewDate = System.DateTime.Parse(this.hdInterviewDate.Value);
                     newIVP.Save();
+                    ivp = newIVP;
                 }
             }
             //不需要消息来处理，同时发送所有面试者面试通知
@@ -336,6 +338,8 @@ namespace HrWebUIV92.RCManage
             if (ivp != null)
             {
                 ivp.Remark = txtComment.Text;
+                if (rbnValue.SelectedItem != null)
+                    ivp.GradeID = new System.Guid(rbnValue.SelectedItem.Value);
                 for (int i = 0; i < rbnValue.Items.Count; i++)
                 {
                     rbnValue.SelectedIndex = i;
