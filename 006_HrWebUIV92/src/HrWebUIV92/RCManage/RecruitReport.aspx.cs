@@ -125,7 +125,7 @@ namespace HrWebUIV92.RCManage
                     whereStrContent.Append(" V_RECReport_Type.ApplyDate>='" + whe[1] + "' and V_RECReport_Type.ApplyDate<'" + whe[2] + "' and ");
                     break;
                 case "1":
-                    whereStrContent.Append(" V_RECReport_Type.InPositionDate>='" + whe[1] + "' and V_RECReport_Type.InPositionDate<='" + whe[2] + "' and ");
+                    whereStrContent.Append(" V_RECReport_Type.InPositionDate>='" + whe[1] + "' and V_RECReport_Type.InPositionDate<'" + whe[2] + "' and ");
                     break;
                 default:
                     whereStrContent.Append(GetPosRequireCondition(whe[1],whe[2]));
@@ -434,16 +434,16 @@ namespace HrWebUIV92.RCManage
             
             //已通过审核招聘需求申请
             string sql = @"select a.PositionID,b.Approvedate from rec_reqposition a inner join rec_reqapplication b on a.reqappid=b.id
-							where b.status=1 and b.Approvedate >='"+ dt1 +"' and b.Approvedate <='"+ dt2 +"'";
+							where b.status=1 and b.Approvedate >='"+ dt1 +"' and b.Approvedate <'"+ dt2 +"'";
             HandlePosRequireDate(sql,ref ht);
             //已通过审核人力资源计划
             sql = @"select a.PositionID,b.Approvedate from REC_HRPlanPosition a inner join REC_HRPlan b on a.HRPlanID=b.id
-					where b.ApproveStatus=2 and b.Approvedate >='"+ dt1 +"' and b.Approvedate <='"+ dt2 +"'";
+					where b.ApproveStatus=2 and b.Approvedate >='"+ dt1 +"' and b.Approvedate <'"+ dt2 +"'";
             HandlePosRequireDate(sql,ref ht);
             //已通过审核招聘活动
             sql = @"select a.PositionID,c.Approvedate from REC_RecruitPosition a inner join REC_RecruitActivity b on a.ActivityID=b.ID
 						inner join REC_RecruitPlan c on b.RecruitPlanID=c.id
-						where c.ApproveStatus=2 and c.Approvedate >='"+ dt1 +"' and c.Approvedate <='"+ dt2 +"'";
+						where c.ApproveStatus=2 and c.Approvedate >='"+ dt1 +"' and c.Approvedate <'"+ dt2 +"'";
             HandlePosRequireDate(sql,ref ht);
 
             if (ht.Count == 0)
