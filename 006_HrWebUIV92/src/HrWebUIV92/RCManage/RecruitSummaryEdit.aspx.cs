@@ -153,7 +153,7 @@ namespace HrWebUIV92.RCManage
             XmlNodeList childNodes = document.SelectSingleNode("DATA/ROWGROUP").ChildNodes;
             decimal num = 0M;
             decimal d = new decimal(0);
-            float num3 = 0f;
+            decimal num3 = 0M;
             foreach (XmlNode node2 in childNodes)
             {
                 d = new decimal(0);
@@ -162,7 +162,7 @@ namespace HrWebUIV92.RCManage
                 string str2 = list2[2].Attributes["text"].Value;
                 if (str2.Trim() != "")
                 {
-                    num3 += float.Parse(str2);
+                    num3 += decimal.Parse(str2);
                     d = decimal.Parse(str2);
                 }
                 RecruitActivity activity = new RecruitActivity(new Guid(uidA)) {
@@ -213,18 +213,18 @@ namespace HrWebUIV92.RCManage
             DataTable itemList = RecruitActivity.GetItemList(new Guid(this.planid.ToString()));
             string str = "<DATA>\r\n\t\t\t\t<ROWGROUP>\r\n\t\t\t\t\t@@rows\r\n   \t\t\t\t</ROWGROUP>\r\n\t\t\t\t<FUNCGROUP>\t\t\r\n\t\t\t\t</FUNCGROUP>\r\n\t\t\t</DATA>\r\n\t\t\t";
             StringBuilder builder = new StringBuilder();
-            float num = 0f;
+            decimal num = 0M;
             for (int i = 0; i < itemList.Rows.Count; i++)
             {
                 string str3 = itemList.Rows[i]["ID"].ToString();
                 string str4 = SecurityElement.Escape(itemList.Rows[i]["Name"].ToString());
                 if (itemList.Rows[i]["realcost"] is DBNull)
                 {
-                    num = 0f;
+                    num = 0M;
                 }
                 else
                 {
-                    num = float.Parse(itemList.Rows[i]["realcost"].ToString());
+                    num = decimal.Parse(itemList.Rows[i]["realcost"].ToString());
                 }
                 builder.Append("<ROW><CELL text='" + (i + 1) + "' value='" + i + "' tag='" + str3 + "'></CELL>");
                 builder.Append("<CELL text='" + str4 + "' value='' tag=''></CELL>");
