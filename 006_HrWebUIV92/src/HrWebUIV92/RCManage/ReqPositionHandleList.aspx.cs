@@ -414,10 +414,12 @@ namespace HrWebUIV92.RCManage
         private void LbSubmit_Click(object sender, System.EventArgs e)
         {
             string[] selectIds = hdSelectIds.Value.Split(',');
-            if (hdUseWorkFlow.Value == "0")//不使用工作流
+            Kingdee.ERP.HRMS.Human.Service workflowService = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("2260C7D0-9A6B-4905-A277-31DCAC29E4E1"));
+            if (workflowService.IsUseWorkflow != 1 && workflowService.IsUseWorkflow != 2)//不使用工作流
             {
                 foreach (string temp in selectIds)
                 {
+                    if (temp == "") continue;
                     Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition req = new Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqPosition(new Guid(temp));
                     req.ApproveStatus = 2;
                     req.Save();
