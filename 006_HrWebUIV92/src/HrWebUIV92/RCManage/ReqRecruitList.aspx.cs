@@ -135,12 +135,13 @@ namespace HrWebUIV92.RCManage
             {
                 string sids = this.Request.Params["selectedids"];
                 string[] ids = sids.Split(',');
+                ICollection permitted = ReqRecruit.GetQueryList(WebUtils.GetUserPermissionRanges(new Guid("73a6f418-1121-4756-a04f-fbae8d854c4a")), "", "");
                 foreach (string id in ids)
                 {
                     delete = new ReqRecruit(new Guid(id));
                     if (delete != null)
                     {
-                        if (delete.SendStatus == 0)
+                        if (delete.SendStatus == 0 && ContainsRecord(permitted, new Guid(id)))
                         {
                             delete.Delete();
                         }
@@ -153,6 +154,18 @@ namespace HrWebUIV92.RCManage
                 this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), Kingdee.ERP.HRMS.SystemFrameworks.ShowMessage.ShowMsg("warn", HRResource.GetResource("操作失败!", "009039044445"), ex.Message));
             }
             this.KDGrid1.DataBind();
+        }
+
+        private static bool ContainsRecord(ICollection list, Guid id)
+        {
+            foreach (ReqRecruit item in list)
+            {
+                if (new Guid(item.ID.ToString()) == id)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private void LbQuery_Click(object sender, System.EventArgs e)
