@@ -275,7 +275,7 @@ namespace HrWebUIV92.RCManage
 						strLog = "../RCManage/ReqNoticeInfo.aspx?req=yes&noticeid="+checkid.Value+"&DeptID="+item.Value;
 						if(toUser!=null)//用户不为空
 						{
-							Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.SendTaskForSingle(toUser.ID,user.ID,title,content,strLog, req.ID);
+							Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.SendTaskForSingle(toUser.ID,user.ID,title,links + content,strLog, req.ID);
 						}
 					}
 				}
