@@ -70,7 +70,7 @@ namespace HrWebUIV92.RCManage
                     {
                         strData = "(" + strData + ")";
                     }
-                    strDisplay += string.Format(strTitle, dt.Rows[i]["ActorName"].ToString(), dt.Rows[i]["ApplicantName"].ToString()) + strData;
+                    strDisplay += string.Format(strTitle, HttpUtility.HtmlEncode(dt.Rows[i]["ActorName"].ToString()), HttpUtility.HtmlEncode(dt.Rows[i]["ApplicantName"].ToString())) + HttpUtility.HtmlEncode(strData);
                 }
                 this.deleteDialogBox1.ltDeleteItemInfo.Text = strDisplay;
             }
