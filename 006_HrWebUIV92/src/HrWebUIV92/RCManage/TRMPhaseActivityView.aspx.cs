@@ -73,7 +73,7 @@ namespace HrWebUIV92.RCManage
 					Position ps = Position.GetPosition(item.PositionID);
 					// Stored names are HTML-encoded because TableCell.Text is written as raw
 					// markup.
-					name.Text = HRResource.GetResource("当前应聘职位:", "009039047705") + HttpUtility.HtmlEncode(ps.Name);
+					name.Text = HRResource.GetResource("当前应聘职位:", "009039047705") + (ps == null ? "" : HttpUtility.HtmlEncode(ps.Name));
 				}
 				tr.Cells.Add(name);
 
