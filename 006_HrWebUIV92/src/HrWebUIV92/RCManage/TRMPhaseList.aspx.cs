@@ -191,7 +191,7 @@ namespace HrWebUIV92.RCManage
 			//添加条件
 
 			string temWhere=strUnitCodeRangeWhere+strPositionWhere+StrName+strPhaseType;
-			if (!isHaveWhere)
+			if (!isHaveWhere && temWhere!="")
 			{
 				if(temWhere.IndexOf("AND") !=-1)
 					temWhere=temWhere.Substring((temWhere.IndexOf("AND")+3) ,(temWhere.Length-1)- (temWhere.IndexOf("AND")+2)) ;
