@@ -84,7 +84,7 @@ namespace HrWebUIV92.RCManage
 				{
 					if(i!=0)
 						strApplierList+=",";
-					strApplierList+=dtApplier.Rows[i]["ApplicantName"].ToString()+"--"+dtApplier.Rows[i]["PName"].ToString();
+					strApplierList+=HttpUtility.HtmlEncode(dtApplier.Rows[i]["ApplicantName"].ToString())+"--"+HttpUtility.HtmlEncode(dtApplier.Rows[i]["PName"].ToString());
 				}
 				this.ltDeleteItemInfo.Text=strApplierList;
 			}
