@@ -148,7 +148,7 @@ namespace HrWebUIV92.RCManage
                         parameters.Add(DbUtils.MakeNVarCharInParam("EM_ID" + i, this.lbxJury.Items[i].Value, 255));
                     }
                 }
-                strCommand = strCommand + ")";
+                strCommand = strCommand + ") AND FType = 1";
                 DbUtils.RunCommand(strCommand, parameters.ToArray());
                 this.Init_LBXJury();
             }
