@@ -48,6 +48,8 @@ namespace HrWebUIV92.RCManage
 
         protected DataTable dt = null;
 
+        private bool saveOk = false;
+
         private void Page_Load(object sender, System.EventArgs e)
         {
             this.PrepareResources(typeof(InterviewResultInput));
@@ -65,9 +67,9 @@ namespace HrWebUIV92.RCManage
                 this.txtsynappraise.Text = InterView.Comment;
                 for (int i = 0; i < this.drpinterviewappraise.Items.Count; i++)
                 {
-                    this.drpinterviewappraise.SelectedIndex = i;
                     if (this.drpinterviewappraise.Items[i].Value.ToString() == InterView.AppraiseID.ToString())
                     {
+                        this.drpinterviewappraise.SelectedIndex = i;
                         break;
                     }
                 }
@@ -137,7 +139,8 @@ namespace HrWebUIV92.RCManage
         private void lbsave_Click(object sender, System.EventArgs e)
         {
             this.save();
-            this.closewindow();
+            if (this.saveOk)
+                this.closewindow();
         }
         private void save()
         {
@@ -161,6 +164,7 @@ namespace HrWebUIV92.RCManage
                 InterView.Comment = synappraise;
                 InterView.AppraiseID = inappraisecode;
                 InterView.Save();
+                this.saveOk = true;
             }
             catch (Exception exc)
             {
@@ -171,6 +175,8 @@ namespace HrWebUIV92.RCManage
         private void dohandle(int result)
         {
             this.save();
+            if (!this.saveOk)
+                return;
             try
             {
                 if (result == 0)
@@ -191,13 +197,15 @@ namespace HrWebUIV92.RCManage
         private void lbnCanBeHire_Click(object sender, System.EventArgs e)
         {
             this.dohandle(1);
-            this.closewindow();
+            if (this.saveOk)
+                this.closewindow();
         }
 
         private void lbnNotHire_Click(object sender, System.EventArgs e)
         {
             this.dohandle(0);
-            this.closewindow();
+            if (this.saveOk)
+                this.closewindow();
         }
 
         private void closewindow()
