@@ -279,8 +279,8 @@ namespace HrWebUIV92.TRManage
                             StringBuilder str =new StringBuilder("<DATA><ROWGROUP>"); 
                             foreach(DataRow dr in dtFj.Rows)
                             {
-                                str.Append("<ROW><CELL text='"+dr["Name"]+"' value='"+dr["ID"]+"' tag=''></CELL>");
-                                str.Append("<CELL text='"+dr["FileSize"]+"' value='' tag=''></CELL>");
+                                str.Append("<ROW><CELL text='"+System.Security.SecurityElement.Escape(dr["Name"].ToString())+"' value='"+System.Security.SecurityElement.Escape(dr["ID"].ToString())+"' tag=''></CELL>");
+                                str.Append("<CELL text='"+System.Security.SecurityElement.Escape(dr["FileSize"].ToString())+"' value='' tag=''></CELL>");
                                 str.Append("<CELL text='"+DateTime.Parse(dr["UploadDate"].ToString()).ToShortDateString()+"' value='' tag=''></CELL></ROW>");
                             }
                             str.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
