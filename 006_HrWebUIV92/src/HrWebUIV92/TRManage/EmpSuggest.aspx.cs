@@ -22,6 +22,7 @@ namespace HrWebUIV92.TRManage
         protected System.Web.UI.WebControls.Literal ltscript;
         protected HRMSUIV92.UserControls.framebase MyBanner1;
 		protected System.Web.UI.HtmlControls.HtmlInputHidden Path;
+        private bool componentInitialized;
 
         public EmpSuggest()
         {
@@ -70,6 +71,11 @@ namespace HrWebUIV92.TRManage
 		/// </summary>
 		private void InitializeComponent()
 		{
+            if (componentInitialized)
+            {
+                return;
+            }
+            componentInitialized = true;
             this.OKBtn.Click += new System.EventHandler(this.OKBtn_Click);
             this.Load += new System.EventHandler(this.Page_Load);
             this.Image1.Text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("取消","009039044262");
