@@ -278,7 +278,7 @@ namespace HrWebUIV92.TRManage
                     strSQL2.Append("\n");
 
                     //更新是否通过考试
-                    if (dr["ExamClassID"] != null && dr["ExamClassID"].ToString() != "")
+                    if (dr["ExamClassID"] != null && dr["ExamClassID"].ToString() != "" && dr["IsPass"].ToString().Trim() != "")
                     {
                         int isPass = int.Parse(dr["IsPass"].ToString().Trim());
                         ExamClass ec = new ExamClass(new Guid(dr["ExamClassID"].ToString()));
