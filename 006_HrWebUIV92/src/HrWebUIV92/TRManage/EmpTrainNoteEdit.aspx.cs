@@ -576,8 +576,8 @@ namespace HrWebUIV92.TRManage
                 #endregion
 
                 int status = int.Parse(this.drpStatus.SelectedItem.Value.Trim());
-                Guid trainTypeId = this.hdTrainTypeId.Value.Trim() == "" ? Guid.NewGuid() : new Guid(this.hdTrainTypeId.Value.Trim());
-                Guid classTypeId = this.hdClassTypeId.Value.Trim() == "" ? Guid.NewGuid() : new Guid(this.hdClassTypeId.Value.Trim());
+                Guid trainTypeId = this.hdTrainTypeId.Value.Trim() == "" ? Guid.Empty : new Guid(this.hdTrainTypeId.Value.Trim());
+                Guid classTypeId = this.hdClassTypeId.Value.Trim() == "" ? Guid.Empty : new Guid(this.hdClassTypeId.Value.Trim());
                 string attrecord = this.txtAttendRecord.Text.ToString();
                 string attmemo = this.txtAttendMemo.Text.ToString();
                 Kingdee.ERP.HRMS.BusinessFacade.TRSystem.EmpTrainNote trainNote = new Kingdee.ERP.HRMS.BusinessFacade.TRSystem.EmpTrainNote(new Guid(this.noteid.Value));
@@ -690,7 +690,8 @@ namespace HrWebUIV92.TRManage
                 }
                 else
                 {
-                    currentURL = currentURL.Substring(0, j) + "&tabid=" + this.hdTabID.Value;
+                    int k = currentURL.IndexOf("&", j);
+                    currentURL = currentURL.Substring(0, j) + "tabid=" + this.hdTabID.Value + (k == -1 ? "" : currentURL.Substring(k));
                 }
                 Response.Redirect(currentURL);
 
