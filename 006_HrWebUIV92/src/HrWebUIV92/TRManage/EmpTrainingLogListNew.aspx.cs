@@ -44,10 +44,13 @@ namespace HrWebUIV92.TRManage
 			{
 				e1 = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee;
 
-				m_emid = e1.ID;
-				empname	 = e1.Name;
-				unitname = e1.OrgUnitName;
-				positionname = e1.PrimaryPosition.Name;
+				if (e1 != null)
+				{
+					m_emid = e1.ID;
+					empname	 = e1.Name;
+					unitname = e1.OrgUnitName;
+					positionname = e1.PrimaryPosition.Name;
+				}
 			}
 			else
 			{
