@@ -14,7 +14,6 @@ namespace HrWebUIV92.TRManage
         protected KDGrid dgItemList;
         protected Guid m_emid;
         public EmpTrainingLogList() {
-            this.Page.Init += new EventHandler(Page_Init);
         }
 
 		#region Web 窗体设计器生成的代码
