@@ -31,6 +31,7 @@ namespace HrWebUIV92.TRManage {
         protected string hdisdeal;
         protected System.Web.UI.WebControls.LinkButton LbSave;
         protected System.Web.UI.WebControls.LinkButton LbSubmit;
+        private bool saveFailed = false;
         
     #region Web 窗体设计器生成的代码
     override protected void OnInit(EventArgs e)
@@ -119,12 +120,13 @@ namespace HrWebUIV92.TRManage {
                 RunInTransaction rit = new RunInTransaction();
                 RunInTransactionDelegate ritd = new RunInTransactionDelegate(save);
                 rit.Run(ritd);
+                ltscript.Text=GetCloseWindowScript();
             }
-            catch
+            catch (Exception ex)
             {
-                this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", HRResource.GetResource("答案长度不能超过250字节!", "009039044630"), HRResource.GetResource("答案长度不能超过250字节!", "009039044630")));
+                saveFailed = true;
+                this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", HRResource.GetResource("操作失败!", "009039044445"), ex.Message));
             }
-            ltscript.Text=GetCloseWindowScript();
         }
 
         /// <summary>
@@ -142,8 +144,7 @@ namespace HrWebUIV92.TRManage {
                 {
                     if(Request["Question"+item.Number.ToString()].ToString().Trim().Length>250)
                     {
-                        this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", HRResource.GetResource("答案长度不能超过250字节!", "009039044630"), HRResource.GetResource("答案长度不能超过250字节!", "009039044630")));
-                        return;
+                        throw new ApplicationException(HRResource.GetResource("答案长度不能超过250字节!", "009039044630"));
                     }
                     reply=PaperExamReply.GetPaperExamReply(new Guid(examid.Value),item.ID);
                     reply.Answer=Request["Question"+item.Number.ToString()].ToString().Trim();
@@ -205,6 +206,10 @@ namespace HrWebUIV92.TRManage {
         private void LbSubmit_Click(object sender, System.EventArgs e)
         {
             Save_Score();
+            if (saveFailed)
+            {
+                return;
+            }
             try
             {
                 //在事务中插入
@@ -279,7 +284,7 @@ namespace HrWebUIV92.TRManage {
                             answer = reply.Answer.ToString();
                         }
 					}
-                    cell.Text = "(" + item.Score.ToString() + HRResource.GetResource("分)", "009039044623") + item.Name.Replace("\n", "<br>") + "<br>" + item.Content.Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的答案：", "009039044638") + "<br><textarea name='Question" + item.Number.ToString() + "' class='textArea'  style='WIDTH: 80%; HEIGHT: 50px' >" + HttpUtility.HtmlEncode(answer) + "</textarea>";
+                    cell.Text = "(" + item.Score.ToString() + HRResource.GetResource("分)", "009039044623") + HttpUtility.HtmlEncode(item.Name).Replace("\n", "<br>") + "<br>" + HttpUtility.HtmlEncode(item.Content).Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的答案：", "009039044638") + "<br><textarea name='Question" + item.Number.ToString() + "' class='textArea'  style='WIDTH: 80%; HEIGHT: 50px' >" + HttpUtility.HtmlEncode(answer) + "</textarea>";
                     row.Cells.Add(cell);
                 
                     tbContent.Rows.Add(row);
