@@ -96,6 +96,8 @@ namespace HrWebUIV92.TRManage {
 					cell.Style.Add("wordWrap","normal");
 
                     reply = PaperExamReply.GetPaperExamReply(exam.ID, item.ID);
+                    answer = "";
+                    score = "";
 					if (reply != null)
 					{
                         if (reply.Answer != null)
@@ -113,7 +115,7 @@ namespace HrWebUIV92.TRManage {
 						score=reply.Score.ToString();
 					}
                     paperanswer = item.Answer.ToString();
-					cell.Text="("+item.Score.ToString()+ HRResource.GetResource("分)", "009039044682") + item.Name+"<br>"+item.Content.Replace("\n","<br>")+"<br>" + HRResource.GetResource("答案：", "009039044624") + HttpUtility.HtmlEncode(answer)+"<br>"+Kingdee.ERP.HRMS.Common.HRResource.GetResource("参考答案：","009039044625")+ paperanswer+"<br>" + HRResource.GetResource("得分：", "009039044683") + score;
+					cell.Text="("+item.Score.ToString()+ HRResource.GetResource("分)", "009039044682") + HttpUtility.HtmlEncode(item.Name)+"<br>"+HttpUtility.HtmlEncode(item.Content).Replace("\n","<br>")+"<br>" + HRResource.GetResource("答案：", "009039044624") + HttpUtility.HtmlEncode(answer)+"<br>"+Kingdee.ERP.HRMS.Common.HRResource.GetResource("参考答案：","009039044625")+ HttpUtility.HtmlEncode(paperanswer)+"<br>" + HRResource.GetResource("得分：", "009039044683") + score;
 					row.Cells.Add(cell);
 
 					tbContent.Rows.Add(row);
