@@ -76,7 +76,7 @@ namespace HrWebUIV92.TRManage
                 td = new TableCell();
                 td.Width = Unit.Parse("100%");
                 td.Style.Add("wordWrap", "normal");
-                td.Text = "(" + pi.Score.ToString() + HRResource.GetResource("分)", "009039044737") + pi.Name.Replace("\r\n", "<br>") + "<br>" + pi.Content.Replace("\r\n", "<br>") + "<br>" + HRResource.GetResource("参考答案：", "009039044625") + pi.Answer.ToString() + "<br>" + HRResource.GetResource("您的答案：", "009039044638") + "<input type='text' name='Score" + pi.Number.ToString() + "' class='kdtext' value=''>";
+                td.Text = "(" + pi.Score.ToString() + HRResource.GetResource("分)", "009039044737") + HttpUtility.HtmlEncode(pi.Name).Replace("\r\n", "<br>") + "<br>" + HttpUtility.HtmlEncode(pi.Content).Replace("\r\n", "<br>") + "<br>" + HRResource.GetResource("参考答案：", "009039044625") + HttpUtility.HtmlEncode(pi.Answer.ToString()) + "<br>" + HRResource.GetResource("您的答案：", "009039044638") + "<input type='text' name='Score" + pi.Number.ToString() + "' class='kdtext' value=''>";
                 tr.Cells.Add(td);
 
                 
