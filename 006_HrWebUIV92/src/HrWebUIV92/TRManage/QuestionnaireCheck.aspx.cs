@@ -98,6 +98,9 @@ namespace HrWebUIV92.TRManage
 
         private void save()
         {
+            Message dealMsg = new Message(new Guid(msgid.Value.ToString()));
+            if (dealMsg.IsDeal)//已处理的任务不再重复累计分数
+                return;
             QuestionnaireInstance qi = new QuestionnaireInstance(new Guid(qiid.Value.ToString()));
             ArrayList _items = Questionnaire.GetItemList(qi.QnID);
             decimal _sum = 0;
@@ -238,7 +241,7 @@ namespace HrWebUIV92.TRManage
                         score = dr[0]["Score"].ToString();
                         evalute = HttpUtility.HtmlEncode(dr[0]["Evalute"].ToString());
                     }
-                    tc.Text = "(" + item.Score.ToString() + HRResource.GetResource("分)", "009039044623") + item.Name.Replace("\n", "<br>") + "<br>" + item.Content.Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的评分：", "009039044626") + "<input type='text' name='Score" + item.Number.ToString() + "' class='kdtext' value='" + score + "'"
+                    tc.Text = "(" + item.Score.ToString() + HRResource.GetResource("分)", "009039044623") + HttpUtility.HtmlEncode(item.Name).Replace("\n", "<br>") + "<br>" + HttpUtility.HtmlEncode(item.Content).Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的评分：", "009039044626") + "<input type='text' name='Score" + item.Number.ToString() + "' class='kdtext' value='" + score + "'"
                         + " onblur=CheckScore(this,'" + item.Score.ToString() + "')>"
                         + "<br>" + HRResource.GetResource("您的评价：", "009039044761") + "<textarea name='Evalute" + item.Number.ToString() + "' class='textArea' style='width:400;height:60;'>" + evalute + "</textarea><br><br>";
                     tr.Cells.Add(tc);
