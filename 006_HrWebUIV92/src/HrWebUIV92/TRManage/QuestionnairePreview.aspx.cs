@@ -69,7 +69,7 @@ namespace HrWebUIV92.TRManage
                 tc = new TableCell();
                 tc.Width = Unit.Parse("100%");
                 tc.Style.Add("wordWrap", "normal");
-                tc.Text = "(" + qi.Score.ToString() + HRResource.GetResource("分)", "009039044737") + qi.Name + "<br>" + qi.Content.Replace("\n", "<br>") 
+                tc.Text = "(" + qi.Score.ToString() + HRResource.GetResource("分)", "009039044737") + HttpUtility.HtmlEncode(qi.Name) + "<br>" + HttpUtility.HtmlEncode(qi.Content).Replace("\n", "<br>") 
                     + "<br>" + HRResource.GetResource("您的评分：", "009039044865") + "<input type='text' name='Score" + qi.Number.ToString() + "' class='kdtext' value=''><br>"
                     + HRResource.GetResource("您的评价：", "009039044761") + "<textarea name='Evalute" + qi.Number.ToString() + "' class='textArea' style='width:400;height:60;' value=''></textarea><br><br>";
                 tr.Cells.Add(tc);
