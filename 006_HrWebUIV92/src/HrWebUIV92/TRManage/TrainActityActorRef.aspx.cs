@@ -162,10 +162,7 @@ namespace HrWebUIV92.TRManage
 
         private void imgBtnDelAll_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            foreach (ListItem op in lbMemberList.Items)
-            {
-                lbMemberSelected.Items.Remove(op);
-            }
+            lbMemberSelected.Items.Clear();
         }
 
         private void imgBtnSure_Click(object sender, System.EventArgs e)
