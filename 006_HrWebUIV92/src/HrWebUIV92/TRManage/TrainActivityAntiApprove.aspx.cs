@@ -93,7 +93,7 @@ namespace HrWebUIV92.TRManage
 			Kingdee.ERP.HRMS.BusinessFacade.TRSystem.TrainActivityAntiApprove.DeleteByActivityID(new Guid(hdActivityID.Value));
 			Kingdee.ERP.HRMS.BusinessFacade.TRSystem.TrainActivityAntiApprove antiApprove = new Kingdee.ERP.HRMS.BusinessFacade.TRSystem.TrainActivityAntiApprove();
 			antiApprove.ID = System.Guid.NewGuid();
-			antiApprove.AntiApproverID = new Guid(hdAntiApproverID.Value);
+			antiApprove.AntiApproverID = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName()).Owner.ID;
 			antiApprove.AntiApproveDate = DateTime.Parse(hdAntiApproverDate.Value);
 			antiApprove.Reason = txtReason.Text;
 			antiApprove.TrainActivityID = new Guid(hdActivityID.Value);
