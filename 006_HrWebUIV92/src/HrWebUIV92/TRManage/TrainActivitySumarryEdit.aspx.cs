@@ -179,7 +179,14 @@ namespace HrWebUIV92.TRManage
             Kingdee.ERP.HRMS.Common.RunInTransaction rt = new Kingdee.ERP.HRMS.Common.RunInTransaction();
             Kingdee.ERP.HRMS.Common.RunInTransactionDelegate rid;
             rid = new Kingdee.ERP.HRMS.Common.RunInTransactionDelegate(this.DoApprove);
-            rt.Run(rid);
+            try
+            {
+                rt.Run(rid);
+            }
+            catch
+            {
+                ltScript.Text = "";
+            }
         }
         #endregion
 
@@ -190,7 +197,8 @@ namespace HrWebUIV92.TRManage
             {
                 try
                 {
-                    if (hdUseWorkFlow.Value == "0") //流程无明确的审批人,只保留用户自定义的审批，将数据状态置为“审批通过”
+                    Kingdee.ERP.HRMS.Human.Service workflowService = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("847AE1BB-F261-4C74-B2DB-766812011B2C"));
+                    if (workflowService.IsUseWorkflow != 1 && workflowService.IsUseWorkflow != 2) //流程无明确的审批人,只保留用户自定义的审批，将数据状态置为“审批通过”
                     {
                         ActivitySummary.UpdateStatus(hdSumarryId.Value,2);
                         //培训成本计算
@@ -221,6 +229,7 @@ namespace HrWebUIV92.TRManage
                 catch (Exception ex)
                 {
                     this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", "", Kingdee.ERP.HRMS.Common.HRResource.GetResource("未能提交审批", "009039045327"), ex.Message));
+                    throw;
                 }
             }
             else
