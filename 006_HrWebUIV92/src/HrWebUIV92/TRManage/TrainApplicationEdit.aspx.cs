@@ -305,6 +305,12 @@ namespace HrWebUIV92.TRManage
 					objApplication = new TrainApplication();
 					objApplication.ID = System.Guid.NewGuid(); 
 				}
+				if(!CanSaveFor(new Guid(this.hdApplicationId.Value)) || (Id != null && !CanSaveFor(objApplication.Sender)))
+				{
+					lblStatus.ForeColor=Color.Red;
+					lblStatus.Text = "没有权限，保存失败！";
+					return;
+				}
 				objApplication.Classes = this.xgClass.DataXml;
 				objApplication.Name = this.txtName.Text;
 				objApplication.ClassName = this.txtClassName.Text;
@@ -361,6 +367,28 @@ namespace HrWebUIV92.TRManage
 				lblStatus.ForeColor=Color.Red;
 				 lblStatus.Text = ex.Message;
 			}
+		}
+
+		private bool CanSaveFor(Guid applierId)
+		{
+			if(HRApply != null)
+			{
+				Employee applier = new Employee(applierId);
+				if(applier == null || applier.OrganizationalUnit == null)
+					return false;
+				//培训通知权限项（本页 CheckPermission 所用）或培训申请单管理权限项（以 hrapply 打开本页的 TrainAllRequirementList 所用）
+				foreach(string item in new string[]{"ffc89eac-7c94-49ee-bbdf-b23c1e6489cc", "{8615616C-1401-4648-B416-9EDF43CC5481}"})
+				{
+					foreach(string t in WebUtils.GetUserPermissionRanges(new Guid(item)))
+					{
+						if(applier.OrganizationalUnit.Code.StartsWith(t))
+							return true;
+					}
+				}
+				return false;
+			}
+			User objUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
+			return objUser != null && objUser.Owner != null && objUser.Owner.ID == applierId;
 		}
 
         /// <summary>
