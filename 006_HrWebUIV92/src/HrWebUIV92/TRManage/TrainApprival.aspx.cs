@@ -316,7 +316,14 @@ namespace HrWebUIV92.TRManage
         {
             Kingdee.ERP.HRMS.Common.RunInTransaction transaction = new RunInTransaction();
             RunInTransactionDelegate traDelegate = new RunInTransactionDelegate(DoApprove);
-            transaction.Run(traDelegate);
+            try
+            {
+                transaction.Run(traDelegate);
+            }
+            catch (Exception)
+            {
+                //提示信息已在 DoApprove 中注册
+            }
         }
         /// <summary>
         /// 批准事务
@@ -336,7 +343,8 @@ namespace HrWebUIV92.TRManage
                 #region 调用工作流服务
                 try
                 {
-                    if (hdUseWorkFlow.Value == "0")
+                    Kingdee.ERP.HRMS.Human.Service workflowService = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("847AE1BB-F261-4C74-B2DB-766812011B2C"));
+                    if (workflowService.IsUseWorkflow != 1 && workflowService.IsUseWorkflow != 2)
                     {
                         ActivitySummary.UpdateStatus(strActivity[0], 2);                        
                         EmpTrainNote.UpdateTrianCost(new Guid(strActivity[2]));
@@ -396,6 +404,7 @@ namespace HrWebUIV92.TRManage
                 catch (Exception ex)
                 {
                     this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", "", HRResource.GetResource("未能提交审批！", "009039045357"), ex.Message));
+                    throw;
                 }
                 #endregion
                 #endregion
@@ -539,8 +548,8 @@ namespace HrWebUIV92.TRManage
                         item = new QuestionnaireItem(new Guid(strArr[i]));
                         questionnaire.TotalScore = questionnaire.TotalScore - item.Score;
                         questionnaire.ItemAmount = questionnaire.ItemAmount - 1;
-                        questionnaire.Save();
                         item.Delete();
+                        questionnaire.Save();
                     }
                 }
             }
