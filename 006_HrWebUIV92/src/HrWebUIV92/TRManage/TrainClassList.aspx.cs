@@ -209,7 +209,7 @@ namespace HrWebUIV92.TRManage
             string str = "";
             foreach (DataRow dr in attchFiles.Rows)
             {
-                str = str + "<a style=\"COLOR: blue;cursor:hand; TEXT-DECORATION: underline\" onclick=\"hrefclick('" + dr["ID"].ToString() + "')\">" + dr["Name"].ToString() + "</a>&nbsp;";
+                str = str + "<a style=\"COLOR: blue;cursor:hand; TEXT-DECORATION: underline\" onclick=\"hrefclick('" + dr["ID"].ToString() + "')\">" + HttpUtility.HtmlEncode(dr["Name"].ToString()) + "</a>&nbsp;";
             }
             return str;
         }
