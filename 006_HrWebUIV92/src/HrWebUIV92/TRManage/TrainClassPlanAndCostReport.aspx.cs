@@ -92,7 +92,7 @@ namespace HrWebUIV92.TRManage
 
             //按单位排序
             DataRow[] drArray = dt.Select("1=1", "Code ASC");
-            string strSql = "Code in (" + inUnitCodes + ")";
+            string strSql = inUnitCodes == "" ? "1=1" : "Code in (" + inUnitCodes + ")";
             DataRow[] drArrayNOorgCode = dt.Select(strSql, "Code ASC");
             //将结构转换为sql语句where部分的过滤条件
             DataRow[] drArrayResult;
@@ -637,7 +637,7 @@ namespace HrWebUIV92.TRManage
             DataRow[] rows = dt.Select(strSql);
             if (rows.Length > 0)
             {
-                return rows[0]["Name"].ToString();
+                return EscapeJs(rows[0]["Name"].ToString());
             }
             return "";
         }
@@ -682,7 +682,7 @@ namespace HrWebUIV92.TRManage
 
             DataTable dtUnit = GetUnitDataSource();
 
-            string strSql = "Code in (" + inUnitCodes + ")";
+            string strSql = inUnitCodes == "" ? "1=1" : "Code in (" + inUnitCodes + ")";
             DataRow[] drArray = dt.Select(strSql, "Code ASC");
             for (int i = 0; i < drArray.Length; i++)
             {
@@ -797,12 +797,17 @@ namespace HrWebUIV92.TRManage
                     {
                         strColCode = strColCode.Replace("\r", "");
                     }
-                    strCode = strCode + strColCode;
+                    strCode = strCode + EscapeJs(strColCode);
                 }
                 strCode = strCode + "|";
             }
             return strCode;
 
+        }
+        private string EscapeJs(string s)
+        {
+            return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"")
+                .Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3C");
         }
         /// <summary>
         /// 用table的记录得到汇报需要的字符串，通常可直接作为msg参数传入showmessage
