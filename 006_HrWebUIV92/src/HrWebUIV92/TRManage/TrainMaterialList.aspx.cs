@@ -102,7 +102,7 @@ namespace HrWebUIV92.TRManage
             string text = "";
             foreach (DataRow dr in dt.Rows)
             {
-                text = text + "<a style=\"COLOR: blue;cursor:hand; TEXT-DECORATION: underline\" onclick=\"hrefclick('" + dr["ID"].ToString() + "')\">" + dr["Name"].ToString() + "</a>&nbsp;";
+                text = text + "<a style=\"COLOR: blue;cursor:hand; TEXT-DECORATION: underline\" onclick=\"hrefclick('" + dr["ID"].ToString() + "')\">" + HttpUtility.HtmlEncode(dr["Name"].ToString()) + "</a>&nbsp;";
             }
             return text;
         }
