@@ -95,7 +95,7 @@ namespace HrWebUIV92.TRManage
 
                                 string strSQL = sql.ToString() + @" from v_HR_EmpTrainNoteReport
 								where ucode like '"+EscapeSql(Request["UnitCode"]) +@"%' and StartDate>='" +
-                                    EscapeSql(Request["DateFrom"]) + @"' and EndDate<='" + EscapeSql(Request["DateTo"]) +"'";
+                                    EscapeSql(Request["DateFrom"]) + @"' and EndDate<='" + EscapeSql(Request["DateTo"]) +"'" + GetPermissionFilter();
 
                                 DataTable A;
                                 DbUtils.RunSelectCommand(strSQL, Isolation.ReadCommitted, out A);
@@ -153,7 +153,7 @@ namespace HrWebUIV92.TRManage
                     if (b[1] != "")
                     {
                         string[] A = b[1].Split(';');
-                        string[] ss = A[1].Split(',');
+                        string[] ss = A[1].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (string s in ss)
                         {
                             OrganizationalUnit m_unit = OrganizationalUnit.GetOrganizationalUnit(new Guid(s));
@@ -383,6 +383,32 @@ namespace HrWebUIV92.TRManage
                 return A2;
             }
 		}
+
+        private string GetPermissionFilter()
+        {
+            Guid permisssionid;
+            if (this.Request["MenuType"] == "function")
+                permisssionid = new Guid("2C607B54-391A-414C-AEAC-6CC3202501FF");
+            else
+                permisssionid = new Guid("87cAf59A-4Cf7-4408-8Bc4-18C593Cb077a");
+
+            string[] Ranges = WebUtils.GetUserPermissionRanges(permisssionid);
+            string sPermission = "";
+            for (int i = 0; i < Ranges.Length; i++)
+            {
+                if (i == 0)
+                    sPermission = " AND (";
+                else
+                    sPermission += " OR ";
+
+                sPermission = sPermission + " ( v_HR_EmpTrainNoteReport.UCode Like '" + Ranges[i] + "%') ";
+            }
+            if (sPermission != "")
+                sPermission += ")";
+            else
+                sPermission = " AND (1=2)";
+            return sPermission;
+        }
 
         private void BuildCourseCategoryFilter(string parentId, ref string filter)
         {
