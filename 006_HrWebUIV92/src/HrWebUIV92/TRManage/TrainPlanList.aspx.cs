@@ -274,7 +274,9 @@ namespace HrWebUIV92.TRManage
                 return;
             }
             TrainPlan plan = new TrainPlan(new Guid(this.hdPlanId.Value));
-            if (this.hdUseWorkFlow.Value == "0")//不使用工作流
+            Service service = ServiceFactory.Instance.GetService(new Guid(
+                "CC23E83E-4E41-42B1-82BA-4C113949D92E"));
+            if (service.IsUseWorkflow != 1 && service.IsUseWorkflow != 2)//不使用工作流
             {
                 plan.ApproveStatus = 2;
                 plan.ApproveDate = DateTime.Now;
