@@ -118,9 +118,9 @@ namespace HrWebUIV92.TRManage
                 StringBuilder sb = new StringBuilder("<DATA><ROWGROUP>");
                 foreach (DataRow dr in empDT.Rows)
                 {
-                    sb.Append("<ROW><CELL text='" + dr["UnitName"].ToString() + "' value='' tag=''></CELL>");
-                    sb.Append("<CELL text='" + dr["PositionName"].ToString() + "' value='' tag=''></CELL>");
-                    sb.Append("<CELL text='" + dr["EmployeeName"].ToString() + "' value='" + dr["EmployeeID"].ToString() + "' tag=''></CELL>");
+                    sb.Append("<ROW><CELL text='" + XmlUtils.ConvertXmlTag(dr["UnitName"].ToString()) + "' value='' tag=''></CELL>");
+                    sb.Append("<CELL text='" + XmlUtils.ConvertXmlTag(dr["PositionName"].ToString()) + "' value='' tag=''></CELL>");
+                    sb.Append("<CELL text='" + XmlUtils.ConvertXmlTag(dr["EmployeeName"].ToString()) + "' value='" + dr["EmployeeID"].ToString() + "' tag=''></CELL>");
                     sb.Append("<CELL text='' value='" + dr["IsRequired"].ToString() + "' tag=''></CELL></ROW>");
                 }
                 sb.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
@@ -133,8 +133,8 @@ namespace HrWebUIV92.TRManage
                 StringBuilder sb = new StringBuilder("<DATA><ROWGROUP>");
                 foreach (DataRow dr in posDT.Rows)
                 {
-                    sb.Append("<ROW><CELL text='" + dr["UnitName"].ToString() + "' value='' tag=''></CELL>");
-                    sb.Append("<CELL text='" + dr["PositionName"].ToString() + "' value='" + dr["PositionID"].ToString() + "' tag=''></CELL>");
+                    sb.Append("<ROW><CELL text='" + XmlUtils.ConvertXmlTag(dr["UnitName"].ToString()) + "' value='' tag=''></CELL>");
+                    sb.Append("<CELL text='" + XmlUtils.ConvertXmlTag(dr["PositionName"].ToString()) + "' value='" + dr["PositionID"].ToString() + "' tag=''></CELL>");
                     sb.Append("<CELL text='' value='" + dr["IsRequired"].ToString() + "' tag=''></CELL></ROW>");
                 }
                 sb.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
