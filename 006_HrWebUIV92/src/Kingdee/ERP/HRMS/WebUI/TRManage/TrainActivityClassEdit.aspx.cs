@@ -148,8 +148,8 @@ namespace Kingdee.ERP.HRMS.WebUI.TRManage
                 // so add mode is always editable.
                 if (logid.Value == null || logid.Value == "")
                 {
-                    hdStartDate.Value = DateTime.Today.ToString();
-                    hdEndDate.Value = DateTime.Today.ToString();
+                    hdStartDate.Value = DateTime.Today.ToShortDateString();
+                    hdEndDate.Value = DateTime.Today.ToShortDateString();
                     txtBeginTime.Text = "0:00";
                     txtEndTime.Text = "0:00";
                     cbContinue.Visible = true;
@@ -393,9 +393,10 @@ namespace Kingdee.ERP.HRMS.WebUI.TRManage
                 return;
             }
             TrainClass tc = new TrainClass(new Guid(hdClassId.Value));
-            // The entered cost may equal the course's fixed cost but never be lower. decimal.Parse
-            // throws if the cost box is empty or not a number.
-            if (tc.FixedCost > decimal.Parse(txtCost.Text.Trim()))
+            // The entered cost may equal the course's fixed cost but never be lower. A cost box
+            // that is empty or not a number skips this check and is reported by the save below.
+            decimal enteredCost;
+            if (decimal.TryParse(txtCost.Text.Trim(), out enteredCost) && tc.FixedCost > enteredCost)
             {
                 string str1 = HRResource.GetResource("活动课程的课程费用不得小于课程的固定成本费用！", "009039045020");
                 string str2 = HRResource.GetResource("本课程的成本费用：", "009039045021") + Decimal.Round(tc.FixedCost, 2).ToString();
