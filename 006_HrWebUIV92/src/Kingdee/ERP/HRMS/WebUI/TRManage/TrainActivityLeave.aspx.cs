@@ -132,7 +132,7 @@ namespace Kingdee.ERP.HRMS.WebUI.TRManage
                     HRResource.GetResource("）的请假申请！", "009039045194");
 
             Body = HRResource.GetResource("原因性质", "009039045188") + Cause;
-            Body += "<br>" + HRResource.GetResource("原因描述", "009039045189") + "<br>" + CauseContent;
+            Body += "<br>" + HRResource.GetResource("原因描述", "009039045189") + "<br>" + HttpUtility.HtmlEncode(CauseContent);
 
             Body += "<br><br>" + HRResource.GetResource("请假人：", "009039045187") + CurUser.Owner.Name;
             Body += "<br>" + HRResource.GetResource("职位：", "009039044515") + CurUser.Owner.PrimaryPosition.Name;
