@@ -172,6 +172,8 @@ namespace Kingdee.ERP.HRMS.WebUI.TrainingManage
 			lbMemberSelected.Items.Clear();
 		}
 		
+		private bool sendRejected;
+
 		private void send()
 		{
 			//验证时间
@@ -183,11 +185,13 @@ namespace Kingdee.ERP.HRMS.WebUI.TrainingManage
 			{	
 				string strResource = HRResource.GetResource("启动时间不能大于截止时间！发送不成功！", "009039044881");
 				this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn",strResource,strResource));
+				sendRejected = true;
 				return;
 			}
 			if(lbMemberSelected.Items.Count==0)
 			{
 				this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", HRResource.GetResource("请选择发送对象！", "009039044739"), HRResource.GetResource("请选择发送对象！", "009039044739")));
+				sendRejected = true;
 				return;
 			}
 			User curruser=Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
@@ -261,7 +265,10 @@ namespace Kingdee.ERP.HRMS.WebUI.TrainingManage
 				RunInTransactionDelegate rtd = new RunInTransactionDelegate(send);
 				rt.Run(rtd);
 
-                Response.Redirect("QuestionnaireList2.aspx");
+                if (!sendRejected)
+                {
+                    Response.Redirect("QuestionnaireList2.aspx");
+                }
 			}
 			catch (Exception err)
 			{
