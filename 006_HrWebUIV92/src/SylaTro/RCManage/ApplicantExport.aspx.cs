@@ -158,7 +158,7 @@ namespace SylaTro.RCManage
             }
             catch (System.Exception exc)
             {
-                ltscript.Text = "alert('" + exc.Message + "');";
+                ltscript.Text = "alert('" + exc.Message.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3c").Replace(">", "\\x3e") + "');";
             }
 
         }
