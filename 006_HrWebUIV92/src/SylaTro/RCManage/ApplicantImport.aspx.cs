@@ -540,6 +540,7 @@ namespace SylaTro.RCManage
                         }
                         else
                         {
+                            Applicant.DeleteApplicant(resultid.ToString());
                             ok = false;
                         }
                     }
