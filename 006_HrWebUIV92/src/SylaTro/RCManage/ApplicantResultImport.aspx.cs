@@ -60,7 +60,7 @@ namespace SylaTro.RCManage
 
         /// <summary>
         /// Checks the upload, then reads the named sheet into a DataTable and imports it through
-        /// RunInTransaction. Any exception, including a Decimal.Parse failure inside ImportData,
+        /// RunInTransaction. Any exception that escapes the import
         /// ends up as a single alert.
         /// </summary>
         private void btnOk_Click(object sender, System.EventArgs e)
@@ -417,12 +417,30 @@ namespace SylaTro.RCManage
 
                             process.Interviewer = intvwPsId;
                             //分数
+                            decimal decScore;
                             if (score.Trim() != "")
-                                process.Score = System.Decimal.Parse(score.Trim());
+                            {
+                                if (!System.Decimal.TryParse(score.Trim(), out decScore))
+                                {
+                                    logInfo += string.Format("第{0}行的面试分数输入错误，该行的面试过程信息导入失败！", nRecordCount.ToString()) + "\r\n";
+                                    bFormatOk = true;
+                                    break;
+                                }
+                                process.Score = decScore;
+                            }
 
                             //面试得分
+                            decimal decScoreRate;
                             if (scorerate.Trim() != "")
-                                process.InterviewScore = System.Decimal.Parse(scorerate.Trim());
+                            {
+                                if (!System.Decimal.TryParse(scorerate.Trim(), out decScoreRate))
+                                {
+                                    logInfo += string.Format("第{0}行的面试得分输入错误，该行的面试过程信息导入失败！", nRecordCount.ToString()) + "\r\n";
+                                    bFormatOk = true;
+                                    break;
+                                }
+                                process.InterviewScore = decScoreRate;
+                            }
 
                             //等级
                             if (gradestr.Trim() != "")
