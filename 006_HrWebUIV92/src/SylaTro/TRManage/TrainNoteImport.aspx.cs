@@ -1521,6 +1521,7 @@ namespace SylaTro.TRManage
             catch (Exception ex)
             {
                 ltscript.Text = "alert('" + EscapeString(ex.Message) + "');";
+                throw;
             }
         }
         #endregion        
