@@ -285,12 +285,18 @@ namespace HR_APPWeb.Appraisal
         {
             try
             {
+                if (Period.GetPeriod(PeriodId).Status == PeriodStatus.Historical)
+                {
+                    ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("保存失败！", "009036040604") + "');parent.f_setBottomDisable(1,false);";
+                    return;
+                }
                 //从原来的阶段总结中抠出rows节点。考核项中新添加的行只体现在rows节点中。
                 XmlDocument doc = new XmlDocument();
                 doc.LoadXml(hdPeriodSummaryData.Value);
-                string oldData = doc.SelectSingleNode("scheme/Rows").InnerXml;
+                XmlNode rowsNode = doc.SelectSingleNode("scheme/Rows");
                 //从新拼出一个阶段总结来。
-                hdPeriodSummaryData.Value = hdPeriodSummaryData.Value.Replace(oldData, hdNewRowData.Value);
+                rowsNode.InnerXml = hdNewRowData.Value;
+                hdPeriodSummaryData.Value = doc.OuterXml;
                 if (PeriodSummaryId == Guid.Empty)
                 {
                     InsertValues();
