@@ -245,6 +245,11 @@ namespace HR_APPWeb.Appraisal
         {
             try
             {
+                if (Period.GetPeriod(PeriodId).Status == PeriodStatus.Summary)
+                {
+                    ltscript.Text = "alert('" + HRResource.GetResource("保存失败！", "009036040604") + "');parent.f_setBottomDisable(1,false);";
+                    return;
+                }
                 //重新构建个人意见对象值
                 XmlDocument xml = new XmlDocument();
                 xml.LoadXml(hdViewConfirmData.Value);
