@@ -621,7 +621,7 @@ namespace HR_APPWeb.Appraisal
             fieldName = fieldName.Replace("\n", "\\n").Replace("\r", "\\r");
             string t = "<td width=15% class = \"infoTh\">{0}</td>" +
                 "<td width=35% class = \"infoTd\">{1}</td>";
-            return string.Format(t, fieldName == string.Empty ? "&nbsp;" : fieldName.Replace("'", "''"), fieldValue == string.Empty ? "&nbsp;" : fieldValue.Replace("'", "''"));
+            return string.Format(t, fieldName == string.Empty ? "&nbsp;" : fieldName.Replace("'", "''"), fieldValue == string.Empty ? "&nbsp;" : HttpUtility.HtmlEncode(fieldValue));
         }
 
         /// <summary>
@@ -659,9 +659,9 @@ namespace HR_APPWeb.Appraisal
                     {
                         //直接上级
                         Employee performerObj = Employee.GetEmployee(empID);
-                        Position signPosition = Position.GetPosition(performerObj.PrimaryPosition.ID);
-                        Position highPosition = signPosition.HigherUp;
-                        fieldValue = Position.GetEmpNameByPositionID(highPosition.ID);
+                        Position signPosition = performerObj.PrimaryPosition == null ? null : Position.GetPosition(performerObj.PrimaryPosition.ID);
+                        Position highPosition = signPosition == null ? null : signPosition.HigherUp;
+                        fieldValue = highPosition == null ? string.Empty : Position.GetEmpNameByPositionID(highPosition.ID);
                     }
                     else
                     {
@@ -719,7 +719,7 @@ namespace HR_APPWeb.Appraisal
 
             string t = "<textarea  name=txtActor readonly=readonly class = baseresponsibilitytextarea >{0}</textarea>";
             Literal l = new Literal();
-            l.Text = string.Format(t, baseResponsibility);
+            l.Text = string.Format(t, HttpUtility.HtmlEncode(baseResponsibility));
 
             return l;
         }
@@ -1060,7 +1060,7 @@ namespace HR_APPWeb.Appraisal
 
         private string GetTextBoxHtml(short controlStatus, string id, string defaultValue)
         {
-            defaultValue = defaultValue.Replace("'", "\\'").Replace("\"", "&quot;");
+            defaultValue = defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;");
             string t = "";
             if (controlStatus == 0)
             {
