@@ -449,7 +449,15 @@ namespace HR_APPWeb.Appraisal
                                         //插入指标
                                         if (KPICode != "")
                                         {
-                                            InsertKPI(typeID, KPICode, KPIContent, KPIStandard, ht);
+                                            Guid kpiID = KPI.IsExistKPIToGuid(KPICode);
+                                            if (kpiID != Guid.Empty)//该指标已存在，更新指标内容
+                                            {
+                                                UpdateKPI(kpiID, typeID, KPICode, KPIContent, KPIStandard, ht);
+                                            }
+                                            else
+                                            {
+                                                InsertKPI(typeID, KPICode, KPIContent, KPIStandard, ht);
+                                            }
                                         }
 
                                         iSuccessCount++;
