@@ -276,6 +276,8 @@ namespace HR_APPWeb.Appraisal
             DateTime startPlanDate = AppraisePeriod.ValidFrom;
             ViewState["viewUrlForPlan"] = "MyPlan/MyPlanView.aspx?pageFlag=&StartDate=" + startPlanDate.ToShortDateString() + "&EmpID=" + AppraisePerformer.ID.ToString();
 
+            InitPriorActivityState();
+
             //根据表单的配置来生成页面
             InitPageFormConfig();
 
@@ -1297,7 +1299,7 @@ namespace HR_APPWeb.Appraisal
         {
             fieldName = fieldName.Replace("\n", "\\n").Replace("\r", "\\r");
             string tempHtml = "<td width=15% class = \"infoTh\">{0}</td><td width=35% class = \"infoTd\">{1}</td>";
-            return string.Format(tempHtml, fieldName == string.Empty ? "&nbsp;" : fieldName.Replace("'", "''"), fieldValue == string.Empty ? "&nbsp;" : fieldValue.Replace("'", "''"));
+            return string.Format(tempHtml, fieldName == string.Empty ? "&nbsp;" : fieldName.Replace("'", "''"), fieldValue == string.Empty ? "&nbsp;" : HttpUtility.HtmlEncode(fieldValue));
         }
 
         /// <summary>
@@ -1331,7 +1333,7 @@ namespace HR_APPWeb.Appraisal
                     {
                         Employee employee = Employee.GetEmployee(empID);
                         Position superior = Position.GetPosition(employee.PrimaryPosition.ID).HigherUp;
-                        fieldValue = Position.GetEmpNameByPositionID(superior.ID);
+                        fieldValue = superior == null ? string.Empty : Position.GetEmpNameByPositionID(superior.ID);
                     }
                     else
                     {
@@ -1374,7 +1376,7 @@ namespace HR_APPWeb.Appraisal
             ObjectiveBaseFunction obj = ObjectiveBaseFunction.GetBaseFunction(empID, gatherPeriodID);
             if (obj != null)
             {
-                content = obj.Contents.Replace("\r", "\\r").Replace("\n", "\\n");
+                content = HttpUtility.HtmlEncode(obj.Contents.Replace("\r", "\\r").Replace("\n", "\\n"));
             }
             string tempHtml = "<textarea  name=txtActor readonly=readonly class = baseresponsibilitytextarea >{0}</textarea>";
             Literal baseResponsibilityLiteral = new Literal();
@@ -1411,7 +1413,7 @@ namespace HR_APPWeb.Appraisal
                     break;
                 }
                 fileStr.Append("<br>");
-                fileStr.Append(string.Format(tempFileStr, row["FID"].ToString(), row["FFileName"].ToString()));
+                fileStr.Append(string.Format(tempFileStr, row["FID"].ToString(), HttpUtility.HtmlEncode(row["FFileName"].ToString())));
             }
 
             return fileStr.ToString();
@@ -1727,11 +1729,11 @@ namespace HR_APPWeb.Appraisal
             string temp = "";
             if (controlStatus == 0)
             {
-                temp = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\"  class = \"kdtext\" shiftkeyvalue = 52 style=\"width:100%\"/>", id, defaultValue.Replace("'", "\\'").Replace("\"", "&quot;"));
+                temp = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\"  class = \"kdtext\" shiftkeyvalue = 52 style=\"width:100%\"/>", id, defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;"));
             }
             else if (controlStatus == 1)
             {
-                temp = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\" class = \"kdtext\" readonly style=\"width:100%\"/>", id, defaultValue.Replace("'", "\\'").Replace("\"", "&quot;"));
+                temp = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\" class = \"kdtext\" readonly style=\"width:100%\"/>", id, defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;"));
             }
             else
             {
@@ -1930,6 +1932,39 @@ namespace HR_APPWeb.Appraisal
                         _priorActivityId = item.PriorActivityId;
                         break;
                     }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 计算之前处理过的节点信息及暂存状态
+        /// </summary>
+        private void InitPriorActivityState()
+        {
+            _isExistTempSave = false;
+            if (AppraiseSolution.WorkflowControlType == WorkflowControlEnum.CloseControl)
+            {
+                return;
+            }
+            PriorActivityInfo();
+            if (EditDataColumnIndex != -1)
+            {
+                return;
+            }
+            int activityNum = 0;
+            foreach (ObjectiveActivityInsts item in _allObjectiveProcActivityInst)
+            {
+                activityNum++;
+                if (item.Status == ObjectiveActivityType.End || item.Status == ObjectiveActivityType.CancelApprove)
+                {
+                    if (_priorActivityId != item.PriorActivityId || _curentIndex == activityNum)
+                    {
+                        _isExistTempSave = false;
+                    }
+                }
+                if (item.Status == ObjectiveActivityType.Doing)
+                {
+                    _isExistTempSave = true;
                 }
             }
         }
