@@ -729,7 +729,7 @@ namespace HR_APPWeb.Appraisal
                 {
                     string stScore = rows[0]["Score"].ToString();
                     string stProgramScore = rows[0]["LevelScoreFValue"].ToString();
-                    decimal ObjectiveWeight = decimal.Parse(objRow["ObjectiveWeight"] == null ? "0" : objRow["ObjectiveWeight"].ToString());
+                    decimal ObjectiveWeight = decimal.Parse(objRow["ObjectiveWeight"] == DBNull.Value ? "0" : objRow["ObjectiveWeight"].ToString());
                     //BUG1706 存在是计算方式含有分数百分比，如果是百分比是分数段级次直接求和
                     if (LevelScoreType == LevelScoreTypeEnum.ScoreSect)
                     {
