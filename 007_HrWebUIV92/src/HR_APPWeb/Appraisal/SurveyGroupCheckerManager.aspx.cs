@@ -203,7 +203,7 @@ namespace HR_APPWeb.Appraisal
                 }
                 this.dgItemList.DataBind();
             }
-            catch { }
+            catch { throw; }
         }
 
         /// <summary>
