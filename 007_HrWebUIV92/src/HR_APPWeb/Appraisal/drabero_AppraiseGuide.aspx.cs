@@ -255,7 +255,7 @@ namespace HR_APPWeb.Appraisal
         {
             string checkeds = this.selectedids.Value;
             DataTable attachments = dgItemList_GetDatasource();
-            foreach (string fid in checkeds.Split(','))
+            foreach (string fid in checkeds.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 System.Guid id = new Guid(fid);
                 if (!ContainsAttachment(attachments, id))
