@@ -121,12 +121,19 @@ namespace HR_APPWeb
 
         private void dgItemList_GetDataSource(object sender, System.EventArgs e)
         {
-            dgItemList.DataSource = PeriodKPICategory.ListInGroup(new Guid(GroupId));
+            if (GroupId != "")
+            {
+                dgItemList.DataSource = PeriodKPICategory.ListInGroup(new Guid(GroupId));
+            }
+            else
+            {
+                dgItemList.DataSource = new DataTable();
+            }
             dgItemList.DataKeyField = "ID";
         }
         private void dgKPI_OnGetDataSource(object sender, System.EventArgs e)
         {
-            if(Request.QueryString["periodId"]!=null && Request.QueryString["periodId"] != "")
+            if(Request.QueryString["periodId"]!=null && Request.QueryString["periodId"] != "" && GroupId != "")
             {
                 dgKPI.DataSource = PeriodKPICategoryGroup.GetObjectListInGroup(
                     new Guid(GroupId));
