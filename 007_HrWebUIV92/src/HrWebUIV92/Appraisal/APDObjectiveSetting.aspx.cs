@@ -58,6 +58,13 @@ namespace HrWebUIV92.Appraisal
             //增加当事人（表头）
             Employee employeeHead = WebUtils.CurrentEmployee;
             Position positionHead = employeeHead.PrimaryPosition;
+            if (positionHead == null)
+            {
+                ddlPerformers.Items.Add(new System.Web.UI.WebControls.ListItem(
+                    employeeHead.Name
+                    , employeeHead.ID.ToString()));
+                return;
+            }
             ddlPerformers.Items.Add(new System.Web.UI.WebControls.ListItem(
                 employeeHead.Name + '(' + positionHead.Name + ')'
                 , employeeHead.ID.ToString()));
