@@ -128,6 +128,10 @@ namespace HrWebUIV92.Appraisal
                     return;
                 }
                 DataTable dtFile = (DataTable)Session["UploadFile"];
+                if (dtFile == null && Session["UploadFileId"] != null)
+                {
+                    dtFile = DocumentLoader.LoadFromID((Guid)Session["UploadFileId"]);
+                }
                 if (dtFile == null)
                 {
                     if (examType.Value == "1")
