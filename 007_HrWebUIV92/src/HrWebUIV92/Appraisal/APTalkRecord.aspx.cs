@@ -452,7 +452,7 @@ namespace HrWebUIV92.Appraisal
 
             HtmlTableRow[] rows = new HtmlTableRow[1];
 
-            HtmlTableCell[] cell = new HtmlTableCell[6];
+            HtmlTableCell[] cell = new HtmlTableCell[Math.Min(talkRecordCollection.Count, 2) * 3];
 
             HtmlTable dataTable = new HtmlTable();
             dataTable.CellPadding = 0;
