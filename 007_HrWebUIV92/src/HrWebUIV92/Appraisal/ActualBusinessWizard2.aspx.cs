@@ -141,6 +141,11 @@ namespace HrWebUIV92.Appraisal
             }
 
             DataTable importTable = (DataTable)this.Session["UploadFile"];
+            if (importTable == null && this.Session["UploadFileId"] != null)
+            {
+                Guid uploadFileId = (Guid)this.Session["UploadFileId"];
+                importTable = Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem.DocumentLoader.LoadFromID(uploadFileId);
+            }
             if (importTable == null)
             {
                 string strMessage = "";
