@@ -59,7 +59,10 @@ namespace HrWebUIV92.Appraisal
         {
             if (this.hdSelectedEmloyee.Value != null && this.hdSelectedEmloyee.Value != "")
             {
-                Guid periodId = new Guid(Session["ActualPeriodId"].ToString());
+                string actualPeriodIdText = Session["ActualPeriodId"].ToString();
+                if (actualPeriodIdText == "")
+                    return new DataTable();
+                Guid periodId = new Guid(actualPeriodIdText);
                 return ActualDetail.GetSelectedEmployee(this.hdSelectedEmloyee.Value, periodId, this.busiType.Value, this.examType.Value.Trim());
             }
             else
@@ -125,6 +128,8 @@ namespace HrWebUIV92.Appraisal
         private void lbSelectEmployee_Click(object sender, System.EventArgs e)
         {
             //实绩id
+            if (Session["ActualPeriodId"].ToString() == "")
+                return;
             Guid actualPeriodId = new Guid(Session["ActualPeriodId"].ToString());
         }
     }
