@@ -189,7 +189,7 @@ namespace HrWebUIV92.Appraisal
 			{
 				string[] str2 = str.Split('.');
 				string strUpper = str2[0].ToUpper();
-				if ((!list.Contains(str2[0])) && (strUpper != "V_REPORT_ACTUALDETAIL") && (strUpper != "HR_V_AP_REPORT_ACTUALUNITDETAIL") && (strUpper != "AP_ACTUALDETAIL"))
+				if ((str2[0].Trim() != "") && (!list.Contains(str2[0])) && (strUpper != "V_REPORT_ACTUALDETAIL") && (strUpper != "HR_V_AP_REPORT_ACTUALUNITDETAIL") && (strUpper != "AP_ACTUALDETAIL"))
 				{
 					list.Add(str2[0]);
 				}
