@@ -165,6 +165,7 @@ namespace HrWebUIV92.Appraisal
                 return;
             }
             XmlDocument mappingDoc = new XmlDocument();
+            mappingDoc.XmlResolver = null;
             try
             {
                 mappingDoc.LoadXml(HttpUtility.UrlDecode(mappingXml));
