@@ -168,8 +168,8 @@ namespace HrWebUIV92.Appraisal
                         || (OperationType == "AppraisalFlowRightControl_summary" && !string.IsNullOrEmpty(row.AppraisalSummary)))
                     {
                         IsExistActivityExtendedRelation = true;
+                        break;
                     }
-                    break;
                 }
             }
             if(!IsExistActivityExtendedRelation)
@@ -287,6 +287,7 @@ namespace HrWebUIV92.Appraisal
 
         private DataTable GetDataSourceByRelationDefine()
         {
+            hdRelationId.Value = "";
             WfClientManager wfClientManager = new WfClientManager();
             DataTable adt = new DataTable();
             DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.Appraisal.SolutionProcess.GetActivityByProcessId(new Guid(_sProcessId));
