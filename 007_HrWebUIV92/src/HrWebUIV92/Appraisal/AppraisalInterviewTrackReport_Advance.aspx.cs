@@ -106,8 +106,10 @@ namespace HrWebUIV92.Appraisal
 
                 this.txtUnitName.Text = "";
                 this.hdunitid.Value = "";
+                bool periodsFromSession = false;
                 if (this.Session["Periods"] != null)
                 {
+                    periodsFromSession = true;
                     string[] arrPeriod = this.Session["Periods"].ToString().Split('~');
                     this.hdPeriodId.Value = arrPeriod[0];
                     this.txtPeriodName.Text = arrPeriod[1];
@@ -145,7 +147,7 @@ namespace HrWebUIV92.Appraisal
                     FilterSchema schema = new FilterSchema(new Guid(Request["SchemaId"]));
                     string highLevels = schema.HighLevels;
                     string[] selects = highLevels.Split('~');
-                    if (selects[0] != "")
+                    if (selects[0] != "" && !periodsFromSession)
                     {
                         string[] pv = selects[0].Split(',');
                         this.txtPeriodName.Text = pv[0];
@@ -182,7 +184,7 @@ namespace HrWebUIV92.Appraisal
                         this.kddlSentObjCount.Value = pv[0];
                         this.kudSentObjCount.Value = float.Parse(pv[1]);
                     }
-                    if (selects[7] != "")
+                    if (selects[7] != "" && !periodsFromSession)
                     {
                         this.chbEnsureInterview.Disabled = false;
                         this.hdIterviewXml.Value = selects[7];
@@ -194,7 +196,7 @@ namespace HrWebUIV92.Appraisal
                             this.kddlInterview.Items.Add(procolumns[1], procolumns[0]);
                         }
                     }
-                    if (selects[6] != "")
+                    if (selects[6] != "" && !periodsFromSession)
                     {
                         string[] pv = selects[6].Split(',');
                         this.chbEnsureInterview.Checked = true;
