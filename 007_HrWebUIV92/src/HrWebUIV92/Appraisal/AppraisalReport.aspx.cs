@@ -542,11 +542,11 @@ namespace HrWebUIV92.Appraisal
 			{
 				strSql = @"SELECT PeriodID 
 				FROM APD_SolutionPeriod 
-				WHERE (PeriodFrom >='" + start + @"' And PeriodFrom <= '" + stop + @"') OR (PeriodTo >= '" + start + @"' And PeriodTo <='" + stop + @"') 
+				WHERE (PeriodFrom >='" + start + @"' And PeriodFrom <= '" + stop + @"') OR (PeriodTo >= '" + start + @"' And PeriodTo <='" + stop + @"') OR (PeriodFrom <= '" + start + @"' And PeriodTo >= '" + stop + @"') 
 				UNION 
 				SELECT ID AS PeriodID 
 				FROM AP_CollectSolution 
-				WHERE (ValidFrom >='" + start + @"' And ValidFrom <= '" + stop + @"') OR (ValidTo >= '" + start + @"' And ValidTo <='" + stop + @"')";
+				WHERE (ValidFrom >='" + start + @"' And ValidFrom <= '" + stop + @"') OR (ValidTo >= '" + start + @"' And ValidTo <='" + stop + @"') OR (ValidFrom <= '" + start + @"' And ValidTo >= '" + stop + @"')";
 			}
 			else if (start != "" && stop == "")
 			{
