@@ -143,9 +143,9 @@ namespace HrWebUIV92.Appraisal
                     string[] highLevels = schema.HighLevels.Split('~');
                     hdradio.Value = highLevels[0];
 
-                    // A schema with 8 or fewer fields cannot hold the solution mode, so it is
+                    // A schema with 8 or fewer fields cannot hold the gather-period mode, so it is
                     // shown as period mode.
-                    if (highLevels.Length <= 8 && hdradio.Value == "solution")
+                    if (highLevels.Length <= 8 && hdradio.Value == "gatherperiod")
                     {
                         hdradio.Value = "period";
                     }
@@ -153,7 +153,7 @@ namespace HrWebUIV92.Appraisal
                     {
                         // Period fields are read only when the schema is long enough to hold
                         // indexes 6 and 7.
-                        if (highLevels.Length > 6)
+                        if (highLevels.Length > 7)
                         {
                             hdperiodId.Value = highLevels[6];
                             txtPeriodName.Text = highLevels[7];
@@ -190,8 +190,8 @@ namespace HrWebUIV92.Appraisal
                         txtUnitName.Text = units[0];
                         hdunitid.Value = units[1];
                     }
-                    // Schemas of 8 or fewer fields have no performer field, so loading stops here.
-                    if (highLevels.Length <= 8)
+                    // Schemas of 9 or fewer fields have no performer field, so loading stops here.
+                    if (highLevels.Length <= 9)
                         return;
                     if (highLevels[9] != "")
                     {
