@@ -29,10 +29,11 @@
     <asp:TextBox id="txtEditor" runat="server" />
     <input type="hidden" id="hdEditDate" runat="server" />
     <kdweb:DatePicker id="dpEditDate" for="hdEditDate"></kdweb:DatePicker>
-    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtTo" />
-    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtTo" />
-    <asp:RangeValidator id="valueRangeValidator1" runat="server" ControlToValidate="txtRange" MinimumValue="0" MaximumValue="999999999" Type="Double" />
-    <asp:RangeValidator id="valueRangeValidator2" runat="server" ControlToValidate="txtRange" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <%-- 修订分数、修订原因 and the two score ranges, as the code's error messages name them (推断) --%>
+    <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtTotalEditScore" />
+    <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtContent" />
+    <asp:RangeValidator id="valueRangeValidator1" runat="server" ControlToValidate="txtTotalEditScore" MinimumValue="0" MaximumValue="999999999" Type="Double" />
+    <asp:RangeValidator id="valueRangeValidator2" runat="server" ControlToValidate="txtTotalEditScore" MinimumValue="0" MaximumValue="999999999" Type="Double" />
     <asp:DropDownList id="ddlConvertResult" runat="server" />
   </form>
 </body>

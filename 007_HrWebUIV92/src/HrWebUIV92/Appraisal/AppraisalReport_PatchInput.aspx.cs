@@ -268,6 +268,11 @@ namespace HrWebUIV92.Appraisal
                 ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource(" 该考核结果已审核，不可再修改！", "009036041274") + "');pageReturnValue=null;window.close();";
                 return;
             }
+            this.Page.Validate();
+            if (!this.Page.IsValid)
+            {
+                return;
+            }
             decimal totalEditScore = 0;
             try
             {
