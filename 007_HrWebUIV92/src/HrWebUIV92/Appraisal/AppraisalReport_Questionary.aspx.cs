@@ -47,6 +47,8 @@ namespace HrWebUIV92.Appraisal
         private void Page_Load(object sender, System.EventArgs e)
         {
             PrepareResources(typeof(AppraisalReport_Questionary));
+            if (IsPostBack)
+                this.examType = Convert.ToInt32(ViewState["ExamType"]);
             if (!IsPostBack)
             {
                 ViewState["ExamType"] = Request.QueryString["ExamType"];
