@@ -62,7 +62,7 @@ namespace HrWebUIV92.Appraisal{
 					ltscript.Text = "alert('" + Resources["1060024"] + "'); m_dictReturn = 'true';window.close();"; //应该调用JS关闭窗体
 					return;
 				}
-				this.ViewState["pMsg"]="<font color=blue><b>"+se.EmployeeName+"</b></font>"+Kingdee.ERP.HRMS.Common.HRResource.GetResource("－", "009036039775")+se.EmployeePosition+Kingdee.ERP.HRMS.Common.HRResource.GetResource("－", "009036039775");
+				this.ViewState["pMsg"]="<font color=blue><b>"+System.Web.HttpUtility.HtmlEncode(se.EmployeeName)+"</b></font>"+Kingdee.ERP.HRMS.Common.HRResource.GetResource("－", "009036039775")+System.Web.HttpUtility.HtmlEncode(se.EmployeePosition)+Kingdee.ERP.HRMS.Common.HRResource.GetResource("－", "009036039775");
 
 			}
 			// Runs on postbacks too, so it relies on pMsg having been set on first load.
@@ -71,7 +71,24 @@ namespace HrWebUIV92.Appraisal{
 
 		private void OKBtn_Click(object sender, System.EventArgs e)
 		{
+			//获得考核周期截至日期
+			string sql = "Select B.operate_to From AP_Survey_EmpMain A Inner Join AP_Periods B On B.ID = A.PeriodID Where A.ID = ?";
+			DateTime operateTo = Kingdee.ERP.HRMS.Data.DbUtils.GetDateTimeValue(Kingdee.ERP.HRMS.Data.DbUtils.RunScalarCommand(sql, Kingdee.ERP.HRMS.Data.DbUtils.MakeGuidInParam("ID", new Guid(itemid.Value))), DateTime.Now);
+			//判断：考核周期的截至日期是否已过
+			if (operateTo.Date < DateTime.Today)
+			{
+				ltscript.Text = "alert('" + Resources["1060023"] + "');m_dictReturn = 'true';window.close();";
+				return;
+			}
+
 			SurveyEmployee se =SurveyEmployee.GetSurveyEmployee(new Guid(itemid.Value));
+
+			//总分不等于零,且是非补入
+			if (se.TotalScore !=0 && !se.PatchedType)
+			{
+				ltscript.Text = "alert('" + Resources["1060024"] + "'); m_dictReturn = 'true';window.close();";
+				return;
+			}
 			// decimal.Parse uses the current culture and throws on empty or non-numeric input.
 			se.SetScoreOfPathed(decimal.Parse(txtTop.Text));
 			
