@@ -110,6 +110,7 @@ namespace HrWebUIV92.Appraisal
 		{
 			this.CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
 			Employee owner = this.CurrentUser.Owner;
+			bool failed = false;
 			Guid[] strIDs = null;
 			string[] arrTemps = null ;
 			if( this.RecordIds != string.Empty )
@@ -129,11 +130,13 @@ namespace HrWebUIV92.Appraisal
 					catch
 					{
 						this.title.Text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("考核结果审核失败", "009036041324");
+						failed = true;
 					}
 				}
 			}
 
-			this.ltscript.Text = "pageReturnValue=true;window.close();";
+			if( !failed )
+				this.ltscript.Text = "pageReturnValue=true;window.close();";
 		}
 	
 
