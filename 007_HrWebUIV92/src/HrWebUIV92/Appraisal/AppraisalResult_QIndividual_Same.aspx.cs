@@ -63,7 +63,7 @@ namespace HrWebUIV92.Appraisal
                 }
 				itemid.Value = Request["ItemID"];
 				SurveyEmployee se = SurveyEmployee.GetSurveyEmployee(new Guid(itemid.Value),ExamType);
-				this.ViewState["pMsg"] = "<font color=blue><b>"+se.EmployeeName + "</b></font>(" + se.EmployeePosition +")";
+				this.ViewState["pMsg"] = "<font color=blue><b>"+HttpUtility.HtmlEncode(se.EmployeeName) + "</b></font>(" + HttpUtility.HtmlEncode(se.EmployeePosition) +")";
 				this.dgItemList.DataBind();		
 			}
 			personMessage = this.ViewState["pMsg"].ToString();
