@@ -67,7 +67,7 @@ namespace HrWebUIV92.Appraisal
                 itemid.Value = Request["ItemID"];
                 SurveyEmployee sem = SurveyEmployee.GetSurveyEmployee(new Guid(itemid.Value), ExamType);
 
-                ViewState["pMsg"] = "<font color=blue><b>" + sem.EmployeeName + "</b></font>(" + sem.EmployeePosition + ")";
+                ViewState["pMsg"] = "<font color=blue><b>" + HttpUtility.HtmlEncode(sem.EmployeeName) + "</b></font>(" + HttpUtility.HtmlEncode(sem.EmployeePosition) + ")";
 
                 dgItemList.DataBind();
             }
