@@ -907,7 +907,7 @@ namespace HrWebUIV92.Appraisal
                     {
                         // Competency-only forms show the level name, or a blank when no level is
                         // stored, and skip all point and total handling.
-                        if (DBNull.Value == drs[0]["FCompetencyLevelId"])
+                        if (drs.Length == 0 || DBNull.Value == drs[0]["FCompetencyLevelId"])
                         {
                             label.Text = "";
                         }
@@ -922,7 +922,11 @@ namespace HrWebUIV92.Appraisal
                         tr.Cells.Add(cell);
                         return;
                     }
-                    if (!data.ActivityAllowPoint && DBNull.Value == drs[0]["FormulaID"])
+                    if (drs.Length == 0)
+                    {
+                        label.Text = "";
+                    }
+                    else if (!data.ActivityAllowPoint && DBNull.Value == drs[0]["FormulaID"])
                     {
                         // Steps that may not score and have no formula show "--" instead of a
                         // number.
@@ -1329,10 +1333,9 @@ namespace HrWebUIV92.Appraisal
                 string id = tr.Attributes["ItemId"];
                 HtmlTableCell cell = new HtmlTableCell();
                 Label label = new Label();
-                // Every item row called CalculateObjectiveSumScore for this id earlier in the same
-                // pass, always with at least an empty score, so an entry exists before this column
-                // is drawn.
-                string score = (string)htObjectiveSumScore[id];
+                // Item rows usually called CalculateObjectiveSumScore for this id earlier in the
+                // same pass; an objective with no entry is shown with an empty score.
+                string score = (string)htObjectiveSumScore[id] ?? "";
                 string[] scoreandweight = score.Split(SPLIT_OBJECTIVESUMSCORE.ToCharArray());
                 string scorevalue = scoreandweight[0];
                 label.Text = scorevalue == "" ? "" : System.Convert.ToDecimal(scorevalue).ToString("0.00");
