@@ -58,7 +58,7 @@ namespace HrWebUIV92.Appraisal
             }
             base.Dispose(disposing);
         }
-        private Hashtable _htReceiverInfo;
+        private Hashtable _htReceiverInfo = new Hashtable();
         private IContainer components;
         public struct MessageInfo
         {
