@@ -340,6 +340,11 @@ namespace HrWebUIV92.Appraisal
                     PeriodId = new Guid(Request["periodId"].ToString());
                     //得到当前阶段和阶段底下的绩效方案相关信息
                     Period p = Period.GetPeriod(PeriodId);
+                    if (p == null)
+                    {
+                        Response.Redirect("../Appraisal/AppraiseProcessForm_EvaluationNullErr.aspx", true);
+                        return;
+                    }
                     IsConfigureForm = false;//是否配置页面
 
                     if (p.ObjectiveFormMode == 1)//配置界面
