@@ -149,7 +149,7 @@ namespace HrWebUIV92.Appraisal
 			catch(Exception ex)
 			{
 				this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(),
-					ShowMessage.ShowMsg("warn",HRResource.GetResource("初始化失败！","009036041656"),ex.StackTrace));
+					ShowMessage.ShowMsg("warn",HRResource.GetResource("初始化失败！","009036041656"),string.Empty));
 			}
 		}
 		
