@@ -487,13 +487,13 @@ namespace HrWebUIV92.Appraisal
                 slevel = HttpUtility.HtmlAttributeEncode(dr["AppraiseLevel"].ToString());
             }
             sbTemp.Append("<td>");
-            // In department-head mode the level is always shown read-only. This returns before the
-            // hide-level rule, so the stored level stays visible here.
+            // In department-head mode the level is always shown read-only. The hide-level rule
+            // still blanks the stored level here.
             if (AppraiseLevelConfirmMode == AppraiseLevelConfirmModeEnum.Departmentheads)
             {
                 sbTemp.Append("<input type='text' readonly onkeydown='onkeydownEvent()' style='WIDTH: 50px' id='txt$" + sIndex);
                 sbTemp.Append("$" + sPeriodKPICount);
-                sbTemp.Append("' class='kdtext3' value='" + slevel + "' >");
+                sbTemp.Append("' class='kdtext3' value='" + (dr["IsNotCanViewLevel"].ToString() == "1" ? "" : slevel) + "' >");
                 sbTemp.Append("</td>");
                 return sbTemp;
             }
@@ -870,10 +870,10 @@ namespace HrWebUIV92.Appraisal
                                 else if ("1" == inputtype.Value)
                             {
                                 // Formula-driven objectives display their point, not a level name.
-                                // decimal.Parse throws if that point is empty.
+                                // An empty point leaves the cell empty.
                                 if (objective.FormulaID != Guid.Empty)
                                 {
-                                    sbTemp.Append(decimal.Parse(sPoint).ToString("0.00") + "</td>");
+                                    sbTemp.Append((sPoint.Length > 0 ? decimal.Parse(sPoint).ToString("0.00") : "") + "</td>");
                                 }
                                 else
                                 {
