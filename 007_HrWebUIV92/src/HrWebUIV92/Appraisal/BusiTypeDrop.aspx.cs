@@ -172,7 +172,7 @@ namespace HrWebUIV92.Appraisal
                 strInfo += HRResource.GetResource("引用，不能删除！", "009036041733");
                 // m_dictReturn is set even after a partial failure, so the opener refreshes either
                 // way.
-                ltscript.Text = "alert('" + strInfo + "');" + "m_dictReturn =true; window.close();";
+                ltscript.Text = "alert('" + HttpUtility.JavaScriptStringEncode(strInfo) + "');" + "m_dictReturn =true; window.close();";
                 return;
             }
             ltscript.Text = "m_dictReturn =true; window.close();";
