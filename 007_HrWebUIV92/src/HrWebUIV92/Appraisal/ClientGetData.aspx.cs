@@ -3262,8 +3262,21 @@ namespace HrWebUIV92.Appraisal
             return objectiveCount.ToString();
         }
 
+        private const string ClientSessionKeysName = "ClientGetData.ClientSessionKeys";
+
         private void AddSessionValue(string tagName, string tagValues)
         {
+            HashSet<string> clientKeys = Session[ClientSessionKeysName] as HashSet<string>;
+            if (clientKeys == null)
+            {
+                clientKeys = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                Session[ClientSessionKeysName] = clientKeys;
+            }
+            if (Session[tagName] != null && !clientKeys.Contains(tagName))
+            {
+                return;
+            }
+            clientKeys.Add(tagName);
             Session[tagName] = tagValues;
         }
         /// <summary>
