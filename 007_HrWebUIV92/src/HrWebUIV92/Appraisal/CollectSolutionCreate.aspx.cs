@@ -107,7 +107,7 @@ namespace HrWebUIV92.Appraisal
             // The permission lookup runs on every request, postbacks included, so RangeCodes is
             // never carried over between requests. ExamType 1 and unparsable values use the first
             // permission; every other number uses the second.
-            int examType = 1;//默认为组织类型（可以根据页面变量改变
+            int examType = 0;//默认为对人类型（可以根据页面变量改变
             if (!String.IsNullOrEmpty(Request["ExamType"]))//根据页面变量确定考核类型
             {
                 examType = DbUtils.GetInt32Value(Request["ExamType"], 1); 
