@@ -267,8 +267,9 @@ namespace HrWebUIV92.Appraisal
 				return;
 			}
 
-			DateTime startdate = DateTime.Parse(hdPeriodStartDate.Value);
-			DateTime enddate = DateTime.Parse(hdPeriodEndDate.Value);
+			//没有汇总期间时，沿用方案已有的有效日期
+			DateTime startdate = hdPeriodStartDate.Value == string.Empty ? collect.ValidFrom : DateTime.Parse(hdPeriodStartDate.Value);
+			DateTime enddate = hdPeriodEndDate.Value == string.Empty ? collect.ValidTo : DateTime.Parse(hdPeriodEndDate.Value);
 
 			if(DateTime.Compare(startdate,enddate)>=0)
 			{
@@ -320,6 +321,10 @@ namespace HrWebUIV92.Appraisal
 		/// </summary>
 		private void lbDeleteFormula_Click(object sender, System.EventArgs e)
 		{
+			if(hdCollectFormulaId.Value == null || hdCollectFormulaId.Value == string.Empty)
+			{
+				return;
+			}
 			Guid collectFormulaId = new Guid(hdCollectFormulaId.Value);
 			CollectFormula collectFormula = CollectFormula.GetCollectFormula(collectFormulaId);
 			collectFormula.DropFormula();
