@@ -222,7 +222,7 @@ namespace HrWebUIV92.Appraisal
             {
                 string[] strArrSelect = strArrWhereField[1].Split(',');
                 //判断表单元素值是否存在
-                if (strArrSelect[0] != "")
+                if (strArrSelect[1] != "")
                 {
                     //获取表单值
                     string[] strArrValue = strArrSelect[1].Split(';');
@@ -240,7 +240,7 @@ namespace HrWebUIV92.Appraisal
             //评估人是否在职
             string valueIsActive = "";
             if (strArrWhereField[3].ToLower().Trim() == "false")
-                valueIsActive = " AND V.Status <> 1";
+                valueIsActive = " AND V.CHECKERID IN (SELECT EM_ID FROM HM_EMPLOYEES WHERE STATUS = 1)";
             #endregion
 
             try
@@ -300,7 +300,7 @@ namespace HrWebUIV92.Appraisal
 						INNER JOIN AP_PERIODS A1 ON C.PERIODID=A1.ID AND A1.STATUS <> 3
 						INNER JOIN AP_SOLUTIONS A2 ON A2.ID=A1.SOLUTION_ID AND A2.FCustomSequence = 1
 						INNER JOIN AP_GATHERPERIODS A3 ON A3.FID=A1.FGATHERPERIODID				
-						INNER JOIN HM_EMPLOYEES E ON C.EMPID=E.EM_ID
+						INNER JOIN HM_EMPLOYEES E ON C.EMPID=E.EM_ID AND E.STATUS = 1
 						INNER JOIN ORG_Position_Employee F ON F.EMID=E.EM_ID AND F.ISPRIMARY=1
 						INNER JOIN ORG_POSITION G ON G.ID = F.POSITIONID
 						INNER JOIN ORG_UNIT H ON H.ID=G.UNITID						
