@@ -46,7 +46,7 @@ namespace HrWebUIV92.Appraisal
                 }
                 ItemTypeID = new Guid(Request.Params["typeId"]);
                 _itemType = ItemType.GetItemType(ItemTypeID);
-                ltDeleteItemInfo.Text = _itemType.Name;
+                ltDeleteItemInfo.Text = Server.HtmlEncode(_itemType.Name);
             }
         }
 
