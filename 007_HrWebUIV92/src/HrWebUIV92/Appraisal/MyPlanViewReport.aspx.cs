@@ -180,10 +180,9 @@ namespace HrWebUIV92.Appraisal
             ddlLastPeriod.Items.Add(new ListItem(HRResource.GetResource("明天", "009036040146"), "6"));//明天
             if (intervalNum != "")
             {
-                // The saved number picks an item by position, not by its value: one is added
-                // because the blank item sits at index 0, so "0" selects index 1. A non-numeric
-                // string throws, and a number above 8 is out of range.
-                ddlLastPeriod.Items[int.Parse(intervalNum) + 1].Selected = true;
+                // The saved number picks the item whose value matches it. A value with no
+                // matching item throws.
+                ddlLastPeriod.Items.FindByValue(intervalNum).Selected = true;
             }
         }
 
