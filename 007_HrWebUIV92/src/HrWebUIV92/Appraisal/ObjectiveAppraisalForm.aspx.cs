@@ -612,7 +612,7 @@ namespace HrWebUIV92.Appraisal
                 Guid activityDefinitionId = new Guid(oai.WfActivityInstance.ActivityDefinitionId);
                 columnData.Title = oai.WfActivityInstance.ActivityDefinitionName + (string)HRResource.GetResource("评分", "009036042428");
                 string strValue = ActivityAttributes.GetActivityAttributeValue(activityDefinitionId, "Weight");
-                columnData.Weight = int.Parse(strValue);
+                columnData.Weight = (int)decimal.Parse(strValue);
                 columnData.RemarkWriter = oai.WfActivityInstance.ActivityDefinitionName;
                 strValue = ActivityAttributes.GetActivityAttributeValue(activityDefinitionId, "AllowPoint");
                 columnData.AllowPoint = (strValue == "true") ? true : false;
