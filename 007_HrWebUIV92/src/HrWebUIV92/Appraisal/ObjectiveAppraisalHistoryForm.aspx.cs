@@ -634,7 +634,7 @@ namespace HrWebUIV92.Appraisal
                     if (from == "processctrl") //过程控制中查看考核记录
                     {
                         DataTable tb = AppraiseGather.GetResult(_periodId, performerid);
-                        labAppraiseLevel.Text = tb.Rows[0]["AppraiseLevel"].ToString();
+                        labAppraiseLevel.Text = tb.Rows.Count > 0 ? tb.Rows[0]["AppraiseLevel"].ToString() : "";
                     }
                     else
                     {
@@ -653,7 +653,7 @@ namespace HrWebUIV92.Appraisal
                 if (from == "processctrl") //过程控制中查看考核记录
                 {
                     DataTable tb = AppraiseGather.GetResult(_periodId, performerid);
-                    labAppraiseLevel.Text = tb.Rows[0]["AppraiseLevel"].ToString();
+                    labAppraiseLevel.Text = tb.Rows.Count > 0 ? tb.Rows[0]["AppraiseLevel"].ToString() : "";
                 }
                 else
                 {
@@ -738,8 +738,8 @@ namespace HrWebUIV92.Appraisal
             string aprName = "";
 
 
-            aprName = Common.HRResource.GetResource("职位：", "009036042464") + item.AppraiserPosition +
-                Common.HRResource.GetResource("，姓名：", "009036042465") + item.AppraiserName;
+            aprName = Common.HRResource.GetResource("职位：", "009036042464") + HttpUtility.HtmlEncode(item.AppraiserPosition) +
+                Common.HRResource.GetResource("，姓名：", "009036042465") + HttpUtility.HtmlEncode(item.AppraiserName);
             tdItem_1.InnerHtml = item.ActivityName + " <B>"+Common.HRResource.GetResource("意见","009036042466")+"</B> (" + aprName + ")";
             tdItem_2.InnerHtml = "";
             drItemDetail.InnerText = item.Comment;
