@@ -485,7 +485,7 @@ namespace HrWebUIV92.Appraisal
                             break;
                         case "CONTENT":
                         case "COMMENT":
-                            e.Item.Cells[i].Text = text.Replace("\n", "<br>");
+                            e.Item.Cells[i].Text = text == "&nbsp;" ? text : Server.HtmlEncode(text).Replace("\n", "<br>");
                             break;
                         // Weight 25 shows as "25.00%" in weight mode and as "25.00" in score mode.
                         case "WEIGHT":
