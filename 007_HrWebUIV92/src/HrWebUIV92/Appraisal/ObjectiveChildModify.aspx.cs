@@ -295,7 +295,7 @@ namespace HrWebUIV92.Appraisal
                             break;
                         case "CONTENT":
                         case "COMMENT":
-                            e.Item.Cells[i].Text = str.Replace("\n", "<br>");
+                            e.Item.Cells[i].Text = str == "&nbsp;" ? str : HttpUtility.HtmlEncode(str).Replace("\n", "<br>");
                             break;
                         case "WEIGHT":
                             if (ObjectiveWeightType==ObjectiveWeightEnum.MaxScore)
