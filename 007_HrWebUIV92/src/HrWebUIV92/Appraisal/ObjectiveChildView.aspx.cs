@@ -226,7 +226,7 @@ namespace HrWebUIV92.Appraisal
                             break;
                         case "CONTENT":
                         case "COMMENT":
-                            e.Item.Cells[i].Text = value.Replace("\n", "<br>");
+                            e.Item.Cells[i].Text = value == "&nbsp;" ? value : HttpUtility.HtmlEncode(value).Replace("\n", "<br>");
                             break;
                         case "WEIGHT":
                             if (ObjectiveWeightType == ObjectiveWeightEnum.MaxScore)
@@ -260,7 +260,7 @@ namespace HrWebUIV92.Appraisal
                             break;
                         case "CONTENT":
                         case "COMMENT":
-                            e.Item.Cells[i].Text = value.Replace("\n", "<br>");
+                            e.Item.Cells[i].Text = value == "&nbsp;" ? value : HttpUtility.HtmlEncode(value).Replace("\n", "<br>");
                             break;
                         case "WEIGHT":
                             if (ObjectiveWeightType == ObjectiveWeightEnum.MaxScore)
