@@ -1101,7 +1101,7 @@ namespace HrWebUIV92.Appraisal
 				if (strOverFlow != string.Empty)
 				{
                     this.ltscript.Text = "alert('"
-                        + HRResource.GetResource(" 下列考核对象复制的目标权重超过剩余权重，不能成功复制！--", "009036042585") + strOverFlow
+                        + HRResource.GetResource(" 下列考核对象复制的目标权重超过剩余权重，不能成功复制！--", "009036042585") + HttpUtility.JavaScriptStringEncode(strOverFlow)
 						+ HRResource.GetResource("其余指定考核对象的目标复制成功！ ", "009036042584")
 						+ "');pageReturnValue=" + param + ";window.close();";
 					return;
@@ -1109,7 +1109,7 @@ namespace HrWebUIV92.Appraisal
 				if (strOverFlowCategory != string.Empty)
 				{
                     this.ltscript.Text = "alert('"
-                        + HRResource.GetResource(" 下列考核对象复制的目标权重超过剩余权重，不能成功复制！--", "009036042585") + strOverFlowCategory
+                        + HRResource.GetResource(" 下列考核对象复制的目标权重超过剩余权重，不能成功复制！--", "009036042585") + HttpUtility.JavaScriptStringEncode(strOverFlowCategory)
 						+ HRResource.GetResource("其余指定考核对象的目标复制成功！ ", "009036042584")
 						+ "');pageReturnValue=" + param + ";window.close();";
 					return;
@@ -1423,7 +1423,7 @@ namespace HrWebUIV92.Appraisal
 		}
 
 		/// <summary>
-		/// This totals all of the performer's objective weights in the period, regardless of level.
+		/// This totals the performer's level-1 objective weights in the period.
 		/// </summary>
 		private decimal SumWeight(Guid emId, Guid periodId)
 		{
@@ -1431,7 +1431,10 @@ namespace HrWebUIV92.Appraisal
 			decimal sumWeight = 0;
 			foreach(Objective objective in objectiveList)
 			{
-				sumWeight += objective.Weight;
+				if (objective.Level == 1)
+				{
+					sumWeight += objective.Weight;
+				}
 			}
 
 			return sumWeight;
