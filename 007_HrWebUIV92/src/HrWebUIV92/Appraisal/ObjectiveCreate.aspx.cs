@@ -1112,7 +1112,7 @@ namespace HrWebUIV92.Appraisal
             var periodkpiCategory = new PeriodKPICategory();
             decimal categoryLeftWeight = periodkpiCategory.GetCategoryRemainWeight(
                 PeriodID, periodKPICategoryID, EmployeeID, objectiveid);
-            if (Convert.ToDecimal(txtPercent.Text) > categoryLeftWeight)
+            if ((string.IsNullOrEmpty(txtPercent.Text) ? 0 : Convert.ToDecimal(txtPercent.Text)) > categoryLeftWeight)
             {
                 ltscript.Text = "alert('" + String.Format(HRResource.GetJSResource("权重不能大于{0}%", "009036053887"),
                                                           categoryLeftWeight.ToString("0.00")) + "');";
