@@ -51,7 +51,7 @@ namespace HrWebUIV92.Appraisal
                         if (objectivetemp.IsAppraisal)
                         {
                             //如果目标已经考核，不允许删除
-                            ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”已经考核，不能删除该目标。", "009036042688"), objectivetemp.Content) + "<BR>";
+                            ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”已经考核，不能删除该目标。", "009036042688"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                             continue;
                         }
                         else
@@ -65,18 +65,18 @@ namespace HrWebUIV92.Appraisal
                                     if (flag.Equals(ObjectiveOperatorType.Other))
                                     {
                                         //下达的目标，除去直接上级和指定人员之外的任何人员都不允许删除
-                                        ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”已经下达，只有直接上级或者指定人才可以删除该目标！", "009036042689"), objectivetemp.Content) + "<BR>";
+                                        ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”已经下达，只有直接上级或者指定人才可以删除该目标！", "009036042689"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                         continue;
                                     }
                                     else
                                     {
                                         if (objectivetemp.Level == 1 && IsExistedChildObjective(selectedItemID) == true)
                                         {
-                                            ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”及其所有子目标允许删除！", "009036042690"), objectivetemp.Content) + "<BR>";
+                                            ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”及其所有子目标允许删除！", "009036042690"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                         }
                                         else
                                         {
-                                            ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), objectivetemp.Content) + "<BR>";
+                                            ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                         }
                                         hdIDs.Value += strobjectiveID + ",";
                                     }
@@ -90,12 +90,12 @@ namespace HrWebUIV92.Appraisal
                                     bool yn = Objective.IsAssignSender(perid.ToString(), solid, WebUtils.CurrentEmployee.ID.ToString());
                                     if (yn == false)
                                     {
-                                        ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”已经下达，只有直接上级或者指定人才可以删除该目标！", "009036042689"), objectivetemp.Content) + "<BR>";
+                                        ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”已经下达，只有直接上级或者指定人才可以删除该目标！", "009036042689"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                         continue;
                                     }
                                     else
                                     {
-                                        ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), objectivetemp.Content) + "<BR>";
+                                        ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                         hdIDs.Value += strobjectiveID + ",";
                                     }
                                 }
@@ -108,11 +108,11 @@ namespace HrWebUIV92.Appraisal
                                     {
                                         if (objectivetemp.Level == 1 && IsExistedChildObjective(selectedItemID) == true)
                                         {
-                                            ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”及其所有子目标允许删除！", "009036042690"), objectivetemp.Content) + "<BR>";
+                                            ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”及其所有子目标允许删除！", "009036042690"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                         }
                                         else
                                         {
-                                            ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), objectivetemp.Content) + "<BR>";
+                                            ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                         }
                                         hdIDs.Value += strobjectiveID + ",";
                                         continue;
@@ -123,18 +123,18 @@ namespace HrWebUIV92.Appraisal
                                         if (flag.Equals(ObjectiveOperatorType.Other))
                                         {
                                             //经理自己建立的目标，除去直接上级和指定人员之外的任何人员都不允许删除
-                                            ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”不允许被删除，只有直接上级或者指定人才可以删除该目标！", "009036042692"), objectivetemp.Content) + "<BR>";
+                                            ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”不允许被删除，只有直接上级或者指定人才可以删除该目标！", "009036042692"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                             continue;
                                         }
                                         else
                                         {
                                             if (objectivetemp.Level == 1 && IsExistedChildObjective(selectedItemID) == true)
                                             {
-                                                ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”及其所有子目标允许删除！", "009036042690"), objectivetemp.Content) + "<BR>";
+                                                ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”及其所有子目标允许删除！", "009036042690"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                             }
                                             else
                                             {
-                                                ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), objectivetemp.Content) + "<BR>";
+                                                ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                             }
                                             hdIDs.Value += strobjectiveID + ",";
                                         }
@@ -153,12 +153,12 @@ namespace HrWebUIV92.Appraisal
                                             bool yn = Objective.IsAssignSender(perid.ToString(), solid, WebUtils.CurrentEmployee.ID.ToString());
                                             if (yn == false)
                                             {
-                                                ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”不允许被删除，只有直接上级或者指定人才可以删除该目标！", "009036042692"), objectivetemp.Content) + "<BR>";
+                                                ltFailureItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”不允许被删除，只有直接上级或者指定人才可以删除该目标！", "009036042692"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                                 continue;
                                             }
                                         }
                                     }
-                                    ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), objectivetemp.Content) + "<BR>";
+                                    ltSuccessItemInfo.Text += string.Format(HRResource.GetResource("目标“{0}”允许删除！", "009036042691"), HttpUtility.HtmlEncode(objectivetemp.Content)) + "<BR>";
                                     hdIDs.Value += strobjectiveID + ",";
                                 }
                             }
