@@ -692,7 +692,7 @@ namespace HrWebUIV92.Appraisal
                                     continue;
                                 }
 
-                                Guid solutionId = new Guid(ddlAppraisalPeriod.SelectedItem.Value);
+                                Guid solutionId = Period.GetPeriod(new Guid(ddlAppraisalPeriod.SelectedItem.Value)).Solution.Id;
                                 bool IsDisplayMustfulItem = Solution.GetIsUseEssentiality(solutionId);
                                 if (!IsDisplayMustfulItem)
                                 {
@@ -1012,7 +1012,7 @@ namespace HrWebUIV92.Appraisal
                             break;
                         case "CONTENT":
                         case "COMMENT":
-                            e.Item.Cells[i].Text = value.Replace("\n", "<br>");
+                            e.Item.Cells[i].Text = value == "&nbsp;" ? value : HttpUtility.HtmlEncode(value).Replace("\n", "<br>");
                             break;
                         default:
                             break;
@@ -1112,7 +1112,7 @@ namespace HrWebUIV92.Appraisal
                         {
                             strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为本人不可以下达目标，只有直接上级或指定人可以下达！", "009036042755"), obj.Content) + "\n");
                             countFailed++;
-                            break;
+                            continue;
                         }
                     }
                     else
@@ -1126,14 +1126,14 @@ namespace HrWebUIV92.Appraisal
                         {
                             strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为部门负责人不可以下达目标，只有直接上级或指定人可以下达！", "009036042771"), obj.Content) + "\n");
                             countFailed++;
-                            break;
+                            continue;
                         }
                     }
                     if (Period.GetPeriod(obj.PeriodID).Status != PeriodStatus.SENDDOWN)
                     {
                         strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为该目标所在考核周期正在考核，或者考核完成，不可以下达该目标！", "009036042772"), obj.Content) + "\n");
                         countFailed++;
-                        break;
+                        continue;
                     }
                     if (obj.Level == 1)
                     {
@@ -1200,7 +1200,7 @@ namespace HrWebUIV92.Appraisal
             int countFailed = 0;
             int countAlreadySendDown = 0;
             string str = hdSelectedObjectiveID.Value;
-            string[] strDownIds = str.Split(new Char[] { ',' });
+            string[] strDownIds = str.Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             foreach (string strDownId in strDownIds)
             {
@@ -1379,7 +1379,7 @@ namespace HrWebUIV92.Appraisal
                         {
                             strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”撤销下达不成功，本人不可以撤销下达目标，只有直接上级或指定人可以撤销下达目标！", "009036042761"), objectives.Rows[i]["Content"].ToString()) + "\n");
                             countFailed++;
-                            break;
+                            continue;
                         }
                         else
                         {
@@ -1388,7 +1388,7 @@ namespace HrWebUIV92.Appraisal
                             {
                                 strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”撤销下达不成功，只有直接上级或指定人可以撤销下达目标，撤销失败！", "009036042762"), objectives.Rows[i]["Content"].ToString()) + "\n");
                                 countFailed++;
-                                break;
+                                continue;
                             }
                         }
                     }
@@ -1404,7 +1404,7 @@ namespace HrWebUIV92.Appraisal
                         {
                             strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”撤销下达不成功，只有直接上级或指定人可以撤销下达目标，撤销失败！", "009036042762"), objectives.Rows[i]["Content"].ToString()) + "\n");
                             countFailed++;
-                            break;
+                            continue;
                         }
                     }
                     //判断该目标所在考核周期状态
@@ -1412,7 +1412,7 @@ namespace HrWebUIV92.Appraisal
                     {
                         strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”撤销下达不成功，该目标所在考核周期正在考核，或者考核完成，不可以撤销该目标！", "009036042763"), objectives.Rows[i]["Content"].ToString()) + "\n");
                         countFailed++;
-                        break;
+                        continue;
                     }
 
                     Guid id = new Guid(objectives.Rows[i]["ID"].ToString());
@@ -1512,7 +1512,7 @@ namespace HrWebUIV92.Appraisal
             }
             else
             {
-                foreach (DataRow row in senderDt.Rows)
+                foreach (DataRow row in senderDt.Select(searchStr))
                 {
                     if (currenctempid.ToLower() == row["Sender_id"].ToString().ToLower())
                     {
