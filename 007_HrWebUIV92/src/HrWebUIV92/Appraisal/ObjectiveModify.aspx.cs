@@ -575,6 +575,7 @@ namespace HrWebUIV92.Appraisal
                     hdCategoryId.Value = objCategoryId.ToString();
                     this.txtCategory.Text = KPICategory.GetKPICategory(objCategoryId).Name;
                 }
+                ViewState["CanEdit"] = true;
             }
 
         }
@@ -738,6 +739,10 @@ namespace HrWebUIV92.Appraisal
 
         private void lbSure_Click(object sender, EventArgs e)
         {
+            if (ViewState["CanEdit"] == null)
+            {
+                return;
+            }
             string content = txtContent.Text.Trim();
             string comment = txtComment.Text.Trim();
             string remark = txtRemark.Text.Trim();
@@ -965,7 +970,8 @@ namespace HrWebUIV92.Appraisal
             Guid id = this.ObjectiveID;
             decimal leftWeight = new PeriodKPICategory().GetCategoryRemainWeight(PeriodID, periodCategoryId, EmployeeID, id);
 
-            if (Convert.ToDecimal(txtPercent.Text) > leftWeight)
+            decimal curWeight = (txtPercent.Text == null || txtPercent.Text == String.Empty) ? 0 : Convert.ToDecimal(txtPercent.Text);
+            if (curWeight > leftWeight)
             {
                 ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource(" 权重不能大于", "009036042625") + leftWeight.ToString("0.00") + "%');";
                 return false;
