@@ -74,9 +74,10 @@ namespace HrWebUIV92.Appraisal
             this.PrepareResources(typeof(ObjectiveSearchDetail));
             if (!IsPostBack)
             {
-                // The menu id depends on ExamType, but ExamType is only set later in this method.
-                // On the first request it is still empty here, so the else branch's menu id is
-                // used.
+                // The menu id depends on ExamType, so ExamType is read from the query string
+                // before the menu id is chosen.
+                if (Request.QueryString["examtype"] != "null")
+                    this.ExamType = Request.QueryString["examtype"];
                 Guid menuID = GetMenuName();
                 //当前操作人权限职员范围
                 RangeCodes = WebUtils.GetPermissionCodeString(menuID);
