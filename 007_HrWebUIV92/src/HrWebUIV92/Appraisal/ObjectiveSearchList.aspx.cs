@@ -162,13 +162,17 @@ namespace HrWebUIV92.Appraisal
 		/// <param name="datatable">datatable</param>
 		private void InitUnitObjectiveSubTree( KDTreeNode treenode , DataTable datatable, string code)
 		{		
-            // Matching "code.%" picks up every descendant, not just direct children, so a
-            // grandchild is added under its parent and again under its grandparent; sorting by
+            // Matching "code.%" picks up every descendant, and rows with a further dot after the
+            // prefix are skipped so only direct children are added here; sorting by
             // ACode keeps siblings in code order.
             DataRow[] rows = datatable.Select("ACode like '"+code+".%'", "ACode");
 
             foreach(DataRow row in rows)
             {
+                if (row["ACode"].ToString().IndexOf('.', code.Length + 1) >= 0)
+                {
+                    continue;
+                }
                 string subid = row["ID"].ToString();
                 string subUrl= string.Format(_url,subid,"1");
                 KDTreeNode subNode = new KDTreeNode();
