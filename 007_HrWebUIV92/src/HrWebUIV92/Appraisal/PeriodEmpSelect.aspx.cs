@@ -67,21 +67,36 @@ namespace HrWebUIV92.Appraisal
         protected System.Data.DataTable GetDatasource()
         {
             string[] rangCodes;
+            Guid OrgPermission = new Guid("3D183818-B506-4B70-B468-344B07E0A730");
+            string[] permittedCodes = WebUtils.GetUserPermissionRanges(OrgPermission);
             if (Request["selectedUnitIds"] == null || Request["selectedUnitIds"] == string.Empty)
             {
-                Guid OrgPermission = new Guid("3D183818-B506-4B70-B468-344B07E0A730");
-
-                rangCodes = WebUtils.GetUserPermissionRanges(OrgPermission);
+                rangCodes = permittedCodes;
             }
             else
             {
                 string[] unitIds = Request["selectedUnitIds"].Split(';');
-                rangCodes = new string[unitIds.Length];
+                System.Collections.ArrayList codes = new System.Collections.ArrayList();
                 for (int i = 0; i < unitIds.Length; i++)
                 {
                     Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit OrgUnit = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit.GetOrganizationalUnit(new Guid(unitIds[i]));
-                    rangCodes[i] = OrgUnit.Code;
+                    if (IsInRanges(OrgUnit.Code, permittedCodes))
+                    {
+                        codes.Add(OrgUnit.Code);
+                    }
+                    else
+                    {
+                        //选中单元下属于权限范围的单元
+                        foreach (string permittedCode in permittedCodes)
+                        {
+                            if (IsInRanges(permittedCode, new string[] { OrgUnit.Code }) && !codes.Contains(permittedCode))
+                            {
+                                codes.Add(permittedCode);
+                            }
+                        }
+                    }
                 }
+                rangCodes = (string[])codes.ToArray(typeof(string));
             }
             //判断权限范围
             if (rangCodes.Length == 0)
@@ -94,6 +109,22 @@ namespace HrWebUIV92.Appraisal
             }
 
             return SurveyEmployee.EmpFromPeriod(this.PeriodId, rangCodes);
+        }
+
+        private static bool IsInRanges(string code, string[] ranges)
+        {
+            if (code == null || ranges == null)
+            {
+                return false;
+            }
+            foreach (string range in ranges)
+            {
+                if (range != null && code.StartsWith(range, StringComparison.Ordinal))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private void dgItemList_GetDataSource(object sender, System.EventArgs e)
