@@ -712,8 +712,13 @@ namespace HrWebUIV92.Appraisal
         private void lbDeleteFormula_Click(object sender, System.EventArgs e)
         {
   
-            // Guid.Empty clears the formula link; hdPeriodKPIId must hold a valid Guid or this
-            // throws.
+            // Guid.Empty clears the formula link; an empty hdPeriodKPIId shows an alert and
+            // changes nothing.
+            if ((hdPeriodKPIId.Value == null) || (hdPeriodKPIId.Value == ""))
+            {
+                ltscript.Text = "alert('" + Resources["498383"] + "');";
+                return;
+            }
             PeriodKPI.Update(new Guid(hdPeriodKPIId.Value), Guid.Empty); 
             Init_BindKDGrid();
         }
