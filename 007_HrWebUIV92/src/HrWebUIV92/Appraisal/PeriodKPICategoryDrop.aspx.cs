@@ -115,6 +115,29 @@ namespace HrWebUIV92.Appraisal
            
         }
 
+        private bool IsAllChildDeletable(DataRow[] childRowList, string deleteitemsid, DataTable periodKPICategoryList)
+        {
+            if (!IsAllChildInclude(childRowList, deleteitemsid))
+            {
+                return false;
+            }
+            foreach (DataRow childrow in childRowList)
+            {
+                Guid childId = new Guid(childrow["CategoryID"].ToString());
+                if (PeriodKPICategory.IsExistRef(childId))
+                {
+                    return false;
+                }
+                DataRow[] grandChildRowList = null;
+                if (PeriodKPICategory.IsHasChildCategory(childId, periodKPICategoryList, ref grandChildRowList)
+                    && !IsAllChildDeletable(grandChildRowList, deleteitemsid, periodKPICategoryList))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
         private static string JsEncode(string value)
         {
             // Used to place text inside a single quoted JavaScript string in the script literal.
@@ -173,10 +196,10 @@ namespace HrWebUIV92.Appraisal
                     }
                     else if (PeriodKPICategory.IsHasChildCategory(new Guid(perkpicategoryid), periodKPICategoryList, ref childRowList))
                     {
-                        // A parent is deleted only when every child is in the same request;
+                        // A parent is deleted only when every child is in the same request and can itself be deleted;
                         // otherwise it is reported, and its selected children may still be deleted
                         // on their own.
-                        if (!IsAllChildInclude(childRowList,deleteitemsid))
+                        if (!IsAllChildDeletable(childRowList, deleteitemsid, periodKPICategoryList))
                         {
                             PeriodKPICategory perKPIItem = PeriodKPICategory.GetPeriodKPICategory(new Guid(perkpicategoryid));
                             KPICategory kpiItem = KPICategory.GetKPICategory(perKPIItem.KPICategoryID);
