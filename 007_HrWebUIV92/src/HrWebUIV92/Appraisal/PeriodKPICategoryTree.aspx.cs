@@ -69,6 +69,7 @@ namespace HrWebUIV92.Appraisal
                     return;
                 }
             }
+            _url = "PeriodKPICreate.aspx?from=periodRefTree&periodID=" + this.PeriodId + "&groupId=" + GroupId + "&categoryId=";
 
             // 取出所有的绩效指标类别
             DataTable dt = PeriodKPICategory.DataTableListInGroup(GroupId);
