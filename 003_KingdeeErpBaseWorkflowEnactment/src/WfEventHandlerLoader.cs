@@ -59,16 +59,16 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 
             if (type == null) 
             {
-                if(assemblyName!=null)
+                if(assemblyName!=null && assemblyName.Length > 0)
                 {                  
                     System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadFrom(assemblyName);
                     type = assembly.GetType(handlerFullName);    
                 }
                 else
                 {
-                    // This branch runs only when assemblyName is null, so it passes null to
-                    // Type.GetType.
-                    type=Type.GetType(assemblyName);
+                    // No assembly column (stored NULL reads as empty): the full name is a type
+                    // name that Type.GetType resolves, such as an assembly-qualified name.
+                    type=Type.GetType(handlerFullName);
                 }
             }
              
