@@ -262,6 +262,29 @@ namespace Workflow.Tests
         }
 
         /// <summary>
+        /// Reading the back activities (ChooseBackActivity) leaves the process's ApproveResult as it was: an approved
+        /// item still ends the process.
+        /// </summary>
+        [Fact]
+        public void ReadingTheBackActivitiesKeepsTheApproveResult()
+        {
+            WorkflowDatabase.Connect();
+            WfClient client = WfClient.GetClient(InvokeType.Assembly);
+            client.LoadXpdlDocument(ReturnableProcess);
+            ProcessInstance instance = client.CreateProcessInstance("pkg-back", "proc-back");
+            client.StartProcessInstance(instance.Id);
+            OpenItems(client, instance.Id).Single().Complete();
+            WorkItem managers = OpenItems(client, instance.Id).Single();
+            client.SetProcessInstanceContextItemValue(instance.Id, "ApproveResult", 1);
+
+            client.GetIncomingActivityInstance(managers.ActivityInstanceId);
+            managers.Complete();
+
+            Assert.Equal(1, client.GetProcessInstanceContextItemValue(instance.Id, "ApproveResult"));
+            Assert.Equal("closed.completed", client.GetProcessInstance(instance.Id).State);
+        }
+
+        /// <summary>
         /// The next activity that the user picks (KDBasePage.ShowNextActivity, GetSelectedActivityInfo's "id|count")
         /// is the way on that CompleteAssignment takes: the approval's other way, to the end, is left.
         /// </summary>
