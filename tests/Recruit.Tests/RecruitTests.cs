@@ -133,6 +133,37 @@ namespace Recruit.Tests
             Assert.Null(IOCEOApprove.GetObjectByApplicantID(applicant));
         }
 
+        // HireOpinionEdit opens a saved approval with its date and time in the hidden date field (the hour and minute lists
+        // show the time); saving it again with the hour changed keeps the date and takes the time from the lists.
+        [Fact]
+        public void A_chief_executive_approval_opened_in_HireOpinionEdit_is_saved_again_with_its_date()
+        {
+            Guid applicant = Guid.NewGuid();
+            IOCEOApprove approval = new IOCEOApprove();
+            approval.FID = Guid.NewGuid();
+            approval.FApplicantID = applicant;
+            approval.FInterviewID = Guid.NewGuid();
+            approval.FAppraiseDate = new DateTime(2024, 5, 6, 10, 30, 0);
+            approval.Save();
+
+            HrWebUIV92.RCManage.HireOpinionEdit page = new HrWebUIV92.RCManage.HireOpinionEdit();
+            Action<string, object> set = (name, control) => typeof(HrWebUIV92.RCManage.HireOpinionEdit)
+                .GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(page, control);
+            set("hdapplicantid", new System.Web.UI.HtmlControls.HtmlInputHidden { Value = applicant.ToString() });
+            set("hdinterviewid", new System.Web.UI.HtmlControls.HtmlInputHidden { Value = approval.FInterviewID.ToString() });
+            set("hdceoappraiserid", new System.Web.UI.HtmlControls.HtmlInputHidden { Value = "" });
+            set("hdceoappraisedate", new System.Web.UI.HtmlControls.HtmlInputHidden { Value = approval.FAppraiseDate.ToString("yyyy-MM-dd HH:mm:ss") });
+            set("dllceoopinion", new System.Web.UI.WebControls.DropDownList());
+            set("ddlceofen", new System.Web.UI.WebControls.DropDownList { Items = { "10", "14" }, SelectedValue = "14" });
+            set("ddlceomiao", new System.Web.UI.WebControls.DropDownList { Items = { "30" }, SelectedValue = "30" });
+            foreach (string text in new[] { "txtceoreason", "txtceoappraiser", "txtceopos", "txtceodept" })
+                set(text, new System.Web.UI.WebControls.TextBox { Text = "" });
+            typeof(HrWebUIV92.RCManage.HireOpinionEdit).GetMethod("SaveCEOApprove", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(page, null);
+
+            Assert.Equal(new DateTime(2024, 5, 6, 14, 30, 0), IOCEOApprove.GetObjectByApplicantID(applicant).FAppraiseDate);
+        }
+
         [Fact]
         public void An_instrument_is_created_listed_changed_and_dropped()
         {
