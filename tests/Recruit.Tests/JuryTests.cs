@@ -94,6 +94,33 @@ namespace Recruit.Tests
             }
         }
 
+        // 删除 on the evaluation page's pool removes the employee from that pool only: his place in the hire notice's pool stays.
+        [Fact]
+        public void Deleting_from_the_evaluation_pool_keeps_the_hire_notice_pool()
+        {
+            Guid applicant = Guid.NewGuid();
+            try
+            {
+                ListBox jury = new ListBox();
+                HrWebUIV92.RCManage.TRMPhaseSendAppraise send = Page<HrWebUIV92.RCManage.TRMPhaseSendAppraise>("",
+                    "hdSelectedEmloyee", new HtmlInputHidden { Value = Zhang }, "lbxJury", jury, "lbxSelectedJury", new ListBox());
+                Click(send, "lbAddEmployee_Click", EventArgs.Empty);
+                HrWebUIV92.RCManage.HireNoticeToOthers notice = Page<HrWebUIV92.RCManage.HireNoticeToOthers>("ItemsID=" + applicant,
+                    "hdSelectedEmloyee", new HtmlInputHidden { Value = Zhang }, "hireAssigner", new ListBox(), "SelectedAssigner", new ListBox());
+                Click(notice, "lbAddEmployee_Click", EventArgs.Empty);
+
+                jury.Items[0].Selected = true;
+                Click(send, "imgBtnDelEmployee_Click", new ImageClickEventArgs(0, 0));
+                Assert.Empty(jury.Items);
+                Assert.Equal(1, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM REC_TRM_Jury WHERE EM_ID = '" + Zhang + "' AND FType = 2")));
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                DbUtils.RunCommand("DELETE FROM REC_TRM_Jury");
+            }
+        }
+
         // The evaluator's task opened from his message (TRMPhaseFeedback): it names the phase and offers the conclusions of their fixed
         // sets; 保存并提交 without an evaluation date is refused and changes nothing, with one it records his conclusion and remark and
         // marks the message handled.

@@ -65,5 +65,47 @@ namespace Training.Tests
             }
             finally { HttpContext.Current = null; }
         }
+
+        // 保存 on a record that has no course nature (课程性质) keeps it without one, as it is shown.
+        [Fact]
+        public void Saving_a_record_without_course_nature_keeps_it_without_one()
+        {
+            EmpTrainNote note = new EmpTrainNote();
+            note.ID = Guid.NewGuid();
+            note.EmployeeID = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301");
+            note.ClassID = Guid.NewGuid();
+            note.StartDate = new DateTime(2026, 5, 5, 9, 0, 0);
+            note.EndDate = new DateTime(2026, 5, 5, 17, 0, 0);
+            note.CreateDate = DateTime.Now;
+            note.Save();
+
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("EmpTrainNoteEdit.aspx", "http://127.0.0.1/TRManage/EmpTrainNoteEdit.aspx", "noteid=" + note.ID),
+                new HttpResponse(TextWriter.Null));
+            try
+            {
+                object page = new HrWebUIV92.TRManage.EmpTrainNoteEdit();
+                foreach (FieldInfo field in page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                    if (typeof(Control).IsAssignableFrom(field.FieldType) && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                        field.SetValue(page, Activator.CreateInstance(field.FieldType));
+                Func<string, object> control = name => page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                Action<string, object[]> run = (name, args) => page.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, args);
+                ((HtmlInputHidden)control("noteid")).Value = note.ID.ToString();
+                page.GetType().GetMethod("PrepareResources", new[] { typeof(Type), typeof(string) }).Invoke(page, new object[] { page.GetType(), "zh-CHS" });
+                run("InitdrpAttendee", null);
+                run("InitDrpStatus", null);
+                run("InitDrpIsPass", null);
+                run("InitdrpHasOrNo", new object[] { control("drpHasCertificate") });
+                run("InitdrpHasOrNo", new object[] { control("drpHasContract") });
+                run("InitTrainNote", null);
+                Assert.Equal("", ((TextBox)control("txtClassType")).Text);
+
+                run("Save", new object[] { null, EventArgs.Empty });
+
+                Assert.Equal(Guid.Empty, new EmpTrainNote(note.ID).ClassType);
+            }
+            finally { HttpContext.Current = null; }
+        }
     }
 }
