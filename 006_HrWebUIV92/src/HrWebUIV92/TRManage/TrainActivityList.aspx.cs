@@ -294,7 +294,8 @@ namespace HrWebUIV92.TRManage
                 }
             }
            
-            if (hdUseWorkFlow.Value == "0")
+            Service service = ServiceFactory.Instance.GetService(new Guid("1C879F98-047A-4F52-9169-A2735DDE5EE6"));
+            if (service.IsUseWorkflow != 1 && service.IsUseWorkflow != 2)
             {
                 try
                 {
