@@ -1,7 +1,12 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.TRSystem;
 using Xunit;
 
@@ -87,6 +92,63 @@ namespace Training.Tests
 
             new OnLineExam(pending.ID).Delete();
             Assert.Equal(3, OnLineExam.GetPaperEmpAmount(instance.ID));
+        }
+
+        // 考试结果 (PaperExamResultShow): a question the employee left unanswered shows no answer and no score, not the
+        // previous question's.
+        [Fact]
+        public void An_unanswered_question_shows_no_answer_or_score_of_the_question_before()
+        {
+            Guid paperId = Guid.NewGuid();
+            PaperItem[] items = new PaperItem[2];
+            for (int i = 0; i < 2; i++)
+            {
+                items[i] = new PaperItem();
+                items[i].ID = Guid.NewGuid();
+                items[i].PaperID = paperId;
+                items[i].Number = i + 1;
+                items[i].Name = "Question " + (i + 1);
+                items[i].Content = "";
+                items[i].Answer = "reference";
+                items[i].Score = 10;
+                items[i].Save();
+            }
+            OnLineExam exam = new OnLineExam();
+            exam.ID = Guid.NewGuid();
+            exam.PaperInstanceID = Guid.NewGuid();
+            exam.PaperID = paperId;
+            exam.EmpID = Guid.NewGuid();
+            exam.CreateDate = DateTime.Now;
+            exam.Save();
+            PaperExamReply reply = new PaperExamReply();
+            reply.ID = Guid.NewGuid();
+            reply.ExamID = exam.ID;
+            reply.PaperItemID = items[0].ID;
+            reply.Answer = "first answer";
+            reply.Score = 7;
+            reply.Save();
+
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("PaperExamResultShow.aspx", "http://127.0.0.1/TRManage/PaperExamResultShow.aspx", ""),
+                new HttpResponse(TextWriter.Null));
+            try
+            {
+                object page = new HrWebUIV92.TRManage.PaperExamResultShow();
+                foreach (FieldInfo field in page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                    if (typeof(Control).IsAssignableFrom(field.FieldType) && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                        field.SetValue(page, Activator.CreateInstance(field.FieldType));
+                page.GetType().GetMethod("PrepareResources", new[] { typeof(Type), typeof(string) }).Invoke(page, new object[] { page.GetType(), "zh-CHS" });
+                page.GetType().GetMethod("CreateTable", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { new OnLineExam(exam.ID) });
+
+                Table content = (Table)page.GetType().GetField("tbContent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                Assert.Equal(2, content.Rows.Count);
+                Assert.Contains("first answer", content.Rows[0].Cells[1].Text);
+                Assert.EndsWith("7", content.Rows[0].Cells[1].Text.TrimEnd('0', '.'));
+                Assert.DoesNotContain("first answer", content.Rows[1].Cells[1].Text);
+                Assert.False(char.IsDigit(content.Rows[1].Cells[1].Text[content.Rows[1].Cells[1].Text.Length - 1]));
+            }
+            finally { HttpContext.Current = null; }
         }
     }
 }

@@ -1,7 +1,12 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
 using Kingdee.ERP.HRMS.BusinessFacade.TRSystem;
 using Xunit;
 
@@ -122,6 +127,72 @@ namespace Training.Tests
             Assert.NotEmpty(points.Rows);
             Assert.All(points.Rows.Cast<DataRow>(), r => Assert.Equal(r["FID"], r["CodeId"]));
             Assert.Contains(points.Rows.Cast<DataRow>(), r => (string)r["CodeName"] == "课程内容");
+        }
+
+        // 问卷调查 (QuestionnaireCheck) submitted a second time for the same task (the post sent again): the item's total keeps the
+        // employee's score once.
+        [Fact]
+        public void A_questionnaire_submitted_again_counts_the_score_once()
+        {
+            Questionnaire questionnaire = new Questionnaire();
+            questionnaire.ID = Guid.NewGuid();
+            questionnaire.Name = TestDatabase.Unique("Survey");
+            questionnaire.CreateDate = DateTime.Now;
+            questionnaire.Save();
+            QuestionnaireItem item = new QuestionnaireItem();
+            item.ID = Guid.NewGuid();
+            item.QnID = questionnaire.ID;
+            item.Number = 1;
+            item.Name = "Q1";
+            item.Save();
+            QuestionnaireInstance instance = new QuestionnaireInstance();
+            instance.ID = Guid.NewGuid();
+            instance.QnID = questionnaire.ID;
+            instance.Name = questionnaire.Name;
+            instance.StartDate = DateTime.Today;
+            instance.EndDate = DateTime.Today.AddDays(7);
+            instance.Save();
+            QuestionnaireItemReply total = new QuestionnaireItemReply();
+            total.ID = Guid.NewGuid();
+            total.QInstanceID = instance.ID;
+            total.QnItemID = item.ID;
+            total.TotalScore = 0;
+            total.Save();
+            Guid employee = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301");
+            QuestionnaireLog log = new QuestionnaireLog();
+            log.ID = Guid.NewGuid();
+            log.QInstanceID = instance.ID;
+            log.EmpID = employee;
+            log.Status = 0;
+            log.Save();
+            Guid task = Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.SendTaskForSingle(
+                Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser("employee").ID, Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser("administrator").ID,
+                "问卷", "请填写", "../TRManage/QuestionnaireCheck.aspx?qiid=" + instance.ID, instance.ID);
+
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("QuestionnaireCheck.aspx", "http://127.0.0.1/TRManage/QuestionnaireCheck.aspx", "Score1=4&Evalute1=fine"),
+                new HttpResponse(TextWriter.Null));
+            try
+            {
+                for (int submit = 0; submit < 2; submit++)
+                {
+                    object page = new HrWebUIV92.TRManage.QuestionnaireCheck();
+                    foreach (FieldInfo field in page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                        if (typeof(Control).IsAssignableFrom(field.FieldType) && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                            field.SetValue(page, Activator.CreateInstance(field.FieldType));
+                    Func<string, HtmlInputHidden> hidden = name => (HtmlInputHidden)page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                    typeof(Page).GetField("_request", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, HttpContext.Current.Request);
+                    hidden("qiid").Value = instance.ID.ToString();
+                    hidden("msgid").Value = task.ToString();
+                    hidden("empid").Value = employee.ToString();
+                    page.GetType().GetMethod("save", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+                }
+            }
+            finally { HttpContext.Current = null; }
+
+            Assert.Equal(4m, QuestionnaireItemReply.GetItemReply(instance.ID, item.ID).TotalScore);
+            Assert.Single(QuestionEmpReply.GetEmpReplyRecord(employee, item.ID, instance.ID).Rows.Cast<DataRow>());
         }
     }
 }
