@@ -52,5 +52,36 @@ namespace Appraisal.Tests
             Assert.Equal(90m, Convert.ToDecimal(detail["LevelScoreFValue"]));
             Assert.True(detail.Table.Columns.Contains("Score"));
         }
+
+        // The page's footer total (ComputeSum) over an appraiser's levels: an objective with no weight counts as weight 0.
+        [Fact]
+        public void The_total_counts_an_objective_without_weight_as_weight_zero()
+        {
+            Guid performer = Guid.NewGuid(), period = Guid.NewGuid(), group = Guid.NewGuid(), level = Guid.NewGuid();
+            Guid weighted = Guid.NewGuid(), unweighted = Guid.NewGuid(), activity = Guid.NewGuid();
+            DbUtils.RunCommand("insert into AP_LevelScoreGroup (ID, Name) values (?, ?)",
+                DbUtils.MakeGuidInParam("", group), DbUtils.MakeNVarCharInParam("", "等级" + group.ToString("N"), 100));
+            DbUtils.RunCommand("insert into AP_LevelScore (ID, GroupId, Name, Code, FValue) values (?, ?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("", level), DbUtils.MakeGuidInParam("", group), DbUtils.MakeNVarCharInParam("", "优", 100),
+                DbUtils.MakeNVarCharInParam("", "01", 50), DbUtils.MakeDecimalInParam("", 90m));
+            DbUtils.RunCommand("insert into APD_Objective (ID, EM_ID, PeriodID, Code, Content, Weight) values (?, ?, ?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("", weighted), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
+                DbUtils.MakeNVarCharInParam("", "01", 50), DbUtils.MakeNVarCharInParam("", "销售额", 500), DbUtils.MakeDecimalInParam("", 0.6m));
+            DbUtils.RunCommand("insert into APD_Objective (ID, EM_ID, PeriodID, Code, Content, Weight) values (?, ?, ?, ?, ?, null)",
+                DbUtils.MakeGuidInParam("", unweighted), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
+                DbUtils.MakeNVarCharInParam("", "02", 50), DbUtils.MakeNVarCharInParam("", "回款", 500));
+            DbUtils.RunCommand("insert into APD_ObjectiveActivities (ID, EM_ID, PeriodId, Sequence, ActivityName, AppraiserWeight) values (?, ?, ?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("", activity), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
+                DbUtils.MakeInt32InParam("", 1), DbUtils.MakeNVarCharInParam("", "上级", 100), DbUtils.MakeDecimalInParam("", 1m));
+            HistoryObjectiveActivity.UpdateObjectiveActivityLevelScore(activity, weighted, level);
+            HistoryObjectiveActivity.UpdateObjectiveActivityLevelScore(activity, unweighted, level);
+
+            var page = new HR_APPWeb.Appraisal.ObjectiveAppraisalHistoryModify();
+            typeof(HR_APPWeb.Appraisal.ObjectiveAppraisalHistoryModify).GetField("dtHistoryObjective", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(page, HistoryObjective.GetHistoryObjectiveListAndIsHaveFormula(performer, period));
+            ArrayList activities = HistoryObjectiveActivity.GetHistoryObjectiveActivityList(performer, period);
+
+            Assert.Equal(54m, page.ComputeSum((HistoryObjectiveActivity)activities[0]));
+        }
     }
 }

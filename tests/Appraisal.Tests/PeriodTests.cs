@@ -344,6 +344,28 @@ namespace Appraisal.Tests
             DbUtils.RunCommand("DELETE FROM AP_CollectSolution WHERE ID = ?", DbUtils.MakeGuidInParam("ID", id));
         }
 
+        // AppraisalReport.aspx: a date range that lies inside a period (an archived one or a gathering scheme) lists it.
+        [Fact]
+        public void A_date_range_inside_a_period_finds_that_period()
+        {
+            Guid archived = Guid.NewGuid(), collect = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO APD_SolutionPeriod (PeriodID, PeriodName, PeriodFrom, PeriodTo) VALUES (?, '2027年度', ?, ?)",
+                DbUtils.MakeGuidInParam("PeriodID", archived),
+                DbUtils.MakeDateTimeInParam("PeriodFrom", new DateTime(2027, 1, 1)), DbUtils.MakeDateTimeInParam("PeriodTo", new DateTime(2027, 12, 31)));
+            DbUtils.RunCommand("INSERT INTO AP_CollectSolution (ID, Name, ValidFrom, ValidTo) VALUES (?, '2027汇总', ?, ?)",
+                DbUtils.MakeGuidInParam("ID", collect),
+                DbUtils.MakeDateTimeInParam("ValidFrom", new DateTime(2027, 1, 1)), DbUtils.MakeDateTimeInParam("ValidTo", new DateTime(2027, 12, 31)));
+
+            var page = new HrWebUIV92.Appraisal.AppraisalReport();
+            string periods = (string)typeof(HrWebUIV92.Appraisal.AppraisalReport).GetMethod("GetPeriodListByDate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(page, new object[] { "2027-03-01", "2027-04-30" });
+
+            Assert.Contains("'" + archived + "'", periods);
+            Assert.Contains("'" + collect + "'", periods);
+            DbUtils.RunCommand("DELETE FROM APD_SolutionPeriod WHERE PeriodID = ?", DbUtils.MakeGuidInParam("PeriodID", archived));
+            DbUtils.RunCommand("DELETE FROM AP_CollectSolution WHERE ID = ?", DbUtils.MakeGuidInParam("ID", collect));
+        }
+
         // ActualDetailWizard3.aspx imports a sheet: a row whose code names an employee gives (or, imported
         // again, changes) his detail in the period and business type; an unknown code is refused.
         [Fact]
