@@ -901,7 +901,7 @@ namespace HR_APPWeb.Appraisal
             string tempStr = "<td width=77 class = \"infoTh\">{0}</td><td >{1}</td>";
             return string.Format(tempStr,
                 fieldName == string.Empty ? "&nbsp;" : fieldName.Replace("'", "''"),
-                fieldValue == string.Empty ? "&nbsp;" : HttpUtility.HtmlEncode(fieldValue.Replace("'", "''")));
+                fieldValue == string.Empty ? "&nbsp;" : HttpUtility.HtmlEncode(fieldValue));
 
         }
         /// <summary>
@@ -1207,12 +1207,12 @@ namespace HR_APPWeb.Appraisal
             if (controlStatus == 0)
             {
                 strHtml = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\"  class = \"kdtext\"  style=\"width:100%\"/>",
-                    id, defaultValue.Replace("'", "\\'").Replace("\"", "&quot;"));
+                    id, defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;"));
             }
             else if (controlStatus == 1)
             {
                 strHtml = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\" class = \"kdtext\"  readonly style=\"width:100%\"/>",
-                    id, defaultValue.Replace("'", "\\'").Replace("\"", "&quot;"));
+                    id, defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;"));
             }
             else
             {
