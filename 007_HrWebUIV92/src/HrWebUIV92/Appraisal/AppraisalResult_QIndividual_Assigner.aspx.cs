@@ -53,7 +53,7 @@ namespace HrWebUIV92.Appraisal
                 this.dgItemList.Columns[4].HeaderText = Kingdee.ERP.HRMS.Common.HRResource.GetResource("评价问卷", "009036041379");				
 				itemid.Value = Request["ItemID"];
 				SurveyEmployee se=SurveyEmployee.GetSurveyEmployee(new Guid(itemid.Value),ExamType);
-				this.ViewState["pMsg"] = "<font color=blue><b>"+se.EmployeeName + "</b></font>(" + se.EmployeePosition +")";				
+				this.ViewState["pMsg"] = "<font color=blue><b>"+HttpUtility.HtmlEncode(se.EmployeeName) + "</b></font>(" + HttpUtility.HtmlEncode(se.EmployeePosition) +")";				
 				this.dgItemList.DataBind();		
 			}
 			personMessage = this.ViewState["pMsg"].ToString();
