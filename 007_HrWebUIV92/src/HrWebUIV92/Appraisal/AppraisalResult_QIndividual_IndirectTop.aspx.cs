@@ -76,7 +76,7 @@ namespace HrWebUIV92.Appraisal
                 itemid.Value = Request["ItemID"];
                 // Request["ItemID"] must be a valid Guid string or the Guid constructor throws.
                 SurveyEmployee item = SurveyEmployee.GetSurveyEmployee(new Guid(itemid.Value), ExamType);
-                ViewState["pMsg"] = "<font color=blue><b>" + item.EmployeeName + "</b></font>(" + item.EmployeePosition + ")";
+                ViewState["pMsg"] = "<font color=blue><b>" + HttpUtility.HtmlEncode(item.EmployeeName) + "</b></font>(" + HttpUtility.HtmlEncode(item.EmployeePosition) + ")";
 
                 dgItemList.DataBind();
             }
