@@ -95,7 +95,7 @@ namespace HrWebUIV92.Appraisal
                     PeriodIsCompleted = "true";
                 // The banner HTML is built once and kept in ViewState, so postbacks show it
                 // without reloading the record.
-                ViewState["pMsg"] = "<font color=blue><b>" + bean.EmployeeName + "</b></font>(<span title='" + bean.EmployeePosition + "'>" + bean.EmployeePosition + "</span>)";
+                ViewState["pMsg"] = "<font color=blue><b>" + HttpUtility.HtmlEncode(bean.EmployeeName) + "</b></font>(<span title='" + HttpUtility.HtmlEncode(bean.EmployeePosition) + "'>" + HttpUtility.HtmlEncode(bean.EmployeePosition) + "</span>)";
                 InitialGrid();
                 this.dgItemList.DataBind();
             }
