@@ -97,7 +97,7 @@ namespace HrWebUIV92.Appraisal
                 {
                     this.PeriodIsCompleted = "true";
                 }
-                this.ViewState["pMsg"] = "<font color=blue><b>" + obj.EmployeeName + "</b></font>(<span title='" + obj.EmployeePosition + "'>"+ obj.EmployeePosition +"</span>)";
+                this.ViewState["pMsg"] = "<font color=blue><b>" + HttpUtility.HtmlEncode(obj.EmployeeName) + "</b></font>(<span title='" + HttpUtility.HtmlEncode(obj.EmployeePosition) + "'>"+ HttpUtility.HtmlEncode(obj.EmployeePosition) +"</span>)";
                 this.InitialGrid();
                 this.dgItemList.DataBind();
             }
