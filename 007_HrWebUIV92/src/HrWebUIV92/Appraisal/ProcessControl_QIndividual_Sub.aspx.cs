@@ -91,7 +91,7 @@ namespace HrWebUIV92.Appraisal
 				{
 					PeriodIsCompleted = "true";
 				}
-				ViewState["pMsg"] = "<font color=blue><b>"+se.EmployeeName+"</b></font>(<span title='"+se.EmployeePosition+"'>"+se.EmployeePosition+"</span>)";
+				ViewState["pMsg"] = "<font color=blue><b>"+System.Web.HttpUtility.HtmlEncode(se.EmployeeName)+"</b></font>(<span title='"+System.Web.HttpUtility.HtmlEncode(se.EmployeePosition)+"'>"+System.Web.HttpUtility.HtmlEncode(se.EmployeePosition)+"</span>)";
 
 
 				InitialGrid();
