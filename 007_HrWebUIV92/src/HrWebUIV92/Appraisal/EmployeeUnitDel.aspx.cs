@@ -167,7 +167,7 @@ namespace HrWebUIV92.Appraisal
 				msg=msg+Kingdee.ERP.HRMS.Common.HRResource.GetResource("引用，不能删除！", "009036041733");
 				// The opener is still flagged, because items that were not referenced may already
 				// have changed.
-				ltscript.Text="alert('"+msg+"');m_dictReturn =true; window.close();";
+				ltscript.Text="alert('"+HttpUtility.JavaScriptStringEncode(msg)+"');m_dictReturn =true; window.close();";
 				return;
 			}
 			ltscript.Text="m_dictReturn =true; window.close();";
