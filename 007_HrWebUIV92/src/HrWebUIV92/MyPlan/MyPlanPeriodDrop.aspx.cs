@@ -143,7 +143,7 @@ namespace HrWebUIV92.MyPlan
             if (strMsg != "")
             {
                 string strShowMsg = HRResource.GetResource("计划期间【", "009036040005") + strMsg + HRResource.GetResource("】已被引用，不能删除！", "009036040006");
-              this.ltscript.Text = "alert('"+strShowMsg+"');m_dictReturn =true; window.close();";
+              this.ltscript.Text = "alert('"+HttpUtility.JavaScriptStringEncode(strShowMsg)+"');m_dictReturn =true; window.close();";
                 return;
             }
 
