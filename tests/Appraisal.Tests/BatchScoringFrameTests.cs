@@ -120,5 +120,28 @@ namespace Appraisal.Tests
             Assert.Equal(good, DbUtils.GetGuidValue(detail["LevelScoreID"]));
             Assert.Equal("良", detail["LevelScoreName"]);
         }
+
+        // In department-head confirmation the level cell is read-only; a hide-level rule for the appraisee still blanks his stored level.
+        [Fact]
+        public void A_hidden_level_stays_blank_when_department_heads_confirm_it()
+        {
+            var page = F7GatherPeriodTests.Page<HrWebUIV92.Appraisal.BatchAppraiseIFrame>("Issetlevelman=false");
+            try
+            {
+                Frame.GetField("AppraiseLevelConfirmMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, AppraiseLevelConfirmModeEnum.Departmentheads);
+                DataTable appraisees = new DataTable();
+                appraisees.Columns.Add("AppraiseLevel");
+                appraisees.Columns.Add("AppraiseLevelID");
+                appraisees.Columns.Add("IsNotCanViewLevel");
+                appraisees.Rows.Add("优秀", Guid.NewGuid().ToString(), "1");
+                Func<string> cell = () => Frame.GetMethod("CreateAppraiseLevel", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(page, new object[] { new StringBuilder(), "0", true, "2", appraisees.Rows[0] }).ToString();
+
+                Assert.DoesNotContain("优秀", cell());
+                appraisees.Rows[0]["IsNotCanViewLevel"] = "0";
+                Assert.Contains("value='优秀'", cell());
+            }
+            finally { HttpContext.Current = null; }
+        }
     }
 }

@@ -63,6 +63,34 @@ namespace Appraisal.Tests
             Assert.False(CollectSolution.IsExist(name));
         }
 
+        // CollectSolutionModify saves a scheme that has no gathering period (its period's date fields stay empty): the new name is
+        // kept and the scheme keeps its own validity dates.
+        [Fact]
+        public void A_collect_scheme_without_a_period_is_saved_with_its_own_dates()
+        {
+            string name = "汇总 " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            CollectSolution.Insert(name, 1, new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), Guid.Empty, "", Guid.Empty, 0);
+            Guid id = DbUtils.GetGuidValue(DbUtils.RunScalarCommand("SELECT ID FROM AP_CollectSolution WHERE Name = ?", DbUtils.MakeNVarCharInParam("Name", name, 100)));
+            var page = F7GatherPeriodTests.Page<HrWebUIV92.Appraisal.CollectSolutionModify>("id=" + id, "CollectSolutionID", id,
+                "txtName", new System.Web.UI.WebControls.TextBox { Text = name + "改" }, "txtCode", new System.Web.UI.WebControls.TextBox { Text = "1" },
+                "txtComment", new System.Web.UI.WebControls.TextBox(), "ltscript", new System.Web.UI.WebControls.Literal(),
+                "hdPeriodStartDate", new System.Web.UI.HtmlControls.HtmlInputHidden(), "hdPeriodEndDate", new System.Web.UI.HtmlControls.HtmlInputHidden(),
+                "hdPeriodId", new System.Web.UI.HtmlControls.HtmlInputHidden());
+            try
+            {
+                var viewState = (System.Web.UI.StateBag)typeof(System.Web.UI.Control).GetProperty("ViewState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+                viewState["IsEmpExamType"] = true;
+                F7GatherPeriodTests.Click(page, "lbSave_Click");
+            }
+            finally { System.Web.HttpContext.Current = null; }
+
+            CollectSolution saved = CollectSolution.GetCollectSolution(id);
+            Assert.Equal(name + "改", saved.Name);
+            Assert.Equal(new DateTime(2026, 1, 1), saved.ValidFrom);
+            Assert.Equal(new DateTime(2026, 12, 31), saved.ValidTo);
+            saved.Drop();
+        }
+
         private static Guid NewEmployeeInUnit(Guid unitId, Guid jobId, string name)
         {
             Guid emId = Guid.NewGuid(), positionId = Guid.NewGuid();
