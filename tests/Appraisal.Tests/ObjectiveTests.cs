@@ -1,11 +1,15 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Web;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
+using Kingdee.Web.UI.WebControls;
 using Xunit;
+using static Appraisal.Tests.F7GatherPeriodTests;
 
 namespace Appraisal.Tests
 {
@@ -117,6 +121,25 @@ namespace Appraisal.Tests
             Assert.Contains("目标 E2", message);
         }
 
+        // ObjectiveCopy: the weight the target performer already holds counts level-1 objectives only, as the copied weight does;
+        // a parent's breakdown into children adds nothing to it.
+        [Fact]
+        public void CopyCountsTheHeldWeightOfLevelOneOnly()
+        {
+            Period period = NewPeriod(ObjectiveWeightEnum.Weight);
+            Guid performer = Guid.NewGuid();
+            Objective parent = Add(period, performer, "H1", 60, Guid.Empty, Guid.Empty);
+            Add(period, performer, "H1.1", 50, parent.Id, Guid.Empty);
+            Add(period, performer, "H1.2", 50, parent.Id, Guid.Empty);
+            var page = Page<HrWebUIV92.Appraisal.ObjectiveCopy>("");
+            try
+            {
+                object held = page.GetType().GetMethod("SumWeight", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { performer, period.Id });
+                Assert.Equal(60m, (decimal)held);
+            }
+            finally { HttpContext.Current = null; }
+        }
+
         // SolutionModify: the scheme's issue of period indicators (ClientGetData's Objective.Insert) and its undoing.
         [Fact]
         public void SchemeIssueIsLockedAndUndone()
@@ -205,6 +228,31 @@ namespace Appraisal.Tests
             Assert.Equal(3, tree.Rows.Count);
             Assert.Equal(unit, (Guid)Assert.Single(tree.Select("IsUpUnit=1"))["ID"]);
             Assert.Equal(2, tree.Select("ACode like '" + root + ".%'").Length);
+        }
+
+        // ObjectiveSearchList's tree: each unit below the root stands once, under its own parent.
+        [Fact]
+        public void UnitTreeShowsEachUnitOnceUnderItsParent()
+        {
+            string root = "OU" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid unit = Guid.NewGuid(), position = Guid.NewGuid(), employee = Guid.NewGuid();
+            Sql("INSERT INTO ORG_Unit (ID, Code, Name, FullName, StatusID) VALUES (?, ?, '总部', '总部', 1)", unit, root);
+            Sql("INSERT INTO ORG_Unit (ID, Code, Name, FullName, StatusID) VALUES (?, ?, '一部', '总部_一部', 1)", Guid.NewGuid(), root + ".01");
+            Sql("INSERT INTO ORG_Unit (ID, Code, Name, FullName, StatusID) VALUES (?, ?, '一组', '总部_一部_一组', 1)", Guid.NewGuid(), root + ".01.01");
+            Sql("INSERT INTO ORG_Position (ID, Name, UnitID) VALUES (?, '主管', ?)", position, unit);
+            Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)", employee, position);
+
+            DataTable tree = Objective.GetUnitListByEmid(employee.ToString());
+            var page = Page<HrWebUIV92.Appraisal.ObjectiveSearchList>("");
+            try
+            {
+                KDTreeNode rootNode = new KDTreeNode();
+                page.GetType().GetMethod("InitUnitObjectiveSubTree", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { rootNode, tree, root });
+                KDTreeNode department = Assert.Single(rootNode.Nodes.Cast<KDTreeNode>());
+                Assert.Equal("一部", department.Text);
+                Assert.Equal("一组", Assert.Single(department.Nodes.Cast<KDTreeNode>()).Text);
+            }
+            finally { HttpContext.Current = null; }
         }
     }
 }

@@ -3,12 +3,15 @@ using System.Collections;
 using System.Data;
 using System.Linq;
 using System.Threading;
+using System.Web;
+using System.Web.UI.WebControls;
 using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal.Enums;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.DataAccess.AppraisalDB;
 using Xunit;
+using static Appraisal.Tests.F7GatherPeriodTests;
 
 namespace Appraisal.Tests
 {
@@ -121,6 +124,30 @@ namespace Appraisal.Tests
 
             PeriodKPICategory.Delete(parentItem);
             Assert.Null(PeriodKPICategory.GetPeriodKPICategory(parentItem));
+        }
+
+        // PeriodKPICategoryDrop.aspx with a parent and its child both chosen, the child used by an indicator: the child
+        // stays, and so does its parent.
+        [Fact]
+        public void A_parent_stays_while_its_chosen_child_cannot_be_dropped()
+        {
+            Period period = NewPeriod(NewSolution(), Guid.NewGuid(), new DateTime(2026, 1, 1));
+            PeriodKPICategoryGroup group = NewGroup(period, "默认评价分组");
+            KPICategory parent = NewCategory(Guid.Empty, "业绩");
+            Guid parentItem = NewPeriodCategory(group.ID, parent.ID, 60);
+            Guid childItem = NewPeriodCategory(group.ID, NewCategory(parent.ID, "回款").ID, -1);
+            PeriodKPI kpi = new PeriodKPI();
+            kpi.PeriodKPICategoryId = childItem;
+            kpi.Insert(10);
+
+            var page = Page<HrWebUIV92.Appraisal.PeriodKPICategoryDrop>("DeleteItemsID=" + parentItem + "," + childItem, "ltscript", new Literal());
+            try
+            {
+                Click(page, "imgBtnSure_Click");
+                Assert.NotNull(PeriodKPICategory.GetPeriodKPICategory(childItem));
+                Assert.NotNull(PeriodKPICategory.GetPeriodKPICategory(parentItem));
+            }
+            finally { HttpContext.Current = null; }
         }
 
         // PeriodKPIUpdate.aspx: the indicators of a category without a weight may take what its
