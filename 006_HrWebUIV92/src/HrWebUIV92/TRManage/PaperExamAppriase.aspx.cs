@@ -145,9 +145,9 @@ namespace HrWebUIV92.TRManage
                         }
                         score = reply.Score.ToString();
                     }
-                    cellNumber.Text = "(" + item.Score.ToString() + HRResource.GetResource("分)", "009039044623") + item.Name.Replace("\n", "<br>") +
-                        "<br>" + item.Content.Replace("\n", "<br>") + "<br>" + HRResource.GetResource("答案：", "009039044624") + resultContent.Replace("\n", "<br>") +
-                        "<br>" + HRResource.GetResource("参考答案：", "009039044625") + "<font color='blue'>" + item.Answer.Replace("\n", "<br>") + "</font><br>" + HRResource.GetResource("您的评分：", "009039044626") +
+                    cellNumber.Text = "(" + item.Score.ToString() + HRResource.GetResource("分)", "009039044623") + HttpUtility.HtmlEncode(item.Name).Replace("\n", "<br>") +
+                        "<br>" + HttpUtility.HtmlEncode(item.Content).Replace("\n", "<br>") + "<br>" + HRResource.GetResource("答案：", "009039044624") + resultContent.Replace("\n", "<br>") +
+                        "<br>" + HRResource.GetResource("参考答案：", "009039044625") + "<font color='blue'>" + HttpUtility.HtmlEncode(item.Answer).Replace("\n", "<br>") + "</font><br>" + HRResource.GetResource("您的评分：", "009039044626") +
                         "<input type='text' name='Score" + item.Number.ToString() + "' class='kdtext' Score='" + item.Score.ToString() + "' value='" + score.ToString() + "' onchange=CheckScore(this,'"+item.Score+"')>";
                     resultrow.Cells.Add(cellNumber);
                     tbContent.Rows.Add(resultrow);
