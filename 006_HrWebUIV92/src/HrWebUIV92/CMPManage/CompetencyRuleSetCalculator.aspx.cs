@@ -53,20 +53,7 @@ namespace HrWebUIV92.CMPManage
             string rlt = "";
             rlt = drpLevelItems.SelectedItem.Value;
             rlt = rlt + "," + drpLevelItems.SelectedItem.Text;
-            ltscript.Text = "pageReturnValue='" + JsEscape(rlt) + "';window.close();";
-        }
-
-        private static string JsEscape(string s)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (char c in s)
-            {
-                if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029')
-                    sb.AppendFormat("\\u{0:x4}", (int)c);
-                else
-                    sb.Append(c);
-            }
-            return sb.ToString();
+            ltscript.Text = "pageReturnValue='" + System.Web.HttpUtility.JavaScriptStringEncode(rlt) + "';window.close();";
         }
         #region Web 窗体设计器生成的代码
         protected override void OnInit(EventArgs e)

@@ -30,7 +30,7 @@ namespace HrWebUIV92.RCManage {
                         string ShowText = HRResource.GetResource("只能将处于初始状态,未参加面试或后备状态的人转入高级人才!", "009039046213")
                             + string.Format(HRResource.GetResource("{0}的流程正在进行中！", "009039054039"), color);
                         flag.Value = "true";
-                        ltscript.Text = "alert(\""+ JsEncode(ShowText) + "\");m_dictReturn = false;window.close();";
+                        ltscript.Text = "alert(\""+ HttpUtility.JavaScriptStringEncode(ShowText) + "\");m_dictReturn = false;window.close();";
                         return;
                     }
                     string Result=string.Format(HRResource.GetResource("你真的要将[{0}]转为高级人才吗？这将删除在普通应聘流程的信息！", "009039050336"),HttpUtility.HtmlEncode(allPersonName));
@@ -124,17 +124,6 @@ namespace HrWebUIV92.RCManage {
         }
         private void WindowClose() {
             ltscript.Text = "m_dictReturn = true;window.close();";
-        }
-        private static string JsEncode(string s) {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (char c in s) {
-                if (c == '\\' || c == '"' || c == '\'' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029') {
-                    sb.AppendFormat("\\u{0:x4}", (int)c);
-                } else {
-                    sb.Append(c);
-                }
-            }
-            return sb.ToString();
         }
     }
 }

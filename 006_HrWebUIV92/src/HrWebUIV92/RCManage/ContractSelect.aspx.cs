@@ -57,19 +57,7 @@ namespace HrWebUIV92.RCManage
             }
             string id = ddlcontractname.SelectedItem.Value;
             string name = ddlcontractname.SelectedItem.Text;
-            ltscript.Text = "m_dictReturn ='" + JsEscape(id) + "|" + JsEscape(name) + "';window.close();";
-        }
-        private static string JsEscape(string s)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (char c in s)
-            {
-                if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < 0x20 || c == '\u2028' || c == '\u2029')
-                    sb.Append("\\u").Append(((int)c).ToString("x4"));
-                else
-                    sb.Append(c);
-            }
-            return sb.ToString();
+            ltscript.Text = "m_dictReturn ='" + HttpUtility.JavaScriptStringEncode(id) + "|" + HttpUtility.JavaScriptStringEncode(name) + "';window.close();";
         }
         #region Web 窗体设计器生成的代码
         override protected void OnInit(EventArgs e)

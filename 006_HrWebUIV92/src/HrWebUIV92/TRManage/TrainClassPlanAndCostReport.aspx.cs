@@ -637,7 +637,7 @@ namespace HrWebUIV92.TRManage
             DataRow[] rows = dt.Select(strSql);
             if (rows.Length > 0)
             {
-                return EscapeJs(rows[0]["Name"].ToString());
+                return HttpUtility.JavaScriptStringEncode(rows[0]["Name"].ToString());
             }
             return "";
         }
@@ -797,17 +797,12 @@ namespace HrWebUIV92.TRManage
                     {
                         strColCode = strColCode.Replace("\r", "");
                     }
-                    strCode = strCode + EscapeJs(strColCode);
+                    strCode = strCode + HttpUtility.JavaScriptStringEncode(strColCode);
                 }
                 strCode = strCode + "|";
             }
             return strCode;
 
-        }
-        private string EscapeJs(string s)
-        {
-            return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"")
-                .Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3C");
         }
         /// <summary>
         /// 用table的记录得到汇报需要的字符串，通常可直接作为msg参数传入showmessage

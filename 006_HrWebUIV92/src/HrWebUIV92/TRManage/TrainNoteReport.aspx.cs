@@ -103,31 +103,7 @@ namespace HrWebUIV92.TRManage
             }
             else
             {
-                Guid permisssionid;
-                if (this.Request["MenuType"] == "function")
-                    permisssionid = new Guid("2C607B54-391A-414C-AEAC-6CC3202501FF");
-                else
-                    permisssionid = new Guid("87cAf59A-4Cf7-4408-8Bc4-18C593Cb077a");
-
-                string[] Ranges = WebUtils.GetUserPermissionRanges(permisssionid);
-                string sPermission = "";
-                for (int i = 0; i < Ranges.Length; i++)
-                {
-                    if (i == 0)
-                        sPermission = " AND (";
-                    else
-                        sPermission += " OR ";
-
-                    sPermission = sPermission + " ( v_HR_EmpTrainNoteReport.UCode Like '" + Ranges[i] + "%') ";
-                }
-                if (sPermission != "")
-                {
-                    sPermission += ")";
-                }
-                else
-                {
-                    sPermission = " AND (1=2)";
-                }
+                string sPermission = GetPermissionFilter();
 
                 SchemaSession session = SchemaSessionFactory.Instance.GetSchemaSession(this.Request["Type"]);
                 SchemaContentParser contentParse = new SchemaContentParser(session.SchemaContent, true);

@@ -159,18 +159,10 @@ namespace HrWebUIV92.Appraisal
 				}
 
 				strScript += HRResource.GetResource("引用，不能删除！", "009036041733");
-				ltscript.Text = "alert('" + JsEncode(strScript) + "');m_dictReturn =true; window.close();";
+				ltscript.Text = "alert('" + HttpUtility.JavaScriptStringEncode(strScript) + "');m_dictReturn =true; window.close();";
 				return;
 			}
 			ltscript.Text = "m_dictReturn =true; window.close();";
-		}
-
-		private static string JsEncode(string s)
-		{
-			if (s == null) return "";
-			return s.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"")
-				.Replace("\r", "\\r").Replace("\n", "\\n")
-				.Replace("<", "\\x3c").Replace(">", "\\x3e");
 		}
 	}
 }

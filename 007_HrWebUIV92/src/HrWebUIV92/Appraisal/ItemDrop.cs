@@ -120,7 +120,7 @@ namespace HrWebUIV92.Appraisal
             }
             if (sRefShowName != "")
             {
-                this.ltscript.Text = "alert('" + JsEscape(sRefShowName) + "');m_dictReturn =true; window.close();";
+                this.ltscript.Text = "alert('" + HttpUtility.JavaScriptStringEncode(sRefShowName) + "');m_dictReturn =true; window.close();";
             }
             else
             {
@@ -135,22 +135,6 @@ namespace HrWebUIV92.Appraisal
         private void WindowClose()
         {
             this.ltscript.Text = "m_dictReturn =true; window.close();";
-        }
-
-        /// <summary>
-        /// 转义脚本字符串
-        /// </summary>
-        private static string JsEscape(string s)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (char c in s)
-            {
-                if (c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c < ' ' || c == '\u2028' || c == '\u2029')
-                    sb.AppendFormat("\\u{0:x4}", (int)c);
-                else
-                    sb.Append(c);
-            }
-            return sb.ToString();
         }
 
 
