@@ -193,7 +193,7 @@ namespace HrWebUIV92.Appraisal
                 {
                     string name = dr["Name"].ToString().Trim();
                     string strInfo = HRResource.GetResource("\"{0}\"下设定的权重之和{1}已大于它可以设置的最大权重{2}！", "009036043104");
-                    strInfo = string.Format(strInfo, name, Convert.ToString(Math.Round(irWeightSumHasSetOfChildCategory, 2)), Convert.ToString(Math.Round(irWeightAvailable, 2)));
+                    strInfo = string.Format(strInfo, HttpUtility.JavaScriptStringEncode(name), Convert.ToString(Math.Round(irWeightSumHasSetOfChildCategory, 2)), Convert.ToString(Math.Round(irWeightAvailable, 2)));
                     ltscript.Text = "alert('" + strInfo + "');";
                     return false;
                 }
@@ -395,8 +395,8 @@ namespace HrWebUIV92.Appraisal
                     }
                     else
                     {
-                        parentDataRow = ParentOfParentRow;
-                        parentDataRow["Weight"] = GetRemainWeightOfCategory(parentDataRow);
+                        parentDataRow["KPICategoryID"] = ParentOfParentRow["KPICategoryID"];
+                        parentDataRow["Weight"] = GetRemainWeightOfCategory(ParentOfParentRow);
                     }
                     return GetRemainWeightWhenParentCategoryHasWeightSet(categoryRow, parentDataRow);
                 }
