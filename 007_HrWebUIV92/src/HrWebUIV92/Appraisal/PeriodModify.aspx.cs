@@ -133,7 +133,7 @@ namespace HrWebUIV92.Appraisal
                 PeriodID = new Guid(Request["periodId"]);
 
                 ExamType = 0;
-                if (Request.QueryString["ExamType"].ToString() != "")
+                if (!string.IsNullOrEmpty(Request.QueryString["ExamType"]))
                 {
                     ExamType = Convert.ToInt32(Request.QueryString["ExamType"].ToString());
                 }
