@@ -46,8 +46,12 @@ namespace HrWebUIV92.Appraisal
             this.MyBanner1.text = HRResource.GetResource("个人绩效总结", "009036041588");
             if (!IsPostBack)
             {
-                Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message msg = new Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message(new System.Guid(MsgId.Value));
-                bool bIsDeal = msg .IsDeal ;
+                bool bIsDeal = false;
+                if (MsgId.Value != "" && MsgId.Value != null)
+                {
+                    Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message msg = new Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message(new System.Guid(MsgId.Value));
+                    bIsDeal = msg .IsDeal ;
+                }
                 if (bIsDeal==true )
                 {
                     this.ViewState["dealStatu"] = "1";
