@@ -393,7 +393,7 @@ namespace HrWebUIV92.Appraisal
                 {//如果评价关系重复
                     strErrorSB.Append(string.Format(HRResource.GetResource("评价人[{0}]是被评价人[{1}]的评价关系[{2}]已经存在。", "009036043263"),
                         strArray[1], objSurveyEmp.EmployeeName, surveyName));
-                    ltscript.Text = "alert('" + strErrorSB.ToString() + "');m_dictReturn = true;";
+                    ltscript.Text = "alert('" + HttpUtility.JavaScriptStringEncode(strErrorSB.ToString()) + "');m_dictReturn = true;";
                 }
                 else if (strResult == "3")
                 {
