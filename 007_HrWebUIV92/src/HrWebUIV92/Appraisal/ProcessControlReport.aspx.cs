@@ -244,7 +244,7 @@ namespace HrWebUIV92.Appraisal
             selectFields = schemaSession.SqlSelect == "" ? "*" : " v_Report_Appraisal_Process.Id, v_Report_Appraisal_Process.EmpID,v_Report_Appraisal_Process.PeriodID, " + schemaSession.SqlSelect;
             whereClause = schemaSession.SqlWhere == "" ? "1 <> 2" : "(" + schemaSession.SqlWhere + ")";
             sortOrder = schemaSession.SqlOrder == "" ? " Order By v_Report_Appraisal_Process.PCode " : " Order By " + schemaSession.SqlOrder;
-            whereClauseAdvance = schemaSession.SqlWhereAdvance == "" ? "~~~" : schemaSession.SqlWhereAdvance;
+            whereClauseAdvance = schemaSession.SqlWhereAdvance == "" ? "~~~~~" : schemaSession.SqlWhereAdvance;
             recordStatistic = schemaSession.SqlStatistic;
             string sql;
             string[] tem = whereClauseAdvance.Split('~');
@@ -406,7 +406,7 @@ namespace HrWebUIV92.Appraisal
                 if (temCols[1] != "")
                 {
                     string[] pTypeAndValue = temCols[1].Split(',');
-                    if (pTypeAndValue[0] != "")
+                    if (pTypeAndValue[1] != "")
                     {
                         string[] perforIds = pTypeAndValue[1].Split(';');
                         for (int i = 0; i < perforIds.Length; i++)
