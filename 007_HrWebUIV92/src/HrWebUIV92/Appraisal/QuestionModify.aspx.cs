@@ -361,6 +361,7 @@ namespace HrWebUIV92.Appraisal
                     // current range; the questions from that number on are shifted first to open
                     // the slot. Anything past the end is clamped to max + 1, so with 5 questions
                     // an entry of 9 becomes 6.
+                    decimal weight = decimal.Parse(txtPercent.Text);
                     if (Num < max + 1)
                     {
                         questionary.UpdateQuestionNum(Num, true);
@@ -370,7 +371,7 @@ namespace HrWebUIV92.Appraisal
                         txtNumber.Text = (max + 1).ToString();
                     }
                     questionary.AppendItem(int.Parse(txtNumber.Text), txtContent.Text,
-                        txtAnswer.Text, decimal.Parse(txtPercent.Text), inputType, LevelScoreGroupID,LevelScoreID);
+                        txtAnswer.Text, weight, inputType, LevelScoreGroupID,LevelScoreID);
                     // In continuous-add mode the form is reset for the next number, and the
                     // remaining weight is read again after the append.
                     if (cbContinue.Checked)
@@ -401,6 +402,7 @@ namespace HrWebUIV92.Appraisal
                 try
                 {
                     Question question = Question.GetQuestion(new Guid(logid.Value));
+                    decimal weight = decimal.Parse(txtPercent.Text);
                     if (question.Sequence != Num)
                     {
                         // The question is first taken out of its old slot, closing the gap, and
@@ -418,7 +420,7 @@ namespace HrWebUIV92.Appraisal
                         }
                     }
                     question.Update(int.Parse(txtNumber.Text), txtContent.Text, txtAnswer.Text,
-                        decimal.Parse(txtPercent.Text), inputType,LevelScoreGroupID, LevelScoreID);
+                        weight, inputType,LevelScoreGroupID, LevelScoreID);
                     ltscript.Text = "m_dictReturn = '" + ViewState["QuestionaryID"].ToString() + "'; window.close();";
                 }
                 catch
@@ -444,6 +446,14 @@ namespace HrWebUIV92.Appraisal
                 return;
             Questionary questionary = Questionary.GetQuestionary(new Guid(ViewState["QuestionaryID"].ToString()));
             LoadQuestion(questionary, itemID.ToString());
+            InputControl(inputType);
+            initLevelList(levelGroupId);
+            LevelScoreList(levelGroupId, levelScoreId);
+            if (ddlLevel.SelectedValue.ToString() == "")
+            {
+                InputControl(0);
+                ddlFixLevel.Items.Clear();
+            }
             next.Enabled = true;
             if (current - 1 == 1)
                 previous.Enabled = false;
