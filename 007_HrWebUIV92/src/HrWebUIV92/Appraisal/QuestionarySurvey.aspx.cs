@@ -540,7 +540,7 @@ namespace HrWebUIV92.Appraisal
                 CreateAppraisedTable(questionary, false);
                 Transact.Value = "checkfail";
                 ltscript.Text = "alert('" + HRResource.GetResource("当前规则需要完成所有题目的评价，请完成所有题目的评价！", "009036043451") + "');";
-                return;
+                throw new ApplicationException(HRResource.GetResource("当前规则需要完成所有题目的评价，请完成所有题目的评价！", "009036043451"));
             }
 
             if (this.ViewState["tbSummary"] != null)
@@ -568,7 +568,7 @@ namespace HrWebUIV92.Appraisal
                 ClearHashScore();
                 Transact.Value = "checkfail";
                 ltscript.Text = "alert('" + HRResource.GetResource("当前规则需要完成所有题目的评价，请完成所有题目的评价！", "009036043451") + "');";
-                return;
+                throw new ApplicationException(HRResource.GetResource("当前规则需要完成所有题目的评价，请完成所有题目的评价！", "009036043451"));
             }
 
             if (this.ViewState["totalScore"] != null)
@@ -659,7 +659,8 @@ namespace HrWebUIV92.Appraisal
             }
             else
             {
-                ltscript.Text = "alert('" + HRResource.GetResource("保存失败！", "009036039880") + "');";
+                if (Transact.Value != "checkfail")
+                    ltscript.Text = "alert('" + HRResource.GetResource("保存失败！", "009036039880") + "');";
             }
         }
         /// <summary>
@@ -694,7 +695,8 @@ namespace HrWebUIV92.Appraisal
             }
             else
             {
-                ltscript.Text = "alert('" + HRResource.GetResource("提交失败！", "009036043235") + "');";
+                if (Transact.Value != "checkfail")
+                    ltscript.Text = "alert('" + HRResource.GetResource("提交失败！", "009036043235") + "');";
             }
         }
         /// <summary>
