@@ -142,7 +142,7 @@ namespace HrWebUIV92.Appraisal
         private void CreateAppraisedTable(Kingdee.ERP.HRMS.BusinessFacade.Appraisal.Questionary questionary)
         {
             Guid itemId = new Guid(this.ViewState["ItemID"].ToString());
-            lbTitle.Text = "<br>" + questionary.Name;
+            lbTitle.Text = "<br>" + HttpUtility.HtmlEncode(questionary.Name);
 
             tbContent.CssClass = "content";
             tbContent.CellPadding = 1;
@@ -186,7 +186,7 @@ namespace HrWebUIV92.Appraisal
                 {
                 }
                 pointTo = "(" + questionary.PointType + HRResource.GetResource("分) ", "009036043222");
-                content = pointTo + question.Content.Replace("\n", "<br>") + "<br>" + question.Description.Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的评分：", "009036043223");
+                content = pointTo + HttpUtility.HtmlEncode(question.Content).Replace("\n", "<br>") + "<br>" + HttpUtility.HtmlEncode(question.Description).Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的评分：", "009036043223");
                 strRet = "<input type='text' Readonly name='Score" + question.Sequence + "' value='' class='kdtext'>";
                 strRet2 = levelList;
                 strRet2 = strRet2 + "<input type='hidden' name='Score" + question.Sequence + "' value='" + questionary.PointFrom + "'  class='kdtext' readonly>";
@@ -218,8 +218,8 @@ namespace HrWebUIV92.Appraisal
             {
                 empName = dtEmpName.Rows[0]["EmpName"].ToString();
             }
-            lbTitle.Text = "<br>" + questionary.Name 
-                + "(<font color=blue>" + empName + "</font>)";
+            lbTitle.Text = "<br>" + HttpUtility.HtmlEncode(questionary.Name) 
+                + "(<font color=blue>" + HttpUtility.HtmlEncode(empName) + "</font>)";
             questionary.SetQuestionaryForChecker(itemId);
 
             tbContent.CssClass = "content";
@@ -265,7 +265,7 @@ namespace HrWebUIV92.Appraisal
                 {
                 }
                 pointTo = "(" + questionary.PointType + HRResource.GetResource("分) ", "009036043222");
-                content = pointTo + question.Content.Replace("\n", "<br>") + "<br>" + question.Description.Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的评分：", "009036043223");
+                content = pointTo + HttpUtility.HtmlEncode(question.Content).Replace("\n", "<br>") + "<br>" + HttpUtility.HtmlEncode(question.Description).Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的评分：", "009036043223");
                 curScore = question.GetScoreFromChecker(itemId).ToString("0.00");
                 if (curScore == "0.00")
                 {
