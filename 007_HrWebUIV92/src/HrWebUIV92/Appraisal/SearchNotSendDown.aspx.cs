@@ -606,9 +606,8 @@ and periodid= ?) or A.Em_id not in (select distinct performerid from AP_Objectiv
                 if (this.chkSendPerson.Checked)
                 {
                     // hdRecipientId is split on ';'. Empty pieces, for example from a trailing
-                    // ';', are added as keys too, and DoSendMessage later fails when it parses
-                    // them as Guids.
-                    string[] eids = this.hdRecipientId.Value.Split(new char[] { ';' });
+                    // ';', are dropped so that only real ids become keys.
+                    string[] eids = this.hdRecipientId.Value.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int j = 0; j < eids.Length; j++)
                     {
                         this.AdjustHash(ht, eids[j], eid);
@@ -752,6 +751,10 @@ and periodid= ?) or A.Em_id not in (select distinct performerid from AP_Objectiv
         {
             if (examType == 0)
             {
+                if (ddlPeriod.SelectedIndex < 0)
+                {
+                    return;
+                }
                 DataTable dt = GetDatasource();
                 Hashtable ht = GenerateSendList(dt);
                 if (this.hdSendType.Value == "0")
