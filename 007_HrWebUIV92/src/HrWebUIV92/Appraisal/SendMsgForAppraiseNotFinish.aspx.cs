@@ -223,6 +223,11 @@ namespace HrWebUIV92.Appraisal
 			string[] strs = args.Split(new char[]{','});
 			for(int i=0;i<strs.Length;i++)
 			{
+				if(strs[i].Length == 0)
+				{
+					continue;
+				}
+
 				DataRow row = table.NewRow();
 
 				string[] values = strs[i].Split(new char[]{'|'});
@@ -239,6 +244,11 @@ namespace HrWebUIV92.Appraisal
 		private void lbSend_Click(object sender, System.EventArgs e)
 		{
 			DataTable table = getSelectedList(this.hdSelectedId.Value);
+
+			if(this.ddlPeriod.SelectedIndex < 0)
+			{
+				return;
+			}
 
 			Guid periodid = new Guid(this.ddlPeriod.SelectedItem.Value);
 			Solution solution = Period.GetPeriod(periodid).Solution;
