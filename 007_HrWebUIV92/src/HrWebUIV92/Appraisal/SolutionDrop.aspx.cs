@@ -117,7 +117,7 @@ namespace HrWebUIV92.Appraisal
                        return;
                    }
                }
-               lbShowText.Text = HRResource.GetResource("您真的要删除“", "009036043675") + sol.Name + HRResource.GetResource("”方案吗？注：删除的数据不可以恢复，请慎重考虑！", "009036043676");
+               lbShowText.Text = HRResource.GetResource("您真的要删除“", "009036043675") + HttpUtility.HtmlEncode(sol.Name) + HRResource.GetResource("”方案吗？注：删除的数据不可以恢复，请慎重考虑！", "009036043676");
 			}
 		}
 
