@@ -368,7 +368,7 @@ namespace HrWebUIV92.Appraisal
 							}
 							if(strFailureName !="")
 							{
-                                ltscript.Text = "alert('" + String.Format(HRResource.GetResource("【{0}】不能指定等级确定人是自己！", "009036043694"), strFailureName) + "');";
+                                ltscript.Text = "alert('" + System.Web.HttpUtility.JavaScriptStringEncode(String.Format(HRResource.GetResource("【{0}】不能指定等级确定人是自己！", "009036043694"), strFailureName)) + "');";
 							}
 						
 							break;
@@ -398,7 +398,7 @@ namespace HrWebUIV92.Appraisal
 							}
 							if(strFailureName !="")
 							{
-                                ltscript.Text = "alert('" + String.Format(HRResource.GetResource("【{0}】是在相同职位的任职人不能指定为等级确定人！", "009036043695"), strFailureName) + "');";
+                                ltscript.Text = "alert('" + System.Web.HttpUtility.JavaScriptStringEncode(String.Format(HRResource.GetResource("【{0}】是在相同职位的任职人不能指定为等级确定人！", "009036043695"), strFailureName)) + "');";
 							}
 						
 							break;
