@@ -1654,6 +1654,7 @@ namespace HrWebUIV92.Appraisal
             }
             else
             {
+                solution.IsNeedProcessManage = true;
                 if (drdWeekPlanInterval.SelectedItem.Value != "")
                     solution.FWeekPlanIntervalID = drdWeekPlanInterval.SelectedItem.Value;
                 else
@@ -2428,7 +2429,7 @@ namespace HrWebUIV92.Appraisal
                 if (escapeText.Length != 0)
                 {
                     ltscript.Text = "alert('" + string.Format(HRResource.GetResource("您选择的被考核对象【{0}】无默认目标下达人！",
-                         "009036044041"), escapeText) + "');";
+                         "009036044041"), HttpUtility.JavaScriptStringEncode(escapeText)) + "');";
                     allowalert.Value = "";
                 }
             }
