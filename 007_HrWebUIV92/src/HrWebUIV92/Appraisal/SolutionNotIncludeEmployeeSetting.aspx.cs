@@ -124,7 +124,7 @@ namespace HrWebUIV92.Appraisal
             addEmployeeText.Value = "";
             if (!Flag_)
             {
-                this.ltscript.Text = "alert('" + HRResource.GetResource(" 职员：", "009036043686") + _strSurveyGroupEmployee + HRResource.GetResource("已经在360度评价分组中引用，不能添加！ ", "009036043687") + "')";
+                this.ltscript.Text = "alert('" + HttpUtility.JavaScriptStringEncode(HRResource.GetResource(" 职员：", "009036043686") + _strSurveyGroupEmployee + HRResource.GetResource("已经在360度评价分组中引用，不能添加！ ", "009036043687")) + "')";
             }
         }
         private void lbRemove_Click(object sender, EventArgs e)
