@@ -84,7 +84,7 @@ namespace HrWebUIV92.Appraisal
                     {
                         txtSolutionName.Text = eachHighLevel[1];
                     }
-                    else if (eachHighLevel[0] == "2" && eachHighLevel[3] != "")
+                    else if (eachHighLevel[0] == "2" && eachHighLevel[2] != "")
                     {
                         string[] unitNames;
                         unitNames = eachHighLevel[2].Split(';');
