@@ -173,7 +173,7 @@ namespace HrWebUIV92.Appraisal
                             isHasExistAuditedRst = true;
                             if (strHasExistAuditedRst != "")
                                 strHasExistAuditedRst += ",";
-                            strHasExistAuditedRst += (dtSortSolutions.Rows[k]["FSortName"].ToString());
+                            strHasExistAuditedRst += HttpUtility.JavaScriptStringEncode(dtSortSolutions.Rows[k]["FSortName"].ToString());
                         }
                     }
 
