@@ -69,6 +69,11 @@ namespace HrWebUIV92.Appraisal
                 fid = Request["id"].ToString();
                 sortid = new Guid(fid);
             }
+            else if (ViewState["fid"] != null)
+            {
+                fid = ViewState["fid"].ToString();
+                sortid = new Guid(fid);
+            }
 
             if (Request["ExamType"] != null && Request["ExamType"] != string.Empty)
             {
@@ -200,7 +205,7 @@ namespace HrWebUIV92.Appraisal
         #region GetDatasource
         protected DataTable GetDatasource()
         {
-            return SortAttendSolution.GetSolutionsBySortId(sortid, new Guid(hdPeriodsId.Value));
+            return SortAttendSolution.GetSolutionsBySortId(sortid, hdPeriodsId.Value == "" ? Guid.Empty : new Guid(hdPeriodsId.Value));
         }
         #endregion
 
@@ -238,6 +243,12 @@ namespace HrWebUIV92.Appraisal
             sortsolution.FSortType = Convert.ToInt32(drSortType.SelectedValue);
             sortsolution.FUnitID = new Guid(hdUnitId.Value);
             sortsolution.Save();
+            if (fid == null || fid == "")
+            {
+                fid = sortsolution.FID.ToString();
+                sortid = sortsolution.FID;
+                ViewState["fid"] = fid;
+            }
             hdOrderBy.Value = drOrderBy.SelectedValue;
             BindObjDatasource();
         }
