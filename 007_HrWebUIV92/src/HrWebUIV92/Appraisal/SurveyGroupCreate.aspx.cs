@@ -246,6 +246,16 @@ namespace HrWebUIV92.Appraisal
             // the window. The success alert is set only when every slot has been processed.
             try
             {
+                // Questionnaire ids and weights of checked slots are parsed before the group is
+                // created, so invalid input creates nothing.
+                for (int i = 0; i < _checkboxies.Length; i++)
+                {
+                    if (_checkboxies[i].Checked)
+                    {
+                        new Guid(_hiddens[i].Value);
+                        Decimal.Parse(_textboxies[i].Text);
+                    }
+                }
                 //评价方案基本信息
                 surveyGroup = solution.CreateSurveyGroup(txt_survey_name.Text.ToString(), show);				
 
