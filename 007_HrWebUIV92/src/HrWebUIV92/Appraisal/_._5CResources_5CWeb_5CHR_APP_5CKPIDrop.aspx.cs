@@ -41,16 +41,16 @@ namespace HrWebUIV92.Appraisal
                         if (Kingdee.ERP.HRMS.BusinessFacade.Appraisal.KPI.IsExistPeriodKPI(gId) ||
                             Kingdee.ERP.HRMS.BusinessFacade.Appraisal.KPI.IsExistObjectiveKPI(gId))
                         {
-                            ltFailureItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("父指标“{0}”已经被引用，不能删除！", "009036042326"), kpi.Content) + "<BR>";
+                            ltFailureItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("父指标“{0}”已经被引用，不能删除！", "009036042326"), HttpUtility.HtmlEncode(kpi.Content)) + "<BR>";
                         }
                         else if (Kingdee.ERP.HRMS.BusinessFacade.Appraisal.KPI.IsExistChildKPI(gId))
                         {
-                            ltFailureItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("父指标“{0}”的子指标已经被引用，不能删除！", "009036042327"), kpi.Content) + "<BR>";
+                            ltFailureItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("父指标“{0}”的子指标已经被引用，不能删除！", "009036042327"), HttpUtility.HtmlEncode(kpi.Content)) + "<BR>";
                         }
                         else
                         {
                             // 可删除
-                            ltSuccessItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("父指标“{0}”及其所有子指标", "009036042329"), kpi.Content) + "<BR>";
+                            ltSuccessItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("父指标“{0}”及其所有子指标", "009036042329"), HttpUtility.HtmlEncode(kpi.Content)) + "<BR>";
                             hdIDs.Value += arIDs[i] + ",";
                         }
                     }
@@ -59,11 +59,11 @@ namespace HrWebUIV92.Appraisal
                         if (Kingdee.ERP.HRMS.BusinessFacade.Appraisal.KPI.IsExistPeriodKPI(gId) ||
                             Kingdee.ERP.HRMS.BusinessFacade.Appraisal.KPI.IsExistObjectiveKPI(gId))
                         {
-                            ltFailureItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("子指标“{0}”已经被引用，不能删除！", "009036042328"), kpi.Content) + "<BR>";
+                            ltFailureItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("子指标“{0}”已经被引用，不能删除！", "009036042328"), HttpUtility.HtmlEncode(kpi.Content)) + "<BR>";
                         }
                         else
                         {
-                            ltSuccessItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("子指标“{0}”", "009036042330"), kpi.Content) + "<BR>";
+                            ltSuccessItemInfo.Text += string.Format(Kingdee.ERP.HRMS.Common.HRResource.GetResource("子指标“{0}”", "009036042330"), HttpUtility.HtmlEncode(kpi.Content)) + "<BR>";
                             hdIDs.Value += arIDs[i] + ",";
                         }
                     }
