@@ -48,7 +48,7 @@ namespace HrWebUIV92.AppraisalBase
                 }
                 EssentialityID = new Guid(Request.QueryString["DeleteItemsID"]);
                 Essentiality objEssentiality = new Essentiality(EssentialityID);
-                ltDeleteItemInfo.Text += objEssentiality.Name;
+                ltDeleteItemInfo.Text += Server.HtmlEncode(objEssentiality.Name);
             }
         }
 
