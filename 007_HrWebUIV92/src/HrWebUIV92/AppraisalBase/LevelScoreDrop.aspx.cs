@@ -92,7 +92,9 @@ namespace HrWebUIV92.AppraisalBase
                 arrIDs = strIDs.Split(',');
                 for (int i = 0; i < arrIDs.Length; i++)
                 {
-                    gdLevelScoreId = new Guid(arrIDs[i]);
+                    if (arrIDs[i].Trim().Length == 0)
+                        continue;
+                    gdLevelScoreId = new Guid(arrIDs[i].Trim());
                     LevelScore ls = new LevelScore(gdLevelScoreId);
                     ls.Delete();
                 }
