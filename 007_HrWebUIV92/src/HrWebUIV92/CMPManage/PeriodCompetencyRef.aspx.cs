@@ -223,10 +223,20 @@ namespace HrWebUIV92.CMPManage
                 // 0 类型  1素质
                 XmlNodeList cells = row.ChildNodes;
 
-                Guid id = new Guid(((XmlElement)cells[1]).GetAttribute("tag"));
+                Guid id;
+                Guid type;
                 // A row whose type cell was never chosen has an empty value, so the Guid
-                // constructor throws and stops the import at that row.
-                Guid type = new Guid(((XmlElement)cells[0]).GetAttribute("value"));	//获取绩效指标类型ID
+                // constructor throws; the error is collected and that row is skipped.
+                try
+                {
+                    id = new Guid(((XmlElement)cells[1]).GetAttribute("tag"));
+                    type = new Guid(((XmlElement)cells[0]).GetAttribute("value"));	//获取绩效指标类型ID
+                }
+                catch (FormatException ex)
+                {
+                    _errorMsg += ex.Message;
+                    continue;
+                }
                 string code = ((XmlElement)cells[1]).GetAttribute("text");		//获取素质指标编号
 
                 //根据 绩效指标类型id 获取 绩效指标分类
