@@ -134,7 +134,7 @@ namespace HrWebUIV92.MyPlan
                             }
                             if (filedName2 != "EmpName")
                             {
-                                condExpression += " " + logicChoice + " " + filedName2 + " " + conChoice2 + " '" + keyWord2 + "'";
+                                condExpression += (condExpression == "" ? "" : " " + logicChoice) + " " + filedName2 + " " + conChoice2 + " '" + keyWord2 + "'";
                             }
                         }                            
                     }
@@ -173,7 +173,7 @@ namespace HrWebUIV92.MyPlan
             {
                 condExpression = condExpression + " Order by " + sortgroup.Trim() ;
             }
-            ltscript.Text = "m_dictReturn = '" + condExpression + "';";
+            ltscript.Text = "m_dictReturn = '" + HttpUtility.JavaScriptStringEncode(condExpression) + "';";
             ltscript.Text += "window.close();";
         }
         #endregion
