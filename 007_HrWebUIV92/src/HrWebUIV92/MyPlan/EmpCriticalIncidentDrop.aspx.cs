@@ -37,7 +37,7 @@ namespace HrWebUIV92.MyPlan
                 //绑定数据
                 CriticalIncident Critical = new CriticalIncident(new Guid(selectedID));
 
-                Msg.Text = Critical.Content;
+                Msg.Text = HttpUtility.HtmlEncode(Critical.Content);
             }
         }
 
@@ -72,7 +72,7 @@ namespace HrWebUIV92.MyPlan
             {
                 
                 CriticalIncident Critical = new CriticalIncident(new Guid(selectedID));
-                Msg.Text = Critical.Content;
+                Msg.Text = HttpUtility.HtmlEncode(Critical.Content);
                 if (Critical != null)
                 {
 
