@@ -199,7 +199,7 @@ namespace HrWebUIV92.MyPlan
                 else //首次的页面带出参数
                 {
 
-                    Employee _managerEmp = new Employee(new Guid(ExecID));
+                    Employee _managerEmp = (ExecID != null && ExecID != string.Empty) ? new Employee(new Guid(ExecID)) : emp;
                     if (periodid == null)
                     {
                         hdDate1.Value = DateTime.Today.ToString("yyyy/MM/dd");
@@ -323,7 +323,7 @@ namespace HrWebUIV92.MyPlan
 
             string strCondition;
             string employeeID=Request.QueryString["ExecutorID"];
-            WeekPlan wp = new WeekPlan(new Guid(employeeID), DateTime.Today);
+            WeekPlan wp = new WeekPlan(new Guid((employeeID != null && employeeID != string.Empty) ? employeeID : drpEmp.SelectedItem.Value), DateTime.Today);
             PlanOfWeek pow = new PlanOfWeek();
 			EmployeeCollection eCollection = pow.GetUnderling(WebUtils.GetCurrentUserName());
 		    string es_ID = eCollection[0].ID.ToString();
@@ -390,7 +390,7 @@ namespace HrWebUIV92.MyPlan
                 {
                     string time1_String = "";
                     string time2_String = "";
-                    if (wp.GetExecutorNum(strEmployeeSQL).Rows.Count > 1)//当查询出来的不只一个执行人的时候
+                    if (strEmployeeSQL != "" && wp.GetExecutorNum(strEmployeeSQL).Rows.Count > 1)//当查询出来的不只一个执行人的时候
                     {
                         drpEmp.Visible = false;
                         drpPeriod.Visible = false;
@@ -405,7 +405,7 @@ namespace HrWebUIV92.MyPlan
                         drpPeriod.Visible = true;
                         lbAverage_mark.Visible = true;
                     } 
-                    if (wp.GetTimeOrder(strWeekSQL).Rows.Count > 0)
+                    if (strWeekSQL != "" && wp.GetTimeOrder(strWeekSQL).Rows.Count > 0)
                     {
                         time1_String = wp.GetTimeOrder(strWeekSQL).Rows[0]["SundayInWeek"].ToString();
                         int i = wp.GetTimeOrder(strWeekSQL).Rows.Count - 1;
@@ -413,8 +413,11 @@ namespace HrWebUIV92.MyPlan
 
                     }
                     
-                    hdDate.Value = DateTime.Parse(time1_String).ToString("yyyy/MM/dd");
-                    hdDate1.Value = DateTime.Parse(time2_String).ToString("yyyy/MM/dd");
+                    if (time1_String != "" && time2_String != "")
+                    {
+                        hdDate.Value = DateTime.Parse(time1_String).ToString("yyyy/MM/dd");
+                        hdDate1.Value = DateTime.Parse(time2_String).ToString("yyyy/MM/dd");
+                    }
                     //如果查询出来的数据大于1条而且是查看个人的计划，那么让他的下拉列表列表选中第一个执行人
                     if (isOnlyOne &&wp.GetDataTable(strSQL).Rows.Count>1)
                     {
@@ -551,10 +554,13 @@ namespace HrWebUIV92.MyPlan
 		private void drpPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
             Condition.Value = "";
-			DateTime validFrom = Period.GetPeriod(new Guid(drpPeriod.SelectedItem.Value)).ValidFrom;
-			DateTime validTo = Period.GetPeriod(new Guid(drpPeriod.SelectedItem.Value)).ValidTo;
-			hdDate.Value = validFrom.ToString("yyyy/MM/dd");
-			hdDate1.Value = validTo.ToString("yyyy/MM/dd");
+			if (drpPeriod.SelectedItem.Value != string.Empty)
+			{
+				DateTime validFrom = Period.GetPeriod(new Guid(drpPeriod.SelectedItem.Value)).ValidFrom;
+				DateTime validTo = Period.GetPeriod(new Guid(drpPeriod.SelectedItem.Value)).ValidTo;
+				hdDate.Value = validFrom.ToString("yyyy/MM/dd");
+				hdDate1.Value = validTo.ToString("yyyy/MM/dd");
+			}
 
 			dgItemList.DataBind();
 			dgItemList_DataBind();
