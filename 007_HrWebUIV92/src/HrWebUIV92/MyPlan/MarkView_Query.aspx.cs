@@ -194,7 +194,7 @@ namespace HrWebUIV92.MyPlan
             {
                 conStr = conStr + " Order by " + sorttype.Trim();
             }
-            ltscript.Text = "m_dictReturn = '" + conStr + "';window.close();";
+            ltscript.Text = "m_dictReturn = '" + System.Web.HttpUtility.JavaScriptStringEncode(conStr) + "';window.close();";
         }
 
         private bool CheckUniqueOfSort(string sortname, string allsort)
