@@ -174,15 +174,19 @@ namespace HrWebUIV92.MyPlan
             switch (Frequency)
             {
                 case "1":
+                case "EachDay":
                     this.timeOfDay(CurDate);
                     break;
                 case "2":
+                case "EachWeek":
                     this.timeOfWeek(CurDate);
                     break;
                 case "3":
+                case "EachMonth":
                     this.timeOfMonth(CurDate);
                     break;
                 case "4":
+                case "EachSeason":
                     this.timeOfQuarter(CurDate);
                     break;
                 default:
