@@ -161,7 +161,7 @@ namespace HrWebUIV92.MyPlan
 					break;
 				case "Season":
 					DateTime TempTwo = DateTime.Today;
-					fromTime = TempTwo.AddMonths(0-(TempTwo.Month-1) % 3).AddDays(1-TempTwo.Day);
+					fromTime = TempTwo.AddDays(1-TempTwo.Day).AddMonths(0-(TempTwo.Month-1) % 3);
 					break;
 				default :
 					DateTime Temp2 = DateTime.Today;
