@@ -103,7 +103,7 @@ namespace HrWebUIV92.MyPlan
                         }
                         if (!isPass)
                         {
-                            this.ltscript.Text = "alert('" + HRResource.GetResource(" 过程管理频度已经被“", "009036039908") + txtModifyPositionName.Text + HRResource.GetResource("”修改过，您没有权限修改！", "009036039909") + "');window.close();";
+                            this.ltscript.Text = "alert('" + HRResource.GetResource(" 过程管理频度已经被“", "009036039908") + HttpUtility.JavaScriptStringEncode(txtModifyPositionName.Text) + HRResource.GetResource("”修改过，您没有权限修改！", "009036039909") + "');window.close();";
                             return;
                         }
                         bool isFirst = false;
@@ -232,7 +232,7 @@ namespace HrWebUIV92.MyPlan
                 }
                 if (!isPass)
                 {
-                    this.ltscript.Text = "alert('" + HRResource.GetResource(" 过程管理频度已经被“", "009036039908") + Position.GetPosition(pme.ModifyPositionID).Name + HRResource.GetResource("”修改过，您没有权限修改！", "009036039909") + "');window.close();";
+                    this.ltscript.Text = "alert('" + HRResource.GetResource(" 过程管理频度已经被“", "009036039908") + HttpUtility.JavaScriptStringEncode(Position.GetPosition(pme.ModifyPositionID).Name) + HRResource.GetResource("”修改过，您没有权限修改！", "009036039909") + "');window.close();";
                     return;
                 }
             }
