@@ -212,6 +212,7 @@ namespace HrWebUIV92.MyPlan
                     {
                         string str16 = "";
                         string str17 = "";
+                        bool sendFailed = false;
                         for (int i = 0; i < recipientsIds.Rows.Count; i++)
                         {
                             Guid guid4 = new Guid(recipientsIds.Rows[i]["UserId"].ToString());
@@ -243,6 +244,7 @@ namespace HrWebUIV92.MyPlan
                                 }
                                 catch (Exception)
                                 {
+                                    sendFailed = true;
                                 }
                             }
                         }
@@ -259,7 +261,7 @@ namespace HrWebUIV92.MyPlan
                         }
                         else
                         {
-                            this.Status = "successful";
+                            this.Status = sendFailed ? "failure" : "successful";
                         }
                     }
                 }
