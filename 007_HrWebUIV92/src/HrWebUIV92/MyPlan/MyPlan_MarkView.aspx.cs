@@ -91,6 +91,8 @@ namespace HrWebUIV92.MyPlan
                     this._emps.Clear();
                     Employee ee = new Employee(new Guid(ExecutorID));
                     this._emps.Add(ee);
+                    empid_list = "'" + ee.ID.ToString() + "'";
+                    this.ViewState["empid_list"] = empid_list;
 
                     this.drpEmp.DataValueField = "ID";
                     this.drpEmp.DataTextField = "Name";
@@ -675,8 +677,9 @@ namespace HrWebUIV92.MyPlan
             }
             else
             {
-                hdDate1.Value = DateTime.Parse(BeginTime).ToShortDateString();
-                hdDate.Value = DateTime.Parse(BeginTime).AddMonths(-1).ToShortDateString();
+                DateTime baseTime = (BeginTime == null || BeginTime == String.Empty) ? DateTime.Today : DateTime.Parse(BeginTime);
+                hdDate1.Value = baseTime.ToShortDateString();
+                hdDate.Value = baseTime.AddMonths(-1).ToShortDateString();
                 this.isNoPeriod.Value = "yes";
             }
         }
@@ -781,6 +784,21 @@ namespace HrWebUIV92.MyPlan
                     if (process.ExecutorID == emp.ID)
                     {
                         this.ltscript.Text = "alert('" + HRResource.GetResource(" 不可以删除自己的记录！ ", "009036039804") + "');";
+                        return;
+                    }
+
+                    bool isUnderling = false;
+                    foreach (DataRow row in ProcessManager.GetUnderling(emp).Rows)
+                    {
+                        if (new Guid(row["EM_ID"].ToString()) == process.ExecutorID)
+                        {
+                            isUnderling = true;
+                            break;
+                        }
+                    }
+                    if (!isUnderling)
+                    {
+                        this.ltscript.Text = "alert('" + HRResource.GetResource(" 删除不成功！ ", "009036039808") + "');";
                         return;
                     }
 
