@@ -377,7 +377,7 @@ namespace HrWebUIV92.MyPlan
 					}
 				}
 			}
-			else
+			else if(MyPlan.ExecutorID != LoginEmpID)
 			{
 				if(this.lbMarkType.Text!="")
 				{
