@@ -155,6 +155,7 @@ namespace HrWebUIV92.MyPlan
 			}
 
 			// 批量发信
+			bool sendFailed = false;
 			for (int i = 0; i < recipientsTable.Rows.Count; i++)
 			{
 				recipientsId = new Guid(recipientsTable.Rows[i]["UserId"].ToString());
@@ -166,9 +167,10 @@ namespace HrWebUIV92.MyPlan
 				}
 				catch (Exception)
 				{
+					sendFailed = true;
 				}
 			}
-			Status = "successful";
+			Status = sendFailed ? "failure" : "successful";
 		}
 	}
 }
