@@ -191,6 +191,14 @@ namespace HrWebUIV92.MyPlan
         }
         private void ControlOptPemission()
         {
+            if (ddl_Emp.SelectedItem == null)
+            {
+                btn_save.Enabled = false;
+                txt_Content.Enabled = false;
+                txt_Score.Enabled = false;
+                txt_Type.Enabled = false;
+                return;
+            }
             //先计算自己还是他人
             SetAttribute();
             //检查是否有下达权限
@@ -270,8 +278,9 @@ namespace HrWebUIV92.MyPlan
                     ltscript.Text = "alert('" + HRResource.GetResource(" 保存成功！ ", "009036039701") + "');window.close();";
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ltscript.Text = "alert('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');";
             }
         }
 
