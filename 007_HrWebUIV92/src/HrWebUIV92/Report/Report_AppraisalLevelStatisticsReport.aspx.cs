@@ -30,6 +30,7 @@ namespace HrWebUIV92.Report
         protected System.Text.StringBuilder Color = new System.Text.StringBuilder();
         protected string ColorScript;
         protected int CurrentRow;
+        private bool periodsSelected;
 
         private void Page_Load(object sender, System.EventArgs e)
         {
@@ -218,6 +219,7 @@ namespace HrWebUIV92.Report
                 secondDegree = firstDegree[0].Split(';');
                 if (secondDegree[1].Length > 0)
                 {
+                    periodsSelected = true;
                     string periodIDs = secondDegree[1];
                     periodIDs = periodIDs.Replace("'", "''");
                     periodIDs = periodIDs.Replace(",", "','");
@@ -427,6 +429,10 @@ namespace HrWebUIV92.Report
 
             int processRecorderCount = LevelStatInfo.ProcessPeriodIDs.ToString().Length;
             int historyRecorderCount = LevelStatInfo.HistoryPeriodIDs.ToString().Length;
+            if (periodsSelected && processRecorderCount == 0 && historyRecorderCount == 0)
+            {
+                return "";
+            }
             if (processRecorderCount == 0 && historyRecorderCount == 0)
             {
                 CreateTempTableForDetail.Append(GetProcessData());
