@@ -90,6 +90,14 @@ namespace Kingdee.HR_SLWeb.SLSystem
 
         private void imgBtnSure_Click(object sender, EventArgs e)
         {
+            Guid billEntryId = new Guid("66dd54d9-7652-4b1d-a9b3-a417a2cded80");
+            if (!WebUtils.ValidatePermission(billEntryId))
+            {
+                string strErr = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
+                strErr = strErr + base.Server.UrlEncode(base.Resources["10019"]);
+                base.Response.Redirect(strErr);
+                return;
+            }
             string strCateCode = this.txtCode.Text.Trim();
             string cateName = this.txtName.Text.Trim();
             string strCateDesc = this.txtDesc.Text.Trim();
