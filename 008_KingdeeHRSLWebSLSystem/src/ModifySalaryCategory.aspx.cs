@@ -123,7 +123,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
 						parent += treelist[i] + ".";
 					}
 					parent = parent.Substring(0, parent.Length - 1);
-					if (parent == strOldCode)
+					if (parent == strOldCode || parent.StartsWith(strOldCode + "."))
 					{
 						this.lberrmsg.Text = HRResource.GetResource("修改失败！不能直接把父类改为子类", "009024037208");
 						return;
