@@ -47,6 +47,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
 
             string strRet = "";
             XmlDocument xdoc = new XmlDocument();
+            xdoc.XmlResolver = null;
             xdoc.Load(Request.InputStream);
             strRet = Operate(xdoc);
 
@@ -1279,6 +1280,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
             catch (Exception ex)
             {
                 this.sRet = ex.Message;
+                throw;
             }
         }
 
@@ -1454,6 +1456,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
             catch (Exception ex)
             {
                 sRet = ex.Message;
+                throw;
             }
         }
 
@@ -1490,6 +1493,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
                     DataRow newRow = DT.NewRow();
 
                     string strFID = lstEmpData[0].ToString().Trim();
+                    empNum = new decimal();
                     if (lstEmpData[1].ToString().Trim() != null && lstEmpData[1].ToString().Trim() != string.Empty)
                     {
                         empNum = Convert.ToDecimal(lstEmpData[1].ToString().Trim());
