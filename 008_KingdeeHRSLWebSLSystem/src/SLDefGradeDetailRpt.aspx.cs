@@ -61,9 +61,9 @@ namespace Kingdee.HR_SLWeb.SLSystem
             #region 权限
             Guid groupGuid = new Guid("6353972c-486f-4500-a608-6b2ae94e271f");
             // Position 4 of the '~' list picks the permission group; if the list has fewer than
-            // five parts, as when the session read failed, this throws.
+            // five parts, as when the session read failed, the default group is kept.
             string[] strAry = _sqlWhereAdvance.Split('~');
-            if (strAry[4].Trim().ToLower() == "apply")
+            if (strAry.Length > 4 && strAry[4].Trim().ToLower() == "apply")
             {
                 groupGuid = new Guid("ee953841-f48b-4524-9a6e-b4988e029671");
             }
