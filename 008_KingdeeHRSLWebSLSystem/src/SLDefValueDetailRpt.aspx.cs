@@ -74,14 +74,11 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 FunId = new Guid("a52e7ab9-4486-4971-8940-901dfd9f77c1");
             }
 
-            if (!IsPostBack)
+            if (!WebUtils.ValidatePermission(FunId))
             {
-                if (!WebUtils.ValidatePermission(FunId))
-                {
-                    string Url = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
-                    Url += Server.UrlEncode(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009024037319" ));
-                    Response.Redirect(Url);
-                }
+                string Url = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
+                Url += Server.UrlEncode(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009024037319" ));
+                Response.Redirect(Url);
             }
             string[] rangs = WebUtils.GetUserPermissionRanges(FunId);
 
