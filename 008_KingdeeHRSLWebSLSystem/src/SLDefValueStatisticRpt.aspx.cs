@@ -42,7 +42,6 @@ namespace Kingdee.HR_SLWeb.SLSystem
             int logString = SystemManager.K3Log.LogStart(this);
             Guid currMenuID = new Guid("6353972c-486f-4500-a608-6b2ae94e271f");
 
-            if (!IsPostBack)
             {
                 if(!WebUtils.ValidatePermission(currMenuID))
                 {
