@@ -57,11 +57,9 @@ namespace Kingdee.HR_SLWeb.SLSystem
             //检查权限
             Guid permissionItemID = new Guid("7cbe815c-18f7-46a7-a816-8bed363ac3b2");
 
-            if (!IsPostBack)
-            {
-                // The permission check runs only on the first request. Postbacks skip it and go
-                // straight to loading the grid.
-                if (!IsPostBack && !WebUtils.ValidatePermission(permissionItemID))
+                // The permission check runs on every request, postbacks included, before the grid
+                // is loaded.
+                if (!WebUtils.ValidatePermission(permissionItemID))
                 {
                     //您没有操作此项功能的权限或者范围，发送到错误页面
                     String strErr = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
@@ -99,7 +97,6 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 {}
                 #endregion
 
-            }
             // The ranges are read and the grid is rebuilt on every request, postbacks included.
             string[] userRangeByType = WebUtils.GetUserPermissionRanges(permissionItemID);
             InitData(userRangeByType);
