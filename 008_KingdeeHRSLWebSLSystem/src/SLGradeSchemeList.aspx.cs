@@ -112,7 +112,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
 
             #endregion
 
-            InitData();
+            this.PreRender += delegate { InitData(); };
 
             SystemManager.K3Log.LogEnd(startTime, 0);
         }
