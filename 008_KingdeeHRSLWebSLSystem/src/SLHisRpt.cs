@@ -324,7 +324,8 @@ namespace Kingdee.HR_SLWeb.SLSystem {
                     
                     //在尾部直接插入，需要对原排序字段的sql作修改 
                     if (sqlHaveOrder == false) {
-                        joinOrg = joinOrg.Insert(joinOrg.IndexOf("ORDER")+8,orderInsert);
+                        joinOrg = joinOrg + " ORDER BY" + orderInsert;
+                        sqlHaveOrder = true;
                     } else {
                         string orderSql = joinOrg.Substring(joinOrg.IndexOf("ORDER"));
                         if (orderSql.IndexOf("HR_PL_SalaryLayout_DefAmount.FValidDate ASC") != -1) {
@@ -480,6 +481,7 @@ namespace Kingdee.HR_SLWeb.SLSystem {
 
             whereText.Append(" AND (HR_PL_SalaryLayout_DefAmount.FIsAgree = 1 )");
 
+            if (RangesCode.Trim() == string.Empty) return string.Empty;
             string[] rangeCode = RangesCode.Split(',');
             whereText.Append(" AND (v_HR_SLHisReport.Code like '" + SqlQuote(rangeCode[0].Trim()) + "%'");
             for (int i = 1; i < rangeCode.Length; i++) {
