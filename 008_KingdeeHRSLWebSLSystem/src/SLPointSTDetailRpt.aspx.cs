@@ -37,17 +37,14 @@ namespace Kingdee.HR_SLWeb.SLSystem
 
             int logid = SystemManager.K3Log.LogStart(this);//aspx排除问题：其它模块需要复制此行代码
             Guid MenuId = new Guid("6353972c-486f-4500-a608-6b2ae94e271f");
-            if (!IsPostBack)
+            if (!Kingdee.ERP.HRMS.WebUI.WebUtils.ValidatePermission(MenuId))
             {
-                if (!Kingdee.ERP.HRMS.WebUI.WebUtils.ValidatePermission(MenuId))
-                {
-                    string url = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
-                    url += Server.UrlEncode(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）","009024037319"));
-                    Response.Redirect(url);
-                    return;
-                }
-
+                string url = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
+                url += Server.UrlEncode(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）","009024037319"));
+                Response.Redirect(url);
+                return;
             }
+
             try
             {
                 SchemaSession schemaSession = SchemaSessionFactory.Instance.GetSchemaSession(Request["Type"]);
