@@ -72,9 +72,9 @@ namespace Kingdee.HR_SLWeb.SLSystem
 
             #region 权限
             Guid pmeID = new Guid("ddd5e41a-b006-4041-b940-93c5e77119f2");
-            // The permission is enforced only on the first request. RangesCode below is still
+            // The permission is enforced on every request. RangesCode below is still
             // refreshed on every request, postbacks included.
-            if (IsPostBack == false && WebUtils.ValidatePermission(pmeID) == false)
+            if (WebUtils.ValidatePermission(pmeID) == false)
             {
                 string strMsg = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
                 strMsg += Server.UrlEncode(HRResource.GetResource("对不起,您不能进行此项操作!&lt;br&gt;(原因可能是没有此项权限或范围)", "009024037258"));
