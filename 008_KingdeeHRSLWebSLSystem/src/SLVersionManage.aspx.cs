@@ -100,6 +100,10 @@ namespace Kingdee.HR_SLWeb.SLSystem
                     return;
                 }
             }
+            else
+            {
+                rangs = WebUtils.GetUserPermissionRanges(VerType == "1" ? new Guid("4bf3439f-4f8f-4444-9063-a953a3cce382") : new Guid("cc6fe37f-c842-442b-8892-039653634d01"));
+            }
             InitData(rangs);
             K3Log.LogEnd(loginfo, 0);
         }
