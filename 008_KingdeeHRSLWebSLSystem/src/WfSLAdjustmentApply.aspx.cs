@@ -383,7 +383,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 RangesCode = ranges;
             }
 
-            if (Request["msgid"] != null)
+            if (Request["msgid"] != null && Request["msgid"].Length > 0)
             {
                 Message m = new Message(new Guid((string)Request["msgid"]));
                 if (m != null)
@@ -685,6 +685,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 catch (Exception ex)
                 {
                     retv = EscapeString(ex.Message);
+                    return;
                 }
             }
             ConfirmPage();
