@@ -331,7 +331,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 RangesCode = WebUtils.GetPermissionCode(new Guid[] { new Guid(PermissionString) });
 
             }
-            if (Request["msgid"] != null)
+            if (Request["msgid"] != null && Request["msgid"].Length > 0)
             {
                 Message _oMsg = new Message(new Guid(Request["msgid"]));
                 if (_oMsg != null)
