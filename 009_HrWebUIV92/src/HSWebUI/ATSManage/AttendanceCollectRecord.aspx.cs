@@ -267,6 +267,10 @@ namespace HSWebUI.ATSManage
                         string fieldName = sortInfo[2].Trim();
                         string ptype = sortInfo[4].Trim();
 
+                        if (sbSort.Length > 0)
+                        {
+                            sbSort.Append(",");
+                        }
                         sbSort.Append(tableName);
                         sbSort.Append(".");
                         sbSort.Append(fieldName);
