@@ -213,6 +213,10 @@ namespace HSWebUI.ATSManage
                         string tbname = items[1].Trim();
                         string tbalias = items[2].Trim();
                         string fieldName = items[4].Trim();
+                        if (condition.Length > 0)
+                        {
+                            condition.Append(",");
+                        }
                         condition.Append(tbname);
                         condition.Append(".");
                         condition.Append(tbalias);
