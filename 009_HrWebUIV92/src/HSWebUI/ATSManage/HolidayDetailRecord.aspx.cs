@@ -171,7 +171,7 @@ namespace HSWebUI.ATSManage
 										union select FHolidayType,fempid,FStartTime as fstartdate,FEndTime as fenddate,
 										isnull(FCount,0)+isnull(fbegincount,0) + isnull(FAddCount,0) -isnull( FUsedCount,0) as limit
 										from  hr_ats_periodholidaylimit) hl on hl.FHolidayTypeID=ht.FId and hl.fempid=hm.fempid and hm.fleavedate between hl.fstartdate and hl.fenddate
-										Where  " + sqlWhere + " order by StartTime ASC ");
+										Where  " + sqlWhere + " order by StartDate ASC, StartTime ASC ");
             #endregion
             SqlString = sqlStringBuilder.ToString();
             return sqlStringBuilder.ToString();
