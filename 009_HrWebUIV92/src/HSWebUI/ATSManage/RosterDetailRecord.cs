@@ -72,8 +72,8 @@ namespace HSWebUI.ATSManage
             if ((this.condition.Value != null) && (this.condition.Value != string.Empty))
             {
                 string[] strArray = this.condition.Value.Split(new char[] { ',' });
-                string str2 = strArray[0].Replace("'", "''") + "  00:00:00";
-                string str3 = strArray[1].Replace("'", "''") + " 23:59:59";
+                string str2 = (strArray[0] == "") ? "" : strArray[0].Replace("'", "''") + "  00:00:00";
+                string str3 = (strArray[1] == "") ? "" : strArray[1].Replace("'", "''") + " 23:59:59";
                 string str4 = "";
                 if ((str2 != "") && (str3 != ""))
                 {
