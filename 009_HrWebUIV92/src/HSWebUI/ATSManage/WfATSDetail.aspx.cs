@@ -104,7 +104,7 @@ namespace HSWebUI.ATSManage
             printControl.ShowTitle = true;
             printControl.Tag = MyBanner1.text;
             printControl.HeaderText = headText;
-            printControl.FieldText = fieldText.Substring(0, fieldText.Length - 1);
+            printControl.FieldText = fieldText.Length > 0 ? fieldText.Substring(0, fieldText.Length - 1) : fieldText;
             printControl.ItemWidthText = tempText;
             printControl.DataSource = tb;
             printControl.DataBind();
