@@ -320,7 +320,7 @@ namespace HSWebUI.ATSManage
                 {
                     DateTime Date = Convert.ToDateTime(dic.GetValue("StartDate", "").ToString());
                     dtStartDate = Date.Date;
-                    DateTime sDateTime = DateTime.Parse(dtStartDate + dic.GetValue("StartTime", "").ToString());
+                    DateTime sDateTime = DateTime.Parse(dtStartDate.ToString("yyyy-MM-dd") + " " + dic.GetValue("StartTime", "").ToString());
                     arrStartDate[i - 1] = dtStartDate;
                 }
                 //取时间结束时间
@@ -328,7 +328,7 @@ namespace HSWebUI.ATSManage
                 {
                     DateTime Date = Convert.ToDateTime(dic.GetValue("EndDate", "").ToString());
                     dtEndDate = Date.Date;
-                    DateTime eDateTime = DateTime.Parse(dtEndDate + dic.GetValue("EndTime", "").ToString());
+                    DateTime eDateTime = DateTime.Parse(dtEndDate.ToString("yyyy-MM-dd") + " " + dic.GetValue("EndTime", "").ToString());
                     arrEndDate[i - 1] = dtEndDate;
                 }
                 bool isRest = dic.GetValue("isRest", "").ToString() == "1" ? true : false;
