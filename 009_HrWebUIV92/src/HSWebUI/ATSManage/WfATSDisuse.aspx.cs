@@ -401,7 +401,7 @@ namespace HSWebUI.ATSManage
                 //将默认人员加入人员范围
                 if (allRangesCode != null && allRangesCode.Length > 0)
                 {
-                    if (!isExistDefaultRange(defaultRangesCode, allRangesCode))
+                    if (!string.IsNullOrEmpty(defaultRangesCode) && !isExistDefaultRange(defaultRangesCode, allRangesCode))
                     {
                         allRangesCode = defaultRangesCode + ',' + allRangesCode;
                     }
@@ -522,15 +522,15 @@ namespace HSWebUI.ATSManage
             {
                 _sqlCondition = "";
             }
-            if (ServiceType == "1")//假期类型
+            if (_sqlCondition != "" && ServiceType == "1")//假期类型
             {
                 _sqlCondition += " or HolidayType like'%" + grd.SearchKeyword.Replace("'", "''") + "%'";
             }
-            else if (ServiceType == "2")//目的地点
+            else if (_sqlCondition != "" && ServiceType == "2")//目的地点
             {
                 _sqlCondition += " or FEndAddress like'%" + grd.SearchKeyword.Replace("'", "''") + "%'";
             }
-            else if (ServiceType == "3")//加班类型
+            else if (_sqlCondition != "" && ServiceType == "3")//加班类型
             {
                 _sqlCondition += " or FType like'%" + grd.SearchKeyword.Replace("'", "''") + "%'";
             }
