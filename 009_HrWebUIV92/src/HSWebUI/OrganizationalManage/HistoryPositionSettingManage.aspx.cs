@@ -407,6 +407,7 @@ namespace HSWebUI.OrganizationalManage
 			catch (Exception ex)
 			{
 				Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn",HRResource.GetResource("保存失败！","009019027670") , ex.Message));
+				return;
 			}
 			ltscript.Text="pageReturnValue=true;window.close();";
 		}
