@@ -158,9 +158,9 @@ namespace HSWebUI.OrganizationalManage
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			this.PrepareResources(typeof(ViewPosition));
+			this.m_position = new Guid(Request.QueryString["PositionID"]);
 			if (!IsPostBack)
 			{
-				this.m_position = new Guid(Request.QueryString["PositionID"]);
 				this._Position = new Position(m_position);
                 string[] strControlRange;
                 if (Session["IsFromRenShiGuanLiPosition"] == null || Session["IsFromRenShiGuanLiPosition"].ToString().ToLower() == "true")
@@ -172,14 +172,25 @@ namespace HSWebUI.OrganizationalManage
                     strControlRange = WebUtils.GetUserPermissionRanges(new Guid("5456CD48-9639-453E-8DBD-EDC7BAE00294"));
                 }
                 string myLevelCode = this._Position.OrganizationalUnit.Code;
+                bool hasPermission = false;
                 foreach (string strPermissionOrgPath in strControlRange)
                 {
 
                     if ((strPermissionOrgPath == string.Empty) || strPermissionOrgPath == null) { }
 
                     else if (myLevelCode.IndexOf(strPermissionOrgPath) != -1)
+                    {
+                        hasPermission = true;
                         break;
+                    }
 
+                }
+                if (!hasPermission)
+                {
+                    string url = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
+                    url += Server.UrlEncode(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009019032766"));
+                    Response.Redirect(url);
+                    return;
                 }
                 this.lbname.Text = this._Position.Name;
                 m_PositionName = this._Position.Name;
@@ -219,20 +230,20 @@ namespace HSWebUI.OrganizationalManage
                             {
                                 if (othe == string.Empty)
                                 {
-                                    othe = "(<a href=javascript:employee_onclick('" + emp.ID.ToString() + "')>" + emp.Name + "</a>";
+                                    othe = "(<a href=javascript:employee_onclick('" + emp.ID.ToString() + "')>" + HttpUtility.HtmlEncode(emp.Name) + "</a>";
 
                                 }
                                 else
                                 {
-                                    othe = othe + "<a href=javascript:employee_onclick('" + emp.ID.ToString() + "')>" + "," + emp.Name + "</a>";
+                                    othe = othe + "<a href=javascript:employee_onclick('" + emp.ID.ToString() + "')>" + "," + HttpUtility.HtmlEncode(emp.Name) + "</a>";
 
                                 }
                             }
                             else
                             {
-                                if (othe == string.Empty) othe = "(" + emp.Name;
+                                if (othe == string.Empty) othe = "(" + HttpUtility.HtmlEncode(emp.Name);
                                 else
-                                    othe = othe + "," + emp.Name; ;
+                                    othe = othe + "," + HttpUtility.HtmlEncode(emp.Name); ;
                             }
 
                         }
@@ -242,31 +253,31 @@ namespace HSWebUI.OrganizationalManage
                             {
                                 if (othe == string.Empty)
                                 {
-                                    othe = "(<a href=javascript:employee_onclick('" + emp.ID.ToString() + "')>" + emp.Name + "<font color=black >(" + HRResource.GetResource("兼职", "009019030319") + ")</font></a>";
+                                    othe = "(<a href=javascript:employee_onclick('" + emp.ID.ToString() + "')>" + HttpUtility.HtmlEncode(emp.Name) + "<font color=black >(" + HRResource.GetResource("兼职", "009019030319") + ")</font></a>";
 
                                 }
                                 else
                                 {
                                     othe = othe + "<a href=javascript:employee_onclick('" + emp.ID.ToString() + "')>" + ",";
-                                    othe = othe + emp.Name + "<font color=black >(" + HRResource.GetResource("兼职", "009019030319") + ")</font></a>";
+                                    othe = othe + HttpUtility.HtmlEncode(emp.Name) + "<font color=black >(" + HRResource.GetResource("兼职", "009019030319") + ")</font></a>";
                                 }
                             }
                             else
                             {
                                 if (othe == string.Empty)
                                 {
-                                    othe = "(" + emp.Name + "<font color=black >(" + HRResource.GetResource("兼职", "009019030319") + ")</font>";
+                                    othe = "(" + HttpUtility.HtmlEncode(emp.Name) + "<font color=black >(" + HRResource.GetResource("兼职", "009019030319") + ")</font>";
 
                                 }
                                 else
-                                    othe = othe + "," + emp.Name + "<font color=black >(" + HRResource.GetResource("兼职", "009019030319") + ")</font>"; ;
+                                    othe = othe + "," + HttpUtility.HtmlEncode(emp.Name) + "<font color=black >(" + HRResource.GetResource("兼职", "009019030319") + ")</font>"; ;
                             }
                         }
 
                     }
                     if (othe == string.Empty) othe = "()";
                     else othe = othe + ")";
-                    this.lbup.Text = "<a href='ViewPosition.aspx?PositionID=" + up.ID.ToString() + "'>" + up.Name + "</a>" + othe;
+                    this.lbup.Text = "<a href='ViewPosition.aspx?PositionID=" + up.ID.ToString() + "'>" + HttpUtility.HtmlEncode(up.Name) + "</a>" + othe;
                 }
 
                 this.lbInPosNum.Text = this._Position.Holders.Count.ToString();
