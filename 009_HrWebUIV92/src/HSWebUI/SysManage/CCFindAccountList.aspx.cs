@@ -196,7 +196,7 @@ namespace HSWebUI.SysManage
 				string title = Kingdee.ERP.HRMS.Common.HRResource.GetResource("获取集团用户","009019027733");
 				string result0 = Kingdee.ERP.HRMS.Common.HRResource.GetResource("获取结果","009019027798");
 				string script = "dictReturn.returnValue={0};dictReturn.returnInfo=\"{1}\";window.returnValue=dictReturn;window.close();";
-				script = string.Format(script, result,sb.ToString());
+				script = string.Format(script, result,HttpUtility.JavaScriptStringEncode(sb.ToString()));
 			
 				ltscript.Text = script;
 
