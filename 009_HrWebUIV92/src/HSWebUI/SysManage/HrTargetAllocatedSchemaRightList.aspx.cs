@@ -188,7 +188,7 @@ namespace HSWebUI.SysManage
 		{
 			//1、获取被引用的参数方案SchemaID
 			string[] alAddedParamSchemaIDs = this.txtAddedParameterSchemaIDs.Value.Split(',');
-			if (alAddedParamSchemaIDs.Length <= 0)
+			if (alAddedParamSchemaIDs.Length <= 0 || this.txtAddedParameterSchemaIDs.Value.Trim().Length == 0)
 			{
 				return;
 			}
@@ -198,6 +198,10 @@ namespace HSWebUI.SysManage
 			//2、进行引用
 			for (int i = 0; i < alAddedParamSchemaIDs.Length; i++)
 			{
+				if (alAddedParamSchemaIDs[i].Trim().Length == 0)
+				{
+					continue;
+				}
 				category.CiteBindSchema(new Guid(alAddedParamSchemaIDs[i]));
 			}
 			
