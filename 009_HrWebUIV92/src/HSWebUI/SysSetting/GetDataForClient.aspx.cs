@@ -117,6 +117,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 String strEMIDS = xml.DocumentElement.InnerText;
                 DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployeesByEmpIDs(strEMIDS);
@@ -145,6 +146,7 @@ namespace HSWebUI.SysSetting
                 DateTime dtEnd = DateTime.Parse(str_strED);
 
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 XmlNodeList iddata = xml.SelectNodes("/root/col/items");
                 XmlNodeList alldata = xml.SelectNodes("/root/row");
@@ -250,6 +252,7 @@ namespace HSWebUI.SysSetting
                     catch (Exception Ex)
                     {
                         strMessage.Append(Ex.Message + " \r\n");//执行批量插入数据库时发生数据库异常
+                        strSuccessLines = "";
                     }
                 }
             }
@@ -277,6 +280,7 @@ namespace HSWebUI.SysSetting
                 DateTime dtEnd = DateTime.Parse(str_strED);
 
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 XmlNodeList iddata = xml.SelectNodes("/root/col/items");
                 XmlNodeList alldata = xml.SelectNodes("/root/row");
@@ -309,6 +313,7 @@ namespace HSWebUI.SysSetting
                             if (strReturn != null && strReturn != string.Empty)
                             {
                                 strMessage.Append(empName + HRResource.GetResource("的开始日期不应存在于以下起止日期中   ", "009019027677") + " \r\n " + strReturn + " \r\n");
+                                continue;
                             }
                             String estr = xnl[5].InnerXml;//结束日期
                             if (estr == "")
@@ -402,6 +407,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 string PositionId = xml.DocumentElement["Id"].InnerText;
                 DateTime Enddate = System.DateTime.Parse(xml.DocumentElement["EndDate"].InnerText);
@@ -508,6 +514,7 @@ namespace HSWebUI.SysSetting
         private string SaveSingletonInput()
         {
             XmlDocument xmldoc = new XmlDocument();
+            xmldoc.XmlResolver = null;
             xmldoc.Load(Request.InputStream);
 
             string keyItemName = Request["keyItemName"];//更新依据的字段名称
@@ -703,7 +710,7 @@ namespace HSWebUI.SysSetting
                     }
                     else
                     {
-                        tf.CreateRowWithSingletonValueSet(tableId, sbFieldSet.ToString(), sbFieldValue.ToString(), rowid, keyItemName, OID, IsDefaultSingletonValue);
+                        tf.CreateRowWithSingletonValueSet(tableId, sbFieldSet.ToString(), sbFieldValue.ToString(), accessoryID, keyItemName, OID, IsDefaultSingletonValue);
                     }
                 }
             }
@@ -761,6 +768,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 String strIDS = xml.DocumentElement["IDS"].InnerText;
                 string tempPositionPropertyName = string.Empty;
@@ -845,6 +853,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 String strIDS = xml.DocumentElement["IDS"].InnerText;
                 try
@@ -885,6 +894,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 XmlNodeList nl = xml.GetElementsByTagName("Datas");
                 string xmlrow = nl.Item(0).InnerXml;
@@ -930,6 +940,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 XmlNodeList nl = xml.GetElementsByTagName("FID");
                 string FID = nl.Item(0).InnerXml;
@@ -965,6 +976,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 XmlNodeList nl = xml.GetElementsByTagName("FID");
                 string FID = nl.Item(0).InnerXml;
@@ -984,6 +996,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 XmlNodeList nl = xml.GetElementsByTagName("Datas");
                 string xmlrow = nl.Item(0).InnerXml;
@@ -1023,6 +1036,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 XmlNodeList nl = xml.GetElementsByTagName("FID");
                 string FID = nl.Item(0).InnerXml;
@@ -1056,6 +1070,7 @@ namespace HSWebUI.SysSetting
             if (Request.InputStream != null)
             {
                 XmlDocument xml = new XmlDocument();
+                xml.XmlResolver = null;
                 xml.Load(Request.InputStream);
                 XmlNodeList nl = xml.GetElementsByTagName("FID");
                 string FID = nl.Item(0).InnerXml;
