@@ -101,40 +101,44 @@ namespace HrWebUIV92.Attendance
             switch (proc)
             {
                 case "periodtype":
-                    // Starts empty so the failure message can still be built if loading the type
-                    // throws before its name is read.
-                    string delCompany = "";
-                    try
+                    ltDeleteItemInfo.Text = "";
+                    ltscript.Text = "m_dictReturn = 'true';";
+                    foreach (string typeID in deleteIDs)
                     {
-                        //删除考勤周期类别前，先判断改类别下是否存在周期
-                        AttBizPeriodType periodType = new AttBizPeriodType(new Guid(deleteIDs[0]));
-                        delCompany = periodType.Name;
-                        // The type can be deleted only when no periods are loaded for its ID.
-                        periodType.AttBizPeriods = new AttBizPeriodCollection(deleteIDs[0]);
-                        if (periodType.AttBizPeriods.Count > 0)
+                        // Starts empty so the failure message can still be built if loading the type
+                        // throws before its name is read.
+                        string delCompany = "";
+                        try
                         {
-                            ltDeleteItemInfo.Text = delCompany + HRResource.GetResource("有相关的考勤周期，不能删除！", "009019032859");
-                            // m_dictReturn tells the client script whether anything changed:
-                            // 'true' only on a full success.
+                            //删除考勤周期类别前，先判断改类别下是否存在周期
+                            AttBizPeriodType periodType = new AttBizPeriodType(new Guid(typeID));
+                            delCompany = periodType.Name;
+                            // The type can be deleted only when no periods are loaded for its ID.
+                            periodType.AttBizPeriods = new AttBizPeriodCollection(typeID);
+                            if (periodType.AttBizPeriods.Count > 0)
+                            {
+                                ltDeleteItemInfo.Text += delCompany + HRResource.GetResource("有相关的考勤周期，不能删除！", "009019032859");
+                                // m_dictReturn tells the client script whether anything changed:
+                                // 'true' only on a full success.
+                                ltscript.Text = "m_dictReturn = 'false';";
+                            }
+                            else
+                            {
+                                periodType.Delete();
+                                ltDeleteItemInfo.Text += delCompany + HRResource.GetResource("删除成功！", "009019027881");
+                            }
+                        }
+                        catch
+                        {
+                            ltDeleteItemInfo.Text += delCompany + HRResource.GetResource("删除失败！", "009019027882");
                             ltscript.Text = "m_dictReturn = 'false';";
                         }
-                        else
+                        finally
                         {
-                            periodType.Delete();
-                            ltDeleteItemInfo.Text = delCompany + HRResource.GetResource("删除成功！", "009019027881");
-                            ltscript.Text = "m_dictReturn = 'true';";
+                            // The heading is set in finally so it appears whether the delete
+                            // succeeded, was refused or threw.
+                            lbShowText.Text = HRResource.GetResource("记录删除结果", "009019032854");
                         }
-                    }
-                    catch
-                    {
-                        ltDeleteItemInfo.Text = delCompany + HRResource.GetResource("删除失败！", "009019027882");
-                        ltscript.Text = "m_dictReturn = 'false';";
-                    }
-                    finally
-                    {
-                        // The heading is set in finally so it appears whether the delete
-                        // succeeded, was refused or threw.
-                        lbShowText.Text = HRResource.GetResource("记录删除结果", "009019032854");
                     }
                     break;
                 case "period":
