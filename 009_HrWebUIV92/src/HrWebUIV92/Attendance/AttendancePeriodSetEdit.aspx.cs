@@ -38,6 +38,7 @@ namespace HrWebUIV92.Attendance
         protected HtmlInputHidden periodid;
         protected LinkButton LinkButton2;
         private string _type;
+        private bool _periodCreateFailed;
 
         private DateTime BuildEndDate(int steptype, int step, DateTime startdate)
         {
@@ -103,8 +104,13 @@ namespace HrWebUIV92.Attendance
             if (builder.ToString() != " ")
             {
                 builder.Append(HRResource.GetResource("考勤周期生成时出错，没有生成。", "009019032919"));
+                this._periodCreateFailed = true;
                 this.lbShowText.Visible = true;
                 this.lbShowText.Text = builder.ToString();
+                return num;
+            }
+            if (this._periodCreateFailed)
+            {
                 return num;
             }
             this.lbShowText.Visible = true;
@@ -141,8 +147,13 @@ namespace HrWebUIV92.Attendance
             if (builder.ToString() != " ")
             {
                 builder.Append(HRResource.GetResource("考勤周期生成时出错，没有生成。", "009019032919"));
+                this._periodCreateFailed = true;
                 this.lbShowText.Visible = true;
                 this.lbShowText.Text = builder.ToString();
+                return num;
+            }
+            if (this._periodCreateFailed)
+            {
                 return num;
             }
             this.lbShowText.Visible = true;
@@ -242,6 +253,11 @@ namespace HrWebUIV92.Attendance
         {
             try
             {
+                this.Validate();
+                if (!this.IsValid)
+                {
+                    return;
+                }
                 if (this._type == "add")
                 {
                     AttBizPeriodType periodType = new AttBizPeriodType();
@@ -308,7 +324,7 @@ namespace HrWebUIV92.Attendance
                             type2.Update();
                             if (time < time4)
                             {
-                                periodnum = this.CreateAtPeriod(type2, periodnum, time, time4);
+                                periodnum = this.CreatePeriod(type2, periodnum, time, time4);
                             }
                             if (time2 > time3)
                             {
@@ -316,7 +332,10 @@ namespace HrWebUIV92.Attendance
                             }
                         }
                     }
-                    this.ltscript.Text = "pageReturnValue=true;window.close();";
+                    if (!this._periodCreateFailed)
+                    {
+                        this.ltscript.Text = "pageReturnValue=true;window.close();";
+                    }
                 }
             }
             catch (Exception exception)
