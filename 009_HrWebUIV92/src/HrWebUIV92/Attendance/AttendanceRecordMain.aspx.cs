@@ -165,6 +165,7 @@ namespace HrWebUIV92.Attendance
                         }
                     }
                     Session["AttendanceRecordAllModifayIDS"] = ids;
+                    Session["AttendanceRecordAllModifayEmpIDS"] = empids;
                 }
                 string strHeader = "";
                 string strWidth = "";
@@ -229,6 +230,11 @@ namespace HrWebUIV92.Attendance
                 }
                 Session["AttendanceRecordAllModifayIDS"] = ids;
                 Session["AttendanceRecordAllModifayEmpIDS"] = empids;
+            }
+            else
+            {
+                Session["AttendanceRecordAllModifayIDS"] = null;
+                Session["AttendanceRecordAllModifayEmpIDS"] = null;
             }
             string strHeader = "";
             string strWidth = "";
@@ -340,7 +346,7 @@ namespace HrWebUIV92.Attendance
                     ltscript.Text = "alert('" + HRResource.GetResource(" 考勤周期不能为空，请重新查询！", "009019032944") + "');location.href('../Public/ReportFilter.aspx?usedfor=Attendance&Type=YGKQ&path=../Attendance/AttendanceRecordMain.aspx&URL=../Report/WebReport_Main.aspx?ReportType=2');";
                 }
                 string strOrg = "";
-                if ((conditions[4] != string.Empty))
+                if (conditions.Length > 4 && (conditions[4] != string.Empty))
                 {
                     string[] permissioncodes = conditions[4].Split('!');
                     if (permissioncodes[1] != string.Empty)
