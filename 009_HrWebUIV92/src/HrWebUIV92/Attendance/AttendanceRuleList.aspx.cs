@@ -22,6 +22,7 @@ namespace HrWebUIV92.Attendance
 		protected System.Web.UI.WebControls.LinkButton lbDelete;
 		protected System.Web.UI.WebControls.LinkButton lbRefresh;
 		protected System.Web.UI.HtmlControls.HtmlInputHidden hdSelectId;
+		private bool _dataWritten = false;
 	
 		//Page
 		private void Page_Load(object sender, System.EventArgs e)
@@ -38,9 +39,10 @@ namespace HrWebUIV92.Attendance
 				RedirectErrorPage(this,ex);
 				return;
 			}						
-			// Runs on every request, including postbacks, so the list is written again after copy
-			// and delete.
-			InitData();
+			// Runs on the first request only; on postbacks the list is written after the click
+			// handlers, once.
+			if(!IsPostBack)
+				InitData();
 		}
 		//copy
 		private void lbCopy_Click(object sender, System.EventArgs e)
@@ -156,6 +158,7 @@ namespace HrWebUIV92.Attendance
 			}
 			// On failure parkCode is still empty, so nothing is written and only the error script
 			// runs.
+			_dataWritten = true;
 			Response.Write(parkCode);
 			return isSuccess;
 		}	
@@ -189,6 +192,12 @@ namespace HrWebUIV92.Attendance
 			}
 
 			return dt;
+		}
+		protected override void OnPreRender(EventArgs e)
+		{
+			if(IsPostBack && !_dataWritten)
+				InitData();
+			base.OnPreRender(e);
 		}
 		protected override void OnInit(EventArgs e)
 		{
