@@ -309,8 +309,13 @@ namespace HrWebUIV92.Attendance
 		
 		private void lbSure_Click(object sender, System.EventArgs e)
 		{
+			string auditSql = GetSqlString();
+			if (periodid == "")
+			{
+				return;
+			}
 			AttendanceRecord InstStu = new AttendanceRecord();
-			InstStu.AuditingRecords(GetSqlString(),Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser);
+			InstStu.AuditingRecords(auditSql,Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser);
 			
 			ltscript.Text= "pageReturnValue=true;window.close();";
 		}
