@@ -134,7 +134,7 @@ namespace HrWebUIV92.Attendance
                 flag = "true";
                 haveDatapersonNames = "";
             }
-            ltscript.Text = string.Format("objRet.flag='{0}';objRet.msg='{1}';pageReturnValue=objRet;window.close();", flag , haveDatapersonNames);
+            ltscript.Text = string.Format("objRet.flag='{0}';objRet.msg='{1}';pageReturnValue=objRet;window.close();", flag , HttpUtility.JavaScriptStringEncode(haveDatapersonNames));
         }
 
         private static string ToQuotedIdList(string ids)
