@@ -85,7 +85,7 @@ namespace HrWebUIV92.Attendance
 				{
 					sb.Append("document.dict.rowdata["+n.ToString()+"] = '");
 					sb.Append((i+1).ToString()+"|");
-					sb.Append(this.GetRowData(rows[i]));
+					sb.Append(System.Web.HttpUtility.JavaScriptStringEncode(this.GetRowData(rows[i])));
 					sb.Append("';");
 					sb.Append("\n");
 					sb.Append("document.dict.rowid["+n.ToString()+"] = "+n.ToString()+";");
@@ -96,7 +96,7 @@ namespace HrWebUIV92.Attendance
 				{
 					sb.Append("document.dict.rowdata["+n.ToString()+"] = '");
 					sb.Append((i+1).ToString()+"|");
-					sb.Append(this.GetRowData(rows[i]));
+					sb.Append(System.Web.HttpUtility.JavaScriptStringEncode(this.GetRowData(rows[i])));
 					sb.Append("';");
 					sb.Append("\n");
 					sb.Append("document.dict.rowid["+n.ToString()+"] = "+n.ToString()+";");
