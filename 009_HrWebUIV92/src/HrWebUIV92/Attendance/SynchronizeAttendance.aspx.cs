@@ -151,7 +151,7 @@ namespace HrWebUIV92.Attendance
 
                     if (errorMsg != null)
                     {
-                        ltscript.Text = "alert('" + errorMsg + "');";
+                        ltscript.Text = "alert('" + HttpUtility.JavaScriptStringEncode(errorMsg) + "');";
                         return;
                     }
 
@@ -193,8 +193,12 @@ namespace HrWebUIV92.Attendance
 
             for (int i = 0; i < array.Length; i++)
             {
-                // float.Parse uses the current culture and throws on text that is not a number.
-                float time = float.Parse(array[i]);
+                // float.TryParse uses the current culture; text that is not a number is rejected.
+                float time;
+                if (!float.TryParse(array[i], out time))
+                {
+                    return HRResource.GetResource("输入的数据有误!", "009019033121");
+                }
                 totalTime += time;
                 rows[i]["AttendanceRemainTime"] = time;
             }
