@@ -138,7 +138,7 @@ namespace HrWebUIV92.Attendance
                 Condition c = new Condition();
                 c.Field = "EndTime";
                 c.CompareSymbol = ((DropDownList)tr4EndTime.Cells[1].Controls[0]).SelectedValue;
-                c.Value = hdDate_StopTime02.Value+" 23:59:59";
+                c.Value = hdDate_StopTime02.Value.EndsWith(" 23:59:59", StringComparison.Ordinal) ? hdDate_StopTime02.Value : hdDate_StopTime02.Value+" 23:59:59";
                 c.Join = ((DropDownList)tr4EndTime.Cells[3].Controls[0]).SelectedValue;
                 conditionList.Add(c);
             }
@@ -789,11 +789,11 @@ namespace HrWebUIV92.Attendance
         {
             System.Web.UI.Control ctrl1 = MainTable.FindControl("hdDate_StartTime");
             HtmlInputHidden hdDate_StartTime = (HtmlInputHidden)ctrl1;
-            this.ltscript3.Text = "document.all('DatePicker_StartTime').value='" + hdDate_StartTime.Value + "';";
+            this.ltscript3.Text = "document.all('DatePicker_StartTime').value='" + HttpUtility.JavaScriptStringEncode(hdDate_StartTime.Value) + "';";
 
             System.Web.UI.Control ctrl = MainTable.FindControl("hdDate_StopTime");
             HtmlInputHidden hdDate_StopTime = (HtmlInputHidden)ctrl;
-            this.ltscript3.Text = this.ltscript3.Text + "document.all('DatePicker_StopTime').value='" + hdDate_StopTime.Value + "';";
+            this.ltscript3.Text = this.ltscript3.Text + "document.all('DatePicker_StopTime').value='" + HttpUtility.JavaScriptStringEncode(hdDate_StopTime.Value) + "';";
         }
         private void lbSure_Click(object sender, EventArgs e)
         {
@@ -930,6 +930,7 @@ namespace HrWebUIV92.Attendance
         }
         private void dg_ListSelected_Changed(object sender, System.EventArgs e)
         {
+            ClearAllSelect();
             this.solutionName.Text = list.SelectedItem.Text;
             if (this.list.SelectedValue != "NULL")
             {
