@@ -128,7 +128,7 @@ namespace HrWebUIV92.Attendance
 				}
 				else
 				{
-					sqlWhere = " a.EM_ID = '"+EscapeSql(EM_ID)+"' and ((a.BeginDate between '"+System.DateTime.Now.AddMonths(-12).ToShortDateString()+"' and '"+System.DateTime.Now.ToShortDateString()+"' ) or (a.EndDate between'"+System.DateTime.Now.AddMonths(-12).ToShortDateString()+"' and '"+System.DateTime.Now.ToShortDateString()+"' )) ";
+					sqlWhere = " a.EM_ID = '"+EscapeSql(emp_id.Value)+"' and ((a.BeginDate between '"+System.DateTime.Now.AddMonths(-12).ToShortDateString()+"' and '"+System.DateTime.Now.ToShortDateString()+"' ) or (a.EndDate between'"+System.DateTime.Now.AddMonths(-12).ToShortDateString()+"' and '"+System.DateTime.Now.ToShortDateString()+"' )) ";
 				}
 			}
 
