@@ -65,13 +65,13 @@ namespace HrWebUIV92.EvateManage
             if (dt != null && dt.Rows.Count > 0)
             {
                 DataRow drRow = dt.Rows[0];
-                empName.Text = drRow["EmployeeName"].ToString();
-                posName.Text = drRow["PositionName"].ToString();
+                empName.Text = HttpUtility.HtmlEncode(drRow["EmployeeName"].ToString());
+                posName.Text = HttpUtility.HtmlEncode(drRow["PositionName"].ToString());
                 unitName.Text = drRow["UnitFullName"].ToString();
                 dimUnitName.Text = drRow["OutOfPositionManageUnitFullname"].ToString();
-                jobName.Text = drRow["JobName"].ToString();
-                dimReason.Text = drRow["Reason"].ToString();
-                dimDate.Text = drRow["DimissionDate"].ToString();
+                jobName.Text = HttpUtility.HtmlEncode(drRow["JobName"].ToString());
+                dimReason.Text = HttpUtility.HtmlEncode(drRow["Reason"].ToString());
+                dimDate.Text = HttpUtility.HtmlEncode(drRow["DimissionDate"].ToString());
                 dimIsNeverUse.Text = drRow["IsNeverUse"].ToString() == "0" ? HRResource.GetResource("否", "009019028242") : "<Font color=red>"+ HRResource.GetResource("是","009019030779") +"</Font>";
                 dimDesc.Text = drRow["Description"].ToString();
 
