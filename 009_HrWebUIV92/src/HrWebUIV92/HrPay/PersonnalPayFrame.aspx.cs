@@ -103,7 +103,7 @@ namespace HrWebUIV92.HrPay
             {
                 this.MyBanner1.text = Common.HRResource.GetResource("薪酬变更历史", "009019032796");
                 // The history page filters by the employee ID of the current user's owner.
-                PageUrl = "../SLSystem/SLHistoryRpt.aspx?source=myslview&EmpIds=" + CurrentUser.Owner.ID.ToString();
+                PageUrl = "../SLSystem/SLHistoryRpt.aspx?source=myslview&EmpIds=" + (CurrentUser.Owner != null ? CurrentUser.Owner.ID.ToString() : "");
             }
             else
             {
