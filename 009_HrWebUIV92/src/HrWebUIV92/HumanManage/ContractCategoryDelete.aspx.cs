@@ -73,7 +73,7 @@ namespace HrWebUIV92.HumanManage
 
                     for (int i = 0; i < acdt.Rows.Count; i++)
                     {
-                        ltDeleteItemInfo.Text += (i + 1) + " : " + acdt.Rows[i]["Name"] + "<br>";
+                        ltDeleteItemInfo.Text += (i + 1) + " : " + HttpUtility.HtmlEncode(Convert.ToString(acdt.Rows[i]["Name"])) + "<br>";
                     }
                 }
                 else
@@ -81,7 +81,7 @@ namespace HrWebUIV92.HumanManage
                     ltTitle.Text = HRResource.GetResource("不能删除所选合同类别，因为该类别下已建合同。如要删除，请先删除该类别下所有合同。", "009019031078"); 
                     for (int i = 0; i < drs.Length; i++)
                     {
-                        ltDeleteItemInfo.Text += (i + 1) + " : " + drs[i]["Name"] + "<br>";
+                        ltDeleteItemInfo.Text += (i + 1) + " : " + HttpUtility.HtmlEncode(Convert.ToString(drs[i]["Name"])) + "<br>";
                     }
                 }
                 #endregion	 初始化数据
