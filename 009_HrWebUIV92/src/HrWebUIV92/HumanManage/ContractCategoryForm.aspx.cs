@@ -209,6 +209,15 @@ namespace HrWebUIV92.HumanManage
                 if (Mode == "Add")
                 {
                     retMsg = ContractCategory.CreateFolder(categoryName.Text, txtCategoryNumber.Text, txtDesc.Text,FItemClassID, EM_ID,"employee");
+                    Guid folderID;
+                    if (!Guid.TryParse(retMsg, out folderID))
+                    {
+                        Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("warn", "",
+                                                                                                       HRResource.GetResource("操作失败", "009019027666"),
+                                                                                                       retMsg));
+                        lbscript.Text = "pageReturnValue=false";
+                        return;
+                    }
                    
                     categoryName.Text ="";
                     txtCategoryNumber.Text = "";
