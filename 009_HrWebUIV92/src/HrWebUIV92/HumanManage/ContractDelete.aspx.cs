@@ -81,7 +81,7 @@ namespace HrWebUIV92.HumanManage
                     if (ct != null)
                     {
                         this.ltDeleteItemInfo.Text = this.ltDeleteItemInfo.Text +
-                            (i + 1) + " : " + ct.SerialNo + "<br>";
+                            (i + 1) + " : " + this.Server.HtmlEncode(ct.SerialNo) + "<br>";
                     }
                 }
             }
