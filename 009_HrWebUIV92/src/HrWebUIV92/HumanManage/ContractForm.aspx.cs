@@ -1043,13 +1043,13 @@ namespace HrWebUIV92.HumanManage
                 {
                     case "false":
                         {
-                            control.SelectedIndex = 1;
+                            control.SelectedIndex = control.Items.Count - 2;
                             break;
                         }
 
                     case "true":
                         {
-                            control.SelectedIndex = 2;
+                            control.SelectedIndex = control.Items.Count - 1;
                             break;
                         }
 
@@ -1585,6 +1585,8 @@ namespace HrWebUIV92.HumanManage
                     }
 
                 case System.Data.SqlDbType.DateTime:
+                case System.Data.SqlDbType.Date:
+                case System.Data.SqlDbType.DateTime2:
                     {
                         DateTime dt;
                         if (DateTime.TryParse(result, out dt))
