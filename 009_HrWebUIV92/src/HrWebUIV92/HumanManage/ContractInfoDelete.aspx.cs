@@ -39,7 +39,7 @@ namespace HrWebUIV92.HumanManage
         ltTitle.Text = HRResource.GetResource("操作异常！", "009019031152");
 				
 				ContractInfo contractInfo = ContractInfo.GetInstance(ContractID);
-				ltDeleteItemInfo.Text = contractInfo.Name + "\r\n";
+				ltDeleteItemInfo.Text = Server.HtmlEncode(contractInfo.Name) + "\r\n";
 				ltDeleteItemInfo.Text += ex.Message;
         buttonStatus = "close";
 			}
@@ -65,7 +65,7 @@ namespace HrWebUIV92.HumanManage
 					itemsIDs[i] = new Guid(itemForDel[i]);
 					ContractInfo contract = ContractInfo.GetInstance(itemsIDs[i]);
 					#region 在这里格式化合同名称
-					ltDeleteItemInfo.Text += (i + 1) + " : " + contract.Name + "<br>";
+					ltDeleteItemInfo.Text += (i + 1) + " : " + Server.HtmlEncode(contract.Name) + "<br>";
 					#endregion
 				}
 				#endregion
