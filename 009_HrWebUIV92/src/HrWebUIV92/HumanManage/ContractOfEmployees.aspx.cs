@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Text;
 using System.Web;
 using System.Web.SessionState;
@@ -391,7 +392,8 @@ namespace HrWebUIV92.HumanManage
 
             if (var.Length == 4)
             {
-                info = var[1];
+                SchemaSession schemaSession = SchemaSessionFactory.Instance.GetSchemaSession(Request["Type"]);
+                info = schemaSession != null ? (schemaSession.SqlSelect ?? "") : "";
                 if (info == "")
                     select_Str = "*";
                 else
@@ -603,7 +605,9 @@ namespace HrWebUIV92.HumanManage
             string[] var = infoStr.Split('|');
             if (var.Length == 4)
             {
-                string condition = var[2] == "" ? "1 <> 2" : var[2];
+                SchemaSession whereSession = SchemaSessionFactory.Instance.GetSchemaSession(Request["Type"]);
+                string whereText = whereSession != null ? (whereSession.SqlWhere ?? "") : "";
+                string condition = whereText == "" ? "1 <> 2" : whereText;
                 string[] selectVar = var[0].Split('~');
 
                 if (selectVar.Length == 8)
@@ -664,7 +668,8 @@ namespace HrWebUIV92.HumanManage
                                 else serviceInfo += " AND C.GroupServiceYear";
 
                                 serviceInfo += TransformComparer(varinfo[1]);
-                                if (varinfo[2].Length != 0) serviceInfo += varinfo[2];
+                                decimal years;
+                                if (varinfo[2].Length != 0 && decimal.TryParse(varinfo[2], NumberStyles.Number, CultureInfo.InvariantCulture, out years)) serviceInfo += years.ToString(CultureInfo.InvariantCulture);
                                 else serviceInfo += "10";
                             }
                         }
@@ -720,7 +725,8 @@ namespace HrWebUIV92.HumanManage
 
             if (var.Length == 4)
             {
-                info = var[3];
+                SchemaSession schemaSession = SchemaSessionFactory.Instance.GetSchemaSession(Request["Type"]);
+                info = schemaSession != null ? (schemaSession.SqlOrder ?? "") : "";
                 if (info == "")
                     Order_Str = " Order By s__ORG_Unit.Code, s__HM_Employees.Code, s__HM_EM_ContractInfo.Name, s__ORG_Position.Code, s__HM_Em_WorkInfo.EnterDate,s__HM_Em_WorkInfo.InDueDate";
                 else
