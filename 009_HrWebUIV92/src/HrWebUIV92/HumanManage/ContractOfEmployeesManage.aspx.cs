@@ -473,7 +473,7 @@ namespace HrWebUIV92.HumanManage
 				"|[s__ORG_Position_Employee]" +
 				"|[s__ORG_Position]" +
 				"|[s__ORG_Unit]" +
-				"|[s_OrgUnitA]" +
+				"|[s__OrgUnitA]" +
 				"|[s__HR_Base_PublicCode]" +
 				"|[HR_Base_PublicCode1]" +
 				"|[s__hbpc]" +
