@@ -114,7 +114,7 @@ namespace HrWebUIV92.HumanManage
                 {
                     continue;
                 }
-                if (ouCode.IndexOf(id) != -1)
+                if (ouCode.StartsWith(id, StringComparison.Ordinal))
                 {
                     hasRight = true;
                     break;
