@@ -528,7 +528,7 @@ namespace HrWebUIV92.HumanManage
 					Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee emp=Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployeeIDCard(idNum);
 					if(emp!=null && emp.ID!=m_emid)
 					{
-						ltscript.Text="alert('"+HRResource.GetResource(" 身份证号已被","009019031364")+"[" + emp.Name + "]"+HRResource.GetResource("占用！ ","009019031365")
+						ltscript.Text="alert('"+HRResource.GetResource(" 身份证号已被","009019031364")+"[" + HttpUtility.JavaScriptStringEncode(emp.Name) + "]"+HRResource.GetResource("占用！ ","009019031365")
 							+"')";
 						return;
 					}
@@ -539,7 +539,7 @@ namespace HrWebUIV92.HumanManage
 					Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee emp=Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee.GetEmployeePassport(passPortNum);
 					if(emp!=null && emp.ID!=m_emid)
 					{
-						ltscript.Text="alert('"+HRResource.GetResource(" 护照号码已被","009019031366")+"[" + emp.Name + "]"+HRResource.GetResource("占用！ ","009019031365")
+						ltscript.Text="alert('"+HRResource.GetResource(" 护照号码已被","009019031366")+"[" + HttpUtility.JavaScriptStringEncode(emp.Name) + "]"+HRResource.GetResource("占用！ ","009019031365")
 							+"')";
 						return;
 					}
