@@ -81,6 +81,7 @@ namespace HrWebUIV92.HumanManage
 			foreach(string s0 in sArray)
 			{
 				DataRow[] serRows=this.GetRows(empDS,s0);
+				if(serRows.Length==0) continue;
 				DataRow[] workRows=this.GetRows(workDT,s0);
 				DataRow[] beengageRows=this.GetRows(beengageDT,s0);
 
