@@ -318,9 +318,12 @@ namespace HrWebUIV92.HumanManage
 
             Guid employmentUnitID = Guid.Empty;
             ArrayList FieldValueList = new ArrayList();
-            for (int i = 0; i < RightTable.Rows.Count; i++)
+            foreach (TableField tableField in TableFieldCollection)
             {
-                TableField tableField = TableFieldCollection[i];
+                if (tableField.ID.ToString().ToUpper() == "C5D5AEE2-56A5-4607-901D-33A1383E64B9")//id
+                {
+                    continue;
+                }
                 string tableFieldId = tableField.ID.ToString();
                 object val;
                 if (tableField.ID.ToString().Trim().ToUpper() == "1CC9063C-52D1-416D-AB69-F25A5F9F7E37")//任职单位
