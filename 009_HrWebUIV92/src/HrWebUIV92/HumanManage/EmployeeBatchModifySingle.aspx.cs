@@ -795,9 +795,14 @@ namespace HrWebUIV92.HumanManage
                 }
 
                 System.Collections.ArrayList varparms = new ArrayList();
+                int schemaIndex = 0;
                 for (int cellIndex = fieldsIndex; cellIndex < tableRow.Cells.Count; cellIndex++)
                 {
-                    TableField tableField = (TableField)(this.DataSourceSchema[cellIndex - fieldsIndex]);
+                    TableField tableField = (TableField)(this.DataSourceSchema[schemaIndex++]);
+                    if (tableField.ID.ToString().ToUpper() == "C5D5AEE2-56A5-4607-901D-33A1383E64B9")
+                    {
+                        tableField = (TableField)(this.DataSourceSchema[schemaIndex++]); // 职员类别没有对应的单元格
+                    }
                     String ctrlID = id.ToString() + tableField.ID.ToString();
 
                     Object value;
