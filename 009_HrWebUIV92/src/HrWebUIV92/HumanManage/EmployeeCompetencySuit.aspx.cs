@@ -109,6 +109,7 @@ namespace HrWebUIV92.HumanManage
 					li.Text = pos.Name;
 					li.Value = PositionID;
 					drpPos.Items.Add(li);
+					drpPos.SelectedIndex = drpPos.Items.Count-1;
 					drpPos.Enabled = false;
 					//初始化员工  职位任职人员
 					if(Request["EmployeeIDs"]!=null&&Request["EmployeeIDs"]!=string.Empty)
@@ -149,7 +150,7 @@ namespace HrWebUIV92.HumanManage
 						drpEmp.Enabled = false;
 					}
 						//传入职位 没有传员工
-					else
+					else if(EmpId==null||EmpId==string.Empty)
 					{
 						//加载drpEmp中的职位对应的所有员工--如果没有提示该职位没有任职人
 						if(pos.Owners.Count<=0)
