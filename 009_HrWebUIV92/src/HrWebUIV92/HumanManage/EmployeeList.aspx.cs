@@ -319,7 +319,7 @@ namespace HrWebUIV92.HumanManage
             bool flag = false;
             foreach (string tempRange in perRanges)
             {
-                if (unitCode.IndexOf(tempRange) != -1)
+                if (unitCode.StartsWith(tempRange))
                 {
                     this.IsReadOnly = "true";
                     flag = true;
