@@ -562,6 +562,10 @@ namespace HrWebUIV92.HumanManage
                 {
                     throw new Exception("must select an unit!");
                 }
+                if (!IsUnitInRanges(hdUnitCode.Value))
+                {
+                    throw new Exception("no permission for the unit!");
+                }
 
                 RunInTransactionDelegate method = new RunInTransactionDelegate(doSaveEditRusultToDB);
                 doTran(method);
@@ -571,6 +575,17 @@ namespace HrWebUIV92.HumanManage
                 Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("error", "", ex.Message, ""));
             }
         }
+        private bool IsUnitInRanges(string unitCode)
+        {
+            string code = unitCode.ToLower().Trim();
+            foreach (string ss in RangesCode.Split(','))
+            {
+                string range = ss.ToLower().Trim();
+                if (range.Length > 0 && code.StartsWith(range))
+                    return true;
+            }
+            return false;
+        }
         private void lbSelectDept_Click(object sender, EventArgs e)
         {
             try
@@ -578,6 +593,10 @@ namespace HrWebUIV92.HumanManage
                 if (hdUnitCode.Value.Length < 1)
                 {
                     throw new Exception("must select an unit!");
+                }
+                if (!IsUnitInRanges(hdUnitCode.Value))
+                {
+                    throw new Exception("no permission for the unit!");
                 }
                 SetPageValue(hdUnitCode.Value);
             }
@@ -594,6 +613,10 @@ namespace HrWebUIV92.HumanManage
                 if (hdUnitCode.Value.Length < 1)
                 {
                     throw new Exception("must select an unit!");
+                }
+                if (!IsUnitInRanges(hdUnitCode.Value))
+                {
+                    throw new Exception("no permission for the unit!");
                 }
 
                 string rate = "";
