@@ -489,11 +489,11 @@ namespace HrWebUIV92.HumanManage
 			if (dataType == SqlDbType.Bit) 
 			{
 				ListItem li = new ListItem();
-				li.Text = HRResource.GetResource("页", "009019028731");
+				li.Text = HRResource.GetResource("是", "009019027833");
 				li.Value = "1";
 				dl.Items.Add(li);
 				li = new ListItem();
-				li.Text = HRResource.GetResource("页", "009019028731");
+				li.Text = HRResource.GetResource("否", "009019027834");
 				li.Value = "0";
 				dl.Items.Add(li);
 			} 
