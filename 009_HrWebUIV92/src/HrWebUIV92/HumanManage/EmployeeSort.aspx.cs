@@ -118,7 +118,7 @@ namespace HrWebUIV92.HumanManage
 				tc1.Controls.Add(txt);
 				tr.Cells.Add(tc1);				
 				TableCell tc2 = new TableCell();				
-				tc2.Text = dr["EmployeeName"].ToString();
+				tc2.Text = HttpUtility.HtmlEncode(dr["EmployeeName"].ToString());
 				tc2.Attributes.Add("align","center");
 				tc2.BorderWidth = new Unit("1px");
 				tr.Cells.Add(tc2);
