@@ -251,13 +251,13 @@ namespace HrWebUIV92.HumanManage
                 // directly.
                 if (selectedIdStr == "4CC2D1A8-08DE-450D-BAD7-343981AFD783")
                 {
-                    listItem.Selected = true;
+                    this.ddlHumanList.ClearSelection();
                     IFrameSrc = "HumanIndueWithdraw.aspx";
                     MyBanner1.text = HRResource.GetResource("人事事务撤消处理", "009019031869");
                 }
                 if (selectedIdStr == "BAFFF3F4-A22E-4A90-B961-71AABEB1A6C3")
                 {
-                    listItem.Selected = true;
+                    this.ddlHumanList.ClearSelection();
                     IFrameSrc = "HumanRankChangeWithdraw.aspx";
                     MyBanner1.text = HRResource.GetResource("人事事务撤消处理", "009019031869");
                 }
