@@ -446,6 +446,15 @@ namespace HrWebUIV92.HumanManage
             //超出剩余请假时间天数的员工
             try
             {
+                //先校验所选行的假期时间长度，再逐行提交
+                for (int row = 0; row < SelectEmpList.Rows.Count; row++)
+                {
+                    if (((CheckBox)Table.Rows[row + 1].Cells[0].Controls[0]).Checked)
+                    {
+                        decimal.Parse(((TextBox)Table.Rows[row + 1].Cells[8].Controls[0]).Text);
+                    }
+                }
+
                 for (int row = 0; row < SelectEmpList.Rows.Count; row++)
                 {
                     // Table row 0 is the header built by BuildHead, so data row n of SelectEmpList
@@ -468,9 +477,9 @@ namespace HrWebUIV92.HumanManage
 
                         string vEnd = ((HtmlInputHidden)(Table.Rows[row + 1].Cells[7].Controls[0])).Value;//End
 
-                        // decimal.Parse throws on an empty or non-numeric length; the catch below
-                        // then aborts the whole submit, including rows already passed to Operate
-                        // earlier in the loop.
+                        // decimal.Parse throws on an empty or non-numeric length; the check before
+                        // this loop has already refused such a length, before any row is passed
+                        // to Operate.
                         decimal VLength = decimal.Parse(((TextBox)Table.Rows[row + 1].Cells[8].Controls[0]).Text);
                         //请假类型有额度控制参数
                         if (limitTable != null && limitTable.Rows.Count > 0)
