@@ -436,6 +436,12 @@ namespace HrWebUIV92.HumanManage
 
             try
             {
+                //先校验所有行的假期时间长度，再逐行提交
+                for (int i = 0; i < this.SelectEmpList.Rows.Count; i++)
+                {
+                    float.Parse(((TextBox)myTable.Rows[i + 1].Cells[7].Controls[0]).Text);
+                }
+
                 for (int i = 0; i < this.SelectEmpList.Rows.Count; i++)
                 {
                     //选中的ID
