@@ -328,7 +328,7 @@ namespace HrWebUIV92.HumanManage
                     DateTime dtEnterGroupDate = wk.EnterGroupDate;
                     if (dtEnterGroupDate == DateTime.MinValue)
                     {
-                        row["EnterGroupDate"] = string.Empty;
+                        row["EnterGroupDate"] = System.DBNull.Value;
                     }
                     else
                     {
