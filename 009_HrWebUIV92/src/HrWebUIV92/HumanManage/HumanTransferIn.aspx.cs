@@ -374,6 +374,11 @@ namespace  HrWebUIV92.HumanManage
                     txtSpeciality.Text = speciality.Title.Name;
                     hdSpecialityId.Value = speciality.Title.ID.ToString();
                 }
+                else
+                {
+                    txtSpeciality.Text = "";
+                    hdSpecialityId.Value = "";
+                }
             }
             else
             {
