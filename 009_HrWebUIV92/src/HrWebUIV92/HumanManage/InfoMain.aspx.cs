@@ -300,7 +300,7 @@ namespace HrWebUIV92.HumanManage
                 {
                     continue;
                 }
-                if (outOfPositionUnitCode.IndexOf(code) != -1)
+                if (outOfPositionUnitCode.StartsWith(code))
                 {
                     hasRight = true;
                     break;
@@ -326,7 +326,7 @@ namespace HrWebUIV92.HumanManage
             if (IsDataRightControl)
             {
                 TableFactory tableFactory = new TableFactory();
-                DataTable dt = tableFactory.GetAlterateRightTables(_user.Owner.ID);
+                DataTable dt = (_user.Owner != null) ? tableFactory.GetAlterateRightTables(_user.Owner.ID) : null;
                 if (dt != null && dt.Rows.Count > 0)
                 {                  
                     ddl_info1.Items.Add(new ListItem(HRResource.GetResource("职员业务信息表", "009019028017")));
@@ -464,6 +464,10 @@ namespace HrWebUIV92.HumanManage
 
             if (IsDataRightControl)
             {
+                if (_user.Owner == null)
+                {
+                    return;
+                }
                 if (Request["outOfPositionReportName"] != null && Request["outOfPositionReportName"].ToString().ToLower().Trim() != string.Empty)
                 {
                     BaseOutOfPosition btmp = OutOfPositionFactory.CreateOutOfPosition(Request["outOfPositionReportName"].ToString());
@@ -653,7 +657,10 @@ namespace HrWebUIV92.HumanManage
         /// </summary>
         private void CreateChangingHistory()
         {
-            ddl_info1.SelectedIndex = 1;
+            if (ddl_info1.Items.Count > 1)
+            {
+                ddl_info1.SelectedIndex = 1;
+            }
             ddl_info2.Items.Clear();
 
             TableFactory tableFactory = new TableFactory();
@@ -679,7 +686,10 @@ namespace HrWebUIV92.HumanManage
             ListItem liSLHistory = null;
             if (IsDataRightControl)
             {
-                dt = tableFactory.GetAlterateRightTables(_user.Owner.ID);
+                if (_user.Owner != null)
+                {
+                    dt = tableFactory.GetAlterateRightTables(_user.Owner.ID);
+                }
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     DataRow dr = dt.Rows[i];
