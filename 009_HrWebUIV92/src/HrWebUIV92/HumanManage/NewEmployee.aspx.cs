@@ -720,7 +720,7 @@ namespace HrWebUIV92.HumanManage
                             Control valid = inputControl.BuildValidateControl(dr, newCtrl);
                            tc.Controls.Add(valid);
 
-                            if ((bool)dr["AllowNull"])
+                            if (!(bool)dr["AllowNull"])
                             {
                                 RequiredFieldValidator req = new RequiredFieldValidator();
                                 req.ControlToValidate = fieldID;
