@@ -572,7 +572,7 @@ LEFT JOIN HR_Base_Item s__HR_Base_Item ON s__HR_Base_Item.FItemID=s__HM_EM_Contr
                                                 "[s__ORG_Position_Employee]|" +
                                                 "[s__ORG_Position]|" +
                                                  "[s__ORG_Unit]|" +
-                                                "[s_OrgUnitA]|" +
+                                                "[s__OrgUnitA]|" +
                                                 "[s__HR_Base_PublicCode]|" +
                                                 "[HR_Base_PublicCode1]|" +
                                                 "[s__hbpc]|" +
