@@ -182,6 +182,10 @@ namespace HrWebUIV92.HumanManage
 				IsAutoSynPa = BaseInfo.IsSystemProfileSetTrue("SynEmployeeRetireToPay");
 			}
 							
+			if(IsInOutOfPosManagement)
+			{
+				billID = "36428A67-FB66-418D-8BC4-69BBC3DF0A63";
+			}
 			RangesCode = WebUtils.GetPermissionCodeString(new Guid(billID));	
 			
 			hasFiredList = HasFired();		
@@ -372,7 +376,7 @@ namespace HrWebUIV92.HumanManage
 						tc = new TableCell();
 						tc.BorderWidth = new Unit("1px");
 						tc.HorizontalAlign = System.Web.UI.WebControls.HorizontalAlign.Center;
-						tc.Text = temp.Name;
+						tc.Text = Server.HtmlEncode(temp.Name);
 						tc.Wrap = false;
 						tr.Cells.Add(tc);
 						tc = null;		
