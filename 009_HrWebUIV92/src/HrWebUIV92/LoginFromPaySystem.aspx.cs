@@ -132,6 +132,7 @@ namespace HrWebUIV92
 				{
 					string fullMsg="alert('错误:与当前用户同名的HR用户未绑定SSO用户!');window.close();";
 					ltscript.Text =fullMsg;
+					return;
 				}
 				HrDbName=sso.GetHrDbName(int.Parse(HrDbID));
 			}
@@ -196,6 +197,7 @@ namespace HrWebUIV92
 				Session.Contents["UserID"]=user.ID;
 				Response.Cookies["UserID"].Value=user.ID.ToString();
 				Response.Cookies["UserAccount"].Value=user.Account;
+				Session.Contents["Permissions"] = null;
 				if (Session.Contents["Permissions"] == null)
 				{
 					Session["UserType"]=user.UserType;
