@@ -188,25 +188,25 @@ namespace HrWebUIV92.MessageCenter
 			TableCell c_UnitName = new TableCell();
 			c_UnitName.BorderWidth = Unit.Pixel(1);
 			c_UnitName.Attributes.Add("nowrap", "");
-			c_UnitName.Text = dr["UnitName"].ToString();
+			c_UnitName.Text = HttpUtility.HtmlEncode(dr["UnitName"].ToString());
 			row.Cells.Add(c_UnitName);
 
 			TableCell c_PositionName = new TableCell();
 			c_PositionName.BorderWidth = Unit.Pixel(1);
 			c_PositionName.Attributes.Add("nowrap", "");
-			c_PositionName.Text = dr["PositionName"].ToString();
+			c_PositionName.Text = HttpUtility.HtmlEncode(dr["PositionName"].ToString());
 			row.Cells.Add(c_PositionName);
 
 			TableCell c_EmployeeCode = new TableCell();
 			c_EmployeeCode.BorderWidth = Unit.Pixel(1);
 			c_EmployeeCode.Attributes.Add("nowrap", "");
-			c_EmployeeCode.Text = dr["employeeCode"].ToString();
+			c_EmployeeCode.Text = HttpUtility.HtmlEncode(dr["employeeCode"].ToString());
 			row.Cells.Add(c_EmployeeCode);
 
 			TableCell c_EmployeeName = new TableCell();
 			c_EmployeeName.BorderWidth = Unit.Pixel(1);
 			c_EmployeeName.Attributes.Add("nowrap", "");
-			c_EmployeeName.Text = dr["EmployeeName"].ToString();
+			c_EmployeeName.Text = HttpUtility.HtmlEncode(dr["EmployeeName"].ToString());
 			row.Cells.Add(c_EmployeeName);
 
 			TableCell c_SerialNo = new TableCell();
@@ -274,7 +274,10 @@ namespace HrWebUIV92.MessageCenter
 			c_contract.Controls.Add(hdcontract);
 			row.Cells.Add(c_contract);
 
-			drpContract.SelectedItem.Selected = false;
+			if(drpContract.SelectedItem != null)
+			{
+				drpContract.SelectedItem.Selected = false;
+			}
 			foreach(ListItem li in drpContract.Items)
 			{
 				if(li.Value.ToUpper() == dr["contractID"].ToString().ToUpper())
