@@ -542,7 +542,7 @@ namespace HrWebUIV92
 		
       CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(User.Identity.Name);
       AttendanceRecord attRecord = new AttendanceRecord();
-      string queryString = "RecorderID ='" + CurrentUser.Owner.ID + "', RecorderName='" + CurrentUser.Owner.Name+"', BeginDate='"+Begin_Date.ToShortDateString()+"', EndDate='"+End_Date.ToShortDateString()+"'";
+      string queryString = "RecorderID ='" + CurrentUser.Owner.ID + "', RecorderName='" + CurrentUser.Owner.Name.Replace("'", "''")+"', BeginDate='"+Begin_Date.ToShortDateString()+"', EndDate='"+End_Date.ToShortDateString()+"'";
       for (int i = 0; i < showItems.Rows.Count; i++)
       {
         string field = showItems.Rows[i]["sys_field_name_"].ToString();
@@ -615,7 +615,7 @@ namespace HrWebUIV92
           }
         }
       }
-      if (RecordID != Guid.Empty)
+      if (RecordID != Guid.Empty && !ISAudit)
       {
         attRecord.UpdateAttendanceRecord(queryString, RecordID);
       }
