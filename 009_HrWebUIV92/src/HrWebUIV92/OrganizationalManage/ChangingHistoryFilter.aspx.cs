@@ -296,8 +296,8 @@ namespace HrWebUIV92.OrganizationalManage
 				whereClauses.Add(recordTableName + ".SourceName like '%" + this.EscapeSql(this.txtEventSource.Text.Trim()) + "%'");					
 			}
 
-			// 类型为3时与HRMS_Users表进行关联
-			if(type == 3)
+			// 类型为3或按操作员过滤时与HRMS_Users表进行关联
+			if(type == 3 || this.AssertExist(this.txtPerson.Text))
 			{
 				whereClauses.Add(recordTableName + ".Operator = " + userTableName + ".ID");
 			}
