@@ -487,7 +487,7 @@ namespace HrWebUIV92.OrganizationalManage
             }
             if (success)
             {
-                this.ltscript.Text = "alert('" + HRResource.GetResource("该组织单元下已设有", "009019029459") + msgstr + HRResource.GetResource("，不能进行同名移动！", "009019029480") + "'); m_dictReturn=null;window.close();";
+                this.ltscript.Text = "alert('" + HRResource.GetResource("该组织单元下已设有", "009019029459") + HttpUtility.JavaScriptStringEncode(msgstr) + HRResource.GetResource("，不能进行同名移动！", "009019029480") + "'); m_dictReturn=null;window.close();";
                 return;
             }
 
