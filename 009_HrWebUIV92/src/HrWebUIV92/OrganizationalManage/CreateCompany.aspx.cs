@@ -411,8 +411,8 @@ namespace HrWebUIV92.OrganizationalManage
 
             // lbUnitCode already ends in "." (the parent's K3UnitCode plus a dot), so the new code
             // is the parent code, a dot and the typed segment. For example, parent "01" and typed
-            // "03" give "01.03". code is never null or empty here because of that dot.
-            string code = lbUnitCode.Text.Trim() + txtUnitCode.Text.Trim();
+            // "03" give "01.03". A blank typed segment leaves code empty, so no code is written.
+            string code = txtUnitCode.Text.Trim() == string.Empty ? string.Empty : lbUnitCode.Text.Trim() + txtUnitCode.Text.Trim();
 
             // IndexOf returns 0 for a leading dot, so only dots after the first character are
             // rejected by this check.
