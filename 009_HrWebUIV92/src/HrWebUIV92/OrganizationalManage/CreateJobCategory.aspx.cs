@@ -105,7 +105,11 @@ namespace HrWebUIV92.OrganizationalManage
                 {
                     this.SuccessMsg.Text = HRResource.GetResource("保存成功！", "009019028271");
                     this.SuccessMsg.ForeColor = Color.FromArgb(0x270f);
-                    this.txtIndex.Text = (int.Parse(index) + 1).ToString();
+                    int indexValue;
+                    if (int.TryParse(index, out indexValue))
+                    {
+                        this.txtIndex.Text = (indexValue + 1).ToString();
+                    }
                     this.lbscript.Text = "m_dictReturn=true;";
                     this.ViewState["m_dictReturn"] = "true";
                 }
