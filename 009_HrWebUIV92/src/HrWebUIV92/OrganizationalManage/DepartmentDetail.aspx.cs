@@ -179,11 +179,11 @@ namespace HrWebUIV92.OrganizationalManage
             {
                 if (i != 0)
                 {
-                    stb.Append(", <a href=javascript:employeedetail('" + dt.Rows[i]["EmID"].ToString() + "')><font color=blue>" + dt.Rows[i]["Name"].ToString() + "</font></a>");                 
+                    stb.Append(", <a href=javascript:employeedetail('" + dt.Rows[i]["EmID"].ToString() + "')><font color=blue>" + HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString()) + "</font></a>");                 
                 }
                 else
                 {
-                    stb.Append(" <a href=javascript:employeedetail('" + dt.Rows[i]["EmID"].ToString() + "')><font color=blue>" + dt.Rows[i]["Name"].ToString() + "</font></a>"); 
+                    stb.Append(" <a href=javascript:employeedetail('" + dt.Rows[i]["EmID"].ToString() + "')><font color=blue>" + HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString()) + "</font></a>"); 
                 }
             }
 
