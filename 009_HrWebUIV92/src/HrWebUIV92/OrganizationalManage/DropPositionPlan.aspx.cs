@@ -167,6 +167,28 @@ namespace HrWebUIV92.OrganizationalManage
 
         private void imgBtnSure_Click(object sender, System.EventArgs e)
         {
+            if (this.Request.QueryString["IsInPlanManage"] != null)
+            {
+                Position pos = new Position(m_id);
+                string PlanManageModel = BaseInfo.GetPlanManageModel();
+                User modelUser = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser;
+                foreach (Position p in modelUser.Owner.Positions)
+                {
+                    if (p.ID == pos.ID)
+                    {
+                        ltscript.Text = "alert('" + HRResource.GetResource("您不能删除自己所在的职位！ ", "009019029728") + "');window.close();";
+                        return;
+                    }
+                }
+                if (PlanManageModel == "1")
+                {
+                    if (!PrincipalPosition.IsPrincipal(modelUser.Owner.ID, pos.OrgUnitID))
+                    {
+                        ltscript.Text = "alert('" + HRResource.GetResource("您不是当前组织单元的负责人，不能删除该职位！ ", "009019029729") + "');window.close();";
+                        return;
+                    }
+                }
+            }
             DeletePosition();
         }
         #endregion
