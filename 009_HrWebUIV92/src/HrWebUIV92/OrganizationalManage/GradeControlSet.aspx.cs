@@ -85,7 +85,7 @@ namespace HrWebUIV92.OrganizationalManage
                 bool isOrderMember = false; //改动该记录的管理员是否拥有所选择的权限
                 foreach (string permissionOrder in userOrgs)
                 {
-                    if (orderCode.IndexOf(permissionOrder) != -1)
+                    if (orderCode.StartsWith(permissionOrder, StringComparison.Ordinal))
                     {
                         isOrderMember = true;
                         break;
