@@ -67,7 +67,7 @@ namespace HrWebUIV92.OrganizationalManage
 
                 selectsql = @"select b.id,b.name from ORG_BusinessGroup a
 left join  ORG_JobCategory b on a.positionsytemkey = b.positionsystemkey and isdelete  = 0
-and a.unitid = ? order by b.index_,b.name";
+where a.unitid = ? order by b.index_,b.name";
             }
             else
             {
