@@ -208,7 +208,7 @@ namespace HrWebUIV92.OrganizationalManage
                             break;
                         }
                     }
-                    s.Append(curJobLevel + "|");
+                    s.Append(HttpUtility.JavaScriptStringEncode(curJobLevel) + "|");
                 }
                 s.Append("';");
                 s.Append("\n");
