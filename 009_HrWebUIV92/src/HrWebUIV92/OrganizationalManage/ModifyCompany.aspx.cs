@@ -398,7 +398,7 @@ namespace HrWebUIV92.OrganizationalManage
                 return;
             }
 
-            if (hdDate.Value == null || hdDate.Value == "")
+            if (ShowPosition == Boolean.TrueString && !PassByEndDate.Checked && (hdEndDate.Value == null || hdEndDate.Value == ""))
             {
                 ltscript.Text = "alert('" + HRResource.GetResource("职位有效期截止时间不能为空，请重新录入！","009019030030") + "');";
                 return;
