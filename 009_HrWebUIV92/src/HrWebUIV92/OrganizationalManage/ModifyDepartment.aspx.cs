@@ -311,6 +311,12 @@ namespace HrWebUIV92.OrganizationalManage
                 bChgK3Code = true;
             }
 
+            if (this.ShowPosition == System.Boolean.TrueString && (this.hdBeginDate.Value == null || this.hdBeginDate.Value == ""))
+            {
+                this.ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("职位有效期开始时间不能为空，请重新录入！ ", "009019030044") + "');";
+                return;
+            }
+
             try
             {
                 // 部门信息
