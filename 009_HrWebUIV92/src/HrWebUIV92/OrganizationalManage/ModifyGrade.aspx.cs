@@ -67,7 +67,16 @@ namespace HrWebUIV92.OrganizationalManage
         }
         private void imgBtnSure_Click(object sender, System.EventArgs e)
         {
-            int gradeIndex = int.Parse(this.txtGradeStop.Text);
+            int gradeIndex;
+            try
+            {
+                gradeIndex = int.Parse(this.txtGradeStop.Text);
+            }
+            catch (Exception)
+            {
+                this.ltscript.Text = "alert('职等必须为整数！');";
+                return;
+            }
             string name = this.txtDescription.Text;
             Grade grade = new Grade(m_gradeid);
             if ((grade.Name != name) && (Grade.ExistsName(name, grade.GradeSystemID)))
