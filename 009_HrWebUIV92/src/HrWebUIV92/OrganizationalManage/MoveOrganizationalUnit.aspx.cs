@@ -355,7 +355,12 @@ namespace HrWebUIV92.OrganizationalManage
                     return;
                 }
 
+                //记录日志
+                OrgUnitRecoder recorder = new OrgUnitRecoder();
+                recorder.OperatorID = WebUtils.CurrentUser.ID;
+                recorder.Move(oumoving, ouparent);
                 OrganizationalUnit.ChangeParent(positionid, parentPositionid);
+                recorder.Record();
 
                 //触发薪酬接口
                 string res = HRPay.SaveAutoMatchHrDataRetEmpty("ImpType~2|ImpID~" + positionid.ToString() + "|OperationType~2");
