@@ -291,10 +291,10 @@ namespace HrWebUIV92.OrganizationalManage
                 if (i == 0)
                 {
                        
-                    msg.Append(" <a href=javascript:employeedetail('" + listEmp.Rows[i]["EmID"].ToString() + "')><font color=blue>" + listEmp.Rows[i]["Name"].ToString() + "</font></a>");
+                    msg.Append(" <a href=javascript:employeedetail('" + listEmp.Rows[i]["EmID"].ToString() + "')><font color=blue>" + HttpUtility.HtmlEncode(listEmp.Rows[i]["Name"].ToString()) + "</font></a>");
                 }
                 else
-                    msg.Append(", <a href=javascript:employeedetail('" + listEmp.Rows[i]["EmID"].ToString() + "')><font color=blue>" + listEmp.Rows[i]["Name"].ToString() + "</font></a>");
+                    msg.Append(", <a href=javascript:employeedetail('" + listEmp.Rows[i]["EmID"].ToString() + "')><font color=blue>" + HttpUtility.HtmlEncode(listEmp.Rows[i]["Name"].ToString()) + "</font></a>");
             }
             if (listEmp.Rows.Count > 0)
             {
