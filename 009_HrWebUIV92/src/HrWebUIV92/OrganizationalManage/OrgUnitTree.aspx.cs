@@ -108,7 +108,7 @@ namespace HrWebUIV92.OrganizationalManage
         }
 
         /// <summary>
-        /// Its NodeData has only three fields, with no category, unlike the other builders.
+        /// Its NodeData has four fields, including the category, like the other builders.
         /// </summary>
         private void BuiltTreeNode(TreeView tv, OrganizationalUnit rootunit)
         {
@@ -118,7 +118,7 @@ namespace HrWebUIV92.OrganizationalManage
             tn.ID = id.ToString();
             tn.Text = name;
             // The value is later split on "~", so a name that contains "~" would shift the fields.
-            tn.NodeData = name + "~" + id.ToString() + "~" + rootunit.Code;
+            tn.NodeData = name + "~" + id.ToString() + "~" + rootunit.Code + "~" + ((int)rootunit.Category).ToString();
 
             tv.Nodes.Add(tn);
 
@@ -214,7 +214,7 @@ namespace HrWebUIV92.OrganizationalManage
         {
         }
         /// <summary>
-        /// Like BuiltTreeNode, but with a four-field NodeData and teams left out.
+        /// Like BuiltTreeNode, but with teams left out.
         /// </summary>
         private void BuiltTreeNodeHaveCode(TreeView tv, OrganizationalUnit rootunit)
         {
