@@ -108,14 +108,18 @@ namespace HrWebUIV92.OrganizationalManage
 		private void lbCreate_Click(object sender, System.EventArgs e)
 		{
 			string selectedIDs = this.hdEditorId.Value;
-			// An empty hidden field splits into one empty string, and an id that is not a GUID
-			// makes the Guid constructor throw, outside the try block.
+			// An empty hidden field splits into one empty string, which is skipped; an id that is
+			// not a GUID makes the Guid constructor throw, outside the try block.
 			string[] selectIdArray = selectedIDs.Split(',');
 
 			PositionDescEditor editor = new PositionDescEditor();
 
 			for (int i = 0; i < selectIdArray.Length; i++)
 			{
+				if (selectIdArray[i].Trim() == string.Empty)
+				{
+					continue;
+				}
 				Guid empId = new Guid(selectIdArray[i]);
 				try
 				{
