@@ -72,7 +72,7 @@ namespace HrWebUIV92.OrganizationalManage
                     }
 
                     PositionDescExtraReq posExtraReq = PositionDescExtraReq.GetInstance(new Guid(arrExtraReqID[i]));
-                    ltDeleteItemInfo.Text += (i + 1) + " : " + posExtraReq.Title + "<br>";
+                    ltDeleteItemInfo.Text += (i + 1) + " : " + HttpUtility.HtmlEncode(posExtraReq.Title) + "<br>";
                 }
             }
         }
