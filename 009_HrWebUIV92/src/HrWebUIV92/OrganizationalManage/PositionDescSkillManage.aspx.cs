@@ -53,7 +53,7 @@ namespace HrWebUIV92.OrganizationalManage
 				{
 					throw new ArgumentNullException("PositionID Parameter should not be empty!");
 				}
-				ltTitle.Text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("要求级别", "009019030108") + " <b>" + Pos.Name + " </b> " + Kingdee.ERP.HRMS.Common.HRResource.GetResource("的工作技能管理", "009019030527");
+				ltTitle.Text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("要求级别", "009019030108") + " <b>" + HttpUtility.HtmlEncode(Pos.Name) + " </b> " + Kingdee.ERP.HRMS.Common.HRResource.GetResource("的工作技能管理", "009019030527");
 				dgItemList.DataBind();
 			}
 		}
@@ -61,6 +61,8 @@ namespace HrWebUIV92.OrganizationalManage
 		
 		protected System.Collections.ICollection GetDatasource()
 		{
+			if(IsPostBack)
+				PositionID = new Guid(hdPositionID.Value);
 			return new Position(PositionID).Description.Skills;
 		}
 
