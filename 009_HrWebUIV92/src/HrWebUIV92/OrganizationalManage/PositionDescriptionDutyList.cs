@@ -121,7 +121,7 @@ namespace HrWebUIV92.OrganizationalManage
             string desc = (string)description;
             if (desc != null && desc != "")
             {
-                return desc.Replace("\r\n", "<BR>");
+                return HttpUtility.HtmlEncode(desc).Replace("\r\n", "<BR>");
             }
             return "";
         }
