@@ -230,7 +230,7 @@ namespace HrWebUIV92.OrganizationalManage
                     }
                     this.RangCode = this.RangCode + rang + ",";
                 }
-                if( rangeCodes.Length > 0 )
+                if( this.RangCode.Length > 0 )
                 {
                     this.RangCode = this.RangCode.Substring( 0, this.RangCode.Length - 1 );
                 }
