@@ -732,14 +732,14 @@ namespace HrWebUIV92.OrganizationalManage
             DataTable myData = _dataSource;
             StringBuilder sb = new StringBuilder();
 
-            sb.Append(myData.Rows[i]["PositionName"].ToString());
+            sb.Append(HttpUtility.JavaScriptStringEncode(myData.Rows[i]["PositionName"].ToString()));
             sb.Append("|");
-            sb.Append(myData.Rows[i]["JobName"].ToString());
+            sb.Append(HttpUtility.JavaScriptStringEncode(myData.Rows[i]["JobName"].ToString()));
             sb.Append("|");
             string purpose = myData.Rows[i]["Purpose"].ToString();
             purpose = purpose.Replace("\n", "");
             purpose = purpose.Replace("\r", "");
-            sb.Append(purpose);
+            sb.Append(HttpUtility.JavaScriptStringEncode(purpose));
             sb.Append("|");
             return sb.ToString();
         }
@@ -1147,7 +1147,7 @@ namespace HrWebUIV92.OrganizationalManage
             string url1 = "../OrganizationalManage/PositionPlanManage.aspx";
             string content = HRResource.GetResource("请点击", "009019030691") + "<a href='" + url1 + "' target=_blank> " + HRResource.GetResource("此处", "009019030724") + " </a>" + HRResource.GetResource("查看审批结果。", "009019030694");
             content += "\n" + HRResource.GetResource("审批意见：", "009019030695") + "\n";
-            content += suggestion;
+            content += HttpUtility.HtmlEncode(suggestion);
 
             Message.SendMessageForSingle(initiatorId, WebUtils.CurrentUser.ID, title, content);
 
