@@ -639,6 +639,10 @@ namespace HrWebUIV92.OrganizationalManage
                 ltscript.Text = "alert('" + denyMessage + "');" + "window.close();";
                 return;
             }
+            if (!Page.IsValid)
+            {
+                return;
+            }
             // int.Parse throws on empty text, non-numeric text, or values outside the Int32 range.
             // Each box must hold a whole number by this point.
             int m0 = int.Parse(txtM0.Text);
