@@ -209,6 +209,13 @@ namespace HrWebUIV92.OrganizationalManage
             Position upPosition = new Position(upPositionKey);
             unitKeyOfUpPosition = upPosition.OrganizationalUnit.ID;
 
+            if (Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.GetPlanManageModel() == "1"
+                && !PrincipalPosition.IsPrincipal(WebUtils.CurrentUser.Owner.ID, unitKeyOfUpPosition))
+            {
+                ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("您不是当前组织单元的负责人，不能新建职位！ ", "009019030599") + "');window.close();";
+                return;
+            }
+
             //是否是在下级组织单元下新建
             if (upPositionKey != Guid.Empty)
             {
