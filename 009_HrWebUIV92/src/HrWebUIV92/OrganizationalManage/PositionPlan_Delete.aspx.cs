@@ -22,6 +22,7 @@ namespace HrWebUIV92.OrganizationalManage
     {
         protected Kingdee.ERP.Web.UI.WebControls.KDErpButton imgBtnCancel;
         protected Guid m_id;
+        private bool m_denied;
         protected System.Web.UI.WebControls.Literal ltdelmsg;
         protected System.Web.UI.WebControls.Literal ltscript;
         protected Kingdee.ERP.Web.UI.WebControls.KDErpButton imgBtnSure;
@@ -31,7 +32,6 @@ namespace HrWebUIV92.OrganizationalManage
             this.PrepareResources(typeof(PositionPlan_Delete));
 
             m_id = new Guid(Request.QueryString["id"]);
-            if (!IsPostBack)
             {
                 string planmodel = BaseInfo.GetPlanManageModel();
                 Position position = Position.GetPosition(m_id);
@@ -47,6 +47,7 @@ namespace HrWebUIV92.OrganizationalManage
                     if(em == user.Owner)
                     {
                         ltscript.Text = "alert('" + HRResource.GetResource("您不能删除自己所在的职位！","009019029728") + "');window.close();";
+                        m_denied = true;
                         return;
                     }
                 }
@@ -58,6 +59,7 @@ namespace HrWebUIV92.OrganizationalManage
                         if(planmodel =="1")
                         {
                             ltscript.Text = "alert('" + HRResource.GetResource("只有当删除组织单元时，才可以删除组织单元负责人职位！", "009019030610")+ "');window.close();";
+                            m_denied = true;
                             return;
                         }
                     }
@@ -65,6 +67,7 @@ namespace HrWebUIV92.OrganizationalManage
                 catch
                 {
                     ltscript.Text = "alert('" + HRResource.GetResource("只有当删除组织单元时，才可以删除组织单元负责人职位！", "009019030610")+ "');window.close();";
+                    m_denied = true;
                     return;
                 }
                 Position posh = new Position(m_id);
@@ -123,6 +126,10 @@ namespace HrWebUIV92.OrganizationalManage
 
         private void imgBtnSure_Click(object sender, System.EventArgs e)
         {
+            if (m_denied)
+            {
+                return;
+            }
             
             Position posh = new Position(m_id);
             PositionCollection pc = posh.SubPositions;
