@@ -206,6 +206,26 @@ namespace HrWebUIV92.OrganizationalManage
             string posname = txtPositionName.Text;
             Position position = new Position(m_positionid);
 
+            if (BaseInfo.GetPlanManageModel() == "1")
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = WebUtils.CurrentUser;
+                foreach (Position positem in user.Owner.Positions)
+                {
+                    if (positem.ID == this.m_positionid)//自己所在的职位
+                    {
+                        lbscript.Text = "alert('" + HRResource.GetResource(" 您不能修改自己所在的职位！ ", "009019030619") + "');window.close();";
+                        return;
+                    }
+                }
+
+                //检查是否为组织单元负责人
+                if (!PrincipalPosition.IsPrincipal(user.Owner.ID, position.OrgUnitID))
+                {
+                    lbscript.Text = "alert('" + HRResource.GetResource(" 您不是当前组织单元的负责人，不能修改该职位！ ", "009019030620") + "');window.close();";
+                    return;
+                }
+            }
+
             if (posname != position.Name)
             {
                 OrganizationalUnit orgunit = position.OrganizationalUnit;
