@@ -141,6 +141,37 @@ namespace HrWebUIV92.OrganizationalManage
         #endregion
 
         /// <summary>
+        /// 在单位节点下增加该单位所有顶层职位及其下级职位
+        /// </summary>
+        private void AddTopPositions(TreeNode tn, DataTable dt, Guid unitid)
+        {
+            foreach(DataRow mydr in dt.Rows)
+            {
+                if((Guid)mydr["unitid"]!=unitid)
+                    continue;
+                bool top=true;
+                if(mydr["ParentID"]!=System.DBNull.Value)
+                {
+                    foreach(DataRow pr in dt.Rows)
+                    {
+                        if((Guid)pr["ID"]==(Guid)mydr["ParentID"] && (Guid)pr["unitid"]==unitid)
+                            top=false;
+                    }
+                }
+                if(!top)
+                    continue;
+                TreeNode tn1 = new TreeNode();
+                string name=(string)mydr["Name"];
+                Guid id=(Guid)(mydr["ID"]);
+                tn1.Text = name;
+                tn1.NodeData = "Position" + "," + name + "," + id.ToString();
+                ((TreeBase)tn1).ImageUrl = "../images/icon-contact.gif";
+                tn.Nodes.Add(tn1);
+                AddSubPositoin(tn1,dt,id,unitid);
+            }
+        }
+
+        /// <summary>
         /// 增加职位树
         /// </summary>
         /// <param name="tn"></param>
@@ -222,11 +253,7 @@ namespace HrWebUIV92.OrganizationalManage
             TreeNode tn=new TreeNode();
             tn.Text = rootunit.Name;
             tn.NodeData="false";
-            TreeNode tn2=BuiltPositionTreeNode(dt,rootid);
-            if(tn2!=null)
-            {
-                tn.Nodes.Add(tn2);
-            }
+            AddTopPositions(tn,dt,rootid);
             tv.Nodes.Add(tn);
             InitTreeViewSubNode(tn,rootunit.SubUnitsDT,rootunit.OrderCode,dt);
         }
@@ -255,11 +282,7 @@ namespace HrWebUIV92.OrganizationalManage
                     tmpnode.Text = name;
                     tmpnode.NodeData=name+"~"+id.ToString()+"~"+unitcode;
 
-                    TreeNode tn2=BuiltPositionTreeNode(psdt,id);
-                    if(tn2!=null)
-                    {
-                        tmpnode.Nodes.Add(tn2);
-                    }
+                    AddTopPositions(tmpnode,psdt,id);
 
                     treenode.Nodes.Add(tmpnode);
                     InitTreeViewSubNode(tmpnode,datatable,nodecode,psdt);
@@ -282,11 +305,7 @@ namespace HrWebUIV92.OrganizationalManage
             TreeNode tn = new TreeNode();
             tn.Text = rootunit.Name;
             tn.NodeData = "false" + "~" + "~" + rootunit.Code;
-            TreeNode tn2 = BuiltPositionTreeNode(dt, rootid);
-            if (tn2 != null)
-            {
-                tn.Nodes.Add(tn2);
-            }
+            AddTopPositions(tn, dt, rootid);
             tv.Nodes.Add(tn);
             InitTreeViewSubNodeHaveCode(tn, rootunit.SubUnitsDT, rootunit.OrderCode, dt);
         }
@@ -316,11 +335,7 @@ namespace HrWebUIV92.OrganizationalManage
                     tmpnode.Text = name;
                     tmpnode.NodeData = name + "~" + id.ToString() + "~" + unitcode;
 
-                    TreeNode tn2 = BuiltPositionTreeNode(psdt, id);
-                    if (tn2 != null)
-                    {
-                        tmpnode.Nodes.Add(tn2);
-                    }
+                    AddTopPositions(tmpnode, psdt, id);
 
                     treenode.Nodes.Add(tmpnode);
                     InitTreeViewSubNodeHaveCode(tmpnode, datatable, nodecode, psdt);
