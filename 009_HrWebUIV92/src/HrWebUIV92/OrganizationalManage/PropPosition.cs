@@ -121,6 +121,7 @@ namespace HrWebUIV92.OrganizationalManage
         private void Page_Load(object sender, System.EventArgs e)
         {
             this.PrepareResources(typeof(PropPosition));
+            m_position = new Guid(Request.QueryString["pid"]);
             if (!IsPostBack)
             {
                 hdKDFTitle.Value = HRResource.GetResource("职位说明套打", "009019030868");
@@ -209,22 +210,22 @@ namespace HrWebUIV92.OrganizationalManage
                             {
                                 if (upincumbent == string.Empty)
                                 {
-                                    upincumbent = "(<a href=javascript:employee_onclick('" + higherUp.EmployeeID.ToString() + "')>" + higherUp.EmployeeName + "</a>";
+                                    upincumbent = "(<a href=javascript:employee_onclick('" + higherUp.EmployeeID.ToString() + "')>" + HttpUtility.HtmlEncode(higherUp.EmployeeName) + "</a>";
                                 }
                                 else
                                 {
-                                    upincumbent = upincumbent + "<a href=javascript:employee_onclick('" + higherUp.EmployeeID.ToString() + "')>" + "," + higherUp.EmployeeName + "</a>";
+                                    upincumbent = upincumbent + "<a href=javascript:employee_onclick('" + higherUp.EmployeeID.ToString() + "')>" + "," + HttpUtility.HtmlEncode(higherUp.EmployeeName) + "</a>";
                                 }
                             }
                             else
                             {
                                 if (upincumbent == string.Empty)
                                 {
-                                    upincumbent = "(" + higherUp.EmployeeName;
+                                    upincumbent = "(" + HttpUtility.HtmlEncode(higherUp.EmployeeName);
                                 }
                                 else
                                 {
-                                    upincumbent = upincumbent + "," + higherUp.EmployeeName;
+                                    upincumbent = upincumbent + "," + HttpUtility.HtmlEncode(higherUp.EmployeeName);
                                 }
                             }
                         }
@@ -234,22 +235,22 @@ namespace HrWebUIV92.OrganizationalManage
                             {
                                 if (upincumbent == string.Empty)
                                 {
-                                    upincumbent = "(<a href=javascript:employee_onclick('" + higherUp.EmployeeID.ToString() + "')>" + higherUp.EmployeeName + "[" + HRResource.GetResource("兼职", "009019030319") + "]</a>";
+                                    upincumbent = "(<a href=javascript:employee_onclick('" + higherUp.EmployeeID.ToString() + "')>" + HttpUtility.HtmlEncode(higherUp.EmployeeName) + "[" + HRResource.GetResource("兼职", "009019030319") + "]</a>";
                                 }
                                 else
                                 {
-                                    upincumbent = upincumbent + "<a href=javascript:employee_onclick('" + higherUp.EmployeeID.ToString() + "')>" + "," + higherUp.EmployeeName + "[" + HRResource.GetResource("兼职", "009019030319") + "]</a>";
+                                    upincumbent = upincumbent + "<a href=javascript:employee_onclick('" + higherUp.EmployeeID.ToString() + "')>" + "," + HttpUtility.HtmlEncode(higherUp.EmployeeName) + "[" + HRResource.GetResource("兼职", "009019030319") + "]</a>";
                                 }
                             }
                             else
                             {
                                 if (upincumbent == string.Empty)
                                 {
-                                    upincumbent = "(" + higherUp.EmployeeName + "[" + HRResource.GetResource("兼职", "009019030319") + "]";
+                                    upincumbent = "(" + HttpUtility.HtmlEncode(higherUp.EmployeeName) + "[" + HRResource.GetResource("兼职", "009019030319") + "]";
                                 }
                                 else
                                 {
-                                    upincumbent = upincumbent + "," + higherUp.EmployeeName + "[" + HRResource.GetResource("兼职", "009019030319") + "]";
+                                    upincumbent = upincumbent + "," + HttpUtility.HtmlEncode(higherUp.EmployeeName) + "[" + HRResource.GetResource("兼职", "009019030319") + "]";
                                 }
                             }
                         }
@@ -264,11 +265,11 @@ namespace HrWebUIV92.OrganizationalManage
                     }
                     if (Session["IsFromRenShiGuanLiPosition"] != null && Session["IsFromRenShiGuanLiPosition"].ToString().ToLower() != "true")
                     {
-                        lbup.Text = "<a>" + upName + "</a>" + upincumbent;
+                        lbup.Text = "<a>" + HttpUtility.HtmlEncode(upName) + "</a>" + upincumbent;
                     }
                     else
                     {
-                        lbup.Text = "<a href='PropPosition.aspx?pid=" + upgid.ToString() + "'>" + upName + "</a>" + upincumbent;
+                        lbup.Text = "<a href='PropPosition.aspx?pid=" + upgid.ToString() + "'>" + HttpUtility.HtmlEncode(upName) + "</a>" + upincumbent;
                     }
                 }
                 dlNextPos.DataSource = _Position.NextPositions2;
@@ -365,7 +366,7 @@ namespace HrWebUIV92.OrganizationalManage
                 emp = (Employee)obj;
                 if (emp.PrimaryPosition.ID != _Position.ID)
                 {
-                    name = emp.Name + "<font color=black >[" + HRResource.GetResource("兼职", "009019030319") + "]</font>";
+                    name = HttpUtility.HtmlEncode(emp.Name) + "<font color=black >[" + HRResource.GetResource("兼职", "009019030319") + "]</font>";
                 }
                 else
                 {
@@ -425,22 +426,22 @@ namespace HrWebUIV92.OrganizationalManage
                     sb1.Append("<a href=javascript:employee_onclick('" + dt.Rows[i]["EmID"].ToString() + "')>");
                     if (i != 0)
                     {
-                        sb1.Append("," + dt.Rows[i]["Name"].ToString() + "</a>");
+                        sb1.Append("," + HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString()) + "</a>");
                     }
                     else
                     {
-                        sb1.Append(dt.Rows[i]["Name"].ToString() + "</a>");
+                        sb1.Append(HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString()) + "</a>");
                     }
                 }
                 else
                 {
                     if (i != 0)
                     {
-                        sb1.Append("," + dt.Rows[i]["Name"].ToString());
+                        sb1.Append("," + HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString()));
                     }
                     else
                     {
-                        sb1.Append(dt.Rows[i]["Name"].ToString());
+                        sb1.Append(HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString()));
                     }
                 }
             }
