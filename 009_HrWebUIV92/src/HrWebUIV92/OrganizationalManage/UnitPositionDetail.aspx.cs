@@ -97,22 +97,22 @@ namespace HrWebUIV92.OrganizationalManage
 							{
 								if(name==string.Empty)
 								{
-									name="(<a href=javascript:employee_onclick('"+info.EmployeeID.ToString()+"')><font color=blue>"+info.EmployeeName+"</font></a>";
+									name="(<a href=javascript:employee_onclick('"+info.EmployeeID.ToString()+"')><font color=blue>"+HttpUtility.HtmlEncode(info.EmployeeName)+"</font></a>";
 								}
 								else
 								{
-									name=name+"<a href=javascript:employee_onclick('"+info.EmployeeID.ToString()+"')><font color=blue>,"+info.EmployeeName+"</font></a>";
+									name=name+"<a href=javascript:employee_onclick('"+info.EmployeeID.ToString()+"')><font color=blue>,"+HttpUtility.HtmlEncode(info.EmployeeName)+"</font></a>";
 								}
 							}
 							else
 							{
 								if(name==string.Empty)
 								{
-									name="("+info.EmployeeName;
+									name="("+HttpUtility.HtmlEncode(info.EmployeeName);
 								}
 								else
 								{
-									name=name+","+info.EmployeeName;
+									name=name+","+HttpUtility.HtmlEncode(info.EmployeeName);
 								}
 							}
 						}
@@ -122,22 +122,22 @@ namespace HrWebUIV92.OrganizationalManage
 							{
 								if(name==string.Empty)
 								{
-									name="(<a href=javascript:employee_onclick('"+info.EmployeeID.ToString()+"')><font color=blue>"+info.EmployeeName+"["+HRResource.GetResource("兼职","009019030853")+"]"+"</font></a>";
+									name="(<a href=javascript:employee_onclick('"+info.EmployeeID.ToString()+"')><font color=blue>"+HttpUtility.HtmlEncode(info.EmployeeName)+"["+HRResource.GetResource("兼职","009019030853")+"]"+"</font></a>";
 								}
 								else
 								{
-									name=name+"<a href=javascript:employee_onclick('"+info.EmployeeID.ToString()+"')><font color=blue>,"+info.EmployeeName+"["+HRResource.GetResource("兼职","009019030853")+"]"+"</font></a>";
+									name=name+"<a href=javascript:employee_onclick('"+info.EmployeeID.ToString()+"')><font color=blue>,"+HttpUtility.HtmlEncode(info.EmployeeName)+"["+HRResource.GetResource("兼职","009019030853")+"]"+"</font></a>";
 								}
 							}
 							else
 							{
 								if(name==string.Empty)
 								{
-									name ="("+info.EmployeeName+"["+HRResource.GetResource("兼职","009019030853")+"]";
+									name ="("+HttpUtility.HtmlEncode(info.EmployeeName)+"["+HRResource.GetResource("兼职","009019030853")+"]";
 								}
 								else
 								{
-									name =name+","+info.EmployeeName+"["+HRResource.GetResource("兼职","009019030853")+"]";
+									name =name+","+HttpUtility.HtmlEncode(info.EmployeeName)+"["+HRResource.GetResource("兼职","009019030853")+"]";
 								}
 							}
 						}
@@ -150,7 +150,7 @@ namespace HrWebUIV92.OrganizationalManage
 					{
 						name=name+")";
 					}
-					this.lbup.Text = "<a href=javascript:positioninfo('"+p.ID.ToString()+"')><font color=blue>"+ p.Name + "</font></a><font color=blue>"+name+"</font>";
+					this.lbup.Text = "<a href=javascript:positioninfo('"+p.ID.ToString()+"')><font color=blue>"+ HttpUtility.HtmlEncode(p.Name) + "</font></a><font color=blue>"+name+"</font>";
 				}
 				this.lbnownum.Text = this._Position.Owners.Count.ToString();
                 this.lbInPositionNum.Text = this._Position.InNumberOwners.Count.ToString();
@@ -161,11 +161,11 @@ namespace HrWebUIV92.OrganizationalManage
 					{
 						if(this.lbowners.Text==string.Empty)
 						{
-							this.lbowners.Text = "<a href=javascript:employee_onclick('"+emp.ID.ToString()+"')><font color =blue>"+emp.Name+"</font></a>";
+							this.lbowners.Text = "<a href=javascript:employee_onclick('"+emp.ID.ToString()+"')><font color =blue>"+HttpUtility.HtmlEncode(emp.Name)+"</font></a>";
 						}
 						else
 						{
-							this.lbowners.Text = this.lbowners.Text+",<a href=javascript:employee_onclick('"+emp.ID.ToString()+"')><font color=blue>"+emp.Name+"</font></a>";
+							this.lbowners.Text = this.lbowners.Text+",<a href=javascript:employee_onclick('"+emp.ID.ToString()+"')><font color=blue>"+HttpUtility.HtmlEncode(emp.Name)+"</font></a>";
 						}
 					}
 					else
@@ -265,11 +265,11 @@ namespace HrWebUIV92.OrganizationalManage
 
 					if(i !=0)
 					{
-						strbld.Append(","+dt.Rows[i]["Name"].ToString()+"</font></a>");
+						strbld.Append(","+HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString())+"</font></a>");
 					}
 					else
 					{
-						strbld.Append(dt.Rows[i]["Name"].ToString()+"</font></a>");
+						strbld.Append(HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString())+"</font></a>");
 					}
 				}
 				else
