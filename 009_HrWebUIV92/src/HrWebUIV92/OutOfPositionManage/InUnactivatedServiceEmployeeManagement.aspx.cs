@@ -283,7 +283,7 @@ namespace HrWebUIV92.OutOfPositionManage
 				strBuilder.Append("document.dict.rowdata["+i.ToString()+"] = '");
 				// The first columns.
 				strBuilder.Append((i+1).ToString() + "|");
-				strBuilder.Append( GetRowData(i));
+				strBuilder.Append( HttpUtility.JavaScriptStringEncode(GetRowData(i)));
 				strBuilder.Append("';");
 				strBuilder.Append("\n");
 				strBuilder.Append("document.dict.rowid["+i.ToString()+"] = "+i.ToString()+";");
