@@ -216,7 +216,7 @@ namespace HrWebUIV92.OutOfPositionManage
 				if (hdSelectedIDs.Value != string.Empty)
 				{
 					OutOfPositionManageUnit.SetManageUnitForEmps(hdSelectedIDs.Value, new Guid(hdUnitId.Value));
-					string[] EmpIds = hdSelectedIDs.Value.Split('|');
+					string[] EmpIds = hdSelectedIDs.Value.Split('|', ',');
 					for (Int32 i = 0; i < EmpIds.Length; i++)
 					{
 						//修改职员：张三(00001),重新入职
@@ -233,6 +233,7 @@ namespace HrWebUIV92.OutOfPositionManage
 			{
 				string[] emps = hdSelectedIDs.Value.Split('|');
 				string[] Types = Type.Split('|');
+				bool saveFailed = false;
 				var unit =
 					Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.OrganizationalUnit.GetOrganizationalUnit(new Guid(hdUnitId.Value));
 				for (int i = 0; i < emps.Length; i++)
@@ -277,8 +278,13 @@ namespace HrWebUIV92.OutOfPositionManage
 						catch (Exception ex)
 						{
 							LogProxy.Warn(ex.Message, ex);
+							saveFailed = true;
+							ltscript.Text = string.Empty;
 						}
-						ltscript.Text = "pageReturnValue=true;";
+						if (!saveFailed)
+						{
+							ltscript.Text = "pageReturnValue=true;";
+						}
 					}
 				}
 			}
