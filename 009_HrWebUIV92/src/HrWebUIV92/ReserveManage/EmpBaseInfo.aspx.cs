@@ -287,7 +287,7 @@ namespace HrWebUIV92.ReserveManage
                 {
                     this.txtUnit.Text = ((OrganizationalUnit)company).Name;
                 }
-                else
+                else if (emp.PrimaryPosition != null)
                     this.txtUnit.Text = emp.PrimaryPosition.OrganizationalUnit.Name;
             }
 
