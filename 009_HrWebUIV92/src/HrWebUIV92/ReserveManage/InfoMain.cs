@@ -258,7 +258,7 @@ namespace HrWebUIV92.ReserveManage
             bool isinRange = false;
             foreach (string range in ranges)
             {
-                if (range != null && range != string.Empty && employeeDeptCode.IndexOf(range) != -1)
+                if (range != null && range != string.Empty && employeeDeptCode.StartsWith(range))
                 {
                     isinRange = true;
                     break;
@@ -323,7 +323,7 @@ namespace HrWebUIV92.ReserveManage
 
             if (IsDataRightControl)
             {
-                dt = tf.GetReservedRightTables(_user.Owner.ID);
+                dt = _user.Owner != null ? tf.GetReservedRightTables(_user.Owner.ID) : null;
             }
             else
             {
