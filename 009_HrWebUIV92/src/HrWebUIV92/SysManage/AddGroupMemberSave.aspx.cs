@@ -40,6 +40,7 @@ namespace HrWebUIV92.SysManage
                         else
                         {
                             WindowClose();
+                            return;
                         }
                     }
 
