@@ -96,7 +96,7 @@ namespace HrWebUIV92.SysManage
 
             if (!IsPostBack)
             {
-                if (this.type.Equals("1")) //人员权限
+                if (this.type.Equals("1") || type.Equals("3")) //人员权限
                 {
                     BuildEmployeeChildControls();
                 }
