@@ -730,6 +730,7 @@ namespace HrWebUIV92.SysManage
                                     break;
                                 case 7:
                                     strID = "AF693B3D-6967-40F1-99D0-3EB6F6D4B604";
+                                    iValue = GetValue(strID);
                                     break;
                             }
                             aTableRight.InsertEmployeeRightForTable(this.Request["EmployeeID"], strID, iValue);
@@ -843,6 +844,7 @@ namespace HrWebUIV92.SysManage
                                         break;
                                     case 7:
                                         strID = "AF693B3D-6967-40F1-99D0-3EB6F6D4B604";
+                                        iValue = GetValue(strID);
                                         break;
                                 }
                                 dataRightScheme.InsertSchemeRightForTable(this.Request["SchemeID"], strID, iValue);
