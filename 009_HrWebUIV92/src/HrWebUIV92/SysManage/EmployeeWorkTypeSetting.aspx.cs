@@ -116,9 +116,9 @@ namespace HrWebUIV92.SysManage
 				{
 					tempBool = true;
 				}
-                // Only types whose choice differs from the stored value are written; the stored
-                // value must parse as a boolean.
-                if (tempBool != bool.Parse(drs[i]["InPositionNumber"].ToString()))
+                // Types with no stored value, or whose choice differs from it, are written; a
+                // stored value must parse as a boolean.
+                if (drs[i]["InPositionNumber"] == DBNull.Value || tempBool != bool.Parse(drs[i]["InPositionNumber"].ToString()))
 				{
                     Int16 s = Int16.Parse(drs[i]["FieldValue"].ToString());
 					if(rbl.Items[1].Selected)
