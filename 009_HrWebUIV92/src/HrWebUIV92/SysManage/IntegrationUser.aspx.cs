@@ -90,6 +90,10 @@ namespace HrWebUIV92.SysManage
 
 		private void lbSave_Click(object sender, System.EventArgs e)
 		{
+            if (WebUtils.CurrentUser.Account.ToLower() != "administrator")
+            {
+                return;
+            }
 
 			string account = txtAccount.Text;
 			string password = txtPassword.Value;
