@@ -299,6 +299,10 @@ namespace HrWebUIV92.SysManage
 
         private void lbClear_Click(object sender, System.EventArgs e)
         {
+            if (IsAdmin != "true")
+            {
+                return;
+            }
             // Clears every entry of the current type, then rebinds so the grid shows the empty
             // result.
             EventLogNew.ClearByType(this.m_logTypeID);
