@@ -302,7 +302,7 @@ namespace HrWebUIV92.SysManage
                 strKeyword = strKeyword.Replace("'", "''");
                 if (ViewState["UnitCode"] == null)
                 {
-                    strWhere = " Account like '%" + strKeyword + "%'  OR Name like '%" + strKeyword + "%' OR EmpCode like '%" + strKeyword + "%' OR FullPositionName like '%" + strKeyword + "%' ";// 条件--用户名，职员姓名
+                    strWhere = " (Account like '%" + strKeyword + "%'  OR Name like '%" + strKeyword + "%' OR EmpCode like '%" + strKeyword + "%' OR FullPositionName like '%" + strKeyword + "%') ";// 条件--用户名，职员姓名
                 }
                 else
                 {
@@ -346,8 +346,8 @@ namespace HrWebUIV92.SysManage
                 {
                     if (searchOption[1] == "true" && searchOption[2] == "true")
                     {
-                        strWhere += " (Account like '%" + searchKeyWord + "%')";
-                        strWhere += " OR (Description like '%" + searchKeyWord + "%')";
+                        strWhere += " ((Account like '%" + searchKeyWord + "%')";
+                        strWhere += " OR (Description like '%" + searchKeyWord + "%'))";
                     }
                     else if (searchOption[1] == "true")
                     {
@@ -362,8 +362,8 @@ namespace HrWebUIV92.SysManage
                 {
                     if (searchOption[1] == "true" && searchOption[2] == "true")
                     {
-                        strWhere += " (Account = '" + searchKeyWord + "')";
-                        strWhere += " OR (Description = '" + searchKeyWord + "')";
+                        strWhere += " ((Account = '" + searchKeyWord + "')";
+                        strWhere += " OR (Description = '" + searchKeyWord + "'))";
                     }
                     else if (searchOption[1] == "true")
                     {
