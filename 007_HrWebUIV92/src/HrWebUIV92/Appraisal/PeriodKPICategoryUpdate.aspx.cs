@@ -235,7 +235,7 @@ namespace HrWebUIV92.Appraisal
                         {
                             PeriodKPICategory periodCategory = PeriodKPICategory.GetPeriodKPICategory(new Guid(drParent["ID"].ToString()));
 
-                            string strInfo = string.Format(HRResource.GetResource("\"{0}\"的权重{1}小于它的子类型的实际权重之和{2}！", "009036043106"), periodCategory.KPICategory.Name, parentWeight.ToString(), Convert.ToString(Math.Round(sumOfChild, 2)));
+                            string strInfo = string.Format(HRResource.GetResource("\"{0}\"的权重{1}小于它的子类型的实际权重之和{2}！", "009036043106"), HttpUtility.JavaScriptStringEncode(periodCategory.KPICategory.Name), parentWeight.ToString(), Convert.ToString(Math.Round(sumOfChild, 2)));
                             ltscript.Text = "alert('" + strInfo + "');";
                             return false;
                         }
@@ -250,7 +250,7 @@ namespace HrWebUIV92.Appraisal
                         {
                             PeriodKPICategory periodCategory = PeriodKPICategory.GetPeriodKPICategory(new Guid(dr["ID"].ToString()));
 
-                            string strInfo = string.Format(HRResource.GetResource("\"{0}\"的权重{1}小于该类型下已有目标的权重之和{2}！", "009036043105"), periodCategory.KPICategory.Name, weight.ToString(), Convert.ToString(Math.Round(sumObjectivesWeight, 2)));
+                            string strInfo = string.Format(HRResource.GetResource("\"{0}\"的权重{1}小于该类型下已有目标的权重之和{2}！", "009036043105"), HttpUtility.JavaScriptStringEncode(periodCategory.KPICategory.Name), weight.ToString(), Convert.ToString(Math.Round(sumObjectivesWeight, 2)));
                             ltscript.Text = "alert('" + strInfo + "');";
                             return false;
                         }
