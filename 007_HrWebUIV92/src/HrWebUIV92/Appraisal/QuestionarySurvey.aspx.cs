@@ -175,16 +175,16 @@ namespace HrWebUIV92.Appraisal
                 if (ViewState["ExamType"].ToString() == "1")
                 {//组织单元考核
                     EmployeeName.Value = dr["UnitUName"].ToString();
-                    title = "<br>" + questionary.Name + "(<font color=blue>" + EmployeeName.Value + "</font>)";
-                    lbName.Text = HRResource.GetResource("组织单元名称：", "009036042485") + EmployeeName.Value;
+                    title = "<br>" + HttpUtility.HtmlEncode(questionary.Name) + "(<font color=blue>" + HttpUtility.HtmlEncode(EmployeeName.Value) + "</font>)";
+                    lbName.Text = HRResource.GetResource("组织单元名称：", "009036042485") + HttpUtility.HtmlEncode(EmployeeName.Value);
                     lbUnit.Text = HRResource.GetResource("组织单元负责人：", "009036042486") + dr["UnitEName"].ToString();
                     lbPosition.Text = HRResource.GetResource("职位：  ", "009036042464") + dr["UnitPName"].ToString();
                 }
                 else
                 {//员工考核
                     EmployeeName.Value = dr["EmpName"].ToString();
-                    title = "<br>" + questionary.Name + "(<font color=blue>" + EmployeeName.Value + "</font>)";
-                    lbName.Text = HRResource.GetResource("姓名：  ", "009036041562") + EmployeeName.Value;
+                    title = "<br>" + HttpUtility.HtmlEncode(questionary.Name) + "(<font color=blue>" + HttpUtility.HtmlEncode(EmployeeName.Value) + "</font>)";
+                    lbName.Text = HRResource.GetResource("姓名：  ", "009036041562") + HttpUtility.HtmlEncode(EmployeeName.Value);
                     lbUnit.Text = HRResource.GetResource("工作部门：  ", "009036041648") + dr["EmpUName"].ToString();
                     lbPosition.Text = HRResource.GetResource("职位：  ", "009036042464") + dr["EmpPName"].ToString();
                     ViewSummary(solutionId, periodId, dr["EmpID"].ToString(), dr);
@@ -498,7 +498,7 @@ namespace HrWebUIV92.Appraisal
                 catch
                 { }
 
-                content = "(" + questionary.PointType + HRResource.GetResource("分) ", "009036043222") + question.Content.Replace("\n", "<br>") + "<br>" + question.Description.Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的评分：", "009036043223");
+                content = "(" + questionary.PointType + HRResource.GetResource("分) ", "009036043222") + HttpUtility.HtmlEncode(question.Content).Replace("\n", "<br>") + "<br>" + HttpUtility.HtmlEncode(question.Description).Replace("\n", "<br>") + "<br>" + HRResource.GetResource("您的评分：", "009036043223");
 
                 if (inputType == 1)
                 { //等级评分
