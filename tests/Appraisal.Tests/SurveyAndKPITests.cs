@@ -7,6 +7,9 @@ using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
+using static Appraisal.Tests.F7GatherPeriodTests;
+using H = System.Web.UI.HtmlControls;
+using W = System.Web.UI.WebControls;
 
 namespace Appraisal.Tests
 {
@@ -126,6 +129,26 @@ namespace Appraisal.Tests
             questionary.UpdateQuestionNum(dropped.Sequence, false);
             dropped.Delete();
             Assert.Equal(2, Question.GetQuestion(Questionary.LocationQuestion(questionary.Id, 2)).Sequence);
+        }
+
+        // QuestionModify adds a question at a taken number whose weight is no number: it is refused and no question moves.
+        [Fact]
+        public void A_question_whose_weight_is_no_number_moves_no_other_question()
+        {
+            Questionary questionary = Questionary.GetQuestionary(Questionary.CreateQuestionary("问卷", Guid.NewGuid(), 0, 5, DateTime.Today));
+            questionary.AppendItem(1, "一", "", 40, 0, Guid.Empty, Guid.Empty);
+            var page = Page<HrWebUIV92.Appraisal.QuestionModify>("", "lbError", new W.Label(), "txtNumber", new W.TextBox { Text = "1" },
+                "txtPercent", new W.TextBox { Text = "四十" }, "txtContent", new W.TextBox { Text = "新" }, "txtAnswer", new W.TextBox(),
+                "mode1", new H.HtmlInputRadioButton { Checked = true }, "ddlLevel", new W.DropDownList(), "ddlFixLevel", new W.DropDownList(),
+                "logid", new H.HtmlInputHidden(), "cbContinue", new H.HtmlInputCheckBox(), "ltscript", new W.Literal());
+            ((System.Web.UI.StateBag)typeof(System.Web.UI.Control).GetProperty("ViewState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(page))["QuestionaryID"] = questionary.Id.ToString();
+            try
+            {
+                Click(page, "OKBtn_Click");
+                Assert.Equal(new[] { "1 一" }, Questionary.GetQuestionary(questionary.Id).Items.Cast<Question>().Select(q => q.Sequence + " " + q.Content).ToArray());
+            }
+            finally { System.Web.HttpContext.Current = null; }
         }
 
         private static void AppraiseGatherRow(Guid periodId, Guid performerId)
