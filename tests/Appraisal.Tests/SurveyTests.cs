@@ -6,6 +6,9 @@ using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
+using static Appraisal.Tests.F7GatherPeriodTests;
+using H = System.Web.UI.HtmlControls;
+using W = System.Web.UI.WebControls;
 
 namespace Appraisal.Tests
 {
@@ -187,6 +190,37 @@ namespace Appraisal.Tests
             Assert.Equal(70m, DbUtils.GetDecimalValue(AppraiseGather.GetResult(period.Id, performer).Rows[0]["SurveyScore"], 0));
             SurveyEmployee.ModifyCheckMainStatus(checkMain, SurveyEmployee.CheckStatusDoing);
             Assert.True(DbUtils.GetBooleanValue(SurveyEmployee.GetEmpNameAndQuestionaryId(checkMain).Rows[0]["Status"]));
+        }
+
+        // QuestionarySurvey's 提交 under the must-mark rule with a question left unmarked: the rule's alert stays and
+        // nothing says the questionnaire was submitted.
+        [Fact]
+        public void A_questionnaire_with_an_unmarked_question_is_not_reported_submitted_under_the_must_mark_rule()
+        {
+            Solution solution;
+            Period period = NewSchemeAndPeriod(out solution);
+            Questionary questionary = Questionary.GetQuestionary(Questionary.CreateQuestionary("问卷", Guid.NewGuid(), 0, 10, DateTime.Today));
+            questionary.AppendItem(1, "沟通", "", 50, 0, Guid.Empty, Guid.Empty);
+            questionary.AppendItem(2, "协作", "", 50, 0, Guid.Empty, Guid.Empty);
+            solution.CreateSurveyGroup("默认评价", 1).SetSurvey(3, questionary, 1m, 0, 0);
+            Guid performer = Guid.NewGuid(), checker = Guid.NewGuid();
+            Survey.DistributeQuestionary(period.Id, solution.Id, "", "", performer.ToString());
+            SurveyEmployee.GetSurveyEmployee(performer, period.Id, 0).AddSurveyType(Survey.AssignerCheckType, 3, checker, false);
+            var literal = new W.Literal();
+            var page = Page<HrWebUIV92.Appraisal.QuestionarySurvey>("Score1=8&Score2=", "ltscript", literal, "Transact", new H.HtmlInputHidden { Value = "submit" },
+                "Score", new H.HtmlInputHidden(), "MsgId", new H.HtmlInputHidden(), "tbSummary", new W.TextBox(),
+                "ImageSave", new Kingdee.ERP.Web.UI.WebControls.KDErpButton(), "ImageSubmit", new Kingdee.ERP.Web.UI.WebControls.KDErpButton());
+            var state = (System.Web.UI.StateBag)typeof(System.Web.UI.Control).GetProperty("ViewState", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+            state["ItemID"] = SurveyEmployee.GetSelectedPerformerByChecker(checker, period.Id).Rows[0]["EMPCHECKMAINID"].ToString();
+            state["QuestionaryId"] = questionary.Id.ToString();
+            state["SurveyMustMark"] = SurveyMustMarkMode.MustMark;
+            try
+            {
+                Click(page, "lbtSubmit_Click");
+                Assert.DoesNotContain("提交成功", literal.Text);
+                Assert.Contains("请完成所有题目的评价", literal.Text);
+            }
+            finally { System.Web.HttpContext.Current = null; }
         }
 
         // SurveyGroupEmployeeManage frames Trees/SurveyGroupEmployeeTree: the solution's performer posts with the employees
