@@ -467,6 +467,14 @@ namespace HrWebUIV92.Appraisal
                 return;
             Questionary questionary = Questionary.GetQuestionary(new Guid(ViewState["QuestionaryID"].ToString()));
             LoadQuestion(questionary, itemID.ToString());
+            InputControl(inputType);
+            initLevelList(levelGroupId);
+            LevelScoreList(levelGroupId, levelScoreId);
+            if (ddlLevel.SelectedValue.ToString() == "")
+            {
+                InputControl(0);
+                ddlFixLevel.Items.Clear();
+            }
             previous.Enabled = true;
             // The next button is disabled when the newly loaded question has the highest number.
             if (current + 1 == questionary.GetMaxNum())
