@@ -87,7 +87,7 @@ namespace HrWebUIV92.MyPlan
                     break;
                 case "Season":
                     DateTime TempTwo = DateTime.Today;
-                    fromTime = TempTwo.AddMonths(0 - (TempTwo.Month - 1) % 3).AddDays(1 - TempTwo.Day);
+                    fromTime = TempTwo.AddDays(1 - TempTwo.Day).AddMonths(0 - (TempTwo.Month - 1) % 3);
                     toTime = DateTime.Today.AddYears(50);
                     break;
                 default:
