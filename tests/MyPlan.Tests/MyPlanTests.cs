@@ -230,9 +230,22 @@ namespace MyPlan.Tests
             Assert.Equal(" 0.00", MarkViewList(executor, "2031/02/10", "2031/03/10"));
         }
 
+        // Opened from PlanOfWeek on a week outside any period, MarkView's period list holds a blank row: choosing it keeps
+        // the dates and lists the weeks of that range.
+        [Fact]
+        public void The_mark_view_keeps_its_range_when_the_blank_period_is_chosen()
+        {
+            Guid executor = Guid.NewGuid();
+            WeekPlan plan = new WeekPlan(executor, new DateTime(2031, 5, 14));
+            plan.Mark = 70m;
+            plan.Save();
+
+            Assert.Equal("70 70.00", MarkViewList(executor, "2031/04/28", "2031/05/26", true));
+        }
+
         // MarkView's grid source (dgItemList_DataSource) and average (dgItemList_DataBind) for ExecutorID and its dates
         // hdDate, hdDate1, signed in as employee.
-        private static string MarkViewList(Guid executor, string from, string to)
+        private static string MarkViewList(Guid executor, string from, string to, bool blankPeriodChosen = false)
         {
             // The application's paths, which the web host sets and the page's web settings read.
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
@@ -250,9 +263,42 @@ namespace MyPlan.Tests
                     "hdDate1", new HtmlInputHidden { Value = to }, "lbAverage_mark", new Label() };
                 for (int i = 0; i < controls.Length; i += 2)
                     page.GetType().GetField((string)controls[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, controls[i + 1]);
+                if (blankPeriodChosen)
+                {
+                    DropDownList periods = new DropDownList();
+                    periods.Items.Add("");
+                    Kingdee.Web.UI.WebControls.KDGrid grid = new Kingdee.Web.UI.WebControls.KDGrid { DataSource = new ArrayList() };
+                    page.Controls.Add(grid);
+                    page.GetType().GetField("drpPeriod", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, periods);
+                    page.GetType().GetField("dgItemList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, grid);
+                    page.GetType().GetMethod("drpPeriod_SelectedIndexChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { periods, EventArgs.Empty });
+                }
                 ICollection list = (ICollection)page.GetType().GetMethod("dgItemList_DataSource", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
                 page.GetType().GetMethod("dgItemList_DataBind", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
                 return string.Join(",", list.Cast<WeekPlan>().Select(p => p.Mark.ToString("0"))) + " " + ((Label)controls[9]).Text;
+            }
+            finally { HttpContext.Current = null; }
+        }
+
+        // createcriticalincident.aspx for a user without underlings: the employee list is empty, so the page opens with
+        // saving turned off.
+        [Fact]
+        public void The_incident_page_opens_with_saving_off_for_a_user_without_underlings()
+        {
+            HttpContext.Current = new HttpContext(new HttpRequest("createcriticalincident.aspx", "http://127.0.0.1/MyPlan/createcriticalincident.aspx", ""),
+                new HttpResponse(TextWriter.Null));
+            try
+            {
+                HrWebUIV92.MyPlan.CreateCriticalIncident page = new HrWebUIV92.MyPlan.CreateCriticalIncident();
+                DropDownList employees = new DropDownList();
+                employees.DataSource = new EmployeeCollection();
+                employees.DataBind();
+                Kingdee.ERP.Web.UI.WebControls.KDErpButton save = new Kingdee.ERP.Web.UI.WebControls.KDErpButton();
+                object[] controls = { "ddl_Emp", employees, "btn_save", save, "txt_Content", new TextBox(), "txt_Score", new TextBox(), "txt_Type", new TextBox() };
+                for (int i = 0; i < controls.Length; i += 2)
+                    page.GetType().GetField((string)controls[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, controls[i + 1]);
+                page.GetType().GetMethod("ControlOptPemission", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+                Assert.False(save.Enabled);
             }
             finally { HttpContext.Current = null; }
         }
