@@ -54,5 +54,29 @@ namespace Appraisal.Tests
             }
             finally { HttpContext.Current = null; }
         }
+
+        // The report on a scheme whose chosen period is neither in progress nor completed has no detail to read: it says
+        // no result, instead of reading every period.
+        [Fact]
+        public void The_report_on_a_period_not_started_reads_no_other_period()
+        {
+            System.Data.DataTable table = Kingdee.ERP.HRMS.DataAccess.AppraisalDB.SolutionDB.Instance.EmptyTable;
+            Guid solution = Guid.NewGuid(), period = Guid.NewGuid(), unit = new Guid("6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0102");
+            table.Rows.Add(table.NewRow());
+            table.Rows[0]["ID"] = solution;
+            table.Rows[0]["Name"] = "年度绩效考核";
+            Kingdee.ERP.HRMS.DataAccess.AppraisalDB.SolutionDB.Instance.Save(table);
+            DbUtils.RunCommand("INSERT INTO AP_Periods (ID, SolutionID, Name, Status) VALUES (?, ?, '2040年度', 1)",
+                DbUtils.MakeGuidInParam("ID", period), DbUtils.MakeGuidInParam("SolutionID", solution));
+            try
+            {
+                var page = Page<HrWebUIV92.Report.AppraisalLevelStatisticsReport>("Type=AppraisalLevelStatistics");
+                foreach (var step in new[] { new[] { "GetShowProjects", "*" }, new[] { "GetWhereCondition", " 1 = 1" },
+                    new[] { "GetWhereSelect", "年度绩效考核;" + period + "~人事部;" + unit }, new[] { "GetWhereAdvance", "false~" } })
+                    page.GetType().GetMethod(step[0], System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(page, new object[] { step[1] });
+                Assert.Equal("", page.GetType().GetMethod("GetDetailTempTable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(page, null));
+            }
+            finally { HttpContext.Current = null; }
+        }
     }
 }
