@@ -280,6 +280,36 @@ namespace MyPlan.Tests
             finally { HttpContext.Current = null; }
         }
 
+        // PlanOfWeek.aspx leaves a finished week's mark box open; the plan's own executor who types a mark there and saves
+        // changes no mark, as in a week not yet over.
+        [Fact]
+        public void The_executor_of_a_finished_week_plan_does_not_mark_it()
+        {
+            DateTime day = new DateTime(2001, 1, 3).AddDays(7 * new Random().Next(0, 800));
+            HttpContext.Current = new HttpContext(new HttpRequest("PlanOfWeek.aspx", "http://127.0.0.1/MyPlan/PlanOfWeek.aspx", ""),
+                new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            try
+            {
+                Guid executor = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee.ID;
+                WeekPlan plan = new WeekPlan(executor, day);
+                plan.PlanSelfContent = "整理档案";
+                plan.Save();
+                HrWebUIV92.MyPlan.PlanOfWeek page = new HrWebUIV92.MyPlan.PlanOfWeek();
+                DropDownList employees = new DropDownList();
+                employees.Items.Add(executor.ToString());
+                object[] controls = { "drpEmp", employees, "hdCurDate", new HtmlInputHidden { Value = day.ToString("yyyy/MM/dd") },
+                    "lbMarkType", new Label { Text = "100" }, "tbMarkUp", new TextBox { Text = "95" }, "tbPlanSelf", new TextBox(),
+                    "tbPlanUp", new TextBox(), "tbPlanComplete", new TextBox(), "tbMeanUp", new TextBox() };
+                for (int i = 0; i < controls.Length; i += 2)
+                    page.GetType().GetField((string)controls[i], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, controls[i + 1]);
+                page.GetType().GetMethod("lbSave_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
+
+                Assert.Equal(0m, new WeekPlan(executor, day).Mark);
+            }
+            finally { HttpContext.Current = null; }
+        }
+
         // createcriticalincident.aspx for a user without underlings: the employee list is empty, so the page opens with
         // saving turned off.
         [Fact]
