@@ -1590,6 +1590,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
             catch (Exception ex)
             {
                 sRet = ex.Message;
+                throw;
             }
 
         }
