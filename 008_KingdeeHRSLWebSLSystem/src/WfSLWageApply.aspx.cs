@@ -660,6 +660,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 catch (Exception exp)
                 {
                     retv = EscapeString(exp.Message);
+                    return;
                 }
             }
 
