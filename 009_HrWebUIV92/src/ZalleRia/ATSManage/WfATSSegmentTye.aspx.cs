@@ -283,7 +283,7 @@ namespace ZalleRia.ATSManage
                 defaultRangesCode = atssubject.GetUserRangesCode(UserID);//取的baseinfo里那个默认组织的编码
                 if (allRangesCode != null && allRangesCode.Length > 0)//包含分发的编码，  注意要用（,）寓意为   或
                 {
-                    if (!isExistDefaultRange(defaultRangesCode, allRangesCode))//以防万一分发的 编码中不包含“组织的全称”的编码
+                    if (!string.IsNullOrEmpty(defaultRangesCode) && !isExistDefaultRange(defaultRangesCode, allRangesCode))//以防万一分发的 编码中不包含“组织的全称”的编码
                     {
                         allRangesCode = defaultRangesCode + ',' + allRangesCode;
                     }
