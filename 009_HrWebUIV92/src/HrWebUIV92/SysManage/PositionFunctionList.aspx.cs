@@ -205,6 +205,7 @@ namespace HrWebUIV92.SysManage
                 string searchName = "";
                 searchName = dgItemList.SearchKeyword == "" ? "" : dgItemList.SearchKeyword;
                 searchName = searchName.Replace("'", "''");
+                searchName = System.Text.RegularExpressions.Regex.Replace(searchName, @"[\[\]*%]", "[$0]");
 
                 DataRow[] rows;
                 string fieldName = "name";
