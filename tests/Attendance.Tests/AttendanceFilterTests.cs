@@ -106,6 +106,62 @@ namespace Attendance.Tests
             }
         }
 
+        // The collect list without a query of the session takes the user's default scheme of ATSCollectQuery, here sorted by two
+        // fields, the day descending first.
+        [Fact]
+        public void The_default_scheme_sorted_by_two_fields_orders_the_collect_list()
+        {
+            User user = User.GetUser("employee");
+            int y = new Random().Next(2200, 2900);
+            Guid schema = Guid.NewGuid();
+            foreach (DateTime day in new[] { new DateTime(y, 2, 5), new DateTime(y, 2, 20) })
+                DbUtils.RunCommand("INSERT INTO HR_ATS_EmpAttendTotal (FEmpID, FAttendDay, FWorkHours) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("FEmpID", user.Owner.ID),
+                    DbUtils.MakeDateTimeInParam("FAttendDay", day), DbUtils.MakeDecimalInParam("FWorkHours", day.Day));
+            FilterSchema.CreateSchema(schema, user.ID, TestDatabase.Unique("排序"), "ATSCollectQuery", false, false, false,
+                "<Schema><Advance>" + y + "-02-01," + y + "-02-28</Advance></Schema>", "", "1,HR_ATS_EmpAttendTotal,FAttendDay,日汇总日期,DESC~"
+                + "2,HR_ATS_EmpAttendTotal,FWorkHours,工作小时,ASC", "HR_ATS_EmpAttendTotal,FWorkHours,工作小时,1");
+            FilterSchema.SetAsPersonalDefault(schema.ToString(), user.ID.ToString(), "ATSCollectQuery");
+            try
+            {
+                HSWebUI.ATSManage.AttendanceCollectRecord list = new HSWebUI.ATSManage.AttendanceCollectRecord();
+                Open(list, "ATSManage/AttendanceCollectRecord.aspx", "EM_ID=" + user.Owner.ID, new SessionStateItemCollection());
+                Set(list, "EM_ID", user.Owner.ID.ToString());
+                Set(list, "ltscript", new Literal());
+                DataTable rows = (DataTable)Call(list, "GetDataSource");
+
+                Assert.Equal(new[] { 20m, 5m }, rows.Rows.Cast<DataRow>().Select(r => Convert.ToDecimal(r["工作小时"])).ToArray());
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                FilterSchema.Drop(schema);
+            }
+        }
+
+        // 我的排班明细记录 filtered with a start date and no end date lists the employee's days from that date on.
+        [Fact]
+        public void The_roster_list_filtered_from_a_start_date_alone_lists_the_days_from_it()
+        {
+            Guid emp = Guid.NewGuid();
+            int y = new Random().Next(2200, 2900);
+            foreach (DateTime day in new[] { new DateTime(y, 1, 31), new DateTime(y, 2, 5) })
+                DbUtils.RunCommand("INSERT INTO HR_ATS_EmpRoster (FEmpID, FDate, FShiftID) VALUES (?, ?, '1000')", DbUtils.MakeGuidInParam("FEmpID", emp),
+                    DbUtils.MakeDateTimeInParam("FDate", day));
+            try
+            {
+                HSWebUI.ATSManage.RosterDetailRecord list = new HSWebUI.ATSManage.RosterDetailRecord();
+                Open(list, "ATSManage/RosterDetailRecord.aspx", "EM_ID=" + emp, new SessionStateItemCollection());
+                Set(list, "condition", new HtmlInputHidden { Value = y + "-02-01," });
+                DataTable rows = (DataTable)Call(list, "dgItemList_DataSource");
+
+                Assert.Equal(new[] { y + "-02-05" }, rows.Rows.Cast<DataRow>().Select(r => r["FDate"].ToString()).ToArray());
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
         [Fact]
         public void The_date_range_chosen_on_the_query_page_narrows_the_detail_list()
         {
