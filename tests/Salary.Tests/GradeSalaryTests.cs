@@ -1,5 +1,10 @@
 using System;
 using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Security.Principal;
+using System.Web;
+using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.HR_SLBF;
@@ -66,6 +71,37 @@ namespace Salary.Tests
             DataTable history = SLReport.GetSlHistoryData("C.Name, B." + s.Field, s.Employees[0] + "," + s.Employees[1], "");
             Assert.Single(history.Rows);
             Assert.Equal(6000m, Convert.ToDecimal(history.Rows[0][1]));
+        }
+
+        // SLSalaryEdit.aspx saves its edited amounts through SLDataDispose (OpeType SLSalaryEdit, a row "record, amount, table,
+        // field" a line): a row left empty after a row with an amount is saved as 0.
+        [Fact]
+        public void A_salary_row_left_empty_after_an_amount_is_saved_as_zero()
+        {
+            SalarySetup s = new SalarySetup();
+            Guid first = Guid.NewGuid(), second = Guid.NewGuid();
+            XmlDocument xml = new XmlDocument();
+            xml.LoadXml("<Root><OpeType>SLSalaryEdit</OpeType><Value>" + first + "\t6000\tHR_PL_SalaryLayout_DefAmount\t" + s.Field + "\n"
+                + second + "\t\tHR_PL_SalaryLayout_DefAmount\t" + s.Field + "\n</Value></Root>");
+            // As the web program hands it in at start: the log settings of the web root.
+            Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem.LogApp.LogSetting = new Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem.LogSettingFile(
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LogSetting.xml"));
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("SLDataDispose.aspx", "http://127.0.0.1/SLSystem/SLDataDispose.aspx", ""), new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            try
+            {
+                Kingdee.HR_SLWeb.SLSystem.SLDataDispose page = new Kingdee.HR_SLWeb.SLSystem.SLDataDispose();
+                Assert.Equal("保存成功", page.GetType().GetMethod("SLSalaryEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { xml }));
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+
+            Assert.Equal(6000m, Convert.ToDecimal(s.Amount(first)));
+            Assert.Equal(0m, Convert.ToDecimal(s.Amount(second)));
         }
     }
 }
