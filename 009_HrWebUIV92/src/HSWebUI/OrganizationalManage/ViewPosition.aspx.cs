@@ -178,7 +178,7 @@ namespace HSWebUI.OrganizationalManage
 
                     if ((strPermissionOrgPath == string.Empty) || strPermissionOrgPath == null) { }
 
-                    else if (myLevelCode.IndexOf(strPermissionOrgPath) != -1)
+                    else if (myLevelCode.StartsWith(strPermissionOrgPath, StringComparison.Ordinal))
                     {
                         hasPermission = true;
                         break;
