@@ -326,7 +326,7 @@ namespace HrWebUIV92.OrganizationalManage
             DateTime date = System.DateTime.Parse(hdDate.Value.Trim());
             string Selfcode = txtSelfCode.Text.Trim();
             //对K3UnitCode判断
-            string K3UnitCode = lbUnitCode.Text.Trim() + txtUnitCode.Text.Trim();
+            string K3UnitCode = txtUnitCode.Text.Trim() == string.Empty ? string.Empty : lbUnitCode.Text.Trim() + txtUnitCode.Text.Trim();
 
             // A dot in the typed segment would reach into another level. IndexOf > 0 lets a dot in
             // the first position through.
