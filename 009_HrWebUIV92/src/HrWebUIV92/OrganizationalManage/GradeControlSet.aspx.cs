@@ -395,7 +395,7 @@ namespace HrWebUIV92.OrganizationalManage
                 string orderCode = OrganizationalUnit.GetCode(companyID);
                 foreach (string strRange in rngPermission)
                 {
-                    if (orderCode.IndexOf(strRange) != -1)
+                    if (orderCode.StartsWith(strRange, StringComparison.Ordinal))
                     {
                         rangOrgID = OrganizationalUnit.GetID(new Guid("EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B"), strRange);
                         break;
