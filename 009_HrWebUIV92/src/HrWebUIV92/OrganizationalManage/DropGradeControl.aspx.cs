@@ -42,7 +42,7 @@ namespace HrWebUIV92.OrganizationalManage
 				bool isPermissionScope = false;
 				foreach(string permRanges in userPermissionRanges)
 				{           
-					if(controlScope.IndexOf(permRanges) != -1)
+					if(controlScope.StartsWith(permRanges))
 					{
 						isPermissionScope = true;
 						break;
