@@ -103,7 +103,7 @@ namespace HrWebUIV92.OrganizationalManage
 			bool include=false;
 			foreach (string rang in range)
 			{
-				if (code.IndexOf(rang)!=-1)
+				if (code.StartsWith(rang))
 				{
 					include=true;
 					break;
