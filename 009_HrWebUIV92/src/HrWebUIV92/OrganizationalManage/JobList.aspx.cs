@@ -164,7 +164,7 @@ namespace HrWebUIV92.OrganizationalManage
 			bool isPermit = false;
 			foreach (string range in ranges)
 			{
-				if(rangeCode.IndexOf(range) != -1)
+				if(rangeCode.StartsWith(range))
 				{
 					isPermit = true;
 					break;
