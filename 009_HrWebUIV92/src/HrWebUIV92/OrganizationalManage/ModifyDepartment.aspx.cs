@@ -316,6 +316,11 @@ namespace HrWebUIV92.OrganizationalManage
                 this.ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("职位有效期开始时间不能为空，请重新录入！ ", "009019030044") + "');";
                 return;
             }
+            if (this.ShowPosition == System.Boolean.TrueString && !PassByEndDate.Checked && (this.hdEndDate.Value == null || this.hdEndDate.Value == ""))
+            {
+                this.ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("职位有效期截止时间不能为空，请重新录入！", "009019030030") + "');";
+                return;
+            }
 
             try
             {
