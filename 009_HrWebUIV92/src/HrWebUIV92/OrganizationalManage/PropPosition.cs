@@ -370,7 +370,7 @@ namespace HrWebUIV92.OrganizationalManage
                 }
                 else
                 {
-                    name = emp.Name;
+                    name = HttpUtility.HtmlEncode(emp.Name);
                 }
             }
 
