@@ -172,11 +172,11 @@ namespace HrWebUIV92.OrganizationalManage
 					{
 						if(this.lbowners.Text==string.Empty)
 						{
-							this.lbowners.Text = emp.Name;
+							this.lbowners.Text = HttpUtility.HtmlEncode(emp.Name);
 						}
 						else
 						{
-							this.lbowners.Text = this.lbowners.Text+","+emp.Name;
+							this.lbowners.Text = this.lbowners.Text+","+HttpUtility.HtmlEncode(emp.Name);
 						}
 					}
 				}
@@ -276,11 +276,11 @@ namespace HrWebUIV92.OrganizationalManage
 				{
 					if(i !=0)
 					{
-						strbld.Append(","+dt.Rows[i]["Name"].ToString());
+						strbld.Append(","+HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString()));
 					}
 					else
 					{
-						strbld.Append(dt.Rows[i]["Name"].ToString());
+						strbld.Append(HttpUtility.HtmlEncode(dt.Rows[i]["Name"].ToString()));
 					}
 
 				}
