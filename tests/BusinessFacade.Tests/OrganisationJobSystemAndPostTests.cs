@@ -68,6 +68,18 @@ namespace BusinessFacade.Tests
             Assert.Equal(Today.Year.ToString(), ((DataRow)Assert.Single(rows.Rows))["Year"].ToString());
         }
 
+        // JobSetting's left tree (JobLeftTree, type 1) lists the job categories of the chosen business group only.
+        [Fact]
+        public void The_job_tree_lists_the_categories_of_the_chosen_group_only()
+        {
+            BusinessGroup.Create("他集团" + suffix, Today, "O" + suffix.Substring(0, 3), Guid.Empty, Guid.Empty, "", "", "", "", Guid.Empty, Today, Today);
+            Guid category = JobCategory.Create(((BusinessGroup)OrganizationalUnit.GetOrganizationalUnit(group)).PositionSystemKey, "类" + suffix, "1");
+            object list = typeof(HrWebUIV92.OrganizationalManage.JobLeftTree).GetMethod("GetCategory",
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(new HrWebUIV92.OrganizationalManage.JobLeftTree(), new object[] { group, "1" });
+            Assert.Equal(category + "|类" + suffix, list);
+        }
+
         // 编制 (PositionPositionSettingProperty) reads row 0 of the parameter: present, and "not allowed to exceed".
         [Fact]
         public void The_position_setting_parameter_is_there_for_the_quota_page()
