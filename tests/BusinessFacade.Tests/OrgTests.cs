@@ -156,6 +156,23 @@ namespace BusinessFacade.Tests
             }
         }
 
+        // PositionTree: every post of a unit whose superior is not in the unit stands at the unit's top, with its subordinates.
+        [Fact]
+        public void The_position_tree_shows_each_top_post_of_a_unit()
+        {
+            Guid boss = PrincipalPosition.Create("财务经理", department, Guid.Empty, 1, Guid.Empty);
+            Position.Create("会计", department, Guid.Empty, 2, boss);
+            Position.Create("出纳", department, Guid.Empty, 1, Guid.Empty);
+            var tree = new Microsoft.Web.UI.WebControls.TreeView();
+            typeof(HrWebUIV92.OrganizationalManage.PositionTree).GetMethod("BuiltTreeNode", System.Reflection.BindingFlags.NonPublic
+                | System.Reflection.BindingFlags.Instance, null, new[] { tree.GetType(), typeof(OrganizationalUnit) }, null)
+                .Invoke(new HrWebUIV92.OrganizationalManage.PositionTree(), new object[] { tree, Unit(department) });
+
+            var top = tree.Nodes[0].Nodes.Cast<Microsoft.Web.UI.WebControls.TreeNode>().ToList();
+            Assert.Contains(top, n => n.Text == "出纳");
+            Assert.Equal("会计", Assert.Single(top, n => n.Text == "财务经理").Nodes[0].Text);
+        }
+
         // ChooseMoveType with "record the moved employees' changes": the unit moves, and its employee's post is recorded anew
         // under the position's new full name.
         [Fact]
