@@ -73,6 +73,33 @@ namespace BusinessFacade.Tests
             Assert.Equal(new[] { moved }, found.Rows.Cast<DataRow>().Select(r => (Guid)r["ID"]).ToArray());
         }
 
+        // 变更历史查询 of posts (ChangingHistoryFilter) by operator: only the posts whose records that operator made.
+        [Fact]
+        public void The_post_history_search_by_operator_finds_only_that_operators_posts()
+        {
+            Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User other = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.CreateUser("o" + s, "first1");
+            Guid mine = Position.Create("岗甲" + s, Company, Guid.Empty, 1, Guid.Empty);
+            Guid theirs = Position.Create("岗乙" + s, Company, Guid.Empty, 1, Guid.Empty);
+            foreach (var made in new[] { Tuple.Create(mine, new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0002")), Tuple.Create(theirs, other.ID) })
+            {
+                PositionRecorder r = new PositionRecorder();
+                r.OperatorID = made.Item2;
+                r.CreatePosition(Position.GetPosition(made.Item1));
+                r.Record();
+            }
+
+            var page = new HrWebUIV92.OrganizationalManage.ChangingHistoryFilter();
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            Type type = page.GetType();
+            type.GetField("txtEventSource", Own).SetValue(page, new System.Web.UI.WebControls.TextBox { Text = s });
+            type.GetField("txtPerson", Own).SetValue(page, new System.Web.UI.WebControls.TextBox { Text = "o" + s });
+            type.GetField("hdDate", Own).SetValue(page, new System.Web.UI.HtmlControls.HtmlInputHidden());
+            type.GetField("hdDate1", Own).SetValue(page, new System.Web.UI.HtmlControls.HtmlInputHidden());
+            DataTable found = DefaultRecoder.LoadData((string)type.GetMethod("GetPositionSql", Own).Invoke(page, null));
+
+            Assert.Equal(new[] { theirs }, found.Rows.Cast<DataRow>().Select(r => (Guid)r["ID"]).ToArray());
+        }
+
         // ModifyCompany and ModifyDepartment read the unit's principal post and its higher-up: the seeded company and
         // department have one, under the principal post of the unit above.
         [Fact]
