@@ -180,9 +180,8 @@ namespace HrWebUIV92.OrganizationalManage
         }
 
         /// <summary>
-        /// Adds only the first row of the table that belongs to unitid, because of the break, and
-        /// then hangs that post's subordinate posts under it. Any other post of the unit with no
-        /// matching parent is not shown.
+        /// Adds each post of unitid whose superior is not in the unit, and hangs that post's
+        /// subordinate posts under it.
         /// </summary>
         private void BuiltPositionTreeNode(TreeNode tn, DataTable dt, Guid unitid)
         {
@@ -192,6 +191,14 @@ namespace HrWebUIV92.OrganizationalManage
                 Guid sunitid = (Guid)dr["unitid"];
                 if (sunitid == unitid)
                 {
+                    bool top = true;
+                    foreach (DataRow pr in dt.Rows)
+                    {
+                        if (dr["ParentID"] != DBNull.Value && (Guid)pr["ID"] == (Guid)dr["ParentID"] && (Guid)pr["unitid"] == unitid)
+                            top = false;
+                    }
+                    if (!top)
+                        continue;
                     TreeNode sn = new TreeNode();
                     string name = (String)dr["Name"];
                     Guid id = (Guid)dr["ID"];
@@ -209,7 +216,6 @@ namespace HrWebUIV92.OrganizationalManage
                     }
 
                     AddSubPositoin(sn, dt, id, unitid);
-                    break;
                 }
             }
         }
