@@ -164,15 +164,22 @@ namespace HrWebUIV92.OrganizationalManage
         private void BuiltPositionTreeNode(TreeNode tn,DataTable dt,Guid unitid)
         {
            
-            // Only the first row of the unit is taken as the top position, and the loop returns
-            // after it; further rows of the unit appear only if they descend from that one through
-            // ParentID.
+            // Each post of the unit whose superior is not in the unit is a top position; the others
+            // appear under it through ParentID.
             for ( int i = 0 ; i < dt.Rows.Count; i++)
             {
                 DataRow theposition = dt.Rows[i];
                 Guid unitid2 = (Guid)theposition["unitid"];
                 if (unitid2 == unitid)
                 {
+                    bool top = true;
+                    foreach (DataRow pr in dt.Rows)
+                    {
+                        if (theposition["ParentID"] != System.DBNull.Value && (Guid)pr["ID"] == (Guid)theposition["ParentID"] && (Guid)pr["unitid"] == unitid)
+                            top = false;
+                    }
+                    if (!top)
+                        continue;
                     TreeNode tn2 =new TreeNode();
                     string _name=(string)theposition["Name"];
                     Guid theid = (Guid)theposition["ID"]; 
@@ -188,9 +195,6 @@ namespace HrWebUIV92.OrganizationalManage
                         m_treeid = tn2.GetNodeIndex();
                     }
                     AddSubPositoin(tn2,dt,theid,unitid);
-                    // Stops after the first match; other parentless positions of the same unit are
-                    // never shown.
-                    return;
 				}
             }
             
