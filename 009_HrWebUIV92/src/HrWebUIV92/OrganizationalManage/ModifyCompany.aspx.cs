@@ -403,6 +403,11 @@ namespace HrWebUIV92.OrganizationalManage
                 ltscript.Text = "alert('" + HRResource.GetResource("职位有效期截止时间不能为空，请重新录入！","009019030030") + "');";
                 return;
             }
+            if (ShowPosition == Boolean.TrueString && (hdBeginDate.Value == null || hdBeginDate.Value == ""))
+            {
+                ltscript.Text = "alert('" + HRResource.GetResource("职位有效期开始时间不能为空，请重新录入！ ", "009019030044") + "');";
+                return;
+            }
             DateTime Marriagedate = DateTime.Parse(hdDate.Value);
             string SelfCode = txtSelfCode.Text.Trim();//公司助记码
             string K3UnitCode = lbUnitCode.Text.Trim() + txtUnitCode.Text.Trim();//公司组织架构码
