@@ -996,7 +996,7 @@ namespace HrWebUIV92.HumanManage
             {
                 if (range != null && range != string.Empty)
                 {
-                    if (posCode.IndexOf(range) != -1)
+                    if (posCode.StartsWith(range))
                     {
                         return true;
                     }
