@@ -395,6 +395,7 @@ namespace HrWebUIV92.ReserveManage
             if (isSymparam == true && SysManager.GetAdminType(Context.User.Identity.Name) == SysAdminType.None)
             {
 
+                if (_user.Owner == null) return;
                 dt = TABF.GetReservedRightTables(_user.Owner.ID);
 
             }
