@@ -92,6 +92,19 @@ namespace BusinessFacade.Tests
                 "InUnactivatedServiceEmployeeReport", "~~" + leave + "~停薪留职~" + study + "," + ill + "~进修,长期病假", code));
         }
 
+        // 不在职人员's ledger: a stored name with an apostrophe stays inside the row's script string.
+        [Fact]
+        public void A_name_with_an_apostrophe_stays_inside_the_ledger_row_string()
+        {
+            var page = new HrWebUIV92.OutOfPositionManage.InUnactivatedServiceEmployeeManagement();
+            DataTable dt = new DataTable();
+            dt.Columns.Add("姓名", typeof(string));
+            dt.Rows.Add("O'Neil");
+            page.GetType().GetField("m_dtSource", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, dt);
+            string js = (string)page.GetType().GetMethod("GetJavascriptStringData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { dt });
+            Assert.Equal("document.dict.rowdata[0] = '1|O\\u0027Neil|';\ndocument.dict.rowid[0] = 0;\n", js);
+        }
+
         // 离职人员: the dimission type typed in the statistics page ("多行表~姓名~类别ID~类别~原因ID~原因") keeps the dimissions of that type.
         [Fact]
         public void A_type_typed_in_the_statistics_narrows_the_dimission_list()
