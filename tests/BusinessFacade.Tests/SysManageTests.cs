@@ -182,6 +182,29 @@ namespace BusinessFacade.Tests
             }
         }
 
+        // NormalUserList.aspx from 查找 (UserSearch: account and description, fuzzy) with the saved filter 正常用户
+        // (IsStop = 0): a stopped user whose account matches is not listed.
+        [Fact]
+        public void A_user_search_with_the_normal_users_filter_leaves_out_stopped_users()
+        {
+            string prefix = "n" + Code();
+            User.CreateUser(prefix + "a", "pw");
+            User.CreateUser(prefix + "s", "pw").setAccountStop(true);
+            var page = new HrWebUIV92.SysManage.NormalUserList();
+            System.Web.HttpContext context = new System.Web.HttpContext(new System.Web.HttpRequest("NormalUserList.aspx",
+                "http://127.0.0.1/SysManage/NormalUserList.aspx", "DataRightSet=UserManage&SearchOption=" + prefix + ";true;true;true"),
+                new System.Web.HttpResponse(System.IO.TextWriter.Null));
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(System.Web.UI.Page).GetMethod("SetContext", Own).Invoke(page, new object[] { context });
+            page.GetType().GetProperty("FromMenuType", Own).SetValue(page, "UserManage");
+            page.GetType().GetField("dgItemList", Own).SetValue(page, new Kingdee.Web.UI.WebControls.KDGrid());
+            foreach (string hidden in new[] { "hdWhere", "hdWhereAdvance", "hdSort" })
+                page.GetType().GetField(hidden, Own).SetValue(page, new System.Web.UI.HtmlControls.HtmlInputHidden { Value = hidden == "hdWhereAdvance" ? "2~3" : "" });
+            DataTable rows;
+            DbUtils.RunSelectCommand((string)page.GetType().GetMethod("GetSqlDataTable", Own).Invoke(page, null), out rows);
+            Assert.Equal(new[] { prefix + "a" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["Account"]).ToArray());
+        }
+
         // As NormalUserList.aspx's grid pages its query (KDGrid.GetDataSourceByExeSql): p_HR_SplitPage
         // with the page and its size gives the page count and row count as output parameters and the
         // page's rows as the last result set.
