@@ -1,6 +1,9 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
+using System.Web;
+using System.Web.SessionState;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.Data;
@@ -54,6 +57,45 @@ namespace BusinessFacade.Tests
             Assert.Equal("HM_Em_WorkInfo", granted["sys_table_name"].ToString());
             Assert.Equal("1", tables.GetTableRight(emid, WorkInfoTable).Rows[0]["rightType"].ToString());
             Assert.Equal("", tables.GetTableRight(emid, BaseInfoTable).Rows[0]["rightType"].ToString());
+        }
+
+        // 后备人才's InfoMain (HasRight): a user who manages the unit R (an operation user, whose range is his managed unit's
+        // code) has no right to an employee of the unit Q.R, whose code holds R but does not start with it.
+        [Fact]
+        public void A_managed_code_inside_another_units_code_gives_no_right_to_its_employee()
+        {
+            string code = "R" + Guid.NewGuid().ToString("N").Substring(0, 8), account = "op" + code;
+            Guid managed = Guid.NewGuid(), other = Guid.NewGuid(), emid = Guid.NewGuid();
+            foreach (var unit in new[] { Tuple.Create(managed, code), Tuple.Create(other, "Q." + code) })
+                DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name, StatusID) VALUES (?, ?, ?, 1)", DbUtils.MakeGuidInParam("ID", unit.Item1),
+                    DbUtils.MakeNVarCharInParam("Code", unit.Item2, 80), DbUtils.MakeNVarCharInParam("Name", unit.Item2, 80));
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Name, Status) VALUES (?, '赵六', 4)", DbUtils.MakeGuidInParam("EM_ID", emid));
+            DbUtils.RunCommand("INSERT INTO HM_EM_OutOfPositionManageUnit (ID, EM_ID, UnitID, IsCurStatus) VALUES (?, ?, ?, 1)",
+                DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("EM_ID", emid), DbUtils.MakeGuidInParam("UnitID", other));
+            var user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.CreateUser(account, "pw");
+            DbUtils.RunCommand("UPDATE HRMS_Users SET IsAdmin = 4 WHERE ID = ?", DbUtils.MakeGuidInParam("ID", user.ID));
+            DbUtils.RunCommand("INSERT INTO HRMS_SysManage (UserID, UnitID) VALUES (?, ?)", DbUtils.MakeGuidInParam("UserID", user.ID), DbUtils.MakeGuidInParam("UnitID", managed));
+            user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(account);
+
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("InfoMain.aspx", "http://127.0.0.1/ReserveManage/InfoMain.aspx", ""), new HttpResponse(System.IO.TextWriter.Null));
+            HttpContext.Current.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(account), new string[0]);
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            try
+            {
+                HttpContext.Current.Session["User"] = user;
+                var page = new HrWebUIV92.ReserveManage.InfoMain();
+                const BindingFlags Own = BindingFlags.NonPublic | BindingFlags.Instance;
+                page.GetType().GetField("m_emid", Own).SetValue(page, emid.ToString());
+                page.GetType().GetField("_user", Own).SetValue(page, user);
+                Assert.False((bool)page.GetType().GetMethod("HasRight", Own).Invoke(page, null));
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
         }
 
         // The work-info page saves the dates with no review chosen ("") and then keeps the in-position history's current row
