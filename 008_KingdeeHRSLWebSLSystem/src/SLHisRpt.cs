@@ -104,7 +104,7 @@ namespace Kingdee.HR_SLWeb.SLSystem {
             System.Text.StringBuilder sbData = new System.Text.StringBuilder();
             System.Text.StringBuilder sbScript = new System.Text.StringBuilder();
             for (int i = 0; i < dt.Rows.Count; i++) {
-                sbData.AppendFormat("document.dict.rowdata[{0}] = '{0}|{1}';\ndocument.dict.rowid[{0}] = {0};\n", (i + 1), GetRowData(dt.Rows[i]));
+                sbData.AppendFormat("document.dict.rowdata[{0}] = '{0}|{1}';\ndocument.dict.rowid[{0}] = {0};\n", (i + 1), HttpUtility.JavaScriptStringEncode(GetRowData(dt.Rows[i])));
 
                 switch (dt.Rows[i][2].ToString()) {
                     case "4":
