@@ -207,7 +207,7 @@ public class SLHistoryRpt : Kingdee.HR.Base.KDBasePage
         {
             strBuilder.Append("document.dict.rowdata[" + (nRow + 1).ToString() + "] = '");
             strBuilder.Append((nRow + 1).ToString() + "|");
-            strBuilder.Append(GetRowData(nRow));
+            strBuilder.Append(HttpUtility.JavaScriptStringEncode(GetRowData(nRow)));
             strBuilder.Append("';");
             strBuilder.Append("\n");
             //添加语句设置ROWS
