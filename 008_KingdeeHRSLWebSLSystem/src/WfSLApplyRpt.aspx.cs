@@ -165,7 +165,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
             {
                 javascriptBuilder.Append("document.dict.rowdata[" + (i + 1).ToString() + "] = '");
                 javascriptBuilder.Append((i + 1).ToString() + "|");
-                javascriptBuilder.Append(this.GetRowData(i));
+                javascriptBuilder.Append(System.Web.HttpUtility.JavaScriptStringEncode(this.GetRowData(i)));
                 javascriptBuilder.Append("';");
                 javascriptBuilder.Append("\n");
                 javascriptBuilder.Append("document.dict.rowid[" + (i + 1).ToString() + "] = " + (i + 1).ToString() + ";");
