@@ -181,7 +181,7 @@ namespace HrWebUIV92.Attendance
                 string strDept = "";
 
                 //得到部门代码如果不为空就查询相应的部门
-                if (txtWhere[4] != string.Empty)
+                if (txtWhere.Length > 4 && txtWhere[4] != string.Empty)
                 {
                     string[] instemp = txtWhere[4].Split('!');
 
