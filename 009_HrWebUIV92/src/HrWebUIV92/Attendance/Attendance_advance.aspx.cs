@@ -173,7 +173,7 @@ namespace HrWebUIV92.Attendance
                             }
 
                         }
-                        if (FilterValueString[4] != "")
+                        if (FilterValueString.Length > 4 && FilterValueString[4] != "")
                         {
                             string[] Work_empSArray = FilterValueString[4].Split('!');
                             this.txtUnitName.Text = Work_empSArray[0];
