@@ -1,6 +1,11 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Web;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem;
 using Xunit;
 
@@ -152,6 +157,66 @@ namespace Attendance.Tests
                 type.Delete();
             }
             Assert.Equal(DBNull.Value, AttBizPeriod.GetBorderdDate(type.ID).Rows[0]["MAXDATE"]);
+        }
+
+        // 删除 on the period type list with several types chosen: the delete page's 确定 deletes every chosen type.
+        [Fact]
+        public void Deleting_several_period_types_deletes_each()
+        {
+            DateTime day = new DateTime(2026, 4, 1);
+            AttBizPeriodType first = NewType(day, day), second = NewType(day, day);
+            HttpContext.Current = new HttpContext(new HttpRequest("AttendancePeriodDelete.aspx", "http://127.0.0.1/Attendance/AttendancePeriodDelete.aspx",
+                "DeleteType=periodtype&DeleteItemID=" + first.ID + "," + second.ID), new HttpResponse(TextWriter.Null));
+            try
+            {
+                HrWebUIV92.Attendance.AttendancePeriodDelete page = new HrWebUIV92.Attendance.AttendancePeriodDelete();
+                typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+                page.PrepareResources(page.GetType(), "zh-chs");
+                foreach (string field in new[] { "ltDeleteItemInfo", "ltscript" })
+                    page.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new Literal());
+                page.GetType().GetField("lbShowText", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new Label());
+                page.GetType().GetMethod("LinkButton1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
+            }
+            finally { HttpContext.Current = null; }
+            Assert.Equal(0, first.GetListByID().Rows.Count);
+            Assert.Equal(0, second.GetListByID().Rows.Count);
+        }
+
+        // 确定 on a monthly period type that has periods, its start moved two months earlier: the new periods run from the new
+        // start up to the day before the first period.
+        [Fact]
+        public void Moving_a_type_start_earlier_adds_periods_up_to_the_first()
+        {
+            AttBizPeriodType type = NewType(new DateTime(2026, 3, 1), new DateTime(2026, 3, 31));
+            type.PeriodType = 3;
+            type.Update();
+            NewPeriod(type.ID, 1, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31));
+            HttpContext.Current = new HttpContext(new HttpRequest("AttendancePeriodSetEdit.aspx", "http://127.0.0.1/Attendance/AttendancePeriodSetEdit.aspx",
+                "type=edit&id=" + type.ID), new HttpResponse(TextWriter.Null));
+            try
+            {
+                HrWebUIV92.Attendance.AttendancePeriodSetEdit page = new HrWebUIV92.Attendance.AttendancePeriodSetEdit();
+                typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+                page.PrepareResources(page.GetType(), "zh-chs");
+                DropDownList month = new DropDownList();
+                month.Items.Add(new ListItem("月", "3"));
+                object[] fields = { "_type", "edit", "status", new HtmlInputHidden { Value = "edit1" }, "periodid", new HtmlInputHidden { Value = type.ID.ToString() },
+                    "hdStartDate", new HtmlInputHidden { Value = "2026-01-01" }, "hdEndDate", new HtmlInputHidden { Value = "2026-03-31" }, "ddlType", month,
+                    "txtStep", new TextBox { Text = "1" }, "txtNum", new TextBox { Text = type.Number }, "txtName", new TextBox { Text = type.Name },
+                    "txtComment", new TextBox(), "lbShowText", new Label(), "ltscript", new Literal() };
+                for (int i = 0; i < fields.Length; i += 2)
+                    page.GetType().GetField((string)fields[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, fields[i + 1]);
+                page.GetType().GetMethod("LinkButton2_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
+                Assert.Equal(new[] { "0101-0131", "0201-0228", "0301-0331" }, new AttBizPeriodCollection(type.ID.ToString()).Cast<AttBizPeriod>()
+                    .OrderBy(p => p.FromDate).Select(p => p.FromDate.ToString("MMdd") + "-" + p.ToDate.ToString("MMdd")).ToArray());
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                foreach (AttBizPeriod period in new AttBizPeriodCollection(type.ID.ToString()))
+                    period.Delete();
+                type.Delete();
+            }
         }
     }
 }
