@@ -1,9 +1,15 @@
 using System;
 using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Security.Principal;
+using System.Web;
+using System.Web.SessionState;
 using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.BaseSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.BusinessFacade.ReportSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
@@ -60,6 +66,34 @@ namespace Attendance.Tests
             records.AuditingRecords(query, User.GetUser("employee"));
             Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT AuditStatus FROM HM_EM_Attendance_Records WHERE ID = ?",
                 DbUtils.MakeGuidInParam("ID", record))));
+        }
+
+        // 全部审核 on a list whose filter names no period: nothing is audited and the page says that the period is needed.
+        [Fact]
+        public void Auditing_all_without_a_period_audits_nothing()
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("AuditingAllRecords.aspx", "http://127.0.0.1/Attendance/AuditingAllRecords.aspx", "Type=YGKQ"),
+                new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            try
+            {
+                HttpContext.Current.Session["Permissions"] = Right.GetEmpRightRange(User.GetUser("employee").Owner.ID);
+                // The list's filter as the filter page keeps it: the advanced page's "audit status~dates~~period~unit", no period chosen.
+                SchemaSessionFactory.Instance.SaveSchemaSession("YGKQ", new SchemaSession { SqlSelect = "", SqlWhere = "", SqlOrder = "", SqlWhereAdvance = "-1~~~~" });
+                HrWebUIV92.Attendance.AuditingAllRecords page = new HrWebUIV92.Attendance.AuditingAllRecords();
+                typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+                page.PrepareResources(page.GetType(), "zh-chs");
+                System.Web.UI.WebControls.Literal script = new System.Web.UI.WebControls.Literal();
+                page.GetType().GetField("ltscript", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, script);
+                page.GetType().GetField("CurrentUser", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, User.GetUser("employee"));
+                page.GetType().GetMethod("lbSure_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
+                Assert.Contains("考勤周期不能为空", script.Text);
+            }
+            finally { HttpContext.Current = null; }
         }
     }
 }
