@@ -76,5 +76,72 @@ namespace Attendance.Tests
             }
             finally { HttpContext.Current = null; }
         }
+
+        // The page with its solution list, leave-type mappings and conditions, as its first request builds them.
+        private static HrWebUIV92.Attendance.SynchronizeConfirm Open(DropDownList list, TextBox name, Literal message)
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("SynchronizeConfirm.aspx", "http://127.0.0.1/Attendance/SynchronizeConfirm.aspx", "periodID="),
+                new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            HrWebUIV92.Attendance.SynchronizeConfirm page = new HrWebUIV92.Attendance.SynchronizeConfirm();
+            typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+            page.PrepareResources(page.GetType(), "zh-chs");
+            object[] controls = { "MainTable", new Table(), "SqlCondition", new Table(), "list", list, "solutionName", name,
+                "returnMessage", message, "ltscript1", new Literal(), "ltscript2", new Literal(), "ltscript3", new Literal() };
+            for (int i = 0; i < controls.Length; i += 2)
+            {
+                page.GetType().GetField((string)controls[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, controls[i + 1]);
+                page.Controls.Add((System.Web.UI.Control)controls[i + 1]);
+            }
+            Call(page, "GenerateList");
+            Call(page, "GenerateTableRow");
+            Call(page, "GenerateSqlCondition");
+            return page;
+        }
+
+        // A solution with an end date, chosen in the list and saved again, keeps the date with one end-of-day time.
+        [Fact]
+        public void A_chosen_solution_saved_again_keeps_its_end_date()
+        {
+            DropDownList list = new DropDownList();
+            TextBox name = new TextBox { Text = TestDatabase.Unique("事假") };
+            try
+            {
+                HrWebUIV92.Attendance.SynchronizeConfirm page = Open(list, name, new Literal());
+                ((HtmlInputHidden)page.FindControl("hdDate_StopTime")).Value = "2026-12-31";
+                Call(page, "lbSaveSolution_onclick", page, EventArgs.Empty);
+                Call(page, "dg_ListSelected_Changed", page, EventArgs.Empty);
+                Call(page, "lbSaveSolution_onclick", page, EventArgs.Empty);
+            }
+            finally { HttpContext.Current = null; }
+            Assert.Contains("@2026-12-31 23:59:59@", DbUtils.RunScalarCommand("SELECT SqlCondition FROM HRMS_SyncAttendanceSolution WHERE Name = ?",
+                DbUtils.MakeNVarCharInParam("Name", name.Text, 100)).ToString());
+        }
+
+        // Choosing a solution without mappings in the list shows no mapping, whatever the page showed before.
+        [Fact]
+        public void Choosing_a_solution_shows_only_its_mappings()
+        {
+            Guid type = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HRMS_VocationTypes (ID, VocationTypeID, Name) VALUES (?, ?, ?)",
+                DbUtils.MakeGuidInParam("ID", type), DbUtils.MakeGuidInParam("VocationTypeID", type), DbUtils.MakeNVarCharInParam("Name", TestDatabase.Unique("婚假"), 255));
+            try
+            {
+                DropDownList list = new DropDownList();
+                HrWebUIV92.Attendance.SynchronizeConfirm page = Open(list, new TextBox { Text = TestDatabase.Unique("婚假") }, new Literal());
+                Call(page, "lbSaveSolution_onclick", page, EventArgs.Empty);
+                DropDownList map = (DropDownList)page.FindControl("dropdownList_" + type.ToString().ToUpper());
+                map.SelectedIndex = 1;
+                Call(page, "dg_ListSelected_Changed", page, EventArgs.Empty);
+                Assert.Equal("NULL", map.SelectedValue);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                DbUtils.RunCommand("DELETE FROM HRMS_VocationTypes WHERE ID = ?", DbUtils.MakeGuidInParam("ID", type));
+            }
+        }
     }
 }
