@@ -55,7 +55,7 @@ namespace HrWebUIV92.HrPay
 			int iLogId = Kingdee.ERP.HRMS.SystemFrameworks.SystemManager.K3Log.LogStart(this);
 
             CurrentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(User.Identity.Name);
-            this.hdEmpId.Value = CurrentUser.Owner.ID.ToString();       //  本人ID
+            this.hdEmpId.Value = (CurrentUser.Owner != null ? CurrentUser.Owner.ID.ToString() : "");       //  本人ID
 
             TabType = Request["tabType"] == null || Request["tabType"] == "" ? "pay" : Request["tabType"];
 
@@ -184,7 +184,7 @@ namespace HrWebUIV92.HrPay
 		private DataTable GetDataSource()
 		{
             DataTable dt;
-            String EmpID = CurrentUser.Owner.ID.ToString();
+            String EmpID = (CurrentUser.Owner != null ? CurrentUser.Owner.ID.ToString() : "");
             string strSelect = "";
             string condition = "";
             string le = "";
