@@ -918,7 +918,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 				+EscapeSqlLiteral(endDate) + @"','"
 				+EscapeSqlLiteral(periodID) + @"',
                 0,
-                0,'"+user.Owner.ID+@"','"+user.Owner.Name+@"'";
+                0,'"+user.Owner.ID+@"','"+EscapeSqlLiteral(user.Owner.Name)+@"'";
 
 			if (insertValue != "") 
 			{
