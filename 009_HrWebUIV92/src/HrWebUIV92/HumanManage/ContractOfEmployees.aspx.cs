@@ -516,7 +516,7 @@ namespace HrWebUIV92.HumanManage
             {
                 // 查询用到的表
                 string strTables = "[s__HM_EM_Contracts]|[s__HM_EM_ContractInfo]|[s__HM_Employees]|[HM_Employees1]|[s__HM_EmployeesAddInfo]|[s__HM_EM_SkillInfo]|[s__HM_EM_WorkInfo]|[s__HM_EM_WorkAddInfo]|[s__HM_EM_WorkType]|[s__ORG_JobClass]|[s__ORG_Job]" +
-                    "|[s__ORG_Position_Employee]|[s__ORG_Position]|[s__ORG_Unit]|[s_OrgUnitA]|[s__HR_Base_PublicCode]|[HR_Base_PublicCode1]|[s__hbpc]|[s__hbpc1]|[s__HR_Base_Item]|[s__HM_EM_Data]|[s__hbpc2]|[s__hbpc3][s__hbpc4][s__hbpc5]";
+                    "|[s__ORG_Position_Employee]|[s__ORG_Position]|[s__ORG_Unit]|[s__OrgUnitA]|[s__HR_Base_PublicCode]|[HR_Base_PublicCode1]|[s__hbpc]|[s__hbpc1]|[s__HR_Base_Item]|[s__HM_EM_Data]|[s__hbpc2]|[s__hbpc3][s__hbpc4][s__hbpc5]";
                 // 添加查询中和过滤条件中所需的表格
                 sb.Append(GetLeftJoinTable("Select", ref strTables));
                 sb.Append(GetLeftJoinTable("Where", ref strTables));
