@@ -335,6 +335,11 @@ namespace HrWebUIV92.HumanManage
 					txtSpeciality.Text = specEmp.Title.Name;
 					hdSpecialityId.Value=specEmp.Title.ID.ToString();
 				}
+				else
+				{
+					txtSpeciality.Text = "";
+					hdSpecialityId.Value = "";
+				}
 			}
 		}
 
