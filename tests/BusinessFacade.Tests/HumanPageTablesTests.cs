@@ -5,6 +5,10 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
 using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
 
@@ -127,6 +131,57 @@ namespace BusinessFacade.Tests
             {
                 DataTable types = (DataTable)Call(new HrWebUIV92.HumanManage.HumanIndue(), "GetChageType");
                 Assert.Equal(new[] { "晋升", "降级" }, types.Rows.Cast<DataRow>().Select(r => r["Name"].ToString()).OrderBy(n => n, StringComparer.Ordinal));
+            }
+            finally { HttpContext.Current = null; }
+        }
+
+        // 异动 (HumanRedeploy): choosing an employee who has no 进入集团日期 fills the spread with him, the date left empty.
+        [Fact]
+        public void Redeploy_lists_an_employee_without_a_group_entry_date()
+        {
+            Guid emid = Hire("G" + Guid.NewGuid().ToString("N").Substring(0, 6), DateTime.Today.AddYears(-1));
+            SetUpPage("HumanRedeploy.aspx", "");
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            try
+            {
+                object page = new HrWebUIV92.HumanManage.HumanRedeploy();
+                foreach (string field in new[] { "hdAdvancedEmpId", "hdIsSalaryDate" })
+                    page.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden { Value = "" });
+                ((HtmlInputHidden)page.GetType().GetField("hdAdvancedEmpId", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Value = emid.ToString();
+                DataTable spread = (DataTable)Call(page, "GetSpreadList", false);
+                Assert.Equal(DBNull.Value, spread.Rows.Cast<DataRow>().Single()["EnterGroupDate"]);
+            }
+            finally { HttpContext.Current = null; }
+        }
+
+        // 合同类别's 确定 (ContractCategoryForm, Add): a code the facade refuses (CreateFolder returns its message, not the new
+        // type's ID) is reported and the window stays open; a good code is saved and closes it.
+        [Fact]
+        public void A_contract_type_the_facade_refuses_is_reported_not_shown_as_saved()
+        {
+            string number = "C" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            SetUpPage("ContractCategoryForm.aspx", "");
+            try
+            {
+                HrWebUIV92.HumanManage.ContractCategoryForm page = new HrWebUIV92.HumanManage.ContractCategoryForm();
+                StateBag state = (StateBag)typeof(Control).GetProperty("ViewState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                state["Mode"] = "Add";
+                state["EM_ID"] = Guid.NewGuid().ToString();
+                foreach (FieldInfo field in typeof(HrWebUIV92.HumanManage.ContractCategoryForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                    if (new[] { typeof(TextBox), typeof(Literal), typeof(HtmlInputText), typeof(CheckBox) }.Contains(field.FieldType))
+                        field.SetValue(page, Activator.CreateInstance(field.FieldType));
+                Func<string, Control> control = name => (Control)typeof(HrWebUIV92.HumanManage.ContractCategoryForm)
+                    .GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+                ((TextBox)control("categoryName")).Text = "劳动合同";
+
+                ((TextBox)control("txtCategoryNumber")).Text = number + ".";
+                Call(page, "imgBtnSure_Click", null, EventArgs.Empty);
+                Assert.Equal("pageReturnValue=false", ((Literal)control("lbscript")).Text);
+
+                ((TextBox)control("txtCategoryNumber")).Text = number;
+                Call(page, "imgBtnSure_Click", null, EventArgs.Empty);
+                Assert.Equal("pageReturnValue=true;window.close()", ((Literal)control("lbscript")).Text);
             }
             finally { HttpContext.Current = null; }
         }
