@@ -98,6 +98,24 @@ namespace BusinessFacade.Tests
             }
         }
 
+        // InfoMain (人事档案) under data rights, opened by a user tied to no employee: the menu offers 人事档案 alone, with no table.
+        [Fact]
+        public void Info_main_under_data_rights_opens_for_a_user_tied_to_no_employee()
+        {
+            Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user =
+                Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.CreateUser("n" + Guid.NewGuid().ToString("N").Substring(0, 10), "first1");
+            HrWebUIV92.HumanManage.InfoMain page = new HrWebUIV92.HumanManage.InfoMain();
+            System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            foreach (string name in new[] { "ddl_info1", "ddl_info2" })
+                page.GetType().GetField(name, own).SetValue(page, new System.Web.UI.WebControls.DropDownList());
+            page.GetType().GetField("_user", own).SetValue(page, user);
+            page.GetType().GetProperty("IsDataRightControl", own).SetValue(page, true);
+
+            page.GetType().GetMethod("DDL_Init", own).Invoke(page, null);
+            Assert.Single(((System.Web.UI.WebControls.DropDownList)page.GetType().GetField("ddl_info1", own).GetValue(page)).Items);
+            Assert.Empty(((System.Web.UI.WebControls.DropDownList)page.GetType().GetField("ddl_info2", own).GetValue(page)).Items);
+        }
+
         // The work-info page saves the dates with no review chosen ("") and then keeps the in-position history's current row
         // (SP_HR_InPositionhistoryInfo 12), which follows a second save instead of adding a row.
         [Fact]
