@@ -145,7 +145,7 @@ namespace HrWebUIV92.OrganizationalManage
                 foreach (string oupid in arrayOUID)
                 {
                     if (oupid == string.Empty || oupid == null) continue;
-                    if (empPositionDeptCode.IndexOf(oupid) != -1)
+                    if (empPositionDeptCode.StartsWith(oupid))
                     {
                         ltscript.Text = "window.parent.push_command('showpositiontoolbar();');";
                         break;
