@@ -171,7 +171,7 @@ namespace HrWebUIV92.OrganizationalManage
                     ltscript.Text = "window.parent.push_command('searchtoolbar();');";
                     foreach (string code in strRanges)
                     {
-                        if (unitCode.IndexOf(code) != -1)
+                        if (unitCode.StartsWith(code))
                         {
                             ltscript.Text = "window.parent.push_command('showcompanytoolbar();');";
                             break;
