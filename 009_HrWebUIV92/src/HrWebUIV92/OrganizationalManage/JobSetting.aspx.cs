@@ -169,7 +169,7 @@ namespace HrWebUIV92.OrganizationalManage
 
             foreach (string rang in rangs)
             {
-                if (unitCode.IndexOf(rang) != -1)
+                if (unitCode.StartsWith(rang))
                 {
                     showtool = true;
                     break;
