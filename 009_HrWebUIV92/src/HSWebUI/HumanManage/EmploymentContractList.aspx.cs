@@ -74,7 +74,7 @@ namespace HSWebUI.HumanManage
             string keyword = dgItemList.SearchKeyword;
             // Quotes are removed, not escaped, because the keyword goes inside a '...' literal in
             // a DataTable.Select filter.
-            keyword = EscapeLikeValue(keyword.Replace("'", ""));
+            keyword = System.Text.RegularExpressions.Regex.Replace(keyword.Replace("'", ""), @"[\[\]*%]", "[$0]");
             string empIDs=EemployeeIDs;
             
             DataTable dt = Contract.GetEmployeeEmploymentContracts(empIDs.Split(','));
@@ -100,19 +100,6 @@ namespace HSWebUI.HumanManage
                 dtNew.Rows.Add(dr.ItemArray);
             }
             return dtNew;
-        }
-
-        private static string EscapeLikeValue(string value)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder(value.Length);
-            foreach (char c in value)
-            {
-                if (c == '[' || c == ']' || c == '*' || c == '%')
-                    sb.Append('[').Append(c).Append(']');
-                else
-                    sb.Append(c);
-            }
-            return sb.ToString();
         }
       #region Web 窗体设计器生成的代码
       override protected void OnInit(EventArgs e)
