@@ -56,31 +56,28 @@ namespace Kingdee.Erp.Base.Workflow.Client
 
                 if (this._connInfo == null)
                 {
+                    // Only DefaultDbSetting carries a ready-made KDConnectionInfo. Any other
+                    // IDbSetting falls through to the field-by-field build below.
+                    if (Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting is Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting)
+                    {
+                        this._connInfo = ((Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting)Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting).KDConnectionInfo;
+                    }
+
                     if (this._connInfo == null)
                     {
-                        // Only DefaultDbSetting carries a ready-made KDConnectionInfo. Any other
-                        // IDbSetting falls through to the field-by-field build below.
-                        if (Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting is Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting)
-                        {
-                            this._connInfo = ((Kingdee.Erp.Base.Workflow.Common.DefaultDbSetting)Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting).KDConnectionInfo;
-                        }
+                        this._connInfo = new Kingdee.BOS.SystemFramework.KDConnectionInfo();
+                        this._connInfo.CurrentCultureInfo = Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting.CultureInfo;
+                        this._connInfo.ConnectionString = Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting.ConnectionString;
+                        // Throws for a server type outside the four mapped ones. The field is
+                        // still cached, so a later get returns it half filled.
+                        this._connInfo.DataBaseType = ConvertDBType(Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting.DbServerType);
 
-                        if (this._connInfo == null)
-                        {
-                            this._connInfo = new Kingdee.BOS.SystemFramework.KDConnectionInfo();
-                            this._connInfo.CurrentCultureInfo = Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting.CultureInfo;
-                            this._connInfo.ConnectionString = Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting.ConnectionString;
-                            // Throws for a server type outside the four mapped ones. The field is
-                            // still cached, so a later get returns it half filled.
-                            this._connInfo.DataBaseType = ConvertDBType(Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting.DbServerType);
-
-                            // The repository connection gets its own connection string but reuses
-                            // the main connection's culture and database type.
-                            this._connInfo.RepositoryConnInfo = new Kingdee.BOS.SystemFramework.KDConnectionInfo();
-                            this._connInfo.RepositoryConnInfo.ConnectionString = Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting.RepositoryConnString;
-                            this._connInfo.RepositoryConnInfo.CurrentCultureInfo = this._connInfo.CurrentCultureInfo;
-                            this._connInfo.RepositoryConnInfo.DataBaseType = this._connInfo.DataBaseType;
-                        }
+                        // The repository connection gets its own connection string but reuses
+                        // the main connection's culture and database type.
+                        this._connInfo.RepositoryConnInfo = new Kingdee.BOS.SystemFramework.KDConnectionInfo();
+                        this._connInfo.RepositoryConnInfo.ConnectionString = Kingdee.Erp.Base.Workflow.Common.WorkflowRuntime.DbSetting.RepositoryConnString;
+                        this._connInfo.RepositoryConnInfo.CurrentCultureInfo = this._connInfo.CurrentCultureInfo;
+                        this._connInfo.RepositoryConnInfo.DataBaseType = this._connInfo.DataBaseType;
                     }
                 }
 

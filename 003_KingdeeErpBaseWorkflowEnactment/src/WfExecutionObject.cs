@@ -57,8 +57,6 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 			}
 			catch(Exception e)
 			{
-				// A context that cannot be read is reported to the caller, so the stored
-				// variables are never replaced by a substitute table.
 				throw new InvalidDataException(e.Message, e);
 			}
 

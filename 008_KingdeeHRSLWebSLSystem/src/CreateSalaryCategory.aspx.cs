@@ -49,17 +49,17 @@ namespace Kingdee.HR_SLWeb.SLSystem
         private void Page_Load(object sender, EventArgs e)
         {
             base.PrepareResources(typeof(CreateSalaryCategory));
+            Guid billEntryId = new Guid("66dd54d9-7652-4b1d-a9b3-a417a2cded80");
+            if (!WebUtils.ValidatePermission(billEntryId))
+            {
+                string str = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
+                str = str + base.Server.UrlEncode(base.Resources["10019"]);
+                base.Response.Redirect(str);
+                return;
+            }
             if (!base.IsPostBack)
             {
                 int nBegin = SystemManager.K3Log.LogStart(this);
-                Guid billEntryId = new Guid("66dd54d9-7652-4b1d-a9b3-a417a2cded80");
-                if (!WebUtils.ValidatePermission(billEntryId))
-                {
-                    string str = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
-                    str = str + base.Server.UrlEncode(base.Resources["10019"]);
-                    base.Response.Redirect(str);
-                    return;
-                }
                 this.inputRepeat.Text = HRResource.GetResource("连续添加", "009024037151");
                 this.RequiredFieldValidator1.ErrorMessage = HRResource.GetResource("名称不能为空！", "009024037149");
                 this.RequiredFieldvalidator2.ErrorMessage = HRResource.GetResource("代码不能为空！", "009024037148");
@@ -90,14 +90,6 @@ namespace Kingdee.HR_SLWeb.SLSystem
 
         private void imgBtnSure_Click(object sender, EventArgs e)
         {
-            Guid billEntryId = new Guid("66dd54d9-7652-4b1d-a9b3-a417a2cded80");
-            if (!WebUtils.ValidatePermission(billEntryId))
-            {
-                string strErr = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
-                strErr = strErr + base.Server.UrlEncode(base.Resources["10019"]);
-                base.Response.Redirect(strErr);
-                return;
-            }
             string strCateCode = this.txtCode.Text.Trim();
             string cateName = this.txtName.Text.Trim();
             string strCateDesc = this.txtDesc.Text.Trim();

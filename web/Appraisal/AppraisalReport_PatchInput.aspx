@@ -29,7 +29,7 @@
     <asp:TextBox id="txtEditor" runat="server" />
     <input type="hidden" id="hdEditDate" runat="server" />
     <kdweb:DatePicker id="dpEditDate" for="hdEditDate"></kdweb:DatePicker>
-    <%-- 修订分数、修订原因 and the two score ranges, as the code's error messages name them (推断) --%>
+    <%-- 修订分数、修订原因及两处分数范围的校验，依代码中的错误提示（推断） --%>
     <asp:RequiredFieldValidator id="RequiredFieldValidator1" runat="server" ControlToValidate="txtTotalEditScore" />
     <asp:RequiredFieldValidator id="RequiredFieldValidator2" runat="server" ControlToValidate="txtContent" />
     <asp:RangeValidator id="valueRangeValidator1" runat="server" ControlToValidate="txtTotalEditScore" MinimumValue="0" MaximumValue="999999999" Type="Double" />

@@ -1065,7 +1065,6 @@ namespace Kingdee.Erp.Base.Workflow.Common
             finally
             {
                 dataCommand.Connection.Close();
-                dataCommand.Connection.Dispose();
             }
 
             return count;
@@ -1137,7 +1136,6 @@ namespace Kingdee.Erp.Base.Workflow.Common
             finally
             {
                 dataCommand.Connection.Close();
-                dataCommand.Connection.Dispose();
             }
         }
 

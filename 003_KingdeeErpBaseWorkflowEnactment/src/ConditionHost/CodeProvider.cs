@@ -87,7 +87,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
 			DbUtils.RunCommand(
 				sql,
 				DbUtils.MakeNVarCharInParam("", name, 50),
-				DbUtils.MakeNVarCharInParam("", sourceCode, sourceCode.Length),
+				DbUtils.MakeLongVarWCharInParam("", sourceCode),
 				DbUtils.MakeVarCharInParam("", cname, 36)
 				);
 			#endregion
@@ -142,7 +142,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
 			DbUtils.RunCommand(
 				sql,
 				DbUtils.MakeNVarCharInParam("", name, 50),
-				DbUtils.MakeVarBinaryInParam("", binaryCode, binaryCode.Length),
+				DbUtils.MakeLongVarBinaryInParam("", binaryCode),
 				DbUtils.MakeVarCharInParam("", cname, 36)
 				);
 			#endregion

@@ -414,8 +414,8 @@ namespace HrWebUIV92.RCManage
         private void LbSubmit_Click(object sender, System.EventArgs e)
         {
             string[] selectIds = hdSelectIds.Value.Split(',');
-            Kingdee.ERP.HRMS.Human.Service workflowService = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("2260C7D0-9A6B-4905-A277-31DCAC29E4E1"));
-            if (workflowService.IsUseWorkflow != 1 && workflowService.IsUseWorkflow != 2)//不使用工作流
+            Kingdee.ERP.HRMS.Human.Service ser = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("2260C7D0-9A6B-4905-A277-31DCAC29E4E1"));
+            if (ser.IsUseWorkflow != 1 && ser.IsUseWorkflow != 2)//不使用工作流
             {
                 foreach (string temp in selectIds)
                 {
@@ -430,7 +430,6 @@ namespace HrWebUIV92.RCManage
             }
             else//使用工作流
             {
-                Kingdee.ERP.HRMS.Human.Service ser = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("2260C7D0-9A6B-4905-A277-31DCAC29E4E1"));
                 Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(Kingdee.ERP.HRMS.WebUI.WebUtils.GetCurrentUserName());
 
                 if (!Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.ExistProcess(ser, user.Owner))

@@ -160,7 +160,7 @@ namespace HrWebUIV92.RCManage
         {
             foreach (ReqRecruit item in list)
             {
-                if (new Guid(item.ID.ToString()) == id)
+                if (item.ID == id)
                 {
                     return true;
                 }

@@ -22,11 +22,9 @@ namespace HrWebUIV92.TRManage
         protected System.Web.UI.WebControls.Literal ltscript;
         protected HRMSUIV92.UserControls.framebase MyBanner1;
 		protected System.Web.UI.HtmlControls.HtmlInputHidden Path;
-        private bool componentInitialized;
 
         public EmpSuggest()
         {
-            this.Page.Init += new System.EventHandler(Page_Init);
         }
 
         private void Page_Load(object sender, System.EventArgs e)
@@ -71,11 +69,6 @@ namespace HrWebUIV92.TRManage
 		/// </summary>
 		private void InitializeComponent()
 		{
-            if (componentInitialized)
-            {
-                return;
-            }
-            componentInitialized = true;
             this.OKBtn.Click += new System.EventHandler(this.OKBtn_Click);
             this.Load += new System.EventHandler(this.Page_Load);
             this.Image1.Text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("取消","009039044262");

@@ -197,8 +197,8 @@ namespace HrWebUIV92.TRManage
             {
                 try
                 {
-                    Kingdee.ERP.HRMS.Human.Service workflowService = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("847AE1BB-F261-4C74-B2DB-766812011B2C"));
-                    if (workflowService.IsUseWorkflow != 1 && workflowService.IsUseWorkflow != 2) //流程无明确的审批人,只保留用户自定义的审批，将数据状态置为“审批通过”
+                    Kingdee.ERP.HRMS.Human.Service svc = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("847AE1BB-F261-4C74-B2DB-766812011B2C"));
+                    if (svc.IsUseWorkflow != 1 && svc.IsUseWorkflow != 2) //流程无明确的审批人,只保留用户自定义的审批，将数据状态置为“审批通过”
                     {
                         ActivitySummary.UpdateStatus(hdSumarryId.Value,2);
                         //培训成本计算
@@ -208,7 +208,6 @@ namespace HrWebUIV92.TRManage
                     }
                     else //使用工作流审批
                     {
-                        Service svc = ServiceFactory.Instance.GetService(new Guid("847AE1BB-F261-4C74-B2DB-766812011B2C")); 
                         Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName()); 
                         ServiceFactory sf = ServiceFactory.Instance;
                         if (!sf.ExistProcess(svc, user.Owner))

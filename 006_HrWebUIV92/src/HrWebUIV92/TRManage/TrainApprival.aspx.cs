@@ -343,8 +343,8 @@ namespace HrWebUIV92.TRManage
                 #region 调用工作流服务
                 try
                 {
-                    Kingdee.ERP.HRMS.Human.Service workflowService = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("847AE1BB-F261-4C74-B2DB-766812011B2C"));
-                    if (workflowService.IsUseWorkflow != 1 && workflowService.IsUseWorkflow != 2)
+                    Kingdee.ERP.HRMS.Human.Service service = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("847AE1BB-F261-4C74-B2DB-766812011B2C"));
+                    if (service.IsUseWorkflow != 1 && service.IsUseWorkflow != 2)
                     {
                         ActivitySummary.UpdateStatus(strActivity[0], 2);                        
                         EmpTrainNote.UpdateTrianCost(new Guid(strActivity[2]));
@@ -353,7 +353,6 @@ namespace HrWebUIV92.TRManage
                         return;
                     }
 
-                    Kingdee.ERP.HRMS.Human.Service service = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid("847AE1BB-F261-4C74-B2DB-766812011B2C"));
                     Kingdee.ERP.HRMS.Human.ServiceFactory human = Kingdee.ERP.HRMS.Human.ServiceFactory.Instance;
 
                     //检查流程权限

@@ -158,7 +158,7 @@ namespace SylaTro.RCManage
             }
             catch (System.Exception exc)
             {
-                ltscript.Text = "alert('" + exc.Message.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("<", "\\x3c").Replace(">", "\\x3e") + "');";
+                ltscript.Text = "alert('" + HttpUtility.JavaScriptStringEncode(exc.Message) + "');";
             }
 
         }

@@ -60,8 +60,8 @@ namespace SylaTro.RCManage
 
         /// <summary>
         /// Checks the upload, then reads the named sheet into a DataTable and imports it through
-        /// RunInTransaction. Any exception that escapes the import
-        /// ends up as a single alert.
+        /// RunInTransaction. Any exception that escapes the import ends up
+        /// as a single alert.
         /// </summary>
         private void btnOk_Click(object sender, System.EventArgs e)
         {

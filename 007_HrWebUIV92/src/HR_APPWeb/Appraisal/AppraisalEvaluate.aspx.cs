@@ -1060,7 +1060,7 @@ namespace HR_APPWeb.Appraisal
 
         private string GetTextBoxHtml(short controlStatus, string id, string defaultValue)
         {
-            defaultValue = defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;");
+            defaultValue = HttpUtility.HtmlAttributeEncode(defaultValue);
             string t = "";
             if (controlStatus == 0)
             {

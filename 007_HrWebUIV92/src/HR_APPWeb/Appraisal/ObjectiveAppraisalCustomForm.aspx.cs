@@ -1729,11 +1729,11 @@ namespace HR_APPWeb.Appraisal
             string temp = "";
             if (controlStatus == 0)
             {
-                temp = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\"  class = \"kdtext\" shiftkeyvalue = 52 style=\"width:100%\"/>", id, defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;"));
+                temp = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\"  class = \"kdtext\" shiftkeyvalue = 52 style=\"width:100%\"/>", id, HttpUtility.HtmlAttributeEncode(defaultValue));
             }
             else if (controlStatus == 1)
             {
-                temp = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\" class = \"kdtext\" readonly style=\"width:100%\"/>", id, defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;"));
+                temp = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\" class = \"kdtext\" readonly style=\"width:100%\"/>", id, HttpUtility.HtmlAttributeEncode(defaultValue));
             }
             else
             {

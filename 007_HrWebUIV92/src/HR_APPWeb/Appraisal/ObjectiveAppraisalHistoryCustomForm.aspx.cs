@@ -1207,12 +1207,12 @@ namespace HR_APPWeb.Appraisal
             if (controlStatus == 0)
             {
                 strHtml = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\"  class = \"kdtext\"  style=\"width:100%\"/>",
-                    id, defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;"));
+                    id, HttpUtility.HtmlAttributeEncode(defaultValue));
             }
             else if (controlStatus == 1)
             {
                 strHtml = string.Format("<input type=\"text\" id=\"{0}\" value=\"{1}\" class = \"kdtext\"  readonly style=\"width:100%\"/>",
-                    id, defaultValue.Replace("'", "&#39;").Replace("\"", "&quot;"));
+                    id, HttpUtility.HtmlAttributeEncode(defaultValue));
             }
             else
             {

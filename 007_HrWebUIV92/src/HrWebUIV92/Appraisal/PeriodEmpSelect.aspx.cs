@@ -89,7 +89,7 @@ namespace HrWebUIV92.Appraisal
                         //选中单元下属于权限范围的单元
                         foreach (string permittedCode in permittedCodes)
                         {
-                            if (IsInRanges(permittedCode, new string[] { OrgUnit.Code }) && !codes.Contains(permittedCode))
+                            if (permittedCode.StartsWith(OrgUnit.Code, StringComparison.Ordinal) && !codes.Contains(permittedCode))
                             {
                                 codes.Add(permittedCode);
                             }

@@ -196,8 +196,8 @@ namespace HrWebUIV92.Appraisal
                     }
                     else if (PeriodKPICategory.IsHasChildCategory(new Guid(perkpicategoryid), periodKPICategoryList, ref childRowList))
                     {
-                        // A parent is deleted only when every child is in the same request and can itself be deleted;
-                        // otherwise it is reported, and its selected children may still be deleted
+                        // A parent is deleted only when every child is in the same request and can itself be
+                        // deleted; otherwise it is reported, and its selected children may still be deleted
                         // on their own.
                         if (!IsAllChildDeletable(childRowList, deleteitemsid, periodKPICategoryList))
                         {

@@ -60,8 +60,6 @@ namespace HrWebUIV92.Appraisal
                 if (Request.QueryString["periodId"] != null && Request.QueryString["periodId"] != string.Empty && GroupId != Guid.Empty)
                 {
                     this.PeriodId = new Guid(Request.QueryString["periodId"]);
-
-                    _url = "PeriodKPICreate.aspx?from=periodRefTree&periodID=" + this.PeriodId + "&groupId=" + GroupId + "&categoryId=";
                 }
                 else
                 {

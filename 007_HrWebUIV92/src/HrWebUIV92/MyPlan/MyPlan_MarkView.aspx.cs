@@ -787,16 +787,7 @@ namespace HrWebUIV92.MyPlan
                         return;
                     }
 
-                    bool isUnderling = false;
-                    foreach (DataRow row in ProcessManager.GetUnderling(emp).Rows)
-                    {
-                        if (new Guid(row["EM_ID"].ToString()) == process.ExecutorID)
-                        {
-                            isUnderling = true;
-                            break;
-                        }
-                    }
-                    if (!isUnderling)
+                    if (!Kingdee.ERP.HRMS.BusinessFacade.MyPlan.PlanIssurerSetting.IsSubordinate(process.ExecutorID))
                     {
                         this.ltscript.Text = "alert('" + HRResource.GetResource(" 删除不成功！ ", "009036039808") + "');";
                         return;

@@ -218,7 +218,7 @@ namespace HrWebUIV92.Report
 				}
 				if(sqlOrder.IndexOf("Description") != -1 && sqlSelect.IndexOf("Description") != -1)
 				{
-					sqlOrder = sqlOrder.Replace("Description","EM_ID,Description").Replace("EM_ID,Description_Cht","Description_Cht").Replace("EM_ID,Description_EN","Description_EN");
+					sqlOrder = System.Text.RegularExpressions.Regex.Replace(sqlOrder, @"\bDescription\b", "EM_ID,Description");
 				}
 				if(sqlOrder.IndexOf("Description_Cht") != -1 && sqlSelect.IndexOf("Description_Cht") == -1)
 				{

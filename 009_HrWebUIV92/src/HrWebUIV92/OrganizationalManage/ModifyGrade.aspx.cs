@@ -68,11 +68,7 @@ namespace HrWebUIV92.OrganizationalManage
         private void imgBtnSure_Click(object sender, System.EventArgs e)
         {
             int gradeIndex;
-            try
-            {
-                gradeIndex = int.Parse(this.txtGradeStop.Text);
-            }
-            catch (Exception)
+            if (!int.TryParse(this.txtGradeStop.Text, out gradeIndex))
             {
                 this.ltscript.Text = "alert('职等必须为整数！');";
                 return;

@@ -141,37 +141,6 @@ namespace HrWebUIV92.OrganizationalManage
         #endregion
 
         /// <summary>
-        /// 在单位节点下增加该单位所有顶层职位及其下级职位
-        /// </summary>
-        private void AddTopPositions(TreeNode tn, DataTable dt, Guid unitid)
-        {
-            foreach(DataRow mydr in dt.Rows)
-            {
-                if((Guid)mydr["unitid"]!=unitid)
-                    continue;
-                bool top=true;
-                if(mydr["ParentID"]!=System.DBNull.Value)
-                {
-                    foreach(DataRow pr in dt.Rows)
-                    {
-                        if((Guid)pr["ID"]==(Guid)mydr["ParentID"] && (Guid)pr["unitid"]==unitid)
-                            top=false;
-                    }
-                }
-                if(!top)
-                    continue;
-                TreeNode tn1 = new TreeNode();
-                string name=(string)mydr["Name"];
-                Guid id=(Guid)(mydr["ID"]);
-                tn1.Text = name;
-                tn1.NodeData = "Position" + "," + name + "," + id.ToString();
-                ((TreeBase)tn1).ImageUrl = "../images/icon-contact.gif";
-                tn.Nodes.Add(tn1);
-                AddSubPositoin(tn1,dt,id,unitid);
-            }
-        }
-
-        /// <summary>
         /// 增加职位树
         /// </summary>
         /// <param name="tn"></param>
@@ -214,27 +183,32 @@ namespace HrWebUIV92.OrganizationalManage
         /// </summary>
         /// <param name="dt"></param>
         /// <param name="unitid"></param>
-        /// <returns>返回职位树的节点</returns>
-        private TreeNode BuiltPositionTreeNode(DataTable dt,Guid unitid)
+        private void BuiltPositionTreeNode(TreeNode tn,DataTable dt,Guid unitid)
         {
-            TreeNode tn2=null; 
             for(int i=0; i<dt.Rows.Count; i++)
             {       
                 DataRow mydr=dt.Rows[i];            
                 Guid proid=(Guid)mydr["unitid"];
                 if(proid==unitid)
                 {
-                    tn2= new TreeNode();
+                    bool top=true;
+                    foreach(DataRow pr in dt.Rows)
+                    {
+                        if(mydr["ParentID"]!=System.DBNull.Value && (Guid)pr["ID"]==(Guid)mydr["ParentID"] && (Guid)pr["unitid"]==unitid)
+                            top=false;
+                    }
+                    if(!top)
+                        continue;
+                    TreeNode tn2= new TreeNode();
                     string name=(string)mydr["Name"];
                     Guid id=(Guid)(mydr["ID"]);
                     tn2.Text = name;
                     tn2.NodeData = "Position" + "," + name + "," + id.ToString();
                     ((TreeBase)tn2).ImageUrl = "../images/icon-contact.gif";
+                    tn.Nodes.Add(tn2);
                     AddSubPositoin(tn2,dt ,id,unitid);
-                    break;
                 }                
             }
-            return tn2;        
         }
 
         /// <summary>
@@ -253,7 +227,7 @@ namespace HrWebUIV92.OrganizationalManage
             TreeNode tn=new TreeNode();
             tn.Text = rootunit.Name;
             tn.NodeData="false";
-            AddTopPositions(tn,dt,rootid);
+            BuiltPositionTreeNode(tn,dt,rootid);
             tv.Nodes.Add(tn);
             InitTreeViewSubNode(tn,rootunit.SubUnitsDT,rootunit.OrderCode,dt);
         }
@@ -282,7 +256,7 @@ namespace HrWebUIV92.OrganizationalManage
                     tmpnode.Text = name;
                     tmpnode.NodeData=name+"~"+id.ToString()+"~"+unitcode;
 
-                    AddTopPositions(tmpnode,psdt,id);
+                    BuiltPositionTreeNode(tmpnode,psdt,id);
 
                     treenode.Nodes.Add(tmpnode);
                     InitTreeViewSubNode(tmpnode,datatable,nodecode,psdt);
@@ -305,7 +279,7 @@ namespace HrWebUIV92.OrganizationalManage
             TreeNode tn = new TreeNode();
             tn.Text = rootunit.Name;
             tn.NodeData = "false" + "~" + "~" + rootunit.Code;
-            AddTopPositions(tn, dt, rootid);
+            BuiltPositionTreeNode(tn, dt, rootid);
             tv.Nodes.Add(tn);
             InitTreeViewSubNodeHaveCode(tn, rootunit.SubUnitsDT, rootunit.OrderCode, dt);
         }
@@ -335,7 +309,7 @@ namespace HrWebUIV92.OrganizationalManage
                     tmpnode.Text = name;
                     tmpnode.NodeData = name + "~" + id.ToString() + "~" + unitcode;
 
-                    AddTopPositions(tmpnode, psdt, id);
+                    BuiltPositionTreeNode(tmpnode, psdt, id);
 
                     treenode.Nodes.Add(tmpnode);
                     InitTreeViewSubNodeHaveCode(tmpnode, datatable, nodecode, psdt);
