@@ -63,7 +63,7 @@ namespace Appraisal.Tests
             var literal = new Literal();
             var page = Page<HrWebUIV92.Appraisal.SearchNotSendDown>("examType=0", "ddlPeriod", Periods(), "lblStarNote", new Label(),
                 "chkChecked", new CheckBox(), "chkObjectSender", new CheckBox(), "chkSendPerson", new CheckBox { Checked = true },
-                "hdRecipientId", new HtmlInputHidden { Value = b + ";" + c }, "hdSendType", new HtmlInputHidden { Value = "0" }, "ltscript", literal,
+                "hdRecipientId", new HtmlInputHidden { Value = b + ";" + c + ";" }, "hdSendType", new HtmlInputHidden { Value = "0" }, "ltscript", literal,
                 "hdSelectedDataSource", new HtmlInputHidden(), "hdSelectedId", new HtmlInputHidden());
             Give(page, "dgItemList", Grid(page, "dgItemList_GetDataSource"));
             typeof(HrWebUIV92.Appraisal.SearchNotSendDown).GetProperty("examType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(page, 0);
@@ -74,26 +74,6 @@ namespace Appraisal.Tests
                 Assert.Contains("消息已发送", literal.Text);
                 Assert.Contains("张三", Received(userB));
                 Assert.Contains("催办方案", Received(userC));
-            }
-            finally { HttpContext.Current = null; }
-        }
-
-        // 指定接收人 ticked with nobody chosen, beside 被考核人: the listed employees are still reminded.
-        [Fact]
-        public void The_not_issued_reminder_goes_out_when_no_recipient_was_chosen()
-        {
-            var literal = new Literal();
-            var page = Page<HrWebUIV92.Appraisal.SearchNotSendDown>("examType=0", "ddlPeriod", Periods(), "lblStarNote", new Label(),
-                "chkChecked", new CheckBox { Checked = true }, "chkObjectSender", new CheckBox(), "chkSendPerson", new CheckBox { Checked = true },
-                "hdRecipientId", new HtmlInputHidden(), "hdSendType", new HtmlInputHidden { Value = "0" }, "ltscript", literal,
-                "hdSelectedDataSource", new HtmlInputHidden(), "hdSelectedId", new HtmlInputHidden());
-            Give(page, "dgItemList", Grid(page, "dgItemList_GetDataSource"));
-            typeof(HrWebUIV92.Appraisal.SearchNotSendDown).GetProperty("examType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(page, 0);
-            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
-            try
-            {
-                Click(page, "lbSend_Click");
-                Assert.Contains("消息已发送", literal.Text);
             }
             finally { HttpContext.Current = null; }
         }

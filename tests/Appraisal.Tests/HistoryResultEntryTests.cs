@@ -27,17 +27,7 @@ namespace Appraisal.Tests
         {
             Guid performer = Guid.NewGuid(), period = Guid.NewGuid(), group = Guid.NewGuid(), level = Guid.NewGuid();
             Guid objective = Guid.NewGuid(), activity = Guid.NewGuid();
-            DbUtils.RunCommand("insert into AP_LevelScoreGroup (ID, Name) values (?, ?)",
-                DbUtils.MakeGuidInParam("", group), DbUtils.MakeNVarCharInParam("", "等级" + group.ToString("N"), 100));
-            DbUtils.RunCommand("insert into AP_LevelScore (ID, GroupId, Name, Code, FValue) values (?, ?, ?, ?, ?)",
-                DbUtils.MakeGuidInParam("", level), DbUtils.MakeGuidInParam("", group), DbUtils.MakeNVarCharInParam("", "优", 100),
-                DbUtils.MakeNVarCharInParam("", "01", 50), DbUtils.MakeDecimalInParam("", 90m));
-            DbUtils.RunCommand("insert into APD_Objective (ID, EM_ID, PeriodID, Code, Content, Weight) values (?, ?, ?, ?, ?, ?)",
-                DbUtils.MakeGuidInParam("", objective), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
-                DbUtils.MakeNVarCharInParam("", "01", 50), DbUtils.MakeNVarCharInParam("", "销售额", 500), DbUtils.MakeDecimalInParam("", 0.6m));
-            DbUtils.RunCommand("insert into APD_ObjectiveActivities (ID, EM_ID, PeriodId, Sequence, ActivityName, AppraiserWeight) values (?, ?, ?, ?, ?, ?)",
-                DbUtils.MakeGuidInParam("", activity), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
-                DbUtils.MakeInt32InParam("", 1), DbUtils.MakeNVarCharInParam("", "上级", 100), DbUtils.MakeDecimalInParam("", 1m));
+            Seed(performer, period, group, level, objective, activity);
 
             // The page's level list: the option's value is "ID|score"; f_save sends the ID before the "|".
             DataRow option = LevelScore.GetLevelScoreByGroupId(group).Rows[0];
@@ -59,20 +49,10 @@ namespace Appraisal.Tests
         {
             Guid performer = Guid.NewGuid(), period = Guid.NewGuid(), group = Guid.NewGuid(), level = Guid.NewGuid();
             Guid weighted = Guid.NewGuid(), unweighted = Guid.NewGuid(), activity = Guid.NewGuid();
-            DbUtils.RunCommand("insert into AP_LevelScoreGroup (ID, Name) values (?, ?)",
-                DbUtils.MakeGuidInParam("", group), DbUtils.MakeNVarCharInParam("", "等级" + group.ToString("N"), 100));
-            DbUtils.RunCommand("insert into AP_LevelScore (ID, GroupId, Name, Code, FValue) values (?, ?, ?, ?, ?)",
-                DbUtils.MakeGuidInParam("", level), DbUtils.MakeGuidInParam("", group), DbUtils.MakeNVarCharInParam("", "优", 100),
-                DbUtils.MakeNVarCharInParam("", "01", 50), DbUtils.MakeDecimalInParam("", 90m));
-            DbUtils.RunCommand("insert into APD_Objective (ID, EM_ID, PeriodID, Code, Content, Weight) values (?, ?, ?, ?, ?, ?)",
-                DbUtils.MakeGuidInParam("", weighted), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
-                DbUtils.MakeNVarCharInParam("", "01", 50), DbUtils.MakeNVarCharInParam("", "销售额", 500), DbUtils.MakeDecimalInParam("", 0.6m));
+            Seed(performer, period, group, level, weighted, activity);
             DbUtils.RunCommand("insert into APD_Objective (ID, EM_ID, PeriodID, Code, Content, Weight) values (?, ?, ?, ?, ?, null)",
                 DbUtils.MakeGuidInParam("", unweighted), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
                 DbUtils.MakeNVarCharInParam("", "02", 50), DbUtils.MakeNVarCharInParam("", "回款", 500));
-            DbUtils.RunCommand("insert into APD_ObjectiveActivities (ID, EM_ID, PeriodId, Sequence, ActivityName, AppraiserWeight) values (?, ?, ?, ?, ?, ?)",
-                DbUtils.MakeGuidInParam("", activity), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
-                DbUtils.MakeInt32InParam("", 1), DbUtils.MakeNVarCharInParam("", "上级", 100), DbUtils.MakeDecimalInParam("", 1m));
             HistoryObjectiveActivity.UpdateObjectiveActivityLevelScore(activity, weighted, level);
             HistoryObjectiveActivity.UpdateObjectiveActivityLevelScore(activity, unweighted, level);
 
@@ -82,6 +62,22 @@ namespace Appraisal.Tests
             ArrayList activities = HistoryObjectiveActivity.GetHistoryObjectiveActivityList(performer, period);
 
             Assert.Equal(54m, page.ComputeSum((HistoryObjectiveActivity)activities[0]));
+        }
+
+        // A level group with its level 优 (90), the performer's objective 销售额 of weight 0.6 and the appraiser's activity 上级.
+        private static void Seed(Guid performer, Guid period, Guid group, Guid level, Guid objective, Guid activity)
+        {
+            DbUtils.RunCommand("insert into AP_LevelScoreGroup (ID, Name) values (?, ?)",
+                DbUtils.MakeGuidInParam("", group), DbUtils.MakeNVarCharInParam("", "等级" + group.ToString("N"), 100));
+            DbUtils.RunCommand("insert into AP_LevelScore (ID, GroupId, Name, Code, FValue) values (?, ?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("", level), DbUtils.MakeGuidInParam("", group), DbUtils.MakeNVarCharInParam("", "优", 100),
+                DbUtils.MakeNVarCharInParam("", "01", 50), DbUtils.MakeDecimalInParam("", 90m));
+            DbUtils.RunCommand("insert into APD_Objective (ID, EM_ID, PeriodID, Code, Content, Weight) values (?, ?, ?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("", objective), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
+                DbUtils.MakeNVarCharInParam("", "01", 50), DbUtils.MakeNVarCharInParam("", "销售额", 500), DbUtils.MakeDecimalInParam("", 0.6m));
+            DbUtils.RunCommand("insert into APD_ObjectiveActivities (ID, EM_ID, PeriodId, Sequence, ActivityName, AppraiserWeight) values (?, ?, ?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("", activity), DbUtils.MakeGuidInParam("", performer), DbUtils.MakeGuidInParam("", period),
+                DbUtils.MakeInt32InParam("", 1), DbUtils.MakeNVarCharInParam("", "上级", 100), DbUtils.MakeDecimalInParam("", 1m));
         }
     }
 }

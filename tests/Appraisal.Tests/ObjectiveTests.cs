@@ -211,7 +211,8 @@ namespace Appraisal.Tests
             DbUtils.RunCommand("UPDATE AP_Objective SET IsSendDown = true WHERE ID = ?", DbUtils.MakeGuidInParam("ID", objective.Id));
         }
 
-        // ObjectiveSearchList: the employee's unit is the root, every unit below it follows by code.
+        // ObjectiveSearchList: the employee's unit is the root, every unit below it follows by code, and its tree
+        // shows each unit once, under its own parent.
         [Fact]
         public void UnitTreeIsTheEmployeesUnitAndBelow()
         {
@@ -228,21 +229,6 @@ namespace Appraisal.Tests
             Assert.Equal(3, tree.Rows.Count);
             Assert.Equal(unit, (Guid)Assert.Single(tree.Select("IsUpUnit=1"))["ID"]);
             Assert.Equal(2, tree.Select("ACode like '" + root + ".%'").Length);
-        }
-
-        // ObjectiveSearchList's tree: each unit below the root stands once, under its own parent.
-        [Fact]
-        public void UnitTreeShowsEachUnitOnceUnderItsParent()
-        {
-            string root = "OU" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            Guid unit = Guid.NewGuid(), position = Guid.NewGuid(), employee = Guid.NewGuid();
-            Sql("INSERT INTO ORG_Unit (ID, Code, Name, FullName, StatusID) VALUES (?, ?, '总部', '总部', 1)", unit, root);
-            Sql("INSERT INTO ORG_Unit (ID, Code, Name, FullName, StatusID) VALUES (?, ?, '一部', '总部_一部', 1)", Guid.NewGuid(), root + ".01");
-            Sql("INSERT INTO ORG_Unit (ID, Code, Name, FullName, StatusID) VALUES (?, ?, '一组', '总部_一部_一组', 1)", Guid.NewGuid(), root + ".01.01");
-            Sql("INSERT INTO ORG_Position (ID, Name, UnitID) VALUES (?, '主管', ?)", position, unit);
-            Sql("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)", employee, position);
-
-            DataTable tree = Objective.GetUnitListByEmid(employee.ToString());
             var page = Page<HrWebUIV92.Appraisal.ObjectiveSearchList>("");
             try
             {

@@ -30,40 +30,24 @@ namespace Attendance.Tests
         [Fact]
         public void A_sync_solution_is_saved_with_its_conditions_under_a_unique_name_and_read_back()
         {
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-            HttpContext.Current = new HttpContext(new HttpRequest("SynchronizeConfirm.aspx", "http://127.0.0.1/Attendance/SynchronizeConfirm.aspx", "periodID="),
-                new HttpResponse(TextWriter.Null));
-            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            DropDownList list = new DropDownList();
+            TextBox solutionName = new TextBox();
+            Literal message = new Literal();
             try
             {
-                HrWebUIV92.Attendance.SynchronizeConfirm page = new HrWebUIV92.Attendance.SynchronizeConfirm();
-                typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
-                page.PrepareResources(page.GetType(), "zh-chs");
-                Literal message = new Literal();
-                object[] controls = { "MainTable", new Table(), "SqlCondition", new Table(), "list", new DropDownList(), "solutionName", new TextBox(),
-                    "returnMessage", message, "ltscript1", new Literal(), "ltscript2", new Literal(), "ltscript3", new Literal() };
-                for (int i = 0; i < controls.Length; i += 2)
-                {
-                    page.GetType().GetField((string)controls[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, controls[i + 1]);
-                    page.Controls.Add((System.Web.UI.Control)controls[i + 1]);
-                }
-                Call(page, "GenerateList");
-                Call(page, "GenerateTableRow");
-                Call(page, "GenerateSqlCondition");
+                HrWebUIV92.Attendance.SynchronizeConfirm page = Open(list, solutionName, message);
                 string name = "年假" + Guid.NewGuid().ToString("N").Substring(0, 6);
                 HtmlInputHidden start = (HtmlInputHidden)page.FindControl("hdDate_StartTime");
-                ((TextBox)controls[7]).Text = name;
+                solutionName.Text = name;
                 start.Value = "2026-12-01";
                 Call(page, "lbSaveSolution_onclick", page, EventArgs.Empty);
                 Assert.Contains("保存成功", message.Text);
-                DropDownList list = (DropDownList)controls[5];
                 Assert.Equal(name, list.SelectedItem.Text);
 
                 list.SelectedIndex = 0;
                 Call(page, "lbSaveSolution_onclick", page, EventArgs.Empty);
                 Assert.Contains("方案名已经存在", message.Text);
-                ((TextBox)controls[7]).Text = " ";
+                solutionName.Text = " ";
                 Call(page, "lbSaveSolution_onclick", page, EventArgs.Empty);
                 Assert.Contains("请输入同步方案名称", message.Text);
                 Assert.Equal(1, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HRMS_SyncAttendanceSolution WHERE Name = ?",

@@ -146,9 +146,8 @@ namespace BusinessFacade.Tests
             try
             {
                 object page = new HrWebUIV92.HumanManage.HumanRedeploy();
-                foreach (string field in new[] { "hdAdvancedEmpId", "hdIsSalaryDate" })
-                    page.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden { Value = "" });
-                ((HtmlInputHidden)page.GetType().GetField("hdAdvancedEmpId", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page)).Value = emid.ToString();
+                page.GetType().GetField("hdAdvancedEmpId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden { Value = emid.ToString() });
+                page.GetType().GetField("hdIsSalaryDate", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden { Value = "" });
                 DataTable spread = (DataTable)Call(page, "GetSpreadList", false);
                 Assert.Equal(DBNull.Value, spread.Rows.Cast<DataRow>().Single()["EnterGroupDate"]);
             }

@@ -105,15 +105,15 @@ namespace BusinessFacade.Tests
             Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user =
                 Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.CreateUser("n" + Guid.NewGuid().ToString("N").Substring(0, 10), "first1");
             HrWebUIV92.HumanManage.InfoMain page = new HrWebUIV92.HumanManage.InfoMain();
-            System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            const BindingFlags Own = BindingFlags.NonPublic | BindingFlags.Instance;
             foreach (string name in new[] { "ddl_info1", "ddl_info2" })
-                page.GetType().GetField(name, own).SetValue(page, new System.Web.UI.WebControls.DropDownList());
-            page.GetType().GetField("_user", own).SetValue(page, user);
-            page.GetType().GetProperty("IsDataRightControl", own).SetValue(page, true);
+                page.GetType().GetField(name, Own).SetValue(page, new System.Web.UI.WebControls.DropDownList());
+            page.GetType().GetField("_user", Own).SetValue(page, user);
+            page.GetType().GetProperty("IsDataRightControl", Own).SetValue(page, true);
 
-            page.GetType().GetMethod("DDL_Init", own).Invoke(page, null);
-            Assert.Single(((System.Web.UI.WebControls.DropDownList)page.GetType().GetField("ddl_info1", own).GetValue(page)).Items);
-            Assert.Empty(((System.Web.UI.WebControls.DropDownList)page.GetType().GetField("ddl_info2", own).GetValue(page)).Items);
+            page.GetType().GetMethod("DDL_Init", Own).Invoke(page, null);
+            Assert.Single(((System.Web.UI.WebControls.DropDownList)page.GetType().GetField("ddl_info1", Own).GetValue(page)).Items);
+            Assert.Empty(((System.Web.UI.WebControls.DropDownList)page.GetType().GetField("ddl_info2", Own).GetValue(page)).Items);
         }
 
         // The work-info page saves the dates with no review chosen ("") and then keeps the in-position history's current row

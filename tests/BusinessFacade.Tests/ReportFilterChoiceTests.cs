@@ -142,9 +142,9 @@ namespace BusinessFacade.Tests
             foreach (Guid category in new[] { engineering, finance })
             {
                 Guid employee = Insert("INSERT INTO HM_Employees (EM_ID, Name, Status) VALUES (?, ?, 2)", (category == engineering ? "甲" : "乙") + token);
-                Insert("INSERT INTO HM_EM_Speciality (ID, Name, CategoryID) VALUES (?, ?, ?)", token, category);
-                DbUtils.RunCommand("INSERT INTO HM_EM_Speciality_Employee (EM_ID, SpecialityID) SELECT ?, ID FROM HM_EM_Speciality WHERE CategoryID = ?",
-                    DbUtils.MakeGuidInParam("EM_ID", employee), DbUtils.MakeGuidInParam("CategoryID", category));
+                Guid speciality = Insert("INSERT INTO HM_EM_Speciality (ID, Name, CategoryID) VALUES (?, ?, ?)", token, category);
+                DbUtils.RunCommand("INSERT INTO HM_EM_Speciality_Employee (EM_ID, SpecialityID) VALUES (?, ?)",
+                    DbUtils.MakeGuidInParam("EM_ID", employee), DbUtils.MakeGuidInParam("SpecialityID", speciality));
             }
             try
             {

@@ -321,8 +321,6 @@ namespace MyPlan.Tests
             {
                 HrWebUIV92.MyPlan.CreateCriticalIncident page = new HrWebUIV92.MyPlan.CreateCriticalIncident();
                 DropDownList employees = new DropDownList();
-                employees.DataSource = new EmployeeCollection();
-                employees.DataBind();
                 Kingdee.ERP.Web.UI.WebControls.KDErpButton save = new Kingdee.ERP.Web.UI.WebControls.KDErpButton();
                 object[] controls = { "ddl_Emp", employees, "btn_save", save, "txt_Content", new TextBox(), "txt_Score", new TextBox(), "txt_Type", new TextBox() };
                 for (int i = 0; i < controls.Length; i += 2)

@@ -34,34 +34,16 @@ namespace Training.Tests
             note.CreateDate = DateTime.Now;
             note.Save();
 
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-            HttpContext.Current = new HttpContext(new HttpRequest("EmpTrainNoteEdit.aspx", "http://127.0.0.1/TRManage/EmpTrainNoteEdit.aspx", ""),
-                new HttpResponse(TextWriter.Null));
             try
             {
-                object page = new HrWebUIV92.TRManage.EmpTrainNoteEdit();
-                foreach (FieldInfo field in page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                    if (typeof(Control).IsAssignableFrom(field.FieldType) && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
-                        field.SetValue(page, Activator.CreateInstance(field.FieldType));
-                Func<string, object> control = name => page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
-                Action<string, object[]> run = (name, args) => page.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, args);
-                ((HtmlInputHidden)control("noteid")).Value = note.ID.ToString();
-                // what Page_Load runs for a record, in its order (the page's resources in the signed-in user's language)
-                page.GetType().GetMethod("PrepareResources", new[] { typeof(Type), typeof(string) }).Invoke(page, new object[] { page.GetType(), "zh-CHS" });
-                run("InitdrpAttendee", null);
-                run("InitDrpStatus", null);
-                run("InitDrpIsPass", null);
-                run("InitdrpHasOrNo", new object[] { control("drpHasCertificate") });
-                run("InitdrpHasOrNo", new object[] { control("drpHasContract") });
-                run("InitTrainNote", null);
+                object page = Open(note.ID, "");
 
-                Assert.Equal("张三", ((TextBox)control("txtEmpName")).Text);
-                Assert.Equal("人事专员", ((TextBox)control("txtPosition")).Text);
-                Assert.Equal("2026-05-04", ((HtmlInputHidden)control("hdStartDate")).Value);
-                Assert.Equal("17:00", ((TextBox)control("endtime")).Text);
-                Assert.Equal("必修", ((TextBox)control("txtClassType")).Text);
-                Assert.Equal("all days", ((TextBox)control("txtAttendRecord")).Text);
+                Assert.Equal("张三", ((TextBox)Field(page, "txtEmpName")).Text);
+                Assert.Equal("人事专员", ((TextBox)Field(page, "txtPosition")).Text);
+                Assert.Equal("2026-05-04", ((HtmlInputHidden)Field(page, "hdStartDate")).Value);
+                Assert.Equal("17:00", ((TextBox)Field(page, "endtime")).Text);
+                Assert.Equal("必修", ((TextBox)Field(page, "txtClassType")).Text);
+                Assert.Equal("all days", ((TextBox)Field(page, "txtAttendRecord")).Text);
             }
             finally { HttpContext.Current = null; }
         }
@@ -79,33 +61,49 @@ namespace Training.Tests
             note.CreateDate = DateTime.Now;
             note.Save();
 
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-            HttpContext.Current = new HttpContext(new HttpRequest("EmpTrainNoteEdit.aspx", "http://127.0.0.1/TRManage/EmpTrainNoteEdit.aspx", "noteid=" + note.ID),
-                new HttpResponse(TextWriter.Null));
             try
             {
-                object page = new HrWebUIV92.TRManage.EmpTrainNoteEdit();
-                foreach (FieldInfo field in page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-                    if (typeof(Control).IsAssignableFrom(field.FieldType) && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
-                        field.SetValue(page, Activator.CreateInstance(field.FieldType));
-                Func<string, object> control = name => page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
-                Action<string, object[]> run = (name, args) => page.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, args);
-                ((HtmlInputHidden)control("noteid")).Value = note.ID.ToString();
-                page.GetType().GetMethod("PrepareResources", new[] { typeof(Type), typeof(string) }).Invoke(page, new object[] { page.GetType(), "zh-CHS" });
-                run("InitdrpAttendee", null);
-                run("InitDrpStatus", null);
-                run("InitDrpIsPass", null);
-                run("InitdrpHasOrNo", new object[] { control("drpHasCertificate") });
-                run("InitdrpHasOrNo", new object[] { control("drpHasContract") });
-                run("InitTrainNote", null);
-                Assert.Equal("", ((TextBox)control("txtClassType")).Text);
+                object page = Open(note.ID, "noteid=" + note.ID);
+                Assert.Equal("", ((TextBox)Field(page, "txtClassType")).Text);
 
-                run("Save", new object[] { null, EventArgs.Empty });
+                Run(page, "Save", null, EventArgs.Empty);
 
                 Assert.Equal(Guid.Empty, new EmpTrainNote(note.ID).ClassType);
             }
             finally { HttpContext.Current = null; }
+        }
+
+        // EmpTrainNoteEdit opened on the record: what Page_Load runs for a record, in its order (the page's resources in the
+        // signed-in user's language).
+        private static object Open(Guid noteId, string query)
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("EmpTrainNoteEdit.aspx", "http://127.0.0.1/TRManage/EmpTrainNoteEdit.aspx", query),
+                new HttpResponse(TextWriter.Null));
+            object page = new HrWebUIV92.TRManage.EmpTrainNoteEdit();
+            foreach (FieldInfo field in page.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+                if (typeof(Control).IsAssignableFrom(field.FieldType) && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                    field.SetValue(page, Activator.CreateInstance(field.FieldType));
+            ((HtmlInputHidden)Field(page, "noteid")).Value = noteId.ToString();
+            page.GetType().GetMethod("PrepareResources", new[] { typeof(Type), typeof(string) }).Invoke(page, new object[] { page.GetType(), "zh-CHS" });
+            Run(page, "InitdrpAttendee");
+            Run(page, "InitDrpStatus");
+            Run(page, "InitDrpIsPass");
+            Run(page, "InitdrpHasOrNo", Field(page, "drpHasCertificate"));
+            Run(page, "InitdrpHasOrNo", Field(page, "drpHasContract"));
+            Run(page, "InitTrainNote");
+            return page;
+        }
+
+        private static object Field(object page, string name)
+        {
+            return page.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(page);
+        }
+
+        private static void Run(object page, string name, params object[] args)
+        {
+            page.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, args);
         }
     }
 }

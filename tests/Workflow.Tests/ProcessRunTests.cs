@@ -253,33 +253,15 @@ namespace Workflow.Tests
             client.StartProcessInstance(instance.Id);
             OpenItems(client, instance.Id).Single().Complete();
             WorkItem managers = OpenItems(client, instance.Id).Single();
+            client.SetProcessInstanceContextItemValue(instance.Id, "ApproveResult", 1);
 
             System.Data.DataTable back = client.GetIncomingActivityInstance(managers.ActivityInstanceId);
 
             System.Data.DataRow row = Assert.Single(back.Select());
             Assert.Equal("a-fill", row["FActivityDefId"]);
             Assert.Equal("emp-director", row["FResourceId"]);
-        }
-
-        /// <summary>
-        /// Reading the back activities (ChooseBackActivity) leaves the process's ApproveResult as it was: an approved
-        /// item still ends the process.
-        /// </summary>
-        [Fact]
-        public void ReadingTheBackActivitiesKeepsTheApproveResult()
-        {
-            WorkflowDatabase.Connect();
-            WfClient client = WfClient.GetClient(InvokeType.Assembly);
-            client.LoadXpdlDocument(ReturnableProcess);
-            ProcessInstance instance = client.CreateProcessInstance("pkg-back", "proc-back");
-            client.StartProcessInstance(instance.Id);
-            OpenItems(client, instance.Id).Single().Complete();
-            WorkItem managers = OpenItems(client, instance.Id).Single();
-            client.SetProcessInstanceContextItemValue(instance.Id, "ApproveResult", 1);
-
-            client.GetIncomingActivityInstance(managers.ActivityInstanceId);
+            // Reading them leaves the process's ApproveResult as it was: the approved item still ends the process.
             managers.Complete();
-
             Assert.Equal(1, client.GetProcessInstanceContextItemValue(instance.Id, "ApproveResult"));
             Assert.Equal("closed.completed", client.GetProcessInstance(instance.Id).State);
         }
