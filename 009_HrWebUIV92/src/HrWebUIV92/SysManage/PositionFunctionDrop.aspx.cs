@@ -105,8 +105,8 @@ namespace HrWebUIV92.SysManage
 			logApp.UserAccount = HttpContext.Current.User.Identity.Name;
 			logApp.MessageType = Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem.EventLogEntryType.Information;
 			logApp.Source = Kingdee.ERP.HRMS.Common.HRResource.GetResource("职位权限管理－删除","009019028395");
-			// Each right is checked just before it is deleted. Rights earlier in the list are
-			// already deleted when a later one turns out to be inherited.
+			// Every right is checked before any is deleted. If one is inherited, none of the
+			// selected rights are deleted.
 			foreach(string strID in ids)
 			{
 				if(Kingdee.ERP.HRMS.BusinessFacade.UserSystem.Right.ExistInFixedGroup(PositionID,new Guid(strID)))
@@ -118,6 +118,9 @@ namespace HrWebUIV92.SysManage
 					Response.Redirect(urlRef);
 					return;
 				}
+			}
+			foreach(string strID in ids)
+			{
 				Kingdee.ERP.HRMS.BusinessFacade.UserSystem.Right.DeleteRight(PositionID,new Guid(strID));
 				// One log entry is written for each deleted right, and each entry lists all
 				// selected names.
