@@ -38,19 +38,19 @@ namespace HrWebUIV92.SysManage
                     {
                         SelectedStr += ",";
                     }
-                    SelectedStr += SelUser.Account;
+                    SelectedStr += HttpUtility.HtmlEncode(SelUser.Account);
         
                     if (myUserInfo.HasSet(SelUser.Account,K3UserTable)){         //已经设置成K3用户
                         if (SetedK3User != ""){
                             SetedK3User += ",";
                         }
-                        SetedK3User+= SelUser.Account;
+                        SetedK3User+= HttpUtility.HtmlEncode(SelUser.Account);
                     }
                     else if(myUserInfo.ExistK3User(SelUser.Account,K3UserTable)){//在k3中存在而未被设置过K3用户
                         if (NoSetedK3User != ""){
                             NoSetedK3User+=",";
                         }
-                        NoSetedK3User+= SelUser.Account;
+                        NoSetedK3User+= HttpUtility.HtmlEncode(SelUser.Account);
     				}
 				}
                 string DelParamStr = Kingdee.ERP.HRMS.Common.HRResource.GetResource("选择的用户包括：", "009019028459")
