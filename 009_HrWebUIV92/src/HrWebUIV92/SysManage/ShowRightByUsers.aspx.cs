@@ -239,6 +239,8 @@ namespace HrWebUIV92.SysManage
 							sFilter+=" or ";
 						sFilter += string.Format ("PositionID='{0}'",dtEmpPos.Rows[i]["ID"].ToString());
 					}
+					if (sFilter.Length == 0)
+						sFilter = "1=0";
 					
 					dv = new DataView(dtNow);
 					dv.RowFilter = sFilter;
