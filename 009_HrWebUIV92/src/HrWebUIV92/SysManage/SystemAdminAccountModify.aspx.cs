@@ -221,6 +221,18 @@ namespace HrWebUIV92.SysManage
 			Guid adminID;
 			Guid id = new Guid(this.ViewState["ID"].ToString());
 
+            SysManager targetManager=new SysManager(id);
+            if(SysManager.GetAdminType(targetManager.Account)==SysManagerType.SUPER)
+            {
+                this.ltscript.Text="alert('"+HRResource.GetResource(" 不可以修改超级管理员的信息！  ", "009019028567")+"'); window.close();";
+                return;
+            }
+            if(SysManager.GetAdminType(targetManager.Account,System.Web.HttpContext.Current.User.Identity.Name)==SysManagerType.OWNER)
+            {
+                this.ltscript.Text="alert('"+HRResource.GetResource(" 不可以修改自己的信息！ ", "009019028568")+"'); window.close();";
+                return;
+            }
+
             if(Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.Exists(user,id))
 			{
 				this.ltscript.Text="alert('"+HRResource.GetResource("对不起，您修改的用户在系统内已经存在！", "009019028570") + "');";
