@@ -164,6 +164,7 @@ namespace HrWebUIV92.SysManage
             oInfo.IsSendEmail = ckToMail.Checked;
             oInfo.SMTP_ISOTitle = chkIsISO.Checked;
             oInfo.IsUseAdminMail = ckIsUseAdminMailAddress.Checked;
+            oInfo.IsSendSms = NoticeSettings.GetMailSettingInfo().IsSendSms;
 
             //放入Cache中
             Page.Cache[Session["ConnectionString"].ToString().ToLower() + "_" + "mailSetting"] = oInfo;
