@@ -70,9 +70,9 @@ namespace HrWebUIV92.SysManage
 
 		private void lbnClosePlan_Click(object sender, System.EventArgs e)
 		{
-            // Closing is refused whenever this check returns true; the alert text says employees
+            // Closing is refused whenever this check returns false; the alert text says employees
             // are still unplaced in the pool.
-            if (Position.IsEmployeePoolEmpty())
+            if (!Position.IsEmployeePoolEmpty())
             {
                 ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource(" 人力资源池还有员工未安排，不能关闭！ ", "009019028665") + "');";
                 return;
