@@ -154,8 +154,8 @@ namespace HrWebUIV92.SysManage
             this.KDTabStrip1.Items[5].ID = "editFile";
             this.KDTabStrip1.Items[5].ToolTip = HRResource.GetResource("我的档案", "009019028829");
             this.KDTabStrip1.AddItem(3, HRResource.GetResource("职位代理", "009019050574"));
-            this.KDTabStrip1.Items[4].ID = "posSupply";
-            this.KDTabStrip1.Items[4].ToolTip = HRResource.GetResource("我的档案", "009019028829");
+            this.KDTabStrip1.Items[7].ID = "posSupply";
+            this.KDTabStrip1.Items[7].ToolTip = HRResource.GetResource("职位代理", "009019050574");
         }
 		/// <summary>
 		/// 建立常用页面
