@@ -403,8 +403,9 @@ namespace HrWebUIV92.SysManage
 
 					}
 				}
-				catch
+				catch (Exception ex)
 				{
+					strFailResult.Append(u.Account + "  " + ex.Message + "\n");
 				}
 				
 				#region 录入日志
