@@ -499,7 +499,7 @@ namespace HrWebUIV92.SysManage
         genPWDMethod = (BaseInfo.GenPWDMethod)Convert.ToInt32(BaseInfo.GetSysParamValue("GenPWDMethod").Rows[0]["FValue"].ToString());
         if (genPWDMethod == BaseInfo.GenPWDMethod.genByRandom) //随机生成
         {
-          tempPW = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetRandomPassword(IsSecurityCtrl, PasswordLength);
+          tempPW = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetRandomPassword();
         }
         else if (genPWDMethod == BaseInfo.GenPWDMethod.genByAppointed)
         {
