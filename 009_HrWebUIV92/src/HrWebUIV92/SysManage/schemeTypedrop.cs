@@ -99,7 +99,7 @@ namespace HrWebUIV92.SysManage
 					this.ltDeleteItemInfo.Text = HttpUtility.HtmlEncode(nodeText);
 					foreach(SchemeTypeTree item in al)
 					{
-						this.ltDeleteItemInfo.Text += "," + item.Name;
+						this.ltDeleteItemInfo.Text += "," + HttpUtility.HtmlEncode(item.Name);
 					}
 
 				}
@@ -168,11 +168,11 @@ namespace HrWebUIV92.SysManage
 						{
 							if(i==0)
 							{
-								this.ltDeleteItemInfo.Text = myschemetypetreeall[i].Name;
+								this.ltDeleteItemInfo.Text = HttpUtility.HtmlEncode(myschemetypetreeall[i].Name);
 							}
 							else
 							{
-								this.ltDeleteItemInfo.Text += ","+myschemetypetreeall[i].Name;
+								this.ltDeleteItemInfo.Text += ","+HttpUtility.HtmlEncode(myschemetypetreeall[i].Name);
 							}
 						}
 						this.Status = "CheckOrgUnit";
