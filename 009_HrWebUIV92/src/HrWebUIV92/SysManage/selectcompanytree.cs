@@ -50,6 +50,7 @@ namespace HrWebUIV92.SysManage
                         string RightCode = this.Request["RightCode"];
                         string[] RightCodes = RightCode.Split(',');
                         string[] RightIDs = new string[RightCodes.Length];
+                        string[] rangeIds = SysManager.GetRange(sUserName);
                         int i = 0;
                         foreach (string sRightCode in RightCodes)
                         {
@@ -61,6 +62,10 @@ namespace HrWebUIV92.SysManage
                         foreach (string RightID in RightIDs)
                         {
                             OrganizationalUnit orgunit1 = OrganizationalUnit.GetOrganizationalUnit(new Guid(RightID));
+                            if (!IsInRange(rangeIds, orgunit1))
+                            {
+                                throw new Exception("");
+                            }
                             //公司领导不应该存在于组织任职
                             if (orgunit1.Category==OrganizationalUnitCategory.Job)
                             {
@@ -68,7 +73,7 @@ namespace HrWebUIV92.SysManage
                             }
                             if (orgunit1.Category==OrganizationalUnitCategory.Company)
                             {
-                                BuiltSuperTreeNode(treeveiw);
+                                BuiltTreeNode(treeveiw, orgunit1);
                                 return;
                             }
                             BuiltTreeNodeHaveCode1(treeveiw, orgunit1);
@@ -101,6 +106,19 @@ namespace HrWebUIV92.SysManage
 				}
                 treeveiw.ExpandLevel = 3;
 			}
+		}
+
+		private bool IsInRange(string[] rangeIds, OrganizationalUnit unit)
+		{
+			foreach (string rangeId in rangeIds)
+			{
+				OrganizationalUnit rangeUnit = OrganizationalUnit.GetOrganizationalUnit(new Guid(rangeId));
+				if (rangeUnit != null && unit.OrderCode.StartsWith(rangeUnit.OrderCode, StringComparison.Ordinal))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private void BuiltSuperTreeNode(KDTreeView tv)
