@@ -150,7 +150,9 @@ namespace HrWebUIV92.SysManage
                 catch
                 {}
 
-                if(SysmanAcct != string.Empty)
+                if(SysmanAcct != string.Empty
+                    && SysManager.GetAdminType(SysmanAcct) != SysManagerType.SuperAdmin
+                    && SysManager.GetAdminType(SysmanAcct, HttpContext.Current.User.Identity.Name) != SysManagerType.CurrentSysmanger)
                 {
                     if (!Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.IsExistBusinessDataByUser(sysman.ID))
                     {
