@@ -66,7 +66,8 @@ namespace HrWebUIV92.SysSetting
             this.PrepareResources(typeof(EmployeeTableSingletonInfo));
 
             this.ViewState["DisplayAddInfo"] = "False";
-            this.ViewState["main"] = "yes";
+            if (!this.IsPostBack)
+                this.ViewState["main"] = "yes";
             //get current tableid
             this.tableid = new Guid(Request.QueryString["TableID"]);
             this.Employeesingletoninfoviewercontrol1.DoDataSourceChange += new System.EventHandler(this.DoDataSourceChange);
