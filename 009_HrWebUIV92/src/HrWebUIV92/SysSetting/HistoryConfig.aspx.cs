@@ -122,7 +122,7 @@ namespace HrWebUIV92.SysSetting
             string strYesNoComboBoxXML = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(lstYesNo, "CodeName", "CodeId");
             string strRelationComboBoxXML = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(lstRelaType, "CodeName", "CodeId");               
             string strTableComboBoxXML = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(lstTable, "Name", "ID");
-            KDSpread1.ComboBoxDataSource_Str = "FHisTypeID=" + strYesNoComboBoxXML + "^FBusiTypeID=" + strRelationComboBoxXML + "^FHisTableID=" + strTableComboBoxXML + "^FBusiTableID=" + strTableComboBoxXML;
+            KDSpread1.ComboBoxDataSource_Str = "FHisTypeID=" + strRelationComboBoxXML + "^FBusiTypeID=" + strRelationComboBoxXML + "^FHisTableID=" + strTableComboBoxXML + "^FBusiTableID=" + strTableComboBoxXML;
         }
 
         //绑定二级数据
