@@ -507,6 +507,7 @@ namespace HrWebUIV92
                                 //找出勾选的列
                                 string[] selectedEmpIdList;
                                 string empIds = caculatorRtnValue[3];
+                                inputValue = _hashInput[controlId].ToString();
                                 //记录形如“id1,id2,id3,...,idn”
                                 selectedEmpIdList = null;
                                 if (empIds != string.Empty)
@@ -558,7 +559,7 @@ namespace HrWebUIV92
                         "document.all('" +
                         tbValue.ID +
                         "').value='" +
-                        tbValue.Text + "';\n";
+                        HttpUtility.JavaScriptStringEncode(tbValue.Text) + "';\n";
 
                     SaveToHashTmp(tbValue.ID, tbValue.Text);
 
