@@ -45,6 +45,8 @@ namespace HrWebUIV92.WebSalary
 
             ArrayList categoryList = TargetCategory.GetAllCategory();
 
+            kdtreeview.Nodes.Clear();
+
             // 初始化节点
             KDTreeNode rootNode = new KDTreeNode();
             rootNode.Text = HRResource.GetResource("所有指标项分配方案","009019028123");
