@@ -257,6 +257,7 @@ namespace HrWebUIV92.WebSalary
             if (this.rbt_isConAdd.Checked)
             {
                 this.txtUnit.Text = "";
+                this.txtUnitCode.Value = "";
                 this.txtSchemaName.Text = "";
                 this.ddlInPositionType.SelectedIndex = 0;
             }
