@@ -63,7 +63,7 @@ namespace Kingdee.ERP.HRMS.WebUI.OrganizationalManage
                             {
                                 ltDeleteItemInfo.Text += ",";
                             }
-							ltDeleteItemInfo.Text+=jobInfo.Name;
+							ltDeleteItemInfo.Text+=HttpUtility.HtmlEncode(jobInfo.Name);
 						}
 						else
 						{
