@@ -32,7 +32,7 @@ namespace Kingdee.ERP.HRMS.WebUI.OrganizationalManage
 			// company; selectedid must be a valid GUID.
 			m_compid = new System.Guid(Request.QueryString["selectedid"]);
 			Company rootunit = new Company(m_compid);
-			ltmsg.Text = rootunit.Name + HRResource.GetResource("是否新建职务体系？","009019029966");
+			ltmsg.Text = Server.HtmlEncode(rootunit.Name) + HRResource.GetResource("是否新建职务体系？","009019029966");
 		}
 
 		#region Web Form Designer generated code
