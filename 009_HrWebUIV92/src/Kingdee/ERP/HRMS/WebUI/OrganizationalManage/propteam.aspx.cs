@@ -48,7 +48,7 @@ namespace Kingdee.ERP.HRMS.WebUI.OrganizationalManage
 				string teamcode = team.Code;
 				foreach (string temp in permissionRange)
 				{
-					if (teamcode.IndexOf(temp) != -1)
+					if (temp.Length > 0 && teamcode.StartsWith(temp))
 					{
 						ltscript.Text = "window.parent.showteamtoolbar();";
 						break;
