@@ -48,7 +48,7 @@ namespace ZalleRia.ATSManage
 			string selectedRows;
 			if (!IsPostBack)
 			{
-				if (Request.QueryString["SelectedRows"].ToString() != "")
+				if (Request.QueryString["SelectedRows"] != null && Request.QueryString["SelectedRows"].ToString() != "")
 				{
 					selectedRows = Request.QueryString["SelectedRows"].ToString();
 					//根据传过来的行索引找出相应的考勤日期,存进 ArrayList
