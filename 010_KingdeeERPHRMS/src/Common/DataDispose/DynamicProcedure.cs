@@ -92,6 +92,8 @@ namespace Kingdee.ERP.HRMS.Common.DataDispose
 			Hashtable ht=new Hashtable();
             // The return value is read only after Fill has consumed the result set.
             ht.Add("Return", ocmd.Parameters["@RETURN_VALUE"].Value);
+			if(_connStr.Trim().Length!=0)
+				ocmd.Connection.Dispose();
 			// Only the first column of the first row is kept; with no rows the "Result" key is
 			// absent.
 			if(dt1.Rows.Count>0)
@@ -159,6 +161,8 @@ order by sc.colid
 			DataTable dtPara=new DataTable();
 			oda.Fill(dtPara);
 			oda.Dispose();
+			if(_connStr.Trim().Length!=0)
+				oComm.Connection.Dispose();
 			oComm.Dispose();
 			return dtPara;
 		}
@@ -254,7 +258,7 @@ order by sc.colid
 					type= OleDbType.Numeric;
 					break;
 				case "datetime":
-					type= OleDbType.DBDate;
+					type= OleDbType.DBTimeStamp;
 					break;
 			}
 		return type;
