@@ -355,8 +355,8 @@ namespace Kingdee.ERP.HRMS.Common
                 }
                 //==========删除数据
                 datatable = table.GetChanges(DataRowState.Deleted);
-                // Deleted rows are sent in one adapter call with ContinueUpdateOnError, so a
-                // failing delete is marked on its row and the remaining rows are still deleted.
+                // Deleted rows are sent in one adapter call; a failing delete throws, so the
+                // work is rolled back and the caller sees the error.
                 if (datatable != null && datatable.Rows.Count > 0)
                 {
                     sbSQL.Length = 0;
@@ -370,7 +370,7 @@ namespace Kingdee.ERP.HRMS.Common
                     }
 
                     dataAdapter.DeleteCommand = oleDbCmd;
-                    dataAdapter.ContinueUpdateOnError = true;
+                    dataAdapter.ContinueUpdateOnError = false;
                     dataAdapter.Update(datatable);
                 }
 
