@@ -251,7 +251,7 @@ namespace Kingdee.ERP.HRMS.Common.DataDispose
             mytemp.Append(KDCelCol.Widths.ToString());
             mytemp.Append("';\n");
             mytemp.Append("dict.ColAlign='");
-            mytemp.Append(KDCelCol.Aligns.ToString());
+            mytemp.Append(ToJsString(KDCelCol.Aligns.ToString()));
             mytemp.Append("';\n");
             Parking = mytemp.ToString();
             mytemp = null;
