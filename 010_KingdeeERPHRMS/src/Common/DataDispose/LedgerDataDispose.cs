@@ -315,7 +315,7 @@ namespace Kingdee.ERP.HRMS.Common.DataDispose
                     string val = "";
                     if (htRC.ContainsKey(k))
                     {
-                        val = alValue[(int)htRC[k]].ToString();
+                        val = Convert.ToString(alValue[(int)htRC[k]]);
                     }
                     // '|' separates cells and '\n' separates header rows, so both are stripped.
                     // Positions covered by a merge give empty cells.
