@@ -77,7 +77,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
 				{
 					strReSortSql = " ORDER BY HR_ATS_EmpAttendTotal.FAttendDay ASC ";
 				}
-				sqlCol = sqlCol + strSort;
+				else 
+				{
+					strReSortSql = " ORDER BY " + strSort;
+				}
+				sqlCol = sqlCol + strReSortSql;
 			}
 			else 
 			{
