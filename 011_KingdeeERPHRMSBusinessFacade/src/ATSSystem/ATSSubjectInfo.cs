@@ -607,9 +607,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                 {
                     dType = shift.Rows[count];
                     count++;
-                    // This test compares the day index with the number of shift rows, not the row
-                    // cursor.
-                    if (i >= ShiftCount)
+                    // This test compares the row cursor with the number of shift rows.
+                    if (count > ShiftCount)
                     {
                         //超过范围直接填默认的数据和班次
                     }
@@ -851,9 +850,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                     }
                     else
                     {
-                        // With no start given, the request end becomes the start of the
-                        // intersection, while the shift end stays as it is.
-                        sTime = endTime;
+                        // With no start given, the request end becomes the end of the
+                        // intersection, while the shift start stays as it is.
+                        eTime = endTime;
                     }
                 }
                 else if (endTime == DateTime.MaxValue)                  //结束时间无效
@@ -1076,7 +1075,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                     }
                     else
                     {
-                        sTime = endTime;
+                        eTime = endTime;
                     }
                 }
                 else if (endTime == DateTime.MaxValue)                  //结束时间无效
@@ -1293,7 +1292,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
             // shift's hours are used. This requires GetDefaultShift to return at least one row.
             if (shift.Rows.Count > 0)
             {
-                standerLength = Convert.ToDecimal(shift.Rows[0]["FLaborHour"].ToString());
+                standerLength = shift.Rows[0]["FLaborHour"] is DBNull ? 0 : Convert.ToDecimal(shift.Rows[0]["FLaborHour"]);
                 if (standerLength == 0)
                 {
                     standerLength = Convert.ToDecimal(defShift.Rows[0]["FLaborHour"].ToString());
