@@ -281,6 +281,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
             string chkConditionString = BuildChkConditionString(chkValueArray);
             string empConditionString = this.BuildEmpConditionSql(startDate, endDate);
 
+            _fromClause = "HR_ATS_EmpCalcAttend";
             string psField = ParseSelectedFields(selectedFields);
             _realSelectedFields = psField;
             string sql1 = "SELECT \r\n" + psField + "\r\n";
@@ -300,7 +301,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
             }
             else
             {
-                sql2again = "FROM " + _fromClause + @"
+                sql2again = "FROM HR_ATS_EmpCalcAttend" + @"
 					Left Join HR_ATS_EmpEditAttend ON HR_ATS_EmpCalcAttend.FOffSetID = HR_ATS_EmpEditAttend.FID
 					Inner Join HM_Employees ON  HR_ATS_EmpCalcAttend.FEmpID = HM_Employees.EM_ID
 					Inner Join HR_ATS_BaseInfo ON HR_ATS_BaseInfo.FEmpID = HR_ATS_EmpCalcAttend.FEmpID
@@ -308,7 +309,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
 					Inner Join ORG_Position  on ORG_Position_Employee.PositionID = ORG_Position.ID AND ORG_Position_Employee.IsPrimary = '1'
 					Inner Join ORG_Unit  on ORG_Unit.ID = ORG_Position.UnitID AND ORG_Position.IsDelete = '0'
 					Inner Join HR_ATS_EmpRoster on HR_ATS_EmpCalcAttend.FEmpID = HR_ATS_EmpRoster.FEmpID AND HR_ATS_EmpCalcAttend.FAttendDay = HR_ATS_EmpRoster.FDate
-					Inner Join HR_ATS_ShiftInfo on HR_ATS_EmpRoster.FShiftID = HR_ATS_ShiftInfo.FShiftID";
+					Inner Join HR_ATS_ShiftInfo on HR_ATS_EmpRoster.FShiftID = HR_ATS_ShiftInfo.FShiftID" + _fromClause.Substring("HR_ATS_EmpCalcAttend".Length);
                 sql2 = sql2again;
             }
             _fromClause = sql2again;
