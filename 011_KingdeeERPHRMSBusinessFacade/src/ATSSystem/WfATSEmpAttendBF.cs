@@ -519,12 +519,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                     {
                         allEditNullTimeAmount++;
                     }
-                    if (index != -1)
+                    if (time != DateTime.MinValue)
                     {
-                        if (dtDutyTimeList[index] >= time)
+                        if (index != -1 && dtDutyTimeList[index] >= time)
                         {
                             retStr = HRResource.GetResource("第{0}行{1}必须大于{2}", "009018056466");
-                            retStr = string.Format(retStr, (j + 1).ToString(), GetTimeName(j), GetTimeName(index));
+                            retStr = string.Format(retStr, (i + 1).ToString(), GetTimeName(j), GetTimeName(index));
                             break;
                         }
                         else
