@@ -684,9 +684,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                         holidayIDs.Append("," + Convert.ToInt32(drRow["FHolidayID"].ToString()).ToString());
                     }
                 }
-                // Builds a quoted list such as "'12','15'" from ",12,15". Substring(1) throws when
-                // no row has an FHolidayID, so this path needs at least one saved row.
-                string strHolidayIDs = "'" + holidayIDs.ToString().Substring(1).Replace(",", "','") + "'";
+                // Builds a quoted list such as "'12','15'" from ",12,15". When no row has an
+                // FHolidayID, the lookup finds no row.
+                string strHolidayIDs = "'" + holidayIDs.ToString().TrimStart(',').Replace(",", "','") + "'";
                 typeChkDt = WfATSHolidayDB.GetHolidayTypeInfoSingle(strHolidayIDs);
             }
             // && binds tighter than ||, so SaveATSFlowData is checked only when billStatus is 1.
@@ -1326,6 +1326,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                 Dictionary<System.Guid, List<string>> perSingleStore = new Dictionary<System.Guid, List<string>>();
                 for (int i = 0; i < dtHoliday.Rows.Count; i++)
                 {
+                    chkFlag = "OK";
                     if (dtHoliday.Rows[i]["FIsAgree"].ToString() == "True")
                     {
                         Guid empID = new Guid(dtHoliday.Rows[i]["FEmpID"].ToString());
@@ -1337,8 +1338,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                         if (dsLimit == null || dsLimit.Rows.Count == 0)
                         {
                             strEmpMsg = strEmpMsg + ATSSubjectInfoDB.GetEmpName(empID) + HRResource.GetResource("   数据保存失败！原因： 该假期类型的额度信息不存在或被禁用！", "009004027571") + "\n";
-                            // continue skips AddHolidayBill for this row. chkFlag still holds the
-                            // previous row's result, but the loop moves on without using it.
+                            // continue skips AddHolidayBill for this row. chkFlag is reset at the
+                            // start of the next row.
                             continue;
                         }
                         #region 同批次工作流去重
@@ -1362,8 +1363,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                         chkFlag = CheckHolidayValidity(empID, startTime, endTime, dsLimit.Rows[0], holidayTypeID, holidayID, numbers,false,perSingleStore[empID],false);
                         _intEmpTimes = 0;
                     }
-                    // Rows not agreed are saved without a check, using the chkFlag of the last
-                    // agreed row, and with dsLimit from that row. The first such row sees "OK".
+                    // Rows not agreed are saved without a check, with dsLimit from the last
+                    // agreed row.
                     if (chkFlag == "OK")
                     {
                         RunInTransaction tran = new RunInTransaction();
@@ -1626,9 +1627,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                 else
                 {
                     detail = atsWfInfo.SplitSectDetail(EmpID, dtStart, startDate, DateTime.MaxValue, holidayID, 1);
-                    // Compute returns DBNull, not null, on an empty table, so this test is always
-                    // true. An empty first day makes Convert.ToDecimal of "" throw.
-                    if (detail.Compute("sum(FLength)", "true") != null)
+                    // Compute returns DBNull on an empty table, so an empty first day adds
+                    // nothing.
+                    if (detail.Compute("sum(FLength)", "true") != DBNull.Value)
                     {
                         rtnLength += Convert.ToDecimal(detail.Compute("sum(FLength)", "true").ToString());
                     }
@@ -1640,7 +1641,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                     if (dtEnd.AddDays(-1).Date != dtStart.Date)
                     {
                         detail1 = atsWfInfo.SplitDetailInfo(EmpID, dtStart.AddDays(1), dtEnd.AddDays(-1), isIncludeLegal, isIncludeRest, holidayID, 1);
-                        if (detail1.Compute("sum(FLength)", "true").ToString( ) != null)
+                        if (detail1.Compute("sum(FLength)", "true") != DBNull.Value)
                         {
                             rtnLength += Convert.ToDecimal(detail1.Compute("sum(FLength)", "true").ToString());
                         }
@@ -1648,7 +1649,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                     if (dtStart < dtEnd)//如果不是同一天
                     {
                         detail2 = atsWfInfo.SplitSectDetail(EmpID, dtEnd, DateTime.MinValue, endDate, holidayID, 1);
-                        rtnLength += Convert.ToDecimal(detail2.Compute("sum(FLength)", "true").ToString());
+                        if (detail2.Compute("sum(FLength)", "true") != DBNull.Value)
+                        {
+                            rtnLength += Convert.ToDecimal(detail2.Compute("sum(FLength)", "true").ToString());
+                        }
                     }
                 }
             }
