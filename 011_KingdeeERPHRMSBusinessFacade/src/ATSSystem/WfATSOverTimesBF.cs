@@ -273,6 +273,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
 			_operatorHost = DbUtils.GetStringValue(row["FOperatorHost"]);
 			_overTimeID = DbUtils.GetInt32Value(row["FOverTimeID"]);
 			_status = DbUtils.GetInt32Value(row["FStatus"]);
+			_restTime = DbUtils.GetInt32Value(row["FRestTime"]);
 			_hours = DbUtils.GetDecimalValue(row["FHours"]);
 			_factHours = DbUtils.GetDecimalValue(row["FFactHours"]);
 			_dateTime = DbUtils.GetDateTimeValue(row["FDateTime"]);
