@@ -105,9 +105,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AlertSystem
 		{
 			get
 			{
-                // Indexes up to and including the next write slot are allowed, so that empty slot
-                // can return null.
-                if (index <= this._capacity)
+                // Only indexes of stored alerts are allowed.
+                if (index < this._size)
                     return this._array[index];
                 else
                     throw new Exception("数组越界");
@@ -227,15 +226,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AlertSystem
 					throw new Exception("目标在集合中");
 				}
 			}
-			// Shifts later elements right by one and puts value at index; the last slot's element
-			// is dropped.
-			for(int i=this._array.Length-1;i>=index;i--)
-			{
-				if(i!=index)
-					this._array[i] = this._array[i-1];
-				else
-					this._array[i] = value;
-			}
 			if (this._size == this._array.Length)
 			{
 				int num = this._array.Length * 2;
@@ -245,8 +235,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AlertSystem
 				}
 				this.SetCapacity(num);
 			}
-			// The value is also written at the write slot, so Insert can store it twice.
-			this._array[this._capacity] = value;
+			// Shifts later elements right by one and puts value at index.
+			for(int i=this._size;i>=index;i--)
+			{
+				if(i!=index)
+					this._array[i] = this._array[i-1];
+				else
+					this._array[i] = value;
+			}
 			this._capacity = (this._capacity + 1) % this._array.Length;
 			this._size++;
 		}
@@ -275,7 +271,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AlertSystem
 			}
 			// Shrinks to half once the count reaches half the length. Example: 32 slots with 16
 			// left become 16 slots.
-			this._capacity = (this._capacity - 1) % this._array.Length;
+			this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
 			this._size--;		
 			if (this._size == this._array.Length / 2)
 			{
