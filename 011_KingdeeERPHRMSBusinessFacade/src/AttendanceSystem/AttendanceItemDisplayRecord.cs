@@ -178,7 +178,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
             string whereStr = "";
             string strSql;
             //字段名拆分
-            string[] fields = null;
+            string[] fields = new string[0];
             if (strFields != null && strFields != "")
                 fields = strFields.Split(',');
 
@@ -193,6 +193,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
                 {
                     whereStr += "OR sys_field_name_= '" + fields[i].Replace("'", "''") + "'";
                 }
+            }
+            if (whereStr == "")
+            {
+                whereStr = "1=0";
             }
 
             //生成SQL语句
