@@ -333,7 +333,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
                     return GetAttendanceItemValue(itemAry1,emid);
                 case "8AE9E04F-8236-4092-A714-720CCC8B142D":
                     //假期
-                    string[] itemAry2 = new string[3];
+                    string[] itemAry2 = new string[(itemAry.Length > 3 && itemAry[3].ToLower() == "remaindays") ? 4 : 3];
+                    if(itemAry2.Length == 4)
+                    {
+                        itemAry2[3] = "remaindays";
+                    }
                     itemAry2[0] = "vocationItem";
                     itemAry2[1] = periodId;
                     itemAry2[2] = itemAry[2];
