@@ -353,9 +353,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
             string sqlString = @"select a.*,b.vocationtypeid as vocationtype from hrms_vocationtypequota a
 	                        right JOIN hrms_vocationtypes b on a.vocationtypeid = b.vocationtypeid 
                                                                 and a.em_id = '" + empid.ToString() + @"'
+                                                                AND a.BeginDate =?
+                                                                AND a.EndDate =?
 	                         where b.islimited=1 
-                                AND BeginDate =?                                 
-                                AND EndDate =?
                                 order by BeginDate desc";
             DataTable table;
             DbUtils.RunSelectCommand(sqlString, out table,
