@@ -158,6 +158,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             return value == null ? "" : value.Replace("'", "''");
         }
 
+        private static FItem GetItemByNumber(string number, string itemClassID, string itemOwnerID)
+        {
+            DbInfo dbInfo = new DbInfo();
+            DataTable dt = null;
+            dbInfo.RunSelectCommand(@"select * from HR_F7_Item 
+                            where FNumber = ? and FItemClassID = ? and FItemOwnerID = ?", out dt,
+                DbUtils.MakeNVarCharInParam("FNumber", number, 80),
+                DbUtils.MakeGuidInParam("FItemClassID", new Guid(itemClassID)),
+                DbUtils.MakeGuidInParam("FItemOwnerID", new Guid(itemOwnerID)));
+            if (null == dt || dt.Rows.Count == 0)
+            {
+                throw new Exception("Fitem is not exists!");
+            }
+            return new FItem(dt.Rows[0]);
+        }
+
         private static string SqlLikeText(string value)
         {
             // Brackets "[", "%" and "_" so they match literally in LIKE. "[" must be replaced
@@ -507,8 +523,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             if (parentNumber != "")
             {
                 // Throws when no entry has the parent code, which aborts the transaction. The
-                // parent lookup is by code only, regardless of owner or class.
-                FItem parentItem = new FItem(parentNumber);
+                // parent lookup is limited to this owner and class.
+                FItem parentItem = GetItemByNumber(parentNumber, fItemClassID, sfItemOwnerID);
                 fParentID = "'" + parentItem.ItemID + "'";
                 // The level is the parent's level plus one. For example, a child of a level-2
                 // entry is level 3.
@@ -594,7 +610,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 
                 if (sfGetNumber != "")
                 {
-                    FItem item = new FItem(sfGetNumber);
+                    FItem item = GetItemByNumber(sfGetNumber, fItemClassID, fItemOwnerID);
                     newParental = item.ItemID.ToString();
                     fLevel = item.FLevel + 1;
 
@@ -607,11 +623,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                     }
                 }
 
-                // REPLACE swaps every occurrence of the old code inside FNumber, not only the
-                // leading prefix. Renaming "1" to "9" turns child "1.11" into "9.99". Only rows
+                // Only the leading prefix equal to the old code is swapped for the new code. Only rows
                 // matched by the WHERE clause below are touched, so the node itself is updated
                 // separately afterwards.
-                sql = "Update HR_F7_Item Set FNumber = replace(FNumber, '" + SqlText(fNumber) + "', '" + SqlText(sfNumber) + "')";
+                sql = "Update HR_F7_Item Set FNumber = '" + SqlText(sfNumber) + "' + SUBSTRING(FNumber, " + (fNumber.Length + 1) + ", 4000)";
                 if (fLevel > 0 && fLevel != intOldLevel)
                 {
                     // Shifts every descendant's level by the same delta as the moved node.
@@ -753,14 +768,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             // to find.
             sql = @"delete from HR_F7_ItemRef where Fitemid in ( 
                               Select a.FitemID from HR_F7_Item a Where 
-                                    (a.Fnumber ='" + SqlText(fNumber) + "' or a.Fnumber like '" + SqlLikeText(fNumber) + ".%' ) ) ";
+                                    (a.Fnumber ='" + SqlText(fNumber) + "' or a.Fnumber like '" + SqlLikeText(fNumber) + @".%' ) 
+                                    AND a.FItemClassID = '" + SqlText(fClassID) + "' AND a.FItemOwnerID = '" + SqlText(fOwnerID) + "' ) ";
             dbUpdate.RunCommand(sql);
 
 
-            // Deletes the entry and its whole subtree by code prefix. Unlike the renumbering, this
-            // is not limited to class or owner, so any entry whose code starts with this code plus
-            // "." is removed.
-            sql = @"delete from HR_F7_Item Where (Fnumber ='" + SqlText(fNumber) + "' or Fnumber like '" + SqlLikeText(fNumber) + ".%' ) ";
+            // Deletes the entry and its whole subtree by code prefix. Like the renumbering, this
+            // is limited to this class and owner.
+            sql = @"delete from HR_F7_Item Where (Fnumber ='" + SqlText(fNumber) + "' or Fnumber like '" + SqlLikeText(fNumber) + ".%' ) "
+                + "AND FItemClassID = '" + SqlText(fClassID) + "' AND FItemOwnerID = '" + SqlText(fOwnerID) + "'";
             dbUpdate.RunCommand(sql);
 
             // After the subtree is gone, the parent becomes a leaf if no other children remain.
