@@ -156,7 +156,7 @@ public string Value_EN
 	#region Public Methods
 public void Save()
 {
-	// The choice rests only on which constructor ran.
+	// The choice rests on which constructor ran and on whether this instance was saved since.
 	if(this._isNullInstance)
 	{
 		this.DoInsert();
@@ -207,9 +207,11 @@ private void DoInsert()
 	this.CopyTo(newRow);
 	table.Rows.Add(newRow);
 	HugeParamDB.Instance.Save(table);
+	this._valueCache = newRow;
+	this._isNullInstance = false;
 }
 /// <summary>
-/// Needs _valueCache, so only instances built from an id or a row can take this path. The whole
+/// Needs _valueCache, so only instances built from an id or a row, or saved once, take this path. The whole
 /// table that owns the cached row is saved.
 /// </summary>
 private void DoUpdate()
