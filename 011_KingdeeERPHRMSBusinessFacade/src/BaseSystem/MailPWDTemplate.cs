@@ -225,6 +225,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             MessageSystem.Message.m_sendemai = true;
             MessageSystem.SynSendToEmailTask synSendToEmailTask = new MessageSystem.SynSendToEmailTask(Guid.Empty, recieverID, mailSubject, bodyString.ToString());
             synSendToEmailTask.SendEmail();
+			retVal = true;
 			return retVal;
 		}
 	}
