@@ -203,6 +203,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 			_table.Rows.Add(_row);
 			
 			PubTmpDataStoreDB.Instance.Save(_table);
+			_valueCache = _row;
+			_isNullInstance = false;
 		}
 
 		/// <summary>
