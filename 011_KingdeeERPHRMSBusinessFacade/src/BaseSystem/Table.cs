@@ -115,7 +115,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 					}
 					else if( field.DataType == SqlDbType.Money )
 					{
-						table.Columns.Add( field.SysName , typeof(int) ) ;
+						table.Columns.Add( field.SysName , typeof(decimal) ) ;
 					}
 					else
 					{
@@ -1123,7 +1123,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return m_id.GetHashCode();
 		}
 		public override bool Equals(object obj)
 		{
