@@ -62,6 +62,7 @@ public TableCategoryCollection()
 			catch(Exception se)
 			{
 				System.Console.Write(se.ToString());
+				throw;
 			}
 			finally
 			{
@@ -167,7 +168,7 @@ public TableCategoryCollection()
         {
             get 
             {
-                if (index > _capacity)
+                if (index >= _size)
                     throw new Exception(HRResource.GetResource("数组越界", "009004026803"));
                 else
                     return (_array[index]);
@@ -345,6 +346,14 @@ public TableCategoryCollection()
 					}
 				}
 
+                if (_size == _array.Length)
+                {
+                    int newCapacity = _array.Length * 2;
+                    if (newCapacity < (_array.Length + _minimumGrowth))
+                        newCapacity = _array.Length + _minimumGrowth;
+                    SetCapacity(newCapacity);
+                }
+
 			for(int i=_array.Length - 1 ; i>=index;i--)
 			{
 				if(i==index)
@@ -357,15 +366,6 @@ public TableCategoryCollection()
 					_array[i]=_array[i-1];
 				}				
 			}
-                if (_size == _array.Length)
-                {
-                    int newCapacity = _array.Length * 2;
-                    if (newCapacity < (_array.Length + _minimumGrowth))
-                        newCapacity = _array.Length + _minimumGrowth;
-                    SetCapacity(newCapacity);
-                }
-
-                _array[_capacity] = value;
 				_capacity  = (_capacity + 1) % _array.Length;
                 _size++;
     }
@@ -408,7 +408,7 @@ public TableCategoryCollection()
 					_array[i]=null;
 				}
 			}
-			_capacity  = (_capacity - 1) % _array.Length;
+			_capacity  = (_capacity - 1 + _array.Length) % _array.Length;
             _size--;
 			if (_size==_array.Length/2)
 			{
