@@ -319,7 +319,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                     _array[i] = null;
                 }
             }
-            _capacity = (_capacity - 1) % _array.Length;
+            _capacity = (_capacity - 1 + _array.Length) % _array.Length;
             _size--;
 
             // The buffer shrinks to half when the count drops to exactly half its length, but
