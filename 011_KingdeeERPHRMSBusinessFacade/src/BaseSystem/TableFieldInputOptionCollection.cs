@@ -178,8 +178,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 		{
 			get 
 			{
-				// Only indexes up to the next write slot are accepted; anything past it throws.
-				if ( index <= _capacity)
+				// Only indexes below the count are accepted; anything past it throws.
+				if ( index < _size)
 				{
 					return _array[index];
 				}
@@ -307,8 +307,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                     throw new Exception(Kingdee.ERP.HRMS.Common.HRResource.GetResource("目标在集合中","009004026806"));
                 }
             }
-            // Items from index onward are shifted one slot right, and the last slot is
-            // overwritten.
+            if (_size == _array.Length)
+            {	
+                int newSize = _array.Length * 2; 
+                if (newSize < _array.Length + _MinimumGrow)
+                {
+                    newSize = _array.Length + _MinimumGrow;
+                }
+                this.SetCapacity(newSize);
+            }
+            // Items from index onward are shifted one slot right.
             for (int i = _array.Length - 1; i >= index; i--)
             {
                 if (i != index)
@@ -320,16 +328,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                     _array[i] = value;
                 }
             }
-            if (_size == _array.Length)
-            {	
-                int newSize = _array.Length * 2; 
-                if (newSize < _array.Length + _MinimumGrow)
-                {
-                    newSize = _array.Length + _MinimumGrow;
-                }
-                this.SetCapacity(newSize);
-            }
-            _array[_capacity] = value;
             _capacity = (_capacity + 1) % _array.Length;
             _size++;
         }
@@ -363,7 +361,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                     _array[i] = null;
                 }
             }
-            _capacity = (_capacity - 1) % _array.Length;
+            _capacity = (_capacity - 1 + _array.Length) % _array.Length;
             _size--;
             // When the count falls to half the length, the array shrinks by half, to no fewer than
             // four slots; 32 slots holding 16 become 16.
