@@ -165,7 +165,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
         {
             get
             {
-                if (index <= _capacity)
+                if (index < _size)
                 {
                     return _array[index];
                 }
@@ -369,7 +369,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                     _array[i] = null;
                 }
             }
-            _capacity = (_capacity - 1)%_array.Length;
+            _capacity = (_capacity - 1 + _array.Length)%_array.Length;
             _size--;
 
             // Halves the array once the count falls to half its length, with a floor of 4 slots.
