@@ -183,11 +183,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
             }
             CompetencyDB.Instance.Delete(this.ID.ToString());
             
-            // The category is reloaded by ID and its IsLeaf is set to false after every delete,
-            // whether or not other competencies remain in it.
-            CompetencyCategory category = new CompetencyCategory(this.CategoryID);
-            category.IsLeaf = false;
-            category.Save();
+            // The category is reloaded by ID and its IsLeaf is set to false only when no other
+            // competencies remain in it.
+            if (!CompetencyCategory.IsExistCompRef(this.CategoryID))
+            {
+                CompetencyCategory category = new CompetencyCategory(this.CategoryID);
+                category.IsLeaf = false;
+                category.Save();
+            }
         }
 
         private void CopyTo(DataRow row)
