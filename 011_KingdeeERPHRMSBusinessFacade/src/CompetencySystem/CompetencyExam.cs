@@ -17,8 +17,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
         private DataRow _valueCache;
 		
         /// <summary>
-        /// True only for the parameterless constructor, and that choice makes Save insert rather
-        /// than update.
+        /// True for the parameterless constructor until the first insert, and makes Save insert
+        /// rather than update.
         /// </summary>
         private bool _isNullInstance;
         /// <summary>
@@ -150,8 +150,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
             RunInTransaction taskis = new RunInTransaction();
             RunInTransactionDelegate task;
 
-            // After a successful insert _isNullInstance stays true, so saving the same object
-            // again inserts again.
+            // After a successful insert _isNullInstance is cleared, so saving the same object
+            // again updates the inserted row.
             if (_isNullInstance)
                 task = new RunInTransactionDelegate(DoInsert);
             else
@@ -202,6 +202,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
             CopyTo(row);
             table.Rows.Add(row);
             CompetencyExamDB.Instance.Save(table);
+            _valueCache = row;
+            _isNullInstance = false;
 
         }
 
