@@ -94,8 +94,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
 
 		public void Save()
 		{
-			// The insert/update choice is fixed when the object is built, and Save never changes
-			// it.
+			// An object built by the default constructor inserts on its first Save, and updates
+			// after that.
 			if(_isNullInstance)
 			{
 				DoInsert();
@@ -126,6 +126,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
 			CopyTo(dr);
 			dt.Rows.Add(dr);
 			CompetencyLevelDB.Instance.Save(dt);
+			_valueCache = dr;
+			_isNullInstance = false;
 		}
 
 		private void DoUpdate()
