@@ -172,8 +172,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
 				CopyTo(_valueCache);				
 				MatchingRuleSchemeDB.Instance.Save(_valueCache.Table);
 				//先删除以前的匹配规则,再保存现在的匹配规则
-				MatchingRulesDB.DeleteRulesByScheme(this.ID.ToString());
-				this.SaveMatching();
+				if (this.Rules != null)
+				{
+					MatchingRulesDB.DeleteRulesByScheme(this.ID.ToString());
+					this.SaveMatching();
+				}
 			}
 			else
 				throw new Exception (HRResource.GetResource("方案名称已经存在，保存失败！", "009004027483"));
