@@ -113,10 +113,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DPASystem
             {
                 for (int i = 0; i < dtchech.Rows.Count; i++)
                 {
-                    // Values from the item table are concatenated into XML without escaping, so a
-                    // name containing a quote, ampersand or angle bracket makes the InnerXml
-                    // assignment below throw XmlException.
-                    repstr += @"<Variable table=""" + dtchech.Rows[i]["FSqlTableName"] + @""" field=""" + dtchech.Rows[i]["FSqlFieldName"] + @""" fieldName=""" + dtchech.Rows[i]["FieldName"] + @"""  valueType=""" + dtchech.Rows[i]["FValueType"] + @""" displayType="""" valueRef=""""></Variable>";
+                    // Item names are escaped before being concatenated into XML; the table and
+                    // field names are used as stored.
+                    repstr += @"<Variable table=""" + dtchech.Rows[i]["FSqlTableName"] + @""" field=""" + dtchech.Rows[i]["FSqlFieldName"] + @""" fieldName=""" + XmlAttr(dtchech.Rows[i]["FieldName"]) + @"""  valueType=""" + dtchech.Rows[i]["FValueType"] + @""" displayType="""" valueRef=""""></Variable>";
                 }
             }
             // InnerXml parses the whole fragment at once; one malformed Variable rejects the
@@ -137,7 +136,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DPASystem
             {
                 for (int i = 0; i < dtchech.Rows.Count; i++)
                 {
-                    sortstr += @"<Variable table=""" + dtchech.Rows[i]["FSqlTableName"] + @""" field=""" + dtchech.Rows[i]["FSqlFieldName"] + @""" fieldName=""" + dtchech.Rows[i]["FieldName"] + @""" " +
+                    sortstr += @"<Variable table=""" + dtchech.Rows[i]["FSqlTableName"] + @""" field=""" + dtchech.Rows[i]["FSqlFieldName"] + @""" fieldName=""" + XmlAttr(dtchech.Rows[i]["FieldName"]) + @""" " +
                         @"  sort=""ASC"" displayStatistic=""false"" statistic=""false"" ></Variable> ";
                 }
             }
@@ -161,7 +160,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DPASystem
             {
                 for (int i = 0; i < dtchech.Rows.Count; i++)
                 {
-                    sqlstr += @"<Variable table=""" + dtchech.Rows[i]["FSqlTableName"] + @""" field=""" + dtchech.Rows[i]["FSqlFieldName"] + @""" fieldName=""" + dtchech.Rows[i]["FieldName"] + @""" " +
+                    sqlstr += @"<Variable table=""" + dtchech.Rows[i]["FSqlTableName"] + @""" field=""" + dtchech.Rows[i]["FSqlFieldName"] + @""" fieldName=""" + XmlAttr(dtchech.Rows[i]["FieldName"]) + @""" " +
                         @" checked=""true"" ></Variable> ";
                 }
             }
@@ -294,12 +293,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DPASystem
                         DTsaloffrepot.Rows[index]["FEmpField"].ToString() == "FReCheckerID")
                     {
                         sqlstr += @"<Variable table=""hv"" field=""" + DTsaloffrepot.Rows[index]["FEmpField"] + @""" fieldName=""" +
-                                 DTsaloffrepot.Rows[index]["FItemName"] + @""" " + @" checked=""true"" ></Variable> ";
+                                 XmlAttr(DTsaloffrepot.Rows[index]["FItemName"]) + @""" " + @" checked=""true"" ></Variable> ";
                     }
                     else
                     {
                         sqlstr += @"<Variable table=""tn"" field=""" + DTsaloffrepot.Rows[index]["FEmpField"] + @""" fieldName=""" +
-                                 DTsaloffrepot.Rows[index]["FItemName"] + @""" " + @" checked=""true"" ></Variable> ";
+                                 XmlAttr(DTsaloffrepot.Rows[index]["FItemName"]) + @""" " + @" checked=""true"" ></Variable> ";
                     }
                 }
             }
@@ -448,6 +447,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DPASystem
                     break;
             }
             return tablename + "|" + fieldname;
+        }
+
+        private static string XmlAttr(object value)
+        {
+            return System.Security.SecurityElement.Escape(Convert.ToString(value));
         }
 
         /// <summary>
