@@ -137,7 +137,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 		{
 			get
 			{
-				if(index <= _capacity)
+				if(index < _size)
 				{
 					return _array[index];
 				}
@@ -272,6 +272,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				}
 			}
 
+			if (_size == _array.Length)
+			{
+				int newcapacity = _array.Length * 2;
+
+				if (newcapacity < _array.Length + _MinimumGrow)
+					newcapacity = _array.Length + _MinimumGrow;
+
+				SetCapacity(newcapacity);
+			}
+
 			for (int i = _array.Length - 1; i >= index; i--)
 			{
 				if (i != index)
@@ -283,17 +293,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					_array[i] = value;
 				}
 			}
-
-			if (_size == _array.Length)
-			{
-				int newcapacity = _array.Length * 2;
-
-				if (newcapacity < _array.Length + _MinimumGrow)
-					newcapacity = _array.Length + _MinimumGrow;
-
-				SetCapacity(newcapacity);
-			}
-			_array[_capacity] = value;
 			_capacity = (_capacity + 1) % _array.Length;
 			_size++;
 		}
@@ -327,7 +326,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				else
 					_array[i] = null;
 			}
-			_capacity = (_capacity - 1) % _array.Length;
+			_capacity = (_capacity - 1 + _array.Length) % _array.Length;
 
 			_size--;
 			if (_size == _array.Length / 2)
