@@ -130,7 +130,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 		{
 			get
 			{
-				if(index <= _capacity)
+				if(index < _size)
 					return _array[index];
 				else
 					throw new Exception(HRResource.GetResource( "数组越界","009004026803"));
@@ -256,16 +256,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 						throw new Exception(HRResource.GetResource("目标在集合中","009004026806"));
 			}
 
-			// Shifts every element from index upward by one slot, dropping whatever sat in the
-			// last slot, and places value at index.
-			for(int i = _array.Length -1;i >= index;i--)
-			{
-				if(i != index)
-					_array[i] = _array[i-1];
-				else
-					_array[i] = value;
-			}
-
 			if(_size == _array.Length)
 			{
 				int newcapacity = _array.Length * 2;
@@ -274,9 +264,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				SetCapacity(newcapacity);
 			}
 
-			// Value is written a second time at the write slot, so after an Insert it appears
-			// twice and _size counts it only once.
-			_array[_capacity] = value;
+			// Shifts every element from index upward by one slot into the free last slot,
+			// and places value at index.
+			for(int i = _array.Length -1;i >= index;i--)
+			{
+				if(i != index)
+					_array[i] = _array[i-1];
+				else
+					_array[i] = value;
+			}
+
+			// The write slot advances past the shifted elements.
 			_capacity = (_capacity+1) % _array.Length;
 			_size++;
 		}
@@ -308,7 +306,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					_array[i] = null;
 			}
 
-			_capacity = (_capacity -1) % _array.Length;
+			_capacity = (_capacity -1 + _array.Length) % _array.Length;
 			_size--;
 			// Shrinks to half once the count falls to half the length, e.g. 32 slots with 16 items
 			// become 16 slots; never below _MinimumGrow.
