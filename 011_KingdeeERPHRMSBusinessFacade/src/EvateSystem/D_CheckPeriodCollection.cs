@@ -187,7 +187,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem {
       public D_CheckPeriod this[int index]{
 			get 
             {
-				if (index<= this._capacity)
+				if (index < this._size)
 					return (D_CheckPeriod) _array[index];
 				else
 					throw new Exception(HRResource.GetResource("数组越界", "009004026803"));
@@ -279,6 +279,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem {
             throw new Exception(HRResource.GetResource("插入对象不能为空", "009004026805"));
          foreach (D_CheckPeriod item in _array) if (item != null && value == item) throw new Exception(HRResource.GetResource("目标在集合中", "009004026806")); 
     		
+         if ( _size == _array.Length ) {
+            int newCapacity = _array.Length*2;
+            if   ( newCapacity < _array.Length+_MinimumGrow ) newCapacity = _array.Length + _MinimumGrow;
+            this.SetCapacity( newCapacity );
+         }
+			
          for(int i=_array.Length - 1;i>=index; i--) {
             if (i != index) {
                _array[i] = _array[i-1];
@@ -287,13 +293,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem {
             }
          }
             
-         if ( _size == _array.Length ) {
-            int newCapacity = _array.Length*2;
-            if   ( newCapacity < _array.Length+_MinimumGrow ) newCapacity = _array.Length + _MinimumGrow;
-            this.SetCapacity( newCapacity );
-         }
-			
-         _array[_capacity] = value;
          _capacity = (_capacity+1) % _array.Length;
          _size ++;
       }
@@ -323,7 +322,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem {
             }
          }
 			
-         _capacity= (_capacity-1) % _array.Length;
+         _capacity= (_capacity - 1 + _array.Length) % _array.Length;
          _size--;
       
          if ( _size == _array.Length/2 ){
