@@ -103,7 +103,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 		{
 			get
 			{
-				if(index<=this._capacity)
+				if(index<this._size)
 				{
 					return this._array[index];
 				}
@@ -229,6 +229,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
                     throw new Exception(ERP.HRMS.Common.HRResource.GetResource("目标在集合中", "009004026806"));
                 }
             }
+            if (this._size == this._array.Length)
+            {
+                int n = this._array.Length * 2;
+                if (n < this._array.Length + D_FeedbackLogCollection._MinimumGrow)
+                {
+                    n = this._array.Length + D_FeedbackLogCollection._MinimumGrow;
+                }
+
+                this.SetCapacity(n);
+            }
 			for(int i=(this._array.Length-1);i>=index;i--)
 			{
 				if(i!=index)
@@ -240,18 +250,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					this._array[i]=value;
 				}
 			}
-            if (this._size == this._array.Length)
-            {
-                int n = this._array.Length * 2;
-                if (n < this._array.Length + D_FeedbackLogCollection._MinimumGrow)
-                {
-                    n = this._array.Length + D_FeedbackLogCollection._MinimumGrow;
-                }
-
-                this.SetCapacity(n);
-            }
 			
-            this._array[this._capacity] = value;
             this._capacity = (this._capacity + 1) % this._array.Length;
             this._size++;
 		}
@@ -282,7 +281,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					this._array[i]=null;
 				}
 			}
-			this._capacity = (this._capacity  -1)%this._array.Length;
+			this._capacity = (this._capacity  -1 + this._array.Length)%this._array.Length;
 			this._size--;	
             if (this._size == this._array.Length/2) 
 			{
