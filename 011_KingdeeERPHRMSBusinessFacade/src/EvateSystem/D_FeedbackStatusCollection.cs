@@ -186,9 +186,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 		{
 			get
 			{
-                // Only indexes beyond the write slot are refused, so an index equal to it returns
-                // null.
-                if (index <= this._capacity)
+                // Indexes at or beyond the count are refused.
+                if (index < this._size)
                 {
                     return this._array[index];
                 }
@@ -356,8 +355,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				}
 			}
 
-			// Shifts entries up from index and drops the last array slot; the value placed at
-			// index is then added a second time by the Add-like steps below.
+			if (_size == _array.Length) 
+			{
+				int newCapacity = this._array.Length * 2;
+				if (newCapacity < this._array.Length + _MinimumGrow) 
+				{
+					newCapacity = this._array.Length + _MinimumGrow;
+				}
+				this.SetCapacity(newCapacity);
+			}
+
+			// Grows first when full, then shifts entries up from index and places the value there.
 			for(int i=this._array.Length - 1;i>=index;i--)
 			{
 				if(i != index)
@@ -370,16 +378,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				}
 			}
 			
-			if (_size == _array.Length) 
-			{
-				int newCapacity = this._array.Length * 2;
-				if (newCapacity < this._array.Length + _MinimumGrow) 
-				{
-					newCapacity = this._array.Length + _MinimumGrow;
-				}
-				this.SetCapacity(newCapacity);
-			}
-			this._array[this._capacity] = value;
 			this._capacity = (this._capacity + 1) % this._array.Length;
 			this._size++;
 		}
@@ -429,8 +427,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					this._array[i] = null;
 				}
 			}
-			// With the write slot at 0 this gives -1, because C# modulo keeps the sign.
-			this._capacity = (this._capacity - 1) % this._array.Length;
+			// With the write slot at 0 this wraps to the last slot.
+			this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
 			this._size --;
 			
 			if (_size == _array.Length / 2) 
