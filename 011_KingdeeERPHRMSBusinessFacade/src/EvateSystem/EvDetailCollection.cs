@@ -128,11 +128,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 		public bool IsFixedSize {get{ return false; } }
         public bool IsReadOnly { get { return false; } }		
 		/// <summary>
-		/// The bound check compares the index against the next write slot, not against Count.
+		/// The bound check compares the index against Count.
 		/// </summary>
 		public EvDetail this[int index] {
             get {
-				if (index <= _capacity)
+				if (index < _size)
 					return (EvDetail)_array[index];
 				else
 					throw new Exception(Kingdee.ERP.HRMS.Common.HRResource.GetResource("数组越界", "009004026803"));
@@ -225,7 +225,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
         }
 		/// <summary>
 		/// Null is rejected and an entry already held throws. Value is placed at index with later
-		/// entries shifted up, and is then appended again at the write slot.
+		/// entries shifted up; the array grows first when full.
 		/// </summary>
 		public void Insert(int index, EvDetail value) {
 			if (value == null) {
@@ -235,20 +235,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
             if (value == existing) {
 				throw new Exception(Kingdee.ERP.HRMS.Common.HRResource.GetResource("目标在集合中", "009004026806"));
             }
-			for (int i =_array.Length-1; i >= index; i --) 
-			{
-				if (i != index)
-					_array[i] = _array[i-1] ; 
-				else
-					_array[i] = value; 
-			}
 			if (_size == _array.Length) {
 				int newcapacity = _array.Length * 2;
 				if (newcapacity < (_array.Length + 4))
 					newcapacity = _array.Length + 4;
 				SetCapacity(newcapacity);
             }
-			_array[_capacity] = value;
+			for (int i =_size; i >= index; i --) 
+			{
+				if (i != index)
+					_array[i] = _array[i-1] ; 
+				else
+					_array[i] = value; 
+			}
 			_capacity = (_capacity + 1) % _array.Length;
 			_size = _size + 1;
         }
@@ -283,9 +282,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					_array[i] = null; 
 	
 			} 
-			// With the write slot at 0 this gives -1, because % keeps the sign of the dividend in
-			// C#.
-			_capacity = (_capacity -1)% _array.Length;
+			// Adding the array length keeps the result non-negative when the write slot is at 0.
+			_capacity = (_capacity -1 + _array.Length)% _array.Length;
 			_size = _size - 1;
 			if (_size == _array.Length/2) 
 			{
