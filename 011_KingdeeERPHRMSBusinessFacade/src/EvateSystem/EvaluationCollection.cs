@@ -158,7 +158,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
         {
             get
             {
-                if (index <= _capacity)
+                if (index < _size)
                 {
                     return (Evaluation)_array[index];
                 }
@@ -277,13 +277,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
                         throw new Exception(ERP.HRMS.Common.HRResource.GetResource("目标在集合中", "009004026806"));
             }
 
-            for (int i = this._array.Length - 1; i >= index; i--)
-            {
-                if (i != index)
-                    this._array[i] = this._array[i - 1];
-                else
-                    this._array[i] = value;
-            }
             if (this._size == this._array.Length)
             {
                 int num = this._array.Length << 1;
@@ -293,7 +286,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
                 }
                 this.SetCapacity(num);
             }
-            this._array[this._capacity] = value;
+            for (int i = this._array.Length - 1; i >= index; i--)
+            {
+                if (i != index)
+                    this._array[i] = this._array[i - 1];
+                else
+                    this._array[i] = value;
+            }
             this._capacity = (this._capacity + 1) % this._array.Length;
 
             this._size++;
@@ -326,7 +325,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
                 else
                     this._array[i] = null;
             }
-            this._capacity = (this._capacity - 1) % this._array.Length;
+            this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
 
             this._size--;
 
