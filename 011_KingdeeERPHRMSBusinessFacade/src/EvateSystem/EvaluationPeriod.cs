@@ -196,9 +196,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
             }
             set
             {
-                // The difference is taken from the current alert time, not the target end, and is
-                // stored as the new AlertLine.
-                TimeSpan ts = value - this.AlertTime;
+                // The difference is taken from the target end and is stored as the new AlertLine.
+                TimeSpan ts = value - this.TargetPeriod.EndTime;
                 EvaluationPeriodDBUpdate evaluationPeriodDBUpdate = new EvaluationPeriodDBUpdate();
                 evaluationPeriodDBUpdate.SetAlertLine(this.m_id, ts.Days);
             }
