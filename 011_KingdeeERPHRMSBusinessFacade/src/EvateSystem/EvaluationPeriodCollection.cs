@@ -109,7 +109,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 		{
 			get
 			{
-				if(index <= _capacity )
+				if(index < _size )
 					return _array[index];
 				else
 					throw new System.Exception(HRResource.GetResource("数组越界", "009004026803"));
@@ -234,6 +234,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				}
 			}
 			
+			if(_size == _array.Length)
+			{
+				int rank;
+				rank = _array.Length * 2;
+				if(rank < _array.Length + _MinimumGrow)
+					rank = _array.Length + _MinimumGrow;
+				SetCapacity(rank);
+			}
 			for(int i=_array.Length-1;i>=index;i--)
 			{
 				if(i != index)
@@ -245,16 +253,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					_array[i] = value;
 				}
 			}
-			if(_size == _array.Length)
-			{
-				int rank;
-				rank = _array.Length * 2;
-				if(rank < _array.Length + _MinimumGrow)
-					rank = _array.Length + _MinimumGrow;
-				SetCapacity(rank);
-			}
 
-			_array[_capacity] = value;
 			_capacity++;
 			_capacity %= _array.Length;
 			_size++;
@@ -289,7 +288,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				}
 			}
 			//当前集合的容量减一
-			_capacity--;
+			_capacity += _array.Length - 1;
 			_capacity %= _array.Length;
 			//同时有效对象的元素个数也减一
 			_size--;
