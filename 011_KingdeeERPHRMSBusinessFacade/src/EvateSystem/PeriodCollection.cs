@@ -119,7 +119,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 		{
 			get
 			{
-				if (index <= _capacity)
+				if (index < _size)
 				{
 					return _array[index];
 				}
