@@ -179,7 +179,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					if((int)ppp.Status == (int)PlanPeriodStatus.ProcessOnly)
 						return Guid.Empty;
 					else 
-						return PlanPeriod.CopyPeriod(ppp);
+						periodid = PlanPeriod.CopyPeriod(ppp);
 				}
 				else
 				{
