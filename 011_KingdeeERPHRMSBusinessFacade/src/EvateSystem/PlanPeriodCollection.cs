@@ -114,7 +114,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
         {
             get
             {
-                if(index <= _capacity)
+                if(index < _size)
                     return (PlanPeriod)(_array[index]);
                 else
                     throw new Exception(HRResource.GetResource("数组越界","009004026803"));
@@ -265,15 +265,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
                         throw new Exception(HRResource.GetResource("目标在集合中","009004026806"));
                 }
             }
-            // Shifts slots index..end right by one, from the top down, and puts value at index.
-            for (int i = _array.Length - 1; i >= index; i--)
-            {
-                if(i != index)
-                    _array[i] = _array[i - 1];
-                else
-                    _array[i] = value;
-            }
-
             if (_size == _array.Length)
             {
                 //如果当前的数组长度已经达到上限，扩充数据
@@ -288,7 +279,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
                 SetCapacity(i);
             }
 
-            _array[_capacity] = value;
+            // Shifts slots index..end right by one, from the top down, and puts value at index.
+            for (int i = _array.Length - 1; i >= index; i--)
+            {
+                if(i != index)
+                    _array[i] = _array[i - 1];
+                else
+                    _array[i] = value;
+            }
+
             _capacity = (_capacity + 1) % _array.Length;
             _size++;
 
@@ -329,7 +328,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
                     _array[i] = null;
             }
 
-            _capacity = (_capacity - 1) % _array.Length;
+            _capacity = (_capacity - 1 + _array.Length) % _array.Length;
             _size--;
 
             // Shrinks to half when the count reaches half the length, with a floor of 4. For
