@@ -143,7 +143,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 		{
 			get
 			{
-				if(index <= _capacity)
+				if(index < _size)
 				{
 					return _array[index];
 				}
@@ -278,7 +278,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				}
 			}
 
-			for (int i = _array.Length - 1; i >= index; i--)
+			if (_size == _array.Length)
+			{
+				int newcapacity = _array.Length * 2;
+
+				if (newcapacity < _array.Length + _MinimumGrow)
+					newcapacity = _array.Length + _MinimumGrow;
+
+				SetCapacity(newcapacity);
+			}
+
+			for (int i = _size; i >= index; i--)
 			{
 				if (i != index)
 				{
@@ -290,16 +300,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				}
 			}
 
-			if (_size == _array.Length)
-			{
-				int newcapacity = _array.Length * 2;
-
-				if (newcapacity < _array.Length + _MinimumGrow)
-					newcapacity = _array.Length + _MinimumGrow;
-
-				SetCapacity(newcapacity);
-			}
-			_array[_capacity] = value;
 			_capacity = (_capacity + 1) % _array.Length;
 			_size++;
 		}
@@ -333,7 +333,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				else
 					_array[i] = null;
 			}
-			_capacity = (_capacity - 1) % _array.Length;
+			_capacity = (_capacity - 1 + _array.Length) % _array.Length;
 
 			_size--;
 			if (_size == _array.Length / 2)
