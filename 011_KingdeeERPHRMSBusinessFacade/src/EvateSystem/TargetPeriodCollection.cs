@@ -130,7 +130,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 		{
 			get
 			{
-				if (index <= _capacity)
+				if (index < _size)
 				{
 					return _array[index];
 				}
@@ -288,6 +288,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				}
 			}
 
+			if (_size == _array.Length)
+			{
+				int newCapacity;
+				newCapacity = _array.Length * 2;
+				if (newCapacity < (_array.Length + _MinimumGrow))
+				{
+					newCapacity = _array.Length + _MinimumGrow;
+				}
+				SetCapacity(newCapacity);
+			}
 			for(int i=_array.Length-1;i>=index;i--)
 			{
 				if(i==index)
@@ -299,17 +309,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					_array[i]=_array[i-1];
 				}
 			}
-			if (_size == _array.Length)
-			{
-				int newCapacity;
-				newCapacity = _array.Length * 2;
-				if (newCapacity < (_array.Length + _MinimumGrow))
-				{
-					newCapacity = _array.Length + _MinimumGrow;
-				}
-				SetCapacity(newCapacity);				
-			}
-			_array[_capacity] = value; 
 			_capacity = (_capacity + 1) % _array.Length;
 			_size++;
 		}
@@ -348,7 +347,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 					_array[i]=null;
 				}
 			}
-			_capacity =(_capacity-1)%_array.Length;
+			_capacity =(_capacity-1+_array.Length)%_array.Length;
 			_size--;
 			if(_size==_array.Length/2)
 			{
