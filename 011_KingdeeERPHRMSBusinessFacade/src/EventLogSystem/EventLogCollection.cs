@@ -131,11 +131,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
 		public bool IsFixedSize {get{ return false; } }
         public bool IsReadOnly { get { return false; } }		
 		/// <summary>
-		/// The bound check compares the index against the next write slot, not against Count.
+		/// The bound check compares the index against Count.
 		/// </summary>
 		public EventLog this[int index] {
             get {
-				if (index <= _capacity)
+				if (index < _size)
 					return (EventLog)_array[index];
 				else
 					throw new Exception("数组越界");
@@ -227,8 +227,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
             return -1;
         }
 		/// <summary>
-		/// Shifts the entries at index and above up by one and puts value at index, then appends
-		/// value again at the write slot.
+		/// Shifts the entries at index and above up by one and puts value at index, growing the
+		/// array first when it is full.
 		/// </summary>
 		public void Insert(int index, EventLog value) {
 			if (value == null) {
@@ -238,20 +238,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
             if (value == existing) {
 				throw new Exception("目标在集合中");
             }
-			for (int i =_array.Length-1; i >= index; i --) 
-			{
-				if (i != index)
-					_array[i] = _array[i-1] ; 
-				else
-					_array[i] = value; 
-			}
 			if (_size == _array.Length) {
 				int newcapacity = _array.Length * 2;
 				if (newcapacity < (_array.Length + 4))
 					newcapacity = _array.Length + 4;
 				SetCapacity(newcapacity);
             }
-			_array[_capacity] = value;
+			for (int i =_size; i >= index; i --) 
+			{
+				if (i != index)
+					_array[i] = _array[i-1] ; 
+				else
+					_array[i] = value; 
+			}
 			_capacity = (_capacity + 1) % _array.Length;
 			_size = _size + 1;
         }
@@ -282,9 +281,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
 					_array[i] = null; 
 	
 			} 
-			// With the write slot at 0 this gives -1, because % keeps the sign of the dividend in
-			// C#.
-			_capacity = (_capacity -1)% _array.Length;
+			// Adding the array length keeps the result non-negative when the write slot is at 0.
+			_capacity = (_capacity -1 + _array.Length)% _array.Length;
 			_size = _size - 1;
 			if (_size == _array.Length/2) 
 			{
