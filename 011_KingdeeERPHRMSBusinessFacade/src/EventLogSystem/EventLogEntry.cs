@@ -190,7 +190,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
 		#region Exists(...)
 		public static Boolean Exists(Guid entryid)
 		{
-			return Exists(entryid);
+			return GetEventLogEntry(entryid) != null;
 		}
 		#endregion Exists(...)
 
