@@ -215,9 +215,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
         {
             get
             {
-                // This bound is the next write slot, not the count. Index == _capacity passes and
-                // returns a slot that has not been written yet.
-                if (index <= this._capacity)
+                // This bound is the count, so only written slots are returned.
+                if (index < this._size)
                     return _array[index];
                 else
                     throw new Exception("数组越界");
@@ -354,8 +353,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
                 }
             }
             
-            // Shifts entries right from index to the end and puts value at index. The last slot's
-            // old content is lost.
+            if (_size == _array.Length)
+            {
+                int newCapacity  = _array.Length * 2;
+
+                if (newCapacity < _array.Length + _MinimumGrow)
+                    newCapacity = _array.Length + _MinimumGrow;
+                SetCapacity (newCapacity);
+            }
+            // Shifts entries right from index to the end and puts value at index. The array has
+            // grown first, so the last slot is free.
             for (int i = _array.Length - 1; i >= index; i--)
             {
                 if ( i != index)
@@ -368,17 +375,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
                 }
             }
 
-            if (_size == _array.Length)
-            {
-                int newCapacity  = _array.Length * 2;
-
-                if (newCapacity < _array.Length + _MinimumGrow)
-                    newCapacity = _array.Length + _MinimumGrow;
-                SetCapacity (newCapacity);
-            }
-            // After the shift, value is also written again at the next write slot and the count is
-            // raised. Inserting at a position therefore stores the entry twice.
-            _array[this._capacity] = value;
+            // After the shift, the next write slot and the count are raised by one.
             this._capacity = (_capacity + 1) % _array.Length;
             _size++;
         }
@@ -439,8 +436,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem
                     _array[i] = null;	
                 }
             }
-            // If the write slot was 0, C# keeps the sign of the remainder, so this gives -1.
-            this._capacity = (_capacity - 1) %_array.Length;
+            // If the write slot was 0, it wraps back to the last slot.
+            this._capacity = (_capacity - 1 + _array.Length) %_array.Length;
             _size--;
 
             // Shrinks to half when the count drops to half the array length, but never below four
