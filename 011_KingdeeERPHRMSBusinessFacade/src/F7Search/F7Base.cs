@@ -262,7 +262,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
                         else//第一次进来的情况
                         {
-                            from.Append("LEFT JOIN " + tableName + " ON " + tableName + ".EM_ID = " + fromTableName + ".EM_ID " + multiTableSql);
+                            string joinField = fromTableName.ToLower().Trim() == "org_position" ? ".PositionID = " + fromTableName + ".ID "
+                                             : fromTableName.ToLower().Trim() == "org_unit" ? ".UnitID = " + fromTableName + ".ID "
+                                             : ".EM_ID = " + fromTableName + ".EM_ID ";
+                            from.Append("LEFT JOIN " + tableName + " ON " + tableName + joinField + multiTableSql);
                             from.Append("\n");
                             if (from.ToString().IndexOf(" " + refTable + " ") == -1)//过滤掉重复添加的
                             {
@@ -377,7 +380,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
                         else//第一次进来的情况
                         {
-                            from.Append("LEFT JOIN " + tableName + " ON " + tableName + ".EM_ID = " + fromTableName + ".EM_ID " + multiTableSql);
+                            string joinField = fromTableName.ToLower().Trim() == "org_position" ? ".PositionID = " + fromTableName + ".ID "
+                                             : fromTableName.ToLower().Trim() == "org_unit" ? ".UnitID = " + fromTableName + ".ID "
+                                             : ".EM_ID = " + fromTableName + ".EM_ID ";
+                            from.Append("LEFT JOIN " + tableName + " ON " + tableName + joinField + multiTableSql);
                             from.Append("\n");
                             if (from.ToString().IndexOf(" " + refTable + " ") == -1)//过滤掉重复添加的
                             {
