@@ -86,6 +86,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                             strUnit = strUnit + " (ORG_Unit.code ='" + strNumber + "' or ORG_Unit.code like '" + strNumber + ".%') or ";
                     }
                 }
+                if (!strUnit.EndsWith("))")) strUnit += " 1=0)";
                 strWhere.Append(strUnit);
             }
             else
@@ -190,6 +191,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                             strUnit = strUnit + " (ORG_Unit.code ='" + strNumber + "' or ORG_Unit.code like '" + strNumber + ".%') or ";
                     }
                 }
+                if (!strUnit.EndsWith("))")) strUnit += " 1=0)";
                 strWhere.Append(strUnit);
             }
             else
@@ -278,6 +280,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                             strUnit = strUnit + " (ORG_Unit.code ='" + strNumber + "' or ORG_Unit.code like '" + strNumber + ".%') or ";
                     }
                 }
+                if (!strUnit.EndsWith("))")) strUnit += " 1=0)";
                 strWhere.Append(strUnit);
             }
             else
