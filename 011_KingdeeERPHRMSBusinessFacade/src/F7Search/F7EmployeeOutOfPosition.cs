@@ -112,6 +112,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                         }
                     }
                 }
+                if (!tmpStr.EndsWith(")"))
+                {
+                    tmpStr = tmpStr + " 1=0)";
+                }
                 strb3.Append(tmpStr);
             }
             else
