@@ -82,7 +82,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
             string strIni = "";
             StringBuilder sbSelectSql=new StringBuilder();
 
-            strParams = " ExamType=" + conditionParams;
+            strParams = " ExamType='" + conditionParams.Replace("'", "''") + "'";
 
             strIni = this.GetSelectIniString(rangs);
             sbSelectSql.Append(strIni);
@@ -156,7 +156,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
             sbSelectSql.Append(strIni);
 
             StringBuilder sbWhereSql = new StringBuilder();
-            strParams = " ExamType=" + conditionParams;
+            strParams = " ExamType='" + conditionParams.Replace("'", "''") + "'";
             sbWhereSql.Append(" where 1=1 ");
             sbWhereSql = MakeConditionSql(sbWhereSql, conditionString, strParams);
             strSql = sbSelectSql.ToString() + sbWhereSql.ToString();
