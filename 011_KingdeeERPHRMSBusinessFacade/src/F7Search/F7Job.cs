@@ -156,6 +156,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                             strWhere +=@" (JobSystem.UnitCode ='"+code+@"' or JobSystem.UnitCode like '"+code+@".%') or ";
                         }
                     }
+                    else if (i == cnt - 1)
+                    {
+                        strWhere += "1=0)";
+                    }
                 }
                 sql += strWhere;
             }
@@ -273,6 +277,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                             strWhere +=@" (JobSystem.UnitCode ='"+code+@"' or JobSystem.UnitCode like '"+code+@".%') or ";
                         }
                     }
+                    else if (i == cnt - 1)
+                    {
+                        strWhere += "1=0)";
+                    }
                 }
                 sql += strWhere;
             }
@@ -376,6 +384,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                         {
                             strWhere +=@" (JobSystem.UnitCode ='"+code+@"' or JobSystem.UnitCode like '"+code+@".%') or ";
                         }
+                    }
+                    else if (i == cnt - 1)
+                    {
+                        strWhere += "1=0)";
                     }
                 }
                 sql += strWhere;
