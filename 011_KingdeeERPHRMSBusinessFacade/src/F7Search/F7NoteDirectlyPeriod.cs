@@ -232,7 +232,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 								'" + ERP.HRMS.Common.HRResource.GetResource("从", "009004027429") + @"' + convert(varchar(10),PeriodFrom,20) + 
 								'" + ERP.HRMS.Common.HRResource.GetResource("到", "009004027438") + @"' + convert(varchar(10),PeriodTo,20) as PeriodFromTo,A.FGatherPeriodId 
 								FROM APD_SolutionPeriod A
-								INNER JOIN ORG_UNIT B ON A.Company_id=B.ID
+								LEFT JOIN ORG_UNIT B ON A.Company_id=B.ID
 								INNER JOIN AP_Solutions C ON A.SolutionID = C.ID
 								WHERE A.IsUseKPICategory = 4 AND C.status = 1 AND (A.company_id IS NULL
 									OR (A.company_id in
