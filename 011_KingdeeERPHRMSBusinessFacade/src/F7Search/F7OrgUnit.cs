@@ -127,6 +127,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
 						vlsUnitSql += " (ORG_UNIT.code ='" + vsRang + "' or ORG_UNIT.code like '" + vsRang + ".%') or ";
 					}
+					else if (i == rangsLength - 1)
+					{
+						vlsUnitSql += " 1=0)";
+					}
 				}
 			}
 			else
