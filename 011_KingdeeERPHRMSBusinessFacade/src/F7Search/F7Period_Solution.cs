@@ -51,7 +51,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			
 			StringBuilder sb_Query=new StringBuilder();
 			string[] paramList=conditionParams.Split('~');
-			cQuery=" ExamType=" + conditionParams[0];
+			cQuery=" ExamType=" + paramList[0];
 			if(paramList.Length>1 && paramList[1]=="360Statistic")
 			{
 				cQuery+=" AND (FMethod = 2 or FMethod=3  or FMethod is null) ";
@@ -122,7 +122,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			
 			StringBuilder sb_Condition=new StringBuilder();
 			string[] paramList=conditionParams.Split('~');
-			string cQuery=" ExamType=" + conditionParams[0];
+			string cQuery=" ExamType=" + paramList[0];
 			if(paramList.Length>1 && paramList[1]=="360Statistic")
 			{
 				cQuery+=" AND (FMethod = 2 or FMethod=3 or FMethod is null) ";
