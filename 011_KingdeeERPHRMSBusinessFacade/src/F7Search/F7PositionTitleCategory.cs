@@ -47,7 +47,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
             szFromTable.Append(" FROM HM_EM_Speciality_Category  ");
             szFromTable.Append("\n");
             string sTableACName;
-            szFromTable = MakeTableJoinSql(szFromTable, xmlNode, conditionField, "HM_EM_Speciality", out sTableACName);
+            szFromTable = MakeTableJoinSql(szFromTable, xmlNode, conditionField, "HM_EM_Speciality_Category", out sTableACName);
             szFromTable.Append("\n");
             StringBuilder szWhere = new StringBuilder();
 
