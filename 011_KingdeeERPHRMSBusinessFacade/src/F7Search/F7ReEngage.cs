@@ -108,6 +108,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
                 }
 
+                if (strUnit.EndsWith(" or "))
+                    strUnit = strUnit.Substring(0, strUnit.Length - 4) + ")";
+                else if (strUnit == " and (")
+                    strUnit += "1=0)";
                 condition.Append(strUnit);
 
             }
@@ -196,6 +200,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
                 }
 
+                if (strUnit.EndsWith(" or "))
+                    strUnit = strUnit.Substring(0, strUnit.Length - 4) + ")";
+                else if (strUnit == " and (")
+                    strUnit += "1=0)";
                 sql += strUnit;
             }
              else
@@ -266,6 +274,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
                 }
 
+                if (strUnit.EndsWith(" or "))
+                    strUnit = strUnit.Substring(0, strUnit.Length - 4) + ")";
+                else if (strUnit == " and (")
+                    strUnit += "1=0)";
                 condition.Append(strUnit);
 
             }
