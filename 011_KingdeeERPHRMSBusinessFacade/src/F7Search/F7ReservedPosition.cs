@@ -120,7 +120,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			sbIniWhere.Append(" where  ");
 			if(conditionSql!="")
 			{
-				sbIniWhere.Append(" ID in ("+conditionSql+")");
+				sbIniWhere.Append(" Mo.ID in ("+conditionSql+")");
 			}
 			else
 			{
