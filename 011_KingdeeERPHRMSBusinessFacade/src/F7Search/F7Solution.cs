@@ -302,7 +302,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			}
 			if ( comidlist == "")
 			{
-				comidlist = " 1=1";
+				comidlist = " 1!=1";
 			}
 			string selectIni = @"
 							select T1.[ID] as SolutionID,T1.[name] as SolutionName,T2.[ID] as PeriodID,
