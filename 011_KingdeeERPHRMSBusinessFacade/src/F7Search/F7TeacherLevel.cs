@@ -180,6 +180,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			{
 				sbWhere.Append(" 1=2");
 			}
+			else
+			{
+				sbWhere.Append(" T1.FItemID in (" + conditionSql + ")");
+			}
 			strSQL=sbSelect.ToString()+sbFrom.ToString()+sbWhere.ToString();
 			strSQL=strSQL+this.GetOrderString();
 
