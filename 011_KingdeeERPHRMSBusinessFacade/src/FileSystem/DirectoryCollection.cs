@@ -138,7 +138,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.FileSystem
 
 		public Directory this[int index ]{
             get{
-				if (index <= this._capacity) 
+				if (index < this._size) 
 				{
 					return( this._array[index]);
 				}
@@ -245,6 +245,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.FileSystem
 					throw new System.Exception("目标在集合中");
 				}
 			}
+			if (this._size == this._array.Length) {
+				int num_grow = this._array.Length * 2;
+				if (num_grow < this._array.Length + DirectoryCollection._MinimumGrow) {
+					num_grow = this._array.Length + DirectoryCollection._MinimumGrow;
+				}
+				this.SetCapacity(num_grow);
+			}
 			for (int i = this._array.Length - 1; i >= index; i--) 
 			{
 				if (i != index) {
@@ -254,14 +261,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.FileSystem
 				}
 			}
 
-			if (this._size == this._array.Length) {
-				int num_grow = this._array.Length * 2;
-				if (num_grow < this._array.Length + DirectoryCollection._MinimumGrow) {
-					num_grow = this._array.Length + DirectoryCollection._MinimumGrow;
-				}
-				this.SetCapacity(num_grow);
-			}
-			this._array[this._capacity] = value;
 			this._capacity = (this._capacity + 1) % this._array.Length;
 			this._size++;
 		}
@@ -295,7 +294,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.FileSystem
 					this._array[i] = null;
 				}
 			}
-			this._capacity = (this._capacity - 1) % this._array.Length;
+			this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
 			this._size--;
 			if (this._size == this._array.Length / 2) 
 			{
