@@ -146,9 +146,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.FlowChart
         /// <param name="tagString"></param>
         public void LoadFromString(string tagString)
         {
-            // An empty string or an element without "=" makes tagObj[1] throw
+            // Empty elements are skipped; an element without "=" makes tagObj[1] throw
             // IndexOutOfRangeException; any text after a second "=" is dropped.
-            string[] tagPropertys = tagString.Split(';');
+            string[] tagPropertys = tagString.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             string[] tagObj = new string[2];
             for (int i = 0; i < tagPropertys.Length; i++)
             {
