@@ -15,12 +15,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
         
         /// <summary>
         /// Row this instance was loaded from; DoUpdate writes back into it and saves its owning
-        /// table, so it stays null for instances built with the parameterless constructor.
+        /// table, so it stays null for instances built with the parameterless constructor until
+        /// their first insert.
         /// </summary>
         private System.Data.DataRow _valueCache;
         /// <summary>
-        /// True only for the parameterless constructor; Save and SaveWithTrans then insert a new
-        /// row instead of updating _valueCache.
+        /// True for the parameterless constructor until the first insert; Save and SaveWithTrans
+        /// then insert a new row instead of updating _valueCache.
         /// </summary>
         private bool                _isNullInstance;
 
@@ -209,6 +210,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
             CopyTo(newRow);
             dataTable.Rows.Add(newRow);
             Kingdee.ERP.HRMS.DataAccess.HRStaticTargetDB.EmpTargetSettingDB.Instance.Save(dataTable);
+            _valueCache = newRow;
+            _isNullInstance = false;
         }
         
         private void DoUpdate()	
