@@ -106,6 +106,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			CopyTo(row);
 			table.Rows.Add(row);
 			GrantUserDB.Instance.Save(table);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		private void DoUpdate() {
