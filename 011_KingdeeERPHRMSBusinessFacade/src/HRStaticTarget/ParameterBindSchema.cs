@@ -261,6 +261,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 					if(tbl.Rows.Count>0)
 					{
 						value.ParameterInfo_ID=new Guid(tbl.Rows[0]["ID"].ToString());
+						value.BindSchema_ID=_schema_id;
 						value.Value=val;
 					
 						_ht[value.Parameter.Code]=value;
