@@ -190,6 +190,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			CopyTo(row);			
 			dt.Rows.Add(row);
 			ParameterValueDB.Instance.Save(dt);			
+			_valueCache=row;
+			_isNullInstance=false;
 		}
 
 		private void DoUpdate() 
