@@ -367,15 +367,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
                     }
                     break;
                 case RegularExecuteType.EachMonthDay:		//每月某天
-                    // WhichDay must exist in the current month, or the DateTime constructor throws
-                    // ArgumentOutOfRangeException. For example, WhichDay 31 throws in April.
-                    returnTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, this.WhichDay,
+                    // WhichDay is limited to the last day of the current month. For example,
+                    // WhichDay 31 gives April 30.
+                    returnTime = new DateTime(DateTime.Today.Year, DateTime.Today.Month, Math.Min(this.WhichDay, DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month)),
                         ExecuteTime.Hour, ExecuteTime.Minute, ExecuteTime.Second);
                     if (returnTime <= DateTime.Now)
                     {
-                        // AddMonths clamps to the last day of the target month. For example, Jan
-                        // 31 plus one month gives Feb 28 or 29.
-                        returnTime = returnTime.AddMonths(1);
+                        // The next month's day is limited to its last day the same way. For
+                        // example, WhichDay 31 after April 30 gives May 31.
+                        returnTime = returnTime.AddDays(1 - returnTime.Day).AddMonths(1);
+                        returnTime = returnTime.AddDays(Math.Min(this.WhichDay, DateTime.DaysInMonth(returnTime.Year, returnTime.Month)) - 1);
 
                     }
                     break;
@@ -486,9 +487,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
                         this.WhichDay, ExecuteTime.Hour, ExecuteTime.Minute, ExecuteTime.Second);
                     if (returnTime <= DateTime.Now)
                     {
-                        // A passed date moves three months later, to the same day in the next
-                        // quarter, not the next year.
-                        returnTime = returnTime.AddMonths(3);
+                        // A passed date moves to the same quarter, month and day of the next
+                        // year.
+                        returnTime = returnTime.AddYears(1);
                     }
                     break;
                 case RegularExecuteType.EachYearQuarterMonthWeek:			//每年季度的周天
