@@ -154,8 +154,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			}
 		}
 		/// <summary>
-		/// Insert or update depends only on how the instance was built. Save keeps _isNullInstance
-		/// true after inserting, so a second Save on the same object tries to insert again.
+		/// Insert or update depends on whether the instance has been stored yet. After an insert
+		/// the instance is treated as loaded, so a second Save on the same object updates it.
 		/// </summary>
 		public void Save()
 		{
@@ -209,6 +209,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			TargetCategoryDB.Instance.Save(table);
 			
 			this.CiteAndUnCiteSchema();
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 
@@ -383,6 +385,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			if(schemaID.Equals(Guid.Empty))
 				return;
             
+			if(_arrDeletedSchema != null)
+				while(_arrDeletedSchema.Contains(schemaID))
+					_arrDeletedSchema.Remove(schemaID);
 			//如果已经引用，则返回
 			if(CitedBindSchemaID.IndexOf(schemaID) != -1)
 				return;
