@@ -270,7 +270,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 					where pio.Code = 'ORG_UNIT'
 					)allInfo
 					inner join HR_TS_TargetSetting ts on allInfo.Target_ID = ts.Target_ID
-					inner join HR_TS_UnitSetting us on allInfo.UnitID = us.Unit_ID AND us.EM_ID = ?
+					inner join HR_TS_UnitSetting us on allInfo.UnitID = us.Unit_ID AND us.EM_ID = ? AND ts.EM_ID = us.EM_ID
 					order by UnitCode,allInfo.code";
 
             DataTable dt;
@@ -674,8 +674,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 					break;
 				case RegularDataStoreType.EachWeek://每周
 					// DayOfWeek is 0 for Sunday, so on a Wednesday (3) this subtracts 2 days and
-					// lands on Monday; on a Sunday it adds one day.
-					startTime = DateTime.Today.AddDays(1-(int)DateTime.Today.DayOfWeek);//星期天(Sunday)返回值为0,周从星期一开始，故减去
+					// lands on Monday; on a Sunday it subtracts six days.
+					startTime = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek+6)%7));//星期天(Sunday)返回值为0,周从星期一开始，故减去
 					endTime = startTime.AddDays(7);
 					break;
 				case RegularDataStoreType.EachMonth://每月
