@@ -251,12 +251,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				+ "	<reason>{6}</reason></log>";
 			recorder.xmlString = string.Format(xmlDescription,
 				RecoderType,
-				em.Name+HRResource.GetResource(" 入职 ","009004027394", GetCurrentLanguage()) + to.Name,
-				to.Name,
+				System.Security.SecurityElement.Escape(em.Name+HRResource.GetResource(" 入职 ","009004027394", GetCurrentLanguage()) + to.Name),
+				System.Security.SecurityElement.Escape(to.Name),
 				time.ToString("yyyy-MM-dd"),
 				string.Empty,
 				time.ToString("yyyy-MM-dd"),
-				reason);
+				System.Security.SecurityElement.Escape(reason));
 			recorder.IsNeedToRecord = true;
 
 			this.Recorders.Add(recorder);
