@@ -16,8 +16,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 		#region member fields
 		private DataRow _valueCache;
 		/// <summary>
-		/// True only for an instance built with the parameterless constructor; Save and
-		/// SaveWithTrans use it to choose between insert and update.
+		/// True for an instance built with the parameterless constructor until it is first
+		/// inserted; Save and SaveWithTrans use it to choose between insert and update.
 		/// </summary>
 		private bool    _isNullInstance;
 		private Guid    _hisFieldID;
@@ -162,8 +162,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 		public void Save()
 		{          
 			
-			// A new instance inserts each time Save is called; the flag is never cleared, so
-			// calling Save twice inserts twice.
+			// A new instance inserts on its first Save; later calls update the inserted row.
 			if (_isNullInstance)
 			{
 				DoInsert();			
@@ -233,6 +232,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 			CopyTo(dr);
 			dt.Rows.Add(dr);			
 			DataAccess.HistoryRelationDetailDB.Instance.Save(dt);
+			_valueCache = dr;
+			_isNullInstance = false;
 		}
 
 		/// <summary>
