@@ -130,8 +130,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
             CreateDate = startDate;
             SetEventSource(em);
             // Element names must match the keys the getters read back through GetValue, and
-            // DoStopJobLevel repeats this template, so both must change together. Values go in
-            // unescaped, so text holding < or & yields XML that GetValue may not read.
+            // DoStopJobLevel repeats this template, so both must change together. Values are
+            // escaped before they go in, so text holding < or & still yields readable XML.
             string descFormat = "<log type=\"{0}\" >   " +
                                 "\t<desc>{1}</desc>  "+
                                 "<JobName>{2}</JobName>"+
@@ -150,14 +150,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
             }
             xmlString = string.Format(	descFormat
                                     ,RecoderType
-                                    ,em.Name +HRResource.GetResource("担任","009004027406" ,GetCurrentLanguage()) +jobName
-                                    ,jobName
-                                    ,jobLevelName
+                                    ,System.Security.SecurityElement.Escape(em.Name +HRResource.GetResource("担任","009004027406" ,GetCurrentLanguage()) +jobName)
+                                    ,System.Security.SecurityElement.Escape(jobName)
+                                    ,System.Security.SecurityElement.Escape(jobLevelName)
                                     ,sdate
                                     ,string.Empty
-                                    ,jobCategory
-                                    ,jobSystem
-                                    ,reason);
+                                    ,System.Security.SecurityElement.Escape(jobCategory)
+                                    ,System.Security.SecurityElement.Escape(jobSystem)
+                                    ,System.Security.SecurityElement.Escape(reason));
             // Marks the record for writing; nothing is persisted here.
             IsNeedToRecord = true;
         }
@@ -279,14 +279,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
             // original desc is kept.
             xmlString=string.Format(	descFormat
                                     ,RecoderType
-                                    ,recorder.Desc
-                                    ,recorder.JobName
-                                    ,recorder.JobLevelName
+                                    ,System.Security.SecurityElement.Escape(recorder.Desc)
+                                    ,System.Security.SecurityElement.Escape(recorder.JobName)
+                                    ,System.Security.SecurityElement.Escape(recorder.JobLevelName)
                                     ,recorder.StartDate
                                     ,stopDate.Date.ToString("yyyy-MM-dd")
-                                    ,recorder.JobCategory
-                                    ,recorder.JobSystem
-                                    ,reason );
+                                    ,System.Security.SecurityElement.Escape(recorder.JobCategory)
+                                    ,System.Security.SecurityElement.Escape(recorder.JobSystem)
+                                    ,System.Security.SecurityElement.Escape(reason) );
             // Takes over the ID of the open record and switches DoRecord to Update, so the
             // existing entry is rewritten with the stop date instead of a new entry being added.
             ID = recorder.ID;
