@@ -3,6 +3,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 	using System;
 	using System.Collections;
 	using System.Data;
+	using System.Security;
 	using Kingdee.ERP.HRMS.Common;
 	using Kingdee.ERP.HRMS.DataAccess.HistoryDB;
 	using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
@@ -110,9 +111,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				strXmlFormat,
 				RecoderType, 
 				1, 
-				HRResource.GetResource("增加 ", "009004026755",this.GetCurrentLanguage()) +"  "+ orgUnit.Name,
+				HRResource.GetResource("增加 ", "009004026755",this.GetCurrentLanguage()) +"  "+ SecurityElement.Escape(orgUnit.Name),
 				orgUnit.ID,
-				orgUnit.Name,
+				SecurityElement.Escape(orgUnit.Name),
 				"orgUnit");
 
 			OrgUnitRecoder job = new OrgUnitRecoder();
@@ -150,9 +151,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				strXmlFormat, 
 				RecoderType, 
 				2, 
-				HRResource.GetResource("删除 ", "009004027407",this.GetCurrentLanguage()) + orgUnit.Name,
+				HRResource.GetResource("删除 ", "009004027407",this.GetCurrentLanguage()) + SecurityElement.Escape(orgUnit.Name),
 				orgUnit.ID,
-				orgUnit.Name,
+				SecurityElement.Escape(orgUnit.Name),
 				"orgUnit");
 			Position position = orgUnit.PrincipalPosition;
 			if(position!= null)
@@ -184,9 +185,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				(strXmlFormat, 
 				RecoderType, 
 				3, 
-				toBeMoved.Name + HRResource.GetResource(" 从 ", "009004027408",this.GetCurrentLanguage()) + toBeMoved.HigherUp.Name + HRResource.GetResource(" 移动到 ", "009004027409",this.GetCurrentLanguage(),this.GetCurrentLanguage()) + parent.Name,
+				SecurityElement.Escape(toBeMoved.Name) + HRResource.GetResource(" 从 ", "009004027408",this.GetCurrentLanguage()) + SecurityElement.Escape(toBeMoved.HigherUp.Name) + HRResource.GetResource(" 移动到 ", "009004027409",this.GetCurrentLanguage(),this.GetCurrentLanguage()) + SecurityElement.Escape(parent.Name),
 				parent.ID,
-				parent.Name,
+				SecurityElement.Escape(parent.Name),
 				"orgUnit");
 			if(IsPlanStaus())
 				this.DoRecord = new DoRecordDelegate(this.Delete);
@@ -208,9 +209,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				strXmlFormat, 
 				RecoderType, 
 				4, 
-				HRResource.GetResource("增加组织负责人 ", "009004027410",this.GetCurrentLanguage()) + employee.Name,
+				HRResource.GetResource("增加组织负责人 ", "009004027410",this.GetCurrentLanguage()) + SecurityElement.Escape(employee.Name),
 				employee.ID,
-				employee.Name,
+				SecurityElement.Escape(employee.Name),
 				"employee");
 			IsNeedToRecord = true;
 		}
@@ -230,9 +231,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				strXmlFormat, 
 				RecoderType, 
 				4, 
-				HRResource.GetResource("删除组织负责人 ", "009004027411",this.GetCurrentLanguage()) + employee.Name,
+				HRResource.GetResource("删除组织负责人 ", "009004027411",this.GetCurrentLanguage()) + SecurityElement.Escape(employee.Name),
 				employee.ID,
-				employee.Name,
+				SecurityElement.Escape(employee.Name),
 				"employee");
 			IsNeedToRecord = true;
 		}
@@ -253,9 +254,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				strXmlFormat, 
 				RecoderType, 
 				5, 
-				HRResource.GetResource("删除组织负责人 ", "009004027411",this.GetCurrentLanguage()) + employee.Name,
+				HRResource.GetResource("删除组织负责人 ", "009004027411",this.GetCurrentLanguage()) + SecurityElement.Escape(employee.Name),
 				employee.ID,
-				employee.Name,
+				SecurityElement.Escape(employee.Name),
 				"employee");
 		}
 
@@ -277,9 +278,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				strXmlFormat, 
 				RecoderType, 
 				6, 
-				HRResource.GetResource("增加职位 ", "009004027160",this.GetCurrentLanguage()) + position.Name,
+				HRResource.GetResource("增加职位 ", "009004027160",this.GetCurrentLanguage()) + SecurityElement.Escape(position.Name),
 				position.ID,
-				position.Name,
+				SecurityElement.Escape(position.Name),
 				"position");
 		}
 
@@ -302,9 +303,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				strXmlFormat, 
 				RecoderType, 
 				7, 
-				HRResource.GetResource("删除职位 ", "009004027412",this.GetCurrentLanguage()) + position.Name,
+				HRResource.GetResource("删除职位 ", "009004027412",this.GetCurrentLanguage()) + SecurityElement.Escape(position.Name),
 				position.ID,
-				position.Name,
+				SecurityElement.Escape(position.Name),
 				"position");
 		}
 
@@ -328,7 +329,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				8, 
 				HRResource.GetResource("更改组织单元信息 ","009004027416"),
 				orgUnit.ID,
-				orgUnit.Name,
+				SecurityElement.Escape(orgUnit.Name),
 				"orgUnit");
 		}
 
