@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Security;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.DataAccess.HistoryDB;
@@ -56,10 +57,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
             get 
             {
                 String xmlstring = this.GetRawXml();
-                // Any raw XML containing "@@@" counts as a headcount record, so the rename and
-                // property entries, which also start with "@@@", are reported as headcount records
-                // too.
-                if (xmlstring.IndexOf("@@@") != -1)
+                // Raw XML containing "@@@" counts as a headcount record, except the rename and
+                // property entries, which start with "@@@<log".
+                if (xmlstring.IndexOf("@@@") != -1 && xmlstring.IndexOf("@@@<log") == -1)
                 {
                     return true;
                 }
@@ -75,7 +75,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
             get
             {
                 String xmlstring = this.GetRawXml();
-                if (xmlstring.IndexOf("@@@") != -1)
+                if (this.IsPositionNumRecord)
                 {
                     // Strips only the leading "@@@" and appends the rest, so a stored "@@@5" reads
                     // as the localized prefix followed by "5".
@@ -349,13 +349,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
             // outDate stays empty so the entry reads as open until DeleteEmployee fills it in.
             this.xmlString = string.Format(log,
                                            RecoderType,
-                                           em.Name + HRResource.GetResource(" 入职 ", "009004027419", GetCurrentLanguage()) + to.Name,
+                                           SecurityElement.Escape(em.Name + HRResource.GetResource(" 入职 ", "009004027419", GetCurrentLanguage()) + to.Name),
                                            emID,
-                                           em.Name,
-                                           GetOrgUnitName(em),
+                                           SecurityElement.Escape(em.Name),
+                                           SecurityElement.Escape(GetOrgUnitName(em)),
                                            entryDate.ToString("yyyy-MM-dd"),
                                            string.Empty,
-                                           reason
+                                           SecurityElement.Escape(reason)
                 );
         }
 
@@ -558,8 +558,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
         {
             this.SetEventSource(pos);
             this.IsNeedToRecord = true;
-            // The "@@@" prefix keeps rename entries out of List, but IsPositionNumRecord and
-            // DescTranslated treat them as headcount text.
+            // The "@@@" prefix keeps rename entries out of List.
             string log = "@@@<log type=\"{0}\" >   " +
                 "\t<desc>{1}</desc>" +
                 "\t<posID>{2}</posID>" +
