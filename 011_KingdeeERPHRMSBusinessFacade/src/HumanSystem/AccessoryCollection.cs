@@ -308,7 +308,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             if(m_count + x.Count >= m_array.Length)
                 EnsureCapacity(m_count + x.Count);
 
-            Array.Copy(x.m_array, 0, m_array, m_count, x.Count);
+            x.CopyTo(m_array, m_count);
             m_count += x.Count;
             m_version++;
 
@@ -637,6 +637,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 lock(this.m_root)
                     return m_collection.AddRange(x);
             }
+
+            public override object Clone()
+            {
+                lock(this.m_root)
+                    return m_collection.Clone();
+            }
             #endregion
         }
         #endregion
@@ -764,6 +770,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             public override int AddRange(Accessory[] x)
             {
                 throw new NotSupportedException("This is a Read Only Collection and can not be modified");
+            }
+
+            public override object Clone()
+            {
+                return m_collection.Clone();
             }
             #endregion
         }
