@@ -1009,9 +1009,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                         break;
                     case "SIGNATUREDATE":
                         insertValues.Append("'");
-                        // The current time is written through the culture's default DateTime text,
-                        // so the database must be able to parse that format.
-                        insertValues.Append(DateTime.Now);
+                        // The current time is written as culture-independent ISO 8601 text, which
+                        // the database parses the same way under any language setting.
+                        insertValues.Append(DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                         insertValues.Append("'");
                         break;
                     case "BEGINDATE":
