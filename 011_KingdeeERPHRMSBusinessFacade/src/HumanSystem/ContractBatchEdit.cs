@@ -72,21 +72,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 schemaName = null;
             }
 
-            // The static instance is shared by all requests in the process. When it is empty it is
-            // restored from the current session.
-            if (instance == null)
-            {
-                instance = HttpContext.Current.Session[sessionName] as ContractBatchEdit;
-            }
+            // The instance is kept in the current session, so each user has an instance of their
+            // own.
+            ContractBatchEdit current = HttpContext.Current.Session[sessionName] as ContractBatchEdit;
             
             // A different filter layout discards the old instance. The new one starts in Init mode
             // with no columns built.
-            if (instance == null || instance.schemaName != schemaName)
+            if (current == null || current.schemaName != schemaName)
             {
-                instance = new ContractBatchEdit(schemaName);
+                current = new ContractBatchEdit(schemaName);
+                HttpContext.Current.Session[sessionName] = current;
             }
             
-            return instance;
+            return current;
         }
 
         /// <summary>
@@ -96,7 +94,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public static void ClearSession()
         {
             HttpContext.Current.Session[sessionName] = null;
-            instance = null;
         }
 
         /// <summary>
@@ -1008,9 +1005,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             // query.
             commonTable.datatablesource = dt.Clone();
 
-            // The instance is stored in session only here, so a later request restores it through
+            // The instance is stored in session here as well, so a later request restores it through
             // GetInstance with its built columns and schema.
-            HttpContext.Current.Session[sessionName] = instance;
+            HttpContext.Current.Session[sessionName] = this;
             return dt;
         }
 
@@ -1208,8 +1205,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         private string sqlFrom = " inner join HM_EM_Contracts F on F.EM_ID=A.EM_ID";
         
         private const string sessionName = "ContractBatchEdit";
-
-        private static ContractBatchEdit instance;
 
         private HrTable commonTable;// 用以保存表结构信息
         /// <summary>
