@@ -734,8 +734,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                             DataTable pubList = GetPublicCodeList("1888163F-3B70-4DFE-A1C4-E0545E5991FC");
                             foreach (DataRow dr in pubList.Rows)
                             {
-                                ab.Append("\r\n<ContractStatus value=\"" + dr["FID"].ToString()
-                                    + "\" text=\"" + dr["FName"].ToString() + "\" ></ContractStatus>");
+                                ab.Append("\r\n<ContractStatus value=\"" + System.Security.SecurityElement.Escape(dr["FID"].ToString())
+                                    + "\" text=\"" + System.Security.SecurityElement.Escape(dr["FName"].ToString()) + "\" ></ContractStatus>");
                             }
                         }
                         else if (fieldId == "C6E91480-1463-4D7E-A438-776DCE23D10D")
@@ -769,8 +769,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                             DataTable pubList = GetPublicCodeList(typeId0);
                             foreach (DataRow dr in pubList.Rows)
                             {
-                                ab.Append("\r\n<" + table + " value=\"" + dr["FID"].ToString()
-                                    + "\" text=\"" + dr["FName"].ToString() + "\"></" + table + ">");
+                                ab.Append("\r\n<" + table + " value=\"" + System.Security.SecurityElement.Escape(dr["FID"].ToString())
+                                    + "\" text=\"" + System.Security.SecurityElement.Escape(dr["FName"].ToString()) + "\"></" + table + ">");
                             }
                         }
                         else if (fieldId == "6182F893-946C-486F-BD1F-DE8D1225D213")
@@ -820,7 +820,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                                         // Both value and text are the localized name, so a chosen
                                         // option is compared against the show column rather than
                                         // the code id.
-                                        ab.Append("\r\n<" + valueRef + " value=\"" + dr["FName"].ToString() + "\" text=\"" + dr["FName"].ToString() + "\"></" + valueRef + ">");
+                                        ab.Append("\r\n<" + valueRef + " value=\"" + System.Security.SecurityElement.Escape(dr["FName"].ToString()) + "\" text=\"" + System.Security.SecurityElement.Escape(dr["FName"].ToString()) + "\"></" + valueRef + ">");
                                     }
                                 }
                                 else
@@ -835,8 +835,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                                     DataTable pubList = GetRefFields(table);
                                     foreach (DataRow dr in pubList.Rows)
                                     {
-                                        ab.Append("\r\n<" + valueRef + " value=\"" + dr["FName"].ToString()
-                                            + "\" text=\"" + dr["FName"].ToString() + "\"></" + valueRef + ">");
+                                        ab.Append("\r\n<" + valueRef + " value=\"" + System.Security.SecurityElement.Escape(dr["FName"].ToString())
+                                            + "\" text=\"" + System.Security.SecurityElement.Escape(dr["FName"].ToString()) + "\"></" + valueRef + ">");
                                     }
                                 }
 
