@@ -218,7 +218,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             get
             {
-                if (index <= this._capacity)
+                if (index < this._size)
                     return this._array[index];
                 else
                     throw new Exception(HRResource.GetResource("数组越界", "009004026803"));
@@ -347,15 +347,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     throw new Exception(HRResource.GetResource("目标在集合中", "009004026806"));
             }
 
-            // Runs from the top down so each slot is copied up before it is overwritten.
-            for (int i = this._array.Length - 1; i >= index; i--)
-            {
-                if (i != index)
-                    this._array[i] = this._array[i - 1];
-                else
-                    this._array[i] = value;
-            }
-
             //新插入的节点
             if (this._size == this._array.Length)
             {
@@ -365,7 +356,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 this.SetCapacity(capacity);
             }
 
-            this._array[this._capacity] = value;
+            // Runs from the top down so each slot is copied up before it is overwritten.
+            for (int i = this._array.Length - 1; i >= index; i--)
+            {
+                if (i != index)
+                    this._array[i] = this._array[i - 1];
+                else
+                    this._array[i] = value;
+            }
+
             //新插入的索引
             this._capacity = (this._capacity + 1) % this._array.Length;
             this._size++;
