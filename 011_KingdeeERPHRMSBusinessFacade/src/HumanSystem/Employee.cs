@@ -186,6 +186,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             get
             {
                 Guid[] ids = EmployeeDB.GetUserIDbyEmpid(ID);
+                if (ids == null || ids.Length == 0) return Guid.Empty;
                 return ids[0];
             }
         }
@@ -526,8 +527,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             get
             {
-                DateTime time = DateTime.Parse(Birthday);
-                return (byte)(DateTime.Today.Year - time.Year);
+                DateTime time;
+                if (!DateTime.TryParse(Birthday, out time)) return 0;
+                int age = DateTime.Today.Year - time.Year;
+                if (time.Date > DateTime.Today.AddYears(-age)) age--;
+                return (byte)age;
             }
         }
 
@@ -1058,6 +1062,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             get
             {
                 OrganizationalUnit org = this.OrganizationalUnit;
+                if (org == null)
+                    return null;
                 if (org.Category == OrganizationalUnitCategory.Company)
                     return null;
                 if (org.Category == OrganizationalUnitCategory.Department)
@@ -1119,6 +1125,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             get
             {
                 OrganizationalUnit org = this.OrganizationalUnit;
+                if (org == null)
+                    return null;
                 if (org.Category == OrganizationalUnitCategory.Company)
                     return (Company)org;
                 if (org.Category == OrganizationalUnitCategory.Department)
@@ -1448,7 +1456,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 
             if (unitType == OrganizationalUnitCategory.Position)
             {
-                foreach (Position pos in PrimaryPosition.NextPositions)
+                Position primary = PrimaryPosition;
+                if (primary != null)
+                foreach (Position pos in primary.NextPositions)
                 {
                     foreach (Employee em in pos.Owners) answer.Add(em);
                 }
@@ -3247,6 +3257,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 									LEFT JOIN ORG_Unit AS unit ON unit.ID = pos.UnitID AND unit.StatusID = '1' 
 									WHERE 1 = 1 ";
 
+                strCondition.Remove(0, 5).Insert(0, " AND (").Append(" ) ");
                 strCondition.Insert(0, sql);
 
                 //如果有权限
