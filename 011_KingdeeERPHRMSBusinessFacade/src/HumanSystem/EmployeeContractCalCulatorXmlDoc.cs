@@ -116,16 +116,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 if (_contractID.Length > 0 && _contractName.Length > 0)
                 {
                     _tempXml = @"<Select_Contract Text=""{0}"" Value=""{1}"" RelateFieldText=""{2}"" RelateFieldValue=""{3}""></Select_Contract>";
-                    _tempXml = string.Format(_tempXml, _contractName, _contractID, _categoryName, _categoryID);
+                    _tempXml = string.Format(_tempXml, System.Security.SecurityElement.Escape(_contractName), System.Security.SecurityElement.Escape(_contractID), System.Security.SecurityElement.Escape(_categoryName), System.Security.SecurityElement.Escape(_categoryID));
                     _newStr.Append(_tempXml);
                 }
                 // Categories are de-duplicated by searching the accumulated text for the name. A
                 // name that appears anywhere in earlier output, including inside another name, is
                 // skipped.
-                if (_oldStr.ToString().IndexOf(_categoryName) < 0)
+                if (_oldStr.ToString().IndexOf(System.Security.SecurityElement.Escape(_categoryName)) < 0)
                 {
                     _tempXml = @"<Select_ContractCategory Text=""{0}"" Value=""{1}"" RelateFieldText=""{2}"" RelateFieldValue=""{3}""></Select_ContractCategory>";
-                    _tempXml = string.Format(_tempXml, _categoryName, _categoryID, "", "");
+                    _tempXml = string.Format(_tempXml, System.Security.SecurityElement.Escape(_categoryName), System.Security.SecurityElement.Escape(_categoryID), "", "");
                     _oldStr.Append(_tempXml);
                 }
             }
