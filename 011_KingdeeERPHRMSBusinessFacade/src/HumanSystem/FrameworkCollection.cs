@@ -133,9 +133,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			get
 			{
-				// Checks against the next write slot, so index == _capacity passes and returns an
-				// empty slot.
-				if(index<=_capacity)
+				// Checks against the item count, so only filled slots are returned.
+				if(index<_size)
 				{
 					return _array[index];
 				}
@@ -302,19 +301,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					}
 				}
 
-				// Shifting right loses the last slot's element; the value is then written again at
-				// the write slot below.
-				for (int i=(_array.Length-1);i>=index;i--)
-				{
-					if (i != index)
-					{
-						_array[i] = _array[i-1];
-					}
-					else
-					{
-						_array[i] = value;
-					}
-				}
 				//判断链条是否连续。
 				if (_size == _array.Length)
 				{
@@ -327,7 +313,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					SetCapacity(newcapacity);
 				}
 
-				_array[_capacity] = value;
+				// Elements from index onwards shift right by one and the value is written at index.
+				for (int i=(_array.Length-1);i>=index;i--)
+				{
+					if (i != index)
+					{
+						_array[i] = _array[i-1];
+					}
+					else
+					{
+						_array[i] = value;
+					}
+				}
 				_capacity = (_capacity + 1) % _array.Length;
 				_size++;
 
@@ -371,7 +368,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					_array[i] = null;
 				}
 			}
-			_capacity = (_capacity-1) % _array.Length;
+			_capacity = (_capacity - 1 + _array.Length) % _array.Length;
 			_size = _size -1 ;
 			// The array halves when the count reaches half its length, but never below 4 slots.
 			if (_size  == (_array.Length /_GrowthFactor))
