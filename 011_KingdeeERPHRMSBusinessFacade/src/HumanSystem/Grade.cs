@@ -388,9 +388,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem {
         {
             // Shallow copy: the clone shares the ContractCategory references but has its own
             // array.
-            ContractCategoryCollection newColl = new ContractCategoryCollection(m_count);
-            Array.Copy(m_array, 0, newColl.m_array, 0, m_count);
-            newColl.m_count = m_count;
+            ContractCategoryCollection newColl = new ContractCategoryCollection(this.Count);
+            this.CopyTo(newColl.m_array, 0);
+            newColl.m_count = newColl.m_array.Length;
             // Copying the version means only this clone's own enumerators are checked against it.
             newColl.m_version = m_version;
             
@@ -552,9 +552,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem {
                 EnsureCapacity(m_count + x.Count); 
             }
 
-            // Reads x's backing array directly, so a wrapper argument contributes its own empty
-            // array, not the wrapped items.
-            Array.Copy(x.m_array, 0, m_array, m_count, x.Count);
+            // Copies through x's CopyTo, so a wrapper argument contributes the wrapped items.
+            x.CopyTo(m_array, m_count);
             m_count += x.Count;
             m_version++;
 
