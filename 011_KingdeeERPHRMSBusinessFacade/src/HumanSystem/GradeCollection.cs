@@ -147,7 +147,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             get
             {
-                if( index <= this._capacity)
+                if( index < this._size)
                 {
                     return this._array[index];
                 }
@@ -306,6 +306,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     throw new Exception(Kingdee.ERP.HRMS.Common.HRResource.GetResource("目标在集合中", "009004026806"));
                 }
             }
+            if(this._size == this._array.Length)
+            {
+                int num = this._array.Length * 2;
+                if(num < this._array.Length + _MinimumGrow)
+                {
+                    num = this._array.Length + _MinimumGrow;
+                }
+                this.SetCapacity(num);
+            }
+
             for(int i = this._array.Length - 1; i >= index; i--)
             {
                 if(i != index)
@@ -318,17 +328,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 }
             }
 
-            if(this._size == this._array.Length)
-            {
-                int num = this._array.Length * 2;
-                if(num < this._array.Length + _MinimumGrow)
-                {
-                    num = this._array.Length + _MinimumGrow;
-                }
-                this.SetCapacity(num);
-            }
-
-            this._array[this._capacity] = value;
             this._capacity = (this._capacity + 1) % this._array.Length;
             this._size += 1;
         }
@@ -372,7 +371,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     this._array[i] = null;
                 }
             }
-            this._capacity = (this._capacity - 1) % this._array.Length;
+            this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
             this._size -= 1;
 
             // Shrinks to half the length once the count falls to half, but never below
