@@ -416,10 +416,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             orgBusiness = OrganizationalUnit.GetCode(new Guid(unitid));
             foreach (string range in rangs)
             {
-                // The first range code found anywhere in the unit's code replaces that code. Later
+                // The first range code that starts the unit's code replaces that code. Later
                 // matches are ignored, so the order of rangs matters. If nothing matches, the
                 // unit's own code is used.
-                if (orgBusiness.IndexOf(range) != -1)
+                if (orgBusiness.StartsWith(range, StringComparison.Ordinal))
                 {
                     orgBusiness = range;
                     break;
@@ -500,9 +500,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             orgBusiness = OrganizationalUnit.GetCode(new Guid(unitid));
             foreach (string range in rangs)
             {
-                // Same matching rule as the overload above: the first range code contained in the
+                // Same matching rule as the overload above: the first range code that starts the
                 // unit's code wins.
-                if (orgBusiness.IndexOf(range) != -1)
+                if (orgBusiness.StartsWith(range, StringComparison.Ordinal))
                 {
                     orgBusiness = range;
                     break;
