@@ -294,8 +294,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             {
                 retTb.Columns.Add(rs.Fields[i].Name);
             }
-            rs.MoveFirst();
-            for (int i = 0; i < rs.RecordCount; i++)
+            if (!(rs.BOF && rs.EOF))
+                rs.MoveFirst();
+            while (!rs.EOF)
             {
                 DataRow dr = retTb.NewRow();
                 for (int j = 0; j < rs.Fields.Count; j++)
