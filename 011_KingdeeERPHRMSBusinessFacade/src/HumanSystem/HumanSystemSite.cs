@@ -358,6 +358,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					throw new Exception(Kingdee.ERP.HRMS.Common.HRResource.GetResource("目标在集合中","009004026806"));
 				}    
 			}   
+			if (this._size == this._array.Length)   
+			{   
+				int num2 = this._array.Length * 2;   
+				if (num2 < (this._array.Length + 4))   
+				{   
+					num2 = this._array.Length + 4;   
+				}   
+				this.SetCapacity(num2);   
+			}   
 			for (int i = this._array.Length - 1; i >= index; i--)   
 			{   
 				if (i != index)   
@@ -369,16 +378,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					this._array[i] = value;   
 				}   
 			}   
-			if (this._size == this._array.Length)   
-			{   
-				int num2 = this._array.Length * 2;   
-				if (num2 < (this._array.Length + 4))   
-				{   
-					num2 = this._array.Length + 4;   
-				}   
-				this.SetCapacity(num2);   
-			}   
-			this._array[this._capacity] = value;   
 			this._capacity = (this._capacity + 1) % this._array.Length;   
 			this._size++;
 		}   
@@ -415,7 +414,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					this._array[i] = null;   
 				}   
 			}  
-			this._capacity = (this._capacity - 1) % this._array.Length;   
+			this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;   
 			this._size--;   
 			if (this._size == (this._array.Length / 2))   
 			{   
