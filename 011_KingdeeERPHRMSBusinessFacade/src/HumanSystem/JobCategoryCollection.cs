@@ -179,7 +179,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             get
             {
-                if (index <= this._capacity)
+                if (index < this._size)
                     return this._array[index];
                 else
                     throw new Exception(HRResource.GetResource("数组越界", "009004026803"));
@@ -306,6 +306,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     throw new Exception(HRResource.GetResource("目标在集合中", "009004026806"));
             }
 
+            //新插入的节点
+            if (this._size == this._array.Length)
+            {
+                int capacity = this._array.Length * 2;
+                if (capacity < this._array.Length + _MinimumGrow)
+                    capacity = this._array.Length + _MinimumGrow;
+                this.SetCapacity(capacity);
+            }
+
             // Runs from the top down so each slot is copied up before it is overwritten; the value
             // lands at index.
             for (int i = this._array.Length - 1; i >= index; i--)
@@ -316,16 +325,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     this._array[i] = value;
             }
 
-            //新插入的节点
-            if (this._size == this._array.Length)
-            {
-                int capacity = this._array.Length * 2;
-                if (capacity < this._array.Length + _MinimumGrow)
-                    capacity = this._array.Length + _MinimumGrow;
-                this.SetCapacity(capacity);
-            }
-
-            this._array[this._capacity] = value;
             //新插入的索引
             this._capacity = (this._capacity + 1) % this._array.Length;
             this._size++;
