@@ -215,11 +215,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 
 				DataTable dt = null;
 				string sql =
-					@"Select * From ORG_Position Where JobID = ? AND IsDelete = 0";
+					@"Select * From ORG_Position Where JobID IN (Select JobID From Org_JobClass Where ID = ?) AND IsDelete = 0
+						AND ID IN (Select pe.PositionID From ORG_Position_Employee pe INNER JOIN HM_Em_WorkInfo w ON w.EM_ID = pe.EmID Where w.GradeID = ?)";
 
-				// The ? parameter is bound to this level's ID and compared with
-				// ORG_Position.JobID.
-				Data.DbUtils.RunSelectCommand(sql,out dt,Data.DbUtils.MakeGuidInParam("",this.ID));
+				// Both ? parameters are bound to this level's ID: the positions of the level's job
+				// that an employee of this level holds.
+				Data.DbUtils.RunSelectCommand(sql,out dt,Data.DbUtils.MakeGuidInParam("",this.ID),Data.DbUtils.MakeGuidInParam("",this.ID));
 
 				for(int i =0; i<dt.Rows.Count;i++)
 				{
