@@ -1568,14 +1568,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 							FROM HM_EmployeePool
 					";
 			object obj = db.RunScalarCommand(sql);
-			// Returns true when the pool has rows, so the result is the opposite of the method
-			// name.
+			// Returns true when the pool has no rows.
 			if (DbUtils.GetInt32Value(obj) <= 0)
 			{
-				return false;
+				return true;
 			}
 
-			return true;
+			return false;
 		}
 
 		/// <summary>
@@ -2290,13 +2289,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             System.Data.DataTable dt = new DataTable();
             string strSql;
-            // DateTime.ToString never returns an empty string, so this branch is not reached and
-            // the dated query always runs.
-            if (dimissionDate.ToString() == "" || dimissionDate.ToString() == string.Empty)
+            // A default date means no dimission date, so records with a null dimission date are
+            // looked up.
+            if (dimissionDate == DateTime.MinValue)
             {
                 strSql = @"
 						SELECT * FROM Wf_biz_InpositionInfo
-							WHERE PositionID=? AND EmID=? AND DimissionDate is null
+							WHERE PositionID=? AND EM_ID=? AND DimissionDate is null
 						";
                 DbUtils.RunSelectCommand(strSql, out dt, DbUtils.MakeGuidInParam("", positionId),
                     DbUtils.MakeGuidInParam("", empId));
