@@ -271,7 +271,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     }
                     this.SetCapacity(num);
             }
-            this._array[this._capacity] = value;
             this._capacity = (this._capacity +1 ) % this._array.Length;
             this._size++;	
 		}
@@ -317,9 +316,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					this._array[i]=null;					
 				}				
 			}
-            // Example: if _capacity is 0 (a full array), this gives -1, because C# % keeps the
-            // sign of the left operand.
-            this._capacity = (this._capacity - 1) % this._array.Length;
+            // Example: if _capacity is 0 (a full array), adding the length first gives the last
+            // slot, because C# % keeps the sign of the left operand.
+            this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
 			this._size--;
             // Shrinks to half once the count falls to half the array length, with a floor of 4
             // slots; SetCapacity then sets the write slot to _size.
