@@ -262,7 +262,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			EmployeeCollection emp=new EmployeeCollection();
 			Employee e;
-			DataTable emps=GetEditedPositionDescs(PositionID);
+			DataTable emps=GetPositionDescEditors(PositionID);
 			for(int i=0;i<emps.Rows.Count;i++)
 			{
 				// A database NULL arrives as DBNull, not null, so this test does not skip it, and
