@@ -269,13 +269,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			recorder.OperatorID = operatorId;
 
 			string[] allRowIDArr = allRowIDStr.Split(',');
-			// Each row triggers one event and one record, and each call receives the whole
-			// comma-separated ID list rather than the current ID; three rows give three records,
-			// each naming all three IDs.
+			// Each row triggers one event and one record, and each call receives the current ID;
+			// three rows give three records, each naming its own ID.
 			foreach(var _tmp in  allRowIDArr)
 			{
 				// 创建事件
-				recorder.EndPartTime(employee, allRowIDStr, detailReason, endDate);
+				recorder.EndPartTime(employee, _tmp, detailReason, endDate);
 
 				// 记录履历
 				recorder.Record();
