@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using Kingdee.ERP.HRMS.Common;
 using Kingdee.ERP.HRMS.DataAccess.HumanSystemDB;
 using HumanSystemDB = Kingdee.ERP.HRMS.DataAccess.HumanSystemDB;
@@ -72,6 +73,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public static bool Exists(Guid id)
         {
             return HumanSystemDB.QueryDB.Exists(id);
+        }
+
+        private static bool IsSafeConditionPart(string part)
+        {
+            string rest = part.Replace("(", "").Replace(")", "").Trim().ToLower();
+            return rest == "" || rest == "and" || rest == "or";
+        }
+
+        private static bool IsSafeOperator(string sign)
+        {
+            string op = sign.Trim().ToLower();
+            return op == "=" || op == "<>" || op == "!=" || op == ">" || op == "<"
+                || op == ">=" || op == "<=" || op == "like" || op == "not like";
         }
 
         private static string BuildSql(TableCollection tbs, 
@@ -159,6 +173,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 string sign = temp[2];
                 string value = temp[3];
 
+                if (!IsSafeOperator(sign) || !IsSafeConditionPart(temp[0])
+                    || !IsSafeConditionPart(temp[4]) || !IsSafeConditionPart(temp[5]))
+                {
+                    throw new ArgumentException("conditions");
+                }
+
                 if (sign.ToLower().IndexOf("like") != -1)
                 {
                     temp[3] = " '%" + value.Replace("'", "''") + "%' ";
@@ -172,6 +192,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                       || tf.DataType == SqlDbType.SmallDateTime)
                 {
                     temp[3] = " '" + value.Replace("'", "''") + "' ";
+                }
+                else
+                {
+                    double num;
+                    if (!double.TryParse(value.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out num))
+                    {
+                        throw new ArgumentException("conditions");
+                    }
                 }
 
                 for (int i = 0; i < 6; i++)
