@@ -197,7 +197,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             get
             {
-                if (index <= this._capacity)
+                if (index < this._size)
                     return this._array[index];
                 else
                     throw new Exception(HRResource.GetResource("数组越界", "009004026803"));
@@ -382,7 +382,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 else
                     this._array[i] = null;
             }
-            this._capacity = (this._capacity - 1) % this._array.Length;
+            this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
             this._size--;
             // The array is halved when the count drops to half its length, but never below 4
             // slots; for example, 32 slots with 16 elements shrink to 16 slots.
