@@ -187,7 +187,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			get
 			{
-				if (index <= _capacity)
+				if (index < _size)
 				{
 					return _array[index];
 				}
@@ -290,6 +290,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					throw new Exception(HRResource.GetResource("目标在集合中", "009004026806"));
 			}
 
+			if (_size == _array.Length)
+			{
+				int num = _array.Length * 2;
+				if (num < _array.Length + _MinimumGrow)
+					num = _array.Length + _MinimumGrow;
+				SetCapacity(num);
+			}
+
 			for (int i = _array.Length - 1; i >= index; i--)
 			{
 				if (i != index)
@@ -302,15 +310,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 				}
 			}
 
-
-			if (_size == _array.Length)
-			{
-				int num = _array.Length * 2;
-				if (num < _array.Length + _MinimumGrow)
-					num = _array.Length + _MinimumGrow;
-				SetCapacity(num);
-			}
-			_array[_capacity] = value;
 			_capacity = (_capacity + 1) % _array.Length;
 
 			_size++;
