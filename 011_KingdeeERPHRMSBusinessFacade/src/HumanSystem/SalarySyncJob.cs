@@ -214,7 +214,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             return "#" + this.Language
                 + "ImpType~" + this.syncType.ToString()
                 + "|ImpID~" + this.synObjID.ToString()
-                + "|OperationType~" + this.optype.ToString()
+                + "|OperationType~" + type.ToString()
                 + "|AffairID~" + this.affairID.ToString();
         }
 
