@@ -73,24 +73,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			int j = rangs.Length;
 			if(j > 0)
 			{
-				string scondition =" and (";
+				string scondition =" and (1=0";
 				for (int i=0; i < j; i++)
 				{
 					string s = rangs[i];
 					if (s!="" && s!=string.Empty && s != null)
 					{
 						s = s.Replace("'", "''");
-						if (i==j-1)
-						{
-							scondition =scondition + "(a.code ='" + s + "' or a.code like '" + s + ".%'))";
-						}
-						else   
-						{
-							scondition = scondition + " (a.code ='" + s + "' or a.code like '" + s + ".%') or " ;
-						}
+						scondition = scondition + " or (a.code ='" + s + "' or a.code like '" + s + ".%')";
 					}
 				}
-				sql = sql + scondition;
+				sql = sql + scondition + ")";
 			}
 			else
 			{
@@ -135,24 +128,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			int j = rangs.Length;
 			if(j > 0)
 			{
-				string scondition =" and (";
+				string scondition =" and (1=0";
 				for (int i=0; i < j; i++)
 				{
 					string s = rangs[i];
 					if (s!="" && s!=string.Empty && s != null)
 					{
 						s = s.Replace("'", "''");
-						if (i==j-1)
-						{
-							scondition =scondition + "(b.code ='" + s + "' or b.code like '" + s + ".%'))";
-						}
-						else   
-						{
-							scondition = scondition + " (b.code ='" + s + "' or b.code like '" + s + ".%') or " ;
-						}
+						scondition = scondition + " or (b.code ='" + s + "' or b.code like '" + s + ".%')";
 					}
 				}
-				sql = sql + scondition;
+				sql = sql + scondition + ")";
 			}
 			else
 			{
@@ -201,32 +187,25 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			{
 				sql = sql + " " + field[1] + " ";
 			}
-			sql += "WHERE ";
+			sql += "WHERE 1=1 ";
 			if(field[2]!="")
 			{
-				sql += field[2];
+				sql += " and " + field[2];
 			} 
 			int j = rangs.Length;
 			if(j > 0)
 			{
-				string scondition =" and (";
+				string scondition =" and (1=0";
 				for (int i=0; i < j; i++)
 				{
 					string s = rangs[i];
 					if (s!="" && s!=string.Empty && s != null)
 					{
 						s = s.Replace("'", "''");
-						if (i==j-1)
-						{
-							scondition =scondition + "(m.code ='" + s + "' or m.code like '" + s + ".%'))";
-						}
-						else   
-						{
-							scondition = scondition + " (m.code ='" + s + "' or m.code like '" + s + ".%') or " ;
-						}
+						scondition = scondition + " or (m.code ='" + s + "' or m.code like '" + s + ".%')";
 					}
 				}
-				sql = sql + scondition;
+				sql = sql + scondition + ")";
 			}
 			else
 			{
