@@ -172,7 +172,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			get
 			{
-				if (index <= _capacity)
+				if (index < _size)
 				{
 					return _array[index]; 
 				}  
@@ -337,6 +337,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					throw new Exception(HRResource.GetResource("目标在集合中", "009004026806"));
 				}
 			}
+			//如果元素已经满了则增加长度,增加长度方法和Add函数一直
+			if ( _size == _array.Length )
+			{
+				int newcapacity = _array.Length * 2;
+				if ( newcapacity < (_array.Length + _MinimumGrow) )
+				{
+					newcapacity = (_array.Length + _MinimumGrow);
+				}
+				SetCapacity(newcapacity);
+			}
 			//在index之后的所有元素都要向后移一位
 			for (int i = this._array.Length-1; i >= index; i--)
 			{
@@ -349,17 +359,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					_array[i] = value;
 				}
 			}
-			//如果元素已经满了则增加长度,增加长度方法和Add函数一直
-			if ( _size == _array.Length )
-			{
-				int newcapacity = _array.Length * 2;
-				if ( newcapacity < (_array.Length + _MinimumGrow) )
-				{
-					newcapacity = (_array.Length + _MinimumGrow);
-				}
-				SetCapacity(newcapacity);
-			}
-			_array[_capacity] = value;
 			_capacity = (_capacity + 1) % _array.Length;
 			_size++;
 		}    
@@ -405,7 +404,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					_array[i] = null;
 				}
 			}
-			_capacity = (_capacity - 1) % _array.Length;
+			_capacity = (_capacity - 1 + _array.Length) % _array.Length;
 			_size--;
 			//如果剩余元素不比数组长度的一半多则截取数组长度为原来的一半
 			if(_size == _array.Length / 2)
