@@ -185,9 +185,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			get
 			{
-				// The check compares against _capacity, the next write slot, not _size, so index
-				// == _capacity passes and returns an empty slot.
-				if(index<=_capacity)
+				// The check compares against _size, so only filled positions are returned.
+				if(index>=0 && index<_size)
 				{
 					return _array[index];
 				}
@@ -380,20 +379,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					}
 				}
 
-				// Shifts slots right from index to make room and drops whatever sat in the last
-				// slot, then the value is written again at _capacity below, so it is counted once
-				// in _size but may occupy two slots.
-				for (int i=(_array.Length-1);i>=index;i--)
-				{
-					if (i != index)
-					{
-						_array[i] = _array[i-1];
-					}
-					else
-					{
-						_array[i] = value;
-					}
-				}
 				//判断链条是否连续。
 				if (_size == _array.Length)
 				{
@@ -406,7 +391,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					SetCapacity(newcapacity);
 				}
 
-				_array[_capacity] = value;
+				// Grows first when full, then shifts slots right from index to make room and
+				// places the value at index.
+				for (int i=(_array.Length-1);i>=index;i--)
+				{
+					if (i != index)
+					{
+						_array[i] = _array[i-1];
+					}
+					else
+					{
+						_array[i] = value;
+					}
+				}
+
 				_capacity = (_capacity + 1) % _array.Length;
 				_size++;
 
@@ -451,7 +449,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					_array[i] = null;
 				}
 			}
-			_capacity = (_capacity-1) % _array.Length;
+			_capacity = (_capacity + _array.Length - 1) % _array.Length;
 			_size = _size -1 ;
 			// Shrinks when the count falls to half the length, with a floor of 4, e.g. 16 slots
 			// and 8 items leave 8 slots.
