@@ -45,7 +45,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			get
 			{
-				if(RowCache == null)
+				if(RowCache == null || !RowCache.Table.Columns.Contains("CategoryName"))
 				{
 					Load(m_code);
 				}
@@ -195,8 +195,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 
 
 		/// <summary>
-		/// Lists codes without a category name, so CategoryName on these items leaves RowCache set
-		/// and throws if that column is missing.
+		/// Lists codes without a category name, so CategoryName on these items loads the full row
+		/// on first read.
 		/// </summary>
 		public static ArrayList List()
 		{
