@@ -97,7 +97,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			get
 			{
-				if(index<=_capacity)
+				if(index<_size)
 					return _array[index];
 				else
 					throw new Exception("数组越界");
@@ -205,6 +205,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 				if(i!=null && ReferenceEquals(value, i))
 					throw new Exception("目标在集合中");
 			}
+			//如果队列已满,则增加数组容量
+			int num;
+			if(_size==_array.Length)
+			{
+				num=_array.Length*2;
+				if(num<_array.Length+4)
+					num=_array.Length+4;
+				SetCapacity(num);
+			}
 			//找到原来数组中与新的对象相同的位置index插入
 			//重新排列
 			for(int i=_array.Length - 1;i>=index;i--)
@@ -218,16 +227,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					_array[i]=value;
 				}
 			}
-			//如果队列已满,则增加数组容量
-			int num;
-			if(_size==_array.Length)
-			{
-				num=_array.Length*2;
-				if(num<_array.Length+4)
-					num=_array.Length+4;
-				SetCapacity(num);
-			}
-			_array[_capacity]=value;
 			_capacity = ((_capacity + 1) % _array.Length);
 			_size++;
 		}
@@ -264,7 +263,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					_array[i]=null;
 				}
 			}
-			_capacity = ((_capacity -1) % _array.Length);
+			_capacity = ((_capacity - 1 + _array.Length) % _array.Length);
 			_size--;
 			//负载低，进行POP	
 			if(_size==_array.Length/2)
