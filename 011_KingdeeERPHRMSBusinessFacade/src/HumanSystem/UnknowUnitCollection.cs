@@ -199,13 +199,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		}
 
 		/// <summary>
-		/// Bounds are checked against _capacity, the next write slot, rather than _size.
+		/// Bounds are checked against _size, the number of stored items.
 		/// </summary>
 		public UnknowUnit this[int index]
 		{
 			get
 			{
-				if (index <= _capacity)
+				if (index < _size)
 				{
 					return _array[index];
 				}
@@ -341,6 +341,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					}
 				}
 			}
+			if (_size == _array.Length)
+			{
+				int num=_array.Length * 2;
+                if (num < _array.Length + 4)
+				{
+					num = _array.Length + 4;
+				}
+				SetCapacity(num);
+			}
 			for (int i = _array.Length - 1; i >= index; i--)
 			{
 				if (i != index)
@@ -352,16 +361,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					_array[i] = value;
 				}
 			}
-			if (_size == _array.Length)
-			{
-				int num=_array.Length * 2;
-                if (num < _array.Length + 4)
-				{
-					num = _array.Length + 4;
-				}
-				SetCapacity(num);
-			}
-			_array[_capacity] = value;
 			_capacity = (_capacity + 1) % _array.Length;
 			_size++;
 		}
@@ -398,7 +397,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					_array[i] = null;
 				}
 			}
-			_capacity = (_capacity - 1) % _array.Length;
+			_capacity = (_capacity - 1 + _array.Length) % _array.Length;
 			_size--;
 			// Shrinks to half the length when the count falls to half, with a floor of 4 slots; 32
 			// slots holding 16 items become 16 slots.
