@@ -156,7 +156,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
         {
             get
             {
-                if (index <= _capacity)
+                if (index < _size)
                 {
                     return _array[index];
                 }
@@ -343,6 +343,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                 }
             }
 
+            //判断容量
+            int newCapacity;
+            if (_size == _array.Length)//表明已满
+            {
+                newCapacity = _array.Length * 2;
+                if (newCapacity < (_array.Length + AttachmentCollection._MinimumGrow))
+                {
+                    newCapacity = (_array.Length + AttachmentCollection._MinimumGrow);
+                }
+                this.SetCapacity(newCapacity);
+            }
+
             //使用新的对象整体后移一位，并将该对象替换为新对象
             for (int i = _array.Length - 1; i >= index; i--)
             {
@@ -356,20 +368,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                 }
             }
 
-            //判断容量
-            int newCapacity;
-            if (_size == _array.Length)//表明已满
-            {
-                newCapacity = _array.Length * 2;
-                if (newCapacity < (_array.Length + AttachmentCollection._MinimumGrow))
-                {
-                    newCapacity = (_array.Length + AttachmentCollection._MinimumGrow);
-                }
-                this.SetCapacity(newCapacity);
-            }
-
-            //添加对象
-            _array[_capacity] = value;
             _capacity = (_capacity + 1) % _array.Length;
             _size++;
         }
@@ -415,7 +413,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                 }
             }
 
-            _capacity = (_capacity - 1) % _array.Length;
+            _capacity = (_capacity - 1 + _array.Length) % _array.Length;
             _size--;
 
             //若成员数等于数组长度的一半则缩减容量
