@@ -123,10 +123,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                                 }
                                 else
                                 {
-                                    // AddMonths keeps today's day number and clamps it to the
-                                    // target month's length. For example, 31 Mar becomes 30 Apr.
-                                    // The configured SendTime is not used on this path.
-                                    dtSendTime = dtNow.AddMonths(1).Date;
+                                    // The configured SendTime is used, clamped to the target month's length.
+                                    DateTime nextMonth = dtNow.AddMonths(1);
+                                    dtSendTime = new DateTime(nextMonth.Year, nextMonth.Month, Math.Min((int)rule.SendTime, DateTime.DaysInMonth(nextMonth.Year, nextMonth.Month)));
                                 }
                             }
                             else
@@ -143,7 +142,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                 }
                 //发送统计数据
 
+                try
+                {
                 SentData(rule);
+                }
+                finally
+                {
 
                 //作业下次的启动时间
                 JobEntry nextJob = new JobEntry(
@@ -157,6 +161,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 
                 rule.ServiceJobID = nextJob.JobID;
                 rule.Save();
+                }
             }
             else
             {
@@ -174,10 +179,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                             DateTime recruiteTime = DateTime.Parse(group.Rows[i]["senddate"].ToString());
                             // This matches only when the stored senddate has no time part, because
                             // today is a bare date.
+                            try
+                            {
                             if (today == recruiteTime)
                             {
                                 SentData(rule);
                             }
+                            }
+                            finally
+                            {
                             dtSendTime = dtNow.AddDays(1);
                             JobEntry nextJob = new JobEntry(
                            dtSendTime,
@@ -186,6 +196,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                             SimpleSchedulerService.Instance.AddJob(nextJob);
                             rule.ServiceJobID = nextJob.JobID;
                             rule.Save();
+                            }
                         }
                     }
                 }
