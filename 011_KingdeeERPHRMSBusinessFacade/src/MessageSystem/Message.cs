@@ -1243,7 +1243,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                     senderID = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser.ID;
                 }
 
-				InsertMessage(k3BOSmessageInfo, k3BOSmessageInfo.PortalMessageType, string.Empty);
+				m = InsertMessage(k3BOSmessageInfo, k3BOSmessageInfo.PortalMessageType, string.Empty);
 			}
 			try
 			{
@@ -1632,7 +1632,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 				Guid msgId = new Guid(dt.Rows[i]["ID"].ToString());
 				string oldUrlPath = dt.Rows[i]["UrlPath"].ToString();
 				System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(
-					@"(.*activityInstId=)(.*)(&.*)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+					@"(.*activityInstId=)([^&]*)(.*)", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 				string newUrlPath = reg.Replace(oldUrlPath, "$1" + activityInstId.ToString() + "$3");
 
 				sqlText = "Update MS_Message Set UrlPath=? Where ID = ?";
