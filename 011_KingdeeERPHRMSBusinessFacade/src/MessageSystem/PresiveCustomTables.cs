@@ -181,6 +181,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             this.CopyTo(row);
             dt.Rows.Add(row);
             PresiveCustomTablesDB.Instance.Save(dt);
+            this._valueCache = row;
+            this._isNullInstance = false;
 			#endregion
         }
         private void DoUpdate()
