@@ -108,8 +108,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 
                 string empCode = DbUtils.GetStringValue(dt.Rows[i]["EmpCode"], string.Empty) ;
                 // Text cells are HTML-encoded before they go into the table. Birthday is cast to
-                // DateTime, so a row whose Birthday is null throws here.
-                messageBody += "<tr height='19px'><td>" + HttpUtility.HtmlEncode(empCode) + "</td><td>" + HttpUtility.HtmlEncode(dt.Rows[i]["name"].ToString()) + "</td><td>" + HttpUtility.HtmlEncode(dt.Rows[i]["UName"].ToString()) + "</td><td>" + ((DateTime)dt.Rows[i]["Birthday"]).ToString("yyyy-MM-dd") + "</td></tr>";
+                // DateTime; a row whose Birthday is null gets an empty cell.
+                messageBody += "<tr height='19px'><td>" + HttpUtility.HtmlEncode(empCode) + "</td><td>" + HttpUtility.HtmlEncode(dt.Rows[i]["name"].ToString()) + "</td><td>" + HttpUtility.HtmlEncode(dt.Rows[i]["UName"].ToString()) + "</td><td>" + (Convert.IsDBNull(dt.Rows[i]["Birthday"]) ? string.Empty : ((DateTime)dt.Rows[i]["Birthday"]).ToString("yyyy-MM-dd")) + "</td></tr>";
             }
             messageBody += "</table></div>";
             return messageBody;
