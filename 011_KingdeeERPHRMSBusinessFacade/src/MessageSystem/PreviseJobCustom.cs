@@ -152,9 +152,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 				for(int j=4;j<dt.Columns.Count;j++)
 				{
 					HtemBody.Append("<td>");
-					// Decimals are shown with four places, for example 3.5 becomes 3.5000. The
-					// cast fails on DBNull.
-					if(dt.Columns[j].DataType == Type.GetType("System.Decimal"))
+					// Decimals are shown with four places, for example 3.5 becomes 3.5000. An
+					// empty value is shown as empty text.
+					if(dt.Columns[j].DataType == Type.GetType("System.Decimal") && dt.Rows[i][j] != DBNull.Value)
 					{
 						HtemBody.Append(((decimal)dt.Rows[i][j]).ToString("0.0000"));
 					}
