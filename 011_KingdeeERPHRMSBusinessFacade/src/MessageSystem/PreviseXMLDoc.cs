@@ -678,10 +678,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 							<Variable table=""v_Report_Relation"" field=""PositionID"" fieldName=""職位"" valueType=""Guid"" displayType=""dialog"" valueRef=""PositionTree"" ></Variable>
                             <Variable table=""v_Report_StatInfo"" field=""JobID"" fieldName=""職務"" valueType=""Guid"" displayType=""dialog"" valueRef=""JobTree"" ></Variable>
 							<Variable table=""v_Report_StatInfo"" field=""JobCatergoryID"" fieldName=""職務類型"" valueType=""Guid"" displayType=""dialog"" valueRef=""JobCategoryTree"" ></Variable>
-							<Variable table=""v_Report_StatInfo"" field=""JobGradeOrderNumJobLevelName"" fieldName=""職級名稱"" valueType=""string"" displayType="""" valueRef=""""></Variable>
+							<Variable table=""v_Report_StatInfo"" field=""JobLevelName"" fieldName=""職級名稱"" valueType=""string"" displayType="""" valueRef=""""></Variable>
 							<Variable table=""v_Report_StatInfo"" field=""JobGradeID"" fieldName=""職等"" valueType=""Guid"" displayType=""dialog"" valueRef=""GradeTree""></Variable>
 							<Variable table=""v_Report_StatInfo"" field=""JobGrade"" fieldName=""職等名稱"" valueType=""string"" displayType="""" valueRef=""""></Variable>
-							<Variable table=""v_Report_StatInfo"" field=""JobGrade"" fieldName=""職等序號"" valueType=""int"" displayType="""" valueRef="""" ></Variable>
+							<Variable table=""v_Report_StatInfo"" field=""JobGradeOrderNum"" fieldName=""職等序號"" valueType=""int"" displayType="""" valueRef="""" ></Variable>
 							<Variable table=""v_Report_StatInfo"" field=""SpecialityCode"" fieldName=""職稱"" valueType=""Guid"" displayType=""dialog"" valueRef=""SpecialityTree""></Variable>
 							<Variable table=""v_Report_StatInfo"" field=""SpecialityCatergoryID"" fieldName=""職稱類別"" valueType=""string"" displayType=""dialog"" valueRef=""SpecialityCategoryTree""></Variable>
 							<Variable table=""v_Report_StatInfo"" field=""SpecialityLevelID"" fieldName=""職稱級別"" valueType=""string"" displayType=""dialog"" valueRef=""SpecialityLevelTree""></Variable>
