@@ -47,6 +47,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 		/// </summary>
 		private static XmlSerializer _traceSerializer;
 
+		private static readonly object _traceLock = new object();
+
         //发送主题。
 		public string Subject
 		{
@@ -322,6 +324,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             if (senderEmail.ToLower() != Message.m_adminEmail.ToLower())
             {
                 //不是系统管理员Email的发件人，需要判断是否有配置过发送账户
+                _isUseAdminMail = NoticeSettings.IsUseAdminMail;
                 string emailAccount;
                 string emailPassword;
                 Employee.GetEmailAccountPassword(senderEmail, out emailAccount, out emailPassword);
@@ -365,9 +368,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             // The senderEmail argument is ignored: mail always goes out from the system mailbox,
             // though with the given SMTP account.
             m_sender = Message.m_adminEmail;
-            m_senderIsAdmin = true;
+            m_senderIsAdmin = false;
             m_senderAccount = senderEmailSMTPAccount;
-            m_senderPassword = senderEmailSMTPPassword;
+            // The given password is plain text (InitMailInfo uses it as the system password), and
+            // the send decrypts a sender's password, so it is kept encrypted.
+            m_senderPassword = new Cryptography().Encrypto(senderEmailSMTPPassword);
             m_reciever = recieverEmail;
             m_subject = Subject;
             m_body = Body;
@@ -494,7 +499,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 		/// <param name="state"></param>
 		private void Worker(object state)
 		{
-			SendEmailCommon();
+			try
+			{
+				SendEmailCommon();
+			}
+			catch (Exception)
+			{
+				// No caller can receive the exception on a pool thread; the cause has been traced.
+			}
 		}
 	    /// <summary>
 	    /// 发送Email的核心方法
@@ -673,8 +685,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             string path = ConfigurationManager.AppSettings["MailTraceFile"];
             if (!string.IsNullOrEmpty(path))
             {
-                // OpenOrCreate with a seek to the end appends a line. Concurrent writers from pool
-                // threads can collide on the file, and any exception is thrown to the caller.
+                // OpenOrCreate with a seek to the end appends a line. Writers in this process
+                // take turns on the file, and any exception is thrown to the caller.
+                lock (_traceLock)
+                {
                 FileStream fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite);
                 StreamWriter sw = new StreamWriter(fs);
                 //设置文件流写入的开始点  -- 文件末尾
@@ -682,6 +696,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                 sw.WriteLine("{0} ： {1}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), input);
                 sw.Flush();
                 sw.Close();
+                }
             }
         }
         /// <summary>
