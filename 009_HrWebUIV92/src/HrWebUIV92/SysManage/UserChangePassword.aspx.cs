@@ -220,7 +220,9 @@ namespace HrWebUIV92.SysManage
 		private void imgBtnSave_Click(object sender, System.EventArgs e)
 		{
 			#region 安全性控制
-			if(_isSecurityCtrl && hdFlag.Value != "1")
+			int minLength;
+			int.TryParse(_passwordLength, out minLength);
+			if(_isSecurityCtrl && (hdFlag.Value != "1" || txtpwd.Enabled && txtpwd.Text.Trim().Length < minLength))
 			{
 				//弹出安全性工具提示 
 				ltscript.Text = string.Format("alert('{0}');",HRResource.GetResource("密码设置不符合系统要求，请确认新密码是否符合使用安全密码、定期不重复的系统条件.","009019028379"));
