@@ -252,7 +252,9 @@ namespace HrWebUIV92.SysManage
             {
                 if (_isSecurityCtrl)
                 {
-                    if (this.hdFlag.Value != "1")
+                    int minLength;
+                    int.TryParse(_passwordLength, out minLength);
+                    if (this.hdFlag.Value != "1" || isWebEntry && this.txtPassword.Text.Trim().Length < minLength)
                     {
                         ltPwdChangeInfo.Text = "alert('" + HRResource.GetResource("密码设置不符合系统要求，请确认新密码是否符合使用安全密码、定期不重复的系统条件.", "009019028379") + "');" + "f_redirectPersonalInfoChangePage();";
                         return;
