@@ -82,7 +82,7 @@ namespace HrWebUIV92.TRManage
                     {
                         //** 发出过业务关系的图书类型不让删除
                         iExistRefTag = iExistRefTag+1;
-                        ltDeleteItemInfo.Text = ltDeleteItemInfo.Text + "<br>" + HRResource.GetResource("图书类型“", "009039044316") + bcToDelete.Name + HRResource.GetResource("”已被图书引用，不能删除！；", "009039044317");
+                        ltDeleteItemInfo.Text = ltDeleteItemInfo.Text + "<br>" + HRResource.GetResource("图书类型“", "009039044316") + HttpUtility.HtmlEncode(bcToDelete.Name) + HRResource.GetResource("”已被图书引用，不能删除！；", "009039044317");
                     }
                     else
                     {
