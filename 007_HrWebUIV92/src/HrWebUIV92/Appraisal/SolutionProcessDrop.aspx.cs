@@ -52,7 +52,7 @@ namespace HrWebUIV92.Appraisal
                         Kingdee.Erp.Base.Workflow.Model.Process deleteProcess = client.Client.GetProcess(sTmp);
                         if (deleteProcess != null)
                         { 
-                            ltDeleteItemInfo.Text += deleteProcess.Name;
+                            ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(deleteProcess.Name);
                         }
                     }
                 }
