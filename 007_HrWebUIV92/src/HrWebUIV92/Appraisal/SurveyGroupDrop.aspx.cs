@@ -60,7 +60,7 @@ namespace HrWebUIV92.Appraisal
                             {
                                 this.ltDeleteItemInfo.Text += ",";
                             }
-                            this.ltDeleteItemInfo.Text += sg.Name;
+                            this.ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(sg.Name);
                         }
                     }
                     else
