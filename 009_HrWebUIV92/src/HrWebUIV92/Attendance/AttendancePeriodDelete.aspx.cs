@@ -54,7 +54,7 @@ namespace HrWebUIV92.Attendance
                         lbShowText.Text = HRResource.GetResource("您真的要删除所选的", "009019032856") + delIDs.Length.ToString() + HRResource.GetResource("条内容吗？", "009019032857");
 
                         AttBizPeriodType periodType = new AttBizPeriodType(new Guid(delIDs[0]));
-                        ltDeleteItemInfo.Text = ltDeleteItemInfo.Text + periodType.Name + "[" + periodType.StartDate.ToShortDateString() + HRResource.GetResource("到", "009019032858") + periodType.EndDate.ToShortDateString() + "]";
+                        ltDeleteItemInfo.Text = ltDeleteItemInfo.Text + System.Web.HttpUtility.HtmlEncode(periodType.Name) + "[" + periodType.StartDate.ToShortDateString() + HRResource.GetResource("到", "009019032858") + periodType.EndDate.ToShortDateString() + "]";
                         break;
                     case "period":
                         // Period deletion has no confirmation step here. It reads its IDs from the
@@ -112,7 +112,7 @@ namespace HrWebUIV92.Attendance
                         {
                             //删除考勤周期类别前，先判断改类别下是否存在周期
                             AttBizPeriodType periodType = new AttBizPeriodType(new Guid(typeID));
-                            delCompany = periodType.Name;
+                            delCompany = System.Web.HttpUtility.HtmlEncode(periodType.Name);
                             // The type can be deleted only when no periods are loaded for its ID.
                             periodType.AttBizPeriods = new AttBizPeriodCollection(typeID);
                             if (periodType.AttBizPeriods.Count > 0)
