@@ -51,7 +51,7 @@ namespace HrWebUIV92.HumanManage
                     if (ids[i].Trim() != string.Empty)
                     {
                         acc = Accessory.GetInstance(new Guid(ids[i]));
-                        ltDeleteItemInfo.Text += (i + 1) + " : " + acc.Name + "<br>";
+                        ltDeleteItemInfo.Text += (i + 1) + " : " + HttpUtility.HtmlEncode(acc.Name) + "<br>";
                     }
                 }
 
