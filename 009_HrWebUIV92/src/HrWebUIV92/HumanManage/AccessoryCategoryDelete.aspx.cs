@@ -73,7 +73,7 @@ namespace HrWebUIV92.HumanManage
 					
 					for(int i = 0 ; i < this.categories.Count ; i++)
 					{
-						this.ltDeleteItemInfo.Text = @ltDeleteItemInfo.Text + (i + 1) + " : " + this.categories[i].Name + "<br>";
+						this.ltDeleteItemInfo.Text = @ltDeleteItemInfo.Text + (i + 1) + " : " + HttpUtility.HtmlEncode(this.categories[i].Name) + "<br>";
 					}
                     this.ltDeleteItemInfo.Text += HRResource.GetResource("注意：员工指南、职员附件类别、职员证件类别为默认类别，不能删除", "009019030982");
 
@@ -88,7 +88,7 @@ namespace HrWebUIV92.HumanManage
 						AccessoryCategory category = this.categories[i];
 						if(category.Accessories.Count > 0)
 						{
-							this.ltDeleteItemInfo.Text = this.ltDeleteItemInfo.Text + (i + 1) + " : " + categories[i].Name + "<br>";
+							this.ltDeleteItemInfo.Text = this.ltDeleteItemInfo.Text + (i + 1) + " : " + HttpUtility.HtmlEncode(categories[i].Name) + "<br>";
 						}
 					}					
 				}
