@@ -80,7 +80,7 @@ namespace HrWebUIV92.OrganizationalManage
                             {
                                 ltDeleteItemInfo.Text += ",";
                             }
-                            ltDeleteItemInfo.Text += Sp.Name;
+                            ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(Sp.Name);
                         }
                     }
 
