@@ -43,7 +43,7 @@ namespace HrWebUIV92.OrganizationalManage
 						{
 							ltDeleteItemInfo.Text += ",";
 						}
-						ltDeleteItemInfo.Text += entity.Name;
+						ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(entity.Name);
 					}
 				}
 			}
