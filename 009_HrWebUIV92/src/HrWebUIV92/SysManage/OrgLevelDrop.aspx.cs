@@ -68,18 +68,18 @@ namespace HrWebUIV92.SysManage
                 if (children.Count > 0)
                 {
                     deleteDialogBox1.ltQuestionInfo.Text = HRResource.GetResource("该组织单元级别有下级级别，你真的要删除吗？", "009019028272");
-                    deleteDialogBox1.ltDeleteItemInfo.Text = oul.Name;
+                    deleteDialogBox1.ltDeleteItemInfo.Text = HttpUtility.HtmlEncode(oul.Name);
                     // Shows the level first, then its direct children, separated by commas, e.g.
                     // "Level,Child1,Child2".
                     foreach (OrganizationalUnitLevel ndoeitem in children)
                     {
-                        this.deleteDialogBox1.ltDeleteItemInfo.Text = deleteDialogBox1.ltDeleteItemInfo.Text + "," + ndoeitem.Name;
+                        this.deleteDialogBox1.ltDeleteItemInfo.Text = deleteDialogBox1.ltDeleteItemInfo.Text + "," + HttpUtility.HtmlEncode(ndoeitem.Name);
                     }
                 }
                 else
                 {
                     deleteDialogBox1.ltQuestionInfo.Text = HRResource.GetResource("你真的要删除下列数据吗？", "009019028273");
-                    deleteDialogBox1.ltDeleteItemInfo.Text = oul.Name;
+                    deleteDialogBox1.ltDeleteItemInfo.Text = HttpUtility.HtmlEncode(oul.Name);
                 }
             }
         }
@@ -137,11 +137,11 @@ namespace HrWebUIV92.SysManage
                             // The first name gets no leading comma, so the list reads "U1,U2".
                             if (i == 0)
                             {
-                                deleteDialogBox1.ltDeleteItemInfo.Text = cd[i].Name;
+                                deleteDialogBox1.ltDeleteItemInfo.Text = HttpUtility.HtmlEncode(cd[i].Name);
                             }
                             else
                             {
-                                this.deleteDialogBox1.ltDeleteItemInfo.Text = deleteDialogBox1.ltDeleteItemInfo.Text + "," + cd[i].Name;
+                                this.deleteDialogBox1.ltDeleteItemInfo.Text = deleteDialogBox1.ltDeleteItemInfo.Text + "," + HttpUtility.HtmlEncode(cd[i].Name);
                             }
                         }
                         Status = "CheckOrgUnit";
