@@ -61,7 +61,7 @@ namespace HrWebUIV92.SysManage
 						{
 							ltDeleteItemInfo.Text += ",";
 						}
-						ltDeleteItemInfo.Text += user.Account;
+						ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(user.Account);
 					}
 					else
 					{
