@@ -42,7 +42,7 @@ namespace HrWebUIV92.SysManage
                         {
                             this.ltDeleteItemInfo.Text += ",";
                         }
-                        this.ltDeleteItemInfo.Text += aDeleteItem.Name;
+                        this.ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(aDeleteItem.Name);
                     }
                     else
                     {
