@@ -85,7 +85,7 @@ namespace HrWebUIV92.SysManage
                         {
                             ltDeleteItemInfo.Text += ",";
                         }
-                        ltDeleteItemInfo.Text += sysman.Account;
+                        ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(sysman.Account);
                     }
                     else
                     {
