@@ -70,7 +70,7 @@ namespace Kingdee.ERP.HRMS.WebUI.OrganizationalManage
                             {
                                 ltDeleteItemInfo.Text += ",";
                             }
-							ltDeleteItemInfo.Text+=frameworkInfo.Name;
+							ltDeleteItemInfo.Text+=HttpUtility.HtmlEncode(frameworkInfo.Name);
 						}
 						else
 						{
