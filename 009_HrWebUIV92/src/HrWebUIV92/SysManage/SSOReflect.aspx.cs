@@ -71,7 +71,7 @@ namespace HrWebUIV92.SysManage
                     {
                         msg += ",";
                     }
-                    msg += user.Account;
+                    msg += HttpUtility.HtmlEncode(user.Account);
                     // Accounts already bound are listed only as bound, and are not checked against
                     // the server list.
                     if (userInfo.IsSSOUser(user.Account, tableHr))
@@ -80,7 +80,7 @@ namespace HrWebUIV92.SysManage
                         {
                             msgSSO += ",";
                         }
-                        msgSSO += user.Account;
+                        msgSSO += HttpUtility.HtmlEncode(user.Account);
 
                             
                     }
@@ -92,7 +92,7 @@ namespace HrWebUIV92.SysManage
                             {
                                 msgSSO1 += ",";
                             }
-                            msgSSO1 += user.Account;
+                            msgSSO1 += HttpUtility.HtmlEncode(user.Account);
                         }
                     }
                  
