@@ -43,7 +43,7 @@ namespace HrWebUIV92.SysManage
                         {strInfo += ",";}
                     // Accounts are joined with commas only for the confirmation text; e.g. two
                     // users give "a,b".
-                    strInfo += u.Account;
+                    strInfo += System.Web.HttpUtility.HtmlEncode(u.Account);
                 }
                 DeleteDialogBox1.ltQuestionInfo.Text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("您确认要取消以下用户的SSO绑定吗？", "009019028516");
                 DeleteDialogBox1.ltDeleteItemInfo.Text = strInfo;
