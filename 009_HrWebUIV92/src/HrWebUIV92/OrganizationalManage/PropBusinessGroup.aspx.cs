@@ -157,7 +157,7 @@ namespace HrWebUIV92.OrganizationalManage
 
                     for (int i = 0; i < permissionData.Length; i++)
                     {//有修改权限则显示修改按钮
-                        if (code.IndexOf(permissionData[i]) != -1)
+                        if (permissionData[i].Length > 0 && code.StartsWith(permissionData[i]))
                         {
                             ltscript.Text = "window.parent.push_command('showgrouptoolbar();');";
                             break;
