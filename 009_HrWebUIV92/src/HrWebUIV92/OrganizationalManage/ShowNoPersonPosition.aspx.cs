@@ -59,9 +59,8 @@ namespace HrWebUIV92.OrganizationalManage
             foreach (string str in strrange)
             {
                 ltscript.Text = "window.parent.push_command('shownewposittoolbar();');";
-                // This is a substring test, so a range matches wherever it appears in the code,
-                // not only as a prefix.
-                if (unitcode.IndexOf(str) != -1)
+                // A range matches the unit code as its prefix.
+                if (str.Length > 0 && unitcode.StartsWith(str))
                 {
                     ltscript.Text = "window.parent.push_command('searchtoolbar();');";
                     break;
