@@ -486,14 +486,13 @@ namespace HrWebUIV92.HumanManage
         /// <returns><c>true</c> if [is has right to re inpos] [the specified emp unit code]; otherwise, <c>false</c>.</returns>
         private bool IsHasRightToReInpos(string empUnitCode)
         {
-            // A match is a substring test: the person's unit code passes when it contains any
-            // range code. If RangesCode is empty, Split returns one empty string, and IndexOf("")
-            // is 0, so every unit passes.
+            // The person's unit code passes when it starts with a range code; an empty range
+            // code matches no unit.
             string[] arrRight = this.RangesCode.Split(',');
             bool result = false;
             for (int i = 0; i < arrRight.Length; i++)
             {
-                if (empUnitCode.IndexOf(arrRight[i]) != -1)
+                if (arrRight[i].Length > 0 && empUnitCode.StartsWith(arrRight[i]))
                 {
                     result = true;
                     break;
