@@ -111,6 +111,26 @@ namespace Kingdee.ERP.HRMS.Tests.Database
             Assert.Equal("first", DbUtils.RunScalarCommand("select Name from hrms_tables where ID = ?", DbUtils.MakeGuidInParam("ID", id)));
         }
 
+        // A row deleted in the caller's table that another user has deleted meanwhile: its DELETE finds no row,
+        // and the caller is told instead of the error staying on the adapter's copy of the row.
+        [Fact]
+        public void AFailingDeleteIsReportedToTheCaller()
+        {
+            TestDatabase.Connect();
+            DataTable table = new DataTable("hrms_tables");
+            table.Columns.Add("ID", typeof(Guid));
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add(Guid.NewGuid(), "deleted meanwhile");
+            table.AcceptChanges();
+            table.Rows[0].Delete();
+            var key = new DataTableSqlAccess.ParameterColumnMapping("ID", "ID",
+                new OleDbParameter("@ID", System.Data.OleDb.OleDbType.Guid, 0, ParameterDirection.Input, true, 0, 0, "ID", DataRowVersion.Original, null));
+            var columns = new[] { key, new DataTableSqlAccess.ParameterColumnMapping("Name", "Name", new OleDbParameter("@Name", System.Data.OleDb.OleDbType.VarWChar, 100, "Name")) };
+
+            Assert.Throws<DBConcurrencyException>(() =>
+                DataTableSqlAccess.UpdateData(table, DbUtils.GetConnection(), "hrms_tables", columns, new[] { key }, true));
+        }
+
         [Fact]
         public void AFailingSelectReportsItsSql()
         {
