@@ -182,6 +182,44 @@ namespace BusinessFacade.Tests
             }
         }
 
+        // SystemAdminAccountDrop.aspx and SystemAdminAccountModify.aspx confirmed by a company administrator for his own
+        // account (the window that Page_Load closes kept open): the account is neither deleted nor renamed.
+        [Fact]
+        public void An_administrator_cannot_delete_or_rename_his_own_account_on_confirm()
+        {
+            string account = "a" + Code();
+            Guid id = SysManager.AddAdministrator(account, "pw", new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101"), "admin");
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.HttpRequest("x.aspx", "http://127.0.0.1/SysManage/x.aspx", ""),
+                new System.Web.HttpResponse(System.IO.TextWriter.Null));
+            System.Web.HttpContext.Current.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(account), null);
+            try
+            {
+                var drop = new HrWebUIV92.SysManage.SystemAdminAccountDrop();
+                var modify = new HrWebUIV92.SysManage.SystemAdminAccountModify();
+                foreach (System.Web.UI.Page page in new System.Web.UI.Page[] { drop, modify })
+                    foreach (System.Reflection.FieldInfo field in page.GetType().GetFields(Own))
+                        if (typeof(System.Web.UI.Control).IsAssignableFrom(field.FieldType))
+                            field.SetValue(page, Activator.CreateInstance(field.FieldType));
+
+                drop.GetType().GetProperty("DeleteItemsID", Own).SetValue(drop, id.ToString());
+                drop.GetType().GetMethod("imgBtnSure_Click", Own).Invoke(drop, new object[] { null, EventArgs.Empty });
+                Assert.NotNull(User.GetUser(id));
+
+                ((System.Web.UI.WebControls.TextBox)modify.GetType().GetField("txtUser", Own).GetValue(modify)).Text = account + "x";
+                ((System.Web.UI.WebControls.DropDownList)modify.GetType().GetField("dropDownFrency", Own).GetValue(modify)).Items.Add("1");
+                ((System.Web.UI.StateBag)typeof(System.Web.UI.Control).GetProperty("ViewState", Own).GetValue(modify))["ID"] = id;
+                modify.GetType().GetMethod("imgBtnSure_Click", Own).Invoke(modify, new object[] { null, EventArgs.Empty });
+                Assert.Equal(account, User.GetUser(id).Account);
+            }
+            finally
+            {
+                System.Web.HttpContext.Current = null;
+            }
+        }
+
         // NormalUserList.aspx from 查找 (UserSearch: account and description, fuzzy) with the saved filter 正常用户
         // (IsStop = 0): a stopped user whose account matches is not listed.
         [Fact]
