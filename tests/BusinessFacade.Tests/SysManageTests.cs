@@ -220,6 +220,28 @@ namespace BusinessFacade.Tests
             }
         }
 
+        // SystemSettingPositionPlan.aspx's 关闭 of the year's plan while the employee pool is empty: the plan is closed.
+        [Fact]
+        public void The_position_plan_closes_when_the_employee_pool_is_empty()
+        {
+            Assert.Equal(0, DbUtils.GetInt32Value(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HM_EmployeePool"), -1));
+            string status = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.HrPlanEnableStatus;
+            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.HrPlanEnableStatus = "1";
+            try
+            {
+                var page = new HrWebUIV92.SysManage.SystemSettingPositionPlan();
+                const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                page.GetType().GetField("ltscript", Own).SetValue(page, new System.Web.UI.WebControls.Literal());
+                page.GetType().GetField("planEnableStatus", Own).SetValue(page, new System.Web.UI.HtmlControls.HtmlInputHidden());
+                page.GetType().GetMethod("lbnClosePlan_Click", Own).Invoke(page, new object[] { null, EventArgs.Empty });
+                Assert.Equal("2", Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.HrPlanEnableStatus);
+            }
+            finally
+            {
+                Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.HrPlanEnableStatus = status;
+            }
+        }
+
         // NormalUserList.aspx from 查找 (UserSearch: account and description, fuzzy) with the saved filter 正常用户
         // (IsStop = 0): a stopped user whose account matches is not listed.
         [Fact]
