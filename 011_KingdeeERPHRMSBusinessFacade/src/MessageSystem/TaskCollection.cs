@@ -291,13 +291,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 				if(t!=null && value == t)
 					throw new Exception("目标在集合中");
 			}
-			for(int i=this._array.Length-1; i>=index; i--)
-			{
-				if(i!=index)
-					this._array[i]=this._array[i-1];
-				else
-					this._array[i]=value;
-			}
 			if (this._size == this._array.Length)
 			{
 				int number;
@@ -308,7 +301,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 				}
 				this.SetCapacity(number);
 			}
-			this._array[_capacity]=value;
+			for(int i=this._array.Length-1; i>=index; i--)
+			{
+				if(i!=index)
+					this._array[i]=this._array[i-1];
+				else
+					this._array[i]=value;
+			}
 			_capacity = (_capacity+1)%_array.Length;
 			this._size++;
 
@@ -342,7 +341,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 				else
 					this._array[i]=null;
 			}
-			_capacity = (_capacity-1)%_array.Length;
+			_capacity = (_capacity-1+_array.Length)%_array.Length;
 			this._size--;
 			// When the count falls to half the array length, the array shrinks to half, but never
 			// below 4 slots. For example, 32 slots holding 16 items become 16 slots.
