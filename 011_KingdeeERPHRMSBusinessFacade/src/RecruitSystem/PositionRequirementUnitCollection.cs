@@ -182,7 +182,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
         {
             get
             {
-                if (index <= _capacity)
+                if (index < _size)
                 {
                     return _array[index];
                 }
@@ -319,6 +319,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
                         throw new Exception("目标在集合中");
                 }
             }
+            if (_size == _array.Length)
+            {
+                int newcapacity = _array.Length * 2;
+                if (newcapacity < _array.Length + _MinimumGrow)
+                    newcapacity = _array.Length + _MinimumGrow;
+                SetCapacity(newcapacity);
+            }
             for (int i = _array.Length - 1; i >= index; i--)
             {
                 if (i != index)
@@ -330,14 +337,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
                     _array[i] = value;
                 }
             }
-            if (_size == _array.Length)
-            {
-                int newcapacity = _array.Length * 2;
-                if (newcapacity < _array.Length + _MinimumGrow)
-                    newcapacity = _array.Length + _MinimumGrow;
-                SetCapacity(newcapacity);
-            }
-            _array[_capacity] = value;
             _capacity = (_capacity + 1) % _array.Length;
             _size++;
         }
