@@ -150,7 +150,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 
         /// <summary>
         /// Throws on a null value or an instance already in the list. Later items shift one slot
-        /// right from index, and the last slot is dropped.
+        /// right from index.
         /// </summary>
         public void Insert(int index, RequirementApplication value)
         {
@@ -165,6 +165,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
                     throw new Exception("目标在集合中");
                 }
             }
+            if (this._size == this._array.Length)
+            {
+                int num = this._array.Length * 2;
+                if (num < (this._array.Length + 4))
+                {
+                    num = this._array.Length + 4;
+                }
+                this.SetCapacity(num);
+            }
             for (int j = this._array.Length - 1; j >= index; j--)
             {
                 if (j != index)
@@ -176,16 +185,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
                     this._array[j] = value;
                 }
             }
-            if (this._size == this._array.Length)
-            {
-                int num = this._array.Length * 2;
-                if (num < (this._array.Length + 4))
-                {
-                    num = this._array.Length + 4;
-                }
-                this.SetCapacity(num);
-            }
-            this._array[this._capacity] = value;
             this._capacity = (this._capacity + 1) % this._array.Length;
             this._size++;
         }
@@ -224,7 +223,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
                     this._array[i] = null;
                 }
             }
-            this._capacity = (this._capacity - 1) % this._array.Length;
+            this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
             this._size--;
             // Shrinks to half the length once the count falls to half, never below 4 slots. For
             // example, 32 slots holding 16 items become 16 slots.
@@ -295,13 +294,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
         }
 
         /// <summary>
-        /// The read index is checked only against the write slot. The setter always throws.
+        /// The read index is checked against the count. The setter always throws.
         /// </summary>
         public RequirementApplication this[int index]
         {
             get
             {
-                if (index <= this._capacity)
+                if (index < this._size)
                 {
                     return this._array[index];
                 }
