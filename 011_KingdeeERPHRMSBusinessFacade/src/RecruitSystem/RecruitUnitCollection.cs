@@ -235,7 +235,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
                 else
                     this._array[i] = null;
             }
-            this._capacity = (this._capacity - 1) % this._array.Length;
+            this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
             this._size--;
             if(this._size == this._array.Length / 2)
             {
