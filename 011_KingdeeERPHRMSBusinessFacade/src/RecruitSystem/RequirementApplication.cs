@@ -593,6 +593,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
                     throw new System.Exception("目标在集合中");
                 }
             }
+            if (_size == _array.Length)
+            {
+                int num = _array.Length * 2;
+                if (num < (_array.Length + 4))
+                {
+                    num = _array.Length + 4;
+                }
+                SetCapacity(num);
+            }
             for (int i = _array.Length - 1; i >= index; i--)
             {
                 if (i != index)
@@ -604,16 +613,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
                     _array[i] = value;
                 }
             }
-            if (_size == _array.Length)
-            {
-                int num = _array.Length * 2;
-                if (num < (_array.Length + 4))
-                {
-                    num = _array.Length + 4;
-                }
-                SetCapacity(num);
-            }
-            _array[_capacity] = value;
             _capacity = (_capacity + 1) % _array.Length;
             _size++;
         }
@@ -645,7 +644,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
                     _array[i] = null;
                 }
             }
-            _capacity = (_capacity - 1) % _array.Length;
+            _capacity = (_capacity - 1 + _array.Length) % _array.Length;
             _size--;
 
             // When the count drops to half the buffer length, the buffer shrinks to half, never
