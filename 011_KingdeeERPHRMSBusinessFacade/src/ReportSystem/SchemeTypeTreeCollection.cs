@@ -83,7 +83,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         {
             get
             {
-                if (index <= _capacity)
+                if (index < _size)
                 {
                     return _array[index];
                 }
