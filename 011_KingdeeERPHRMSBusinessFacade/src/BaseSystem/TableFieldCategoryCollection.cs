@@ -39,8 +39,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             _capacity = 0;
             _size = 0;
 
-            // A read failure is only written to the console, so the collection keeps the items
-            // read so far and the reader is closed regardless.
+            // A read failure is written to the console and passed on; the reader is closed
+            // regardless.
             try
             {
                 while (datareader.Read())
@@ -52,6 +52,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             catch (Exception e)
             {
                 System.Console.Write(e.ToString());
+                throw;
             }
             finally
             {
