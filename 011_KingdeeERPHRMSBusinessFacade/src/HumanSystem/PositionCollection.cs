@@ -118,9 +118,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			get
 			{
-				// An index equal to _size passes this check and returns the unused slot, which
-				// holds null when the array is not full.
-				if(index <= _size)
+				if(index < _size)
 					return _array[index];
 				else 
 					throw new Exception(HRResource.GetResource("数组越界","009004026803"));
@@ -247,8 +245,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					throw new Exception(HRResource.GetResource("目标在集合中","009004026806"));
 			}	
 	
-			// Shifting runs from the end of the array down to index, so the last slot is
-			// overwritten and value ends up at index.
+            if(_size == _array.Length)
+            {
+                    int num = this._array.Length * 2;
+                    if(num < this._array.Length + 4)
+                    {
+                            num = this._array.Length + 4;
+                    }
+                    this.SetCapacity(num);
+            }
+			// Shifting runs from the end of the array down to index, so value ends up at index.
 			for(int i=this._array.Length-1;i>=index;i--)
 			{
 				if(i!=index)
@@ -262,15 +268,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 				
 			}
 			
-            if(_size == _array.Length)
-            {
-                    int num = this._array.Length * 2;
-                    if(num < this._array.Length + 4)
-                    {
-                            num = this._array.Length + 4;
-                    }
-                    this.SetCapacity(num);
-            }
             this._capacity = (this._capacity +1 ) % this._array.Length;
             this._size++;	
 		}
