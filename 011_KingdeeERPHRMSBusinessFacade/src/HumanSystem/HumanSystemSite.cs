@@ -230,7 +230,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			get  
 			{
-				if(index <= _size)
+				if(index < _size)
 				{
 					return this._array[index];
 				}
