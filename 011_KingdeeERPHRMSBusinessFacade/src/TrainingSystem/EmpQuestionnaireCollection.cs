@@ -115,7 +115,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 		public EmpQuestionnaire this[int index] {
 			get 
 			{
-				if(index<= this._capacity)
+				if(index< this._size)
 				{
 					return (EmpQuestionnaire)this._array[index];
 				}
@@ -227,6 +227,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 				if (l != null && value == l)
 					throw new Exception("目标在集合中");
 			}
+			if (this._size == this._array.Length)
+			{
+				int newcapacity = this._array.Length * 2;
+					if (newcapacity < this._array.Length + 4)
+				{
+					newcapacity = this._array.Length + 4;
+				}
+				SetCapacity(newcapacity);
+			}
 			for(int i = this._array.Length - 1 ; i>=index;i--)
 			{
 				
@@ -239,16 +248,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					this._array[i] = value;
 				}
 			}
-			if (this._size == this._array.Length)
-			{
-				int newcapacity = this._array.Length * 2;
-					if (newcapacity < this._array.Length + 4)
-				{
-					newcapacity = this._array.Length + 4;
-				}
-				SetCapacity(newcapacity);
-			}
-			this._array[this._capacity] = value;
 			this._capacity = (this._capacity + 1) % this._array.Length;
 			this._size++;
 		}
@@ -281,7 +280,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					this._array[i] = null;
 				}
 			}
-			this._capacity = (this._capacity - 1) % this._array.Length;
+			this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
 			this._size--;
 			if(this._size == this._array.Length / 2)
 			{
