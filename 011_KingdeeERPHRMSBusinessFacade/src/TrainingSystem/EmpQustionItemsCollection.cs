@@ -264,6 +264,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 				}
 			}
             
+			//检查空间是否足够，不足则增长
+			if(_size == _array.Length)
+			{
+				int capacity = _array.Length* GROW_FACTOR;
+				if(capacity < (_array.Length + _MinimumGrow))
+					capacity = _array.Length + _MinimumGrow;
+				SetCapacity(capacity);
+			}
 			for (int i = _array.Length -1; i >= index; --i)
 			{
 				if (i != index)
@@ -275,16 +283,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					_array[i] = value;
 				}
 			}
-			//检查空间是否足够，不足则增长
-			if(_size == _array.Length)
-			{
-				int capacity = _array.Length* GROW_FACTOR;
-				if(capacity < (_array.Length + _MinimumGrow))
-					capacity = _array.Length + _MinimumGrow;
-				SetCapacity(capacity);
-			}
 			//赋值并置相关参数
-			this._array[this._capacity] = value;
 			this._capacity = ( this._capacity + 1) % this._array.Length;
 			_size++;
 		}
@@ -324,7 +323,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 				}
 			}
             
-			_capacity = (_capacity - 1) % _array.Length;
+			_capacity = (_capacity - 1 + _array.Length) % _array.Length;
 			_size--;
             
 			if (_size == _array.Length / 2)
