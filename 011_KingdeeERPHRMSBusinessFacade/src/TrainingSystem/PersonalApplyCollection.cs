@@ -98,7 +98,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
 
         public PersonalApply this[int index] {
             get {
-                if (index <= this._capacity) {
+                if (index < this._size) {
                     return this._array[index];
                 }
                 throw new System.Exception("数组越界");
@@ -200,6 +200,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
                     throw new System.Exception("目标在集合中");
                 }
             }
+            if (this._size == this._array.Length) {
+                int num = this._array.Length * 2;
+                if (num < this._array.Length + 4) {
+                    num = this._array.Length + 4;
+                }
+                this.SetCapacity(num);
+            }
             for (int i = this._array.Length - 1; i >= index; i--) {
                 if (i != index) {
                     this._array[i] = this._array[i - 1];
@@ -208,14 +215,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
                     this._array[i] = value;
                 }
             }
-            if (this._size == this._array.Length) {
-                int num = this._array.Length * 2;
-                if (num < this._array.Length + 4) {
-                    num = this._array.Length + 4;
-                }
-                this.SetCapacity(num);
-            }
-            this._array[this._capacity] = value;
             this._capacity = (this._capacity + 1) % this._array.Length;
             this._size++;
         }
@@ -244,7 +243,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
                     this._array[i] = null;
                 }
             }
-            this._capacity = (this._capacity - 1) % this._array.Length;
+            this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
             this._size--;
             // Shrinks the array to half when the count falls to half its length, but never below 4
             // slots.
