@@ -292,18 +292,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
                     throw new Exception("目标在集合中");
                 }
             }
-            // Slots are shifted from the top down so each one is read before it is overwritten.
-            for (int i = _array.Length - 1; i >= index; i--)
-            {
-                if (i != index)
-                {
-                    _array[i] = _array[i - 1];
-                }
-                else
-                {
-                    _array[i] = value;
-                }
-            }
             if (_size == _array.Length)
             {
                 // grow size only when our counter = capacity
@@ -316,8 +304,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 
                 SetCapacity(newcapacity);
             }
+            // Slots are shifted from the top down so each one is read before it is overwritten.
+            for (int i = _array.Length - 1; i >= index; i--)
+            {
+                if (i != index)
+                {
+                    _array[i] = _array[i - 1];
+                }
+                else
+                {
+                    _array[i] = value;
+                }
+            }
 
-            _array[_capacity] = value;
             _capacity = (_capacity + 1) % _array.Length;
             _size++;
         }
