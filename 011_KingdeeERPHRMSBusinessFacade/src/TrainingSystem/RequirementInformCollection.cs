@@ -111,7 +111,7 @@ namespace  Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 		{
 			get
 			{
-				if (index <= _capacity)
+				if (index < _size)
 					return (RequirementInform) (_array[index]);
 				else
 					throw new Exception("数组越界");
@@ -238,14 +238,6 @@ namespace  Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					if((object)value == (object)v)
 						throw new  Exception("目标在集合中");
 
-			for (int i = _array.Length-1; i >= index; i--)
-			{
-				if (i != index) 
-					_array[i] = _array[i - 1];
-				else 
-					_array[i] = value;
-			}
-     
 			if (_size == _array.Length)
 			{
 				int newCapacity = _array.Length * 2;
@@ -255,8 +247,15 @@ namespace  Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 				}
 				SetCapacity(newCapacity);
 			}
+     
+			for (int i = _array.Length-1; i >= index; i--)
+			{
+				if (i != index) 
+					_array[i] = _array[i - 1];
+				else 
+					_array[i] = value;
+			}
 
-			_array[_capacity] = value;
 			_capacity = (_capacity + 1) % _array.Length;
 			_size++;
 		}
@@ -289,7 +288,7 @@ namespace  Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 				else
 					_array[i]= null;
 			}
-			_capacity = (_capacity - 1 )% _array.Length;
+			_capacity = (_capacity - 1 + _array.Length)% _array.Length;
 			_size --;
 
 			// Shrinks once the count reaches half the length, e.g. 32 slots and 16 items give 16
