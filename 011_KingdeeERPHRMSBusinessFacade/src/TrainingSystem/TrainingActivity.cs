@@ -95,7 +95,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 		{
 			get 
 			{				
-				if(index <= _capacity) return (TrainingActivity)_array[index];			
+				if(index < _size) return (TrainingActivity)_array[index];			
 				throw new Exception("数组越界");
 			}
 			set { throw new Exception("To be suplied"); }
@@ -226,13 +226,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 						if(tmpitem!=null && value==tmpitem)			//当插入的值和集合中的值相同时,无法插入
 							throw new Exception("目标在集合中");
 					
-				for(int i = _array.Length - 1;i >= index;i--) 
-				{
-					if(i!=index)
-							_array[i]=_array[i-1];						
-						else											
-							_array[i]=value;
-				}
 				int _new_capacity;				
 				//compare the size and length of the array.if they are equal resize the array.
 				if(_size == _array.Length)
@@ -241,8 +234,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					if(_new_capacity < (_array.Length + _MinimumGrow)) _new_capacity = (_array.Length + _MinimumGrow);
 					this.SetCapacity(_new_capacity);
 				}
-				//insert the value into the end of list
-				_array[_capacity] = value;
+				for(int i = _array.Length - 1;i >= index;i--) 
+				{
+					if(i!=index)
+							_array[i]=_array[i-1];						
+						else											
+							_array[i]=value;
+				}
 				// move the end index
 				_capacity=(_capacity+1)%_array.Length;
 				//insert success
@@ -272,7 +270,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 				else
 					_array[i] = null;
 			
-			this._capacity = (this._capacity - 1) % _array.Length;
+			this._capacity = (this._capacity - 1 + _array.Length) % _array.Length;
 			this._size--;
 			// When the count falls to half the array length, the array shrinks to half, but never
 			// below 4. For example, 32 slots with 16 items shrink to 16.
