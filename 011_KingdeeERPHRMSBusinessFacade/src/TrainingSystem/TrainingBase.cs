@@ -315,7 +315,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 		{
 			get
 			{
-				if(index <= _capacity) 
+				if(index < _size) 
 				{
 					return (ProjectCategory)(_array[index]);
 				}
@@ -472,19 +472,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					throw new Exception("目标在集合中");
 				}
 			}
-			//从最后一个向前循环.直到找到目标
-			for(int i = _array.Length-1; i >= index; i--)
-			{
-				if(i != index)
-				{
-					_array[i] = _array[i-1];
-				}
-				else
-				{
-					_array[i] = value;
-				}
-			}
-
 			//当目标所在的列表已满;将重新创建新的数组
 			if(_size == _array.Length)
 			{
@@ -497,7 +484,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 				//增加数组容量;
 				SetCapacity(newSize);
 			}
-			_array[_capacity] = value;
+
+			//从最后一个向前循环.直到找到目标
+			for(int i = _array.Length-1; i >= index; i--)
+			{
+				if(i != index)
+				{
+					_array[i] = _array[i-1];
+				}
+				else
+				{
+					_array[i] = value;
+				}
+			}
 			_capacity = (_capacity + 1) % _array.Length;
 			_size += 1;
 		}
@@ -536,7 +535,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 				}
 			}
 			//最后部分的数据甩掉
-			_capacity = (_capacity - 1) % _array.Length;
+			_capacity = (_capacity - 1 + _array.Length) % _array.Length;
 			_size -= 1;
 
 			//如果减到一半；重新分配内存
