@@ -94,7 +94,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 		{
 			get
 			{
-				if(index <=_capacity) 
+				if(index <_size) 
 					return _array[index];
 				else
 					//超出边界时
@@ -267,7 +267,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 				else
 					_array[i]=null;
 			}
-			_capacity=(_capacity-1)%_array.Length;
+			_capacity=(_capacity-1+_array.Length)%_array.Length;
 			_size --;
 			if(_size==_array.Length /2)
 			{
