@@ -181,7 +181,7 @@ public TrainingPlanActivity this[int index]
 {
 	get 
 	{
-		if(index<=_capacity)
+		if(index<_size)
 		{
             return _array[index];
 		}
@@ -304,8 +304,17 @@ public   void Insert(   int index, TrainingPlanActivity value   )
 				}
 			}
 
-			// Shifts slots from the end down to index by one, dropping the last slot, then writes
-			// value at index.
+            if(_size==_array.Length)
+			{
+                int newcapacity=(_array.Length*2);
+                if(newcapacity<(_array.Length+_MinimumGrow))
+                {
+                    newcapacity=(_array.Length+_MinimumGrow);
+                }
+				SetCapacity(newcapacity);
+			}
+
+			// Shifts slots from the end down to index by one, then writes value at index.
 			for(int i=(_array.Length-1);i>=index;i--)
 			{
 				if (i != index)
@@ -317,17 +326,6 @@ public   void Insert(   int index, TrainingPlanActivity value   )
 					_array[i] = value;
 				}
 			}
-
-            if(_size==_array.Length)
-			{
-                int newcapacity=(_array.Length*2);
-                if(newcapacity<(_array.Length+_MinimumGrow))
-                {
-                    newcapacity=(_array.Length+_MinimumGrow);
-                }
-				SetCapacity(newcapacity);
-			}
-			_array[_capacity] = value;
 			_capacity = (_capacity +1) % _array.Length;
 			_size++;
 }
