@@ -317,6 +317,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
                         }
                     }
                 }
+                if(_size==_array.Length)
+                {
+                    // Grow the size of the array .
+                    int newCapacity = _array.Length * 2;
+                    if(newCapacity<_array.Length+_MinimumGrow)
+                    {
+                        newCapacity = _array.Length + _MinimumGrow ;
+                    }
+                    this.SetCapacity( newCapacity );
+                }
                 for(int i = (_array.Length -1); i>=index; i--)
                 {
                     if(i!=index)
@@ -328,18 +338,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
                         _array[i] = value;
                     }
                 }
-                if(_size==_array.Length)
-                {
-                    // Grow the size of the array .
-                    int newCapacity = _array.Length * 2;
-                    if(newCapacity<_array.Length+_MinimumGrow)
-                    {
-                        newCapacity = _array.Length + _MinimumGrow ;
-                    }
-                    this.SetCapacity( newCapacity );
-                }
                 
-                _array[_capacity] = (TrainingProgramActivity) value;
                 _capacity= (_capacity + 1)%_array.Length;
                 _size++;
             }
