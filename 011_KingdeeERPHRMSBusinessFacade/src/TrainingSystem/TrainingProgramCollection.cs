@@ -150,7 +150,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 		{
 			get 
 			{
-				if (index <= this._capacity)
+				if (index < this._size)
 				{
 					return this._array[index];
 				}
@@ -281,6 +281,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					throw new Exception("目标在集合中");
 				}
 			}
+			if (this._size == this._array.Length)
+			{
+				int size = this._array.Length * 2;
+				if (size < this._array.Length + _MinimumGrow)
+				{
+					size = this._array.Length + _MinimumGrow;
+				}
+				this.SetCapacity(size);
+			}
 			for (int i = this._array.Length - 1; i >= index ;i --)
 			{
 				if (i != index)
@@ -292,16 +301,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					this._array[i] = value;
 				}
 			}
-			if (this._size == this._array.Length)
-			{
-				int size = this._array.Length * 2;
-				if (size < this._array.Length + _MinimumGrow)
-				{
-					size = this._array.Length + _MinimumGrow;
-				}
-				this.SetCapacity(size);
-			}
-			this._array[this._capacity] = value;
 			this._capacity = (this._capacity + 1)%this._array.Length;
 			this._size ++;
 			
@@ -335,7 +334,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					this._array[i] = null;
 				}
 			}
-			this._capacity = (this._capacity - 1)%this._array.Length;
+			this._capacity = (this._capacity - 1 + this._array.Length)%this._array.Length;
 			this._size --;
 			// The array halves when the count reaches half its length, down to no fewer than
 			// _MinimumGrow slots. For example, with 32 slots and 16 items left, it becomes 16
