@@ -241,9 +241,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
         {
             get 
             { 
-				// Only indexes up to the write slot are accepted; with _capacity 3, index 3 passes
-				// and returns the unfilled slot.
-				if(index <= this._capacity)
+				if(index < this._size)
 				{
 					return this._array[index]; 
 				}
@@ -475,7 +473,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					this._array[i]=null;
 				}
 			}
-			this._capacity = (this._capacity - 1 ) % (this._array.Length);
+			this._capacity = (this._capacity - 1 + this._array.Length) % (this._array.Length);
 			this._size--;
 			// When the count falls to half the array length, the array is shrunk to half, but
 			// never below four slots; 32 slots holding 16 items become 16 slots.
