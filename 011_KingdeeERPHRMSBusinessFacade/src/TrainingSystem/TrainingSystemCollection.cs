@@ -150,7 +150,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 		{
 			get
 			{	
-				if (index <= _capacity) 
+				if (index < _size) 
 				{
 					return (TrainingSystem)_array[index];
 				}
@@ -321,6 +321,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					throw new Exception("目标在集合中");
 				}
 			}			
+			int doubleSize;
+			if ( _size == _array.Length)
+			{
+				doubleSize = (_array.Length * 2);
+				if (doubleSize < _array.Length + _MinimumGrow)
+				{
+					doubleSize = _array.Length + _MinimumGrow;
+				}
+				SetCapacity(doubleSize);
+			}
+			
 			for (int i = _array.Length - 1; i >= index; i--)
 			{
 				if( i != index )
@@ -332,18 +343,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					_array[i] = value;					
 				}
 			}
-			
-			int doubleSize;
-			if ( _size == _array.Length)
-			{
-				doubleSize = (_array.Length * 2);
-				if (doubleSize < _array.Length + _MinimumGrow)
-				{
-					doubleSize = _array.Length + _MinimumGrow;
-				}
-				SetCapacity(doubleSize);
-			}
-			_array[_capacity] = value;
 			_capacity = (_capacity + 1) % _array.Length ;
 			_size++;		
 		}
@@ -379,7 +378,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					_array[i] = null;
 				}
 			}
-			_capacity = (_capacity - 1) % _array.Length ;
+			_capacity = (_capacity - 1 + _array.Length) % _array.Length ;
 			_size--;
 			// The array shrinks when the count falls to half its length, but never below 4 slots.
 			// Example: with 32 slots, the count going from 17 to 16 leaves 16 slots; with 8 slots,
