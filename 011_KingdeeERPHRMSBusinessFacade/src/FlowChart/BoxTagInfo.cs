@@ -166,7 +166,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.FlowChart
         public static Dictionary<string, string> ConvertToDic(string tagString)
         {
             Dictionary<string, string> tagDic = new Dictionary<string, string>();
-            string[] tagPropertys = tagString.Split(';');
+            string[] tagPropertys = tagString.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             string[] tagObj = new string[2];
             for (int i = 0; i < tagPropertys.Length; i++)
             {
