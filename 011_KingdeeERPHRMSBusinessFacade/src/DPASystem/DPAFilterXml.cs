@@ -219,7 +219,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DPASystem
                     switch (datatype)
                     {
                         case 1://性别
-                            repstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + dtchech.Rows[index]["FieldName"] + @"""  valueType=""" + dtchech.Rows[index]["FDataType"] + @""" displayType=""select"" valueRef=""Select_SendDown""></Variable> ";
+                            repstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + XmlAttr(dtchech.Rows[index]["FieldName"]) + @"""  valueType=""" + dtchech.Rows[index]["FDataType"] + @""" displayType=""select"" valueRef=""Select_SendDown""></Variable> ";
                             repstr += string.Format(@"<Select_SendDown value=""{0}"" text=""{0}""></Select_SendDown>", HRResource.GetResource("男", "009004026891"));
                             repstr += string.Format(@"<Select_SendDown value=""{0}"" text=""{0}""></Select_SendDown>", HRResource.GetResource("女", "009004026892"));
                             break;
@@ -228,14 +228,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DPASystem
                             // fields become a yes/no drop-down with integer values 1 and 0.
                             if (dtchech.Rows[index]["FDataType"] != DBNull.Value && dtchech.Rows[index]["FDataType"].ToString() == "11")
                             {
-                                repstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + dtchech.Rows[index]["FieldName"] + @"""  valueType=""int"" displayType=""select"" valueRef=""Select_SendDown1""></Variable>";
+                                repstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + XmlAttr(dtchech.Rows[index]["FieldName"]) + @"""  valueType=""int"" displayType=""select"" valueRef=""Select_SendDown1""></Variable>";
                                 // The Select_SendDown1 options are added once after the loop,
                                 // however many yes/no fields there are, because every such field
                                 // refers to the same option list.
                                 isshow = true;
                             }
                             else
-                                repstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + dtchech.Rows[index]["FieldName"] + @"""  valueType=""" + dtchech.Rows[index]["FDataType"] + @""" displayType="""" valueRef=""""></Variable>";
+                                repstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + XmlAttr(dtchech.Rows[index]["FieldName"]) + @"""  valueType=""" + dtchech.Rows[index]["FDataType"] + @""" displayType="""" valueRef=""""></Variable>";
                             break;
                     }
                 }
@@ -261,7 +261,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DPASystem
                 {
                     string fieldstr = GetField(dtchech.Rows[index]["FSQLColumnName"].ToString());
                     string[] tablefield = fieldstr.Split('|');
-                    sortstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + dtchech.Rows[index]["FieldName"] + @""" " +
+                    sortstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + XmlAttr(dtchech.Rows[index]["FieldName"]) + @""" " +
                         @"  sort=""ASC"" displayStatistic=""false"" statistic=""false"" ></Variable> ";
                 }
             }
@@ -275,7 +275,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.DPASystem
                 {
                     string fieldstr = GetField(dtchech.Rows[index]["FSQLColumnName"].ToString());
                     string[] tablefield = fieldstr.Split('|');
-                    sqlstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + dtchech.Rows[index]["FieldName"] + @""" " +
+                    sqlstr += @"<Variable table=""" + tablefield[0] + @""" field=""" + tablefield[1] + @""" fieldName=""" + XmlAttr(dtchech.Rows[index]["FieldName"]) + @""" " +
                             @" checked=""true"" ></Variable> ";
                 }
             }
