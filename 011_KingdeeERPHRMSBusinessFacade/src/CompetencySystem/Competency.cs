@@ -162,6 +162,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
             this.CopyTo(row);
             dataTable.Rows.Add(row);
             CompetencyDB.Instance.Save(dataTable);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
         private void DoUpdate()
