@@ -200,6 +200,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
 
             table.Rows.Add(row);
             CompetencyCategoryDB.Instance.Save(table);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         /// <summary>
