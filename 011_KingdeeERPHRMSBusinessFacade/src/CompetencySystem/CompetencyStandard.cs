@@ -14,7 +14,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
 		#region "Field Part"
 		private DataRow _valueCache;
 		/// <summary>
-		/// True only for the parameterless constructor; Save uses it to choose insert over update.
+		/// True for the parameterless constructor until the first insert; Save uses it to choose
+		/// insert over update.
 		/// </summary>
 		private bool _isNullInstance;
 		private Guid _id;
@@ -200,6 +201,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
 			this.CopyTo(row);
 			dt.Rows.Add(row);
 			CompetencyStandardDB.Instance.Save(dt);
+			this._valueCache = row;
+			this._isNullInstance = false;
 		}
 		private void DoUpdate()
 		{
