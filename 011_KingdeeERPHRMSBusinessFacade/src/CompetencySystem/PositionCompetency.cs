@@ -94,8 +94,8 @@ public class PositionCompetency
 
 
 	/// <summary>
-	/// Instances made without an ID or row are inserted every time Save runs; loaded ones are
-	/// updated in place.
+	/// Instances made without an ID or row are inserted by their first Save and updated after it;
+	/// loaded ones are updated in place.
 	/// </summary>
 	public void Save()
 	{
@@ -131,6 +131,8 @@ public class PositionCompetency
 		CopyTo(row);
 		table.Rows.Add(row);
 		PositionCompetencyDB.Instance.Save(table);
+		_valueCache = row;
+		_isNullInstance = false;
 	}
 
 	private void DoUpdate()
