@@ -158,6 +158,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem
 				MatchingRuleSchemeDB.Instance.Save(table);                
 				//保存匹配规则
 				this.SaveMatching();
+				_valueCache = newRow;
+				_isNullInstance = false;
 			}
 			else
 				throw new Exception (HRResource.GetResource("方案名称已经存在，保存失败！", "009004027483"));
