@@ -194,10 +194,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			CopyTo(row);
 			dt.Rows.Add(row);
 			EmpUnitSettingDB.Instance.Save(dt);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		/// <summary>
-		/// Only valid for instances loaded from a row, because it writes back into the cached row.
+		/// Only valid for instances loaded from a row or already inserted, because it writes back into
+		/// the cached row.
 		/// </summary>
 		private void DoUpdate()
 		{
