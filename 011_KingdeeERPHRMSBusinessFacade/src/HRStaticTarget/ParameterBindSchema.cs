@@ -18,8 +18,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 		/// </summary>
 		DataRow _valueCache;
 		/// <summary>
-		/// True only for the parameterless constructor. It decides whether Save inserts or updates
-		/// and how Parameters is built.
+		/// True for the parameterless constructor until the first insert. It decides whether Save
+		/// inserts or updates and how Parameters is built.
 		/// </summary>
 		bool _isNullInstance=true;
 
@@ -186,6 +186,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			// Parameter values are written after the schema row, so they refer to an existing
 			// schema.
 			SaveParameterValue();
+			_valueCache=newRow;
+			_isNullInstance=false;
 		}
 		private void DoUpdate()
 		{
