@@ -228,6 +228,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			CopyTo(row);
 			table.Rows.Add(row);
 			TargetTypeDB.Instance.Save(table);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 		/// <summary>
 		/// 更新实体
