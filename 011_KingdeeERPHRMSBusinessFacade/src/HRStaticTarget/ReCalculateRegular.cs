@@ -293,12 +293,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
             CopyTo(row);
             dt.Rows.Add(row);
             ReCalculateRegularDB.Instance.Save(dt);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
         {
             // Writes into the cached row and saves that row's whole table. This needs an instance
-            // built from an id or a DataRow, because only those set _valueCache.
+            // built from an id or a DataRow, or already inserted, because only those set _valueCache.
             CopyTo(_valueCache);
             ReCalculateRegularDB.Instance.Save(_valueCache.Table);
         }
@@ -422,15 +424,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
                             }
                     // The month is the quarter's first month plus WhichMonth minus 1, so
                     // WhichMonth is expected to be 1 to 3. For example, i = 2 and WhichMonth 2
-                    // give May. The DateTime constructor throws if WhichDay does not exist in that
-                    // month.
-                    returnTime = new DateTime(DateTime.Today.Year, 3 * (i - 1) + this.WhichMonth, this.WhichDay,
+                    // give May. WhichDay is limited to the last day of that month.
+                    returnTime = new DateTime(DateTime.Today.Year, 3 * (i - 1) + this.WhichMonth, Math.Min(this.WhichDay, DateTime.DaysInMonth(DateTime.Today.Year, 3 * (i - 1) + this.WhichMonth)),
                         ExecuteTime.Hour, ExecuteTime.Minute, ExecuteTime.Second);
                     if (returnTime <= DateTime.Now)
                     {
                         // If this quarter's date has already passed, the same month and day three
-                        // months later is used.
-                        returnTime = returnTime.AddMonths(3);
+                        // months later is used, its day limited to that month's last day.
+                        returnTime = returnTime.AddDays(1 - returnTime.Day).AddMonths(3);
+                        returnTime = returnTime.AddDays(Math.Min(this.WhichDay, DateTime.DaysInMonth(returnTime.Year, returnTime.Month)) - 1);
 
                     }
                     break;
@@ -502,7 +504,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
                     {
                         returnTime = new DateTime(returnTime.Year, returnTime.Month, 1,
                                 returnTime.Hour, returnTime.Minute, returnTime.Second);
-                        returnTime = returnTime.AddMonths(3);
+                        returnTime = returnTime.AddYears(1);
                         returnTime = returnTime.AddDays(7 * (this.WhichWeek - 1) + this.WhichWeekDay - (int)returnTime.DayOfWeek + 1);
                     }
                     break;
