@@ -153,6 +153,22 @@ namespace Evaluation.Tests
             high.Delete();
         }
 
+        // Deleting a competency (Mcompetencylist.aspx) marks its category as empty only when no
+        // other competency is left in it.
+        [Fact]
+        public void Deleting_one_of_two_competencies_keeps_the_category_marked_as_holding_competencies()
+        {
+            string code = NewCode();
+            CompetencyCategory category = AddCategory(Guid.Empty, code, "Category " + code, "Category " + code, 1);
+            Competency first = AddCompetency(category.ID, "C1");
+            Competency second = AddCompetency(category.ID, "C2");
+
+            first.Delete();
+            Assert.True(new CompetencyCategory(category.ID).IsLeaf);
+            second.Delete();
+            category.Delete();
+        }
+
         [Fact]
         public void Positions_require_a_competency_level_and_the_standard_counts_as_referenced()
         {
