@@ -163,6 +163,20 @@ namespace Evaluation.Tests
             schema.Delete();
         }
 
+        // The statistics scheduler (TimingTrigger) moves a yearly rule whose day has passed to that
+        // day of the next year.
+        [Fact]
+        public void A_yearly_rule_whose_day_has_passed_runs_next_year()
+        {
+            ReCalculateRegular rule = new ReCalculateRegular();
+            rule.ExecuteType = RegularExecuteType.EachYearQuarterMonthDay;
+            rule.WhichQuarter = 1;
+            rule.WhichMonth = 1;
+            rule.WhichDay = 1;
+            rule.ExecuteTime = DateTime.Today;
+            Assert.Equal(new DateTime(DateTime.Today.Year + 1, 1, 1), rule.GetNextExecuteTime());
+        }
+
         [Fact]
         public void A_target_is_read_listed_and_computed_by_the_calculator_named_by_its_code()
         {
