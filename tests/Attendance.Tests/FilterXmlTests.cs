@@ -54,6 +54,26 @@ namespace Attendance.Tests
             }
         }
 
+        // An item whose name holds an ampersand is offered under that name.
+        [Fact]
+        public void Pay_distribution_filter_offers_an_item_named_with_an_ampersand()
+        {
+            int id = new Random().Next(100000, 900000);
+            NewItem(id, "FBonus" + id, 1, 0);
+            DbUtils.RunCommand("UPDATE HR_DPA_Item SET FName = ? WHERE FID = ?",
+                DbUtils.MakeNVarCharInParam("FName", "Bonus & allowance", 255), DbUtils.MakeInt32InParam("FID", id));
+            try
+            {
+                XmlDocument doc = new DPAFilterXml().GetXmlDoc("DPACalc");
+                XmlElement item = (XmlElement)doc.SelectSingleNode("/ReportList/Report/Project/Variable[@field='FBonus" + id + "']");
+                Assert.Equal("Bonus & allowance", item.GetAttribute("fieldName"));
+            }
+            finally
+            {
+                DbUtils.RunCommand("DELETE FROM HR_DPA_Item WHERE FID = ?", DbUtils.MakeInt32InParam("FID", id));
+            }
+        }
+
         // The insurance list filters open the shared filter page with their own type; the reason
         // list offers the reason fields as columns.
         [Fact]
