@@ -198,6 +198,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                         }
                     }
                 }
+                if (!tmpStr.EndsWith(")"))
+                {
+                    tmpStr = tmpStr + " 1=0)";
+                }
                 strb3.Append(tmpStr);
             }
             else
@@ -262,6 +266,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                             tmpStr = tmpStr + " (ORG_Unit.code ='" + eachRang + "' or ORG_Unit.code like '" + eachRang + ".%') or ";
                         }
                     }
+                }
+                if (!tmpStr.EndsWith(")"))
+                {
+                    tmpStr = tmpStr + " 1=0)";
                 }
                 strb3.Append(tmpStr);
             }
