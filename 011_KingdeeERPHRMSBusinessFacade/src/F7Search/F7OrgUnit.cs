@@ -206,6 +206,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
 						vlsUnitSql += " (ORG_UNIT.code ='" + vsRang + "' or ORG_UNIT.code like '" + vsRang + ".%') or ";
 					}
+					else if (i == rangsLength - 1)
+					{
+						vlsUnitSql += " 1=0)";
+					}
 				}
 			}
 			else
@@ -268,6 +272,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 						}
 
 						vlsUnitSql += " (ORG_UNIT.code ='" + vsRang + "' or ORG_UNIT.code like '" + vsRang + ".%') or ";
+					}
+					else if (i == rangsLength - 1)
+					{
+						vlsUnitSql += " 1=0)";
 					}
 				}
 			}
