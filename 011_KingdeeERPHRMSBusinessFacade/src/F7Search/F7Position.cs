@@ -113,6 +113,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                     }
 
                 }
+                if (!strUnit.EndsWith("))")) strUnit += " 1=0)";
                 sql += strUnit;
             }
             else
@@ -200,6 +201,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                         }
                     }
                 }
+                if (!strUnit.EndsWith("))")) strUnit += " 1=0)";
                 sql += strUnit;
             }
             else
@@ -273,6 +275,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                         }
                     }
                 }
+                if (!strUnit.EndsWith("))")) strUnit += " 1=0)";
                 sql += strUnit;
             }
             else
