@@ -125,6 +125,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                         }
                     }
                 }
+                if (!strRange.EndsWith("))")) strRange += " 1=0)";
                 sSql = sSql + strRange;
             }
             else
@@ -214,6 +215,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                         }
                     }
                 }
+                if (!strRange.EndsWith("))")) strRange += " 1=0)";
                 sSql = sSql + strRange;
             }
             else
@@ -293,6 +295,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
                         }
                     }
                 }
+                if (!strRange.EndsWith("))")) strRange += " 1=0)";
                 sSql = sSql + strRange;
             }
             else
