@@ -227,7 +227,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
             }
             if (strCodes == "")
             {
-                strCodes = " 1=1";
+                strCodes = " 1!=1";
             }
 
             string strSelect = "SELECT * FROM (SELECT A.SolutionID,A.SolutionName,A.SolutionCreateDate,A.ExamType,B.Name AS OrgName\r\n" +
@@ -239,7 +239,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 "\t\t\t\t\tSELECT ID AS SolutionID,Name AS SolutionName,CONVERT(VARCHAR(10),ValidFrom,20) AS SolutionCreateDate,\r\n" +
 "\t\t\t\t\tExamType,UnitID AS Company_id\r\n" +
 "\t\t\t\t\tFROM AP_CollectSolution) A \r\n" +
-"\t\t\t\t\tINNER JOIN ORG_UNIT B ON A.Company_id=B.ID\r\n" +
+"\t\t\t\t\tLEFT JOIN ORG_UNIT B ON A.Company_id=B.ID\r\n" +
 "\t\t\t\t\tWHERE (A.company_id IS NULL)\r\n" +
 "\t\t\t\t\tOR (A.company_id in\r\n" +
 "\t\t\t\t\t(\r\n" +
