@@ -70,7 +70,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
 			// 方案类型条件
 			string _ConditionParams = "";
-			_ConditionParams = " ExamType=" + conditionParams;
+			_ConditionParams = " ExamType='" + conditionParams.Replace("'", "''") + "'";
 
 			// 查询方案数据范围控制
 			SelectIni = GetSelectIniString(rangs);
@@ -149,7 +149,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
             stringBuilder.Append(SelectIni);
 
             System.Text.StringBuilder stringBuilder2 = new System.Text.StringBuilder();
-            string _ConditionParams = " ExamType=" + conditionParams ;
+            string _ConditionParams = " ExamType='" + conditionParams.Replace("'", "''") + "'";
             stringBuilder2.Append(" where 1=1 ");
 
             stringBuilder2 = MakeConditionSql(stringBuilder2, conditionString, _ConditionParams);
@@ -222,7 +222,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
             if (secondLevelCompanyCodes == "")
             {
-                secondLevelCompanyCodes = " 1=1";
+                secondLevelCompanyCodes = " 1!=1";
             }
 
             string _SelectIni = @"SELECT * FROM 
