@@ -80,7 +80,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			string _ConditionParams = "";
 
 			string[] parama = conditionParams.Split('|');
-			_ConditionParams = " ExamType=" + parama[0]+ " AND Status =" + parama[1];
+			_ConditionParams = " ExamType='" + parama[0].Replace("'", "''") + "' AND Status ='" + parama[1].Replace("'", "''") + "'";
 
 			_SqlWhere = MakeConditionSql(_SqlWhere, conditionField, conditionValue, _FromIni, _ConditionParams, strCompare);
 
@@ -155,7 +155,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			stringBuilder2.Append(" where 1=1 ");
 
 			string[] parama = conditionParams.Split('|');
-			string _ConditionParams = " ExamType=" + parama[0]+ " AND Status =" + parama[1];
+			string _ConditionParams = " ExamType='" + parama[0].Replace("'", "''") + "' AND Status ='" + parama[1].Replace("'", "''") + "'";
 
 			stringBuilder2 = MakeConditionSql(stringBuilder2, conditionString, _ConditionParams);
 
@@ -225,7 +225,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
             if (secondLevelCompanyCodes == "")
             {
-                secondLevelCompanyCodes = " 1=1";
+                secondLevelCompanyCodes = " 1!=1";
             }
 
 			string _SelectIni = @"
@@ -234,7 +234,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 				C.Name As OrgName,A.ExamType,A.Company_id,A.sequence,B.Status 
 				FROM AP_Solutions A 
 				INNER JOIN AP_Periods B ON A.ID = B.Solution_Id
-				INNER JOIN ORG_UNIT C ON A.Company_id=C.ID
+				LEFT JOIN ORG_UNIT C ON A.Company_id=C.ID
 				WHERE (A.company_id IS NULL)
 						or ((A.company_id in
 									(
