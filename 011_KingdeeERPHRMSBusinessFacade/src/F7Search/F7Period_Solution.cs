@@ -51,7 +51,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			
 			StringBuilder sb_Query=new StringBuilder();
 			string[] paramList=conditionParams.Split('~');
-			cQuery=" ExamType=" + paramList[0];
+			cQuery=" ExamType='" + paramList[0].Replace("'","''") + "'";
 			if(paramList.Length>1 && paramList[1]=="360Statistic")
 			{
 				cQuery+=" AND (FMethod = 2 or FMethod=3  or FMethod is null) ";
@@ -122,7 +122,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			
 			StringBuilder sb_Condition=new StringBuilder();
 			string[] paramList=conditionParams.Split('~');
-			string cQuery=" ExamType=" + paramList[0];
+			string cQuery=" ExamType='" + paramList[0].Replace("'","''") + "'";
 			if(paramList.Length>1 && paramList[1]=="360Statistic")
 			{
 				cQuery+=" AND (FMethod = 2 or FMethod=3 or FMethod is null) ";
@@ -185,7 +185,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 				tempSubID=" AND SubordinateView=1";
 			}
 			if(tempID=="")
-				tempID=" 1=1";
+				tempID=" 1!=1";
 			string strSql=@"SELECT * FROM (SELECT A.PeriodID,A.SolutionID,A.SolutionName,A.SolutionCreateDate,A.ExamType,
 							B.Name AS OrgName,A.PeriodName, A.PeriodFromTo,A.FGatherPeriodId,A.FMethod 
 							FROM 
@@ -200,7 +200,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 							'" + HRResource.GetResource("从", "009004027429") + @"' + convert(varchar(10),ValidFrom,20) + 
 							'" + HRResource.GetResource("到", "009004027438") + @"' + convert(varchar(10),ValidTo,20) as PeriodFromTo,FGatherPeriodId,null as FMethod 
 							FROM AP_CollectSolution) A 
-							INNER JOIN ORG_UNIT B ON A.Company_id=B.ID
+							LEFT JOIN ORG_UNIT B ON A.Company_id=B.ID
 							WHERE (A.company_id IS NULL)
 							OR (A.company_id in
 							(
