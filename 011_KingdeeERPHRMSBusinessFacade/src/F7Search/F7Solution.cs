@@ -87,7 +87,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
             if (paramArray[0].Trim() != "")
             {
-                addConSql = " T1.ExamType=" + paramArray[0];
+                addConSql = " T1.ExamType='" + paramArray[0].Replace("'", "''") + "'";
             }
             else
             {
@@ -97,22 +97,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
             {
                 if (paramArray[1].Trim() != "")
                 {
-                    addConSql = addConSql + " and T2.status in (" + paramArray[1] + ")";
+                    addConSql = addConSql + " and T2.status in ('" + paramArray[1].Replace("'", "''").Replace(",", "','") + "')";
                 }
             }
             else if(paramArray.Length ==4)
             {
                 if (paramArray[1].Trim() != "")
                 {
-                    addConSql = addConSql + " and T2.status in (" + paramArray[1] + ")";
+                    addConSql = addConSql + " and T2.status in ('" + paramArray[1].Replace("'", "''").Replace(",", "','") + "')";
                 }
                 if (paramArray[2].Trim() != "")
                 {
-                    addConSql = addConSql + " and T1.method in (" + paramArray[2] + ")";
+                    addConSql = addConSql + " and T1.method in ('" + paramArray[2].Replace("'", "''").Replace(",", "','") + "')";
                 }
                 if (paramArray[3].Trim() != "")
                 {
-                    addConSql = addConSql + " and T1.FCustomSequence in (" + paramArray[3] + ")";
+                    addConSql = addConSql + " and T1.FCustomSequence in ('" + paramArray[3].Replace("'", "''").Replace(",", "','") + "')";
                 }
             }
             if (conditionField.ToLower().IndexOf("t2.status") >= 0)
@@ -223,7 +223,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
 			if (paramArray[0].Trim() != "")
 			{
-				addConSql = " T1.ExamType=" + paramArray[0];
+				addConSql = " T1.ExamType='" + paramArray[0].Replace("'", "''") + "'";
 			}
 			else
 			{
@@ -233,7 +233,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 			{
 				if (paramArray[1].Trim() != "")
 				{
-					addConSql = addConSql + " and T2.status in (" + paramArray[1] + ")";
+					addConSql = addConSql + " and T2.status in ('" + paramArray[1].Replace("'", "''").Replace(",", "','") + "')";
 				}
 			}
 
@@ -317,7 +317,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 							from AP_Solutions T1
 							inner join AP_Periods T2 on T2.solution_id = T1.[ID]
 							inner join AP_GatherPeriods T3 on T3.FID = T2.FGatherPeriodID
-							inner join org_unit T4 on T4.[ID] = T1.company_id
+							left join org_unit T4 on T4.[ID] = T1.company_id
 							LEFT JOIN APD_SolutionPeriod AS sp ON sp.PeriodID = T2.ID AND sp.SolutionID = T1.ID 
 							WHERE (T1.company_id IS NULL) 
 								or ((T1.company_id in
