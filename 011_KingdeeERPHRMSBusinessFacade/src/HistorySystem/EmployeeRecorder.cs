@@ -290,12 +290,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				+ "	<reason>{6}</reason></log>";
 			this.xmlString = string.Format(xmlDescription,
 				RecoderType,
-				em.Name+HRResource.GetResource(" 入职 ","009004027394", GetCurrentLanguage()) + to.Name,
-				to.Name,
+				System.Security.SecurityElement.Escape(em.Name+HRResource.GetResource(" 入职 ","009004027394", GetCurrentLanguage()) + to.Name),
+				System.Security.SecurityElement.Escape(to.Name),
 				time.ToString("yyyy-MM-dd"),
 				string.Empty, 
 				time.ToString("yyyy-MM-dd"),
-				reason);
+				System.Security.SecurityElement.Escape(reason));
 			this.IsNeedToRecord = true;
 		}
 		#endregion
@@ -330,12 +330,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				+ "	<reason>{6}</reason></log>";
 			this.xmlString = string.Format(xmlDescription,
 				RecoderType,
-				em.Name+HRResource.GetResource(" 入职 ","009004027394", GetCurrentLanguage()) + to.Name,
-				to.Name,
+				System.Security.SecurityElement.Escape(em.Name+HRResource.GetResource(" 入职 ","009004027394", GetCurrentLanguage()) + to.Name),
+				System.Security.SecurityElement.Escape(to.Name),
 				time.ToString("yyyy-MM-dd"),
 				string.Empty,
 				InDate.ToString("yyyy-MM-dd"),
-				reason);
+				System.Security.SecurityElement.Escape(reason));
 			this.IsNeedToRecord = true;
 		}
 		#endregion
@@ -365,12 +365,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				+ "	<reason>{6}</reason></log>";
 			this.xmlString = string.Format(xmlDescription,
 				RecoderType,
-				em.Name+ HRResource.GetResource(" 离开","009004027402", GetCurrentLanguage()) + po.Name,
-				po.Name,
+				System.Security.SecurityElement.Escape(em.Name+ HRResource.GetResource(" 离开","009004027402", GetCurrentLanguage()) + po.Name),
+				System.Security.SecurityElement.Escape(po.Name),
 				string.Empty,
 				quitDate.ToString("yyyy-MM-dd"),
 				string.Empty,
-				reason);
+				System.Security.SecurityElement.Escape(reason));
 			this.IsNeedToRecord = true;
 		}
 		#endregion
@@ -403,8 +403,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				+ "	<reason>{6}</reason></log>";
 			this.xmlString = string.Format(xmlDescription,
 				RecoderType,
-				em.Name+HRResource.GetResource("[兼职]","009004025515", GetCurrentLanguage())+ to.Name,
-				to.Name+HRResource.GetResource("[兼职]","009004025515", GetCurrentLanguage()),
+				System.Security.SecurityElement.Escape(em.Name+HRResource.GetResource("[兼职]","009004025515", GetCurrentLanguage())+ to.Name),
+				System.Security.SecurityElement.Escape(to.Name+HRResource.GetResource("[兼职]","009004025515", GetCurrentLanguage())),
                 startDate.Date.ToString("yyyy-MM-dd"),
 				string.Empty,
 				dtStart.ToString("yyyy-MM-dd"),
@@ -464,12 +464,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                 + "	<reason>{6}</reason></log>";
             this.xmlString = string.Format(xmlDescription,
                 RecoderType,
-                em.Name + HRResource.GetResource("  借调到  ", "009004027397", GetCurrentLanguage()) + to.Name,
-                to.Name,
+                System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource("  借调到  ", "009004027397", GetCurrentLanguage()) + to.Name),
+                System.Security.SecurityElement.Escape(to.Name),
                 time.ToString("yyyy-MM-dd"),
                 string.Empty,
                 time.ToString("yyyy-MM-dd"),
-                reason);
+                System.Security.SecurityElement.Escape(reason));
             this.IsNeedToRecord = true;
         }
 
@@ -512,12 +512,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     + "	<reason>{6}</reason></log>";
                 xr.xmlString = string.Format(xmlDescription,
                     RecoderType,
-                    em.Name + HRResource.GetResource(" 离开","009004027402", GetCurrentLanguage()) + to.Name,
-                    to.Name,
+                    System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开","009004027402", GetCurrentLanguage()) + to.Name),
+                    System.Security.SecurityElement.Escape(to.Name),
                     string.Empty,
                     time.ToString("yyyy-MM-dd"),
                     string.Empty,
-                    reason);
+                    System.Security.SecurityElement.Escape(reason));
                 xr.IsNeedToRecord = true;
                 this.Recorders.Add(xr);
             }
@@ -556,12 +556,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     + "	<reason>{6}</reason></log>";
                 xr.xmlString = string.Format(xmlDescription,
                     RecoderType,
-                    em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + from.Name,
-                    from.Name,
+                    System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + from.Name),
+                    System.Security.SecurityElement.Escape(from.Name),
                     string.Empty,
                     time.ToString("yyyy-MM-dd"),
                     string.Empty,
-                    reason);
+                    System.Security.SecurityElement.Escape(reason));
                 xr.IsNeedToRecord = true;
                 this.Recorders.Add(xr);
 
@@ -586,12 +586,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     + "	<reason>{6}</reason></log>";
                 xrr.xmlString = string.Format(xmlDescription,
                     RecoderType,
-                    em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + to.Name,
-                    to.Name,
+                    System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + to.Name),
+                    System.Security.SecurityElement.Escape(to.Name),
                     string.Empty,
                     time.ToString("yyyy-MM-dd"),
                     string.Empty,
-                    reason);
+                    System.Security.SecurityElement.Escape(reason));
                 xrr.IsNeedToRecord = true;
                 this.Recorders.Add(xrr);
 
@@ -633,12 +633,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     + "	<reason>{6}</reason></log>";
                 xr.xmlString = string.Format(xmlDescription,
                     RecoderType,
-                    em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + to.Name,
-                    to.Name,
+                    System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + to.Name),
+                    System.Security.SecurityElement.Escape(to.Name),
                     string.Empty,
                     time.ToString("yyyy-MM-dd"),
                     string.Empty,
-                    reason);
+                    System.Security.SecurityElement.Escape(reason));
                 xr.IsNeedToRecord = true;
                 this.Recorders.Add(xr);
 
@@ -663,12 +663,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     + "	<reason>{6}</reason></log>";
                 newEndtransfer.xmlString = string.Format(xmlDescription,
                     RecoderType,
-                    em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + from.Name,
-                    from.Name,
+                    System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + from.Name),
+                    System.Security.SecurityElement.Escape(from.Name),
                     string.Empty,
                     time.ToString("yyyy-MM-dd"),
                     string.Empty,
-                    reason);
+                    System.Security.SecurityElement.Escape(reason));
                 newEndtransfer.IsNeedToRecord = true;
                 this.Recorders.Add(newEndtransfer);
 
@@ -713,11 +713,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				+ "	<reason>{5}</reason></log>";
 			this.xmlString = string.Format(xmlDescription,
 				RecoderType,
-				recorder.Desc,
-				recorder.PositionName,
+				System.Security.SecurityElement.Escape(recorder.Desc),
+				System.Security.SecurityElement.Escape(recorder.PositionName),
 				recorder.InDate.ToString("yyyy-MM-dd"),
 				this.TakeEffectDate == DefaultRecoder.minDate ? currentDate.ToString("yyyy-MM-dd") : this.TakeEffectDate.ToString("yyyy-MM-dd"),
-				reason);
+				System.Security.SecurityElement.Escape(reason));
 			poolRecorder.ID = recorder.ID;
 			poolRecorder.IsNeedToRecord = true;
 			poolRecorder.xmlString = this.xmlString;
@@ -735,8 +735,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				+ "	<reason>{5}</reason></log>";
 			this.xmlString = string.Format(xmlDescription,
 				RecoderType,
-				em.Name + HRResource.GetResource(" 从 ", "009004027396", GetCurrentLanguage()) + from.Name + HRResource.GetResource("  借调到  ", "009004027397", GetCurrentLanguage()) + to.Name,
-                to.Name,
+				System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 从 ", "009004027396", GetCurrentLanguage()) + from.Name + HRResource.GetResource("  借调到  ", "009004027397", GetCurrentLanguage()) + to.Name),
+                System.Security.SecurityElement.Escape(to.Name),
 				this.TakeEffectDate == DefaultRecoder.minDate ? currentDate.ToString("yyyy-MM-dd") : this.TakeEffectDate.ToString("yyyy-MM-dd"), 
 				string.Empty,
 				string.Empty);
@@ -802,11 +802,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				+ "	<reason>{5}</reason></log>";
 			this.xmlString = string.Format(xmlDescription,
 				RecoderType,
-				recorder.Desc,
-				recorder.PositionName,
+				System.Security.SecurityElement.Escape(recorder.Desc),
+				System.Security.SecurityElement.Escape(recorder.PositionName),
 				recorder.InDate.ToString("yyyy-MM-dd"),
 				quitTime.ToString("yyyy-MM-dd"),
-				reason);
+				System.Security.SecurityElement.Escape(reason));
 			this.ID = recorder.ID;
 			this.IsNeedToRecord = true;
 			this.DoRecord = new DoRecordDelegate(this.Update);
@@ -835,11 +835,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				+ "	<reason>{5}</reason></log>";
 			this.xmlString =string.Format(xmlDescription,
 				RecoderType,
-				em.Name+HRResource.GetResource("[兼职]","009004025515", GetCurrentLanguage())+position.Name,
-				position.Name+HRResource.GetResource("[兼职]","009004025515", GetCurrentLanguage()),
+				System.Security.SecurityElement.Escape(em.Name+HRResource.GetResource("[兼职]","009004025515", GetCurrentLanguage())+position.Name),
+				System.Security.SecurityElement.Escape(position.Name+HRResource.GetResource("[兼职]","009004025515", GetCurrentLanguage())),
 				string.Empty,
 				quitTime.ToString("yyyy-MM-dd"),
-				reason);
+				System.Security.SecurityElement.Escape(reason));
 
 			this.IsNeedToRecord = true;
 
