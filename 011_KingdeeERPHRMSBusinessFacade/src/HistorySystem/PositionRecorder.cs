@@ -409,13 +409,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
             Guid ptID = to.ID;
             this.xmlString = string.Format(log,
                                            RecoderType,
-                                           em.Name + HRResource.GetResource(" 入职 ", "009004027419", GetCurrentLanguage()) + to.Name,
+                                           SecurityElement.Escape(em.Name + HRResource.GetResource(" 入职 ", "009004027419", GetCurrentLanguage()) + to.Name),
                                            emID,
-                                           em.Name,
-                                           GetOrgUnitName(em),
+                                           SecurityElement.Escape(em.Name),
+                                           SecurityElement.Escape(GetOrgUnitName(em)),
                                            entryDate.ToString("yyyy-MM-dd"),
                                            string.Empty,
-                                           reason
+                                           SecurityElement.Escape(reason)
                                            );
         }
 
@@ -454,13 +454,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
             // matching hire entry the way DeleteEmployee does.
             this.xmlString = string.Format(log,
                                            RecoderType,
-                                           em.Name + HRResource.GetResource(" 离开 ", "009004027402", GetCurrentLanguage()) + to.Name,
+                                           SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开 ", "009004027402", GetCurrentLanguage()) + to.Name),
                                            emID,
-                                           em.Name,
-                                           GetOrgUnitName(em),
+                                           SecurityElement.Escape(em.Name),
+                                           SecurityElement.Escape(GetOrgUnitName(em)),
                                            string.Empty,
                                            quitDate.ToString("yyyy-MM-dd"),
-                                           reason
+                                           SecurityElement.Escape(reason)
                 );
         }
 
@@ -658,13 +658,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
             // date, and adding the quit date and current plan status.
             this.xmlString = string.Format(log,
                                            RecoderType,
-                                           posRecoder.Desc,
-                                           posRecoder.EmployeeName ,
-                                           posRecoder.DeptName,
+                                           SecurityElement.Escape(posRecoder.Desc),
+                                           SecurityElement.Escape(posRecoder.EmployeeName),
+                                           SecurityElement.Escape(posRecoder.DeptName),
                                            posRecoder.InDate.ToString("yyyy-MM-dd"),
                                            quitDate.ToString("yyyy-MM-dd"),
                                            BaseInfo.HrPlanEnableStatus,
-                                           reason,
+                                           SecurityElement.Escape(reason),
                                            posRecoder.EmployeeID
                 );
             // Taking the old record's ID and switching DoRecord to Update makes this overwrite
