@@ -73,5 +73,15 @@ namespace BusinessFacade.Tests
             Assert.Equal(position, (Guid)found.Rows[0]["ID"]);
             Assert.Equal(1, Convert.ToInt32(found.Rows[0]["nextRequireNumber"]));
         }
+
+        // A range whose last code is empty: the employee, post and unit searches still keep to the other codes.
+        [Fact]
+        public void A_range_ending_in_an_empty_code_searches_within_the_other_codes()
+        {
+            string[] range = { code, "" };
+            Assert.Equal(2, F7Manager.Instance.GetF7Search("employee").GetSearchResult("hm_employees.name", "", Descriptor("F7EmployeeXML.xml"), range, "", "").Rows.Count);
+            Assert.Single(F7Manager.Instance.GetF7Search("position").GetSearchResult("org_position.name", "选择员", Descriptor("F7PositionXML.xml"), range, "", "").Rows);
+            Assert.Single(F7Manager.Instance.GetF7Search("orgunit").GetSearchResult("org_unit.name", "选择部", Descriptor("F7OrgUnitXML.xml"), range, "", "").Rows);
+        }
     }
 }
