@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Linq;
+using System.Xml;
 using Kingdee.ERP.HRMS.BusinessFacade.F7Search;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
@@ -39,6 +41,23 @@ namespace BusinessFacade.Tests
             Assert.Equal("2026 H1", chosen.Rows[0]["FName"].ToString());
             Assert.Equal("2026-06-30", chosen.Rows[0]["FEndDate"].ToString());
             Assert.Equal(0, F7Manager.Instance.GetF7Search("gatherperiod").GetLastSearchResult("", null, null).Rows.Count);
+        }
+
+        // The teacher level's and the reserve's pick lists give back the chosen rows by their keys (the reserve's tables all have an ID).
+        [Fact]
+        public void The_teacher_level_and_reserve_pick_lists_give_back_the_chosen_rows()
+        {
+            Guid itemClass = Guid.NewGuid(), item = Guid.NewGuid(), reserve = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HR_Base_ItemClass (FItemClassID, FName) VALUES (?, '讲师级别')", DbUtils.MakeGuidInParam("FItemClassID", itemClass));
+            DbUtils.RunCommand("INSERT INTO HR_Base_Item (FItemID, FItemClassID, FNumber, FName) VALUES (?, ?, '01', '高级讲师')",
+                DbUtils.MakeGuidInParam("FItemID", item), DbUtils.MakeGuidInParam("FItemClassID", itemClass));
+            DbUtils.RunCommand("INSERT INTO HR_MothballManpower (ID, FRemark) VALUES (?, '接替')", DbUtils.MakeGuidInParam("ID", reserve));
+            XmlNode report = new XmlDocument().CreateElement("Report");
+
+            DataTable level = F7Manager.Instance.GetF7Search("teacherlevel").GetLastSearchResult("'" + item + "'", report, null);
+            Assert.Equal("高级讲师", level.Rows.Cast<DataRow>().Single()["FName"]);
+            DataTable reserved = F7Manager.Instance.GetF7Search("reservedposition").GetLastSearchResult("'" + reserve + "'", report, null);
+            Assert.Equal("接替", reserved.Rows.Cast<DataRow>().Single()["FRemark"]);
         }
     }
 }
