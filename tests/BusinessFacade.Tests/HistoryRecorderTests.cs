@@ -45,6 +45,21 @@ namespace BusinessFacade.Tests
             Assert.Empty(OrgUnitRecoder.List(group));
         }
 
+        // A unit named with an ampersand and angle brackets: its history reads the name back as it was given.
+        [Fact]
+        public void A_unit_name_with_markup_characters_reads_back_from_its_history()
+        {
+            string name = "研发&测试<" + Guid.NewGuid().ToString("N").Substring(0, 6) + ">";
+            Guid group = BusinessGroup.Create(name, Today, "M" + name.Substring(6, 6), Guid.Empty, Guid.Empty, "", "", "", "", Guid.Empty, Today, Today);
+            OrgUnitRecoder recoder = new OrgUnitRecoder();
+            recoder.Delete(OrganizationalUnit.GetOrganizationalUnit(group));
+            recoder.Record();
+
+            OrgUnitRecoder read = (OrgUnitRecoder)OrgUnitRecoder.List(group).Cast<object>().Single();
+            Assert.Equal(name, read.ObjectName);
+            Assert.Equal(group, read.ObjectID);
+        }
+
         // Record writes the recorder's own entry only when something was noted (IsNeedToRecord).
         [Fact]
         public void A_recorder_with_nothing_noted_records_nothing()
