@@ -59,5 +59,29 @@ namespace BusinessFacade.Tests
             DataTable reserved = F7Manager.Instance.GetF7Search("reservedposition").GetLastSearchResult("'" + reserve + "'", report, null);
             Assert.Equal("接替", reserved.Rows.Cast<DataRow>().Single()["FRemark"]);
         }
+
+        // 选择考核方案 within a company whose code has no dot (no parent company): its own solution, not another company's that that
+        // company lets its subordinates see.
+        [Fact]
+        public void The_solution_pick_list_of_a_top_company_leaves_out_other_companies_solutions()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid gather = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO AP_GatherPeriods (FID, FName, FStartDate, FEndDate) VALUES (?, '2026', ?, ?)", DbUtils.MakeGuidInParam("FID", gather),
+                DbUtils.MakeDateTimeInParam("FStartDate", new DateTime(2026, 1, 1)), DbUtils.MakeDateTimeInParam("FEndDate", new DateTime(2026, 12, 31)));
+            foreach (string code in new[] { "A" + tag, "B" + tag })
+            {
+                Guid unit = Guid.NewGuid(), solution = Guid.NewGuid();
+                DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name, StatusID, FrameworkID) VALUES (?, ?, ?, 1, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B')",
+                    DbUtils.MakeGuidInParam("ID", unit), DbUtils.MakeNVarCharInParam("Code", code, 50), DbUtils.MakeNVarCharInParam("Name", "公司" + code, 50));
+                DbUtils.RunCommand("INSERT INTO AP_Solutions (ID, Name, OrgUnitID, SubordinateView) VALUES (?, ?, ?, 1)", DbUtils.MakeGuidInParam("ID", solution),
+                    DbUtils.MakeNVarCharInParam("Name", "方案" + code, 100), DbUtils.MakeGuidInParam("OrgUnitID", unit));
+                DbUtils.RunCommand("INSERT INTO AP_Periods (ID, SolutionID, FGatherPeriodID) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", Guid.NewGuid()),
+                    DbUtils.MakeGuidInParam("SolutionID", solution), DbUtils.MakeGuidInParam("FGatherPeriodID", gather));
+            }
+
+            DataTable found = F7Manager.Instance.GetF7Search("appraisalsolution").GetSearchResult("", "", null, new[] { "A" + tag }, "", "");
+            Assert.Equal(new[] { "方案A" + tag }, found.Rows.Cast<DataRow>().Select(r => r["SolutionName"].ToString()).Where(n => n.EndsWith(tag)).ToArray());
+        }
     }
 }
