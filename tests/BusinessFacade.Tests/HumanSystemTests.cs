@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Linq;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
+using Kingdee.ERP.HRMS.Data;
 using Xunit;
 
 namespace BusinessFacade.Tests
@@ -73,6 +74,41 @@ namespace BusinessFacade.Tests
 
             ended.Delete();
             Assert.False(ContractProcess.Exist("SerialNo", serial));
+        }
+
+        // An employee in service at the job level given, in a new position of the job in the unit.
+        private static Guid Hire(string name, string code, Guid unit, Guid job, Guid level, out Guid position)
+        {
+            Guid emid = Guid.NewGuid();
+            position = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Code, Name, UnitID, JobID) VALUES (?, ?, '专员', ?, ?)", DbUtils.MakeGuidInParam("ID", position),
+                DbUtils.MakeNVarCharInParam("Code", position.ToString("N"), 50), DbUtils.MakeGuidInParam("UnitID", unit), DbUtils.MakeGuidInParam("JobID", job));
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Name, Code, Status) VALUES (?, ?, ?, 1)", DbUtils.MakeGuidInParam("EM_ID", emid),
+                DbUtils.MakeNVarCharInParam("Name", name, 50), DbUtils.MakeNVarCharInParam("Code", code, 80));
+            DbUtils.RunCommand("INSERT INTO HM_Em_WorkInfo (EM_ID, GradeID) VALUES (?, ?)", DbUtils.MakeGuidInParam("EM_ID", emid), DbUtils.MakeGuidInParam("GradeID", level));
+            DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, 1)", DbUtils.MakeGuidInParam("EmID", emid),
+                DbUtils.MakeGuidInParam("PositionID", position));
+            return emid;
+        }
+
+        private static Guid Unit(string code)
+        {
+            Guid unit = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name, StatusID) VALUES (?, ?, '部门', 1)", DbUtils.MakeGuidInParam("ID", unit),
+                DbUtils.MakeNVarCharInParam("Code", code, 50));
+            return unit;
+        }
+
+        // Looking employees up by name and by code at once finds only those in the units the user may see.
+        [Fact]
+        public void Employees_looked_up_by_name_and_code_stay_within_the_permitted_units()
+        {
+            string key = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid position;
+            Guid inside = Hire("甲" + key, "A" + key, Unit("P" + key), Guid.Empty, Guid.Empty, out position);
+            Hire("乙" + key, "B" + key, Unit("Q" + key), Guid.Empty, Guid.Empty, out position);
+
+            Assert.Equal(new[] { inside }, Employee.GetEmployeeIDs(new[] { "乙" + key }, new[] { "A" + key }, new[] { "P" + key }));
         }
     }
 }
