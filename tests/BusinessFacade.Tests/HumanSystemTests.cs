@@ -110,5 +110,20 @@ namespace BusinessFacade.Tests
 
             Assert.Equal(new[] { inside }, Employee.GetEmployeeIDs(new[] { "乙" + key }, new[] { "A" + key }, new[] { "P" + key }));
         }
+
+        // A job level counts as in use (DropJobLevel.aspx) by the positions of its job that its holders fill, and only by them.
+        [Fact]
+        public void A_job_level_lists_the_positions_its_holders_fill()
+        {
+            string key = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid job = Guid.NewGuid(), held = Guid.NewGuid(), unheld = Guid.NewGuid(), position;
+            foreach (Guid level in new[] { held, unheld })
+                DbUtils.RunCommand("INSERT INTO Org_JobClass (ID, Name, JobID, IsDeleted) VALUES (?, ?, ?, 0)", DbUtils.MakeGuidInParam("ID", level),
+                    DbUtils.MakeNVarCharInParam("Name", key, 50), DbUtils.MakeGuidInParam("JobID", job));
+            Hire("丙" + key, "C" + key, Unit("R" + key), job, held, out position);
+
+            Assert.Equal(new[] { position }, new JobLevel(held).PositionList.Cast<Position>().Select(p => p.ID).ToArray());
+            Assert.Empty(new JobLevel(unheld).PositionList);
+        }
     }
 }
