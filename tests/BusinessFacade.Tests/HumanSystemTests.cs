@@ -125,5 +125,16 @@ namespace BusinessFacade.Tests
             Assert.Equal(new[] { position }, new JobLevel(held).PositionList.Cast<Position>().Select(p => p.ID).ToArray());
             Assert.Empty(new JobLevel(unheld).PositionList);
         }
+
+        // The withdrawal pages look up the in-position record of an employee without a dimission date by a default date.
+        [Fact]
+        public void A_default_dimission_date_finds_the_open_in_position_record()
+        {
+            Guid emid = Guid.NewGuid(), position = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO Wf_biz_InPositionInfo (EM_ID, PositionID) VALUES (?, ?)", DbUtils.MakeGuidInParam("EM_ID", emid),
+                DbUtils.MakeGuidInParam("PositionID", position));
+
+            Assert.Equal(emid, (Guid)Position.getPosUnitSettingByempId(position, emid, DateTime.MinValue).Rows.Cast<DataRow>().Single()["EM_ID"]);
+        }
     }
 }
