@@ -125,5 +125,20 @@ namespace Message.Tests
             Assert.True(new Task(task.ID).Complete);
             Assert.Equal("Review contracts", new Task(task.ID).Subject);
         }
+
+        // A custom alert's related table is added and then changed on the same object: the second save updates it.
+        [Fact]
+        public void A_new_custom_table_relation_saved_twice_is_updated()
+        {
+            PresiveCustomTables relation = new PresiveCustomTables();
+            relation.ID = Guid.NewGuid();
+            relation.RelationTableID = Guid.NewGuid();
+            relation.RelationType = 1;
+            relation.Save();
+            relation.RelationType = 2;
+            relation.Save();
+
+            Assert.Equal(2, new PresiveCustomTables(relation.ID).RelationType);
+        }
     }
 }
