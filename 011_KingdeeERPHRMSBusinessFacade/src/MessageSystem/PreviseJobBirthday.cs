@@ -106,12 +106,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                         break;
                 }
             // Rows must provide EmpCode, name, UName and Birthday. Text values are HTML-encoded.
-            // Birthday is cast directly to DateTime, so a DBNull value throws.
+            // Birthday is cast to DateTime; a DBNull value gets an empty cell.
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 String sEmpCode = DbUtils.GetStringValue(dt.Rows[i]["EmpCode"], String.Empty);
                 retval += "<tr height='19px'><td>" + WebUtility.HtmlEncode(sEmpCode) + "</td><td>" + WebUtility.HtmlEncode(dt.Rows[i]["name"].ToString()) + "</td><td>"
-                    + WebUtility.HtmlEncode(dt.Rows[i]["UName"].ToString()) + "</td><td>" + ((DateTime)dt.Rows[i]["Birthday"]).ToString("yyyy-MM-dd") + "</td></tr>";
+                    + WebUtility.HtmlEncode(dt.Rows[i]["UName"].ToString()) + "</td><td>" + (Convert.IsDBNull(dt.Rows[i]["Birthday"]) ? string.Empty : ((DateTime)dt.Rows[i]["Birthday"]).ToString("yyyy-MM-dd")) + "</td></tr>";
             }
             retval += "</table></div>";
             return retval;
@@ -252,12 +252,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                         retval += "<td>职员代码</td><td>员工姓名</td><td>组织单元</td><td>职位</td><td>出生日期</td></tr>";
                         break;
                 }
-            // Rows must also carry PName. A DBNull Birthday makes the DateTime cast throw.
+            // Rows must also carry PName. A DBNull Birthday gets an empty cell.
             for (int i = 0; i < dt.Rows.Count; i++)
 			{
                 String sEmpCode = DbUtils.GetStringValue(dt.Rows[i]["EmpCode"], String.Empty);
 				retval += "<tr height='19px'><td>" + WebUtility.HtmlEncode(sEmpCode) + "</td><td>" + WebUtility.HtmlEncode(dt.Rows[i]["name"].ToString()) + "</td><td>"
-					+ WebUtility.HtmlEncode(dt.Rows[i]["UName"].ToString())+ "</td><td>" + WebUtility.HtmlEncode(dt.Rows[i]["PName"].ToString()) + "</td><td>" + ((DateTime)dt.Rows[i]["Birthday"]).ToString("yyyy-MM-dd") +"</td></tr>";
+					+ WebUtility.HtmlEncode(dt.Rows[i]["UName"].ToString())+ "</td><td>" + WebUtility.HtmlEncode(dt.Rows[i]["PName"].ToString()) + "</td><td>" + (Convert.IsDBNull(dt.Rows[i]["Birthday"]) ? string.Empty : ((DateTime)dt.Rows[i]["Birthday"]).ToString("yyyy-MM-dd")) +"</td></tr>";
 			}
 			retval += "</table></div>";
 			return retval;
