@@ -360,8 +360,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem {
 		/// 保存
 		/// </summary>
 		public void Save(){
-			// New instances insert and loaded ones update; calling Save twice on a new instance
-			// inserts two rows, because the flag is never cleared after DoInsert.
+			// New instances insert and loaded ones update; after DoInsert the instance counts as
+			// loaded, so a second Save updates the row.
 			if (_isNullInstance){
 				DoInsert();
 				return;
@@ -442,21 +442,23 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem {
 		/// 插入实例数据
 		/// </summary>
 		private void DoInsert(){ 
-			// A fresh empty table gets one new row, which Save then inserts; the row is not kept,
-			// so this instance still has no cached row.
+			// A fresh empty table gets one new row, which Save then inserts; the row is kept as
+			// this instance's cached row.
 			DataTable tbl = ContractProcessDB.Instance.EmptyTable;
 			DataRow     row = tbl.NewRow();
 			CopyTo(row);
 			tbl.Rows.Add(row);
 			ContractProcessDB.Instance.Save(tbl);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		/// <summary>
 		/// 更新实例数据
 		/// </summary>
 		private void DoUpdate(){
-			// _valueCache is only set by loading or by the DataRow constructor, so DoUpdate
-			// depends on the instance having been loaded.
+			// _valueCache is set by loading, by the DataRow constructor or by DoInsert, so DoUpdate
+			// depends on the instance having been loaded or saved.
 			CopyTo(_valueCache);
 			ContractProcessDB.Instance.Save(_valueCache.Table);
 		}
