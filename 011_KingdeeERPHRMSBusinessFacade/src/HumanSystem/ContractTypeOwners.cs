@@ -155,6 +155,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			this.CopyTo(row);
 			dt.Rows.Add(row);
 			ContractTypeOwnersDB.Instance.Save(dt);
+			this._valueCache = row;
+			this._isNullInstance = false;
 		}
 		
 		private void DoUpdate()
