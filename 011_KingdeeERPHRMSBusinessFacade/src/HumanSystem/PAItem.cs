@@ -367,6 +367,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			CopyTo(row);
 			table.Rows.Add(row);
             DataAccess.HumanSystemDB.PAItemDB.Instance.Save(table);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
 		
