@@ -198,6 +198,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			CopyTo(newRow);
 			table.Rows.Add(newRow);
 			PositionParttimeDB.Instance.Save(table);
+			_valueCache = newRow;
+			_isNullInstance = false;
 		}
 
 		private void DoUpdate()
