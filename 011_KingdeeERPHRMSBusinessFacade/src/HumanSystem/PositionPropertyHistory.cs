@@ -205,6 +205,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             this.CopyTo(newRow);
             table.Rows.Add(newRow);
             PositionPropertyHistoryDB.Instance.Save(table);
+            _valueCache = newRow;
+            _isNullInstance = false;
         }
         /// <summary>
         /// 更新
