@@ -244,8 +244,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         }
         
         /// <summary>
-        /// Save inserts or updates according to the constructor that was used, not according to
-        /// whether the row exists.
+        /// Save inserts or updates according to the constructor that was used and whether the
+        /// instance was inserted already, not according to whether the row exists.
         /// </summary>
         public void Save()
         {
@@ -307,11 +307,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             dt.Rows.Add(row);
 
             PositionSettingHistoryDB.Instance.Save(dt);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         /// <summary>
-        /// Needs _valueCache from a loaded row. After CopyTo the whole owning table is saved,
-        /// including any other rows changed in it.
+        /// Needs _valueCache from a loaded or inserted row. After CopyTo the whole owning table is
+        /// saved, including any other rows changed in it.
         /// </summary>
         private void DoUpdate()
         {
