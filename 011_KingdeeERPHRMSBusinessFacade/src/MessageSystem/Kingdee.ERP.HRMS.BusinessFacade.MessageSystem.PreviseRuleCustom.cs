@@ -13,8 +13,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 {
     /// <summary>
     /// Custom early-warning condition on one data-table field, linked to a PreviseRule row through
-    /// RuleID. Whether Save inserts or updates depends only on which constructor built the
-    /// instance.
+    /// RuleID. Whether Save inserts or updates depends on which constructor built the instance
+    /// and whether it was inserted already.
     /// </summary>
     public class PreviseRuleCustom
     {
@@ -489,6 +489,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             CopyTo(row);
             tb.Rows.Add(row);
             PreviseRuleCustomDB.Instance.Save(tb);
+            _valueCache = row;
+            _isNullInstance = false;
 
         }
 
@@ -574,8 +576,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
         }
 
         /// <summary>
-        /// Only valid for loaded instances. A new instance has a null _valueCache, and CopyTo
-        /// throws on it.
+        /// Only valid for loaded or already inserted instances. An instance not yet inserted has a
+        /// null _valueCache, and CopyTo throws on it.
         /// </summary>
         private void DoUpdate()
         {
