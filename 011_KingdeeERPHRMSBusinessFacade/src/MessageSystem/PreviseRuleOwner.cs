@@ -157,6 +157,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			CopyTo(row);
 			dtbl.Rows.Add(row);
 			PreviseRuleOwnerDB.Instance.Save(dtbl);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		private void  DoUpdate()
