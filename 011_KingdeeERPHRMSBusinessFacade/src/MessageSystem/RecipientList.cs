@@ -202,6 +202,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             this.CopyTo(newRow);
             tempTableSchema.Rows.Add(newRow);
             RecipientListDB.Instance.Save(tempTableSchema);
+            this.valueCache = newRow;
+            this.isNullInstance = false;
         }
 
         /// <summary>
