@@ -143,6 +143,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 
 		private void Worker(object state)
 		{
+			try
+			{
 			ThreadInfo cti = (ThreadInfo)state;
 			string svMsg=string.Empty;
 
@@ -192,6 +194,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			// Signals completion even when nothing was sent. If the send throws, the event is
 			// never set.
 			cti.Asyn.Set();
+			}
+			catch (Exception)
+			{
+				// No caller can receive the exception on a pool thread.
+			}
 		}
 
 		public static System.Array ReceiveSms(string propStr)
