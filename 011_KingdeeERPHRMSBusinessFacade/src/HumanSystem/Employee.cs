@@ -2435,7 +2435,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 						";
                 ADODB.Recordset rs = EbsPaHr.GetPaEmpCurData(connStr, 1, m_emid.ToString());
 
-                if (rs.RecordCount > 0)
+                if (!rs.EOF)
                 {
                     object k = ((Field)rs.Fields[8]).Value;
                     if (k != null)
