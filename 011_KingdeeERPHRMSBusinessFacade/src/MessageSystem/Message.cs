@@ -2206,7 +2206,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
         {
             get
             {
-                if (index <= _capacity)
+                if (index < _size)
                 {
                     return _array[index];
                 }
@@ -2368,6 +2368,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                     }
                 }
             }
+            if (_size == _array.Length)
+            {
+                int i = _array.Length * 2;
+                if (i < _array.Length + _MinimumGrow)
+                {
+                    i = _array.Length + _MinimumGrow;
+                }
+                SetCapacity(i);
+            }
             for (int i = _array.Length - 1; i >= index; i--)
             {
                 if (i != index)
@@ -2379,16 +2388,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                     _array[i] = value;
                 }
             }
-            if (_size == _array.Length)
-            {
-                int i = _array.Length * 2;
-                if (i < _array.Length + _MinimumGrow)
-                {
-                    i = _array.Length + _MinimumGrow;
-                }
-                SetCapacity(i);
-            }
-            _array[_capacity] = value;
             _capacity = (_capacity + 1) % _array.Length;
             _size++;
         }
@@ -2433,7 +2432,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                     _array[i] = null;
                 }
             }
-            _capacity = (_capacity - 1) % _array.Length;
+            _capacity = (_capacity - 1 + _array.Length) % _array.Length;
             _size--;
             if (_size == _array.Length / 2)
             {
