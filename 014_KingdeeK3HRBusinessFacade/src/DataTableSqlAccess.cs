@@ -880,9 +880,9 @@ namespace Kingdee.K3.HR.BusinessFacade
                         cmd.Parameters.Add(keyColumnMappings[i].DbParameter);//只根据主键删除
                     }
                     da.DeleteCommand = cmd;
-                    // A failing delete marks its row on this GetChanges copy and lets the others
-                    // continue. The caller's table does not see that error.
-                    da.ContinueUpdateOnError = true;
+                    // A failing delete throws, so the work is rolled back and the caller sees the
+                    // error.
+                    da.ContinueUpdateOnError = false;
                     da.Update(temp);
                 }
                 #endregion
