@@ -209,11 +209,11 @@ namespace Kingdee.K3.HR.BusinessFacade
                 DateTime tmp = startDate.Date;
                 strformatstartdate = tmp.ToString("yyyy-MM-dd");
             }
-            // The values are put into the XML without escaping, so characters such as "<" or "&"
-            // in names or the reason change the XML structure.
+            // The values are escaped before they go in, so characters such as "<" or "&" in names
+            // or the reason keep the XML readable.
             this.xmlString = string.Format(xml, RecoderType,
-               em.Name + ResManager.LoadKDString("担任", "005036014839", Kingdee.K3.HR.Common.Resource.ResourceProxy.Language, SubSystemType.HR) + jobName,
-               jobName, jobLevelName, strformatstartdate, string.Empty, jobCategory, jobSystem, reason);
+               System.Security.SecurityElement.Escape(em.Name + ResManager.LoadKDString("担任", "005036014839", Kingdee.K3.HR.Common.Resource.ResourceProxy.Language, SubSystemType.HR) + jobName),
+               System.Security.SecurityElement.Escape(jobName), System.Security.SecurityElement.Escape(jobLevelName), strformatstartdate, string.Empty, System.Security.SecurityElement.Escape(jobCategory), System.Security.SecurityElement.Escape(jobSystem), System.Security.SecurityElement.Escape(reason));
             IsNeedToRecord = true;
         }
 
@@ -356,14 +356,14 @@ namespace Kingdee.K3.HR.BusinessFacade
             this.xmlString = string.Format(
                 xml,
                 RecoderType,
-                recorder.Desc,
-                recorder.JobName,
-                recorder.JobLevelName,
+                System.Security.SecurityElement.Escape(recorder.Desc),
+                System.Security.SecurityElement.Escape(recorder.JobName),
+                System.Security.SecurityElement.Escape(recorder.JobLevelName),
                 recorder.StartDate,
                 stopDate.Date.ToString("yyyy-MM-dd"),
-                recorder.JobCategory,
-                recorder.JobSystem,
-                reason);
+                System.Security.SecurityElement.Escape(recorder.JobCategory),
+                System.Security.SecurityElement.Escape(recorder.JobSystem),
+                System.Security.SecurityElement.Escape(reason));
 
             this.ID = recorder.ID;
             IsNeedToRecord = true;
