@@ -34,8 +34,8 @@ namespace Kingdee.K3.HR.BusinessFacade
             this.EventSource = em.UnitName + "->" + em.Name;
             this.xmlString = string.Format("<log type=\"{0}\" ><desc>{1}</desc><positionName>{2}</positionName><inDate>{3}</inDate>"
                 + "<outDate></outDate><InPositionDate>{4}</InPositionDate><reason>{5}</reason></log>",
-                RecoderType, em.Name + ResManager.LoadKDString(" 入职 ", "009004027394", ResourceProxy.Language, SubSystemType.BaseHR) + em.PositionName,
-                em.PositionName, enterDate.ToString("yyyy-MM-dd"), inDate.ToString("yyyy-MM-dd"), reason);
+                RecoderType, System.Security.SecurityElement.Escape(em.Name + ResManager.LoadKDString(" 入职 ", "009004027394", ResourceProxy.Language, SubSystemType.BaseHR) + em.PositionName),
+                System.Security.SecurityElement.Escape(em.PositionName), enterDate.ToString("yyyy-MM-dd"), inDate.ToString("yyyy-MM-dd"), System.Security.SecurityElement.Escape(reason));
             this.IsNeedToRecord = true;
         }
     }
@@ -68,7 +68,7 @@ namespace Kingdee.K3.HR.BusinessFacade
             this.EventSource = em.PositionName;
             this.xmlString = string.Format("<log type=\"{0}\" ><desc>{1}</desc><EmployeeID>{2}</EmployeeID><EmployeeName>{3}</EmployeeName>"
                 + "<inDate></inDate><outDate>{4}</outDate><reason>{5}</reason></log>",
-                RecoderType, em.Name + " " + reason, em.EM_ID, em.Name, quitDate.ToString("yyyy-MM-dd"), reason);
+                RecoderType, System.Security.SecurityElement.Escape(em.Name + " " + reason), em.EM_ID, System.Security.SecurityElement.Escape(em.Name), quitDate.ToString("yyyy-MM-dd"), System.Security.SecurityElement.Escape(reason));
             this.IsNeedToRecord = true;
         }
     }
