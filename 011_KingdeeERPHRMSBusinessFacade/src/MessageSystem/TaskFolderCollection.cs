@@ -113,7 +113,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             {
                 string code = DbUtils.GetStringValue(dt.Rows[i]["EmpCode"], string.Empty);
                 message += "<tr height='19px'><td>" + EncodeHtml(code) + "</td><td>" + EncodeHtml(dt.Rows[i]["name"].ToString()) + "</td><td>" + EncodeHtml(dt.Rows[i]["UName"].ToString())
-                    + "</td><td>" + ((DateTime)dt.Rows[i]["Birthday"]).ToString("yyyy-MM-dd") + "</td></tr>";
+                    + "</td><td>" + (Convert.IsDBNull(dt.Rows[i]["Birthday"]) ? string.Empty : ((DateTime)dt.Rows[i]["Birthday"]).ToString("yyyy-MM-dd")) + "</td></tr>";
             }
             message += "</table></div>";
 
