@@ -1264,11 +1264,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 										(SELECT SourceID, MAX(CreateDate) AS MaxCreateDate
 											FROM ORG_Record_Info 
 												WHERE (Type = 2) 
-													AND (Description LIKE '@@@%')
+													AND (Description LIKE '@@@%') AND (Description NOT LIKE '@@@<log%')
 											GROUP BY SourceID) AS B
 									ON A.SourceID = B.SourceID AND A.CreateDate = B.MaxCreateDate
 							WHERE (A.Type = 2) 
-								AND (A.Description LIKE '@@@%')
+								AND (A.Description LIKE '@@@%') AND (A.Description NOT LIKE '@@@<log%')
 
 						";
 
