@@ -276,6 +276,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Library
             this.CopyTo(row);
             table.Rows.Add(row);
             Kingdee.ERP.HRMS.DataAccess.LibraryDB.ObjectAssignDB.Instance.Save(table);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
         /// <summary>
