@@ -141,8 +141,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
 		public void Save()
 		{
-			// The choice between insert and update is fixed at construction. Calling Save twice on
-			// a new instance inserts twice.
+			// A new instance inserts on its first Save; later calls update the inserted row.
 			if (_isNullInstance)   //insert
 			{
 				this.DoInsert();
@@ -208,11 +207,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			this.CopyTo(r);
 			table.Rows.Add(r);
 			FamilyRelationDB.Instance.Save(table);
+			_valueCache = r;
+			_isNullInstance = false;
 		}
 
 		/// <summary>
 		/// Writes the properties into the cached row and saves its whole table. This needs an
-		/// instance built from a key or a row, where the cache is set.
+		/// instance built from a key or a row, or already inserted, where the cache is set.
 		/// </summary>
 		private void DoUpdate()
 		{
