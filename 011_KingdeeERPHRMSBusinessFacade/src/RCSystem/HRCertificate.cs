@@ -216,6 +216,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             dt.Rows.Add(row);
 
             HRCertificateDB.Instance.Save(dt);
+            _valueCache = row;
+            _isNullInstance = false;
 		}
 
 		private void DoUpdate()
