@@ -212,6 +212,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             dt.Rows.Add(row);
 
             HRInitCmtDB.Instance.Save(dt);
+            _valueCache = row;
+            _isNullInstance = false;
 		}
 
 		private void DoUpdate()
