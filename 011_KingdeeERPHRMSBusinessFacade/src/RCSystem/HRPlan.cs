@@ -19,11 +19,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		#region Class Data Members
 		/// <summary>
 		/// Row the entity was read from; DoUpdate writes back into it and saves its whole table, so
-		/// it stays null for instances built with the parameterless constructor.
+		/// it stays null for instances built with the parameterless constructor until their first
+		/// insert.
 		/// </summary>
 		private DataRow _valueCache;
 		/// <summary>
-		/// True only for the parameterless constructor; Save uses it to choose insert over update.
+		/// True for the parameterless constructor until the first insert; Save uses it to choose
+		/// insert over update.
 		/// </summary>
 		private bool _isNullInstance;
 
@@ -168,8 +170,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         /// </summary>
         public void Save()
         {
-            // The choice is fixed at construction, so a plan loaded by ID always updates, even
-            // after ID is changed.
+            // Only construction and the first insert set the choice, so a plan loaded by ID always
+            // updates, even after ID is changed.
             if (this._isNullInstance)
             {
                 this.DoInsert();
@@ -264,6 +266,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             CopyTo(row);
             dt.Rows.Add(row);
             HRPlanDB.Instance.Save(dt);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
         private void DoUpdate()
