@@ -211,9 +211,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		/// </summary>
 		public void Save()
 		{
-				// An instance made with the parameterless constructor inserts a new row; one
-				// loaded by ID or from a row updates that row. Saving the same new instance twice
-				// inserts twice, since the flag is never cleared.
+				// An instance made with the parameterless constructor inserts a new row on its
+				// first Save; after that, like one loaded by ID or from a row, it updates that row.
 				if (_isNullInstance) 
 				{
 					DoInsert();
@@ -310,6 +309,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			CopyTo(nr);
 			dt.Rows.Add(nr);
 			HRPlanPositionDB.Instance.Save(dt);
+			_valueCache = nr;
+			_isNullInstance = false;
 		}
 
 		private void DoUpdate()
