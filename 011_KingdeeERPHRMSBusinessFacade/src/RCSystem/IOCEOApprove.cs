@@ -16,7 +16,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
     public class IOCEOApprove
     {
         /// <summary>
-        /// True only for the parameterless constructor; it decides whether Save inserts or updates.
+        /// True for the parameterless constructor until the first insert; it decides whether Save
+        /// inserts or updates.
         /// </summary>
         private bool _isNullInstance;
         /// <summary>
@@ -109,6 +110,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             this.CopyTo(row);
             emptyTable.Rows.Add(row);
             IOCEOApproveDB.Instance.Save(emptyTable);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
         /// <summary>
@@ -287,8 +290,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         }
 
         /// <summary>
-        /// No transaction of its own. _isNullInstance is never cleared, so repeated saves of a new
-        /// instance insert again.
+        /// No transaction of its own. DoInsert clears _isNullInstance, so later saves of a new
+        /// instance update the inserted row.
         /// </summary>
         public void Save()
         {
