@@ -345,9 +345,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
 		public void Save()
 		{
-			// An instance built with the parameterless constructor has no cached row, so it is
-			// saved as a new row. Instances loaded from an id or handed a row write their values
-			// back into that same row.
+			// An instance built with the parameterless constructor has no cached row until its
+			// first save, which inserts it as a new row. Instances loaded from an id or handed a
+			// row, or already inserted, write their values back into that same row.
 			if (this._isNullInstance)
 			{
 				DoInsert();
@@ -410,6 +410,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			CopyTo(row);
 			dataTable.Rows.Add(row);
 			IOHRDeptDB.Instance.Save(dataTable);
+			this._valueCache = row;
+			this._isNullInstance = false;
 		}
 
 		/// <summary>
