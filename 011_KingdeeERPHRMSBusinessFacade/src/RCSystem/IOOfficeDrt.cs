@@ -243,8 +243,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         /// </summary>
         public void Save()
         {
-            // The choice depends only on which constructor was used, not on whether FID is set; a
-            // new instance with FID already stored would still be inserted.
+            // The choice depends on the constructor used and any earlier insert, not on whether FID
+            // is set; a new instance with FID already stored would still be inserted.
             if (_isNullInstance)
             {
                 DoInsert();
@@ -313,6 +313,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             CopyTo(row);
             table.Rows.Add(row);
             IOOfficeDrtDB.Instance.Save(table);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
