@@ -28,7 +28,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         public IORegister()
         {
             // Marking the instance as empty makes Save and SaveWithTrans insert a new row, and
-            // _valueCache stays null.
+            // _valueCache stays null until that insert.
             _isNullInstance = true;
         }
 
@@ -389,6 +389,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
             //5.保存表
             IORegisterDB.Instance.Save(table);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
         /// <summary>
