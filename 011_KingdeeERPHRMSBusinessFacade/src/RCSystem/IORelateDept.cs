@@ -16,8 +16,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
     public class IORelateDept
     {
         /// <summary>
-        /// True only for the parameterless constructor; it decides whether Save inserts a new row
-        /// or updates the cached one.
+        /// True for the parameterless constructor until the first insert; it decides whether Save
+        /// inserts a new row or updates the cached one.
         /// </summary>
         private bool _isNullInstance;
         /// <summary>
@@ -118,6 +118,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             this.CopyTo(row);
             emptyTable.Rows.Add(row);
             IORelateDeptDB.Instance.Save(emptyTable);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
         /// <summary>
@@ -303,7 +305,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
         /// <summary>
         /// Runs without its own transaction and relies on any transaction the caller already has.
-        /// It does not clear _isNullInstance, so a second Save on a new instance inserts again.
+        /// DoInsert clears _isNullInstance, so a second Save on a new instance updates the row.
         /// </summary>
         public void Save()
         {
