@@ -400,9 +400,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             set { _comment = value; }
         }
         /// <summary>
-        /// The choice between insert and update depends only on which constructor was used, not on
-        /// whether ID is set. An instance built with new InterView() always inserts, even after ID
-        /// has been assigned.
+        /// The choice between insert and update depends on the constructor used and any earlier
+        /// insert, not on whether ID is set. An instance built with new InterView() inserts on its
+        /// first Save, even after ID has been assigned.
         /// </summary>
         public void Save()
         {
@@ -450,6 +450,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
             // save the database
             InterViewDB.Instance.Save(t);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
