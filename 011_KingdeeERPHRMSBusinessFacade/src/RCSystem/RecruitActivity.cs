@@ -20,8 +20,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         #region Private members
         private DataRow _valueCache;
         /// <summary>
-        /// Decides insert versus update in Save. Only the constructors set it, so changing ID on an
-        /// existing instance still updates the cached row rather than inserting.
+        /// Decides insert versus update in Save. Only the constructors and DoInsert set it, so
+        /// changing ID on an existing instance still updates the cached row rather than inserting.
         /// </summary>
         private bool _isNullInstance = true;
 
@@ -206,8 +206,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         #endregion
         #region Methods
         /// <summary>
-        /// Save is not wrapped in a transaction, unlike Delete. A new instance stays flagged as new
-        /// after DoInsert, so calling Save twice inserts twice.
+        /// Save is not wrapped in a transaction, unlike Delete. DoInsert clears the new flag, so a
+        /// second Save on a new instance updates the inserted row.
         /// </summary>
         public  void Save()
         {
@@ -242,6 +242,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             CopyTo(row);
             emptyTable.Rows.Add(row);
             RecruitActivityDB.Instance.Save(emptyTable);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
