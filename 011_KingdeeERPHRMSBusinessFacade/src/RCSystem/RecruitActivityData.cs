@@ -321,6 +321,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             CopyTo(row);
             emptyTable.Rows.Add(row);
             IOUserDeptDB.Instance.Save(emptyTable);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
