@@ -284,6 +284,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			CopyTo(row);
 			table.Rows.Add(row);
 			RecruitChannelDB.Instance.Save(table);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		private void DoUpdate()
@@ -301,8 +303,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
 		private void CopyTo(DataRow row)
 		{
-			// _valueCache is null for an instance built with the parameterless constructor, so
-			// DoUpdate cannot run on it.
+			// _valueCache is null for an instance built with the parameterless constructor until
+			// its first insert, so DoUpdate cannot run on it before then.
 			if (row==null)
 				throw new ArgumentNullException();			
 			row["ID"] = DbUtils.GetNullValue(this.ID);
