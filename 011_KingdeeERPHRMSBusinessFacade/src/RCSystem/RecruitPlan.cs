@@ -261,8 +261,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		/// </summary>
 		public void Save()
 		{
-			// Save picks insert or update only from how the instance was built, so an instance
-			// made with the parameterless constructor inserts again on each call.
+			// Save picks insert or update from how the instance was built and any earlier insert,
+			// so a new instance inserts on its first call and updates on later ones.
 			if(_isNullInstance)
 			{
 											DoInsert(); 
@@ -307,6 +307,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             dt.Rows.Add(row);
 
             RecruitPlanDB.Instance.Save(dt);
+            _valueCache = row;
+            _isNullInstance = false;
 		}
 
 		private void DoUpdate()
