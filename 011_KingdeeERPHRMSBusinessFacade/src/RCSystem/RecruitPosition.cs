@@ -204,8 +204,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 	#endregion
 	#region "实例方法"
 		/// <summary>
-		/// The choice between insert and update depends only on which constructor was used, not on
-		/// whether ID is set.
+		/// The choice between insert and update depends on which constructor was used and whether
+		/// the instance was inserted already, not on whether ID is set.
 		/// </summary>
 		public void Save()
 		{
@@ -246,6 +246,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			CopyTo(row);
 			table.Rows.Add(row);
 			RecruitPositionDB.Instance.Save(table);
+			this._valueCache = row;
+			this._isNullInstance = false;
 		}
 
 		private void DoUpdate()
