@@ -239,8 +239,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		
         #region 方法
 		/// <summary>
-		/// Save only updates for instances built from an ID or a DataRow; those must keep their
-		/// cached row, or DoUpdate has no table to write to.
+		/// Save updates for instances built from an ID or a DataRow or already inserted; those must
+		/// keep their cached row, or DoUpdate has no table to write to.
 		/// </summary>
 		public void Save()
 		{
@@ -277,6 +277,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			this.CopyTo(row);
 			table.Rows.Add(row);
 			RecruitSummaryDB.Instance.Save(table);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 		
 		private void DoUpdate()
