@@ -120,8 +120,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         }
 
         /// <summary>
-        /// Uses a fresh row from the empty schema table, so an insert never touches _valueCache.
-        /// Afterwards _isNullInstance stays true, so calling Save a second time inserts again.
+        /// Uses a fresh row from the empty schema table, then keeps it as _valueCache and clears
+        /// _isNullInstance, so calling Save a second time updates that row.
         /// </summary>
         private void DoInsert()
         {
@@ -130,11 +130,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             this.CopyTo(row);
             emptyTable.Rows.Add(row);
             ReqPositionDB.Instance.Save(emptyTable);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
         /// <summary>
-        /// Requires _valueCache, which only the Guid and DataRow constructors set. Saving the whole
-        /// table also sends any other pending changes in that table.
+        /// Requires _valueCache, which the Guid and DataRow constructors and DoInsert set. Saving
+        /// the whole table also sends any other pending changes in that table.
         /// </summary>
         private void DoUpdate()
         {
