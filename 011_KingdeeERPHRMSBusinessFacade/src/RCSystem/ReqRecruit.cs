@@ -190,6 +190,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			CopyTo(row);
 			table.Rows.Add(row);
 			ReqRecruitDB.Instance.Save(table);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		private void DoUpdate()
