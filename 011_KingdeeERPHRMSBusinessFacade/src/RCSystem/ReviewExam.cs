@@ -364,8 +364,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		#region Instance Methods
     
 		/// <summary>
-		/// Chooses insert or update by how the instance was built, not by whether FID already
-		/// exists in the table. A loaded record saved twice updates the same cached row.
+		/// Chooses insert or update by how the instance was built and any earlier insert, not by
+		/// whether FID exists in the table. A loaded record saved twice updates the same row.
 		/// </summary>
 		public void Save()
 		{
@@ -432,8 +432,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
 		/// <summary>
 		/// Builds a fresh row from the table schema so that defaults and column types come from the
-		/// data layer. The instance still does not become a loaded record afterwards, so a second
-		/// Save on it inserts again.
+		/// data layer. The instance then becomes a loaded record, so a second Save on it updates.
 		/// </summary>
 		private void DoInsert()
 		{
@@ -442,6 +441,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			CopyTo(row);
 			t.Rows.Add(row);
 			ReviewExamDB.Instance.Save(t);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		/// <summary>
