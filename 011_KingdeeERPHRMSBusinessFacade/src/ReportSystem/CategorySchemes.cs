@@ -92,8 +92,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
         }
 
         /// <summary>
-        /// Chooses insert or update only from how the instance was constructed, not from whether
-        /// the ID already exists.
+        /// Chooses insert or update from how the instance was constructed and whether it was
+        /// inserted already, not from whether the ID already exists.
         /// </summary>
         public void Save() {
             if (_isNullInstance) {
@@ -153,6 +153,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
             CopyTo(row);
             table.Rows.Add(row);
             CategorySchemesDB.Instance.Save(table);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate() {
