@@ -266,7 +266,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         #region Methods
 
         /// <summary>
-        /// Inserts when built with the parameterless constructor, otherwise updates the cached row.
+        /// Inserts when built with the parameterless constructor and not yet inserted, otherwise
+        /// updates the cached row.
         /// Only SaveWithTrans and Delete wrap the work in RunInTransaction.
         /// </summary>
         public void Save()
@@ -337,11 +338,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             this.CopyTo(row);
             table.Rows.Add(row);
             HRIndexMailSettingDB.Instance.Save(table);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
         /// <summary>
-        /// Needs _valueCache. An instance made with the parameterless constructor never reaches
-        /// here, because Save routes it to DoInsert.
+        /// Needs _valueCache. An instance made with the parameterless constructor reaches here only
+        /// after its first Save, which routes it to DoInsert and sets the cached row.
         /// </summary>
         private void DoUpdate()
         {
