@@ -14,8 +14,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 	{
 		private DataRow _valueCache;	
 		/// <summary>
-		/// True only for the parameterless constructor, which makes Save and SaveWithTrans insert a
-		/// new row instead of updating.
+		/// True for the parameterless constructor until the first insert, which makes Save and
+		/// SaveWithTrans insert a new row instead of updating.
 		/// </summary>
 		private bool _isNullInstance ;
 		private System.Guid _indexschemeid ;
@@ -145,6 +145,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 			CopyTo(row);
 			table.Rows.Add(row);
 			HRIndexRecipientDB.Instance.Save(table);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 		
 		private void DoUpdate()
