@@ -150,6 +150,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 
             dt.Rows.Add(row);
             HRIndexSendDateDB.Instance.Save(dt);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private  void DoUpdate()
