@@ -170,8 +170,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		/// </summary>
         public void Save()
 		{
-			// Insert or update depends only on the constructor used. Two Save calls on an object
-			// built with no arguments insert twice.
+			// Insert or update depends on the constructor used and on whether the object was
+			// inserted already. A second Save on an object built with no arguments updates its row.
 			if( _isNullInstance )
 			{
 				DoInsert();
@@ -216,6 +216,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             dt.Rows.Add(row);
             //Update the data store		
             ActivityInfoDB.Instance.Save(dt);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         /// <summary>
