@@ -152,6 +152,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			CopyTo(row);
 			dt.Rows.Add(row);
 			ActivityMsgDB.Instance.Save(dt);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		private void DoUpdate()
