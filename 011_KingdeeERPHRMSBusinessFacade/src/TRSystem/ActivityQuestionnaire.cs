@@ -190,8 +190,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         /// </summary>
         public void Save()
         {
-            // Insert or update depends only on which constructor was used. An object from the
-            // default constructor inserts again on each Save.
+            // Insert or update depends on which constructor was used and on any earlier insert. An
+            // object from the default constructor inserts on its first Save only.
             if (this._isNullInstance)
             {
                 DoInsert();
@@ -221,6 +221,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(newRow);
             dataTable.Rows.Add(newRow);
             DataAccess.TRSystemDB.ActivityQuestionnaireDB.Instance.Save(dataTable);
+            this._valueCache = newRow;
+            this._isNullInstance = false;
         }
 
         private void DoUpdate()
