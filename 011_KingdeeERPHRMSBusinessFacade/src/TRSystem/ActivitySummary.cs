@@ -194,6 +194,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             this.CopyTo(row);
             dt.Rows.Add(row);
             ActivitySummaryDB.Instance.Save(dt);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
 
         /// <summary>
