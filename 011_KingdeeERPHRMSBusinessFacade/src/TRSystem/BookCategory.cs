@@ -104,6 +104,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			dt.Rows.Add(row);
 			
 			BookCategoryDB.Instance.Save(dt);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 			
 		/// <summary>
