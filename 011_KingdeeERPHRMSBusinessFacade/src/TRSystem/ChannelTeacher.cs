@@ -103,6 +103,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			dt.Rows.Add(row);
 			
 			ChannelTeacherDB.Instance.Save(dt);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 			
 		/// <summary>
