@@ -16,8 +16,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         /// </summary>
         public CombinQuestionnaire()
         {
-            // Objects from this constructor have no loaded row, so Save inserts a new row and
-            // never updates.
+            // Objects from this constructor have no loaded row, so Save inserts a new row first and
+            // updates that row after it.
             _isNullInstance = true;
         }
         //----------------------------------------------------
@@ -129,8 +129,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         /// </summary>
         public void Save()
         {
-            // The choice between insert and update rests only on how the object was constructed,
-            // never on whether ID is set. An object built empty inserts each time Save is called.
+            // The choice between insert and update rests on how the object was constructed and on
+            // any earlier insert, never on whether ID is set. An object built empty inserts once.
             if (this._isNullInstance)
             {
                 DoInsert();
@@ -161,6 +161,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(newRow);
             dataTable.Rows.Add(newRow);
             DataAccess.TRSystemDB.CombinQuestionnaireDB.Instance.Save(dataTable);
+            this._valueCache = newRow;
+            this._isNullInstance = false;
         }
 
         private void DoUpdate()
