@@ -81,9 +81,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             }
         }
         /// <summary>
-        /// The constructor fixes the path. The parameterless one makes Save insert; the others make
-        /// it update the cached row. The flag is never cleared, so every Save on a new instance
-        /// runs another insert.
+        /// The constructor sets the path. The parameterless one makes Save insert; the others make
+        /// it update the cached row. DoInsert clears the flag, so later Saves on a new instance
+        /// update the inserted row.
         /// </summary>
         public void Save()
         {
@@ -115,6 +115,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(row);
             dataTable.Rows.Add(row);
             DataAccess.TRSystemDB.ActivityInfoClassDB.Instance.Save(dataTable);
+            _valueCache = row;
+            _isNullInstance = false;
         }
         private void DoUpdate()
         {
