@@ -16,8 +16,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 	{
         #region fields
         /// <summary>
-        /// This is null for instances built with the parameterless constructor and set by both
-        /// loading constructors.
+        /// This is null for instances built with the parameterless constructor until their first
+        /// insert, and set by both loading constructors.
         /// </summary>
         private DataRow _valueCache;
         private bool _isNullInstance;
@@ -527,8 +527,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 
         public void Save()
         {
-            // The choice between insert and update depends only on which constructor was used,
-            // never on whether ID exists in the database. A new instance given the ID of an
+            // The choice between insert and update depends on the constructor used and any earlier
+            // insert, never on whether ID exists in the database. A new instance given the ID of an
             // existing record still goes down the insert path.
             if (_isNullInstance)
             {
@@ -559,6 +559,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(row);
             table.Rows.Add(row);
             EmpTrainNoteDB.Instance.Save(table);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
