@@ -120,7 +120,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         public void Save()
         {
             // Insert and update are chosen by how the object was built, not by whether ID is set;
-            // an object from the default constructor always inserts, even after a successful Save.
+            // an object from the default constructor inserts on its first Save, then updates.
             if (_isNullInstance)
             {
                 this.DoInsert();
@@ -145,6 +145,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             this.CopyTo(row);
             dataTable.Rows.Add(row);
             ExamPaperInstanceDB.Instance.Save(dataTable);
+            _valueCache = row;
+            _isNullInstance = false;
 		}
 
 		private void DoUpdate()
