@@ -189,6 +189,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			this.CopyTo(row);
 			table.Rows.Add( row);
 			OnLineExamDB.Instance.Save(table);
+			this._valueCache = row;
+			this._isNullInstance = false;
 		}
 
 		private void DoUpdate()
