@@ -148,6 +148,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			dt.Rows.Add(row);
 			
 			PaperDB.Instance.Save(dt);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 			
 		/// <summary>
