@@ -143,14 +143,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			CopyTo(row);
 			table.Rows.Add(row);
 			PaperItemDB.Instance.Save(table);
+			_valueCache = row;
+			_isNullInstance = false;
             
 		}
 
 		//更新操作
 		private void DoUpdate()
 		{
-			// Needs a cached row. A default-built instance has none, so CopyTo throws
-			// ArgumentNullException.
+			// Needs a cached row. A default-built instance has none until its first insert, so
+			// CopyTo would throw ArgumentNullException.
 			CopyTo(_valueCache);
 			PaperItemDB.Instance.Save(_valueCache.Table);
 		}
