@@ -120,8 +120,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem   {
 		/// </summary>
 		public void Save()
 		{		
-			// Only the flag set by the constructor decides insert versus update; changing ID
-			// afterwards does not turn an update into an insert.
+			// Only the flag set by the constructor and cleared by DoInsert decides insert versus
+			// update; changing ID afterwards does not turn an update into an insert.
 			if(_isNullInstance) {
 				DoInsert();
 				return;
@@ -186,6 +186,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem   {
 			CopyTo(row);
 			aDataTable.Rows.Add(row);
 			QuestionEmpReplyDB.Instance.Save(aDataTable);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 		
 		/// <summary>
