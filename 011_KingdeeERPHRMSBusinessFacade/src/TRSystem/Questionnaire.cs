@@ -181,8 +181,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         // 保存
         public void Save()
         {
-            // Unlike Delete, saving runs without a transaction; an inserted instance keeps
-            // _isNullInstance true, so a second Save inserts again.
+            // Unlike Delete, saving runs without a transaction; an inserted instance has
+            // _isNullInstance cleared, so a second Save updates it.
             if (_isNullInstance)
             {
                 DoInsert();
@@ -328,6 +328,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(row);
             dt.Rows.Add(row);
             QuestionnaireDB.Instance.Save(dt);
+            this._valueCache = row;
+            this._isNullInstance = false;
         }
         // 执行更新操作
         private void DoUpdate()
