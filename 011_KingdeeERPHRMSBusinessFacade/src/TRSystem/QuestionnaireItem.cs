@@ -114,7 +114,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		#region 持久化
 
 			/// <summary>
-			/// Insert or update is decided by the constructor used, without a transaction.
+			/// Insert or update follows the constructor and any earlier insert; no transaction.
 			/// </summary>
 			public void Save()
 			{
@@ -146,6 +146,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 				CopyTo(row);
 				dataTable.Rows.Add(row);
 				QuestionnaireItemDB.Instance.Save(dataTable);
+				_valueCache = row;
+				_isNullInstance = false;
 			}
 			private void DoUpdate()
 			{
