@@ -120,6 +120,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		    CopyTo(dataRow);
 			dataTable.Rows.Add(dataRow);			
 			QuestionnaireItemReplyDB.Instance.Save(dataTable);			
+			_valueCache = dataRow;
+			_isNullInstance = false;
 		}
 		
 		private void DoUpdate()
