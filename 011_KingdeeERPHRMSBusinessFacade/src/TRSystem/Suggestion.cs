@@ -16,7 +16,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 	{
 		/// <summary>
 		/// Row the instance was loaded from. DoUpdate writes into it and saves its table, and it
-		/// stays null for a new instance.
+		/// stays null for a new instance until its first insert.
 		/// </summary>
 		private System.Data.DataRow _valueCache;
 
@@ -108,8 +108,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		#endregion
 
 		/// <summary>
-		/// Unlike Delete, Save runs outside RunInTransaction. The flag is never cleared, so each
-		/// Save of a new instance runs another insert.
+		/// Unlike Delete, Save runs outside RunInTransaction. DoInsert clears the flag, so a second
+		/// Save of a new instance updates the inserted row.
 		/// </summary>
 		public void Save()
 		{
@@ -139,6 +139,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			CopyTo(row);
 			dt.Rows.Add(row);
 			SuggestionDB.Instance.Save(dt);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		private void DoUpdate()
