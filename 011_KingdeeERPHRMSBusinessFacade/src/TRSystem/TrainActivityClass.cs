@@ -14,8 +14,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
     {
         private DataRow _valueCache;
         /// <summary>
-        /// True only for an object made with the parameterless constructor. Save and SaveWithTrans
-        /// use it to choose between insert and update.
+        /// True for an object made with the parameterless constructor until its first insert. Save
+        /// and SaveWithTrans use it to choose between insert and update.
         /// </summary>
         private bool _isNullInstance;
         private System.Guid _classid;
@@ -372,7 +372,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			DataRow dataRow = dataTable.NewRow();
 		    CopyTo(dataRow);
 			dataTable.Rows.Add(dataRow);			
-			TrainActivityClassDB.Instance.Save(dataTable);			
+			TrainActivityClassDB.Instance.Save(dataTable);
+			_valueCache = dataRow;
+			_isNullInstance = false;			
         }
 
         private void DoUpdate()
@@ -393,6 +395,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		    CopyTo(dataRow);
 			dataTable.Rows.Add(dataRow);
 			TrainActivityClassDB.Instance.Save(dataTable);
+			_valueCache = dataRow;
+			_isNullInstance = false;
             ClassChannel.SaveList(ID, Channels, 1);			
             ClassTeacher.SaveList(ID, Teachers, 1); 
         }
