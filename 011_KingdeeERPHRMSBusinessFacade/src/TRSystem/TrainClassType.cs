@@ -134,6 +134,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
                 CopyTo(dataRow);
                 dataTable.Rows.Add(dataRow);
                 TrainClassTypeDB.Instance.Save(dataTable);
+                _valueCache = dataRow;
+                _isNullInstance = false;
             }
             else
                 throw new Exception(HRResource.GetResource("类别编码已经存在，保存失败！", "009004026847"));
