@@ -179,7 +179,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         {
             if (_isNullInstance)
             {
-                // The instance stays marked as new after insert, so saving twice inserts twice.
+                // DoInsert marks the instance as loaded, so saving it again updates the row.
                 DoInsert();
             }
             else
@@ -203,6 +203,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(row);
             dataTable.Rows.Add(row);
             DataAccess.TRSystemDB.TrainNoticeDB.Instance.Save(dataTable);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
