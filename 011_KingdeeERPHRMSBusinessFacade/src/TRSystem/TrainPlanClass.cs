@@ -192,8 +192,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         #region 方法
         public void Save()
         {
-            // The choice depends only on how the instance was constructed, not on whether ID
-            // already exists in storage.
+            // The choice depends on how the instance was constructed and whether it was inserted
+            // yet, not on whether ID already exists in storage.
             if (_isNullInstance)
             {
                 DoInsert();
@@ -224,13 +224,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 
         private void DoInsert()
         {
-            // A new row from the empty schema table; _valueCache and _isNullInstance are not
-            // changed afterwards, so calling Save twice on a new instance runs DoInsert twice.
+            // A new row from the empty schema table; it is then kept as _valueCache and
+            // _isNullInstance is cleared, so a second Save on a new instance runs DoUpdate.
             DataTable table = TrainPlanClassDB.Instance.EmptyTable;
             DataRow row = table.NewRow();
             CopyTo(row);
             table.Rows.Add(row);
             TrainPlanClassDB.Instance.Save(table);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
