@@ -141,6 +141,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 				CopyTo(row);
 				table.Rows.Add(row);
 				TrainTeacherTypeDB.Instance.Save(table);
+				_valueCache = row;
+				_isNullInstance = false;
 			}
 			else
 			{
@@ -153,7 +155,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		private void DoUpdate()
 		{
 			// The update writes through the cached row and saves its whole table. This needs an
-			// instance loaded by id or by row, because a default-built instance has no cached row.
+			// instance loaded by id or by row, or already inserted; a default-built one has no row.
 			if (!TrainTeacherTypeDB.IsCodeExist(this.ID.ToString(), this.Code))
 			{
 				CopyTo(_valueCache);
