@@ -206,6 +206,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			CopyTo(row);
 			dt.Rows.Add(row);			
 			QuestionnaireInstanceDB.Instance.Save(dt);						
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		//更新
