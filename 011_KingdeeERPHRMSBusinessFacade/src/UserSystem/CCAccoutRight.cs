@@ -7,8 +7,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
     {
         private System.Data.DataRow _valueCache;
         /// <summary>
-        /// True only for the parameterless constructor. It decides whether Save inserts a new row
-        /// or updates the loaded one.
+        /// True for the parameterless constructor until the first insert. It decides whether Save
+        /// inserts a new row or updates the loaded one.
         /// </summary>
         private bool _isNullInstance;
         private System.Guid _id;
@@ -78,8 +78,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// </summary>
 		public void Save()
 		{
-			// A parameterless instance always inserts, even after ID has been set to an existing
-			// record's ID.
+			// A parameterless instance inserts on its first Save, even after ID has been set to an
+			// existing record's ID.
 			if(_isNullInstance)
 			{
 				DoInsert();
@@ -137,6 +137,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             CopyTo(row);
             childTable.Rows.Add(row);
             Kingdee.ERP.HRMS.DataAccess.UserSystemDB.CCAccoutRightDB.Instance.Save(childTable);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
