@@ -150,8 +150,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         {
             if (_isNullInstance)
             {
-                // A new instance stays flagged as new after the insert, so calling Save again
-                // inserts a second row.
+                // A new instance is marked as loaded after the insert, so calling Save again
+                // updates that row.
                 DoInsert();
             }
             else
@@ -203,6 +203,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             CopyTo(row);
             dataTable.Rows.Add(row);
             DataAccess.UserSystemDB.CCWebSiteDB.Instance.Save(dataTable);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
