@@ -15,7 +15,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
     {
         private DataRow _valueCache;
         /// <summary>
-        /// True only for the parameterless constructor; it makes Save insert instead of update.
+        /// True for the parameterless constructor until the first insert; it makes Save insert
+        /// instead of update.
         /// </summary>
         private bool _isNullInstance;
 
@@ -107,8 +108,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             }
             else 
             {
-                // Update writes through the cached row's table, so the instance must come from a
-                // row or an ID, not be new.
+                // Update writes through the cached row's table, so the instance must be loaded or
+                // already inserted.
                 DoUpdate();
             }
         }
@@ -130,8 +131,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 trans = new RunInTransactionDelegate(DoUpdate);
             }
             action.Run(trans);
-            // After an insert _isNullInstance stays true, so a second Save inserts again instead
-            // of updating.
+            // After an insert _isNullInstance is cleared, so a second Save updates instead of
+            // inserting again.
             action.Dispose();
         }
 
@@ -163,6 +164,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             CopyTo(row);
             dt.Rows.Add(row);
             PasswordLogDB.Instance.Save(dt);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
