@@ -169,6 +169,8 @@ namespace Kingdee.K3.HR.BusinessFacade
             this.CopyTo(row);
             aTable.Rows.Add(row);
             HistoryRelationDetailDB.Instance.Save(aTable);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
