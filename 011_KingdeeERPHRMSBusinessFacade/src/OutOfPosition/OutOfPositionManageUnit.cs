@@ -151,9 +151,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.OutOfPosition
 
 		public void Save()
 		{
-			// Choosing insert or update depends only on how the instance was built, not on whether
-			// ID is set. An instance made with the parameterless constructor always inserts, even
-			// after ID is assigned.
+			// Choosing insert or update depends on how the instance was built and any earlier
+			// insert, not on whether ID is set. An instance made with the parameterless constructor
+			// inserts on its first Save, even after ID is assigned.
 			if(this._isNullInstance)
 				this.DoInsert();
 			else
@@ -216,6 +216,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.OutOfPosition
 			table.Rows.Add(newNewRow);
 
 			OutOfPositionManageUnitDB.Instance.Save(table);
+			this._valueCache = newNewRow;
+			this._isNullInstance = false;
 		}
 
 		private void DoUpdate()
@@ -447,8 +449,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.OutOfPosition
 
 		private DataRow	_valueCache;
 		/// <summary>
-		/// True only for instances built with the parameterless constructor; Save uses it to choose
-		/// insert over update.
+		/// True for instances built with the parameterless constructor until their first insert;
+		/// Save uses it to choose insert over update.
 		/// </summary>
 		private bool    _isNullInstance =false;
 
