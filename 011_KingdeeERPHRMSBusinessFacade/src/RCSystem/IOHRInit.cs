@@ -125,8 +125,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
 
 		/// <summary>
-		/// A parameterless instance is always inserted as a new row; one built from an FID or a row
-		/// is always written back as an update of the cached row.
+		/// A parameterless instance is inserted as a new row on its first Save and updated after;
+		/// one built from an FID or a row is always written back as an update of the cached row.
 		/// </summary>
 		public void Save()
 		{
@@ -198,6 +198,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			CopyTo(row);
 			table.Rows.Add(row);
 			((IOHRInitDB)(IOHRInitDB.Instance)).Save(table);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 		/// <summary>
 		/// Writes the properties into the row that was originally loaded and saves that row's
