@@ -12,12 +12,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReserveSystem
 	{
 		/// <summary>
 		/// Holds the loaded row so DoUpdate can write changes back into the same DataTable; it
-		/// stays null for instances made by the parameterless constructor.
+		/// stays null for instances made by the parameterless constructor until their first insert.
 		/// </summary>
 		private DataRow _valueCache;
 		/// <summary>
-		/// Decides whether Save inserts or updates, and it is set only by the constructor that was
-		/// used; saving a new instance twice therefore inserts twice.
+		/// Decides whether Save inserts or updates. It is set by the constructor that was used and
+		/// cleared by the first insert, so saving a new instance twice inserts once, then updates.
 		/// </summary>
 		private bool _isNullInstance;
 		private Guid _frelaypositionid;
@@ -195,6 +195,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReserveSystem
 			CopyTo(row);
 			table.Rows.Add(row);
 			MothballManpowerDB.Instance.Save(table);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 		private void DoUpdate()
 		{
