@@ -361,8 +361,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         /// </remarks>
         public void Save()
         {
-            // Insert or update depends only on the constructor used; Book has no transactional
-            // save variant.
+            // Insert or update depends on the constructor used and on an earlier insert; Book has
+            // no transactional save variant.
             if (_isNullInstance)
             {
                 DoInsert();
@@ -402,6 +402,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(row);
             valuePair.Rows.Add(row);
             ((BaseDB)BookDB.Instance).Save(valuePair);
+            _valueCache = row;
+            _isNullInstance = false;
         }
         /// <summary>
         /// 更新当前对象所对应的数据行到数据库.
