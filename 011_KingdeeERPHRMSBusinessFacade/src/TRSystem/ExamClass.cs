@@ -21,7 +21,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		#endregion
 
 		/// <summary>
-		/// Blank instance; Save on it always inserts a new row.
+		/// Blank instance; its first Save inserts a new row.
 		/// </summary>
 		public ExamClass()
 		{
@@ -147,8 +147,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		}
 
 		/// <summary>
-		/// Insert versus update is fixed at construction, not by whether ID is empty, so setting ID
-		/// on a blank instance still inserts.
+		/// Insert versus update is set at construction and cleared by the first insert, not by
+		/// whether ID is empty, so setting ID on a blank instance still inserts.
 		/// </summary>
 		public void Save()
 		{
@@ -181,6 +181,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			CopyTo(newRow);
 			dataTable.Rows.Add(newRow);
 			ExamClassDB.Instance.Save(dataTable);
+			_valueCache = newRow;
+			_isNullInstance = false;
 		}
   
 		private void DoUpdate()
