@@ -109,6 +109,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(dataRow);
             dataTable.Rows.Add(dataRow);
             QuestionnaireLogDB.Instance.Save( dataTable );
+            _valueCache = dataRow;
+            _isNullInstance = false;
         }
         
         private void DoUpdate()
