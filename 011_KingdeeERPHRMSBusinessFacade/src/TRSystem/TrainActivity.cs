@@ -306,6 +306,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             dataTable.Rows.Add(row);
 
             ((BaseDB)TrainActivityDB.Instance).Save(dataTable);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()
