@@ -17,8 +17,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		/// </summary>
 		private DataRow _valueCache;
 		/// <summary>
-		/// True only for the parameterless constructor. Save and SaveWithTrans use it to choose
-		/// insert or update.
+		/// True for the parameterless constructor until the first insert. Save and SaveWithTrans
+		/// use it to choose insert or update.
 		/// </summary>
 		private bool    _isNullInstance;
 		private Guid _id;
@@ -174,6 +174,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			destTable.Rows.Add(row);
 													  
 			TrainActivityAntiApproveDB.Instance.Save(destTable); //保存到DB
+			_valueCache = row;
+			_isNullInstance = false;
 	
 		}
 		private void DoUpdate()
