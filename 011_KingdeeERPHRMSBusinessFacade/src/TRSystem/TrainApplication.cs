@@ -428,9 +428,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
                 DataRow row = dt.NewRow();
                 CopyTo(row);
                 dt.Rows.Add(row);
-                // The new row is not kept in _valueCache and _isNullInstance stays true, so a
-                // second Save on this object inserts again.
                 TrainApplicationDB.Instance.Save((DataTable)dt);
+                this._valueCache = row;
+                this._isNullInstance = false;
 
             }
             else
@@ -541,6 +541,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(row);
             dt.Rows.Add(row);
             TrainApplicationDB.Instance.Save((DataTable)dt);
+            this._valueCache = row;
+            this._isNullInstance = false;
 
             // The application row is saved first so the class rows reference an application that
             // already exists.
