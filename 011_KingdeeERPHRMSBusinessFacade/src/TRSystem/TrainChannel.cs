@@ -219,6 +219,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
                 CopyTo(dataRow);
                 dataTable.Rows.Add(dataRow);
                 TrainChannelDB.Instance.Save( dataTable );
+                _valueCache = dataRow;
+                _isNullInstance = false;
                 // Teachers are reassigned only after the channel row is saved, within the same
                 // transaction.
                 SaveTeacher();
