@@ -309,6 +309,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
                     this.CopyTo(row);
                     table.Rows.Add(row);
                     TrainClassDB.Instance.Save(table);
+                    this._valueCache = row;
+                    this._isNullInstance = false;
                 }
                 else
                 {
@@ -466,6 +468,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
                 this.CopyTo(row);
                 table.Rows.Add(row);
                 TrainClassDB.Instance.Save(table);
+                this._valueCache = row;
+                this._isNullInstance = false;
                 // The course row is saved before the child rows, and both happen inside the
                 // transaction opened by Save.
                 SavePart();
