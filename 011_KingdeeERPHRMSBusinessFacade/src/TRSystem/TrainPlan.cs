@@ -233,6 +233,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(row);
             table.Rows.Add(row);
             db.Save(table);
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
 
