@@ -173,6 +173,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			CopyTo(row);			
 			dt.Rows.Add(row);
 			((BaseDB)TrainPlanSummaryDB.Instance).Save(dt);
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 		/// <summary>
 		/// 更新数据
