@@ -255,6 +255,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			dt.Rows.Add(row);
             //  插入
 			ClassSummaryDB.Instance.Save(dt);
+			_valueCache = row;
+			_isNullInstance = false;
             //记录老师授课和机构开展培训记录
             ClassChannel.SaveList(this.ActivityClassID, this.Channels, (int)(ActivityClassState.Closed));
             ClassTeacher.SaveList(this.ActivityClassID, this.Teachers, (int)(ActivityClassState.Closed));
