@@ -14,12 +14,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 	{
 		/// <summary>
 		/// Row the instance was loaded from. Updates write into this row and save its table, so an
-		/// instance built with the parameterless constructor has no row here.
+		/// instance built with the parameterless constructor has no row here until it is inserted.
 		/// </summary>
 		private DataRow _valueCache;
 		/// <summary>
-		/// True only for the parameterless constructor. Save uses this flag, not the database, to
-		/// choose between insert and update.
+		/// True for the parameterless constructor until the first insert. Save uses this flag, not
+		/// the database, to choose between insert and update.
 		/// </summary>
 		private bool    _isNullInstance;
 		private Guid _channelid;
@@ -275,6 +275,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 
 				// The teacher row is saved before its link to CtgyID is written.
 				TrainTeacherDB.Instance.Save(destTable); //保存到DB
+				_valueCache = row;
+				_isNullInstance = false;
                 
 				//保存培训讲师和类型的关系
 				InsertRefTable(CtgyID, ID);
