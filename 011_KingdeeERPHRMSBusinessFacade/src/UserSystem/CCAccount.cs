@@ -106,8 +106,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 		{
             RunInTransaction transaction=new RunInTransaction();
             RunInTransactionDelegate delegateRun;
-            // Insert or update depends only on which constructor built the object, not on whether
-            // ID has been set.
+            // Insert or update depends on which constructor built the object and whether it was
+            // inserted already, not on whether ID has been set.
             if( _isNullInstance )
                 delegateRun= new RunInTransactionDelegate( DoInsert );
             else
@@ -142,6 +142,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             CopyTo(dataRow);
             dataTable.Rows.Add(dataRow);
             CCAccountDB.Instance.Save( dataTable );
+            _valueCache = dataRow;
+            _isNullInstance = false;
         }
         
         private void DoUpdate()
