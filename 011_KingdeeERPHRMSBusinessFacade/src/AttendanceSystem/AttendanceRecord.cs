@@ -802,7 +802,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 					HM_EM_Attendance_Records.EM_ID = Audited.EM_ID
 				WHERE ((HM_EM_Attendance_Records.BeginDate BETWEEN Audited.BeginDate AND Audited.EndDate) 
 					OR      
-					(HM_EM_Attendance_Records.EndDate BETWEEN Audited.BeginDate AND Audited.EndDate)) 
+					(HM_EM_Attendance_Records.EndDate BETWEEN Audited.BeginDate AND Audited.EndDate)
+					OR
+					(Audited.BeginDate BETWEEN HM_EM_Attendance_Records.BeginDate AND HM_EM_Attendance_Records.EndDate)) 
 					and (Audited.AuditStatus = 1)
 					and (HM_EM_Attendance_Records.ID = ?)
 					and (Audited.ID != ?)	
@@ -993,6 +995,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 			string sqlCommand;
 			sqlCommand="UPDATE HM_EM_Attendance_Records SET beginDate='"+beginDate.ToShortDateString()+
 				"', endDate='"+endDate.ToShortDateString()+"' WHERE periodID='"+periodID.ToString()+"'";
+			DbUtils.RunCommand(sqlCommand);
 		}
 		/// <summary>
 		/// 
