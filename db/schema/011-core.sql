@@ -285,7 +285,20 @@ create table MS_Previse_CustomTables (
 create table if not exists HR_F7_ItemClass (
   FItemClassID uuid primary key,
   FItemClassKey varchar(80),
-  FName varchar(255)
+  FNumber varchar(80),
+  FName varchar(255),
+  FName_Cht varchar(255),
+  FName_en varchar(255),
+  FSQLTableName varchar(80),
+  FTableID uuid,
+  FIndex int,
+  FIsSystem int default 0,
+  FRemark varchar(500)
+);
+-- An entry's links to the filter schemas it groups (FItem's delete, F7Tables.GetSchemaList).
+create table if not exists HR_F7_ItemRef (
+  FItemID uuid,
+  FRefID uuid
 );
 create table if not exists HR_F7_Item (
   FItemID uuid primary key,
