@@ -24,18 +24,21 @@ namespace Attendance.Tests
         }
 
         // A record may be audited only when no audited record of the same employee overlaps it
-        // (AuditingAllRecords page, multi-select audit); it is found by id and deleted.
+        // (AuditingAllRecords page, multi-select audit), also where it encloses that record; it is
+        // found by id and deleted.
         [Fact]
         public void Record_overlapping_an_audited_record_is_not_valid_to_audit()
         {
             Guid emp = Guid.NewGuid();
             NewRecord(emp, new DateTime(2026, 3, 1), new DateTime(2026, 3, 31), 1);
             Guid overlapping = NewRecord(emp, new DateTime(2026, 3, 15), new DateTime(2026, 4, 14), 0);
+            Guid enclosing = NewRecord(emp, new DateTime(2026, 2, 15), new DateTime(2026, 4, 10), 0);
             Guid next = NewRecord(emp, new DateTime(2026, 4, 15), new DateTime(2026, 4, 30), 0);
             Guid other = NewRecord(Guid.NewGuid(), new DateTime(2026, 3, 15), new DateTime(2026, 4, 14), 0);
 
             AttendanceRecord records = new AttendanceRecord();
             Assert.False(records.IsValidToAudit(overlapping));
+            Assert.False(records.IsValidToAudit(enclosing));
             Assert.True(records.IsValidToAudit(next));
             Assert.True(records.IsValidToAudit(other));
 
