@@ -127,8 +127,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 			}
 		#endregion
 			/// <summary>
-			/// Chooses insert or update from how the instance was constructed, not from whether FID
-			/// already exists in the table.
+			/// Chooses insert or update from how the instance was constructed and whether it was saved
+			/// since, not from whether FID already exists in the table.
 			/// </summary>
 			public void Save()
 			{
@@ -191,6 +191,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 				CopyTo(row);
 				dataTable.Rows.Add(row);
 				BasePublicCodeDB.Instance.Save(dataTable);
+				_valueCache = row;
+				_isNullInstance = false;
 			}
 			private void DoUpdate()
 			{
