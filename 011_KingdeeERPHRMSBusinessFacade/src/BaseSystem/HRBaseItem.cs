@@ -1083,11 +1083,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                     }
                 }
                 
-                // Renames the subtree by string replacement on every descendant code. The WHERE
+                // Renames the subtree by swapping the leading old code of every descendant code. The WHERE
                 // clause matches only codes that start with the old code plus a dot, so the row
                 // itself is not touched here; the final UPDATE below writes its own new code. For
                 // example, old "01.02" moved to "03.01" turns child "01.02.05" into "03.01.05".
-                strSql = "Update HR_Base_Item Set FNumber = replace(FNumber, ?, ?)";
+                strSql = "Update HR_Base_Item Set FNumber = ? + SUBSTRING(FNumber, " + (oldItemNumber.Length + 1) + ", 4000)";
 
 
                 // Descendants keep their relative depth: each FLevel shifts by the difference
@@ -1101,7 +1101,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                 strSql = strSql + " Where FNumber Like ?  AND FItemClassID = ?";
 
                 DbUtils.RunCommand(strSql, new IDbDataParameter[] {
-                    MakeTextParam("OldNumber", oldItemNumber),
                     MakeTextParam("NewNumber", strNewItemNumber),
                     MakeTextParam("FNumber", oldItemNumber + ".%"),
                     MakeTextParam("FItemClassID", oldItemClassID) });
