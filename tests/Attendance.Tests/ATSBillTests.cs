@@ -240,7 +240,8 @@ namespace Attendance.Tests
         }
 
         // A card correction is saved and read back for the employee's day; a second correction of
-        // the same day is refused on submit.
+        // the same day is refused on submit, and one whose off-duty time is before its on-duty time
+        // is refused on save.
         [Fact]
         public void Card_correction_is_saved_and_a_second_one_for_the_day_is_refused()
         {
@@ -257,6 +258,11 @@ namespace Attendance.Tests
             string refused = bf.SaveEditAttendBill(CardRows(emp, other, day), "补签卡", other.ToString(), user.ToString(), process, 1, "SubmitATSFlowData");
             Assert.Contains("存在重复记录", refused);
             Assert.Equal(0, bf.GetEditAttendBill(emp, other, day).Rows.Count);
+
+            DataTable reversed = CardRows(emp, other, day.AddDays(1));
+            reversed.Rows[0]["FDutyTo1"] = day.AddDays(1).AddHours(7);
+            Assert.Contains("第1行第一段下班时间必须大于第一段上班时间", bf.SaveEditAttendBill(reversed, "补签卡", other.ToString(), user.ToString(), process, 0, "SaveATSFlowData"));
+            Assert.Equal(0, bf.GetEditAttendBill(emp, other, day.AddDays(1)).Rows.Count);
         }
 
         // On submit a leave is checked against the employee's quota for the type: two days on a
