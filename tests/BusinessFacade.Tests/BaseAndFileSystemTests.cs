@@ -17,7 +17,8 @@ namespace BusinessFacade.Tests
             TestDatabase.Connect();
         }
 
-        // A temporary value is stored, found by source and type, changed and deleted.
+        // A temporary value is stored (and stored again once changed), found by source and type,
+        // changed and deleted.
         [Fact]
         public void A_temporary_value_is_stored_found_changed_and_deleted()
         {
@@ -31,12 +32,15 @@ namespace BusinessFacade.Tests
             store.FName = "columns";
             store.FValue = "<a/>";
             store.Save();
+            store.FName = "cols";
+            store.Save();
 
             Assert.True(PubTmpDataStore.IsExistByTypeValue(source, "Import"));
             Assert.False(PubTmpDataStore.IsExistByTypeValue(source, "Export"));
             Assert.Equal("<a/>", (string)PubTmpDataStore.GetValueByType(source, "Import").Rows[0]["FValue"]);
 
             PubTmpDataStore read = new PubTmpDataStore(store.FID);
+            Assert.Equal("cols", read.FName);
             read.FValue = "<b/>";
             read.Save();
             Assert.Equal("<b/>", new PubTmpDataStore(store.FID).FValue);
