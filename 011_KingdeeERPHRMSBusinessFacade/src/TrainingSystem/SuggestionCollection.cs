@@ -139,8 +139,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 
             get
             {
-                // Compared against the write slot, not against _size or the array length.
-                if (index <= _capacity)
+                if (index < _size)
                 {
                     return _array[index];
                 }
@@ -273,8 +272,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
                     throw (new Exception("目标在集合中"));
 
                 }
-            // Items from index onward shift up one slot and value goes at index; the last slot is
-            // lost.
+            int newcapacity;
+            if (_size == _array.Length)
+            {
+                newcapacity = _array.Length * 2;
+                if (newcapacity < (_array.Length + _MinimumGrow))
+                    newcapacity = _array.Length + _MinimumGrow;
+                SetCapacity(newcapacity);
+            }
+            // Items from index onward shift up one slot and value goes at index.
             for (int i = _array.Length - 1; i >= index; i--)
             {
 
@@ -292,20 +298,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 
             }
 
-
-            int newcapacity;
-
-
-            // Besides the shifted copy at index, value is written again at the write slot and
-            // counted once more.
-            if (_size == _array.Length)
-            {
-                newcapacity = _array.Length * 2;
-                if (newcapacity < (_array.Length + _MinimumGrow))
-                    newcapacity = _array.Length + _MinimumGrow;
-                SetCapacity(newcapacity);
-            }
-            _array[_capacity] = value;
             _capacity = ++_capacity % _array.Length;
             _size++;
 
