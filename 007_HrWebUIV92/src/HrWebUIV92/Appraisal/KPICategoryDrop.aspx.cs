@@ -48,7 +48,7 @@ namespace HrWebUIV92.Appraisal
                 this.KPICategoryID = new Guid(Request.Params["categoryId"]);
 
                 KPICategory item = KPICategory.GetKPICategory(KPICategoryID);
-                ltDeleteItemInfo.Text = HttpUtility.HtmlEncode(item.Name);
+                ltDeleteItemInfo.Text = Server.HtmlEncode(item.Name);
             }      
             
         }

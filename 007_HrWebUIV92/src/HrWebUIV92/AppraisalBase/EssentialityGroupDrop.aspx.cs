@@ -44,7 +44,7 @@ namespace HrWebUIV92.AppraisalBase
                 }
                 GroupID = new Guid(Request.Params["groupId"]);
                 EssentialityGroup grp = new EssentialityGroup(GroupID);
-                ltDeleteItemInfo.Text = HttpUtility.HtmlEncode(grp.Name);
+                ltDeleteItemInfo.Text = Server.HtmlEncode(grp.Name);
             }
         }
 

@@ -53,7 +53,7 @@ namespace HrWebUIV92.AppraisalBase
                 this.GroupID = new Guid(Request.Params["groupId"]);
 
                 LevelScoreGroup levScoreGroup = new LevelScoreGroup(this.GroupID);
-                ltDeleteItemInfo.Text = HttpUtility.HtmlEncode(levScoreGroup.Name);
+                ltDeleteItemInfo.Text = Server.HtmlEncode(levScoreGroup.Name);
             }
         }
         #endregion

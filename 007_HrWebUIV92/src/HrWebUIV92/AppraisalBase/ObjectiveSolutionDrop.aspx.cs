@@ -40,7 +40,7 @@ namespace HrWebUIV92.AppraisalBase
                     string strSchemeID = Request.QueryString["DeleteItemsID"].ToString();
                     this.SchemeID = new Guid(strSchemeID);
                     APConfigureItemScheme SchemeLevel = new APConfigureItemScheme(SchemeID);
-                    this.ltDeleteItemInfo.Text = HttpUtility.HtmlEncode(SchemeLevel.Name);
+                    this.ltDeleteItemInfo.Text = Server.HtmlEncode(SchemeLevel.Name);
                 }
             }
         }

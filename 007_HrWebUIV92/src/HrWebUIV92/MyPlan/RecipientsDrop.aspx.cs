@@ -48,7 +48,7 @@ namespace HrWebUIV92.MyPlan
                         {
                             this.deleteDialogBox1.ltDeleteItemInfo.Text += ",";
                         }
-                        this.deleteDialogBox1.ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(cEmployee.Name);
+                        this.deleteDialogBox1.ltDeleteItemInfo.Text += Server.HtmlEncode(cEmployee.Name);
                     }
                 }
 

@@ -50,7 +50,7 @@ namespace HrWebUIV92.OrganizationalManage
 				}
 				if(isPermissionScope)
 				{				
-					this.ltDeleteItemInfo.Text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("受控组织单元：", "009019029692") + HttpUtility.HtmlEncode(gcObj.GradeControlName);					
+					this.ltDeleteItemInfo.Text = Kingdee.ERP.HRMS.Common.HRResource.GetResource("受控组织单元：", "009019029692") + Server.HtmlEncode(gcObj.GradeControlName);					
 				}
 				else
 				{

@@ -48,7 +48,7 @@ namespace HrWebUIV92.OrganizationalManage
 						{
 							if(ltDeleteItemInfo.Text != "")
 								this.ltDeleteItemInfo.Text += ","; 
-							this.ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(curLevel.Name);
+							this.ltDeleteItemInfo.Text += Server.HtmlEncode(curLevel.Name);
 						}
 						else
 							throw new Exception(strID);

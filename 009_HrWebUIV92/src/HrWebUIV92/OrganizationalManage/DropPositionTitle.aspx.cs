@@ -80,7 +80,7 @@ namespace HrWebUIV92.OrganizationalManage
                             {
                                 ltDeleteItemInfo.Text += ",";
                             }
-                            ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(Sp.Name);
+                            ltDeleteItemInfo.Text += Server.HtmlEncode(Sp.Name);
                         }
                     }
 

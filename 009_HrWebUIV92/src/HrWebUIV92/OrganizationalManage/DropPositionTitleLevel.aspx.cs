@@ -43,7 +43,7 @@ namespace HrWebUIV92.OrganizationalManage
 						{
 							ltDeleteItemInfo.Text += ",";
 						}
-						ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(entity.Name);
+						ltDeleteItemInfo.Text += Server.HtmlEncode(entity.Name);
 					}
 				}
 			}

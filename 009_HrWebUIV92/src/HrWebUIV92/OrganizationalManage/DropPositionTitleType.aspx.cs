@@ -44,7 +44,7 @@ namespace HrWebUIV92.OrganizationalManage
 						{
 							this.ltDeleteItemInfo.Text += ",";
 						}
-						this.ltDeleteItemInfo.Text += HttpUtility.HtmlEncode(tempObj.Name);
+						this.ltDeleteItemInfo.Text += Server.HtmlEncode(tempObj.Name);
                         // The warning is appended right after the name of each category that still
                         // holds titles, so the user sees which ones are in use before confirming.
                         if (tempObj.GetSpecialities().Count > 0)

@@ -54,7 +54,7 @@ namespace HrWebUIV92.OrganizationalManage
 							{
 								ltDeleteItemInfo.Text = ltDeleteItemInfo.Text + ",";
 							}
-							ltDeleteItemInfo.Text = ltDeleteItemInfo.Text + HttpUtility.HtmlEncode(skill.Name);
+							ltDeleteItemInfo.Text = ltDeleteItemInfo.Text + Server.HtmlEncode(skill.Name);
 
 						}
 						else

@@ -70,7 +70,7 @@ namespace Kingdee.ERP.HRMS.WebUI.OrganizationalManage
                             {
                                 ltDeleteItemInfo.Text += ",";
                             }
-							ltDeleteItemInfo.Text+=HttpUtility.HtmlEncode(frameworkInfo.Name);
+							ltDeleteItemInfo.Text+=Server.HtmlEncode(frameworkInfo.Name);
 						}
 						else
 						{

@@ -63,7 +63,7 @@ namespace Kingdee.ERP.HRMS.WebUI.OrganizationalManage
                             {
                                 ltDeleteItemInfo.Text += ",";
                             }
-							ltDeleteItemInfo.Text+=HttpUtility.HtmlEncode(jobInfo.Name);
+							ltDeleteItemInfo.Text+=Server.HtmlEncode(jobInfo.Name);
 						}
 						else
 						{
