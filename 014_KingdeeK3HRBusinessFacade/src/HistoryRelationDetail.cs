@@ -135,8 +135,8 @@ namespace Kingdee.K3.HR.BusinessFacade
         }
 
         /// <summary>
-        /// Instances from the parameterless constructor insert; loaded or row-built instances
-        /// update the cached row.
+        /// Instances from the parameterless constructor insert on their first save; loaded,
+        /// row-built or already inserted instances update the cached row.
         /// </summary>
         public void Save()
         {

@@ -103,7 +103,6 @@ namespace HrWebUIV92.SysSetting
         private void BindRelation()
         {
             DataTable dt = null;
-            DataTable lstYesNo = null;
             DataTable lstRelaType = null;
             DataTable lstTable = null;
 
@@ -116,10 +115,8 @@ namespace HrWebUIV92.SysSetting
             KDSpread1.DataSource = dt;
 
             lstRelaType = BasePublicCode.GetBasePublicCodeList(new Guid("3897FEBD-ED28-4AC2-B715-3F7F662ABE1A"));
-            lstYesNo = BasePublicCode.GetBasePublicCodeList(new Guid("4589CB12-D5EE-4889-9DFA-C6D3C788F008"));
             lstTable = TableDB.GetTableList(); 
             
-            string strYesNoComboBoxXML = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(lstYesNo, "CodeName", "CodeId");
             string strRelationComboBoxXML = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(lstRelaType, "CodeName", "CodeId");               
             string strTableComboBoxXML = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(lstTable, "Name", "ID");
             KDSpread1.ComboBoxDataSource_Str = "FHisTypeID=" + strRelationComboBoxXML + "^FBusiTypeID=" + strRelationComboBoxXML + "^FHisTableID=" + strTableComboBoxXML + "^FBusiTableID=" + strTableComboBoxXML;
