@@ -26,13 +26,16 @@ namespace Attendance.Tests
         }
 
         // The pay distribution filter page gets the unit fields and every visible item, typed by
-        // its data type, as condition, sort and column choices, and the address of its advanced page.
+        // its data type, as condition, sort and column choices (an ampersand in an item's name is
+        // kept), and the address of its advanced page.
         [Fact]
         public void Pay_distribution_filter_offers_the_visible_items()
         {
             int id = new Random().Next(100000, 900000);
             NewItem(id, "FBonus" + id, 1, 0);
             NewItem(id + 1, "FHidden" + id, 2, 1);
+            DbUtils.RunCommand("UPDATE HR_DPA_Item SET FName = ? WHERE FID = ?",
+                DbUtils.MakeNVarCharInParam("FName", "Bonus & allowance", 255), DbUtils.MakeInt32InParam("FID", id));
             try
             {
                 XmlDocument doc = new DPAFilterXml().GetXmlDoc("DPACalc");
@@ -46,31 +49,13 @@ namespace Attendance.Tests
                 Assert.Equal("int", bonus.GetAttribute("valueType"));
                 Assert.NotNull(report.SelectSingleNode("Sort/Variable[@field='FBonus" + id + "']"));
                 Assert.NotNull(report.SelectSingleNode("Project/Variable[@field='FBonus" + id + "']"));
+                XmlElement item = (XmlElement)report.SelectSingleNode("Project/Variable[@field='FBonus" + id + "']");
+                Assert.Equal("Bonus & allowance", item.GetAttribute("fieldName"));
                 Assert.Null(report.SelectSingleNode("Condition/Variable[@field='FHidden" + id + "']"));
             }
             finally
             {
                 DbUtils.RunCommand("DELETE FROM HR_DPA_Item WHERE FID IN (?, ?)", DbUtils.MakeInt32InParam("A", id), DbUtils.MakeInt32InParam("B", id + 1));
-            }
-        }
-
-        // An item whose name holds an ampersand is offered under that name.
-        [Fact]
-        public void Pay_distribution_filter_offers_an_item_named_with_an_ampersand()
-        {
-            int id = new Random().Next(100000, 900000);
-            NewItem(id, "FBonus" + id, 1, 0);
-            DbUtils.RunCommand("UPDATE HR_DPA_Item SET FName = ? WHERE FID = ?",
-                DbUtils.MakeNVarCharInParam("FName", "Bonus & allowance", 255), DbUtils.MakeInt32InParam("FID", id));
-            try
-            {
-                XmlDocument doc = new DPAFilterXml().GetXmlDoc("DPACalc");
-                XmlElement item = (XmlElement)doc.SelectSingleNode("/ReportList/Report/Project/Variable[@field='FBonus" + id + "']");
-                Assert.Equal("Bonus & allowance", item.GetAttribute("fieldName"));
-            }
-            finally
-            {
-                DbUtils.RunCommand("DELETE FROM HR_DPA_Item WHERE FID = ?", DbUtils.MakeInt32InParam("FID", id));
             }
         }
 
