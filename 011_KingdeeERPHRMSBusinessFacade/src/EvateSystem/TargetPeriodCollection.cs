@@ -296,7 +296,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 				{
 					newCapacity = _array.Length + _MinimumGrow;
 				}
-				SetCapacity(newCapacity);
+				SetCapacity(newCapacity);				
 			}
 			for(int i=_array.Length-1;i>=index;i--)
 			{

@@ -313,8 +313,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					this._array[i]=null;					
 				}				
 			}
-            // Example: if _capacity is 0 (a full array), adding the length first gives the last
-            // slot, because C# % keeps the sign of the left operand.
+            // Example: if _capacity is 0 (a full array), adding the length first wraps it to the
+            // last slot.
             this._capacity = (this._capacity - 1 + this._array.Length) % this._array.Length;
 			this._size--;
             // Shrinks to half once the count falls to half the array length, with a floor of 4

@@ -283,7 +283,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 					_array[i] = value;
 				}
 			}
-			//赋值并置相关参数
+			//置相关参数
 			this._capacity = ( this._capacity + 1) % this._array.Length;
 			_size++;
 		}
