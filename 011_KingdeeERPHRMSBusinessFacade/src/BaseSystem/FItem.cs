@@ -158,6 +158,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
             return value == null ? "" : value.Replace("'", "''");
         }
 
+        private static string SqlLikeText(string value)
+        {
+            // Brackets "[", "%" and "_" so they match literally in LIKE. "[" must be replaced
+            // first, or the brackets added by the later replacements would be escaped again.
+            return SqlText(value).Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]");
+        }
+
         private static FItem GetItemByNumber(string number, string itemClassID, string itemOwnerID)
         {
             DbInfo dbInfo = new DbInfo();
@@ -172,13 +179,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                 throw new Exception("Fitem is not exists!");
             }
             return new FItem(dt.Rows[0]);
-        }
-
-        private static string SqlLikeText(string value)
-        {
-            // Brackets "[", "%" and "_" so they match literally in LIKE. "[" must be replaced
-            // first, or the brackets added by the later replacements would be escaped again.
-            return SqlText(value).Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]");
         }
         #endregion
 

@@ -108,10 +108,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
                 }
 
-                if (strUnit.EndsWith(" or "))
-                    strUnit = strUnit.Substring(0, strUnit.Length - 4) + ")";
-                else if (strUnit == " and (")
-                    strUnit += "1=0)";
+                if (!strUnit.EndsWith("))")) strUnit += " 1=0)";
                 condition.Append(strUnit);
 
             }
@@ -200,10 +197,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
                 }
 
-                if (strUnit.EndsWith(" or "))
-                    strUnit = strUnit.Substring(0, strUnit.Length - 4) + ")";
-                else if (strUnit == " and (")
-                    strUnit += "1=0)";
+                if (!strUnit.EndsWith("))")) strUnit += " 1=0)";
                 sql += strUnit;
             }
              else
@@ -274,10 +268,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 
                 }
 
-                if (strUnit.EndsWith(" or "))
-                    strUnit = strUnit.Substring(0, strUnit.Length - 4) + ")";
-                else if (strUnit == " and (")
-                    strUnit += "1=0)";
+                if (!strUnit.EndsWith("))")) strUnit += " 1=0)";
                 condition.Append(strUnit);
 
             }
