@@ -255,8 +255,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 			CopyTo(row);
 			table.Rows.Add(row);
             HistoryRelationDB.Instance.Save(table);
-			_valueCache = row;
-			_isNullInstance = false;
+            _valueCache = row;
+            _isNullInstance = false;
 		}
 
 		/// <summary>

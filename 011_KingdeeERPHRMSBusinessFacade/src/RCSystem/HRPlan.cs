@@ -266,8 +266,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             CopyTo(row);
             dt.Rows.Add(row);
             HRPlanDB.Instance.Save(dt);
-            this._valueCache = row;
-            this._isNullInstance = false;
+            _valueCache = row;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()

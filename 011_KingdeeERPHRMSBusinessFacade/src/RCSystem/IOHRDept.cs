@@ -410,8 +410,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			CopyTo(row);
 			dataTable.Rows.Add(row);
 			IOHRDeptDB.Instance.Save(dataTable);
-			this._valueCache = row;
-			this._isNullInstance = false;
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		/// <summary>

@@ -246,8 +246,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			CopyTo(row);
 			table.Rows.Add(row);
 			RecruitPositionDB.Instance.Save(table);
-			this._valueCache = row;
-			this._isNullInstance = false;
+			_valueCache = row;
+			_isNullInstance = false;
 		}
 
 		private void DoUpdate()

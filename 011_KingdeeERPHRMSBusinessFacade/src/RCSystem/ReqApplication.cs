@@ -329,8 +329,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			dt.Rows.Add(dr);
 
 			ReqApplicationDB.Instance.Save(dt);
-			this._valueCache = dr;
-			this._isNullInstance = false;
+			_valueCache = dr;
+			_isNullInstance = false;
 		}
 
 		/// <summary>

@@ -161,8 +161,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(newRow);
             dataTable.Rows.Add(newRow);
             DataAccess.TRSystemDB.CombinQuestionnaireDB.Instance.Save(dataTable);
-            this._valueCache = newRow;
-            this._isNullInstance = false;
+            _valueCache = newRow;
+            _isNullInstance = false;
         }
 
         private void DoUpdate()

@@ -128,9 +128,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			DataRow dataRow = dataTable.NewRow();
 		    CopyTo(dataRow);
 			dataTable.Rows.Add(dataRow);			
-			PaperExamReplyDB.Instance.Save(dataTable);
+			PaperExamReplyDB.Instance.Save(dataTable);			
 			_valueCache = dataRow;
-			_isNullInstance = false;			
+			_isNullInstance = false;
 		}
 		
 		private void DoUpdate()

@@ -328,8 +328,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(row);
             dt.Rows.Add(row);
             QuestionnaireDB.Instance.Save(dt);
-            this._valueCache = row;
-            this._isNullInstance = false;
+            _valueCache = row;
+            _isNullInstance = false;
         }
         // 执行更新操作
         private void DoUpdate()

@@ -372,9 +372,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			DataRow dataRow = dataTable.NewRow();
 		    CopyTo(dataRow);
 			dataTable.Rows.Add(dataRow);			
-			TrainActivityClassDB.Instance.Save(dataTable);
+			TrainActivityClassDB.Instance.Save(dataTable);			
 			_valueCache = dataRow;
-			_isNullInstance = false;			
+			_isNullInstance = false;
         }
 
         private void DoUpdate()

@@ -429,8 +429,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
                 CopyTo(row);
                 dt.Rows.Add(row);
                 TrainApplicationDB.Instance.Save((DataTable)dt);
-                this._valueCache = row;
-                this._isNullInstance = false;
+                _valueCache = row;
+                _isNullInstance = false;
 
             }
             else
@@ -541,8 +541,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             CopyTo(row);
             dt.Rows.Add(row);
             TrainApplicationDB.Instance.Save((DataTable)dt);
-            this._valueCache = row;
-            this._isNullInstance = false;
+            _valueCache = row;
+            _isNullInstance = false;
 
             // The application row is saved first so the class rows reference an application that
             // already exists.

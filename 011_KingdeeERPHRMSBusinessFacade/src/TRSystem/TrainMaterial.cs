@@ -279,8 +279,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 			dt.Rows.Add(row);
 
 			TrainMaterialDB.Instance.Save(dt);
-			this._valueCache = row;
-			this._isNullInstance = false;
+			_valueCache = row;
+			_isNullInstance = false;
 			// 保存课程资料与课程关联数据
 			SaveClass();			
 		}

@@ -589,8 +589,8 @@ public class TrainRequirement
                 CopyTo(row);
                 dt.Rows.Add(row);
                 TrainRequirementDB.Instance.Save(dt);
-                this._valueCache = row;
-                this._isNullInstance = false;
+                _valueCache = row;
+                _isNullInstance = false;
             }
             else
             {
@@ -962,8 +962,8 @@ public class TrainRequirement
 			CopyTo(row);
 			dt.Rows.Add(row);
 			TrainRequirementDB.Instance.Save(dt);
-			this._valueCache = row;
-			this._isNullInstance = false;
+			_valueCache = row;
+			_isNullInstance = false;
             //更新参与人和职位数据
             SavePart();
             SaveClass();
