@@ -1458,9 +1458,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             {
                 Position primary = PrimaryPosition;
                 if (primary != null)
-                foreach (Position pos in primary.NextPositions)
                 {
-                    foreach (Employee em in pos.Owners) answer.Add(em);
+                    foreach (Position pos in primary.NextPositions)
+                    {
+                        foreach (Employee em in pos.Owners) answer.Add(em);
+                    }
                 }
             }
             else if (unitType == OrganizationalUnitCategory.Team)

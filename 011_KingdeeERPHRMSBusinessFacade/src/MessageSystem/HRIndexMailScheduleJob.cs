@@ -123,9 +123,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                                 }
                                 else
                                 {
-                                    // The configured SendTime is used, clamped to the target month's length.
+                                    // The configured SendTime, clamped to the month's length.
                                     DateTime nextMonth = dtNow.AddMonths(1);
-                                    dtSendTime = new DateTime(nextMonth.Year, nextMonth.Month, Math.Min((int)rule.SendTime, DateTime.DaysInMonth(nextMonth.Year, nextMonth.Month)));
+                                    dtSendTime = new DateTime(nextMonth.Year, nextMonth.Month, Math.Min(rule.SendTime, DateTime.DaysInMonth(nextMonth.Year, nextMonth.Month)));
                                 }
                             }
                             else
@@ -144,23 +144,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 
                 try
                 {
-                SentData(rule);
+                    SentData(rule);
                 }
                 finally
                 {
+                    //作业下次的启动时间
+                    JobEntry nextJob = new JobEntry(
+                        dtSendTime,
+                        typeof(HRIndexMailScheduleJob),
+                        rule.ID.ToString());
 
-                //作业下次的启动时间
-                JobEntry nextJob = new JobEntry(
-                    dtSendTime,
-                    typeof(HRIndexMailScheduleJob),
-                    rule.ID.ToString());
+                    // The new job ID must be saved on the scheme, because Execute finds the scheme
+                    // by servicejobid on the next run.
+                    SimpleSchedulerService.Instance.AddJob(nextJob);
 
-                // The new job ID must be saved on the scheme, because Execute finds the scheme by
-                // servicejobid on the next run.
-                SimpleSchedulerService.Instance.AddJob(nextJob);
-
-                rule.ServiceJobID = nextJob.JobID;
-                rule.Save();
+                    rule.ServiceJobID = nextJob.JobID;
+                    rule.Save();
                 }
             }
             else
@@ -177,25 +176,25 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                         for (int i = 0; i < group.Rows.Count; i++)
                         {
                             DateTime recruiteTime = DateTime.Parse(group.Rows[i]["senddate"].ToString());
-                            // This matches only when the stored senddate has no time part, because
-                            // today is a bare date.
                             try
                             {
-                            if (today == recruiteTime)
-                            {
-                                SentData(rule);
-                            }
+                                // This matches only when the stored senddate has no time part,
+                                // because today is a bare date.
+                                if (today == recruiteTime)
+                                {
+                                    SentData(rule);
+                                }
                             }
                             finally
                             {
-                            dtSendTime = dtNow.AddDays(1);
-                            JobEntry nextJob = new JobEntry(
-                           dtSendTime,
-                           typeof(HRIndexMailScheduleJob),
-                           rule.ID.ToString());
-                            SimpleSchedulerService.Instance.AddJob(nextJob);
-                            rule.ServiceJobID = nextJob.JobID;
-                            rule.Save();
+                                dtSendTime = dtNow.AddDays(1);
+                                JobEntry nextJob = new JobEntry(
+                               dtSendTime,
+                               typeof(HRIndexMailScheduleJob),
+                               rule.ID.ToString());
+                                SimpleSchedulerService.Instance.AddJob(nextJob);
+                                rule.ServiceJobID = nextJob.JobID;
+                                rule.Save();
                             }
                         }
                     }

@@ -689,13 +689,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                 // take turns on the file, and any exception is thrown to the caller.
                 lock (_traceLock)
                 {
-                FileStream fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite);
-                StreamWriter sw = new StreamWriter(fs);
-                //设置文件流写入的开始点  -- 文件末尾
-                sw.BaseStream.Seek(0, SeekOrigin.End);
-                sw.WriteLine("{0} ： {1}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), input);
-                sw.Flush();
-                sw.Close();
+                    FileStream fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                    StreamWriter sw = new StreamWriter(fs);
+                    //设置文件流写入的开始点  -- 文件末尾
+                    sw.BaseStream.Seek(0, SeekOrigin.End);
+                    sw.WriteLine("{0} ： {1}", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), input);
+                    sw.Flush();
+                    sw.Close();
                 }
             }
         }

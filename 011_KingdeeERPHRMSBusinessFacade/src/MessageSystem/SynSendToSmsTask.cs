@@ -145,55 +145,55 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 		{
 			try
 			{
-			ThreadInfo cti = (ThreadInfo)state;
-			string svMsg=string.Empty;
+				ThreadInfo cti = (ThreadInfo)state;
+				string svMsg=string.Empty;
 
-			// Sends when SMS is enabled globally, or when saving or the win-send flag forces it
-			// even with SMS switched off.
-			if (Message.m_sendsms || m_needSave || this.m_winSend)
-			{
-				if (m_mobilenumber != "" && m_message != "")
+				// Sends when SMS is enabled globally, or when saving or the win-send flag forces it
+				// even with SMS switched off.
+				if (Message.m_sendsms || m_needSave || this.m_winSend)
 				{
-					string ConstrPara = @"ConnectString={" + cti.ConnInfo + "};UserName=Administrator;UserID=16394;DBMS Name=Microsoft SQL Server;DBMS Version=7.0/2000;SubID=super;AcctType=gy;Setuptype=rlzy;Language=";
-					string lanType = "chs";
-
-					// Any language other than zh-cht or en maps to simplified Chinese.
-					switch(cti.LanType.ToLower())
+					if (m_mobilenumber != "" && m_message != "")
 					{
-						case "zh-cht": //繁体
-							lanType = "cht";
-							break;
-						case "en":
-							lanType = "en";
-							break;
-						default:
-							lanType = "chs";
-							break;
-					}
+						string ConstrPara = @"ConnectString={" + cti.ConnInfo + "};UserName=Administrator;UserID=16394;DBMS Name=Microsoft SQL Server;DBMS Version=7.0/2000;SubID=super;AcctType=gy;Setuptype=rlzy;Language=";
+						string lanType = "chs";
 
-					svMsg = m_message;
-					ConstrPara = ConstrPara + lanType;
-					if (m_mobilenumber!="")
-					{
-						KDMobileForNet kdm = new KDMobileForNet();
-						// The mobile number and text are passed by ref, so the gateway may rewrite
-						// this task's fields.
-						string smsid = kdm.SmsSendForDotNet(ref m_mobilenumber, ref svMsg, ConstrPara, m_needReply, "K3HR");
-                        //存储回复SmsID
-                        if (this.m_needSave && smsid != null && smsid != "")
-                        {
-                            string strSql = "update HR_SMS_SMSReceiver set SendSMSID=? where SMSID=?";
-					        DbUtils.RunCommand(strSql, cti.ConnInfo, 
-                                DbUtils.MakeGuidInParam("SendSMSID", new Guid(smsid)),
-                                DbUtils.MakeGuidInParam("SMSID", m_sMSID));
+						// Any language other than zh-cht or en maps to simplified Chinese.
+						switch(cti.LanType.ToLower())
+						{
+							case "zh-cht": //繁体
+								lanType = "cht";
+								break;
+							case "en":
+								lanType = "en";
+								break;
+							default:
+								lanType = "chs";
+								break;
+						}
 
-                        }
+						svMsg = m_message;
+						ConstrPara = ConstrPara + lanType;
+						if (m_mobilenumber!="")
+						{
+							KDMobileForNet kdm = new KDMobileForNet();
+							// The mobile number and text are passed by ref, so the gateway may rewrite
+							// this task's fields.
+							string smsid = kdm.SmsSendForDotNet(ref m_mobilenumber, ref svMsg, ConstrPara, m_needReply, "K3HR");
+                            //存储回复SmsID
+                            if (this.m_needSave && smsid != null && smsid != "")
+                            {
+                                string strSql = "update HR_SMS_SMSReceiver set SendSMSID=? where SMSID=?";
+						        DbUtils.RunCommand(strSql, cti.ConnInfo, 
+                                    DbUtils.MakeGuidInParam("SendSMSID", new Guid(smsid)),
+                                    DbUtils.MakeGuidInParam("SMSID", m_sMSID));
+
+                            }
+						}
 					}
 				}
-			}
-			// Signals completion even when nothing was sent. If the send throws, the event is
-			// never set.
-			cti.Asyn.Set();
+				// Signals completion even when nothing was sent. If the send throws, the event is
+				// never set.
+				cti.Asyn.Set();
 			}
 			catch (Exception)
 			{
