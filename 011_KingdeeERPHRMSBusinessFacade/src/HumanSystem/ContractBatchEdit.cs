@@ -72,8 +72,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 schemaName = null;
             }
 
-            // The instance is kept in the current session, so each user has an instance of their
-            // own.
+            // The instance is kept in the current session, so each user has their own, and a later
+            // request gets it back with its built columns and schema.
             ContractBatchEdit current = HttpContext.Current.Session[sessionName] as ContractBatchEdit;
             
             // A different filter layout discards the old instance. The new one starts in Init mode
@@ -1005,9 +1005,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             // query.
             commonTable.datatablesource = dt.Clone();
 
-            // The instance is stored in session here as well, so a later request restores it through
-            // GetInstance with its built columns and schema.
-            HttpContext.Current.Session[sessionName] = this;
             return dt;
         }
 
