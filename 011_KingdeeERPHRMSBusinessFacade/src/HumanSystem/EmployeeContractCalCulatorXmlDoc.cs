@@ -98,34 +98,34 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             string _variableStr = "";
             for (int i = 0; i < _dataTable.Rows.Count; i++)
             {
-                _categoryID = _dataTable.Rows[i]["CategoryID"].ToString();
-                _categoryName = _dataTable.Rows[i]["CategoryName"].ToString();
+                _categoryID = System.Security.SecurityElement.Escape(_dataTable.Rows[i]["CategoryID"].ToString());
+                _categoryName = System.Security.SecurityElement.Escape(_dataTable.Rows[i]["CategoryName"].ToString());
                 // Database nulls arrive as DBNull, not null, so these branches always run and
                 // ToString yields an empty string. The contract values are therefore reset on
                 // every row.
                 if (_dataTable.Rows[i]["CategoryID"] != null)
                 {
-                    _contractID = _dataTable.Rows[i]["ContractID"].ToString();
+                    _contractID = System.Security.SecurityElement.Escape(_dataTable.Rows[i]["ContractID"].ToString());
                 }
                 if (_dataTable.Rows[i]["ContractName"] != null)
                 {
-                    _contractName = _dataTable.Rows[i]["ContractName"].ToString();
+                    _contractName = System.Security.SecurityElement.Escape(_dataTable.Rows[i]["ContractName"].ToString());
                 }
                 // Rows from categories without a contract add no contract option but can still add
                 // a category option.
                 if (_contractID.Length > 0 && _contractName.Length > 0)
                 {
                     _tempXml = @"<Select_Contract Text=""{0}"" Value=""{1}"" RelateFieldText=""{2}"" RelateFieldValue=""{3}""></Select_Contract>";
-                    _tempXml = string.Format(_tempXml, System.Security.SecurityElement.Escape(_contractName), System.Security.SecurityElement.Escape(_contractID), System.Security.SecurityElement.Escape(_categoryName), System.Security.SecurityElement.Escape(_categoryID));
+                    _tempXml = string.Format(_tempXml, _contractName, _contractID, _categoryName, _categoryID);
                     _newStr.Append(_tempXml);
                 }
                 // Categories are de-duplicated by searching the accumulated text for the name. A
                 // name that appears anywhere in earlier output, including inside another name, is
                 // skipped.
-                if (_oldStr.ToString().IndexOf(System.Security.SecurityElement.Escape(_categoryName)) < 0)
+                if (_oldStr.ToString().IndexOf(_categoryName) < 0)
                 {
                     _tempXml = @"<Select_ContractCategory Text=""{0}"" Value=""{1}"" RelateFieldText=""{2}"" RelateFieldValue=""{3}""></Select_ContractCategory>";
-                    _tempXml = string.Format(_tempXml, System.Security.SecurityElement.Escape(_categoryName), System.Security.SecurityElement.Escape(_categoryID), "", "");
+                    _tempXml = string.Format(_tempXml, _categoryName, _categoryID, "", "");
                     _oldStr.Append(_tempXml);
                 }
             }
