@@ -399,7 +399,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                     // label containing <, & or a quote would make the InnerXml assignment below
                     // throw.
                     typeXmlStr = typeXmlStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                        + "]\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
+                        + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
                 }
             }
             element1.InnerXml = typeXmlStr;
@@ -451,7 +451,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                 {
 
                     typeXmlStr = typeXmlStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                        + "]\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
+                        + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
                 }
             }
             element1.InnerXml = typeXmlStr;
