@@ -237,11 +237,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             {
                 this._employmentWorkflowStatus = (EmploymentWorkflowStatus)DbUtils.GetInt32Value(row["FEmploymentWorkflowStatus"]);
             }
-            // This line runs after the Contains check above and overwrites _isDeleted
-            // unconditionally. DataRow column lookup ignores case when names differ only in case,
+            // This line runs after the Contains check above and overwrites _isDeleted when the
+            // column is present. DataRow column lookup ignores case when names differ only in case,
             // so "fisdelete" resolves to the same column as "FIsDelete". A row without that column
-            // throws here.
-            this._isDeleted = DbUtils.GetBooleanValue(row["fisdelete"],false);
+            // skips it.
+            if (row.Table.Columns.Contains("fisdelete"))
+                this._isDeleted = DbUtils.GetBooleanValue(row["fisdelete"],false);
 
             // Mobile is optional in the row. It falls back to an empty string rather than null, so
             // callers can read Length without a null check.
