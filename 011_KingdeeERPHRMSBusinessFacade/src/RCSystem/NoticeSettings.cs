@@ -83,7 +83,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             set
             {
                 NoticeSettingsDBUpdate mailSender = new NoticeSettingsDBUpdate();
-                mailSender.SetNoticeSender(m_id, value);
+                mailSender.SetNoticeFooter(m_id, value);
             }
 		}
 		/// <summary>
