@@ -485,13 +485,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		}
 
 		/// <summary>
-		/// The count drops even when the item is not in the list, so a failed Remove makes Count
-		/// too small.
+		/// The count drops only when the item was found in the list and removed.
 		/// </summary>
 		public  void Remove (ReqApplication item)
 		{
-			this._arrayList.Remove(item);
-			this._size-- ;
+			if(this._arrayList.Contains(item))
+			{
+				this._arrayList.Remove(item);
+				this._size-- ;
+			}
 		}
 		#endregion
 	}
