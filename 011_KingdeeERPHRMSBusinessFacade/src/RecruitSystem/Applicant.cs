@@ -610,12 +610,24 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 		{
 			get 
 			{
-				// Birthday holds the yyyy年MM月dd日 text or an empty string; DateTime.Parse throws on
-				// the empty string and may not accept that format under the current culture.
-				DateTime birthday = DateTime.Parse(this.Birthday);
-				// Counts calendar years only: born 1990-12-31 gives 34 on 2024-01-01 although the
-				// person is still 33.
-				return (byte)(DateTime.Today.Year - birthday.Year );
+				// Birthday holds the yyyy年MM月dd日 text or an empty string; an empty string gives 0,
+				// and other text set by hand falls back to DateTime.Parse.
+				if (this.Birthday == null || this.Birthday == "")
+				{
+					return 0;
+				}
+				DateTime birthday;
+				if (!DateTime.TryParseExact(this.Birthday, "yyyy年MM月dd日", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out birthday))
+				{
+					birthday = DateTime.Parse(this.Birthday);
+				}
+				// One year less when this year's birthday has not yet been reached.
+				int age = DateTime.Today.Year - birthday.Year;
+				if (birthday.Date.AddYears(age) > DateTime.Today)
+				{
+					age--;
+				}
+				return (byte)age;
 			}		
 
 		}
