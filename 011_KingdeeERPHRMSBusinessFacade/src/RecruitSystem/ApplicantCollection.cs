@@ -25,6 +25,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
         /// </summary>
         public ApplicantCollection(System.Data.DataTable dt)
         {
+            _array = new Applicant[16];
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 Guid ID = (Guid)dt.Rows[i][0];
@@ -36,6 +37,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
         /// </summary>
         public ApplicantCollection(System.Data.IDataReader dr)
         {
+            _array = new Applicant[16];
             while (dr.Read())
             {
                 Guid ID = dr.GetGuid(0);
@@ -51,8 +53,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 		//获取在集合中的索引
 		public int IndexOf(Applicant applicant)
 		{
-			// Matches by ID rather than by reference. When nothing matches it returns 0, the same
-			// value as a match at the first position.
+			// Matches by ID rather than by reference. When nothing matches it returns -1.
 			int count=List.Count;
 			for(int i=0; i<count; i++)
 			{
@@ -63,7 +64,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 				}
 			}
 
-			return 0;
+			return -1;
 		}
 		//加载对象
 		internal void Add(Applicant Applicant)
