@@ -281,7 +281,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 		public static RecruitUnitCollection GetOutsideUnits(int EnableStatus) 
 		{
 			RecruitUnitDBInfo dbinfo = new RecruitUnitDBInfo();
-			RecruitUnitCollection units = new RecruitUnitCollection(dbinfo.GetInnerUnits(EnableStatus));
+			RecruitUnitCollection units = new RecruitUnitCollection(dbinfo.GetOutsideUnits(EnableStatus));
 			return units;
 		}
 

@@ -152,6 +152,13 @@ namespace Kingdee.ERP.HRMS.DataAccess.RecruitSystemDB
 				P("EnableStatus", (object)enableStatus));
 		}
 
+		/// <summary>对外渠道（RecruitUnitType 不为 0）的单位职位。</summary>
+		public DataTable GetOutsideUnits(int enableStatus)
+		{
+			return Select("SELECT ID FROM RC_RecruitUnit WHERE RecruitUnitType <> 0 AND EnableStatus = ? AND IsCopy = 0 ORDER BY CreateDate",
+				P("EnableStatus", (object)enableStatus));
+		}
+
 		/// <summary>招聘中的岗位（不重复，ID 列）。</summary>
 		public DataTable GetPositions(string companyCode, int enableStatus)
 		{
