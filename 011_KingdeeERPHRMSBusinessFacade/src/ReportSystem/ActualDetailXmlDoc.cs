@@ -239,7 +239,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             }
             else
             {
-                SqlDbType sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                SqlDbType sqlType = SqlDbType.Variant;
+                try
+                {
+                    sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                }
+                catch(ArgumentException)
+                {
+                }
                 switch(sqlType)
                 {
                     case SqlDbType.DateTime:
