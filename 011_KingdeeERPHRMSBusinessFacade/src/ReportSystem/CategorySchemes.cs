@@ -712,6 +712,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
                 int charlen = str3.LastIndexOf(" OR ");
                 str3 = str3.Substring(0, charlen);
             }
+            if (res.Rows.Count == 0) {
+                str += "1=0";
+                str2 += "1=0";
+                str3 += "1=0";
+            }
             str += ") ";
             str2 += ") ";
             str3 += ") ";
