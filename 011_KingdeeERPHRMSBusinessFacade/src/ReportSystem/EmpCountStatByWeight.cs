@@ -28,7 +28,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                                           DbUtils.MakeDateTimeInParam("@BeginDate", beginDate),
                                           DbUtils.MakeDateTimeInParam("@EndDate", endDate),
                                           DbUtils.MakeInt32InParam("@DisplayLevel", displayLevel),
-                                          DbUtils.MakeInt32InParam("@DisplayLevel", statType),
+                                          DbUtils.MakeInt32InParam("@StatType", statType),
                                           DbUtils.MakeInt32InParam("@IsRepeatCount", int.Parse(tb.Rows[0][1].ToString()))
                                        };
             DbUtils.RunStoredProcedure(strSQL, out dt, prams);
@@ -50,7 +50,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                                           DbUtils.MakeDateTimeInParam("@BeginDate", beginDate),
                                           DbUtils.MakeDateTimeInParam("@EndDate", endDate),
                                           DbUtils.MakeInt32InParam("@DisplayLevel", displayLevel),
-                                          DbUtils.MakeInt32InParam("@DisplayLevel", statType),
+                                          DbUtils.MakeInt32InParam("@StatType", statType),
                                           DbUtils.MakeInt32InParam("@IsRepeatCount", int.Parse(tb.Rows[0][1].ToString()))
                                        };
             DbUtils.RunStoredProcedure(strSQL, out dt, prams);
@@ -72,7 +72,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                                           DbUtils.MakeDateTimeInParam("@BeginDate", beginDate),
                                           DbUtils.MakeDateTimeInParam("@EndDate", endDate),
                                           DbUtils.MakeInt32InParam("@DisplayLevel", displayLevel),
-                                          DbUtils.MakeInt32InParam("@DisplayLevel", statType),
+                                          DbUtils.MakeInt32InParam("@StatType", statType),
                                           DbUtils.MakeInt32InParam("@IsRepeatCount", int.Parse(tb.Rows[0][1].ToString()))
                                        };
             DbUtils.RunStoredProcedure(strSQL, out dt, prams);
