@@ -150,7 +150,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    proSql += "<Variable table=\"PA\" field=\"[" + dt.Rows[i]["FieldName"] + "]\" fieldName=\"" + dt.Rows[i]["FieldName"] + "\"  valueType=\"numeric\" displayType=\"\" valueRef=\"\"></Variable>";
+                    string escapedName = System.Security.SecurityElement.Escape(dt.Rows[i]["FieldName"].ToString());
+                    proSql += "<Variable table=\"PA\" field=\"[" + escapedName + "]\" fieldName=\"" + escapedName + "\"  valueType=\"numeric\" displayType=\"\" valueRef=\"\"></Variable>";
                 }
             }
             xmlnode.InnerXml += proSql;
@@ -253,7 +254,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    proSql += "<Variable table=\"" + dt.Rows[i]["FSqlTableName"] + "\" field=\"" + dt.Rows[i]["FSqlFieldName"] + "\" fieldName=\"" + dt.Rows[i]["FieldName"] + "\" checked=\"false\" ></Variable>";
+                    proSql += "<Variable table=\"" + dt.Rows[i]["FSqlTableName"] + "\" field=\"" + dt.Rows[i]["FSqlFieldName"] + "\" fieldName=\"" + System.Security.SecurityElement.Escape(dt.Rows[i]["FieldName"].ToString()) + "\" checked=\"false\" ></Variable>";
                 }
             }
             xmlnode.InnerXml += proSql;
@@ -1162,7 +1163,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                     {
                         int index = arr[i].Trim().IndexOf("AS");
                         string crnt = arr[i].Trim().Substring(0, index).Trim();
-                        if (strFields.IndexOf(crnt)>=0)
+                        if (("," + strFields).IndexOf("," + crnt + ",")>=0)
                         {
                             strPro += "SUM(" + crnt + ") AS ";
                             strPro += arr[i].Trim().Substring(index + 3, arr[i].Trim().Length - index - 3).Trim() + ",";
@@ -1460,7 +1461,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 bondTj = " AND (1=2) ";
             }
 
-            strMefi = strMefi.Insert(strMefi.IndexOf("ORDER BY")," " + bondTj + " ");
+            int orderByIndex = strMefi.IndexOf("ORDER BY");
+            strMefi = strMefi.Insert(orderByIndex == -1 ? strMefi.Length : orderByIndex," " + bondTj + " ");
 
             DataTable dt3 = null;
             try
