@@ -534,9 +534,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                             if (!IsInSysDictionaryField(values[0], values[1])) continue;
                         }
 
-                        // Every project entry of any length reaches this point. An entry with
-                        // fewer than 4 fields therefore throws IndexOutOfRangeException in the
-                        // lines below, because nothing checks the length before index 3 is read.
+                        // An entry with fewer than 4 fields, including the empty one left by a
+                        // trailing '~', is skipped without output.
+                        if (values.Length < 4) continue;
                         result.Append("<Default ");
                         temp = values[0] == "" ? "\"\"" : "\"" + System.Web.HttpUtility.HtmlEncode(values[0]) + "\"";
                         result.Append(" table=" + temp);
