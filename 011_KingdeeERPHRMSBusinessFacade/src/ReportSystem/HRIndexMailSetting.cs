@@ -735,10 +735,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                     //发送人Email
                     MessageSystem.Message.m_adminEmail = NoticeSettings.AdminEmail;
 
-                    // Needs a userid. A recipient with an employee but no hrms_users row makes new
-                    // Guid("") throw, which ends the whole loop.
-                    SynSendToEmailTask sm = new SynSendToEmailTask(System.Guid.Empty, new Guid(strUserID), hurl, strContents, rule.Sender);
-                    sm.SendEmail();
+                    // Needs a userid. A recipient with an employee but no hrms_users row is
+                    // skipped and gets no mail.
+                    if (strUserID != "")
+                    {
+                        SynSendToEmailTask sm = new SynSendToEmailTask(System.Guid.Empty, new Guid(strUserID), hurl, strContents, rule.Sender);
+                        sm.SendEmail();
+                    }
                 }
             }
         }
