@@ -41,7 +41,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                     {
                         isAll = "0";
                     }
-                    strItemList += "<schitem id='" + dt.Rows[i]["FItemID"].ToString() + "' title='" + dt.Rows[i]["FName"].ToString() + "' isAll='" + isAll + "'/> ";
+                    strItemList += "<schitem id='" + dt.Rows[i]["FItemID"].ToString() + "' title='" + System.Security.SecurityElement.Escape(dt.Rows[i]["FName"].ToString()) + "' isAll='" + isAll + "'/> ";
                 }
             }
             return strItemList;
