@@ -913,7 +913,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                             builder.Remove(builder.Length - 1, 1);
                         }
                         builder.Append("))");
-                        sCondition = string.Format(" FUnitID={0} OR FIsPublic=1 ", builder.ToString());
+                        sCondition = string.Format(" FUnitID in {0} OR FIsPublic=1 ", builder.ToString());
                     }
                     else
                         sCondition = @"1=1";
