@@ -75,7 +75,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                         }
                         else
                         {
-                            from.Append(@"LEFT JOIN " + tableName + " ON " + tableName + ".EM_ID = " + fromTableName + ".EM_ID " + mutistr);
+                            if (fromTableName.ToLower().Trim() == "org_position")		//岗位单据头
+                                from.Append(@"LEFT JOIN " + tableName + " ON " + tableName + ".PositionID = " + fromTableName + ".ID " + mutistr);
+                            else if (fromTableName.ToLower().Trim() == "org_unit")			//部门单据头
+                                from.Append(@"LEFT JOIN " + tableName + " ON " + tableName + ".UnitID = " + fromTableName + ".ID " + mutistr);
+                            else
+                                from.Append(@"LEFT JOIN " + tableName + " ON " + tableName + ".EM_ID = " + fromTableName + ".EM_ID " + mutistr);
                             from.Append("\n");
                             if (from.ToString().IndexOf(refTable) == -1)
                             {
@@ -171,6 +176,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 string[] conditionFields = new string[items.Length];
                 for (int i = 0; i < items.Length; i++)
                 {
+                    conditionFields[i] = string.Empty;
                     if (items[i] != "" && items[i] != string.Empty && items[i] != null)
                     {
                         string[] item = items[i].Split(',');
