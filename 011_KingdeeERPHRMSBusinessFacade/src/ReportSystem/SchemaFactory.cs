@@ -200,6 +200,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
 					case "F4D496E7-EB2F-4E01-AA3A-84C4C3D48853":
 						strCategory = "TRSystem";
 						break;
+					case "E6D27B7D-9AD9-46BC-850C-6EF8DD2CCAB2":
+						strCategory = dt.Rows[i]["CategoryName"].ToString();
+						break;
 					default:
 						throw new Exception("the table's category not in available categoryList");
 				}
