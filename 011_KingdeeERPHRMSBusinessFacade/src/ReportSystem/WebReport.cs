@@ -1293,7 +1293,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 				s = code + "%";
 
 				query = @"
-							SELECT COUNT(v.EmUnitCode) AS EmpCount
+							SELECT COUNT(v.Name) AS EmpCount
 								FROM (SELECT A.Code AS EmUnitCode, D.Name, C.IsPrimary FROM Org_Unit A
 											LEFT JOIN ORG_Position B ON A.ID = B.UnitID AND B.IsDelete = '0'
 											LEFT JOIN ORG_Position_Employee C ON C.PositionID = B.ID AND C.IsPrimary = '1'
