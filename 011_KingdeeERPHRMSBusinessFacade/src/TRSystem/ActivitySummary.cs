@@ -57,6 +57,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         {
             // If the activity has no summary, no fields are read and every property keeps its
             // default value.
+            this._isNullInstance = true;
             DataRow row = ActivitySummaryDB.GetRow(activityId);
             if (row != null)
             {
