@@ -4,8 +4,8 @@ using System.Data;
 namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 {
     /// <summary>
-    /// Wraps one attachment row of a training material. Save always inserts, whatever way the
-    /// instance was built.
+    /// Wraps one attachment row of a training material. Save inserts a new instance and updates
+    /// one loaded from an ID or a row.
     /// </summary>
     public class AttachmentFile
     {
@@ -156,12 +156,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 		#endregion
 
         /// <summary>
-        /// Always inserts, even for a loaded instance. DoUpdate is never called from this class.
+        /// Inserts a new instance; updates one loaded from an ID or a row.
         /// </summary>
         public void Save()
         {
             Common.RunInTransaction inTrans = new Kingdee.ERP.HRMS.Common.RunInTransaction();
-            Common.RunInTransactionDelegate handle = new Common.RunInTransactionDelegate(DoInsert);
+            Common.RunInTransactionDelegate handle = _valueCache == null
+                ? new Common.RunInTransactionDelegate(DoInsert)
+                : new Common.RunInTransactionDelegate(DoUpdate);
             inTrans.Run(handle);
         }
 
