@@ -927,7 +927,14 @@ public class TrainRequirement
                             rc.ID = Guid.NewGuid();
                             rc.ClassID = new Guid(id);
                             rc.ApplicantID = this.ID;
-                            rc.AdviceDate = DateTime.Parse(items[4].Attributes["text"].Value);
+                            if (items[4].Attributes["text"] == null || items[4].Attributes["text"].Value == "")
+                            {
+                                rc.AdviceDate = DateTime.MinValue;
+                            }
+                            else
+                            {
+                                rc.AdviceDate = DateTime.Parse(items[4].Attributes["text"].Value);
+                            }
                             rc.AdvicePlanDate = items[5].Attributes["text"].Value;
                             rc.Condition = items[6].Attributes["text"].Value;
                             rc.Type = 1;
