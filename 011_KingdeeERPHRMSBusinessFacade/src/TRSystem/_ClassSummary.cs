@@ -62,6 +62,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
 
         public ClassSummary(string activityClassId)
         {
+            _isNullInstance = true;
             DataRow row = ClassSummaryDB.GetRow(activityClassId);
             if (row != null)
             {
