@@ -982,7 +982,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
                 UpdateDataTable(strData);
 
                 DataTable activityCopy = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.RecruitActivity.GetRecruitActivityCopy(BCopyID);
-                DataTable activity = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.RecruitActivity.GetRecruitActivity(dataid);
+                DataTable activity = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.RecruitActivity.GetRecruitActivityCopy(rowid);
                 for (int i = 0; i < activityCopy.Rows.Count; i++)
                 {
                     Guid unitCopyGet = (Guid)activityCopy.Rows[i]["ID"];
@@ -1049,8 +1049,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             for (int z = 0; z < RecAct.Rows.Count; z++)
             {
                 Guid ID = (Guid)RecAct.Rows[z]["ID"];
+                Guid newActID = Guid.NewGuid();
                 strData =
-                    "Insert Into RC_RecruitActivity Select NewID() AS ID,N'" + dataid.ToString()
+                    "Insert Into RC_RecruitActivity Select N'" + newActID.ToString() + "' AS ID,N'" + dataid.ToString()
                     +
                     "' AS RecruitPlan_ID, RecruitActivityName, Place, StartDate, EndDate, ActivityStatus, RecruitTarget, Remark, CreateDate, 0 AS UpdateLog, 0 AS IsCopy From RC_RecruitActivity Where UpdateLog < 3 AND ID = N'"
                     + ID.ToString() + "'";
@@ -1063,7 +1064,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
                 {
                     Guid unitCopyGet = (Guid)UnitCopy.Rows[j]["ID"];
                     strItemEnd =
-                             "Insert Into RC_RecruitUnit Select NewID() AS ID, N'" + RecAct1.Rows[z]["ID"].ToString()
+                             "Insert Into RC_RecruitUnit Select NewID() AS ID, N'" + newActID.ToString()
                              +
                              "' AS RecruitActivity_ID, Dept_ID, Position_ID, WorkArea, RecuitTarget, UnitValidDate, PositionDescription, PositionDuty, AnnouceStatus, AnnouceDate, RecruitUnitType, NeedingNumber, CompanyCode, EnableStatus, CreateDate, 0 AS UpdateLog, 0 AS IsCopy From RC_RecruitUnit Where UpdateLog < 3 AND ID = N'"
                              + unitCopyGet.ToString() + "'";
