@@ -114,8 +114,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 		}
 
         /// <summary>
-        /// Inverse of HasLeave: 0 when the attendee is on leave, 1 otherwise. The setter passes the
-        /// value through unchanged to SetHasLeave.
+        /// Inverse of HasLeave: 0 when the attendee is on leave, 1 otherwise. The setter applies the
+        /// same inversion before passing the value to SetHasLeave.
         /// </summary>
         public short LeaveStatus
         {
@@ -131,7 +131,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             set
             {
                 AttendeeDBUpdate update = new AttendeeDBUpdate();
-                update.SetHasLeave(m_id, value);
+                update.SetHasLeave(m_id, (short)(value == 0 ? 1 : 0));
             }
         }
 		
