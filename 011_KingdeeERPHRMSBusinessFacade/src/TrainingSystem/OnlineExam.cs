@@ -154,13 +154,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             {
                 OnlineExamDBInfo dbInfo = new OnlineExamDBInfo();
                 DateTime temp = dbInfo.GetStopTime(m_id);
-                // Reading StopTime has a side effect: once the stop date is before today, Status
-                // is written as -1 (expired). Only the date part is compared, so an exam stopping
-                // today is not expired until tomorrow.
-                if (temp.Date < System.DateTime.Today)
+                // Reading StopTime has a side effect: once the stop date is before today, an exam
+                // still being answered has Status written as -1 (expired). Only the date part is
+                // compared, so an exam stopping today is not expired until tomorrow.
+                if (temp.Date < System.DateTime.Today && this.Status == 0)
                 {
-                    // This write happens on every read after the deadline, whatever the current
-                    // status, including finished exams with status 2.
+                    // Only an exam with status 0 is changed; grading or finished exams keep their
+                    // status.
                     this.Status = -1;
                 }
                 return temp;
