@@ -197,7 +197,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
         public static void DeletePersonalApply(Guid id) {
             PersonalApply ap = PersonalApply.GetPersonalApply(id);
             DataAccess.TrainingSystemDB.PersonalApplyDBUpdate db = new DataAccess.TrainingSystemDB.PersonalApplyDBUpdate();
-            if (PersonalApply.HasUsing(ap.Project.ID)) {
+            if (ap.Project == null || PersonalApply.HasUsing(ap.Project.ID)) {
                 db.DeletePersonalApply(id);
             }
             else {
