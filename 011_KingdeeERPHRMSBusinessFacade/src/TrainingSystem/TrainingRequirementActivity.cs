@@ -278,20 +278,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 		}
 		/// <summary>
 		/// Mirrors TrainingSystem.DeleteSystem: the project is deleted too only when no other owner
-		/// refers to it. Project returning null for an unlinked entry makes Project.ID throw here.
+		/// refers to it. An entry with no linked project deletes only the requirement.
 		/// </summary>
 		public static void DeleteRequirementActivity(Guid id)
 		{
 			TrainingRequirementActivity requirement = TrainingRequirementActivity.GetTrainingRequirementActivity(id);
 			TrainingRequirementActivityDBUpdate db = new TrainingRequirementActivityDBUpdate();
+			ActivityBase project = requirement.Project;
 			//还在使用
-			if(TrainingRequirementActivity.HasUsing(requirement.Project.ID))
+			if(project == null || TrainingRequirementActivity.HasUsing(project.ID))
 			{
 				db.DeleteRequirement(id);
 			}
 			else
 			{
-				db.DeleteRequirement(id,requirement.Project.ID);
+				db.DeleteRequirement(id,project.ID);
 			}
 		}
 		/// <summary>
