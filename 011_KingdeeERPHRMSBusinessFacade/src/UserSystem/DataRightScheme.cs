@@ -751,10 +751,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                         sqlText = @"select b.FID,a.id as FieldID,a.name,a.sys_field_name_,b.FRightType as RightType,b.FSchemeID,a.islocked,a.name_cht,a.name_en from HRMS_Fields a
 							inner join HRMS_DataRightScheme_Field b on a.id = b.FFieldID And b.FSchemeID = ?
 							inner join HRMS_Tables c on a.Tableid = c.id
-							where c.id = ? and b.FRightType = 2";
+							where c.id = ? and (b.FRightType <> 2 or b.FRightType is null)";
                         DbUtils.RunSelectCommand(sqlText, out dt, MakeStringParam(schemeID), MakeStringParam(tableID));
 
-                        if (dt.Rows.Count == 0)
+                        if (dt.Rows.Count > 0)
                         {
                             //更新该表中的字段为编辑权限
                             sqlText = @"update HRMS_DataRightScheme_Field set FRightType = 2 where FID IN(select b.FID from HRMS_Fields a
@@ -929,8 +929,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 									UNION ALL
 									SELECT 'AF693B3D-6967-40F1-99D0-3EB6F6D4B604' AS TableID,7 AS ORDERNUM
 									) A
-								LEFT JOIN HRMS_DataRightScheme_Table hdt ON hdt.FTableID = A.TableID AND hdt.FSchemeID = ?
+								LEFT JOIN HRMS_DataRightScheme_Table hdt
                                 INNER JOIN HRMS_DataRightScheme hd on hd.fid = hdt.FSchemeID And hd.FIsDeleted = 0
+								ON hdt.FTableID = A.TableID AND hdt.FSchemeID = ?
 						ORDER BY A.ORDERNUM
 					";
                     
