@@ -979,8 +979,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 switch (mode)
                 {
                     case LoginModeEnum.LoginDirect:
-                        constring = constring.ToLower();
-                        i = constring.IndexOf("initial catalog");
+                        i = constring.IndexOf("initial catalog", StringComparison.OrdinalIgnoreCase);
                         origin = constring.Substring(i, constring.Length - i);
                         break;
                     case LoginModeEnum.LoginStraight:
@@ -1003,7 +1002,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 }
                 //构建新的连接串,并保存
                 string[] front = origin.Split(new char[] { '=' });
-                string Catalog = front[1].Trim();
+                string Catalog = front[1].Split(new char[] { ';' })[0].Trim();
                 string substitute = dt.Rows[0]["BaseName"].ToString();
                 string newString = constring.Replace(Catalog, substitute);
 
@@ -1468,7 +1467,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 		private bool CheckHrActiveCard()
 		{			
 			string sSql = @"Select Count(Account) From HRMS_Users
-					Where Account = ? And FinfoPwd like ?";
+					Where Account = ? And FinfoPwd = ?";
 
 			int nv = DbUtils.GetInt32Value
 				( 
