@@ -510,8 +510,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 		}
 
 		/// <summary>
-		/// Unlike Delete(), this collects the position IDs but never calls DeletePosition, so
-		/// ranges are not cleaned up.
+		/// Like Delete(), this removes the group's positions first so their ranges are cleaned
+		/// up.
 		/// </summary>
 		public static void DeleteGroup(Guid gID)
 		{
@@ -528,6 +528,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 				i++;
 			}
 
+			new RightGroup(gID).DeletePosition(pIDs);
 			RightManageDBUpdate op=new RightManageDBUpdate();
 			op.DeleteRightGroup(gID.ToString());
 		}
@@ -558,7 +559,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         /// RightGroupClass.ManagerGroup为员工所属权限组中最大权限组为经理人权限组</returns>
         public static RightGroupClass GetEmployeeGroups(Guid emId)
         {
-			// Only CEO (1) and manager (2) classes are read, with the highest first. The code
+			// Only manager (1) and CEO (2) classes are read, with the highest first. The code
 			// below treats a class value of 2 as CEOGroup and anything else found as ManagerGroup.
 			string sql = "Select Distinct E.GroupClass\r\n"+
 								"\t\t\t\t\t\t\t\tFrom Org_Position_Employee B \r\n"+
