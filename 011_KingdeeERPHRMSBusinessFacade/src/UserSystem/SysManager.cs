@@ -101,8 +101,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             }
         }
         /// <summary>
-        /// Load never selects B.UnitID, so this getter throws when the row came from Load; it only
-        /// works for rows from GetAdministrators, whose query does select UnitID.
+        /// Load and GetAdministrators both select B.UnitID, so this getter works for rows from
+        /// either source.
         /// </summary>
         public Guid UnitID
         {
@@ -150,7 +150,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         {
             DataTable dt;
             string cmdText =
-                "Select A.ID,A.Account,C.Name As UnitName,A.Description " +
+                "Select A.ID,A.Account,C.Name As UnitName,A.Description,B.UnitID " +
                  "From HRMS_Users A " +
                  " Left Outer Join HRMS_SysManage B On A.ID=B.UserID " +
                  " Left Outer Join Org_Unit C On B.UnitID=C.ID " +
@@ -298,10 +298,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                     " Left Outer Join HRMS_SysManage B On A.ID=B.UserID " +
                     " Left Outer Join Org_Unit C On B.UnitID=C.ID " +
                     " Where A.Account='" + EscapeSql(account) + "'";
-                // If the caller has no unit, the prefix is empty and LIKE '%' matches every admin
-                // that has a unit code.
-                cmdCondition = "C.Code Like '"
-                    + EscapeSql(DbUtils.GetStringValue(DbUtils.RunScalarCommand(cmdText), "")) + "%'";
+                // If the caller has no unit, no administrator matches.
+                string rangeCode = DbUtils.GetStringValue(DbUtils.RunScalarCommand(cmdText), "");
+                cmdCondition = rangeCode == "" ? "1=0" : "C.Code Like '"
+                    + EscapeSql(rangeCode) + "%'";
 
             }
             cmdText =
@@ -342,8 +342,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                     " Left Outer Join HRMS_SysManage B On A.ID=B.UserID " +
                     " Left Outer Join Org_Unit C On B.UnitID=C.ID " +
                     " Where A.Account='" + EscapeSql(account) + "'";
-                cmdCondition = "C.Code Like '"
-                    + EscapeSql(DbUtils.GetStringValue(DbUtils.RunScalarCommand(cmdText), "")) + "%'";
+                string rangeCode = DbUtils.GetStringValue(DbUtils.RunScalarCommand(cmdText), "");
+                cmdCondition = rangeCode == "" ? "1=0" : "C.Code Like '"
+                    + EscapeSql(rangeCode) + "%'";
 
             }
             cmdText =
@@ -420,19 +421,26 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                  " Left Outer Join Org_Unit C On B.UnitID=C.ID " +
                  " Where A.Account='" + EscapeSql(account) + "' OR A.Account ='" + EscapeSql(loginaccount) + "'";
             DbUtils.RunSelectCommand(cmdText, out dt);
-            // rows[0] throws IndexOutOfRange if either account has no HRMS_SysManage row, because
-            // the first join is inner.
+            // If either account has no HRMS_SysManage row the result is Null, because the first
+            // join is inner.
             DataRow[] rows = dt.Select("Account='" + EscapeSql(account) + "'");
+            if (rows.Length == 0)
+            {
+                return SysManagerType.Null;
+            }
             string manageCode = DbUtils.GetStringValue(rows[0]["Code"], "");
             rows = dt.Select("Account='" + EscapeSql(loginaccount) + "' ");
-            string loginCode = DbUtils.GetStringValue(rows[0]["Code"], "");
-            // IndexOf tests containment anywhere, not only as a prefix. An empty manageCode is
-            // contained in every code.
-            if (loginCode.IndexOf(manageCode, 0) >= 0)
+            if (rows.Length == 0)
             {
-                // A length difference of exactly 5 counts as Sub and anything else contained
-                // counts as SubLower, e.g. 01 against 0103030 gives Sub.
-                if (loginCode.Length - manageCode.Length == 5)
+                return SysManagerType.Null;
+            }
+            string loginCode = DbUtils.GetStringValue(rows[0]["Code"], "");
+            // The target counts only when its code starts with the caller's non-empty code.
+            if (loginCode != "" && manageCode.StartsWith(loginCode, StringComparison.Ordinal))
+            {
+                // A length difference of exactly 5 counts as Sub and anything else under the
+                // caller counts as SubLower, e.g. caller 01 against target 0103030 gives Sub.
+                if (manageCode.Length - loginCode.Length == 5)
                 {  
                     return SysManagerType.Sub;
                 }
