@@ -1258,7 +1258,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 
             string sqlSelect =
             @"
-					SELECT ID, Account, Deleted, NTAccount, PasswordHashValue,FLoginMustEditPWD,FLockTime 
+					SELECT ID, Account, Deleted, NTAccount, PasswordHashValue,FLoginMustEditPWD,FLockTime, 
 							LastLoginDateTime, [built_in] AS Built_In, SysUser, Description,FSafeMode
 						FROM HRMS_Users WHERE (Deleted = 0) 
 						";
@@ -1301,7 +1301,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             else if(UserType !=  UserTypeEnum.CCUser)
             {
                 string strWhere = "";
-                DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Position.GetSelfPositions(this.Owner.ID);
+                Employee owner = this.Owner;
+                if (owner == null)
+                {
+                    return null;
+                }
+                DataTable dt = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Position.GetSelfPositions(owner.ID);
 				if(dt.Rows.Count <= 0)
 				{
 					return null;
@@ -1311,7 +1316,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 {
                     if (strWhere == "")
                     {
-                        strWhere = "AND B.ID='" + dr["ID"].ToString() + "' ";
+                        strWhere = "AND (B.ID='" + dr["ID"].ToString() + "' ";
                     }
                     else
                     {
@@ -1319,7 +1324,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                     }
                 }
 
-                string sql = @"SELECT A.Code, f.CompanyID,B.UnitID FROM ORG_Unit A INNER JOIN ORG_Position B ON B.UnitID = A.ID LEFT OUTER JOIN ORG_Department f ON f.UnitID = A.ID WHERE (A.FrameworkID = '{EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B}') AND A.statusid=1 " + strWhere;
+                string sql = @"SELECT A.Code, f.CompanyID,B.UnitID FROM ORG_Unit A INNER JOIN ORG_Position B ON B.UnitID = A.ID LEFT OUTER JOIN ORG_Department f ON f.UnitID = A.ID WHERE (A.FrameworkID = '{EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B}') AND A.statusid=1 " + strWhere + ")";
                 dt = new System.Data.DataTable();
                 Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand(sql, out dt);
                 aryRange = new String[dt.Rows.Count];
@@ -1385,12 +1390,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             {
                 result = SystemFrameworks.SystemManager.LoginLib.CheckActiveCard(k3connect, account, password, acctName, languageType);
 
-                LogApp logApp = new LogApp(LogType.System);
-                logApp.UserAccount = account;
-                logApp.Source = HRResource.GetResource("登录","009004026763");
-                logApp.Message = HRResource.GetResource("登陆密码错误！","009004026776");
-                logApp.MessageType = EventLogEntryType.FailureAudit;
-                logApp.WriteEventLog();
+                if (result != "")
+                {
+                    LogApp logApp = new LogApp(LogType.System);
+                    logApp.UserAccount = account;
+                    logApp.Source = HRResource.GetResource("登录","009004026763");
+                    logApp.Message = HRResource.GetResource("登陆密码错误！","009004026776");
+                    logApp.MessageType = EventLogEntryType.FailureAudit;
+                    logApp.WriteEventLog();
+                }
             }
             else
             {
@@ -1802,22 +1810,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 bool bResume = false;
                 if ((int)resumeSymbol == 0)
                 {
-                    if (ts.Minutes >= resumetime)
+                    if (ts.TotalMinutes >= resumetime)
                         bResume = true;
                 }
                 else if (resumeSymbol == BaseInfo.TimeSymbol.Hour)
                 {
-                    if (ts.Hours >= resumetime)
+                    if (ts.TotalHours >= resumetime)
                         bResume = true;
                 }
                 else if (resumeSymbol == BaseInfo.TimeSymbol.Day)
                 {
-                    if (ts.Days >= resumetime)
+                    if (ts.TotalDays >= resumetime)
                         bResume = true;
                 }
                 else
                 {
-                    if (ts.Minutes >= resumetime)
+                    if (ts.TotalMinutes >= resumetime)
                         bResume = true;
                 }
 
