@@ -505,8 +505,10 @@ namespace Kingdee.ERP.HRMS.WebUI
 				
 				if(pre.Count>0)
 				{
-					// The codes of each permission are appended directly after those of the
-					// previous one, with no separator between the two groups.
+					// The codes of each permission are appended after those of the previous
+					// one, with a comma between the two groups.
+					if(s!=null && s.Length>0)
+						s+=",";
 					s+=pre[0].ToString();
 					for(int i=1;i<pre.Count;i++)
 					{
@@ -537,9 +539,12 @@ namespace Kingdee.ERP.HRMS.WebUI
 
 		public static bool HasPermission(Guid permissionID  )
 		{
-			// Requires the current user to map to an employee, because CurrentEmployee returns
-			// null otherwise.
-			DataTable dt = WebUtils.CurrentEmployee.GetNoReportPermissions();
+			// Returns false when the current user maps to no employee, because CurrentEmployee
+			// returns null then.
+			Employee emp = WebUtils.CurrentEmployee;
+			if(emp == null)
+				return false;
+			DataTable dt = emp.GetNoReportPermissions();
 			if( dt != null)
 			{
 				string filter = "ID = '" + permissionID.ToString() + "'";
@@ -737,7 +742,7 @@ namespace Kingdee.ERP.HRMS.WebUI
 				c="null";
 
 			string Sql ="SELECT Distinct A.Code,A.CategoryID,C.Code As oCode "
-				+ "FROM ORG_Unit A LEFT OUTER JOIN ORG_Department B ON B.UnitID = A.ID LEFT OUTER JOIN ORG_Unit C ON B.UnitID = C.ID "
+				+ "FROM ORG_Unit A LEFT OUTER JOIN ORG_Department B ON B.UnitID = A.ID LEFT OUTER JOIN ORG_Unit C ON B.CompanyID = C.ID "
 				+ "WHERE (A.FrameworkID='EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B') AND (A.StatusID = 1) AND A.Code In (" + c + ")";
 			Sql += " ORDER BY A.Code";
 
