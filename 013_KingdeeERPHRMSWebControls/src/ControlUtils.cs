@@ -797,7 +797,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 				dataType == SqlDbType.VarChar ||
 				dataType == SqlDbType.Char ||
 				dataType == SqlDbType.NChar ||
-				dataType == SqlDbType.NText)
+				dataType == SqlDbType.NText ||
+				dataType == SqlDbType.Text)
 			{
 				try
 				{
@@ -851,8 +852,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 			}
 			else
 			{
-				// Types with no branch here, such as Text or Image, throw; BuildValidateControl
-				// accepts Text, so a Text field passes validation and then throws here.
+				// Types with no branch here, such as Image, throw.
 				throw new Exception(HRResource.GetResource("不支持数据类型！", "009008048726")+dataType.ToString());
 			}
 		}
