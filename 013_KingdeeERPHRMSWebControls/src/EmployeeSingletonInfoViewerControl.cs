@@ -54,8 +54,8 @@ namespace Kingdee.ERP.HRMS.WebControls
             tbInfo.CellSpacing = 0;
             tbInfo.GridLines = GridLines.Both;
                     
-            this.tableid = new Guid(Page.Request.Params["TableID"]);
-            this.emid = new Guid(Page.Request.Params["EmployeeID"]);            
+            this.tableid = ParseGuidParam(Page.Request.Params["TableID"]);
+            this.emid = ParseGuidParam(Page.Request.Params["EmployeeID"]);            
 
             if (this.DoDataSourceChange != null)
                 DoDataSourceChange(this, null);
@@ -156,7 +156,11 @@ namespace Kingdee.ERP.HRMS.WebControls
                             break;
                         }
                     }
-                    if (f.RefField != null)
+                    if (tbl.Rows.Count == 0)
+                    {
+                        td.Text = "&nbsp;";
+                    }
+                    else if (f.RefField != null)
                     {
                         FieldValue refv = new FieldValue(f, tbl.Rows[0][f.SysName]);
                         object o = refv.RefDisplayValue;
@@ -329,5 +333,19 @@ namespace Kingdee.ERP.HRMS.WebControls
                 tbInfo.Rows.Add(tr);
             }                
         }                
+
+        private static Guid ParseGuidParam(string s)
+        {
+            if (s == null)
+                return Guid.Empty;
+            try
+            {
+                return new Guid(s);
+            }
+            catch (FormatException)
+            {
+                return Guid.Empty;
+            }
+        }
     }
 }
