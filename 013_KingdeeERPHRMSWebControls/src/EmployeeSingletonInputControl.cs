@@ -81,9 +81,23 @@ namespace Kingdee.ERP.HRMS.WebControls
 			//直接设定，方便以后导出Excel
 			tbInfo.GridLines = GridLines.Both;
 
-			__tableid = new Guid(this.Page.Request.Params["TableID"]);
+			try
+			{
+				__tableid = new Guid(this.Page.Request.Params["TableID"]);
+			}
+			catch
+			{
+				__tableid = Guid.Empty;
+			}
 
-			__emid = new Guid(this.Page.Request.Params["EmployeeID"]);
+			try
+			{
+				__emid = new Guid(this.Page.Request.Params["EmployeeID"]);
+			}
+			catch
+			{
+				__emid = Guid.Empty;
+			}
 
 			if (DoDataSourceChange != null)
 			{
@@ -202,7 +216,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 						fv = new BaseSystem.FieldValue(tbField,dt.Rows[0][tbField.SysName]);
 						if ( fv.RefDisplayValue != null )
 						{
-							tdValue.Text = fv.RefDisplayValue.ToString();
+							tdValue.Text = HttpUtility.HtmlEncode(fv.RefDisplayValue.ToString());
 						}
 						else
 						{
@@ -211,12 +225,12 @@ namespace Kingdee.ERP.HRMS.WebControls
 					}
 					else if (tbField.InputOptions.Count > 0)
 					{
-						tdValue.Text = tbField.GetInputOptionTextByValue(dt.Rows[0][tbField.SysName].ToString());
+						tdValue.Text = HttpUtility.HtmlEncode(tbField.GetInputOptionTextByValue(dt.Rows[0][tbField.SysName].ToString()));
 					}
 					else
 						if (dt.Rows.Count > 0)
 						{
-							tdValue.Text = dt.Rows[0][tbField.SysName].ToString();
+							tdValue.Text = HttpUtility.HtmlEncode(dt.Rows[0][tbField.SysName].ToString());
 						}
 						else
 							tdValue.Text = "&nbsp;";
@@ -391,8 +405,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 				rvalid.ControlToValidate = validatectrl.ID;
 				rvalid.ErrorMessage = "*";
 				rvalid.Type = ValidationDataType.Integer;
-				rvalid.MinimumValue = "-65535";
-				rvalid.MaximumValue = "65536";
+				rvalid.MinimumValue = "-32768";
+				rvalid.MaximumValue = "32767";
 				ctrl.Controls.Add(rvalid);
 			}
 			else if (datatype == SqlDbType.TinyInt)
@@ -401,7 +415,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 				rvalid.ControlToValidate = validatectrl.ID;
 				rvalid.ErrorMessage = "*";
 				rvalid.Type = ValidationDataType.Integer;
-				rvalid.MinimumValue = "-256";
+				rvalid.MinimumValue = "0";
 				rvalid.MaximumValue = "255";
 				ctrl.Controls.Add(rvalid);
 			}
@@ -827,9 +841,23 @@ namespace Kingdee.ERP.HRMS.WebControls
 			BaseSystem.TableFieldCategory fc2 = new BaseSystem.TableFieldCategory(new Guid("{A7EBAFF2-BB3B-4CD2-B97B-846383CE18F6}"));
 
 		
-			tableid = new Guid(this.Page.Request.Params["TableID"]);
+			try
+			{
+				tableid = new Guid(this.Page.Request.Params["TableID"]);
+			}
+			catch
+			{
+				tableid = Guid.Empty;
+			}
 
-			employeeid = new Guid(this.Page.Request.Params["EmployeeID"]);
+			try
+			{
+				employeeid = new Guid(this.Page.Request.Params["EmployeeID"]);
+			}
+			catch
+			{
+				employeeid = Guid.Empty;
+			}
 
 			if (DoDataSourceChange != null)
 			{
@@ -864,6 +892,16 @@ namespace Kingdee.ERP.HRMS.WebControls
 
 			if (fld1 == null)
 			{
+				fld1 = tb.GetFieldBySysName("EMID");
+			}
+
+			if (fld1 == null)
+			{
+				fld1 = tb.GetFieldBySysName("员工ID");
+			}
+
+			if (fld1 == null)
+			{
 				throw new Exception("不合法的员工信息表");
 			}
 
@@ -886,8 +924,9 @@ namespace Kingdee.ERP.HRMS.WebControls
 			{
 				BaseSystem.TableFieldCategory tfc = new BaseSystem.TableFieldCategory(new Guid("{8B6C9D54-3C40-4F37-8D95-972DA66D59CA}"));
 				BaseSystem.TableFieldCollection tflc = tb.GetFields(tfc);
-				foreach (BaseSystem.TableField tf in tflc)
+				for (int k = tflc.Count - 1; k >= 0; k--)
 				{
+					BaseSystem.TableField tf = tflc[k];
 					if (tf.SysName == "EM_ID")
 					{
 						tflc.Remove(tf);
@@ -949,7 +988,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 			{
 				foreach (BaseSystem.TableField temptbfield in tblfieldcol)
 				{
-					if (temptbfield.SysName == "EM_ID")
+					if (temptbfield.SysName == "EMID")
 					{
 						tblfieldcol.Remove(temptbfield);
 						foundlinker = true;
@@ -1015,7 +1054,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 			}
 			else if (ctrl is ListControl)
 			{
-				strValue = ((ListControl)ctrl).SelectedItem.Value;
+				ListItem selitem = ((ListControl)ctrl).SelectedItem;
+				strValue = selitem == null ? null : selitem.Value;
 			}
 			else if (ctrl is CheckBox)
 			{
