@@ -269,7 +269,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                     return ((TextBox)co).Text;
 
                 }
-                else if (tc.ToLower() == "multilinetextbox")
+                else if (tc.ToLower() == "multilineedit")
                 {
                     return ((TextBox)co).Text;
 
