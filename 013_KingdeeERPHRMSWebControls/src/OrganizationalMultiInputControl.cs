@@ -627,7 +627,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 					//条件判断
 					if(
 						displayAll ||
-						(fields.Rows[i]["IsLocked"] == null || fields.Rows[i]["IsLocked"].ToString() == string.Empty || bool.Parse(fields.Rows[i]["IsLocked"].ToString()) == false)
+						(fields.Rows[i]["IsLocked"] != null && fields.Rows[i]["IsLocked"].ToString() != string.Empty && bool.Parse(fields.Rows[i]["IsLocked"].ToString()) == false)
 						&&( fields.Rows[i]["CategoryID"] != null && fields.Rows[i]["CategoryID"].ToString() != string.Empty && fields.Rows[i]["CategoryID"].ToString().Equals(fieldcategoryID.ToString()))
 						)
 					{
@@ -879,7 +879,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 								cell.BorderWidth = new Unit("1px");
 								if(drs.Length > 0)
 								{
-									cell.Text = dr[inputName].ToString() ;
+									cell.Text = System.Web.HttpUtility.HtmlEncode(dr[inputName].ToString()) ;
 								}
 								else
 								{
@@ -2774,7 +2774,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 			{
 				try
 				{
-					return float.Parse(strvalue) ;
+					return double.Parse(strvalue) ;
 				}
 				catch
 				{
@@ -3460,7 +3460,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 				return ;
 			}
 			Guid rowId = Guid.Empty ;
-			Guid deleteTableId = new Guid(Page.Request.Params["TableID"]);
+			Guid deleteTableId = TableID != Guid.Empty ? TableID : new Guid(Page.Request.Params["TableID"]);
 
 			TableFactory tablefactory = new TableFactory() ;
 			for(int i = tbInfo.Rows.Count - 1 ; i > 0 ; i --)
