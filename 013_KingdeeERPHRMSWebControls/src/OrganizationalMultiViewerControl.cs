@@ -527,7 +527,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                                     }
                                     break;
                                 default:
-                                    cell.Text = datatable.Rows.Count > 0 ? dataRow[sysName].ToString() : "&nbsp;";
+                                    cell.Text = datatable.Rows.Count > 0 ? HttpUtility.HtmlEncode(dataRow[sysName].ToString()) : "&nbsp;";
                                     break;
                             }
                             row.Cells.Add(cell);
