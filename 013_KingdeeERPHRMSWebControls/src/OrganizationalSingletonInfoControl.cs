@@ -202,7 +202,7 @@ namespace Kingdee.ERP.HRMS.WebControls
             }
             if (Page.Request.Params["ApplicantID"] != null && Page.Request.Params["ApplicantID"].ToString() != String.Empty)
             {
-                positionid = new Guid(Page.Request.Params["ApplicantID"]);
+                applicantId = new Guid(Page.Request.Params["ApplicantID"]);
             }
             if (TableID != Guid.Empty)
             {
@@ -448,7 +448,7 @@ namespace Kingdee.ERP.HRMS.WebControls
             }
             else
             {
-                fields = new System.Data.DataTable();
+                fields = tf.GetFields(tableid);
             }
 
             bool bLevel=false;
@@ -462,7 +462,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                         Employee emp = new Employee(this.emid);
                         if (emp.ReInPosType == "0")//本职跳过
                         {
-                            i++;
+                            continue;
                         }
                     }
                     else if (fields.Rows[i]["ID"].ToString().Trim().ToUpper() == "1CC9063C-52D1-416D-AB69-F25A5F9F7E37")//录用部门全称
