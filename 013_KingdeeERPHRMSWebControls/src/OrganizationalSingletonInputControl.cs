@@ -1030,7 +1030,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                                 }
                                 else
                                 {
-                                    tc.Text = dr[sysName].ToString().Replace("\r\n", "<br>");
+                                    tc.Text = HttpUtility.HtmlEncode(dr[sysName].ToString()).Replace("\r\n", "<br>");
                                 }
                                 
                             }
@@ -2710,6 +2710,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 
         private string InitF7Event(string textBoxID, string hdF7ReturnID, string f7Event, string f7Type, string f7Parameter, string f7ShowField)
         {
+            f7Type = EscapeJsString(f7Type);
             string script = "<script language=\"javascript\">function "
                 + f7Event
                 + "{ \tvar ret = GeneralSearch(\"" + f7Type + "\",\"false\", 3, \"" + F7Range + "\", \"" + f7Parameter + "\", \"" + f7ShowField + "\");"
@@ -2732,8 +2733,17 @@ namespace Kingdee.ERP.HRMS.WebControls
             return script;
         }
 
+        private static string EscapeJsString(string value)
+        {
+            if (value == null)
+                return string.Empty;
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("'", "\\'")
+                .Replace("<", "\\x3C").Replace(">", "\\x3E").Replace("\r", "\\r").Replace("\n", "\\n");
+        }
+
         private string InitF7Event(string textBoxID, string hdF7ReturnID, string f7Event, string f7Type, string f7Parameter, string f7ShowField, string eventName)
         {
+            f7Type = EscapeJsString(f7Type);
             string script = "<script language=\"javascript\">function "
                 + f7Event
                 + "{ \tvar ret = GeneralSearch(\"" + f7Type + "\",\"false\", 3, \"" + F7Range + "\", \"" + f7Parameter + "\", \"" + f7ShowField + "\");"
@@ -2964,7 +2974,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                         #endregion
 
                         //异动信息批量插入时手动加入兼职字段
-                        if (tableid == new Guid("0597D86F-4EBF-475D-9E99-B210BBADF0D2") && fieldid.ToUpper() == "198D6B22-77D4-4304-9997-622E254C6072")
+                        if (tableid == new Guid("0597D86F-4EBF-475D-9E99-B210BBADF0D2") && fieldid.ToUpper() == "198D6B22-77D4-4304-9997-622E254C6072" && fieldValue != null)
                         {
                             obPosition = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Position(new Guid(fieldValue.ToString()));
 
