@@ -538,6 +538,14 @@ namespace Kingdee.ERP.HRMS.WebControls
 				{
 					return ((HtmlInputFile) c).PostedFile;
 				}
+				else if (itorString.ToLower() == "checkmore")
+				{
+					return ((DropDownList) c).SelectedValue;
+				}
+				else if (itorString.ToLower() == "listone")
+				{
+					return ((ListBox) c).SelectedValue;
+				}
 				else
 				{
 					throw new Exception("To be suplied");
