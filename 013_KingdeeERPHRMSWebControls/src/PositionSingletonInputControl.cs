@@ -571,7 +571,10 @@ namespace Kingdee.ERP.HRMS.WebControls
 						ctrl = this.BuildTextArea(fieldvalue);
 						break;
 					case InputControlType.PasswordBox:
-						ctrl = this.BuildTextArea(fieldvalue);
+						TextBox pwdBox = this.BuildTextBox(field);
+						pwdBox.TextMode = TextBoxMode.Password;
+						pwdBox.Attributes.Add("value", fieldvalue.Value.ToString());
+						ctrl = pwdBox;
 						break;
 					default:
 						throw new Exception("To be supplied");
