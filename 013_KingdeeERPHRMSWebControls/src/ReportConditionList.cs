@@ -167,7 +167,7 @@ namespace Kingdee.ERP.HRMS.WebControls
             
             string tid="f391bb6e-ad63-42a1-ba7a-4bfee9a2f07f,1317cf83-6500-437c-a547-85204dcdaad6,941cc4b7-1b5d-47e0-bcdc-915936a4cc0f";    
             string[] arrTid=tid.Split(',');
-            for(int j=0;j<arrTid.Length-1;j++)
+            for(int j=0;j<arrTid.Length;j++)
             {
                 Guid guid = new Guid(arrTid[j]);
                 Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table mytable = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table(guid);
@@ -191,7 +191,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                 System.Web.UI.WebControls.TableRow tr = m_table.Rows[i];
                 //初始化一表操作符
                 DropDownList dl = (DropDownList)tr.Cells[1].Controls[0];
-                DropDownList newdl = (DropDownList)this.ViewState[dl.UniqueID];
+                DropDownList newdl = (DropDownList)this.ViewState[dl.UniqueID] ?? dl;
                 string newdl_selected = newdl.SelectedItem.Value;
                 for (int j = 0; j < dl.Items.Count; j++)
                 {
