@@ -203,7 +203,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                             case InputControlType.DropDownList:
                                 return ((DropDownList)this.Controls[0]).SelectedItem.Value;
                             case InputControlType.RadioButtonList:
-                                return ((RadioButtonList)this.Controls[0]).SelectedItem.Value;
+                                return ((RadioButtonList)this.Controls[0]).SelectedValue;
                             case InputControlType.TextBox:
                                 return ((TextBox)this.Controls[0]).Text;
                             case InputControlType.MemoBox:
