@@ -72,7 +72,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                         writer.AddAttribute(HtmlTextWriterAttribute.Selected, "true");
                     }
                     writer.RenderBeginTag(HtmlTextWriterTag.Option);
-                    writer.Write(datatable.Rows[i][1].ToString());
+                    writer.Write(HttpUtility.HtmlEncode(datatable.Rows[i][1].ToString()));
                     writer.RenderEndTag();
                 }
                 writer.RenderEndTag();
@@ -104,7 +104,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                 }
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, opvalue);
                 writer.RenderBeginTag(HtmlTextWriterTag.Option);
-                writer.Write(option.Text);
+                writer.Write(HttpUtility.HtmlEncode(option.Text));
                 writer.RenderEndTag();
             }
             writer.RenderEndTag();
@@ -133,7 +133,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                 }
                 else
                 {
-                    writer.Write(showValue.ToString());
+                    writer.Write(HttpUtility.HtmlEncode(showValue.ToString()));
                 }
             }
             else
@@ -146,7 +146,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                 }
                 else
                 {
-                    writer.Write(showValue.ToString());
+                    writer.Write(HttpUtility.HtmlEncode(showValue.ToString()));
                 }
             }
         }
