@@ -106,13 +106,26 @@ namespace Kingdee.K3.HR.BusinessFacade
         /// <param name="state"></param>
         private void Timer_Callback(object state)
         {
-            this.timer.Change(-1, -1);
+            System.Threading.Timer currentTimer = this.timer;
+            if (currentTimer == null)
+            {
+                return;
+            }
 
-            //执行所有的任务
-            this.ExcuteJob();
+            try
+            {
+                currentTimer.Change(-1, -1);
 
-            //继续下一个计时
-            this.timer.Change(this.interval, this.interval);
+                //执行所有的任务
+                this.ExcuteJob();
+
+                //继续下一个计时
+                currentTimer.Change(this.interval, this.interval);
+            }
+            catch (ObjectDisposedException)
+            {
+                //定时器已停止
+            }
         }
         #endregion
 
