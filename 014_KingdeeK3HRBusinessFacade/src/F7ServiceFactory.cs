@@ -16,7 +16,12 @@ namespace Kingdee.K3.HR.BusinessFacade
         /// <summary>
         /// F7工厂对象私有变量
         /// </summary>
-        private static F7ServiceFactory _factory;
+        private static volatile F7ServiceFactory _factory;
+
+        /// <summary>
+        /// 单例创建同步对象
+        /// </summary>
+        private static readonly object _syncRoot = new object();
 
         /// <summary>
         /// F7服务集合
@@ -39,13 +44,20 @@ namespace Kingdee.K3.HR.BusinessFacade
         {
             if (_factory == null)
             {
-                _factory = new F7ServiceFactory();
-                //获取配置信息
-                Kingdee.K3.HR.ServerCommon.Configuration.ServerConfigurationManager config =
-                    (Kingdee.K3.HR.ServerCommon.Configuration.ServerConfigurationManager)ConfigurationManager.GetSection("Kingdee.K3.HR");
-                foreach (KeyValuePair<string,string> item in config.F7ClassCollection.ClassCollection)
+                lock (_syncRoot)
                 {
-                    _factory.AddF7Service(item.Key, item.Value);
+                    if (_factory == null)
+                    {
+                        F7ServiceFactory factory = new F7ServiceFactory();
+                        //获取配置信息
+                        Kingdee.K3.HR.ServerCommon.Configuration.ServerConfigurationManager config =
+                            (Kingdee.K3.HR.ServerCommon.Configuration.ServerConfigurationManager)ConfigurationManager.GetSection("Kingdee.K3.HR");
+                        foreach (KeyValuePair<string,string> item in config.F7ClassCollection.ClassCollection)
+                        {
+                            factory.AddF7Service(item.Key, item.Value);
+                        }
+                        _factory = factory;
+                    }
                 }
             }
             return _factory;
