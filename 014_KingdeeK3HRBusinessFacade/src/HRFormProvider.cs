@@ -52,6 +52,7 @@ namespace Kingdee.K3.HR.BusinessFacade
             // same time.
             hrformMudule = hrform;
             _ds = ds;
+            listUpdatePositionHistory.Clear();
 
             // The flag is true only when the primary table's field list holds this field ID in
             // lower case. Its FormatStr names the column that holds the payroll start date.
