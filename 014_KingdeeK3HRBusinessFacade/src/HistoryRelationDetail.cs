@@ -408,6 +408,10 @@ namespace Kingdee.K3.HR.BusinessFacade
             {
                 return System.Convert.ToInt64((decimal)inValue);
             }
+            if (inValue is Int32)
+            {
+                return System.Convert.ToInt64((Int32)inValue);
+            }
             if (inValue is Int16)
             {
                 return System.Convert.ToInt64((Int16)inValue);
@@ -614,6 +618,10 @@ namespace Kingdee.K3.HR.BusinessFacade
             if (inValue == null || System.Convert.IsDBNull(inValue))
             {
                 return defaultValue;
+            }
+            if (inValue is byte)
+            {
+                return (byte)inValue;
             }
             if (inValue is Int16)
             {
