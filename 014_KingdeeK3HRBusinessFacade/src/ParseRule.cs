@@ -189,7 +189,7 @@ namespace Kingdee.K3.HR.BusinessFacade
                         string str2=nameValueCollection.Get(str);
                         if (str2 == null)
                         {
-                            insertSql.Append(str2);
+                            insertSql.Append("null");
                             insertSql.Append(",");
                         }
                         else
