@@ -141,7 +141,7 @@ namespace Kingdee.K3.HR.BusinessFacade
                     sb.Append(" FRefTableName='" + EscapeSqlValue(sFRefTableName) + "',FRefTableNameAS='" + EscapeSqlValue(dtRefField.Rows[i]["FRefTableNameAS"].ToString().Trim()) + "',");
                     sb.Append(" FRefFieldName='" + EscapeSqlValue(sFRefFieldName) + "',FBusinessTypeID ='" + EscapeSqlValue(sBusinessTypeID) + "'");
                     sb.Append(" From HRMS_Fields field \r\n");
-                    sb.Append(" Where field.ID ='" + EscapeSqlValue(sRefShowFieldID) + "' \r\n");
+                    sb.Append(" Where field.ID ='" + EscapeSqlValue(dtRefField.Rows[i]["RefShowFieldID"].ToString().Trim()) + "' \r\n");
                 }
 
 
@@ -589,7 +589,7 @@ namespace Kingdee.K3.HR.BusinessFacade
             string fieldWeiSu = fieldRow["FWeiSu"].ToString();
             // Builds the size suffix from the type. Text types give " (len) ", for example " (50)
             // ". Decimal gives " (len,places) ", for example " (18,2) ". All other types get none.
-            // numeric takes the default branch and gets no precision.
+            // numeric is sized the same way as decimal.
             switch (fieldType.ToLower())
             {
                 case "varchar":
@@ -600,6 +600,7 @@ namespace Kingdee.K3.HR.BusinessFacade
                 case "ntext":
                     fieldLength = string.Format(" ({0}) ", fieldLength);
                     break;
+                case "numeric":
                 case "decimal":
                     fieldLength = string.Format(" ({0},{1}) ", fieldLength, fieldWeiSu);
                     break;
@@ -649,6 +650,7 @@ namespace Kingdee.K3.HR.BusinessFacade
                 case "ntext":
                     fieldLength = string.Format(" ({0}) ", fieldLength);
                     break;
+                case "numeric":
                 case "decimal":
                     fieldLength = string.Format(" ({0},{1}) ", fieldLength, fieldWeiSu);
                     break;
