@@ -207,6 +207,10 @@ namespace Kingdee.K3.HR.BusinessFacade
 				isPass = false;
 			}
 		}
+		else
+		{
+			isPass = false;
+		}
 		return isPass;
 	}
 	
@@ -404,7 +408,6 @@ namespace Kingdee.K3.HR.BusinessFacade
 		{
 			int ResumeTestTime = DbUtils.GetInt32Value(HrSystemProfileUtils.GetSystemParameter("ResumeTestTime"));
 			int ResumeValsym = DbUtils.GetInt32Value(HrSystemProfileUtils.GetSystemParameter("ResumeTestSymbol"));
-			ResumeValsym = DbUtils.GetInt32Value(HrSystemProfileUtils.GetSystemParameter("LockTestSymbol"));
 			DateTime unlockTime = System.DateTime.Now;
 			TimeSpan ts = (TimeSpan)(unlockTime - lockTime);
 			bool isUnlock = false;
@@ -567,7 +570,7 @@ namespace Kingdee.K3.HR.BusinessFacade
 		foreach (string code in list) {
 		    isAddUnit = true;
 		    foreach (string setCode in result) {
-		        if (code.IndexOf(setCode, 0) > -1) {
+		        if (code.IndexOf(setCode, 0) == 0) {
 		            isAddUnit = false;
 		            break;
 		        }
