@@ -118,9 +118,13 @@ namespace Kingdee.K3.HR.ClientCommon.CardDevice
             // existing copy for the same number is replaced.
             File.Copy("zp.bmp", photoPath, true);
             FileStream photoStream = new FileStream(photoPath, FileMode.Open);
-            // The stream is closed once the image is built; GDI+ expects the stream of an image
-            // loaded from a stream to stay open while the image is used.
-            info.Photo = Image.FromStream(photoStream);
+            // The image is copied into an independent bitmap, so the stream is closed once it is
+            // built; GDI+ expects the stream of an image loaded from a stream to stay open while
+            // that image is used.
+            using (Image loadedPhoto = Image.FromStream(photoStream))
+            {
+                info.Photo = new Bitmap(loadedPhoto);
+            }
             photoStream.Close();
             return info;
         }
