@@ -75,6 +75,9 @@ namespace DevExpress.XtraGrid
         {
             get { return mainView; }
         }
+
+        /// <summary>The handle of the new-item row, apart from the group rows' handles (-1, -2, ...); no such row is shown here.</summary>
+        public const int NewItemRowHandle = -2147483647;
     }
 }
 

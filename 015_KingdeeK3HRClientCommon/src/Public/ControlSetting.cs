@@ -638,12 +638,11 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                 {
                     view.ClearSelection();
                     #region 按下Enter移动光标
-                    // From the last data row, focus moves to handle -1. This is the DevExpress
-                    // new-item row handle when that row is shown, and otherwise the focus change
-                    // may not take effect.
+                    // From the last data row, focus moves to the DevExpress new-item row handle.
+                    // When that row is not shown, the focus change may not take effect.
                     if (view.FocusedRowHandle == view.DataRowCount - 1)
                     {
-                        view.FocusedRowHandle = -1;
+                        view.FocusedRowHandle = GridControl.NewItemRowHandle;
                     }
                     else
                     {
@@ -819,7 +818,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                             if (_topForm != null) _topForm.Cursor = Cursors.Default;
                             return;
                         }
-                        catch (FormatException exp)
+                        catch (Exception exp)
                         {
                             view.EndSort();
 
@@ -974,7 +973,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                             view.EndSort();
                             return;
                         }
-                        catch (FormatException exp)
+                        catch (Exception exp)
                         {
                             TipMessage tip = new TipMessage();
                             tip.Text = ResManager.LoadKDString("目标数据类型与源数据类型不兼容，粘贴失败！", "005034000327", SubSystemType.HR);
