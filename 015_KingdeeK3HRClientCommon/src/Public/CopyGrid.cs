@@ -107,19 +107,19 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                                 {
                                     strTmp = dataRow[field].ToString();
                                 }
-
-                                // Cells are assumed to arrive row by row. After every colCount
-                                // cells the write moves down one row, and i % colCount gives the
-                                // column position.
-                                if ((i + 1) % colCount == 0)
-                                {
-                                    dt.Rows[addr++][i % colCount] = strTmp;
-                                }
-                                else
-                                {
-                                    dt.Rows[addr][i % colCount] = strTmp;
-                                }
                             }
+                        }
+
+                        // Cells are assumed to arrive row by row. After every colCount
+                        // cells the write moves down one row, and i % colCount gives the
+                        // column position.
+                        if ((i + 1) % colCount == 0)
+                        {
+                            dt.Rows[addr++][i % colCount] = strTmp;
+                        }
+                        else
+                        {
+                            dt.Rows[addr][i % colCount] = strTmp;
                         }
                     }
 
@@ -151,6 +151,8 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                 DataTable dataTable = null;
                 // 分解列
                 string[] rows = Regex.Split(Clipboard.GetText(), "\r\n");
+                if (rows.Length > 1 && rows[rows.Length - 1] == "")
+                    Array.Resize(ref rows, rows.Length - 1);
                 if (rows.Length == 0)
                     return;
                 // 取选择信息
