@@ -222,7 +222,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
         {
             // Values are copied back only on OK. btnOk has DialogResult.OK, so the form closes
             // right after this handler.
-            messageType = kdRadioGroupStyle.EditValue.ToString();
+            messageType = kdRadioGroupStyle.EditValue == null ? messageType : kdRadioGroupStyle.EditValue.ToString();
             startupFlowchart = chkInitFlowchart.Checked;
         }
         private void FrmOptions_Load(object sender, EventArgs e)
