@@ -1297,15 +1297,15 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                                 defaultRowHandle.Add(handle);
                                 Guid keyValue = new Guid(view.GetDataRow(handle)[key].ToString());
 
-                                // Only the first pasted row per main entity keeps its pasted
-                                // default value. Later rows for the same entity are ignored, so
+                                // Only the first row per main entity that is pasted as default
+                                // keeps that value. Later rows for the same entity are ignored, so
                                 // each entity ends up with one default.
                                 if (!defaultRow.Contains(keyValue))
                                 {
-                                    defaultRow.Add(keyValue);
-                                    if (DefaultCell != null)
+                                    if (DefaultCell != null && Convert.ToBoolean(view.GetRowCellValue(DefaultCell.RowHandle, DefaultCell.Column)))
                                     {
-                                        oldValues.Add(DefaultCell, Convert.ToBoolean(view.GetRowCellValue(DefaultCell.RowHandle, DefaultCell.Column)));
+                                        defaultRow.Add(keyValue);
+                                        oldValues.Add(DefaultCell, true);
                                     }
                                 }
 
