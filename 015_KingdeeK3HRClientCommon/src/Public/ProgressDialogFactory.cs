@@ -292,10 +292,10 @@ namespace Kingdee.K3.HR.ClientCommon.Public
             else
             {
                 //关闭进度条模态窗口
-                if (_progressType == ProgressForm.ProgressBarType.MarqueeProgressBar && _progressForm.IsHandleCreated)
+                if (_progressForm.IsHandleCreated)
                 {
-                    // Only the marquee form is closed here. The accurate form is closed by
-                    // OnDisaplyProgress once the position reaches the maximum minus one.
+                    // The form is closed here in both modes. The accurate form may already have
+                    // been closed by OnDisaplyProgress once the position reached the maximum minus one.
                     _progressForm.Close();
                 }
                 //显示最终处理信息
@@ -369,6 +369,10 @@ namespace Kingdee.K3.HR.ClientCommon.Public
         {
             // Calls from the worker thread are marshalled to the UI thread. If the form has no
             // handle yet, the update is dropped.
+            if (!_progressForm.IsHandleCreated)
+            {
+                return;
+            }
             if (_progressForm.InvokeRequired == false)
             {
                 // An in-range position moves the bar. Any out-of-range value, such as the -1 sent
