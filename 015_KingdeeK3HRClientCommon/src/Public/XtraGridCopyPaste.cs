@@ -162,15 +162,15 @@ namespace Kingdee.K3.HR.ClientCommon.Public
         /// <param name="view">gridcontrol.focusview</param>
         private void DeleteCellsContent(GridView view)
         {
-            // A cell is cleared only when its column is neither read-only nor barred from editing;
-            // the per-cell check handler is not consulted here.
+            // A cell is cleared only when the view, its column and the per-cell check handler
+            // all allow editing.
             GridCell[] cells = view.GetSelectedCells();
             foreach (GridCell cell in cells)
             {
                 string colName = cell.Column.FieldName;
                 Type type = cell.Column.ColumnType;
                 DataRow dr = view.GetDataRow(cell.RowHandle);
-                if (!cell.Column.ReadOnly && cell.Column.OptionsColumn.AllowEdit)
+                if (IsCellAllowEdit(view, cell))
                 {
                     ClearData(dr, colName, type);
 
@@ -453,6 +453,8 @@ namespace Kingdee.K3.HR.ClientCommon.Public
             // point has to call EndSort and EndUpdate.
             view.BeginUpdate();
             view.BeginSort();
+            try
+            {
 
             //获取选项卡格子的内容
             if (isK3PlatFormPaste)
@@ -870,6 +872,14 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                 }
             }
 
+            }
+            catch
+            {
+                view.EndSort();
+                view.EndUpdate();
+                throw;
+            }
+
             view.EndSort();
             view.EndUpdate();
             // Fires after EndUpdate, so handlers see the grid already refreshed.
@@ -881,8 +891,8 @@ namespace Kingdee.K3.HR.ClientCommon.Public
 
         /// <summary>
         /// Returns the value formatted with the mask, or DBNull when the text does not parse or the
-        /// integer digits exceed the digits before the mask's '.'. With mask "n2", len is 2, so
-        /// "123.4" gives DBNull.
+        /// integer digits exceed the digits before the mask's '.'. A standard mask such as "n2",
+        /// which starts with a letter, sets no integer-digit limit.
         /// </summary>
         private object GetNumberValue(string num, string editMask)
         {
@@ -892,7 +902,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                 // The "#" format rounds to a whole number with no separators; for a negative value
                 // the minus sign takes up one extra character.
                 string num1 = i.ToString("#");
-                int len = editMask.Split('.')[0].Length;
+                int len = (editMask.Length > 0 && char.IsLetter(editMask[0])) ? int.MaxValue : editMask.Split('.')[0].Length;
                 if (i >= 0 && num1.Length > len || i < 0 && (num1.Length - 1) > len)
                     return DBNull.Value;
                 else
