@@ -305,16 +305,16 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                 sbFiltrateSql.Append(sqlMendCra);
             }
             // DateTime.MinValue means no bound. The bound is also applied to
-            // HR_ATS_EMPATTENDTOTAL, which drops days that have no total row despite the left
-            // join. For example 2024-03-05 yields FAttendDay >= '2024-03-05'.
+            // HR_ATS_EMPATTENDTOTAL where a total row exists, so days without one are kept by the
+            // left join. For example 2024-03-05 yields FAttendDay >= '2024-03-05'.
             if (_StartDate != DateTime.MinValue)
             {
-                sbFiltrateSql.AppendFormat(" And HR_ATS_EMPCALCATTEND.FAttendDay >= '{0}' And HR_ATS_EMPATTENDTOTAL.FAttendDay >= '{0}'",
+                sbFiltrateSql.AppendFormat(" And HR_ATS_EMPCALCATTEND.FAttendDay >= '{0}' And (HR_ATS_EMPATTENDTOTAL.FAttendDay is null or HR_ATS_EMPATTENDTOTAL.FAttendDay >= '{0}')",
                     _StartDate.ToString("yyyy-MM-dd"));
             }
             if (_EndDate != DateTime.MinValue)
             {
-                sbFiltrateSql.AppendFormat(" And HR_ATS_EMPCALCATTEND.FAttendDay <= '{0}' And HR_ATS_EMPATTENDTOTAL.FAttendDay <= '{0}'",
+                sbFiltrateSql.AppendFormat(" And HR_ATS_EMPCALCATTEND.FAttendDay <= '{0}' And (HR_ATS_EMPATTENDTOTAL.FAttendDay is null or HR_ATS_EMPATTENDTOTAL.FAttendDay <= '{0}')",
                     _EndDate.ToString("yyyy-MM-dd"));
             }
 
