@@ -198,7 +198,7 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
             }
             _VisiableData = _tableInfo.GetFieldNameByID(this.VisiableDataID);
         }
-        protected string _AppearData;
+        protected string _AppearData = "";
         public string AppearData
         {
             get { return _AppearData.ToUpper(); }
