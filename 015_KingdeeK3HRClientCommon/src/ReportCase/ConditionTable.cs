@@ -175,6 +175,21 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
             return dt.Select("1=1");
         }
 
+        /// <summary>
+        /// 按组织ID取组织编码，以'|'分隔并与ID位置对应
+        /// </summary>
+        private string GetUnitCodes(string strUnitIds)
+        {
+            IConditionOfSelect service = RemotingHelper.CreateProxy<IConditionOfSelect>();
+            string[] glist = strUnitIds.Split(new char[] { '|' });
+            string[] cdlist = new string[glist.Length];
+            for (int i = 0; i < glist.Length; i++)
+            {
+                cdlist[i] = glist[i].Trim() == "" ? "" : service.GetGroupKeyValue(glist[i].Trim());
+            }
+            return string.Join("|", cdlist);
+        }
+
 
 
         /// <summary>
@@ -226,11 +241,12 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                         if (list[1].Trim() != "" && list[2].Trim() != "")
                         {
                             string strUnitCode = "";
-                            // The unit code is the optional fourth field. Without it the units
-                            // still display, but GetConditionsSql builds a prefix match on an
-                            // empty code.
+                            // The unit code is the optional fourth field. Without it the codes
+                            // are looked up from the unit ids.
                             if (list.Length > 3)
                                 strUnitCode = list[3];
+                            else
+                                strUnitCode = GetUnitCodes(list[1]);
                             this.txtGroup.EditValue = SetF7UintShema(strUnitCode, list[1], list[2]);
                         }
                     }
