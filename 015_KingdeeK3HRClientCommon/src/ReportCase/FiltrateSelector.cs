@@ -158,7 +158,7 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                 if (!_UseFilterGrid)
                 {
                     //同一个查询不能有相同公式，界面上自动生成
-                    UpFCole = _filtrateColumnsColl.GetFiltrateColoumn(FCole.Field);
+                    UpFCole = _filtrateColumnsColl.GetFiltrateColoumn(FCole.FieldName);
                 }
                 else
                 {
@@ -260,7 +260,7 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                     string strDisplayValue = "";
                     // A stored key (from the F7 dialog or a saved scheme) wins. Otherwise the key
                     // is derived from the display text through the field's option table.
-                    if (drConditions["CompareFieldValue"] != DBNull.Value)
+                    if (drConditions["CompareFieldValue"] != DBNull.Value && drConditions["CompareFieldValue"].ToString() != "")
                     {
                         strTableValue = drConditions["CompareFieldValue"].ToString();
                         strDisplayValue = drConditions["CompareValue"].ToString();
@@ -279,15 +279,15 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                             FiltrateColoumn FiltrateCol = _filtrateColumnsColl.GetFiltrateColoumn(strFiledName);
 
                             // Single quotes are doubled so the text is a valid DataTable.Select
-                            // literal. For example, O'Neil becomes Value='O''Neil'.
-                            DataRow[] drsRelatedValue = FiltrateCol.ChildColDataSource.Select("Value='" + strDisplayValue.Replace("'", "''") + "'");
+                            // literal. For example, O'Neil becomes Text='O''Neil'.
+                            DataRow[] drsRelatedValue = FiltrateCol.ChildColDataSource.Select("Text='" + strDisplayValue.Replace("'", "''") + "'");
                             // When no option matches, the stored value stays empty and only the
                             // display text is written.
                             if (drsRelatedValue.Length > 0)
                             {
-                                if (drsRelatedValue[0]["Text"] != DBNull.Value)
+                                if (drsRelatedValue[0]["Value"] != DBNull.Value)
                                 {
-                                    strTableValue = drsRelatedValue[0]["Text"].ToString();
+                                    strTableValue = drsRelatedValue[0]["Value"].ToString();
                                 }
                             }
                         }
@@ -1472,6 +1472,11 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                     }
                     // Example: rows "(" + and and ")" + blank give "(true&&true)", which
                     // evaluates; "((true" fails.
+                    if (curRow["LeftBracket"].ToString().Trim('(') != "" || curRow["RightBracket"].ToString().Trim(')') != "")
+                    {
+                        strMessage = ResManager.LoadKDString("过滤方案设置错误，请重新设置。", "005034000480", SubSystemType.HR);
+                        break;
+                    }
                     stbScript.Append(curRow["LeftBracket"].ToString() + "true" + curRow["RightBracket"].ToString() + Logictemp);
                     if (curRow["CompareOperation"].ToString() == "")
                     {
