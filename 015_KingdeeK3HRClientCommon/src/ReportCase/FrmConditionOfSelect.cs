@@ -421,6 +421,10 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                 {
                     xtraTabControl.TabPages.Add(TabPageCondition);
                 }
+                while (pnlCondition.Controls.Count > 0)
+                {
+                    pnlCondition.Controls[0].Dispose();
+                }
                 Type t = Type.GetType(filtrate.conditionTab.ChildControlType);
                 XtraUserControl child = (XtraUserControl)Activator.CreateInstance(t);
                 pnlCondition.Controls.Add(child);
@@ -454,6 +458,10 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                 if (!xtraTabControl.TabPages.Contains(tabPageAdvance))
                 {
                     xtraTabControl.TabPages.Add(tabPageAdvance);
+                }
+                while (pnlAdvance.Controls.Count > 0)
+                {
+                    pnlAdvance.Controls[0].Dispose();
                 }
                 Type t = Type.GetType(filtrate.advanceTab.ChildControlType);
                 XtraUserControl child = (XtraUserControl)Activator.CreateInstance(t);
@@ -1167,7 +1175,7 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                     // has no scheme with this name, a new one is created with a new ID.
                     foreach (ParseFiltrate infilter in _parseFiltrates)
                     {
-                        if (infilter.schemaName == parseOut.schemaName)
+                        if (infilter.schemaName == item.schemaName)
                         {
                             DataTable dt = infilter.SchemaDt;
                             if (dt != null)
@@ -1316,8 +1324,10 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                 }
 
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                DialogFactory.ShowMessage(ex.Message);
+            }
         }
 
         #endregion
