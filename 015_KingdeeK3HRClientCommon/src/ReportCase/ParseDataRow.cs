@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 using Kingdee.K3.HR.BusinessFacade.Interface;
 using System.Data;
 using Kingdee.K3.HR.ClientCommon.FactoryService;
@@ -147,8 +148,10 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                         break;
                     default:
                         string ls_FieldValue = "'" + strFieldValue + "'";
-                        if (ParseFiltrate.ConverToChildControlType(filtrateColoumn.ValueType) == ChildControlType.NUMERIC
+                        decimal ld_NumValue;
+                        if ((ParseFiltrate.ConverToChildControlType(filtrateColoumn.ValueType) == ChildControlType.NUMERIC
                             || ParseFiltrate.ConverToChildControlType(filtrateColoumn.ValueType) == ChildControlType.INT)
+                            && decimal.TryParse(strFieldValue, NumberStyles.Float, CultureInfo.InvariantCulture, out ld_NumValue))
                         {
                             ls_FieldValue = strFieldValue;
                         }
