@@ -155,7 +155,7 @@ namespace Kingdee.K3.HR.ClientCommon
         {
             get
             {
-                return "EmployeeFilterScheme";
+                return _schemaName ?? "EmployeeFilterScheme";
             }
             set
             {
@@ -171,7 +171,7 @@ namespace Kingdee.K3.HR.ClientCommon
         {
             get
             {
-                return "\\xml\\EmployeeFilterReport.xml";
+                return _xmlPath ?? "\\xml\\EmployeeFilterReport.xml";
             }
             set
             {
@@ -462,7 +462,7 @@ namespace Kingdee.K3.HR.ClientCommon
                                 dateEdit.Mask.UseMaskAsDisplayFormat = true;
                                 e.RepositoryItem = dateEdit;
                                 //列内容为空时设置为当日日期
-                                if (e.Node["Value"].ToString() == "")
+                                if (e.Node["Value"] != null && e.Node["Value"].ToString() == "")
                                 {
                                     e.Node["Value"] = DateTimeUtil.ToDateString(DateTime.Now);
                                 }
@@ -476,7 +476,7 @@ namespace Kingdee.K3.HR.ClientCommon
                                 dateTimeEdit.Mask.MaskType = MaskType.DateTime; //日期格式限制
                                 e.RepositoryItem = dateTimeEdit;
                                 //列内容为空时设置为当天时间
-                                if (e.Node["Value"].ToString() == "")
+                                if (e.Node["Value"] != null && e.Node["Value"].ToString() == "")
                                 {
                                     e.Node["Value"] = DateTimeUtil.ToDateString(DateTime.Now) + " " + DateTimeUtil.ToHourMinuteString(DateTime.Now);
                                 }
@@ -490,7 +490,7 @@ namespace Kingdee.K3.HR.ClientCommon
                                 dateTime2Edit.Mask.MaskType = MaskType.DateTime; //日期格式限制
                                 e.RepositoryItem = dateTime2Edit;
                                 //列内容为空时设置为当天时间
-                                if (e.Node["Value"].ToString() == "")
+                                if (e.Node["Value"] != null && e.Node["Value"].ToString() == "")
                                 {
                                     e.Node["Value"] = DateTimeUtil.ToDateTimeString(DateTime.Now);
                                 }
@@ -503,7 +503,7 @@ namespace Kingdee.K3.HR.ClientCommon
                                 timeEdit2.Mask.EditMask = @"([1-9]|[01]?[0-9]|2[0-3]):[0-5]\d";
                                 e.RepositoryItem = timeEdit2;
                                 //列内容为空时设置为当天时间
-                                if (e.Node["Value"].ToString() == "")
+                                if (e.Node["Value"] != null && e.Node["Value"].ToString() == "")
                                 {
                                     e.Node["Value"] = DateTimeUtil.ToHourMinuteString(DateTime.Now);
                                 }
@@ -516,7 +516,7 @@ namespace Kingdee.K3.HR.ClientCommon
                                 timeEdit3.Mask.EditMask = @"([1-9]|[01]?[0-9]|2[0-3]):[0-5]\d";
                                 e.RepositoryItem = timeEdit3;
                                 //列内容为空时设置为当天时间
-                                if (e.Node["Value"].ToString() == "")
+                                if (e.Node["Value"] != null && e.Node["Value"].ToString() == "")
                                 {
                                     e.Node["Value"] = DateTimeUtil.ToTimeString(DateTime.Now);
                                 }
@@ -632,9 +632,9 @@ namespace Kingdee.K3.HR.ClientCommon
             if (e.Node.Tag is FiltrateColoumn)
             {
 
-                (e.Node.Tag as FiltrateColoumn).compareValue = e.Node["Value"].ToString();
-                (e.Node.Tag as FiltrateColoumn).FieldValue = e.Node["FieldValue"].ToString();
-                (e.Node.Tag as FiltrateColoumn).compareOperation = e.Node["Operation"].ToString();
+                (e.Node.Tag as FiltrateColoumn).compareValue = Convert.ToString(e.Node["Value"]);
+                (e.Node.Tag as FiltrateColoumn).FieldValue = Convert.ToString(e.Node["FieldValue"]);
+                (e.Node.Tag as FiltrateColoumn).compareOperation = Convert.ToString(e.Node["Operation"]);
             }
         }
 
@@ -1220,7 +1220,7 @@ namespace Kingdee.K3.HR.ClientCommon
 
                 if (node["Value"] == null || node["Value"].ToString() == "")
                 {
-                    if (node["Operation"].ToString() != _strNull && node["Operation"].ToString() != _strNoNull)
+                    if (Convert.ToString(node["Operation"]) != _strNull && Convert.ToString(node["Operation"]) != _strNoNull)
                     {
                         message = string.Format(ResManager.LoadKDString("第{0}行比较值列不能为空。", "005034000358", SubSystemType.HR), i + 1);
                         hasErr = false;
