@@ -821,8 +821,13 @@ namespace Kingdee.K3.HR.ClientCommon.UserControls
             get
             {
                 // Reading this property rebinds the cached table to the grid's source, so a value
-                // set earlier is replaced by what the grid holds.
-                _selectEmployeeData = gridEmployee.DataSource as DataTable;
+                // set earlier is replaced by the table the grid holds, when it holds one.
+                DataView gridDataView = gridEmployee.DataSource as DataView;
+                DataTable gridTable = gridDataView != null ? gridDataView.Table : gridEmployee.DataSource as DataTable;
+                if (gridTable != null)
+                {
+                    _selectEmployeeData = gridTable;
+                }
                 return _selectEmployeeData;
             }
             set
@@ -1048,12 +1053,12 @@ namespace Kingdee.K3.HR.ClientCommon.UserControls
                 _isReselectEmp = false;
                 for (int i = 0; i < _selectedEmpIDArray.Length; i++)
                 {
-                    // The match uses the index in _employeeData.Rows as a grid row handle. This
-                    // holds only while the view's order is the same as the table's, which is why
-                    // sorting is cleared above and put back afterwards.
-                    for (int j = 0; j < _employeeData.Rows.Count; j++)
+                    // The match walks the grid's own data row handles, so rows hidden by a column
+                    // filter are skipped and each handle points to the row it was read from.
+                    for (int j = 0; j < gridView.DataRowCount; j++)
                     {
-                        if (_employeeData.Rows[j]["EM_ID"].ToString() == _selectedEmpIDArray[i].ToString())
+                        DataRow gridRow = gridView.GetDataRow(j);
+                        if (gridRow != null && gridRow["EM_ID"].ToString() == _selectedEmpIDArray[i].ToString())
                         {
                             gridView.SelectRow(j);
                             gridView.FocusedRowHandle = j;
@@ -1456,9 +1461,10 @@ namespace Kingdee.K3.HR.ClientCommon.UserControls
         public void SelectEmployees(Guid[] empIDArray)
         {
 
-            // Here DataSource is read as a DataTable. After ReloadData binds a DataView, this cast
-            // returns null and the method returns early.
-            _employeeData = gridEmployee.DataSource as DataTable;
+            // Here DataSource is read as a DataTable, or as the table behind the DataView that
+            // ReloadData binds.
+            DataView boundView = gridEmployee.DataSource as DataView;
+            _employeeData = boundView != null ? boundView.Table : gridEmployee.DataSource as DataTable;
             if (_employeeData == null || _employeeData.Rows.Count == 0 || empIDArray.Length == 0)
             {
                 return;
