@@ -73,7 +73,7 @@ namespace Kingdee.K3.HR.ClientCommon.UserControls
             string strNewSetting = "";
             if (setting.Length > 0)
             {
-                if (!setting.ToLower().StartsWith("http://"))
+                if (!setting.ToLower().StartsWith("http://") && !setting.ToLower().StartsWith("https://"))
                 {
                     setting = "http://" + setting;
                 }
