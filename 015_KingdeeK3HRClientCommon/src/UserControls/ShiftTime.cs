@@ -221,7 +221,7 @@ namespace Kingdee.K3.HR.ClientCommon.UserControls
 
                 // Compares whole days from the base date. A value more than one day away keeps the
                 // previous day choice, so reading Datetime back gives a different date.
-                TimeSpan TS = Convert.ToDateTime(((DateTime)value).Date).Subtract(_standardDateTime);
+                TimeSpan TS = Convert.ToDateTime(((DateTime)value).Date).Subtract(_standardDateTime.Date);
                 switch (TS.Days)
                 {
                     case -1:
