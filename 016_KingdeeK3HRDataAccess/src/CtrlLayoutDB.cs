@@ -88,7 +88,7 @@ namespace Kingdee.K3.HR.DataAccess
             string sqlText = @"SELECT FNameSpaceName,FFormName,FCtrlID,FType
                             FROM HR_BASE_WithOutLayout
                             WHERE (FNameSpaceName=@FNameSpaceName AND FType=0)--整个命名空间下所有FORM
-                             OR (FNameSpaceName=@FNameSpaceName AND FFormName=@FFormName AND FType=1 OR FType=2)";
+                             OR (FNameSpaceName=@FNameSpaceName AND FFormName=@FFormName AND (FType=1 OR FType=2))";
             DataTable result = DbUtils.ExecuteDataTable(sqlText,
                 DbUtils.MakeNVarCharInParam("@FNameSpaceName", nameSpace, 50),
                 DbUtils.MakeNVarCharInParam("@FFormName", formName, 50));
