@@ -922,7 +922,7 @@ namespace Kingdee.K3.HR.DataAccess
                     DbUtils.MakeInt32InParam("@itemID", itemID),
                     DbUtils.MakeInt32InParam("@parentID", parentID),
                     DbUtils.MakeInt32InParam("@level", level),
-                    DbUtils.MakeDateTimeInParam("@birthday", empInfo.Birthday),
+                    DbUtils.MakeDateTimeInParam("@birthday", date),
                     DbUtils.MakeInt32InParam("@sex", (int)empInfo.Gender)
                     );
             }
