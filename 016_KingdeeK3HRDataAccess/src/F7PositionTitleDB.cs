@@ -26,7 +26,7 @@ namespace Kingdee.K3.HR.DataAccess
                                     INNER JOIN HM_EM_Speciality_Level ON HM_EM_Speciality_Level.ID = HM_EM_Speciality.LevelID
                                 WHERE 1 = 1 AND HM_EM_Speciality.ID = @FID  ";
             sqlText += string.Format("{0}", extentailWhereSql);
-            return DbUtils.ExecuteScalar(sqlText, DbUtils.MakeGuidInParam("@FID", new Guid(id))).ToString();
+            return Convert.ToString(DbUtils.ExecuteScalar(sqlText, DbUtils.MakeGuidInParam("@FID", new Guid(id))));
         }
 
         /// <summary>
