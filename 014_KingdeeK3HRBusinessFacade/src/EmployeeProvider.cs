@@ -220,7 +220,10 @@ namespace Kingdee.K3.HR.BusinessFacade
             }
             else
             {
-                unitSQL = HrmsPermissionDB.GetUserPermissionRangesAsSubSql((Guid)menuIDs[0]);
+                if (HrmsPermissionDB.GetUserPermissionRanges((Guid)menuIDs[0]).Length > 0)
+                {
+                    unitSQL = HrmsPermissionDB.GetUserPermissionRangesAsSubSql((Guid)menuIDs[0]);
+                }
             }
             if (unitSQL.Length == 0)
             {		//如果没有管理数据范围，则只能看到自己

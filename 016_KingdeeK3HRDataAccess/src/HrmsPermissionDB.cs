@@ -33,10 +33,9 @@ namespace Kingdee.K3.HR.DataAccess
                 builder.AppendFormat(" OR Org_Unit.Code like '{0}%' ", (str ?? string.Empty).Replace("'", "''"));
             }
             builder.Append(")");
-            // With no codes the filter is an empty string, so the caller's query is left
-            // unfiltered rather than getting "AND (1 = 0)". The seed "1 = 0" only lets every code
-            // be joined with a leading OR.
-            return (codes.Length > 0) ? builder.ToString() : string.Empty;
+            // With no codes the filter is "AND ( 1 = 0 )", so the caller's query returns no rows.
+            // The seed "1 = 0" also lets every code be joined with a leading OR.
+            return builder.ToString();
         }
 
         /// <summary>
@@ -52,7 +51,7 @@ namespace Kingdee.K3.HR.DataAccess
             string[] ranges = null;
             // Administrators get a single range from GetUnitCode, which is "KD01" for an HR admin.
             // An empty string turns into LIKE '%', which matches every unit.
-            if (client.User.K3User == "administrator" || client.HRUser.IsAdmin)
+            if (client.User.K3User == "administrator" || (client.HRUser != null && client.HRUser.IsAdmin))
             {
                 ranges = new string[1];
                 string str2 = HrmsPermissionDB.GetUnitCode(client.User.K3User);
@@ -265,7 +264,7 @@ namespace Kingdee.K3.HR.DataAccess
 						Select distinct A.PositionID,A.RightID,B.Range 
 						From HRMS_PositionRight A 
 						Left Join HRMS_PositionRight_Range B On A.PositionID=B.PositionID And A.RightID=B.RightID
-						Where A.PositionID= @PositinID and B.rightID='@@RightID'
+						Where A.PositionID= @PositinID and A.RightID='@@RightID'
                     Union 
 						Select @PositinID As PositionID,B.RightID,C.Range 
 						From HRMS_RightGroup_Position A Inner Join HRMS_RightGroup_Right B On A.GroupID=B.GroupID
@@ -315,7 +314,7 @@ namespace Kingdee.K3.HR.DataAccess
                     {
                         rType = 0;
                     }
-                    if (rType == 1)
+                    if (rType == 1 && employeeCode != null)
                     {
                         // A blank range falls back to the position's company code. If the range
                         // code and the company code do not contain each other, the company code is
