@@ -52,11 +52,11 @@ namespace Kingdee.K3.HR.DataAccess
         private void CanBeViewed(Guid interViewID)
         {
             // The subquery finds the applicant from the interview ID. The interview being
-            // confirmed is itself in the searched set whenever its status is already one of these.
+            // confirmed is left out of the searched set.
             string sql = @"select top 1 1 
 							from REC_InterView 
 							where Status in (4,6,8,9,10,11) and ApplicantID in 
-								(select ApplicantID from REC_InterView where ID=@interViewID)";
+								(select ApplicantID from REC_InterView where ID=@interViewID) and ID<>@interViewID";
             DataTable dt = DbUtils.ExecuteDataTable(sql, DbUtils.MakeGuidInParam("@interViewID", interViewID));
             if (dt.Rows.Count == 1)
             {
