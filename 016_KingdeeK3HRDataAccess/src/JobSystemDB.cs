@@ -92,6 +92,11 @@ namespace Kingdee.K3.HR.DataAccess
                     strSQL = "SELECT UnitID FROM Org_Company Where PositionSystemKey <> @PositionSystemKey";
                     DataTable dt = DbUtils.ExecuteDataTable(strSQL, DbUtils.MakeGuidInParam("@PositionSystemKey", jobSystemKey));
 
+                    // The old keys are read before the companies are rebound to the shared key.
+                    strSQL = @"SELECT distinct positionSystemKey
+									FROM Org_Company Where PositionSystemKey <> @JobSystemKey";
+                    DataTable oldKeys = DbUtils.ExecuteDataTable(strSQL, DbUtils.MakeGuidInParam("@JobSystemKey", jobSystemKey));
+
                     // Each company on its own job system has its position jobs and employee grades
                     // cleared before it is rebound to the shared key, because its old jobs and
                     // grades are about to be deleted.
@@ -119,8 +124,8 @@ namespace Kingdee.K3.HR.DataAccess
 								LEFT JOIN ORG_Department E ON C.unitID = E.unitID							
 								Where C.IsDelete = 0 
 								AND D.StatusID = 1 
-								AND( (D.CategoryID = 2  AND D.id =  ?) 
-								OR (D.CategoryID = 4 AND E.CompanyID =  ?)))";
+								AND( (D.CategoryID = 2  AND D.id =  @CompanyID) 
+								OR (D.CategoryID = 4 AND E.CompanyID =  @CompanyID)))";
                         DbUtils.ExecuteNonQuery(strSQL, DbUtils.MakeGuidInParam("@CompanyID", companyID), DbUtils.MakeGuidInParam("@CompanyID", companyID));
 
                         //公司表职位体系关系修改
@@ -130,11 +135,8 @@ namespace Kingdee.K3.HR.DataAccess
                         DbUtils.ExecuteNonQuery(strSQL, DbUtils.MakeGuidInParam("@JobSystemKey", jobSystemKey), DbUtils.MakeGuidInParam("@CompanyID", companyID));
                     }
 
-                    // Rebound companies now hold the shared key, so this finds only keys still on
-                    // other companies.
-                    strSQL = @"SELECT distinct positionSystemKey
-									FROM Org_Company Where PositionSystemKey <> @JobSystemKey";
-                    dt = DbUtils.ExecuteDataTable(strSQL, DbUtils.MakeGuidInParam("@JobSystemKey", jobSystemKey));
+                    // The old keys were read before the rebinding, so each old job system is found.
+                    dt = oldKeys;
 
                     //删除职等，职系和相关数据
                     for (int i = 0; i < dt.Rows.Count; i++)
