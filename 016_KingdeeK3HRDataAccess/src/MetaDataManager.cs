@@ -23,14 +23,17 @@ namespace Kingdee.K3.HR.DataAccess
             EntityMetaData entityMetaData = null;
 
             //取实体元数据，如果已分析则直接取，否则进行分析
-            if (metaDataCache.ContainsKey(type))
+            lock (metaDataCache)
             {
-                entityMetaData = metaDataCache[type];
-            }
-            else
-            {
-                entityMetaData = ParseMetaData(type);
-                metaDataCache.Add(type, entityMetaData);
+                if (metaDataCache.ContainsKey(type))
+                {
+                    entityMetaData = metaDataCache[type];
+                }
+                else
+                {
+                    entityMetaData = ParseMetaData(type);
+                    metaDataCache.Add(type, entityMetaData);
+                }
             }
             return entityMetaData;
         }
