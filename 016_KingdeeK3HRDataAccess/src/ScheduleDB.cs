@@ -41,29 +41,32 @@ namespace Kingdee.K3.HR.DataAccess
                       ");
             IDataReader dr = DbUtils.ExecuteReader(sql.ToString(),
                         DbUtils.MakeInt32InParam("@ScheduleID", scheduleID));
-            if (dr.Read())
+            using (dr)
             {
-                schedule = new Schedule();
-                schedule.ScheduleID = scheduleID;
-                if (dr["FType"] != DBNull.Value)
+                if (dr.Read())
                 {
-                    schedule.Type = new Guid(dr["FType"].ToString());
-                }
+                    schedule = new Schedule();
+                    schedule.ScheduleID = scheduleID;
+                    if (dr["FType"] != DBNull.Value)
+                    {
+                        schedule.Type = new Guid(dr["FType"].ToString());
+                    }
 
-                // Null FExecuteDay, FExecuteWeekDay and FExecuteType fall back to 1. The date,
-                // time and status columns have no such guard and must be non-null, or Parse
-                // throws.
-                schedule.BusinessID = dr["FBusinessID"] != DBNull.Value ? int.Parse(dr["FBusinessID"].ToString()) : 0;
-                schedule.ExecuteDay = dr["FExecuteDay"] != DBNull.Value ? int.Parse(dr["FExecuteDay"].ToString()) : 1;
-                schedule.ExecuteWeekDay = dr["FExecuteWeekDay"] != DBNull.Value ? int.Parse(dr["FExecuteWeekDay"].ToString()) : 1;
-                schedule.ExecuteType = dr["FExecuteType"] != DBNull.Value ? int.Parse(dr["FExecuteType"].ToString()) : 1;
-                // Dates go through ToString and back through DateTime.Parse, so they depend on the
-                // current culture reading its own format.
-                schedule.BeginDate = DateTime.Parse(dr["FBeginDate"].ToString());
-                schedule.EndDate = DateTime.Parse(dr["FEndDate"].ToString());
-                schedule.ExecuteTime = DateTime.Parse(dr["FExecuteTime"].ToString());
-                schedule.Status = int.Parse(dr["FStatus"].ToString());
+                    // Null FExecuteDay, FExecuteWeekDay and FExecuteType fall back to 1. The date,
+                    // time and status columns have no such guard and must be non-null, or Parse
+                    // throws.
+                    schedule.BusinessID = dr["FBusinessID"] != DBNull.Value ? int.Parse(dr["FBusinessID"].ToString()) : 0;
+                    schedule.ExecuteDay = dr["FExecuteDay"] != DBNull.Value ? int.Parse(dr["FExecuteDay"].ToString()) : 1;
+                    schedule.ExecuteWeekDay = dr["FExecuteWeekDay"] != DBNull.Value ? int.Parse(dr["FExecuteWeekDay"].ToString()) : 1;
+                    schedule.ExecuteType = dr["FExecuteType"] != DBNull.Value ? int.Parse(dr["FExecuteType"].ToString()) : 1;
+                    // Dates go through ToString and back through DateTime.Parse, so they depend on
+                    // the current culture reading its own format.
+                    schedule.BeginDate = DateTime.Parse(dr["FBeginDate"].ToString());
+                    schedule.EndDate = DateTime.Parse(dr["FEndDate"].ToString());
+                    schedule.ExecuteTime = DateTime.Parse(dr["FExecuteTime"].ToString());
+                    schedule.Status = int.Parse(dr["FStatus"].ToString());
                 
+                }
             }
             return schedule;
         }
