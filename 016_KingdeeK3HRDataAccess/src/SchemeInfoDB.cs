@@ -245,8 +245,10 @@ namespace Kingdee.K3.HR.DataAccess
             // Standard schemes (FIsInit = 1) and unknown IDs delete nothing. Default rows are
             // removed before the scheme row so that no default points at a missing scheme.
             string strSql = @"IF EXISTS(SELECT 1 FROM hr_base_schemeinfo WHERE FIsInit <> 1 AND FID = @FSchemeID)
+                           BEGIN
                            DELETE FROM HR_Base_SchemeDefault WHERE FSchemeID = @FSchemeID 
-                           DELETE FROM HR_Base_SchemeInfo WHERE  FID = @FSchemeID ";
+                           DELETE FROM HR_Base_SchemeInfo WHERE  FID = @FSchemeID 
+                           END";
 
             DbUtils.ExecuteNonQuery(strSql, DbUtils.MakeGuidInParam("@FSchemeID", schemeID));
         }
