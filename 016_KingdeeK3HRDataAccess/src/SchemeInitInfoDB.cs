@@ -498,14 +498,16 @@ And HRMS_Fields.ID Not In(
                                                         FROM syscolumns WHERE id = object_id(N'v_HR_EmployeeMaintainInfo')) 
                                                         AS EmpInfo ON EmpInfo.Name = hn.SysFieldName";
 
-            IDataReader reader = Kingdee.K3.HR.ServerCommon.Data.DbUtils.ExecuteReader(
-                                            sql,
-                                            new IDbDataParameter[0]);
             List<Guid> tables = new List<Guid>();
-            while (reader.Read())
+            using (IDataReader reader = Kingdee.K3.HR.ServerCommon.Data.DbUtils.ExecuteReader(
+                                            sql,
+                                            new IDbDataParameter[0]))
             {
-                // Column 0 must read as a Guid. Each table ID is listed once because of DISTINCT.
-                tables.Add(reader.GetGuid(0));
+                while (reader.Read())
+                {
+                    // Column 0 must read as a Guid. Each table ID is listed once because of DISTINCT.
+                    tables.Add(reader.GetGuid(0));
+                }
             }
 
             return tables;
