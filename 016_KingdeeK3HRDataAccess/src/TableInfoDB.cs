@@ -740,7 +740,7 @@ namespace Kingdee.K3.HR.DataAccess
                 // runs.
                 parameters.Add(DbUtils.MakeGuidInParam(paramName, new Guid(token)));
             }
-            return names.ToString();
+            return names.Length > 0 ? names.ToString() : "NULL";
         }
 
         /// <summary>
@@ -769,15 +769,27 @@ namespace Kingdee.K3.HR.DataAccess
             {
                 sTabId = sTabId.Substring(0, sTabId.Length - 1);
             }
+            else
+            {
+                sTabId = "NULL";
+            }
 
             if (sExField.Length > 0)
             {
                 sExField = sExField.Substring(0, sExField.Length - 1);
             }
+            else
+            {
+                sExField = "SELECT CAST(NULL AS uniqueidentifier) WHERE 1=0";
+            }
 
             if (sInField.Length > 0)
             {
                 sInField = sInField.Substring(0, sInField.Length - 1);
+            }
+            else
+            {
+                sInField = "NULL";
             }
             
             String strTableName="tab.Name";
