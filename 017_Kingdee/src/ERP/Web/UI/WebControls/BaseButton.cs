@@ -233,8 +233,7 @@ namespace Kingdee.ERP.Web.UI.WebControls
             sb.Append("\n");
             sb.Append("<!--");
             sb.Append("\n");
-            // flag is computed once when the startup script runs, as the page loads; validation
-            // failures later on are not picked up by __doConfirm.
+            // flag is reset and recomputed by __doConfirm on each click.
             sb.Append("var flag = true;");
             sb.Append("\n");
             if (enableProgress)
@@ -249,6 +248,10 @@ namespace Kingdee.ERP.Web.UI.WebControls
             {
                 sb.Append(@"document.writeln('<DIV id=SpLayer style=""Z-INDEX:5000; display: none; filter: alpha(opacity=45); background-color:#edebdb; LEFT:0px; WIDTH:100%; POSITION:absolute; TOP:0px; HEIGHT:100%;""><TABLE width=100% height=100%><TR><TD></TD></TR><TABLE></DIV>');");
             }
+            sb.Append("\n");
+            sb.Append(@"function __doConfirm(btnConfirm) {");
+            sb.Append("\n");
+            sb.Append("flag = true;");
             sb.Append("\n");
 
             if (enableClientValidate)
@@ -265,8 +268,6 @@ namespace Kingdee.ERP.Web.UI.WebControls
                 sb.Append("\n");
             }
 
-            sb.Append(@"function __doConfirm(btnConfirm) {");
-            sb.Append("\n");
             sb.Append(@"if(!flag) return false;");
             sb.Append("\n");
             if (enableConfirm)
@@ -287,20 +288,18 @@ namespace Kingdee.ERP.Web.UI.WebControls
                 sb.Append("\t }");
                 sb.Append("\n");
             }
-            // Without confirmation, the click submits only when autoDisable is on; otherwise the
-            // final return false runs.
+            // Without confirmation, the click always submits; autoDisable only shows the layer.
             if (!enableConfirm)
             {
                 if (autoDisable)
                 {
                     sb.Append("document.all[\"SpLayer\"].style.display = 'block';");
                     sb.Append("\n");
-                    sb.Append(" return true; ");
-                    sb.Append("\n");
                 }
+                sb.Append(" return true; ");
+                sb.Append("\n");
             }
-            // Catch-all: flag false, a cancelled confirm, or neither confirm nor autoDisable
-            // enabled.
+            // Catch-all: flag false or a cancelled confirm.
             sb.Append(" return false; ");
             sb.Append("\n");
             sb.Append("}");
