@@ -67,7 +67,7 @@ namespace Kingdee.ERP.Web.UI.WebControls
             // The table markup is emitted inside a double-quoted value attribute. Cell text is
             // HTML-encoded so quotes or angle brackets in data cannot end the attribute early.
             output.WriteLine("<param name=\"HTMLData\" value=\"");
-            output.WriteLine(GetExcelInfo(_dataTable));
+            output.WriteLine(_dataTable == null ? string.Empty : GetExcelInfo(_dataTable));
             output.WriteLine("\">");
             output.WriteLine("</object>");
             output.WriteLine("</div>");
