@@ -618,10 +618,10 @@ namespace Kingdee.Web.UI.WebControls.Chart
                 }
                 else
                 {
-                    // For values up to 1, reparsing as an integer drops leading zeros, so 0.25
-                    // gives digits 2 and 5.
+                    // For values up to 1, the leading zeros are dropped, so 0.25 gives digits 2
+                    // and 5.
                     pd = pd.Replace(".", "");
-                    pd = int.Parse(pd).ToString();
+                    pd = pd.TrimStart('0');
                 }
                 // Any failure while parsing or indexing leaves the result at 0.
                 returnNum = int.Parse(pd.Substring(pos, 1));
@@ -639,7 +639,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
         {
             double basenum = 1;
             // Example: 81.11 has 2 integer digits, so the base is 10.
-            if (d > 0)
+            if (d >= 1)
             {
                 int basepos = GetLen(d);
                 basenum = RoundNum(10, (basepos - 1));
@@ -648,7 +648,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
             {
                 int basepos = 0;
                 double a = d;
-                while (true)
+                while (d > 0)
                 {
                     a = a * 10;
                     if ((int)a > 0)
