@@ -584,7 +584,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				StringFormat sf=new StringFormat(StringFormatFlags.NoClip);
 				sf.Alignment=StringAlignment.Center;
 				gr.DrawString(strValue,new Font("Arial",24),new System.Drawing.SolidBrush(Color.Red),rt,sf);
-				return;
+				throw;
 			}
 		}
 		#endregion
