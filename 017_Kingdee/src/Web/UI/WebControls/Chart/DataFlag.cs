@@ -283,7 +283,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
             y += zx;
 
             //绘制数据项背景
-            Rectangle rt = new Rectangle(0, 0,_width,_height);
+            Rectangle rt = new Rectangle((int)x, (int)y,_width,_height);
 
             if (BackBrush != null)
             {
