@@ -459,6 +459,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
                 case "smallconfetti":
                     style = HatchStyle.SmallConfetti;
                     break;
+                case "smallgrid":
                 case "smalldrid":
                     style = HatchStyle.SmallGrid;
                     break;
