@@ -101,7 +101,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		}
 		/// <summary>
 		/// Needs a path with at least one point: the gradient centres on the first point and its
-		/// focus scale is taken from the middle point's coordinates.
+		/// focus scale is taken from the middle point's position within the path bounds.
 		/// </summary>
 		private PathGradientBrush GetPGBrush()
 		{
@@ -109,7 +109,9 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			pg.CenterPoint=_gp.PathPoints[0];
 			pg.CenterColor=this._fcolor;
 			pg.SurroundColors=new Color[]{this._tcolor};
-			pg.FocusScales=_gp.PathPoints[_gp.PointCount/2];
+			PointF mid=_gp.PathPoints[_gp.PointCount/2];
+			RectangleF bounds=pg.Rectangle;
+			pg.FocusScales=new PointF((mid.X-bounds.X)/bounds.Width,(mid.Y-bounds.Y)/bounds.Height);
 			return pg;
 			
 		}
