@@ -699,7 +699,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					ne.DFlag.SeriesName=id.Name;
 					ne.DFlag.ValueName=d.ToString();
 					arr[inx].Entities[ii]=ne;
-					this.Entities[inx,ii]=ne;
+					this.Entities[useExten?arrSe.Length+inx:inx,ii]=ne;
 				}
 				inx++;
 			}
@@ -756,7 +756,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					// In percentage mode the whole column (sum of absolute values, carrMax) fills
 					// the axis height, and the done part is scaled as a share of cur. Example: cur
 					// 8, carrMax 10, axis 200 gives ht 160; with 4 already stacked, ph is 80.
-					if(flag)
+					if(flag && cur!=0)
 					{
 						ht=GetHByNum(cur,carrMax[ii],fbasez);
 						if(d>=0)
@@ -848,8 +848,8 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					// segments.
 					float nh=pzero.Y-GetHByNum(d,fmax,fbasez)/2-ph;
 					if(isbar)
-						nh=(float)(pzero.X+ht-ne.Height+d/cur*ht/2);
-					if(flag)
+						nh=(float)(pzero.X+ht-ne.Height+(cur!=0?d/cur*ht/2:0));
+					if(flag && cur!=0)
 					{
 						nh=(float)(pzero.Y-ph-d/cur*ht/2);
 						if(isbar)
@@ -2105,7 +2105,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				Entity id=(Entity)arrLeft[rr];
 				id.Draw(g);
 			}
-			PointF pzero=Entities[0,1].Zero;
+			PointF pzero=Entities[0,0].Zero;
 		}
 		#endregion
 
@@ -2460,7 +2460,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			}
 
 			//堆积区域
-			if(curty.IndexOf("Area")!=-1 && curty.IndexOf("Area_3D")==-1)
+			if(curty.IndexOf("Area")!=-1 && ct!=ChartType.Area_Default_3D)
 			{
 				PointF[] pp=new PointF[iCols];
 				float zm=0;
@@ -2489,7 +2489,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			}
 
 			//区域3D
-			if(curty.IndexOf("Area_3D")!=-1)
+			if(ct==ChartType.Area_Default_3D)
 			{
 				PointF[] pp=new PointF[iCols];
 				float zm=0;float zz=0;
