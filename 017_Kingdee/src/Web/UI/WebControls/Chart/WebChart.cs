@@ -205,6 +205,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				}
 			}
 
+			g.Dispose();
 			return b;
 		}
 		
