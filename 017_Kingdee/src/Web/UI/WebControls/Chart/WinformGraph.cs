@@ -662,7 +662,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				}
 
 				// With no points this loop does not run, and all four points stay at (0,0).
-				for(int i=3;i>=4-points.Length;i--)
+				for(int i=3;i>=points.Length && points.Length>0;i--)
 				{
 					_points[i]=points[0];
 				}
