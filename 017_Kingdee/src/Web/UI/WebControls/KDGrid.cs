@@ -105,6 +105,7 @@ namespace Kingdee.Web.UI.WebControls
 			this.Load += new EventHandler(this.KdGrid_Load);
 			
 			this.indexColumn = BuildIndexColumn();
+			this.indexColumn.Visible = this.DisplayIndexColumn;
 			this.Columns.AddAt(0, this.indexColumn);
 		}
 
@@ -131,6 +132,8 @@ namespace Kingdee.Web.UI.WebControls
 						attributeValue = Convert.ToString(this.DataKeys[index]);
 						break;
 					default:
+						if(e.Item.DataItem == null)
+							continue;
 						attributeValue = Convert.ToString(System.Web.UI.DataBinder.Eval(e.Item.DataItem, v));
 						break;
 				}
