@@ -277,10 +277,11 @@ namespace Kingdee.Web.UI.WebControls
             output.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "px");
             output.RenderBeginTag(HtmlTextWriterTag.Table);
 
-            // Every child node counts, including text and comment nodes, so XML whitespace or text
-            // inside an element adds rows and sets HasChild.
+            // Only element nodes get rows, but text and comment children still count, so text
+            // inside an element sets HasChild.
             foreach (XmlNode node in parentnode)
             {
+                if (node.NodeType != XmlNodeType.Element) continue;
                 if (node.HasChildNodes)
                 {
                     // Attributes queued before RenderBeginTag land on the next tag, so HasChild
@@ -374,18 +375,18 @@ namespace Kingdee.Web.UI.WebControls
                         output.AddStyleAttribute(HtmlTextWriterStyle.Color, "black");
                         output.AddStyleAttribute(HtmlTextWriterStyle.TextDecoration, "none");
                         output.RenderBeginTag(HtmlTextWriterTag.A);
-                        // A missing Text attribute throws here, on all three write paths.
-                        output.Write(node.Attributes["Text"].Value);
+                        // A missing Text attribute writes an empty label, on all three write paths.
+                        output.Write(node.Attributes["Text"] != null ? node.Attributes["Text"].Value : "");
                         output.RenderEndTag();
                     }
                     else
                     {
-                        output.Write(node.Attributes["Text"].Value);
+                        output.Write(node.Attributes["Text"] != null ? node.Attributes["Text"].Value : "");
                     }
                 }
                 else
                 {
-                    output.Write(node.Attributes["Text"].Value);
+                    output.Write(node.Attributes["Text"] != null ? node.Attributes["Text"].Value : "");
                 }
                 output.RenderEndTag();
                 output.RenderEndTag();
