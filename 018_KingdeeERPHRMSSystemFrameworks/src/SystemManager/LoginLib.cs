@@ -195,7 +195,7 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks.SystemManager
                 Account account = (Account)List[i];
                 if (number == account.Number.ToString()) return i;
             }
-            return 0;
+            return -1;
         }
         #endregion
 
