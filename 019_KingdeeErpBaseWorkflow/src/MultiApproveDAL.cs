@@ -371,7 +371,7 @@ namespace Kingdee.Erp.Base.Workflow
             {
                 // A NULL FApproveOpinion converts to 0 here, the same as no match, but a NULL
                 // FCause gives an empty string rather than null.
-                opinion = Convert.ToInt32(table.Rows[0]["FApproveOpinion"]);
+                opinion = table.Rows[0]["FApproveOpinion"] == DBNull.Value ? 0 : Convert.ToInt32(table.Rows[0]["FApproveOpinion"]);
                 return table.Rows[0]["FCause"].ToString();
             }
             else
