@@ -349,7 +349,7 @@ ORDER BY seq,FCode
                     parmstr.ToString().Length < 1 ? "1<>1" : "AP_Solutions.id IN (" + parmstr.ToString() + ")",
                     parmstr.ToString().Length < 1 ? "1<>1" : "ap_proc.SolutionId IN (" + parmstr.ToString() + ")",
                 seq.ToString().Length < 1 ? "1" : "CASE AP_Solutions.id " + seq.ToString() + " END ",
-                      seq.ToString().Length < 1 ? "1" : "CASE ap_proc.id " + seq.ToString() + " END "
+                      seq.ToString().Length < 1 ? "1" : "CASE ap_proc.SolutionId " + seq.ToString() + " END "
                     );
             DbUtils.RunSelectCommand(sqlCommandText, out dt);
             return dt;
