@@ -130,7 +130,8 @@ namespace Kingdee.Erp.Base.Workflow
                     REPLACE(CONVERT(varchar(10),wfp.FStartDate,120),N'-0','-') as FStartDate,
                     REPLACE(CONVERT(varchar(10),wfp.FEndDate,120),N'-0','-') as FEndDate,
                     REPLACE(CONVERT(varchar(10),wfp.FCreateDate,120),N'-0','-') as FCreateDate,
-                    hbu.Account as FAccount,wfp.FStatus,wfp.FAgentID,wfp.FPrincipalID,wfp.FCreatorID";
+                    hbu.Account as FAccount,wfp.FStatus,wfp.FAgentID,wfp.FPrincipalID,wfp.FCreatorID,
+                    wfp.FCreateDate as FCreateDateValue";
             string[] principalRanges = principalRangesCode.Split(',');
             string sqlWhere = "";
             for (int i = 0; i < principalRanges.Length; i++)
@@ -178,7 +179,7 @@ namespace Kingdee.Erp.Base.Workflow
             }
             if (string.IsNullOrEmpty(sort))
             {
-                sql += " ORDER BY FStatus,FCreateDate desc,FPrincipalCode";
+                sql += " ORDER BY FStatus,FCreateDateValue desc,FPrincipalCode";
             }
             else
             {
@@ -192,24 +193,34 @@ namespace Kingdee.Erp.Base.Workflow
         public void Update(Dictionary<string, object> dict)
         {
             string sql = @"
+                DECLARE @FPrincipalPositionFullName NVARCHAR(1600)
+                DECLARE @FAgentPositionFullName NVARCHAR(1600)
+
+                SELECT @FPrincipalPositionFullName=ou1 .FullName +'/'+op1.Name
+                 FROM ORG_Position_Employee ope1
+                 INNER JOIN ORG_Position op1 ON ope1.PositionID = op1.ID AND ope1.IsPrimary = '1'
+                 INNER JOIN ORG_Unit ou1 ON ou1.ID=op1.UnitID
+                 WHERE ope1.EmID = ?
+
+                SELECT @FAgentPositionFullName=ou2 .FullName +'/'+op2.Name
+                 FROM ORG_Position_Employee ope2
+                 INNER JOIN ORG_Position op2 ON ope2.PositionID = op2.ID AND ope2.IsPrimary = '1'
+                 INNER JOIN ORG_Unit ou2 ON ou2.ID=op2.UnitID
+                 WHERE ope2.EmID = ?
+
                 UPDATE HR_WF_Proxy
                     SET FAgentID = ?,
                     FPrincipalID = ?,
                     FNote = ?,
                     FStartDate = ?,
                     FEndDate = ?,
-                    FPrincipalPositionFullName=ou1 .FullName +'/'+op1.Name,
-                    FAgentPositionFullName=ou2 .FullName +'/'+op2.Name
-                    FROM HR_WF_Proxy 
-                    INNER JOIN ORG_Position_Employee ope1 ON ope1.EmID = HR_WF_Proxy.FPrincipalID
-                    INNER JOIN ORG_Position op1 ON ope1.PositionID = op1.ID AND ope1.IsPrimary = '1'
-                    INNER JOIN ORG_Unit ou1 ON ou1.ID=op1.UnitID
-                    INNER JOIN ORG_Position_Employee ope2 ON ope2.EmID = HR_WF_Proxy.FAgentID
-                    INNER JOIN ORG_Position op2 ON ope2.PositionID = op2.ID AND ope2.IsPrimary = '1'
-                    INNER JOIN ORG_Unit ou2 ON ou2.ID=op2.UnitID
+                    FPrincipalPositionFullName=@FPrincipalPositionFullName,
+                    FAgentPositionFullName=@FAgentPositionFullName
                 WHERE FID = ?
             ";
             DbUtils.RunCommand(sql,
+                DbUtils.MakeGuidInParam("@FPrincipalID", (Guid)dict["FPrincipalID"]),
+                DbUtils.MakeGuidInParam("@FAgentID", (Guid)dict["FAgentID"]),
                 DbUtils.MakeGuidInParam("@FAgentID", (Guid)dict["FAgentID"]),
                 DbUtils.MakeGuidInParam("@FPrincipalID", (Guid)dict["FPrincipalID"]),
                 DbUtils.MakeNVarCharInParam("@FNote", (string)dict["FNote"], 500),
