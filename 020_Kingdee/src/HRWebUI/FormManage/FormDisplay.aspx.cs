@@ -363,9 +363,42 @@ namespace HRWebUI.FormManage
             }
         }
 
+        private const string SubmitingKey = "FormDisplay.IsSubmiting";
+
+        private bool TryBeginSubmit()
+        {
+            lock (Session.SyncRoot)
+            {
+                if (Session[SubmitingKey] != null)
+                    return false;
+                Session[SubmitingKey] = true;
+                return true;
+            }
+        }
+
+        private void EndSubmit()
+        {
+            Session.Remove(SubmitingKey);
+        }
+
+        private static string EncodeScriptValue(string value)
+        {
+            if (value == null)
+                return string.Empty;
+            System.Text.StringBuilder sb = new System.Text.StringBuilder(value.Length);
+            foreach (char c in value)
+            {
+                if (char.IsLetterOrDigit(c) || c == '-' || c == '_')
+                    sb.Append(c);
+                else
+                    sb.AppendFormat("\\u{0:x4}", (int)c);
+            }
+            return sb.ToString();
+        }
+
         private void DoAgreeToProcess()
         {
-            if (IsSubmiting == true)//防止重复提交
+            if (!TryBeginSubmit())//防止重复提交
             {
                 ShowWindow(HRResource.GetResource("系统正忙，请稍候再试！", "009001026016"));
                 return;
@@ -386,13 +419,14 @@ namespace HRWebUI.FormManage
             finally
             {
                 IsSubmiting = false;
+                EndSubmit();
             }
         }
 
         private void DoRestartProcess()
         {
 
-            if (IsSubmiting == true)//防止重复提交
+            if (!TryBeginSubmit())//防止重复提交
             {
                 ShowWindow(HRResource.GetResource("系统正忙，请稍候再试！", "009001026016"));
                 return;
@@ -412,6 +446,7 @@ namespace HRWebUI.FormManage
             finally
             {
                 IsSubmiting = false;
+                EndSubmit();
             }
 
         }
@@ -522,7 +557,7 @@ namespace HRWebUI.FormManage
 
         private void DoTerminateProcess()
         {
-            if (IsSubmiting == true)//防止重复提交
+            if (!TryBeginSubmit())//防止重复提交
             {
                 ShowWindow(HRResource.GetResource("系统正忙，请稍候再试！", "009001026016"));
                 return;
@@ -542,6 +577,7 @@ namespace HRWebUI.FormManage
             finally
             {
                 IsSubmiting = false;
+                EndSubmit();
             }
         }
 
@@ -646,7 +682,7 @@ namespace HRWebUI.FormManage
             }
             catch
             {
-                return;
+                throw;
             }
 
             ProcessInstance pi = ProcessInstanceFactory.Instance.GetProcessInstance(pId);
@@ -751,7 +787,7 @@ namespace HRWebUI.FormManage
             this.AssignmentId = AssignmentID;
             string eventTarget = "restartprocess";
             string script = "<script language=\"javascript\">f_showNextActivityByReStart('" + processIdTemp + "','"
-                            + ProcessInstId + "','" + eventTarget + "','" + bizObjId + "','" + bizObjName + "','" + this.AssignmentId + "','" + this.Operation + "');</script>";
+                            + ProcessInstId + "','" + eventTarget + "','" + bizObjId + "','" + bizObjName + "','" + EncodeScriptValue(this.AssignmentId) + "','" + this.Operation + "');</script>";
 
             this.Page.RegisterStartupScript(Guid.NewGuid().ToString(), script);
         }
@@ -762,7 +798,7 @@ namespace HRWebUI.FormManage
             this.AssignmentId = AssignmentID;
             string eventTarget = "restartprocess";
             string script = "<script language=\"javascript\">f_showNextActivityParticipantByReStart('" + processIdTemp + "','"
-                            + ProcessInstId + "','" + eventTarget + "','" + bizObjId + "','" + bizObjName + "','" + this.AssignmentId + "','" + this.Operation + "');</script>";
+                            + ProcessInstId + "','" + eventTarget + "','" + bizObjId + "','" + bizObjName + "','" + EncodeScriptValue(this.AssignmentId) + "','" + this.Operation + "');</script>";
 
             this.Page.RegisterStartupScript(Guid.NewGuid().ToString(), script);
         }
