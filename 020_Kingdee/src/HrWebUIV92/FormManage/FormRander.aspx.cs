@@ -31,7 +31,7 @@ namespace HrWebUIV92.FormManage
 				ProcessInsID=Request.QueryString["ProcessInstanceId"];
 				AppendParam("ProcessInstanceId",Request.QueryString["ProcessInstanceId"]);
 
-				if(Request["Mode"]!=null)
+				if(Request.QueryString["Mode"]==null && Request["Mode"]!=null)
 				{
 					AppendParam("Mode",Request["Mode"]);
 				}
