@@ -98,9 +98,11 @@ namespace HrWebUIV92.FormManage
          Process  myProcess=myInstance.Definition;
          Activity myActivity = myProcess.StartActivity;
          DataTable dtTable=CreateTable();
+         Hashtable visited = new Hashtable();
          
          while(true)
          {
+            visited[myActivity.Id] = myActivity;
             DataRow newrow=dtTable.NewRow(); 
             newrow["ID"]=myActivity.Id;
             newrow["ActivityName"] = myActivity.Name;
@@ -114,7 +116,7 @@ namespace HrWebUIV92.FormManage
                this.PutData(myProcess, myInstance, myActivity, newrow); 
             }
             dtTable.Rows.Add(newrow);	  
-            if (myActivity.PostActivities.Count <= 0)
+            if (myActivity.PostActivities.Count <= 0 || visited.Contains(myActivity.PostActivities[0].Id))
             {
                break;
             }
