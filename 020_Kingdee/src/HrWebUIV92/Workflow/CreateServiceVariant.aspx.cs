@@ -77,8 +77,9 @@ namespace HrWebUIV92.Workflow
 					ltscript.Text="m_dictReturn='success';window.close();";
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				ltscript.Text="alert('"+ex.Message.Replace("\\","\\\\").Replace("'","\\'").Replace("\r"," ").Replace("\n"," ").Replace("<","\\x3c")+"');";
 			}
 		}
 
