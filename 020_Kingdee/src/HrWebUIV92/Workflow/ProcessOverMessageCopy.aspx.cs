@@ -157,7 +157,7 @@ namespace HrWebUIV92.Workflow
         private string GetReceiverName(Guid guid, string type)
         {
             string name = "";
-            string str = type.Trim();
+            string str = type.Trim().ToLower();
             if (str != null)
             {
                 if (!(str == "node"))
