@@ -52,7 +52,7 @@ namespace HrWebUIV92.Workflow
                     if (deleteIds[i].Trim() != string.Empty)
                     {
                         Service service = ServiceFactory.Instance.GetService(new Guid(deleteIds[i]));
-                        ltDeleteItemInfo.Text += (i + 1) + " : " + service.Name + "<br>";
+                        ltDeleteItemInfo.Text += (i + 1) + " : " + Server.HtmlEncode(service.Name) + "<br>";
                     }
                 }
             }
