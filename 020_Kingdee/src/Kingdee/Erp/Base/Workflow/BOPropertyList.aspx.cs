@@ -73,7 +73,7 @@ namespace Kingdee.Erp.Base.Workflow
         {
             System.Text.StringBuilder Xml = new System.Text.StringBuilder("");
 
-            Xml.Append("<TreeViewData><TreeNode Text='" + BOText + "' ID='" + BOName + "' Src='tree_object.gif' Tag=''>");
+            Xml.Append("<TreeViewData><TreeNode Text='" + System.Security.SecurityElement.Escape(BOText) + "' ID='" + System.Security.SecurityElement.Escape(BOName) + "' Src='tree_object.gif' Tag=''>");
             for (int i = 0; i < fieldList.Length; i++)
             {
                 string fn = fieldList[i].Name.ToString();
