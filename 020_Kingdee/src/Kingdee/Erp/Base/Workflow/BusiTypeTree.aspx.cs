@@ -128,7 +128,7 @@ namespace Kingdee.Erp.Base.Workflow
                         break;
                 }
 
-                innerCod.Append("<TreeNode Text='" + Text + "' ID='" + ID + "' Src='" + Src + "' Src2='" + Src2 + "' Tag='" + Tag + "'>");
+                innerCod.Append("<TreeNode Text='" + System.Security.SecurityElement.Escape(Text) + "' ID='" + System.Security.SecurityElement.Escape(ID) + "' Src='" + Src + "' Src2='" + Src2 + "' Tag='" + Tag + "'>");
                 innerCod.Append(createNodeXml(ID, dt));
                 innerCod.Append("</TreeNode>");
             }
