@@ -1360,9 +1360,9 @@ namespace Kingdee.Erp.Base.Workflow
                         if (tmpValues[0] == relevanceId)
                         {
                             code = tmpValues[1];
-                            // The field counts as a position when its system name contains the
-                            // recorded basic type text. Otherwise it is a variant.
-                            if (tmpValues[1].ToUpper().IndexOf(tmpValues[3].ToUpper()) != -1)
+                            // The field counts as a position when its recorded basic type is
+                            // position. Otherwise it is a variant.
+                            if (tmpValues[3] == "position")
                             {
                                 type = "Position";
                             }
