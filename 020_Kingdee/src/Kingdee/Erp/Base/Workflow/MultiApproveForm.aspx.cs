@@ -159,13 +159,12 @@ namespace Kingdee.Erp.Base.Workflow
             {
                 this.InitialRadio();
 
-                MessageSystem.Message msg = new MessageSystem.Message(new Guid(_msgId));
+                MessageSystem.Message msg = string.IsNullOrEmpty(_msgId) ? null : new MessageSystem.Message(new Guid(_msgId));
 
-                if (msg.isMsgExist)
+                if (msg == null || msg.isMsgExist)
                 {
-                    if (msg != null)
                     {
-                        if (msg.IsDeal)
+                        if (msg != null && msg.IsDeal)
                         {
 
                             _flag = "view";
@@ -201,7 +200,7 @@ namespace Kingdee.Erp.Base.Workflow
 
                                 Status = HRResource.GetResource("系统找不到当前活动节点实例，流程实例可能被系统管理员删除了！", "009001024340");
 
-                                MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
+                                if (msg != null) MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
 
                                 return;
 
@@ -250,7 +249,7 @@ namespace Kingdee.Erp.Base.Workflow
 
                                 _flag = "view";
 
-                                MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
+                                if (msg != null) MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
 
                                 Status = HRResource.GetResource("此流程审批已经被抢先处理（当一个节点存在多个处理人时，才会出现此情况）系统会将此流程任务自动标为已处理。", "009001025322");
 
@@ -270,7 +269,7 @@ namespace Kingdee.Erp.Base.Workflow
                                         case ("closed.completed"):
 
                                             //流程已经正常结束
-                                            MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
+                                            if (msg != null) MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
 
                                             Status = HRResource.GetResource("此流程实例已经（经过其他分支）完成，您不能再进行处理！", "009001025327");
                                             break;
@@ -278,14 +277,14 @@ namespace Kingdee.Erp.Base.Workflow
                                         case ("closed.terminated"):
 
                                             //流程已经被终止
-                                            MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
+                                            if (msg != null) MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
 
                                             Status = HRResource.GetResource("此流程实例已经被终止，您不能再进行处理！", "009001025328");
                                             break;
 
                                         case ("agree.completed"):
 
-                                            MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
+                                            if (msg != null) MessageSystem.Message.UpdateDealStatus(new Guid(_msgId));
 
                                             Status = HRResource.GetResource("此流程实例已经（经过其他分支）完成，您不能再进行处理！", "009001025327");
                                             break;
