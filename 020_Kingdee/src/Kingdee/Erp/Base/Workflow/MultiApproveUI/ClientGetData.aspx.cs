@@ -164,6 +164,7 @@ namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
                     //消息状态置为已办
                     Message.UpdateDealStatus(new Guid(messageId));
 
+                    forwardAssignmentIDs = "";
                     bool allAssignmentsDone = true;
                     bool needRemove = false;
                     WfClientManager manager = new WfClientManager();
