@@ -22,7 +22,7 @@ namespace Kingdee.Erp.Base.Workflow
 			if (! IsPostBack)
 			{
 				string procDefID = Request["id"];
-				ltDeleteItemInfo.Text = Request["name"];
+				ltDeleteItemInfo.Text = Server.HtmlEncode(Request["name"]);
 			}
 		}
 
