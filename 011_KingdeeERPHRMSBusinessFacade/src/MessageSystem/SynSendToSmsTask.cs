@@ -191,14 +191,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 						}
 					}
 				}
-				// Signals completion even when nothing was sent. If the send throws, the event is
-				// never set.
-				cti.Asyn.Set();
 			}
 			catch (Exception)
 			{
 				// No caller can receive the exception on a pool thread.
 			}
+			// Signals completion even when nothing was sent or the send failed.
+			((ThreadInfo)state).Asyn.Set();
 		}
 
 		public static System.Array ReceiveSms(string propStr)
