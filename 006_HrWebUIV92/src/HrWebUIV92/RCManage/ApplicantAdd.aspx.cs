@@ -1145,14 +1145,17 @@ namespace HrWebUIV92.RCManage
                 CurrentTrade.Text = app.NowWorkSpeciality;
                 ForiginName.Text = app.ForiginName;
                 // A stored age above 0 is shown as it is. Otherwise, as in creatapp, it is worked
-                // out from the birth year.
+                // out from the birth date.
                 if (app.Age > 0)
                 {
                     Age.Text = app.Age.ToString();
                 }
                 else if (app.Birthday != "")
                 {
-                    int DiffYear = System.DateTime.Now.Year - DateTime.Parse(app.Birthday).Year;
+                    DateTime BirthDate = DateTime.Parse(app.Birthday);
+                    int DiffYear = System.DateTime.Now.Year - BirthDate.Year;
+                    if (BirthDate.AddYears(DiffYear) > System.DateTime.Today)
+                        DiffYear--;
                     Age.Text = DiffYear.ToString();
                 }
                 CompanyTel.Text = app.CompanyTel;
@@ -1554,10 +1557,11 @@ namespace HrWebUIV92.RCManage
                 {
                     if (Birthday.Value != "")
                     {
-                        // Age is the difference in calendar years only. Born 1990-12-31 and
-                        // checked on 2024-01-01, the age is 2024 - 1990 = 34, even though the
-                        // birthday has not yet come.
-                        txtAge = System.DateTime.Now.Year - DateTime.Parse(Birthday.Value.ToString()).Year;
+                        // One year less when this year's birthday has not yet come.
+                        DateTime BirthDate = DateTime.Parse(Birthday.Value.ToString());
+                        txtAge = System.DateTime.Now.Year - BirthDate.Year;
+                        if (BirthDate.AddYears(txtAge) > System.DateTime.Today)
+                            txtAge--;
                     }
                 }
                 else
