@@ -200,5 +200,19 @@ namespace Recruit.Tests
             Assert.Equal("mailer", NoticeSettings.SMTP_Account);
             Assert.Equal(1, Convert.ToInt32(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM RC_MailSetting")));
         }
+
+        [Fact]
+        public void A_notice_setting_keeps_its_sender_and_its_footer_apart()
+        {
+            Guid id = Guid.NewGuid();
+            TestDatabase.Run("INSERT INTO RC_NoticeSettings (ID, CompanyCode) VALUES (?, ?)",
+                DbUtils.MakeGuidInParam("ID", id), DbUtils.MakeNVarCharInParam("CompanyCode", Unique("C"), 255));
+            NoticeSettings settings = new NoticeSettings(id);
+            settings.NoticeSender = "hr@example.com";
+            settings.NoticeFooter = "HR";
+
+            Assert.Equal("hr@example.com", settings.NoticeSender);
+            Assert.Equal("HR", settings.NoticeFooter);
+        }
     }
 }
