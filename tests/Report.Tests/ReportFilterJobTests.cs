@@ -118,6 +118,22 @@ namespace Report.Tests
             }
         }
 
+        // 使用_静薪: the salary usage definition offers the appraisal fields of the catalogue as conditions, each naming its
+        // column as the catalogue writes it.
+        [Fact]
+        public void The_salary_usage_definition_names_the_appraisal_columns_as_they_are()
+        {
+            Guid table = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HRMS_Tables (ID, Name, Sys_Table_Name) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", table),
+                DbUtils.MakeNVarCharInParam("Name", "考核汇总", 100), DbUtils.MakeNVarCharInParam("Sys", "APD_Gather", 100));
+            DbUtils.RunCommand("INSERT INTO HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType) VALUES (?, ?, ?, ?, ?)",
+                DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("TableID", table), DbUtils.MakeNVarCharInParam("Name", "总分", 100),
+                DbUtils.MakeNVarCharInParam("Sys", "TotalScore", 100), DbUtils.MakeNVarCharInParam("DataType", "decimal", 50));
+
+            XmlNode report = new FilterXmlDoc().GetXmlDoc("PAIUsingJX", account).SelectSingleNode("/ReportList/Report");
+            Assert.NotNull(report.SelectSingleNode("Condition/Variable[@table='APD_Gather' and @field='TotalScore']"));
+        }
+
         // The contract list (HTGL) narrowed by a condition of its definition: the contract number, as the list's SQL names
         // the contract table.
         [Fact]
