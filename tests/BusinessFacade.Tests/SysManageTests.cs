@@ -220,6 +220,72 @@ namespace BusinessFacade.Tests
             }
         }
 
+        // SystemAdminAccountList.aspx and SAUserList.aspx opened by an account that manages no unit list no administrator;
+        // an administrator read back by his ID (SystemAdminAccountModify.aspx) gives his unit.
+        [Fact]
+        public void An_account_without_a_managed_unit_lists_no_administrators()
+        {
+            Guid unit = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101");
+            Guid id = SysManager.AddAdministrator("a" + Code(), "pw", unit, "admin");
+            Assert.Equal(unit, new SysManager(id).UnitID);
+
+            User plain = User.CreateUser("u" + Code(), "pw");
+            Assert.Empty(SysManager.GetAdministrators(plain.Account));
+            Assert.Equal(0, SysManager.GetAdministratorsList(plain.Account).Rows.Count);
+        }
+
+        // The ranges of a common user (User.GetUserRanges) whose employee holds posts in an active unit and in a disabled
+        // one: only the active unit's code; a user tied to no employee has none.
+        [Fact]
+        public void A_user_holding_two_posts_gets_the_code_of_his_active_unit_only()
+        {
+            string tag = Code();
+            Guid emid = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Name, Status) VALUES (?, ?, 1)", DbUtils.MakeGuidInParam("EM_ID", emid),
+                DbUtils.MakeNVarCharInParam("Name", "两岗" + tag, 50));
+            foreach (int status in new[] { 1, 0 })
+            {
+                Guid unit = Guid.NewGuid(), position = Guid.NewGuid();
+                DbUtils.RunCommand("INSERT INTO ORG_Unit (ID, Code, Name, StatusID, FrameworkID) VALUES (?, ?, '部门', ?, 'EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B')",
+                    DbUtils.MakeGuidInParam("ID", unit), DbUtils.MakeNVarCharInParam("Code", tag + status, 50), DbUtils.MakeInt32InParam("StatusID", status));
+                DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, UnitID, IsDelete) VALUES (?, '专员', ?, 0)", DbUtils.MakeGuidInParam("ID", position),
+                    DbUtils.MakeGuidInParam("UnitID", unit));
+                DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (EmID, PositionID, IsPrimary) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("EmID", emid),
+                    DbUtils.MakeGuidInParam("PositionID", position), DbUtils.MakeInt32InParam("IsPrimary", status));
+            }
+            User user = User.CreateUser("u" + tag, "pw");
+            DbUtils.RunCommand("UPDATE HRMS_Users SET FEmpID = ? WHERE ID = ?", DbUtils.MakeGuidInParam("FEmpID", emid), DbUtils.MakeGuidInParam("ID", user.ID));
+
+            Assert.Equal(new[] { tag + "1" }, User.GetUser(user.ID).GetUserRanges(Guid.Empty));
+            Assert.Null(User.CreateUser("v" + tag, "pw").GetUserRanges(Guid.Empty));
+        }
+
+        // EmployeeRightSetForTable.aspx setting a table of a scheme to 可写 while one of its fields already is: every field
+        // becomes writable; the change-record tables that the page lists are all there, 0 where the scheme has no row.
+        [Fact]
+        public void A_table_set_writable_makes_each_of_its_fields_writable()
+        {
+            Guid scheme = Guid.NewGuid(), table = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HRMS_DataRightScheme (FID, FName) VALUES (?, '方案')", DbUtils.MakeGuidInParam("FID", scheme));
+            DbUtils.RunCommand("INSERT INTO HRMS_Tables (ID, Name, TableType, Sys_Table_Name) VALUES (?, '表', 1, 'T_Right')", DbUtils.MakeGuidInParam("ID", table));
+            foreach (int right in new[] { 2, 1 })
+            {
+                Guid field = Guid.NewGuid();
+                DbUtils.RunCommand("INSERT INTO HRMS_Fields (ID, TableID, Name, sys_field_name_, DataType) VALUES (?, ?, '字段', 'F', 'NVarChar')",
+                    DbUtils.MakeGuidInParam("ID", field), DbUtils.MakeGuidInParam("TableID", table));
+                DbUtils.RunCommand("INSERT INTO HRMS_DataRightScheme_Field (FID, FSchemeID, FFieldID, FRightType) VALUES (?, ?, ?, ?)",
+                    DbUtils.MakeGuidInParam("FID", Guid.NewGuid()), DbUtils.MakeGuidInParam("FSchemeID", scheme), DbUtils.MakeGuidInParam("FFieldID", field),
+                    DbUtils.MakeInt32InParam("FRightType", right));
+            }
+
+            DataRightScheme rights = new DataRightScheme();
+            Assert.Equal("Success", rights.UpdateSchemeRightForField(scheme.ToString(), table.ToString(), 2));
+            Assert.Equal(2, DbUtils.GetInt32Value(Scalar("SELECT MIN(FRightType) FROM HRMS_DataRightScheme_Field WHERE FSchemeID = ?", scheme)));
+            DataTable tables = rights.GetAlterateRightTables(scheme);
+            Assert.Equal(8, tables.Rows.Count);
+            Assert.All(tables.Rows.Cast<DataRow>(), r => Assert.Equal(0, DbUtils.GetInt32Value(r["FRightType"])));
+        }
+
         // SystemSettingPositionPlan.aspx's 关闭 of the year's plan while the employee pool is empty: the plan is closed.
         [Fact]
         public void The_position_plan_closes_when_the_employee_pool_is_empty()
