@@ -72,5 +72,15 @@ namespace Report.Tests
             Assert.Equal(new[] { second }, defaults.Rows.Cast<DataRow>().Select(r => (Guid)r["ID"]).ToArray());
             Assert.Equal(2, FilterSchema.GetSchemeByReportName(user, report).Rows.Count);
         }
+
+        // The columns of a scheme whose stored list ends in a separator (ReportFilter.aspx reads ProjectsXML): the entries given.
+        [Fact]
+        public void A_column_list_ending_in_a_separator_gives_its_entries()
+        {
+            Guid id = Guid.NewGuid();
+            FilterSchema.CreateSchema(id, Guid.NewGuid(), "cols", "R" + Guid.NewGuid().ToString("N").Substring(0, 8), false, false, false,
+                "<Schema><StatMode>1</StatMode></Schema>", "", "", "HM_Employees,Name,Name,true~", "where 1=1");
+            Assert.Equal("<Default  table=\"HM_Employees\" field=\"Name\" fieldName=\"Name\" checked=\"true\"></Default>", new FilterSchema(id).ProjectsXML);
+        }
     }
 }
