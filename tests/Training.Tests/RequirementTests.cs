@@ -87,5 +87,30 @@ namespace Training.Tests
             Assert.ThrowsAny<Exception>(() => new TrainRequirement(requirement.ID));
             Assert.Empty(RequirementClass.GetClassListByRequirement(requirement.ID.ToString()).Rows.Cast<DataRow>());
         }
+
+        // A change of a requirement that adds a course with no advice date saves it, as the first save does.
+        [Fact]
+        public void A_course_without_an_advice_date_is_added_by_a_change()
+        {
+            TrainRequirement requirement = new TrainRequirement();
+            requirement.ID = Guid.NewGuid();
+            requirement.Name = "Needs";
+            requirement.NoticeID = Guid.NewGuid();
+            requirement.ApplyDate = DateTime.Today;
+            requirement.Employees = TestDatabase.Rows();
+            requirement.Positions = TestDatabase.Rows();
+            requirement.Classes = ClassRow(Guid.NewGuid(), "5", "");
+            requirement.SaveWithTrans();
+
+            Guid course = Guid.NewGuid();
+            TrainRequirement read = new TrainRequirement(requirement.ID);
+            read.Employees = TestDatabase.Rows();
+            read.Positions = TestDatabase.Rows();
+            read.Classes = ClassRow(course, "3", "");
+            read.SaveWithTrans();
+            DataRow classRow = RequirementClass.GetClassListByRequirement(requirement.ID.ToString()).Rows.Cast<DataRow>().Single();
+            Assert.Equal(course, (Guid)classRow["ClassID"]);
+            Assert.Equal(3, DbUtils.GetInt32Value(classRow["PartNum"]));
+        }
     }
 }
