@@ -153,9 +153,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
             else
             {
                 // The parse ignores case, so "nvarchar" maps to SqlDbType.NVarChar. A DataType
-                // that names no SqlDbType member makes Enum.Parse throw ArgumentException, which
-                // aborts the whole document.
-                SqlDbType type = (SqlDbType)System.Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                // that names no SqlDbType member is read as Variant and takes the default type.
+                SqlDbType type;
+                if (!System.Enum.TryParse(dr["DataType"].ToString(), true, out type)) type = SqlDbType.Variant;
                 switch (type)
                 {
                     case SqlDbType.DateTime:
@@ -434,7 +434,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
             }
             else
             {
-                SqlDbType type = (SqlDbType)System.Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                SqlDbType type;
+                if (!System.Enum.TryParse(dr["DataType"].ToString(), true, out type)) type = SqlDbType.Variant;
                 switch (type)
                 {
                     case SqlDbType.DateTime:
