@@ -184,9 +184,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             else
             {
                 // Parsing ignores case, so "nvarchar" and "NVarChar" both work. A DataType that is
-                // not a SqlDbType member name throws ArgumentException and stops the whole
-                // document.
-                sqldbtype = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                // not a SqlDbType member name is read as Variant and takes the default type.
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqldbtype)) sqldbtype = SqlDbType.Variant;
                 // Several SQL types collapse into one client value type. For example, SmallInt and
                 // BigInt both become "int", and Money and Decimal both become "numeric".
                 switch (sqldbtype)
