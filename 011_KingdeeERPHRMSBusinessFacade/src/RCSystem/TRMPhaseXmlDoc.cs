@@ -333,10 +333,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             SqlDbType sqlType;
             foreach (DataRow dr in dt.Rows)
             {
-                // DataType must hold a SqlDbType member name, matched case-insensitively:
-                // "nvarchar" and "NVarChar" both parse. An empty or unknown name makes Enum.Parse
-                // throw ArgumentException, and the whole sort block fails.
-                sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                // DataType holds a SqlDbType member name, matched case-insensitively:
+                // "nvarchar" and "NVarChar" both parse. An empty or unknown name is read as Variant.
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlType)) sqlType = SqlDbType.Variant;
                 if (sqlType != SqlDbType.Text)
                 {
                     sortElem.AppendChild(this.MakeSortVariable(doc, dr));
@@ -387,7 +386,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             SqlDbType sqlType;
             foreach (DataRow dr in dt.Rows)
             {
-                sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlType)) sqlType = SqlDbType.Variant;
                 // Only the Text type is skipped here. The extra entries below hang off
                 // ApplicantName, so they only appear when ApplicantName itself is not a Text
                 // field.
@@ -724,7 +723,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
                 // The SQL type is mapped to the value type the filter page expects. Types not
                 // listed, such as Bit or Float, become "string". For example, a "money" field
                 // yields "numeric", and a "smallint" field yields "int".
-                SqlDbType sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                SqlDbType sqlType;
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlType)) sqlType = SqlDbType.Variant;
                 switch (sqlType)
                 {
                     case SqlDbType.UniqueIdentifier:
@@ -1119,7 +1119,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             }
             else
             {
-                SqlDbType sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                SqlDbType sqlType;
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlType)) sqlType = SqlDbType.Variant;
                 switch (sqlType)
                 {
                     case SqlDbType.UniqueIdentifier:
@@ -1278,7 +1279,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             SqlDbType sqlType;
             foreach (DataRow dr in dt.Rows)
             {
-                sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlType)) sqlType = SqlDbType.Variant;
                 if (sqlType != SqlDbType.Text)
                 {
                     sortElem.AppendChild(this.MakeSortVariableHigh(doc, dr));
@@ -1568,7 +1569,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             }
             else
             {
-                SqlDbType sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                SqlDbType sqlType;
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlType)) sqlType = SqlDbType.Variant;
                 switch (sqlType)
                 {
                     case SqlDbType.UniqueIdentifier:
@@ -1723,7 +1725,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             SqlDbType sqlType;
             foreach (DataRow dr in dt.Rows)
             {
-                sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlType)) sqlType = SqlDbType.Variant;
                 if (sqlType != SqlDbType.Text)
                 {
                     sortElem.AppendChild(this.MakeSortVariable2(doc, dr));
