@@ -2083,9 +2083,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
             }
             else
             {
-                // FDataType must be the name of an SqlDbType member, matched case-insensitively.
-                // Any other text makes Enum.Parse throw.
-                SqlDbType dt = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["FDataType"].ToString(), true);
+                // FDataType is the name of an SqlDbType member, matched case-insensitively.
+                // Any other text is read as Variant and takes the default type.
+                SqlDbType dt;
+                if (!Enum.TryParse(dr["FDataType"].ToString(), true, out dt)) dt = SqlDbType.Variant;
                 switch (dt)
                 {
                     case SqlDbType.SmallDateTime:
