@@ -380,10 +380,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.OutOfPosition
                 element.SetAttribute("valueType", string.Empty);
             else
             {
-                // DataType must hold a SqlDbType member name. Case is ignored, so "nvarchar"
-                // works. Any other text makes Enum.Parse throw ArgumentException, which stops the
-                // whole report build.
-                SqlDbType dataType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                // DataType holds a SqlDbType member name. Case is ignored, so "nvarchar"
+                // works. Any other text is read as Variant and takes the default type.
+                SqlDbType dataType;
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out dataType)) dataType = SqlDbType.Variant;
                 switch (dataType)
                 {
                     case SqlDbType.DateTime:
