@@ -208,10 +208,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             }
             else
             {
-                // Enum.Parse ignores case here, so a stored type such as "nvarchar" maps to
-                // SqlDbType.NVarChar. A DataType that is empty, or is not a SqlDbType name, throws
-                // ArgumentException and aborts the whole document.
-                SqlDbType sqlDataType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                // The parse ignores case here, so a stored type such as "nvarchar" maps to
+                // SqlDbType.NVarChar. A DataType that is empty, or is not a SqlDbType name, is read
+                // as Variant and takes the default type.
+                SqlDbType sqlDataType;
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlDataType)) sqlDataType = SqlDbType.Variant;
 
                 switch (sqlDataType)
                 {
@@ -782,9 +783,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             else
             {
                 // Same case-insensitive parse as in MakeConditionVariable, with the same
-                // ArgumentException for an empty or unknown type. This mapping has no cases for
+                // Variant for an empty or unknown type. This mapping has no cases for
                 // text, Guid or bit, so those fields sort as "string".
-                SqlDbType sqlDataType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                SqlDbType sqlDataType;
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlDataType)) sqlDataType = SqlDbType.Variant;
 
                 switch (sqlDataType)
                 {
