@@ -328,7 +328,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 			}
 			else
 			{
-				SqlDbType fieldDataType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+				SqlDbType fieldDataType;
+				if (!Enum.TryParse(dr["DataType"].ToString(), true, out fieldDataType)) fieldDataType = SqlDbType.Variant;
 				switch (fieldDataType)
 				{
 					case SqlDbType.DateTime:
