@@ -2087,7 +2087,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             else
             {
                 //FieldName:int/string
-                SqlDbType type = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                SqlDbType type;
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out type)) type = SqlDbType.Variant;
                 switch (type)
                 {
                     case SqlDbType.DateTime:
