@@ -376,11 +376,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 			}
 			else 
 			{
-				// Enum.Parse ignores case here, so "nvarchar" and "NVarChar" both parse. A
-				// DataType value that is not a SqlDbType name throws, and that aborts the whole
-				// report build. The queries already drop ntext fields, so the NText case is not
+				// The parse ignores case here, so "nvarchar" and "NVarChar" both parse. A
+				// DataType value that is not a SqlDbType name is read as Variant and takes the
+				// default type. The queries already drop ntext fields, so the NText case is not
 				// reached through them.
-				SqlDbType type = (SqlDbType)System.Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+				SqlDbType type;
+				if (!System.Enum.TryParse(dr["DataType"].ToString(), true, out type)) type = SqlDbType.Variant;
 				switch(type)
 				{
 					case SqlDbType.SmallDateTime:
