@@ -269,7 +269,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 			}
 			else
 			{
-				SqlDbType sqlType = (SqlDbType)System.Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+				SqlDbType sqlType;
+				if (!System.Enum.TryParse(dr["DataType"].ToString(), true, out sqlType)) sqlType = SqlDbType.Variant;
 
 				switch (sqlType)
 				{
