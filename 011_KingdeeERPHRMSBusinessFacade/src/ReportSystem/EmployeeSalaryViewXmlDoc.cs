@@ -298,7 +298,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 			}
 			else 	
 			{
-                SqlDbType dataType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
+                SqlDbType dataType;
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out dataType)) dataType = SqlDbType.Variant;
                 switch (dataType)
 				{
                     case SqlDbType.DateTime:
