@@ -111,7 +111,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 			TrainingSystem system = TrainingSystem.GetTrainingSystem(id);
 			TrainingSystemDBUpdate db = new TrainingSystemDBUpdate();
 			//还在使用
-			if(TrainingSystem.HasUsing(system.Project.ID))
+			if(system.Project == null || TrainingSystem.HasUsing(system.Project.ID))
 			{
 				db.DeleteSystem(id);
 			}
