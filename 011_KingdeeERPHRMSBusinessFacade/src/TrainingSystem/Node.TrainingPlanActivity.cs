@@ -626,7 +626,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             TrainingPlanActivityDBUpdate db = new TrainingPlanActivityDBUpdate();
             // When the linked activity is still used by another record only the plan is deleted;
             // otherwise the activity id is passed as well so it is removed together with the plan.
-            if (TrainingPlanActivity.HasUsing(tp.Project.ID))
+            if (tp.Project == null || TrainingPlanActivity.HasUsing(tp.Project.ID))
             {
                 db.DeletePlan(id);
             }
