@@ -69,6 +69,40 @@ namespace Training.Tests
             Assert.Equal("Leadership", ActivityBase.GetActivityBase(project).Subject);
         }
 
+        // An attendee marked present (LeaveStatus 1) is not on leave and reads back 1; one marked
+        // absent (0) is on leave.
+        [Fact]
+        public void An_attendee_leave_status_reads_back_as_set()
+        {
+            TrainingPlanActivity plan = TrainingPlanActivity.AddPlanActivity(TestDatabase.Unique("C"), "Safety", Guid.NewGuid());
+            Guid emp = Guid.NewGuid();
+            Attendee.AddAttendee(plan.ID, emp);
+            Attendee attendee = Attendee.GetAttendee(plan.ID, emp);
+
+            attendee.LeaveStatus = 0;
+            Assert.True(attendee.HasLeave);
+            attendee.LeaveStatus = 1;
+            Assert.False(attendee.HasLeave);
+            Assert.Equal(1, attendee.LeaveStatus);
+        }
+
+        // Reading the stop time of an exam past its stop date expires an exam still being answered
+        // (status -1) but leaves a finished one (status 2) as it is.
+        [Fact]
+        public void Reading_a_past_stop_time_expires_only_an_exam_being_answered()
+        {
+            OnlineExam open = OnlineExam.GetOnlineExam(OnlineExam.AddOnlineExam(Guid.NewGuid(), Guid.NewGuid(), 0));
+            OnlineExam finished = OnlineExam.GetOnlineExam(OnlineExam.AddOnlineExam(Guid.NewGuid(), Guid.NewGuid(), 0));
+            open.StopTime = DateTime.Today.AddDays(-1);
+            finished.StopTime = DateTime.Today.AddDays(-1);
+            finished.Status = 2;
+
+            Assert.Equal(DateTime.Today.AddDays(-1), open.StopTime);
+            Assert.Equal(DateTime.Today.AddDays(-1), finished.StopTime);
+            Assert.Equal(-1, open.Status);
+            Assert.Equal(2, finished.Status);
+        }
+
         // The business copy of a plan (workflow edit) is written back to the plan, which then counts
         // as approved (status 2).
         [Fact]
