@@ -1136,8 +1136,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 			{
 				try
 				{
-					float varobj;
-					varobj = float.Parse(strvalue);
+					double varobj;
+					varobj = double.Parse(strvalue);
 					return varobj;
 				}
 				catch
