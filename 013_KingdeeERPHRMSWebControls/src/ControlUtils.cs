@@ -598,10 +598,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 				rang.ControlToValidate = controlToValidate.ID;
 				rang.ErrorMessage = HRResource.GetResource("非法正整数", "009008048724");
 				rang.Type = ValidationDataType.Integer;
-				// This range is wider than the SqlDbType.SmallInt range; input that passes can
-				// still fail Int16.Parse in Convert and be stored as NULL.
-				rang.MinimumValue = "-65535";
-				rang.MaximumValue = "65536"; 
+				rang.MinimumValue = "-32768";
+				rang.MaximumValue = "32767"; 
 				retControl.Controls.Add(rang);
 				
 			}
@@ -613,8 +611,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 				rang.ControlToValidate = controlToValidate.ID;
 				rang.ErrorMessage = HRResource.GetResource("非法正整数", "009008048724");
 				rang.Type = ValidationDataType.Integer;
-				// Negative values pass here but fail byte.Parse in Convert and become null.
-				rang.MinimumValue = "-256";
+				rang.MinimumValue = "0";
 				rang.MaximumValue = "255";
 				retControl.Controls.Add(rang);
 			}
@@ -771,7 +768,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 			{
 				try
 				{
-					return float.Parse(strValue); 
+					return double.Parse(strValue); 
 				}
 				catch
 				{
