@@ -336,8 +336,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 				rangeValidator.ControlToValidate = validatectrl.ID;
 				rangeValidator.ErrorMessage = "*";
 				rangeValidator.Type = ValidationDataType.Integer;
-				rangeValidator.MinimumValue = "-65535";
-				rangeValidator.MaximumValue = "65536";
+				rangeValidator.MinimumValue = "-32768";
+				rangeValidator.MaximumValue = "32767";
 				BoxValidator.Controls.Add(rangeValidator);
 				
 			}
@@ -347,7 +347,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 				rangeValidator.ControlToValidate = validatectrl.ID;
 				rangeValidator.ErrorMessage = "*";
 				rangeValidator.Type = ValidationDataType.Integer;
-				rangeValidator.MinimumValue = "-256";
+				rangeValidator.MinimumValue = "0";
 				rangeValidator.MaximumValue = "255";
 				BoxValidator.Controls.Add(rangeValidator);
             
@@ -1060,7 +1060,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 			{
 				try
 				{
-					return float.Parse(strvalue);
+					return double.Parse(strvalue);
 				}
 				catch
 				{
