@@ -1338,8 +1338,8 @@ namespace Kingdee.ERP.HRMS.WebControls
                 rgv.ControlToValidate = validatectrl.ID;
                 rgv.ErrorMessage = HRResource.GetResource("非法正整数", "009008048879");
                 rgv.Type = ValidationDataType.Integer;
-                rgv.MinimumValue = "-65535";
-                rgv.MaximumValue = "65536";
+                rgv.MinimumValue = "-32768";
+                rgv.MaximumValue = "32767";
                 ct.Controls.Add(rgv);
             }
             else if (datatype == SqlDbType.TinyInt)
@@ -2050,7 +2050,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                         }
                         else if (dt == SqlDbType.Float)
                         {
-                            txTemp.Text = float.Parse(showValue.ToString()).ToString("F");
+                            txTemp.Text = double.Parse(showValue.ToString()).ToString("F");
                         }
                         else
                         {
@@ -3242,7 +3242,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                 case SqlDbType.Float:
                     try
                     {
-                        obj = float.Parse(strvalue);
+                        obj = double.Parse(strvalue);
                     }
                     catch
                     {
