@@ -126,6 +126,39 @@ namespace WebControls.Tests
             Assert.DoesNotContain("保密", html);
             Assert.DoesNotContain("s1", html);
         }
+
+        /// <summary>The page that holds the unit's single-row info control.</summary>
+        class InfoPage : Page
+        {
+            public OrganizationalSingletonInfoControl Info = new OrganizationalSingletonInfoControl();
+            protected override void OnInit(EventArgs e)
+            {
+                Controls.Add(Info);
+                base.OnInit(e);
+            }
+        }
+
+        [Fact]
+        public void The_unit_info_asked_to_display_all_shows_every_field()
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            StringWriter output = new StringWriter();
+            HttpContext context = new HttpContext(new HttpRequest("UnitInfo.aspx", "http://127.0.0.1/UnitInfo.aspx", "DisplayAll=true"), new HttpResponse(output));
+            HttpContext.Current = context;
+            InfoPage page = new InfoPage();
+            page.Info.TableID = unitTable;
+            page.Info.UnitID = unit;
+
+            page.ProcessRequest(context);
+
+            string html = output.ToString();
+            Assert.Contains(">备注<", html);
+            Assert.Contains(">r1<", html);
+            Assert.Contains(">保密<", html);
+            Assert.Contains(">s1<", html);
+        }
+
             [Fact]
         public void An_employee_sees_the_fields_of_his_highest_right_that_is_not_zero()
         {
@@ -148,6 +181,57 @@ namespace WebControls.Tests
             Assert.Equal(1, fields.Rows.Count);
             Assert.Equal("LevelID", fields.Rows[0]["SysName"]);
             Assert.Equal(2, Convert.ToInt32(fields.Rows[0]["RightType"]));
+        }
+
+        // What the batch pages save through ControlUtils.GetValue: a Text field's input as typed, a float one unrounded.
+        [Fact]
+        public void A_text_field_is_read_as_typed_and_a_float_at_double_precision()
+        {
+            Assert.Equal("备注", ControlUtils.Convert(System.Data.SqlDbType.Text, "备注"));
+            Assert.Equal(123456.789, Convert.ToDouble(ControlUtils.Convert(System.Data.SqlDbType.Float, "123456.789")));
+        }
+
+        /// <summary>The page that holds the employee input control and saves it, as a page's save button does.</summary>
+        class InputPage : Page
+        {
+            public EmployeeSingletonInputControl Input = new EmployeeSingletonInputControl();
+            public string RemarkID, Remark;
+            protected override void OnInit(EventArgs e)
+            {
+                Controls.Add(Input);
+                base.OnInit(e);
+            }
+            protected override void OnLoad(EventArgs e)
+            {
+                base.OnLoad(e);
+                ((TextBox)Input.FindControl(RemarkID)).Text = Remark;
+                Input.Save();
+            }
+            protected override void Render(HtmlTextWriter writer)
+            {
+            }
+        }
+
+        [Fact]
+        public void An_employee_table_linked_by_EMID_saves_what_is_typed()
+        {
+            Guid table = Guid.NewGuid(), employee = Guid.NewGuid(), remark = Guid.NewGuid();
+            DbUtils.RunCommand("create table if not exists hm_ctltest_emp (ID uuid primary key, EMID uuid, Remark varchar(200))");
+            Exec("insert into hm_ctltest_emp (ID, EMID, Remark) values (?, ?, ?)", Guid.NewGuid(), employee, "旧");
+            Exec("insert into hrms_tables (ID, Name, Sys_Table_Name) values (?, ?, ?)", table, "员工附加信息", "hm_ctltest_emp");
+            Field(Guid.NewGuid(), table, "ID", "ID", "UniqueIdentifier", "", null, null, 1);
+            Field(Guid.NewGuid(), table, "职员", "EMID", "UniqueIdentifier", "TextBox", null, null, 2);
+            Field(remark, table, "备注", "Remark", "NVarChar", "TextBox", null, null, 3);
+            HttpContext context = new HttpContext(new HttpRequest("EmployeeInfo.aspx", "http://127.0.0.1/EmployeeInfo.aspx",
+                "TableID=" + table + "&EmployeeID=" + employee + "&DisplayAll=true"), new HttpResponse(new StringWriter()));
+            HttpContext.Current = context;
+            InputPage page = new InputPage { RemarkID = remark.ToString(), Remark = "新" };
+
+            page.ProcessRequest(context);
+
+            System.Data.DataTable rows;
+            DbUtils.RunSelectCommand("select Remark from hm_ctltest_emp where EMID = ?", out rows, DbUtils.MakeGuidInParam("EMID", employee));
+            Assert.Equal("新", rows.Rows[0]["Remark"].ToString());
         }
 
         static void Right(Guid employee, Guid field, int right)
