@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Security.Principal;
 using System.Web;
+using System.Web.SessionState;
+using Kingdee.ERP.HRMS.Data;
 using Kingdee.ERP.HRMS.WebUI;
 using Kingdee.ERP.HRMS.BusinessFacade.HumanSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
@@ -84,6 +86,47 @@ namespace BusinessFacade.Tests
                 Guid.Empty, Today, Today, Today, Today, Today, Today);
             Assert.NotEqual("", Position.IsEnableToAddEmp(position, "", "1", ""));
             Assert.Equal("", Position.IsEnableToAddEmp(position, "", "3", ""));
+        }
+
+        // The appraisal pages' range (WebUtils.GetPermissionCode) of two rights whose position ranges are departments
+        // of two companies: each department stands for its company, and the codes are comma-joined. An account with no
+        // employee (administrator) has no right by HasPermission.
+        [Fact]
+        public void Two_rights_over_departments_give_their_companies_codes()
+        {
+            string suffix = Guid.NewGuid().ToString("N").Substring(0, 6), other = Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid department, otherDepartment;
+            Guid position = CreatePosition(suffix, out department);
+            CreatePosition(other, out otherDepartment);
+            string account = "u" + suffix;
+            Guid emid = Employee.Create(account, Kingdee.ERP.HRMS.Security.Cryptography.GetHashValue("secret"),
+                new object[] { "Name", "王五", "Code", "E" + suffix }, 1, 3, Today, Today.AddMonths(3), Today, position, Guid.Empty,
+                Today, Today, Today, Today, Today, Today);
+            Guid right = Guid.NewGuid(), otherRight = Guid.NewGuid();
+            Grant(position, right, department);
+            Grant(position, otherRight, otherDepartment);
+
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(account), new string[0]);
+            HttpContext.Current.Session["Permissions"] = Right.GetEmpRightRange(emid);
+            Assert.Equal("G" + suffix + ".0001,G" + other + ".0001", WebUtils.GetPermissionCode(new[] { right, otherRight }));
+
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("administrator"), new string[0]);
+            Assert.False(WebUtils.HasPermission(right));
+            HttpContext.Current = null;
+        }
+
+        private static void Grant(Guid position, Guid right, Guid unit)
+        {
+            DbUtils.RunCommand("INSERT INTO HRMS_Permissions (ID, Name, RightType) VALUES (?, '考核', 1)",
+                DbUtils.MakeGuidInParam("ID", right));
+            DbUtils.RunCommand("INSERT INTO HRMS_PositionRight (PositionID, RightID, FEnableDefaultRange) VALUES (?, ?, 0)",
+                DbUtils.MakeGuidInParam("PositionID", position), DbUtils.MakeGuidInParam("RightID", right));
+            DbUtils.RunCommand("INSERT INTO HRMS_PositionRight_Range (PositionID, RightID, Range) VALUES (?, ?, ?)",
+                DbUtils.MakeGuidInParam("PositionID", position), DbUtils.MakeGuidInParam("RightID", right),
+                DbUtils.MakeGuidInParam("Range", unit));
         }
     }
 }
