@@ -1129,8 +1129,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 				range.ControlToValidate = validatectrl.ID ;
 				range.ErrorMessage = HRResource.GetResource("非法正整数","009008048791");
 				range.Type = ValidationDataType.Integer;
-				range.MinimumValue = "-65535";
-				range.MaximumValue = "65536";
+				range.MinimumValue = "-32768";
+				range.MaximumValue = "32767";
 				ctrl.Controls.Add(range);
 			}
 			else if (sqlType == SqlDbType.TinyInt) // tinyint
@@ -2496,7 +2496,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 				{
 					try
 					{
-						return ((ListControl)webcontrol).SelectedItem.Value ;
+						ListItem selitem = ((ListControl)webcontrol).SelectedItem ;
+						return selitem == null ? null : selitem.Value ;
 					}
 					catch
 					{
