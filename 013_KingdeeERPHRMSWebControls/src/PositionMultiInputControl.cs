@@ -449,7 +449,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 			{
 				try
 				{
-					return ((ListControl) c).SelectedItem.Value;
+					ListItem selitem = ((ListControl) c).SelectedItem;
+					return selitem == null ? null : selitem.Value;
 				}
 				catch
 				{
