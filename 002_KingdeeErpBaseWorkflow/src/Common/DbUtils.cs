@@ -470,7 +470,7 @@ namespace Kingdee.Erp.Base.Workflow.Common
         }
         public static Int64 GetInt64Value(object inValue, Int64 defaultValue)
         {
-            // DBNull gives the default. Beyond that, only Int64, decimal, short and string are
+            // DBNull gives the default. Beyond that, only Int64, decimal, int, short and string are
             // converted, and null throws NullReferenceException.
             if (Convert.IsDBNull(inValue))
             {
@@ -484,6 +484,10 @@ namespace Kingdee.Erp.Base.Workflow.Common
             {
                 return Convert.ToInt64((decimal)inValue);
             } 
+            else if (inValue is int)
+            {
+                return Convert.ToInt64((int)inValue);
+            }
             else if (inValue is short)
             {
                 return Convert.ToInt64((short)inValue);
