@@ -1016,6 +1016,8 @@ namespace Kingdee.ERP.HRMS.Data
                 return (Int64)inValue;
             else if (inValue is System.Decimal)
                 return Convert.ToInt64((decimal)inValue);
+            else if (inValue is System.Int32)
+                return Convert.ToInt64((Int32)inValue);
             else if (inValue is System.Int16)
                 return Convert.ToInt64((Int16)inValue);
             else if (inValue is System.String)
