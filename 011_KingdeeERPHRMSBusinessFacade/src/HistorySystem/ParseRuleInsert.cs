@@ -102,7 +102,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     string value = nameValueCollection.Get(key);
                     if (value == null)
                     {
-                        sb.Append(value);
+                        sb.Append("null");
                         sb.Append(",");
                     }
                     else
