@@ -126,9 +126,8 @@ namespace Kingdee.K3.HR.DataAccess
                     {
                         // Removes any code that contains another listed code, so only the topmost
                         // units remain. For example "KD01" and "KD01.01" leave "KD01". The match
-                        // is a plain substring test anywhere in the string, not only a prefix
-                        // match.
-                        if (listrang[j].ToString().IndexOf(listrang[i].ToString(), 0) >= 0 && listrang[j].ToString() != listrang[i].ToString())
+                        // is a prefix test.
+                        if (listrang[j].ToString().IndexOf(listrang[i].ToString(), 0) == 0 && listrang[j].ToString() != listrang[i].ToString())
                         {
                             //成立，进行移除选中需要授权的组织范围的以下组织
                             listrang.Remove(listrang[j]);
