@@ -863,7 +863,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 			{
 				for (int j=0;j<lst.Count;j++)
 				{
-					if(lst[j].ToString().IndexOf(lst[i].ToString(),0)>=0
+					if(lst[j].ToString().IndexOf(lst[i].ToString(),0)==0
 						&& lst[j].ToString()!= lst[i].ToString())
 					{
 						lst.Remove(lst[j]);
