@@ -98,5 +98,21 @@ namespace K3HR.Tests
             Assert.Equal(5, group.SchemeSingleDetailList[1].Sequence);
             Assert.Equal(Guid.Empty, new SchemeDefaultMaintain().GetDefaultSchemeID(userID, NewEmployeeSchemeType, CallFromType.FromPA));
         }
+
+        [Fact]
+        public void DeletingSchemesKeepsTheStandardOne()
+        {
+            Guid userID = new Guid("a0403172-4182-4387-9e92-0000000000b2");
+            Run("delete from HR_Base_SchemeInfo where FCreatorID = '" + userID + "'");
+            Run(@"insert into HR_Base_SchemeInfo (FID, FName, FTypeID, FIsInit, FIsPublic, FHasLayoutEdited, FCreatorID) values
+                    ('b1514283-5293-4498-afa3-0000000000b2', '测试标准方案', '" + NewEmployeeSchemeType + "', 1, 1, 0, '" + userID + @"'),
+                    ('b1514283-5293-4498-afa3-0000000000b3', '测试自建方案', '" + NewEmployeeSchemeType + "', 0, 0, 0, '" + userID + "')");
+
+            new SchemeInfoMaintain().DeleteSchemeInfo(new Guid("b1514283-5293-4498-afa3-0000000000b2"), userID);
+            new SchemeInfoMaintain().DeleteSchemeInfo(new Guid("b1514283-5293-4498-afa3-0000000000b3"), userID);
+
+            DataTable left = DbUtils.ExecuteDataTable("select FName from HR_Base_SchemeInfo where FCreatorID = '" + userID + "'");
+            Assert.Equal("测试标准方案", ((DataRow)Assert.Single(left.Rows))[0]);
+        }
     }
 }
