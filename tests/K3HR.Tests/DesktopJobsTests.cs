@@ -114,5 +114,21 @@ namespace K3HR.Tests
             DataTable left = DbUtils.ExecuteDataTable("select FName from HR_Base_SchemeInfo where FCreatorID = '" + userID + "'");
             Assert.Equal("测试标准方案", ((DataRow)Assert.Single(left.Rows))[0]);
         }
+
+        // Confirming the hire of an application in process; another application of the same applicant in process still
+        // blocks its own confirmation.
+        [Fact]
+        public void ApplicationInProcessIsConfirmedUnlessAnotherOneIs()
+        {
+            const string applicant = "c3bd1a52-6d3e-4d7f-9b61-0000000000f1";
+            Run("delete from REC_InterView where ApplicantID = '" + applicant + "'");
+            Run("insert into REC_InterView (ID, ApplicantID, Status) values ('d4ce2b63-7e4f-4e80-8c72-0000000000f1', '" + applicant + "', 6)");
+
+            new InterViewMaintain().UpdateStatus(new Guid("d4ce2b63-7e4f-4e80-8c72-0000000000f1"), 4);
+            Assert.Equal(4, Convert.ToInt32(DbUtils.ExecuteScalar("select Status from REC_InterView where ID = 'd4ce2b63-7e4f-4e80-8c72-0000000000f1'")));
+
+            Run("insert into REC_InterView (ID, ApplicantID, Status) values ('d4ce2b63-7e4f-4e80-8c72-0000000000f2', '" + applicant + "', 6)");
+            Assert.ThrowsAny<Exception>(() => new InterViewMaintain().UpdateStatus(new Guid("d4ce2b63-7e4f-4e80-8c72-0000000000f2"), 4));
+        }
     }
 }
