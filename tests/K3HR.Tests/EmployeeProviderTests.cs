@@ -3,6 +3,7 @@ using System.Data;
 using System.Reflection;
 using Kingdee.K3.HR.BusinessFacade;
 using Kingdee.K3.HR.Common.Model;
+using Kingdee.K3.HR.DataAccess;
 using Kingdee.K3.HR.ServerCommon.Data;
 using Xunit;
 
@@ -116,6 +117,25 @@ namespace K3HR.Tests
                 DbUtils.ExecuteNonQuery("update t_SystemProfile set FValue = '0' where FCategory = 'HRMS' and FKey = 'MailPWD'");
                 DbUtils.ExecuteNonQuery("update RC_MailSetting set AdminEmail = '" + adminMail.Replace("'", "''") + "'");
             }
+        }
+
+        /// <summary>
+        /// A user without any data range for a menu: its unit filter finds no unit, and the employee list shows him only
+        /// himself.
+        /// </summary>
+        [Fact]
+        public void UserWithoutDataRangeSeesNoUnitAndOnlyHimselfAmongEmployees()
+        {
+            Guid menuID = new Guid("5e8d1f1a-7b0c-4d52-a0f3-0000000000e1");
+            Client client = new Client();
+            client.Session = new LoginSession { UserName = "k3norange", Language = "CHS" };
+            client.User = new User { UserName = "k3norange" };
+            client.HRUser = new Employee { HRUserID = Guid.NewGuid(), EM_ID = Guid.NewGuid() };
+            new BaseSetting().RegisterClient(client);
+
+            string filter = HrmsPermissionDB.GetUserPermissionRangesAsSubSql(menuID);
+            Assert.Equal(0, Convert.ToInt32(DbUtils.ExecuteScalar("select count(*) from Org_Unit where 1 = 1 " + filter)));
+            Assert.Equal(" AND HM_Employees.EM_ID = '" + client.HRUser.EM_ID + "' ", new EmployeeProvider().GetUnitCodeSQL(new object[] { menuID }));
         }
 
         // The employee form's new row without a mail address, created as Insert does after its checks.
