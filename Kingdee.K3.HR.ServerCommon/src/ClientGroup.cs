@@ -82,11 +82,12 @@ namespace Kingdee.K3.HR.ServerCommon
         }
 
         /// <summary>
-        /// 当前职员ID
+        /// 当前职员ID；未关联职员时为空
         /// </summary>
         public static Guid GetCurrentEmpID()
         {
-            return GetCurrent().HRUser.EM_ID;
+            Client client = GetCurrent();
+            return client.HRUser == null ? Guid.Empty : client.HRUser.EM_ID;
         }
 
         /// <summary>
