@@ -121,7 +121,7 @@ namespace K3HR.Tests
 
         /// <summary>
         /// A user without any data range for a menu: its unit filter finds no unit, and the employee list shows him only
-        /// himself.
+        /// himself; a user linked to no employee, none.
         /// </summary>
         [Fact]
         public void UserWithoutDataRangeSeesNoUnitAndOnlyHimselfAmongEmployees()
@@ -136,6 +136,9 @@ namespace K3HR.Tests
             string filter = HrmsPermissionDB.GetUserPermissionRangesAsSubSql(menuID);
             Assert.Equal(0, Convert.ToInt32(DbUtils.ExecuteScalar("select count(*) from Org_Unit where 1 = 1 " + filter)));
             Assert.Equal(" AND HM_Employees.EM_ID = '" + client.HRUser.EM_ID + "' ", new EmployeeProvider().GetUnitCodeSQL(new object[] { menuID }));
+
+            client.HRUser = null;
+            Assert.Equal(" AND HM_Employees.EM_ID = '" + Guid.Empty + "' ", new EmployeeProvider().GetUnitCodeSQL(new object[] { menuID }));
         }
 
         // The employee form's new row without a mail address, created as Insert does after its checks.
