@@ -59,15 +59,15 @@ namespace Workflow.Tests
         public void SavingAProxyKeepsThePositionsOfPrincipalAndAgent()
         {
             Connect();
-            Guid unit = Guid.NewGuid(), agent = Guid.NewGuid(), principal = Guid.NewGuid(), creator = Guid.NewGuid();
+            Guid unit = Guid.NewGuid(), agent = Guid.NewGuid(), principal = Guid.NewGuid(), creator = Guid.NewGuid(), newAgent = Guid.NewGuid();
             Run("INSERT INTO HRMS_Users (ID, Account) VALUES (?, 'proxysaver')", creator);
             Run("INSERT INTO ORG_Unit (ID, Code, Name, FullName) VALUES (?, 'PXU', 'Unit', 'Group_Unit')", unit);
-            foreach (Guid employee in new[] { agent, principal })
+            foreach (Guid employee in new[] { agent, principal, newAgent })
             {
                 Guid position = Guid.NewGuid();
                 Run("INSERT INTO HM_Employees (EM_ID, Code, Name) VALUES (?, 'PX', 'Proxy')", employee);
                 DbUtils.RunCommand("INSERT INTO ORG_Position (ID, Name, UnitID) VALUES (?, ?, ?)", DbUtils.MakeGuidInParam("ID", position),
-                    DbUtils.MakeNVarCharInParam("Name", employee == agent ? "Clerk" : "Manager", 50), DbUtils.MakeGuidInParam("UnitID", unit));
+                    DbUtils.MakeNVarCharInParam("Name", employee == agent ? "Clerk" : employee == newAgent ? "Driver" : "Manager", 50), DbUtils.MakeGuidInParam("UnitID", unit));
                 DbUtils.RunCommand("INSERT INTO ORG_Position_Employee (ID, EmID, PositionID, IsPrimary) VALUES (?, ?, ?, 1)",
                     DbUtils.MakeGuidInParam("ID", Guid.NewGuid()), DbUtils.MakeGuidInParam("EmID", employee), DbUtils.MakeGuidInParam("PositionID", position));
             }
@@ -92,6 +92,12 @@ namespace Workflow.Tests
             info = info.Save();
             Assert.Equal("trip and training", info.Note);
             Assert.Equal("Group_Unit/Manager", DbUtils.RunScalarCommand("SELECT FPrincipalPositionFullName FROM HR_WF_Proxy WHERE FID = ?",
+                DbUtils.MakeGuidInParam("FID", info.ID)));
+
+            // Saved with another agent: the agent's position name is the new agent's.
+            info.AgentID = newAgent;
+            info = info.Save();
+            Assert.Equal("Group_Unit/Driver", DbUtils.RunScalarCommand("SELECT FAgentPositionFullName FROM HR_WF_Proxy WHERE FID = ?",
                 DbUtils.MakeGuidInParam("FID", info.ID)));
         }
 
