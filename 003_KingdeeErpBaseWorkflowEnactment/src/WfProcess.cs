@@ -1071,7 +1071,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 			{
 				// Opinion codes: 1 agree, 2 agree and finish, 0 sent back, anything else disagree.
 				// Approver and reason text are HTML-encoded because the content is HTML.
-				int opinionResult = Convert.ToInt32(dr["FApproveOpinion"]);
+				int opinionResult = dr["FApproveOpinion"] == DBNull.Value ? 0 : Convert.ToInt32(dr["FApproveOpinion"]);
 				opinionResultContent += WorkflowRuntime.FormatResourceString("审批人：", "011002024258") + HttpUtility.HtmlEncode(Convert.ToString(dr["FApprover"]))
 					+ " " + WorkflowRuntime.FormatResourceString("审批时间：", "011002024259") + dr["FApproveDate"]
 					+ " " + WorkflowRuntime.FormatResourceString("审批意见：", "011002024260") + HttpUtility.HtmlEncode(Convert.ToString(dr["FCause"]))
@@ -1217,7 +1217,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 										foreach (DataRow otherDr in otherOpinionResultDT.Rows)
 										{
 											//审批意见
-											int opinionResult = Convert.ToInt32(otherDr["FApproveOpinion"]);
+											int opinionResult = otherDr["FApproveOpinion"] == DBNull.Value ? 0 : Convert.ToInt32(otherDr["FApproveOpinion"]);
 											otherOpinionResultContent += WorkflowRuntime.FormatResourceString("审批人：", "011002024258") + HttpUtility.HtmlEncode(Convert.ToString(otherDr["FApprover"]))
 												//审批时间
 												+ " " + WorkflowRuntime.FormatResourceString("审批时间：", "011002024259") + otherDr["FApproveDate"]
