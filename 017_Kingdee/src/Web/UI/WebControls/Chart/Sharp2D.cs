@@ -403,6 +403,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				DrawSeries(g,ExtenType);
 			}
 			DrawFlag(g);
+			g.Dispose();
 
 			return bmp;
 		}
@@ -870,7 +871,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					if(isbar)
 						ne.DFlag.Position=new PointF(nh,px);
 					arr[inx].Entities[ii]=ne;
-					this.Entities[inx,ii]=ne;
+					this.Entities[useExten?arrSe.Length+inx:inx,ii]=ne;
 					// Running totals are updated only after the entity is placed, so ph always
 					// means the series before this one.
 					if(d>=0)
@@ -1040,7 +1041,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					// mwid is the share of the column total still left above the segments already
 					// stacked. Example: cur 8 with 4 stacked gives 0.5, so cwid is a quarter of
 					// wid.
-					float mwid=(float)((cur-prevalue[ii])/cur);
+					float mwid=cur!=0?(float)((cur-prevalue[ii])/cur):0;
 					float cwid=mwid*wid/2;
 					if(d<0)
 					{
@@ -1048,7 +1049,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 						cwid=mwid*wid/2;
 					}
 
-					if(flag)
+					if(flag && cur!=0)
 					{
 						ht=GetHByNum(cur,carrMax[ii],fbasez);
 						if(d>=0)
@@ -1126,7 +1127,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					float nh=pzero.Y-GetHByNum(d,fmax,fbasez)/2-ph;
 					if(isbar)
 						nh=(float)(pzero.X+ht-ne.Height+d/cur*ht/2);
-					if(flag)
+					if(flag && cur!=0)
 					{
 						nh=(float)(pzero.Y-ph-d/cur*ht/2);
 						if(isbar)
@@ -1232,7 +1233,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					ne.DFlag.SeriesName=id.Name;
 					ne.DFlag.ValueName=d.ToString();
 					arr[inx].Entities[ii]=ne;
-					this.Entities[inx,ii]=ne;
+					this.Entities[useExten?arrSe.Length+inx:inx,ii]=ne;
 				}
 				inx++;
 			}
@@ -1290,7 +1291,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 
 					// Percentage mode places the point at the running sum as a share of the
 					// column's absolute total, so the last series reaches the full axis height.
-					if(flag)
+					if(flag && carrMax[ii]!=0)
 					{
 						double tp=prevalue[ii]+d;
 						float hi=(float)(tp/carrMax[ii]*fbasez);
@@ -1312,7 +1313,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					ne.DFlag.SeriesName=id.Name;
 					ne.DFlag.ValueName=d.ToString();
 					arr[inx].Entities[ii]=ne;
-					this.Entities[inx,ii]=ne;
+					this.Entities[useExten?arrSe.Length+inx:inx,ii]=ne;
 					prevalue[ii]+=d;
 				}
 				inx++;
@@ -1375,7 +1376,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					ne.DFlag.SeriesName=id.Name;
 					ne.DFlag.ValueName=d.ToString();
 					arr[inx].Entities[ii]=ne;
-					this.Entities[inx,ii]=ne;
+					this.Entities[useExten?arrSe.Length+inx:inx,ii]=ne;
 				}
 				inx++;
 			}
@@ -1423,7 +1424,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					float px=pzero.X+zm;
 					float py=pzero.Y-(float)(prevalue[ii]/fmax)*fbasez-ne.Height;
 
-					if(flag)
+					if(flag && carrMax[ii]!=0)
 					{
 						double tp=prevalue[ii]+d;
 						float hi=(float)(tp/carrMax[ii]*fbasez);
@@ -1438,7 +1439,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					ne.DFlag.SeriesName=id.Name;
 					ne.DFlag.ValueName=d.ToString();
 					arr[inx].Entities[ii]=ne;
-					this.Entities[inx,ii]=ne;
+					this.Entities[useExten?arrSe.Length+inx:inx,ii]=ne;
 					prevalue[ii]+=d;
 				}
 				inx++;
@@ -1505,7 +1506,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					ne.DFlag.SeriesName=id.Name;
 					ne.DFlag.ValueName=d.ToString();
 					arr[inx].Entities[ii]=ne;
-					this.Entities[inx,ii]=ne;
+					this.Entities[useExten?arrSe.Length+inx:inx,ii]=ne;
 				}
 				inx++;
 			}
