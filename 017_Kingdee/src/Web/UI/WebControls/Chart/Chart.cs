@@ -270,9 +270,9 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				}
 				_coor.SeriesX = _sharp.CategoryCount;
 				_coor.SeriesZ = 1;
-				// Layered types, Area_3D and BreakLine_3D stack series along Z; all others use a
+				// Layered types, Area_Default_3D and BreakLine_3D stack series along Z; all others use a
 				// single Z slot.
-				if(_ct.ToString().IndexOf("Layer")!=-1 || _ct==ChartType.Area_3D || _ct==ChartType.BreakLine_3D)
+				if(_ct.ToString().IndexOf("Layer")!=-1 || _ct==ChartType.Area_Default_3D || _ct==ChartType.BreakLine_3D)
 				{
 					_coor.SeriesZ = _sharp.SeriesCount;
 				}
@@ -638,6 +638,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			{
 				_coor.DrawZero(gr,_coor.Pos);
 			}
+			gr.Dispose();
 
 			return bigmap;
 		}
