@@ -816,7 +816,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
             // clipped.
             int add = (int)BackPen.Width *2;
             Bitmap bit = new Bitmap((int)Width + add, (int)Height + add);
-            // The Graphics object is not disposed here, and the caller owns the returned Bitmap.
+            // The caller owns the returned Bitmap.
             Graphics g = Graphics.FromImage(bit);
             _x.Draw(g);
             _y.Draw(g);
@@ -836,6 +836,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
                 pDrawTop(g);
             }
             DrawCaption(g);
+            g.Dispose();
             return bit;
         }
         internal void DrawZero(Graphics g,PointF pos)
