@@ -135,6 +135,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			Bitmap b=new Bitmap(10,10);
 			Graphics g=Graphics.FromImage(b);
 			float width=g.MeasureString(strM,strF).Width;
+			g.Dispose();
 			return width;
 		}
 
@@ -156,6 +157,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			tmpArgs.SFormat=sf;
 			tmpArgs.PerLine=6;
 			tmpArgs.TCount=charr;
+			g.Dispose();
 
 			return tmpArgs;
 		}
