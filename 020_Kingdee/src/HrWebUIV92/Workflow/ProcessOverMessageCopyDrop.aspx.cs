@@ -61,7 +61,7 @@ namespace HrWebUIV92.Workflow
             string name = "";
             // The type is trimmed so that padded values still match. An unknown type gives an
             // empty name.
-            switch (type.Trim())
+            switch (type.Trim().ToLower())
             {
                 case "node":
                     // Activity definitions repeat across process versions, so the name is taken
