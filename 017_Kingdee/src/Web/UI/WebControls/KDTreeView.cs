@@ -376,17 +376,17 @@ namespace Kingdee.Web.UI.WebControls
                         output.AddStyleAttribute(HtmlTextWriterStyle.TextDecoration, "none");
                         output.RenderBeginTag(HtmlTextWriterTag.A);
                         // A missing Text attribute writes an empty label, on all three write paths.
-                        output.Write(node.Attributes["Text"] != null ? node.Attributes["Text"].Value : "");
+                        output.WriteEncodedText(node.Attributes["Text"] != null ? node.Attributes["Text"].Value : "");
                         output.RenderEndTag();
                     }
                     else
                     {
-                        output.Write(node.Attributes["Text"] != null ? node.Attributes["Text"].Value : "");
+                        output.WriteEncodedText(node.Attributes["Text"] != null ? node.Attributes["Text"].Value : "");
                     }
                 }
                 else
                 {
-                    output.Write(node.Attributes["Text"] != null ? node.Attributes["Text"].Value : "");
+                    output.WriteEncodedText(node.Attributes["Text"] != null ? node.Attributes["Text"].Value : "");
                 }
                 output.RenderEndTag();
                 output.RenderEndTag();
