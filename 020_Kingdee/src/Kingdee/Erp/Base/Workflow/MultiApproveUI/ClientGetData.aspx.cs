@@ -162,7 +162,8 @@ namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
                     }
 
                     //消息状态置为已办
-                    Message.UpdateDealStatus(new Guid(messageId));
+                    if (messageId.Length > 0)
+                        Message.UpdateDealStatus(new Guid(messageId));
 
                     forwardAssignmentIDs = "";
                     bool allAssignmentsDone = true;
