@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Threading.Tasks;
 using Kingdee.Web.UI.WebControls.Chart;
 using Xunit;
 
@@ -44,6 +45,31 @@ namespace WebControls.Tests
                 Assert.True(first > 500, "series A drew " + first + " pixels");
                 Assert.True(second > 3 * first, "series B drew " + second + " pixels, A " + first);
             }
+        }
+
+        private static Size Draw(ChartType type, object[,] data)
+        {
+            Chart chart = new Chart(400, 300, type, ref data);
+            chart.InitLegend();
+            chart.InitCoordinate();
+            chart.InitSharp();
+            MemoryStream ms = chart.SaveToMemory(ImageFormat.Png);
+            ms.Position = 0;
+            using (Bitmap bmp = new Bitmap(ms))
+                return bmp.Size;
+        }
+
+        /// <summary>
+        /// Data of all zeros, values of a few units (an axis step below 1) and a pie of one category are drawn.
+        /// </summary>
+        [Fact]
+        public void ZeroSmallAndSingleCategoryDataAreDrawn()
+        {
+            Task<Size> zeros = Task.Run(() => Draw(ChartType.Column_Default, new object[,] { { "", "Q1", "Q2" }, { "A", 0.0, 0.0 }, { "B", 0.0, 0.0 } }));
+            Assert.True(zeros.Wait(30000), "a chart of zeros did not finish");
+            Assert.Equal(new Size(400, 300), zeros.Result);
+            Assert.Equal(new Size(400, 300), Draw(ChartType.Bar_Default, new object[,] { { "", "Q1", "Q2" }, { "A", 5.0, 2.0 }, { "B", 3.0, 1.0 } }));
+            Assert.Equal(new Size(400, 300), Draw(ChartType.Pie, new object[,] { { "", "Q1" }, { "A", 5.0 } }));
         }
     }
 }
