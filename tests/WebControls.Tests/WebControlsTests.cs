@@ -156,6 +156,20 @@ namespace WebControls.Tests
             Assert.Contains("<Node ID=\"t\" Text=\"North\"", html);
         }
 
+        // Tree data with a comment among its nodes and a grouping node that has no Text.
+        [Fact]
+        public void Tree_renders_xml_with_a_comment_and_an_untitled_node()
+        {
+            Kingdee.Web.UI.WebControls.KDTreeView tree = new Kingdee.Web.UI.WebControls.KDTreeView();
+            tree.DataXML = "<TreeViewData><!-- units --><TreeNode ID='g'><TreeNode Text='Sales' ID='s'/></TreeNode></TreeViewData>";
+            tree.AppRelativeTemplateSourceDirectory = "~/";
+
+            string html = Render(tree);
+
+            Assert.Contains("CID=\"g\"", html);
+            Assert.Contains(">Sales<", html);
+        }
+
         [Fact]
         public void Button_click_raises_Click()
         {
