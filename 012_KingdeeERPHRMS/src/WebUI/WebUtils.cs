@@ -410,7 +410,7 @@ namespace Kingdee.ERP.HRMS.WebUI
 			{
 				for(int j=0;j<list.Count;j++)
 				{
-					if(list[j].ToString().IndexOf(list[i].ToString(),0)>=0 && list[j].ToString() != list[i].ToString())
+					if(list[j].ToString().IndexOf(list[i].ToString(),0)==0 && list[j].ToString() != list[i].ToString())
 					{
 						list.Remove(list[j]);
 						if(j<=i)
@@ -485,13 +485,13 @@ namespace Kingdee.ERP.HRMS.WebUI
 					bool flag = true;
 					for(int j=0;j<pre.Count;j++)
 					{
-						if(pre[j].ToString().IndexOf(list[i].ToString()) >= 0 ) //list[i]是pre[j]的父级
+						if(pre[j].ToString().IndexOf(list[i].ToString()) == 0 ) //list[i]是pre[j]的父级
 						{
 							pre[j] = list[i];
 							flag = false;
 							break;
 						}
-						else if(list[i].ToString().IndexOf(pre[j].ToString())>=0) //list[i]是pre[j]的子级
+						else if(list[i].ToString().IndexOf(pre[j].ToString())==0) //list[i]是pre[j]的子级
 						{
 							flag = false;
 							break;
@@ -772,7 +772,7 @@ namespace Kingdee.ERP.HRMS.WebUI
 			{
 				for(int j=0;j<list.Count;j++)
 				{
-					if(list[j].ToString().IndexOf(list[i].ToString(),0)>=0 && list[j].ToString() != list[i].ToString())
+					if(list[j].ToString().IndexOf(list[i].ToString(),0)==0 && list[j].ToString() != list[i].ToString())
 					{
 						list.Remove(list[j]);
 						if(j<=i)
@@ -834,7 +834,7 @@ namespace Kingdee.ERP.HRMS.WebUI
 			{
 				for(int j=0;j<list.Count;j++)
 				{
-					if(list[j].ToString().IndexOf(list[i].ToString(),0)>=0 && list[j].ToString() != list[i].ToString())
+					if(list[j].ToString().IndexOf(list[i].ToString(),0)==0 && list[j].ToString() != list[i].ToString())
 					{
 						list.Remove(list[j]);
 						if(j<=i)
