@@ -395,11 +395,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                 for (int index = 0; index < ds.Rows.Count; index++)
                 {
 
-                    // The database values are concatenated into the markup without escaping. A
-                    // label containing <, & or a quote would make the InnerXml assignment below
-                    // throw.
+                    // The label is escaped, so <, & or a quote in it does not make the InnerXml
+                    // assignment below throw.
                     typeXmlStr = typeXmlStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                        + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
+                        + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
                 }
             }
             element1.InnerXml = typeXmlStr;
@@ -451,7 +450,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                 {
 
                     typeXmlStr = typeXmlStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                        + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
+                        + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
                 }
             }
             element1.InnerXml = typeXmlStr;
@@ -600,12 +599,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                     if (ds.Rows[index]["FDataType"].ToString() == "bit")
                     {
                         typeXmlStr = typeXmlStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                            + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" displayType=""select"" valueRef=""Select_IsSelect""></Variable> ";
+                            + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" displayType=""select"" valueRef=""Select_IsSelect""></Variable> ";
                     }
                     else
                     {
                         typeXmlStr = typeXmlStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                            + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + "\" displayType=\"" + "" + "\" valueRef=\"" + "" + "\"></Variable> ";
+                            + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + "\" displayType=\"" + "" + "\" valueRef=\"" + "" + "\"></Variable> ";
                     }
                 }
             }
@@ -649,7 +648,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                 {
 
                     typeXmlSortStr = typeXmlSortStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                        + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + @"""  sort=""ASC"" displayStatistic=""false"" statistic=""false"" ></Variable> ";
+                        + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + @"""  sort=""ASC"" displayStatistic=""false"" statistic=""false"" ></Variable> ";
                 }
             }
             element2Sort.InnerXml = typeXmlSortStr;
@@ -669,7 +668,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                 {
 
                     typeXmlCloumnStr = typeXmlCloumnStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                        + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  checked=\"true\" ></Variable> ";
+                        + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  checked=\"true\" ></Variable> ";
                 }
             }
             element3.InnerXml = typeXmlCloumnStr;
@@ -719,7 +718,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                     {
                         //职员类别
                         case 11:
-                            typeXmlConditionStr = typeXmlConditionStr + "<Variable table=\"T_EmpTypeName\" field=\"Fname\" fieldName=\"" + ds.Rows[index]["FieldName"]
+                            typeXmlConditionStr = typeXmlConditionStr + "<Variable table=\"T_EmpTypeName\" field=\"Fname\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString())
                                 + @"""  valueType=""string"" displayType="""" valueRef=""""></Variable> ";
                             break;
                         //部门
@@ -731,13 +730,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                             break;
                         //银行
                         case 13:
-                            typeXmlConditionStr = typeXmlConditionStr + "<Variable table=\"T_BankName\" field=\"FName\" fieldName=\"" + ds.Rows[index]["FieldName"]
+                            typeXmlConditionStr = typeXmlConditionStr + "<Variable table=\"T_BankName\" field=\"FName\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString())
                                 + @"""  valueType=""string"" displayType="""" valueRef=""""></Variable> ";
                             break;
                         //性别
                         case 1:
                             typeXmlConditionStr = typeXmlConditionStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                                + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" displayType=""select"" valueRef=""Select_SendDown""></Variable> ";
+                                + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" displayType=""select"" valueRef=""Select_SendDown""></Variable> ";
                             string sendDownXmlStr = @"<Select_SendDown value=""{0}"" text=""{0}""></Select_SendDown>";
                             typeXmlConditionStr = typeXmlConditionStr + string.Format(sendDownXmlStr, HRResource.GetResource("男", "009004027053"));
                             typeXmlConditionStr = typeXmlConditionStr + string.Format(sendDownXmlStr, HRResource.GetResource("女", "009004027054"));
@@ -751,7 +750,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                             if ((ds.Rows[index]["FDataType"] != DBNull.Value) && (ds.Rows[index]["FDataType"].ToString() == "11"))
                             {
                                 typeXmlConditionStr = typeXmlConditionStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                                    + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + @""" valueType=""int"" displayType=""select"" valueRef=""Select_SendDown1""></Variable>";
+                                    + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + @""" valueType=""int"" displayType=""select"" valueRef=""Select_SendDown1""></Variable>";
                                 // This flag makes the Select_SendDown1 options get written once
                                 // after the loop rather than once per field. If the flag is
                                 // dropped, the select fields would point at options that were
@@ -764,13 +763,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                                 if (ds.Rows[index]["FSqlFieldName"].ToString() == "FCostCenterID")
                                 {
                                     typeXmlConditionStr = typeXmlConditionStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                                        + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" displayType=""dialog"" valueRef=""CostCenterTree""></Variable>";
+                                        + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" displayType=""dialog"" valueRef=""CostCenterTree""></Variable>";
                                     typeXmlConditionStr = typeXmlConditionStr + @"<CostCenterTree url=""Public/F7Select.aspx?SelectType=pubcode&amp;AllowMultiSelect=false&amp;CustomRootItemData=KD01&amp;TableXml=&amp;InParam=6E533FFF-9B79-435B-BFF9-5D60E80BFEB5&amp;DisplayType=report&amp;xmlPath=../XMLF7/F7PublicCodeXML.xml"" title=""" + HRResource.GetResource("成本中心树", "009004027056") + @""" feature=""dialogWidth:700px;dialogHeight:500px;center:yes;help:no;resizable:yes;status:no;scroll:no""></CostCenterTree>";
                                 }
                                 else
                                 {
                                     typeXmlConditionStr = typeXmlConditionStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                                        + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + "\" displayType=\"" + "" + "\" valueRef=\"" + "" + "\"></Variable>";
+                                        + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + "\" displayType=\"" + "" + "\" valueRef=\"" + "" + "\"></Variable>";
                                 }
 
                             }
@@ -825,7 +824,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                 {
 
                     typeXmlCloumnStr = typeXmlCloumnStr + "<Variable table=\"" + ds.Rows[index]["FSqlTableName"] + "\" field=\"" + ds.Rows[index]["FSqlFieldName"]
-                        + "\" fieldName=\"" + ds.Rows[index]["FieldName"] + "\"  checked=\"true\" ></Variable> ";
+                        + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  checked=\"true\" ></Variable> ";
                 }
             }
             element3Sort.InnerXml = typeXmlCloumnStr;
