@@ -2710,7 +2710,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 
         private string InitF7Event(string textBoxID, string hdF7ReturnID, string f7Event, string f7Type, string f7Parameter, string f7ShowField)
         {
-            f7Type = EscapeJsString(f7Type);
+            f7Type = HttpUtility.JavaScriptStringEncode(f7Type);
             string script = "<script language=\"javascript\">function "
                 + f7Event
                 + "{ \tvar ret = GeneralSearch(\"" + f7Type + "\",\"false\", 3, \"" + F7Range + "\", \"" + f7Parameter + "\", \"" + f7ShowField + "\");"
@@ -2733,17 +2733,9 @@ namespace Kingdee.ERP.HRMS.WebControls
             return script;
         }
 
-        private static string EscapeJsString(string value)
-        {
-            if (value == null)
-                return string.Empty;
-            return value.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("'", "\\'")
-                .Replace("<", "\\x3C").Replace(">", "\\x3E").Replace("\r", "\\r").Replace("\n", "\\n");
-        }
-
         private string InitF7Event(string textBoxID, string hdF7ReturnID, string f7Event, string f7Type, string f7Parameter, string f7ShowField, string eventName)
         {
-            f7Type = EscapeJsString(f7Type);
+            f7Type = HttpUtility.JavaScriptStringEncode(f7Type);
             string script = "<script language=\"javascript\">function "
                 + f7Event
                 + "{ \tvar ret = GeneralSearch(\"" + f7Type + "\",\"false\", 3, \"" + F7Range + "\", \"" + f7Parameter + "\", \"" + f7ShowField + "\");"

@@ -239,14 +239,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             }
             else
             {
-                SqlDbType sqlType = SqlDbType.Variant;
-                try
-                {
-                    sqlType = (SqlDbType)Enum.Parse(typeof(SqlDbType), dr["DataType"].ToString(), true);
-                }
-                catch(ArgumentException)
-                {
-                }
+                SqlDbType sqlType;
+                if (!Enum.TryParse(dr["DataType"].ToString(), true, out sqlType)) sqlType = SqlDbType.Variant;
                 switch(sqlType)
                 {
                     case SqlDbType.DateTime:

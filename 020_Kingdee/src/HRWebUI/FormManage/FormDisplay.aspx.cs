@@ -381,21 +381,6 @@ namespace HRWebUI.FormManage
             Session.Remove(SubmitingKey);
         }
 
-        private static string EncodeScriptValue(string value)
-        {
-            if (value == null)
-                return string.Empty;
-            System.Text.StringBuilder sb = new System.Text.StringBuilder(value.Length);
-            foreach (char c in value)
-            {
-                if (char.IsLetterOrDigit(c) || c == '-' || c == '_')
-                    sb.Append(c);
-                else
-                    sb.AppendFormat("\\u{0:x4}", (int)c);
-            }
-            return sb.ToString();
-        }
-
         private void DoAgreeToProcess()
         {
             if (!TryBeginSubmit())//防止重复提交
@@ -787,7 +772,7 @@ namespace HRWebUI.FormManage
             this.AssignmentId = AssignmentID;
             string eventTarget = "restartprocess";
             string script = "<script language=\"javascript\">f_showNextActivityByReStart('" + processIdTemp + "','"
-                            + ProcessInstId + "','" + eventTarget + "','" + bizObjId + "','" + bizObjName + "','" + EncodeScriptValue(this.AssignmentId) + "','" + this.Operation + "');</script>";
+                            + ProcessInstId + "','" + eventTarget + "','" + bizObjId + "','" + bizObjName + "','" + HttpUtility.JavaScriptStringEncode(this.AssignmentId) + "','" + this.Operation + "');</script>";
 
             this.Page.RegisterStartupScript(Guid.NewGuid().ToString(), script);
         }
@@ -798,7 +783,7 @@ namespace HRWebUI.FormManage
             this.AssignmentId = AssignmentID;
             string eventTarget = "restartprocess";
             string script = "<script language=\"javascript\">f_showNextActivityParticipantByReStart('" + processIdTemp + "','"
-                            + ProcessInstId + "','" + eventTarget + "','" + bizObjId + "','" + bizObjName + "','" + EncodeScriptValue(this.AssignmentId) + "','" + this.Operation + "');</script>";
+                            + ProcessInstId + "','" + eventTarget + "','" + bizObjId + "','" + bizObjName + "','" + HttpUtility.JavaScriptStringEncode(this.AssignmentId) + "','" + this.Operation + "');</script>";
 
             this.Page.RegisterStartupScript(Guid.NewGuid().ToString(), script);
         }

@@ -79,7 +79,7 @@ namespace HrWebUIV92.Workflow
 			}
 			catch (Exception ex)
 			{
-				ltscript.Text="alert('"+ex.Message.Replace("\\","\\\\").Replace("'","\\'").Replace("\r"," ").Replace("\n"," ").Replace("<","\\x3c")+"');";
+				ltscript.Text="alert('"+System.Web.HttpUtility.JavaScriptStringEncode(ex.Message)+"');";
 			}
 		}
 
