@@ -291,26 +291,37 @@ namespace Kingdee.Erp.Base.Workflow
         private void ChangeTranStyle(ActivityDefState[] activityInstArray)
         {
             //下一条活动的tranId
-            string activeTranId = "";
+            Hashtable activeTranIds = new Hashtable();
 			
-            // All transition ids are concatenated with no separator; the substring test below can
-            // therefore also match an id that is only part of a longer one.
+            // Each taken transition id is recorded whole, so only an exact id match counts as taken.
             foreach (ActivityDefState activityInst in activityInstArray)
             {
-                activeTranId = activeTranId + activityInst.tranId;
+                if (activityInst.tranId != null && !activeTranIds.ContainsKey(activityInst.tranId))
+                {
+                    activeTranIds.Add(activityInst.tranId, activityInst.tranId);
+                }
             }
 			
             XmlNodeList tranNodeList = xmlLayout.SelectNodes("/Package/WorkflowProcesses/WorkflowProcess/Transitions/Transition");
+            // A join records the ids of all its incoming transitions joined in definition order
+            // (WfProcess.JoinTransition), so each of them is taken too.
+            Hashtable joinedTranIds = new Hashtable();
+            foreach (XmlNode tranNode in tranNodeList)
+            {
+                string sTo = tranNode.Attributes.GetNamedItem("To").InnerText;
+                joinedTranIds[sTo] = (string)joinedTranIds[sTo] + tranNode.Attributes.GetNamedItem("Id").InnerText;
+            }
             for (int i = 0; i < tranNodeList.Count; i++)
             {
                 string sTranId = tranNodeList[i].Attributes.GetNamedItem("Id").InnerText.ToString();
+                string sJoinedId = (string)joinedTranIds[tranNodeList[i].Attributes.GetNamedItem("To").InnerText];
 
                 XmlNode tranDefNode = _defNode.SelectSingleNode("g[@id='" + sTranId + "']");
 
                 XmlNode sTranNode = this._doc.CreateElement("g");
 						
                 string sTranInnerXml = tranDefNode.InnerXml;
-                if (activeTranId.IndexOf(sTranId) > -1)
+                if (activeTranIds.ContainsKey(sTranId) || activeTranIds.ContainsKey(sJoinedId))
                 {
                     // A taken transition is recoloured from black to green, and its arrowhead
                     // marker is switched to the one named Triangle1.
