@@ -95,7 +95,7 @@ namespace Kingdee.Erp.Base.Workflow
 				
 				IniGrid();
 				this.dgItemList.DataBind();
-                personMessage = "<font color=blue><b>" + System.Web.HttpUtility.UrlDecode(OwnerName) + "</b></font>";
+                personMessage = "<font color=blue><b>" + System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.UrlDecode(OwnerName)) + "</b></font>";
 			}
 		}
         protected string personMessage;
