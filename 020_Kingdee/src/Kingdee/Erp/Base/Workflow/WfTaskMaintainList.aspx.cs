@@ -485,6 +485,7 @@ namespace Kingdee.Erp.Base.Workflow
 
                 strPara = xnl[i].Attributes.GetNamedItem("Id").InnerText;
                 sInitialValue = xnl[i].Attributes.GetNamedItem("InitialValue").InnerText;
+                sPath = sType = "";
 
                 if (xnl[i].SelectSingleNode("DataType/BasicType") != null)
                 {
