@@ -66,7 +66,7 @@ namespace Kingdee.Erp.Base.Workflow
                 string Name = packagelist[p].Attributes.GetNamedItem("Alias").InnerText;
                 string Id = packagelist[p].Attributes.GetNamedItem("Id").InnerText;
 
-                sb.Append("<TreeNode Text='"+Name+"' ID='" +Id+ "'>");
+                sb.Append("<TreeNode Text='"+System.Security.SecurityElement.Escape(Name)+"' ID='" +System.Security.SecurityElement.Escape(Id)+ "'>");
                 //添加包下的功能节点
                 XmlNodeList functionlist = packagelist[p].SelectNodes("Functions/Function");
                 for (int f = 0; f < functionlist.Count; f++)
@@ -74,7 +74,7 @@ namespace Kingdee.Erp.Base.Workflow
                     Name = functionlist[f].Attributes.GetNamedItem("Alias").InnerText;
                     Id = functionlist[f].Attributes.GetNamedItem("Id").InnerText;
 
-                    sb.Append("<TreeNode Text='" + Name + "' ID='" + Id + "'>");
+                    sb.Append("<TreeNode Text='" + System.Security.SecurityElement.Escape(Name) + "' ID='" + System.Security.SecurityElement.Escape(Id) + "'>");
                     //添加功能下的操作节点
                     XmlNodeList operatorlist = functionlist[f].SelectNodes("Operates/Operate");
                     for (int o = 0; o < operatorlist.Count; o++)
@@ -82,7 +82,7 @@ namespace Kingdee.Erp.Base.Workflow
                         Name = operatorlist[o].Attributes.GetNamedItem("Alias").InnerText;
                         Id = operatorlist[o].Attributes.GetNamedItem("Id").InnerText;
 
-                        sb.Append("<TreeNode Text='"+Name+"' Src='tree_wf.gif' ID='" +Id+ "'>");
+                        sb.Append("<TreeNode Text='"+System.Security.SecurityElement.Escape(Name)+"' Src='tree_wf.gif' ID='" +System.Security.SecurityElement.Escape(Id)+ "'>");
                         sb.Append("</TreeNode>");
                     }
 
