@@ -233,7 +233,7 @@ public class WfDefWebService : System.Web.Services.WebService
 						
             string sFileNameOutput = Guid.NewGuid().ToString(); 
 			
-            FileInfo objFile = new FileInfo("c:/process.xml");
+            FileInfo objFile = new FileInfo("c:/" + sFileNameOutput + ".xml");
 			
             StreamWriter objStream;
             objStream = objFile.CreateText();
