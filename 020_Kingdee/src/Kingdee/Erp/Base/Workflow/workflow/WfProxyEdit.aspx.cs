@@ -242,11 +242,18 @@ namespace Kingdee.Erp.Base.Workflow.workflow
                 proxyInfo = GetProxyInfoFromPage();
                 //克隆模板
                 operate = Request["operate"];
-                if (!string.IsNullOrEmpty(operate) && "copy" == operate.ToLower())
+                if (!string.IsNullOrEmpty(operate) && "copy" == operate.ToLower() && ViewState["CopySaved"] == null)
                 {
                     //克隆
                     proxyInfo.ID = Guid.Empty;
                     proxyInfo = proxyInfo.CopyAndSave();
+                    ViewState["CopySaved"] = true;
+                }
+                else if (ViewState["CopySaved"] != null)
+                {
+                    //修改已克隆的模板
+                    proxyInfo.ID = new Guid(hidProxyId.Value);
+                    proxyInfo = proxyInfo.Save();
                 }
                 else
                 {
