@@ -605,6 +605,7 @@ namespace Kingdee.Erp.Base.Workflow
                 sSourceURL = xnl[i].Attributes.GetNamedItem("SourceURL").InnerText;
                 sSourceURL = PublicFunction.Convert(sSourceURL);
                 sTemp = xnl[i].Attributes.GetNamedItem("InitialValue").InnerText;
+                sPath = sType = "";
 
                 if (xnl[i].SelectSingleNode("DataType/BasicType") != null)
                 {
