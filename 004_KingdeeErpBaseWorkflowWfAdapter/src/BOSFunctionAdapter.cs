@@ -220,19 +220,19 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
 			sbOperate.Append(@"<?xml version=""1.0"" encoding=""UTF-8""?>
 ");
 
-			sbOperate.Append(@"<Operate Id=""" + drOperate["FOperateID"].ToString() + @""" Name=""" + drOperate["FOperateName"].ToString() + @"""  Alias=""" + drOperate["FOperateAlias"].ToString() + @""" Sequence=""" + drOperate["FSequence"].ToString() + @""" IsStatic=""" + bStatic + @""">
+			sbOperate.Append(@"<Operate Id=""" + drOperate["FOperateID"].ToString() + @""" Name=""" + System.Security.SecurityElement.Escape(drOperate["FOperateName"].ToString()) + @"""  Alias=""" + System.Security.SecurityElement.Escape(drOperate["FOperateAlias"].ToString()) + @""" Sequence=""" + drOperate["FSequence"].ToString() + @""" IsStatic=""" + bStatic + @""">
 ");
 			sbOperate.Append(@"	<OperateType Type=""" + operateType + @"""/>
 ");
 			//System Function's Operate has abnormity
 
-			sbOperate.Append(@"	<Function Id=""" + drOperate["FOperateID"].ToString() + @""" Name=""" + drOperate["FOperateName"].ToString() + @""" Alias=""" + drOperate["FOperateAlias"].ToString() + @""">
+			sbOperate.Append(@"	<Function Id=""" + drOperate["FOperateID"].ToString() + @""" Name=""" + System.Security.SecurityElement.Escape(drOperate["FOperateName"].ToString()) + @""" Alias=""" + System.Security.SecurityElement.Escape(drOperate["FOperateAlias"].ToString()) + @""">
 ");
 
 			// An all-zero id means no business object, so the element is left out.
 			if (drOperate["FBusinessObjectID"].ToString() != Guid.Empty.ToString())
 			{
-				sbOperate.Append(@"		<BusinessObject Id=""" + drOperate["FBusinessObjectID"].ToString() + @""" Name=""" + drOperate["FBusinessName"].ToString() + @""" Alias=""" + drOperate["FBusinessAlias"].ToString() + @""" />
+				sbOperate.Append(@"		<BusinessObject Id=""" + drOperate["FBusinessObjectID"].ToString() + @""" Name=""" + System.Security.SecurityElement.Escape(drOperate["FBusinessName"].ToString()) + @""" Alias=""" + System.Security.SecurityElement.Escape(drOperate["FBusinessAlias"].ToString()) + @""" />
 ");
 			}
 
@@ -429,7 +429,7 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
 				{
 					packageTable.Add(packageId,0);//占位符，只是需要key
 
-					packagesBuilder.Append("<package Id='" + packageId + "' Alias='" + dr["FPackageAlias"].ToString() + "'><Functions>");
+					packagesBuilder.Append("<package Id='" + System.Security.SecurityElement.Escape(packageId) + "' Alias='" + System.Security.SecurityElement.Escape(dr["FPackageAlias"].ToString()) + "'><Functions>");
 
 					dvFuncPackages.RowFilter = "FPackageID='" + packageId + "'";
 					dvFuncPackages.Sort = "FSequence";
@@ -443,7 +443,7 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
 						{
 							funcTable.Add(functionId,0);//占位符
 
-							packagesBuilder.Append("<Function Id='" + functionId + "' Alias='" + drv["FFunctionAlias"].ToString() + "'>");
+							packagesBuilder.Append("<Function Id='" + System.Security.SecurityElement.Escape(functionId) + "' Alias='" + System.Security.SecurityElement.Escape(drv["FFunctionAlias"].ToString()) + "'>");
 
 							dvFunctionOperates.RowFilter = "FPackageID='" + packageId + "' and FFunctionID='" + functionId + "'";
 							// Each operate gets its own Operates wrapper, so a function with three
@@ -451,7 +451,7 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
 							foreach (DataRowView view in dvFunctionOperates)
 							{
 								packagesBuilder.Append(@"<Operates>
-												<Operate Id='" + view["FOperateID"].ToString() + "' Alias='" + view["FOperateAlias"].ToString()
+												<Operate Id='" + System.Security.SecurityElement.Escape(view["FOperateID"].ToString()) + "' Alias='" + System.Security.SecurityElement.Escape(view["FOperateAlias"].ToString())
 									+ @"'>
 												</Operate>
 											</Operates>");
