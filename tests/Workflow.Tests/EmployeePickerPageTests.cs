@@ -87,6 +87,37 @@ namespace Workflow.Tests
             Assert.Empty(byAgent(principal));
         }
 
+        // 审批代理 → 复制, then 保存 twice on the same page: the first save makes the copy, the second saves that copy again.
+        [Fact]
+        public void A_copied_proxy_saved_twice_is_one_copy()
+        {
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
+            connInfo.UserID = DbUtils.RunScalarCommand("SELECT ID FROM HRMS_Users WHERE Account = 'administrator'").ToString();
+            Guid principal = WorkflowDatabase.AddEmployee("Principal"), agent = WorkflowDatabase.AddEmployee("Agent");
+            ProxyInfo source = new ProxyInfo { AgentID = agent, PrincipalID = principal, CreatorID = new Guid(connInfo.UserID),
+                StartDate = new DateTime(2026, 12, 20), EndDate = new DateTime(2026, 12, 31) }.Save();
+            Kingdee.Erp.Base.Workflow.workflow.WfProxyEdit page = new Kingdee.Erp.Base.Workflow.workflow.WfProxyEdit();
+            HtmlInputHidden proxyId = new HtmlInputHidden();
+            try
+            {
+                Open(page, "Workflow/WfProxyEdit.aspx", "operate=copy&Id=" + source.ID, connInfo);
+                Kingdee.Web.UI.WebControls.KDGrid processes = new Kingdee.Web.UI.WebControls.KDGrid();
+                page.Controls.Add(processes);
+                Set(page, "AdminType", SysManagerType.Super, "hidProcessIds", new HtmlInputHidden(), "hidProxyId", proxyId, "txtNote", new HtmlTextArea(),
+                    "dgItemList", processes, "txtPrincipal", new HtmlInputText { Value = "Principal" },
+                    "hidPrincipalEmployee", new HtmlInputHidden { Value = principal.ToString() }, "txtAgentEmployee", new HtmlInputText { Value = "Agent" },
+                    "hidAgentEmployee", new HtmlInputHidden { Value = agent.ToString() },
+                    "hidStartDate", new HtmlInputHidden { Value = "2026-12-20" }, "hidEndDate", new HtmlInputHidden { Value = "2026-12-31" });
+                Click(page, "btnSave_Click");
+                Click(page, "btnSave_Click");
+            }
+            finally { HttpContext.Current = null; }
+
+            Assert.Equal(2L, Convert.ToInt64(DbUtils.RunScalarCommand("SELECT COUNT(*) FROM HR_WF_Proxy WHERE FAgentID = ?",
+                DbUtils.MakeGuidInParam("FAgentID", agent))));
+            Assert.NotEqual(source.ID.ToString(), proxyId.Value);
+        }
+
         // 结束通知 → 新增 with the class 员工: the employee picked is the receiver that 确定 (lb_create) records for the process.
         [Fact]
         public void An_end_notice_receiver_of_the_employee_class_is_the_picked_employee()
