@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using Kingdee.BOS.SystemFramework;
 using Kingdee.Erp.Base.Workflow;
 using Kingdee.Erp.Base.Workflow.Common;
@@ -67,6 +68,55 @@ namespace Workflow.Tests
             Assert.Equal("False", doc.SelectSingleNode("/Operate/@IsStatic").Value);
             Assert.Equal("Request/Bill.aspx", doc.SelectSingleNode("/Operate/Page/@TargetUrl").Value);
             Assert.Equal("BillId", doc.SelectSingleNode("/Operate/Page/Parameters/Parameter/@Name").Value);
+        }
+
+        // The operations tree (WfTaskTree) built from the adapter's packages: an operation whose alias has an apostrophe and an
+        // ampersand is a node of it.
+        [Fact]
+        public void AnOperationWhoseAliasHasAnApostropheAndAnAmpersandIsANodeOfTheOperationsTree()
+        {
+            WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
+            string type = Guid.NewGuid().ToString(), businessObject = Guid.NewGuid().ToString(), operate = Guid.NewGuid().ToString();
+            DbUtils.RunCommand("INSERT INTO T_WF_BusinessType (FID, FName) VALUES (?, 'Requests')", DbUtils.MakeVarCharInParam("FID", type, 36));
+            DbUtils.RunCommand("INSERT INTO T_WF_BusinessObject (FID, FName, FAlias, FBusinessTypeID) VALUES (?, 'RequestBill', 'Request bill', ?)",
+                DbUtils.MakeVarCharInParam("FID", businessObject, 36), DbUtils.MakeVarCharInParam("FBusinessTypeID", type, 36));
+            DbUtils.RunCommand("INSERT INTO T_WF_Operate (FID, FName, FAlias, FBusinessObjectID, FSequence) VALUES (?, 'Approve', ?, ?, 1)",
+                DbUtils.MakeVarCharInParam("FID", operate, 36), DbUtils.MakeNVarCharInParam("FAlias", "Manager's R&D approval", 100),
+                DbUtils.MakeVarCharInParam("FBusinessObjectID", businessObject, 36));
+
+            System.Xml.XmlDocument packages = new System.Xml.XmlDocument();
+            packages.LoadXml(new Kingdee.Erp.Base.Workflow.WfAdapter.BOSManager().Adapter.GetPackagesXmlString(false));
+            System.Xml.XmlDocument tree = new System.Xml.XmlDocument();
+            tree.LoadXml((string)typeof(WfTaskTree).GetMethod("CreateXml", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new WfTaskTree(), new object[] { packages.DocumentElement }));
+
+            Assert.Equal("Manager's R&D approval", tree.SelectSingleNode("//TreeNode[@ID='" + operate + "']/@Text").Value);
+        }
+
+        // The process diagram (WfProcInsWatchCanvas) draws a transition taken (green) when an activity was entered by it, or by
+        // a join of it with the others into the same activity, and not when a taken transition's id only contains its id.
+        [Fact]
+        public void OnlyTheTransitionsTakenOrJoinedAreDrawnTaken()
+        {
+            WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
+            string[] ids = { "t-1", "t-11", "t-2", "t-3" };
+            WfProcInsWatchCanvas page = new WfProcInsWatchCanvas();
+            Func<string, System.Reflection.FieldInfo> field = name => typeof(WfProcInsWatchCanvas).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+            ((System.Xml.XmlDocument)field("xmlLayout").GetValue(page)).LoadXml("<Package><WorkflowProcesses><WorkflowProcess><Transitions>" +
+                "<Transition Id='t-1' From='a' To='b'/><Transition Id='t-11' From='b' To='c'/><Transition Id='t-2' From='a' To='d'/>" +
+                "<Transition Id='t-3' From='c' To='d'/></Transitions></WorkflowProcess></WorkflowProcesses></Package>");
+            System.Xml.XmlDocument layout = new System.Xml.XmlDocument(), doc = (System.Xml.XmlDocument)field("_doc").GetValue(page);
+            layout.LoadXml("<svg>" + string.Concat(ids.Select(id => "<g id='" + id + "'><path style='stroke:black'/></g>")) + "</svg>");
+            doc.LoadXml("<svg><g id='canvas'/></svg>");
+            field("_defNode").SetValue(page, layout.DocumentElement);
+            field("_canvasNode").SetValue(page, doc.DocumentElement.FirstChild);
+
+            typeof(WfProcInsWatchCanvas).GetMethod("ChangeTranStyle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[]
+            {
+                new[] { new Kingdee.Erp.Base.Workflow.Client.ActivityDefState { tranId = "t-11" }, new Kingdee.Erp.Base.Workflow.Client.ActivityDefState { tranId = "t-2t-3" } }
+            });
+
+            Assert.Equal(new[] { false, true, true, true }, doc.DocumentElement.FirstChild.ChildNodes.Cast<System.Xml.XmlNode>().Select(g => g.InnerXml.Contains("#1AA739")));
         }
 
         [Fact]
