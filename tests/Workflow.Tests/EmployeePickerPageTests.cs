@@ -49,6 +49,18 @@ namespace Workflow.Tests
             page.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
         }
 
+        // WfProxyEdit as an administrator fills it: the principal and the agent picked, the dates, no process chosen.
+        private static void FillProxy(Kingdee.Erp.Base.Workflow.workflow.WfProxyEdit page, HtmlInputHidden proxyId, Guid principal, Guid agent)
+        {
+            Kingdee.Web.UI.WebControls.KDGrid processes = new Kingdee.Web.UI.WebControls.KDGrid();
+            page.Controls.Add(processes);
+            Set(page, "AdminType", SysManagerType.Super, "hidProcessIds", new HtmlInputHidden(), "hidProxyId", proxyId, "txtNote", new HtmlTextArea(),
+                "dgItemList", processes, "txtPrincipal", new HtmlInputText { Value = "Principal" },
+                "hidPrincipalEmployee", new HtmlInputHidden { Value = principal.ToString() }, "txtAgentEmployee", new HtmlInputText { Value = "Agent" },
+                "hidAgentEmployee", new HtmlInputHidden { Value = agent.ToString() },
+                "hidStartDate", new HtmlInputHidden { Value = "2026-12-20" }, "hidEndDate", new HtmlInputHidden { Value = "2026-12-31" });
+        }
+
         // 审批代理 → 新增 as administrator: the principal and the agent picked, with the dates, are saved by 保存 (btnSave_Click);
         // the proxy list's filter (WfProxyCondition's agent, handed to ProxyDB as "未启用~已启用~停用~已失效~代理人~被代理人")
         // finds it by its agent and not by another employee.
@@ -63,13 +75,7 @@ namespace Workflow.Tests
             {
                 Open(page, "Workflow/WfProxyEdit.aspx", "", connInfo);
                 HtmlInputHidden proxyId = new HtmlInputHidden();
-                Kingdee.Web.UI.WebControls.KDGrid processes = new Kingdee.Web.UI.WebControls.KDGrid();
-                page.Controls.Add(processes);
-                Set(page, "AdminType", SysManagerType.Super, "hidProcessIds", new HtmlInputHidden(), "hidProxyId", proxyId, "txtNote", new HtmlTextArea(),
-                    "dgItemList", processes, "txtPrincipal", new HtmlInputText { Value = "Principal" },
-                    "hidPrincipalEmployee", new HtmlInputHidden { Value = principal.ToString() }, "txtAgentEmployee", new HtmlInputText { Value = "Agent" },
-                    "hidAgentEmployee", new HtmlInputHidden { Value = agent.ToString() },
-                    "hidStartDate", new HtmlInputHidden { Value = "2026-12-20" }, "hidEndDate", new HtmlInputHidden { Value = "2026-12-31" });
+                FillProxy(page, proxyId, principal, agent);
                 Click(page, "btnSave_Click");
 
                 Assert.NotEqual("", proxyId.Value);
@@ -101,13 +107,7 @@ namespace Workflow.Tests
             try
             {
                 Open(page, "Workflow/WfProxyEdit.aspx", "operate=copy&Id=" + source.ID, connInfo);
-                Kingdee.Web.UI.WebControls.KDGrid processes = new Kingdee.Web.UI.WebControls.KDGrid();
-                page.Controls.Add(processes);
-                Set(page, "AdminType", SysManagerType.Super, "hidProcessIds", new HtmlInputHidden(), "hidProxyId", proxyId, "txtNote", new HtmlTextArea(),
-                    "dgItemList", processes, "txtPrincipal", new HtmlInputText { Value = "Principal" },
-                    "hidPrincipalEmployee", new HtmlInputHidden { Value = principal.ToString() }, "txtAgentEmployee", new HtmlInputText { Value = "Agent" },
-                    "hidAgentEmployee", new HtmlInputHidden { Value = agent.ToString() },
-                    "hidStartDate", new HtmlInputHidden { Value = "2026-12-20" }, "hidEndDate", new HtmlInputHidden { Value = "2026-12-31" });
+                FillProxy(page, proxyId, principal, agent);
                 Click(page, "btnSave_Click");
                 Click(page, "btnSave_Click");
             }
