@@ -41,7 +41,7 @@ cp -r stubs/ControlCenterService "$WEBROOT/WebServices"
   l="$(dirname "$p")/$(basename "$p" | tr 'A-Z' 'a-z')"; [ -e "$l" ] || ln -s "$(basename "$p")" "$l"; done)
 sed -i "s|<add key=\"ConnectionString\" value=\"\" />|<add key=\"ConnectionString\" value=\"$HR_DB_CONNECTION\" />|" "$WEBROOT/Web.config"
 # The log settings that the program hands to LogApp at start (Global.asax), from part 011.
-mkdir -p "$WEBROOT/Public" && cp 011_KingdeeERPHRMSBusinessFacade/Public/LogSetting.xml "$WEBROOT/Public/"
+mkdir -p "$WEBROOT/Public" && cp Kingdee.ERP.HRMS.BusinessFacade/Public/LogSetting.xml "$WEBROOT/Public/"
 # The assemblies of every project in the solution (tests aside), with what they reference.
 for proj in $(dotnet sln HR.slnx list | grep '\.csproj$' | grep -v '^tests/'); do
   out="$(dirname "$proj")/bin/Release"
