@@ -1,4 +1,4 @@
--- Personnel pages of issue 35 (HumanManage, ReserveManage, HrPay; HumanSystem.Report, PAItem).
+-- Personnel pages (HumanManage, ReserveManage, HrPay; HumanSystem.Report, PAItem).
 set client_min_messages = warning;
 
 -- K3's notes (print templates of the employee's résumé: HumanSystem Report.GetNoteInfo lists the names of one type,

@@ -1,4 +1,4 @@
--- What the organisation, recruitment and training pages of issue 37 read and no other file defines.
+-- What the organisation, recruitment and training pages read and no other file defines.
 set client_min_messages = warning;
 
 -- The training class plan and cost report (TRManage/TrainClassPlanAndCostReport) groups, by unit, position and employee,

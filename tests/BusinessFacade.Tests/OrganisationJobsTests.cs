@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BusinessFacade.Tests
 {
-    // The organisation jobs of issue 46 that no other test takes: a department changed on its page, a position's
+    // The organisation jobs that no other test takes: a department changed on its page, a position's
     // description given duties and skills, and the reserve talents listed by unit.
     [Collection(TestDatabase.Collection)]
     public class OrganisationJobsTests

@@ -7,17 +7,17 @@ using Xunit;
 
 namespace BusinessFacade.Tests
 {
-    // The organisation jobs reached in the second pass of issues 45 and 46 that no other test takes: the group's skill
+    // The organisation lists that no other test takes: the group's skill
     // catalogue, the title levels, the change-history search, and the seeded units as the unit pages read them.
     [Collection(TestDatabase.Collection)]
-    public class OrganisationSecondPassTests
+    public class OrganisationListsTests
     {
         private static readonly DateTime Today = DateTime.Today;
         private static readonly Guid Company = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0101");
         private static readonly Guid HrDepartment = new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0102");
         private readonly string s = Guid.NewGuid().ToString("N").Substring(0, 6);
 
-        public OrganisationSecondPassTests()
+        public OrganisationListsTests()
         {
             TestDatabase.Connect();
         }
