@@ -91,9 +91,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			}
 			sql+=" order by ordercode asc";
 			Kingdee.ERP.HRMS.Data.DbInfo sexecute =new DbInfo();
-			DataTable dt2;
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			DataTable orgs;
+			sexecute.RunSelectCommand(sql,out orgs);
+			return orgs;
 		}
 		/// <summary>
 		/// 岗位结构
@@ -146,9 +146,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			}
 			sql +=" ORDER BY B.OrderCODE ,A.code";
 			Kingdee.ERP.HRMS.Data.DbInfo sexecute =new DbInfo();
-			DataTable dt2;
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			DataTable positions;
+			sexecute.RunSelectCommand(sql,out positions);
+			return positions;
 		}
 		/// <summary>
 		/// 员工
@@ -213,9 +213,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			}
 			sql+=@" order by A.Status DESC , m.ordercode,c.code,b.index_";
 			Kingdee.ERP.HRMS.Data.DbInfo sexecute =new DbInfo();
-			DataTable dt2;
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			DataTable employees;
+			sexecute.RunSelectCommand(sql,out employees);
+			return employees;
 		}
 		/// <summary>
 		/// 查询中表的引用的值，其值的意义为枚举项。引用存储在HRMS_TABLECATEGORYMEMBERS表中，类型ID=3DE32DA9-B832-458B-9EC4-C4CC5D13B084
@@ -230,9 +230,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 							and d.categoryid='3DE32DA9-B832-458B-9EC4-C4CC5D13B084' )>0 
 						 ";
 			Kingdee.ERP.HRMS.Data.DbInfo sexecute =new DbInfo();
-			DataTable dt2;
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			DataTable enumRows;
+			sexecute.RunSelectCommand(sql,out enumRows);
+			return enumRows;
 		}
 
 		/// <summary>
@@ -243,10 +243,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		public DataTable GetNomEnum(string fieldID)
 		{
 			string sql = @"select * from hrms_fields_inputoptions where fieldid = '" + (fieldID == null ? null : fieldID.Replace("'", "''")) + "'";
-			DataTable dt2;
+			DataTable inputOptions;
 			Kingdee.ERP.HRMS.Data.DbInfo sexecute =new DbInfo();
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			sexecute.RunSelectCommand(sql,out inputOptions);
+			return inputOptions;
 		}
 
 		/// <summary>
@@ -256,10 +256,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		public DataTable GetEmpType()
 		{
 			string sql = "SELECT * FROM HM_EM_WORKType";
-			DataTable dt2;
+			DataTable empTypes;
 			DbInfo sexecute =new DbInfo();
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			sexecute.RunSelectCommand(sql,out empTypes);
+			return empTypes;
 		}
 		/// <summary>
 		/// 高级查询中取某表某字段的某一行数据
@@ -314,9 +314,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             sql += " order by b.Index_,a.Index_";
             DbInfo sexecute =new DbInfo();
-            DataTable dt2;
-            sexecute.RunSelectCommand(sql,out dt2);
-            return dt2;
+            DataTable jobs;
+            sexecute.RunSelectCommand(sql,out jobs);
+            return jobs;
         }
         /// <summary>
         /// 取得职位族
@@ -349,9 +349,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             sql += " order by b.index_";
 
             DbInfo sexecute =new DbInfo();
-            DataTable dt2;
-            sexecute.RunSelectCommand(sql,out dt2);
-            return dt2;
+            DataTable jobCategories;
+            sexecute.RunSelectCommand(sql,out jobCategories);
+            return jobCategories;
         }
         /// <summary>
         /// 取得职等
@@ -386,9 +386,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             sql += " ORDER BY c.unitname,a.Index_  ";
 
             DbInfo sexecute =new DbInfo();
-            DataTable dt2;
-            sexecute.RunSelectCommand(sql,out dt2);
-            return dt2;
+            DataTable grades;
+            sexecute.RunSelectCommand(sql,out grades);
+            return grades;
         }
 
         /// <summary>
@@ -406,9 +406,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             sql += "order by a.index_";
 
             DbInfo sexecute =new DbInfo();
-            DataTable dt2;
-            sexecute.RunSelectCommand(sql,out dt2);
-            return dt2;
+            DataTable empTypes;
+            sexecute.RunSelectCommand(sql,out empTypes);
+            return empTypes;
         }
 		/// <summary>
 		/// 取得特殊技能
@@ -430,9 +430,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			sql += " order by a.index_  ";
 
 			DbInfo sexecute =new DbInfo();
-			DataTable dt2;
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			DataTable specialities;
+			sexecute.RunSelectCommand(sql,out specialities);
+			return specialities;
 		}
 		/// <summary>
 		/// 取得特殊技能类别
@@ -449,9 +449,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			sql += " order by a.index_  ";
 
 			DbInfo sexecute =new DbInfo();
-			DataTable dt2;
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			DataTable specialityCategories;
+			sexecute.RunSelectCommand(sql,out specialityCategories);
+			return specialityCategories;
 		}
 		/// <summary>
 		/// 取得特殊技能等级
@@ -468,9 +468,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			sql += " order by a.index_  ";
 
 			DbInfo sexecute =new DbInfo();
-			DataTable dt2;
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			DataTable specialityLevels;
+			sexecute.RunSelectCommand(sql,out specialityLevels);
+			return specialityLevels;
 		}
 
 		/// <summary>
@@ -493,9 +493,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			sql += " order by a.index_  ";
 
 			DbInfo sexecute =new DbInfo();
-			DataTable dt2;
-			sexecute.RunSelectCommand(sql,out dt2);
-			return dt2;
+			DataTable dimissionReasons;
+			sexecute.RunSelectCommand(sql,out dimissionReasons);
+			return dimissionReasons;
 		}
         /// <summary>
         /// 招聘广告里的计划职位帮助
@@ -525,9 +525,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			
 
             DbInfo sexecute = new DbInfo();
-            DataTable dt2;
-            sexecute.RunSelectCommand(sql, out dt2);
-            return dt2;
+            DataTable planPositions;
+            sexecute.RunSelectCommand(sql, out planPositions);
+            return planPositions;
         }
 		#endregion
 	}
