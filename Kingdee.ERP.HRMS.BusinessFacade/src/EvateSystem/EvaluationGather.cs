@@ -19,23 +19,23 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 							GROUP BY ALL CompanyCode,DeptCode, EvatePeriodID,deptID,DeptName)
 							AS BaseTable " + sqlDept;
 			DataTable dt = ActivityBase.GetDataTable(sqlStr);
-			DataTable dt1 = CreateDataTable();
+			DataTable summary = CreateDataTable();
 			foreach (DataRow row in dt.Rows)
 			{
 				int people = (int)row["Members"];
 				string evId = row["EvatePeriodID"].ToString();
 				string deptId = row["DeptID"].ToString();
-				DataRow row1 = dt1.NewRow();
-				row1["ID"] = Guid.NewGuid();
-                row1["OrgName"] = row["DeptName"].ToString();
-                row1["URL"] = "window.open('EvTable_Read.aspx?DeptID=" + deptId + "&EvatePeriodID=" + evId + "')";
-                row1["PeriodId"] = evId;
-				row1["TotalMember"] = people.ToString() + HRResource.GetResource(" 人", "009004027470"); 
-				row1["UnitID"] = deptId;
+				DataRow summaryRow = summary.NewRow();
+				summaryRow["ID"] = Guid.NewGuid();
+                summaryRow["OrgName"] = row["DeptName"].ToString();
+                summaryRow["URL"] = "window.open('EvTable_Read.aspx?DeptID=" + deptId + "&EvatePeriodID=" + evId + "')";
+                summaryRow["PeriodId"] = evId;
+				summaryRow["TotalMember"] = people.ToString() + HRResource.GetResource(" 人", "009004027470"); 
+				summaryRow["UnitID"] = deptId;
 
-				dt1.Rows.Add(row1);
+				summary.Rows.Add(summaryRow);
 			}
-			return dt1;
+			return summary;
 		}
 		#endregion
 
@@ -48,23 +48,23 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 							GROUP BY ALL TeamCode, EvatePeriodID,TeamID,TeamName)
 							AS BaseTable " + sqlDept;
 			DataTable dt = ActivityBase.GetDataTable(sqlStr);
-			DataTable dt1 = CreateDataTable();
+			DataTable summary = CreateDataTable();
 			foreach (DataRow row in dt.Rows)
 			{
 				int people = (int)row["Members"];
 				string evId = row["EvatePeriodID"].ToString();
 				string deptId = row["TeamID"].ToString();
-				DataRow row1 = dt1.NewRow();
-				row1["ID"] = Guid.NewGuid();
-				row1["OrgName"] = row["TeamName"].ToString();
-                row1["URL"] = "window.open('EvTable_Read.aspx?TeamID=" + deptId + "&EvatePeriodID=" + evId + "')";
-                row1["PeriodId"] = evId;
-				row1["TotalMember"] = people.ToString() + HRResource.GetResource(" 人", "009004027470"); 
-				row1["UnitID"] = deptId;
+				DataRow summaryRow = summary.NewRow();
+				summaryRow["ID"] = Guid.NewGuid();
+				summaryRow["OrgName"] = row["TeamName"].ToString();
+                summaryRow["URL"] = "window.open('EvTable_Read.aspx?TeamID=" + deptId + "&EvatePeriodID=" + evId + "')";
+                summaryRow["PeriodId"] = evId;
+				summaryRow["TotalMember"] = people.ToString() + HRResource.GetResource(" 人", "009004027470"); 
+				summaryRow["UnitID"] = deptId;
 
-				dt1.Rows.Add(row1);
+				summary.Rows.Add(summaryRow);
 			}
-			return dt1;
+			return summary;
 		}
         #endregion
 
@@ -77,23 +77,23 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 							GROUP BY ALL CompanyCode,EvatePeriodID,CompanyID,CompanyName)
 							AS BaseTable " + sqlDept;
 			DataTable dt = ActivityBase.GetDataTable(sqlStr);
-			DataTable dt1 = CreateDataTable();
+			DataTable summary = CreateDataTable();
 			foreach (DataRow row in dt.Rows)
 			{
 				int people = (int)row["Members"];
 				string evId = row["EvatePeriodID"].ToString();
 				string deptId = row["CompanyID"].ToString();
-				DataRow row1 = dt1.NewRow();
-				row1["ID"] = Guid.NewGuid();
-				row1["OrgName"] = row["CompanyName"].ToString();   
-				row1["URL"] = "EvCollect_Dept.aspx?CompanyID=" + deptId + "~" + evId;
-				row1["PeriodId"] = (Guid)row["EvatePeriodID"];
-				row1["TotalMember"] = people.ToString() + HRResource.GetResource(" 人", "009004027470");
-				row1["UnitID"] = deptId;
+				DataRow summaryRow = summary.NewRow();
+				summaryRow["ID"] = Guid.NewGuid();
+				summaryRow["OrgName"] = row["CompanyName"].ToString();   
+				summaryRow["URL"] = "EvCollect_Dept.aspx?CompanyID=" + deptId + "~" + evId;
+				summaryRow["PeriodId"] = (Guid)row["EvatePeriodID"];
+				summaryRow["TotalMember"] = people.ToString() + HRResource.GetResource(" 人", "009004027470");
+				summaryRow["UnitID"] = deptId;
 
-				dt1.Rows.Add(row1);
+				summary.Rows.Add(summaryRow);
 			}
-			return dt1;
+			return summary;
 		}
 		#endregion
 
