@@ -88,17 +88,17 @@ namespace HrWebUIV92.RCManage
             this.ltscript.Text = "";
             this.rangv.ErrorMessage = HRResource.GetResource("成功率必须在0到100之间!", "009039047454");
             string[] permissionCode = WebUtils.GetPermissionCode(new Guid("653685c0-d925-4241-a1d3-ea1bf678c8b4"));
-            string str = string.Empty;
-            foreach (string str2 in permissionCode)
+            string codes = string.Empty;
+            foreach (string code in permissionCode)
             {
-                if (str != string.Empty)
+                if (codes != string.Empty)
                 {
-                    str = str + ",";
+                    codes = codes + ",";
                 }
-                str = str + str2;
+                codes = codes + code;
             }
-            this.rangecodes.Value = str;
-            string str3 = "";
+            this.rangecodes.Value = codes;
+            string positionNames = "";
             this.planid = base.Request["planid"];
             if (!base.IsPostBack)
             {
@@ -109,11 +109,10 @@ namespace HrWebUIV92.RCManage
                     DataTable reqPosition = RecruitPlan.GetReqPosition(this.planid.ToString());
                     for (int i = 0; i < reqPosition.Rows.Count; i++)
                     {
-                        string str4 = str3;
-                        str3 = str4 + reqPosition.Rows[i]["positionname"].ToString() + "(" + reqPosition.Rows[i]["applicantname"].ToString() + ")\r";
+                        positionNames = positionNames + reqPosition.Rows[i]["positionname"].ToString() + "(" + reqPosition.Rows[i]["applicantname"].ToString() + ")\r";
                     }
                     this.txtName.Text = plan.Name;
-                    this.txtPosition.Text = str3;
+                    this.txtPosition.Text = positionNames;
                     this.txtPlanNum.Text = RecruitPlan.GetPlanNumber(this.planid).ToString();
                     this.txtRealNum.Text = RecruitPlan.GetRealNumber(this.planid).ToString();
                     this.hdStartDate.Value = plan.StartDate.ToString();
@@ -127,8 +126,8 @@ namespace HrWebUIV92.RCManage
                     this.txtOrganizingDept.Text = organizationalUnit.Name;
                     if (RecruitPlan.GetPlanNumber(this.planid) != 0)
                     {
-                        decimal num2 = (100M * ((decimal) RecruitPlan.GetRealNumber(this.planid))) / ((decimal) RecruitPlan.GetPlanNumber(this.planid));
-                        this.txtsuccessrate.Text = num2.ToString("F");
+                        decimal successRate = (100M * ((decimal) RecruitPlan.GetRealNumber(this.planid))) / ((decimal) RecruitPlan.GetPlanNumber(this.planid));
+                        this.txtsuccessrate.Text = successRate.ToString("F");
                     }
                     if (RecruitPlan.IsHasSummary(this.planid.ToString()))
                     {
@@ -137,8 +136,8 @@ namespace HrWebUIV92.RCManage
                         this.txtappraise.Text = summary.Opinion.ToString();
                         this.hdStartDate.Value = summary.RealStartDate.ToString();
                         this.hdEndDate.Value = summary.RealEndDate.ToString();
-                        decimal num3 = summary.SuccessRate * 100M;
-                        this.txtsuccessrate.Text = num3.ToString("F");
+                        decimal successRate = summary.SuccessRate * 100M;
+                        this.txtsuccessrate.Text = successRate.ToString("F");
                     }
                 }
                 this.Bind_XGrid();
@@ -151,29 +150,29 @@ namespace HrWebUIV92.RCManage
             XmlDocument document = new XmlDocument();
             document.LoadXml(dataXml);
             XmlNodeList childNodes = document.SelectSingleNode("DATA/ROWGROUP").ChildNodes;
-            decimal num = 0M;
-            decimal d = new decimal(0);
-            decimal num3 = 0M;
-            foreach (XmlNode node2 in childNodes)
+            decimal successRate = 0M;
+            decimal activityCost = new decimal(0);
+            decimal totalCost = 0M;
+            foreach (XmlNode rowNode in childNodes)
             {
-                d = new decimal(0);
-                XmlNodeList list2 = node2.ChildNodes;
-                string uidA = list2[0].Attributes["tag"].Value;
-                string str2 = list2[2].Attributes["text"].Value;
-                if (str2.Trim() != "")
+                activityCost = new decimal(0);
+                XmlNodeList cells = rowNode.ChildNodes;
+                string uidA = cells[0].Attributes["tag"].Value;
+                string costText = cells[2].Attributes["text"].Value;
+                if (costText.Trim() != "")
                 {
-                    num3 += decimal.Parse(str2);
-                    d = decimal.Parse(str2);
+                    totalCost += decimal.Parse(costText);
+                    activityCost = decimal.Parse(costText);
                 }
                 RecruitActivity activity = new RecruitActivity(new Guid(uidA)) {
-                    RealCost = decimal.Parse(d.ToString("0.00")),
+                    RealCost = decimal.Parse(activityCost.ToString("0.00")),
                     RunStatus = 2
                 };
                 activity.Save();
             }
             if (this.txtsuccessrate.Text.Trim() != "")
             {
-                num = decimal.Parse(this.txtsuccessrate.Text);
+                successRate = decimal.Parse(this.txtsuccessrate.Text);
             }
             if (RecruitPlan.IsHasSummary(this.hid.Value.ToString()))
             {
@@ -183,15 +182,15 @@ namespace HrWebUIV92.RCManage
                 summary.CreateDate = DateTime.Now;
                 summary.Remark = this.txtremark.Text;
                 summary.Opinion = this.txtappraise.Text;
-                summary.RealCost = decimal.Parse(num3.ToString("0.00"));
+                summary.RealCost = decimal.Parse(totalCost.ToString("0.00"));
                 summary.RealReqNumber = int.Parse(this.txtRealNum.Text);
                 summary.PlanReqNumber = int.Parse(this.txtPlanNum.Text);
-                summary.SuccessRate = decimal.Parse(num.ToString("0.00")) / 100M;
+                summary.SuccessRate = decimal.Parse(successRate.ToString("0.00")) / 100M;
                 summary.Save();
             }
             else
             {
-                RecruitSummary summary2 = new RecruitSummary {
+                RecruitSummary newSummary = new RecruitSummary {
                     ID = Guid.NewGuid(),
                     RecruitPlanID = new Guid(this.hid.Value.ToString()),
                     PlanReqNumber = int.Parse(this.txtPlanNum.Text),
@@ -201,41 +200,41 @@ namespace HrWebUIV92.RCManage
                     Remark = this.txtremark.Text,
                     Opinion = this.txtappraise.Text,
                     CreateDate = DateTime.Now,
-                    RealCost = decimal.Parse(num3.ToString("0.00")),
-                    SuccessRate = decimal.Parse(num.ToString("0.00")) / 100M
+                    RealCost = decimal.Parse(totalCost.ToString("0.00")),
+                    SuccessRate = decimal.Parse(successRate.ToString("0.00")) / 100M
                 };
-                summary2.Save();
+                newSummary.Save();
             }
         }
 
         private void Bind_XGrid()
         {
             DataTable itemList = RecruitActivity.GetItemList(new Guid(this.planid.ToString()));
-            string str = "<DATA>\r\n\t\t\t\t<ROWGROUP>\r\n\t\t\t\t\t@@rows\r\n   \t\t\t\t</ROWGROUP>\r\n\t\t\t\t<FUNCGROUP>\t\t\r\n\t\t\t\t</FUNCGROUP>\r\n\t\t\t</DATA>\r\n\t\t\t";
+            string dataXml = "<DATA>\r\n\t\t\t\t<ROWGROUP>\r\n\t\t\t\t\t@@rows\r\n   \t\t\t\t</ROWGROUP>\r\n\t\t\t\t<FUNCGROUP>\t\t\r\n\t\t\t\t</FUNCGROUP>\r\n\t\t\t</DATA>\r\n\t\t\t";
             StringBuilder builder = new StringBuilder();
-            decimal num = 0M;
+            decimal realCost = 0M;
             for (int i = 0; i < itemList.Rows.Count; i++)
             {
-                string str3 = itemList.Rows[i]["ID"].ToString();
-                string str4 = SecurityElement.Escape(itemList.Rows[i]["Name"].ToString());
+                string activityId = itemList.Rows[i]["ID"].ToString();
+                string activityName = SecurityElement.Escape(itemList.Rows[i]["Name"].ToString());
                 if (itemList.Rows[i]["realcost"] is DBNull)
                 {
-                    num = 0M;
+                    realCost = 0M;
                 }
                 else
                 {
-                    num = decimal.Parse(itemList.Rows[i]["realcost"].ToString());
+                    realCost = decimal.Parse(itemList.Rows[i]["realcost"].ToString());
                 }
-                builder.Append("<ROW><CELL text='" + (i + 1) + "' value='" + i + "' tag='" + str3 + "'></CELL>");
-                builder.Append("<CELL text='" + str4 + "' value='' tag=''></CELL>");
-                builder.Append("<CELL text='" + num + "' value='" + num + "' tag=''></CELL>");
+                builder.Append("<ROW><CELL text='" + (i + 1) + "' value='" + i + "' tag='" + activityId + "'></CELL>");
+                builder.Append("<CELL text='" + activityName + "' value='' tag=''></CELL>");
+                builder.Append("<CELL text='" + realCost + "' value='" + realCost + "' tag=''></CELL>");
                 builder.Append("</ROW>");
             }
-            str = str.Replace("@@rows", builder.ToString());
+            dataXml = dataXml.Replace("@@rows", builder.ToString());
             this.KDXGrid1.Headers[0].Columns[0].Caption = HRResource.GetResource("序号", "009039045601");
             this.KDXGrid1.Headers[0].Columns[1].Caption = HRResource.GetResource("招聘活动名称", "009039047443");
             this.KDXGrid1.Headers[0].Columns[2].Caption = HRResource.GetResource("实际费用", "009039047444") + "(" + HRResource.GetResource("元", "009039047445") + ")";
-            this.KDXGrid1.DataXml = str;
+            this.KDXGrid1.DataXml = dataXml;
         }
     }
 }
