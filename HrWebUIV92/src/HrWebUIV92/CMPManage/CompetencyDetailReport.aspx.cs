@@ -56,65 +56,65 @@ namespace HrWebUIV92.CMPManage
         {
             DataTable dtSource = GetDataSource();
             myLedger.DataSource = dtSource;
-            string str1 = "";
-            string str2 = "";
+            string headerTexts = "";
+            string itemWidths = "";
             for (int count = 0; count < dtSource.Columns.Count; count++)
             {
-                int version = 100;
+                int columnWidth = 100;
                 string strColsText = dtSource.Columns[count].ColumnName.Trim();
-                str1 += strColsText;
-                str1 += "|";
+                headerTexts += strColsText;
+                headerTexts += "|";
                 if (CultureName.ToLower() == "zh-chs")
                 {
                     if (strColsText == "职位")
                     {
-                        str2 += version.ToString();
-                        str2 += "|";
+                        itemWidths += columnWidth.ToString();
+                        itemWidths += "|";
                     }
                     else
                     {
-                        str2 += (dtSource.Columns[count].ColumnName.Length * 20).ToString();
-                        str2 += "|";
+                        itemWidths += (dtSource.Columns[count].ColumnName.Length * 20).ToString();
+                        itemWidths += "|";
                     }
                 }
                 else if (CultureName.ToLower() == "zh-cht")
                 {
                     if (strColsText == "職位")
                     {
-                        str2 += version.ToString();
-                        str2 += "|";
+                        itemWidths += columnWidth.ToString();
+                        itemWidths += "|";
                     }
                     else
                     {
-                        str2 += (dtSource.Columns[count].ColumnName.Length * 20).ToString();
-                        str2 += "|";
+                        itemWidths += (dtSource.Columns[count].ColumnName.Length * 20).ToString();
+                        itemWidths += "|";
                     }
                 }
                 else if (CultureName.ToLower() == "en")
                 {
                     if (strColsText == "position")
                     {
-                        str2 += version.ToString();
-                        str2 += "|";
+                        itemWidths += columnWidth.ToString();
+                        itemWidths += "|";
                     }
                     else
                     {
-                        str2 += (dtSource.Columns[count].ColumnName.Length * 20).ToString();
-                        str2 += "|";
+                        itemWidths += (dtSource.Columns[count].ColumnName.Length * 20).ToString();
+                        itemWidths += "|";
                     }
                 }
                 else
                 {
-                    str2 += (dtSource.Columns[count].ColumnName.Length * 20).ToString();
-                    str2 += "|";
+                    itemWidths += (dtSource.Columns[count].ColumnName.Length * 20).ToString();
+                    itemWidths += "|";
                 }
             }
             myLedger.HideColsCount = 2;
             myLedger.ShowOrder = true;
             myLedger.Tag = HRResource.GetResource("素质指标明细报表", "009039048072");
-            myLedger.HeaderText = str1;
-            myLedger.FieldText = str1.Substring(0, str1.Length - 1);
-            myLedger.ItemWidthText = str2.Substring(0, str2.Length - 1);
+            myLedger.HeaderText = headerTexts;
+            myLedger.FieldText = headerTexts.Substring(0, headerTexts.Length - 1);
+            myLedger.ItemWidthText = itemWidths.Substring(0, itemWidths.Length - 1);
 
         }
 
