@@ -297,9 +297,9 @@ namespace HrWebUIV92.FormManage
             }
             catch (Exception)
             {
-                string s = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
-                string s1 = s + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("文件大小超过4兆，上传失败！", "009020035429"), HRResource.GetResource("文件大小超过4兆，上传失败！", "009020035429"));
-                Response.Write(s1);
+                string scriptInclude = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
+                string html = scriptInclude + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("文件大小超过4兆，上传失败！", "009020035429"), HRResource.GetResource("文件大小超过4兆，上传失败！", "009020035429"));
+                Response.Write(html);
                 return;
 
 
@@ -308,9 +308,9 @@ namespace HrWebUIV92.FormManage
             {
                 if (postedFile.ContentLength == 0)
                 {
-                    string s = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
-                    string s1 = s + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("文件大小为0，上传失败！", "009020035428"), HRResource.GetResource("文件大小为0，上传失败！", "009020035428"));
-                    Response.Write(s1);
+                    string scriptInclude = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
+                    string html = scriptInclude + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("文件大小为0，上传失败！", "009020035428"), HRResource.GetResource("文件大小为0，上传失败！", "009020035428"));
+                    Response.Write(html);
                     return;
                 }
                 else
@@ -318,9 +318,9 @@ namespace HrWebUIV92.FormManage
                     //控制文件大小。最大为： 4MB
                     if (postedFile.ContentLength > 4194304)
                     {
-                        string s = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
-                        string s1 = s + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("文件大小超过4兆，上传失败！", "009020035429"), HRResource.GetResource("文件大小超过4兆，上传失败！", "009020035429"));
-                        Response.Write(s1);
+                        string scriptInclude = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
+                        string html = scriptInclude + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("文件大小超过4兆，上传失败！", "009020035429"), HRResource.GetResource("文件大小超过4兆，上传失败！", "009020035429"));
+                        Response.Write(html);
                         return;
                     }
 
@@ -344,9 +344,9 @@ namespace HrWebUIV92.FormManage
                         }
                         if (fileName.Length > 255)      // 判断文件名长度
                         {
-                            string s = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
-                            string s1 = s + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("上传失败", "009001025978"), HRResource.GetResource("文件名过长，上传失败！", "009020035434"));
-                            Response.Write(s1);
+                            string scriptInclude = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
+                            string html = scriptInclude + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("上传失败", "009001025978"), HRResource.GetResource("文件名过长，上传失败！", "009020035434"));
+                            Response.Write(html);
                             return;
                         }
                         else
@@ -364,17 +364,17 @@ namespace HrWebUIV92.FormManage
                     }
                     catch
                     {
-                        string s = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
-                        string s1 = s + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("上传失败", "009001025978"), HRResource.GetResource("上传失败", "009001025978"));
-                        Response.Write(s1);
+                        string scriptInclude = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
+                        string html = scriptInclude + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("上传失败", "009001025978"), HRResource.GetResource("上传失败", "009001025978"));
+                        Response.Write(html);
                     }
                 }
             }
             else
             {
-                string s = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
-                string s1 = s + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("文件不存在，请重新选择！", "009020035431"), HRResource.GetResource("文件不存在，请重新选择！", "009020035431"));
-                Response.Write(s1);
+                string scriptInclude = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
+                string html = scriptInclude + ShowMessage.ShowMsgCloseWindow("notice", HRResource.GetResource("文件不存在，请重新选择！", "009020035431"), HRResource.GetResource("文件不存在，请重新选择！", "009020035431"));
+                Response.Write(html);
             }
             dgItemList.DataSource = dgItemList_GetDatasource();
             dgItemList.DataKeyField = "FID";
