@@ -312,12 +312,12 @@ namespace Kingdee.K3.HR.ClientCommon
             FiltrateColoumnsCol fitrateCol = parseFiltrate.filtrateTab.FiltrateColoumnsCol;
             foreach (FiltrateColoumn item in fitrateCol)
             {
-                foreach (FiltrateColoumn item2 in _xmlFiltrateSchemeParser.filtrateTab.FiltrateColoumnsCol)
+                foreach (FiltrateColoumn schemeColumn in _xmlFiltrateSchemeParser.filtrateTab.FiltrateColoumnsCol)
                 {
-                    if (item2.Field == item.Field && item2.FieldName == item.FieldName)
+                    if (schemeColumn.Field == item.Field && schemeColumn.FieldName == item.FieldName)
                     {
                         TreeListNode node = treeList.AppendNode(null, fieldRootNode);
-                        FiltrateColoumn column = item2.Clone() as FiltrateColoumn;
+                        FiltrateColoumn column = schemeColumn.Clone() as FiltrateColoumn;
                         column = ParseFiltrate.RebindFiltrateColumn(column);
                         column.FieldValue = item.FieldValue;
                         column.compareValue = item.compareValue;
@@ -932,25 +932,25 @@ namespace Kingdee.K3.HR.ClientCommon
         {
             DataTable dt = new DataTable();
 
-            DataColumn dc1 = new DataColumn();
-            dc1.DataType = System.Type.GetType("System.String");
-            dc1.AllowDBNull = true;
-            dc1.ColumnName = "Name";
-            DataColumn dc2 = new DataColumn();
-            dc2.DataType = System.Type.GetType("System.String");
-            dc2.AllowDBNull = true;
-            dc2.ColumnName = "ID"; 
-            dt.Columns.Add(dc1);
-            dt.Columns.Add(dc2);
+            DataColumn nameColumn = new DataColumn();
+            nameColumn.DataType = System.Type.GetType("System.String");
+            nameColumn.AllowDBNull = true;
+            nameColumn.ColumnName = "Name";
+            DataColumn idColumn = new DataColumn();
+            idColumn.DataType = System.Type.GetType("System.String");
+            idColumn.AllowDBNull = true;
+            idColumn.ColumnName = "ID"; 
+            dt.Columns.Add(nameColumn);
+            dt.Columns.Add(idColumn);
 
-            DataRow dr1 = dt.NewRow();
-            dr1["Name"] = ResManager.LoadKDString("是", "005034000266", SubSystemType.HR);  
-            dr1["ID"] = "1";
-            dt.Rows.Add(dr1);
-            DataRow dr2 = dt.NewRow();
-            dr2["Name"] = ResManager.LoadKDString("否", "005034000148", SubSystemType.HR);  
-            dr2["ID"] = "0";
-            dt.Rows.Add(dr2);
+            DataRow yesRow = dt.NewRow();
+            yesRow["Name"] = ResManager.LoadKDString("是", "005034000266", SubSystemType.HR);  
+            yesRow["ID"] = "1";
+            dt.Rows.Add(yesRow);
+            DataRow noRow = dt.NewRow();
+            noRow["Name"] = ResManager.LoadKDString("否", "005034000148", SubSystemType.HR);  
+            noRow["ID"] = "0";
+            dt.Rows.Add(noRow);
             return dt;
         }
 
@@ -963,17 +963,17 @@ namespace Kingdee.K3.HR.ClientCommon
         {
             DataTable dt = new DataTable();
 
-            DataColumn dc1 = new DataColumn();
-            dc1.DataType = System.Type.GetType("System.Int32");
-            dc1.AllowDBNull = true;
-            dc1.ColumnName = "CustomID";
-            DataColumn dc2 = new DataColumn();
-            dc2.DataType = System.Type.GetType("System.String");
-            dc2.AllowDBNull = true;
-            dc2.ColumnName = "CustomName";
+            DataColumn idColumn = new DataColumn();
+            idColumn.DataType = System.Type.GetType("System.Int32");
+            idColumn.AllowDBNull = true;
+            idColumn.ColumnName = "CustomID";
+            DataColumn nameColumn = new DataColumn();
+            nameColumn.DataType = System.Type.GetType("System.String");
+            nameColumn.AllowDBNull = true;
+            nameColumn.ColumnName = "CustomName";
 
-            dt.Columns.Add(dc1);
-            dt.Columns.Add(dc2);
+            dt.Columns.Add(idColumn);
+            dt.Columns.Add(nameColumn);
 
             for (int i = 0; i < arrString.Length; i++)
             {
