@@ -157,31 +157,31 @@ namespace HrWebUIV92.Appraisal
         #region 添加与删除事件
         private void lknAdd_Click(object sender, System.EventArgs e)
         {
-            string str="";
-            string str1="";
-            string str2="";
+            string performerIds="";
+            string surveyTypeId="";
+            string surveyTypeName="";
             bool blRefreshPerformerList = false;//在某个情况下，已经showmessage了，但还刷新被评价人列表
             System.Text.StringBuilder strMessage = new System.Text.StringBuilder();
-            str = Request.Form["__EVENTARGUMENT"].ToString();  //被选的人员
-            str1 = this.ddlSurvey.SelectedValue;            //被选的评价关系
-            str2 = this.ddlSurvey.SelectedItem.Text;
+            performerIds = Request.Form["__EVENTARGUMENT"].ToString();  //被选的人员
+            surveyTypeId = this.ddlSurvey.SelectedValue;            //被选的评价关系
+            surveyTypeName = this.ddlSurvey.SelectedItem.Text;
             Guid iperiod = new Guid(this.ViewState["PeriodID"].ToString());
             Guid ichecker = new Guid(this.ViewState["CheckerID"].ToString()); ;
-            if (str != "" && str1 != "")
+            if (performerIds != "" && surveyTypeId != "")
             {
 
-                foreach (string s in str.Split(','))
+                foreach (string performerId in performerIds.Split(','))
                 {
-                    SurveyEmployee surveyEmp = SurveyEmployee.GetSurveyEmployee(new Guid(s), iperiod, 0);
-                    string result = surveyEmp.AddSurveyType(4, int.Parse(str1), ichecker, false);
+                    SurveyEmployee surveyEmp = SurveyEmployee.GetSurveyEmployee(new Guid(performerId), iperiod, 0);
+                    string result = surveyEmp.AddSurveyType(4, int.Parse(surveyTypeId), ichecker, false);
                     if (result == "1")
                     {
-                        strMessage.Append(string.Format(HRResource.GetResource("选择被评价人【{0}】的评价关系【{1}】不存在，请重新选择！", "009036041877"), surveyEmp.EmployeeName, str2));//"选择被评价人【{0}】的评价关系【{1}】不存在，请重新选择！"
+                        strMessage.Append(string.Format(HRResource.GetResource("选择被评价人【{0}】的评价关系【{1}】不存在，请重新选择！", "009036041877"), surveyEmp.EmployeeName, surveyTypeName));//"选择被评价人【{0}】的评价关系【{1}】不存在，请重新选择！"
                         strMessage.Append("\n");
                     }
                     else if (result == "2")
                     {
-                        strMessage.Append(string.Format(HRResource.GetResource("本人是被评价人【{0}】的评价关系【{1}】已经存在，请重新选择！", "009036041875"), surveyEmp.EmployeeName, str2));//"本人是被评价人【{0}】的评价关系【{1}】已经存在，请重新选择！"
+                        strMessage.Append(string.Format(HRResource.GetResource("本人是被评价人【{0}】的评价关系【{1}】已经存在，请重新选择！", "009036041875"), surveyEmp.EmployeeName, surveyTypeName));//"本人是被评价人【{0}】的评价关系【{1}】已经存在，请重新选择！"
                         strMessage.Append("\n");
                     }
                     else if (result == "0" && !blRefreshPerformerList)
