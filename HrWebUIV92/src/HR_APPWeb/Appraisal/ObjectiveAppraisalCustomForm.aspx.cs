@@ -1064,43 +1064,43 @@ namespace HR_APPWeb.Appraisal
                 {
                     case "EmpInfoBlock":
                         #region 员工考核信息
-                        KDContainer container1 = ContainerFactory();
+                        KDContainer empInfoContainer = ContainerFactory();
                         itemDataView.RowFilter = string.Format("fcode = {0} and fisdisplay = 1", ((int)AppraiseContentType.NormalItem).ToString());
-                        container1.ID = "KDContainerEmpInfo";
-                        container1.ColTitle = rowView["FDefinedName"].ToString();
-                        container1.ExpTitle = rowView["FDefinedName"].ToString();
-                        container1.Controls.Add(GetEmpInfoBlock(itemDataView, AppraisePerformer.ID));
-                        PutInfoContainer(container1);
+                        empInfoContainer.ID = "KDContainerEmpInfo";
+                        empInfoContainer.ColTitle = rowView["FDefinedName"].ToString();
+                        empInfoContainer.ExpTitle = rowView["FDefinedName"].ToString();
+                        empInfoContainer.Controls.Add(GetEmpInfoBlock(itemDataView, AppraisePerformer.ID));
+                        PutInfoContainer(empInfoContainer);
                         #endregion
 
                         break;
                     case "BaseResponsibilityBlock":
                         #region 部门基本职责
-                        KDContainer container2 = ContainerFactory();
+                        KDContainer baseResponsibilityContainer = ContainerFactory();
                         Guid gatherPeriodID = AppraisePeriod.GatherPeriodID;
-                        container2.ColTitle = rowView["FDefinedName"].ToString();
-                        container2.ExpTitle = rowView["FDefinedName"].ToString();
-                        container2.ID = "KDContainerBaseResponsibility";
-                        container2.Controls.Add(GetBaseResponsibilityBlock(gatherPeriodID, AppraisePerformer.ID));
-                        PutInfoContainer(container2);
+                        baseResponsibilityContainer.ColTitle = rowView["FDefinedName"].ToString();
+                        baseResponsibilityContainer.ExpTitle = rowView["FDefinedName"].ToString();
+                        baseResponsibilityContainer.ID = "KDContainerBaseResponsibility";
+                        baseResponsibilityContainer.Controls.Add(GetBaseResponsibilityBlock(gatherPeriodID, AppraisePerformer.ID));
+                        PutInfoContainer(baseResponsibilityContainer);
                         #endregion
 
                         break;
                     case "AppraiseGuideBlock":
                         #region 考核指导
 
-                        KDContainer container3 = ContainerFactory();
+                        KDContainer appraiseGuideContainer = ContainerFactory();
                         itemDataView.RowFilter = string.Format("fcode = {0} and FRefFieldName = '{1}'", ((int)AppraiseContentType.AppraiseGuide).ToString(), "FAppraiseGuide");
                         string isGuideDisplay = itemDataView[0]["FIsDisplay"].ToString();
                         itemDataView.RowFilter = string.Format("fcode = {0}", ((int)AppraiseContentType.AppraiseGuide).ToString());
                         if (isGuideDisplay == "1")
                         {
-                            container3.Controls.Add(GetAppraiseGuideBlock(AppraisePeriod));
+                            appraiseGuideContainer.Controls.Add(GetAppraiseGuideBlock(AppraisePeriod));
                         }
 
-                        container3.ColTitle = rowView["FDefinedName"].ToString();
-                        container3.ExpTitle = rowView["FDefinedName"].ToString();
-                        container3.ID = "KDContainerAppraiseGuid";
+                        appraiseGuideContainer.ColTitle = rowView["FDefinedName"].ToString();
+                        appraiseGuideContainer.ExpTitle = rowView["FDefinedName"].ToString();
+                        appraiseGuideContainer.ID = "KDContainerAppraiseGuid";
                         KDIcon kdGuidetitleContainer = new KDIcon();
                         kdGuidetitleContainer.ImagePath = _imgPath;
                         kdGuidetitleContainer.ImageName = "tbtn_text.gif";
@@ -1111,8 +1111,8 @@ namespace HR_APPWeb.Appraisal
                         kdGuidetitleContainer.BehaviorPath = _behaviorPath;
                         kdGuidetitleContainer.ClientEvent = string.Format("showAppraiseGuid(\"{0}\")", AppraisePeriod.Id.ToString());
                         kdGuidetitleContainer.Width = new Unit("80px");
-                        container3.ToolBars.Add(kdGuidetitleContainer);
-                        PutInfoContainer(container3);
+                        appraiseGuideContainer.ToolBars.Add(kdGuidetitleContainer);
+                        PutInfoContainer(appraiseGuideContainer);
 
                         #endregion
 
@@ -1120,13 +1120,13 @@ namespace HR_APPWeb.Appraisal
                     case "AppraiseFormBlock":
                         #region  员工考核评标准
 
-                        KDContainer container4 = ContainerFactory();
+                        KDContainer appraiseFormContainer = ContainerFactory();
                         itemDataView.RowFilter = string.Format("fcode = {0} and fisdisplay = 1", ((int)AppraiseContentType.AppraiseForm).ToString());
                         GetAppraiseFormBlock(itemDataView);
-                        container4.ColTitle = rowView["FDefinedName"].ToString();
-                        container4.ExpTitle = rowView["FDefinedName"].ToString();
-                        container4.ID = "KDContainerAppraiseForm";
-                        container4.Controls.Add(KDSpread1);
+                        appraiseFormContainer.ColTitle = rowView["FDefinedName"].ToString();
+                        appraiseFormContainer.ExpTitle = rowView["FDefinedName"].ToString();
+                        appraiseFormContainer.ID = "KDContainerAppraiseForm";
+                        appraiseFormContainer.Controls.Add(KDSpread1);
                         if (FormStyle == "1")
                         {
                             KDIcon kdAppraiseFormTitleContainer = new KDIcon();
@@ -1139,7 +1139,7 @@ namespace HR_APPWeb.Appraisal
                             kdAppraiseFormTitleContainer.BehaviorPath = _behaviorPath;
                             kdAppraiseFormTitleContainer.ClientEvent = "f_columnForzen1()";
                             kdAppraiseFormTitleContainer.Width = new Unit("80px");
-                            container4.ToolBars.Add(kdAppraiseFormTitleContainer);
+                            appraiseFormContainer.ToolBars.Add(kdAppraiseFormTitleContainer);
                         }
 
                         KDIcon appraiseForm = new KDIcon();
@@ -1152,19 +1152,19 @@ namespace HR_APPWeb.Appraisal
                         appraiseForm.BehaviorPath = _behaviorPath;
                         appraiseForm.ClientEvent = "f_columnForzen()";
                         appraiseForm.Width = new Unit("100px");
-                        container4.ToolBars.Add(appraiseForm);
-                        container4.Height = Unit.Parse("400px");
-                        PutEditContainer(container4);
+                        appraiseFormContainer.ToolBars.Add(appraiseForm);
+                        appraiseFormContainer.Height = Unit.Parse("400px");
+                        PutEditContainer(appraiseFormContainer);
                         #endregion
 
                         break;
                     case "WorkPlanSummaryBlock":
                         #region 工作计划总结块
 
-                        KDContainer container5 = ContainerFactory();
-                        container5.ColTitle = rowView["FDefinedName"].ToString();
-                        container5.ExpTitle = rowView["FDefinedName"].ToString();
-                        container5.ID = "KDContainerAppraiseSummary";
+                        KDContainer appraiseSummaryContainer = ContainerFactory();
+                        appraiseSummaryContainer.ColTitle = rowView["FDefinedName"].ToString();
+                        appraiseSummaryContainer.ExpTitle = rowView["FDefinedName"].ToString();
+                        appraiseSummaryContainer.ID = "KDContainerAppraiseSummary";
                         Table periodSummaryTable = new Table();
                         periodSummaryTable.BackColor = Color.FromArgb(int.Parse("E8E8E3", System.Globalization.NumberStyles.HexNumber));
                         periodSummaryTable.Width = Unit.Parse("100%");
@@ -1172,10 +1172,10 @@ namespace HR_APPWeb.Appraisal
                         periodSummaryTable.CellPadding = 0;
                         periodSummaryTable.CellSpacing = 0;
                         periodSummaryTable.BorderWidth = Unit.Parse("1px");
-                        container5.Controls.Add(periodSummaryTable);
+                        appraiseSummaryContainer.Controls.Add(periodSummaryTable);
                         GetWorkPlanSummaryBlock(schemeID, periodSummaryTable);
-                        container5.Height = Unit.Parse("300px");
-                        PutEditContainer(container5);
+                        appraiseSummaryContainer.Height = Unit.Parse("300px");
+                        PutEditContainer(appraiseSummaryContainer);
 
                         #endregion
 
@@ -1183,16 +1183,16 @@ namespace HR_APPWeb.Appraisal
                     case "AppraiseRemarkBlock":
                         #region 备注
 
-                        KDContainer container6 = ContainerFactory();
+                        KDContainer appraiseRemarkContainer = ContainerFactory();
                         HtmlTable remarkTable = new HtmlTable();
                         GetAppraiseRemarkBlock(AppraisePerformer.ID, AppraisePeriod.Id, remarkTable);
                         remarkTable.Width = "99%px";
-                        container6.Controls.Add(remarkTable);
-                        container6.ColTitle = rowView["FDefinedName"].ToString();
-                        container6.ExpTitle = rowView["FDefinedName"].ToString();
-                        container6.ID = "KDContainerAppraiseRemark";
-                        container6.Height = Unit.Parse("150px");
-                        PutEditContainer(container6);
+                        appraiseRemarkContainer.Controls.Add(remarkTable);
+                        appraiseRemarkContainer.ColTitle = rowView["FDefinedName"].ToString();
+                        appraiseRemarkContainer.ExpTitle = rowView["FDefinedName"].ToString();
+                        appraiseRemarkContainer.ID = "KDContainerAppraiseRemark";
+                        appraiseRemarkContainer.Height = Unit.Parse("150px");
+                        PutEditContainer(appraiseRemarkContainer);
 
                         #endregion
 
@@ -1205,29 +1205,29 @@ namespace HR_APPWeb.Appraisal
                         }
                         #region 考核等级
 
-                        KDContainer container7 = ContainerFactory();
+                        KDContainer appraiseLevelContainer = ContainerFactory();
                         itemDataView.RowFilter = string.Format("fcode = {0} and fisdisplay = 1", ((int)AppraiseContentType.AppraiseLevel).ToString());
-                        container7.Controls.Add(GetAppraiseLevelBlock(itemDataView, AppraisePeriod, AppraisePerformer.ID));
-                        container7.ColTitle = rowView["FDefinedName"].ToString();
-                        container7.ExpTitle = rowView["FDefinedName"].ToString();
-                        container7.ID = "KDContainerAppraiseLevel";
-                        container7.Height = Unit.Parse("150px");
-                        PutEditContainer(container7);
+                        appraiseLevelContainer.Controls.Add(GetAppraiseLevelBlock(itemDataView, AppraisePeriod, AppraisePerformer.ID));
+                        appraiseLevelContainer.ColTitle = rowView["FDefinedName"].ToString();
+                        appraiseLevelContainer.ExpTitle = rowView["FDefinedName"].ToString();
+                        appraiseLevelContainer.ID = "KDContainerAppraiseLevel";
+                        appraiseLevelContainer.Height = Unit.Parse("150px");
+                        PutEditContainer(appraiseLevelContainer);
 
                         #endregion
                         break;
                     case "ViewConfirmBlock":
                         #region 结果浏览确认块
 
-                        KDContainer container8 = ContainerFactory();
-                        container8.ColTitle = rowView["FDefinedName"].ToString();
-                        container8.ExpTitle = rowView["FDefinedName"].ToString();
-                        container8.ID = "ViewConfirmBlock";
+                        KDContainer viewConfirmContainer = ContainerFactory();
+                        viewConfirmContainer.ColTitle = rowView["FDefinedName"].ToString();
+                        viewConfirmContainer.ExpTitle = rowView["FDefinedName"].ToString();
+                        viewConfirmContainer.ID = "ViewConfirmBlock";
                         HtmlInputHidden controlHidden = new HtmlInputHidden();
-                        container8.Controls.Add(GetViewConfirmBlock(schemeID, controlHidden));
-                        container8.Controls.Add(controlHidden);
-                        container8.Height = Unit.Parse("300px");
-                        PutEditContainer(container8);
+                        viewConfirmContainer.Controls.Add(GetViewConfirmBlock(schemeID, controlHidden));
+                        viewConfirmContainer.Controls.Add(controlHidden);
+                        viewConfirmContainer.Height = Unit.Parse("300px");
+                        PutEditContainer(viewConfirmContainer);
 
                         #endregion
                         break;
@@ -1984,15 +1984,15 @@ namespace HR_APPWeb.Appraisal
             HtmlTableRow tableRow = new HtmlTableRow();
             HtmlTableCell mainCell = new HtmlTableCell();
             mainCell.ColSpan = 5;
-            HtmlTableRow row1, row2;
-            HtmlTableCell cell1, cell2, cell3;
+            HtmlTableRow titleRow, textRow;
+            HtmlTableCell titleCell, blankCell, textCell;
             HtmlTextArea textArea;
             HtmlTable table = new HtmlTable();
-            row1 = new HtmlTableRow();
-            row2 = new HtmlTableRow();
-            cell1 = new HtmlTableCell();
-            cell2 = new HtmlTableCell();
-            cell3 = new HtmlTableCell();
+            titleRow = new HtmlTableRow();
+            textRow = new HtmlTableRow();
+            titleCell = new HtmlTableCell();
+            blankCell = new HtmlTableCell();
+            textCell = new HtmlTableCell();
 
             if (isEditing)
             {
@@ -2003,13 +2003,13 @@ namespace HR_APPWeb.Appraisal
                 textArea = new HtmlTextArea();
             }
             textArea.Rows = 6;
-            cell3.Controls.Add(textArea);
+            textCell.Controls.Add(textArea);
 
-            table.Rows.Add(row1);
-            row1.Cells.Add(cell1);
-            row1.Cells.Add(cell2);
-            table.Rows.Add(row2);
-            row2.Cells.Add(cell3);
+            table.Rows.Add(titleRow);
+            titleRow.Cells.Add(titleCell);
+            titleRow.Cells.Add(blankCell);
+            table.Rows.Add(textRow);
+            textRow.Cells.Add(textCell);
             mainCell.Controls.Add(table);
             tableRow.Cells.Add(mainCell);
 
@@ -2019,9 +2019,9 @@ namespace HR_APPWeb.Appraisal
             table.Align = "center";
             table.Width = "100%";
             table.Border = 0;
-            cell1.Width = "90%";
-            cell2.Width = "10%";
-            cell3.ColSpan = 2;
+            titleCell.Width = "90%";
+            blankCell.Width = "10%";
+            textCell.ColSpan = 2;
 
             string userInfo = "";
             if (isDisplayTitle && actorId != Guid.Empty)
@@ -2029,16 +2029,16 @@ namespace HR_APPWeb.Appraisal
                 Employee emp = Employee.GetEmployee(actorId);
                 userInfo = HRResource.GetResource("职位：", "009036041005") + emp.PrimaryPosition.Name + "," + HRResource.GetResource("姓名：", "009036041003") + emp.Name;
             }
-            cell1.InnerHtml = "<img src=\"../images/menu_arrowhead_2.gif\" onclick=\"return f_rowimgclick(this);\" align=\"absmiddle\" style=\"cursor:hand\"/>";
+            titleCell.InnerHtml = "<img src=\"../images/menu_arrowhead_2.gif\" onclick=\"return f_rowimgclick(this);\" align=\"absmiddle\" style=\"cursor:hand\"/>";
             if (userInfo == "")
             {
-                cell1.InnerHtml = cell1.InnerHtml + title + " <B>" + HRResource.GetResource("总结/评语", "009036042397") + "</B> ";
+                titleCell.InnerHtml = titleCell.InnerHtml + title + " <B>" + HRResource.GetResource("总结/评语", "009036042397") + "</B> ";
             }
             else
             {
-                cell1.InnerHtml = cell1.InnerHtml + title + " <B>" + HRResource.GetResource("总结/评语", "009036042397") + "</B> (" + userInfo + ")";
+                titleCell.InnerHtml = titleCell.InnerHtml + title + " <B>" + HRResource.GetResource("总结/评语", "009036042397") + "</B> (" + userInfo + ")";
             }
-            cell2.InnerHtml = "";
+            blankCell.InnerHtml = "";
             textArea.InnerText = content;
             if (!isEditing)
             {
