@@ -519,26 +519,26 @@ namespace HrWebUIV92.HumanManage
 						hdReason.Value = "";
 						tc.Controls.Add(hdReason);
 
-						TextBox selectCode2 = new TextBox();
-						selectCode2.CssClass="f7textbox";
+						TextBox reasonTextBox = new TextBox();
+						reasonTextBox.CssClass="f7textbox";
 
-						selectCode2.ID = "Reason" + temp.ID.ToString();
-						selectCode2.Attributes.Add("doubleclick","showSelectReasonTree('" + employeeId + "')");
-						selectCode2.Attributes.Add("onF7click","showSelectReasonTree('" + employeeId + "')");
-						tc.Controls.Add(selectCode2);
+						reasonTextBox.ID = "Reason" + temp.ID.ToString();
+						reasonTextBox.Attributes.Add("doubleclick","showSelectReasonTree('" + employeeId + "')");
+						reasonTextBox.Attributes.Add("onF7click","showSelectReasonTree('" + employeeId + "')");
+						tc.Controls.Add(reasonTextBox);
 
-						Image imgSelectCode2 = new Image();
-						imgSelectCode2.Attributes.Add("onclick","showSelectReasonTree('" + employeeId + "')");
-						imgSelectCode2.Style.Add("CURSOR","hand");
-						imgSelectCode2.Height = new Unit("18px");
-						imgSelectCode2.Width = new Unit("18px");
-						imgSelectCode2.ImageUrl = "../images/lookup.gif";
-						imgSelectCode2.ID = "Reason_IMG_" + employeeId;
-						imgSelectCode2.ImageAlign = System.Web.UI.WebControls.ImageAlign.AbsMiddle;
-						tc.Controls.Add(imgSelectCode2);
+						Image reasonImage = new Image();
+						reasonImage.Attributes.Add("onclick","showSelectReasonTree('" + employeeId + "')");
+						reasonImage.Style.Add("CURSOR","hand");
+						reasonImage.Height = new Unit("18px");
+						reasonImage.Width = new Unit("18px");
+						reasonImage.ImageUrl = "../images/lookup.gif";
+						reasonImage.ID = "Reason_IMG_" + employeeId;
+						reasonImage.ImageAlign = System.Web.UI.WebControls.ImageAlign.AbsMiddle;
+						tc.Controls.Add(reasonImage);
 						
 						reqtest = new RequiredFieldValidator();
-						reqtest.ControlToValidate = selectCode2.ID;
+						reqtest.ControlToValidate = reasonTextBox.ID;
 						reqtest.ErrorMessage = "*";
 						tc.Wrap = false;
 						tc.Controls.Add(reqtest);
@@ -767,13 +767,13 @@ namespace HrWebUIV92.HumanManage
 			
 			
 			string hdDate = "hdDate_" + empIDs[index];
-			DateTime date1 = System.DateTime.Now;
+			DateTime fireDate = System.DateTime.Now;
 			System.Web.UI.Control control = mytable.FindControl(hdDate);
 			if(((System.Web.UI.HtmlControls.HtmlInputHidden)control).Value != null)
 			{
-				date1 =  DateTime.Parse(((System.Web.UI.HtmlControls.HtmlInputHidden)control).Value);
+				fireDate =  DateTime.Parse(((System.Web.UI.HtmlControls.HtmlInputHidden)control).Value);
 				
-				if(date1 < temp.WorkInfo.EnterDate)
+				if(fireDate < temp.WorkInfo.EnterDate)
 				{
 					sb.Append(HRResource.GetResource("提交失败！~辞退日期不能在加入公司日期之前！","009019031967"));
 					sb.Append(System.Environment.NewLine.ToString());
@@ -781,7 +781,7 @@ namespace HrWebUIV92.HumanManage
 					return;
 				}
 				
-				if(date1 < temp.WorkInfo.InPositionDate)
+				if(fireDate < temp.WorkInfo.InPositionDate)
 				{
 					sb.Append(HRResource.GetResource("提交失败！~辞退日期不能在加入职位日期之前！","009019031968"));
 					sb.Append(System.Environment.NewLine.ToString());
@@ -802,7 +802,7 @@ namespace HrWebUIV92.HumanManage
 				if (!string.IsNullOrEmpty(hiddenPaDate.Value))
 				{
 					syndate = DateTime.Parse(hiddenPaDate.Value);
-					if (syndate < date1)
+					if (syndate < fireDate)
 					{
 						sb.Append(HRResource.GetResource("提交失败！~同步工资生效日期必须大于等于辞退日期！", "009019052385"));
 						sb.Append(System.Environment.NewLine.ToString());
@@ -812,12 +812,12 @@ namespace HrWebUIV92.HumanManage
 				}
 				else
 				{
-					syndate = date1;
+					syndate = fireDate;
 				}
 			}
 			else
 			{
-				syndate = date1;
+				syndate = fireDate;
 			}
 
 			SetProcessData("同步工资生效日期", syndate.ToString("yyyy-MM-dd"), data);
