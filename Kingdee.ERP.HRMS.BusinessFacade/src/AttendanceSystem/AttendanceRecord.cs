@@ -525,7 +525,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 		/// <returns></returns>
 		public DataTable GetAttendanceRecord(string sql_From,string sqlWhere)
 		{
-			DataTable tableAttendanceRecord1, tableAttendanceRecord2,dt;
+			DataTable plainRecords, records;
 			bool blnOperate = false;
 			string sqlCommand;
 			string sqlFields="";
@@ -549,16 +549,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 			DbInfo db = new DbInfo();
 			try
 			{
-				db.RunSelectCommand(sqlCommand, out tableAttendanceRecord1);
+				db.RunSelectCommand(sqlCommand, out plainRecords);
 			}
 			catch(Exception)
 			{
 				throw new Exception("GetAttendanceRecord failed!");
 			}
 			// 将操作员名称一起获取到结果列中
-            for (int i = 0; i != tableAttendanceRecord1.Columns.Count; i++)
+            for (int i = 0; i != plainRecords.Columns.Count; i++)
             {
-                string columnName = tableAttendanceRecord1.Columns[i].ColumnName;
+                string columnName = plainRecords.Columns[i].ColumnName;
                 if (columnName == "AuditOperator")
                 {
                     if (sqlWhere == "")
@@ -583,21 +583,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
             {
                     try
                     {
-                        db.RunSelectCommand(sqlCommand, out tableAttendanceRecord2);
+                        db.RunSelectCommand(sqlCommand, out records);
                     }
                     catch (Exception)
                     {
                         throw new Exception("GetAttendanceRecord failed!");
                     }
-                    tableAttendanceRecord2.Columns.Remove("AuditOperator");
+                    records.Columns.Remove("AuditOperator");
 
             }
             else
             {
-                tableAttendanceRecord2 = tableAttendanceRecord1;
+                records = plainRecords;
             }
-            dt = tableAttendanceRecord2;
-			return dt;
+			return records;
 		}
 		/// <summary>
 		/// 将出勤纪录项目信息表中的数值类型的字段求和
@@ -939,7 +938,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 		/// <param name="endDate"></param>
 		public void CreateNullRecordInPeriod(System.Guid periodID,System.DateTime beginDate,System.DateTime endDate)
 		{
-			DataTable tb1, tb2;
+			DataTable primaryPositions, existingRecords;
 			string sqlCommand;
 
 			sqlCommand = @"SELECT DISTINCT HM_Employees.EM_ID AS EM_ID, 
@@ -953,22 +952,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 					WHERE (HM_Employees.Status = '1') AND 
 						(ORG_Position_Employee.IsPrimary = '1')";
 
-			DbUtils.RunSelectCommand(sqlCommand, out tb1);
+			DbUtils.RunSelectCommand(sqlCommand, out primaryPositions);
 
 			sqlCommand = @"SELECT DISTINCT EM_ID, UnitID, PositionID
 					   FROM HM_EM_Attendance_Records
 					WHERE not(EndDate < '"+beginDate.ToShortDateString()+@"' OR BeginDate > '"+endDate.ToShortDateString()+@"')";
 
-			DbUtils.RunSelectCommand(sqlCommand, out tb2);
+			DbUtils.RunSelectCommand(sqlCommand, out existingRecords);
 
-			foreach (DataRow row1 in tb1.Rows) 
+			foreach (DataRow positionRow in primaryPositions.Rows) 
 			{
 				bool isFind = true;
-				foreach (DataRow row2 in tb2.Rows) 
+				foreach (DataRow recordRow in existingRecords.Rows) 
 				{
-					if ( (row1["EM_ID"].ToString() == row2["EM_ID"].ToString()) && 
-						(row1["PositionID"].ToString() == row2["PositionID"].ToString()) && 
-						(row1["UnitID"].ToString() == row2["UnitID"].ToString()) ) 
+					if ( (positionRow["EM_ID"].ToString() == recordRow["EM_ID"].ToString()) && 
+						(positionRow["PositionID"].ToString() == recordRow["PositionID"].ToString()) && 
+						(positionRow["UnitID"].ToString() == recordRow["UnitID"].ToString()) ) 
 					{
 						isFind = false;
 						break;
@@ -977,7 +976,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 				if (isFind) 
 				{
 					sqlCommand="INSERT INTO HM_EM_Attendance_Records(ID,EM_ID,PositionID,UnitID,PeriodID,BeginDate,EndDate,AuditStatus)  "+
-						"VALUES(newid(),'"+row1["EM_ID"].ToString()+"','"+row1["PositionID"].ToString()+"','"+row1["UnitID"].ToString()+
+						"VALUES(newid(),'"+positionRow["EM_ID"].ToString()+"','"+positionRow["PositionID"].ToString()+"','"+positionRow["UnitID"].ToString()+
 						"','" +periodID.ToString()+ "','" +beginDate.ToShortDateString()+ "','" +endDate.ToShortDateString()+ "','0')";
 					DbUtils.RunCommand(sqlCommand);
 				}			
