@@ -132,12 +132,12 @@ namespace Kingdee.HR_SLWeb.SLSystem
             // Tabs are stripped before the advanced WHERE clause is passed on to build the grid
             // properties.
             _sqlWhereAdvance = _sqlWhereAdvance.Replace("\t", "");
-            string[] s1 = sm.getKDSpreadPropStr(Request["type"], _sqlSelect, _sqlWhereAdvance);
+            string[] spreadProps = sm.getKDSpreadPropStr(Request["type"], _sqlSelect, _sqlWhereAdvance);
             //为前台隐藏列（定级定薪）赋值
-            this.KDSpread1.HeaderText = s1[0] + Kingdee.ERP.HRMS.Common.HRResource.GetResource("|定级|定薪|选择", "009024037391");
+            this.KDSpread1.HeaderText = spreadProps[0] + Kingdee.ERP.HRMS.Common.HRResource.GetResource("|定级|定薪|选择", "009024037391");
             
             //处理Float字段类型转换
-            string fieldText = s1[1].Replace("=Float", "");
+            string fieldText = spreadProps[1].Replace("=Float", "");
             this.KDSpread1.FieldText = fieldText + "|FDefGradeState|FDefValueState|Fchecked";
             string[] arrFieldText = fieldText.Split('|');
             StringBuilder sbLockCols = new StringBuilder();
@@ -157,8 +157,8 @@ namespace Kingdee.HR_SLWeb.SLSystem
             _lockCols = sbLockCols.Remove(sbLockCols.Length - 1, 1).ToString();
 
             Response.Write("<script language=javascript>var KDspreadFieldText = '" + KDSpread1.FieldText + "'</script>");
-			strCellTypes = s1[1] + "|FDefGradeState=int|FDefValueState=int|Fchecked=CheckBox";
-            this.KDSpread1.ColsWidth =  s1[2]+"|0|0|10";
+			strCellTypes = spreadProps[1] + "|FDefGradeState=int|FDefValueState=int|Fchecked=CheckBox";
+            this.KDSpread1.ColsWidth =  spreadProps[2]+"|0|0|10";
             
 			//查询数据
             try
