@@ -167,17 +167,17 @@ namespace HrWebUIV92.MyPlan
             conStr = conStr.Replace("'", "*");
             conStr = "(" + conStr + ")";
             string sorttype = "";
-            int i2;
+            int sortIndex;
             int SortNumber = int.Parse(SortNum.Value);
             string itmname = "";
             string sorttoward = "";
-            for (i2 = 1; i2 <= SortNumber; i2++)
+            for (sortIndex = 1; sortIndex <= SortNumber; sortIndex++)
             {
-                itmname = Request["ItemSelect" + i2];
-                sorttoward = Request["SortSelect" + i2];
+                itmname = Request["ItemSelect" + sortIndex];
+                sorttoward = Request["SortSelect" + sortIndex];
                 if (itmname != "" && sorttoward != "")
                 {
-                    if (i2 == 1)
+                    if (sortIndex == 1)
                     {
                         sorttype = sorttype + " " + itmname + " " + sorttoward;
                     }
