@@ -360,12 +360,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			}   
 			if (this._size == this._array.Length)   
 			{   
-				int num2 = this._array.Length * 2;   
-				if (num2 < (this._array.Length + 4))   
+				int newCapacity = this._array.Length * 2;   
+				if (newCapacity < (this._array.Length + 4))   
 				{   
-					num2 = this._array.Length + 4;   
+					newCapacity = this._array.Length + 4;   
 				}   
-				this.SetCapacity(num2);   
+				this.SetCapacity(newCapacity);   
 			}   
 			for (int i = this._array.Length - 1; i >= index; i--)   
 			{   
