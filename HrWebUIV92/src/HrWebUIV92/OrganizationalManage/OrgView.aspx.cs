@@ -245,9 +245,9 @@ namespace HrWebUIV92.OrganizationalManage
                 nums[m] = 0;
             }
             //根据父节点，得到本级的内容    
-            foreach (DataRow dr2 in dt.Rows)      //取得各部门单元
+            foreach (DataRow parentRow in dt.Rows)      //取得各部门单元
             {
-                dtView.RowFilter = "code like '" + dr2["code"].ToString() + ".%' and level=" + (int.Parse(dr2["level"].ToString()) + 1).ToString();
+                dtView.RowFilter = "code like '" + parentRow["code"].ToString() + ".%' and level=" + (int.Parse(parentRow["level"].ToString()) + 1).ToString();
                 int curNum = 0;
                 foreach (DataRowView dr in dtView)
                 {
@@ -271,11 +271,11 @@ namespace HrWebUIV92.OrganizationalManage
                         }                        
                         curNum++;
                         sb.Append(
-                            BuildNode(dr["id"].ToString(), dr2["id"].ToString(), CovertToXmlTag(dr["name"].ToString()), dr["level"].ToString())
+                            BuildNode(dr["id"].ToString(), parentRow["id"].ToString(), CovertToXmlTag(dr["name"].ToString()), dr["level"].ToString())
                             );
                     }
                 }
-                nums[int.Parse(dr2["level"].ToString()) + 1] += curNum;
+                nums[int.Parse(parentRow["level"].ToString()) + 1] += curNum;
             }
 
             for (int m = 2; m < nums.Length; m++)
