@@ -98,11 +98,11 @@ namespace HrWebUIV92.Attendance
             AttBizPeriodCollection previousPeriods = AttBizPeriod.GetPreviousPeriods();
             foreach (AttBizPeriod period in previousPeriods)
             {
-                AttBizPeriodType type1 = new AttBizPeriodType(period.BizPeriodTypeID);
-                string str = "[" + period.FromDate.ToShortDateString() + "-" + period.ToDate.ToShortDateString() + "]";
+                AttBizPeriodType periodType = new AttBizPeriodType(period.BizPeriodTypeID);
+                string dateRange = "[" + period.FromDate.ToShortDateString() + "-" + period.ToDate.ToShortDateString() + "]";
                 if (period.Status == 1)
                 {
-                    this.ddlPeriodID.Items.Add(new ListItem(type1.Name + str, period.ID.ToString()));
+                    this.ddlPeriodID.Items.Add(new ListItem(periodType.Name + dateRange, period.ID.ToString()));
                 }
             }
         }
@@ -123,12 +123,12 @@ namespace HrWebUIV92.Attendance
             base.PrepareResources(typeof(AttendanceInfoLoadStep2));
             if (!this.IsPostBack)
             {
-                ListItem item2 = new ListItem(HRResource.GetResource("追加", "009019032837"), "addin");
-                this.RadioButtonList1.Items.Add(item2);
-                item2 = new ListItem(HRResource.GetResource("覆盖", "009019032838"), "overcome") {
+                ListItem modeItem = new ListItem(HRResource.GetResource("追加", "009019032837"), "addin");
+                this.RadioButtonList1.Items.Add(modeItem);
+                modeItem = new ListItem(HRResource.GetResource("覆盖", "009019032838"), "overcome") {
                     Selected = true
                 };
-                this.RadioButtonList1.Items.Add(item2);
+                this.RadioButtonList1.Items.Add(modeItem);
                 this.InitPage();
             }
         }
