@@ -62,8 +62,8 @@ namespace Kingdee.Erp.Base.Workflow
 							INNER JOIN  ORG_Unit d ON a.OwnerId = d.ID AND  d.StatusID = 1 
 							LEFT JOIN HR_WF_RightRange F ON a.PROCESSID = F.FProcessID AND a.OwnerId=F.FOwnerID 
 							where OwnerType = 15 and ProcessId=@ProcessId ) a order by OwnerType,code";
-            KDParameter p1 = new KDParameter("@ProcessId", KDDataType.NVarchar, 36, ConnInfo.DataBaseType, processId);
-            return KDDataAccess.GetTable(ConnInfo, sql, p1);
+            KDParameter processIdParam = new KDParameter("@ProcessId", KDDataType.NVarchar, 36, ConnInfo.DataBaseType, processId);
+            return KDDataAccess.GetTable(ConnInfo, sql, processIdParam);
         }
 
         public static DataTable GetProcessManagerList(KDConnectionInfo ConnInfo, string processId)
@@ -91,8 +91,8 @@ namespace Kingdee.Erp.Base.Workflow
 							from HRMS_ProcessManager a 
 							INNER JOIN  ORG_Unit d ON a.ManagerId = d.ID AND  d.StatusID = 1 
 							where ManagerType = 15 and ProcessId=@ProcessId  ) a order by ManagerType,code";
-            KDParameter p1 = new KDParameter("@ProcessId", KDDataType.NVarchar, 36, ConnInfo.DataBaseType, processId);
-            return KDDataAccess.GetTable(ConnInfo, sql, p1);
+            KDParameter processIdParam = new KDParameter("@ProcessId", KDDataType.NVarchar, 36, ConnInfo.DataBaseType, processId);
+            return KDDataAccess.GetTable(ConnInfo, sql, processIdParam);
         }
 
         public static DataTable GetProcessOwnerListByFilter(KDConnectionInfo ConnInfo, string filter)
@@ -301,10 +301,10 @@ namespace Kingdee.Erp.Base.Workflow
 							where (b.id = '7D68A59C-D603-437e-905B-A4A44ACF6057' or b.id = '588121DF-41A7-4602-8BE4-2957012C2269') 
 							and a.processid = '{0}'
 							";
-                    DataTable dt2;
+                    DataTable requiredVariants;
 
-                    DbUtils.RunSelectCommand(string.Format(sql, EscapeSql(processId)), out dt2);
-                    if (dt2 != null && dt2.Rows.Count != 0)
+                    DbUtils.RunSelectCommand(string.Format(sql, EscapeSql(processId)), out requiredVariants);
+                    if (requiredVariants != null && requiredVariants.Rows.Count != 0)
                     {
                         return "notBindBothInDue";
                     }
