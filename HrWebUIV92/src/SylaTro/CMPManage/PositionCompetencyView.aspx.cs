@@ -100,15 +100,15 @@ namespace SylaTro.CMPManage
 			if ("" != strTemp) 
 			{
 				string[] hopeArea = strTemp.Split(',');
-				foreach (string s1 in hopeArea) 
+				foreach (string unitCode in hopeArea) 
 				{
-					if ("" != s1) 
+					if ("" != unitCode) 
 					{
 						if ("" != sql_UnitCode) 
 						{
 							sql_UnitCode += " OR ";
 						}
-						sql_UnitCode += "HR_V_PositonCompetencyResultView.UnitCode='" + EscapeSqlValue(s1) + "'";
+						sql_UnitCode += "HR_V_PositonCompetencyResultView.UnitCode='" + EscapeSqlValue(unitCode) + "'";
 					}
 				}
 			}
