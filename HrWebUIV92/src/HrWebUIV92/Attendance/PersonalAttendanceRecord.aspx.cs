@@ -113,14 +113,14 @@ namespace HrWebUIV92.Attendance
 			//得到Title的列表
 			for(int j=0;j<titleItems.Rows.Count ;j++)
 			{
-				string s1=titleItems.Rows[j]["sys_field_name_"].ToString();
+				string fieldName=titleItems.Rows[j]["sys_field_name_"].ToString();
 				sb.Append("|");
 				
 				for(int k1=0;k1<_rows[0].Table.Columns.Count ;k1++)
 				{
-					string s2=_rows[0].Table.Columns[k1].ColumnName;
+					string columnName=_rows[0].Table.Columns[k1].ColumnName;
 
-					if(s1==s2)
+					if(fieldName==columnName)
 						sb.Append(_rows[0].Table.Rows[0][k1]);
 					else
 						sb.Append("");
