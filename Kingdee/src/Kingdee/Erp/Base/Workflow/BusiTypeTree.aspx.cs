@@ -71,10 +71,10 @@ namespace Kingdee.Erp.Base.Workflow
 
                 DataSet ds = Process.GetList(this.ConnectionInfo, "FPublishStatus=1", "");
 
-                foreach (DataRow dr2 in ds.Tables[0].Rows)
+                foreach (DataRow processRow in ds.Tables[0].Rows)
                 {
                     //添加到xml数据表
-                    dtXml.Rows.Add(new object[] { dr2["FProcessID"].ToString(), dr2["FName"].ToString(), busiTypeID, "2" });
+                    dtXml.Rows.Add(new object[] { processRow["FProcessID"].ToString(), processRow["FName"].ToString(), busiTypeID, "2" });
                 }
             }
 
