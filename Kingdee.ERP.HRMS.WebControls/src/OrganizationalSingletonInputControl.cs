@@ -1073,16 +1073,16 @@ namespace Kingdee.ERP.HRMS.WebControls
             }
 
             /////若是确定异动行政类型是无时，则不添加异动类别输入框的黄色处理
-            Control ct1 = this.FindControl("fbe8457c-d399-4f10-bb95-524decc60685");
-            if (ct1 != null)
+            Control changeTypeControl = this.FindControl("fbe8457c-d399-4f10-bb95-524decc60685");
+            if (changeTypeControl != null)
             {
-                DropDownList ddl = (DropDownList)ct1;
+                DropDownList ddl = (DropDownList)changeTypeControl;
                 //根据选择的值进行显示处理工作
                 if (ddl.Items.Count > 0 && ddl.SelectedItem.Text.Trim() == "无")
                 {
-                    foreach (DataRow dr1 in fields.Rows)
+                    foreach (DataRow fieldRow in fields.Rows)
                     {
-                        Control ctButton = this.FindControl(dr1["ID"].ToString().ToUpper() + "_REDSTAR");
+                        Control ctButton = this.FindControl(fieldRow["ID"].ToString().ToUpper() + "_REDSTAR");
                         if (ctButton != null)
                         {
                             Label lb = (Label)ctButton;
