@@ -48,13 +48,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
             // below depend on it.
             docElement.SetAttribute("currentInfo", HRResource.GetCultureInfo().Name);
 		    
-            XmlElement docElement1 = doc.CreateElement("Name");
-		    docElement1.AppendChild(doc.CreateTextNode("JQGL"));
-		    docElement.AppendChild(docElement1);
+            XmlElement childElement = doc.CreateElement("Name");
+		    childElement.AppendChild(doc.CreateTextNode("JQGL"));
+		    docElement.AppendChild(childElement);
 
-		    docElement1 = doc.CreateElement("Comment");
-		    docElement1.AppendChild(doc.CreateTextNode(HRResource.GetResource("假期管理表", "009004027544")));
-		    docElement.AppendChild(docElement1);
+		    childElement = doc.CreateElement("Comment");
+		    childElement.AppendChild(doc.CreateTextNode(HRResource.GetResource("假期管理表", "009004027544")));
+		    docElement.AppendChild(childElement);
 
 		    docElement.AppendChild(MakeConditionElement(doc));
 		    
@@ -62,20 +62,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 
             docElement.AppendChild(MakeProjectElement(doc));
 
-		    docElement1 = doc.CreateElement("HighLevel");
-		    docElement1.AppendChild(doc.CreateTextNode("../Attendance/VocationManagement_Advance.aspx"));
-		    docElement.AppendChild(docElement1);
+		    childElement = doc.CreateElement("HighLevel");
+		    childElement.AppendChild(doc.CreateTextNode("../Attendance/VocationManagement_Advance.aspx"));
+		    docElement.AppendChild(childElement);
 
-		    docElement1 = doc.CreateElement("StatisticMode");
-		    XmlElement docElement2 = doc.CreateElement("Url");
-		    docElement1.AppendChild(docElement2);
-		    docElement.AppendChild(docElement1);
+		    childElement = doc.CreateElement("StatisticMode");
+		    XmlElement urlElement = doc.CreateElement("Url");
+		    childElement.AppendChild(urlElement);
+		    docElement.AppendChild(childElement);
 
-		    docElement1 = doc.CreateElement("From");
-		    XmlElement docElement3 = doc.CreateElement("FromTable");
-		    docElement3.AppendChild(doc.CreateTextNode("HRMS_VocationTypeQuota"));
-		    docElement1.AppendChild(docElement3);
-		    docElement.AppendChild(docElement1);
+		    childElement = doc.CreateElement("From");
+		    XmlElement fromTableElement = doc.CreateElement("FromTable");
+		    fromTableElement.AppendChild(doc.CreateTextNode("HRMS_VocationTypeQuota"));
+		    childElement.AppendChild(fromTableElement);
+		    docElement.AppendChild(childElement);
 
 		    // The finished Report is attached to the root only after all of its children have been
 		    // built.
@@ -209,9 +209,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
                     rowNew["IsLimited"] = row["IsLimited"].ToString();
                     dtCloned.Rows.Add(rowNew);
             }
-            foreach (DataRow row1 in dtCloned.Rows)
+            foreach (DataRow clonedRow in dtCloned.Rows)
             {
-                docElement.AppendChild(MakeProjectVariable(doc, row1));
+                docElement.AppendChild(MakeProjectVariable(doc, clonedRow));
             }//end for each
 
             return docElement;
