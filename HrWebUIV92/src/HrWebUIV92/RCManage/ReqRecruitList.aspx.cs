@@ -32,14 +32,14 @@ namespace HrWebUIV92.RCManage
         #region KDGrid事件
         private void KDGrid1_GetDataSource(object sender, EventArgs e)
         {
-            string[] str1 = this.Condition.Value.ToString() == "" ? "|".Split('|') : Condition.Value.Split('|');
+            string[] conditionParts = this.Condition.Value.ToString() == "" ? "|".Split('|') : Condition.Value.Split('|');
 
             KDGrid1.Columns[1].HeaderText = HRResource.GetResource("通知名称", "009039047615");
             KDGrid1.Columns[2].HeaderText = HRResource.GetResource("公司或部门", "009039044726");
             KDGrid1.Columns[3].HeaderText = HRResource.GetResource("开始时间", "009039044398");
             KDGrid1.Columns[4].HeaderText = HRResource.GetResource("结束时间", "009039044399");
             KDGrid1.Columns[5].HeaderText = HRResource.GetResource("状态", "009039044400");
-            KDGrid1.DataSource = dgItemList_GetDatasource(str1[0],str1[1]);
+            KDGrid1.DataSource = dgItemList_GetDatasource(conditionParts[0],conditionParts[1]);
             KDGrid1.DataKeyField = "ID";
         }
         #endregion
