@@ -81,7 +81,7 @@ namespace HrWebUIV92.MyPlan
             string defaultSend = cEmployee.Name + HRResource.GetResource("(默认)", "009036040170");
             string defaultSendId = cEmployee.ID.ToString();
             //此处是找此发送者的下级
-            DataTable dt1 = ProcessManageExecutor.GetAllUnder(cEmployee);
+            DataTable subordinates = ProcessManageExecutor.GetAllUnder(cEmployee);
 
             #region 构造XML表格
             string xml = @"<DATA>
@@ -97,7 +97,7 @@ namespace HrWebUIV92.MyPlan
             StringWriter sw = new StringWriter();
             System.Xml.XmlTextWriter xmlWriter = new System.Xml.XmlTextWriter(sw);
             //构造Grid的RowXML
-            foreach (DataRow dr in dt1.Rows)
+            foreach (DataRow dr in subordinates.Rows)
             {
                 ConvertDRToXml(dr,xmlWriter,defaultSend,defaultSendId);
             }
