@@ -129,7 +129,7 @@ namespace HrWebUIV92.Appraisal
                 }
 
 
-                CollectSolution info1 = CollectSolution.GetCollectSolution(_id);
+                CollectSolution solution = CollectSolution.GetCollectSolution(_id);
 
                 bool isempValue = true; //默认为员工
                 // A missing or blank isemp means employees. Only "false", in any case and with
@@ -155,7 +155,7 @@ namespace HrWebUIV92.Appraisal
 
                 // Both branches allow starting. A calculated scheme only gets the warning that its
                 // earlier results will be deleted.
-                switch (info1.Status)
+                switch (solution.Status)
                 {
                     case CollectSolutionStatus.Calculated:
                         Status = "canstart";
@@ -227,9 +227,9 @@ namespace HrWebUIV92.Appraisal
             #endregion
 
             string msg = Server.UrlEncode(msgSuccess);
-            string strUrl2;
-            strUrl2 = "../ErrHandle/HumanSystemSuccess.aspx?msg=" + msg;
-            Server.Transfer(strUrl2);
+            string successUrl;
+            successUrl = "../ErrHandle/HumanSystemSuccess.aspx?msg=" + msg;
+            Server.Transfer(successUrl);
         }
         #endregion
 
