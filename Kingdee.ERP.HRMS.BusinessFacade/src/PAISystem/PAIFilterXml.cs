@@ -116,21 +116,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                 #endregion
 			}
 
-            XmlElement element1 = doc.CreateElement("HighLevel");
+            XmlElement highLevelElement = doc.CreateElement("HighLevel");
             XmlElement element = doc.CreateElement("Url");
             element.AppendChild(doc.CreateTextNode(urlClass));
-            element1.AppendChild(element);
-            nReport.AppendChild(element1);
+            highLevelElement.AppendChild(element);
+            nReport.AppendChild(highLevelElement);
             
             // An empty string means the type has no statistics page, and then the StatisticMode
             // element is left out entirely.
             if (urlStatic != "")
             {
-                XmlElement element2 = doc.CreateElement("StatisticMode");
-                XmlElement element3 = doc.CreateElement("Url");
-                element3.AppendChild(doc.CreateTextNode(urlStatic));
-                element2.AppendChild(element3);
-                nReport.AppendChild(element2);
+                XmlElement statisticModeElement = doc.CreateElement("StatisticMode");
+                XmlElement statisticUrlElement = doc.CreateElement("Url");
+                statisticUrlElement.AppendChild(doc.CreateTextNode(urlStatic));
+                statisticModeElement.AppendChild(statisticUrlElement);
+                nReport.AppendChild(statisticModeElement);
             }
             // The Report is attached to the root last, after every child has been added. A builder
             // that throws leaves the root empty and no document is returned.
@@ -152,7 +152,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             #endregion
 
             #region 报表条件
-            XmlElement element1 = doc.CreateElement("Condition");
+            XmlElement conditionElement = doc.CreateElement("Condition");
 
             // The first Variable with every attribute empty is kept as the leading entry of each
             // Condition list. The report-type builders that start their list with one keep this
@@ -178,7 +178,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             // InnerXml parses the whole fragment at once. An ampersand or quote in a localized
             // label that is not escaped makes it throw an XmlException, which is why the URLs
             // write &amp;.
-            element1.InnerXml = typeXmlStr;
+            conditionElement.InnerXml = typeXmlStr;
 
             #endregion
 
@@ -212,7 +212,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             // The sections are added in the order Condition, Sort, Project, after the Comment
             // already added above.
-            reportElement.AppendChild(element1);
+            reportElement.AppendChild(conditionElement);
             reportElement.AppendChild(element1Sort);
             reportElement.AppendChild(element1Project);
         }
@@ -231,7 +231,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             #endregion
 
             #region 报表条件
-            XmlElement element1 = doc.CreateElement("Condition");
+            XmlElement conditionElement = doc.CreateElement("Condition");
 
             typeXmlStr =
                 @"
@@ -252,7 +252,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             <PositionTypeTree url=""Public/F7Select.aspx?SelectType=pubcode&amp;AllowMultiSelect=false&amp;ShowLevel=3&amp;CustomRootItemData=KD01&amp;TableXml=&amp;InParam=173191B1-9F19-4FCB-A38C-D262567E5E6F&amp;DisplayType=report&amp;xmlPath=../XMLF7/F7PublicCodeXML.xml"" title=""" + HRResource.GetResource("职位分类属性", "009004026862") + @""" feature=""dialogWidth:798px;dialogHeight:550px;status:no;resizable:yes;scroll:no""></PositionTypeTree>
 			";
 
-            element1.InnerXml = typeXmlStr;
+            conditionElement.InnerXml = typeXmlStr;
 
             #endregion
 
@@ -285,7 +285,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             #endregion
 
-            reportElement.AppendChild(element1);
+            reportElement.AppendChild(conditionElement);
             reportElement.AppendChild(element1Sort);
             reportElement.AppendChild(element1Project);
         }
@@ -304,7 +304,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             #endregion
 
             #region 报表条件
-            XmlElement element1 = doc.CreateElement("Condition");
+            XmlElement conditionElement = doc.CreateElement("Condition");
 
             typeXmlStr =
                 @"
@@ -328,7 +328,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 			<UnitTree url=""Public/F7Select.aspx?SelectType=orgunit&amp;AllowMultiSelect=false&amp;ShowLevel=3&amp;CustomRootItemData=KD01&amp;TableXml=&amp;DisplayType=report&amp;xmlPath=../XMLF7/F7OrgUnitXML.xml"" title=""" + HRResource.GetResource("组织单元树", "009004026902") + @"""  feature=""dialogWidth:700px;dialogHeight:500px;status:no;resizable:yes;scroll:no""> </UnitTree>								
     		";
 
-            element1.InnerXml = typeXmlStr;
+            conditionElement.InnerXml = typeXmlStr;
 
             #endregion
 
@@ -362,7 +362,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             #endregion
 
-            reportElement.AppendChild(element1);
+            reportElement.AppendChild(conditionElement);
             reportElement.AppendChild(element1Sort);
             reportElement.AppendChild(element1Project);
 		
@@ -386,7 +386,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             #endregion
 
             #region 报表条件
-            XmlElement element1 = doc.CreateElement("Condition");
+            XmlElement conditionElement = doc.CreateElement("Condition");
             // The helper catches its own errors. On failure or no rows, the Condition is written
             // empty.
             ds = getAssessmentField();
@@ -401,8 +401,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                         + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
                 }
             }
-            element1.InnerXml = typeXmlStr;
-            reportElement.AppendChild(element1);
+            conditionElement.InnerXml = typeXmlStr;
+            reportElement.AppendChild(conditionElement);
 
             #endregion
 
@@ -416,9 +416,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             #region 报表字段
 
-            XmlElement element3 = doc.CreateElement("Project");
-            element3.InnerXml = "";
-            reportElement.AppendChild(element3);
+            XmlElement projectElement = doc.CreateElement("Project");
+            projectElement.InnerXml = "";
+            reportElement.AppendChild(projectElement);
 
             #endregion
         }
@@ -442,7 +442,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             #endregion
 
             #region 报表条件
-            XmlElement element1 = doc.CreateElement("Condition");
+            XmlElement conditionElement = doc.CreateElement("Condition");
             ds = getAttendanceRecordsField();
             if (ds != null && ds.Rows.Count > 0)
             {
@@ -453,8 +453,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                         + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  valueType=\"" + ds.Rows[index]["FDataType"] + @""" ></Variable> ";
                 }
             }
-            element1.InnerXml = typeXmlStr;
-            reportElement.AppendChild(element1);
+            conditionElement.InnerXml = typeXmlStr;
+            reportElement.AppendChild(conditionElement);
 
             #endregion
 
@@ -468,9 +468,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             #region 报表字段
 
-            XmlElement element2 = doc.CreateElement("Project");
-            element2.InnerXml = "";
-            reportElement.AppendChild(element2);
+            XmlElement projectElement = doc.CreateElement("Project");
+            projectElement.InnerXml = "";
+            reportElement.AppendChild(projectElement);
 
             #endregion
         }
@@ -493,7 +493,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             #endregion
 
             #region 报表条件
-            XmlElement element1 = doc.CreateElement("Condition");
+            XmlElement conditionElement = doc.CreateElement("Condition");
             typeXmlStr = @"	
 			<Variable table=""hm_employees"" field=""Name"" fieldName=""" + HRResource.GetResource("姓名", "009004025615") + @""" valueType=""string"" displayType="""" valueRef="""">      </Variable>
 			<Variable table=""org_unit"" field=""id"" fieldName=""" + HRResource.GetResource("部门名称", "009004026884") + @"""  valueType=""Guid"" displayType=""dialog"" valueRef=""DepartmentTree""></Variable>
@@ -504,8 +504,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 			
 			<DepartmentTree url=""Public/F7Select.aspx?SelectType=orgunit&amp;AllowMultiSelect=false&amp;ShowLevel=10&amp;CustomRootItemData=KD01&amp;TableXml=&amp;DisplayType=report&amp;xmlPath=../XMLF7/F7OrgUnitXML.xml"" title=""" + HRResource.GetResource("部门树", "009004027088") + @""" feature=""dialogWidth:700px;dialogHeight:500px;status:no;resizable:yes;scroll:no""></DepartmentTree>
 			";
-            element1.InnerXml = typeXmlStr;
-            reportElement.AppendChild(element1);
+            conditionElement.InnerXml = typeXmlStr;
+            reportElement.AppendChild(conditionElement);
 
             #endregion
 
@@ -519,9 +519,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             #region 报表字段
 
-            XmlElement element2 = doc.CreateElement("Project");
-            element2.InnerXml = "";
-            reportElement.AppendChild(element2);
+            XmlElement projectElement = doc.CreateElement("Project");
+            projectElement.InnerXml = "";
+            reportElement.AppendChild(projectElement);
 
             #endregion
         }
@@ -544,9 +544,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             #region 报表条件
 
-            XmlElement element1 = doc.CreateElement("Condition");
-            element1.InnerXml = @"";
-            reportElement.AppendChild(element1);
+            XmlElement conditionElement = doc.CreateElement("Condition");
+            conditionElement.InnerXml = @"";
+            reportElement.AppendChild(conditionElement);
 
             #endregion
 
@@ -559,9 +559,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             #region 报表字段
 
-            XmlElement element2 = doc.CreateElement("Project");
-            element2.InnerXml = "";
-            reportElement.AppendChild(element2);
+            XmlElement projectElement = doc.CreateElement("Project");
+            projectElement.InnerXml = "";
+            reportElement.AppendChild(projectElement);
 
             #endregion
         }
@@ -587,7 +587,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             #endregion
 
             #region 报表条件
-            XmlElement element1 = doc.CreateElement("Condition");
+            XmlElement conditionElement = doc.CreateElement("Condition");
             typeXmlStr += "<Variable table=\"\" field=\"\" fieldName=\"\" valueType=\"\" displayType=\"\" valueRef=\"\" />	";
             ds = getEmployeeProp();
             if (ds != null && ds.Rows.Count > 0)
@@ -630,8 +630,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             StringBuilder conditionBuilder = new StringBuilder();
             conditionBuilder.Append(conditionXmlStr);
             conditionBuilder.Append(typeXmlStr);
-            element1.InnerXml = conditionBuilder.ToString();
-            reportElement.AppendChild(element1);
+            conditionElement.InnerXml = conditionBuilder.ToString();
+            reportElement.AppendChild(conditionElement);
 
             #endregion
 
@@ -658,7 +658,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             #region 报表字段
 
-            XmlElement element3 = doc.CreateElement("Project");
+            XmlElement projectElement = doc.CreateElement("Project");
             // The rows depend on the user's rights, as handled in getProject. Each item is listed
             // already checked.
             ds = getProject(userAccount);
@@ -671,8 +671,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
                         + "\" fieldName=\"" + System.Security.SecurityElement.Escape(ds.Rows[index]["FieldName"].ToString()) + "\"  checked=\"true\" ></Variable> ";
                 }
             }
-            element3.InnerXml = typeXmlCloumnStr;
-            reportElement.AppendChild(element3);
+            projectElement.InnerXml = typeXmlCloumnStr;
+            reportElement.AppendChild(projectElement);
 
             #endregion
         }
@@ -702,7 +702,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
 
             #region 报表条件
 
-            XmlElement element1 = doc.CreateElement("Condition");
+            XmlElement conditionElement = doc.CreateElement("Condition");
 
             typeXmlConditionStr += "<Variable table=\"\" field=\"\" fieldName=\"\" valueType=\"\" displayType=\"\" valueRef=\"\" />	";
             ds = this.GetEmployPropInPa();
@@ -790,8 +790,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.PAISystem
             }
 
 
-            element1.InnerXml = typeXmlConditionStr;
-            reportElement.AppendChild(element1);
+            conditionElement.InnerXml = typeXmlConditionStr;
+            reportElement.AppendChild(conditionElement);
 
             #endregion
 
