@@ -93,24 +93,24 @@ namespace HrWebUIV92.RCManage
         /// Loads the grid rows for the stage ids in selectedIds, which are separated by '~'.
         /// </summary>
         protected DataTable GetDatasource() {
-            string[] strArray = this.selectedIds.Split(new char[] { '~' });
-            string str = string.Empty;
-            string str2 = string.Empty;
+            string[] phaseIds = this.selectedIds.Split(new char[] { '~' });
+            string sql = string.Empty;
+            string placeholders = string.Empty;
             List<IDbDataParameter> parameters = new List<IDbDataParameter>();
-            for (int j = 0; j < strArray.Length; j++) {
-                string str3 = strArray[j];
+            for (int j = 0; j < phaseIds.Length; j++) {
+                string phaseId = phaseIds[j];
                 // Empty pieces, such as those left by a trailing '~', get no placeholder, so the
                 // placeholder count matches the parameter count.
-                if (str3.Trim() != "") {
-                    if (str2 != string.Empty) {
-                        str2 = str2 + ",";
+                if (phaseId.Trim() != "") {
+                    if (placeholders != string.Empty) {
+                        placeholders = placeholders + ",";
                     }
-                    str2 = str2 + "?";
-                    parameters.Add(DbUtils.MakeNVarCharInParam("PositionPhaseID" + j, str3, 255));
+                    placeholders = placeholders + "?";
+                    parameters.Add(DbUtils.MakeNVarCharInParam("PositionPhaseID" + j, phaseId, 255));
                 }
             }
-            str = "Select A.ApplicantID,PositionPhaseID,A.ApplicantName,MainDiploma,Ages,UnitFullName,PositionName,PhaseTypeName,C.Description As Sex\r\n\t\t\t\t\t\tFrom v_Report_TRMInfo A INNER JOIN REC_BaseInfo B ON A.ApplicantID = B.ApplicantID \r\n\t\t\t\t\t\tLEFT JOIN REC_Code_Sex C ON B.SexType = C.Code\r\n\t\t\t\t\t\tWhere PositionPhaseID in(" + str2 + ")";
-            DbUtils.RunSelectCommand(str, out DataTable table, parameters.ToArray());
+            sql = "Select A.ApplicantID,PositionPhaseID,A.ApplicantName,MainDiploma,Ages,UnitFullName,PositionName,PhaseTypeName,C.Description As Sex\r\n\t\t\t\t\t\tFrom v_Report_TRMInfo A INNER JOIN REC_BaseInfo B ON A.ApplicantID = B.ApplicantID \r\n\t\t\t\t\t\tLEFT JOIN REC_Code_Sex C ON B.SexType = C.Code\r\n\t\t\t\t\t\tWhere PositionPhaseID in(" + placeholders + ")";
+            DbUtils.RunSelectCommand(sql, out DataTable table, parameters.ToArray());
             return table;
         }
 
@@ -186,58 +186,57 @@ namespace HrWebUIV92.RCManage
             } else if (this.lbxSelectedJury.Items.Count == 0) {
                 this.ltscript.Text = "alert('" + HRResource.GetResource("请选择进行评价任务的评价人！", "009039047783") + "');";
             } else {
-                string[] strArray = this.selectedIds.Split(new char[] { '~' });
-                string str = this.txtDescription.Text;
-                string str2 = this.hdEndDate.Value;
-                int num = this.cbxIsPub.Checked ? 1 : 0;
-                string str3 = HRMSRuntime.DbSetting.MachineName;
+                string[] phaseIds = this.selectedIds.Split(new char[] { '~' });
+                string description = this.txtDescription.Text;
+                string endDate = this.hdEndDate.Value;
+                int isPubValue = this.cbxIsPub.Checked ? 1 : 0;
+                string machineName = HRMSRuntime.DbSetting.MachineName;
                 // For every stage and every selected evaluator, writes one activity row and then
                 // sends a task message, plus an e-mail and SMS when those contacts exist.
-                for (int i = 0; i < strArray.Length; i++) {
-                    string str4 = strArray[i];
+                for (int i = 0; i < phaseIds.Length; i++) {
+                    string phaseId = phaseIds[i];
                     string strCommand = "Select A.ApplicantName,B.PhaseTypeID From REC_BaseInfo A \r\n\t\t\t\t\t\t\t\tINNER JOIN REC_TRM_PositionPhase B ON A.ApplicantID=B.ApplicantID \r\n\t\t\t\t\t\t\t\tWhere A.PersonalCategory = 1 And B.ID=?";
                     DataTable table = null;
-                    DbUtils.RunSelectCommand(strCommand, out table, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("ID", str4, 255) });
+                    DbUtils.RunSelectCommand(strCommand, out table, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("ID", phaseId, 255) });
                     // Stages whose candidate does not have PersonalCategory 1 return no row and
                     // are skipped without notice.
                     if (table.Rows.Count > 0) {
-                        string text = table.Rows[0]["ApplicantName"].ToString();
-                        int num3 = int.Parse(table.Rows[0]["PhaseTypeID"].ToString());
-                        if (str4.Trim() != "") {
+                        string applicantName = table.Rows[0]["ApplicantName"].ToString();
+                        int phaseTypeId = int.Parse(table.Rows[0]["PhaseTypeID"].ToString());
+                        if (phaseId.Trim() != "") {
                             for (int j = 0; j < this.lbxSelectedJury.Items.Count; j++) {
-                                string str6 = this.lbxSelectedJury.Items[j].Value;
+                                string actorId = this.lbxSelectedJury.Items[j].Value;
                                 // The same id is used for the activity row, the feedback link and
                                 // the task message, so the evaluator's link opens exactly this
                                 // activity.
                                 Guid newGuid = Guid.NewGuid();
                                 strCommand = "SELECT U.ID AS UserID,B.EMail,B.Mobile,B.Name,D.Name AS PName,E.FullName AS UName \r\n\t\t\t\t\t\t\t\t\t                FROM HM_Employees B \t\r\n\t\t\t\t\t\t                INNER JOIN HRMS_Users U ON U.FEmpID = B.EM_ID\t\t\r\n\t\t\t\t\t\t                INNER JOIN Org_Position_Employee C ON B.EM_ID = C.EmID AND C.IsPrimary = 1 \r\n\t\t\t\t\t\t                INNER JOIN ORG_Position D ON C.PositionID = D.ID AND D.IsDelete = 0 \r\n\t\t\t\t\t\t                INNER JOIN ORG_Unit E ON D.UnitID = E.ID AND E.StatusID = 1 \r\n\t\t\t\t\t                WHERE B.Status = 1 AND B.EM_ID = ?";
-                                DataTable table2 = null;
-                                DbUtils.RunSelectCommand(strCommand, out table2, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("EM_ID", str6, 255) });
+                                DataTable actorTable = null;
+                                DbUtils.RunSelectCommand(strCommand, out actorTable, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("EM_ID", actorId, 255) });
                                 // Evaluators without a user account, primary position or active
                                 // unit return no row and receive neither an activity nor a
                                 // notification.
-                                if (table2.Rows.Count > 0) {
+                                if (actorTable.Rows.Count > 0) {
                                     // New activities always start with Status 0.
-                                    strCommand = "Insert Into REC_TRM_PhaseActivity\r\n\t\t\t\t\t\t\t(ID,PositionPhaseID,PhaseTypeID,Description,EndDate,IsPub,ActorID,ActorName,ActorPosition,ActorOrgFullName,Status) \r\n\t\t\t\t\t\t\tValues('" + newGuid.ToString() + "',?," + num3 + ",?,?," + num + ",?,?,?,?,0)";
+                                    strCommand = "Insert Into REC_TRM_PhaseActivity\r\n\t\t\t\t\t\t\t(ID,PositionPhaseID,PhaseTypeID,Description,EndDate,IsPub,ActorID,ActorName,ActorPosition,ActorOrgFullName,Status) \r\n\t\t\t\t\t\t\tValues('" + newGuid.ToString() + "',?," + phaseTypeId + ",?,?," + isPubValue + ",?,?,?,?,0)";
                                     DbUtils.RunCommand(strCommand, new IDbDataParameter[] {
-                                        DbUtils.MakeNVarCharInParam("PositionPhaseID", str4, 255),
-                                        DbUtils.MakeNVarCharInParam("Description", str, 500),
-                                        DbUtils.MakeNVarCharInParam("EndDate", str2, 255),
-                                        DbUtils.MakeNVarCharInParam("ActorID", str6, 255),
-                                        DbUtils.MakeNVarCharInParam("ActorName", table2.Rows[0]["Name"].ToString(), 4000),
-                                        DbUtils.MakeNVarCharInParam("ActorPosition", table2.Rows[0]["PName"].ToString(), 4000),
-                                        DbUtils.MakeNVarCharInParam("ActorOrgFullName", table2.Rows[0]["UName"].ToString(), 4000)
+                                        DbUtils.MakeNVarCharInParam("PositionPhaseID", phaseId, 255),
+                                        DbUtils.MakeNVarCharInParam("Description", description, 500),
+                                        DbUtils.MakeNVarCharInParam("EndDate", endDate, 255),
+                                        DbUtils.MakeNVarCharInParam("ActorID", actorId, 255),
+                                        DbUtils.MakeNVarCharInParam("ActorName", actorTable.Rows[0]["Name"].ToString(), 4000),
+                                        DbUtils.MakeNVarCharInParam("ActorPosition", actorTable.Rows[0]["PName"].ToString(), 4000),
+                                        DbUtils.MakeNVarCharInParam("ActorOrgFullName", actorTable.Rows[0]["UName"].ToString(), 4000)
                                     });
-                                    string title = HRResource.GetResource("请处理高级人才招聘评价任务，评价对象：", "009039047778") + text;
-                                    string message = "<a href='" + str3 + "/RCManage/TRMPhaseFeedback.aspx?id=" + newGuid.ToString() + "'>" + HRResource.GetResource(" 请登录系统进行处理", "009039047779") + "</a>";
+                                    string title = HRResource.GetResource("请处理高级人才招聘评价任务，评价对象：", "009039047778") + applicantName;
+                                    string message = "<a href='" + machineName + "/RCManage/TRMPhaseFeedback.aspx?id=" + newGuid.ToString() + "'>" + HRResource.GetResource(" 请登录系统进行处理", "009039047779") + "</a>";
                                     string taskUrl = "../RCManage/TRMPhaseFeedback.aspx?id=" + newGuid.ToString();
-                                    Message.InsertWorkflowTaskMessage(Guid.NewGuid(), new Guid(table2.Rows[0]["UserID"].ToString()), Guid.Empty, title, "", taskUrl, newGuid, true);
-                                    if (table2.Rows[0]["EMail"] != DBNull.Value) {
-                                        new SynSendToEmailTask(Guid.Empty, table2.Rows[0]["EMail"].ToString(), title, message, str3, true).SendEmail();
+                                    Message.InsertWorkflowTaskMessage(Guid.NewGuid(), new Guid(actorTable.Rows[0]["UserID"].ToString()), Guid.Empty, title, "", taskUrl, newGuid, true);
+                                    if (actorTable.Rows[0]["EMail"] != DBNull.Value) {
+                                        new SynSendToEmailTask(Guid.Empty, actorTable.Rows[0]["EMail"].ToString(), title, message, machineName, true).SendEmail();
                                     }
-                                    if (table2.Rows[0]["Mobile"] != DBNull.Value) {
-                                        string content = title;
-                                        new SynSendToSmsTask(table2.Rows[0]["Mobile"].ToString(), content, true).SendSms();
+                                    if (actorTable.Rows[0]["Mobile"] != DBNull.Value) {
+                                        new SynSendToSmsTask(actorTable.Rows[0]["Mobile"].ToString(), title, true).SendSms();
                                     }
                                 }
                             }
