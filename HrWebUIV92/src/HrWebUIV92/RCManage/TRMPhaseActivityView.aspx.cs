@@ -94,14 +94,14 @@ namespace HrWebUIV92.RCManage
 				tr.Cells.Add(ptype);
 				tbList.Rows.Add(tr);
 
-				TableRow tr3 = new TableRow();
+				TableRow activityRow = new TableRow();
 				TableCell tc = new TableCell();
 				tc.Attributes.Add("colspan", "2");
 				tc.Attributes.Add("vAlign","Top");
 				Table PositionPhaseList = BuildPhaseActivity(item);
 				tc.Controls.Add(PositionPhaseList);
-				tr3.Cells.Add(tc);
-				tbList.Rows.Add(tr3);
+				activityRow.Cells.Add(tc);
+				tbList.Rows.Add(activityRow);
 			}
 
 		}
@@ -156,19 +156,19 @@ namespace HrWebUIV92.RCManage
 
 					// Each activity row has three columns: evaluator details, remark text and
 					// conclusion.
-					TableCell cell1 = new TableCell();
-					HtmlGenericControl fieldSet1 = new HtmlGenericControl("FIELDSET");
-                    fieldSet1.Style.Add("width", "200px");
-                    fieldSet1.Style.Add("height", "100px");
+					TableCell actorCell = new TableCell();
+					HtmlGenericControl actorFieldSet = new HtmlGenericControl("FIELDSET");
+                    actorFieldSet.Style.Add("width", "200px");
+                    actorFieldSet.Style.Add("height", "100px");
 					
-					HtmlGenericControl legend1 = new HtmlGenericControl("LEGEND");
+					HtmlGenericControl actorLegend = new HtmlGenericControl("LEGEND");
 					// Legend text comes from resources, not user data, and is set as HTML without
 					// encoding.
-					legend1.InnerHtml = "<font color='#201B72'>"+HRResource.GetResource("评价人", "009039044782")+"</font>";
+					actorLegend.InnerHtml = "<font color='#201B72'>"+HRResource.GetResource("评价人", "009039044782")+"</font>";
 					
-					Table table1 = new Table();
-					table1.Width = new Unit("200px");
-					table1.Height = new Unit("100px");
+					Table actorTable = new Table();
+					actorTable.Width = new Unit("200px");
+					actorTable.Height = new Unit("100px");
 					TableRow row1 = new TableRow();
 					row1.Height = new Unit("19px");
 					TableCell cell = new TableCell();
@@ -180,7 +180,7 @@ namespace HrWebUIV92.RCManage
 					cell1_1.Text =  HttpUtility.HtmlEncode(activity.ActorPosition);;
 
 					row1.Controls.Add(cell1_1);
-					table1.Rows.Add(row1);
+					actorTable.Rows.Add(row1);
 
 					TableRow row2 = new TableRow();
 					row2.Height = new Unit("19px");
@@ -191,7 +191,7 @@ namespace HrWebUIV92.RCManage
 					TableCell cell2_1 = new TableCell();
 					cell2_1.Text =  HttpUtility.HtmlEncode(activity.ActorName);
 					row2.Controls.Add(cell2_1);
-					table1.Rows.Add(row2);
+					actorTable.Rows.Add(row2);
 
 					TableRow row3 = new TableRow();
 					row3.Height = new Unit("19px");
@@ -209,7 +209,7 @@ namespace HrWebUIV92.RCManage
 					else
 						cell3_1.Text    =  activity.HappenDate.ToShortDateString();  //只显示日期
 					row3.Controls.Add(cell3_1);
-					table1.Rows.Add(row3);
+					actorTable.Rows.Add(row3);
 
 					TableRow row4 = new TableRow();
 					row4.Height = new Unit("19px");
@@ -220,71 +220,71 @@ namespace HrWebUIV92.RCManage
 					TableCell cell4_1 = new TableCell();
 					cell4_1.Text =  HttpUtility.HtmlEncode(activity.RecorderName);
 					row4.Controls.Add(cell4_1);
-					table1.Rows.Add(row4);
+					actorTable.Rows.Add(row4);
 
-					fieldSet1.Controls.Add(legend1);
-					fieldSet1.Controls.Add(table1);
-					cell1.Controls.Add(fieldSet1);
-					row.Cells.Add(cell1);
+					actorFieldSet.Controls.Add(actorLegend);
+					actorFieldSet.Controls.Add(actorTable);
+					actorCell.Controls.Add(actorFieldSet);
+					row.Cells.Add(actorCell);
 
-					TableCell cell5 = new TableCell();
-					HtmlGenericControl fieldSet2 = new HtmlGenericControl("FIELDSET");
-					fieldSet2.Style.Add("width", "330px");
-					fieldSet2.Style.Add("height", "100px");
+					TableCell remarkCell = new TableCell();
+					HtmlGenericControl remarkFieldSet = new HtmlGenericControl("FIELDSET");
+					remarkFieldSet.Style.Add("width", "330px");
+					remarkFieldSet.Style.Add("height", "100px");
 					
-					HtmlGenericControl legend2 = new HtmlGenericControl("LEGEND");
-					legend2.InnerHtml = "<font color='#201B72'>"+HRResource.GetResource("评语/交流记录", "009039047692")+"</font>";
+					HtmlGenericControl remarkLegend = new HtmlGenericControl("LEGEND");
+					remarkLegend.InnerHtml = "<font color='#201B72'>"+HRResource.GetResource("评语/交流记录", "009039047692")+"</font>";
 				
-					TextBox input2 = new TextBox();
+					TextBox remarkBox = new TextBox();
 					// The remark goes into a read-only multi-line TextBox, which encodes its own
 					// text, so no HtmlEncode is applied here.
-					input2.Text =  activity.Remark;
+					remarkBox.Text =  activity.Remark;
 
-                    input2.CssClass = "textAreaTemp";
-                    input2.BorderStyle = BorderStyle.None;
-                    input2.TextMode = TextBoxMode.MultiLine;
+                    remarkBox.CssClass = "textAreaTemp";
+                    remarkBox.BorderStyle = BorderStyle.None;
+                    remarkBox.TextMode = TextBoxMode.MultiLine;
 
-					input2.Width = new Unit("330px");
-					input2.Height = new Unit("100px");
-					input2.ReadOnly = true;
+					remarkBox.Width = new Unit("330px");
+					remarkBox.Height = new Unit("100px");
+					remarkBox.ReadOnly = true;
 
-					fieldSet2.Controls.Add(legend2);
-					fieldSet2.Controls.Add(input2);
-					cell5.Controls.Add(fieldSet2);
-					row.Cells.Add(cell5);
+					remarkFieldSet.Controls.Add(remarkLegend);
+					remarkFieldSet.Controls.Add(remarkBox);
+					remarkCell.Controls.Add(remarkFieldSet);
+					row.Cells.Add(remarkCell);
 
-					TableCell cell6 = new TableCell();
-					HtmlGenericControl fieldSet3 = new HtmlGenericControl("FIELDSET");
-					fieldSet3.Style.Add("width", "150px");
-					fieldSet3.Style.Add("height", "100px");
+					TableCell conclusionCell = new TableCell();
+					HtmlGenericControl conclusionFieldSet = new HtmlGenericControl("FIELDSET");
+					conclusionFieldSet.Style.Add("width", "150px");
+					conclusionFieldSet.Style.Add("height", "100px");
 					
-					HtmlGenericControl legend3 = new HtmlGenericControl("LEGEND");
-					legend3.InnerHtml = "<font color='#201B72'>"+HRResource.GetResource("结论", "009039047662")+"</font>";
+					HtmlGenericControl conclusionLegend = new HtmlGenericControl("LEGEND");
+					conclusionLegend.InnerHtml = "<font color='#201B72'>"+HRResource.GetResource("结论", "009039047662")+"</font>";
 
 					TRMConclusion trm =Kingdee.ERP.HRMS.BusinessFacade.RCSystem.TRMConclusion.GetTRMConclusion(activity.ConclusionID);
-					TextBox input3 = new TextBox();
+					TextBox conclusionBox = new TextBox();
 					
 					// An unknown conclusion shows an empty box.
 					if (trm != null)
 					{
-						input3.Text =  trm.Name;
+						conclusionBox.Text =  trm.Name;
 					}
 					else
 					{
-						input3.Text = "";
+						conclusionBox.Text = "";
 					}
  
-                    input3.CssClass = "textAreaTemp";
-                    input3.BorderStyle = BorderStyle.None;
-                    input3.TextMode = TextBoxMode.MultiLine;
-					input3.Width = new Unit("150px");
-					input3.Height = new Unit("100px");
-					input3.ReadOnly = true;
+                    conclusionBox.CssClass = "textAreaTemp";
+                    conclusionBox.BorderStyle = BorderStyle.None;
+                    conclusionBox.TextMode = TextBoxMode.MultiLine;
+					conclusionBox.Width = new Unit("150px");
+					conclusionBox.Height = new Unit("100px");
+					conclusionBox.ReadOnly = true;
 					
-					fieldSet3.Controls.Add(legend3);
-					fieldSet3.Controls.Add(input3);
-					cell6.Controls.Add(fieldSet3);
-					row.Cells.Add(cell6);
+					conclusionFieldSet.Controls.Add(conclusionLegend);
+					conclusionFieldSet.Controls.Add(conclusionBox);
+					conclusionCell.Controls.Add(conclusionFieldSet);
+					row.Cells.Add(conclusionCell);
 
 					table.Rows.Add(row);
 				}
