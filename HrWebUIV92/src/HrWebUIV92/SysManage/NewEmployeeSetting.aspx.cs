@@ -44,18 +44,18 @@ namespace HrWebUIV92.SysManage
                 {
                     // Column 3 holds the checkbox added by GenerateTableBody. The cast depends on
                     // that layout.
-                    TableCell cell = ((TableRow) row).Cells[3];
+                    TableCell cell = row.Cells[3];
                     CheckBox box = (CheckBox) cell.Controls[0];
                     if ((box != null) && box.Checked)
                     {
                         for (int j = 0; j < this.DataSource.Rows.Count; j++)
                         {
-                            DataRow row2 = this.DataSource.Rows[j];
-                            Label label = (Label) ((TableRow) row).Cells[0].Controls[0];
+                            DataRow dataRow = this.DataSource.Rows[j];
+                            Label label = (Label) row.Cells[0].Controls[0];
                             // Only the first DataSource row with a matching key is removed.
-                            if (label.ID == row2["FullSysFieldName"].ToString())
+                            if (label.ID == dataRow["FullSysFieldName"].ToString())
                             {                                
-                                this.DataSource.Rows.Remove(row2);
+                                this.DataSource.Rows.Remove(dataRow);
                                 break;
                             }
                         }
@@ -115,14 +115,14 @@ namespace HrWebUIV92.SysManage
             }
 
 
-            string text = string.Empty;
+            string fieldText = string.Empty;
 
             bool bIgnoreFieldsDisplay = false;
             foreach (TableField field in fields)
             {
                 bIgnoreFieldsDisplay = false;
                 
-                text = field.Name;
+                fieldText = field.Name;
 
                 switch (field.SysName.ToUpper().Trim())
                 {
@@ -180,7 +180,7 @@ namespace HrWebUIV92.SysManage
                         {
                             if (table.SysName.ToUpper().Trim() == "HM_EM_WORKINFO")
                             {
-                                text = fields[new Guid("1CC9063C-52D1-416D-AB69-F25A5F9F7E37")].Name;                             
+                                fieldText = fields[new Guid("1CC9063C-52D1-416D-AB69-F25A5F9F7E37")].Name;                             
                             }
 
                             break;
@@ -190,7 +190,7 @@ namespace HrWebUIV92.SysManage
 
                 if (!bIgnoreFieldsDisplay)
                 {
-                    bool flag2 = false;
+                    bool isInDataSource = false;
                     // With no DataSource, every field not hidden above is listed.
                     if (this.DataSource != null)
                     {
@@ -199,21 +199,21 @@ namespace HrWebUIV92.SysManage
                             // FullSysFieldName is "TABLE.FIELD". Both parts are compared trimmed
                             // and case-insensitively, so "hm_employees.code" matches table
                             // HM_EMPLOYEES and field CODE.
-                            string[] strArray = row["FullSysFieldName"].ToString().Split(new char[] { '.' });
-                            if ((strArray[0].ToUpper().Trim() == table.SysName.ToUpper().Trim()) && (strArray[1].ToUpper().Trim() == field.SysName.ToUpper().Trim()))
+                            string[] nameParts = row["FullSysFieldName"].ToString().Split(new char[] { '.' });
+                            if ((nameParts[0].ToUpper().Trim() == table.SysName.ToUpper().Trim()) && (nameParts[1].ToUpper().Trim() == field.SysName.ToUpper().Trim()))
                             {
-                                flag2 = true;
+                                isInDataSource = true;
                                 break;
                             }
                         }
-                        if (!flag2)
+                        if (!isInDataSource)
                         {
-                            this.fields.Items.Add(new ListItem(text, field.SysName));
+                            this.fields.Items.Add(new ListItem(fieldText, field.SysName));
                         }
                     }
-                    else if (!flag2)
+                    else if (!isInDataSource)
                     {
-                        this.fields.Items.Add(new ListItem(text, field.SysName));
+                        this.fields.Items.Add(new ListItem(fieldText, field.SysName));
                     }
                 }
             }
@@ -248,20 +248,20 @@ namespace HrWebUIV92.SysManage
             row.Cells.Add(item);
 
 
-            TableCell cell3 = new TableCell();
-            cell3.BorderWidth = new Unit("1px");
-            cell3.Attributes.Add("nowrap", "");
-            cell3.Attributes.Add("align", "center");
-            cell3.Text = HRResource.GetResource("属性", "009019027690");
-            row.Cells.Add(cell3);
+            TableCell propertyCell = new TableCell();
+            propertyCell.BorderWidth = new Unit("1px");
+            propertyCell.Attributes.Add("nowrap", "");
+            propertyCell.Attributes.Add("align", "center");
+            propertyCell.Text = HRResource.GetResource("属性", "009019027690");
+            row.Cells.Add(propertyCell);
 
 
-            TableCell cell4 = new TableCell();
-            cell4.BorderWidth = new Unit("1px");
-            cell4.Attributes.Add("nowrap", "");
-            cell4.Attributes.Add("align", "center");
-            cell4.Text = HRResource.GetResource("选择", "009019028174");
-            row.Cells.Add(cell4);
+            TableCell selectCell = new TableCell();
+            selectCell.BorderWidth = new Unit("1px");
+            selectCell.Attributes.Add("nowrap", "");
+            selectCell.Attributes.Add("align", "center");
+            selectCell.Text = HRResource.GetResource("选择", "009019028174");
+            row.Cells.Add(selectCell);
 
             this.Table1.Rows.Add(row);
         }
@@ -279,11 +279,11 @@ namespace HrWebUIV92.SysManage
                 for (int j = 0; j < this.DataSource.Rows.Count; j++)
                 {
                     DataRow row = this.DataSource.Rows[j];
-                    TableRow row2 = new TableRow {Width = new Unit("19px")};
+                    TableRow tableRow = new TableRow {Width = new Unit("19px")};
                     // Odd j shades the 2nd, 4th and later even-numbered rows.
                     if ((j % 2) != 0)
                     {
-                        row2.Style.Add("background-color", "#EFF3F3");
+                        tableRow.Style.Add("background-color", "#EFF3F3");
                     }
                     for (index = 0; index < row.ItemArray.Length; index++)
                     {
@@ -345,9 +345,9 @@ namespace HrWebUIV92.SysManage
                             default:
                                 break;
                         }
-                        row2.Cells.Add(cell);
+                        tableRow.Cells.Add(cell);
                     }
-                    this.Table1.Rows.Add(row2);
+                    this.Table1.Rows.Add(tableRow);
                 }
             }
         }
@@ -387,24 +387,24 @@ namespace HrWebUIV92.SysManage
             {
                 TableRow row = this.Table1.Rows[i];
                 Label label = (Label) row.Cells[0].Controls[0];
-                string str = label.ID;
+                string fullSysFieldName = label.ID;
                 // The ID is "TABLE.FIELD" as set in GenerateTableBody. It needs at least one dot
-                // for strArray[1] to exist.
-                string[] strArray = str.Split(new char[] { '.' });
-                string tableName = strArray[0];
-                string fieldName = strArray[1];
+                // for nameParts[1] to exist.
+                string[] nameParts = fullSysFieldName.Split(new char[] { '.' });
+                string tableName = nameParts[0];
+                string fieldName = nameParts[1];
                 // Built-in rows carry the DEFAULT prefix and are not stored. Only rows naming a
                 // real table are written.
                 if (tableName != "DEFAULT")
                 {
-                    bool flag = true;
+                    bool mustFill = true;
                     string fieldTextName = row.Cells[1].Text;
 
                     // The last argument is the table row index less 8. Row 0 is the header and the
                     // twelve built-in rows fill rows 1 to 12, so the first optional row, at 13,
                     // gets 5, the next 6, and so on. Adding or removing a built-in row shifts
                     // every saved value.
-                    NewEmployeeSettingBase.CreateSettingItem(tableName, fieldName, fieldTextName, true, flag, i - 8);
+                    NewEmployeeSettingBase.CreateSettingItem(tableName, fieldName, fieldTextName, true, mustFill, i - 8);
                 }
             }
             this.message.Text = "alert('" + HRResource.GetResource(" 设置成功! ", "009019028213") + "');";
@@ -526,11 +526,11 @@ namespace HrWebUIV92.SysManage
                
                 // Previously saved fields follow the built-ins, marked optional and unchecked.
                 DataTable allSettingItems = NewEmployeeSettingBase.GetAllSettingItems();
-                foreach (DataRow row2 in allSettingItems.Rows)
+                foreach (DataRow settingItem in allSettingItems.Rows)
                 {
                     row = table.NewRow();
-                    row["FullSysFieldName"] = row2["SysTableName"].ToString() + "." + row2["SysFieldName"].ToString();
-                    row["FieldName"] = row2["FieldName"].ToString();
+                    row["FullSysFieldName"] = settingItem["SysTableName"].ToString() + "." + settingItem["SysFieldName"].ToString();
+                    row["FieldName"] = settingItem["FieldName"].ToString();
                     row["InnerField"] = "false";
                     row["Selected"] = "false";
 
@@ -723,14 +723,14 @@ namespace HrWebUIV92.SysManage
             DataTable allSettingItems = NewEmployeeSettingBase.GetAllSettingItems();
 
 
-            foreach (DataRow row2 in allSettingItems.Rows)
+            foreach (DataRow settingItem in allSettingItems.Rows)
             {
 
                 row = table.NewRow();
 
-                row["FullSysFieldName"] = row2["SysTableName"].ToString() + "." + row2["SysFieldName"].ToString();
+                row["FullSysFieldName"] = settingItem["SysTableName"].ToString() + "." + settingItem["SysFieldName"].ToString();
 
-                row["FieldName"] = row2["FieldName"].ToString();
+                row["FieldName"] = settingItem["FieldName"].ToString();
 
                 row["InnerField"] = "false";
 
@@ -753,30 +753,30 @@ namespace HrWebUIV92.SysManage
         private void Selected_Click(object sender, ImageClickEventArgs e)
         {
             string tableName = this.tables.SelectedItem.Value;
-            ArrayList list = new ArrayList();
+            ArrayList selectedFields = new ArrayList();
             foreach (ListItem item in this.fields.Items)
             {
-                string[] strArray = new string[2];
+                string[] textAndName = new string[2];
                 // Each pair holds the display text and the field's system name.
                 if (item.Selected)
                 {
-                    strArray[0] = item.Text;
-                    strArray[1] = item.Value;
-                    list.Add(strArray);
+                    textAndName[0] = item.Text;
+                    textAndName[1] = item.Value;
+                    selectedFields.Add(textAndName);
                 }
             }
-            foreach (string[] strArray2 in list)
+            foreach (string[] textAndName in selectedFields)
             {
                 DataRow row = this.DataSource.NewRow();
-                row["FullSysFieldName"] = tableName + "." + strArray2[1];
-                row["FieldName"] = strArray2[0];
+                row["FullSysFieldName"] = tableName + "." + textAndName[1];
+                row["FieldName"] = textAndName[0];
                 row["InnerField"] = "false";
                 row["Selected"] = "false";
 
 
                 //去除"人力资源选项"中"系统参数--共享范围--在职员当中生成职员代码"设置导致的固定编码规则代码会重复的问题。
                 if ((tableName.ToUpper().Trim() == "HM_EMPLOYEES") &&
-                    (strArray2[1].ToUpper().Trim() == "CODE") &&
+                    (textAndName[1].ToUpper().Trim() == "CODE") &&
                     (EmployeeCoding.GetCodingSetting() > 0))
                 {
                     this.message.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource(" 职员代码现在设置为系统自动生成代码,不能加入必填项中,如果要加入,请在系统参数的职员代码中取消自动生成职员代码设置! ", "009019028219") + "');";
