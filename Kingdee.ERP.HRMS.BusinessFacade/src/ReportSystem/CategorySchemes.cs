@@ -431,7 +431,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
         /// order.
         /// </summary>
         public static DataTable GetFavSchemaListByEmployee(Guid userID, string parentcode) {
-            DataTable dtq, dtq2;
+            DataTable dtq, platformReports;
             string sql = @"SELECT CONVERT(varchar(36),PUB_Filter_Schema.ID) AS ID,PUB_Filter_Schema.SchemaName,PUB_Filter_Schema.ReportName,PUB_Filter_Schema.Remark,PUB_Filter_Schema.UserId,HM_Employees.Name
 								FROM PUB_CategorySchemes INNER JOIN PUB_Filter_Schema ON PUB_CategorySchemes.SchemeID = PUB_Filter_Schema.ID INNER JOIN
                                     HRMS_Users U ON U.ID=PUB_Filter_Schema.UserId INNER JOIN
@@ -453,19 +453,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
 							Where a.fuserid = ? 
 							Order by FName";
 
-                DbUtils.RunSelectCommand(sql, out dtq2, DbUtils.MakeGuidInParam("", userID));
-                for (int i = 0; i < dtq2.Rows.Count; i++) {
+                DbUtils.RunSelectCommand(sql, out platformReports, DbUtils.MakeGuidInParam("", userID));
+                for (int i = 0; i < platformReports.Rows.Count; i++) {
                     // Columns are filled by position: 0 ID, 1 SchemaName, 2 ReportName, 3 Remark,
                     // 4 UserId, 5 Name. This makes the fixed text "TGFX" the ReportName, and puts
                     // the class name in Remark.
                     DataRow dr = dtq.NewRow();
-                    dr[0] = dtq2.Rows[i]["FID"].ToString();
-                    dr[1] = dtq2.Rows[i]["FName"].ToString();
+                    dr[0] = platformReports.Rows[i]["FID"].ToString();
+                    dr[1] = platformReports.Rows[i]["FName"].ToString();
                     dr[2] = "TGFX";
-                    dr[3] = dtq2.Rows[i]["FClassName"].ToString();
+                    dr[3] = platformReports.Rows[i]["FClassName"].ToString();
                     // Column 4 is UserId, which holds a Guid. new Guid throws if fuserid is not in
                     // GUID form.
-                    dr[4] = new Guid(dtq2.Rows[i]["fuserid"].ToString());
+                    dr[4] = new Guid(platformReports.Rows[i]["fuserid"].ToString());
                     dr[5] = HRResource.GetResource("统计分析平台", "009004026878");
                     dtq.Rows.Add(dr);
                 }
@@ -614,15 +614,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
 							Inner join t_Gartedor_WebPublish b on a.freportid = b.fid 
 							Where a.fuserid = ? 
 							Order by FName";
-                DataTable dtq1;
-                DbUtils.RunSelectCommand(sql, out dtq1, DbUtils.MakeGuidInParam("", userID));
-                for (int i = 0; i < dtq1.Rows.Count; i++) {
+                DataTable platformReports;
+                DbUtils.RunSelectCommand(sql, out platformReports, DbUtils.MakeGuidInParam("", userID));
+                for (int i = 0; i < platformReports.Rows.Count; i++) {
                     DataRow dr = dtq.NewRow();
-                    dr[0] = dtq1.Rows[i]["FID"].ToString();
-                    dr[1] = dtq1.Rows[i]["FName"].ToString();
+                    dr[0] = platformReports.Rows[i]["FID"].ToString();
+                    dr[1] = platformReports.Rows[i]["FName"].ToString();
                     dr[2] = "TGFX";
-                    dr[3] = dtq1.Rows[i]["FClassName"].ToString();
-                    dr[4] = new Guid(dtq1.Rows[i]["fuserid"].ToString());
+                    dr[3] = platformReports.Rows[i]["FClassName"].ToString();
+                    dr[4] = new Guid(platformReports.Rows[i]["fuserid"].ToString());
                     dr[5] = HRResource.GetResource("统计分析平台", "009004026878");
                     // Column 6 is SortCode. Value 0 marks an appended report-platform row.
                     dr[6] = 0;  //取统计表标识
@@ -676,50 +676,50 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
             // Each row gives one position, employee and unit. Each builder gets one placeholder
             // per row, and the parameter lists are kept in the same row order.
             DataTable res = CategorySchemesDB.GetAllPostionsAndUnits(userID);
-            StringBuilder sb = new StringBuilder(" (");
-            StringBuilder sbe = new StringBuilder("(");
-            StringBuilder sb2 = new StringBuilder("(");
+            StringBuilder posBuilder = new StringBuilder(" (");
+            StringBuilder unitBuilder = new StringBuilder("(");
+            StringBuilder empBuilder = new StringBuilder("(");
             List<IDbDataParameter> posParams = new List<IDbDataParameter>();
             List<IDbDataParameter> empParams = new List<IDbDataParameter>();
             List<IDbDataParameter> unitParams = new List<IDbDataParameter>();
             for (int iii = 0; iii < res.Rows.Count; iii++) {
-                sb.Append("PES.FPermissionid= ? OR ");
+                posBuilder.Append("PES.FPermissionid= ? OR ");
                 posParams.Add(DbUtils.MakeVarCharInParam("@PosID", res.Rows[iii]["posID"].ToString(), 500));
-                sb2.Append("PES.FPermissionid= ? OR ");
+                empBuilder.Append("PES.FPermissionid= ? OR ");
                 empParams.Add(DbUtils.MakeVarCharInParam("@EmID", res.Rows[iii]["EmID"].ToString(), 500));
                 // Matches a permission unit whose code is a prefix of the user's unit value. For
                 // example, U.Code "01" with "01.03" compares "01" with "01".
-                sbe.Append(" U.Code = substring(?,1, len(U.Code)) OR ");
+                unitBuilder.Append(" U.Code = substring(?,1, len(U.Code)) OR ");
                 unitParams.Add(DbUtils.MakeVarCharInParam("@UnitID", res.Rows[iii]["unitID"].ToString(), 500));
             }
 
             // Removes the trailing " OR " left by the loop. For example, " (A OR B OR " becomes "
             // (A OR B" before ") " is added.
-            string str = sb.ToString();
-            if (str.IndexOf(" OR ") != -1) {
-                int charlen = str.LastIndexOf(" OR ");
-                str = str.Substring(0, charlen);
+            string posCondition = posBuilder.ToString();
+            if (posCondition.IndexOf(" OR ") != -1) {
+                int charlen = posCondition.LastIndexOf(" OR ");
+                posCondition = posCondition.Substring(0, charlen);
             }
-            string str2 = sb2.ToString();
+            string empCondition = empBuilder.ToString();
             // This trim searches "OR" without spaces. It still cuts at the last separator because
             // each appended clause ends in " OR ".
-            if (str2.IndexOf("OR") != -1) {
-                int charlen = str2.LastIndexOf("OR");
-                str2 = str2.Substring(0, charlen);
+            if (empCondition.IndexOf("OR") != -1) {
+                int charlen = empCondition.LastIndexOf("OR");
+                empCondition = empCondition.Substring(0, charlen);
             }
-            string str3 = sbe.ToString();
-            if (str3.IndexOf(" OR ") != -1) {
-                int charlen = str3.LastIndexOf(" OR ");
-                str3 = str3.Substring(0, charlen);
+            string unitCondition = unitBuilder.ToString();
+            if (unitCondition.IndexOf(" OR ") != -1) {
+                int charlen = unitCondition.LastIndexOf(" OR ");
+                unitCondition = unitCondition.Substring(0, charlen);
             }
             if (res.Rows.Count == 0) {
-                str += "1=0";
-                str2 += "1=0";
-                str3 += "1=0";
+                posCondition += "1=0";
+                empCondition += "1=0";
+                unitCondition += "1=0";
             }
-            str += ") ";
-            str2 += ") ";
-            str3 += ") ";
+            posCondition += ") ";
+            empCondition += ") ";
+            unitCondition += ") ";
 
             // The spliced column names come only from the switch above. The category type GUIDs
             // select public code lists, and FFileType 0 is shown as PDF.
@@ -733,7 +733,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
                             Left Join  HR_Base_PublicCode P On R.FRptType=P.FID And P.Fcategorytypeid='B33B91DC-A7EC-4662-A64C-74B516F7B0A8'
                             Left Join  HR_Base_PublicCode P1 On R.FRptCategory=P1.FEnum And P1.Fcategorytypeid='3B33FC86-1A39-47AA-8FEA-690B6E7CC894'                                   
                             Left Join  HR_Base_PublicCode P2 On R.FIsDefault =P2.FEnum and P2.Fcategorytypeid='DCED6185-62C6-4191-927F-E23423A78A33' 
-                        Where FIDType=4 And (" + str2 + " or " + str + @")   
+                        Where FIDType=4 And (" + empCondition + " or " + posCondition + @")   
                         Union
                         Select Distinct H.FHistoryCode,H.FRptHistoryID,H." + FHistoryName + @" as FHistoryName,p." + FName + @"  as FShowRptType,R.FRptType,
                                  H.FCreateTime,H.FDescript,
@@ -741,14 +741,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem {
                            From hr_rpt_permission PES
                               inner Join hr_rpt_historyshot H On H.FRptHistoryID=PES.FRptID
                               inner Join hr_rpt_schema R On R.FrptID=H.FRptID
-                              Inner Join Org_Unit U ON U.ID= PES.FPermissionid    And " + str3 + @"
+                              Inner Join Org_Unit U ON U.ID= PES.FPermissionid    And " + unitCondition + @"
                               Left join hrms_users em on em.id=H.FUserID
                               Left Join  HR_Base_PublicCode P On R.FRptType=P.FID And P.Fcategorytypeid='B33B91DC-A7EC-4662-A64C-74B516F7B0A8'
                               Left Join  HR_Base_PublicCode P1 On R.FRptCategory=P1.FEnum And P1.Fcategorytypeid='3B33FC86-1A39-47AA-8FEA-690B6E7CC894'                                   
                               Left Join  HR_Base_PublicCode P2 On R.FIsDefault =P2.FEnum and P2.Fcategorytypeid='DCED6185-62C6-4191-927F-E23423A78A33'
                         Where FIDType=4  order by H.FcreateTime desc";
-            // Parameters must follow the placeholder order in the SQL: the employee list (str2)
-            // first, then positions (str), then units (str3).
+            // Parameters must follow the placeholder order in the SQL: the employee list (empCondition)
+            // first, then positions (posCondition), then units (unitCondition).
             List<IDbDataParameter> parameters = new List<IDbDataParameter>();
             parameters.AddRange(empParams);
             parameters.AddRange(posParams);
