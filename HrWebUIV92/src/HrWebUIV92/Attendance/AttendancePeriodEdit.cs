@@ -41,23 +41,23 @@ namespace HrWebUIV92.Attendance
                 }
                 else
                 {
-                    Guid guid = new Guid(base.Request.Params["id"]);
-                    AttBizPeriodType type = new AttBizPeriodType(guid);
-                    DataTable table = AttBizPeriod.GetBorderdDate(guid);
+                    Guid periodTypeId = new Guid(base.Request.Params["id"]);
+                    AttBizPeriodType type = new AttBizPeriodType(periodTypeId);
+                    DataTable table = AttBizPeriod.GetBorderdDate(periodTypeId);
                     DateTime now = DateTime.Now;
                     now = DateTime.Parse(now.ToShortDateString());
-                    int num = 0;
+                    int periodNo = 0;
                     if (table.Rows[0]["MAXDATE"] != DBNull.Value)
                     {
                         now = DateTime.Parse(table.Rows[0]["MAXDATE"].ToString()).AddDays(1.0);
-                        num = int.Parse(table.Rows[0]["PERIODNO"].ToString());
+                        periodNo = int.Parse(table.Rows[0]["PERIODNO"].ToString());
                     }
                     else
                     {
                         now = type.StartDate;
                     }
                     this.txtType.Text = type.Name;
-                    this.txtNum.Text = HRResource.GetResource("第","009019029981")+ (++num) + HRResource.GetResource("期","009019032861");
+                    this.txtNum.Text = HRResource.GetResource("第","009019029981")+ (++periodNo) + HRResource.GetResource("期","009019032861");
                     this.hdStartDate.Value = now.Date.ToString();
                     this.hdEndDate.Value = (this.BuildEndDate(type.PeriodType, type.Step, now)).Date.ToString();
                 }
@@ -79,8 +79,8 @@ namespace HrWebUIV92.Attendance
 
         private void InitControl()
         {
-            string str = base.Request.Params["id"];
-            AttBizPeriod period = new AttBizPeriod(new Guid(str));
+            string periodIdText = base.Request.Params["id"];
+            AttBizPeriod period = new AttBizPeriod(new Guid(periodIdText));
             this.txtNum.Text = HRResource.GetResource("第","009019029981") + period.PeriodNo.ToString() + HRResource.GetResource("期","009019032861");
             AttBizPeriodType type = new AttBizPeriodType(period.BizPeriodTypeID);
             this.txtType.Text = type.Name;
@@ -104,24 +104,24 @@ namespace HrWebUIV92.Attendance
 
         private void LinkButton1_Click(object sender, EventArgs e)
         {
-            DateTime time = DateTime.Parse(this.hdStartDate.Value);
-            DateTime time2 = DateTime.Parse(this.hdEndDate.Value);
+            DateTime startDate = DateTime.Parse(this.hdStartDate.Value);
+            DateTime endDate = DateTime.Parse(this.hdEndDate.Value);
             this.lbShowText.Visible = true;
-            string str;
-            switch ((str = this.status.Value))
+            string mode;
+            switch ((mode = this.status.Value))
             {
                 case "add":
                     {
                         Guid nameid = new Guid(this.periodid.Value);
-                        if (!AttBizPeriod.IsLegal(time, time2, nameid))
+                        if (!AttBizPeriod.IsLegal(startDate, endDate, nameid))
                         {
                             this.lbShowText.Text = HRResource.GetResource("考勤周期时间段不能重叠，请重新输入！","009019032875");
                             return;
                         }
                         AttBizPeriod period = new AttBizPeriod();
                         period.BizPeriodTypeID = nameid;
-                        period.FromDate = time;
-                        period.ToDate = time2;
+                        period.FromDate = startDate;
+                        period.ToDate = endDate;
                         period.PeriodNo = int.Parse(this.txtNum.Text.Replace(HRResource.GetResource("第","009019029981"), "" ).Replace(HRResource.GetResource("期","009019032861"), "" ).Trim());
                         AttBizPeriodCollection periods = new AttBizPeriodCollection(this.periodid.Value);
                         period.Create();
@@ -139,25 +139,25 @@ namespace HrWebUIV92.Attendance
                             this.lbShowText.Text =HRResource.GetResource("该考勤周期不能修改！","009019032876");
                             return;
                         }
-                        AttBizPeriod period2 = new AttBizPeriod(id);
-                        AttBizPeriodType type = new AttBizPeriodType(period2.BizPeriodTypeID);
-                        if (period2.Status == 2)
+                        AttBizPeriod editedPeriod = new AttBizPeriod(id);
+                        AttBizPeriodType type = new AttBizPeriodType(editedPeriod.BizPeriodTypeID);
+                        if (editedPeriod.Status == 2)
                         {
                             this.lbShowText.Text = HRResource.GetResource("周期已处于关闭状态，不能修改！","009019032877");
                         }
-                        else if (period2.Status == 1)
+                        else if (editedPeriod.Status == 1)
                         {
                             this.lbShowText.Text = HRResource.GetResource("周期已处于启用状态，不能修改！","009019032878");
                         }
-                        else if (!AttBizPeriod.IsLegal(time, time2, period2.BizPeriodTypeID, period2.ID))
+                        else if (!AttBizPeriod.IsLegal(startDate, endDate, editedPeriod.BizPeriodTypeID, editedPeriod.ID))
                         {
                             this.lbShowText.Text = HRResource.GetResource("考勤周期时间段不能重叠，请重新输入！","009019032875");
                         }
                         else
                         {
-                            period2.FromDate = time;
-                            period2.ToDate = time2;
-                            period2.Update();
+                            editedPeriod.FromDate = startDate;
+                            editedPeriod.ToDate = endDate;
+                            editedPeriod.Update();
                             this.lbShowText.Text = HRResource.GetResource("您输入的内容已成功保存！","009019032879");
                             this.ltscript.Text = "pageReturnValue=true;window.close();";
                         }
@@ -169,33 +169,32 @@ namespace HrWebUIV92.Attendance
         private DateTime BuildEndDate(int steptype, int step, DateTime startdate)
         {
             System.Globalization.Calendar calendar = CultureInfo.InvariantCulture.Calendar;
-            int num = steptype;
-            switch (num)
+            switch (steptype)
             {
                 case 0:
                     {
-                        DateTime time = calendar.AddYears(startdate, step);
-                        return time.AddDays(-1.0);
+                        DateTime nextStart = calendar.AddYears(startdate, step);
+                        return nextStart.AddDays(-1.0);
                     }
                 case 2:
                     {
-                        DateTime time2 = calendar.AddMonths(startdate, step * 3);
-                        return time2.AddDays(-1.0);
+                        DateTime nextStart = calendar.AddMonths(startdate, step * 3);
+                        return nextStart.AddDays(-1.0);
                     }
                 case 3:
                     {
-                        DateTime time3 = calendar.AddMonths(startdate, step);
-                        return time3.AddDays(-1.0);
+                        DateTime nextStart = calendar.AddMonths(startdate, step);
+                        return nextStart.AddDays(-1.0);
                     }
                 case 5:
                     {
-                        DateTime time4 = calendar.AddWeeks(startdate, step);
-                        return time4.AddDays(-1.0);
+                        DateTime nextStart = calendar.AddWeeks(startdate, step);
+                        return nextStart.AddDays(-1.0);
                     }
                 case 6:
                     {
-                        DateTime time5 = calendar.AddDays(startdate, step);
-                        return time5.AddDays(-1.0);
+                        DateTime nextStart = calendar.AddDays(startdate, step);
+                        return nextStart.AddDays(-1.0);
                     }
             }
             return DateTime.Parse(DateTime.Now.ToShortDateString());
