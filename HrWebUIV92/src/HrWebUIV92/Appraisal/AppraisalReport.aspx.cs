@@ -238,9 +238,9 @@ namespace HrWebUIV92.Appraisal
 					if (sSections[1] != "")
 					{
 						string[] orgFullLists = sSections[1].Split(new char[] { ';' });
-						foreach (string str in orgFullLists)
+						foreach (string orgId in orgFullLists)
 						{
-							OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(new Guid(str));
+							OrganizationalUnit org = OrganizationalUnit.GetOrganizationalUnit(new Guid(orgId));
 							if (orgSelectStr == "")
 							{
 								orgSelectStr = " AND (";
