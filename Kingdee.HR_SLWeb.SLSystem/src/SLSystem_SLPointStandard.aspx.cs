@@ -84,42 +84,42 @@ namespace Kingdee.HR_SLWeb.SLSystem
             //header和field是必须设置的！ 用|分隔
             DataSet dd=GetDataSource();
 
-            DataTable dt1=dd.Tables[0];
-            DataTable dt2=dd.Tables[1];
-            DataTable dt3=dd.Tables[2];
+            DataTable headerTable=dd.Tables[0];
+            DataTable fieldTable=dd.Tables[1];
+            DataTable standardTable=dd.Tables[2];
             
-            string s="0|";
-            for(int i=1;i<=dt1.Columns.Count;i++)
+            string colsWidth="0|";
+            for(int i=1;i<=headerTable.Columns.Count;i++)
             {
-                s+="15|";
+                colsWidth+="15|";
             }
             //这里我们在程序里面强制指定“金额”列的宽度。
-            s+="20";
+            colsWidth+="20";
 
-            string w=string.Empty;
-            string y=string.Empty;
-            string x=string.Empty;
-            for(int k=0;k<dt1.Columns.Count;k++)
+            string headerText=string.Empty;
+            string fieldText=string.Empty;
+            string cellTypes=string.Empty;
+            for(int k=0;k<headerTable.Columns.Count;k++)
             {
-                w +=dt1.Rows[0][k].ToString() + "|";
+                headerText +=headerTable.Rows[0][k].ToString() + "|";
                 }
-            for (int k = 0; k < dt2.Columns.Count; k++)
+            for (int k = 0; k < fieldTable.Columns.Count; k++)
             {
-                y += dt2.Rows[0][k].ToString() + "|";
-                x+=dt2.Rows[0][k].ToString() + "|";
+                fieldText += fieldTable.Rows[0][k].ToString() + "|";
+                cellTypes+=fieldTable.Rows[0][k].ToString() + "|";
             }
-            w=w.Substring(0,w.Length-1);
-            y=y.Substring(0,y.Length-1);
-            x=x.Substring(0,x.Length-1);
+            headerText=headerText.Substring(0,headerText.Length-1);
+            fieldText=fieldText.Substring(0,fieldText.Length-1);
+            cellTypes=cellTypes.Substring(0,cellTypes.Length-1);
 
-            KDSpread1.HeaderText = "FID|" + w+"|"+ HRResource.GetResource("金额", "009024037540");
-            KDSpread1.ColsWidth = s;
+            KDSpread1.HeaderText = "FID|" + headerText+"|"+ HRResource.GetResource("金额", "009024037540");
+            KDSpread1.ColsWidth = colsWidth;
 		
-            KDSpread1.FieldText = "FID|" + y +"|FAmount";
+            KDSpread1.FieldText = "FID|" + fieldText +"|FAmount";
 			
-            KDSpread1.CellTypes ="FID|"+ x+"|FAmount=Float";
+            KDSpread1.CellTypes ="FID|"+ cellTypes+"|FAmount=Float";
 			
-            KDSpread1.DataSource = dt3;
+            KDSpread1.DataSource = standardTable;
 
         }
 
