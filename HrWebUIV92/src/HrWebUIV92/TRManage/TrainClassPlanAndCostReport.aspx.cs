@@ -213,21 +213,21 @@ namespace HrWebUIV92.TRManage
                                 string code = listUseCode[j].ToString();
                                 if (IsSubUnit(code, strActUnitCode) == false)
                                 {
-                                    ArrayList list = GetUnitSumAndAvg(dtUnit, code);
+                                    ArrayList sumAndAvg = GetUnitSumAndAvg(dtUnit, code);
                                     decimal sumEmp = 0;
                                     decimal sumCost = 0;
                                     decimal avgEmp = 0;
                                     decimal avgCost = 0;
-                                    if (list.Count > 0)
+                                    if (sumAndAvg.Count > 0)
                                     {
-                                        decimal lPreSumEmpRealHours = Convert.ToDecimal(list[0].ToString().ToString());
-                                        decimal lPreSumRealCost = Convert.ToDecimal(list[1].ToString());
-                                        decimal lPreAvgEmpRealHours = Convert.ToDecimal(list[2].ToString());
-                                        decimal lPreAvgEmpRealCosts = Convert.ToDecimal(list[3].ToString());
-                                        sumEmp = Convert.ToDecimal(list[4].ToString());
-                                        sumCost = Convert.ToDecimal(list[5].ToString());
-                                        avgEmp = Convert.ToDecimal(list[6].ToString());
-                                        avgCost = Convert.ToDecimal(list[7].ToString());
+                                        decimal lPreSumEmpRealHours = Convert.ToDecimal(sumAndAvg[0].ToString().ToString());
+                                        decimal lPreSumRealCost = Convert.ToDecimal(sumAndAvg[1].ToString());
+                                        decimal lPreAvgEmpRealHours = Convert.ToDecimal(sumAndAvg[2].ToString());
+                                        decimal lPreAvgEmpRealCosts = Convert.ToDecimal(sumAndAvg[3].ToString());
+                                        sumEmp = Convert.ToDecimal(sumAndAvg[4].ToString());
+                                        sumCost = Convert.ToDecimal(sumAndAvg[5].ToString());
+                                        avgEmp = Convert.ToDecimal(sumAndAvg[6].ToString());
+                                        avgCost = Convert.ToDecimal(sumAndAvg[7].ToString());
                                     }
                                     if (displayMethod.IndexOf("UnitDisplay") > -1)
                                     {
@@ -430,21 +430,21 @@ namespace HrWebUIV92.TRManage
                     string code = codeArray[j].ToString();
                     if (code.IndexOf("hasUsed") == -1)
                     {
-                        ArrayList list = GetUnitSumAndAvg(dtUnit, code);
+                        ArrayList sumAndAvg = GetUnitSumAndAvg(dtUnit, code);
                         decimal sumEmp = 0;
                         decimal sumCost = 0;
                         decimal avgEmp = 0;
                         decimal avgCost = 0;
                         if (preList.Count > 0)
                         {
-                            decimal sum = Convert.ToDecimal(list[0].ToString().ToString());
-                            decimal sumCost1 = Convert.ToDecimal(list[1].ToString());
-                            decimal avg = Convert.ToDecimal(list[2].ToString());
-                            decimal avgCost1 = Convert.ToDecimal(list[3].ToString());
-                            sumEmp = Convert.ToDecimal(list[4].ToString());
-                            sumCost = Convert.ToDecimal(list[5].ToString());
-                            avgEmp = Convert.ToDecimal(list[6].ToString());
-                            avgCost = Convert.ToDecimal(list[7].ToString());
+                            decimal sum = Convert.ToDecimal(sumAndAvg[0].ToString().ToString());
+                            decimal sumCost1 = Convert.ToDecimal(sumAndAvg[1].ToString());
+                            decimal avg = Convert.ToDecimal(sumAndAvg[2].ToString());
+                            decimal avgCost1 = Convert.ToDecimal(sumAndAvg[3].ToString());
+                            sumEmp = Convert.ToDecimal(sumAndAvg[4].ToString());
+                            sumCost = Convert.ToDecimal(sumAndAvg[5].ToString());
+                            avgEmp = Convert.ToDecimal(sumAndAvg[6].ToString());
+                            avgCost = Convert.ToDecimal(sumAndAvg[7].ToString());
                         }
                         if (displayMethod.IndexOf("UnitDisplay") > -1)
                         {
@@ -592,16 +592,16 @@ namespace HrWebUIV92.TRManage
         {
             string strSql = "Code LIKE '" + code + "%'";
             DataRow[] rows = dt.Select(strSql);
-            ArrayList list = new ArrayList();
+            ArrayList names = new ArrayList();
             for (int i = 0; i < rows.Length; i++)
             {
                 string value = rows[i]["Name"].ToString();
-                if (!list.Contains(value))
+                if (!names.Contains(value))
                 {
-                    list.Add(value);
+                    names.Add(value);
                 }
             }
-            return list.Count;
+            return names.Count;
         }
         //不考虑员工
         private int GetUnitEmpCountForDept(DataTable dt, string code)
@@ -617,18 +617,18 @@ namespace HrWebUIV92.TRManage
            
                 string strSql = "Code = '" + code + "'";
                 DataRow[] rows = dt.Select(strSql);
-                ArrayList list = new ArrayList();
+                ArrayList names = new ArrayList();
                 for (int i = 0; i < rows.Length; i++)
                 {
                    
                         string value = rows[i]["Name"].ToString();
-                        if (!list.Contains(value))
+                        if (!names.Contains(value))
                         {
-                            list.Add(value);
+                            names.Add(value);
                         }
                    
                 }
-                return list.Count;
+                return names.Count;
         }
         //独立单元，插入之前得到组织单元名称
         private string GetUnitNameForDept(DataTable dt, string code)
@@ -1043,16 +1043,16 @@ namespace HrWebUIV92.TRManage
         private string GetsqlWhere(Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.SchemaSession schemaSession)
         {
             string strWhere = "";
-            string strWhere1 = "";
-            string strWhere2 = "";
+            string advancedWhere = "";
+            string codeCondition = "";
 
             strWhere = schemaSession.SqlWhere;
             if (strWhere.IndexOf("EmpRealHours") != -1 || strWhere.IndexOf("RealCost") != -1)
             {
                 strWhere = "";
             }
-            strWhere1 = schemaSession.SqlWhereAdvance;
-            string[] sqlWhereArray = strWhere1.Split('~');
+            advancedWhere = schemaSession.SqlWhereAdvance;
+            string[] sqlWhereArray = advancedWhere.Split('~');
 
             strWhere = strWhere == "" ? "(1=1)" : "(" + strWhere + ")";
 
@@ -1063,11 +1063,11 @@ namespace HrWebUIV92.TRManage
                 {
                     if (i == 0)
                     {
-                        strWhere2 = " AND ( Code Like '" + codes[i].Replace("'", "''") + "%'";
+                        codeCondition = " AND ( Code Like '" + codes[i].Replace("'", "''") + "%'";
                     }
                     else
                     {
-                        strWhere2 = strWhere2 + " OR Code Like '" + codes[i].Replace("'", "''") + "%'";
+                        codeCondition = codeCondition + " OR Code Like '" + codes[i].Replace("'", "''") + "%'";
                     }
                     if (inUnitCodes !="")
                     {
@@ -1075,8 +1075,8 @@ namespace HrWebUIV92.TRManage
                     }
                     inUnitCodes = inUnitCodes + "'" + codes[i].Replace("'", "''") + "'";
                 }
-                strWhere2 += ")";
-                strWhere += strWhere2;
+                codeCondition += ")";
+                strWhere += codeCondition;
             }
 
             string[] BeginEndDate = sqlWhereArray[2].Trim().Split(',');
