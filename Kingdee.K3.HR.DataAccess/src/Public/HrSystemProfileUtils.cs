@@ -89,8 +89,8 @@ namespace Kingdee.K3.HR.DataAccess.Public
             {
                 // Keys must convert to Int32, and values must be non-null because of ToString;
                 // otherwise building the batch throws before anything runs.
-                int para = Convert.ToInt32(entry.Key);
-                string str = entry.Value.ToString();
+                int parameterId = Convert.ToInt32(entry.Key);
+                string parameterValue = entry.Value.ToString();
                 // Each value gets its own numbered parameter, for example @FParameterValue0 and
                 // @FParameterValue1, because they share one command.
                 string valueName = "@FParameterValue" + index;
@@ -100,12 +100,11 @@ namespace Kingdee.K3.HR.DataAccess.Public
                 builder.Append(" Values ");
                 // formulaID and the parameter ID are integers written straight into the SQL; only
                 // the profile key and values are bound.
-                builder.Append(string.Concat(new object[] { "    (@FProfilekey,", formulaID, ",", para, ",", valueName, ")" }));
-                paramList.Add(DbUtils.MakeNVarCharInParam(valueName, str, 4000));
+                builder.Append(string.Concat(new object[] { "    (@FProfilekey,", formulaID, ",", parameterId, ",", valueName, ")" }));
+                paramList.Add(DbUtils.MakeNVarCharInParam(valueName, parameterValue, 4000));
             }
             string sql = builder.ToString();
-            IDbDataParameter[] param = paramList.ToArray();
-            DbUtils.ExecuteNonQuery(sql, param);
+            DbUtils.ExecuteNonQuery(sql, paramList.ToArray());
         }
 
         /// <summary>
@@ -114,11 +113,11 @@ namespace Kingdee.K3.HR.DataAccess.Public
         /// </summary>
         public static void SaveSystemParameter(string key, string value)
         {
-            int num = 0;
-            string str2 = " SELECT  Count(1) FROM t_SystemProfile WHERE FCategory = 'HRMS' AND FKey = @FKey ";
-            num = Convert.ToInt32(DbUtils.ExecuteScalar(str2, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("@FKey", key, 30) }));
-            str2 = (num > 0) ? "UPDATE t_SystemProfile SET FValue = @FValue   WHERE FCategory = 'HRMS' and FKey = @FKey" : "INSERT INTO  t_SystemProfile  (FCategory,FKey,FValue) VALUES ('HRMS',@FKey,@FValue) ";
-            DbUtils.ExecuteNonQuery(str2, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("@FKey", key, 30), DbUtils.MakeNVarCharInParam("@FValue", value, 0xff) });
+            int count = 0;
+            string sql = " SELECT  Count(1) FROM t_SystemProfile WHERE FCategory = 'HRMS' AND FKey = @FKey ";
+            count = Convert.ToInt32(DbUtils.ExecuteScalar(sql, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("@FKey", key, 30) }));
+            sql = (count > 0) ? "UPDATE t_SystemProfile SET FValue = @FValue   WHERE FCategory = 'HRMS' and FKey = @FKey" : "INSERT INTO  t_SystemProfile  (FCategory,FKey,FValue) VALUES ('HRMS',@FKey,@FValue) ";
+            DbUtils.ExecuteNonQuery(sql, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("@FKey", key, 30), DbUtils.MakeNVarCharInParam("@FValue", value, 0xff) });
         }
 
         /// <summary>
@@ -126,11 +125,11 @@ namespace Kingdee.K3.HR.DataAccess.Public
         /// </summary>
         public static void SaveSystemParameter(string category, string key, string value)
         {
-            int num = 0;
-            string str2 = " SELECT  Count(1) FROM t_SystemProfile WHERE FCategory = @FCategory AND FKey = @FKey ";
-            num = Convert.ToInt32(DbUtils.ExecuteScalar(str2, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("@FCategory", category, 30), DbUtils.MakeNVarCharInParam("@FKey", key, 30) }));
-            str2 = (num > 0) ? "UPDATE t_SystemProfile SET FValue = @FValue   WHERE FCategory = @FCategory and FKey = @FKey" : "INSERT INTO  t_SystemProfile  (FCategory,FKey,FValue) VALUES (@FCategory,@FKey,@FValue) ";
-            DbUtils.ExecuteNonQuery(str2, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("@FCategory", category, 30), DbUtils.MakeNVarCharInParam("@FKey", key, 30), DbUtils.MakeNVarCharInParam("@FValue", value, 0xff) });
+            int count = 0;
+            string sql = " SELECT  Count(1) FROM t_SystemProfile WHERE FCategory = @FCategory AND FKey = @FKey ";
+            count = Convert.ToInt32(DbUtils.ExecuteScalar(sql, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("@FCategory", category, 30), DbUtils.MakeNVarCharInParam("@FKey", key, 30) }));
+            sql = (count > 0) ? "UPDATE t_SystemProfile SET FValue = @FValue   WHERE FCategory = @FCategory and FKey = @FKey" : "INSERT INTO  t_SystemProfile  (FCategory,FKey,FValue) VALUES (@FCategory,@FKey,@FValue) ";
+            DbUtils.ExecuteNonQuery(sql, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("@FCategory", category, 30), DbUtils.MakeNVarCharInParam("@FKey", key, 30), DbUtils.MakeNVarCharInParam("@FValue", value, 0xff) });
         }
     }
 }
