@@ -43,18 +43,18 @@ namespace HrWebUIV92.HumanManage
 
             foreach (SpecialCategory cat in myCategories)
             {
-                KDTreeNode node1 = new KDTreeNode();
-                node1.Text = cat.Name + HRResource.GetResource("(类别)", "009019032659");
-                node1.ID = cat.ID.ToString() + "Category";
+                KDTreeNode categoryNode = new KDTreeNode();
+                categoryNode.Text = cat.Name + HRResource.GetResource("(类别)", "009019032659");
+                categoryNode.ID = cat.ID.ToString() + "Category";
 
                 foreach (Speciality sp in cat.GetSpecialities())
                 {
-                    KDTreeNode node2 = new KDTreeNode();
-                    node2.Text = sp.Name;
-                    node2.ID = sp.ID.ToString();
-                    node1.Nodes.Add(node2);
+                    KDTreeNode specialityNode = new KDTreeNode();
+                    specialityNode.Text = sp.Name;
+                    specialityNode.ID = sp.ID.ToString();
+                    categoryNode.Nodes.Add(specialityNode);
                 }
-                treeview.Nodes.Add(node1);
+                treeview.Nodes.Add(categoryNode);
 
             }
 

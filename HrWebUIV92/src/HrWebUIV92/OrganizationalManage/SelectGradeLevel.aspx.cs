@@ -52,26 +52,26 @@ namespace HrWebUIV92.OrganizationalManage
         private void Init_TreeView(Guid positionId)
         {
             Position position = Position.GetPosition(positionId);
-            Microsoft.Web.UI.WebControls.TreeNode node = new Microsoft.Web.UI.WebControls.TreeNode();
-            node.Text = position.Name;
-            node.ID = position.ID.ToString();
-            node.ImageUrl = "../images/tree-task.gif";
-            node.NodeData = "position" + "~" + position.Name + "~" + position.ID.ToString();
-            node.Expanded = true;
-            this.treeview.Nodes.Add(node);
+            Microsoft.Web.UI.WebControls.TreeNode positionNode = new Microsoft.Web.UI.WebControls.TreeNode();
+            positionNode.Text = position.Name;
+            positionNode.ID = position.ID.ToString();
+            positionNode.ImageUrl = "../images/tree-task.gif";
+            positionNode.NodeData = "position" + "~" + position.Name + "~" + position.ID.ToString();
+            positionNode.Expanded = true;
+            this.treeview.Nodes.Add(positionNode);
 
             if (position.Job==null)return;
 
             System.Collections.ArrayList jobLevels = position.Job.JobLevels;
-            Microsoft.Web.UI.WebControls.TreeNode node2;
+            Microsoft.Web.UI.WebControls.TreeNode levelNode;
             foreach (Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.JobLevel jobLevel in jobLevels)
             {
-                node2 = new Microsoft.Web.UI.WebControls.TreeNode();
-                node2.Text = jobLevel.Name;
-                node2.ID = jobLevel.ID.ToString();
-                node2.ImageUrl = "../images/icon-contact-dl.gif";
-                node2.NodeData = "level" + "~" + jobLevel.Name + "~" + jobLevel.ID.ToString();
-                node.Nodes.Add(node2);
+                levelNode = new Microsoft.Web.UI.WebControls.TreeNode();
+                levelNode.Text = jobLevel.Name;
+                levelNode.ID = jobLevel.ID.ToString();
+                levelNode.ImageUrl = "../images/icon-contact-dl.gif";
+                levelNode.NodeData = "level" + "~" + jobLevel.Name + "~" + jobLevel.ID.ToString();
+                positionNode.Nodes.Add(levelNode);
             }
         }
         #endregion
