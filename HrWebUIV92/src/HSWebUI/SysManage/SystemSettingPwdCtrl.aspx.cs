@@ -123,22 +123,22 @@ namespace HSWebUI.SysManage
                 if (BaseSystem.BaseInfo.IsSystemProfileSetTrue("IsPasswordNotRepetitionPeriod"))
                 {
                     this.ckPasswordPeriod.Checked = true;
-                    DataTable dt1 = BaseSystem.BaseInfo.GetSysParamValue("PsdNotRepetitionPeriodNum");
-                    DataRow dr1 = dt1.Rows[0];
-                    DataTable dt2 = BaseSystem.BaseInfo.GetSysParamValue("PsdNotRepetitionPeriodUnit");
-                    DataRow dr2 = dt2.Rows[0];
-                    this.txtPwdPeriod.Text = dr1["FValue"].ToString().Trim();
+                    DataTable periodNumTable = BaseSystem.BaseInfo.GetSysParamValue("PsdNotRepetitionPeriodNum");
+                    DataRow periodNumRow = periodNumTable.Rows[0];
+                    DataTable periodUnitTable = BaseSystem.BaseInfo.GetSysParamValue("PsdNotRepetitionPeriodUnit");
+                    DataRow periodUnitRow = periodUnitTable.Rows[0];
+                    this.txtPwdPeriod.Text = periodNumRow["FValue"].ToString().Trim();
                     // Items are selected by position: 0 is day, 1 is month, 2 is year. An unknown
                     // stored word leaves the list on its first item.
-                    if (dr2["FValue"].ToString().Trim() == "day")
+                    if (periodUnitRow["FValue"].ToString().Trim() == "day")
                     {
                         this.dropDownFrency.Items[0].Selected = true;
                     }
-                    if (dr2["FValue"].ToString().Trim() == "month")
+                    if (periodUnitRow["FValue"].ToString().Trim() == "month")
                     {
                         this.dropDownFrency.Items[1].Selected = true;
                     }
-                    if (dr2["FValue"].ToString().Trim() == "year")
+                    if (periodUnitRow["FValue"].ToString().Trim() == "year")
                     {
                         this.dropDownFrency.Items[2].Selected = true;
                     }
