@@ -99,7 +99,7 @@ namespace HRWebUI.FormManage
                 this.SystemDataRef.Enabled = false;
             }
 
-            ListItem li, li1, li2;
+            ListItem readerItem, editorItem, sysEditorItem;
             foreach (Kingdee.Erp.Base.Workflow.Model.Activity act in mProcess.Activities)
             {
                 // The start and end activities are never listed, and neither are activities whose
@@ -111,26 +111,26 @@ namespace HRWebUI.FormManage
                         // Each list gets its own ListItem instance because Selected belongs to the
                         // item object. Sharing one instance would make a choice in one list show
                         // in the others.
-                        li = new ListItem(act.Name, act.Id);
-                        li1 = new ListItem(act.Name, act.Id);
-                        li2 = new ListItem(act.Name, act.Id);
+                        readerItem = new ListItem(act.Name, act.Id);
+                        editorItem = new ListItem(act.Name, act.Id);
+                        sysEditorItem = new ListItem(act.Name, act.Id);
 
-                        li.Selected = item.IsAllowRead(new Guid(act.Id));
-                        this.readerList.Items.Add(li);
+                        readerItem.Selected = item.IsAllowRead(new Guid(act.Id));
+                        this.readerList.Items.Add(readerItem);
                         // Saved edit rights are restored only into the list for the current value
                         // source. The other list starts with nothing selected.
                         if (this.ActivityParticipant.Checked)
                         {
-                            li1.Selected = item.IsAllowEdit(new Guid(act.Id));
+                            editorItem.Selected = item.IsAllowEdit(new Guid(act.Id));
                         }
 
-                        this.editorList.Items.Add(li1);
+                        this.editorList.Items.Add(editorItem);
                         if (this.SystemDataRef.Checked)
                         {
-                            li2.Selected = item.IsAllowEdit(new Guid(act.Id));
+                            sysEditorItem.Selected = item.IsAllowEdit(new Guid(act.Id));
                         }
 
-                        this.editorListSys.Items.Add(li2);
+                        this.editorListSys.Items.Add(sysEditorItem);
                     }
                 }
             }
@@ -138,21 +138,21 @@ namespace HRWebUI.FormManage
             // The stored value is the opposite of the label: "allow empty" carries "false" and
             // "must fill" carries "true". The click handler sets AllowNull when the value is
             // "false".
-            ListItem item3 = new ListItem(itemOne, ((false)).ToString());
+            ListItem allowEmptyItem = new ListItem(itemOne, ((false)).ToString());
 
             if (item.AllowNull)
             {
-                item3.Selected = true;
+                allowEmptyItem.Selected = true;
             }
-            this.AllowNull.Items.Add(item3);
+            this.AllowNull.Items.Add(allowEmptyItem);
 
             string itemTwo = HRResource.GetResource("必须填写", "009001026071");
-            ListItem item4 = new ListItem(itemTwo, ((true)).ToString());
+            ListItem mustFillItem = new ListItem(itemTwo, ((true)).ToString());
             if (!item.AllowNull)
             {
-                item4.Selected = true;
+                mustFillItem.Selected = true;
             }
-            this.AllowNull.Items.Add(item4);
+            this.AllowNull.Items.Add(mustFillItem);
             if ((this.AllowNull.SelectedItem == null) && (this.AllowNull.Items.Count > 0))
             {
                 this.AllowNull.SelectedIndex = 0;
