@@ -533,9 +533,9 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                                                 // unchanged.
                                                 if (sEditMask.ToLower() != "n0")
                                                 {
-                                                    object obj = this.GetNumberValue(dataStr, sEditMask);
-                                                    if (obj != DBNull.Value)
-                                                        dr[sourceColName] = obj;
+                                                    object numberValue = this.GetNumberValue(dataStr, sEditMask);
+                                                    if (numberValue != DBNull.Value)
+                                                        dr[sourceColName] = numberValue;
                                                 }
                                                 else
                                                     dr[sourceColName] = dataStr;
@@ -608,8 +608,8 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                                         // Modulo indexing repeats the clipboard block over a
                                         // larger selection. For example, 2 copied rows pasted into
                                         // 5 selected rows fill them as 0, 1, 0, 1, 0.
-                                        object obj = showTable.Rows[ix % countRow][j % countCol];
-                                        if (obj != null)
+                                        object cellValue = showTable.Rows[ix % countRow][j % countCol];
+                                        if (cellValue != null)
                                         {
                                             DevExpress.XtraGrid.Columns.GridColumn col = view.GetSelectedCells()[ix * gridCols + j].Column;
                                             string sourceColName = view.GetSelectedCells()[ix * gridCols + j].Column.FieldName;
@@ -624,7 +624,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                                             string targetColName = showTable.Columns[j % countCol].ColumnName;
                                             Type targetColType = showTable.Columns[j % countCol].DataType;
 
-                                            if (GridValueConvert.ConvertValue(sourceColType, obj.ToString()))
+                                            if (GridValueConvert.ConvertValue(sourceColType, cellValue.ToString()))
                                             {
                                                 ArrayList sourcearr = GetF7RefColumns(sourceColName);
                                                 ArrayList targetarr = GetF7RefColumns(targetColName);
@@ -632,7 +632,7 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                                                 {
                                                     if (sourceColName == showTable.Columns[j % countCol].ColumnName)
                                                     {
-                                                        dr[sourceColName] = obj.ToString();
+                                                        dr[sourceColName] = cellValue.ToString();
                                                         if (sourcearr != null)
                                                         {
                                                             for (int jj = 0; jj < sourcearr.Count; jj++)
@@ -649,31 +649,31 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                                                 //时间的处理
                                                 else if (targetColType != typeof(DateTime))
                                                 {
-                                                    DevExpress.XtraGrid.Columns.GridColumn gridCol1 = view.Columns[sourceColName];
-                                                    if (gridCol1.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemTextEdit)
+                                                    DevExpress.XtraGrid.Columns.GridColumn targetColumn = view.Columns[sourceColName];
+                                                    if (targetColumn.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemTextEdit)
                                                     {
-                                                        DevExpress.XtraEditors.Repository.RepositoryItemTextEdit editor = (DevExpress.XtraEditors.Repository.RepositoryItemTextEdit)gridCol1.ColumnEdit;
+                                                        DevExpress.XtraEditors.Repository.RepositoryItemTextEdit editor = (DevExpress.XtraEditors.Repository.RepositoryItemTextEdit)targetColumn.ColumnEdit;
                                                         if (editor.Mask.MaskType == DevExpress.XtraEditors.Mask.MaskType.Numeric)
                                                         {
                                                             string sEditMask = editor.Mask.EditMask;
                                                             if (sEditMask.ToLower() != "n0")
                                                             {
-                                                                object obj1 = this.GetNumberValue(obj.ToString(), sEditMask);
-                                                                if (obj1 != DBNull.Value)
-                                                                    dr[sourceColName] = obj1;
+                                                                object numberValue = this.GetNumberValue(cellValue.ToString(), sEditMask);
+                                                                if (numberValue != DBNull.Value)
+                                                                    dr[sourceColName] = numberValue;
                                                             }
                                                             else
-                                                                dr[sourceColName] = obj.ToString();
+                                                                dr[sourceColName] = cellValue.ToString();
                                                         }
                                                         else
-                                                            dr[sourceColName] = obj.ToString();
+                                                            dr[sourceColName] = cellValue.ToString();
                                                     }
                                                     else
-                                                        dr[sourceColName] = obj.ToString();
+                                                        dr[sourceColName] = cellValue.ToString();
                                                 }
                                                 else
                                                 {
-                                                    dr[sourceColName] = ((DateTime)obj).ToString("d");
+                                                    dr[sourceColName] = ((DateTime)cellValue).ToString("d");
                                                 }
                                             }
                                         }
@@ -831,34 +831,34 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                                 {
                                     if (IsCellAllowEdit(view, view.GetSelectedCells()[ix * gridCols + j]))
                                     {
-                                        object obj = dataTable.Rows[ix % countRow][j % countCol];
-                                        if (obj != null)
+                                        object cellValue = dataTable.Rows[ix % countRow][j % countCol];
+                                        if (cellValue != null)
                                         {
                                             string sourceColName = view.GetSelectedCells()[ix * gridCols + j].Column.FieldName;
                                             Type sourceColType = drp.Table.Columns[sourceColName].DataType;
 
                                             arr = GetF7RefColumns(sourceColName);
 
-                                            if (arr == null && GridValueConvert.ConvertValue(sourceColType, obj.ToString()))
+                                            if (arr == null && GridValueConvert.ConvertValue(sourceColType, cellValue.ToString()))
                                             {
-                                                DevExpress.XtraGrid.Columns.GridColumn gridCol1 = view.Columns[sourceColName];
+                                                DevExpress.XtraGrid.Columns.GridColumn targetColumn = view.Columns[sourceColName];
 
-                                                if (gridCol1.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemTextEdit)
+                                                if (targetColumn.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemTextEdit)
                                                 {
-                                                    DevExpress.XtraEditors.Repository.RepositoryItemTextEdit editor = (DevExpress.XtraEditors.Repository.RepositoryItemTextEdit)gridCol1.ColumnEdit;
+                                                    DevExpress.XtraEditors.Repository.RepositoryItemTextEdit editor = (DevExpress.XtraEditors.Repository.RepositoryItemTextEdit)targetColumn.ColumnEdit;
                                                     if (editor.Mask.MaskType == DevExpress.XtraEditors.Mask.MaskType.Numeric)
                                                     {
                                                         string sEditMask = editor.Mask.EditMask;
                                                         if (sEditMask.ToLower() != "n0")
-                                                            drp[sourceColName] = decimal.Parse(obj.ToString()).ToString(sEditMask);
+                                                            drp[sourceColName] = decimal.Parse(cellValue.ToString()).ToString(sEditMask);
                                                         else
-                                                            drp[sourceColName] = obj;
+                                                            drp[sourceColName] = cellValue;
                                                     }
                                                     else
-                                                        drp[sourceColName] = obj;
+                                                        drp[sourceColName] = cellValue;
                                                 }
                                                 else
-                                                    drp[sourceColName] = obj;
+                                                    drp[sourceColName] = cellValue;
                                             }
                                         }
                                     }
@@ -894,16 +894,16 @@ namespace Kingdee.K3.HR.ClientCommon.Public
         /// integer digits exceed the digits before the mask's '.'. A standard mask such as "n2",
         /// which starts with a letter, sets no integer-digit limit.
         /// </summary>
-        private object GetNumberValue(string num, string editMask)
+        private object GetNumberValue(string numberText, string editMask)
         {
             decimal i;
-            if (decimal.TryParse(num, out i))
+            if (decimal.TryParse(numberText, out i))
             {
                 // The "#" format rounds to a whole number with no separators; for a negative value
                 // the minus sign takes up one extra character.
-                string num1 = i.ToString("#");
+                string wholeText = i.ToString("#");
                 int len = (editMask.Length > 0 && char.IsLetter(editMask[0])) ? int.MaxValue : editMask.Split('.')[0].Length;
-                if (i >= 0 && num1.Length > len || i < 0 && (num1.Length - 1) > len)
+                if (i >= 0 && wholeText.Length > len || i < 0 && (wholeText.Length - 1) > len)
                     return DBNull.Value;
                 else
                     return i.ToString(editMask);
