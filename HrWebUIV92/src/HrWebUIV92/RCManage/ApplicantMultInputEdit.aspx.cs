@@ -204,12 +204,12 @@ namespace HrWebUIV92.RCManage
                 case "21679441-71B8-4ED9-97B9-B48EE2A705F8":
                     // First copies school, speciality and diploma code from the highest diploma
                     // into the applicant's own fields. This is skipped when there are no rows.
-                    System.Data.DataTable dt1 = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant.GetHighDiploma(applicantid);
-                    if (dt1.Rows.Count > 0)
+                    System.Data.DataTable highDiploma = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant.GetHighDiploma(applicantid);
+                    if (highDiploma.Rows.Count > 0)
                     {
-                        string graduateschool= dt1.Rows[0]["graduateschool"].ToString();
-                        string specialitycode=dt1.Rows[0]["specialitycode"].ToString();
-                        string diplomacode=dt1.Rows[0]["diplomacode"].ToString();
+                        string graduateschool= highDiploma.Rows[0]["graduateschool"].ToString();
+                        string specialitycode=highDiploma.Rows[0]["specialitycode"].ToString();
+                        string diplomacode=highDiploma.Rows[0]["diplomacode"].ToString();
                         Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant.UpdateEducourseFileds(graduateschool, diplomacode, specialitycode, applicantid);
                     }
                     System.Data.DataTable dtedu = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant.GetApplicantEduCourse(new Guid(applicantid));
