@@ -45,20 +45,20 @@ namespace HrWebUIV92.SysManage
 				User myUser=WebUtils.CurrentUser;
 				Employee myEmployee=myUser.Owner;
 				PositionCollection coll = myEmployee.Positions;
-				ListItem li = new ListItem();
+				ListItem primaryItem = new ListItem();
 				Position pos = myEmployee.PrimaryPosition;
-				li.Text = pos.Name + HRResource.GetResource("[任职]", "009019028387");
-				li.Value = pos.ID.ToString();
-				this.ddlSelectedPosition.Items.Add(li);
-				ListItem li1;
-				foreach(Position i2 in coll)
+				primaryItem.Text = pos.Name + HRResource.GetResource("[任职]", "009019028387");
+				primaryItem.Value = pos.ID.ToString();
+				this.ddlSelectedPosition.Items.Add(primaryItem);
+				ListItem partTimeItem;
+				foreach(Position position in coll)
 				{
-					if (i2.ID != pos.ID)
+					if (position.ID != pos.ID)
 					{
-						li1 = new ListItem();
-						li1.Text = i2.Name + HRResource.GetResource("[兼职]", "009019028388");
-						li1.Value = i2.ID.ToString();
-						this.ddlSelectedPosition.Items.Add(li1);
+						partTimeItem = new ListItem();
+						partTimeItem.Text = position.Name + HRResource.GetResource("[兼职]", "009019028388");
+						partTimeItem.Value = position.ID.ToString();
+						this.ddlSelectedPosition.Items.Add(partTimeItem);
 					}
 				}
 				this.InitialGrid();
