@@ -29,11 +29,11 @@ namespace HrWebUIV92.HrPay
         private void Page_Load(object sender, EventArgs e)
         {
             ADODB.Recordset recordset;
-            TableRow row;
-            TableRow row2;
-            int num;
-            TableCell cell;
-            TableCell cell2;
+            TableRow headerRow;
+            TableRow valueRow;
+            int fieldIndex;
+            TableCell headerCell;
+            TableCell valueCell;
             base.PrepareResources(typeof(PersonnalPayInfo));
             this.ltmsg.Text = "";
             if (!this.IsPostBack)
@@ -47,26 +47,26 @@ namespace HrWebUIV92.HrPay
                         recordset = HRPay.GetPaEmpCurData(1, user.Owner.ID.ToString());
                         if (recordset.RecordCount > 0)
                         {
-                            row = new TableRow();
-                            row2 = new TableRow();
-                            row.CssClass = "reportHead";
-                            row.Attributes.Add("Align", "center");
-                            row.Attributes.Add("Height", "19px");
-                            for (num = 1; num < recordset.Fields.Count; num++)
+                            headerRow = new TableRow();
+                            valueRow = new TableRow();
+                            headerRow.CssClass = "reportHead";
+                            headerRow.Attributes.Add("Align", "center");
+                            headerRow.Attributes.Add("Height", "19px");
+                            for (fieldIndex = 1; fieldIndex < recordset.Fields.Count; fieldIndex++)
                             {
-                                cell = new TableCell();
-                                cell2 = new TableCell();
-                                cell.Attributes.Add("BorderWidth", "1px");
-                                cell.Attributes.Add("BorderColor", "#BFBFBF");
-                                cell2.Attributes.Add("BorderWidth", "1px");
-                                cell2.Attributes.Add("BorderColor", "#BFBFBF");
-                                cell.Text = recordset.Fields[num].Name;
-                                cell2.Text = recordset.Fields[num].Value.ToString();
-                                row.Cells.Add(cell);
-                                row2.Cells.Add(cell2);
+                                headerCell = new TableCell();
+                                valueCell = new TableCell();
+                                headerCell.Attributes.Add("BorderWidth", "1px");
+                                headerCell.Attributes.Add("BorderColor", "#BFBFBF");
+                                valueCell.Attributes.Add("BorderWidth", "1px");
+                                valueCell.Attributes.Add("BorderColor", "#BFBFBF");
+                                headerCell.Text = recordset.Fields[fieldIndex].Name;
+                                valueCell.Text = recordset.Fields[fieldIndex].Value.ToString();
+                                headerRow.Cells.Add(headerCell);
+                                valueRow.Cells.Add(valueCell);
                             }
-                            this.tbPay.Rows.Add(row);
-                            this.tbPay.Rows.Add(row2);
+                            this.tbPay.Rows.Add(headerRow);
+                            this.tbPay.Rows.Add(valueRow);
                         }
                         else
                         {
