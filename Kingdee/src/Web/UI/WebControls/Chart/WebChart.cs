@@ -141,8 +141,8 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			float xs = 0;
 			// The width of the marker glyph is the icon slot. The icon is centred at half of it
 			// and the text starts right after it.
-			float strhei1 = UseTool.GetStrSpace("■", FontStyle);
-			float strhei2 = FontStyle.Height;
+			float iconWidth = UseTool.GetStrSpace("■", FontStyle);
+			float lineHeight = FontStyle.Height;
 
 			if (Align == Position.Left || Align == Position.Right)
 			{
@@ -151,7 +151,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					SeInfo info = _sinfos[i];
 					string strSE = info.SeName;
 	
-					PointF pfx = new PointF(strhei1/2,ys+strhei2/2);
+					PointF pfx = new PointF(iconWidth/2,ys+lineHeight/2);
 					int n = 0;
 					// Branches on the enum member's name text. Splot or Break types pass the
 					// series index to DrawIcon, and all others pass 0. Renaming ChartType members
@@ -163,7 +163,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 						UseTool.DrawIcon(g,pfx,n,FontStyle,info.PenStyle,info.SeType,info.ForeBrush,true);
 					else
 						UseTool.DrawIcon(g,pfx,n,FontStyle,info.PenStyle,info.SeType,info.ForeBrush,false);
-					RectangleF rf = new RectangleF(strhei1,ys,info.CS.Width-strhei1/2,info.CS.Height);
+					RectangleF rf = new RectangleF(iconWidth,ys,info.CS.Width-iconWidth/2,info.CS.Height);
 					StringFormat sf = new StringFormat(StringFormatFlags.NoClip);
 					sf.LineAlignment = StringAlignment.Center;
 					g.DrawString(strSE , FontStyle ,new SolidBrush(FontColor),rf,sf);
@@ -183,7 +183,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					// MaxLen 60, j=5 and MaxCol 4, the column is 1 and xs is 62.
 					float cols = j%MaxCol;
 					xs = cols * (MaxLen+2);
-					PointF pfx = new PointF(xs+strhei1/2,ys+strhei2/2);
+					PointF pfx = new PointF(xs+iconWidth/2,ys+lineHeight/2);
 					int n = 0;
 					if (info.SeType.ToString().IndexOf("Splot") != -1 || info.SeType.ToString().IndexOf("Break") != -1)
 						n = info.Index;
@@ -191,7 +191,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
                         UseTool.DrawIcon(g, pfx, n, FontStyle, info.PenStyle, info.SeType, info.ForeBrush, true);
                     else
                         UseTool.DrawIcon(g, pfx, n, FontStyle, info.PenStyle, info.SeType, info.ForeBrush, false);
-					RectangleF rf = new RectangleF(xs+strhei1,ys,MaxLen,perH);
+					RectangleF rf = new RectangleF(xs+iconWidth,ys,MaxLen,perH);
 					StringFormat sf = new StringFormat(StringFormatFlags.NoClip);
 					g.DrawString(info.SeName, FontStyle ,new SolidBrush(FontColor),rf,sf);
 					j++;
@@ -218,7 +218,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		{
 			int count = arrSeries.Count;
 			SizeF sf = new SizeF(_maxwidth,_maxheight);
-			System.Drawing.StringFormat sf0 = new System.Drawing.StringFormat();
+			System.Drawing.StringFormat stringFormat = new System.Drawing.StringFormat();
 			float maxw = 0;
 			float totalh = 0;
 			if (Align == Position.Left || Align == Position.Right)
@@ -229,7 +229,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					// The marker glyph is appended so the measured width reserves room for the
 					// icon before the text.
 					string strname = sinfo.SeName + "■";
-					CommentSize cs = UseTool.GetCS(strname,FontStyle,sf,sf0);
+					CommentSize cs = UseTool.GetCS(strname,FontStyle,sf,stringFormat);
 					if (maxw < cs.Width)
 						maxw = cs.Width;
 					totalh += cs.Height;
@@ -241,7 +241,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				// The longest name by character count, not by measured width, sizes every cell in
 				// the grid.
 				string strmax = this.GetMaxStr();
-				CommentSize cs = UseTool.GetCS(strmax+"■",FontStyle,sf,sf0);
+				CommentSize cs = UseTool.GetCS(strmax+"■",FontStyle,sf,stringFormat);
 				maxw = cs.Width;
 				// Picks the largest column count from 1 to 4 whose total width plus 5 fits
 				// _maxwidth. For example, maxw 70 and _maxwidth 250 give 75, 145, 215 and then
@@ -299,14 +299,14 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		/// </summary>
 		private string GetMaxStr()
 		{
-			string str = "";
+			string longest = "";
 			for (int i=0; i<arrSeries.Count; i++)
 			{
-				string s1 = ((SeInfo)arrSeries[i]).SeName;
-				if ( s1.Length > str.Length)
-					str = s1;
+				string seName = ((SeInfo)arrSeries[i]).SeName;
+				if ( seName.Length > longest.Length)
+					longest = seName;
 			}
-			return str;
+			return longest;
 		}
 	}
 		#region series类
