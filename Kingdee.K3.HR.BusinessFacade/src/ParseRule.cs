@@ -177,17 +177,17 @@ namespace Kingdee.K3.HR.BusinessFacade
                     insertSql.Append(goalTableName);
                     insertSql.Append("(");
                     string[]keys = nameValueCollection.AllKeys;
-                    foreach (string str in keys )
+                    foreach (string extraField in keys )
                     {
-                        insertSql.Append(str);
+                        insertSql.Append(extraField);
                         insertSql.Append(",");
                     }
                     insertSql.Append(columnNames.ToString());
                     insertSql.Append(") values(");
-                    foreach (string str in keys)
+                    foreach (string extraField in keys)
                     {
-                        string str2=nameValueCollection.Get(str);
-                        if (str2 == null)
+                        string extraValue=nameValueCollection.Get(extraField);
+                        if (extraValue == null)
                         {
                             insertSql.Append("null");
                             insertSql.Append(",");
@@ -195,7 +195,7 @@ namespace Kingdee.K3.HR.BusinessFacade
                         else
                         {
                             insertSql.Append("'");
-                            insertSql.Append(str2.Replace("'", "''"));
+                            insertSql.Append(extraValue.Replace("'", "''"));
                             insertSql.Append("',");
                         }
                     }
