@@ -50,10 +50,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             report.AppendChild(MakePreviseConditionElement(doc, reportName, language));
 
             element = doc.CreateElement("From");
-            XmlElement element2 = doc.CreateElement("FromTable");
+            XmlElement fromTableElement = doc.CreateElement("FromTable");
             // Every condition is resolved against this single source view.
-            element2.AppendChild(doc.CreateTextNode("v_Report_Relation"));
-            element.AppendChild(element2);
+            fromTableElement.AppendChild(doc.CreateTextNode("v_Report_Relation"));
+            element.AppendChild(fromTableElement);
             report.AppendChild(element);
             // The document always holds exactly one Report under ReportList.
             doc.DocumentElement.AppendChild(report);
