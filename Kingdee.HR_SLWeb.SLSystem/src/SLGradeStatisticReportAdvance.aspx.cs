@@ -144,9 +144,9 @@ namespace Kingdee.HR_SLWeb.SLSystem
                     ckb1.Checked = true;    //多选框默认选定为“在职”
 
                     bool isSuperior = false;
-                    foreach (string str in PCode)
+                    foreach (string code in PCode)
                     {
-                        if (strUnitCode.ToUpper().IndexOf(str.ToUpper()) != -1)
+                        if (strUnitCode.ToUpper().IndexOf(code.ToUpper()) != -1)
                         {
                             isSuperior = true;
                             break;
@@ -168,13 +168,13 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 //把PCode拼为StrPCode;为ifram传递参数
                 {
                     string strPCode = string.Empty;
-                    foreach (string str in PCode)
+                    foreach (string code in PCode)
                     {
                         if (strPCode != string.Empty)
                         {
                             strPCode += ",";
                         }
-                        strPCode += str;
+                        strPCode += code;
                     }
                     RangesCode = strPCode;
                 }
@@ -184,12 +184,12 @@ namespace Kingdee.HR_SLWeb.SLSystem
 
         private void SetSchemaEmpStatus(string strstatus)
         {
-            foreach (string str2 in strstatus.Split(new char[] { ',' }))
+            foreach (string statusCode in strstatus.Split(new char[] { ',' }))
             {
-                string str = str2;
-                if (str != null)
+                string status = statusCode;
+                if (status != null)
                 {
-                    switch (str)
+                    switch (status)
                     {
                         case "0":
                             break;
