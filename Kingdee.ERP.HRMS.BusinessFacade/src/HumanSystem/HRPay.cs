@@ -317,7 +317,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public static DataTable GetPersonalPayData(String hrEmpId, String selectString, String advanceString)
         {
             int type = 0;
-            String from0 = "";
+            String fromJoins = "";
             String from = "";
             String sqlString = "";
             String fromYear = "";
@@ -334,8 +334,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             int filterRecheck = 0;
 
             // 处理下拉框添置的获取查询范围
-            String s1 = advanceString;
-            String[] ss = s1.Split(',');
+            String[] ss = advanceString.Split(',');
 
             if (advanceString != "")
             {
@@ -388,10 +387,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             //判断是否进行工资发放
             sqlString = @" Select Top 1 FEmpID FROM t_PANewData 
 				WHERE FEmpID= ?";
-            IDbDataParameter[] parameters1 = new IDbDataParameter[1]{
+            IDbDataParameter[] payEmpParameters = new IDbDataParameter[1]{
                 DbUtils.MakeInt32InParam("FEmpID",filterCount)
             };
-            DbUtils.RunSelectCommand(sqlString, out tb, parameters1);
+            DbUtils.RunSelectCommand(sqlString, out tb, payEmpParameters);
             if (tb.Rows.Count <= 0)
             {
                 throw new Exception(Common.HRResource.GetResource("当前职员在工资系统未进行工资发放，没有工资数据。", "009004027312"));
@@ -447,7 +446,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 
 
             //初始化变动查询语句
-            from0 = @" FROM t_PANewData p INNER JOIN t_PA_Item a ON p.FEmpID = a.FItemID 
+            fromJoins = @" FROM t_PANewData p INNER JOIN t_PA_Item a ON p.FEmpID = a.FItemID 
 				INNER JOIN t_PA_Personal b on a.FItemID = b.FItemID And a.FItemClassID=3
 				INNER JOIN t_PA_Item d ON p.FItemDepID = d.FItemID 
 				INNER JOIN t_PA_DepartMent dep ON d.FItemID = dep.FItemID 
@@ -490,8 +489,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
 
             //生成SQL语句
-            sqlString = selectField + from0 + from;
-            String sqlSumString = selectSumField + from0 + from;
+            sqlString = selectField + fromJoins + from;
+            String sqlSumString = selectSumField + fromJoins + from;
             if (type == 1)
             {
                 sqlString = sqlString + " Group by b.FHrID,p.Fyear,p.FPeriod";
@@ -518,7 +517,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 
         private static void GetPayTableHead(DataTable dt, String select, out String selectEndField, out String selectField, out String selectSumField)
         {
-            int num = 0;
+            int rowIndex = 0;
             String hint = "";
             selectEndField = "";
             selectSumField = "";
@@ -602,13 +601,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     break;
 
             }
-            for (num = 0; num < dt.Rows.Count; num++)
+            for (rowIndex = 0; rowIndex < dt.Rows.Count; rowIndex++)
             {
-                String strSelectField = DbUtils.GetStringValue(dt.Rows[num]["FempField"]);
+                String strSelectField = DbUtils.GetStringValue(dt.Rows[rowIndex]["FempField"]);
                 int intType = 0;
-                intType = DbUtils.GetInt32Value(dt.Rows[num]["FDATATYPE"]);
-                String strAs = "[" + DbUtils.GetStringValue(dt.Rows[num][dataFieldName]) + "] ";
-                int filedType = DbUtils.GetInt32Value(dt.Rows[num]["FFieldType"]);
+                intType = DbUtils.GetInt32Value(dt.Rows[rowIndex]["FDATATYPE"]);
+                String strAs = "[" + DbUtils.GetStringValue(dt.Rows[rowIndex][dataFieldName]) + "] ";
+                int filedType = DbUtils.GetInt32Value(dt.Rows[rowIndex]["FFieldType"]);
                 if (selectEndField.Trim().ToUpper() != "SELECT")
                     selectEndField = selectEndField + ", ";
                 selectEndField = selectEndField + strAs;
