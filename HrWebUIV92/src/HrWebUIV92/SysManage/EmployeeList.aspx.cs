@@ -243,9 +243,9 @@ namespace HrWebUIV92.SysManage
                         foreach (DataRow row in empList.Rows)
                         {
                             bool addPosition = true;
-                            foreach (DataRow row1 in newTable.Rows)
+                            foreach (DataRow addedRow in newTable.Rows)
                             {
-                                if (row1["ID"].Equals(row["ID"]))
+                                if (addedRow["ID"].Equals(row["ID"]))
                                 {
                                     addPosition = false;
                                     break;
