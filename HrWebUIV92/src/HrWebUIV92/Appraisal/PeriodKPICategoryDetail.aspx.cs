@@ -100,9 +100,9 @@ namespace HrWebUIV92.Appraisal
             catch (Exception exc)
             {
                 ContextUtil.SetAbort();
-                string str = Server.UrlEncode(HRResource.GetResource("引入绩效指标失败！", "009036043064"));
-                string str1 = Server.UrlEncode(exc.Message);
-                string targetURL = "../ErrHandle/HumanSystemError.aspx?ErrMsg=" + str + "~" + str1;
+                string encodedTitle = Server.UrlEncode(HRResource.GetResource("引入绩效指标失败！", "009036043064"));
+                string encodedError = Server.UrlEncode(exc.Message);
+                string targetURL = "../ErrHandle/HumanSystemError.aspx?ErrMsg=" + encodedTitle + "~" + encodedError;
                 Response.Redirect(targetURL);
                 return;
             }

@@ -121,8 +121,8 @@ namespace HrWebUIV92.OrganizationalManage
             catch (Exception exception)
             {
                 string urlEncode = Server.UrlEncode(HRResource.GetResource("新建职务类型有误！", "009019029586"));
-                string str3 = exception.Message;
-                string path = "../ErrHandle/HumanSystemError.aspx?ErrMsg=" + urlEncode + '~' + str3;
+                string errorMessage = exception.Message;
+                string path = "../ErrHandle/HumanSystemError.aspx?ErrMsg=" + urlEncode + '~' + errorMessage;
                 base.Response.Redirect(path);
                 if (this.ViewState["m_dictReturn"] != null)
                 {
