@@ -306,14 +306,14 @@ namespace Kingdee.Erp.Base.Workflow
             pmanage.Add(ConnectionInfo, process);
 
             Client.WfClientManager clientMgr = new Client.WfClientManager();
-            Model.Process process1 = clientMgr.Client.GetProcess(process.ProcessID) ;
-            if (process1 != null)
+            Model.Process savedProcess = clientMgr.Client.GetProcess(process.ProcessID) ;
+            if (savedProcess != null)
             {
                 ERP.HRMS.Human.Service service = ERP.HRMS.Human.ServiceFactory.Instance.GetService(new Guid(process.ServiceId)) ;
-                service.BizInfoHandler.DefineKeyData(process1, service);
+                service.BizInfoHandler.DefineKeyData(savedProcess, service);
                 // The start node has one outgoing transition, which goes to level 1. Only the
                 // first transition gets a receiver record, because of the break.
-                ICollection outgoingNodes = process1.StartActivity.OutgoingTransitions;
+                ICollection outgoingNodes = savedProcess.StartActivity.OutgoingTransitions;
                 if (outgoingNodes != null)
                 {
                     foreach (Model.Transition tmpTrans in outgoingNodes)
@@ -1277,9 +1277,9 @@ namespace Kingdee.Erp.Base.Workflow
 
             if (comma != -1 && dcomma != -1)
             {
-                string subStr = ids.Substring(comma + 1, ids.Length - (comma + 1));
-                string subStr2 = names.Substring(dcomma + 1, names.Length - (dcomma + 1));
-                CreateParticipant(xmlDoc, parent, index, subStr, subStr2);
+                string remainingIds = ids.Substring(comma + 1, ids.Length - (comma + 1));
+                string remainingNames = names.Substring(dcomma + 1, names.Length - (dcomma + 1));
+                CreateParticipant(xmlDoc, parent, index, remainingIds, remainingNames);
             }
         }
 
@@ -1470,11 +1470,10 @@ namespace Kingdee.Erp.Base.Workflow
 
             // Build the Activities.Activitity.Performers Element
             // Sub-elements: A variable list of <Performer></Performer> elements
-            string parameter2 = "activity" + index + "_handlerId";
-            string tmp = GetParameter(parameter2);
+            string handlerIds = GetParameter("activity" + index + "_handlerId");
             // Split always returns at least one element, so even one handler id takes one
             // Performer from the queue.
-            string[] performeIds = tmp.Split(',');
+            string[] performeIds = handlerIds.Split(',');
             for (int i = 0; i < performeIds.Length; i++)
             {
                 activityNode.AppendChild(CreateXmlElement(xmlDoc, "Performer", null, null, _performerIds.Dequeue().ToString()));
@@ -1828,23 +1827,23 @@ namespace Kingdee.Erp.Base.Workflow
         {
             // CurrentLanguage must be in Session. For "en", a space is put between the words of a
             // label, and other languages join them directly.
-            string cult1 = this.Session["CurrentLanguage"].ToString().ToLower();
-            string isEN1 = "";
-            if (cult1 == "en")
-                isEN1 = " ";
+            string language = this.Session["CurrentLanguage"].ToString().ToLower();
+            string wordSeparator = "";
+            if (language == "en")
+                wordSeparator = " ";
             switch (flag)
             {
                 case 0:				//Route = 打回
-                    sdisplay = sdisplay + isEN1 + Kingdee.ERP.HRMS.Common.HRResource.GetResource("打回", "009001024474");
+                    sdisplay = sdisplay + wordSeparator + Kingdee.ERP.HRMS.Common.HRResource.GetResource("打回", "009001024474");
                     break;
                 case 1:				//Route = 同意
-                    sdisplay = sdisplay + isEN1 + Kingdee.ERP.HRMS.Common.HRResource.GetResource("同意", "009001024475");
+                    sdisplay = sdisplay + wordSeparator + Kingdee.ERP.HRMS.Common.HRResource.GetResource("同意", "009001024475");
                     break;
                 case -1:
-                    sdisplay = sdisplay + isEN1 + Kingdee.ERP.HRMS.Common.HRResource.GetResource("不", "009001024476") + isEN1 + Kingdee.ERP.HRMS.Common.HRResource.GetResource("同意", "009001024475");
+                    sdisplay = sdisplay + wordSeparator + Kingdee.ERP.HRMS.Common.HRResource.GetResource("不", "009001024476") + wordSeparator + Kingdee.ERP.HRMS.Common.HRResource.GetResource("同意", "009001024475");
                     break;
                 case -2:
-                    sdisplay = sdisplay + isEN1 + Kingdee.ERP.HRMS.Common.HRResource.GetResource("不", "009001024476") + isEN1 + Kingdee.ERP.HRMS.Common.HRResource.GetResource("打回", "009001024474");
+                    sdisplay = sdisplay + wordSeparator + Kingdee.ERP.HRMS.Common.HRResource.GetResource("不", "009001024476") + wordSeparator + Kingdee.ERP.HRMS.Common.HRResource.GetResource("打回", "009001024474");
                     break;
             }
             return sdisplay;
