@@ -762,151 +762,151 @@ namespace HrWebUIV92.RCManage
                 SexDr.DataBind();
                 #endregion
                 #region 初始化健康状态
-                DataTable dt1 = CodeClass.GetHealthList();
+                DataTable codeList = CodeClass.GetHealthList();
                 // A blank first item lets the user leave the field unset. It posts an empty value.
                 HealthDr.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    HealthDr.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    HealthDr.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
                 #endregion
                 #region 初始化婚姻状态
-                dt1 = CodeClass.GetMarrayList();
+                codeList = CodeClass.GetMarrayList();
                 MarrayDr.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    MarrayDr.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    MarrayDr.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
                 #endregion
                 #region 初始化国籍列表
-                dt1 = CodeClass.GetNationalityList();
+                codeList = CodeClass.GetNationalityList();
                 NationalityDr.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    NationalityDr.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    NationalityDr.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
                 #endregion								 
                 #region 初始化户口 
-                dt1 = CodeClass.GetHukouList();
+                codeList = CodeClass.GetHukouList();
                 HukouDr.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    HukouDr.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    HukouDr.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
                 #endregion								 
                 #region 初始化期望薪金 
-                dt1 = CodeClass.GetYearSalaryList();
+                codeList = CodeClass.GetYearSalaryList();
                 YearsalaryDr.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    YearsalaryDr.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    YearsalaryDr.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
                 #endregion								 
                 #region 初始化期望工作时间
-                dt1 = CodeClass.GetWorkPeriodList();
+                codeList = CodeClass.GetWorkPeriodList();
                 WorktimeDr.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    WorktimeDr.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    WorktimeDr.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
                 #endregion								
                 #region 初始化户籍所在地								
-                dt1 = CodeClass.GetHomePlaceList();
+                codeList = CodeClass.GetHomePlaceList();
                 HomeplaceDr.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    HomeplaceDr.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    HomeplaceDr.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
                 #endregion
                 #region 初始化候选人状态
-                dt1 = CodeClass.GetPhaseList();
+                codeList = CodeClass.GetPhaseList();
                 phaseDrp.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
                     // Stages are keyed by ID and shown by Name, unlike the Code/Description lists
                     // above.
-                    phaseDrp.Items.Add(new ListItem(dt1.Rows[i]["Name"].ToString(), dt1.Rows[i]["ID"].ToString().Trim()));
+                    phaseDrp.Items.Add(new ListItem(codeList.Rows[i]["Name"].ToString(), codeList.Rows[i]["ID"].ToString().Trim()));
                 }
                 #endregion
                 #region 相关政治面貌
-                dt1 = CodeClass.GetPoliticList();
+                codeList = CodeClass.GetPoliticList();
                 Zhengzi.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    Zhengzi.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    Zhengzi.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
 
                 #endregion
                 #region 相关家庭出身
 
-                dt1 = CodeClass.GetFamilyOriginList();
+                codeList = CodeClass.GetFamilyOriginList();
                 JiaTingChusheng.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    JiaTingChusheng.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    JiaTingChusheng.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
                 #endregion
                 #region 相关个人成份
 
-                dt1 = CodeClass.GetPersonalIngredientList();
+                codeList = CodeClass.GetPersonalIngredientList();
                 Chengfen.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    Chengfen.Items.Add(new ListItem(dt1.Rows[i]["Description"].ToString(), dt1.Rows[i]["Code"].ToString().Trim()));
+                    Chengfen.Items.Add(new ListItem(codeList.Rows[i]["Description"].ToString(), codeList.Rows[i]["Code"].ToString().Trim()));
                 }
 
                 #endregion
                 #region 相关民族
-                dt1 = CodeClass.GetNationList();
+                codeList = CodeClass.GetNationList();
                 MinZu.Items.Add(new ListItem("", ""));//增加空白行
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
                     // Ethnic groups are keyed by ID. creatapp sends the selected value trimmed.
-                    MinZu.Items.Add(new ListItem(dt1.Rows[i]["NationName"].ToString(), dt1.Rows[i]["ID"].ToString().Trim()));
+                    MinZu.Items.Add(new ListItem(codeList.Rows[i]["NationName"].ToString(), codeList.Rows[i]["ID"].ToString().Trim()));
 
                 }
                 #endregion
                 #region 从属行业
-                dt1 = CodeClass.GetTradeSimilarityList();
+                codeList = CodeClass.GetTradeSimilarityList();
                 drpTradeSimilarity.Items.Add(new ListItem("", ""));
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    drpTradeSimilarity.Items.Add(new ListItem(dt1.Rows[i]["name"].ToString(), dt1.Rows[i]["ID"].ToString()));
+                    drpTradeSimilarity.Items.Add(new ListItem(codeList.Rows[i]["name"].ToString(), codeList.Rows[i]["ID"].ToString()));
                 }
                 #endregion
                 #region 相同职位
-                dt1 = CodeClass.GetPositionSimilarityList();
+                codeList = CodeClass.GetPositionSimilarityList();
                 drpPositionSimilarity.Items.Add(new ListItem("", ""));
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    drpPositionSimilarity.Items.Add(new ListItem(dt1.Rows[i]["name"].ToString(), dt1.Rows[i]["ID"].ToString()));
+                    drpPositionSimilarity.Items.Add(new ListItem(codeList.Rows[i]["name"].ToString(), codeList.Rows[i]["ID"].ToString()));
                 }
                 #endregion
                 #region 血型
-                dt1 = CodeClass.GetBloodTypeList();
+                codeList = CodeClass.GetBloodTypeList();
                 drpbloodtype.Items.Add(new ListItem("", ""));
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    drpbloodtype.Items.Add(new ListItem(dt1.Rows[i]["name"].ToString(), dt1.Rows[i]["id"].ToString()));
+                    drpbloodtype.Items.Add(new ListItem(codeList.Rows[i]["name"].ToString(), codeList.Rows[i]["id"].ToString()));
                 }
                 #endregion
                 #region 备用二
-                dt1 = CodeClass.GetRemarkList();
+                codeList = CodeClass.GetRemarkList();
                 drpremark2.Items.Add(new ListItem("", ""));
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    drpremark2.Items.Add(new ListItem(dt1.Rows[i]["name"].ToString(), dt1.Rows[i]["id"].ToString()));
+                    drpremark2.Items.Add(new ListItem(codeList.Rows[i]["name"].ToString(), codeList.Rows[i]["id"].ToString()));
                 }
                 #endregion
 
                 //带出食谱类型 增加  
-                dt1 = CodeClass.GetFoodTypeList();
+                codeList = CodeClass.GetFoodTypeList();
                 // The blank item here carries an empty-Guid value instead of "", so an unset food
                 // type still posts a Guid-shaped string.
                 FFoodTypeDr.Items.Add(new ListItem("", "00000000-0000-0000-0000-000000000000"));
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < codeList.Rows.Count; i++)
                 {
-                    FFoodTypeDr.Items.Add(new ListItem(dt1.Rows[i]["FName"].ToString(), dt1.Rows[i]["FID"].ToString().Trim()));
+                    FFoodTypeDr.Items.Add(new ListItem(codeList.Rows[i]["FName"].ToString(), codeList.Rows[i]["FID"].ToString().Trim()));
                 }
 
                 // Shown only when every list loaded. A failure jumps to the catch before this
