@@ -53,18 +53,18 @@ namespace HrWebUIV92.Attendance
                     {
                         bool monthEnd = (((startdate.Month == 4) || (startdate.Month == 6) || (startdate.Month == 9) || (startdate.Month == 11)) && (startdate.Day == 30))
                             || ((startdate.Month == 2) && (calendar.AddDays(startdate, 1).Month == 3));
-                        DateTime time;
+                        DateTime endDate;
                         if (monthEnd)
                         {
-                            time = calendar.AddMonths(startdate, step + 1);
-                            time = DateTime.Parse(time.Year.ToString() + "-" + time.Month.ToString() + "-" + 1.ToString());
-                            time = calendar.AddDays(time, -1);
+                            endDate = calendar.AddMonths(startdate, step + 1);
+                            endDate = DateTime.Parse(endDate.Year.ToString() + "-" + endDate.Month.ToString() + "-" + 1.ToString());
+                            endDate = calendar.AddDays(endDate, -1);
                         }
                         else
                         {
-                            time = calendar.AddMonths(startdate, step);
+                            endDate = calendar.AddMonths(startdate, step);
                         }
-                        return time;
+                        return endDate;
                     }
                 case 5:
                     return calendar.AddWeeks(startdate, step);
@@ -77,102 +77,102 @@ namespace HrWebUIV92.Attendance
 
         private int CreatePeriod(AttBizPeriodType attBizPeriodType, int periodnum, DateTime startdate, DateTime enddate)
         {
-            DateTime time = startdate;
-            DateTime time2 = time;
-            int num = periodnum;
-            StringBuilder builder = new StringBuilder(" ");
-            while (time < enddate)
+            DateTime periodStart = startdate;
+            DateTime periodEnd = periodStart;
+            int periodNo = periodnum;
+            StringBuilder failures = new StringBuilder(" ");
+            while (periodStart < enddate)
             {
-                time2 = this.BuildEndDate(attBizPeriodType.PeriodType, attBizPeriodType.Step, time);
-                time2 = (time2 > enddate) ? enddate : time2;
+                periodEnd = this.BuildEndDate(attBizPeriodType.PeriodType, attBizPeriodType.Step, periodStart);
+                periodEnd = (periodEnd > enddate) ? enddate : periodEnd;
                 AttBizPeriod period = new AttBizPeriod();
-                period.PeriodNo = ++num;
+                period.PeriodNo = ++periodNo;
                 period.Status = 0;
                 period.BizPeriodTypeID = attBizPeriodType.ID;
-                period.FromDate = time;
-                period.ToDate = time2.AddDays(-1.0);
-                time = time2;
+                period.FromDate = periodStart;
+                period.ToDate = periodEnd.AddDays(-1.0);
+                periodStart = periodEnd;
                 try
                 {
                     period.Create();
                 }
                 catch
                 {
-                    builder.Append(HRResource.GetResource("第", "009019029981") + num + HRResource.GetResource("期；", "009019031806"));
+                    failures.Append(HRResource.GetResource("第", "009019029981") + periodNo + HRResource.GetResource("期；", "009019031806"));
                 }
             }
-            if (builder.ToString() != " ")
+            if (failures.ToString() != " ")
             {
-                builder.Append(HRResource.GetResource("考勤周期生成时出错，没有生成。", "009019032919"));
+                failures.Append(HRResource.GetResource("考勤周期生成时出错，没有生成。", "009019032919"));
                 this._periodCreateFailed = true;
                 this.lbShowText.Visible = true;
-                this.lbShowText.Text = builder.ToString();
-                return num;
+                this.lbShowText.Text = failures.ToString();
+                return periodNo;
             }
             if (this._periodCreateFailed)
             {
-                return num;
+                return periodNo;
             }
             this.lbShowText.Visible = true;
             this.lbShowText.Text = HRResource.GetResource("新增考勤周期生成成功！", "009019032920");
-            return num;
+            return periodNo;
         }
 
         private int CreateAtPeriod(AttBizPeriodType attBizPeriodType, int periodnum, DateTime startdate, DateTime enddate)
         {
-            DateTime time = startdate;
-            DateTime time2 = time;
-            int num = periodnum;
-            StringBuilder builder = new StringBuilder(" ");
-            while (time < enddate)
+            DateTime periodStart = startdate;
+            DateTime periodEnd = periodStart;
+            int periodNo = periodnum;
+            StringBuilder failures = new StringBuilder(" ");
+            while (periodStart < enddate)
             {
-                time2 = this.BuildEndDate(attBizPeriodType.PeriodType, attBizPeriodType.Step, time);
-                time2 = (time2 > enddate) ? enddate : time2;
+                periodEnd = this.BuildEndDate(attBizPeriodType.PeriodType, attBizPeriodType.Step, periodStart);
+                periodEnd = (periodEnd > enddate) ? enddate : periodEnd;
                 AttBizPeriod period = new AttBizPeriod();
-                period.PeriodNo = ++num;
+                period.PeriodNo = ++periodNo;
                 period.Status = 0;
                 period.BizPeriodTypeID = attBizPeriodType.ID;
-                period.FromDate = time.AddDays(1.0);
-                period.ToDate = time2;
-                time = time2;
+                period.FromDate = periodStart.AddDays(1.0);
+                period.ToDate = periodEnd;
+                periodStart = periodEnd;
                 try
                 {
                     period.Create();
                 }
                 catch
                 {
-                    builder.Append(HRResource.GetResource("第", "009019029981") + num + HRResource.GetResource("期；", "009019031806"));
+                    failures.Append(HRResource.GetResource("第", "009019029981") + periodNo + HRResource.GetResource("期；", "009019031806"));
                 }
             }
-            if (builder.ToString() != " ")
+            if (failures.ToString() != " ")
             {
-                builder.Append(HRResource.GetResource("考勤周期生成时出错，没有生成。", "009019032919"));
+                failures.Append(HRResource.GetResource("考勤周期生成时出错，没有生成。", "009019032919"));
                 this._periodCreateFailed = true;
                 this.lbShowText.Visible = true;
-                this.lbShowText.Text = builder.ToString();
-                return num;
+                this.lbShowText.Text = failures.ToString();
+                return periodNo;
             }
             if (this._periodCreateFailed)
             {
-                return num;
+                return periodNo;
             }
             this.lbShowText.Visible = true;
             this.lbShowText.Text = HRResource.GetResource("新增考勤周期生成成功！", "009019032920");
-            return num;
+            return periodNo;
         }
 
         private void InitControl()
         {
-            string str = base.Request.Params["id"];
-            AttBizPeriodType periodType = new AttBizPeriodType(new Guid(str));
+            string periodTypeId = base.Request.Params["id"];
+            AttBizPeriodType periodType = new AttBizPeriodType(new Guid(periodTypeId));
             this.txtNum.Text = periodType.Number;
             this.txtName.Text = periodType.Name;
             this.txtComment.Text = periodType.Comment;
             this.txtStep.Text = periodType.Step.ToString();
-            string str2 = periodType.PeriodType.ToString();
+            string periodTypeValue = periodType.PeriodType.ToString();
             for (int i = 0; i < this.ddlType.Items.Count; i++)
             {
-                if (str2 == this.ddlType.Items[i].Value)
+                if (periodTypeValue == this.ddlType.Items[i].Value)
                 {
                     this.ddlType.ClearSelection();
                     this.ddlType.SelectedIndex = i;
@@ -194,7 +194,7 @@ namespace HrWebUIV92.Attendance
             {
                 this.hdEndDate.Value = periodType.EndDate.Date.ToString();
             }
-            periodType.AttBizPeriods = new AttBizPeriodCollection(str);
+            periodType.AttBizPeriods = new AttBizPeriodCollection(periodTypeId);
             if (periodType.AttBizPeriods.Count > 0)
             {
                 this.status.Value = "edit1";
@@ -289,46 +289,46 @@ namespace HrWebUIV92.Attendance
                     }
                     else
                     {
-                        DateTime time = DateTime.Parse(this.hdStartDate.Value);
-                        DateTime time2 = DateTime.Parse(this.hdEndDate.Value);
-                        int num = int.Parse(this.ddlType.SelectedValue);
-                        int num2 = int.Parse(this.txtStep.Text);
+                        DateTime startDate = DateTime.Parse(this.hdStartDate.Value);
+                        DateTime endDate = DateTime.Parse(this.hdEndDate.Value);
+                        int periodKind = int.Parse(this.ddlType.SelectedValue);
+                        int step = int.Parse(this.txtStep.Text);
                         Guid id = new Guid(this.periodid.Value);
-                        AttBizPeriodType type2 = new AttBizPeriodType(id);
-                        if (((type2.StartDate == time) && (type2.EndDate == time2)) && ((type2.PeriodType == num) && (type2.Step == num2)))
+                        AttBizPeriodType existingType = new AttBizPeriodType(id);
+                        if (((existingType.StartDate == startDate) && (existingType.EndDate == endDate)) && ((existingType.PeriodType == periodKind) && (existingType.Step == step)))
                         {
-                            type2.Name = this.txtName.Text;
-                            type2.Number = this.txtNum.Text;
-                            type2.Comment = this.txtComment.Text;
-                            type2.Update();
+                            existingType.Name = this.txtName.Text;
+                            existingType.Number = this.txtNum.Text;
+                            existingType.Comment = this.txtComment.Text;
+                            existingType.Update();
                         }
                         else
                         {
                             DataTable borderdDate = AttBizPeriod.GetBorderdDate(id);
-                            DateTime time3 = DateTime.Parse(borderdDate.Rows[0]["MAXDATE"].ToString());
-                            DateTime time4 = DateTime.Parse(borderdDate.Rows[0]["MINDATE"].ToString());
+                            DateTime maxDate = DateTime.Parse(borderdDate.Rows[0]["MAXDATE"].ToString());
+                            DateTime minDate = DateTime.Parse(borderdDate.Rows[0]["MINDATE"].ToString());
                             int periodnum = int.Parse(borderdDate.Rows[0]["PERIODNO"].ToString());
-                            if (((time3 > time) && (time > time4)) || ((time4 < time2) && (time2 < time3)))
+                            if (((maxDate > startDate) && (startDate > minDate)) || ((minDate < endDate) && (endDate < maxDate)))
                             {
                                 this.lbShowText.Visible = true;
-                                this.lbShowText.Text = HRResource.GetResource("考勤周期类型的日期范围应在", "009019032915") + time4.Date.ToShortDateString() + HRResource.GetResource("—", "009019032916") + time3.Date.ToShortDateString() + HRResource.GetResource("之外！", "009019032917");
+                                this.lbShowText.Text = HRResource.GetResource("考勤周期类型的日期范围应在", "009019032915") + minDate.Date.ToShortDateString() + HRResource.GetResource("—", "009019032916") + maxDate.Date.ToShortDateString() + HRResource.GetResource("之外！", "009019032917");
                                 return;
                             }
-                            type2.StartDate = time;
-                            type2.EndDate = time2;
-                            type2.Name = this.txtName.Text;
-                            type2.Number = this.txtNum.Text;
-                            type2.Comment = this.txtComment.Text;
-                            type2.PeriodType = num;
-                            type2.Step = num2;
-                            type2.Update();
-                            if (time < time4)
+                            existingType.StartDate = startDate;
+                            existingType.EndDate = endDate;
+                            existingType.Name = this.txtName.Text;
+                            existingType.Number = this.txtNum.Text;
+                            existingType.Comment = this.txtComment.Text;
+                            existingType.PeriodType = periodKind;
+                            existingType.Step = step;
+                            existingType.Update();
+                            if (startDate < minDate)
                             {
-                                periodnum = this.CreatePeriod(type2, periodnum, time, time4);
+                                periodnum = this.CreatePeriod(existingType, periodnum, startDate, minDate);
                             }
-                            if (time2 > time3)
+                            if (endDate > maxDate)
                             {
-                                periodnum = this.CreateAtPeriod(type2, periodnum, time3, time2);
+                                periodnum = this.CreateAtPeriod(existingType, periodnum, maxDate, endDate);
                             }
                         }
                     }
