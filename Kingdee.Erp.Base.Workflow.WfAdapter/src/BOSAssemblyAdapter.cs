@@ -199,15 +199,15 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                 if (sourceIds != "")
                 {
                     string[] ids = sourceIds.Split('|');
-                    string s1 = "";
+                    string inList = "";
                     for (int i = 0; i < ids.Length; i++)
                     {
                         if (i == 0)
-                            s1 = s1 + "'" + EscapeSqlValue(ids[i]) + "'";
+                            inList = inList + "'" + EscapeSqlValue(ids[i]) + "'";
                         else
-                            s1 = s1 + ",'" + EscapeSqlValue(ids[i]) + "'";
+                            inList = inList + ",'" + EscapeSqlValue(ids[i]) + "'";
                     }
-                    if (s1 == "")
+                    if (inList == "")
                         return;
                     System.Data.DataTable dt=null;
                     // Needs a live HTTP session holding ConnectionInfo. It throws when called
@@ -215,12 +215,12 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                     string userId = ((KDConnectionInfo)HttpContext.Current.Session["ConnectionInfo"]).UserID; 
                    // The sender of the current user's messages decides which reminders may be
                    // cleared. Only the first match is used.
-                   string sql = "select top 1 SenderID from ms_message  where RecieverID='" + EscapeSqlValue(userId) + "' and SourceID in (" + s1 + ")";
+                   string sql = "select top 1 SenderID from ms_message  where RecieverID='" + EscapeSqlValue(userId) + "' and SourceID in (" + inList + ")";
                     Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand(sql, out dt);
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         string senderId = dt.Rows[0]["SenderID"].ToString();
-                        string wherestr = " where SenderID='" + EscapeSqlValue(senderId) + "' and SourceID in (" + s1 + ")";
+                        string wherestr = " where SenderID='" + EscapeSqlValue(senderId) + "' and SourceID in (" + inList + ")";
                         sql = "select distinct FNodeInstID from T_WF_RunAssignment WHERE FId in (select SourceID from ms_message " + wherestr + ")";
                        
                         // The ids must span at least two node instances. When all of them belong
@@ -232,7 +232,7 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                             return;
 
                         //只能删除自己催办的未处理的人力资源节点消息
-                        wherestr = " where IsDeal=0 and SenderID='" + EscapeSqlValue(senderId) + "' and RecieverID <> '"+EscapeSqlValue(userId)+"' and SourceID in (" + s1 + ")";
+                        wherestr = " where IsDeal=0 and SenderID='" + EscapeSqlValue(senderId) + "' and RecieverID <> '"+EscapeSqlValue(userId)+"' and SourceID in (" + inList + ")";
                         // FStatus 4 assignments are excluded, so their node instances are not
                         // collected for the cleanup below.
                         sql = "select distinct FNodeInstID from T_WF_RunAssignment WHERE  FStatus<>4 and FId in (select SourceID from ms_message " + wherestr + ")";
@@ -244,19 +244,19 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                             sql = "delete from T_WF_RunAssignment WHERE FId in (select SourceID from ms_message " + wherestr + ") delete from ms_message " + wherestr;
                             Kingdee.ERP.HRMS.Data.DbUtils.RunCommand(sql);
 
-                            // s1 is reused here to list the affected node instance ids, whose
+                            // inList is reused here to list the affected node instance ids, whose
                             // WfActivity run objects are removed next.
-                            s1 = "";
+                            inList = "";
                             for (int i = 0; i < dt.Rows.Count; i++)
                             {
                                 if (i == 0)
-                                    s1 = s1 + "'" + EscapeSqlValue(dt.Rows[i][0].ToString()) + "'";
+                                    inList = inList + "'" + EscapeSqlValue(dt.Rows[i][0].ToString()) + "'";
                                 else
-                                    s1 = s1 + ",'" + EscapeSqlValue(dt.Rows[i][0].ToString()) + "'";
+                                    inList = inList + ",'" + EscapeSqlValue(dt.Rows[i][0].ToString()) + "'";
                             }
-                            if (s1 == "")
+                            if (inList == "")
                                 return;
-                            sql = "DELETE FROM T_WF_RunObject WHERE FObjectType = N'WfActivity' and FKey in (" + s1 + ")";
+                            sql = "DELETE FROM T_WF_RunObject WHERE FObjectType = N'WfActivity' and FKey in (" + inList + ")";
                             Kingdee.ERP.HRMS.Data.DbUtils.RunCommand(sql);
                         }
                     }
@@ -581,11 +581,11 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
             string sqll = @"select a.sys_table_name from HRMS_Tables a
 							inner join T_WF_BusinessObject b on a.ID=b.FRelativeTable 
 							where b.FName='" + EscapeSqlValue(bizName) + "' or b.FRelativeTable='" + EscapeSqlValue(bizName) + "'";
-            DataTable dt4;
-            DbUtils.RunSelectCommand(sqll, out dt4);
-            if (dt4 != null && dt4.Rows.Count > 0)
+            DataTable tableNames;
+            DbUtils.RunSelectCommand(sqll, out tableNames);
+            if (tableNames != null && tableNames.Rows.Count > 0)
             {
-                return dt4.Rows[0][0].ToString();
+                return tableNames.Rows[0][0].ToString();
             }
             return "";
         }
@@ -600,11 +600,11 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
 								FROM HRMS_Fields a inner join HRMS_Tables b on a.ID = b.PrimaryKeyID
 									WHERE b.sys_table_name = '" + EscapeSqlValue(tableName) + "'";
 
-            DataTable dt4;
-            DbUtils.RunSelectCommand(sqll, out dt4);
-            if (dt4 != null && dt4.Rows.Count > 0)
+            DataTable keyFields;
+            DbUtils.RunSelectCommand(sqll, out keyFields);
+            if (keyFields != null && keyFields.Rows.Count > 0)
             {
-                return dt4.Rows[0][0].ToString();
+                return keyFields.Rows[0][0].ToString();
             }
             return "";
         }
