@@ -1127,10 +1127,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             bool isWhere = sSql.IndexOf("WHERE") == -1 ? false : true;
             bool isOrder = sSql.IndexOf("ORDER")==-1?false:true;
 
-            string s1 = "v_Report_Relation.EM_ID, v_Report_Relation.CompanyCode, v_Report_Relation.DepartmentCode, v_Report_Relation.CompanyOrderCode, ";
-            s1 += "v_Report_Relation.DepartmentOrderCode, v_Report_Relation.PositionCode, v_Report_Relation.IsPrimary, ";
-            s1 += "v_Report_Relation.CompanyName as '" + HRResource.GetResource("公司", "009004026948") + "', v_Report_Relation.DepartmentName as '" + HRResource.GetResource("部门", "009004025616") + "', ";
-            s1 += "v_Report_StatInfo.EmployeeName as '" + HRResource.GetResource("职员名称", "009004026953") + "' ";
+            string relationColumns = "v_Report_Relation.EM_ID, v_Report_Relation.CompanyCode, v_Report_Relation.DepartmentCode, v_Report_Relation.CompanyOrderCode, ";
+            relationColumns += "v_Report_Relation.DepartmentOrderCode, v_Report_Relation.PositionCode, v_Report_Relation.IsPrimary, ";
+            relationColumns += "v_Report_Relation.CompanyName as '" + HRResource.GetResource("公司", "009004026948") + "', v_Report_Relation.DepartmentName as '" + HRResource.GetResource("部门", "009004025616") + "', ";
+            relationColumns += "v_Report_StatInfo.EmployeeName as '" + HRResource.GetResource("职员名称", "009004026953") + "' ";
             if (sSql.IndexOf("t_paNewData") == -1)
             {
                 strMefi = sSql;
@@ -1194,11 +1194,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 
             if (IsCommonPro == 1)
             {
-                strMefi = strMefi.Insert(strMefi.IndexOf("SELECT") + 7, s1);
+                strMefi = strMefi.Insert(strMefi.IndexOf("SELECT") + 7, relationColumns);
             }
             else
             {
-                strMefi = strMefi.Insert(strMefi.IndexOf("SELECT") + 7, s1 + ",");
+                strMefi = strMefi.Insert(strMefi.IndexOf("SELECT") + 7, relationColumns + ",");
             }
             if (strMefi.ToUpper().IndexOf("JOIN V_REPORT_STATINFO") == -1)
             {
@@ -1335,24 +1335,24 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                 string[] arrSta = status.Split('~');
                 string strStatus = arrSta[2].Trim();
                 //审核与否
-                string q = "0";
-                string q2 = "0";
-                string sql = @"Select FValue from t_systemprofile Where FCategory='PA' and FKey='HRViewDataCheck' ";
-                string sql2 = @"Select FValue from t_systemprofile Where FCategory='PA' and FKey='HRViewDataRecheck' ";
+                string recheckSetting = "0";
+                string checkSetting = "0";
+                string checkSql = @"Select FValue from t_systemprofile Where FCategory='PA' and FKey='HRViewDataCheck' ";
+                string recheckSql = @"Select FValue from t_systemprofile Where FCategory='PA' and FKey='HRViewDataRecheck' ";
 
-                DataTable dt2 = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.DataEngineUtils.RunSelectCommand(sql);
-                if (dt2 != null && dt2.Rows.Count > 0)
+                DataTable profileRows = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.DataEngineUtils.RunSelectCommand(checkSql);
+                if (profileRows != null && profileRows.Rows.Count > 0)
                 {
-                    q2 = dt2.Rows[0][0].ToString();
+                    checkSetting = profileRows.Rows[0][0].ToString();
                 }
 
-                dt2 = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.DataEngineUtils.RunSelectCommand(sql2);
-                if (dt2 != null && dt2.Rows.Count > 0)
+                profileRows = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.DataEngineUtils.RunSelectCommand(recheckSql);
+                if (profileRows != null && profileRows.Rows.Count > 0)
                 {
-                    q = dt2.Rows[0][0].ToString();
+                    recheckSetting = profileRows.Rows[0][0].ToString();
                 }
 
-                if (q2 == "0" && q == "0")
+                if (checkSetting == "0" && recheckSetting == "0")
                 {
                     if (strStatus == "1")
                     {
@@ -1363,7 +1363,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                         strByEx += " AND p.FChecked = 0 ";
                     }
                 }
-                else if (q2 == "1" && q == "0")
+                else if (checkSetting == "1" && recheckSetting == "0")
                 {
                     if (strStatus == "1" || strStatus == "0")
                     {
@@ -1375,7 +1375,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                     }
                 }
 
-                else if (q2 == "0" && q == "1")
+                else if (checkSetting == "0" && recheckSetting == "1")
                 {
                     if (strStatus == "1" || strStatus == "0")
                     {
@@ -1386,7 +1386,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                         return null;
                     }
                 }
-                else if (q2 == "1" && q == "1")
+                else if (checkSetting == "1" && recheckSetting == "1")
                 {
                     if (strStatus == "1" || strStatus == "0")
                     {
@@ -1465,16 +1465,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
             int orderByIndex = strMefi.IndexOf("ORDER BY");
             strMefi = strMefi.Insert(orderByIndex == -1 ? strMefi.Length : orderByIndex," " + bondTj + " ");
 
-            DataTable dt3 = null;
+            DataTable result = null;
             try
             {
-                dt3 = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.DataEngineUtils.RunSelectCommand(strMefi);
+                result = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.DataEngineUtils.RunSelectCommand(strMefi);
             }
             catch
             {
-                dt3 = null;
+                result = null;
             }
-            return dt3;
+            return result;
         }
         #endregion
         #endregion
