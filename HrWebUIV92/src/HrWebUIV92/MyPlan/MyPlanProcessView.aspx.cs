@@ -297,7 +297,7 @@ namespace HrWebUIV92.MyPlan
 
 					selectSql = "Select " + action_sql + " From HR_P_MP_Report_MyPlan  Where " + sqlWhere + permissionCode + sqlOrder;
 					Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand(selectSql, out dt_table);
-					DataTable table1 = new DataTable();
+					DataTable mergedTable = new DataTable();
 					ArrayList listBefore = new System.Collections.ArrayList();
 					foreach (DataColumn dc in dted_table.Columns)
 					{
@@ -313,56 +313,56 @@ namespace HrWebUIV92.MyPlan
 					}
 					foreach (string temp in listBefore)
 					{
-						table1.Columns.Add(temp);
+						mergedTable.Columns.Add(temp);
 					}
 					foreach (string temp in listAfter)
 					{
-						table1.Columns.Add(temp);
+						mergedTable.Columns.Add(temp);
 					}
-					DataRow row1;
+					DataRow newRow;
 					for (int i = 0; i < dted_table.Rows.Count; i++)
 					{ //升级为二级、三级列					
 
-						row1 = table1.NewRow();
+						newRow = mergedTable.NewRow();
 						foreach (string temp in listBefore)
 						{
-							row1[temp] = dted_table.Rows[i][temp];
+							newRow[temp] = dted_table.Rows[i][temp];
 						}
 						foreach (string temp in listAfter)
 						{
-							row1[temp] = DBNull.Value;
+							newRow[temp] = DBNull.Value;
 						}
-						table1.Rows.Add(row1);
+						mergedTable.Rows.Add(newRow);
 
 						DataRow[] rows = dt_table.Select("ID = '" + dted_table.Rows[i]["ID"].ToString() + "'");
 						for (int j = 0; j < rows.Length; j++)
 						{
-							row1 = table1.NewRow();
+							newRow = mergedTable.NewRow();
 							foreach (string temp in listBefore)
 							{
 								if (temp.ToLower() == "id" || temp.ToLower() == "em_id" || temp.ToLower() == "fstarttime" || temp.ToLower() == "periodid")
 								{
-									row1[temp] = dted_table.Rows[i][temp];
+									newRow[temp] = dted_table.Rows[i][temp];
 
 								}
 								else
 								{
-									row1[temp] = DBNull.Value;
+									newRow[temp] = DBNull.Value;
 								}
 
 							}
 							foreach (string temp in listAfter)
 							{
-								row1[temp] = rows[j][temp];
+								newRow[temp] = rows[j][temp];
 
 							}
 
-							table1.Rows.Add(row1);
+							mergedTable.Rows.Add(newRow);
 						}
 
 					}
 
-					dtResult = table1;
+					dtResult = mergedTable;
 				}
 			}
 			return dtResult;
