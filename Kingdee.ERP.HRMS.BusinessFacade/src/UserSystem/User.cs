@@ -1781,9 +1781,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             DbInfo db = new DbInfo();
             DateTime now = DateTime.Now;
             object obj =  db.RunScalarCommand(strSelect, DbUtils.MakeNVarCharInParam("",this.Account,100),DbUtils.MakeDateTimeInParam("",now),DbUtils.MakeInt64InParam("",nLockMinute * -1),DbUtils.MakeDateTimeInParam("",now));
-            int num = DbUtils.GetInt32Value(obj, 0);
+            int failedLoginCount = DbUtils.GetInt32Value(obj, 0);
 
-            if (num >= nLockCount)
+            if (failedLoginCount >= nLockCount)
             {
                 return true;
             }
@@ -1892,8 +1892,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             sql = strSelect;
 
             object obj = dbinfo.RunScalarCommand(sql, DbUtils.MakeGuidInParam("ID", m_id));
-            int num = DbUtils.GetInt32Value(obj);
-            if (num > 0)
+            int stoppedCount = DbUtils.GetInt32Value(obj);
+            if (stoppedCount > 0)
             {
                 return true;
             }
@@ -1997,8 +1997,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             sql = strSelect;
 
             object obj = dbinfo.RunScalarCommand(sql, DbUtils.MakeGuidInParam("ID", m_id), DbUtils.MakeBinaryInParam("password", passwordHashValue));
-            int num = DbUtils.GetInt32Value(obj);
-            if (num > 0)
+            int matchCount = DbUtils.GetInt32Value(obj);
+            if (matchCount > 0)
             {
                 return true;
             }
