@@ -90,26 +90,26 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                                 DateTime dtFiledValue = Convert.ToDateTime(strFieldValue);
                                 strFieldValue = dtFiledValue.ToString(filtrateColoumn.FDataTypeFormat);
                             }
-                            string str2 = "";
+                            string conditionFormat = "";
                             switch (filtrateColoumn.FDataTypeFormat)
                             {
                                 case "yyyy-MM-dd HH:mm:ss":
-                                    str2 = "Convert(nvarchar(30),{0},120) {1} '{2}'";
+                                    conditionFormat = "Convert(nvarchar(30),{0},120) {1} '{2}'";
                                     break;
                                 case "yyyy-MM-dd HH:mm":
-                                    str2 = "SubString(Convert(nvarchar(30),{0},120),0,17) {1} '{2}'";
+                                    conditionFormat = "SubString(Convert(nvarchar(30),{0},120),0,17) {1} '{2}'";
                                     break;
                                 case "yyyy-MM-dd":
-                                    str2 = "SubString(Convert(nvarchar(30),{0},120),0,11) {1} '{2}'";
+                                    conditionFormat = "SubString(Convert(nvarchar(30),{0},120),0,11) {1} '{2}'";
                                     break;
                                 case "HH:mm:ss":
-                                    str2 = "Convert(nvarchar(30),{0},108) {1} '{2}'";
+                                    conditionFormat = "Convert(nvarchar(30),{0},108) {1} '{2}'";
                                     break;
                                 case "HH:mm":
-                                    str2 = "SubString(Convert(nvarchar(30),{0},108),0,6) {1} '{2}'";
+                                    conditionFormat = "SubString(Convert(nvarchar(30),{0},108),0,6) {1} '{2}'";
                                     break;
                                 default:
-                                    str2 = "{0} {1} '{2}'";
+                                    conditionFormat = "{0} {1} '{2}'";
                                     break;
                             }
                             switch (filtrateColoumn.compareOperation)
@@ -118,11 +118,11 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                                 case ">=":
                                 case "<=":
                                 case "<":
-                                    builder.AppendFormat(str2, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
+                                    builder.AppendFormat(conditionFormat, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
                                     break;
                                 case "<>":
                                     builder.Append(" (");
-                                    builder.AppendFormat(str2, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
+                                    builder.AppendFormat(conditionFormat, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
                                     builder.Append(" or ");
                                     builder.Append(filtrateColoumn.SourceTable + "." + filtrateColoumn.Field);
                                     builder.Append(" is null)");
@@ -138,7 +138,7 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                                             builder.Append(filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + ">='" + strFieldValue + "'");
                                         }
                                         else
-                                            builder.AppendFormat(str2, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
+                                            builder.AppendFormat(conditionFormat, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
                                     }
                                     break;
                             }
