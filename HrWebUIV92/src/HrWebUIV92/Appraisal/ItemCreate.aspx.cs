@@ -83,16 +83,16 @@ namespace HrWebUIV92.Appraisal
 
         private void ControlForm()
         {
-            string str = txtDataType.SelectedValue.ToString();
-            if (str != null)
+            string selectedType = txtDataType.SelectedValue.ToString();
+            if (selectedType != null)
             {
-                string[] str1 = str.Split(',');
-                string str2 = str1[0];
-                string str3 = str1[1];
-                string str4 = str1[2].Trim();
-                if (str3 == "") str3 = "0";
-                txtDataLength.Text = str2;
-                if (str4 == "nvarchar")
+                string[] typeParts = selectedType.Split(',');
+                string dataLength = typeParts[0];
+                string decimalPlaces = typeParts[1];
+                string typeName = typeParts[2].Trim();
+                if (decimalPlaces == "") decimalPlaces = "0";
+                txtDataLength.Text = dataLength;
+                if (typeName == "nvarchar")
                 {
                     txtDataLength.Enabled = true;
                 }
@@ -101,8 +101,8 @@ namespace HrWebUIV92.Appraisal
                     txtDataLength.Enabled = false;
                 }
 
-                txtFWeiSu.Text = str3;
-                if (str4 == "decimal")
+                txtFWeiSu.Text = decimalPlaces;
+                if (typeName == "decimal")
                 {
                     txtFWeiSu.Enabled = true;
                 }
