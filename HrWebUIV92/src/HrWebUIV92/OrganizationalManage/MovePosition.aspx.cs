@@ -156,10 +156,10 @@ namespace HrWebUIV92.OrganizationalManage
 				Position pc = new Position(parentid);
 				if(pp.SubPositions.IndexOf(pc)!= -1)
 				{
-                    string str1, str2, errString2;
-					str1 = Server.UrlEncode(HRResource.GetResource("移动职位出错！","009019030166"));
-					str2 = Server.UrlEncode(HRResource.GetResource("上级不能移动到下级职位！","009019030165"));
-					errString2 = "\"../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg=" + str1 + "~" + str2 + "\"";
+                    string errTitle, errMessage, errString2;
+					errTitle = Server.UrlEncode(HRResource.GetResource("移动职位出错！","009019030166"));
+					errMessage = Server.UrlEncode(HRResource.GetResource("上级不能移动到下级职位！","009019030165"));
+					errString2 = "\"../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg=" + errTitle + "~" + errMessage + "\"";
 					lbscript.Text = "MsgWindow(" + errString2 + ",'" + HRResource.GetResource("操作出错", "009019030164") + "');";//MsgWindow弹出错误提示窗体,js函数
 					return;
 				}
@@ -187,10 +187,10 @@ namespace HrWebUIV92.OrganizationalManage
 			}
 			catch(Exception ex)
 			{
-				string str1, str2, errString1;
-                str1 = Server.UrlEncode(HRResource.GetResource("移动职位出错！", "009019030166"));
-				str2 = Server.UrlEncode(ex.Message);
-				errString1 = "\"../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg=" + str1 + "~" + str2 + "\"";
+				string errTitle, errMessage, errString1;
+                errTitle = Server.UrlEncode(HRResource.GetResource("移动职位出错！", "009019030166"));
+				errMessage = Server.UrlEncode(ex.Message);
+				errString1 = "\"../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg=" + errTitle + "~" + errMessage + "\"";
 				lbscript.Text = "MsgWindow(" + errString1 + ",'" + HRResource.GetResource("操作出错", "009019030164") + "');";//MsgWindow弹出错误提示窗体,js函数
 			}
 
