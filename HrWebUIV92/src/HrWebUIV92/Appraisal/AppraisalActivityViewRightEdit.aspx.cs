@@ -271,10 +271,10 @@ namespace HrWebUIV92.Appraisal
 
                 adt.Columns.Add(ActivityDefId);
 
-                DataRow row1 = adt.NewRow();
-                row1[0] = ActivityDefId;
-                row1[1] = ActivityName;
-                adt.Rows.Add(row1);
+                DataRow activityRow = adt.NewRow();
+                activityRow[0] = ActivityDefId;
+                activityRow[1] = ActivityName;
+                adt.Rows.Add(activityRow);
             }
             _headerText = headerText.ToString();
             _fieldText = fieldText.ToString();
@@ -333,10 +333,10 @@ namespace HrWebUIV92.Appraisal
 
                 adt.Columns.Add(ActivityDefId);
 
-                DataRow row1 = adt.NewRow();
-                row1[0] = ActivityDefId;
-                row1[1] = ActivityName;
-                adt.Rows.Add(row1);  
+                DataRow activityRow = adt.NewRow();
+                activityRow[0] = ActivityDefId;
+                activityRow[1] = ActivityName;
+                adt.Rows.Add(activityRow);  
 
                 int colume = adt.Columns.Count;
 
@@ -349,8 +349,8 @@ namespace HrWebUIV92.Appraisal
                 for (int i = 0; i < adt.Rows.Count; i++)
                 {
                     passiveActivityId = adt.Rows[i][0].ToString();              
-                    string xPath2 = "Relation[@InitiativeActivity='" + initiativeActivityId+"' and @PassiveActivity='"+passiveActivityId+"']" ;
-                    XmlNode relationNode = xmlNode.SelectSingleNode(xPath2);
+                    string relationXPath = "Relation[@InitiativeActivity='" + initiativeActivityId+"' and @PassiveActivity='"+passiveActivityId+"']" ;
+                    XmlNode relationNode = xmlNode.SelectSingleNode(relationXPath);
                     
 
                     if (relationNode != null)
@@ -370,8 +370,8 @@ namespace HrWebUIV92.Appraisal
                     for (int i = 2; i < colume - 1; i++)
                     {
                         initiativeActivityId = adt.Columns[i].ColumnName;
-                        string xPath2 = "Relation[@InitiativeActivity='" + initiativeActivityId + "' and @PassiveActivity='" + passiveActivityId + "']";
-                        XmlNode relationNode = xmlNode.SelectSingleNode(xPath2);
+                        string relationXPath = "Relation[@InitiativeActivity='" + initiativeActivityId + "' and @PassiveActivity='" + passiveActivityId + "']";
+                        XmlNode relationNode = xmlNode.SelectSingleNode(relationXPath);
                         if (relationNode != null)
                         {
                             if (hdRelationId.Value.Length != 0)
