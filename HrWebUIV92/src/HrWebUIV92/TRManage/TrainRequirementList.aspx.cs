@@ -163,14 +163,14 @@ namespace HrWebUIV92.TRManage
             DataTable dt = t.Clone();
             dt.Columns["ApplyDate"].DataType = typeof(string);
 
-            foreach (DataRow dr1 in t.Rows)
+            foreach (DataRow requirementRow in t.Rows)
             {
-                dt.Rows.Add(new object[] {dr1["ID"],
-                                        dr1["Name"],
-                                        dr1["Status"], 
-                                        DateTime.Parse(dr1["ApplyDate"].ToString()).ToShortDateString(),   
-                                        dr1["FullName"],
-                                        dr1["StatusShowed"]
+                dt.Rows.Add(new object[] {requirementRow["ID"],
+                                        requirementRow["Name"],
+                                        requirementRow["Status"], 
+                                        DateTime.Parse(requirementRow["ApplyDate"].ToString()).ToShortDateString(),   
+                                        requirementRow["FullName"],
+                                        requirementRow["StatusShowed"]
                                          });
             }
 
