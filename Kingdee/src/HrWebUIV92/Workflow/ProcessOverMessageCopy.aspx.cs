@@ -83,69 +83,69 @@ namespace HrWebUIV92.Workflow
 
         private DataTable CreateTableForBind()
         {
-            DataColumn column2;
+            DataColumn textColumn;
             DataRow row;
             DataTable table = new DataTable("tempTable");
             DataColumn column = new DataColumn("id", typeof(Guid));
             table.Columns.Add(column);
-            column2 = new DataColumn("name", typeof(string));
-            table.Columns.Add(column2);
-            column2 = new DataColumn("type", typeof(string));
-            table.Columns.Add(column2);
-            column2 = new DataColumn("condition", typeof(string));
-            table.Columns.Add(column2);
-            column2 = new DataColumn("viewcontrol", typeof(string));
-            table.Columns.Add(column2);
+            textColumn = new DataColumn("name", typeof(string));
+            table.Columns.Add(textColumn);
+            textColumn = new DataColumn("type", typeof(string));
+            table.Columns.Add(textColumn);
+            textColumn = new DataColumn("condition", typeof(string));
+            table.Columns.Add(textColumn);
+            textColumn = new DataColumn("viewcontrol", typeof(string));
+            table.Columns.Add(textColumn);
 
             if ((this.inp_ProcessID.Value != null) && (this.inp_ProcessID.Value != ""))
             {
                 Guid processId;
-                ArrayList list;
+                ArrayList receivers;
                 processId = new Guid(this.inp_ProcessID.Value);
-                list = ProcessOverReceiver.ListReceiversOfProcess(processId);
-                if (list != null)
+                receivers = ProcessOverReceiver.ListReceiversOfProcess(processId);
+                if (receivers != null)
                 {
-                    foreach (ProcessOverReceiver receiver in list)
+                    foreach (ProcessOverReceiver receiver in receivers)
                     {
                         String name;
-                        string str;
-                        string str2;
+                        string typeText;
+                        string conditionText;
                         name = this.GetReceiverName(receiver.ReceiverID, receiver.Type.ToString());
                         row = table.NewRow();
-                        str = "";
+                        typeText = "";
                         switch (receiver.Type)
                         {
                             case ReceiverTypes.Employee:
-                                str = HRResource.GetResource("职员", "009001024570");
+                                typeText = HRResource.GetResource("职员", "009001024570");
                                 break;
 
                             case ReceiverTypes.Position:
-                                str = HRResource.GetResource("职位", "009001024318");
+                                typeText = HRResource.GetResource("职位", "009001024318");
                                 break;
 
                             case ReceiverTypes.Node:
-                                str = HRResource.GetResource("节点", "009001024320");
+                                typeText = HRResource.GetResource("节点", "009001024320");
                                 break;
                         }
-                        str2 = "";
+                        conditionText = "";
                         switch (receiver.Condition)
                         {
                             case Conditions.All:
-                                str2 = HRResource.GetResource("全部", "009001024323");
+                                conditionText = HRResource.GetResource("全部", "009001024323");
                                 break;
 
                             case Conditions.Fail:
-                                str2 = HRResource.GetResource("审批不通过", "009001024571");
+                                conditionText = HRResource.GetResource("审批不通过", "009001024571");
                                 break;
 
                             case Conditions.Pass:
-                                str2 = HRResource.GetResource("审批通过", "009001024324");
+                                conditionText = HRResource.GetResource("审批通过", "009001024324");
                                 break;
                         }
                         row["id"] = receiver.ID;
                         row["name"] = name;
-                        row["type"] = str;
-                        row["condition"] = str2;
+                        row["type"] = typeText;
+                        row["condition"] = conditionText;
                         row["viewcontrol"] =  receiver.IsCanView == 1?HRResource.GetResource("是", "009001024572"): HRResource.GetResource("否", "009001024573");
                         table.Rows.Add(row);
                     }
@@ -157,12 +157,12 @@ namespace HrWebUIV92.Workflow
         private string GetReceiverName(Guid guid, string type)
         {
             string name = "";
-            string str = type.Trim().ToLower();
-            if (str != null)
+            string receiverType = type.Trim().ToLower();
+            if (receiverType != null)
             {
-                if (!(str == "node"))
+                if (!(receiverType == "node"))
                 {
-                    if (str == "position")
+                    if (receiverType == "position")
                     {
                         Position position = Position.GetPosition(guid);
                         if (position == null)
@@ -171,7 +171,7 @@ namespace HrWebUIV92.Workflow
                         }
                         return position.Name;
                     }
-                    if (str == "employee")
+                    if (receiverType == "employee")
                     {
                         Employee employee = Employee.GetEmployee(guid);
                         if (employee != null)
