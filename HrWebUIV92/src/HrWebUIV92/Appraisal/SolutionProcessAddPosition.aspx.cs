@@ -205,8 +205,8 @@ namespace HrWebUIV92.Appraisal
                 case 0:
                     if (solution.AppraiseMethod == AppraiseMethod.byManagerSelf || solution.AppraiseMethod == AppraiseMethod.byManagerAndOther)
                     {
-                        string s0 = Solution.GetUnitManagerNames((Guid)triplet.Six);
-                        if (s0 != "") return s0.Replace(",", ", ");
+                        string managerNames = Solution.GetUnitManagerNames((Guid)triplet.Six);
+                        if (managerNames != "") return managerNames.Replace(",", ", ");
                         try
                         {
                             Employee e = (Employee)triplet.Second;
@@ -224,8 +224,8 @@ namespace HrWebUIV92.Appraisal
                 case 1:
                     if (solution.AppraiseMethod == AppraiseMethod.byManagerSelf || solution.AppraiseMethod == AppraiseMethod.byManagerAndOther)
                     {
-                        string s1 = Solution.GetUnitManagerNames((Guid)triplet.Six);
-                        if (s1 != "") return s1.Replace(",", ", ");
+                        string managerNames = Solution.GetUnitManagerNames((Guid)triplet.Six);
+                        if (managerNames != "") return managerNames.Replace(",", ", ");
                         try
                         {
                             Position p = (Position)triplet.Second;
@@ -243,8 +243,8 @@ namespace HrWebUIV92.Appraisal
                 case 2:
                     if (solution.AppraiseMethod == AppraiseMethod.byManagerSelf || solution.AppraiseMethod == AppraiseMethod.byManagerAndOther || solution.AppraiseMethod == AppraiseMethod.byOtherSelf)
                     {
-                        string s2 = Solution.GetUnitManagerNames((Guid)triplet.Six);
-                        if (s2 != "") return s2.Replace(",", ", ");
+                        string managerNames = Solution.GetUnitManagerNames((Guid)triplet.Six);
+                        if (managerNames != "") return managerNames.Replace(",", ", ");
                         return base.Resources["498349"];
                     }
                     else
@@ -307,8 +307,8 @@ namespace HrWebUIV92.Appraisal
         #region lbSelect_Click
         protected void lbSelect_Click(object sender, EventArgs e)
         {
-            string str = hdSelectItemIds.Value;
-            string[] arrStr = str.Split(',');
+            string selectedIds = hdSelectItemIds.Value;
+            string[] arrStr = selectedIds.Split(',');
             Solution solution = Solution.GetSolution(SolutionId);
             for (int i = 0; i < arrStr.Length; i++)
             {
