@@ -409,16 +409,16 @@ namespace HrWebUIV92.RCManage
                     string posid = dr["PositionID"].ToString();
                     if (posid != "")
                     {
-                        DateTime dt = DateTime.Parse(dr["Approvedate"].ToString());
+                        DateTime approveDate = DateTime.Parse(dr["Approvedate"].ToString());
                         if (!ht.ContainsKey(posid))
                         {
-                            ht.Add(posid, dt);
+                            ht.Add(posid, approveDate);
                         }
                         else
                         {
                             DateTime tDate = (DateTime)ht[posid];
-                            if (tDate > dt)
-                                ht[posid] = dt;
+                            if (tDate > approveDate)
+                                ht[posid] = approveDate;
                         }
                     }
                 }
@@ -426,24 +426,24 @@ namespace HrWebUIV92.RCManage
         }
 
         /// <summary>
-        /// 在dt1和dt2之间(时间范围)相关招聘需求已通过审核职位
+        /// 在fromDate和toDate之间(时间范围)相关招聘需求已通过审核职位
         /// </summary>
-        private string GetPosRequireCondition(string dt1, string dt2)
+        private string GetPosRequireCondition(string fromDate, string toDate)
         {
             Hashtable ht = new Hashtable();
             
             //已通过审核招聘需求申请
             string sql = @"select a.PositionID,b.Approvedate from rec_reqposition a inner join rec_reqapplication b on a.reqappid=b.id
-							where b.status=1 and b.Approvedate >='"+ dt1 +"' and b.Approvedate <'"+ dt2 +"'";
+							where b.status=1 and b.Approvedate >='"+ fromDate +"' and b.Approvedate <'"+ toDate +"'";
             HandlePosRequireDate(sql,ref ht);
             //已通过审核人力资源计划
             sql = @"select a.PositionID,b.Approvedate from REC_HRPlanPosition a inner join REC_HRPlan b on a.HRPlanID=b.id
-					where b.ApproveStatus=2 and b.Approvedate >='"+ dt1 +"' and b.Approvedate <'"+ dt2 +"'";
+					where b.ApproveStatus=2 and b.Approvedate >='"+ fromDate +"' and b.Approvedate <'"+ toDate +"'";
             HandlePosRequireDate(sql,ref ht);
             //已通过审核招聘活动
             sql = @"select a.PositionID,c.Approvedate from REC_RecruitPosition a inner join REC_RecruitActivity b on a.ActivityID=b.ID
 						inner join REC_RecruitPlan c on b.RecruitPlanID=c.id
-						where c.ApproveStatus=2 and c.Approvedate >='"+ dt1 +"' and c.Approvedate <'"+ dt2 +"'";
+						where c.ApproveStatus=2 and c.Approvedate >='"+ fromDate +"' and c.Approvedate <'"+ toDate +"'";
             HandlePosRequireDate(sql,ref ht);
 
             if (ht.Count == 0)
@@ -457,7 +457,7 @@ namespace HrWebUIV92.RCManage
                     DateTime ddconditions = (DateTime)item.Value;
                     conditions += "(V_RECReport_Type.PositionID='" + posid + "' and V_RECReport_Type.ApplyDate>='" + ddconditions.ToShortDateString() + "') or ";
                 }
-                conditions += "(1=2)) and V_RECReport_Type.ApplyDate<='" + dt2 + "') and ";
+                conditions += "(1=2)) and V_RECReport_Type.ApplyDate<='" + toDate + "') and ";
                 return conditions;
             }
         }
