@@ -87,8 +87,8 @@ namespace Kingdee.ERP.HRMS.Common.DataDispose
 			{
                 AddParameter(ocmd, dt.Rows[i],args[i]);
 			}
-			DataTable dt1=new DataTable();
-			oda.Fill(dt1);
+			DataTable resultTable=new DataTable();
+			oda.Fill(resultTable);
 			Hashtable ht=new Hashtable();
             // The return value is read only after Fill has consumed the result set.
             ht.Add("Return", ocmd.Parameters["@RETURN_VALUE"].Value);
@@ -96,8 +96,8 @@ namespace Kingdee.ERP.HRMS.Common.DataDispose
 				ocmd.Connection.Dispose();
 			// Only the first column of the first row is kept; with no rows the "Result" key is
 			// absent.
-			if(dt1.Rows.Count>0)
-				ht.Add("Result",dt1.Rows[0][0]);
+			if(resultTable.Rows.Count>0)
+				ht.Add("Result",resultTable.Rows[0][0]);
 			return ht;
 		}
 		/// <summary>
