@@ -35,46 +35,46 @@ namespace HrWebUIV92.TRManage
             HRPrint print = this.myLedger;
             DataTable dataSource = this.GetDataSource();
             print.DataSource = dataSource;
-            string text = "";
-            string text2 = "";
+            string headerText = "";
+            string widthText = "";
             for (int i = 0; i < dataSource.Columns.Count; i++)
             {
-                text = text + dataSource.Columns[i].ColumnName;
-                text = text + "|";
-                text2 = text2 + (dataSource.Columns[i].ColumnName.Length * 20);
-                text2 = text2 + "|";
+                headerText = headerText + dataSource.Columns[i].ColumnName;
+                headerText = headerText + "|";
+                widthText = widthText + (dataSource.Columns[i].ColumnName.Length * 20);
+                widthText = widthText + "|";
             }
             print.HideColsCount = 2;
             print.ShowOrder = true;
             print.Tag = Kingdee.ERP.HRMS.Common.HRResource.GetResource("培训活动总结报表", "009039045136");
-            print.HeaderText = text;
-            print.FieldText = text.Substring(0, text.Length - 1);
-            print.ItemWidthText = text2.Substring(0, text2.Length - 1);
+            print.HeaderText = headerText;
+            print.FieldText = headerText.Substring(0, headerText.Length - 1);
+            print.ItemWidthText = widthText.Substring(0, widthText.Length - 1);
         }
 
         private DataTable GetDataSource()
         {
-            string str = "";
+            string rangeCondition = "";
             string[] userPermissionRanges = WebUtils.GetUserPermissionRanges(new Guid("87caf59a-4cf7-4408-8bc4-18c593cb077a"));
             for (int j = 0; j < userPermissionRanges.Length; j++)
             {
                 if (j == 0)
                 {
-                    str = " AND (";
+                    rangeCondition = " AND (";
                 }
                 else
                 {
-                    str = str + " OR ";
+                    rangeCondition = rangeCondition + " OR ";
                 }
-                str = str + " ( v_HR_TrainActivityClass.UCode Like '" + userPermissionRanges[j].Replace("'", "''") + "%') ";
+                rangeCondition = rangeCondition + " ( v_HR_TrainActivityClass.UCode Like '" + userPermissionRanges[j].Replace("'", "''") + "%') ";
             }
-            if (str != "")
+            if (rangeCondition != "")
             {
-                str = str + ")";
+                rangeCondition = rangeCondition + ")";
             }
             else
             {
-                str = " AND (1=2)";
+                rangeCondition = " AND (1=2)";
             }
 
             SchemaSession schemaSession = SchemaSessionFactory.Instance.GetSchemaSession(base.Request["Type"]);
@@ -203,7 +203,7 @@ namespace HrWebUIV92.TRManage
             }
 
             StrSql = "Select " + sqlSelect + " From v_HR_TrainActivityClass  Where (" + sqlWhere + ")" 
-                + str + strActivityText + strClassText + strClassType + strTrainType + sqlOrder;
+                + rangeCondition + strActivityText + strClassText + strClassType + strTrainType + sqlOrder;
 
             switch (base.CultureName.ToLower(CultureInfo.InvariantCulture))
             {
