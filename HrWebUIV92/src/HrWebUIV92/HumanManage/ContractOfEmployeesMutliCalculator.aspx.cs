@@ -59,10 +59,10 @@ namespace HrWebUIV92.HumanManage
 
                 for(int i=0;i<dtItem.Rows.Count;i++)
                 {
-                    ListItem item1 = new ListItem();
-                    item1.Text = dtItem.Rows[i]["Name"].ToString();
-                    item1.Value = dtItem.Rows[i]["ID"].ToString();
-                    this.ContractCategory1.Items.Add(item1);
+                    ListItem categoryItem = new ListItem();
+                    categoryItem.Text = dtItem.Rows[i]["Name"].ToString();
+                    categoryItem.Value = dtItem.Rows[i]["ID"].ToString();
+                    this.ContractCategory1.Items.Add(categoryItem);
                 }
             }
         }
