@@ -183,18 +183,18 @@ namespace HrWebUIV92.Appraisal
 
 		private ArrayList GetTablesBySelectItem(string items)
 		{
-			ArrayList list = new ArrayList();
+			ArrayList tables = new ArrayList();
 			string[] strItems = items.Split(',');
-			foreach(string str in strItems)
+			foreach(string selectItem in strItems)
 			{
-				string[] str2 = str.Split('.');
-				string strUpper = str2[0].ToUpper();
-				if ((str2[0].Trim() != "") && (!list.Contains(str2[0])) && (strUpper != "V_REPORT_ACTUALDETAIL") && (strUpper != "HR_V_AP_REPORT_ACTUALUNITDETAIL") && (strUpper != "AP_ACTUALDETAIL"))
+				string[] nameParts = selectItem.Split('.');
+				string strUpper = nameParts[0].ToUpper();
+				if ((nameParts[0].Trim() != "") && (!tables.Contains(nameParts[0])) && (strUpper != "V_REPORT_ACTUALDETAIL") && (strUpper != "HR_V_AP_REPORT_ACTUALUNITDETAIL") && (strUpper != "AP_ACTUALDETAIL"))
 				{
-					list.Add(str2[0]);
+					tables.Add(nameParts[0]);
 				}
 			}
-			return list;
+			return tables;
 		}
 
         
@@ -282,9 +282,9 @@ namespace HrWebUIV92.Appraisal
 
 		private void lbDelete_Click(object sender, System.EventArgs e)
 		{
-			string str = hdSelected.Value;
+			string selectedIds = hdSelected.Value;
 			#region 删除行
-			foreach(string id in str.Split(','))
+			foreach(string id in selectedIds.Split(','))
 			{
 				RS.Drop(new Guid(id));
 			}
