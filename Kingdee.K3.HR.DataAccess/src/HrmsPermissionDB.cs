@@ -26,11 +26,11 @@ namespace Kingdee.K3.HR.DataAccess
         {
             string[] codes = HrmsPermissionDB.GetUserPermissionRanges(permissionId);
             System.Text.StringBuilder builder = new System.Text.StringBuilder(" AND ( 1 = 0 ");
-            foreach (string str in codes)
+            foreach (string code in codes)
             {
                 // Each code matches itself and every unit code that starts with it. Quotes are
                 // doubled because the value is placed straight into the SQL text.
-                builder.AppendFormat(" OR Org_Unit.Code like '{0}%' ", (str ?? string.Empty).Replace("'", "''"));
+                builder.AppendFormat(" OR Org_Unit.Code like '{0}%' ", (code ?? string.Empty).Replace("'", "''"));
             }
             builder.Append(")");
             // With no codes the filter is "AND ( 1 = 0 )", so the caller's query returns no rows.
@@ -54,19 +54,19 @@ namespace Kingdee.K3.HR.DataAccess
             if (client.User.K3User == "administrator" || (client.HRUser != null && client.HRUser.IsAdmin))
             {
                 ranges = new string[1];
-                string str2 = HrmsPermissionDB.GetUnitCode(client.User.K3User);
-                if (str2 == null)
+                string unitCode = HrmsPermissionDB.GetUnitCode(client.User.K3User);
+                if (unitCode == null)
                 {
                     ranges[0] = string.Empty;
                 }
                 else
                 {
-                    ranges[0] = str2;
+                    ranges[0] = unitCode;
                 }
             }
             else
             {
-                string s = "";
+                string inList = "";
                 DataTable rangeDT;
                 if (client.HRUser != null)
                 {
@@ -83,21 +83,21 @@ namespace Kingdee.K3.HR.DataAccess
                     // A null uCode becomes an empty-string item in the IN list.
                     if (rDR["uCode"] != null)
                     {
-                        if (s == "")
+                        if (inList == "")
                         {
-                            s = "'" + rDR["uCode"].ToString().Replace("'", "''") + "'";
+                            inList = "'" + rDR["uCode"].ToString().Replace("'", "''") + "'";
                         }
                         else
                         {
-                            s = s + ",'" + rDR["uCode"].ToString().Replace("'", "''") + "'";
+                            inList = inList + ",'" + rDR["uCode"].ToString().Replace("'", "''") + "'";
                         }
                     }
                 }
                 // "IN (null)" matches no row, so a user with no range codes gets an empty array
                 // instead of a SQL syntax error.
-                if (s == "")
+                if (inList == "")
                 {
-                    s = "null";
+                    inList = "null";
                 }
 
                 // Only active units (StatusID = 1) under the fixed framework ID are kept. The IN
@@ -111,7 +111,7 @@ namespace Kingdee.K3.HR.DataAccess
                                    ORDER BY A.Code";
 
                 DataTable dt = new System.Data.DataTable();
-                dt = DbUtils.ExecuteDataTable(string.Format(strSqlQuery, s));
+                dt = DbUtils.ExecuteDataTable(string.Format(strSqlQuery, inList));
                 List<string> listrang = new List<string>();
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
