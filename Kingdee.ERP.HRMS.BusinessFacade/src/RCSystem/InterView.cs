@@ -618,14 +618,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
                     if (objCopyOfbeCopyInterview != null)
                     {
-                        InterView view1 = (InterView)objCopyOfbeCopyInterview;
+                        InterView newCopy = (InterView)objCopyOfbeCopyInterview;
                         // The copy's Status setter runs while the copy's ID is already a fresh
                         // Guid, so a status of 4 here calls CanBeViewed with an ID that has no row
                         // in the database yet.
-                        view1.Status = statusOfNewCopy;
+                        newCopy.Status = statusOfNewCopy;
                         if (IsSaveNewInterviewToDB)
                         {
-                            view1.Save();
+                            newCopy.Save();
                         }
                     }
 
