@@ -96,11 +96,11 @@ namespace HrWebUIV92.OrganizationalManage
 				return;
 			}
 			
-			DateTime dt=DateTime.Parse(hdDate.Value);
+			DateTime startDate=DateTime.Parse(hdDate.Value);
 			Guid  postionid= new Guid(ddlPositionDeputy.SelectedItem.Value);
 			Guid employeeid=new Guid(hdEmployeeID.Value);
-			DateTime dt1=DateTime.Parse(hdDate1.Value);
-			int ftime=DateTime.Compare(dt,dt1);
+			DateTime endDate=DateTime.Parse(hdDate1.Value);
+			int ftime=DateTime.Compare(startDate,endDate);
 			if(ftime>=0)
 			{
 				ltscript.Text =string.Format("alert(\"{0}\")",Kingdee.ERP.HRMS.Common.HRResource.GetResource("代理职位有效期的开始时间必须小于截止时间!", "009019030372"));
@@ -117,7 +117,7 @@ namespace HrWebUIV92.OrganizationalManage
 			
 			try
 			{
-				PositionAgent.SetAgent(postionid,employeeid,dt,dt1);
+				PositionAgent.SetAgent(postionid,employeeid,startDate,endDate);
 			}
 			catch(Exception ex)
 			{
