@@ -192,13 +192,13 @@ namespace HR_APPWeb.Appraisal
         {
             try
             {
-                string str = hdCheckerIDs.Value;
-                foreach (String s in str.Split(','))
+                string checkerIds = hdCheckerIDs.Value;
+                foreach (String s in checkerIds.Split(','))
                 {
-                    string str1 = s.Trim();
-                    if (str1 != "" && !SurveyGroupChecker.IsExistCheckerInSurveyGroup(this.SurveyGroupID, new Guid(str1)))
+                    string checkerId = s.Trim();
+                    if (checkerId != "" && !SurveyGroupChecker.IsExistCheckerInSurveyGroup(this.SurveyGroupID, new Guid(checkerId)))
                     {
-                        SurveyGroupChecker.AddSurveyGroupChecker(this.SurveyGroupID, new Guid(str1), 0);
+                        SurveyGroupChecker.AddSurveyGroupChecker(this.SurveyGroupID, new Guid(checkerId), 0);
                     }
                 }
                 this.dgItemList.DataBind();
