@@ -1205,9 +1205,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			{
 				if (NoticeSettings.IsSendEmail == true)
 				{
-					string body1 = SynSendToEmailTask.GetBody(0, string.Empty, SynSendToEmailTask.resStyle.Style1, HRMSRuntime.DbSetting.MachineName, string.Empty);
-					SynSendToEmailTask s = new SynSendToEmailTask(senderId, recieverId, subject, body1, HRResource.GetResource("人力资源系统", "009004027216"));
-					s.SendEmail();
+					string emailBody = SynSendToEmailTask.GetBody(0, string.Empty, SynSendToEmailTask.resStyle.Style1, HRMSRuntime.DbSetting.MachineName, string.Empty);
+					SynSendToEmailTask emailTask = new SynSendToEmailTask(senderId, recieverId, subject, emailBody, HRResource.GetResource("人力资源系统", "009004027216"));
+					emailTask.SendEmail();
 				}
 
 
@@ -1218,9 +1218,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 					if (user.Owner != null && user.Owner.Mobile != null && user.Owner.Mobile != "")
 					{
 						string tel = user.Owner.Mobile;
-						string subject2 = subject;
-						SynSendToSmsTask m2 = new SynSendToSmsTask(tel, subject2);
-						m2.SendSms();
+						SynSendToSmsTask smsTask = new SynSendToSmsTask(tel, subject);
+						smsTask.SendSms();
 					}
 				}
 			}
@@ -1250,17 +1249,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 				if (k3BOSmessageInfo.IsSendMail)
 				{
 					m_sendemai = true;
-					SynSendToEmailTask s = new SynSendToEmailTask(k3BOSmessageInfo.SenderEmail, k3BOSmessageInfo.SenderName, k3BOSmessageInfo.SenderEmailSMTPAccount, k3BOSmessageInfo.SenderEmailSMTPPassword, k3BOSmessageInfo.ReceiverMail, k3BOSmessageInfo.Subject, k3BOSmessageInfo.Body);
-					s.FileFullName = k3BOSmessageInfo.FileFullName;
-					s.FilecontentType = k3BOSmessageInfo.FileContentType;
-					s.SendEmail();
+					SynSendToEmailTask emailTask = new SynSendToEmailTask(k3BOSmessageInfo.SenderEmail, k3BOSmessageInfo.SenderName, k3BOSmessageInfo.SenderEmailSMTPAccount, k3BOSmessageInfo.SenderEmailSMTPPassword, k3BOSmessageInfo.ReceiverMail, k3BOSmessageInfo.Subject, k3BOSmessageInfo.Body);
+					emailTask.FileFullName = k3BOSmessageInfo.FileFullName;
+					emailTask.FilecontentType = k3BOSmessageInfo.FileContentType;
+					emailTask.SendEmail();
 				}
 
 				if (k3BOSmessageInfo.IsSendSMS)
 				{
 					m_sendsms = true;
-					SynSendToSmsTask s1 = new SynSendToSmsTask(k3BOSmessageInfo.RecieverMobile, k3BOSmessageInfo.ShortMessage);
-					s1.SendSms();
+					SynSendToSmsTask smsTask = new SynSendToSmsTask(k3BOSmessageInfo.RecieverMobile, k3BOSmessageInfo.ShortMessage);
+					smsTask.SendSms();
 				}
 			}
 			catch{}
@@ -1279,8 +1278,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 				if (isForceSendEMailAndSMS || NoticeSettings.IsSendEmail == true)
 				{
 					string body = SynSendToEmailTask.GetBody(0, MInfo.msgTypeName, MInfo.style, MInfo.machineName, MInfo.cultureName);
-					SynSendToEmailTask s = new SynSendToEmailTask(MInfo.senderID, MInfo.recieverID, MInfo.subject, body, HRResource.GetResource("人力资源系统", "009004027216"));
-					s.SendEmail();
+					SynSendToEmailTask emailTask = new SynSendToEmailTask(MInfo.senderID, MInfo.recieverID, MInfo.subject, body, HRResource.GetResource("人力资源系统", "009004027216"));
+					emailTask.SendEmail();
 				}
 
 
@@ -1292,8 +1291,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 					{
 						string tel = user.Owner.Mobile;
 						string subject = MInfo.subject;
-						SynSendToSmsTask m2 = new SynSendToSmsTask(tel, subject);
-						m2.SendSms();
+						SynSendToSmsTask smsTask = new SynSendToSmsTask(tel, subject);
+						smsTask.SendSms();
 					}
 				}
 			}
@@ -1322,9 +1321,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			{
 				if(NoticeSettings.IsSendEmail == true)
 				{
-					string body1=body;
-					SynSendToEmailTask s=new SynSendToEmailTask(senderId,recieverId,subject,body1);
-					s.SendEmail();
+					SynSendToEmailTask emailTask=new SynSendToEmailTask(senderId,recieverId,subject,body);
+					emailTask.SendEmail();
 				}
 
 
@@ -1335,9 +1333,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 					if (user.Owner!=null && user.Owner.Mobile!=null && user.Owner.Mobile!="" )
 					{
 						string tel=user.Owner.Mobile;
-						string subject1=subject;
-						SynSendToSmsTask m2=new SynSendToSmsTask(tel,subject1);
-						m2.SendSms();
+						SynSendToSmsTask smsTask=new SynSendToSmsTask(tel,subject);
+						smsTask.SendSms();
 					}
 				}
 			}
@@ -1424,9 +1421,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			{
 				if (NoticeSettings.IsSendEmail == true)
 				{
-					string body1=body;
-					SynSendToEmailTask s=new SynSendToEmailTask(senderId,recieverId,subject,body1,1);
-					s.SendEmail();
+					SynSendToEmailTask emailTask=new SynSendToEmailTask(senderId,recieverId,subject,body,1);
+					emailTask.SendEmail();
 				}
 
 
@@ -1437,9 +1433,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 					if (user.Owner!=null && user.Owner.Mobile!=null && user.Owner.Mobile!="" )
 					{
 						string tel=user.Owner.Mobile;
-						string subject1=subject;
-						SynSendToSmsTask m2=new SynSendToSmsTask(tel,subject1);
-						m2.SendSms();
+						SynSendToSmsTask smsTask=new SynSendToSmsTask(tel,subject);
+						smsTask.SendSms();
 					}
 				}
 			}
