@@ -68,17 +68,17 @@ namespace HrWebUIV92.TRManage
                 try
                 {
                     Kingdee.ERP.HRMS.BusinessFacade.TRSystem.BookBorrow borrow = new Kingdee.ERP.HRMS.BusinessFacade.TRSystem.BookBorrow(new Guid(this.drpLender.SelectedItem.Value));
-                    int num = 0;
+                    int returnAmount = 0;
                     // A blank return amount leaves the loan untouched, yet the success alert below
                     // still runs.
                     if (this.txtReNumber.Text.Trim() != "")
                     {
                         // int.Parse throws on non-numeric text, and the catch below turns that
                         // into the error page.
-                        num = int.Parse(this.txtReNumber.Text.Trim());
+                        returnAmount = int.Parse(this.txtReNumber.Text.Trim());
                         // Returning the whole loan or more removes the loan record. For example,
                         // borrowing 3 and returning 5 deletes the record instead of leaving -2.
-                        if (num >= borrow.BorrowAmount)
+                        if (returnAmount >= borrow.BorrowAmount)
                         {
                             borrow.Delete();
                             // The book is reloaded so the available quantity and the borrower list
@@ -89,16 +89,16 @@ namespace HrWebUIV92.TRManage
                         {
                             // A partial return keeps the record with the remainder. For example, 5
                             // borrowed less 2 returned saves 3.
-                            borrow.BorrowAmount -= num;
+                            borrow.BorrowAmount -= returnAmount;
                             borrow.Save();
                         }
                     }
                 }
                 catch (Exception exception)
                 {
-                    string str = base.Server.UrlEncode(HRResource.GetResource("还书失败！", "009039044310"));
-                    string str2 = base.Server.UrlEncode(exception.Message);
-                    string url = "../ErrHandle/HumanSystemError.aspx?ErrMsg=" + str + "~" + str2;
+                    string errTitle = base.Server.UrlEncode(HRResource.GetResource("还书失败！", "009039044310"));
+                    string errMessage = base.Server.UrlEncode(exception.Message);
+                    string url = "../ErrHandle/HumanSystemError.aspx?ErrMsg=" + errTitle + "~" + errMessage;
                     // The message and the exception text are URL-encoded and joined with "~", and
                     // the error page receives them together in ErrMsg.
                     base.Response.Redirect(url);
@@ -213,16 +213,16 @@ namespace HrWebUIV92.TRManage
                     this.drpLender.DataTextField = "Name";
                     this.drpLender.DataSource = book.Borrower;
                     this.drpLender.DataBind();
-                    int num = 0;
+                    int itemIndex = 0;
                     foreach (ListItem item in this.drpLender.Items)
                     {
                         // The comparison ignores case because the list value and Guid.ToString may
                         // differ in letter case.
                         if (item.Value.ToLower() == borrow.ID.ToString().ToLower())
                         {
-                            this.drpLender.SelectedIndex = num;
+                            this.drpLender.SelectedIndex = itemIndex;
                         }
-                        num++;
+                        itemIndex++;
                     }
                     this.hdLendTime.Value = borrow.BorrowDate.Date.ToString();
                     this.txtNumber.Text = borrow.BorrowAmount.ToString();
