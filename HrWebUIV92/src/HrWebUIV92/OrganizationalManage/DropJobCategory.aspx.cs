@@ -63,9 +63,9 @@ namespace HrWebUIV92.OrganizationalManage
 			JobCategory jobcategory = new JobCategory(jobcategoryid);
 			if(jobcategory.Jobs.Count>0)
 			{
-                string str = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("删除职务类型失败！", "009019029699"));
-                string str2 = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("职务类型", "009019029700")+ jobcategory.Name +Kingdee.ERP.HRMS.Common.HRResource.GetResource("下已经存在职务，不能删除！", "009019029701"));
-				string strUrl="../ErrHandle/HumanSystemError.aspx?ErrMsg=" + str + "~"+str2 ;	
+                string errTitle = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("删除职务类型失败！", "009019029699"));
+                string errMessage = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("职务类型", "009019029700")+ jobcategory.Name +Kingdee.ERP.HRMS.Common.HRResource.GetResource("下已经存在职务，不能删除！", "009019029701"));
+				string strUrl="../ErrHandle/HumanSystemError.aspx?ErrMsg=" + errTitle + "~"+errMessage ;	
 				Response.Redirect(strUrl);
 				return;
 			}			
