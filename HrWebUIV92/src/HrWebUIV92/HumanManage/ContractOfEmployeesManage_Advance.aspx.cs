@@ -133,8 +133,8 @@ namespace HrWebUIV92.HumanManage
                     string[] strsAll = highLevelStr.Split('~');
                     if (strsAll.Length > 0)
                     {
-                        string str2 = strsAll[strsAll.Length - 1];
-                        string[] strsHeader = str2.Split(':');
+                        string versionPart = strsAll[strsAll.Length - 1];
+                        string[] strsHeader = versionPart.Split(':');
 
                         if (strsHeader.Length == 2 && strsHeader[0].ToLower() == "version" && strsHeader[1].ToLower() == CurrentVersion)
                         {
