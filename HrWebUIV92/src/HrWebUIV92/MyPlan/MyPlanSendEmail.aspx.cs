@@ -63,11 +63,11 @@ namespace HrWebUIV92.MyPlan
 
         private void lbsend_Click(object sender, EventArgs e)
         {
-            string str;
-            string str2;
+            string senderId;
+            string selEmpId;
             if ((base.Request["SelEmpId"] != null) && (base.Request["SelEmpId"] != string.Empty))
             {
-                str2 = base.Request["SelEmpId"];
+                selEmpId = base.Request["SelEmpId"];
             }
             else
             {
@@ -76,7 +76,7 @@ namespace HrWebUIV92.MyPlan
             }
             if ((base.Request["senderId"] != null) && (base.Request["senderId"] != string.Empty))
             {
-                str = base.Request["senderId"];
+                senderId = base.Request["senderId"];
             }
             else
             {
@@ -97,10 +97,10 @@ namespace HrWebUIV92.MyPlan
                 this.forwardperiodid = new Guid(base.Request["ForwardPeriodID"]);
             }
             this.SaveSuccess = "false";
-            Guid empID = new Guid(str);
-            Guid employeeID = new Guid(str2);
+            Guid empID = new Guid(senderId);
+            Guid employeeID = new Guid(selEmpId);
             Employee employee = Employee.GetEmployee(empID);
-            Employee employee2 = Employee.GetEmployee(employeeID);
+            Employee planOwner = Employee.GetEmployee(employeeID);
             if (employee == null)
             {
                 this.Status = "noSenderEmail";
@@ -113,7 +113,7 @@ namespace HrWebUIV92.MyPlan
             {
                 Guid userID = employee.userID;
                 ProcessManager manager = new ProcessManager();
-                manager.Initial(employee2, employee2.User);
+                manager.Initial(planOwner, planOwner.User);
                 ProcessRecord record = manager.FindPlanRecord(this.currentperiodid);
                 if (record == null)
                 {
@@ -123,41 +123,41 @@ namespace HrWebUIV92.MyPlan
                 {
                     DataTable workItemByPlanID = WorkItem.GetWorkItemByPlanID(record.RecordID);
                     DataTable myPeriodByPeriodID = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetMyPeriodByPeriodID(record.MyPeriodID);
-                    DataTable table3 = new DataTable();
-                    DataTable table4 = new DataTable();
+                    DataTable forwardWorkItems = new DataTable();
+                    DataTable forwardPeriod = new DataTable();
                     if (this.forwardperiodid != Guid.Empty)
                     {
-                        table4 = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetMyPeriodByPeriodID(this.forwardperiodid);
+                        forwardPeriod = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetMyPeriodByPeriodID(this.forwardperiodid);
                     }
                     string title = "";
                     if (myPeriodByPeriodID.Rows.Count > 0)
                     {
-                        string str6 = "";
-                        string str7 = "";
+                        string startDate = "";
+                        string endDate = "";
                         if ((myPeriodByPeriodID.Rows[0]["FStartTime"] != null) && (myPeriodByPeriodID.Rows[0]["FStartTime"].ToString().Trim().Length != 0))
                         {
                             DateTime result = DateTime.Parse(myPeriodByPeriodID.Rows[0]["FStartTime"].ToString().Trim());
-                            str6 = result.ToShortDateString();
+                            startDate = result.ToShortDateString();
                         }
                         if ((myPeriodByPeriodID.Rows[0]["FEndTime"] != null) && (myPeriodByPeriodID.Rows[0]["FEndTime"].ToString().Trim().Length != 0))
                         {
                             DateTime result2 = DateTime.Parse(myPeriodByPeriodID.Rows[0]["FEndTime"].ToString().Trim());
-                            str7 = result2.ToShortDateString();
+                            endDate = result2.ToShortDateString();
                         }
-                        title = employee2.Name + "[" + str6.Replace("-", ".") + "--" + str7.Replace("-", ".") + HRResource.GetResource("]工作计划", "009036050505");
+                        title = planOwner.Name + "[" + startDate.Replace("-", ".") + "--" + endDate.Replace("-", ".") + HRResource.GetResource("]工作计划", "009036050505");
                     }
                     else
                     {
                         this.Status = "noCurrentPeriod";
                         return;
                     }
-                    ProcessRecord record2 = null;
-                    if (table4.Rows.Count > 0)
+                    ProcessRecord forwardRecord = null;
+                    if (forwardPeriod.Rows.Count > 0)
                     {
-                        record2 = manager.FindPlanRecord(this.forwardperiodid);
-                        if (record2 != null)
+                        forwardRecord = manager.FindPlanRecord(this.forwardperiodid);
+                        if (forwardRecord != null)
                         {
-                            table3 = WorkItem.GetWorkItemByPlanID(record2.RecordID);
+                            forwardWorkItems = WorkItem.GetWorkItemByPlanID(forwardRecord.RecordID);
                         }
                     }
                     string itemCodeByMyPlanItemTypeID = "245DB038-C567-49F4-9778-334003680F2F";
@@ -170,38 +170,38 @@ namespace HrWebUIV92.MyPlan
                     string[] arrFieldWidth = fieldWidth.Split("|".ToCharArray());
                     string[] arrFieldCode = fieldCode.Split("|".ToCharArray());
                     string s = (100 * arrFieldName.Length) + "px";
-                    string message2 = "";
-                    string str12 = "";
-                    if (record2 == null)
+                    string emailBody = "";
+                    string forwardPeriodTitle = "";
+                    if (forwardRecord == null)
                     {
                         string[] textArray1 = new string[] { "<!DOCTYPE HTML PUBLIC '-//W3C//DTD HTML 4.0 Transitional//EN'>\r\n<HTML><HEAD>\r\n<META http-equiv=Content-Type content='text/html; charset=gb2312'>\r\n<META content='MSHTML 6.00.2800.1479' name=GENERATOR>\r\n<STYLE></STYLE>\r\n</HEAD>\r\n<BODY bgColor=#ffffff>\r\n<table border='0'  Width='", s, "' id='table1'><tr>\r\n\t\t<td>\r\n\t\t<p align='left'><b><font size='5'>", title, "</font></b><BR>\r\n\t\t</td>\r\n\t</tr>\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<p align='left'><b>", HRResource.GetResource("工作项目", "009036040068"), "</b></td>\r\n\t</tr>\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<TABLE style='BORDER-TOP-WIDTH: 1px; BORDER-LEFT-WIDTH: 1px; FONT-SIZE: 9pt; BORDER-LEFT-COLOR: #6d6d6d; BORDER-BOTTOM-WIDTH: 1px; BORDER-BOTTOM-COLOR: #6d6d6d; BORDER-TOP-COLOR: #6d6d6d; FONT-FAMILY: 宋体; BORDER-COLLAPSE: collapse; HEIGHT: 19px; BACKGROUND-COLOR: #ffffff; BORDER-RIGHT-WIDTH: 1px; BORDER-RIGHT-COLOR: #6d6d6d;WIDTH:", s, "'  borderColor=#979795 cellSpacing=0 cellPadding=0   bgColor=white border=1>" };
-                        message2 = string.Concat(textArray1);
-                        message2 = message2 + this.GetTableBodyValue(workItemByPlanID, arrFieldName, arrFieldWidth, arrFieldCode);
-                        message2 = (message2 + "</TABLE>\r\n\t\t</td>\r\n\t</tr>") + this.GetTableBodyFix(record);
-                        message2 = message2 + "\r\n</table>\r\n</BODY>\r\n</HTML>\r\n";
+                        emailBody = string.Concat(textArray1);
+                        emailBody = emailBody + this.GetTableBodyValue(workItemByPlanID, arrFieldName, arrFieldWidth, arrFieldCode);
+                        emailBody = (emailBody + "</TABLE>\r\n\t\t</td>\r\n\t</tr>") + this.GetTableBodyFix(record);
+                        emailBody = emailBody + "\r\n</table>\r\n</BODY>\r\n</HTML>\r\n";
                     }
                     else
                     {
-                        string str13 = "";
-                        string str14 = "";
-                        if ((table4.Rows[0]["FStartTime"] != null) && (table4.Rows[0]["FStartTime"].ToString().Trim().Length != 0))
+                        string forwardStartDate = "";
+                        string forwardEndDate = "";
+                        if ((forwardPeriod.Rows[0]["FStartTime"] != null) && (forwardPeriod.Rows[0]["FStartTime"].ToString().Trim().Length != 0))
                         {
-                            DateTime result3 = DateTime.Parse(table4.Rows[0]["FStartTime"].ToString().Trim());
-                            str13 = result3.ToShortDateString();
+                            DateTime result3 = DateTime.Parse(forwardPeriod.Rows[0]["FStartTime"].ToString().Trim());
+                            forwardStartDate = result3.ToShortDateString();
                         }
-                        if ((table4.Rows[0]["FEndTime"] != null) && (table4.Rows[0]["FEndTime"].ToString().Trim().Length != 0))
+                        if ((forwardPeriod.Rows[0]["FEndTime"] != null) && (forwardPeriod.Rows[0]["FEndTime"].ToString().Trim().Length != 0))
                         {
-                            DateTime result4 = DateTime.Parse(table4.Rows[0]["FEndTime"].ToString().Trim());
-                            str14 = result4.ToShortDateString();
+                            DateTime result4 = DateTime.Parse(forwardPeriod.Rows[0]["FEndTime"].ToString().Trim());
+                            forwardEndDate = result4.ToShortDateString();
                         }
-                        str12 = "[" + str13.Replace("-", ".") + "--" + str14.Replace("-", ".") + HRResource.GetResource("]工作计划", "009036050505");
+                        forwardPeriodTitle = "[" + forwardStartDate.Replace("-", ".") + "--" + forwardEndDate.Replace("-", ".") + HRResource.GetResource("]工作计划", "009036050505");
                         string[] textArray2 = new string[] { "<!DOCTYPE HTML PUBLIC '-//W3C//DTD HTML 4.0 Transitional//EN'>\r\n<HTML><HEAD>\r\n<META http-equiv=Content-Type content='text/html; charset=gb2312'>\r\n<META content='MSHTML 6.00.2800.1479' name=GENERATOR>\r\n<STYLE></STYLE>\r\n</HEAD>\r\n<BODY bgColor=#ffffff>\r\n<table border=0  Width='", s, "' id=table1><tr>\r\n\t\t<td>\r\n\t\t<p align=left><b><font size=5>", title, "</font></b><BR>\r\n\t\t</td>\r\n\t</tr>\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<p align=left><b>", HRResource.GetResource("工作项目", "009036040068"), "</b></td>\r\n\t</tr>\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<TABLE style='BORDER-TOP-WIDTH: 1px; BORDER-LEFT-WIDTH: 1px; FONT-SIZE: 9pt; BORDER-LEFT-COLOR: #6d6d6d; BORDER-BOTTOM-WIDTH: 1px; BORDER-BOTTOM-COLOR: #6d6d6d; BORDER-TOP-COLOR: #6d6d6d; FONT-FAMILY: 宋体; BORDER-COLLAPSE: collapse; HEIGHT: 19px; BACKGROUND-COLOR: #ffffff; BORDER-RIGHT-WIDTH: 1px; BORDER-RIGHT-COLOR: #6d6d6d;WIDTH:", s, "'  borderColor=#979795 cellSpacing=0 cellPadding=0   bgColor=white border=1>" };
-                        message2 = string.Concat(textArray2);
-                        message2 = message2 + this.GetTableBodyValue(workItemByPlanID, arrFieldName, arrFieldWidth, arrFieldCode);
-                        string str15 = (((((message2 + "</TABLE>\r\n\t\t</td>\r\n\t</tr>") + this.GetTableBodyFix(record)) + "\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<p align=left><b><font size=5>" + str12 + "</font></b><BR>\r\n\t\t</td>\r\n\t</tr>\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<p align=left><b>" + HRResource.GetResource("工作项目", "009036040068") + "</b></td>\r\n\t</tr>\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<TABLE style='BORDER-TOP-WIDTH: 1px; BORDER-LEFT-WIDTH: 1px; FONT-SIZE: 9pt; BORDER-LEFT-COLOR: #6d6d6d; BORDER-BOTTOM-WIDTH: 1px; BORDER-BOTTOM-COLOR: #6d6d6d; BORDER-TOP-COLOR: #6d6d6d; FONT-FAMILY: 宋体; BORDER-COLLAPSE: collapse; HEIGHT: 19px; BACKGROUND-COLOR: #ffffff; BORDER-RIGHT-WIDTH: 1px; BORDER-RIGHT-COLOR: #6d6d6d;WIDTH:" + s + "'  borderColor=#979795 cellSpacing=0 cellPadding=0   bgColor=white border=1>") + this.GetTableBodyValue(table3, arrFieldName, arrFieldWidth, arrFieldCode)) + "</TABLE>\r\n\t\t</td>\r\n\t</tr>") + this.GetTableBodyFix(record2);
-                        message2 = str15 + "\r\n</table>\r\n</BODY>\r\n</HTML>\r\n";
+                        emailBody = string.Concat(textArray2);
+                        emailBody = emailBody + this.GetTableBodyValue(workItemByPlanID, arrFieldName, arrFieldWidth, arrFieldCode);
+                        string forwardBody = (((((emailBody + "</TABLE>\r\n\t\t</td>\r\n\t</tr>") + this.GetTableBodyFix(record)) + "\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<p align=left><b><font size=5>" + forwardPeriodTitle + "</font></b><BR>\r\n\t\t</td>\r\n\t</tr>\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<p align=left><b>" + HRResource.GetResource("工作项目", "009036040068") + "</b></td>\r\n\t</tr>\r\n\t<tr>\r\n\t\t<td>\r\n\t\t<TABLE style='BORDER-TOP-WIDTH: 1px; BORDER-LEFT-WIDTH: 1px; FONT-SIZE: 9pt; BORDER-LEFT-COLOR: #6d6d6d; BORDER-BOTTOM-WIDTH: 1px; BORDER-BOTTOM-COLOR: #6d6d6d; BORDER-TOP-COLOR: #6d6d6d; FONT-FAMILY: 宋体; BORDER-COLLAPSE: collapse; HEIGHT: 19px; BACKGROUND-COLOR: #ffffff; BORDER-RIGHT-WIDTH: 1px; BORDER-RIGHT-COLOR: #6d6d6d;WIDTH:" + s + "'  borderColor=#979795 cellSpacing=0 cellPadding=0   bgColor=white border=1>") + this.GetTableBodyValue(forwardWorkItems, arrFieldName, arrFieldWidth, arrFieldCode)) + "</TABLE>\r\n\t\t</td>\r\n\t</tr>") + this.GetTableBodyFix(forwardRecord);
+                        emailBody = forwardBody + "\r\n</table>\r\n</BODY>\r\n</HTML>\r\n";
                     }
-                    ProcessManageRecipients recipients = new ProcessManageRecipients(new Guid(str));
+                    ProcessManageRecipients recipients = new ProcessManageRecipients(new Guid(senderId));
                     DataTable recipientsIds = recipients.GetRecipientsIds();
                     Message.InitMessage();
                     if (recipientsIds.Rows.Count <= 0)
@@ -210,37 +210,37 @@ namespace HrWebUIV92.MyPlan
                     }
                     else
                     {
-                        string str16 = "";
-                        string str17 = "";
+                        string noEmailNames = "";
+                        string sentNames = "";
                         bool sendFailed = false;
                         for (int i = 0; i < recipientsIds.Rows.Count; i++)
                         {
-                            Guid guid4 = new Guid(recipientsIds.Rows[i]["UserId"].ToString());
-                            User user2 = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(guid4);
-                            Employee owner = user2.Owner;
+                            Guid recipientUserId = new Guid(recipientsIds.Rows[i]["UserId"].ToString());
+                            User recipientUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(recipientUserId);
+                            Employee owner = recipientUser.Owner;
                             if (owner.EMail == "")
                             {
                                 if (this.Status != "noRecieverEmail")
                                 {
                                     this.Status = "noRecieverEmail";
                                 }
-                                if (str16 != "")
+                                if (noEmailNames != "")
                                 {
-                                    str16 = str16 + ",";
+                                    noEmailNames = noEmailNames + ",";
                                 }
-                                str16 = str16 + owner.Name;
+                                noEmailNames = noEmailNames + owner.Name;
                             }
                             else
                             {
-                                SynSendToEmailTask task = new SynSendToEmailTask(userID, guid4, title, message2);
+                                SynSendToEmailTask task = new SynSendToEmailTask(userID, recipientUserId, title, emailBody);
                                 try
                                 {
                                     task.SendEmail();
-                                    if (str17 != "")
+                                    if (sentNames != "")
                                     {
-                                        str17 = str17 + ",";
+                                        sentNames = sentNames + ",";
                                     }
-                                    str17 = str17 + owner.Name;
+                                    sentNames = sentNames + owner.Name;
                                 }
                                 catch (Exception)
                                 {
@@ -250,9 +250,9 @@ namespace HrWebUIV92.MyPlan
                         }
                         if (this.Status == "noRecieverEmail")
                         {
-                            if (str17 != "")
+                            if (sentNames != "")
                             {
-                                this.Status = this.Status + "|" + HRResource.GetResource("收件人[", "009036040109") + str17 + HRResource.GetResource("]发送成功！", "009036040110") + "<br>" + HRResource.GetResource("收件人[", "009036040109") + str16 + HRResource.GetResource("]还没有设定电子邮箱，发送失败！", "009036040111");
+                                this.Status = this.Status + "|" + HRResource.GetResource("收件人[", "009036040109") + sentNames + HRResource.GetResource("]发送成功！", "009036040110") + "<br>" + HRResource.GetResource("收件人[", "009036040109") + noEmailNames + HRResource.GetResource("]还没有设定电子邮箱，发送失败！", "009036040111");
                             }
                             else
                             {
@@ -270,15 +270,15 @@ namespace HrWebUIV92.MyPlan
 
         protected string GetTableBodyValue(DataTable forwardWorkItem, string[] arrFieldName, string[] arrFieldWidth, string[] arrFieldCode)
         {
-            string str = "";
-            string str2 = "";
-            string str3 = (100 * arrFieldName.Length) + "px";
-            str = " <TR bgColor=#a2b4b1 Width='" + str3 + "'>";
+            string html = "";
+            string cellText = "";
+            string rowWidth = (100 * arrFieldName.Length) + "px";
+            html = " <TR bgColor=#a2b4b1 Width='" + rowWidth + "'>";
             for (int i = 0; i < arrFieldName.Length; i++)
             {
-                str = str + "<TD align=left Width=" + (int.Parse(arrFieldWidth[i]) * 20) + "px>" + arrFieldName[i] + "</TD>";
+                html = html + "<TD align=left Width=" + (int.Parse(arrFieldWidth[i]) * 20) + "px>" + arrFieldName[i] + "</TD>";
             }
-            str = str + " </TR> ";
+            html = html + " </TR> ";
             for (int j = 0; j < forwardWorkItem.Rows.Count; j++)
             {
                 string itemCategoryEN = forwardWorkItem.Rows[j]["ItemCategoryName"].ToString();
@@ -293,84 +293,84 @@ namespace HrWebUIV92.MyPlan
                     itemCategoryEN = forwardWorkItem.Rows[j]["ItemCategoryName_EN"].ToString();
                     workProgressEN = forwardWorkItem.Rows[j]["ProcessName_EN"].ToString();
                 }
-                str = str + "<TR Width='" + str3 + "'>";
+                html = html + "<TR Width='" + rowWidth + "'>";
                 for (int k = 0; k < arrFieldName.Length; k++)
                 {
-                    str2 = "";
+                    cellText = "";
                     switch (arrFieldCode[k].Trim().ToUpper())
                     {
                         case "FEXECUTORID":
-                            str2 = forwardWorkItem.Rows[j]["FExecutorName"].ToString();
+                            cellText = forwardWorkItem.Rows[j]["FExecutorName"].ToString();
                             break;
 
                         case "FREGISTERID":
-                            str2 = forwardWorkItem.Rows[j]["FRegisterName"].ToString();
+                            cellText = forwardWorkItem.Rows[j]["FRegisterName"].ToString();
                             break;
 
                         case "FISSUERID":
-                            str2 = forwardWorkItem.Rows[j]["FIssuerName"].ToString();
+                            cellText = forwardWorkItem.Rows[j]["FIssuerName"].ToString();
                             break;
 
                         case "ITEMCATEGORY":
-                            str2 = itemCategoryEN;
+                            cellText = itemCategoryEN;
                             break;
 
                         case "FWORKPROGRESS":
-                            str2 = workProgressEN;
+                            cellText = workProgressEN;
                             break;
 
                         case "FISSUESTATUS":
-                            str2 = forwardWorkItem.Rows[j]["FIssueStatusName"].ToString();
+                            cellText = forwardWorkItem.Rows[j]["FIssueStatusName"].ToString();
                             break;
 
                         default:
-                            str2 = forwardWorkItem.Rows[j][arrFieldCode[k]].ToString();
+                            cellText = forwardWorkItem.Rows[j][arrFieldCode[k]].ToString();
                             break;
                     }
-                    str = str + "<TD align=left Width=" + (int.Parse(arrFieldWidth[k]) * 20) + "px>" + str2 + "&nbsp;</TD>";
+                    html = html + "<TD align=left Width=" + (int.Parse(arrFieldWidth[k]) * 20) + "px>" + cellText + "&nbsp;</TD>";
                 }
-                str = str + "\t </TR>";
+                html = html + "\t </TR>";
             }
-            return str;
+            return html;
         }
 
         private string GetTableBodyFix(ProcessRecord processRecord)
         {
-            string str = "";
-            string[] strArray;
-            string[] strArray2;
-            this.GetFieldInfo(out strArray, out strArray2);
-            if (strArray2[6] == "1")
+            string html = "";
+            string[] fieldNames;
+            string[] fieldDisplayStatus;
+            this.GetFieldInfo(out fieldNames, out fieldDisplayStatus);
+            if (fieldDisplayStatus[6] == "1")
             {
-                str = str + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + strArray[6] + "：</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td>&nbsp;&nbsp;&nbsp;&nbsp;<b>" + processRecord.TaskContent + "</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
+                html = html + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + fieldNames[6] + "：</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td>&nbsp;&nbsp;&nbsp;&nbsp;<b>" + processRecord.TaskContent + "</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
             }
-            if (strArray2[7] == "1")
+            if (fieldDisplayStatus[7] == "1")
             {
-                str = str + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + strArray[7] + "：</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td>&nbsp;&nbsp;&nbsp;&nbsp;<b>" + processRecord.Report + "</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
+                html = html + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + fieldNames[7] + "：</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td>&nbsp;&nbsp;&nbsp;&nbsp;<b>" + processRecord.Report + "</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
             }
-            if (strArray2[8] == "1")
+            if (fieldDisplayStatus[8] == "1")
             {
-                str = str + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + strArray[8] + "：</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td>&nbsp;&nbsp;&nbsp;&nbsp;<b>" + processRecord.Remark + "</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
+                html = html + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + fieldNames[8] + "：</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td>&nbsp;&nbsp;&nbsp;&nbsp;<b>" + processRecord.Remark + "</b></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
             }
-            string str2 = "";
+            string markText = "";
             decimal mark = processRecord.Mark;
             if (mark >= 0M)
             {
-                str2 = mark.ToString();
+                markText = mark.ToString();
             }
-            if (strArray2[9] == "1")
+            if (fieldDisplayStatus[9] == "1")
             {
-                str = str + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + strArray[9] + "：&nbsp;" + str2 + "</b>&nbsp;<font size=2>[" + HRResource.GetResource("评分分制：", "009036040106") + processRecord.MarkType + HRResource.GetResource("分制", "009036039798") + "]</font></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
+                html = html + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + fieldNames[9] + "：&nbsp;" + markText + "</b>&nbsp;<font size=2>[" + HRResource.GetResource("评分分制：", "009036040106") + processRecord.MarkType + HRResource.GetResource("分制", "009036039798") + "]</font></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
             }
-            if (strArray2[10] == "1")
+            if (fieldDisplayStatus[10] == "1")
             {
-                str = str + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + strArray[10] + "：&nbsp;" + processRecord.FSelfSign + "</b> &nbsp;<font size=2>" + processRecord.FSelfSignDate + "</font></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
+                html = html + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + fieldNames[10] + "：&nbsp;" + processRecord.FSelfSign + "</b> &nbsp;<font size=2>" + processRecord.FSelfSignDate + "</font></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
             }
-            if (strArray2[11] == "1")
+            if (fieldDisplayStatus[11] == "1")
             {
-                str = str + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + strArray[11] + "：&nbsp;" + processRecord.FSeniorSign + "</b> &nbsp;<font size=2>" + processRecord.FSeniorSignDate + "</font></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
+                html = html + "\r\n\t\t\t\t\t\t\t<tr>\r\n\t\t\t\t\t\t\t\t<td><b>" + fieldNames[11] + "：&nbsp;" + processRecord.FSeniorSign + "</b> &nbsp;<font size=2>" + processRecord.FSeniorSignDate + "</font></td>\r\n\t\t\t\t\t\t\t</tr>\r\n\t\t\t\t\t\t";
             }
-            return str;
+            return html;
         }
 
         private void GetFieldInfo(out string[] arrFieldDefinedName, out string[] arrFieldDisplayStatus)
