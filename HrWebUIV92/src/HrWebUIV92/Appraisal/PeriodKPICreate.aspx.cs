@@ -143,111 +143,111 @@ namespace HrWebUIV92.Appraisal
         private void lknSave_Click(object sender, EventArgs e)
         {
             StringBuilder builder = new StringBuilder();
-            string str = "";
-            int num = 0;
-            int num2 = 0;
-            string value = this.hdKpiIDs.Value;
-            string str4 = this.hdContents.Value;
-            string str5 = this.hdCodes.Value;
-            string str6 = this.hdParentIDs.Value;
-            string str7 = this.hdLevels.Value;
-            string[] strArray = value.Split(new char[] { ',' });
-            string[] strArray2 = str5.Split(new char[] { '~' });
-            string[] strArray3 = str4.Split(new char[] { '~' });
-            string[] strArray4 = str6.Split(new char[] { '~' });
-            string[] strArray5 = str7.Split(new char[] { '~' });
+            string summary = "";
+            int successCount = 0;
+            int failCount = 0;
+            string kpiIdsValue = this.hdKpiIDs.Value;
+            string contentsValue = this.hdContents.Value;
+            string codesValue = this.hdCodes.Value;
+            string parentIdsValue = this.hdParentIDs.Value;
+            string levelsValue = this.hdLevels.Value;
+            string[] kpiIds = kpiIdsValue.Split(new char[] { ',' });
+            string[] codes = codesValue.Split(new char[] { '~' });
+            string[] contents = contentsValue.Split(new char[] { '~' });
+            string[] parentIds = parentIdsValue.Split(new char[] { '~' });
+            string[] levels = levelsValue.Split(new char[] { '~' });
             string code = "";
-            string str9 = KPICategory.GetKPICategory(this.CategoryID).Code;
+            string categoryCode = KPICategory.GetKPICategory(this.CategoryID).Code;
             Period period = Period.GetPeriod(this.PeriodID);
             try
             {
-                int num3;
-                PeriodKPI ipki;
-                int num7;
-                DataTable table;
-                PeriodKPI ipki2;
-                string str11;
-                for (num3 = 0; num3 < strArray.Length; num3++)
+                int parentIndex;
+                PeriodKPI parentKpi;
+                int childIndex;
+                DataTable parentKpiTable;
+                PeriodKPI childKpi;
+                string parentCode;
+                for (parentIndex = 0; parentIndex < kpiIds.Length; parentIndex++)
                 {
-                    if (strArray5[num3] == "1")
+                    if (levels[parentIndex] == "1")
                     {
-                        if (PeriodKPI.IsExistGuideline(this.GroupID, new Guid(strArray[num3])))
+                        if (PeriodKPI.IsExistGuideline(this.GroupID, new Guid(kpiIds[parentIndex])))
                         {
-                            builder.Append(string.Format(HRResource.GetResource("父指标“{0}”已经被引用，不能再次被引用！", "009036043109"), strArray3[num3]) + "\n");
-                            num2++;
+                            builder.Append(string.Format(HRResource.GetResource("父指标“{0}”已经被引用，不能再次被引用！", "009036043109"), contents[parentIndex]) + "\n");
+                            failCount++;
                         }
                         else
                         {
-                            ipki = new PeriodKPI {
+                            parentKpi = new PeriodKPI {
                                 PeriodKPICategoryId = this.PeriodKpiCategoryID,
                                 Flag = 0,
-                                TargetId = new Guid(strArray[num3])
+                                TargetId = new Guid(kpiIds[parentIndex])
                             };
-                            code = str9 + "." + strArray2[num3];
-                            ipki.Code = code;
-                            ipki.ParentID = System.Guid.Empty;
-                            ipki.Level = 1;
-                            ipki.Insert(0);
-                            builder.Append(string.Format(HRResource.GetResource("父指标“{0}”被引用成功！", "009036043110"), strArray3[num3]) + "\n");
-                            num++;
+                            code = categoryCode + "." + codes[parentIndex];
+                            parentKpi.Code = code;
+                            parentKpi.ParentID = System.Guid.Empty;
+                            parentKpi.Level = 1;
+                            parentKpi.Insert(0);
+                            builder.Append(string.Format(HRResource.GetResource("父指标“{0}”被引用成功！", "009036043110"), contents[parentIndex]) + "\n");
+                            successCount++;
                         }
                     }
                 }
-                for (num7 = 0; num7 < strArray.Length; num7++)
+                for (childIndex = 0; childIndex < kpiIds.Length; childIndex++)
                 {
-                    if (strArray5[num7] == "2")
+                    if (levels[childIndex] == "2")
                     {
                         if (period.ObjectiveFormMode == 0)
                         {
-                            builder.Append(string.Format(HRResource.GetResource("固定评分表单不允许引用子指标，子指标“{0}”不能被引用！", "009036043111"), strArray3[num7]) + "\n");
-                            num2++;
+                            builder.Append(string.Format(HRResource.GetResource("固定评分表单不允许引用子指标，子指标“{0}”不能被引用！", "009036043111"), contents[childIndex]) + "\n");
+                            failCount++;
                         }
-                        else if (PeriodKPI.IsExistGuideline(this.GroupID, new Guid(strArray[num7])))
+                        else if (PeriodKPI.IsExistGuideline(this.GroupID, new Guid(kpiIds[childIndex])))
                         {
-                            builder.Append(string.Format(HRResource.GetResource("子指标“{0}”已经被引用，不能再次被引用！", "009036043112"), strArray3[num7]) + "\n");
-                            num2++;
+                            builder.Append(string.Format(HRResource.GetResource("子指标“{0}”已经被引用，不能再次被引用！", "009036043112"), contents[childIndex]) + "\n");
+                            failCount++;
                         }
-                        else if (PeriodKPI.IsExistGuideline(this.GroupID, new Guid(strArray4[num7])))
+                        else if (PeriodKPI.IsExistGuideline(this.GroupID, new Guid(parentIds[childIndex])))
                         {
-                            table = PeriodKPI.GetPeriodKPIByID(this.GroupID, new Guid(strArray4[num7]));
-                            ipki2 = new PeriodKPI {
+                            parentKpiTable = PeriodKPI.GetPeriodKPIByID(this.GroupID, new Guid(parentIds[childIndex]));
+                            childKpi = new PeriodKPI {
                                 PeriodKPICategoryId = this.PeriodKpiCategoryID,
                                 Flag = 0,
-                                TargetId = new Guid(strArray[num7])
+                                TargetId = new Guid(kpiIds[childIndex])
                             };
-                            str11 = KPI.GetKPIById(new Guid(strArray4[num7])).Code;
-                            code = str9 + "." + str11 + "." + strArray2[num7];
-                            ipki2.Code = code;
-                            ipki2.ParentID = new Guid(table.Rows[0]["ID"].ToString());
-                            ipki2.Level = 2;
-                            ipki2.Insert(0);
-                            builder.Append(string.Format(HRResource.GetResource("子指标“{0}”被引用成功！", "009036043113"), strArray3[num7]) + "\n");
-                            num++;
+                            parentCode = KPI.GetKPIById(new Guid(parentIds[childIndex])).Code;
+                            code = categoryCode + "." + parentCode + "." + codes[childIndex];
+                            childKpi.Code = code;
+                            childKpi.ParentID = new Guid(parentKpiTable.Rows[0]["ID"].ToString());
+                            childKpi.Level = 2;
+                            childKpi.Insert(0);
+                            builder.Append(string.Format(HRResource.GetResource("子指标“{0}”被引用成功！", "009036043113"), contents[childIndex]) + "\n");
+                            successCount++;
                         }
                         else
                         {
-                            builder.Append(string.Format(HRResource.GetResource("子指标“{0}”的父指标没有被引用，不能被引用！", "009036043114"), strArray3[num7]) + "\n");
-                            num2++;
+                            builder.Append(string.Format(HRResource.GetResource("子指标“{0}”的父指标没有被引用，不能被引用！", "009036043114"), contents[childIndex]) + "\n");
+                            failCount++;
                         }
                     }
                 }
-                if (num == 0)
+                if (successCount == 0)
                 {
-                    str = HRResource.GetResource("您选择的所有指标引用失败！", "009036043115");
+                    summary = HRResource.GetResource("您选择的所有指标引用失败！", "009036043115");
                 }
-                else if (num == strArray.Length)
+                else if (successCount == kpiIds.Length)
                 {
-                    str = HRResource.GetResource("您选择的所有指标引用成功！", "009036043116");
+                    summary = HRResource.GetResource("您选择的所有指标引用成功！", "009036043116");
                 }
                 else
                 {
-                    str = string.Format(HRResource.GetResource("{0}条指标引用成功，{1}条指标引用失败！", "009036043117"), num, num2);
+                    summary = string.Format(HRResource.GetResource("{0}条指标引用成功，{1}条指标引用失败！", "009036043117"), successCount, failCount);
                 }
                 if (builder.Length != 0)
                 {
                     this.dgItemList.DataBind();
                     this.ltscript.Text = "SetParentReturnValue('true');";
-                    this.Page.RegisterClientScriptBlock(System.Guid.NewGuid().ToString(), ShowMessage.ShowMsg("notice", "", str, builder.ToString()));
+                    this.Page.RegisterClientScriptBlock(System.Guid.NewGuid().ToString(), ShowMessage.ShowMsg("notice", "", summary, builder.ToString()));
                 }
             }
             catch (System.Exception exception)
