@@ -132,40 +132,40 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			}
 			else
 			{
-                XmlElement element1 = doc.CreateElement( "Variable" );
-                element1.SetAttribute( "table", "v_Report_HRIndex" );
-                element1.SetAttribute( "field", target.Target_ID.ToString() + "#0#" +
+                XmlElement totalElement = doc.CreateElement( "Variable" );
+                totalElement.SetAttribute( "table", "v_Report_HRIndex" );
+                totalElement.SetAttribute( "field", target.Target_ID.ToString() + "#0#" +
                     target.Name + "-" + HRResource.GetResource("全部", "009004027391"));
-                element1.SetAttribute( "fieldName", target.Name + "-" + HRResource.GetResource("全部", "009004027391"));
-                element1.SetAttribute( "refTable", "" );
-                element1.SetAttribute( "refField", "" );
-                element1.SetAttribute( "showField", "" );
+                totalElement.SetAttribute( "fieldName", target.Name + "-" + HRResource.GetResource("全部", "009004027391"));
+                totalElement.SetAttribute( "refTable", "" );
+                totalElement.SetAttribute( "refField", "" );
+                totalElement.SetAttribute( "showField", "" );
                 // Only the total column starts checked; the established and non-established
                 // columns start unchecked.
-                element1.SetAttribute( "checked", "true" );
-				xmlElementList.Add( element1 );
+                totalElement.SetAttribute( "checked", "true" );
+				xmlElementList.Add( totalElement );
 
-                XmlElement element2 = doc.CreateElement( "Variable" );
-                element2.SetAttribute( "table", "v_Report_HRIndex" );
-                element2.SetAttribute( "field", target.Target_ID.ToString() + "#1#" +
+                XmlElement establishedElement = doc.CreateElement( "Variable" );
+                establishedElement.SetAttribute( "table", "v_Report_HRIndex" );
+                establishedElement.SetAttribute( "field", target.Target_ID.ToString() + "#1#" +
                     target.Name + "-" + HRResource.GetResource("在编", "009004027392"));
-                element2.SetAttribute( "fieldName", target.Name + "-" + HRResource.GetResource("在编", "009004027392"));
-                element2.SetAttribute( "refTable", "" );
-                element2.SetAttribute( "refField", "" );
-                element2.SetAttribute( "showField", "" );
-                element2.SetAttribute( "checked", "false" );
-				xmlElementList.Add( element2 );
+                establishedElement.SetAttribute( "fieldName", target.Name + "-" + HRResource.GetResource("在编", "009004027392"));
+                establishedElement.SetAttribute( "refTable", "" );
+                establishedElement.SetAttribute( "refField", "" );
+                establishedElement.SetAttribute( "showField", "" );
+                establishedElement.SetAttribute( "checked", "false" );
+				xmlElementList.Add( establishedElement );
 
-                XmlElement element3 = doc.CreateElement( "Variable" );
-                element3.SetAttribute( "table", "v_Report_HRIndex" );
-                element3.SetAttribute( "field", target.Target_ID.ToString() + "#2#" +
+                XmlElement nonEstablishedElement = doc.CreateElement( "Variable" );
+                nonEstablishedElement.SetAttribute( "table", "v_Report_HRIndex" );
+                nonEstablishedElement.SetAttribute( "field", target.Target_ID.ToString() + "#2#" +
                     target.Name + "-" + HRResource.GetResource("不在编", "009004027337"));
-                element3.SetAttribute( "fieldName", target.Name + "-" + HRResource.GetResource("不在编", "009004027337"));
-                element3.SetAttribute( "refTable", "" );
-                element3.SetAttribute( "refField", "" );
-                element3.SetAttribute( "showField", "" );
-                element3.SetAttribute( "checked", "false" );
-				xmlElementList.Add( element3 );
+                nonEstablishedElement.SetAttribute( "fieldName", target.Name + "-" + HRResource.GetResource("不在编", "009004027337"));
+                nonEstablishedElement.SetAttribute( "refTable", "" );
+                nonEstablishedElement.SetAttribute( "refField", "" );
+                nonEstablishedElement.SetAttribute( "showField", "" );
+                nonEstablishedElement.SetAttribute( "checked", "false" );
+				xmlElementList.Add( nonEstablishedElement );
 			}
 		
 			return xmlElementList;
