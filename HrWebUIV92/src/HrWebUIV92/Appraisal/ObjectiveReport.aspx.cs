@@ -355,32 +355,32 @@ namespace HrWebUIV92.Appraisal
 
                     // 找到下级
                     DataRow[] drLow = tbReportData.Select(string.Format("FParentID = '{0}'", dr["Id"]), "Code ASC");
-                    foreach (DataRow dr1 in drLow)
+                    foreach (DataRow childRow in drLow)
                     {
                         newdt.Rows.Add(new object[] 
-                        {dr1["Id"],
-                        dr1["FParentId"],
-                        dr1["FLevel"],
-                        dr1["Code"],
-                        dr1["UName"],
-                        dr1["PName"],
-                        dr1["EName"],
-                        dr1["ObjectiveCategoryName"],
-                        dr1["Content"],
-                        dr1["Comment"],
-                        dr1["ValidFrom"],
-                        dr1["ValidTo"],
-                        dr1["FRemark"],
-                        dr1["WeightString"],
-                        dr1["EssentialityName"],
-                        dr1["DoSenderName"],
-                        dr1["FAppraiser"],
-                        dr1["IsSendDownString"],
-                        dr1["IsAppraisalString"],
-                        dr1["EmpStatus"],
-                        dr1["PerformerID"], //绩效的员工id放在row末尾
-                        dr1["ExamType"],
-                        dr1["SolutionID"]
+                        {childRow["Id"],
+                        childRow["FParentId"],
+                        childRow["FLevel"],
+                        childRow["Code"],
+                        childRow["UName"],
+                        childRow["PName"],
+                        childRow["EName"],
+                        childRow["ObjectiveCategoryName"],
+                        childRow["Content"],
+                        childRow["Comment"],
+                        childRow["ValidFrom"],
+                        childRow["ValidTo"],
+                        childRow["FRemark"],
+                        childRow["WeightString"],
+                        childRow["EssentialityName"],
+                        childRow["DoSenderName"],
+                        childRow["FAppraiser"],
+                        childRow["IsSendDownString"],
+                        childRow["IsAppraisalString"],
+                        childRow["EmpStatus"],
+                        childRow["PerformerID"], //绩效的员工id放在row末尾
+                        childRow["ExamType"],
+                        childRow["SolutionID"]
                         });
                     }
                 }
@@ -461,8 +461,8 @@ namespace HrWebUIV92.Appraisal
                 string It = "";
                 if (ggl[2].Length > 1)
                 {
-                    string[] grrr1 = ggl[2].Split(',');
-                    It = grrr1[1];
+                    string[] orgConditionParts = ggl[2].Split(',');
+                    It = orgConditionParts[1];
                 }
                 string Ggi = "";
                 string Ggo = "";
@@ -485,8 +485,7 @@ namespace HrWebUIV92.Appraisal
                     //添加组织机构查询判断条件
                     if (It != "")
                     {
-                        string ss2 = It;
-                        string[] it = ss2.Split(';');
+                        string[] it = It.Split(';');
                         string uidStr = "";
                         for (int i = 0; i < it.Length; i++)
                         {
