@@ -386,10 +386,10 @@ namespace Kingdee.ERP.HRMS.WebUI.TRManage
             // even if its cost is also wrong.
             if (HasClass())
             {
-                string str1 = HRResource.GetResource("本课程已经在当前培训活动中，不能添加！", "009039045019");
-                string str2 = txtClass.Text;
+                string title = HRResource.GetResource("本课程已经在当前培训活动中，不能添加！", "009039045019");
+                string message = txtClass.Text;
                 Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(),
-                     ShowMessage.ShowMsg("warn", str1, str2));
+                     ShowMessage.ShowMsg("warn", title, message));
                 return;
             }
             TrainClass tc = new TrainClass(new Guid(hdClassId.Value));
@@ -398,11 +398,11 @@ namespace Kingdee.ERP.HRMS.WebUI.TRManage
             decimal enteredCost;
             if (decimal.TryParse(txtCost.Text.Trim(), out enteredCost) && tc.FixedCost > enteredCost)
             {
-                string str1 = HRResource.GetResource("活动课程的课程费用不得小于课程的固定成本费用！", "009039045020");
-                string str2 = HRResource.GetResource("本课程的成本费用：", "009039045021") + Decimal.Round(tc.FixedCost, 2).ToString();
-                str2 += HRResource.GetResource("\n活动课程的课程费用：", "009039045022") + Decimal.Round(decimal.Parse(txtCost.Text.ToString()), 2).ToString();
+                string title = HRResource.GetResource("活动课程的课程费用不得小于课程的固定成本费用！", "009039045020");
+                string message = HRResource.GetResource("本课程的成本费用：", "009039045021") + Decimal.Round(tc.FixedCost, 2).ToString();
+                message += HRResource.GetResource("\n活动课程的课程费用：", "009039045022") + Decimal.Round(decimal.Parse(txtCost.Text.ToString()), 2).ToString();
                 Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(),
-                     ShowMessage.ShowMsg("warn", str1, str2));
+                     ShowMessage.ShowMsg("warn", title, message));
                 return;
             }
 
@@ -428,12 +428,12 @@ namespace Kingdee.ERP.HRMS.WebUI.TRManage
                     // 8000 leaves 2000, so a cost of 2000.01 is refused.
                     if (decimal.Parse(txtCost.Text.ToString()) > (activityBudget - nmhybZCB))
                     {
-                        string str1 = HRResource.GetResource("本课程的课程费用不能超过活动的剩余预算费用！", "009039045023");
-                        string str2 = HRResource.GetResource("活动课程总成本预算：", "009039045024") + Decimal.Round(activityBudget, 2).ToString();
-                        str2 += HRResource.GetResource("\n活动剩余课程成本预算费用：", "009039045025") + Decimal.Round(activityBudget - nmhybZCB, 2).ToString();
-                        str2 += HRResource.GetResource("\n活动课程的课程费用：", "009039045022") + Decimal.Round(decimal.Parse(txtCost.Text.ToString()),2).ToString();
+                        string title = HRResource.GetResource("本课程的课程费用不能超过活动的剩余预算费用！", "009039045023");
+                        string message = HRResource.GetResource("活动课程总成本预算：", "009039045024") + Decimal.Round(activityBudget, 2).ToString();
+                        message += HRResource.GetResource("\n活动剩余课程成本预算费用：", "009039045025") + Decimal.Round(activityBudget - nmhybZCB, 2).ToString();
+                        message += HRResource.GetResource("\n活动课程的课程费用：", "009039045022") + Decimal.Round(decimal.Parse(txtCost.Text.ToString()),2).ToString();
                         Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(),
-                             ShowMessage.ShowMsg("warn", str1, str2));
+                             ShowMessage.ShowMsg("warn", title, message));
                         return;
                     }
                     TrainActivityClass tac = new TrainActivityClass();
@@ -539,12 +539,12 @@ namespace Kingdee.ERP.HRMS.WebUI.TRManage
                     // leaves 10000 - 8000 + 3000 = 5000 for this course.
                     if (decimal.Parse(txtCost.Text.ToString()) > (activityBudget - nmhybZCB + tac.Budget))
                     {
-                        string str1 = HRResource.GetResource("本课程的课程费用不能超过活动的剩余预算费用！", "009039045023");
-                        string str2 = HRResource.GetResource("活动课程总成本预算：", "009039045024") + Decimal.Round(activityBudget, 2).ToString();
-                        str2 += HRResource.GetResource("\n活动剩余课程成本预算费用：", "009039045025") + Decimal.Round(activityBudget - nmhybZCB + tac.Budget, 2).ToString();
-                        str2 += HRResource.GetResource("\n活动课程的课程费用：", "009039045022") + Decimal.Round(decimal.Parse(txtCost.Text.ToString()), 2).ToString();
+                        string title = HRResource.GetResource("本课程的课程费用不能超过活动的剩余预算费用！", "009039045023");
+                        string message = HRResource.GetResource("活动课程总成本预算：", "009039045024") + Decimal.Round(activityBudget, 2).ToString();
+                        message += HRResource.GetResource("\n活动剩余课程成本预算费用：", "009039045025") + Decimal.Round(activityBudget - nmhybZCB + tac.Budget, 2).ToString();
+                        message += HRResource.GetResource("\n活动课程的课程费用：", "009039045022") + Decimal.Round(decimal.Parse(txtCost.Text.ToString()), 2).ToString();
                         Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(),
-                             ShowMessage.ShowMsg("warn", str1, str2));
+                             ShowMessage.ShowMsg("warn", title, message));
                         return;
                     }
                     // These assignments must stay after the budget check above, or tac.Budget
