@@ -68,51 +68,51 @@ namespace HSWebUI.ATSManage
                 return this.SqlString;
             }
             string empId = (base.Request.QueryString["EM_ID"] ?? string.Empty).Replace("'", "''");
-            string str = "";
+            string whereClause = "";
             if ((this.condition.Value != null) && (this.condition.Value != string.Empty))
             {
-                string[] strArray = this.condition.Value.Split(new char[] { ',' });
-                string str2 = (strArray[0] == "") ? "" : strArray[0].Replace("'", "''") + "  00:00:00";
-                string str3 = (strArray[1] == "") ? "" : strArray[1].Replace("'", "''") + " 23:59:59";
-                string str4 = "";
-                if ((str2 != "") && (str3 != ""))
+                string[] conditionParts = this.condition.Value.Split(new char[] { ',' });
+                string startTime = (conditionParts[0] == "") ? "" : conditionParts[0].Replace("'", "''") + "  00:00:00";
+                string endTime = (conditionParts[1] == "") ? "" : conditionParts[1].Replace("'", "''") + " 23:59:59";
+                string dateFilter = "";
+                if ((startTime != "") && (endTime != ""))
                 {
-                    str4 = str4 + " AND (hae.FDate <= '" + str3 + "') AND (hae.FDate >= '" + str2 + "')";
+                    dateFilter = dateFilter + " AND (hae.FDate <= '" + endTime + "') AND (hae.FDate >= '" + startTime + "')";
                 }
-                else if ((str2 != "") && (str3 == ""))
+                else if ((startTime != "") && (endTime == ""))
                 {
-                    str4 = str4 + " AND hae.FDate >= '" + str2 + "'";
+                    dateFilter = dateFilter + " AND hae.FDate >= '" + startTime + "'";
                 }
-                else if ((str2 == "") && (str3 != ""))
+                else if ((startTime == "") && (endTime != ""))
                 {
-                    str4 = str4 + " AND hae.FDate <= '" + str3 + "'";
+                    dateFilter = dateFilter + " AND hae.FDate <= '" + endTime + "'";
                 }
-                str = " hae.FEmpID = '" + empId + "'" + str4;
+                whereClause = " hae.FEmpID = '" + empId + "'" + dateFilter;
             }
             else
             {
-                str = " hae.FEmpID = '" + empId + "' and hae.FDate >= '" + DateTime.Now.AddMonths(-12).ToShortDateString() + "' and hae.FDate <='" + DateTime.Now.ToShortDateString() + "' ";
+                whereClause = " hae.FEmpID = '" + empId + "' and hae.FDate >= '" + DateTime.Now.AddMonths(-12).ToShortDateString() + "' and hae.FDate <='" + DateTime.Now.ToShortDateString() + "' ";
             }
             StringBuilder builder = new StringBuilder();
             string name = HRResource.GetCultureInfo().Name.ToLower();
-            string str6;
+            string shiftNameColumn;
             switch (name)
             {
                 case "en":
-                    str6 = "FName_EN";
+                    shiftNameColumn = "FName_EN";
                     break;
                 case "zh-cht":
-                    str6 = "FName_CHT";
+                    shiftNameColumn = "FName_CHT";
                     break;
                 default:
-                    str6 = "FName";
+                    shiftNameColumn = "FName";
                     break;
             }
             builder.Append(" Select EmpCode,EmpName,FDate,ShiftCode,ShiftName,isnull(iu1,'')+'  '+isnull(iu2,'')+'  '+isnull(iu3,'')+'  '+isnull(iu4,'')+'  '+isnull(iu5,'') as InOutTime,\r\n\t\t\t\t\t\t\tFLaborHour,FOperator,FOPerateTime,FOperatorIP,FOperatorHost \r\n\t\t\t\t\t\tFrom (\r\n\t\t\t\t\t\t\tSelect hm.Code as EmpCode,hm.Name as EmpName,\r\n\t\t\t\t\t\t\t\tcast(year(FDate) as nvarchar(4))+'-'+right('0'+cast(month(FDate) as nvarchar(2)),2)+'-'+right('0'+cast(day(FDate) as nvarchar(2)),2)  as FDate,\r\n\t\t\t\t\t\t\t\ths.FCode as ShiftCode,hs.");
-            builder.Append(str6);
+            builder.Append(shiftNameColumn);
             builder.Append("   as ShiftName,\r\n\t\t\t\t\t\t\t\tcase when fcheckin1 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin1 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout1 , 108), '') end as iu1, \r\n\t\t\t\t\t\t\t\tcase when fcheckin2 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin2 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout2 , 108), '') end as iu2 ,\r\n\t\t\t\t\t\t\t\tcase when fcheckin3 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin3 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout3 , 108), '') end as iu3,\r\n\t\t\t\t\t\t\t\tcase when fcheckin4 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin4 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout4 , 108), '')  end as iu4 ,\r\n\t\t\t\t\t\t\t\tcase when fcheckin5 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin5 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout5 , 108), '') end  as iu5,\r\n\t\t\t\t\t\t\t\ths.FLaborHour,");
             builder.Append("    hm1.Name as FOperator,hae.FOPerateTime,hae.FOperatorIP,hae.FOperatorHost\r\n\t\t\t\t\t\t  From HR_ATS_EmpRoster hae\r\n\t\t\t\t\t\t  left join hm_employees hm on hae.FEmpID=hm.EM_ID\r\n\t\t\t\t\t\t  left join hm_employees hm1 on hae.FEmpID = hm1.EM_ID\r\n\t\t\t\t\t\t  left join HR_ATS_ShiftInfo hs on hs.FShiftID=hae.FShiftID\r\n\t\t\t\t\t\t  left join hr_ats_capacityshift hac on hae.FEmpID = hac.FEmpID and hae.FDate >= FApplicationStartDate and (hae.FDate <=FApplicationEndDate or FApplicationEndDate is null)\r\n\t\t\t\t\t\t  Where  ");
-            builder.Append(str);
+            builder.Append(whereClause);
             builder.Append("  ) as result order by FDate ASC ");
             this.SqlString = builder.ToString();
             return builder.ToString();
