@@ -69,9 +69,9 @@ namespace Kingdee.Erp.Base.Workflow.Common
 			char c;
 			byte[] buffer;
 			byte b;
-			char ch2;
-			int num3 = 0;
-			int num4 = 0;
+			char ch;
+			int spaceCount = 0;
+			int unsafeCount = 0;
 			// The first pass counts spaces and unsafe bytes to size the buffer. A space stays one
 			// byte ('+'), and an unsafe byte grows to three.
 			for (int i = 0; i < count; i++)
@@ -79,38 +79,38 @@ namespace Kingdee.Erp.Base.Workflow.Common
 				c = (char) bytes[offset + i];
 				if (c == ' ')
 				{
-					num3++;
+					spaceCount++;
 				}
 				else if (!IsSafe(c))
 				{
-					num4++;
+					unsafeCount++;
 				}
 			}
 			// When nothing needs encoding, the input array itself is returned, not a copy.
-			if (!alwaysCreateReturnValue && (num3 == 0) && (num4 == 0))
+			if (!alwaysCreateReturnValue && (spaceCount == 0) && (unsafeCount == 0))
 			{
 				return bytes;
 			}
 			// Example: "a b/c" is 5 bytes with one unsafe byte ('/'), giving 7 bytes: "a+b%2fc".
-			buffer = new byte[count + (num4 * 2)];
-			int num5 = 0;
+			buffer = new byte[count + (unsafeCount * 2)];
+			int writeIndex = 0;
 			for (int j = 0; j < count; j++)
 			{
 				b = bytes[offset + j];
-				ch2 = (char) b;
-				if (IsSafe(ch2))
+				ch = (char) b;
+				if (IsSafe(ch))
 				{
-					buffer[num5++] = b;
+					buffer[writeIndex++] = b;
 				}
-				else if (ch2 == ' ')
+				else if (ch == ' ')
 				{
-					buffer[num5++] = 0x2b;
+					buffer[writeIndex++] = 0x2b;
 				}
 				else
 				{
-					buffer[num5++] = 0x25;
-					buffer[num5++] = (byte) IntToHex((b >> 4) & 15);
-					buffer[num5++] = (byte) IntToHex(b & 15);
+					buffer[writeIndex++] = 0x25;
+					buffer[writeIndex++] = (byte) IntToHex((b >> 4) & 15);
+					buffer[writeIndex++] = (byte) IntToHex(b & 15);
 				}
 			}
 			return buffer;
