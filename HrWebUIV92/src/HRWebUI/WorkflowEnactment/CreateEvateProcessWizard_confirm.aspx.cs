@@ -94,8 +94,8 @@ namespace HRWebUI.WorkflowEnactment
 			//流程级
 			levelNum = int.Parse(GetParameter("levelNum"));
 
-            string num1 = "";
-			string num2 = "_num";
+            string levelKey = "";
+			string countKey = "_num";
 			// "concurrentNum" is required. The ToString call throws if the wizard did not store
 			// it.
 			int workflowNum = int.Parse(htWorkflowInfo["concurrentNum"].ToString());
@@ -107,11 +107,11 @@ namespace HRWebUI.WorkflowEnactment
 			htConcurrent = new Hashtable();
 			for (int i = 1; i <= workflowNum; i++)
 			{
-				num1 = "concurrent" + i.ToString() + "_level";
-				num2 = "concurrent" + i.ToString() + "_num";
+				levelKey = "concurrent" + i.ToString() + "_level";
+				countKey = "concurrent" + i.ToString() + "_num";
 				// The key is the level number as a string and the value is that level's branch
 				// count. Hashtable.Add throws if two concurrent entries name the same level.
-				htConcurrent.Add(GetParameter(num1), GetParameter(num2));
+				htConcurrent.Add(GetParameter(levelKey), GetParameter(countKey));
 			}
 		}
 
@@ -121,8 +121,8 @@ namespace HRWebUI.WorkflowEnactment
 			InitInfo();
 
 			string workflowLine = "";
-			string value = "\t";
-            string value2 = "";
+			string separator = "\t";
+            string cellText = "";
 
 			//输出流程显示设置
 			StringBuilder buffer = new StringBuilder();
@@ -136,14 +136,14 @@ namespace HRWebUI.WorkflowEnactment
 			if (this.appconfirmmode == 1)
 			{
 				//分割buffer，最后再合并，达到控制每一行换行的效果
-				workflowLine = HRResource.GetResource("流程级", "009036039581") + value + HRResource.GetResource("权重", "009036039574") + value + HRResource.GetResource("允许打分", "009036039575") + value + HRResource.GetResource("允许评论", "009036039576") + value + HRResource.GetResource("处理人", "009036039577") + "\n";
+				workflowLine = HRResource.GetResource("流程级", "009036039581") + separator + HRResource.GetResource("权重", "009036039574") + separator + HRResource.GetResource("允许打分", "009036039575") + separator + HRResource.GetResource("允许评论", "009036039576") + separator + HRResource.GetResource("处理人", "009036039577") + "\n";
 				buffer.Append(workflowLine);
 
 
 			}
 			else
 			{
-				workflowLine = HRResource.GetResource("流程级", "009036039581") + value + HRResource.GetResource("权重", "009036039574") + value + HRResource.GetResource("允许打分", "009036039575") + value + HRResource.GetResource("允许评论", "009036039576") + value + HRResource.GetResource("绩效等级评定人", "009036039583") + value + HRResource.GetResource("处理人", "009036039577") + "\n";
+				workflowLine = HRResource.GetResource("流程级", "009036039581") + separator + HRResource.GetResource("权重", "009036039574") + separator + HRResource.GetResource("允许打分", "009036039575") + separator + HRResource.GetResource("允许评论", "009036039576") + separator + HRResource.GetResource("绩效等级评定人", "009036039583") + separator + HRResource.GetResource("处理人", "009036039577") + "\n";
 				buffer.Append(workflowLine);
 			}
 			//设定横线
@@ -167,27 +167,27 @@ namespace HRWebUI.WorkflowEnactment
 			for (; levelCount <= levelNum; levelCount++)
 			{
 				buffer.Append(levelCount);
-				buffer.Append(GetMySpace(GetMySpaceCount(levelCount.ToString(), tabSplitString[0])) + value);
+				buffer.Append(GetMySpace(GetMySpaceCount(levelCount.ToString(), tabSplitString[0])) + separator);
 				//企业中指定的权重都是小数形式
-				value2 = GetParameter("activity" + (currentNo + sub) + "_percent") + "%";
-				buffer.Append(value2);
-				buffer.Append(GetMySpace(GetMySpaceCount(value2, tabSplitString[1])) + value);
+				cellText = GetParameter("activity" + (currentNo + sub) + "_percent") + "%";
+				buffer.Append(cellText);
+				buffer.Append(GetMySpace(GetMySpaceCount(cellText, tabSplitString[1])) + separator);
 				//存在并发
 				if (IsExistConcurrent(levelCount))
 				{
 					buffer.Append("\n");
-					int num = GetTheLevelConcurrentCount(levelCount);	//并发节点的数量
-					for (int i = 1; i <= num; i++)
+					int concurrentCount = GetTheLevelConcurrentCount(levelCount);	//并发节点的数量
+					for (int i = 1; i <= concurrentCount; i++)
 					{
 						//显示并发信息
-						value2 = " [" + HRResource.GetResource("并发", "009036039584") + i + "]";
-						buffer.Append(value2);
-						buffer.Append(GetMySpace(GetMySpaceCount(value2, tabSplitString[0])) + value);
+						cellText = " [" + HRResource.GetResource("并发", "009036039584") + i + "]";
+						buffer.Append(cellText);
+						buffer.Append(GetMySpace(GetMySpaceCount(cellText, tabSplitString[0])) + separator);
 						// Branch weight key is offset by sub+1. After one concurrent level,
 						// activity 3 reads "activity5_percent".
-						value2 = GetParameter("activity" + (currentNo + sub + 1)+ "_percent") + "%";
-						buffer.Append(value2);
-						buffer.Append(GetMySpace(GetMySpaceCount(value2, tabSplitString[1])) + value);
+						cellText = GetParameter("activity" + (currentNo + sub + 1)+ "_percent") + "%";
+						buffer.Append(cellText);
+						buffer.Append(GetMySpace(GetMySpaceCount(cellText, tabSplitString[1])) + separator);
 						
 						//显示节点属性及方案节点信息
 						buffer = GetActivityInfo(buffer, currentNo, workflowLine);
@@ -212,12 +212,12 @@ namespace HRWebUI.WorkflowEnactment
 
 		#region 页面显示的space处理
 		/// <summary>
-		/// Returns num-1 spaces, so a zero or negative count yields an empty string.
+		/// Returns count-1 spaces, so a zero or negative count yields an empty string.
 		/// </summary>
-		private string GetMySpace(int num)
+		private string GetMySpace(int count)
 		{
             string space = "";
-			for (int i = 0; i < num - 1; i++)
+			for (int i = 0; i < count - 1; i++)
 			{
 				space += " ";
 			}
@@ -449,8 +449,8 @@ namespace HRWebUI.WorkflowEnactment
 				if (IsExistConcurrent(levelCount))
 				{
 					priorAc = "";
-					int num = GetTheLevelConcurrentCount(levelCount);	//并发节点的数量
-					for (int i = 1; i <= num; i++)
+					int concurrentCount = GetTheLevelConcurrentCount(levelCount);	//并发节点的数量
+					for (int i = 1; i <= concurrentCount; i++)
 					{
 						// Same percent-key offset as the summary. Activity ids and attributes
 						// still use currentNo, which has no offset.
@@ -888,8 +888,8 @@ namespace HRWebUI.WorkflowEnactment
 				_currentLevel = levelCount;
 				if (IsExistConcurrent(levelCount))
 				{
-					int num = GetTheLevelConcurrentCount(levelCount);	//并发节点的数量
-					for (int i = 1; i <= num; i++)
+					int concurrentCount = GetTheLevelConcurrentCount(levelCount);	//并发节点的数量
+					for (int i = 1; i <= concurrentCount; i++)
 					{
 						_currentconcurrentNo = i;
 						// CreateParticipants must precede CreateActivity. It refills
@@ -1306,10 +1306,10 @@ namespace HRWebUI.WorkflowEnactment
 			type = this.GetHandlerType(typeValue, index);
 
 			XmlElement participantNodes;
-			string names2 = "Name|OrgTypeID|OrgType|ParterId|Id";
-			string values2 = name + "|||" + id + "|" + pid;
+			string fieldNames = "Name|OrgTypeID|OrgType|ParterId|Id";
+			string fieldValues = name + "|||" + id + "|" + pid;
 			//创建参与者XML图形
-			participantNodes = CreateXmlElement(xmlDoc, "Participant", names2, values2, null);
+			participantNodes = CreateXmlElement(xmlDoc, "Participant", fieldNames, fieldValues, null);
 			participantNodes.AppendChild(CreateXmlElement(xmlDoc, "ParticipantType", "Type", type, null));
 
 			if ("5" == typeValue)
@@ -1610,9 +1610,9 @@ namespace HRWebUI.WorkflowEnactment
 			XmlElement transition;
 
 			//创建从当前位置后退的两个节点,节点指到route上---不要独立的Activity
-			int num = PriorActivityInfo(currentLevel);//0当前没有前一级；1单个；2是并发的节点 
+			int priorActivityType = PriorActivityInfo(currentLevel);//0当前没有前一级；1单个；2是并发的节点 
 
-			if (0 != num)
+			if (0 != priorActivityType)
 			{
 				string typeIn, typeOut;
 				// The first branch of a level creates the shared back route. It splits with And
@@ -1622,7 +1622,7 @@ namespace HRWebUI.WorkflowEnactment
 				{
 					_backRouteIds.Push(System.Guid.NewGuid().ToString());
 					typeIn = "Xor"; typeOut = "Xor";
-					if (2 == num)
+					if (2 == priorActivityType)
 					{
 						typeOut = "And";
 					}
@@ -1637,14 +1637,14 @@ namespace HRWebUI.WorkflowEnactment
 					//存在节点在上一级，添加线---画图形-与布局管理器有关
 					if (IsExistConcurrent(currentLevel - 1))//表示上一级别也是并发的
 					{
-						 int num2 = GetTheLevelConcurrentCount(currentLevel - 1);
-						 for (int i = 1; i <= num2; i++)
+						 int priorConcurrentCount = GetTheLevelConcurrentCount(currentLevel - 1);
+						 for (int i = 1; i <= priorConcurrentCount; i++)
 						{
 							// Back route to each concurrent node of the previous level. These
-							// occupy the num2 indexes just before the current node. For index 5
-							// and num2 3, i=1..3 gives indexes 5-(2+3-i) = 2, 3, 4, which are
+							// occupy the priorConcurrentCount indexes just before the current node. For index 5
+							// and priorConcurrentCount 3, i=1..3 gives indexes 5-(2+3-i) = 2, 3, 4, which are
 							// _activityIds[2..4].
-							transition = AddNoCondition(xmlDoc, System.Guid.NewGuid().ToString(), _backRouteIds.Peek().ToString(), _activityIds[index - (2 + num2 - i)], 2,i);
+							transition = AddNoCondition(xmlDoc, System.Guid.NewGuid().ToString(), _backRouteIds.Peek().ToString(), _activityIds[index - (2 + priorConcurrentCount - i)], 2,i);
 							parentNode.AppendChild(transition);
 						}
 
@@ -1769,8 +1769,8 @@ namespace HRWebUI.WorkflowEnactment
 
 					if (IsExistConcurrent(currentLevel + 1))
 					{
-						int num = GetTheLevelConcurrentCount(currentLevel + 1);
-						for (int i = 0; i < num; i++)
+						int nextLevelCount = GetTheLevelConcurrentCount(currentLevel + 1);
+						for (int i = 0; i < nextLevelCount; i++)
 						{
 							// Forward route fans out to each node of the next level, which starts
 							// count positions after the first node of this level. For index 3,
@@ -2016,30 +2016,30 @@ namespace HRWebUI.WorkflowEnactment
 			string value;
 			value = GetParameter(key);
 
-			string id2;
+			string relationId;
 			char[] aa = new char[2];
 			aa[0] = ' ';
 			aa[1] = '+';
-			id2 = value.Trim(aa);
+			relationId = value.Trim(aa);
 			// The comparison is case-insensitive on the stored relation id. An unknown id returns
 			// an empty relation type.
-			if (id2.ToUpper() == "2AEC7433-2597-4394-8DF5-417F739F1013")
+			if (relationId.ToUpper() == "2AEC7433-2597-4394-8DF5-417F739F1013")
 			{
 				return "5";
 			}
-			else if (id2.ToUpper() == "5DB0E580-29A2-443C-BBBC-0AAE3EA11FA3")
+			else if (relationId.ToUpper() == "5DB0E580-29A2-443C-BBBC-0AAE3EA11FA3")
 			{
 				return "4";
 			}
-			else if (id2.ToUpper() == "14B611E3-F589-4302-8DEB-7A381E9E3A47")
+			else if (relationId.ToUpper() == "14B611E3-F589-4302-8DEB-7A381E9E3A47")
 			{
 				return "3";
 			}
-			else if (id2.ToUpper() == "C9A07D08-CB67-4B46-889F-A87584746B80")
+			else if (relationId.ToUpper() == "C9A07D08-CB67-4B46-889F-A87584746B80")
 			{
 				return "2";
 			}
-			else if (id2.ToUpper() == "25E3E848-464F-4C11-9803-0028C87CD8B7")
+			else if (relationId.ToUpper() == "25E3E848-464F-4C11-9803-0028C87CD8B7")
 			{
 				return "1";
 			}
