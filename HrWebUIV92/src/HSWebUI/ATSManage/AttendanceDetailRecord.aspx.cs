@@ -156,7 +156,7 @@ namespace HSWebUI.ATSManage
                         string fieldName = items[2].Trim().ToLower();
                         string datatype = items[4].Trim().ToLower();
                         string relationsymbol = items[5].Trim().ToLower();
-                        string value1 = items[7].Trim();
+                        string conditionValue = items[7].Trim();
                         string bracket1 = items[11];  //左右括弧
                         string bracket2 = items[12];
                         condition.Append(tbname);
@@ -193,7 +193,7 @@ namespace HSWebUI.ATSManage
                         {
                             condition.Append("'");
                         }
-                        condition.Append(value1);
+                        condition.Append(conditionValue);
                         if (datatype == "string" || datatype == "text")
                         {
                             condition.Append("'");
@@ -258,8 +258,8 @@ namespace HSWebUI.ATSManage
                     foreach (string f in fieldlist)
                     {
                         string[] ss = f.Replace("AS", "|").Split('|');
-                        string s1 = ss[0].Trim();
-                        field.Append(s1);
+                        string columnName = ss[0].Trim();
+                        field.Append(columnName);
                         field.Append(",");
                     }
                     if (field.Length > 0)
