@@ -456,8 +456,8 @@ namespace HrWebUIV92.Appraisal
                         #region 处理并发消息与分支节点并且打回到并发节点时，并发节点产生冲剩余消息，实行把消息删除
                         if (flag == (int)ObjectiveProcInstsType.BACK && msgOldGuid != Guid.Empty && assignmentTemp != "")
                         {
-                            ArrayList list3 = Message.ConcurrentMessageDrop(objectiveProcInsts.Id, assignmentTemp);
-                            foreach (Guid guid in list3)
+                            ArrayList droppedMessageIds = Message.ConcurrentMessageDrop(objectiveProcInsts.Id, assignmentTemp);
+                            foreach (Guid guid in droppedMessageIds)
                             {
                                 ObjectiveActivityInstsActor.DeleteByMessage(guid);
                             }
@@ -820,8 +820,8 @@ namespace HrWebUIV92.Appraisal
                         #region 处理并发消息与分支节点并且打回到并发节点时，并发节点产生冲剩余消息，实行把消息删除
                         if (flag == (int)ObjectiveProcInstsType.BACK && msgOldGuid != Guid.Empty && assignmentTemp != "")
                         {
-                            ArrayList list3 = Message.ConcurrentMessageDrop(objectiveProcInsts.Id, assignmentTemp);
-                            foreach (Guid guid in list3)
+                            ArrayList droppedMessageIds = Message.ConcurrentMessageDrop(objectiveProcInsts.Id, assignmentTemp);
+                            foreach (Guid guid in droppedMessageIds)
                             {
                                 ObjectiveActivityInstsActor.DeleteByMessage(guid);
                             }
@@ -1035,33 +1035,33 @@ namespace HrWebUIV92.Appraisal
                     #region 处理驳回时的状态复原
                     if (!isBackSumit)
                     {
-                        ObjectiveActivityInsts objectiveActivityInsts2 = null;
+                        ObjectiveActivityInsts currentActivityInst = null;
                         ArrayList actCollect = objectiveProcInsts.ObjectiveActivityInstsCollection;
                         string actDefined = acitivityInstanceInfor.ActivityDefId; //当前所处节点
                         foreach (ObjectiveActivityInsts objActivityInst in actCollect)
                         {
                             if (objActivityInst.WfActivityInstance.Definition.Id == actDefined.ToString())
                             {
-                                objectiveActivityInsts2 = objActivityInst;
+                                currentActivityInst = objActivityInst;
                                 flag = true;
                                 break;
                             }
                         }
                         if (flag)
                         {
-                            objectiveActivityInsts2.Status = ObjectiveActivityType.Reopened;
-                            objectiveActivityInsts2.WfActivityInstance = wfclientManager.Client.GetActivityInstance(acitivityInstanceInfor.ActivityInstId); //动态加载节点实例
+                            currentActivityInst.Status = ObjectiveActivityType.Reopened;
+                            currentActivityInst.WfActivityInstance = wfclientManager.Client.GetActivityInstance(acitivityInstanceInfor.ActivityInstId); //动态加载节点实例
                         }
                         else
                         {
-                            objectiveActivityInsts2 = ObjectiveActivityInsts.CreateActivityInsts(objectiveProcInsts.Id, new Guid(acitivityInstanceInfor.ActivityInstId), actorId);
+                            currentActivityInst = ObjectiveActivityInsts.CreateActivityInsts(objectiveProcInsts.Id, new Guid(acitivityInstanceInfor.ActivityInstId), actorId);
                             ArrayList objectives = objectiveProcInsts.ObjectiveCollection;
                             DataTable tmpdt = objectiveActivityInsts.DetailData;
                             foreach (Objective obj in objectives) //确定本次活动中目标分配了节点
                             {
                                 if (obj.FormulaID == Guid.Empty)
                                 {
-                                    ObjectiveDetailData.CreateObjectiveDetailData(objectiveActivityInsts2.Id, obj.Id);
+                                    ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, obj.Id);
                                 }
                                 else
                                 {
@@ -1070,7 +1070,7 @@ namespace HrWebUIV92.Appraisal
                                     {
                                         if (DBNull.Value == rows[0]["Point"])
                                         {
-                                            ObjectiveDetailData.CreateObjectiveDetailData(objectiveActivityInsts2.Id, obj.Id, 0);
+                                            ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, obj.Id, 0);
                                         }
                                         else
                                         {
@@ -1083,13 +1083,13 @@ namespace HrWebUIV92.Appraisal
                                             {
                                                 tmppoint = 0;
                                             }
-                                            ObjectiveDetailData.CreateObjectiveDetailData(objectiveActivityInsts2.Id, obj.Id, tmppoint);
+                                            ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, obj.Id, tmppoint);
                                         }
 
                                     }
                                     else
                                     {
-                                        ObjectiveDetailData.CreateObjectiveDetailData(objectiveActivityInsts2.Id, obj.Id, 0);
+                                        ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, obj.Id, 0);
                                     }
 
                                 }
@@ -1430,14 +1430,14 @@ namespace HrWebUIV92.Appraisal
             else
             {
                 objExamedOrg = OrganizationalUnit.GetOrganizationalUnit(performId);
-                DataTable dt1 = Solution.GetUnitManagerInfo(sln.Id, performId);
+                DataTable unitManagerInfo = Solution.GetUnitManagerInfo(sln.Id, performId);
 
                 Guid managerId = Guid.Empty;
-                if (dt1.Rows.Count > 0)
+                if (unitManagerInfo.Rows.Count > 0)
                 {
-                    managerId = new Guid(dt1.Rows[0]["EM_ID"].ToString());
+                    managerId = new Guid(unitManagerInfo.Rows[0]["EM_ID"].ToString());
                     objEmployee = Employee.GetEmployee(managerId);
-                    actionObject = dt1.Rows[0]["FPositionID"].ToString();
+                    actionObject = unitManagerInfo.Rows[0]["FPositionID"].ToString();
                     if (!PositionEmployee.IsExistPosition(managerId, new Guid(actionObject)))
                     {
                         Position empPosition = objEmployee.PrimaryPosition;
