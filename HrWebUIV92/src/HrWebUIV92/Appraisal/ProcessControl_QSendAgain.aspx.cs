@@ -39,17 +39,17 @@ namespace HrWebUIV92.Appraisal
             else
             {
                 string Id = this.Request["EmpId"].ToString();
-                string str1 = this.Request["PeriodId"].ToString();
+                string periodId = this.Request["PeriodId"].ToString();
                 if (this.examType == 1)
                 {
                     DataTable surveyUnit = SurveyEmployee.GetSurveyUnit(new Guid(this.Request["Id"]));
                     Id = surveyUnit.Rows[0]["OrgUnitID"].ToString();
                 }
-                SurveyEmployee surveyEmployee = SurveyEmployee.GetSurveyEmployee(new Guid(Id), new Guid(str1), this.examType);
-                string str2 = this.examType != 1 ? "alert('" + HRResource.GetResource(" 该员工没有参加360度考核，不可以重新发送问卷！", "009036043336") + "');m_dictReturn=null;window.close();" : "alert('" + HRResource.GetResource("该组织单元没有参加360度考核，不可以重新发送问卷！", "009036043341") + "');m_dictReturn=null;window.close();";
+                SurveyEmployee surveyEmployee = SurveyEmployee.GetSurveyEmployee(new Guid(Id), new Guid(periodId), this.examType);
+                string notJoinedScript = this.examType != 1 ? "alert('" + HRResource.GetResource(" 该员工没有参加360度考核，不可以重新发送问卷！", "009036043336") + "');m_dictReturn=null;window.close();" : "alert('" + HRResource.GetResource("该组织单元没有参加360度考核，不可以重新发送问卷！", "009036043341") + "');m_dictReturn=null;window.close();";
                 if (surveyEmployee == null)
                 {
-                    this.ltscript.Text = str2;
+                    this.ltscript.Text = notJoinedScript;
                 }
                 else
                 {
@@ -69,32 +69,32 @@ namespace HrWebUIV92.Appraisal
         private void InitTreeView()
         {
             string cmdText = "Select B.Name From AP_Survey_EmpMain A ";
-            string str1 = this.examType == 1 ? cmdText + "Left Outer Join org_unit B On B.ID = A.EmpID " : cmdText + "Left Outer Join HM_Employees B On B.EM_ID = A.EmpID ";
-            string str2 = str1 + "Where A.ID=?";
-            string stringValue = DbUtils.GetStringValue(DbUtils.RunScalarCommand(str2, DbUtils.MakeGuidInParam("", new Guid(this.ViewState["ItemID"].ToString()))), "");
-            KDTreeNode kdTreeNode1 = new KDTreeNode();
-            kdTreeNode1.Text = stringValue + HRResource.GetResource("的关系树", "009036043337");
-            kdTreeNode1.Expanded = true;
-            this.trvActor.Nodes.Add(kdTreeNode1);
+            string selectJoin = this.examType == 1 ? cmdText + "Left Outer Join org_unit B On B.ID = A.EmpID " : cmdText + "Left Outer Join HM_Employees B On B.EM_ID = A.EmpID ";
+            string nameSql = selectJoin + "Where A.ID=?";
+            string stringValue = DbUtils.GetStringValue(DbUtils.RunScalarCommand(nameSql, DbUtils.MakeGuidInParam("", new Guid(this.ViewState["ItemID"].ToString()))), "");
+            KDTreeNode rootNode = new KDTreeNode();
+            rootNode.Text = stringValue + HRResource.GetResource("的关系树", "009036043337");
+            rootNode.Expanded = true;
+            this.trvActor.Nodes.Add(rootNode);
             DataTable surveyByMainId = SurveyEmployee.GetSurveyByMainID(new Guid(this.ViewState["ItemID"].ToString()));
-            string table = "Description";
+            string descriptionColumn = "Description";
             switch (HRResource.GetCultureInfo().Name.ToLower())
             {
                 case "zh-cht":
-                    table = "Description_Cht";
+                    descriptionColumn = "Description_Cht";
                     break;
                 case "en":
-                    table = "Description_EN";
+                    descriptionColumn = "Description_EN";
                     break;
             }
             foreach (DataRow row in surveyByMainId.Rows)
             {
-                KDTreeNode kdTreeNode2 = new KDTreeNode();
-                kdTreeNode2.Text = row[table].ToString();
-                kdTreeNode2.Expanded = false;
-                kdTreeNode1.Nodes.Add(kdTreeNode2);
+                KDTreeNode surveyNode = new KDTreeNode();
+                surveyNode.Text = row[descriptionColumn].ToString();
+                surveyNode.Expanded = false;
+                rootNode.Nodes.Add(surveyNode);
                 DataTable surveyEmp = this.GetSurveyEmp(row["ID"].ToString(), row["SURVEYID"].ToString(), row["CHECKTYPE"].ToString());
-                this.SetSubNodes(kdTreeNode2, surveyEmp);
+                this.SetSubNodes(surveyNode, surveyEmp);
             }
         }
 
@@ -280,12 +280,12 @@ namespace HrWebUIV92.Appraisal
 
         private void lkbUpdate_Click(object sender, EventArgs e)
         {
-            string str = this.hdUserSelectedItems.Value;
+            string selectedItems = this.hdUserSelectedItems.Value;
             char[] chArray = new char[1]
             {
                 ','
             };
-            SurveyEmployee.GetSurveyEmployee(new Guid(this.ViewState["ItemID"].ToString())).SendQuestionaryAgain(str.Split(chArray));
+            SurveyEmployee.GetSurveyEmployee(new Guid(this.ViewState["ItemID"].ToString())).SendQuestionaryAgain(selectedItems.Split(chArray));
             this.WindowClose();
         }
     }
