@@ -102,14 +102,14 @@ namespace HrWebUIV92.Appraisal
                 // PID is read from the database as a Guid string, so quoting it into the filter
                 // cannot break the Select expression.
                 Emrow = dtEmployee.Select("PID='" + (row["PID"].ToString()) + "'");
-                foreach (DataRow row1 in Emrow)
+                foreach (DataRow employeeRow in Emrow)
                 {
                     tnEmployee = new KDTreeNode();
                     // The employee id is stored in both ID and NodeData; reading either one gives
                     // the same value.
-                    tnEmployee.ID = row1["EmID"].ToString();
-                    tnEmployee.NodeData = row1["EmID"].ToString();
-                    tnEmployee.Text = row1["EmName"].ToString();
+                    tnEmployee.ID = employeeRow["EmID"].ToString();
+                    tnEmployee.NodeData = employeeRow["EmID"].ToString();
+                    tnEmployee.Text = employeeRow["EmName"].ToString();
                     tnEmployee.CheckBox = true;
                     tnEmployee.ImageUrl = "../images/icon-contact-dl.gif";
 
