@@ -100,17 +100,17 @@ namespace HrWebUIV92.Attendance
                 {
                     for (int i = 0; i < arrIds.Length; i++)
                     {
-                        bool flag1 = false;
+                        bool hasRecords = false;
                         for (int j = 0; j < dt.Rows.Count; j++)
                         {
                             if (dt.Rows[j]["ID"].ToString().ToLower().Trim()==arrIds[i].ToLower().Trim())
                             {
                                 haveDatapersonNames = haveDatapersonNames + dt.Rows[j]["periodName"].ToString() + ";";
-                                flag1 = true;
+                                hasRecords = true;
                                 break;
                             }
                         }
-                        if (!flag1)
+                        if (!hasRecords)
                         {
                             tid = tid + ",'" + new Guid(arrIds[i].Trim()).ToString() + "'";
                         }
