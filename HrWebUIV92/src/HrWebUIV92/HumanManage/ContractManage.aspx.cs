@@ -21,15 +21,15 @@ namespace HrWebUIV92.HumanManage
 
         protected void dgItemList_ItemDataBound(object sender, DataGridItemEventArgs e)
         {
-            foreach (int num in this.m_boolenColumns)
+            foreach (int columnIndex in this.m_boolenColumns)
             {
-                if (bool.TrueString.Equals(e.Item.Cells[num].Text))
+                if (bool.TrueString.Equals(e.Item.Cells[columnIndex].Text))
                 {
-                    e.Item.Cells[num].Text = HRResource.GetResource("是", "009019028241");
+                    e.Item.Cells[columnIndex].Text = HRResource.GetResource("是", "009019028241");
                 }
-                else if (bool.FalseString.Equals(e.Item.Cells[num].Text))
+                else if (bool.FalseString.Equals(e.Item.Cells[columnIndex].Text))
                 {
-                    e.Item.Cells[num].Text = HRResource.GetResource("否", "009019028242");
+                    e.Item.Cells[columnIndex].Text = HRResource.GetResource("否", "009019028242");
                 }
             }
         }
@@ -109,64 +109,64 @@ namespace HrWebUIV92.HumanManage
 
         private DataTable GetDataSource()
         {
-            DataTable table = null;
+            DataTable contracts = null;
             if (((base.Request["trainflag"] != null) && (base.Request["trainflag"] != string.Empty)) && (base.Request["trainflag"] == "trainnote"))
             {
-                table = Contract.ListFromEmployee(this.EmployeeID, new Guid("FC6B2570-641E-4E97-9F41-CAFCAE3A219A"), this.SourceID);
+                contracts = Contract.ListFromEmployee(this.EmployeeID, new Guid("FC6B2570-641E-4E97-9F41-CAFCAE3A219A"), this.SourceID);
             }
             else if (this.ContractCategoryID != Guid.Empty)
             {
-                table = Contract.ListFromEmployee(this.EmployeeID, this.ContractCategoryID);
+                contracts = Contract.ListFromEmployee(this.EmployeeID, this.ContractCategoryID);
             }
             else
             {
-                table = Contract.ListFromEmployee(this.EmployeeID);
+                contracts = Contract.ListFromEmployee(this.EmployeeID);
             }
-            return table;
+            return contracts;
         }
 
         protected string GetSignatureDate(object obj)
         {
-            string str = "";
+            string signatureDate = "";
             if ((obj != DBNull.Value) && (obj != null))
             {
-                str = DateTime.Parse(obj.ToString()).ToShortDateString();
+                signatureDate = DateTime.Parse(obj.ToString()).ToShortDateString();
             }
-            return str;
+            return signatureDate;
         }
 
         protected string GetTerminateDate(object obj)
         {
-            string str = "";
+            string terminateDate = "";
             if ((obj != DBNull.Value) && (obj != null))
             {
                 if (DateTime.Parse(obj.ToString()) == DateTime.MaxValue)
                 {
-                    return str;
+                    return terminateDate;
                 }
-                str = DateTime.Parse(obj.ToString()).ToShortDateString();
+                terminateDate = DateTime.Parse(obj.ToString()).ToShortDateString();
             }
-            return str;
+            return terminateDate;
         }
 
         private void GetTrainContractListByCategoryID(Guid categoryID, DataTable sourceTable, out DataTable table)
         {
-            DataTable table2 = Contract.ListFromEmployee(this.EmployeeID, categoryID, this.SourceID);
+            DataTable contracts = Contract.ListFromEmployee(this.EmployeeID, categoryID, this.SourceID);
             if ((sourceTable == null) || (sourceTable.Rows.Count == 0))
             {
-                table = table2.Clone();
+                table = contracts.Clone();
             }
             else
             {
                 table = sourceTable;
             }
-            for (int i = 0; i < table2.Rows.Count; i++)
+            for (int i = 0; i < contracts.Rows.Count; i++)
             {
                 DataRow row = table.NewRow();
-                for (int j = 0; j < table2.Columns.Count; j++)
+                for (int j = 0; j < contracts.Columns.Count; j++)
                 {
-                    string columnName = table2.Columns[j].ColumnName;
-                    row[columnName] = table2.Rows[i][columnName];
+                    string columnName = contracts.Columns[j].ColumnName;
+                    row[columnName] = contracts.Rows[i][columnName];
                 }
                 table.Rows.Add(row);
             }
@@ -174,17 +174,17 @@ namespace HrWebUIV92.HumanManage
 
         protected string HasFile(object obj)
         {
-            string str = "";
+            string fileLink = "";
             if (obj != null)
             {
                 Guid gctID = new Guid(obj.ToString());
                 ContractInfo instance = ContractInfo.GetInstance(gctID);
                 if (instance.Template != null)
                 {
-                    str = "<img src='../images/amail_1.gif 'style='cursor:hand' onclick=\"hrefclick('" + gctID.ToString() + "','" + base.Page.Session["ConnectionString"].ToString() + "')\" border='0' /></a>";
+                    fileLink = "<img src='../images/amail_1.gif 'style='cursor:hand' onclick=\"hrefclick('" + gctID.ToString() + "','" + base.Page.Session["ConnectionString"].ToString() + "')\" border='0' /></a>";
                 }
             }
-            return str;
+            return fileLink;
         }
 
         protected override void OnInit(EventArgs e)
@@ -276,29 +276,29 @@ namespace HrWebUIV92.HumanManage
 
         protected string ShowDefaultSingletonValue(object obj)
         {
-            string str = "";
+            string yesNoText = "";
             if ((obj != DBNull.Value) && (obj != null))
             {
                 if (obj.ToString().ToLower() == "true")
                 {
-                    str = HRResource.GetResource("是", "009019028241");
+                    yesNoText = HRResource.GetResource("是", "009019028241");
                 }
                 else
                 {
-                    str = HRResource.GetResource("否", "009019028242");
+                    yesNoText = HRResource.GetResource("否", "009019028242");
                 }
             }
-            return str;
+            return yesNoText;
         }
 
         protected string ShowExpiration(object obj)
         {
-            string str = "";
+            string expiration = "";
             if (((obj != DBNull.Value) && (obj != null)) && (int.Parse(obj.ToString()) != 0x7fffffff))
             {
-                str = obj.ToString();
+                expiration = obj.ToString();
             }
-            return str;
+            return expiration;
         }
 
         protected string ShowLine(object accessory, string message)
@@ -307,10 +307,10 @@ namespace HrWebUIV92.HumanManage
             {
                 return "-";
             }
-            Accessory accessory2 = accessory as Accessory;
-            if (accessory2 != null)
+            Accessory attachment = accessory as Accessory;
+            if (attachment != null)
             {
-                return string.Format(" <a href='../HumanManage/AsscessoryDownload.aspx?AccessoryID={0}'>{1}</a> ", accessory2.ID, message);
+                return string.Format(" <a href='../HumanManage/AsscessoryDownload.aspx?AccessoryID={0}'>{1}</a> ", attachment.ID, message);
             }
             return "-";
         }
@@ -356,12 +356,12 @@ namespace HrWebUIV92.HumanManage
         {
             get
             {
-                object obj2 = this.ViewState["EmployeeID"];
-                if (obj2 == null)
+                object storedId = this.ViewState["EmployeeID"];
+                if (storedId == null)
                 {
                     return Guid.Empty;
                 }
-                return (Guid) obj2;
+                return (Guid) storedId;
             }
             set
             {
