@@ -78,12 +78,12 @@ namespace HrWebUIV92.HumanManage
 			XmlElement custom=xml.CreateElement("CUSTOM");
 			XmlElement workBody=xml.CreateElement("WORKBODY");
 			XmlElement beengageBody=xml.CreateElement("FAMILYBODY");
-			foreach(string s0 in sArray)
+			foreach(string empId in sArray)
 			{
-				DataRow[] serRows=this.GetRows(empDS,s0);
+				DataRow[] serRows=this.GetRows(empDS,empId);
 				if(serRows.Length==0) continue;
-				DataRow[] workRows=this.GetRows(workDT,s0);
-				DataRow[] beengageRows=this.GetRows(beengageDT,s0);
+				DataRow[] workRows=this.GetRows(workDT,empId);
+				DataRow[] beengageRows=this.GetRows(beengageDT,empId);
 
 				XmlElement tr=xml.CreateElement("TR");
 				tr=(XmlElement)this.CreateNode(xml,tr,serRows[0]);
