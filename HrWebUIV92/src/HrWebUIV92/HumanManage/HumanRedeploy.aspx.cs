@@ -976,8 +976,8 @@ namespace HrWebUIV92.HumanManage
                 txtUnit.Text = pos.OrganizationalUnit.FullName;
                 txtA_PositionProperty.Text = pos.PositionTypeName;//职位分类属性※岗位分类※职位类别
                 ddlJobLevel.Items.Clear();
-                System.Web.UI.WebControls.ListItem item1 = new ListItem(Kingdee.ERP.HRMS.Common.HRResource.GetResource("---未选---", "009019027601"), "nolevel");
-                ddlJobLevel.Items.Add(item1);
+                System.Web.UI.WebControls.ListItem unselectedItem = new ListItem(Kingdee.ERP.HRMS.Common.HRResource.GetResource("---未选---", "009019027601"), "nolevel");
+                ddlJobLevel.Items.Add(unselectedItem);
                 Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Job job = pos.Job;
                 if (job != null)
                 {
