@@ -73,9 +73,9 @@ namespace HrWebUIV92.OrganizationalManage
 				{
 					if(j.Name == newName)//与列表里同名                              
 					{
-                        string str = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("修改职务类型有误！", "009019030055"));
-                        string str2 = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("该职务类型已存在，不能修改！", "009019030054"));
-						string strUrl="../ErrHandle/HumanSystemError.aspx?ErrMsg=" + str + "~"+str2;
+                        string errorTitle = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("修改职务类型有误！", "009019030055"));
+                        string errorDetail = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("该职务类型已存在，不能修改！", "009019030054"));
+						string strUrl="../ErrHandle/HumanSystemError.aspx?ErrMsg=" + errorTitle + "~"+errorDetail;
 						Response.Redirect(strUrl);
 						return;
 					}
@@ -87,9 +87,9 @@ namespace HrWebUIV92.OrganizationalManage
 				}
 				catch(Exception ex)
 				{
-                    string str = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("修改职务类型有误！", "009019030055"));
-                    string str2 = ex.Message;
-					string strUrl="../ErrHandle/HumanSystemError.aspx?ErrMsg=" + str + "~"+str2;
+                    string errorTitle = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("修改职务类型有误！", "009019030055"));
+                    string errorDetail = ex.Message;
+					string strUrl="../ErrHandle/HumanSystemError.aspx?ErrMsg=" + errorTitle + "~"+errorDetail;
 					Response.Redirect(strUrl);
 					return;
 				}
@@ -103,9 +103,9 @@ namespace HrWebUIV92.OrganizationalManage
 				}
 				catch(Exception ex)
 				{
-                    string str = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("修改职务类型有误！", "009019030055"));
-                    string str2 = ex.Message;
-					string strUrl="../ErrHandle/HumanSystemError.aspx?ErrMsg=" + str + "~"+str2;
+                    string errorTitle = Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("修改职务类型有误！", "009019030055"));
+                    string errorDetail = ex.Message;
+					string strUrl="../ErrHandle/HumanSystemError.aspx?ErrMsg=" + errorTitle + "~"+errorDetail;
 					Response.Redirect(strUrl);
 					return;
 				}
