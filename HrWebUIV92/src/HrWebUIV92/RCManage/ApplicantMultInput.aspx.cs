@@ -101,10 +101,10 @@ namespace HrWebUIV92.RCManage
 			}
 			catch(Exception ep)
 			{
-				string p =  Server.UrlEncode(HRResource.GetResource("我的档案保存失败！", "009039046622"));
+				string errorTitle =  Server.UrlEncode(HRResource.GetResource("我的档案保存失败！", "009039046622"));
 				string errormessage = Server.UrlEncode(ep.Message);
-				string s1="../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg="+p+"~"+errormessage;
-				ltscript.Text = "MsgWindow(\"" + s1 + "\",'操作失败');";
+				string errorUrl="../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg="+errorTitle+"~"+errormessage;
+				ltscript.Text = "MsgWindow(\"" + errorUrl + "\",'操作失败');";
 				return;
 			}
 			
