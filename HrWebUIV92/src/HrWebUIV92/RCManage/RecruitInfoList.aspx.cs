@@ -30,12 +30,12 @@ namespace HrWebUIV92.RCManage
 
         public string GetStatusDate(RecruitPosition unit)
         {
-            string str = "--";
+            string statusDate = "--";
             if (unit.AnnouceStatus >= 2)
             {
-                str = unit.AnnouceDate.ToShortDateString();
+                statusDate = unit.AnnouceDate.ToShortDateString();
             }
-            return str;
+            return statusDate;
         }
 
         public string GetStatusName(RecruitPosition unit)
@@ -60,15 +60,15 @@ namespace HrWebUIV92.RCManage
             {
                 return new ArrayList();
             }
-            string str = this.hdCondition.Value;
-            if (str == "")
+            string conditionText = this.hdCondition.Value;
+            if (conditionText == "")
             {
-                str = "|";
+                conditionText = "|";
             }
-            string[] strArray = str.Split(new char[] { '|' });
+            string[] conditionParts = conditionText.Split(new char[] { '|' });
             Guid groupID = new Guid("71d84a20-7a73-4907-9b9f-6241775c75d7");
             string[] userPermissionRanges = WebUtils.GetUserPermissionRanges(groupID);
-            return RecruitPosition.GetList(userPermissionRanges, this.drdApplicantType.SelectedIndex + 1, strArray[0], strArray[1]);
+            return RecruitPosition.GetList(userPermissionRanges, this.drdApplicantType.SelectedIndex + 1, conditionParts[0], conditionParts[1]);
         }
 
         protected string GetAnnouceType(object ty)
@@ -105,21 +105,21 @@ namespace HrWebUIV92.RCManage
 
         private void lbSubmit_Click(object sender, EventArgs e)
         {
-            string str = this.hdSelectIds.Value;
+            string selectedIds = this.hdSelectIds.Value;
             try
             {
-                foreach (string str2 in str.Split(new char[] { ',' }))
+                foreach (string positionId in selectedIds.Split(new char[] { ',' }))
                 {
-                    if (str2 != "")
+                    if (positionId != "")
                     {
-                        RecruitPosition position = new RecruitPosition(new Guid(str2));
+                        RecruitPosition position = new RecruitPosition(new Guid(positionId));
                         if (position != null)
                         {
-                            int num = int.Parse(this.hdStatus.Value);
-                            if (num != 3)
+                            int selectedStatus = int.Parse(this.hdStatus.Value);
+                            if (selectedStatus != 3)
                             {
                                 position.AnnouceStatus = 2;
-                                position.AnnouceType = num;
+                                position.AnnouceType = selectedStatus;
                                 position.AnnouceDate = DateTime.Now;
                             }
                             else
