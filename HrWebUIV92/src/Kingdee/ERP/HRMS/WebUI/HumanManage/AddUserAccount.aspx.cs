@@ -69,8 +69,8 @@ namespace Kingdee.ERP.HRMS.WebUI.HumanManage
 					System.Int32   userID = (System.Int32)dr["UserID"] ;
 
 					string susql = "Select * From HRMS_Users Where UserID = " + userID;
-					DataTable dt3 = ActivityBase.GetDataTable(susql);
-					int rcount = dt3.Rows.Count;
+					DataTable existingUsers = ActivityBase.GetDataTable(susql);
+					int rcount = existingUsers.Rows.Count;
 					if(rcount<1)
 					{
 						SelectedUser.Items.Add(new ListItem(realname+"("+username+")",""+username+"~"+realname+"~"+userID+""));						
@@ -92,8 +92,7 @@ namespace Kingdee.ERP.HRMS.WebUI.HumanManage
 			{
 				string straccountinfo = SelectedUser.SelectedItem.Value;
 
-				string str = straccountinfo;
-				String[] s = str.Split('~');
+				String[] s = straccountinfo.Split('~');
 				int userID;
 				if (!int.TryParse(s[2], out userID))
 					return;
