@@ -129,10 +129,10 @@ namespace Kingdee.ERP.HRMS.WebUI.Info_Org
 				Guid unitid=(Guid)dr["UnitID"];
 				if(unitid==id)
 				{
-					string n=(string) dr["Name"];
+					string memberName=(string) dr["Name"];
 					Guid emid=(Guid) dr["EMID"];
 					TreeNode tnEM=new TreeNode();
-					tnEM.Text=n;
+					tnEM.Text=memberName;
 					tnEM.ImageUrl = "../images/icon-contact-dl.gif";
 					tnEM.NavigateUrl="EmpInfo.aspx?emid="+emid.ToString();
 					tnEM.Target="frmright";
@@ -177,14 +177,14 @@ namespace Kingdee.ERP.HRMS.WebUI.Info_Org
 						//加载用户
 						for(int emi=0;emi<emtb.Rows.Count;emi++)
 						{
-							DataRow dr1=emtb.Rows[emi];
-							Guid unitid=(Guid)dr1["UnitID"];
+							DataRow memberRow=emtb.Rows[emi];
+							Guid unitid=(Guid)memberRow["UnitID"];
 							if(unitid==id)
 							{
-								string n=(string) dr1["Name"];
-								Guid emid=(Guid) dr1["EMID"];
+								string memberName=(string) memberRow["Name"];
+								Guid emid=(Guid) memberRow["EMID"];
 								TreeNode tnEM=new TreeNode();
-								tnEM.Text=n;
+								tnEM.Text=memberName;
 								tnEM.ImageUrl = "../images/icon-contact-dl.gif";
 								
 								tnEM.NavigateUrl="EmpInfo.aspx?emid="+emid.ToString();
