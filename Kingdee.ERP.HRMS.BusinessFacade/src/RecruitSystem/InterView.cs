@@ -465,12 +465,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 								from RC_InterviewDatas 
 									where ApplicantID = ?
 						";
-            object obj2 = new DbInfo().RunScalarCommand(strSql, new IDbDataParameter[] { DbUtils.MakeGuidInParam("@ApplicantID", applicantId) });
-            if (obj2 == null)
+            object result = new DbInfo().RunScalarCommand(strSql, new IDbDataParameter[] { DbUtils.MakeGuidInParam("@ApplicantID", applicantId) });
+            if (result == null)
             {
                 return 0;
             }
-            return DbUtils.GetInt32Value(obj2);
+            return DbUtils.GetInt32Value(result);
         }
 
         /// <summary>
@@ -501,8 +501,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 								from RC_InterviewDatas 
 									where ProcInstID = ?
 						";
-            object obj2 = new DbInfo().RunScalarCommand(strSql, new IDbDataParameter[] { DbUtils.MakeGuidInParam("@ProcInstID", procInstId) });
-            return DbUtils.GetStringValue(obj2);
+            object grade = new DbInfo().RunScalarCommand(strSql, new IDbDataParameter[] { DbUtils.MakeGuidInParam("@ProcInstID", procInstId) });
+            return DbUtils.GetStringValue(grade);
         }
 
         /// <summary>
@@ -516,8 +516,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 								FROM RC_InterviewDatas
 									where ProcInstID = ?
 						";
-            object obj2 = new DbInfo().RunScalarCommand(strSql, new IDbDataParameter[] { DbUtils.MakeGuidInParam("@ProcInstID", procInstId) });
-            return DbUtils.GetGuidValue(obj2);
+            object dataId = new DbInfo().RunScalarCommand(strSql, new IDbDataParameter[] { DbUtils.MakeGuidInParam("@ProcInstID", procInstId) });
+            return DbUtils.GetGuidValue(dataId);
         }
 
         public static void UpdateInterviewGrade(string examGrade, Guid procInstId)
@@ -657,8 +657,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
         {
             get
             {
-                string str = "面试流程1";
-                return str;
+                return "面试流程1";
             }
         }
 
