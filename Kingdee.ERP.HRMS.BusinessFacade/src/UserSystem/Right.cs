@@ -707,11 +707,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 
 						if (selfrow["uCode"].ToString().IndexOf(companyCode,0) == -1 && selfrow["uCode"]!= System.DBNull.Value &&  selfrow["uCode"].ToString() != "")
 						{
-							DataRow newrow2 = orginaldt.NewRow();
-							newrow2["ID"] = DbUtils.GetGuidValue(selfrow["uID"]);
-							newrow2["RangeName"] = GetFullNameOfUnit(selfrow["uCode"].ToString());
-							newrow2["Mode"] = HRResource.GetResource("增加", "009004026755");
-							orginaldt.Rows.Add(newrow2);
+							DataRow addedRow = orginaldt.NewRow();
+							addedRow["ID"] = DbUtils.GetGuidValue(selfrow["uID"]);
+							addedRow["RangeName"] = GetFullNameOfUnit(selfrow["uCode"].ToString());
+							addedRow["Mode"] = HRResource.GetResource("增加", "009004026755");
+							orginaldt.Rows.Add(addedRow);
 						}
 					}
 				}
@@ -719,30 +719,30 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 				{
 					if (System.Convert.IsDBNull(selfrow["uCode"]))
 					{
-						DataRow newrow2 = orginaldt.NewRow();
-						newrow2["ID"] = HumanSystem.Company.GetCompanyIDFromCode(companyCode);
-						newrow2["RangeName"] = GetFullNameOfUnit(companyCode);
-						newrow2["Mode"] = HRResource.GetResource("增加", "009004026755");
-						orginaldt.Rows.Add(newrow2);
+						DataRow addedRow = orginaldt.NewRow();
+						addedRow["ID"] = HumanSystem.Company.GetCompanyIDFromCode(companyCode);
+						addedRow["RangeName"] = GetFullNameOfUnit(companyCode);
+						addedRow["Mode"] = HRResource.GetResource("增加", "009004026755");
+						orginaldt.Rows.Add(addedRow);
 					}
 					else
 					{
-						DataRow newrow2 = orginaldt.NewRow();
-						newrow2["ID"] = DbUtils.GetGuidValue(selfrow["uID"]);
-						newrow2["RangeName"] = GetFullNameOfUnit(selfrow["uCode"].ToString());
-						newrow2["Mode"] = HRResource.GetResource("增加", "009004026755");
-						orginaldt.Rows.Add(newrow2);
+						DataRow addedRow = orginaldt.NewRow();
+						addedRow["ID"] = DbUtils.GetGuidValue(selfrow["uID"]);
+						addedRow["RangeName"] = GetFullNameOfUnit(selfrow["uCode"].ToString());
+						addedRow["Mode"] = HRResource.GetResource("增加", "009004026755");
+						orginaldt.Rows.Add(addedRow);
 					}
 				}
 				else
 				{
 					if (selfrow["uCode"]!= System.DBNull.Value && selfrow["uCode"].ToString() != "")
 					{
-						DataRow newrow2 = orginaldt.NewRow();
-						newrow2["ID"] = DbUtils.GetGuidValue(selfrow["uID"]);
-						newrow2["RangeName"] = GetFullNameOfUnit(selfrow["uCode"].ToString());
-						newrow2["Mode"] = HRResource.GetResource("增加", "009004026755");
-						orginaldt.Rows.Add(newrow2);
+						DataRow addedRow = orginaldt.NewRow();
+						addedRow["ID"] = DbUtils.GetGuidValue(selfrow["uID"]);
+						addedRow["RangeName"] = GetFullNameOfUnit(selfrow["uCode"].ToString());
+						addedRow["Mode"] = HRResource.GetResource("增加", "009004026755");
+						orginaldt.Rows.Add(addedRow);
 					}
 				}
 			}
@@ -848,13 +848,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 				}
 			}
 			ArrayList lst = new ArrayList();
-			DataTable dt1;
+			DataTable unitTable;
 			if (uCodes != "''")
 			{
                 cmdTxt = "Select ID,Code From ORG_Unit Where StatusID = 1 And ID In (" + uCodes + ")";
 
-				DbUtils.RunSelectCommand(cmdTxt, out dt1);
-				foreach (DataRow row in dt1.Rows)
+				DbUtils.RunSelectCommand(cmdTxt, out unitTable);
+				foreach (DataRow row in unitTable.Rows)
 				{
 					lst.Add(row["Code"].ToString());
 				}
@@ -1203,17 +1203,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 			#region 在原有基础上编制单位也继承员工编制管理权
 			string[] users = new string[0];
 			string temp = "";
-			foreach(DataRow drTmp1 in dt.Rows)
+			foreach(DataRow permissionRow in dt.Rows)
 			{
-				if (drTmp1["uCode"] != System.DBNull.Value)
+				if (permissionRow["uCode"] != System.DBNull.Value)
 				{
 					if (temp == "")
 					{
-						temp = "'" + drTmp1["uCode"].ToString() + "'";
+						temp = "'" + permissionRow["uCode"].ToString() + "'";
 					}
 					else
 					{
-						temp = temp + ",'"+ drTmp1["uCode"].ToString() + "'";
+						temp = temp + ",'"+ permissionRow["uCode"].ToString() + "'";
 					}
 				}
 			}
@@ -1228,12 +1228,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 				"WHERE (A.FrameworkID='EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B') AND (A.StatusID = 1)"+
 				"AND A.Code In ("+temp+") ORDER BY A.Code";
 
-			DataTable dt1 = new DataTable();
-			DbUtils.RunSelectCommand(cmdText,out dt1);
+			DataTable unitTable = new DataTable();
+			DbUtils.RunSelectCommand(cmdText,out unitTable);
 			ArrayList orgUsers = new ArrayList();
-			for (int i = 0; i < dt1.Rows.Count; i++)
+			for (int i = 0; i < unitTable.Rows.Count; i++)
 			{
-				DataRow dr = dt1.Rows[i];
+				DataRow dr = unitTable.Rows[i];
 				orgUsers.Add(dr["Code"].ToString());
 			}
 			users = (string[])orgUsers.ToArray(typeof(string));
@@ -1359,17 +1359,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 			#region 在原有基础上编制单位也继承员工编制管理权
 			string[] users = new string[0];
 			string temp = "";
-			foreach(DataRow drTmp1 in dt.Rows)
+			foreach(DataRow permissionRow in dt.Rows)
 			{
-				if (drTmp1["uCode"] != System.DBNull.Value)
+				if (permissionRow["uCode"] != System.DBNull.Value)
 				{
 					if (temp == "")
 					{
-						temp = "'" + drTmp1["uCode"].ToString() + "'";
+						temp = "'" + permissionRow["uCode"].ToString() + "'";
 					}
 					else
 					{
-						temp = temp + ",'"+ drTmp1["uCode"].ToString() + "'";
+						temp = temp + ",'"+ permissionRow["uCode"].ToString() + "'";
 					}
 				}
 			}
@@ -1384,12 +1384,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 				"WHERE (A.FrameworkID='EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B') AND (A.StatusID = 1)"+
 				"AND A.Code In ("+temp+") ORDER BY A.Code";
 
-			DataTable dt1 = new DataTable();
-			DbUtils.RunSelectCommand(cmdText,out dt1);
+			DataTable unitTable = new DataTable();
+			DbUtils.RunSelectCommand(cmdText,out unitTable);
 			ArrayList orgUsers = new ArrayList();
-			for (int i = 0; i < dt1.Rows.Count; i++)
+			for (int i = 0; i < unitTable.Rows.Count; i++)
 			{
-				DataRow dr = dt1.Rows[i];
+				DataRow dr = unitTable.Rows[i];
 				orgUsers.Add(dr["Code"].ToString());
 			}
 			users = (string[])orgUsers.ToArray(typeof(string));
