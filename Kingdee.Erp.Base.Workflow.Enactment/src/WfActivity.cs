@@ -371,10 +371,10 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				{
 					if(System.Web.HttpContext.Current != null)
 					{
-						object obj1 = System.Web.HttpContext.Current.Session["workflowacitivityassignment"];
+						object sessionList = System.Web.HttpContext.Current.Session["workflowacitivityassignment"];
 						// A session list means assignments are being collected rather than sent:
 						// tasks are created without sending and recorded in the list.
-						if( obj1 != null)
+						if( sessionList != null)
 						{
 							Hashtable h = new Hashtable();
 							foreach (WfResource resource in resourceList)
@@ -391,7 +391,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 							{
 								// The passed-in list is replaced by the session list, so the
 								// caller's own list is not changed here.
-								acitivityInstanceInforList = (ArrayList) obj1;
+								acitivityInstanceInforList = (ArrayList) sessionList;
 								acitivityInstanceInforList.Add(aii);
 								System.Web.HttpContext.Current.Session["workflowacitivityassignment"] = acitivityInstanceInforList;
 							}
@@ -1346,31 +1346,31 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				Hashtable parentWorkflowDataHt =this.ProcessContext;
           
 				string id ;
-				string mode2 ;
+				string parameterMode ;
 				XmlAttribute xmlAttr ;
 				string actual ;
 		
 				foreach(XmlElement      QTEEL     in     XNL)       
 				{
 					id = QTEEL.Attributes["Id"].Value;
-					mode2 = QTEEL.Attributes["Mode"].Value;
+					parameterMode = QTEEL.Attributes["Mode"].Value;
 					// The attribute name read here differs from the one read in Complete, so each
 					// direction must stay matched to the spelling stored in the parameter XML it
 					// reads.
 					xmlAttr = QTEEL.Attributes["ParentParemeterId"];
-					actual = (string)xmlAttr.Value;
+					actual = xmlAttr.Value;
 					
-					if(mode2.ToLower() == "in")
+					if(parameterMode.ToLower() == "in")
 					{
 						// "in" and "inout" parameters copy parent values into the child before it
 						// starts; "out" is copied back only in Complete.
 						subWorkflowDataHt[id] = parentWorkflowDataHt[actual];
 					}
-					else if(mode2.ToLower() == "inout")
+					else if(parameterMode.ToLower() == "inout")
 					{
 						subWorkflowDataHt[id] = parentWorkflowDataHt[actual];
 					}
-					else if(mode2.ToLower() == "out")
+					else if(parameterMode.ToLower() == "out")
 					{
 					}
 				}
