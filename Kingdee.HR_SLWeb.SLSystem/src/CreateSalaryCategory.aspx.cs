@@ -52,9 +52,9 @@ namespace Kingdee.HR_SLWeb.SLSystem
             Guid billEntryId = new Guid("66dd54d9-7652-4b1d-a9b3-a417a2cded80");
             if (!WebUtils.ValidatePermission(billEntryId))
             {
-                string str = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
-                str = str + base.Server.UrlEncode(base.Resources["10019"]);
-                base.Response.Redirect(str);
+                string errorUrl = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
+                errorUrl = errorUrl + base.Server.UrlEncode(base.Resources["10019"]);
+                base.Response.Redirect(errorUrl);
                 return;
             }
             if (!base.IsPostBack)
@@ -97,8 +97,8 @@ namespace Kingdee.HR_SLWeb.SLSystem
             {
                 strCateCode = strCateCode.Substring(0, strCateCode.Length - 1);
             }
-            bool flag = ((SalaryItem) SLBF.Instance.GetTypeObject(typeof(SalaryItem))).IsExistSalaryCategory(strCateCode);
-            if (flag)
+            bool codeExists = ((SalaryItem) SLBF.Instance.GetTypeObject(typeof(SalaryItem))).IsExistSalaryCategory(strCateCode);
+            if (codeExists)
             {
                 this.lberrmsg.Text = HRResource.GetResource("该类别代码已存在，不能添加！", "009024037152");
             }
@@ -123,8 +123,8 @@ namespace Kingdee.HR_SLWeb.SLSystem
                                 strParentCode = strParentCode + arrList[i] + ".";
                             }
                             strParentCode = strParentCode.Substring(0, strParentCode.Length - 1);
-                            bool flag3 = ((SalaryItem) SLBF.Instance.GetTypeObject(typeof(SalaryItem))).IsExistSalaryCategory(strParentCode);
-                            if (!flag3)
+                            bool parentExists = ((SalaryItem) SLBF.Instance.GetTypeObject(typeof(SalaryItem))).IsExistSalaryCategory(strParentCode);
+                            if (!parentExists)
                             {
                                 this.lberrmsg.Text = HRResource.GetResource("该类别的父类别不存在，无法创建该类别！", "009024037154");
                                 return;
@@ -149,8 +149,8 @@ namespace Kingdee.HR_SLWeb.SLSystem
                     catch (Exception err)
                     {
                         string strErrorMsg = base.Server.UrlEncode(HRResource.GetResource("新建类别有误！", "009024037153"));
-                        string str3 = err.Message;
-                        string url = "../ErrHandle/HumanSystemError.aspx?ErrMsg=" + strErrorMsg + "~" + str3;
+                        string errorDetail = err.Message;
+                        string url = "../ErrHandle/HumanSystemError.aspx?ErrMsg=" + strErrorMsg + "~" + errorDetail;
                         base.Response.Redirect(url);
                         if (this.ViewState["m_dictReturn"].ToString() == "true")
                         {
