@@ -36,12 +36,12 @@ namespace Kingdee.K3.HR.DataAccess
         {
             string sql = "SELECT NAME FROM Org_JobClass WHERE ID=@jobClassID";
             DataTable table = DbUtils.ExecuteDataTable(sql, new IDbDataParameter[] { DbUtils.MakeGuidInParam("@jobClassID", jobClassID) });
-            string str2 = "";
+            string name = "";
             if ((table != null) && (table.Rows.Count == 1))
             {
-                str2 = table.Rows[0]["NAME"].ToString();
+                name = table.Rows[0]["NAME"].ToString();
             }
-            return str2;
+            return name;
         }
     }
 }
