@@ -116,11 +116,11 @@ namespace HrWebUIV92.Workflow
             string tempstr = colString;
             DataColumn col;
             string[] cols = tempstr.Split('|');
-            foreach (string str1 in cols)
+            foreach (string columnName in cols)
             {
                 col = new DataColumn();
                 col.DataType = Type.GetType("System.String");
-                col.ColumnName = str1;
+                col.ColumnName = columnName;
                 dtable.Columns.Add(col);
 
             }
