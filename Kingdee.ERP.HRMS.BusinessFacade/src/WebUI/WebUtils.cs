@@ -447,27 +447,27 @@ namespace Kingdee.ERP.HRMS.WebUI
 			//普通用户
 			foreach( Guid permissionId in permissionIds)
 			{
-				string c = "";
+				string placeholders = "";
 				System.Collections.ArrayList paraList = new System.Collections.ArrayList();
 				string[] rangeCodes = WebUtils.GetPermissionCode(permissionId);
 				if(rangeCodes.Length > 0)
 				{
-					foreach(string s1 in rangeCodes)
+					foreach(string rangeCode in rangeCodes)
 					{
 						// Each code adds "?," and the final "null" closes the list, for example
 						// "?,?,null". With no codes the clause becomes "In (null)" and matches
 						// nothing.
-						c=c+"?,";
-						paraList.Add(DbUtils.MakeNVarCharInParam("Code" + paraList.Count.ToString(), s1, 255));
+						placeholders=placeholders+"?,";
+						paraList.Add(DbUtils.MakeNVarCharInParam("Code" + paraList.Count.ToString(), rangeCode, 255));
 					}
 				}
-				c+="null";
+				placeholders+="null";
 			
 			
 				System.Collections.ArrayList list = new System.Collections.ArrayList();
 				string Sql ="SELECT Distinct A.Code,A.CategoryID,C.Code As oCode "
 					+ "FROM ORG_Unit A LEFT OUTER JOIN ORG_Department B ON B.UnitID = A.ID LEFT OUTER JOIN ORG_Unit C ON B.CompanyID = C.ID "
-					+ "WHERE (A.FrameworkID='EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B') AND (A.StatusID = 1) AND A.Code In (" + c + ")";
+					+ "WHERE (A.FrameworkID='EFD9DE08-DF92-48C9-9AD4-ADFDBF66AF2B') AND (A.StatusID = 1) AND A.Code In (" + placeholders + ")";
 				Sql += " ORDER BY A.Code";
 
 				DataTable dt = new DataTable();
@@ -482,22 +482,22 @@ namespace Kingdee.ERP.HRMS.WebUI
 				//精简权限范围
 				for(int i=0;i< list.Count;i++)
 				{
-					bool flag = true;
+					bool notCovered = true;
 					for(int j=0;j<pre.Count;j++)
 					{
 						if(pre[j].ToString().IndexOf(list[i].ToString()) == 0 ) //list[i]是pre[j]的父级
 						{
 							pre[j] = list[i];
-							flag = false;
+							notCovered = false;
 							break;
 						}
 						else if(list[i].ToString().IndexOf(pre[j].ToString())==0) //list[i]是pre[j]的子级
 						{
-							flag = false;
+							notCovered = false;
 							break;
 						}
 					}
-					if(flag)
+					if(notCovered)
 					{
 						pre.Add(list[i]);
 					}
