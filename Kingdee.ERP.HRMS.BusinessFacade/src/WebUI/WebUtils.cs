@@ -482,22 +482,22 @@ namespace Kingdee.ERP.HRMS.WebUI
 				//精简权限范围
 				for(int i=0;i< list.Count;i++)
 				{
-					bool notCovered = true;
+					bool isUnrelated = true;
 					for(int j=0;j<pre.Count;j++)
 					{
 						if(pre[j].ToString().IndexOf(list[i].ToString()) == 0 ) //list[i]是pre[j]的父级
 						{
 							pre[j] = list[i];
-							notCovered = false;
+							isUnrelated = false;
 							break;
 						}
 						else if(list[i].ToString().IndexOf(pre[j].ToString())==0) //list[i]是pre[j]的子级
 						{
-							notCovered = false;
+							isUnrelated = false;
 							break;
 						}
 					}
-					if(notCovered)
+					if(isUnrelated)
 					{
 						pre.Add(list[i]);
 					}

@@ -364,7 +364,7 @@ namespace HrWebUIV92.HumanManage
             lastyear_ = year_;
             if (month_ == "1")
             {
-                lastyear_ = (int)int.Parse(year_) - 1 + "";
+                lastyear_ = int.Parse(year_) - 1 + "";
             }
             int thismonths = GetMonthTotal(unitCode, year_, month_);
             int lastmonths = GetMonthTotal(unitCode, lastyear_, lastmonth_);
