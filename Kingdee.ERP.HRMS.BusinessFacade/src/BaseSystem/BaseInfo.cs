@@ -26,15 +26,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 							WHERE FCategory = 'HRMS' AND FKey = 'CurrentYear'
 						";
             DbInfo dc = new DbInfo();
-            object obj = dc.RunScalarCommand(sql);
+            object currentYear = dc.RunScalarCommand(sql);
             // A missing row returns 0, which callers can tell apart from a real year.
-            if (obj == null)
+            if (currentYear == null)
             {
                 return 0;
             }
             else
             {
-                return DbUtils.GetInt32Value(obj);
+                return DbUtils.GetInt32Value(currentYear);
             }
         }
         /// <summary>
@@ -50,9 +50,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 						";
             // Unlike its neighbours, this one goes through the static DbUtils helper instead of a
             // DbInfo instance.
-            object obj = DbUtils.RunScalarCommand(sql);
+            object lockStatus = DbUtils.RunScalarCommand(sql);
 
-            return DbUtils.GetStringValue(obj);
+            return DbUtils.GetStringValue(lockStatus);
         }
         /// <summary>
         /// 获得人力资源编制计划启用状态
@@ -66,9 +66,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 							WHERE FCategory = 'HRMS' AND FKey = 'PlanEnableStatus'
 						";
             DbInfo dc = new DbInfo();
-            object obj = dc.RunScalarCommand(sql);
+            object planEnableStatus = dc.RunScalarCommand(sql);
 
-            return DbUtils.GetStringValue(obj);
+            return DbUtils.GetStringValue(planEnableStatus);
         }
 
         public static bool GetIsRedeployAdjustPay()
@@ -79,9 +79,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 							WHERE FCategory = 'HRMS' AND FKey = 'IsRedeployAdjustPay'
 						";
             DbInfo dc = new DbInfo();
-            object obj = dc.RunScalarCommand(sql);
+            object isRedeployAdjustPay = dc.RunScalarCommand(sql);
 
-            return DbUtils.GetBooleanValue(obj);
+            return DbUtils.GetBooleanValue(isRedeployAdjustPay);
         }
 
         /// <summary>
@@ -96,9 +96,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 							WHERE FCategory = 'HRMS' AND FKey = 'PlanManageModel'
 						";
             DbInfo dc = new DbInfo();
-            object obj = dc.RunScalarCommand(sql);
+            object planManageModel = dc.RunScalarCommand(sql);
 
-            return DbUtils.GetStringValue(obj);
+            return DbUtils.GetStringValue(planManageModel);
         }
 
         public static bool DBHasBeenUsed()
@@ -111,8 +111,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 							WHERE FCategory = 'GL' AND FKey = 'CurrentYear' AND FValue <> '0000'
 						";
             DbInfo dc = new DbInfo();
-            object obj = dc.RunScalarCommand(sql);
-            if (DbUtils.GetInt32Value(obj) <= 0)
+            object rowCount = dc.RunScalarCommand(sql);
+            if (DbUtils.GetInt32Value(rowCount) <= 0)
             {
                 return false;
             }
@@ -129,8 +129,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
 							WHERE FCategory = 'HRMS' AND FKey = 'CurrentYear' AND FValue <> '0000'
 						";
             DbInfo dc = new DbInfo();
-            object obj = dc.RunScalarCommand(sql);
-            if (DbUtils.GetInt32Value(obj) <= 0)
+            object rowCount = dc.RunScalarCommand(sql);
+            if (DbUtils.GetInt32Value(rowCount) <= 0)
             {
                 return false;
             }
