@@ -71,9 +71,9 @@ namespace Kingdee.ERP.HRMS.Common
         {
             try
             {
-                string str = GetResource(resourcename, typeInfoClass);
-                str = string.Format(str, objList);
-                return str;
+                string resourceText = GetResource(resourcename, typeInfoClass);
+                resourceText = string.Format(resourceText, objList);
+                return resourceText;
             }
             catch
             {
@@ -94,9 +94,9 @@ namespace Kingdee.ERP.HRMS.Common
         {
             try
             {
-                string str = GetResource(resourcename, typeInfoClass, culturename);
-                str = string.Format(str, objList);
-                return str;
+                string resourceText = GetResource(resourcename, typeInfoClass, culturename);
+                resourceText = string.Format(resourceText, objList);
+                return resourceText;
             }
             catch
             {
@@ -168,10 +168,10 @@ namespace Kingdee.ERP.HRMS.Common
 
         public static string GetResource(string description, string resourcename, string culturename, params object[] objList)
         {
-            string str = GetResource(description, resourcename, culturename);
+            string resourceText = GetResource(description, resourcename, culturename);
             // string.Format throws when the resource text has placeholders that objList does not
             // supply.
-            return string.Format(str, objList);
+            return string.Format(resourceText, objList);
         }
 
         public static string GetResource(string description, string resourcename)
@@ -182,16 +182,16 @@ namespace Kingdee.ERP.HRMS.Common
 
         public static string GetResource(string description, string resourcename, params object[] objList)
         {
-            string str = KDResource.GetResource(GetCultureInfo(), KDHRSourceSysType.HR, description, resourcename);
-            return string.Format(str, objList);
+            string resourceText = KDResource.GetResource(GetCultureInfo(), KDHRSourceSysType.HR, description, resourcename);
+            return string.Format(resourceText, objList);
         }
 
         public static string GetJSResource(string description, string resourcesname)
         {
-            string str = KDResource.GetResource(GetCultureInfo(), KDHRSourceSysType.HR, description, resourcesname);
+            string resourceText = KDResource.GetResource(GetCultureInfo(), KDHRSourceSysType.HR, description, resourcesname);
             // Escapes newlines and quotes so the text can go inside a JavaScript string literal in
             // either quote style. Backslashes are not escaped.
-            return str.Replace("\n", "\\n").Replace("'", "\\'").Replace("\"", "\\\"");
+            return resourceText.Replace("\n", "\\n").Replace("'", "\\'").Replace("\"", "\\\"");
         }
 
 
@@ -202,8 +202,8 @@ namespace Kingdee.ERP.HRMS.Common
 
         public static string GetJSResource(string description, string resourcesname, System.Globalization.CultureInfo cultrue)
         {
-            string str = KDResource.GetResource(cultrue, KDHRSourceSysType.HR, description, resourcesname);
-            return str.Replace("\n", "\\n").Replace("'", "\\'").Replace("\"", "\\\"");
+            string resourceText = KDResource.GetResource(cultrue, KDHRSourceSysType.HR, description, resourcesname);
+            return resourceText.Replace("\n", "\\n").Replace("'", "\\'").Replace("\"", "\\\"");
         }
 
     }
