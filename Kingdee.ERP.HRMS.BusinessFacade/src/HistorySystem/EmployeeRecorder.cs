@@ -217,13 +217,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 		/// </summary>
 		public void ChangePosition(Employee em, Position from, Position to, string reason)
 		{
-			DateTime time = this.TakeEffectDate;
-			this.OuterCompany(em, from, time, reason);
+			DateTime effectiveDate = this.TakeEffectDate;
+			this.OuterCompany(em, from, effectiveDate, reason);
 
 			PositionRecorder enterPostion = new PositionRecorder();
 			enterPostion.CurrentLanguage = this._WorkflowCurrentLanguage;
 			enterPostion.OperatorID = this.m_operator;
-			enterPostion.AddEmployee(em,to,time,reason);
+			enterPostion.AddEmployee(em,to,effectiveDate,reason);
 			this.Recorders.Add(enterPostion);
 
 			EmployeeRecorder recorder = new EmployeeRecorder();
@@ -253,9 +253,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				RecoderType,
 				System.Security.SecurityElement.Escape(em.Name+HRResource.GetResource(" 入职 ","009004027394", GetCurrentLanguage()) + to.Name),
 				System.Security.SecurityElement.Escape(to.Name),
-				time.ToString("yyyy-MM-dd"),
+				effectiveDate.ToString("yyyy-MM-dd"),
 				string.Empty,
-				time.ToString("yyyy-MM-dd"),
+				effectiveDate.ToString("yyyy-MM-dd"),
 				System.Security.SecurityElement.Escape(reason));
 			recorder.IsNeedToRecord = true;
 
@@ -269,16 +269,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 		/// </summary>
 		public void ReEnterCompany(Employee em, Position to, string reason) 
 		{
-			DateTime time = this.TakeEffectDate;
-			this.CreateDate = time;
+			DateTime effectiveDate = this.TakeEffectDate;
+			this.CreateDate = effectiveDate;
 			this.employee = em;
 			this.newPosition = to;
 			//记录岗位历史记录
 			PositionRecorder enterPostion = new PositionRecorder();
 			enterPostion.OperatorID = this.m_operator;
 			enterPostion.CurrentLanguage = this._WorkflowCurrentLanguage;
-			enterPostion.CreateDate = time;
-			enterPostion.AddEmployee(em, to, time, reason);
+			enterPostion.CreateDate = effectiveDate;
+			enterPostion.AddEmployee(em, to, effectiveDate, reason);
 			this.Recorders.Add(enterPostion);
 			this.SetEventSource(em);
 			string xmlDescription = "<log type=\"{0}\" >"
@@ -292,9 +292,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				RecoderType,
 				System.Security.SecurityElement.Escape(em.Name+HRResource.GetResource(" 入职 ","009004027394", GetCurrentLanguage()) + to.Name),
 				System.Security.SecurityElement.Escape(to.Name),
-				time.ToString("yyyy-MM-dd"),
+				effectiveDate.ToString("yyyy-MM-dd"),
 				string.Empty, 
-				time.ToString("yyyy-MM-dd"),
+				effectiveDate.ToString("yyyy-MM-dd"),
 				System.Security.SecurityElement.Escape(reason));
 			this.IsNeedToRecord = true;
 		}
@@ -306,11 +306,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 		/// </summary>
 		public void EnterCompany(Employee em, Position to, string reason) 
 		{
-			DateTime time = em.WorkInfo.EnterDate;
-			time = System.DateTime.Parse(time.ToString("yyyy-MM-dd"));
+			DateTime enterDate = em.WorkInfo.EnterDate;
+			enterDate = System.DateTime.Parse(enterDate.ToString("yyyy-MM-dd"));
 			DateTime InDate = em.WorkInfo.InPositionDate;
 			InDate = System.DateTime.Parse(InDate.ToString("yyyy-MM-dd"));
-			this.CreateDate = time;
+			this.CreateDate = enterDate;
 			this.employee = em;
 			this.newPosition = to;
 			//记录岗位历史记录
@@ -332,7 +332,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 				RecoderType,
 				System.Security.SecurityElement.Escape(em.Name+HRResource.GetResource(" 入职 ","009004027394", GetCurrentLanguage()) + to.Name),
 				System.Security.SecurityElement.Escape(to.Name),
-				time.ToString("yyyy-MM-dd"),
+				enterDate.ToString("yyyy-MM-dd"),
 				string.Empty,
 				InDate.ToString("yyyy-MM-dd"),
 				System.Security.SecurityElement.Escape(reason));
@@ -436,11 +436,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 
         public void ChangeTransferPosition(Employee em, Position from, Position to, int mainUnit, string reason)
         {
-            DateTime time = this.TakeEffectDate;
+            DateTime effectiveDate = this.TakeEffectDate;
             PositionRecorder currentPosition = new PositionRecorder();
             currentPosition.OperatorID = this.m_operator;
             currentPosition.CurrentLanguage = this._WorkflowCurrentLanguage;
-            currentPosition.AddEmployee(em, to, time, HRResource.GetResource("借调调入", "009004027403", GetCurrentLanguage()));
+            currentPosition.AddEmployee(em, to, effectiveDate, HRResource.GetResource("借调调入", "009004027403", GetCurrentLanguage()));
             this.Recorders.Add(currentPosition);
             string transferName = string.Empty;
             if (mainUnit == 0)
@@ -466,9 +466,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                 RecoderType,
                 System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource("  借调到  ", "009004027397", GetCurrentLanguage()) + to.Name),
                 System.Security.SecurityElement.Escape(to.Name),
-                time.ToString("yyyy-MM-dd"),
+                effectiveDate.ToString("yyyy-MM-dd"),
                 string.Empty,
-                time.ToString("yyyy-MM-dd"),
+                effectiveDate.ToString("yyyy-MM-dd"),
                 System.Security.SecurityElement.Escape(reason));
             this.IsNeedToRecord = true;
         }
@@ -479,7 +479,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
 
         public void ChangeEndTransferPosition(Employee em, Position from, Position to, Position newPosition, string reason)
         {
-            DateTime time = this.TakeEffectDate == DefaultRecoder.minDate ? DateTime.Now : this.TakeEffectDate;
+            DateTime effectiveDate = this.TakeEffectDate == DefaultRecoder.minDate ? DateTime.Now : this.TakeEffectDate;
 
             EmployeeRecorder xr = null;
             string Description = "";
@@ -489,7 +489,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                 PositionRecorder quitFromPosition = new PositionRecorder();
                 quitFromPosition.OperatorID = this.m_operator;
                 quitFromPosition.CurrentLanguage = this._WorkflowCurrentLanguage;
-                quitFromPosition.OuterEmployee(em, to, time, reason);
+                quitFromPosition.OuterEmployee(em, to, effectiveDate, reason);
                 this.Recorders.Add(quitFromPosition);
                 xr = new EmployeeRecorder();
                 xr.CurrentLanguage = this._WorkflowCurrentLanguage;
@@ -515,7 +515,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开","009004027402", GetCurrentLanguage()) + to.Name),
                     System.Security.SecurityElement.Escape(to.Name),
                     string.Empty,
-                    time.ToString("yyyy-MM-dd"),
+                    effectiveDate.ToString("yyyy-MM-dd"),
                     string.Empty,
                     System.Security.SecurityElement.Escape(reason));
                 xr.IsNeedToRecord = true;
@@ -526,13 +526,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                 PositionRecorder quitFromPositionPo = new PositionRecorder();
                 quitFromPositionPo.OperatorID = this.m_operator;
                 quitFromPositionPo.CurrentLanguage = this._WorkflowCurrentLanguage;
-                quitFromPositionPo.OuterEmployee(em, to, time, reason);
+                quitFromPositionPo.OuterEmployee(em, to, effectiveDate, reason);
                 this.Recorders.Add(quitFromPositionPo);
 
                 PositionRecorder quitFromNoMain = new PositionRecorder();
                 quitFromNoMain.OperatorID = this.m_operator;
                 quitFromNoMain.CurrentLanguage = this._WorkflowCurrentLanguage;
-                quitFromNoMain.OuterEmployee(em, from, time, reason);
+                quitFromNoMain.OuterEmployee(em, from, effectiveDate, reason);
                 this.Recorders.Add(quitFromNoMain);
 
                 xr = new EmployeeRecorder();
@@ -559,7 +559,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + from.Name),
                     System.Security.SecurityElement.Escape(from.Name),
                     string.Empty,
-                    time.ToString("yyyy-MM-dd"),
+                    effectiveDate.ToString("yyyy-MM-dd"),
                     string.Empty,
                     System.Security.SecurityElement.Escape(reason));
                 xr.IsNeedToRecord = true;
@@ -589,7 +589,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + to.Name),
                     System.Security.SecurityElement.Escape(to.Name),
                     string.Empty,
-                    time.ToString("yyyy-MM-dd"),
+                    effectiveDate.ToString("yyyy-MM-dd"),
                     string.Empty,
                     System.Security.SecurityElement.Escape(reason));
                 xrr.IsNeedToRecord = true;
@@ -603,13 +603,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                 PositionRecorder quitFromPositionPo = new PositionRecorder();
                 quitFromPositionPo.OperatorID = this.m_operator;
                 quitFromPositionPo.CurrentLanguage = this._WorkflowCurrentLanguage;
-                quitFromPositionPo.OuterEmployee(em, from, time, reason);
+                quitFromPositionPo.OuterEmployee(em, from, effectiveDate, reason);
                 this.Recorders.Add(quitFromPositionPo);
 
                 PositionRecorder quitFromNoMain = new PositionRecorder();
                 quitFromNoMain.OperatorID = this.m_operator;
                 quitFromNoMain.CurrentLanguage = this._WorkflowCurrentLanguage;
-                quitFromNoMain.OuterEmployee(em, to, time, reason);
+                quitFromNoMain.OuterEmployee(em, to, effectiveDate, reason);
                 this.Recorders.Add(quitFromNoMain);
 
                 xr = new EmployeeRecorder();
@@ -636,7 +636,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + to.Name),
                     System.Security.SecurityElement.Escape(to.Name),
                     string.Empty,
-                    time.ToString("yyyy-MM-dd"),
+                    effectiveDate.ToString("yyyy-MM-dd"),
                     string.Empty,
                     System.Security.SecurityElement.Escape(reason));
                 xr.IsNeedToRecord = true;
@@ -666,7 +666,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HistorySystem
                     System.Security.SecurityElement.Escape(em.Name + HRResource.GetResource(" 离开", "009004027402", GetCurrentLanguage()) + from.Name),
                     System.Security.SecurityElement.Escape(from.Name),
                     string.Empty,
-                    time.ToString("yyyy-MM-dd"),
+                    effectiveDate.ToString("yyyy-MM-dd"),
                     string.Empty,
                     System.Security.SecurityElement.Escape(reason));
                 newEndtransfer.IsNeedToRecord = true;
