@@ -392,8 +392,8 @@ namespace Kingdee.HR_SLWeb.SLSystem
             string name = "";
             string[] arrIds, arrNames;
             int itemType = 0;
-            System.Guid guid = Guid.Empty;
-            SalaryPointItem obj = new SalaryPointItem();
+            System.Guid itemId = Guid.Empty;
+            SalaryPointItem salaryPointItem = new SalaryPointItem();
             try
             {
                 ids = xmlDom.GetElementsByTagName("IDS").Item(0).InnerText;
@@ -404,17 +404,17 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 arrNames = names.Split('\t');
                 for (int i = 0; i < arrIds.Length - 1; i++)
                 {
-                    guid = new System.Guid(arrIds[i]);
+                    itemId = new System.Guid(arrIds[i]);
                     name = arrNames[i].ToString();
 
                     //开始删除
-                    itemType = obj.GetItemType(guid);
+                    itemType = salaryPointItem.GetItemType(itemId);
                     if (itemType != 0)
                     {
                         object[] lstParams = new object[1];
-                        lstParams[0] = guid;
+                        lstParams[0] = itemId;
                         SalaryPointItem objSalaryPointItem = new SalaryPointItem();
-                        strRet = objSalaryPointItem.CheckDataBeforeDelSalaryItem(guid);
+                        strRet = objSalaryPointItem.CheckDataBeforeDelSalaryItem(itemId);
                         if (strRet == "1")
                         {
                             RunInTransaction rt = new RunInTransaction();
@@ -464,7 +464,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
             }
             finally
             {
-                obj = null;
+                salaryPointItem = null;
             }
             return strMsg;
         }
@@ -1334,8 +1334,8 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 DT.Columns.Add("FieldName");
                 for (int i = 0; i < lstData.Length - 1; i++)
                 {
-                    string str = lstData[i];
-                    string[] lstEmpData = str.Split(new char[] { '\t' });
+                    string empLine = lstData[i];
+                    string[] lstEmpData = empLine.Split(new char[] { '\t' });
 
                     DataRow newRow = DT.NewRow();
 
@@ -1487,8 +1487,8 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 DT.Columns.Add("FieldName");
                 for (int i = 0; i < lstData.Length - 1; i++)
                 {
-                    string str = lstData[i];
-                    string[] lstEmpData = str.Split(new char[] { '\t' });
+                    string empLine = lstData[i];
+                    string[] lstEmpData = empLine.Split(new char[] { '\t' });
 
                     DataRow newRow = DT.NewRow();
 
@@ -2028,8 +2028,8 @@ namespace Kingdee.HR_SLWeb.SLSystem
             string strArgs = xmlDom.GetElementsByTagName("Args").Item(0).InnerText;
             LedgerDataDispose ldd = new LedgerDataDispose();
             DataTable dt = new DataTable();
-            SalaryVersion obj = new SalaryVersion();
-            dt = obj.GetPublishSLSPointVer();
+            SalaryVersion salaryVersion = new SalaryVersion();
+            dt = salaryVersion.GetPublishSLSPointVer();
             try
             {
                 ldd.ColHead = HRResource.GetResource("FID|代码|名称|创建日期|规划开始日期|规划结束日期|发布日期|", "009024037274");
@@ -2064,8 +2064,8 @@ namespace Kingdee.HR_SLWeb.SLSystem
             string strArgs = xmlDom.GetElementsByTagName("Args").Item(0).InnerText;
             LedgerDataDispose ldd = new LedgerDataDispose();
             DataTable dt = new DataTable();
-            SalaryVersion obj = new SalaryVersion();
-            dt = obj.GetPublishSLSPointVerByEmpRight(new Guid(base.EmployeeID));
+            SalaryVersion salaryVersion = new SalaryVersion();
+            dt = salaryVersion.GetPublishSLSPointVerByEmpRight(new Guid(base.EmployeeID));
             try
             {
                 ldd.ColHead = HRResource.GetResource("FID|代码|名称|创建日期|规划开始日期|规划结束日期|发布日期|", "009024037274");
