@@ -655,8 +655,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 		{
 			string strQuery = GetProxyTaskQuery(empID, dealstatus, null, null);
 			strQuery = "SELECT COUNT(1) FROM(" + strQuery + ") t";
-			object obj = DbUtils.RunScalarCommand(strQuery,Isolation.ReadUncommitted);
-			return DbUtils.GetInt32Value(obj, 0);
+			object taskCount = DbUtils.RunScalarCommand(strQuery,Isolation.ReadUncommitted);
+			return DbUtils.GetInt32Value(taskCount, 0);
 		}
 
 		public static ArrayList GetMessage(Guid msgID)
@@ -705,8 +705,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                 query = " Select count(MsgType) as Nums  from ms_message where RecieverID= '" + userID.ToString() + "'and MsgType=0" + query;
             }
 
-			object obj = DbUtils.RunScalarCommand(query);
-			return DbUtils.GetInt32Value(obj, 0);
+			object messageCount = DbUtils.RunScalarCommand(query);
+			return DbUtils.GetInt32Value(messageCount, 0);
 		}
 
 		public static int GetTaskNums(Guid userid,int dealstatus)
@@ -720,16 +720,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			//不显示EBOS发起的任务
 			sqlBuilder.Append(" and urlPath not like '%FClassTypeID%'");
 
-			object obj = DbUtils.RunScalarCommand(sqlBuilder.ToString());
-			return DbUtils.GetInt32Value(obj, 0);
+			object taskCount = DbUtils.RunScalarCommand(sqlBuilder.ToString());
+			return DbUtils.GetInt32Value(taskCount, 0);
 		}
 
 		public static int GetNotDealTaskMsgNums(Guid userid)
 		{
 			//采用参数化的方式绑定变量
 			string sqlBuilder = @" Select count(MsgType) as Nums  from ms_message where RecieverID= ? and ((msgtype=1 and IsDeal=0)or (msgtype=0 and IsRead=0))";
-			object obj = DbUtils.RunScalarCommand(sqlBuilder.ToString(), DbUtils.MakeGuidInParam("",userid));
-			return DbUtils.GetInt32Value(obj, 0);
+			object messageCount = DbUtils.RunScalarCommand(sqlBuilder.ToString(), DbUtils.MakeGuidInParam("",userid));
+			return DbUtils.GetInt32Value(messageCount, 0);
 		}
 
 		/// <summary>
