@@ -89,10 +89,10 @@ namespace HrWebUIV92.Attendance
 		private string MakeRangeCode()
 		{
             string id = "F8957A2D-5645-4DFA-96F3-DD16B94125D9";
-            string[] str = WebUtils.GetPermissionCode(new Guid(id));        
+            string[] permissionCodes = WebUtils.GetPermissionCode(new Guid(id));        
             string PermissionSQLWhere = "";
 
-            for (int i = 0; i < str.Length; i++)
+            for (int i = 0; i < permissionCodes.Length; i++)
             {
                 if (i == 0)
                 {
@@ -102,7 +102,7 @@ namespace HrWebUIV92.Attendance
                 {
                     PermissionSQLWhere += " OR ";
                 }
-                PermissionSQLWhere += " ( ORG_Unit.Code Like '" + str[i] + "%') ";
+                PermissionSQLWhere += " ( ORG_Unit.Code Like '" + permissionCodes[i] + "%') ";
             }
 
             if (PermissionSQLWhere != "")
@@ -188,8 +188,8 @@ namespace HrWebUIV92.Attendance
                     if (instemp[1] != string.Empty)
                     {
 
-                        string[] str = instemp[1].Split(',');
-                        for (int i = 0; i < str.Length; i++)
+                        string[] unitCodes = instemp[1].Split(',');
+                        for (int i = 0; i < unitCodes.Length; i++)
                         {
                             if (i == 0)
                             {
@@ -199,7 +199,7 @@ namespace HrWebUIV92.Attendance
                             {
                                 strDept += " OR ";
                             }
-                            strDept += " ( ORG_Unit.Code Like '" + QuoteSqlText(str[i]) + "%') ";
+                            strDept += " ( ORG_Unit.Code Like '" + QuoteSqlText(unitCodes[i]) + "%') ";
                         }
 
                         if (strDept != "")
@@ -260,9 +260,9 @@ namespace HrWebUIV92.Attendance
 
                     if (txtWhere[1] != string.Empty)
                     {
-                        string[] str = txtWhere[1].Split(',');
-                        string instFormer = str[0];
-                        string instLatter = str[1];
+                        string[] dateRange = txtWhere[1].Split(',');
+                        string instFormer = dateRange[0];
+                        string instLatter = dateRange[1];
 
                         if (instFormer != "" && instLatter != "")
                         {
@@ -283,8 +283,8 @@ namespace HrWebUIV92.Attendance
                     string strPerSql = "";
                     if (txtWhere[2] != string.Empty)
                     {
-                        string[] str = txtWhere[2].Split(',');
-                        Guid InstUnitID = new Guid(str[1]);
+                        string[] unitParts = txtWhere[2].Split(',');
+                        Guid InstUnitID = new Guid(unitParts[1]);
                         OrganizationalUnit InstUnit = OrganizationalUnit.GetOrganizationalUnit(InstUnitID);
                         strPerSql = " AND D.Code Like '" + QuoteSqlText(InstUnit.Code) + "%' ";
 
