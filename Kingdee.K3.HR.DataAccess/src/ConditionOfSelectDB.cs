@@ -248,9 +248,9 @@ namespace Kingdee.K3.HR.DataAccess
                 DbUtils.MakeNVarCharInParam("@schemaname",schemename,100),
 				DbUtils.MakeNVarCharInParam("@languagetype",ResourceProxy.Language,50)
 			};
-            object obj=DbUtils.ExecuteScalar(sql, para);
+            object matchedReportName=DbUtils.ExecuteScalar(sql, para);
 
-            return obj != null;
+            return matchedReportName != null;
         }
 
         /// <summary>
@@ -277,9 +277,9 @@ namespace Kingdee.K3.HR.DataAccess
                 DbUtils.MakeNVarCharInParam("@schemaname",schemename,100),
 				DbUtils.MakeNVarCharInParam("@languagetype",ResourceProxy.Language,50)
 			};
-            object obj = DbUtils.ExecuteScalar(sql, para);
+            object matchedReportName = DbUtils.ExecuteScalar(sql, para);
 
-            return obj != null;
+            return matchedReportName != null;
         }
 
         /// <summary>
@@ -306,9 +306,9 @@ namespace Kingdee.K3.HR.DataAccess
                 DbUtils.MakeNVarCharInParam("@schemaname",schemename,100),
 				DbUtils.MakeNVarCharInParam("@languagetype",ResourceProxy.Language,50)
 			};
-            object obj = DbUtils.ExecuteScalar(sql, para);
+            object matchedReportName = DbUtils.ExecuteScalar(sql, para);
 
-            return obj != null;
+            return matchedReportName != null;
         }
 
 
