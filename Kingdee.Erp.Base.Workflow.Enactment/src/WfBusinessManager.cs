@@ -106,11 +106,11 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 
 			// The "?" markers are bound by position, so the parameter order must match the SQL;
 			// the two FStatus names do not decide anything.
-			object obj = DbUtils.RunScalarCommand(sqlStr,DbUtils.MakeVarCharInParam("FID",assignmentId,36),
+			object assignmentFid = DbUtils.RunScalarCommand(sqlStr,DbUtils.MakeVarCharInParam("FID",assignmentId,36),
 												   DbUtils.MakeNVarCharInParam("FStatus",1.ToString(),50),
 												   DbUtils.MakeNVarCharInParam("FStatus",0.ToString(),50));
 
-			return (obj != null && obj != DBNull.Value);
+			return (assignmentFid != null && assignmentFid != DBNull.Value);
 		}
 
 		
@@ -1083,14 +1083,14 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 						FROM T_WF_RunAssignment
 							WHERE (FID = ?) 
 					";
-			object obj = DbUtils.RunScalarCommand(sqlStr,DbUtils.MakeVarCharInParam("",assignmentId,36));
+			object operate = DbUtils.RunScalarCommand(sqlStr,DbUtils.MakeVarCharInParam("",assignmentId,36));
 			// Only a missing row returns null; a DBNull value is passed to GetStringValue.
-			if(obj == null)
+			if(operate == null)
 			{
 				return null;
 			}
 
-			return DbUtils.GetStringValue(obj);			
+			return DbUtils.GetStringValue(operate);			
 		}
 
 		
@@ -1109,11 +1109,11 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 
 			//SQL语句
 			string sqlStr = @"SELECT FBOId FROM T_WF_RefBusinessObject WHERE FAssignmentId = ?";
-			object obj = DbUtils.RunScalarCommand(sqlStr,DbUtils.MakeVarCharInParam("",assignmentId,36));
+			object businessObjectId = DbUtils.RunScalarCommand(sqlStr,DbUtils.MakeVarCharInParam("",assignmentId,36));
 			
-			if(obj != null)
+			if(businessObjectId != null)
 			{
-				return DbUtils.GetStringValue(obj);
+				return DbUtils.GetStringValue(businessObjectId);
 			}
 			// A missing row returns an empty string rather than null.
 			return string.Empty;
