@@ -209,10 +209,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			// Growth doubles the array, and always adds at least four slots, e.g. 16 becomes 32.
 			if (_size == _array.Length)
 			{
-				int num = _array.Length * 2;
-				if (num < _array.Length + _MinimumGrow)
-					num = _array.Length + _MinimumGrow;
-				SetCapacity(num);
+				int newCapacity = _array.Length * 2;
+				if (newCapacity < _array.Length + _MinimumGrow)
+					newCapacity = _array.Length + _MinimumGrow;
+				SetCapacity(newCapacity);
 
 			}
 			_array[_capacity] = value;
@@ -292,10 +292,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 
 			if (_size == _array.Length)
 			{
-				int num = _array.Length * 2;
-				if (num < _array.Length + _MinimumGrow)
-					num = _array.Length + _MinimumGrow;
-				SetCapacity(num);
+				int newCapacity = _array.Length * 2;
+				if (newCapacity < _array.Length + _MinimumGrow)
+					newCapacity = _array.Length + _MinimumGrow;
+				SetCapacity(newCapacity);
 			}
 
 			for (int i = _array.Length - 1; i >= index; i--)
@@ -350,9 +350,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			// four slots.
 			if (_size == _array.Length / 2)
 			{
-				int num = _array.Length / 2;
-				if (num < 4) num = 4;
-				SetCapacity(num);
+				int newCapacity = _array.Length / 2;
+				if (newCapacity < 4) newCapacity = 4;
+				SetCapacity(newCapacity);
 			}
 		}
 	}
