@@ -246,12 +246,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			// Grows only when full: 16 slots become 32, then 64.
 			if (_size == _array.Length)
 			{
-				int num=_array.Length * 2;
-				if (num < _array.Length + 4)
+				int newCapacity=_array.Length * 2;
+				if (newCapacity < _array.Length + 4)
 				{
-					num = _array.Length + 4;
+					newCapacity = _array.Length + 4;
 				}
-				SetCapacity(num);
+				SetCapacity(newCapacity);
 			}
 			_array[_capacity] = value;
 			// The write slot wraps modulo the length, so a full array points back to 0 before
@@ -343,12 +343,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			}
 			if (_size == _array.Length)
 			{
-				int num=_array.Length * 2;
-                if (num < _array.Length + 4)
+				int newCapacity=_array.Length * 2;
+                if (newCapacity < _array.Length + 4)
 				{
-					num = _array.Length + 4;
+					newCapacity = _array.Length + 4;
 				}
-				SetCapacity(num);
+				SetCapacity(newCapacity);
 			}
 			for (int i = _array.Length - 1; i >= index; i--)
 			{
