@@ -243,8 +243,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 		/// <returns>选择字段的头部分</returns>
 		private string GetSelectIniString()
 		{
-			string str="select T1.FItemID,T1.FItemclassID,T1.FName,T1.FName_CHT,T1.FName_EN,T1.FNumber  ";
-			return str;
+			string selectClause="select T1.FItemID,T1.FItemclassID,T1.FName,T1.FName_CHT,T1.FName_EN,T1.FNumber  ";
+			return selectClause;
 		}
 
 		/// <summary>
@@ -253,9 +253,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 		/// <returns>from头部分</returns>
 		private string GetFromIniString()
 		{
-			string str=@"  from HR_Base_Item T1 
+			string fromClause=@"  from HR_Base_Item T1 
 						  join HR_Base_Itemclass T2 on T1.FItemClassID=T2.FItemclassID ";
-			return str;
+			return fromClause;
 		}
 
 		/// <summary>
@@ -263,8 +263,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 		/// </summary>
 		private string GetOrderString()
 		{
-			string str=" order by T1.FNumber ";
-			return str;
+			string orderByClause=" order by T1.FNumber ";
+			return orderByClause;
 		}
 
 
