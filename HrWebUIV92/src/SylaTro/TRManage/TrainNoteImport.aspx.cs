@@ -302,16 +302,16 @@ namespace SylaTro.TRManage
         {
             try
             {
-                DateTime time = DateTime.Parse(dt);
+                DateTime parsedDate = DateTime.Parse(dt);
                 // Dates outside 1753-01-01 to 9999-12-31 are mapped to the failure value, the same
                 // result as a parse error.
-                if (time < DateTime.Parse("1753-01-01") || time > DateTime.Parse("9999-12-31"))
+                if (parsedDate < DateTime.Parse("1753-01-01") || parsedDate > DateTime.Parse("9999-12-31"))
                 {
                     // DateTime.MinValue doubles as the "invalid" result, so callers cannot tell a
                     // blank cell from a bad one without checking the text first.
                     return DateTime.MinValue;
                 }
-                return time;
+                return parsedDate;
             }
             catch
             {
@@ -410,11 +410,11 @@ namespace SylaTro.TRManage
         /// <summary>
         /// 替换'为''
         /// </summary>
-        /// <param name="str"></param>
+        /// <param name="sqlText"></param>
         /// <returns></returns>
-        private string replaceChar(string str)
+        private string replaceChar(string sqlText)
         {
-            return str.Replace("'", "''");
+            return sqlText.Replace("'", "''");
         }
 
         private IDbDataParameter MakeTextInParam(string name, string value)
@@ -1174,7 +1174,7 @@ namespace SylaTro.TRManage
                         // 培训费用
                         string[] flow = new string[9];
                         decimal[] flo = new decimal[9];
-                        decimal num = new decimal(0);                  
+                        decimal partsTotal = new decimal(0);                  
                         bool feeValid = true;
                         for (int j = 0; j < 9; j++)
                         {
@@ -1197,7 +1197,7 @@ namespace SylaTro.TRManage
                             // with them. Blank cells stay 0 in flo.
                             if (j > 0)
                             {
-                                num += flo[j];
+                                partsTotal += flo[j];
                             }
                         }
                         if (!feeValid)
@@ -1206,7 +1206,7 @@ namespace SylaTro.TRManage
                         }
                         // With a total of 100 and parts 40, 30 and 20 (sum 90) the row passes.
                         // With parts 60 and 50 (sum 110) it fails.
-                        if (flo[0] < num)
+                        if (flo[0] < partsTotal)
                         {
                             errorMsg = errorMsg + fullEmpName + string.Format(HRResource.GetResource("第{0}行导入失败！培训费用小于其他8项费用的总和。", "009039050473"), rowNum) + "\r\n";
                             continue;
@@ -1354,7 +1354,7 @@ namespace SylaTro.TRManage
                         cellPoint = 42;
                         if (dt.Columns.Count > cellPoint)
                         {
-                            bool flag = true;
+                            bool extFieldsValid = true;
                             for (int i = cellPoint; i < dt.Columns.Count; i++)
                             {
                                 // Extension columns start at sheet column 42 and are paired by
@@ -1372,7 +1372,7 @@ namespace SylaTro.TRManage
                                 if (temp != "")
                                 {
                                     errorMsg += temp;
-                                    flag = false;
+                                    extFieldsValid = false;
                                     break;
                                 }
                                 if (dataType == "nvarchar" && rowValue != "")
@@ -1384,7 +1384,7 @@ namespace SylaTro.TRManage
                                     extParams.Add(MakeTextInParam("p" + extParams.Count, rowValue));
                                 }
                             }
-                            if (!flag)
+                            if (!extFieldsValid)
                             {
                                 continue;
                             }
