@@ -391,14 +391,14 @@ namespace HrWebUIV92.OutOfPositionManage
             }
             if (findType[2].Trim() != string.Empty)
             {
-                string str = EscapeSql(findType[2].Trim()).Replace(",", "','");
-                strb.Append(" And wfr.typeid in ('"+ str +"') ");
+                string typeIdList = EscapeSql(findType[2].Trim()).Replace(",", "','");
+                strb.Append(" And wfr.typeid in ('"+ typeIdList +"') ");
             }
 
             if (findType[4].Trim() != string.Empty)
             {
-                string str = EscapeSql(findType[4].Trim()).Replace(",", "','");
-                strb.Append(" And hecd.id in ('" + str + "')");
+                string reasonIdList = EscapeSql(findType[4].Trim()).Replace(",", "','");
+                strb.Append(" And hecd.id in ('" + reasonIdList + "')");
             }
             if (findType[6].ToLower().Trim() == "true")
             {
@@ -459,7 +459,7 @@ namespace HrWebUIV92.OutOfPositionManage
             bool IsExistedOrderBy = (m_sql.IndexOf("ORDER", 0) == -1 ? false : true);
             
             //显示原所在职位
-            string str = string.Format(@"HR_V_OutOfPosition_Relation.EM_ID,
+            string selectColumns = string.Format(@"HR_V_OutOfPosition_Relation.EM_ID,
                                         HR_V_OutOfPosition_Relation.CompanyCode,
                                         HR_V_OutOfPosition_Relation.DepartmentCode,
                                         HR_V_OutOfPosition_Relation.CompanyOrderCode,
@@ -468,7 +468,7 @@ namespace HrWebUIV92.OutOfPositionManage
 			                            HR_V_OutOfPosition_Relation.IsPrimary,
                                         HR_V_OutOfPosition_Relation.PositionName as '{0}',", HRResource.GetResource("原所在职位", "009019056043"));
 
-            string tmpSQLOrg = m_sql.Insert(m_sql.IndexOf("SELECT") + 7, str);
+            string tmpSQLOrg = m_sql.Insert(m_sql.IndexOf("SELECT") + 7, selectColumns);
             string fromsql =
                     " INNER join HM_EM_OutOfPositionManageUnit ON HR_V_OutOfPosition_Relation.EM_ID = HM_EM_OutOfPositionManageUnit.EM_ID" +
                     "  AND HM_EM_OutOfPositionManageUnit.IsCurStatus = 1\n";
