@@ -69,22 +69,22 @@ namespace HrWebUIV92.HumanManage
 
         protected string HasFile(object obj)
         {
-            string str = "";
+            string fileLink = "";
             if ((obj != null) && (obj.ToString() != string.Empty))
             {
-                str = "<img src='../images/amail_1.gif ' border='0' style='cursor:hand' onclick=\"hrefclick('" + obj.ToString() + "')\"/>";
+                fileLink = "<img src='../images/amail_1.gif ' border='0' style='cursor:hand' onclick=\"hrefclick('" + obj.ToString() + "')\"/>";
             }
-            return str;
+            return fileLink;
         }
 
         protected string ShowExpiration(object obj)
         {
-            string str = "";
+            string expiration = "";
             if (((obj != DBNull.Value) && (obj != null)) && (int.Parse(obj.ToString()) != int.MaxValue))
             {
-                str = obj.ToString();
+                expiration = obj.ToString();
             }
-            return str;
+            return expiration;
         }
 
         protected override void OnInit(EventArgs e)
@@ -112,8 +112,8 @@ namespace HrWebUIV92.HumanManage
 
         private void lbtnSetEmploymentContract_Click(object sender, EventArgs e)
         {
-            string str = this.hdContractIds.Value;
-            ArrayList ids = new ArrayList(str.Split(new char[] { ',' }));
+            string contractIdList = this.hdContractIds.Value;
+            ArrayList ids = new ArrayList(contractIdList.Split(new char[] { ',' }));
             bool isEmploymentContract = this.hdSetEmploymentContract.Value == "true" ? true : false;
             ContractInfo.SetToEmploymentContract(ids, isEmploymentContract, this.RangesCode.Split(new char[] { ',' }));
             base.Response.Write("<script language='javascript'>alert('" + HRResource.GetResource("批量标记劳动合同完成！", "009019031183") + "');</script>");
