@@ -195,10 +195,10 @@ namespace HR_APPWeb.Appraisal
         {
             get 
             {
-                object obj = ViewState["LevelScoreGroupId"];
-                if (obj != null)
+                object storedId = ViewState["LevelScoreGroupId"];
+                if (storedId != null)
                 {
-                    return (Guid)obj;
+                    return (Guid)storedId;
                 }
                 return Guid.Empty;
             }
@@ -588,14 +588,14 @@ namespace HR_APPWeb.Appraisal
                         if (row.Attributes["IsHaveFormula"] == "1")
                         {
                             Label formulaScore = new Label();
-                            string text = rows[0]["Score"].ToString();
-                            if (text == string.Empty || text == null)
+                            string scoreText = rows[0]["Score"].ToString();
+                            if (scoreText == string.Empty || scoreText == null)
                             {
                                 point = new decimal(0);
                             }
                             else
                             {
-                                point = decimal.Parse(text);
+                                point = decimal.Parse(scoreText);
                             }
                             formulaScore.Text = point.ToString("0.00");
                             formulaScore.ID = "point_" + rowIndex + "_" + e.Item.ItemIndex;
@@ -612,14 +612,14 @@ namespace HR_APPWeb.Appraisal
                             if (LevelScoreType == LevelScoreTypeEnum.ScoreSect)
                             {
                                 TextBox txtPoint = new TextBox();
-                                string text = rows[0]["Score"].ToString();
-                                if (text == string.Empty || text == null)
+                                string scoreText = rows[0]["Score"].ToString();
+                                if (scoreText == string.Empty || scoreText == null)
                                 {
                                     point = new decimal(0);
                                 }
                                 else
                                 {
-                                    point = decimal.Parse(text);
+                                    point = decimal.Parse(scoreText);
                                 }
                                 txtPoint.Text = point.ToString("0.00");
                                 txtPoint.ID = "point_" + rowIndex + "_" + e.Item.ItemIndex;
