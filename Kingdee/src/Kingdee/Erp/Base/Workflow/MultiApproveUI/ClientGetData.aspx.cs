@@ -261,7 +261,7 @@ namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
         /// <returns></returns>
         private string GetATSApproveInfo()
         {
-            StringBuilder builder = new StringBuilder();
+            StringBuilder approveInfo = new StringBuilder();
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             doc.Load(Request.InputStream);
@@ -284,7 +284,7 @@ namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
                 {
                     if (i != 0)
                     {
-                        builder.Append("$");
+                        approveInfo.Append("$");
                     }
                     //根据assignmentid获取信息
                     WfActivity activity = assignment.Activity;
@@ -298,13 +298,13 @@ namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
                     string processdefid = assignment.ProcessDefId;
                     string processinstid = assignment.ProcessInstId;
 
-                    builder.Append("billid:" + row["FSubBillID"].ToString() + "|");
-                    builder.Append("url:" + newUrl + "|");
-                    builder.Append("activitydefid:" + activitydefid + "|");
-                    builder.Append("assignmentid:" + assignmentid + "|");
-                    builder.Append("activityinstid:" + activityInstId + "|");
-                    builder.Append("processdefid:" + processdefid + "|");
-                    builder.Append("processinstid:" + processinstid);
+                    approveInfo.Append("billid:" + row["FSubBillID"].ToString() + "|");
+                    approveInfo.Append("url:" + newUrl + "|");
+                    approveInfo.Append("activitydefid:" + activitydefid + "|");
+                    approveInfo.Append("assignmentid:" + assignmentid + "|");
+                    approveInfo.Append("activityinstid:" + activityInstId + "|");
+                    approveInfo.Append("processdefid:" + processdefid + "|");
+                    approveInfo.Append("processinstid:" + processinstid);
 
                     i++;
                 }
@@ -315,7 +315,7 @@ namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
             }
             else
             {
-                return builder.ToString();
+                return approveInfo.ToString();
             }
         }
 
@@ -328,7 +328,7 @@ namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
             doc.XmlResolver = null;
             doc.Load(Request.InputStream);
             XmlNode approveNode = doc.SelectSingleNode("/Root/Approves");
-            StringBuilder builder = new StringBuilder();
+            StringBuilder approveIds = new StringBuilder();
             try
             {
                 int i = 0;
@@ -336,15 +336,15 @@ namespace Kingdee.Erp.Base.Workflow.MultiApproveUI
                 {
                     if (i > 0)
                     {
-                        builder.Append(",");
+                        approveIds.Append(",");
                     }
-                    builder.Append(node.Attributes["Id"].Value);
+                    approveIds.Append(node.Attributes["Id"].Value);
                     i++;
                 }
             }
             catch { }
 
-            string approveValuesId = builder.ToString();
+            string approveValuesId = approveIds.ToString();
 
             if (approveValuesId.Length > 0)
             {
