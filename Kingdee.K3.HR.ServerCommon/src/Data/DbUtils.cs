@@ -152,12 +152,12 @@ namespace Kingdee.K3.HR.ServerCommon.Data
             {
                 return defaultValue;
             }
-            string text = inValue.ToString().Trim();
-            if (text == "1" || string.Equals(text, "true", StringComparison.OrdinalIgnoreCase))
+            string valueText = inValue.ToString().Trim();
+            if (valueText == "1" || string.Equals(valueText, "true", StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }
-            if (text == "0" || text.Length == 0 || string.Equals(text, "false", StringComparison.OrdinalIgnoreCase))
+            if (valueText == "0" || valueText.Length == 0 || string.Equals(valueText, "false", StringComparison.OrdinalIgnoreCase))
             {
                 return false;
             }
@@ -203,12 +203,12 @@ namespace Kingdee.K3.HR.ServerCommon.Data
         private static OleDbCommand MakeCommand(OleDbConnection conn, string sql, CommandType commandType, IDataParameter[] prams)
         {
             List<IDataParameter> ordered = new List<IDataParameter>();
-            string text = commandType == CommandType.Text ? ToPositional(sql, prams, ordered) : sql;
+            string commandText = commandType == CommandType.Text ? ToPositional(sql, prams, ordered) : sql;
             if (commandType != CommandType.Text && prams != null)
             {
                 ordered.AddRange(prams);
             }
-            OleDbCommand cmd = new OleDbCommand(text, conn);
+            OleDbCommand cmd = new OleDbCommand(commandText, conn);
             cmd.CommandType = commandType;
             foreach (IDataParameter p in ordered)
             {
