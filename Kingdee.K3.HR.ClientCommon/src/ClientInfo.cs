@@ -190,21 +190,21 @@ namespace Kingdee.K3.HR.ClientCommon
         public static string GetCurrentPermissionUnitCode(string fieldName)
         {
             //获取缓存权限对象
-            object obj = CacheManager.Instance().RetrieveObject(string.Format("/_{0}/Right/", Identity));
-            string str;
-            if (obj != null)
+            object cachedPattern = CacheManager.Instance().RetrieveObject(string.Format("/_{0}/Right/", Identity));
+            string permissionPattern;
+            if (cachedPattern != null)
             {
-                str = obj.ToString();
+                permissionPattern = cachedPattern.ToString();
             }
             else
             {
                 //权限链接串
-                str = HRUser.PermissionUnitCode;
-                CacheManager.Instance().AddObject(string.Format("/_{0}/Right/", Identity), str);
+                permissionPattern = HRUser.PermissionUnitCode;
+                CacheManager.Instance().AddObject(string.Format("/_{0}/Right/", Identity), permissionPattern);
             }
             // The stored string is a format pattern. For example, "A{0}B" with fieldName "F" gives
             // "AFB". Any brace other than {0} makes string.Format throw FormatException.
-            return string.Format(str, fieldName);
+            return string.Format(permissionPattern, fieldName);
         }
     }
 }
