@@ -54,12 +54,12 @@ namespace Kingdee.ERP.HRMS.Data
 				command.Connection.Open();
 			}
 
-			object obj = command.ExecuteScalar();
+			object scalar = command.ExecuteScalar();
 			// Closed after each call; a later call in the same activation reopens it through the
 			// State check.
 			command.Connection.Close();
 			command.Dispose();
-			return obj;
+			return scalar;
 		}
 
 		[AutoComplete]
@@ -82,10 +82,10 @@ namespace Kingdee.ERP.HRMS.Data
 			{
 				command.Connection.Open();
 			}        
-			object obj=command.ExecuteScalar();
+			object scalar=command.ExecuteScalar();
 			command.Connection.Close();
 			command.Dispose();
-			return obj;
+			return scalar;
 		}
 		
 		[AutoComplete]
