@@ -51,12 +51,12 @@ namespace Kingdee.ERP.HRMS.WebControls
         {
             mytable = new System.Web.UI.WebControls.Table();
             Guid td;
-            Guid guid = new Guid(Request.Params["EmployeeID"]);
+            Guid employeeId = new Guid(Request.Params["EmployeeID"]);
             td = new Guid(Request.Params["TableID"]);
 
             Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table table = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table(td);
             Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.TableField tfield = table.GetField("员工");
-            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.FieldValue myvalue = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.FieldValue(tfield.ID, guid);
+            Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.FieldValue myvalue = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.FieldValue(tfield.ID, employeeId);
 
             Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.TableRow trow;
             bool isrow = table.HasRow(myvalue);
@@ -301,8 +301,8 @@ namespace Kingdee.ERP.HRMS.WebControls
         public void Save()
         {            
             Guid td = new Guid(Request.Params["TableID"]);
-            Guid guid = new Guid(Request.Params["EmployeeID"]);
-            Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee employee = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee(guid);
+            Guid employeeId = new Guid(Request.Params["EmployeeID"]);
+            Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee employee = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee(employeeId);
 
             Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table mytable = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table(td);
 
@@ -319,7 +319,7 @@ namespace Kingdee.ERP.HRMS.WebControls
 
             Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.TableRow trow;
             tfield1 = mytable.GetField("员工");
-            myvalue1 = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.FieldValue(tfield1, guid);
+            myvalue1 = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.FieldValue(tfield1, employeeId);
             if (mytable.HasRow(myvalue1))
             {
                 trow = mytable.GetRow(myvalue1);
