@@ -46,9 +46,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             {
                 // Each row needs an ID column holding a Guid; a DBNull or any other type makes the
                 // cast throw.
-                Guid guid = (Guid)dt.Rows[i]["ID"];
+                Guid feedbackId = (Guid)dt.Rows[i]["ID"];
                 // Add returns -1 for an item already held, so a row that yields one is skipped.
-                this.Add(RequirementFeedback.GetRequirementFeedback(guid));
+                this.Add(RequirementFeedback.GetRequirementFeedback(feedbackId));
             }
         }
 
@@ -64,8 +64,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             while (dr.Read())
             {
                 // Only the first column is read, so the query must select the ID first.
-                Guid guid = dr.GetGuid(0);
-                this.Add(RequirementFeedback.GetRequirementFeedback(guid));
+                Guid feedbackId = dr.GetGuid(0);
+                this.Add(RequirementFeedback.GetRequirementFeedback(feedbackId));
             }
         }
 
