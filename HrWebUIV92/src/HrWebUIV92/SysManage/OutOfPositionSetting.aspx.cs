@@ -209,25 +209,25 @@ namespace HrWebUIV92.SysManage
         private string InitGridXML(DataRow[] drs)
         {
             string template = "<DATA>\r\n\t\t\t\t<ROWGROUP>\r\n\t\t\t\t\t@@rows\r\n   \t\t\t\t</ROWGROUP>\r\n\t\t\t\t<FUNCGROUP>\t\t\r\n\t\t\t\t</FUNCGROUP>\r\n\t\t\t</DATA>\r\n\t\t\t";
-            StringBuilder builder = new StringBuilder();
-            string text = "";
+            StringBuilder rowsXml = new StringBuilder();
+            string categoryName = "";
             string fieldValue = "";
             string inPosition = "";
             if ((drs != null) && (drs.Length > 0))
             {
                 for (int i = 0; i < drs.Length; i++)
                 {
-                    text = drs[i]["Text_"].ToString();
+                    categoryName = drs[i]["Text_"].ToString();
                     fieldValue = drs[i]["FieldValue"].ToString();
                     inPosition = drs[i]["FInPosition"].ToString();
-                    builder.Append("<ROW><CELL text='" + (i + 1).ToString() + "' value='0' tag=''></CELL>");
+                    rowsXml.Append("<ROW><CELL text='" + (i + 1).ToString() + "' value='0' tag=''></CELL>");
                     // Values are inserted without XML escaping, so a category name containing an
                     // apostrophe or an angle bracket changes the markup produced.
-                    builder.Append(string.Concat(new object[] { "<CELL text='", text, "' value='", fieldValue, "' tag='", inPosition, "'></CELL>" }));
-                    builder.Append("</ROW>");
+                    rowsXml.Append(string.Concat(new object[] { "<CELL text='", categoryName, "' value='", fieldValue, "' tag='", inPosition, "'></CELL>" }));
+                    rowsXml.Append("</ROW>");
                 }
             }
-            return template.Replace("@@rows", builder.ToString());
+            return template.Replace("@@rows", rowsXml.ToString());
         }
 
         private void InitializeComponent()
