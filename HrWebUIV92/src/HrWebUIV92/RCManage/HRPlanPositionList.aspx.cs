@@ -55,7 +55,7 @@ namespace HrWebUIV92.RCManage
             {
                 condition = "|";
             }
-            string[] str = condition.Split('|');
+            string[] conditionParts = condition.Split('|');
              KDGrid1.Columns[1].HeaderText = HRResource.GetResource("规划职位", "009039046914");
                 KDGrid1.Columns[2].HeaderText = HRResource.GetResource("人数", "009039046915");
                 KDGrid1.Columns[3].HeaderText = HRResource.GetResource("规划部门", "009039046821");
@@ -64,7 +64,7 @@ namespace HrWebUIV92.RCManage
                 KDGrid1.Columns[6].HeaderText = HRResource.GetResource("规划来源", "009039046918");
                 KDGrid1.Columns[7].HeaderText = HRResource.GetResource("审批状态", "009039046844");
                 KDGrid1.Columns[8].HeaderText = HRResource.GetResource("更新状态", "009039046919");
-            KDGrid1.DataSource = dgItemList_GetDatasource(str[0], str[1]);
+            KDGrid1.DataSource = dgItemList_GetDatasource(conditionParts[0], conditionParts[1]);
             KDGrid1.DataKeyField = "ID";
         }
 
@@ -74,10 +74,10 @@ namespace HrWebUIV92.RCManage
             MyBanner1.text = HRResource.GetResource("规划职位", "009039046914");
             string[] permissionCodeArray = WebUtils.GetPermissionCode(new Guid("0c927c6a-6fd9-43dc-b713-c235da6ae15b"));
             string rangeCodestr = string.Empty;
-            foreach (string str in permissionCodeArray)
+            foreach (string permissionCode in permissionCodeArray)
             {
                 if (rangeCodestr != string.Empty) rangeCodestr += ",";
-                rangeCodestr += str;
+                rangeCodestr += permissionCode;
             }
             this.rangeCodes = rangeCodestr;
 
@@ -410,7 +410,7 @@ namespace HrWebUIV92.RCManage
 
         protected string GetNumber(Kingdee.ERP.HRMS.BusinessFacade.RCSystem.HRPlanPosition hposition)
         {
-            string num = "--";
+            string planNumberText = "--";
             string sp="";
             int posnum = hposition.PlanNumber;
             sp=posnum.ToString();
@@ -418,26 +418,26 @@ namespace HrWebUIV92.RCManage
             switch (plantype)
             {
                 case 0:
-                    num = sp; break;
+                    planNumberText = sp; break;
                 case 1:
-                    num = "-" + sp;
+                    planNumberText = "-" + sp;
                     break;
                 case 2:
-                    num = sp;
+                    planNumberText = sp;
                     break;
                 case 3:
-                    num = "--";
+                    planNumberText = "--";
                     break;
 
                 case 4:
-                    num = hposition.PlanNumber.ToString()+"/"+ hposition.PlanEmpNumber.ToString()+"/"+ hposition.PlanTempEmpNumber.ToString();
+                    planNumberText = hposition.PlanNumber.ToString()+"/"+ hposition.PlanEmpNumber.ToString()+"/"+ hposition.PlanTempEmpNumber.ToString();
                     break;
                 case 5:
-                    num = "-" + hposition.PlanNumber.ToString()+"/-"+ hposition.PlanEmpNumber.ToString()+"/-"+ hposition.PlanTempEmpNumber.ToString();
+                    planNumberText = "-" + hposition.PlanNumber.ToString()+"/-"+ hposition.PlanEmpNumber.ToString()+"/-"+ hposition.PlanTempEmpNumber.ToString();
                     break;
             }
-            num = num.Replace("-0", "0");
-            return num;
+            planNumberText = planNumberText.Replace("-0", "0");
+            return planNumberText;
         }
 
         protected string GetComeFrom(Kingdee.ERP.HRMS.BusinessFacade.RCSystem.HRPlanPosition hposition)
