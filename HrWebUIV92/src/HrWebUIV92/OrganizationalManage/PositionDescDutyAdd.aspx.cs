@@ -244,10 +244,10 @@ namespace HrWebUIV92.OrganizationalManage
         {
             if (Request["Mode"] == "Edit")
             {
-                string str = "SELECT count(*)  FROM AP_Objective WHERE (DutyID = ? AND  IsAppraisal = 0)";
+                string countSql = "SELECT count(*)  FROM AP_Objective WHERE (DutyID = ? AND  IsAppraisal = 0)";
 
-                object obj = DbUtils.RunScalarCommand(str, DbUtils.MakeGuidInParam("", new Guid(hdDutyID.Value)));
-                if (DbUtils.GetInt32Value(obj) > 0)
+                object objectiveCount = DbUtils.RunScalarCommand(countSql, DbUtils.MakeGuidInParam("", new Guid(hdDutyID.Value)));
+                if (DbUtils.GetInt32Value(objectiveCount) > 0)
                     return true;
                 else
                     return false;
