@@ -1402,9 +1402,9 @@ namespace HrWebUIV92.HumanManage
 				{
 					string errUrl = Server.UrlEncode(HRResource.GetResource("修改员工档案失败！", "009019031701"));
 					string errInfo = Server.UrlEncode(ex.Message);
-					string str = "../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg=" + errUrl + "~" + errInfo;
+					string errorDialogUrl = "../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg=" + errUrl + "~" + errInfo;
 					initm.Text =
-						"MsgWindow(\"" + str + "\",'" + HRResource.GetResource("操作出错", "009019028407") + "');";
+						"MsgWindow(\"" + errorDialogUrl + "\",'" + HRResource.GetResource("操作出错", "009019028407") + "');";
 					return;
 				}
 				isOper = true;
@@ -1420,9 +1420,9 @@ namespace HrWebUIV92.HumanManage
 				{
 					string errUrl = Server.UrlEncode(HRResource.GetResource("修改员工档案失败！", "009019031701"));
 					string errInfo = Server.UrlEncode(ex.Message.ToString());
-					string str = "../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg=" + errUrl + "~" + errInfo;
+					string errorDialogUrl = "../DialogBox.aspx?DialogURL=ErrHandle/HumanSystemError.aspx?ErrMsg=" + errUrl + "~" + errInfo;
 					initm.Text =
-						"MsgWindow(\"" + str + "\",'" + HRResource.GetResource("操作出错", "009019028407") + "');";
+						"MsgWindow(\"" + errorDialogUrl + "\",'" + HRResource.GetResource("操作出错", "009019028407") + "');";
 					isOper = false;
 					return;
 				}
