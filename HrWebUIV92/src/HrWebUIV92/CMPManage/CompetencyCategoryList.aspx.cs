@@ -55,7 +55,7 @@ namespace HrWebUIV92.CMPManage
 		private void Init_TreeView(DataTable dt)
 		{    
             
-            string flag = (Request["flag"] == null) ? "" : HttpUtility.UrlEncode(Request["flag"]);
+            string encodedFlag = (Request["flag"] == null) ? "" : HttpUtility.UrlEncode(Request["flag"]);
             // Level为0的表示TreeView的头一级菜单，会有checkBox.
             DataRow[] drs = dt.Select(" flevel = 1 ");
 
@@ -63,7 +63,7 @@ namespace HrWebUIV92.CMPManage
             tnroot.Text = HRResource.GetResource("素质指标类型", "009039048061");
             tnroot.Target = "frmright";
             tnroot.NodeData = "root";
-            tnroot.NavigateUrl = "CompetencyList.aspx?type=root&categoryId=" + "&flag=" + flag + "&multi=true";
+            tnroot.NavigateUrl = "CompetencyList.aspx?type=root&categoryId=" + "&flag=" + encodedFlag + "&multi=true";
             kdtreeview.Nodes.Add(tnroot);
 
             for (int i = 0; i < drs.Length; i++)
@@ -73,7 +73,7 @@ namespace HrWebUIV92.CMPManage
                 tn.Text = drs[i]["name"].ToString();
                 tn.Target = "frmright";
                 tn.NodeData = drs[i]["IsLeaf"].ToString();
-                tn.NavigateUrl = _url + drs[i]["id"].ToString() + "&flag=" + flag + "&multi=true";
+                tn.NavigateUrl = _url + drs[i]["id"].ToString() + "&flag=" + encodedFlag + "&multi=true";
                 tnroot.Nodes.Add(tn);
                 this.AddSubNode(dt, tn, drs[i]["id"].ToString());
             }
@@ -85,14 +85,14 @@ namespace HrWebUIV92.CMPManage
         private void AddSubNode(DataTable dt,KDTreeNode parentNode, string parentId)
 		{
 			DataRow[] drs = dt.Select(" parentId = '"+parentId+"'");
-            string flag = (Request["flag"] == null) ? "" : HttpUtility.UrlEncode(Request["flag"]);
+            string encodedFlag = (Request["flag"] == null) ? "" : HttpUtility.UrlEncode(Request["flag"]);
             for (int i = 0; i < drs.Length; i++)
 			{
                 KDTreeNode tn = new KDTreeNode();
                 tn.ID = drs[i]["id"].ToString();
                 tn.Text = drs[i]["name"].ToString();
                 tn.Target = "frmright";
-                tn.NavigateUrl = _url + drs[i]["id"].ToString() + "&flag=" + flag + "&multi=true";
+                tn.NavigateUrl = _url + drs[i]["id"].ToString() + "&flag=" + encodedFlag + "&multi=true";
                 parentNode.Nodes.Add(tn);
                 this.AddSubNode(dt, tn, drs[i]["id"].ToString());
 			}
