@@ -49,9 +49,9 @@ namespace HrWebUIV92.Appraisal
                         {
                             // The field holds "display text;ids", for example "Q1,Q2;id1,id2", so
                             // text goes to the box and ids to the hidden field.
-                            string[] str = vstrHighLevels[3].Split(';');
-                            txtSolutionPeriods.Text = str[0];
-                            hdPeriodsIds.Value = str[1];
+                            string[] periodParts = vstrHighLevels[3].Split(';');
+                            txtSolutionPeriods.Text = periodParts[0];
+                            hdPeriodsIds.Value = periodParts[1];
                         }
                     }
                     else 
@@ -63,9 +63,9 @@ namespace HrWebUIV92.Appraisal
                     {
                         if (vstrHighLevels[2] != "")
                         {
-                            string[] str = vstrHighLevels[2].Split(';');
-                            txtUnit.Text = str[0];
-                            hdSelectedUnitCodes.Value = str[1];
+                            string[] unitParts = vstrHighLevels[2].Split(';');
+                            txtUnit.Text = unitParts[0];
+                            hdSelectedUnitCodes.Value = unitParts[1];
                         }
                     }
                 }
