@@ -936,17 +936,17 @@ namespace HrWebUIV92.Appraisal
                             if (LevelScoreType == LevelScoreTypeEnum.Score) //分数的填法
                             {
                                 string tmp_Score = drs[0]["Score"].ToString();
-                                decimal num;
+                                decimal score;
                                 if (tmp_Score == string.Empty || tmp_Score == null)
                                 {
-                                    num = 0;
+                                    score = 0;
                                 }
                                 else
                                 {
-                                    num = decimal.Parse(tmp_Score);
+                                    score = decimal.Parse(tmp_Score);
                                 }
 
-                                drItem.Text = num.ToString("0.00"); // 这种情况就是指分数的情况
+                                drItem.Text = score.ToString("0.00"); // 这种情况就是指分数的情况
                             }
                             else
                             {
@@ -956,17 +956,17 @@ namespace HrWebUIV92.Appraisal
                                     // 取 HistoryObjectiveDetail中的分数
                                     string tmp_Score = drs[0]["Score"].ToString();
 
-                                    decimal num;
+                                    decimal score;
                                     if (tmp_Score == string.Empty || tmp_Score == null)
                                     {
-                                        num = 0;
+                                        score = 0;
                                     }
                                     else
                                     {
-                                        num = decimal.Parse(tmp_Score);
+                                        score = decimal.Parse(tmp_Score);
                                     }
 
-                                    drItem.Text = num.ToString("0.00");
+                                    drItem.Text = score.ToString("0.00");
                                 }
                                 else
                                 {
