@@ -513,7 +513,7 @@ namespace HR_APPWeb.Appraisal
         /// <summary>
         /// 根据配置构造Spread
         /// </summary>
-        private void AddInputColumn(ObjectiveActivityInsts item, DataView activitySettingView, string nodeID, int flag)
+        private void AddInputColumn(ObjectiveActivityInsts item, DataView activitySettingView, string nodeID, int editColumn)
         {
             Hashtable nodeSettingHash = new Hashtable();
             string key;
@@ -563,7 +563,7 @@ namespace HR_APPWeb.Appraisal
                 else
                 {
                     // 除了计分类型的评分外，要判断分数是否被允许
-                    if (flag == 1 && item.ActivityAllowPoint == false)
+                    if (editColumn == 1 && item.ActivityAllowPoint == false)
                     {
                         if (row["fkey"].ToString() == "result" || row["fkey"].ToString() == "point")
                         {
@@ -571,7 +571,7 @@ namespace HR_APPWeb.Appraisal
                         }
                     }
 
-                    if (AppraiseSolution.WorkflowControlType != WorkflowControlEnum.CloseControl && flag == 0)
+                    if (AppraiseSolution.WorkflowControlType != WorkflowControlEnum.CloseControl && editColumn == 0)
                     {
                         if (_objectiveProcInsts.Status != ObjectiveProcInstsType.Completed)
                         {
@@ -744,9 +744,9 @@ namespace HR_APPWeb.Appraisal
                 }
 
                 #region  供上级和员工本人查阅,考核的最终结果.注意只有员工能看到自己考核的最终结果
-                foreach (object obj in _nodeSettingList)
+                foreach (object nodeSetting in _nodeSettingList)
                 {
-                    object[] objectArr = (object[])obj;
+                    object[] objectArr = (object[])nodeSetting;
                     Hashtable item = (Hashtable)objectArr[0];
                     DataTable nodeDetailData = (DataTable)objectArr[1];
                     int type = (int)objectArr[2];
@@ -1373,10 +1373,10 @@ namespace HR_APPWeb.Appraisal
         {
             string content = "";
 
-            ObjectiveBaseFunction obj = ObjectiveBaseFunction.GetBaseFunction(empID, gatherPeriodID);
-            if (obj != null)
+            ObjectiveBaseFunction baseFunction = ObjectiveBaseFunction.GetBaseFunction(empID, gatherPeriodID);
+            if (baseFunction != null)
             {
-                content = HttpUtility.HtmlEncode(obj.Contents.Replace("\r", "\\r").Replace("\n", "\\n"));
+                content = HttpUtility.HtmlEncode(baseFunction.Contents.Replace("\r", "\\r").Replace("\n", "\\n"));
             }
             string tempHtml = "<textarea  name=txtActor readonly=readonly class = baseresponsibilitytextarea >{0}</textarea>";
             Literal baseResponsibilityLiteral = new Literal();
@@ -1550,13 +1550,13 @@ namespace HR_APPWeb.Appraisal
 
         private void AddCells(TableRow tbRow, string[] cellNames)
         {
-            foreach (string str in cellNames)
+            foreach (string cellName in cellNames)
             {
                 TableCell tbCell = new TableCell();
                 tbCell.BorderWidth = new Unit("1px");
                 tbCell.Attributes.Add("Align", "center");
                 tbCell.Attributes.Add("NoWrap", "true");
-                if (str == cellNames[0])
+                if (cellName == cellNames[0])
                 {
                     tbCell.Width = Unit.Percentage(15);
                 }
@@ -1564,13 +1564,13 @@ namespace HR_APPWeb.Appraisal
                 {
                     tbCell.Width = Unit.Percentage(85 / (cellNames.Length - 1));
                 }
-                tbCell.Text = str;
+                tbCell.Text = cellName;
                 tbRow.Cells.Add(tbCell);
             }
         }
         private void ShowPeriodSummaryData(XmlNodeList periodSummaryNodes, string sHeader, XmlNode permissionNode, Table periodSummaryTable, XmlNode rowsBNode)
         {
-            int num = 1;
+            int rowNumber = 1;
             foreach (XmlNode row in periodSummaryNodes)
             {
                 TableRow tbRow = new TableRow();
@@ -1593,7 +1593,7 @@ namespace HR_APPWeb.Appraisal
                     string backupValue = "";
                     if (rowsBNode != null)
                     {
-                        XmlNode cellNode = GetCellNodeInfo(rowsBNode, num, i);
+                        XmlNode cellNode = GetCellNodeInfo(rowsBNode, rowNumber, i);
                         if (cellNode != null)
                         {
                             XmlNode tempNode = GetElementInfo(cellNode, "SaveMode");
@@ -1623,16 +1623,16 @@ namespace HR_APPWeb.Appraisal
                     }
                     if (strPermissionArr[0] == "")
                     {
-                        tbRow.Cells.Add(GetInputCell(num.ToString(), strHeaders[i], "", strvalues[i], viewState, backupValue));
+                        tbRow.Cells.Add(GetInputCell(rowNumber.ToString(), strHeaders[i], "", strvalues[i], viewState, backupValue));
                     }
                     else
                     {
-                        tbRow.Cells.Add(GetInputCell(num.ToString(), strHeaders[i], strPermissionArr[i], strvalues[i], viewState, backupValue));
+                        tbRow.Cells.Add(GetInputCell(rowNumber.ToString(), strHeaders[i], strPermissionArr[i], strvalues[i], viewState, backupValue));
                     }
                 }
 
                 periodSummaryTable.Rows.Add(tbRow);
-                num++;
+                rowNumber++;
             }
         }
 
@@ -1650,13 +1650,13 @@ namespace HR_APPWeb.Appraisal
             return node;
         }
 
-        private TableCell GetInputCell(string num, string fieldName, string permission, string dataText, string canBeView, string backupValue)
+        private TableCell GetInputCell(string rowNumber, string fieldName, string permission, string dataText, string canBeView, string backupValue)
         {
             TableCell tbCell = new TableCell();
             tbCell.BorderWidth = new Unit("1px");
             TextBox tx = new TextBox();
             tx.CssClass = "textArea";
-            tx.ID = fieldName + "_" + num;
+            tx.ID = fieldName + "_" + rowNumber;
             tx.TextMode = TextBoxMode.MultiLine;
             if (canBeView == "0")
             {
@@ -2179,7 +2179,7 @@ namespace HR_APPWeb.Appraisal
 
         private void ShowViewConfirmData(XmlNodeList viewConfirmNodes, XmlNodeList sHeader, XmlNodeList permissionNode, Table tempTable)
         {
-            int num = 1;
+            int rowNumber = 1;
             foreach (XmlNode row in viewConfirmNodes)
             {
                 TableRow tbRow = new TableRow();
@@ -2190,15 +2190,15 @@ namespace HR_APPWeb.Appraisal
                 tbRow.Cells.Add(tbCell);
                 for (int i = 1; i < columns.Count; i++)
                 {
-                    tbRow.Cells.Add(GetConfirmInputCell(num.ToString(), i, sHeader[i].InnerText, permissionNode[i].InnerText, columns[i].FirstChild.InnerText, tempTable));
+                    tbRow.Cells.Add(GetConfirmInputCell(rowNumber.ToString(), i, sHeader[i].InnerText, permissionNode[i].InnerText, columns[i].FirstChild.InnerText, tempTable));
                 }
 
                 tempTable.Rows.Add(tbRow);
-                num++;
+                rowNumber++;
             }
         }
 
-        private TableCell GetConfirmInputCell(string num, int colNum, string fieldName, string permission, string dataText, Table tempTable)
+        private TableCell GetConfirmInputCell(string rowNumber, int colNum, string fieldName, string permission, string dataText, Table tempTable)
         {
             TableCell tbCell = new TableCell();
             tbCell.BorderWidth = new Unit("1px");
@@ -2211,7 +2211,7 @@ namespace HR_APPWeb.Appraisal
             if (colNum == 1)
             {
                 CheckBox checkBox = new CheckBox();
-                checkBox.ID = fieldName + "_" + num;
+                checkBox.ID = fieldName + "_" + rowNumber;
                 if (dataText == "1")
                 {
                     checkBox.Checked = true;
@@ -2242,7 +2242,7 @@ namespace HR_APPWeb.Appraisal
             }
             TextBox tx = new TextBox();
             tx.CssClass = "textArea";
-            tx.ID = fieldName + "_" + num;
+            tx.ID = fieldName + "_" + rowNumber;
             tx.TextMode = TextBoxMode.MultiLine;
             tx.Text = dataText;
             tx.Width = Unit.Percentage(99);
@@ -2276,13 +2276,13 @@ namespace HR_APPWeb.Appraisal
         private void AddCellsViewConfirm(Table tempTable, TableRow tbRow, XmlNodeList cellNames)
         {
             int i = 0;
-            foreach (XmlNode str in cellNames)
+            foreach (XmlNode cellNameNode in cellNames)
             {
                 TableCell tbCell = new TableCell();
                 tbCell.BorderWidth = new Unit("1px");
                 tbCell.Attributes.Add("Align", "center");
                 tbCell.Attributes.Add("NoWrap", "true");
-                if (str.InnerText == cellNames[0].InnerText)
+                if (cellNameNode.InnerText == cellNames[0].InnerText)
                 {
                     tbCell.Width = Unit.Percentage(15);
                 }
@@ -2295,7 +2295,7 @@ namespace HR_APPWeb.Appraisal
                     tbCell.Width = Unit.Parse("5%");
                 }
 
-                tbCell.Text = str.InnerText;
+                tbCell.Text = cellNameNode.InnerText;
                 if (tempTable.Attributes["IsUseConfirm"] == "false")
                 {
                     if (i == 1 || i == 2)
