@@ -58,8 +58,8 @@ namespace Kingdee.Erp.Base.Workflow.workflow
                     if (!string.IsNullOrEmpty(hidProcessIds.Value))
                     {
                         System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
-                        object obj = serializer.DeserializeObject(hidProcessIds.Value);
-                        Dictionary<string, object> dic = obj as Dictionary<string, object>;
+                        object deserialized = serializer.DeserializeObject(hidProcessIds.Value);
+                        Dictionary<string, object> dic = deserialized as Dictionary<string, object>;
                         object[] para = dic["process"] as object[];
                         _processIds = new Guid[para.Length];
                         for (int i = 0; i < para.Length; i++)
