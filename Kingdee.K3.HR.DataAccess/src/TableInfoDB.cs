@@ -416,10 +416,10 @@ namespace Kingdee.K3.HR.DataAccess
              * 功能描述：得到表中的详细结构
              * 参数：表名
              */
-            StringBuilder str = new StringBuilder();
+            StringBuilder structureSql = new StringBuilder();
             // This reads the SQL Server catalog views syscolumns, sysobjects, systypes and
             // syscomments. Only user tables (xtype 'U') are included.
-            str.Append(@"SELECT	d.name as TableName, 	-- 表名
+            structureSql.Append(@"SELECT	d.name as TableName, 	-- 表名
 	                            a.colorder , 		--字段序号, 
 	                            a.name as ColumnName, 	-- 字段名, 
 	                            COLUMNPROPERTY( a.id,a.name,'IsIdentity') as IsIdentity ,	--标识 
@@ -457,7 +457,7 @@ namespace Kingdee.K3.HR.DataAccess
                             where d.name = @TableName 
                             order by a.id,a.colorder ");
             // The parameter length is taken from the length of the name itself.
-            return DbUtils.ExecuteDataTable(str.ToString(), DbUtils.MakeNVarCharInParam("@TableName", tableName, tableName.Length));
+            return DbUtils.ExecuteDataTable(structureSql.ToString(), DbUtils.MakeNVarCharInParam("@TableName", tableName, tableName.Length));
         }
         /// <summary>
         /// 取得“免导入表”
