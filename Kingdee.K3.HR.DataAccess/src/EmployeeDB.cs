@@ -334,11 +334,11 @@ namespace Kingdee.K3.HR.DataAccess
                         WHERE A.STATUS =1 AND C.ISDELETE=0  AND B.IsPrimary = 1 
                         AND A.EM_ID = @empID";
             DbUtils.DebugSql(strSql);
-            object obj = DbUtils.ExecuteScalar(strSql, DbUtils.MakeGuidInParam("@empID", empID));
-            if (obj == null)
+            object unitCode = DbUtils.ExecuteScalar(strSql, DbUtils.MakeGuidInParam("@empID", empID));
+            if (unitCode == null)
                 return string.Empty;
             else
-                return obj.ToString();
+                return unitCode.ToString();
         }
 
         public DataTable GetEmployeeUnitCode(List<Guid> empIDList)
