@@ -48,8 +48,8 @@ namespace Kingdee.K3.HR.ClientCommon.CardDevice
         /// </summary>
         private DateTime GetDate(string dateString)
         {
-            string str = dateString.Substring(0, 4) + "-" + dateString.Substring(4, 2) + "-" + dateString.Substring(6, 2);
-            return DateTime.Parse(str);
+            string isoDate = dateString.Substring(0, 4) + "-" + dateString.Substring(4, 2) + "-" + dateString.Substring(6, 2);
+            return DateTime.Parse(isoDate);
         }
 
         /// <summary>
