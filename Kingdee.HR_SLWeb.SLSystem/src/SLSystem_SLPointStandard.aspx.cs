@@ -26,12 +26,12 @@ namespace Kingdee.HR_SLWeb.SLSystem
         {
             get
             {
-                object obj = ViewState["FStandardSItemID"];
-                if (obj == null)
+                object storedId = ViewState["FStandardSItemID"];
+                if (storedId == null)
                 {
                     return Guid.Empty;
                 }
-                return (Guid)obj;
+                return (Guid)storedId;
             }
             set
             {
