@@ -39,10 +39,10 @@ public class SLHisRptCondition: Kingdee.HR.Base.KDBasePage
     {
         get
         {
-            object obj = ViewState["RangesCode"];
-            if (obj != null)
+            object storedCodes = ViewState["RangesCode"];
+            if (storedCodes != null)
             {
-                return obj.ToString();
+                return storedCodes.ToString();
             }
             return string.Empty;
         }
@@ -133,9 +133,9 @@ public class SLHisRptCondition: Kingdee.HR.Base.KDBasePage
             else
             {
                 bool isSuperior = false;
-                foreach (string str in PCode)
+                foreach (string permissionCode in PCode)
                 {
-                    if (strUnitCode.ToUpper().IndexOf(str.ToUpper()) != -1)
+                    if (strUnitCode.ToUpper().IndexOf(permissionCode.ToUpper()) != -1)
                     {
                         isSuperior = true;
                         break;
@@ -159,13 +159,13 @@ public class SLHisRptCondition: Kingdee.HR.Base.KDBasePage
             //把PCode拼为StrPCode;为ifram传递参数
             {
                 string strPCode = string.Empty;
-                foreach (string str in PCode)
+                foreach (string permissionCode in PCode)
                 {
                     if (strPCode != string.Empty)
                     {
                         strPCode += ",";
                     }
-                    strPCode += str;
+                    strPCode += permissionCode;
                 }
                 RangesCode = strPCode;
             }
