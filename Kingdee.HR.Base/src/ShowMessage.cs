@@ -76,19 +76,19 @@ namespace Kingdee.ERP.HRMS.SystemFrameworks
 
 		internal static string Alert(string title, string message, string detail)
 		{
-			StringBuilder text = new StringBuilder();
+			StringBuilder alertText = new StringBuilder();
 			foreach (string part in new string[] { title, message, detail })
 			{
 				if (part != null && part.Length > 0)
 				{
-					if (text.Length > 0)
+					if (alertText.Length > 0)
 					{
-						text.Append("\n");
+						alertText.Append("\n");
 					}
-					text.Append(part);
+					alertText.Append(part);
 				}
 			}
-			return "alert('" + EscapeScript(text.ToString()) + "');";
+			return "alert('" + EscapeScript(alertText.ToString()) + "');";
 		}
 	}
 }
