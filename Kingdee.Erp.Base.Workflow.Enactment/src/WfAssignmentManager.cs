@@ -219,9 +219,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 
 		public int GetAssignmentsCount(WfActivity activity)
 		{
-			object obj = DbUtils.RunScalarCommand("SELECT COUNT(*) FROM T_WF_RunAssignment WHERE (FNodeInstID = ?)",
+			object assignmentCount = DbUtils.RunScalarCommand("SELECT COUNT(*) FROM T_WF_RunAssignment WHERE (FNodeInstID = ?)",
 				DbUtils.MakeVarCharInParam("", activity.Key, 36));
-			return DbUtils.GetInt32Value(obj, 0);
+			return DbUtils.GetInt32Value(assignmentCount, 0);
 		}
 
 		private static WfAssignmentCollection ToCollection(DataTable table)
