@@ -169,8 +169,8 @@ namespace Kingdee.ERP.HRMS.WebControls
             string[] arrTid=tid.Split(',');
             for(int j=0;j<arrTid.Length;j++)
             {
-                Guid guid = new Guid(arrTid[j]);
-                Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table mytable = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table(guid);
+                Guid tableId = new Guid(arrTid[j]);
+                Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table mytable = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table(tableId);
                 foreach (TableField myfield in mytable.Fields)                                    
                    tfc.Add(myfield);                        
             }
