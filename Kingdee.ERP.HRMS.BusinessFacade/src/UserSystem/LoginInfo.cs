@@ -960,13 +960,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         public bool IsHistoryVersion()
         {
             User user = this.LoginUser;
-            bool flag = false;
+            bool isHistoryUser = false;
             string constring = LoginLibInfo.ConnectStringForSQL;
 
             DataTable dt = HistoryData.GetHistoryLoginInfo(user.ID);
             if (dt.Rows.Count > 0)//判断是否为归档用户。
             {
-                flag = true;//表示为归档数据用户
+                isHistoryUser = true;//表示为归档数据用户
 
                 //保存登录信息
                 SetSession("ZTConnectionString", constring);
@@ -987,7 +987,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                         origin = rear[4];
                         break;
                     case LoginModeEnum.LoginPassPort:
-                        return flag;
+                        return isHistoryUser;
                 }
 
 
@@ -1011,7 +1011,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                 SetSession("IsHistoryVersion", true);
             }
 
-            return flag;
+            return isHistoryUser;
         }
 
 		/// <summary>
