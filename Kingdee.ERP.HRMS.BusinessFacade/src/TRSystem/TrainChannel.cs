@@ -175,15 +175,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
                     XmlNodeList curNodeList = xmlnode.ChildNodes;
                     // The teacher ID is read from the value attribute of each ROW's first child
                     // node.
-                    string str = curNodeList[0].Attributes["value"].Value;
+                    string teacherId = curNodeList[0].Attributes["value"].Value;
 
                     // This is a plain substring match, so the XML must give IDs in the same text
                     // format and case as Guid.ToString.
-                    int index = curID.IndexOf(str);
+                    int index = curID.IndexOf(teacherId);
 
                     if (index == -1)
                     {
-                        TrainTeacher tr = new TrainTeacher(new Guid(str));
+                        TrainTeacher tr = new TrainTeacher(new Guid(teacherId));
                         tr.ChannelID = this.ID;
                         tr.Save();
                     }
