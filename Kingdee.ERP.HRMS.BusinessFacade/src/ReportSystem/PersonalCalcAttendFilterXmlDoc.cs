@@ -896,24 +896,24 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
                     string[] ranges = User.GetUser(_userAccount).GetUserRanges(Guid.Empty);
                     if (ranges.Length > 0)
                     {
-                        StringBuilder builder = new StringBuilder();
-                        builder.Append("(select ORG_Unit.ID from ORG_Unit where Code in (");
+                        StringBuilder unitIdSubquery = new StringBuilder();
+                        unitIdSubquery.Append("(select ORG_Unit.ID from ORG_Unit where Code in (");
                         foreach (string code in ranges)
                         {
-                            builder.Append("'");
+                            unitIdSubquery.Append("'");
                             // Apostrophes are doubled so a code cannot end the quoted literal
                             // early.
-                            builder.Append(code == null ? null : code.Replace("'", "''"));
-                            builder.Append("',");
+                            unitIdSubquery.Append(code == null ? null : code.Replace("'", "''"));
+                            unitIdSubquery.Append("',");
                         }
                         // The prefix is always in the builder, so this removes the comma after the
                         // last code. For example, codes A and B give "'A','B'".
-                        if (builder.Length > 0)
+                        if (unitIdSubquery.Length > 0)
                         {
-                            builder.Remove(builder.Length - 1, 1);
+                            unitIdSubquery.Remove(unitIdSubquery.Length - 1, 1);
                         }
-                        builder.Append("))");
-                        sCondition = string.Format(" FUnitID in {0} OR FIsPublic=1 ", builder.ToString());
+                        unitIdSubquery.Append("))");
+                        sCondition = string.Format(" FUnitID in {0} OR FIsPublic=1 ", unitIdSubquery.ToString());
                     }
                     else
                         sCondition = @"1=1";
