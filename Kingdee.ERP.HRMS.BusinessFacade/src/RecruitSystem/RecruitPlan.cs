@@ -280,17 +280,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
         {
             get 
             {
-                int num = 0;
+                int totalNeeded = 0;
                 RecruitPlanDBInfo db = new RecruitPlanDBInfo();
                 DataTable dt = db.GetAppUnits( m_id );
                 RecruitUnitCollection recruitUnits = new RecruitUnitCollection( dt );
 
                 foreach ( RecruitUnit unit in recruitUnits )
                 {
-                   num += unit.NeedingNumber;                                
+                   totalNeeded += unit.NeedingNumber;                                
                 }
 
-                return num;
+                return totalNeeded;
             }
         }
         /// <summary>
