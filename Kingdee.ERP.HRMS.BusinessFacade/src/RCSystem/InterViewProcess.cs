@@ -87,8 +87,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 			get { return _status == 3 ? "通过" : _status == 4 ? "未通过" : _status == 6 ? "暂定" : ""; }
 			set
 			{
-				string text = value ?? "";
-				_status = text.IndexOf("未通过") >= 0 ? 4 : text.IndexOf("通过") >= 0 ? 3 : text.IndexOf("暂定") >= 0 ? 6 : 0;
+				string statusText = value ?? "";
+				_status = statusText.IndexOf("未通过") >= 0 ? 4 : statusText.IndexOf("通过") >= 0 ? 3 : statusText.IndexOf("暂定") >= 0 ? 6 : 0;
 			}
 		}
 		/// <summary>面试时间：即 InterviewDate（含时刻）</summary>
