@@ -274,12 +274,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyHR
             //要保证兼职行政上级出现一次。       
             for (int i = 0; i < rows.Length; i++)
             {
-                bool flag = false;
+                bool inPrimaryRows = false;
                 foreach (DataRow pdr in primaryRows)
                 {
                     if (rows[i]["EM_ID"].ToString() == pdr["EM_ID"].ToString())
                     {
-                        flag = true;
+                        inPrimaryRows = true;
                         break;
                     }
                 }
@@ -287,11 +287,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MyHR
                 // Example: rows A,A,B with A also primary gives only B.
                 if (i == 0 )
                 {
-                    if (!flag)
+                    if (!inPrimaryRows)
                         retDt.Rows.Add(new object[] { rows[i]["EM_ID"], rows[i]["PositionID"], rows[i]["UnitID"], rows[i]["EmpName"], rows[i]["PosName"], rows[i]["UnitName"],
                 rows[i]["Status"],rows[i]["isShowPic"],rows[i]["Sequence"],rows[i]["isPrimary"]});
                 }
-                else if (!flag && rows[i]["EM_ID"].ToString() != rows[i-1]["EM_ID"].ToString())
+                else if (!inPrimaryRows && rows[i]["EM_ID"].ToString() != rows[i-1]["EM_ID"].ToString())
                 {
                     retDt.Rows.Add(new object[] { rows[i]["EM_ID"], rows[i]["PositionID"], rows[i]["UnitID"], rows[i]["EmpName"], rows[i]["PosName"], rows[i]["UnitName"],
                 rows[i]["Status"],rows[i]["isShowPic"],rows[i]["Sequence"],rows[i]["isPrimary"]});
