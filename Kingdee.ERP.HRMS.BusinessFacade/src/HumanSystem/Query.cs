@@ -195,8 +195,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 }
                 else
                 {
-                    double num;
-                    if (!double.TryParse(value.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out num))
+                    double parsedNumber;
+                    if (!double.TryParse(value.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out parsedNumber))
                     {
                         throw new ArgumentException("conditions");
                     }
