@@ -627,8 +627,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 
             DbInfo dbInfo = new DbInfo();
             
-            object obj = dbInfo.RunScalarCommand(sqlSelectCommand);
-            return DbUtils.GetBooleanValue(obj);
+            object gradeInControl = dbInfo.RunScalarCommand(sqlSelectCommand);
+            return DbUtils.GetBooleanValue(gradeInControl);
         }
 
         #endregion
