@@ -47,10 +47,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			Trace( "jobId" + job.JobID.ToString() );
 
 			//得到下一次执行的时间。
-			DateTime time	= reCalculateRegular.GetNextExecuteTime();
+			DateTime nextExecuteTime	= reCalculateRegular.GetNextExecuteTime();
 
 			//设置这次执行所在时间
-			reCalculateRegular.StartExecuteTime = time;
+			reCalculateRegular.StartExecuteTime = nextExecuteTime;
 
 			//取得附件中的argsstring		
 			string stem = job.ArgsString;
@@ -66,7 +66,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			}
 			
 			//构造一个新的定时工作来滚动执行
-			JobEntry newJob = new JobEntry(time, typeof(TimingTrigger),subString );  //发送给定时任务类的参数,包括定时设置、任务的类型，参数
+			JobEntry newJob = new JobEntry(nextExecuteTime, typeof(TimingTrigger),subString );  //发送给定时任务类的参数,包括定时设置、任务的类型，参数
 
 			//调度该定时工作
 			SimpleSchedulerService.Instance.AddJob( newJob );
