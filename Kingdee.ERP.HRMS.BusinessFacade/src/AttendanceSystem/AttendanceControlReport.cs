@@ -572,8 +572,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem {
 			{
 				if(AttendanceItemDisplayRecord.IsAllowedDisplay(fields[i]))
 				{
-					Guid guid=fields[i].ID;
-					string strGuid=guid.ToString().ToUpper();
+					Guid fieldId=fields[i].ID;
+					string strGuid=fieldId.ToString().ToUpper();
 					if("E17E4493-9CB6-4CA3-B9F3-DD772B5CDFA9"!=strGuid)//RETROACTIVEID 不显示
 					{
 					     if("484EB1B6-F686-4D66-91D1-A07A99038836"!=fields[i].ID.ToString().ToUpper())//OtherFlag 不显示
