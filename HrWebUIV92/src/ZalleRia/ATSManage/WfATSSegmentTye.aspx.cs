@@ -370,11 +370,11 @@ namespace ZalleRia.ATSManage
             bool result = false;
             if (allRange != null && allRange.Length > 0)
             {
-                string[] strArray = allRange.Split(',');
+                string[] rangeItems = allRange.Split(',');
 
-                for (int i = 0; i < strArray.Length; i++)
+                for (int i = 0; i < rangeItems.Length; i++)
                 {
-                    if (defRange.IndexOf(strArray[i]) != -1)
+                    if (defRange.IndexOf(rangeItems[i]) != -1)
                     {
                         return true;
                     }
