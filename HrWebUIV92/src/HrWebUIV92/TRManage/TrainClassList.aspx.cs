@@ -206,12 +206,12 @@ namespace HrWebUIV92.TRManage
         private string GetAttachFiles(string classid)
         {
             DataTable attchFiles = ClassMaterial.GetAttachFilesListByClass(classid);
-            string str = "";
+            string fileLinks = "";
             foreach (DataRow dr in attchFiles.Rows)
             {
-                str = str + "<a style=\"COLOR: blue;cursor:hand; TEXT-DECORATION: underline\" onclick=\"hrefclick('" + dr["ID"].ToString() + "')\">" + HttpUtility.HtmlEncode(dr["Name"].ToString()) + "</a>&nbsp;";
+                fileLinks = fileLinks + "<a style=\"COLOR: blue;cursor:hand; TEXT-DECORATION: underline\" onclick=\"hrefclick('" + dr["ID"].ToString() + "')\">" + HttpUtility.HtmlEncode(dr["Name"].ToString()) + "</a>&nbsp;";
             }
-            return str;
+            return fileLinks;
         }
 
         private void dgItemList_GetDataSource(object sender, System.EventArgs e)
