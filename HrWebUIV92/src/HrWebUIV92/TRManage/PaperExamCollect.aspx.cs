@@ -33,12 +33,12 @@ namespace HrWebUIV92.TRManage
 
 		private void KDGrid1_GetDataSource(object sender, System.EventArgs e)
 		{
-			string str = this.Condition.Value;
-			if (str == "")
+			string conditionText = this.Condition.Value;
+			if (conditionText == "")
 			{
-				str = "|";
+				conditionText = "|";
 			}
-			string[] ar = str.Split('|');
+			string[] ar = conditionText.Split('|');
 			KDGrid1.DataSource = dgItemList_GetDatasource(ar[0],ar[1]);
 			KDGrid1.DataKeyField = "ID";
 		}
