@@ -79,14 +79,14 @@ namespace HrWebUIV92.TRManage
 		{
 			Guid competenceID = new Guid("0edccb9e-6c0e-49ba-80d6-da8a660c617f");
 			_rangs = WebUtils.GetUserPermissionRanges(competenceID);
-			string str = string.Empty;
+			string rangeCodes = string.Empty;
 			for(int i=0;i<_rangs.Length;i++)
 			{
 				if(i!= 0)
-					str += ",";
-				str += _rangs[i];
+					rangeCodes += ",";
+				rangeCodes += _rangs[i];
 			}
-			return str;
+			return rangeCodes;
 		}
 		private string[] _rangs;
 				
