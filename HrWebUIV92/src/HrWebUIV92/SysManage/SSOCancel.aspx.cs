@@ -35,9 +35,9 @@ namespace HrWebUIV92.SysManage
                 Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User u;
                 string strInfo = "";
                 Guid id;
-                foreach(string str in selected)
+                foreach(string userIdText in selected)
                 {
-                    id = new Guid(str);
+                    id = new Guid(userIdText);
                     u = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(id);
                     if(strInfo != "")
                         {strInfo += ",";}
@@ -56,9 +56,9 @@ namespace HrWebUIV92.SysManage
             string[] selected = users.Split(',');
             Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User u;
             Guid id;
-            foreach(string str in selected)
+            foreach(string userIdText in selected)
             {
-                id = new Guid(str);
+                id = new Guid(userIdText);
                 u = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(id);
                 // Clearing SSOUserName to the empty string is what removes the binding.
                 u.SSOUserName = "";
