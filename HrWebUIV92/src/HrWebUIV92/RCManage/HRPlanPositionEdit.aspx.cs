@@ -130,7 +130,7 @@ namespace HrWebUIV92.RCManage
 		}
         private void InitialControlValue()
 		{
-			string str ="";
+			string appDeptId ="";
 			if(_pid.Value=="")
 			{
 				this.HiddenDate.Value=System.DateTime.Today.ToShortDateString();
@@ -142,7 +142,7 @@ namespace HrWebUIV92.RCManage
 				{
 					OrganizationalUnit rOrganizationalUnit = OrganizationalUnit.GetOrganizationalUnit(new Guid(myHRPlanPos.UnitID.ToString()));
 					this.AppDept.Text=rOrganizationalUnit.Name;
-					str = myHRPlanPos.UnitID.ToString();
+					appDeptId = myHRPlanPos.UnitID.ToString();
 				}
 				else
 				{
@@ -153,7 +153,7 @@ namespace HrWebUIV92.RCManage
                         if (dt.Rows.Count > 0)
                         {
                             this.AppDept.Text = dt.Rows[0][1].ToString();
-                            str = dt.Rows[0][0].ToString();
+                            appDeptId = dt.Rows[0][0].ToString();
                         }
                     }
 				}
@@ -211,7 +211,7 @@ namespace HrWebUIV92.RCManage
 				this.PositionDescription.Text=myHRPlanPos.PositionDesc;
 				this.Reason.Text=myHRPlanPos.Reason;
 				this.HiddenPositionID.Value=myHRPlanPos.PositionID.ToString();
-				this.Hiddenappdeptid.Value=str;
+				this.Hiddenappdeptid.Value=appDeptId;
 				this.ContinuChk.Visible=false;
 				if (myHRPlanPos.IsPricipalPos == 1)
 				{
