@@ -242,8 +242,8 @@ namespace HrWebUIV92.OrganizationalManage
                 }
             }
 
-            int num = int.Parse(txtNumber.Text);
-            if (num < 0)
+            int newNumber = int.Parse(txtNumber.Text);
+            if (newNumber < 0)
             {
                 lbscript.Text = "alert('" + HRResource.GetResource(" 职位编制必须大于等于0","009019030095")+ "');";
             }
@@ -252,11 +252,11 @@ namespace HrWebUIV92.OrganizationalManage
                 //得到该职位的创建时间
                 int oldnum = position.Number;
                 DateTime datetime = position.Description.CreateTime;
-                if (num < position.Number)
+                if (newNumber < position.Number)
                 {
                     if (position.IsOrgUnitPrincipal)
                     {
-                        if (num <position.Owners.Count )
+                        if (newNumber <position.Owners.Count )
                         {
                             string errorinfo = Server.UrlEncode(HRResource.GetResource("修改职位出错！", "009019030096"));
                             string errordesc = Server.UrlEncode(HRResource.GetResource("编制人数少于现有人数！", "009019030622"));
@@ -267,7 +267,7 @@ namespace HrWebUIV92.OrganizationalManage
                     }
                     else
                     {
-                        if (num < position.InNumberOwners.Count)
+                        if (newNumber < position.InNumberOwners.Count)
                         {
                             string errorinfo = Server.UrlEncode(HRResource.GetResource("修改职位出错！", "009019030096"));
                             string errordesc = Server.UrlEncode(HRResource.GetResource("编制人数少于现有人数！", "009019030622"));
@@ -325,7 +325,7 @@ namespace HrWebUIV92.OrganizationalManage
                     
                     Position pos = Position.GetPosition(this.m_positionid);
 
-                    pos.Update(posname,num,jobid,pos.PositionSelfCode,pos.PositionTypeID);
+                    pos.Update(posname,newNumber,jobid,pos.PositionSelfCode,pos.PositionTypeID);
                     PositionDescription pd = pos.Description;
                     pd.Update(desc, pd.Responsibility, pd.Description, dtmBeginDate,dtmEndDate);
 
@@ -339,7 +339,7 @@ namespace HrWebUIV92.OrganizationalManage
                     }
                     else
                     {
-                        if (num != oldnum)
+                        if (newNumber != oldnum)
                         {
                             pr.ChangePositionNum(Position.GetPosition(m_positionid), DateTime.MinValue);
                             pr.Record();
