@@ -126,9 +126,9 @@ namespace HrWebUIV92.OrganizationalManage
 			{
 				if ( ViewState["PlanStatus"] == null )
 				{
-					string num = BaseInfo.GetPlanEnableStatus();
-					num = (num == "1") ? "true" : "false";
-					ViewState["PlanStatus"] = num;
+					string planStatus = BaseInfo.GetPlanEnableStatus();
+					planStatus = (planStatus == "1") ? "true" : "false";
+					ViewState["PlanStatus"] = planStatus;
 				}
 				return ViewState["PlanStatus"].ToString();
 			}
