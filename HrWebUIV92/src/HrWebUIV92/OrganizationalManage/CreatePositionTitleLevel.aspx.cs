@@ -98,8 +98,8 @@ namespace HrWebUIV92.OrganizationalManage
             }
 
             // false means a level with this name already exists. Nothing is saved in that case.
-            bool flag = SpecialLevel.Create(name, description);
-            if (!flag)
+            bool created = SpecialLevel.Create(name, description);
+            if (!created)
             {
                 ltscript.Text = "alert('" + HRResource.GetResource("该级别名称已经存在，添加失败！", "009019029630") + "');";
                 return;
