@@ -567,11 +567,11 @@ namespace HrWebUIV92.MyPlan
         {
             decimal mark = 0;
             decimal AverageMark = 0;
-            int num = 0;
+            int rowCount = 0;
             if (dgItemList != null)
             {
-                num = dgItemList.Rows.Count;
-                if (num != 0)
+                rowCount = dgItemList.Rows.Count;
+                if (rowCount != 0)
                 {
                     for (int i = 0; i != dgItemList.Rows.Count; i++)
                     {
@@ -581,7 +581,7 @@ namespace HrWebUIV92.MyPlan
                         }
 
                     }
-                    AverageMark = mark / (decimal)num;
+                    AverageMark = mark / (decimal)rowCount;
                     lbAverage_mark.Text = AverageMark.ToString("0.00");
                 }
                 else
