@@ -23,12 +23,12 @@ namespace HrWebUIV92.MyPlan
             string returnValue = "";
             // The "source" value picks the operation; an unknown or missing value falls through
             // and an empty body is written.
-            string flag = Request["source"];//提交标志符，用于区分不同业务
+            string source = Request["source"];//提交标志符，用于区分不同业务
             XmlDocument xmldoc = new XmlDocument();
             // External entities and DTDs are not resolved while the posted XML body is parsed.
             xmldoc.XmlResolver = null;
 
-            switch (flag)
+            switch (source)
             {
                 case "deleteWorkItemData"://删除工作项
                     // The request body is an XML document whose root element text carries the
