@@ -446,11 +446,11 @@ namespace HrWebUIV92.HumanManage
                 //检查登录用户是否有权限打开
                 if (Session.Contents["ConnectionString"] == null)
                 {
-                    string str;
+                    string alertScript;
 
-                    str = "<script>alert('" + base.Resources["501045"] + "');</script>";
+                    alertScript = "<script>alert('" + base.Resources["501045"] + "');</script>";
 
-                    Response.Write(str);
+                    Response.Write(alertScript);
                     Response.End();
                 }
                 else
