@@ -54,16 +54,16 @@ namespace HrWebUIV92.CMPManage
                 {
                     FilterSchema schema = new FilterSchema(new Guid(Request["SchemaId"]));  //获取过滤条件的方案
                     string strHighLevels = schema.HighLevels;
-                    string[] strArray = strHighLevels.Split('~');
-                    if (strArray[0] != "")
+                    string[] highLevelParts = strHighLevels.Split('~');
+                    if (highLevelParts[0] != "")
                     {
-                        string[] stUnitInfoArray = strArray[0].Split(';');
+                        string[] stUnitInfoArray = highLevelParts[0].Split(';');
                         this.txtUnitName.Text = stUnitInfoArray[0];
                         this.hdUnitIds.Value = stUnitInfoArray[1];
                     }
-                    if (strArray[1] != "")
+                    if (highLevelParts[1] != "")
                     {
-                        string[] stCompetencyInfoArray = strArray[1].Split(';');
+                        string[] stCompetencyInfoArray = highLevelParts[1].Split(';');
                         this.txtCompetencyName.Text = stCompetencyInfoArray[0];
                         this.hdCompetencyId.Value = stCompetencyInfoArray[1];
                     }
