@@ -303,16 +303,16 @@ namespace HrWebUIV92.Attendance
                 throw new ArgumentNullException();
             }
 
-            string[] strArray = guids.Split(new char[] { ',' });
+            string[] recordIds = guids.Split(new char[] { ',' });
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            for (int i = 0; i < strArray.Length; i++)
+            for (int i = 0; i < recordIds.Length; i++)
             {
                 AttendanceRecord record = new AttendanceRecord();
-                if (strArray[i] != string.Empty)
+                if (recordIds[i] != string.Empty)
                 {
                     sb.Append(i + 1);
                     sb.Append(". ");
-                    DataRow data = record.FindRecord(new Guid(strArray[i]));
+                    DataRow data = record.FindRecord(new Guid(recordIds[i]));
                     sb.Append(Employee.GetEmployee((Guid)data["Em_ID"]).Name);
                     sb.Append('[');
                     sb.Append(((DateTime)data["BeginDate"]).ToShortDateString());
