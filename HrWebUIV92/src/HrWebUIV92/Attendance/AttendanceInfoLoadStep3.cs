@@ -47,8 +47,8 @@ namespace HrWebUIV92.Attendance
 
         private void lbsubmit_Click(object sender, EventArgs e)
         {
-            string str = base.Request.Form["mappingXml"];
-            if ((str == null) || (str.Trim() == string.Empty))
+            string mappingXml = base.Request.Form["mappingXml"];
+            if ((mappingXml == null) || (mappingXml.Trim() == string.Empty))
             {
                 this.message.InnerHtml = "";
                 this.m_isDisplayStatusBar = false;
@@ -59,7 +59,7 @@ namespace HrWebUIV92.Attendance
                 document.XmlResolver = null;
                 try
                 {
-                    document.LoadXml(HttpUtility.UrlDecode(str));
+                    document.LoadXml(HttpUtility.UrlDecode(mappingXml));
                 }
                 catch
                 {
