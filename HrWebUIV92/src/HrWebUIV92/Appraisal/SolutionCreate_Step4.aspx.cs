@@ -128,9 +128,9 @@ namespace HrWebUIV92.Appraisal
 		private void btn_save_1_Click(object sender, System.EventArgs e)
 		{
 			#region 进入保存方案程序
-			string str = this.hdShareInfo.Value;
+			string shareInfo = this.hdShareInfo.Value;
 			char[] pairSeparator = {'&'};
-			string[] rglstr = str.Split(pairSeparator);
+			string[] rglstr = shareInfo.Split(pairSeparator);
 			this.str_appraiseMethod = "";
 			string str_appraiseMethod_extend = "";
             int appLevelInputMode = 0;
