@@ -142,7 +142,7 @@ namespace HrWebUIV92.Appraisal
 
         private void lknSave_Click(object sender, EventArgs e)
         {
-            StringBuilder builder = new StringBuilder();
+            StringBuilder resultMessages = new StringBuilder();
             string summary = "";
             int successCount = 0;
             int failCount = 0;
@@ -173,7 +173,7 @@ namespace HrWebUIV92.Appraisal
                     {
                         if (PeriodKPI.IsExistGuideline(this.GroupID, new Guid(kpiIds[parentIndex])))
                         {
-                            builder.Append(string.Format(HRResource.GetResource("父指标“{0}”已经被引用，不能再次被引用！", "009036043109"), contents[parentIndex]) + "\n");
+                            resultMessages.Append(string.Format(HRResource.GetResource("父指标“{0}”已经被引用，不能再次被引用！", "009036043109"), contents[parentIndex]) + "\n");
                             failCount++;
                         }
                         else
@@ -188,7 +188,7 @@ namespace HrWebUIV92.Appraisal
                             parentKpi.ParentID = System.Guid.Empty;
                             parentKpi.Level = 1;
                             parentKpi.Insert(0);
-                            builder.Append(string.Format(HRResource.GetResource("父指标“{0}”被引用成功！", "009036043110"), contents[parentIndex]) + "\n");
+                            resultMessages.Append(string.Format(HRResource.GetResource("父指标“{0}”被引用成功！", "009036043110"), contents[parentIndex]) + "\n");
                             successCount++;
                         }
                     }
@@ -199,12 +199,12 @@ namespace HrWebUIV92.Appraisal
                     {
                         if (period.ObjectiveFormMode == 0)
                         {
-                            builder.Append(string.Format(HRResource.GetResource("固定评分表单不允许引用子指标，子指标“{0}”不能被引用！", "009036043111"), contents[childIndex]) + "\n");
+                            resultMessages.Append(string.Format(HRResource.GetResource("固定评分表单不允许引用子指标，子指标“{0}”不能被引用！", "009036043111"), contents[childIndex]) + "\n");
                             failCount++;
                         }
                         else if (PeriodKPI.IsExistGuideline(this.GroupID, new Guid(kpiIds[childIndex])))
                         {
-                            builder.Append(string.Format(HRResource.GetResource("子指标“{0}”已经被引用，不能再次被引用！", "009036043112"), contents[childIndex]) + "\n");
+                            resultMessages.Append(string.Format(HRResource.GetResource("子指标“{0}”已经被引用，不能再次被引用！", "009036043112"), contents[childIndex]) + "\n");
                             failCount++;
                         }
                         else if (PeriodKPI.IsExistGuideline(this.GroupID, new Guid(parentIds[childIndex])))
@@ -221,12 +221,12 @@ namespace HrWebUIV92.Appraisal
                             childKpi.ParentID = new Guid(parentKpiTable.Rows[0]["ID"].ToString());
                             childKpi.Level = 2;
                             childKpi.Insert(0);
-                            builder.Append(string.Format(HRResource.GetResource("子指标“{0}”被引用成功！", "009036043113"), contents[childIndex]) + "\n");
+                            resultMessages.Append(string.Format(HRResource.GetResource("子指标“{0}”被引用成功！", "009036043113"), contents[childIndex]) + "\n");
                             successCount++;
                         }
                         else
                         {
-                            builder.Append(string.Format(HRResource.GetResource("子指标“{0}”的父指标没有被引用，不能被引用！", "009036043114"), contents[childIndex]) + "\n");
+                            resultMessages.Append(string.Format(HRResource.GetResource("子指标“{0}”的父指标没有被引用，不能被引用！", "009036043114"), contents[childIndex]) + "\n");
                             failCount++;
                         }
                     }
@@ -243,11 +243,11 @@ namespace HrWebUIV92.Appraisal
                 {
                     summary = string.Format(HRResource.GetResource("{0}条指标引用成功，{1}条指标引用失败！", "009036043117"), successCount, failCount);
                 }
-                if (builder.Length != 0)
+                if (resultMessages.Length != 0)
                 {
                     this.dgItemList.DataBind();
                     this.ltscript.Text = "SetParentReturnValue('true');";
-                    this.Page.RegisterClientScriptBlock(System.Guid.NewGuid().ToString(), ShowMessage.ShowMsg("notice", "", summary, builder.ToString()));
+                    this.Page.RegisterClientScriptBlock(System.Guid.NewGuid().ToString(), ShowMessage.ShowMsg("notice", "", summary, resultMessages.ToString()));
                 }
             }
             catch (System.Exception exception)
