@@ -217,8 +217,8 @@ namespace HrWebUIV92.Appraisal
         }
         private void lknDelete_Click(object sender, System.EventArgs e)
         {
-            string str = Request.Form["__EVENTARGUMENT"].ToString();
-            string[] empList = str.Split(',');
+            string eventArgument = Request.Form["__EVENTARGUMENT"].ToString();
+            string[] empList = eventArgument.Split(',');
             Hashtable htSurveyTypeAndEmpList = this.ConvertEmpList(empList);
             Guid iperiod = new Guid(this.ViewState["PeriodID"].ToString());
 
