@@ -22,10 +22,10 @@ namespace HSWebUI.SysManage
                 {
                     FilterSchema filterSchema = new FilterSchema(new Guid(Request["SchemaId"]));
                     string strLevels = filterSchema.HighLevels;
-                    string[] str = strLevels.Split('~');
+                    string[] statusParts = strLevels.Split('~');
 
-                    hdUseStatus.Value = str[0];
-                    hdLinkStatus.Value = str[1];
+                    hdUseStatus.Value = statusParts[0];
+                    hdLinkStatus.Value = statusParts[1];
                 }
             }
         }
