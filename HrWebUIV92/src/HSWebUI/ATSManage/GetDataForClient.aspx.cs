@@ -1532,10 +1532,10 @@ namespace HSWebUI.ATSManage
             string objName = "";
 
             DataTable subListData;
-            Guid guid = new Guid(subBillIdAsObjectId);
+            Guid subBillId = new Guid(subBillIdAsObjectId);
             if (type == 1)
             {
-                subListData = WfATSHolodayBF.GetHolidayInfo(guid);
+                subListData = WfATSHolodayBF.GetHolidayInfo(subBillId);
                 if (subListData.Rows.Count == 0)
                 {
                     return;
@@ -1555,7 +1555,7 @@ namespace HSWebUI.ATSManage
             }
             else if (type == 2)
             {
-                subListData = WfATSTripsBF.GetTriptInfo(guid);
+                subListData = WfATSTripsBF.GetTriptInfo(subBillId);
                 if (subListData.Rows.Count == 0)
                 {
                     return;
@@ -1574,7 +1574,7 @@ namespace HSWebUI.ATSManage
             }
             else if (type == 3)
             {
-                subListData = WfATSOverTimesBF.GetOverTiemInfo(guid);
+                subListData = WfATSOverTimesBF.GetOverTiemInfo(subBillId);
                 if (subListData.Rows.Count == 0)
                 {
                     return;
@@ -1594,7 +1594,7 @@ namespace HSWebUI.ATSManage
             }
             else if (type == 4)
             {
-                subListData = WfATSEmpAttendBF.GetEmpEditAttendInfo(guid);
+                subListData = WfATSEmpAttendBF.GetEmpEditAttendInfo(subBillId);
                 if (subListData.Rows.Count == 0)
                 {
                     return;
