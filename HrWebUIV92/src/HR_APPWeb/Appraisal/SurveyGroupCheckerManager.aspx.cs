@@ -213,8 +213,8 @@ namespace HR_APPWeb.Appraisal
         /// <param name="e"></param>
         protected void lbDelete_Click(object sender, System.EventArgs e)
         {
-            string str = hdSelectItemIDs.Value;
-            string[] arrStr = str.Split(',');  
+            string selectedIds = hdSelectItemIDs.Value;
+            string[] arrStr = selectedIds.Split(',');  
             for (int i = 0; i < arrStr.Length; i++)
             {
                 SurveyGroupChecker.DelSurveyGroupChecker(this.SurveyGroupID, new Guid(arrStr[i]));
