@@ -170,11 +170,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.HumanSystemDB
 		{
 			foreach (object id in contractIds)
 			{
-				string text = id == null ? string.Empty : id.ToString().Trim();
-				if (text.Length == 0)
+				string contractIdText = id == null ? string.Empty : id.ToString().Trim();
+				if (contractIdText.Length == 0)
 					continue;
 				DbUtils.RunCommand("UPDATE HM_EM_ContractInfo SET IsEmploymentContract = ? WHERE ContractID = ?",
-					DbUtils.MakeBitInParam("IsEmploymentContract", isEmploymentContract), DbUtils.MakeGuidInParam("ContractID", new Guid(text)));
+					DbUtils.MakeBitInParam("IsEmploymentContract", isEmploymentContract), DbUtils.MakeGuidInParam("ContractID", new Guid(contractIdText)));
 			}
 		}
 		#endregion
