@@ -480,8 +480,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.ATSSystemDB
 
 		static bool IsTrue(object value)
 		{
-			string text = Convert.ToString(value);
-			return text == "1" || string.Compare(text, "true", true) == 0;
+			string valueText = Convert.ToString(value);
+			return valueText == "1" || string.Compare(valueText, "true", true) == 0;
 		}
 
 		/// <summary>更新一条明细的时长与是否全天。</summary>
