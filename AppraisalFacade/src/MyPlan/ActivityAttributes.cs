@@ -27,8 +27,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
                         continue;
                     }
                     object value = row[column];
-                    string text = value == DBNull.Value ? "" : value is bool ? ((bool)value ? "true" : "false") : value.ToString();
-                    ActivityAttributeDB.Insert(processId, activityId, column.ColumnName, text);
+                    string valueText = value == DBNull.Value ? "" : value is bool ? ((bool)value ? "true" : "false") : value.ToString();
+                    ActivityAttributeDB.Insert(processId, activityId, column.ColumnName, valueText);
                 }
             }
         }
