@@ -23,14 +23,14 @@ namespace HrWebUIV92.Appraisal
         {
             get
             {
-                object obj = ViewState["RangesCode"];
-                if (obj == null)
+                object storedCodes = ViewState["RangesCode"];
+                if (storedCodes == null)
                 {
                     return string.Empty;
                 }
                 else
                 {
-                    return obj.ToString();
+                    return storedCodes.ToString();
                 }
             }
             set
