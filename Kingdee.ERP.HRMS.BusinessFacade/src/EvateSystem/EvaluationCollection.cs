@@ -194,12 +194,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
             }
             if (this._size == this._array.Length)
             {
-                int num = this._array.Length << 1;
-                if (num < (this._array.Length + 4))
+                int newCapacity = this._array.Length << 1;
+                if (newCapacity < (this._array.Length + 4))
                 {
-                    num = this._array.Length + 4;
+                    newCapacity = this._array.Length + 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
             this._array[this._capacity] = value;
             this._capacity = (this._capacity + 1) % this._array.Length;
@@ -279,12 +279,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 
             if (this._size == this._array.Length)
             {
-                int num = this._array.Length << 1;
-                if (num < (this._array.Length + 4))
+                int newCapacity = this._array.Length << 1;
+                if (newCapacity < (this._array.Length + 4))
                 {
-                    num = this._array.Length + 4;
+                    newCapacity = this._array.Length + 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
             for (int i = this._array.Length - 1; i >= index; i--)
             {
@@ -331,12 +331,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 
             if (this._size == this._array.Length / 2)
             {
-                int num = this._array.Length >> 1;
-                if (num < 4)
+                int newCapacity = this._array.Length >> 1;
+                if (newCapacity < 4)
                 {
-                    num = 4;
+                    newCapacity = 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
         }
 

@@ -194,12 +194,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             {
                 // Example: a full 16-slot array grows to 32. Doubling wins over the +4 minimum
                 // whenever the length is at least 4.
-                int num = this._array.Length * 2;
-                if(num < this._array.Length + _MinimumGrow)
+                int newCapacity = this._array.Length * 2;
+                if(newCapacity < this._array.Length + _MinimumGrow)
                 {
-                    num = this._array.Length + _MinimumGrow;
+                    newCapacity = this._array.Length + _MinimumGrow;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
             this._array[this._capacity] = value;
             // After the 16th add into 16 slots the write position wraps to 0. The next add sees
@@ -308,12 +308,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             }
             if(this._size == this._array.Length)
             {
-                int num = this._array.Length * 2;
-                if(num < this._array.Length + _MinimumGrow)
+                int newCapacity = this._array.Length * 2;
+                if(newCapacity < this._array.Length + _MinimumGrow)
                 {
-                    num = this._array.Length + _MinimumGrow;
+                    newCapacity = this._array.Length + _MinimumGrow;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
 
             for(int i = this._array.Length - 1; i >= index; i--)
@@ -378,13 +378,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             // _MinimumGrow. Example: 16 slots holding 8 items become 8 slots.
             if (this._size == this._array.Length / 2)
             {
-                int num = this._array.Length / 2; 
-                if (num < _MinimumGrow) 
+                int newCapacity = this._array.Length / 2; 
+                if (newCapacity < _MinimumGrow) 
                 { 
-                    num = _MinimumGrow; 
+                    newCapacity = _MinimumGrow; 
                 } 
 
-                this.SetCapacity(num); 
+                this.SetCapacity(newCapacity); 
             }
 
 

@@ -67,12 +67,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
             // example, 16 slots become 32.
             if (this._size == this._array.Length)
             {
-                int num = this._array.Length * 2;
-                if (num < (this._array.Length + 4))
+                int newCapacity = this._array.Length * 2;
+                if (newCapacity < (this._array.Length + 4))
                 {
-                    num = this._array.Length + 4;
+                    newCapacity = this._array.Length + 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
             this._array[this._capacity] = value;
             this._capacity = (this._capacity + 1) % this._array.Length;
@@ -167,12 +167,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
             }
             if (this._size == this._array.Length)
             {
-                int num = this._array.Length * 2;
-                if (num < (this._array.Length + 4))
+                int newCapacity = this._array.Length * 2;
+                if (newCapacity < (this._array.Length + 4))
                 {
-                    num = this._array.Length + 4;
+                    newCapacity = this._array.Length + 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
             for (int j = this._array.Length - 1; j >= index; j--)
             {
@@ -229,12 +229,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
             // example, 32 slots holding 16 items become 16 slots.
             if (this._size == (this._array.Length / 2))
             {
-                int num = this._array.Length / 2;
-                if (num < 4)
+                int newCapacity = this._array.Length / 2;
+                if (newCapacity < 4)
                 {
-                    num = 4;
+                    newCapacity = 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
         }
 

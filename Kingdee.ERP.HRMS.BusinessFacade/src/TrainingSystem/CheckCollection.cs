@@ -126,11 +126,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
             }
             if (this._size == this._array.Length) {
                 // Doubles the length, adding at least 4 slots; 16 becomes 32.
-                int num = this._array.Length * 2;
-                if (num < this._array.Length + 4) {
-                    num = this._array.Length + 4;
+                int newCapacity = this._array.Length * 2;
+                if (newCapacity < this._array.Length + 4) {
+                    newCapacity = this._array.Length + 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
             this._array[this._capacity] = value;
             this._capacity = (this._capacity + 1) % this._array.Length;
@@ -196,11 +196,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
                 }
             }
             if (this._size == this._array.Length) {
-                int num = this._array.Length * 2;
-                if (num < this._array.Length + 4) {
-                    num = this._array.Length + 4;
+                int newCapacity = this._array.Length * 2;
+                if (newCapacity < this._array.Length + 4) {
+                    newCapacity = this._array.Length + 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
             for (int i = this._array.Length - 1; i >= index; i--) {
                 if (i != index) {
@@ -242,11 +242,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
             this._size--;
             // Halves the array when the count reaches half the length, with a floor of 4 slots.
             if (this._size == this._array.Length / 2) {
-                int num = this._array.Length / 2;
-                if (num < 4) {
-                    num = 4;
+                int newCapacity = this._array.Length / 2;
+                if (newCapacity < 4) {
+                    newCapacity = 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
         }
 
