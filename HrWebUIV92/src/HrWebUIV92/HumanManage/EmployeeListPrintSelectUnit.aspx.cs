@@ -165,11 +165,11 @@ namespace HrWebUIV92.HumanManage
                 #endregion
                 #region 存储到ViewState
                 string permissionRangesCode = string.Empty;
-                foreach (string str in strAry)
+                foreach (string rangeCode in strAry)
                 {
                     if (permissionRangesCode != string.Empty)
                         permissionRangesCode += ",";
-                    permissionRangesCode += str;
+                    permissionRangesCode += rangeCode;
                 }
                 RangesCode = permissionRangesCode;
                 #endregion
@@ -323,17 +323,17 @@ namespace HrWebUIV92.HumanManage
             if (ranges.Length > 1)
             {
                 string ownDeptCode = GetUserOwerDeptCode();
-                bool flag = false;
+                bool foundOwnDept = false;
                 foreach (string ss in ranges)
                 {
                     if (ss.ToLower().Trim() == ownDeptCode.ToLower().Trim())
                     {
                         retDeptCode = ownDeptCode;
-                        flag = true;
+                        foundOwnDept = true;
                         break;
                     }
                 }
-                if (flag == false)
+                if (foundOwnDept == false)
                 {
                     retDeptCode = ranges[0];
                 }
@@ -429,19 +429,19 @@ namespace HrWebUIV92.HumanManage
 
             DataTable dt = new DataTable();
 
-            int num = 0;
+            int headCount = 0;
             string procedureName = "HR_P_HM_CountEmployeeOfMonth";
             DbUtils.RunStoredProcedure(procedureName, out dt, parameters);
             if (dt.Rows.Count > 0)
             {
-                num = (int)(dt.Rows[0]["FHeadCount"]);
+                headCount = (int)(dt.Rows[0]["FHeadCount"]);
             }
             else
             {
-                num = 0;
+                headCount = 0;
             }
 
-            return num;
+            return headCount;
         }
 
         //检查职员是否已经保存部门ID
@@ -455,13 +455,13 @@ namespace HrWebUIV92.HumanManage
             IDbDataParameter[] param ={
 									   DbUtils.MakeNVarCharInParam("FSourceID",emid,40)
 								   };
-            object obj = DbUtils.RunScalarCommand(sql, param);
-            bool flag = false;
-            if (DbUtils.GetInt32Value(obj) > 0)
+            object recordCount = DbUtils.RunScalarCommand(sql, param);
+            bool exists = false;
+            if (DbUtils.GetInt32Value(recordCount) > 0)
             {
-                flag = true;
+                exists = true;
             }
-            return flag;
+            return exists;
         }
         //检查部门是否已经保存过计算结果
         private bool IsExitsUnitIDRecord(string unitid)
@@ -472,14 +472,14 @@ namespace HrWebUIV92.HumanManage
             IDbDataParameter[] param ={
 									   DbUtils.MakeNVarCharInParam("FSourceID",unitid,40)
 								   };
-            object obj = DbUtils.RunScalarCommand(sql, param);
-            bool flag = false;
-            if (DbUtils.GetInt32Value(obj) > 0)
+            object recordCount = DbUtils.RunScalarCommand(sql, param);
+            bool exists = false;
+            if (DbUtils.GetInt32Value(recordCount) > 0)
             {
-                flag = true;
+                exists = true;
             }
 
-            return flag;
+            return exists;
         }
         private bool IsExitsRecord(string fsourceid, string fname, string ftype)
         {
@@ -489,13 +489,13 @@ namespace HrWebUIV92.HumanManage
 									   DbUtils.MakeNVarCharInParam("FName",fname,255),
 									   DbUtils.MakeNVarCharInParam("FType",ftype,64)
 								   };
-            object obj = DbUtils.RunScalarCommand(sql, param);
-            bool flag = false;
-            if (DbUtils.GetInt32Value(obj) > 0)
+            object recordCount = DbUtils.RunScalarCommand(sql, param);
+            bool exists = false;
+            if (DbUtils.GetInt32Value(recordCount) > 0)
             {
-                flag = true;
+                exists = true;
             }
-            return flag;
+            return exists;
         }
         private void SaveEditRusultToDB(string emid, string unitid, string rate, string thismonthtotal, string lastmonthtotal, string addrate)
         {
