@@ -351,12 +351,12 @@ namespace HrWebUIV92.FormulaManage
                     _assemblyDll = Request.PhysicalApplicationPath + "bin\\"
                         + "Kingdee.ERP.HRMS.BusinessFacade.dll";                    
                     _clsName = "Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem.AttendanceItemDisplayRecord";
-                    object obj = _CreateInstance(_assemblyDll,
+                    object itemDisplayRecord = _CreateInstance(_assemblyDll,
                         _clsName, null);
                     _methodName = "GetItemDisplayList";
 
                     //目前所有的考勤期间都共用同一套自定义项目
-                    DataTable dtTempForItems =(DataTable) _InvokeMethod(obj, _methodName, null);
+                    DataTable dtTempForItems =(DataTable) _InvokeMethod(itemDisplayRecord, _methodName, null);
 
                     for (int j = 0; j < dtTempForItems.Rows.Count; j++)
                     {
@@ -479,11 +479,11 @@ namespace HrWebUIV92.FormulaManage
                     + "Kingdee.ERP.HRMS.BusinessFacade.dll";
 
             _clsName = "Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem.AttendanceItemDisplayRecord";
-            object obj = _CreateInstance(_assemblyDll,
+            object itemDisplayRecord = _CreateInstance(_assemblyDll,
                 _clsName, null);
             _methodName = "GetItemDisplayList";
 
-            DataTable dtAtteItems = (DataTable)_InvokeMethod(obj, _methodName, null);
+            DataTable dtAtteItems = (DataTable)_InvokeMethod(itemDisplayRecord, _methodName, null);
 
             if (dtAtteItems != null)
             {
@@ -584,11 +584,11 @@ namespace HrWebUIV92.FormulaManage
             refObjectTree.Nodes.Add(root);
 
             _clsName = "Kingdee.HR_INSBF.INSSystem.CalcFormulate";
-            object obj = _CreateInstance(_assemblyDll,
+            object calcFormulate = _CreateInstance(_assemblyDll,
                 _clsName, null);
             _methodName = "GetTypeList";
 
-            DataTable dtTempType = (DataTable)_InvokeMethod(obj, _methodName, null);
+            DataTable dtTempType = (DataTable)_InvokeMethod(calcFormulate, _methodName, null);
             DataTable dtTempTemp = null;
 
             if (dtTempType != null)
@@ -607,7 +607,7 @@ namespace HrWebUIV92.FormulaManage
                     // changes between calls.
                     parames[0] = fatherNodeID;
 
-                    dtTempTemp = (DataTable)_InvokeMethod(obj, _methodName, parames);
+                    dtTempTemp = (DataTable)_InvokeMethod(calcFormulate, _methodName, parames);
 
                     if (dtTempTemp != null)
                     {
@@ -641,7 +641,7 @@ namespace HrWebUIV92.FormulaManage
             refObjectTree.Nodes.Add(nodeEmployee);
 
             _methodName = "GetEmployeeItemList";
-            dtEmp = (DataTable)_InvokeMethod(obj, _methodName, null);
+            dtEmp = (DataTable)_InvokeMethod(calcFormulate, _methodName, null);
 
             if (dtEmp != null)
             {
@@ -682,7 +682,7 @@ namespace HrWebUIV92.FormulaManage
             refObjectTree.Nodes.Add(nodeUnit);
 
             _methodName = "GetUnitItemList";
-            dtUnit = (DataTable)_InvokeMethod(obj, _methodName, null);
+            dtUnit = (DataTable)_InvokeMethod(calcFormulate, _methodName, null);
 
             if ( dtUnit != null)
             {
@@ -708,7 +708,7 @@ namespace HrWebUIV92.FormulaManage
 
             #endregion
 
-            obj = null;
+            calcFormulate = null;
 
         }
 
@@ -735,11 +735,11 @@ namespace HrWebUIV92.FormulaManage
             refObjectTree.Nodes.Add(root);
 
             _clsName = "Kingdee.HR_SLBF.SLFormula";
-            object obj = _CreateInstance(_assemblyDll,
+            object slFormula = _CreateInstance(_assemblyDll,
                 _clsName, null);
             _methodName = "GetFItemList";
 
-            DataTable dtTempType = (DataTable)_InvokeMethod(obj, _methodName, null);
+            DataTable dtTempType = (DataTable)_InvokeMethod(slFormula, _methodName, null);
             DataTable dtTempTemp = null;
 
             if (dtTempType != null)
@@ -768,7 +768,7 @@ namespace HrWebUIV92.FormulaManage
                     // The same SL name list is fetched for every salary item and placed under each
                     // one, so leaf IDs differ only in the item segment.
                     _methodName = "GetSLName";
-                    dtTempTemp = (DataTable)_InvokeMethod(obj, _methodName, null);
+                    dtTempTemp = (DataTable)_InvokeMethod(slFormula, _methodName, null);
 
                     if (dtTempTemp != null)
                     {
@@ -803,7 +803,7 @@ namespace HrWebUIV92.FormulaManage
             refObjectTree.Nodes.Add(nodeHR);
 
             _methodName = "GetHRInfoTableList";
-            dtHR = (DataTable)_InvokeMethod(obj, _methodName, null);
+            dtHR = (DataTable)_InvokeMethod(slFormula, _methodName, null);
 
             if (dtHR != null)
             {
@@ -818,7 +818,7 @@ namespace HrWebUIV92.FormulaManage
                     _methodName = "GetFldNameFromTblID";
                     parames[0] = new object();
                     parames[0] = dtHRInfoTableID;
-                    dtHRItem = (DataTable)_InvokeMethod(obj, _methodName, parames);
+                    dtHRItem = (DataTable)_InvokeMethod(slFormula, _methodName, parames);
 
                     if (dtHRItem != null)
                     {
@@ -864,7 +864,7 @@ namespace HrWebUIV92.FormulaManage
             refObjectTree.Nodes.Add(nodeSP);
 
             _methodName = "GetSPName";
-            dtSP = (DataTable)_InvokeMethod(obj, _methodName, null);
+            dtSP = (DataTable)_InvokeMethod(slFormula, _methodName, null);
 
             if (dtSP != null)
             {
@@ -893,7 +893,7 @@ namespace HrWebUIV92.FormulaManage
             string slName = "";
 
             _methodName = "GetSLName";
-            DataTable dtSLName = (DataTable)_InvokeMethod(obj, _methodName, null);
+            DataTable dtSLName = (DataTable)_InvokeMethod(slFormula, _methodName, null);
             DataTable dtSLData = null;
 
             if (dtSLName != null)
@@ -909,7 +909,7 @@ namespace HrWebUIV92.FormulaManage
                     _methodName = "GetSLDataFormSLItem";
                     parames[0] = new object();
                     parames[0] = fatherNodeID;
-                    dtSLData = (DataTable)_InvokeMethod(obj, _methodName, parames);
+                    dtSLData = (DataTable)_InvokeMethod(slFormula, _methodName, parames);
                     if (dtSLData != null)
                     {
                         for (int j = 0; j < dtSLData.Rows.Count; j++)
@@ -932,7 +932,7 @@ namespace HrWebUIV92.FormulaManage
 
             #endregion
 
-            obj = null;
+            slFormula = null;
 
         }
 
@@ -948,10 +948,10 @@ namespace HrWebUIV92.FormulaManage
 
             _assemblyDll = Request.PhysicalApplicationPath + "bin\\" + "HR_APPBF.dll";
             _clsName = "Kingdee.ERP.HRMS.BusinessFacade.Appraisal.CollectFormula";
-            object obj = _CreateInstance(_assemblyDll, _clsName, null);
+            object collectFormula = _CreateInstance(_assemblyDll, _clsName, null);
 
             _methodName = "SL_BuildAppraisal";
-            DataTable dtTempType = (DataTable)_InvokeMethod(obj, _methodName, parames);
+            DataTable dtTempType = (DataTable)_InvokeMethod(collectFormula, _methodName, parames);
         }
 
         /// <summary>
@@ -1132,18 +1132,18 @@ namespace HrWebUIV92.FormulaManage
         /// "a（b）". Replacement goes pair by pair, so the two arrays must stay the same length and
         /// in the same order.
         /// </summary>
-        private string EncodeChar(string str)
+        private string EncodeChar(string input)
         {
-            if (str.Length > 0)
+            if (input.Length > 0)
             {
                 string[] enChar = new string[] { "'", "\"", "(", ")", "*", "&", "|", "/", "\\", "?", "~" };
                 string[] chChar = new string[] { "‘", "“", "（", "）", "×", "＆", "∣", "／", "＼", "？", "～" };
                 for (int i = 0; i < enChar.Length; i++)
                 {
-                    str = str.Replace(enChar[i], chChar[i]);
+                    input = input.Replace(enChar[i], chChar[i]);
                 }
             }
-            return str;
+            return input;
         }
 
         /// <summary>
@@ -1278,11 +1278,11 @@ namespace HrWebUIV92.FormulaManage
             _clsName = xn.Attributes.GetNamedItem("class").Value;
             _methodName = xn.Attributes.GetNamedItem("method").Value;
 
-            object obj = _CreateInstance(_assemblyDll,
+            object treeBuilder = _CreateInstance(_assemblyDll,
                 _clsName, null);
             parames[0] = new object();
             parames[0] = refObjectTree;
-            _InvokeMethod(obj, _methodName, parames);
+            _InvokeMethod(treeBuilder, _methodName, parames);
         }
 
         /// <summary>
@@ -1297,13 +1297,13 @@ namespace HrWebUIV92.FormulaManage
             _clsName = xn.Attributes.GetNamedItem("class").Value;
             _methodName = xn.Attributes.GetNamedItem("method").Value;
 
-            object obj = _CreateInstance(_assemblyDll,
+            object treeBuilder = _CreateInstance(_assemblyDll,
                 _clsName, null);
             parames[0] = new object();
             parames[0] = refObjectTree;
             parames[1] = new object();
             parames[1] = returnRefValue;
-            _InvokeMethod(obj, _methodName, parames);
+            _InvokeMethod(treeBuilder, _methodName, parames);
         }
         /// <summary>
         /// Loads CalcFormulateConfig.xml on every call and returns the first &lt;Method&gt; whose
