@@ -314,24 +314,24 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                 return null;
             }
 
-            object obj;
+            object target;
             // WorkflowMessage is always built with its parameterless constructor, whatever
             // InvokeType says.
             if (businessInfo.ObjectName == "WorkflowMessage")
             {
-                obj = CreateObject("WorkflowMessage");
+                target = CreateObject("WorkflowMessage");
             }
             else if (businessInfo.InvokeType.ToLower() == "static")
             {
-                obj = CreateObject(businessInfo.ObjectName);
+                target = CreateObject(businessInfo.ObjectName);
             }
             else
             {
                 // Instance calls load the object through its (KDConnectionInfo, string id)
                 // constructor.
-                obj = CreateObjectById(businessInfo.ObjectName, businessInfo.ObjectInstId);
+                target = CreateObjectById(businessInfo.ObjectName, businessInfo.ObjectInstId);
             }
-            Type objectType = obj.GetType();
+            Type objectType = target.GetType();
             
             // A null MethodParams skips this loop and is replaced with an empty array below.
             for (int i = 0; businessInfo.MethodParams != null && i < ((object[])businessInfo.MethodParams).Length; i++)
@@ -360,7 +360,7 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                 businessInfo.MethodParams = new object[0];
             }
 
-            objectType.InvokeMember(businessInfo.InvokedMethodName,BindingFlags.InvokeMethod,null,obj,((object[])businessInfo.MethodParams));
+            objectType.InvokeMember(businessInfo.InvokedMethodName,BindingFlags.InvokeMethod,null,target,((object[])businessInfo.MethodParams));
             return (businessInfo.MethodParams);
 	    }
 
@@ -428,15 +428,15 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
             }
 
             //调用构造函数创建BO实例
-            object obj = null;
-            obj = objectConstructor.Invoke(parameters);
+            object instance = null;
+            instance = objectConstructor.Invoke(parameters);
             
-            if (obj == null)
+            if (instance == null)
             {
                 throw new Exception("can't get the instance of this type:" + objectType.ToString());
             }
 
-            return obj;
+            return instance;
         }
         
         public override string GetOCMFieldsXmlStringByName(string objectName)
@@ -451,13 +451,13 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
             {
                 return null;
             }
-            object obj = CreateObjectById(businessInfo.ObjectName, businessInfo.ObjectInstId);
+            object businessObject = CreateObjectById(businessInfo.ObjectName, businessInfo.ObjectInstId);
 
             object[] fieldValues = new object[businessInfo.InvokedFieldNames.Length];
     
             for (int i = 0; i < businessInfo.InvokedFieldNames.Length; i++)
             {
-                fieldValues[i] = GetBusinessObjProperty(obj, businessInfo.InvokedFieldNames[i]);
+                fieldValues[i] = GetBusinessObjProperty(businessObject, businessInfo.InvokedFieldNames[i]);
             }
     
             return fieldValues;
@@ -681,8 +681,8 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                 throw new ArgumentNullException();
             }
 
-            object obj = businessObject;
-            Type objType = obj.GetType();
+            object current = businessObject;
+            Type objType = current.GetType();
             
             PropertyInfo[] objProps = objType.GetProperties();
 
@@ -696,14 +696,14 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                     {
                         if (objProps[j].Name.ToLower() == levels[i].ToLower())
                         {
-                            obj = objProps[j].GetValue(obj, null);
+                            current = objProps[j].GetValue(current, null);
                         
-                            if (obj == null)
+                            if (current == null)
                             {
                                 return null;
                             }
                         
-                            objType = obj.GetType();
+                            objType = current.GetType();
                             objProps = objType.GetProperties();
                             break;
                         }
@@ -716,14 +716,14 @@ namespace Kingdee.Erp.Base.Workflow.WfAdapter
                 {
                     if (objProps[j].Name.ToLower() == propName.ToLower())
                     {
-                        obj = objProps[j].GetValue(obj, null);
+                        current = objProps[j].GetValue(current, null);
                         break;
                     }
                 }
             }
 
             // When no property matches, the original object is returned, not null.
-            return obj;
+            return current;
         }
 
 	    public override void HandleServiceData(string processId, string bizObjId,bool bPassed,string initiatorId)
