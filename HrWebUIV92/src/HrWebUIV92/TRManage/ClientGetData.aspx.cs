@@ -276,15 +276,15 @@ namespace HrWebUIV92.TRManage
                         DataTable dtFj = AttachmentFile.GetListByMaterial(matId);
                         if(dtFj!=null)
                         {
-                            StringBuilder str =new StringBuilder("<DATA><ROWGROUP>"); 
+                            StringBuilder dataXml =new StringBuilder("<DATA><ROWGROUP>"); 
                             foreach(DataRow dr in dtFj.Rows)
                             {
-                                str.Append("<ROW><CELL text='"+System.Security.SecurityElement.Escape(dr["Name"].ToString())+"' value='"+System.Security.SecurityElement.Escape(dr["ID"].ToString())+"' tag=''></CELL>");
-                                str.Append("<CELL text='"+System.Security.SecurityElement.Escape(dr["FileSize"].ToString())+"' value='' tag=''></CELL>");
-                                str.Append("<CELL text='"+DateTime.Parse(dr["UploadDate"].ToString()).ToShortDateString()+"' value='' tag=''></CELL></ROW>");
+                                dataXml.Append("<ROW><CELL text='"+System.Security.SecurityElement.Escape(dr["Name"].ToString())+"' value='"+System.Security.SecurityElement.Escape(dr["ID"].ToString())+"' tag=''></CELL>");
+                                dataXml.Append("<CELL text='"+System.Security.SecurityElement.Escape(dr["FileSize"].ToString())+"' value='' tag=''></CELL>");
+                                dataXml.Append("<CELL text='"+DateTime.Parse(dr["UploadDate"].ToString()).ToShortDateString()+"' value='' tag=''></CELL></ROW>");
                             }
-                            str.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
-                            result=str.ToString();
+                            dataXml.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
+                            result=dataXml.ToString();
                         }
                     }
                     catch
@@ -639,19 +639,19 @@ namespace HrWebUIV92.TRManage
             foreach (string item in ids.Split(','))
             {
                 Guid value;
-                string text = Guid.TryParse(item.Trim(), out value) ? value.ToString() : "";
+                string guidText = Guid.TryParse(item.Trim(), out value) ? value.ToString() : "";
                 if (list.Length > 0)
                 {
                     list.Append(",");
                 }
-                list.Append("'").Append(text).Append("'");
+                list.Append("'").Append(guidText).Append("'");
             }
             return list.ToString();
         }
 
         private string IsExistsSameTrainNote()
         {
-            string flag = "false";
+            string exists = "false";
             Guid noteID = new Guid(Request["noteID"].Trim());
             Guid empID = new Guid(Request["empID"].Trim());
             Guid classID = new Guid(Request["classID"].Trim());
@@ -660,24 +660,24 @@ namespace HrWebUIV92.TRManage
 
             if(EmpTrainNote.IsEmpHasClassNote(noteID, empID, classID, start, end))
             {
-                flag = "true";
+                exists = "true";
             }
 
-            return flag;
+            return exists;
         }
 
         private string IsStartBigEnd()
         {
-            string flag = "false";
+            string startNotBeforeEnd = "false";
             DateTime start = DateTime.Parse(Request["start"].Trim());
             DateTime end = DateTime.Parse(Request["end"].Trim());
 
             if (start >= end)
             {
-                flag = "true";
+                startNotBeforeEnd = "true";
             }
 
-            return flag;
+            return startNotBeforeEnd;
         }
 
         private string GetOnlyOneReportId(int reportType)
