@@ -54,7 +54,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
 			#endregion
 
 			#region 写入数据库中
-			object obj = DbUtils.RunScalarCommand(
+			object existingId = DbUtils.RunScalarCommand(
 				@"
 					SELECT FContainerId
 						FROM t_WfRunScript
@@ -65,7 +65,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
 			string sql;
 			// One row per container holds the project, source, dll and pdb columns, so an existing
 			// row is updated rather than duplicated. Saving source sets FIsDirty to 0.
-			if (obj == null)
+			if (existingId == null)
 				sql = @"
 						INSERT INTO t_WfRunScript
 							({0},{1},FContainerId,FIsDirty)
@@ -111,7 +111,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
 			#endregion
 
 			#region 写入数据库
-			object obj = DbUtils.RunScalarCommand(
+			object existingId = DbUtils.RunScalarCommand(
 				@"
 					SELECT FContainerId
 						FROM t_WfRunScript
@@ -121,7 +121,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
 				);
 			string sql;
 			// Saving compiled code sets FIsDirty to 1.
-			if (obj == null)
+			if (existingId == null)
 				sql = @"
 						INSERT INTO t_WfRunScript
 							({0}, {1}, FContainerId, FIsDirty)
@@ -166,17 +166,15 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
 			else
 				sql = string.Format(sql, "FConditionSource");
 
-			object obj = DbUtils.RunScalarCommand(
+			object storedSource = DbUtils.RunScalarCommand(
 				sql,
 				DbUtils.MakeVarCharInParam("", cname, 36)
 				);
 
-			string outStr;
 			// A missing row gives an empty string, the same result as an empty container id.
-			if (obj == null)
+			if (storedSource == null)
 				return string.Empty;
-			outStr = DbUtils.GetStringValue(obj);
-			return outStr;
+			return DbUtils.GetStringValue(storedSource);
 		}
 
 		public byte[] GetBinaryCode(string moniker)
@@ -197,16 +195,14 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
 			else
 				sql = string.Format(sql, "FPdbBinary");
 
-			object obj = DbUtils.RunScalarCommand(
+			object storedBinary = DbUtils.RunScalarCommand(
 				sql,
 				DbUtils.MakeVarCharInParam("", cname, 36)
 				);
 
-			byte[] outByte;
-			if (obj == null)
+			if (storedBinary == null)
 				return null;
-			outByte = DbUtils.GetBinaryValue(obj);
-			return outByte;
+			return DbUtils.GetBinaryValue(storedBinary);
 		}
 
 		public void DeleteSourceCode(string moniker)
