@@ -62,23 +62,23 @@ namespace HrWebUIV92.RCManage
         /// selected list so that no one appears in both lists.
         /// </summary>
         protected void Init_LBXJury() {
-            string str = string.Empty;
+            string placeholders = string.Empty;
             List<IDbDataParameter> parameters = new List<IDbDataParameter>();
             // Builds one "?" placeholder per selected evaluator, so two selected evaluators give
             // "?,?" and two parameters.
             for (int i = 0; i < this.lbxSelectedJury.Items.Count; i++) {
-                if (str != string.Empty) {
-                    str = str + ",";
+                if (placeholders != string.Empty) {
+                    placeholders = placeholders + ",";
                 }
-                str = str + "?";
+                placeholders = placeholders + "?";
                 parameters.Add(DbUtils.MakeNVarCharInParam("EM_ID" + i, this.lbxSelectedJury.Items[i].Value, 255));
             }
             DataTable table = null;
             string strCommand = "Select A.EM_ID,B.Name,D.Name As PName,E.Name As UName From REC_TRM_Jury A\r\n\t\t\t\t\t\t\tINNER JOIN HM_Employees B ON A.EM_ID = B.EM_ID AND B.Status = 1\r\n\t\t\t\t\t\t\tINNER JOIN Org_Position_Employee C ON B.EM_ID = C.EmID AND C.IsPrimary = 1\r\n\t\t\t\t\t\t\tINNER JOIN ORG_Position D ON C.PositionID = D.ID AND D.IsDelete = 0\r\n\t\t\t\t\t\t\tINNER JOIN ORG_Unit E ON D.UnitID = E.ID AND E.StatusID = 1\t\r\n\t\t\t\t\t\t   WHERE A.FType = 1\t\t\t\t\t\t\r\n\t\t\t\t\t\t";
             // With nothing selected the NOT IN clause is dropped entirely, because an empty IN
             // list would be invalid SQL.
-            if (str != string.Empty) {
-                strCommand = strCommand + " AND A.EM_ID NOT IN(" + str + ")";
+            if (placeholders != string.Empty) {
+                strCommand = strCommand + " AND A.EM_ID NOT IN(" + placeholders + ")";
             }
             DbUtils.RunSelectCommand(strCommand, out table, parameters.ToArray());
             this.lbxJury.Items.Clear();
@@ -136,11 +136,11 @@ namespace HrWebUIV92.RCManage
             if ((this.lbxJury.SelectedIndex >= 0) && (this.lbxJury.Items.Count > 0)) {
                 string strCommand = "Delete REC_TRM_Jury Where EM_ID IN(";
                 List<IDbDataParameter> parameters = new List<IDbDataParameter>();
-                bool flag = false;
+                bool hasPlaceholder = false;
                 for (int i = 0; i < this.lbxJury.Items.Count; i++) {
                     if (this.lbxJury.Items[i].Selected) {
-                        if (!flag) {
-                            flag = true;
+                        if (!hasPlaceholder) {
+                            hasPlaceholder = true;
                         } else {
                             strCommand = strCommand + ",";
                         }
@@ -261,12 +261,12 @@ namespace HrWebUIV92.RCManage
         /// </summary>
         private void lbAddEmployee_Click(object sender, EventArgs e) {
             if ((this.hdSelectedEmloyee.Value != null) && (this.hdSelectedEmloyee.Value != string.Empty)) {
-                string[] strArray = this.hdSelectedEmloyee.Value.Split(new char[] { ',' });
-                for (int i = 0; i < strArray.Length; i++) {
+                string[] employeeIds = this.hdSelectedEmloyee.Value.Split(new char[] { ',' });
+                for (int i = 0; i < employeeIds.Length; i++) {
                     string strCommand = "Select count(*) From REC_TRM_Jury Where EM_ID = ? AND FType =1";
-                    if (DbUtils.GetInt32Value(DbUtils.RunScalarCommand(strCommand, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("EM_ID", strArray[i], 255) }), 0) <= 0) {
+                    if (DbUtils.GetInt32Value(DbUtils.RunScalarCommand(strCommand, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("EM_ID", employeeIds[i], 255) }), 0) <= 0) {
                         strCommand = "Insert Into REC_TRM_Jury(EM_ID,FType) Values(?,1)";
-                        DbUtils.RunCommand(strCommand, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("EM_ID", strArray[i], 255) });
+                        DbUtils.RunCommand(strCommand, new IDbDataParameter[] { DbUtils.MakeNVarCharInParam("EM_ID", employeeIds[i], 255) });
                     }
                 }
                 this.Init_LBXJury();
