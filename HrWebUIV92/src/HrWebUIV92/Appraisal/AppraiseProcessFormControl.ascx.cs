@@ -611,8 +611,8 @@ namespace HrWebUIV92.Appraisal
                 {
                     if (hdAppraiseLevel.Value.Length > 0)
                     {
-                        string[] str = hdAppraiseLevel.Value.Split('$');
-                        this.labAppraiseLevel.Text = str[0];
+                        string[] levelParts = hdAppraiseLevel.Value.Split('$');
+                        this.labAppraiseLevel.Text = levelParts[0];
                     }
                 }
                 else
@@ -643,16 +643,16 @@ namespace HrWebUIV92.Appraisal
                 //填入数据
                 if (hdAppraiseLevel.Value.Length > 0)
                 {
-                    string[] str = hdAppraiseLevel.Value.Split('$');
+                    string[] levelParts = hdAppraiseLevel.Value.Split('$');
                     if (this._appraiseLevelInputMode == AppraiseLevelInputModeEnum.HandInput)
                     {
-                        this.txtAppraiseLevel.Text = str[0];
+                        this.txtAppraiseLevel.Text = levelParts[0];
                     }
                     else
                     {
                         // In select mode the id part (after '$') selects the option. In hand-input
                         // mode the name part fills the text box.
-                        this.ddlAppLevelList.SelectedValue = str[1];
+                        this.ddlAppLevelList.SelectedValue = levelParts[1];
                     }
                 }
             }
@@ -913,8 +913,8 @@ namespace HrWebUIV92.Appraisal
                         }
                         else
                         {
-                            Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem.CompetencyLevel obj = new Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem.CompetencyLevel((Guid)drs[0]["FCompetencyLevelId"]);
-                            label.Text = obj.Name;
+                            Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem.CompetencyLevel competencyLevel = new Kingdee.ERP.HRMS.BusinessFacade.CompetencySystem.CompetencyLevel((Guid)drs[0]["FCompetencyLevelId"]);
+                            label.Text = competencyLevel.Name;
                             label.Attributes.Add("LevelId", drs[0]["FCompetencyLevelId"].ToString());
                         }
                         cell.Align = "center";
@@ -1095,7 +1095,7 @@ namespace HrWebUIV92.Appraisal
             {
                 HtmlTableRow tr = (HtmlTableRow)e.Item.Controls[1];
                 HtmlTableCell cell = new HtmlTableCell();
-                decimal objSum = 0.00M; bool flag = false;
+                decimal objSum = 0.00M; bool hasScore = false;
                 // Only the entry keyed by this step's id counts. Its value is the sum of score *
                 // objective weight / 100 collected while the item rows were built.
                 foreach (DictionaryEntry key in htActivitySumScore)
@@ -1106,11 +1106,11 @@ namespace HrWebUIV92.Appraisal
                         if (data.Id.ToString() == (string)key.Key)
                         {
                             objSum += System.Convert.ToDecimal(activityCalSumScore);
-                            flag = true;
+                            hasScore = true;
                         }
                     }
                 }
-                cell.InnerHtml = flag ? objSum.ToString("0.00") : string.Empty;
+                cell.InnerHtml = hasScore ? objSum.ToString("0.00") : string.Empty;
                 cell.Align = "center";
                 tr.Cells.Add(cell);
                 tr = (HtmlTableRow)e.Item.Controls[3]; //添加最后的合计
@@ -1298,7 +1298,7 @@ namespace HrWebUIV92.Appraisal
             {
                 HtmlTableRow tr = (HtmlTableRow)e.Item.Controls[1];
                 HtmlTableCell cell = new HtmlTableCell();
-                decimal objSum = 0.00M; bool flag = false;
+                decimal objSum = 0.00M; bool hasScore = false;
                 // The footer is created after all item rows, so by now htObjectiveSumScore holds
                 // every objective's sum from this binding pass.
                 foreach (DictionaryEntry key in htObjectiveSumScore)
@@ -1315,10 +1315,10 @@ namespace HrWebUIV92.Appraisal
                         // 100 = 10. Objectives whose sum is still empty are skipped. If every sum
                         // is empty, the cell stays blank instead of showing 0.00.
                         objSum = objSum + (System.Convert.ToDecimal(scorevalue) * weight / 100); //加权得分
-                        flag = true;
+                        hasScore = true;
                     }
                 }
-                cell.InnerHtml = flag ? objSum.ToString("0.00") : string.Empty;
+                cell.InnerHtml = hasScore ? objSum.ToString("0.00") : string.Empty;
                 cell.Align = "center";
                 tr.Cells.Add(cell);
                 tr = (HtmlTableRow)e.Item.Controls[3]; //添加最后的合计
@@ -1472,9 +1472,9 @@ namespace HrWebUIV92.Appraisal
             // DataSource must be an ArrayList of Objective here, or the cast fails. Only
             // objectives present in both DataSource and the detail data are summed.
             ArrayList objectives = (ArrayList)this.DataSource;
-            foreach (Objective obj in objectives)
+            foreach (Objective objective in objectives)
             {
-                DataRow[] drs = data.Select("ObjectiveID='" + obj.Id.ToString() + "'");
+                DataRow[] drs = data.Select("ObjectiveID='" + objective.Id.ToString() + "'");
                 if (drs.Length > 0)
                 {
                     string temp = drs[0]["Point"].ToString();
@@ -1492,7 +1492,7 @@ namespace HrWebUIV92.Appraisal
                                 // With Percent weighting, an objective's point is scaled by its
                                 // weight as a percentage. For example, 90 points at weight 20
                                 // gives 18. With MaxScore weighting the raw point is used.
-                                point = (decimal.Parse(temp) * obj.Weight / 100);
+                                point = (decimal.Parse(temp) * objective.Weight / 100);
                             }
                             else
                             {
@@ -1507,7 +1507,7 @@ namespace HrWebUIV92.Appraisal
                             {
                                 if (ObjectiveWeightType == ObjectiveWeightEnum.Percent)
                                 {
-                                    point = (decimal.Parse(temp1) * obj.Weight / 100);
+                                    point = (decimal.Parse(temp1) * objective.Weight / 100);
                                 }
                                 else
                                 {
@@ -1518,7 +1518,7 @@ namespace HrWebUIV92.Appraisal
                             {
                                 if (ObjectiveWeightType == ObjectiveWeightEnum.Percent)
                                 {
-                                    point = (decimal.Parse(temp) * obj.Weight / 100);
+                                    point = (decimal.Parse(temp) * objective.Weight / 100);
                                 }
                                 else
                                 {
