@@ -96,18 +96,18 @@ namespace Kingdee.K3.HR.ClientCommon
         /// </summary>
         public static bool LoginConnect()
         {
-            bool flag = false;
+            bool connected = false;
             try
             {
                 baseSetting = RemotingHelper.CreateProxy<IBaseSetting>();
                 baseSetting.TestConnect();
-                flag = true;
+                connected = true;
             }
             catch (Exception exception)
             {
                 LogProxy.Error("Fail to connect to remoting server.", exception);
             }
-            return flag;
+            return connected;
         }
 
         /// <summary>
@@ -115,17 +115,17 @@ namespace Kingdee.K3.HR.ClientCommon
         /// </summary>
         public static bool StartConnect()
         {
-            bool flag = false;
+            bool connected = false;
             try
             {
                 baseSetting.TestConnect();
-                flag = true;
+                connected = true;
             }
             catch (Exception exception)
             {
                 LogProxy.Error("Fail to connect to remoting server.", exception);
             }
-            return flag;
+            return connected;
         }
 
         /// <summary>
@@ -134,18 +134,18 @@ namespace Kingdee.K3.HR.ClientCommon
         /// </summary>
         public static bool TestConnect()
         {
-            bool flag = false;
+            bool connected = false;
             try
             {
                 KDDateTime.ServerDateTime = baseSetting.GetServerDateTime();
-                flag = true;
+                connected = true;
             }
             catch (Exception exception)
             {
                 KDDateTime.serverDateTime = null;
                 LogProxy.Error("Fail to connect to remoting server.", exception);
             }
-            return flag;
+            return connected;
         }
 
         public static DateTime GetServerDateTime()
