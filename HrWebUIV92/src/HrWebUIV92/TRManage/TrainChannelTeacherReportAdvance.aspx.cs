@@ -54,25 +54,25 @@ namespace HrWebUIV92.TRManage
                 {
                     FilterSchema schema = new FilterSchema(new Guid(Request["SchemaId"]));
                     string highLevels = schema.HighLevels;
-                    string[] str = highLevels.Split('~');
-                    if (str[0] == "channel")
+                    string[] highLevelParts = highLevels.Split('~');
+                    if (highLevelParts[0] == "channel")
                     {
-                        if (str[1] != "")
+                        if (highLevelParts[1] != "")
                         {
-                            string[] strArray = str[1].Split(';');
-                            txtTrainChannel.Text = strArray[0];
-                            hdChannelIds.Value = strArray[1];
+                            string[] nameAndIds = highLevelParts[1].Split(';');
+                            txtTrainChannel.Text = nameAndIds[0];
+                            hdChannelIds.Value = nameAndIds[1];
                         }
                         hdradio.Value = "channel";
                         return;
                     }
-                    if (str[0] == "teacher")
+                    if (highLevelParts[0] == "teacher")
                     {
-                        if (str[2] != "")
+                        if (highLevelParts[2] != "")
                         {
-                            string[] strArray = str[2].Split(';');
-                            txtTrainTeacher.Text = strArray[0];
-                            hdTeacherIds.Value = strArray[1];
+                            string[] nameAndIds = highLevelParts[2].Split(';');
+                            txtTrainTeacher.Text = nameAndIds[0];
+                            hdTeacherIds.Value = nameAndIds[1];
                         }
                         hdradio.Value = "teacher";
                     }
