@@ -58,13 +58,13 @@ namespace HrWebUIV92.OrganizationalManage
 
 					}
 					string[] ranges=WebUtils.GetUserPermissionRanges(new Guid(userguid));
-					bool flag=false;
+					bool hasRight=false;
 					string newou=ou.Code;
 					for(int i=0;i<ranges.Length;i++)
 					{
 						if(newou.StartsWith(ranges[i]))
 						{
-							flag=true;
+							hasRight=true;
 						}
 					}
 					/*根据webSite的需求添加的代码，以达到客户的需求*/
@@ -73,14 +73,14 @@ namespace HrWebUIV92.OrganizationalManage
 						string urlsource=Request.QueryString["urlSource"].ToString().Trim();
 						if(urlsource.ToLower()=="myhrstatistic")
 						{
-							flag=true;
+							hasRight=true;
 						}
 					}
-                    if (flag)
+                    if (hasRight)
                     {
                         //新增加，限制列出组织单元下职位级数下拉列表
-                        string str = ou.Code;
-                        string[] _levels = str.Split('.');
+                        string unitCode = ou.Code;
+                        string[] _levels = unitCode.Split('.');
                         currentlevel = _levels.Length;
                         ViewState["currentlevel"] = currentlevel;
                         ViewState["totallevel"] = ou.UnitTotalLevels;
