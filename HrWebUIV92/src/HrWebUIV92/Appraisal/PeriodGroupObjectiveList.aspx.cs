@@ -200,8 +200,8 @@ namespace HrWebUIV92.Appraisal
                 if (PeriodID.Length > 0)
                 {
                     Period pr = Period.GetPeriod(new Guid(PeriodID));
-                    string str = HRResource.GetResource("从", "009036039748") + pr.ValidFrom.ToShortDateString() + HRResource.GetResource("到", "009036039749") + pr.ValidTo.ToShortDateString();
-                    lblPeriodText.Text = str;
+                    string periodText = HRResource.GetResource("从", "009036039748") + pr.ValidFrom.ToShortDateString() + HRResource.GetResource("到", "009036039749") + pr.ValidTo.ToShortDateString();
+                    lblPeriodText.Text = periodText;
                   
                 }
 
@@ -556,11 +556,11 @@ namespace HrWebUIV92.Appraisal
         }
         private void do_DeletePerformer()
         {
-            string[] str = hdSelectItemIds.Value.Split(',');
-            if (str.Length > 0)
+            string[] selectedIds = hdSelectItemIds.Value.Split(',');
+            if (selectedIds.Length > 0)
             {
                 string performState = "";
-                foreach (string sss in str)
+                foreach (string sss in selectedIds)
                 {
                     // Ids in hdSelectItemIds are GroupPerformer row ids, not performer ids; the
                     // performer id is read from the loaded row.
@@ -617,18 +617,18 @@ namespace HrWebUIV92.Appraisal
         }
         protected string Transfer(decimal weight)
         {
-            string str;
+            string weightText;
             // -1 is the marker for a category weight that has not been set; it renders as blank
             // instead of "-1%".
             if (weight == new decimal(-1))
             {
-                str = "";
+                weightText = "";
             }
             else
             {
-                str = Convert.ToString(weight) + "%";
+                weightText = Convert.ToString(weight) + "%";
             }
-            return str;
+            return weightText;
         }
 
         protected void lbAddKPICategory_Click(object sender, System.EventArgs e)
