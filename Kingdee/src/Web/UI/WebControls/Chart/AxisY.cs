@@ -278,28 +278,28 @@ namespace Kingdee.Web.UI.WebControls.Chart
                     // Screen y grows downward, so higher values are drawn higher by subtracting.
                     float y = this._y1 - PartOneLen * i;
                     double number = this._minnum + this.inrnum * i;
-                    string str = number.ToString();
+                    string tickLabel = number.ToString();
                     if (this.IsPer)
                     {
-                        str = str + "%";
+                        tickLabel = tickLabel + "%";
                     }
                     this.Points[i] = new PointF(this._x1, y);
-                    int xspace = (int)UseTool.GetStrSpace(str, this.FontStyle);
+                    int xspace = (int)UseTool.GetStrSpace(tickLabel, this.FontStyle);
                     int yspace = this.FontStyle.Height;
                     if (!this._drawopp)
                     {
                         // Labels sit to the left of the axis with a 2 px gap and are centred
                         // vertically on the tick.
-                        g.DrawString(str, this.FontStyle, new SolidBrush(this.FontColor), new PointF((this._x1 - 2 - xspace), y - yspace / 2));
+                        g.DrawString(tickLabel, this.FontStyle, new SolidBrush(this.FontColor), new PointF((this._x1 - 2 - xspace), y - yspace / 2));
                     }
                     else
                     {
-                        g.DrawString(str, this.FontStyle, new SolidBrush(this.FontColor), new PointF((this._x1 + 2), y - yspace / 2));
+                        g.DrawString(tickLabel, this.FontStyle, new SolidBrush(this.FontColor), new PointF((this._x1 + 2), y - yspace / 2));
                     }
                     // A second copy of the labels is drawn beside the far edge at XEnd.
                     if (UseSub && !_drawopp)
                     {
-                        g.DrawString(str.ToString(), this.FontStyle, new SolidBrush(this.FontColor), this._xend.X + 2, y - yspace / 2);
+                        g.DrawString(tickLabel.ToString(), this.FontStyle, new SolidBrush(this.FontColor), this._xend.X + 2, y - yspace / 2);
                     }
                 }
             }
@@ -311,25 +311,25 @@ namespace Kingdee.Web.UI.WebControls.Chart
                     float x = this._x1 + PartOneLen * i;
                     this.Points[i] = new PointF(x, this._y1);
                     double number = this._minnum + this.inrnum * i;
-                    string str = number.ToString();
+                    string tickLabel = number.ToString();
                     if (this.IsPer)
                     {
-                        str = str + "%";
+                        tickLabel = tickLabel + "%";
                     }
-                    int xspace = (int)UseTool.GetStrSpace(str, this.FontStyle);
+                    int xspace = (int)UseTool.GetStrSpace(tickLabel, this.FontStyle);
                     int yspace = this.FontStyle.Height;
                     if (!this._drawopp)
                     {
                         // Horizontal axis: labels are centred under each tick.
-                        g.DrawString(str, this.FontStyle, new SolidBrush(this.FontColor), new PointF((x - xspace / 2), this._y1 + 2));
+                        g.DrawString(tickLabel, this.FontStyle, new SolidBrush(this.FontColor), new PointF((x - xspace / 2), this._y1 + 2));
                     }
                     else
                     {
-                        g.DrawString(str, this.FontStyle, new SolidBrush(this.FontColor), new PointF((x - xspace / 2), this._y1 - 2 - yspace));
+                        g.DrawString(tickLabel, this.FontStyle, new SolidBrush(this.FontColor), new PointF((x - xspace / 2), this._y1 - 2 - yspace));
                     }
                     if (this._usesub && !this._drawopp)
                     {
-                        g.DrawString(str, this.FontStyle, new SolidBrush(this.FontColor), new PointF(x - xspace / 2, this._xend.Y - 2 - yspace));
+                        g.DrawString(tickLabel, this.FontStyle, new SolidBrush(this.FontColor), new PointF(x - xspace / 2, this._xend.Y - 2 - yspace));
                     }
 
                 }
