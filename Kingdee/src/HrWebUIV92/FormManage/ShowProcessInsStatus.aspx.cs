@@ -180,11 +180,11 @@ namespace HrWebUIV92.FormManage
       private string GetParticipant(UserCollection users)
       {
          int count = users.Count;
-         object obj = new object();
+         object marker = new object();
          Hashtable hashTable = new Hashtable(count); 
          for (int i = 0; i < count; i++)
          {
-            hashTable[users[i]] = obj;
+            hashTable[users[i]] = marker;
          }
 
          System.Collections.ICollection collection = hashTable.Keys;
@@ -202,15 +202,15 @@ namespace HrWebUIV92.FormManage
                return tmpUsers[0].Owner.Name;
             }
 				
-            StringBuilder builder = new StringBuilder();
-            builder.Append("<ol type=\"1\">");
+            StringBuilder listHtml = new StringBuilder();
+            listHtml.Append("<ol type=\"1\">");
             foreach (User user in tmpUsers)
             {
-               builder.Append("<li> ");
-               builder.Append(user.Owner.Name);
+               listHtml.Append("<li> ");
+               listHtml.Append(user.Owner.Name);
             }
-            builder.Append("</ol>");
-            return builder.ToString();
+            listHtml.Append("</ol>");
+            return listHtml.ToString();
          }
          else
          {
