@@ -54,13 +54,13 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
         /// <returns></returns>
         public static string GetfiltrateSql(FiltrateColoumnsCol filtrateDatas)
         {
-            StringBuilder builder = new StringBuilder();
+            StringBuilder filterSql = new StringBuilder();
             string ls_IsNULL = ResManager.LoadKDString("为空", "005034000061", SubSystemType.HR);
             string ls_IsNotNULL = ResManager.LoadKDString("不为空", "005034000046", SubSystemType.HR);
             int i = 0;
             foreach (FiltrateColoumn filtrateColoumn in filtrateDatas)
             {
-                builder.Append(filtrateColoumn.leftBracket + " ");
+                filterSql.Append(filtrateColoumn.leftBracket + " ");
 
                 string strFieldValue = "";
                 //如果传值有值,给传值赋值
@@ -118,14 +118,14 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                                 case ">=":
                                 case "<=":
                                 case "<":
-                                    builder.AppendFormat(conditionFormat, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
+                                    filterSql.AppendFormat(conditionFormat, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
                                     break;
                                 case "<>":
-                                    builder.Append(" (");
-                                    builder.AppendFormat(conditionFormat, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
-                                    builder.Append(" or ");
-                                    builder.Append(filtrateColoumn.SourceTable + "." + filtrateColoumn.Field);
-                                    builder.Append(" is null)");
+                                    filterSql.Append(" (");
+                                    filterSql.AppendFormat(conditionFormat, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
+                                    filterSql.Append(" or ");
+                                    filterSql.Append(filtrateColoumn.SourceTable + "." + filtrateColoumn.Field);
+                                    filterSql.Append(" is null)");
                                     break;
                                 case ">":
                                     if (strFieldValue != "")
@@ -135,10 +135,10 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                                             DateTime dtFiledValue = Convert.ToDateTime(strFieldValue);
                                             strFieldValue = DateTimeUtil.ToDateString(dtFiledValue.AddDays(1));
 
-                                            builder.Append(filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + ">='" + strFieldValue + "'");
+                                            filterSql.Append(filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + ">='" + strFieldValue + "'");
                                         }
                                         else
-                                            builder.AppendFormat(conditionFormat, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
+                                            filterSql.AppendFormat(conditionFormat, filtrateColoumn.SourceTable + "." + filtrateColoumn.Field, filtrateColoumn.compareOperation, strFieldValue);
                                     }
                                     break;
                             }
@@ -158,10 +158,10 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                         switch (filtrateColoumn.compareOperation.ToUpper())
                         {
                             case "<>":
-                                builder.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " " + filtrateColoumn.compareOperation + ls_FieldValue + " or " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is null) ");
+                                filterSql.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " " + filtrateColoumn.compareOperation + ls_FieldValue + " or " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is null) ");
                                 break;
                             case "NOT LIKE":
-                                builder.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " " + filtrateColoumn.compareOperation + " '%" + strFieldValue + "%' or " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is null) ");
+                                filterSql.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " " + filtrateColoumn.compareOperation + " '%" + strFieldValue + "%' or " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is null) ");
                                 break;
                             default:
                                 if (filtrateColoumn.compareOperation == ls_IsNULL)
@@ -173,9 +173,9 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                                         || filtrateColoumn.ValueType.ToUpper() == "CHAR"
                                         || filtrateColoumn.ValueType.ToUpper() == "TEXT"
                                         || filtrateColoumn.ValueType.ToUpper() == "NTEXT")
-                                        builder.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + "='' or " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is null) ");
+                                        filterSql.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + "='' or " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is null) ");
                                     else
-                                        builder.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is null) ");
+                                        filterSql.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is null) ");
                                 }
                                 else if (filtrateColoumn.compareOperation == ls_IsNotNULL)
                                 {
@@ -186,30 +186,30 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                                         || filtrateColoumn.ValueType.ToUpper() == "CHAR"
                                         || filtrateColoumn.ValueType.ToUpper() == "TEXT"
                                         || filtrateColoumn.ValueType.ToUpper() == "NTEXT")
-                                        builder.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + "<>'' and " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is not null) ");
+                                        filterSql.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + "<>'' and " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is not null) ");
                                     else
-                                        builder.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is not null) ");
+                                        filterSql.Append(" (" + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " is not null) ");
                                 }
                                 else
                                 {
-                                    builder.Append(" " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " " + filtrateColoumn.compareOperation + " ");
+                                    filterSql.Append(" " + filtrateColoumn.SourceTable + "." + filtrateColoumn.Field + " " + filtrateColoumn.compareOperation + " ");
                                     if (filtrateColoumn.compareOperation.ToUpper() == "LIKE")
-                                        builder.Append(" '%" + strFieldValue + "%'");
+                                        filterSql.Append(" '%" + strFieldValue + "%'");
                                     else
-                                        builder.Append(ls_FieldValue);
+                                        filterSql.Append(ls_FieldValue);
                                 }
                                 break;
                         }
                         break;
                 }
 
-                builder.Append(filtrateColoumn.rightBracket);
+                filterSql.Append(filtrateColoumn.rightBracket);
                 if (i < filtrateDatas.Count)
-                    builder.Append(" " + filtrateColoumn.logicOperation + " ");
+                    filterSql.Append(" " + filtrateColoumn.logicOperation + " ");
 
                 i++;
             }
-            return builder.ToString();
+            return filterSql.ToString();
         }
        
         /// <summary>
@@ -255,17 +255,17 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
         /// <returns></returns>
         private static string GetSortSql(SortDatas sortDatas)
         {
-            StringBuilder builder = new StringBuilder();
+            StringBuilder sortSql = new StringBuilder();
             foreach (SortData sortData in sortDatas)
             {
-                builder.Append(sortData.sourceTable + "." + sortData.field + " " + sortData.sort + ",");
+                sortSql.Append(sortData.sourceTable + "." + sortData.field + " " + sortData.sort + ",");
             }
-            if (builder.ToString() != "")
+            if (sortSql.ToString() != "")
             {
-                builder = builder.Remove(builder.Length - 1, 1);
+                sortSql = sortSql.Remove(sortSql.Length - 1, 1);
             }
 
-            return builder.ToString();
+            return sortSql.ToString();
         }
 
         /// <summary>
