@@ -485,7 +485,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 		/// </summary>
 		public void Accept()
 		{
-			bool flag = false; 
+			bool alreadyAccepted = false; 
 			// Unless the definition lets all assignments be accepted, a single Accepted or
 			// Completed peer (this one included) blocks acceptance.
 			if (!this.Activity.Definition.AcceptAllAssignments) 
@@ -493,9 +493,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				foreach (WfAssignment assignment in this.Activity.Assignments) 
 				{
 					if ((assignment.Status == AssignmentStatus.Completed) || (assignment.Status == AssignmentStatus.Accepted) )
-						flag = true; 
+						alreadyAccepted = true; 
 				}
-				if (flag)
+				if (alreadyAccepted)
 					throw new WfException(WfEnactmentRuntime.FormatResourceString("Cannot accept. Activity already accepted.")); 
 			}
 			this.Status = AssignmentStatus.Accepted;
@@ -577,10 +577,10 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				if(actualParameter == null)
 					throw new WfException("Unknown Error, actualParam's value is null.");
 				
-				object obj = vars[ actualParameter.Value ];
+				object currentValue = vars[ actualParameter.Value ];
 				// A bool variable given an Int32 result stores true only for 1; 0, 2 or -1 all
 				// store false.
-				if (obj is bool)
+				if (currentValue is bool)
 				{
 					object result = results[i];
 					if (result is Int32)
