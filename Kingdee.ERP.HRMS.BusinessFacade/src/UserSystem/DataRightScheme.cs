@@ -65,16 +65,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
         //参数占位符列表
         private static string MakePlaceholders(int count)
         {
-            StringBuilder text = new StringBuilder();
+            StringBuilder placeholders = new StringBuilder();
             for (int i = 0; i < count; i++)
             {
                 if (i > 0)
                 {
-                    text.Append(",");
+                    placeholders.Append(",");
                 }
-                text.Append("?");
+                placeholders.Append("?");
             }
-            return text.ToString();
+            return placeholders.ToString();
         }
 
         //新增方案
