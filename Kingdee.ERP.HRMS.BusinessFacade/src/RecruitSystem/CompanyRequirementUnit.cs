@@ -234,8 +234,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
         public static bool HasPositionID(Guid AppID, Guid DeptID, Guid PosID)
         {
             bool result = true;
-            int num = new CompanyRequirementUnitDBInfo().HasPositionID(AppID, DeptID, PosID);
-            if (num == 0)
+            int matchCount = new CompanyRequirementUnitDBInfo().HasPositionID(AppID, DeptID, PosID);
+            if (matchCount == 0)
             {
                 result = false;
             }
@@ -248,8 +248,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
         public static bool HasPositionName(Guid AppID, Guid DeptID, string PosName)
         {
             bool result = true;
-            int num = new CompanyRequirementUnitDBInfo().HasPositionName(AppID, DeptID, PosName);
-            if (num == 0)
+            int matchCount = new CompanyRequirementUnitDBInfo().HasPositionName(AppID, DeptID, PosName);
+            if (matchCount == 0)
             {
                 result = false;
             }
