@@ -1020,11 +1020,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                         insertValues.Append("DATEADD(day,1,enddate)");
                         break;
                     case "ENDDATE":
-                        string obj;
+                        string nodeName;
                         if (renewalMode == 0)
                         {
-                            obj = "TimeLengthMode";
-                            XmlNode timeNode = node.SelectSingleNode(obj);
+                            nodeName = "TimeLengthMode";
+                            XmlNode timeNode = node.SelectSingleNode(nodeName);
                             int lengthValue;
                             // A length that does not parse becomes 0, so the new end date then
                             // equals the old end date.
@@ -1054,8 +1054,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                         }
                         else//截止于某月
                         {
-                            obj = "DateLimitMode";
-                            XmlNode nodeDate = node.SelectSingleNode(obj);
+                            nodeName = "DateLimitMode";
+                            XmlNode nodeDate = node.SelectSingleNode(nodeName);
                             string strDate = nodeDate.Attributes["Date"].Value;
                             // The date text from the XML is passed to the database unchanged, with
                             // only quotes doubled.
@@ -1181,8 +1181,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             if (lstr.TrimStart(new char[] { '0' }).Length > 18)
                 return false;
 			//判断String中所有是否都为数字
-			bool flag = System.Text.RegularExpressions.Regex.IsMatch(lstr, @"^\d+$");
-			return flag;
+			return System.Text.RegularExpressions.Regex.IsMatch(lstr, @"^\d+$");
 		
 		}
 
