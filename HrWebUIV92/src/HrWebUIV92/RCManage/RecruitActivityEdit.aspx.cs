@@ -53,8 +53,8 @@ namespace HrWebUIV92.RCManage
                 }
                 else
                 {
-                    Guid guid = new Guid(Request.QueryString["ActivityID"].ToString());
-                    activity = new RecruitActivity(guid);
+                    Guid activityId = new Guid(Request.QueryString["ActivityID"].ToString());
+                    activity = new RecruitActivity(activityId);
                     this.txtName.Text = activity.Name;
                     this.txtPlace.Text = activity.Place;
                     this.txtRemark.Text = activity.Remark;
@@ -163,8 +163,8 @@ namespace HrWebUIV92.RCManage
                 }
                 else
                 {
-                    Guid guid = new Guid(Request.QueryString["ActivityID"]);
-                    activity = new RecruitActivity(guid);
+                    Guid activityId = new Guid(Request.QueryString["ActivityID"]);
+                    activity = new RecruitActivity(activityId);
                 }
                 activity.Name = this.txtName.Text.Trim();
                 activity.Place = this.txtPlace.Text.Trim();
