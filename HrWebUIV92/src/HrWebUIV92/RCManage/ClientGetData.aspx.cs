@@ -135,22 +135,22 @@ namespace HrWebUIV92.RCManage
                     {
                         string planId = Request["planid"];
                         DataTable dtable = RecruitActivity.GetItemList(new Guid(planId));
-                        string text = "";
+                        string activityNames = "";
                         string id = "";
                         for (int i = 0; i < dtable.Rows.Count; i++)
                         {
-                            if (text != "")
+                            if (activityNames != "")
                             {
-                                text += "|,";
+                                activityNames += "|,";
                             }
-                            text += dtable.Rows[i]["Name"].ToString();
+                            activityNames += dtable.Rows[i]["Name"].ToString();
                             if (id != "")
                             {
                                 id += "|,";
                             }
                             id += dtable.Rows[i]["ID"].ToString();
                         }
-                        findResult = text + "$," + id;
+                        findResult = activityNames + "$," + id;
 
                         break;
                     }
@@ -885,10 +885,10 @@ namespace HrWebUIV92.RCManage
             string sIds = "";
             foreach (string id in ids)
             {
-                Guid guid;
-                if (Guid.TryParse(id, out guid))
+                Guid parsedId;
+                if (Guid.TryParse(id, out parsedId))
                 {
-                    sIds += "B.ID='" + guid.ToString() + "' or ";
+                    sIds += "B.ID='" + parsedId.ToString() + "' or ";
                 }
             }
             if (sIds.Length == 0)
