@@ -24,27 +24,27 @@ namespace HrWebUIV92.FormulaManage
             if (Request["formulatype"] != null)
                 formulatype = Request["formulatype"];
             Operator op = GetOperator();
-            string text = "";
+            string responseText = "";
             string i = flag;
             if (i != null && i == "formula")
             {
-                text = CheckFormula(op);
+                responseText = CheckFormula(op);
             }
-            if (text.Trim() == "1")
+            if (responseText.Trim() == "1")
             {
                 string strItemText = "";
                 if (formulatype == "0" || formulatype == "1" || formulatype == "2" || formulatype == "70" || formulatype == "65")
                     strItemText = CheckItem(formulatype, op, flag);
                 if (strItemText.Length > 0)
                 {
-                    text = strItemText;
+                    responseText = strItemText;
                 }
 
             }
 
 
             Response.Clear();
-            Response.Write(text);
+            Response.Write(responseText);
             Response.End();
         }
 
