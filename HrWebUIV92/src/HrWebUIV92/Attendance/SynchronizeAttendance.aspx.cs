@@ -194,13 +194,13 @@ namespace HrWebUIV92.Attendance
             for (int i = 0; i < array.Length; i++)
             {
                 // float.TryParse uses the current culture; text that is not a number is rejected.
-                float time;
-                if (!float.TryParse(array[i], out time))
+                float remainTime;
+                if (!float.TryParse(array[i], out remainTime))
                 {
                     return HRResource.GetResource("输入的数据有误!", "009019033121");
                 }
-                totalTime += time;
-                rows[i]["AttendanceRemainTime"] = time;
+                totalTime += remainTime;
+                rows[i]["AttendanceRemainTime"] = remainTime;
             }
 
             // The total is compared with the value from before the edits, so values written in
@@ -279,8 +279,8 @@ namespace HrWebUIV92.Attendance
             if (Convert.IsDBNull(row["AttendanceRemainTime"]))
             {
                 // Rounds to 2 places for display, so 7.456 shows as 7.46.
-                double time = Math.Round(Convert.ToSingle(row["VacationInterval"]), 2);
-                return time.ToString();
+                double vacationInterval = Math.Round(Convert.ToSingle(row["VacationInterval"]), 2);
+                return vacationInterval.ToString();
             }
             return Math.Round(Convert.ToSingle(row["AttendanceRemainTime"]), 2).ToString();
         }
