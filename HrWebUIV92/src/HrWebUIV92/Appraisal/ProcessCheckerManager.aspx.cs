@@ -348,21 +348,21 @@ namespace HrWebUIV92.Appraisal
                 int failCnt = 0;
                 for (int i = 0; i < count; i++)
                 {
-                    string[] strArray = selectItems[i].Split('~');
+                    string[] idAndName = selectItems[i].Split('~');
                     strResult = objSurveyEmp.AddSurveyType(4, surveySeq,
-                        new Guid(strArray[0]), false);
+                        new Guid(idAndName[0]), false);
                     if (strResult == "2")
                     {//如果评价关系重复
                         failCnt++;
                         strErrorSB.Append(string.Format(HRResource.GetResource("评价人[{0}]是被评价人[{1}]的评价关系[{2}]已经存在。", "009036043263"),
-                            strArray[1], objSurveyEmp.EmployeeName, surveyName));
+                            idAndName[1], objSurveyEmp.EmployeeName, surveyName));
                         strErrorSB.Append("\n");
                     }
                     else if (strResult == "0")
                     {//添加成功
                         successCnt++;
                         strErrorSB.Append(string.Format(HRResource.GetResource("评价人[{0}]是被评价人[{1}]的评价关系[{2}]添加成功！", "009036043258"),
-                            strArray[1], objSurveyEmp.EmployeeName, surveyName));
+                            idAndName[1], objSurveyEmp.EmployeeName, surveyName));
                         strErrorSB.Append("\n");
                     }
                 }
@@ -387,12 +387,12 @@ namespace HrWebUIV92.Appraisal
             }
             else  //修改评价关系
             {
-                string[] strArray = selectItems[0].Split('~');
+                string[] idAndName = selectItems[0].Split('~');
                 strResult = objSurveyEmp.ModifyEmpSurveyType(surveySeq, Sequence, CheckerID, CheckMainID);
                 if (strResult == "2")
                 {//如果评价关系重复
                     strErrorSB.Append(string.Format(HRResource.GetResource("评价人[{0}]是被评价人[{1}]的评价关系[{2}]已经存在。", "009036043263"),
-                        strArray[1], objSurveyEmp.EmployeeName, surveyName));
+                        idAndName[1], objSurveyEmp.EmployeeName, surveyName));
                     ltscript.Text = "alert('" + HttpUtility.JavaScriptStringEncode(strErrorSB.ToString()) + "');m_dictReturn = true;";
                 }
                 else if (strResult == "3")
