@@ -303,11 +303,11 @@ namespace HrWebUIV92.Appraisal
                                 if (onepointdata[2] != "")
                                 {
                                     Guid objectiveId = new Guid(onepointdata[2]);
-                                    foreach (Objective obj in objectivecollection)
+                                    foreach (Objective objective in objectivecollection)
                                     {
-                                        if (obj.Id == objectiveId)
+                                        if (objective.Id == objectiveId)
                                         {
-                                            ObjectiveDetailData.UpdateObjectiveDetailData(activityInsts.Id, obj.Id, "", score, nodeConfigID, Guid.Empty);
+                                            ObjectiveDetailData.UpdateObjectiveDetailData(activityInsts.Id, objective.Id, "", score, nodeConfigID, Guid.Empty);
                                             break;
                                         }
                                     }
@@ -358,11 +358,11 @@ namespace HrWebUIV92.Appraisal
                                 if (onepointdata[1] != "")
                                 {
                                     Guid objectiveId = new Guid(onepointdata[1]);
-                                    foreach (Objective obj in objectivecollection)
+                                    foreach (Objective objective in objectivecollection)
                                     {
-                                        if (obj.Id == objectiveId)
+                                        if (objective.Id == objectiveId)
                                         {
-                                            ObjectiveDetailData.UpdateObjectiveDetailData(activityInsts.Id, obj.Id, "", score);
+                                            ObjectiveDetailData.UpdateObjectiveDetailData(activityInsts.Id, objective.Id, "", score);
                                             break;
                                         }
                                     }
@@ -457,9 +457,9 @@ namespace HrWebUIV92.Appraisal
                         if (flag == (int)ObjectiveProcInstsType.BACK && msgOldGuid != Guid.Empty && assignmentTemp != "")
                         {
                             ArrayList droppedMessageIds = Message.ConcurrentMessageDrop(objectiveProcInsts.Id, assignmentTemp);
-                            foreach (Guid guid in droppedMessageIds)
+                            foreach (Guid droppedMessageId in droppedMessageIds)
                             {
-                                ObjectiveActivityInstsActor.DeleteByMessage(guid);
+                                ObjectiveActivityInstsActor.DeleteByMessage(droppedMessageId);
                             }
                         }
 
@@ -821,9 +821,9 @@ namespace HrWebUIV92.Appraisal
                         if (flag == (int)ObjectiveProcInstsType.BACK && msgOldGuid != Guid.Empty && assignmentTemp != "")
                         {
                             ArrayList droppedMessageIds = Message.ConcurrentMessageDrop(objectiveProcInsts.Id, assignmentTemp);
-                            foreach (Guid guid in droppedMessageIds)
+                            foreach (Guid droppedMessageId in droppedMessageIds)
                             {
-                                ObjectiveActivityInstsActor.DeleteByMessage(guid);
+                                ObjectiveActivityInstsActor.DeleteByMessage(droppedMessageId);
                             }
                         }
 
@@ -1030,7 +1030,7 @@ namespace HrWebUIV92.Appraisal
                         actorId = new Guid(val.Key);
                         break;
                     }
-                    bool flag = false;
+                    bool foundCurrentActivity = false;
 
                     #region 处理驳回时的状态复原
                     if (!isBackSumit)
@@ -1043,11 +1043,11 @@ namespace HrWebUIV92.Appraisal
                             if (objActivityInst.WfActivityInstance.Definition.Id == actDefined.ToString())
                             {
                                 currentActivityInst = objActivityInst;
-                                flag = true;
+                                foundCurrentActivity = true;
                                 break;
                             }
                         }
-                        if (flag)
+                        if (foundCurrentActivity)
                         {
                             currentActivityInst.Status = ObjectiveActivityType.Reopened;
                             currentActivityInst.WfActivityInstance = wfclientManager.Client.GetActivityInstance(acitivityInstanceInfor.ActivityInstId); //动态加载节点实例
@@ -1057,20 +1057,20 @@ namespace HrWebUIV92.Appraisal
                             currentActivityInst = ObjectiveActivityInsts.CreateActivityInsts(objectiveProcInsts.Id, new Guid(acitivityInstanceInfor.ActivityInstId), actorId);
                             ArrayList objectives = objectiveProcInsts.ObjectiveCollection;
                             DataTable tmpdt = objectiveActivityInsts.DetailData;
-                            foreach (Objective obj in objectives) //确定本次活动中目标分配了节点
+                            foreach (Objective objective in objectives) //确定本次活动中目标分配了节点
                             {
-                                if (obj.FormulaID == Guid.Empty)
+                                if (objective.FormulaID == Guid.Empty)
                                 {
-                                    ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, obj.Id);
+                                    ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, objective.Id);
                                 }
                                 else
                                 {
-                                    DataRow[] rows = tmpdt.Select("ObjectiveID='" + obj.Id.ToString() + "'");
+                                    DataRow[] rows = tmpdt.Select("ObjectiveID='" + objective.Id.ToString() + "'");
                                     if (rows.Length > 0)
                                     {
                                         if (DBNull.Value == rows[0]["Point"])
                                         {
-                                            ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, obj.Id, 0);
+                                            ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, objective.Id, 0);
                                         }
                                         else
                                         {
@@ -1083,13 +1083,13 @@ namespace HrWebUIV92.Appraisal
                                             {
                                                 tmppoint = 0;
                                             }
-                                            ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, obj.Id, tmppoint);
+                                            ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, objective.Id, tmppoint);
                                         }
 
                                     }
                                     else
                                     {
-                                        ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, obj.Id, 0);
+                                        ObjectiveDetailData.CreateObjectiveDetailData(currentActivityInst.Id, objective.Id, 0);
                                     }
 
                                 }
@@ -1513,17 +1513,17 @@ namespace HrWebUIV92.Appraisal
                                                             objEmployee.ID);
             //3.2-插入目标明细数据
             ArrayList objectives = objectiveProcInsts.ObjectiveCollection;
-            foreach (Objective obj in objectives)
+            foreach (Objective objective in objectives)
             {
-                if (obj.FormulaID != Guid.Empty)
+                if (objective.FormulaID != Guid.Empty)
                 {
-                    decimal tmppoint = Kingdee.ERP.HRMS.BusinessFacade.Appraisal.AppraisalReport.Compute(obj.FormulaID, objectiveProcInsts.PerformerId, examType);
+                    decimal tmppoint = Kingdee.ERP.HRMS.BusinessFacade.Appraisal.AppraisalReport.Compute(objective.FormulaID, objectiveProcInsts.PerformerId, examType);
                     tmppoint = Math.Round(tmppoint, 2);
-                    ObjectiveDetailData.CreateObjectiveDetailData(objectiveActivityInsts.Id, obj.Id, tmppoint);
+                    ObjectiveDetailData.CreateObjectiveDetailData(objectiveActivityInsts.Id, objective.Id, tmppoint);
                 }
                 else
                 {
-                    ObjectiveDetailData.CreateObjectiveDetailData(objectiveActivityInsts.Id, obj.Id);
+                    ObjectiveDetailData.CreateObjectiveDetailData(objectiveActivityInsts.Id, objective.Id);
                 }
             }
             #endregion
@@ -1740,12 +1740,12 @@ namespace HrWebUIV92.Appraisal
         //从缓存中取出该周期对应的值
         public string GetProcessInfo(string periodID)
         {
-            string guid = "";
+            string processInfo = "";
             if (Context.Cache[periodID] != null)
             {
-                guid = Context.Cache[periodID].ToString();
+                processInfo = Context.Cache[periodID].ToString();
             }
-            return guid;
+            return processInfo;
         }
         private string makeUrl(Guid periodId, Guid performId)
         {
