@@ -71,8 +71,8 @@ namespace HrWebUIV92.Workflow
             {
                 for (int i = 0; i < id.Length; i++)
                 {
-                    Guid guid = new Guid(id[i]);
-                    ProcessOverReceiver.DeleteRecord(guid);
+                    Guid recordId = new Guid(id[i]);
+                    ProcessOverReceiver.DeleteRecord(recordId);
                 }
             }
             catch
@@ -154,7 +154,7 @@ namespace HrWebUIV92.Workflow
             return table;
         }
 
-        private string GetReceiverName(Guid guid, string type)
+        private string GetReceiverName(Guid receiverId, string type)
         {
             string name = "";
             string receiverType = type.Trim().ToLower();
@@ -164,7 +164,7 @@ namespace HrWebUIV92.Workflow
                 {
                     if (receiverType == "position")
                     {
-                        Position position = Position.GetPosition(guid);
+                        Position position = Position.GetPosition(receiverId);
                         if (position == null)
                         {
                             return name;
@@ -173,7 +173,7 @@ namespace HrWebUIV92.Workflow
                     }
                     if (receiverType == "employee")
                     {
-                        Employee employee = Employee.GetEmployee(guid);
+                        Employee employee = Employee.GetEmployee(receiverId);
                         if (employee != null)
                         {
                             name = employee.Name;
@@ -181,7 +181,7 @@ namespace HrWebUIV92.Workflow
                     }
                     return name;
                 }
-                name = this.GetNodeName(guid.ToString());
+                name = this.GetNodeName(receiverId.ToString());
             }
             return name;
         }
