@@ -25,17 +25,17 @@ namespace Kingdee.K3.HR.DataAccess
         public static string GetUserPermissionRangesAsSubSql(Guid permissionId)
         {
             string[] codes = HrmsPermissionDB.GetUserPermissionRanges(permissionId);
-            System.Text.StringBuilder builder = new System.Text.StringBuilder(" AND ( 1 = 0 ");
+            System.Text.StringBuilder codeFilter = new System.Text.StringBuilder(" AND ( 1 = 0 ");
             foreach (string code in codes)
             {
                 // Each code matches itself and every unit code that starts with it. Quotes are
                 // doubled because the value is placed straight into the SQL text.
-                builder.AppendFormat(" OR Org_Unit.Code like '{0}%' ", (code ?? string.Empty).Replace("'", "''"));
+                codeFilter.AppendFormat(" OR Org_Unit.Code like '{0}%' ", (code ?? string.Empty).Replace("'", "''"));
             }
-            builder.Append(")");
+            codeFilter.Append(")");
             // With no codes the filter is "AND ( 1 = 0 )", so the caller's query returns no rows.
             // The seed "1 = 0" also lets every code be joined with a leading OR.
-            return builder.ToString();
+            return codeFilter.ToString();
         }
 
         /// <summary>
