@@ -74,14 +74,14 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
         /// <summary>保存到方案的列串</summary>
         public string GetCurProjects()
         {
-            StringBuilder builder = new StringBuilder();
+            StringBuilder projectColumns = new StringBuilder();
             foreach (ProjectData projectData in projectDatas)
             {
-                if (builder.Length > 0)
-                    builder.Append("~");
-                builder.Append(projectData.sourceTable + "," + projectData.field + "," + projectData.fieldName + "," + projectData.checkedSelect + "," + projectData.fieldType);
+                if (projectColumns.Length > 0)
+                    projectColumns.Append("~");
+                projectColumns.Append(projectData.sourceTable + "," + projectData.field + "," + projectData.fieldName + "," + projectData.checkedSelect + "," + projectData.fieldType);
             }
-            return builder.ToString();
+            return projectColumns.ToString();
         }
     }
 }
