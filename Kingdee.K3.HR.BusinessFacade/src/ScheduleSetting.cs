@@ -131,7 +131,7 @@ namespace Kingdee.K3.HR.BusinessFacade
         //将该段逻辑拼接在此处，为自动计算公式功能调用。
         private bool UpdateSchedule(Schedule schedule)
         {
-            bool flag = false;
+            bool updated = false;
             ScheduleDB scDB = new ScheduleDB();
             DateTime executeTime = schedule.ExecuteTime;
             switch (schedule.ExecuteType)
@@ -150,8 +150,8 @@ namespace Kingdee.K3.HR.BusinessFacade
                     break;
             }
             scDB.UpdateExecuteTime(schedule.ScheduleID, executeTime);
-            flag = true;
-            return flag;
+            updated = true;
+            return updated;
         }
         /// <summary>
         /// 取得Job列表，为新建Schedule服务
