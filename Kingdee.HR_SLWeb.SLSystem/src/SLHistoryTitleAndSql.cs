@@ -299,7 +299,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
 
         private void MakeItemMergeTitle( DataTable itemdt ,string controlType,string serviceType)
         {
-            string str = "";
+            string fragment = "";
             string itemTitle1 = "";
             string lengSum = "";
             string newSum = "";
@@ -322,18 +322,18 @@ namespace Kingdee.HR_SLWeb.SLSystem
                             break;
                     }
                     _title2SB.Append("|");
-                    str = ",B.{0} as [B.{0}_B]";
-                    str = String.Format(str,itemdt.Rows[i]["FEmpField"]);
-                    _sqlSelectSB.Append(str);
+                    fragment = ",B.{0} as [B.{0}_B]";
+                    fragment = String.Format(fragment,itemdt.Rows[i]["FEmpField"]);
+                    _sqlSelectSB.Append(fragment);
                     _totalCol++;
                     if (_controlType == "KDSpread")
                     {
-                        str = "|B.{0}_B";
-                        str = String.Format(str,itemdt.Rows[i]["FEmpField"]);
-                        _fieldSB.Append(str);
-                        str = "|B.{0}_B=Float";
-                        str = String.Format(str,itemdt.Rows[i]["FEmpField"]);
-                        _cellTypeSB.Append(str);
+                        fragment = "|B.{0}_B";
+                        fragment = String.Format(fragment,itemdt.Rows[i]["FEmpField"]);
+                        _fieldSB.Append(fragment);
+                        fragment = "|B.{0}_B=Float";
+                        fragment = String.Format(fragment,itemdt.Rows[i]["FEmpField"]);
+                        _cellTypeSB.Append(fragment);
                         _itemTypeSB.Append("|4");
                         newSum = newSum + "ISNULL(B." + itemdt.Rows[i]["FEmpField"] + ",0)+";
                     }
@@ -362,18 +362,18 @@ namespace Kingdee.HR_SLWeb.SLSystem
                             break;
                     }
                     _title2SB.Append(HRResource.GetResource("调整前|调整后|增幅（%）|增量|","009024037521"));
-                    str = ",B.{0}_ as [B.{0}_A],B.{0} as [B.{0}_B],(Case When B.{0}_ is null then null When B.{0}_ = 0 then null When B.{0} is null then null else Cast((ISNULL(B.{0},0)-ISNULL(B.{0}_,0))*100/ISNULL(B.{0}_,1) AS decimal(18,2)) end) AS [B.{0}_C],(Case When B.{0}_ is null then null When B.{0}_ = 0 then null When B.{0} is null then null else ISNULL(B.{0},0)-ISNULL(B.{0}_,0) end) AS [B.{0}_D]";
-                    str = String.Format(str,itemdt.Rows[i]["FEmpField"]);
-                    _sqlSelectSB.Append(str);
+                    fragment = ",B.{0}_ as [B.{0}_A],B.{0} as [B.{0}_B],(Case When B.{0}_ is null then null When B.{0}_ = 0 then null When B.{0} is null then null else Cast((ISNULL(B.{0},0)-ISNULL(B.{0}_,0))*100/ISNULL(B.{0}_,1) AS decimal(18,2)) end) AS [B.{0}_C],(Case When B.{0}_ is null then null When B.{0}_ = 0 then null When B.{0} is null then null else ISNULL(B.{0},0)-ISNULL(B.{0}_,0) end) AS [B.{0}_D]";
+                    fragment = String.Format(fragment,itemdt.Rows[i]["FEmpField"]);
+                    _sqlSelectSB.Append(fragment);
                     _totalCol = _totalCol + 4;
                     if (_controlType == "KDSpread")
                     {
-                        str = "|B.{0}_A|B.{0}_B|B.{0}_C|B.{0}_D";
-                        str = String.Format(str,itemdt.Rows[i]["FEmpField"]);
-                        _fieldSB.Append(str);
-                        str = "|B.{0}_A=Float|B.{0}_B=Float|B.{0}_C=Float|B.{0}_D=Float";
-                        str = String.Format(str,itemdt.Rows[i]["FEmpField"]);
-                        _cellTypeSB.Append(str);
+                        fragment = "|B.{0}_A|B.{0}_B|B.{0}_C|B.{0}_D";
+                        fragment = String.Format(fragment,itemdt.Rows[i]["FEmpField"]);
+                        _fieldSB.Append(fragment);
+                        fragment = "|B.{0}_A=Float|B.{0}_B=Float|B.{0}_C=Float|B.{0}_D=Float";
+                        fragment = String.Format(fragment,itemdt.Rows[i]["FEmpField"]);
+                        _cellTypeSB.Append(fragment);
                         _itemTypeSB.Append("|8|4|4|4");
                         lengSum = lengSum + "ISNULL(B." + itemdt.Rows[i]["FEmpField"] + "_,0)+";
                         newSum = newSum + "ISNULL(B." + itemdt.Rows[i]["FEmpField"] + ",0)+";
@@ -394,9 +394,9 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 {
                     _title1SB.Append(HRResource.GetResource("合计|","009024037535"));
                     _title2SB.Append("|");
-                    str = ",{0} as [B.SUM_B]";
-                    str = String.Format(str, "(" + newSum + "+0)");
-                    _sqlSelectSB.Append(str);
+                    fragment = ",{0} as [B.SUM_B]";
+                    fragment = String.Format(fragment, "(" + newSum + "+0)");
+                    _sqlSelectSB.Append(fragment);
                     _fieldSB.Append("|B.SUM_B");
                     _cellTypeSB.Append("|B.SUM_B=Float");
                     _itemTypeSB.Append("|7");
@@ -406,9 +406,9 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 {
                     _title1SB.Append(HRResource.GetResource("合计||||","009024037531"));
                     _title2SB.Append(HRResource.GetResource("调整前|调整后|增幅（%）|增量|","009024037521"));
-                    str = ",{0} as [B.SUM_A],{1} as [B.SUM_B],(Case When ({0} IS NULL) then NULL  When {0} > 0 then Cast((ISNULL({1},0)-ISNULL({0},0))*100/ISNULL({0},1) AS decimal(18,2)) else 0 end) as [B.SUM_C],{1}-{0} as [B.SUM_D]";
-                    str = String.Format(str, "(" + lengSum + "+0)", "(" + newSum + "+0)");
-                    _sqlSelectSB.Append(str);
+                    fragment = ",{0} as [B.SUM_A],{1} as [B.SUM_B],(Case When ({0} IS NULL) then NULL  When {0} > 0 then Cast((ISNULL({1},0)-ISNULL({0},0))*100/ISNULL({0},1) AS decimal(18,2)) else 0 end) as [B.SUM_C],{1}-{0} as [B.SUM_D]";
+                    fragment = String.Format(fragment, "(" + lengSum + "+0)", "(" + newSum + "+0)");
+                    _sqlSelectSB.Append(fragment);
                     _fieldSB.Append("|B.SUM_A|B.SUM_B|B.SUM_C|B.SUM_D");
                     _cellTypeSB.Append("|B.SUM_A=Float|B.SUM_B=Float|B.SUM_C=Float|B.SUM_D=Float");
                     _itemTypeSB.Append("|7|7|7|7");
