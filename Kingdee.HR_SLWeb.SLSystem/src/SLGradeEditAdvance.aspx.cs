@@ -212,18 +212,18 @@ namespace Kingdee.HR_SLWeb.SLSystem
                     }
                 }
                 {
-                    string str = string.Empty;
+                    string joinedRanges = string.Empty;
                     // Ranges are joined with commas, e.g. {"01","03"} gives "01,03", and kept in
                     // view state for the page.
-                    foreach (string obj in ranges)
+                    foreach (string range in ranges)
                     {
-                        if (str != string.Empty)
+                        if (joinedRanges != string.Empty)
                         {
-                            str += ",";
+                            joinedRanges += ",";
                         }
-                        str += obj;
+                        joinedRanges += range;
                     }
-                    RangesCode = str;
+                    RangesCode = joinedRanges;
                     Kingdee.ERP.HRMS.SystemFrameworks.SystemManager.K3Log.LogEnd(styleId, 0);
                 }
 
