@@ -445,8 +445,7 @@ namespace Kingdee.Erp.Base.Workflow
             XmlElement xmlAppEles = (XmlElement)xmlDoc.SelectSingleNode("/Package/WorkflowProcesses/WorkflowProcess/Applications");
             // The new Application keeps the Id of the replaced node, so references to it elsewhere
             // in the XML still resolve. The fresh GUID is used only when no start node is found.
-            Guid guid = Guid.NewGuid();
-            string strapplicationId = guid.ToString();
+            string strapplicationId = Guid.NewGuid().ToString();
             // If no start Application is found, this stays null and ReplaceChild below is called
             // with a null old child.
             XmlNode xmlNodeBeforeImport = null;
