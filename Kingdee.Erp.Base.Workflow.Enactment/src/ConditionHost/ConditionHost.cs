@@ -281,7 +281,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
 
             bool isBuiltType;
             string datatype;
-            string obj;
+            string valueLiteral;
 
             foreach (DictionaryEntry de in _context)
             {
@@ -298,7 +298,7 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
                         break;
                 }
                 
-                obj = de.Value == null ? "Nothing" : de.Value.ToString();
+                valueLiteral = de.Value == null ? "Nothing" : de.Value.ToString();
                 switch (datatype.ToLower())
                 {
                     case "integer":
@@ -310,12 +310,12 @@ namespace Kingdee.Erp.Base.Workflow.Enactment.ConditionHost
                         isBuiltType = true;
                         break;
                 }
-                if (isBuiltType && obj.ToLower() != "nothing")
+                if (isBuiltType && valueLiteral.ToLower() != "nothing")
                 {
-                    obj = "\"" + EscapeVBString(obj) + "\"";
+                    valueLiteral = "\"" + EscapeVBString(valueLiteral) + "\"";
                 }
 
-                auxExpress = string.Format(auxExpress, de.Key, ConvertCTypeToVB(datatype), de.Key, obj);
+                auxExpress = string.Format(auxExpress, de.Key, ConvertCTypeToVB(datatype), de.Key, valueLiteral);
 
                 functionTemplet += auxExpress;
                 list.Add(de);
