@@ -3218,27 +3218,27 @@ namespace Kingdee.ERP.HRMS.WebControls
             {
                 sqldbtype = SqlDbType.NVarChar;
             }
-            object obj;
+            object converted;
             switch (sqldbtype)
             {
                 case SqlDbType.BigInt:
                     try
                     {
-                        obj = Int64.Parse(strvalue);
+                        converted = Int64.Parse(strvalue);
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 case SqlDbType.Float:
                     try
                     {
-                        obj = double.Parse(strvalue);
+                        converted = double.Parse(strvalue);
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 case SqlDbType.Bit:
@@ -3249,51 +3249,51 @@ namespace Kingdee.ERP.HRMS.WebControls
                     else
                         try
                         {
-                            obj = bool.Parse(strvalue.ToLower());
+                            converted = bool.Parse(strvalue.ToLower());
                         }
                         catch
                         {
-                            obj = null;
+                            converted = null;
                         }
                     break;
                 case SqlDbType.DateTime:
                     try
                     {
-                        obj = DateTime.Parse(strvalue);
+                        converted = DateTime.Parse(strvalue);
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 case SqlDbType.SmallDateTime:
                     try
                     {
-                        obj = DateTime.Parse(strvalue);
+                        converted = DateTime.Parse(strvalue);
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 case SqlDbType.Decimal:
                     try
                     {
-                        obj = Decimal.Parse(strvalue);
+                        converted = Decimal.Parse(strvalue);
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 case SqlDbType.Int:
                     try
                     {
-                        obj = Int32.Parse(strvalue);
+                        converted = Int32.Parse(strvalue);
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 case SqlDbType.NVarChar:
@@ -3301,51 +3301,51 @@ namespace Kingdee.ERP.HRMS.WebControls
                     {
                         if (strvalue == string.Empty)
                         {
-                            obj = "NULL";
+                            converted = "NULL";
                         }
                         else
-                            obj = strvalue;
+                            converted = strvalue;
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 case SqlDbType.SmallInt:
                     try
                     {
-                        obj = Int16.Parse(strvalue);
+                        converted = Int16.Parse(strvalue);
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 case SqlDbType.TinyInt:
                     try
                     {
-                        obj = Byte.Parse(strvalue);
+                        converted = Byte.Parse(strvalue);
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 case SqlDbType.UniqueIdentifier:
                     try
                     {
-                        obj = new Guid(strvalue);
+                        converted = new Guid(strvalue);
                     }
                     catch
                     {
-                        obj = null;
+                        converted = null;
                     }
                     break;
                 default:
                     throw new Exception(HRResource.GetResource("不支持数据类型！ ","009008048895")
                         + sqldbtype.ToString());
             }
-            return obj;
+            return converted;
         }
 
 
