@@ -655,7 +655,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
         /// <param name="dtHoliday"></param>
         /// <param name="billID"></param>
         /// <returns></returns>
-        private string ChkHolidayBill(DataTable dtHoliday, string flag, int billStatus)
+        private string ChkHolidayBill(DataTable dtHoliday, string saveOrSubmit, int billStatus)
         {
             // The result is always "OK@" followed by the collected error texts; callers split on
             // '@' and treat an empty tail as success. Error texts must not contain '@', or the
@@ -664,7 +664,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
             string strEmpMsg = "";
             // ChkHolidayLimit reads this field later, so it must be set before any GetHolidayLimit
             // call in this run.
-            _flagSaveOrSubmit = flag;
+            _flagSaveOrSubmit = saveOrSubmit;
             DataTable willChkDt;
             DataTable typeChkDt = new DataTable();
             StringBuilder holidayIDs = new StringBuilder();
@@ -675,7 +675,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
 
             // When submitting from the workflow the rows may have no saved FHolidayID yet, so the
             // saved type lookup used to detect a type change is skipped.
-            if (flag != "SubmitATSFlowData")
+            if (saveOrSubmit != "SubmitATSFlowData")
             {
                 foreach (DataRow drRow in dtHoliday.Rows)
                 {
@@ -692,7 +692,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
             // && binds tighter than ||, so SaveATSFlowData is checked only when billStatus is 1.
             // The other two flags are checked regardless of status. Any other flag returns "OK@"
             // with no checks.
-            if (flag == "ReSubmitATSData" || flag == "SaveATSFlowData" && billStatus == 1 || flag == "SubmitATSFlowData") // 在修改申请单并且有数据、或者提交申请
+            if (saveOrSubmit == "ReSubmitATSData" || saveOrSubmit == "SaveATSFlowData" && billStatus == 1 || saveOrSubmit == "SubmitATSFlowData") // 在修改申请单并且有数据、或者提交申请
             {
 
                 if (dtHoliday != null && dtHoliday.Rows.Count > 0)
@@ -964,7 +964,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                             // On a resubmit, more rows of this employee and type in the bill than
                             // were saved earlier also count as a type change, which turns on the
                             // request count check.
-                            if (flag == "ReSubmitATSData" && _intEmpTimes + 1 > typeChkDt.Select("FEmpID='" + dtHoliday.Rows[i]["FEmpID"].ToString() + "' and FHolidayTypeID=" + dtHoliday.Rows[i]["FHolidayTypeID"].ToString()).Length)
+                            if (saveOrSubmit == "ReSubmitATSData" && _intEmpTimes + 1 > typeChkDt.Select("FEmpID='" + dtHoliday.Rows[i]["FEmpID"].ToString() + "' and FHolidayTypeID=" + dtHoliday.Rows[i]["FHolidayTypeID"].ToString()).Length)
                             {
                                 ischanged = true;
                             }
@@ -1048,13 +1048,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
         /// billID,工作流头表id，如果未设置工作流，传入"""；
         /// userID,登录地址；
         /// status,批准信息，0-新建，3-批准，4-未批准.(-1，如果是批准，但是未设置工作流);
-        /// flag,操作请求标识；
+        /// saveOrSubmit,操作请求标识；
         /// 
         /// 所需函数说明
         /// 未确认修改的请假数，与工作流是否启用无关，在考勤参数中启用;
         /// 但确认修改了，则要看工作流是否启用，来确认是自动同步，还是保留未同步的请假数；
         /// 
-        /// 1. ChkHolidayBill(DataTable dtHoliday, string flag, int billStatus)函数用于确认所有记录的合法性，并保证了，同时返回错误信息；
+        /// 1. ChkHolidayBill(DataTable dtHoliday, string saveOrSubmit, int billStatus)函数用于确认所有记录的合法性，并保证了，同时返回错误信息；
         /// 2. SaveHolidayInfo，函数负责更新dsSubDetail（如果批准），删除原有录入的假期详细信息；将未批准的假期额度改变；如果批准，将已使用的假期额度也发生改变；
         /// 线判断是否修改了假期，以前的假期额度恢复，如果合法在判断额度在修改后是否合法，
         /// 如没修改则判断是否发送了变化；
@@ -1071,7 +1071,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
             string billID = (string)list[2];
             string userID = (string)list[3];
             int status = (int)list[4];
-            string flag = (string)list[5];
+            string saveOrSubmit = (string)list[5];
             ATSSubjectInfo atsWfInfo = new ATSSubjectInfo();
             // A seventh argument means the call came from the overload that passes processID; only
             // that path can insert a missing workflow header.
@@ -1129,7 +1129,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                         }
 
                         WfATSHolidayDB.UpdateHolidayBillInfo(dtDetail.Rows[i]);
-                        if (flag == "SubmitATSFlowData" || flag == "ReSubmitATSData")//更新ID
+                        if (saveOrSubmit == "SubmitATSFlowData" || saveOrSubmit == "ReSubmitATSData")//更新ID
                         {
                             int holidayID = Convert.ToInt32(dtDetail.Rows[i]["FHolidayID"].ToString());
                             WfATSHolidayDB.SetBillStatus(holidayID, new Guid(billID), (int)dtDetail.Rows[i]["FStatus"]);
@@ -1155,7 +1155,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                 }
 
                 //如果是该情况，说明无工作流，判断请假单是否批准，如已批准则扣除假期额度
-                if (flag == "SubmitATSFlowData" || flag == "ReSubmitATSData" || isUpdated)
+                if (saveOrSubmit == "SubmitATSFlowData" || saveOrSubmit == "ReSubmitATSData" || isUpdated)
                 {
                     //修改假期余额
                     empIDs = empIDs.Remove(empIDs.Length - 1);
