@@ -572,18 +572,18 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
         /// <param name="nodeName">select节点的name,value表名_字段</param>
         private void AddRefFieldXmlSelectDataItem(ref XmlDocument doc, ref ArrayList list, string nodeName, string refFieldName, string refShowFieldName, string refTableName,string businessId)
         {
-            System.Text.StringBuilder builder = new System.Text.StringBuilder();
-            builder.Append("SELECT \r\n");
-            builder.Append(refFieldName + ",");
-            builder.Append(refShowFieldName);
-            builder.Append(" FROM ");
-            builder.Append(refTableName + "\r\n");
+            System.Text.StringBuilder selectSql = new System.Text.StringBuilder();
+            selectSql.Append("SELECT \r\n");
+            selectSql.Append(refFieldName + ",");
+            selectSql.Append(refShowFieldName);
+            selectSql.Append(" FROM ");
+            selectSql.Append(refTableName + "\r\n");
             if (businessId != "")
             {
-                builder.Append(" WHERE FCategoryTypeID='" + businessId.Replace("'", "''") + "' ");
+                selectSql.Append(" WHERE FCategoryTypeID='" + businessId.Replace("'", "''") + "' ");
             }
             DataTable dt;
-            DbUtils.RunSelectCommand(builder.ToString(), Data.Isolation.READ_UNCOMMITTED, out dt);
+            DbUtils.RunSelectCommand(selectSql.ToString(), Data.Isolation.READ_UNCOMMITTED, out dt);
             if (dt.Rows.Count > 0)
             {
                 foreach (DataRow dr in dt.Rows)
