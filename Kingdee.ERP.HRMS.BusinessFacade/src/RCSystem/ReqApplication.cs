@@ -346,8 +346,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 		private void DoDelete()
 		{
 			//删除其下需求岗位
-			Guid guid = this.ID;
-			ReqPositionDB.DeleteRelatedPositon(guid.ToString());
+			ReqPositionDB.DeleteRelatedPositon(this.ID.ToString());
 			
 			//删除需求申请单
 			ReqApplicationDB.Instance.Delete(this.ID.ToString());
