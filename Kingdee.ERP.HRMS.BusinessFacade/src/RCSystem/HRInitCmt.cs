@@ -253,8 +253,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         {
             DataTable dt;
             // Returns all columns of every row in REC_HRInitCmt, unfiltered.
-            string str = "select * from REC_HRInitCmt";
-            Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand(str, out dt);
+            string sql = "select * from REC_HRInitCmt";
+            Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand(sql, out dt);
             return dt;
         }
 	}
