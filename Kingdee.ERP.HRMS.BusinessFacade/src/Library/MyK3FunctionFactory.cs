@@ -114,16 +114,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Library
         /// </summary>
         private string GetMenuSort()
         {
-            string str = "";
+            string menuFilter = "";
 
             K3Version k3Version;
             k3Version = HRMSRuntime.DbSetting.K3Version;
             if (k3Version == K3Version.Plain2005)
             {
-                str = " and FFunctionID <> '920' and FFunctionID <> '921' and FFunctionID <> '922' and FFunctionID <> '923' and FFunctionID <> '924' and FFunctionID <> '925' and FFunctionID <> '926' and FFunctionID <> '927' and FFunctionID <> '928' and FFunctionID <> '934' and FFunctionID <> '810' and FFunctionID <> '815' ";
+                menuFilter = " and FFunctionID <> '920' and FFunctionID <> '921' and FFunctionID <> '922' and FFunctionID <> '923' and FFunctionID <> '924' and FFunctionID <> '925' and FFunctionID <> '926' and FFunctionID <> '927' and FFunctionID <> '928' and FFunctionID <> '934' and FFunctionID <> '810' and FFunctionID <> '815' ";
             }
 
-            return str;
+            return menuFilter;
         }
         /// <summary>
         /// 取得具体人员自定义的功能列表
