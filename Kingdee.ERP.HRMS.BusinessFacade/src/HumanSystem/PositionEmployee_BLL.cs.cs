@@ -39,15 +39,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			else
 				strsql += " and tempTransferType = ?";
 			
-			object obj = null;
+			object storedValue = null;
 			if(tempTransferType==null)
-				obj = DbUtils.RunScalarCommand(strsql,Isolation.ReadCommitted,DbUtils.MakeGuidInParam("",pid),DbUtils.MakeGuidInParam("",emid));
+				storedValue = DbUtils.RunScalarCommand(strsql,Isolation.ReadCommitted,DbUtils.MakeGuidInParam("",pid),DbUtils.MakeGuidInParam("",emid));
 			else
-				obj = DbUtils.RunScalarCommand(strsql,Isolation.ReadCommitted,DbUtils.MakeGuidInParam("",pid),DbUtils.MakeGuidInParam("",emid),DbUtils.MakeInt32InParam("",Convert.ToInt32(tempTransferType)));
+				storedValue = DbUtils.RunScalarCommand(strsql,Isolation.ReadCommitted,DbUtils.MakeGuidInParam("",pid),DbUtils.MakeGuidInParam("",emid),DbUtils.MakeInt32InParam("",Convert.ToInt32(tempTransferType)));
             // No matching row throws rather than returning false.
-            if (obj == null) throw new ArgumentNullException();
+            if (storedValue == null) throw new ArgumentNullException();
 			// Only a stored value of 0 means false; any other non-null value means true.
-			if(obj.ToString() == "0")
+			if(storedValue.ToString() == "0")
 				return false;
 			else
 				return true;
