@@ -116,8 +116,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             // Inside the URL, '&' is written as &amp; because this text is parsed as XML by
             // InnerXml. A bare '&' would make the parse fail.
-            string str = @"<JobLevelChangeCategory url=""Public/F7Select.aspx?SelectType=Wf_biz_RedeployType&amp;AllowMultiSelect=false&amp;ShowLevel=3&amp;CustomRootItemData=KD01&amp;TableXml=&amp;displayField=name&amp;xmlPath="" title=""" + HRResource.GetResource("职级变动类型树", "009004027300") + @""" feature=""dialogWidth:700px;dialogHeight:500px;status:no;resizable:yes;scroll:no""></JobLevelChangeCategory>";
-            return str;
+            return @"<JobLevelChangeCategory url=""Public/F7Select.aspx?SelectType=Wf_biz_RedeployType&amp;AllowMultiSelect=false&amp;ShowLevel=3&amp;CustomRootItemData=KD01&amp;TableXml=&amp;displayField=name&amp;xmlPath="" title=""" + HRResource.GetResource("职级变动类型树", "009004027300") + @""" feature=""dialogWidth:700px;dialogHeight:500px;status:no;resizable:yes;scroll:no""></JobLevelChangeCategory>";
         }
 
         /// <summary>
