@@ -116,8 +116,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.EvateSystem
 			get
 			{
 				decimal dec=this.WeightPrecent;
-				decimal str=10-dec;
-				return dec.ToString()+"："+str.ToString();
+				decimal remainingWeight=10-dec;
+				return dec.ToString()+"："+remainingWeight.ToString();
 			}
 		}
 
