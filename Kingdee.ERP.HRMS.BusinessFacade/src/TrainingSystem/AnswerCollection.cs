@@ -45,8 +45,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 			{
 				// Each row needs a Guid in its ID column, or the cast throws; rows that yield an
 				// answer already held are skipped because Add returns -1.
-				Guid guid = (Guid)dt.Rows[i]["ID"];
-				this.Add(Answer.GetAnswer(guid));
+				Guid answerId = (Guid)dt.Rows[i]["ID"];
+				this.Add(Answer.GetAnswer(answerId));
 			}
 		}
 
