@@ -64,12 +64,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             // The list is presized to the row count.
             this._arrayList = new ArrayList(dataTable.Rows.Count);
 			
-			Guid guid;
+			Guid summaryId;
 			for (int i = 0; i < dataTable.Rows.Count; i++)
 			{
                 // This cast needs a Guid in column 0. A DBNull there throws InvalidCastException.
-                guid = (Guid)dataTable.Rows[i][0];
-                this.Add(new ActivitySummary(guid));
+                summaryId = (Guid)dataTable.Rows[i][0];
+                this.Add(new ActivitySummary(summaryId));
 			}
 		}
 
