@@ -66,25 +66,25 @@ namespace HrWebUIV92.Trees
             DataTable dt = SurveyType.GetSurveyTypeByPeriodID(new Guid(Request["periodid"]));
             //在树中排除掉直接上级  添加评价关系类型保持一致
             DataRow[] dr = dt.Select("id <> 4", "id asc");
-            string[] strArray = new string[2 * dr.Length];
+            string[] sequenceAndNames = new string[2 * dr.Length];
             string culture = this.Session["CurrentLanguage"].ToString().ToLower();
             for (int i = 0; i < dr.Length; i++)
             {
-                strArray[2*i] = dr[i]["fsequence"].ToString();
+                sequenceAndNames[2*i] = dr[i]["fsequence"].ToString();
                 if (culture == "zh-cht")
                 {
-                    strArray[2 * i + 1] = dr[i]["Description_cht"].ToString();
+                    sequenceAndNames[2 * i + 1] = dr[i]["Description_cht"].ToString();
                 }
                 else if (culture == "en")
                 {
-                    strArray[2 * i + 1] = dr[i]["Description_en"].ToString();
+                    sequenceAndNames[2 * i + 1] = dr[i]["Description_en"].ToString();
                 }
                 else
                 {
-                    strArray[2 * i + 1] = dr[i]["Description"].ToString();
+                    sequenceAndNames[2 * i + 1] = dr[i]["Description"].ToString();
                 }
             }
-            return strArray;
+            return sequenceAndNames;
         }
         #endregion Page_Load
 
