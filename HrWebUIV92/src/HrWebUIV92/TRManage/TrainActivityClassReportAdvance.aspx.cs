@@ -64,15 +64,15 @@ namespace HrWebUIV92.TRManage
 
                 if (Request["SchemaId"] != null && Request["SchemaId"] != "")
                 {
-                    FilterSchema obj = new FilterSchema(new Guid(Request["SchemaId"]));
-                    string highlevel = obj.HighLevels;
-                    string[] str = highlevel.Split('~');
-                    hdradio.Value = str[0];
+                    FilterSchema schema = new FilterSchema(new Guid(Request["SchemaId"]));
+                    string highlevel = schema.HighLevels;
+                    string[] highLevelParts = highlevel.Split('~');
+                    hdradio.Value = highLevelParts[0];
 
-                    if (str[0] == "activity")
+                    if (highLevelParts[0] == "activity")
                     {
                         hdradio.Value = "activity";
-                        string[] activityParts = str[1].Split(';');
+                        string[] activityParts = highLevelParts[1].Split(';');
                         if (activityParts.Length > 1)
                         {
                             txtTrainActivity.Text = activityParts[0];
@@ -85,12 +85,12 @@ namespace HrWebUIV92.TRManage
                         }
                     }
 
-                    else if(str[0] == "class")
+                    else if(highLevelParts[0] == "class")
                     {
                         hdradio.Value = "class";
-                        if (str[2] != "")
+                        if (highLevelParts[2] != "")
                         {
-                            string[] cClass = str[2].Split(';');
+                            string[] cClass = highLevelParts[2].Split(';');
                             
                             if (cClass.Length > 1)
                             {
@@ -104,15 +104,15 @@ namespace HrWebUIV92.TRManage
                               }
                         }
                     }
-                    if (str[3] != "")
+                    if (highLevelParts[3] != "")
                     {
-                        string[] ClassTypes = str[3].Split(';');
+                        string[] ClassTypes = highLevelParts[3].Split(';');
                         txtClassType.Text = ClassTypes[0];
                         hdClassTypeId.Value = ClassTypes[1];
                     }
-                    if (str[4] != "")
+                    if (highLevelParts[4] != "")
                     {
-                        string[] trainTypes = str[4].Split(';');
+                        string[] trainTypes = highLevelParts[4].Split(';');
                         txtTrainType.Text = trainTypes[0];
                         hdTrainTypeId.Value = trainTypes[1];
                     }
