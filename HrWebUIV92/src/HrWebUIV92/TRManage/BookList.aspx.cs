@@ -133,13 +133,13 @@ namespace HrWebUIV92.TRManage
         private void dgItemList_GetDataSource(object sender, System.EventArgs e)
         {
             KDGrid dg = (KDGrid)sender;
-            string str = Condition.Value;
-            if (str == "")
+            string conditionValue = Condition.Value;
+            if (conditionValue == "")
             {
-                str = "|";
+                conditionValue = "|";
             }
             string[] strs;
-            strs = str.Split('|');
+            strs = conditionValue.Split('|');
             dg.DataSource = dgItemList_DataSource(strs[0], strs[1]);
             dg.DataKeyField = "ID";
         }
