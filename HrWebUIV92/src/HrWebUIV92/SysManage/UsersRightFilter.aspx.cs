@@ -24,13 +24,13 @@ namespace HrWebUIV92.SysManage
             this.RangesCode = SysManager.GetRangeCode(HttpContext.Current.User.Identity.Name);
             if (!base.IsPostBack && ((base.Request["SchemaId"] != null) && (base.Request["SchemaId"] != "")))
             {
-                string[] strArray = new FilterSchema(new Guid(base.Request["SchemaId"])).HighLevels.Split(new char[] { '~' });
-                this.hdSelectedEmployeeIds.Value = strArray[0].Substring(strArray[0].IndexOf(";") + 1);
-                this.txtEmployees.Text = strArray[0].Substring(0, strArray[0].IndexOf(";"));
-                this.hdSelectedPositionIds.Value = strArray[1].Substring(strArray[1].IndexOf(";") + 1);
-                this.txtPositions.Text = strArray[1].Substring(0, strArray[1].IndexOf(";"));
-                this.hdSelectedUnitIds.Value = strArray[2].Substring(strArray[2].IndexOf(";") + 1);
-                this.txtUnits.Text = strArray[2].Substring(0, strArray[2].IndexOf(";"));
+                string[] highLevelParts = new FilterSchema(new Guid(base.Request["SchemaId"])).HighLevels.Split(new char[] { '~' });
+                this.hdSelectedEmployeeIds.Value = highLevelParts[0].Substring(highLevelParts[0].IndexOf(";") + 1);
+                this.txtEmployees.Text = highLevelParts[0].Substring(0, highLevelParts[0].IndexOf(";"));
+                this.hdSelectedPositionIds.Value = highLevelParts[1].Substring(highLevelParts[1].IndexOf(";") + 1);
+                this.txtPositions.Text = highLevelParts[1].Substring(0, highLevelParts[1].IndexOf(";"));
+                this.hdSelectedUnitIds.Value = highLevelParts[2].Substring(highLevelParts[2].IndexOf(";") + 1);
+                this.txtUnits.Text = highLevelParts[2].Substring(0, highLevelParts[2].IndexOf(";"));
             }
         }
 
