@@ -46,9 +46,9 @@ namespace HrWebUIV92.SysManage
             ArrayList list = new ArrayList();
             foreach (string id in ids.Split(','))
             {
-                Guid guid;
-                if (Guid.TryParse(id.Trim(), out guid))
-                    list.Add(guid.ToString());
+                Guid parsedId;
+                if (Guid.TryParse(id.Trim(), out parsedId))
+                    list.Add(parsedId.ToString());
             }
             if (list.Count == 0)
                 return Guid.Empty.ToString();
