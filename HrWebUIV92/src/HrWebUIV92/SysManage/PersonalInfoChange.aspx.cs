@@ -373,13 +373,13 @@ namespace HrWebUIV92.SysManage
                         //捕获异常并按照用户名是否扩大显示错误界面
                         //判断当前错误是否是因为用户名过长
                         string transferUrl = "UserInfoModifyErr.aspx";
-                        bool flag = true;
+                        bool noQueryString = true;
                         for (int i = 0; i < Request.QueryString.Count; i++)
                         {
                             if (i == 0)
                             {
                                 transferUrl += "?";
-                                flag = false;
+                                noQueryString = false;
                             }
                             else
                             {
@@ -390,7 +390,7 @@ namespace HrWebUIV92.SysManage
                             transferUrl += Request.QueryString[i];
                         }
 
-                        if (flag)
+                        if (noQueryString)
                         {
                             transferUrl += "?IsFromPersonal=true";
                         }
