@@ -158,10 +158,10 @@ namespace HrWebUIV92.RCManage
                 this.drdApplicantType.Items.Add(new ListItem(HRResource.GetResource("已关闭", "009039047325"), "3"));
                 this.drdApplicantType.SelectedIndex = 0;
                 this.Condition = base.Request["Condition"];
-                string str = base.Request["selectindex"];
-                if (str != null)
+                string selectIndex = base.Request["selectindex"];
+                if (selectIndex != null)
                 {
-                    this.drdApplicantType.SelectedValue = str;
+                    this.drdApplicantType.SelectedValue = selectIndex;
                 }
                 this.kdGrid.RequireGenerateAttributes.Add("itemAnnouceType", "AnnouceType");
                 this.kdGrid.DataBind();
