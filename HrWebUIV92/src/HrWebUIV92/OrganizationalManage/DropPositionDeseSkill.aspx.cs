@@ -42,11 +42,11 @@ namespace HrWebUIV92.OrganizationalManage
 		private void Page_Load(object sender, System.EventArgs e)
 		{
             base.PrepareResources(typeof(DropPositionDeseSkill));
-			string[] strArray = (Request.Params["DeleteItemsID"]).Split(',');
-			m_pdid = new Guid(strArray[0]);			 
-			int intLength = strArray.Length - 1;
+			string[] deleteItemIds = (Request.Params["DeleteItemsID"]).Split(',');
+			m_pdid = new Guid(deleteItemIds[0]);			 
+			int intLength = deleteItemIds.Length - 1;
 			string[] strTagID = new string[intLength];
-			System.Array.Copy(strArray, 1, strTagID, 0, intLength);
+			System.Array.Copy(deleteItemIds, 1, strTagID, 0, intLength);
 			_strs = strTagID;
 			if (!IsPostBack)
 			{
