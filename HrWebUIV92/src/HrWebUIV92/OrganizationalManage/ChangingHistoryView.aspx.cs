@@ -104,9 +104,9 @@ namespace HrWebUIV92.OrganizationalManage
                 dataRow = history.NewRow();
                 dataRow[0] = i.ToString();
                 dataRow[1] = HRResource.GetResource("新天地集团\\软件公司\\人力资源部", "009019029440");
-                System.DateTime time = System.DateTime.Parse(System.DateTime.Now.ToShortDateString());
+                System.DateTime today = System.DateTime.Parse(System.DateTime.Now.ToShortDateString());
                 dataRow[2] = HRResource.GetResource("删除： 新天地集团\\软件公司\\人力资源部", "009019029441");
-                dataRow[3] = time;
+                dataRow[3] = today;
                 dataRow[4] = "administrator";
                 history.Rows.Add(dataRow);
             }
