@@ -879,29 +879,29 @@ namespace HrWebUIV92.MyPlan
 
         private string GetListType(DataTable dt)
         {
-            string str = "";
+            string listTypes = "";
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 switch (base.CultureName)
                 {
                     case "zh-cht":
-                        str = str + dt.Rows[i]["CodeId"].ToString() + "," + dt.Rows[i]["FName_CHT"].ToString() + "|";
+                        listTypes = listTypes + dt.Rows[i]["CodeId"].ToString() + "," + dt.Rows[i]["FName_CHT"].ToString() + "|";
                         break;
 
                     case "en":
-                        str = str + dt.Rows[i]["CodeId"].ToString() + "," + dt.Rows[i]["FName_EN"].ToString() + "|";
+                        listTypes = listTypes + dt.Rows[i]["CodeId"].ToString() + "," + dt.Rows[i]["FName_EN"].ToString() + "|";
                         break;
 
                     default:
-                        str = str + dt.Rows[i]["CodeId"].ToString() + "," + dt.Rows[i]["FName"].ToString() + "|";
+                        listTypes = listTypes + dt.Rows[i]["CodeId"].ToString() + "," + dt.Rows[i]["FName"].ToString() + "|";
                         break;
                 }
             }
-            if (str != "")
+            if (listTypes != "")
             {
-                str = str.Substring(0, str.Length - 1);
+                listTypes = listTypes.Substring(0, listTypes.Length - 1);
             }
-            return str;
+            return listTypes;
         }
 
         protected DataTable GetWorkItemDatasource()
