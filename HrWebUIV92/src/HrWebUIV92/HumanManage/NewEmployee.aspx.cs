@@ -760,7 +760,7 @@ namespace HrWebUIV92.HumanManage
         #region
         public Guid GetTableFieldBySysName(Guid tableid, string fieldsysname)
         {
-            object obj;
+            object fieldId;
 
             System.Text.StringBuilder sqlStr = new System.Text.StringBuilder();
 
@@ -770,10 +770,10 @@ namespace HrWebUIV92.HumanManage
 						AND (sys_field_name_ = ?)
 				");
             DbInfo di = new DbInfo();
-            obj = di.RunScalarCommand(sqlStr.ToString(), DbUtils.MakeGuidInParam("TableID", tableid),
+            fieldId = di.RunScalarCommand(sqlStr.ToString(), DbUtils.MakeGuidInParam("TableID", tableid),
                   DbUtils.MakeNVarCharInParam("sys_field_name", fieldsysname, 50));
 
-            return DbUtils.GetGuidValue(obj);
+            return DbUtils.GetGuidValue(fieldId);
         }
 
         public DataTable GetTableByField(Guid fieldID)
