@@ -368,24 +368,24 @@ namespace HrWebUIV92.HumanManage
 
             // Builds "AND ((E.Code Like 'c1%') OR (E.Code Like 'c2%'))", a prefix match on each
             // permitted unit code. With no codes it adds "1=2", so the result is empty.
-            string str = "";
+            string codeFilter = "";
             for (int i = 0; i < arrPermissionCode.Length; i++)
             {
                 if (i == 0)
-                    str = " AND (";
+                    codeFilter = " AND (";
                 else
-                    str += " OR ";
-                str = str + " ( E.Code Like '" + EscapeSql(arrPermissionCode[i]) + "%') ";
+                    codeFilter += " OR ";
+                codeFilter = codeFilter + " ( E.Code Like '" + EscapeSql(arrPermissionCode[i]) + "%') ";
 
             }
-            if (str != "")
+            if (codeFilter != "")
             {
-                str += ")" ;
+                codeFilter += ")" ;
             }
             else
-                str = " AND (1=2)";
+                codeFilter = " AND (1=2)";
 
-            sql = sql + str;
+            sql = sql + codeFilter;
 
 
 
