@@ -420,10 +420,10 @@ namespace HrWebUIV92.HumanManage
             if(Session["BatchSelectedMultiTable"] != null
                 && Session["BatchSelectedMultiTable"].ToString() != string.Empty)
             {
-                string[] strArray = hdSql.Value.Split('$');
-                if (strArray.Length > 0)
+                string[] sqlParts = hdSql.Value.Split('$');
+                if (sqlParts.Length > 0)
                 {
-                    Session["BatchAdvanceSql"] = strArray[0];
+                    Session["BatchAdvanceSql"] = sqlParts[0];
                 }
                 else
                 {
