@@ -155,8 +155,8 @@ namespace HrWebUIV92.Attendance
         {
             if (obj is string)
             {
-                string str = (string)obj;
-                if (str != null && str.Trim().Length > 0)
+                string email = (string)obj;
+                if (email != null && email.Trim().Length > 0)
                 {
                     return string.Empty;
                 }
