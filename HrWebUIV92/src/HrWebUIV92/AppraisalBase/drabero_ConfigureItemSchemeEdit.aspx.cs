@@ -158,21 +158,20 @@ namespace HrWebUIV92.AppraisalBase
                 this.Remark = this.txtRemark.Text;
                 try
                 {
-                    APConfigureItemScheme obj;
+                    APConfigureItemScheme scheme;
                     if (pageType == "modifyname")
                     {
-                        obj = new APConfigureItemScheme(this._schemeID);
-                        obj.Code = this.Code;
-                        obj.Name = this.SchemeName;
-                        obj.Remark = this.Remark;
-                        obj.VersionNumber = this.VersionNumber;
-                        obj.Save();
+                        scheme = new APConfigureItemScheme(this._schemeID);
+                        scheme.Code = this.Code;
+                        scheme.Name = this.SchemeName;
+                        scheme.Remark = this.Remark;
+                        scheme.VersionNumber = this.VersionNumber;
+                        scheme.Save();
                     }
                     else
                     {
-                        obj = new APConfigureItemScheme();
-                        Guid guid = Guid.NewGuid();
-                        this.NewID = guid.ToString();
+                        scheme = new APConfigureItemScheme();
+                        this.NewID = Guid.NewGuid().ToString();
                     }
                     this.IsRefresh = true;
                     this.ltScript.Text = "window.close();";
