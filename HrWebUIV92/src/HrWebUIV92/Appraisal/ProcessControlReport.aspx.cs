@@ -58,16 +58,16 @@ namespace HrWebUIV92.Appraisal
                 Kingdee.ERP.HRMS.KDHRWebControls.HRPrint ledger = this.myLedger;
                 string expMsg;
                 DataTable dt = this.GetDataSource(out expMsg);
-                string str = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
+                string script = "<SCRIPT language='javascript' src='../js/public.js'></SCRIPT> ";
                 if (expMsg != "")
                 {
-                    str = str + ShowMessage.ShowMsgCloseWindow(
+                    script = script + ShowMessage.ShowMsgCloseWindow(
                         "notice",
                         Kingdee.ERP.HRMS.Common.HRResource.GetResource("系统已经升级到多语言版，您在以前版本设置的查询方案" +
                                                                                           "需要重新建立，您可参照原有方案设置的条件，再新建一个同样的查询方案，并把旧版本的查询方案删除。"
                                                                                           , "009036041147"),
                         expMsg);
-                    Response.Write(str);
+                    Response.Write(script);
                     Response.End();
                 }
                 ledger.DataSource = dt;
