@@ -585,18 +585,18 @@ namespace HrWebUIV92.Appraisal
 
         private string GetFilterIdSQL(string ids)
         {
-            string str = "";
+            string quotedIds = "";
             string IDS = ids.Trim();
             string[] gids = IDS.Split(';');
             for (int q = 0; q < gids.Length; q++)
             {
-                str = str + ",'" + gids[q].Replace("'", "''") + "'";
+                quotedIds = quotedIds + ",'" + gids[q].Replace("'", "''") + "'";
             }
-            if (str.StartsWith(","))
+            if (quotedIds.StartsWith(","))
             {
-                str = str.Remove(0, 1);
+                quotedIds = quotedIds.Remove(0, 1);
             }
-            return str;
+            return quotedIds;
         }
 
         /// <summary>
