@@ -81,9 +81,9 @@ namespace HrWebUIV92.Appraisal
         /// </summary>
         private void ControlForm(string controlStr)
         {
-            string str = this.txtDataType.SelectedValue.ToString();
+            string dataTypeValue = this.txtDataType.SelectedValue.ToString();
 
-            string[] strs = str.Split(',');
+            string[] strs = dataTypeValue.Split(',');
 
             string strDataLength = strs[0];
 
