@@ -94,8 +94,8 @@ namespace HrWebUIV92.Appraisal
                     // StatMode text is read as "jobName,jobId~actorName,actorId". An empty part
                     // leaves its fields blank, but both parts must be present and each non-empty
                     // part must hold a comma.
-                    string str = parser.StatMode.InnerText.Trim();
-                    string[] statModes = str.Split('~');
+                    string statMode = parser.StatMode.InnerText.Trim();
+                    string[] statModes = statMode.Split('~');
                     if (statModes[0] != "")
                     {
                         string[] jobs = statModes[0].Split(',');
