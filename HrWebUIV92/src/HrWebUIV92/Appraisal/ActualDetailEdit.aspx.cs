@@ -159,11 +159,11 @@ namespace HrWebUIV92.Appraisal
 
         private string Init_DropDownList()
         {
-            string str;
-            str = "<SPComboBox><Items>" + "<Name>" + HRResource.GetResource("是", "009036039565") + "</Name>" + "<Value>True</Value>" + "</Items>"
+            string comboXml;
+            comboXml = "<SPComboBox><Items>" + "<Name>" + HRResource.GetResource("是", "009036039565") + "</Name>" + "<Value>True</Value>" + "</Items>"
             + "<Items>" + "<Name>" + HRResource.GetResource("否", "009036039564") + "</Name>" + "<Value>False</Value>" + "</Items></SPComboBox>";
 
-            return str;
+            return comboXml;
         }
 
         private TableFieldCollection GetFields()
