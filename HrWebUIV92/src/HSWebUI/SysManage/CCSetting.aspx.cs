@@ -199,9 +199,9 @@ namespace HSWebUI.SysManage
                 }
                 System.Reflection.Assembly assembly = cr.CompiledAssembly;
                 Type t = assembly.GetType(namespace1 + "." + classname, true, true);
-                object obj = Activator.CreateInstance(t);
+                object instance = Activator.CreateInstance(t);
                 System.Reflection.MethodInfo mi = t.GetMethod(methodname);
-                return mi.Invoke(obj, args);
+                return mi.Invoke(instance, args);
             }
             catch(Exception e)
             {
