@@ -220,13 +220,13 @@ namespace HR_APPWeb
                 {
                     //替换新字符串
                     strNewFormula = strNewFormula.Replace(arrayOldID[i].ToString(), arrayNewID[i].ToString());
-                    System.Text.StringBuilder builder = new System.Text.StringBuilder();
+                    System.Text.StringBuilder newNameIDXml = new System.Text.StringBuilder();
                     while (strNameIDXml.Length > 0)
                     {
                         int index = strNameIDXml.IndexOf(arrayOldID[i].ToString());
                         if (index <= 0)
                         {
-                            builder.Append(strNameIDXml);
+                            newNameIDXml.Append(strNameIDXml);
                             strNameIDXml = "";
                         }
                         else
@@ -237,21 +237,21 @@ namespace HR_APPWeb
                             int nameIndex = itemStr.LastIndexOf("Text");
                            string BeforeNameIndex = itemStr.Substring(0, nameIndex + 4);
                             itemStr = itemStr.Remove(0, nameIndex + 4);
-                            builder.Append(BeforeNameIndex);
+                            newNameIDXml.Append(BeforeNameIndex);
 
                             string[] strName=itemStr.Split(new char[] { '|' });
                            
-                            builder.Append(strName[0]);
-                            builder.Append("|||");
+                            newNameIDXml.Append(strName[0]);
+                            newNameIDXml.Append("|||");
                             //添加新的期间名称
-                            builder.Append(arrOldPeriodNames[i]);
-                            builder.Append("|||");
-                            builder.Append(strName[6]);
-                            builder.Append("|||");
-                            builder.Append(strName[9]);
+                            newNameIDXml.Append(arrOldPeriodNames[i]);
+                            newNameIDXml.Append("|||");
+                            newNameIDXml.Append(strName[6]);
+                            newNameIDXml.Append("|||");
+                            newNameIDXml.Append(strName[9]);
                         }
                     }
-                    strNameIDXml = builder.ToString();
+                    strNameIDXml = newNameIDXml.ToString();
                     strNameIDXml = strNameIDXml.Replace(arrayOldID[i].ToString(), arrayNewID[i].ToString());
 
                 }
