@@ -735,13 +735,13 @@ namespace HR_APPWeb.Appraisal
         /// <returns></returns>
         Control GetBaseResponsibilityBlock()
         {
-            string text = "";
+            string responsibilityText = "";
 
             string template="<textarea  name=txtActor readonly=readonly class = baseresponsibilitytextarea >{0}</textarea>";
 
             Literal ValBaseResponsibilityBlock = new Literal();
 
-            ValBaseResponsibilityBlock.Text = string.Format(template,text);
+            ValBaseResponsibilityBlock.Text = string.Format(template,responsibilityText);
 
             return ValBaseResponsibilityBlock;
         }
@@ -1031,7 +1031,7 @@ namespace HR_APPWeb.Appraisal
             }
         }
 
-        TableCell GetInputCell(string num, string fieldName, string dataText)
+        TableCell GetInputCell(string rowNumber, string fieldName, string dataText)
         {
             TableCell input = new TableCell();
             input.BorderWidth = new Unit("1px");
@@ -1039,7 +1039,7 @@ namespace HR_APPWeb.Appraisal
             field.CssClass = "textArea";
             // IDs are the header text plus the 1-based row number, such as Plan_2, so header texts
             // must be distinct and usable as control IDs.
-            field.ID = fieldName + "_" + num;
+            field.ID = fieldName + "_" + rowNumber;
             field.TextMode = TextBoxMode.MultiLine;
             field.Text = dataText;
             field.Width = Unit.Percentage(99);
@@ -1276,7 +1276,7 @@ namespace HR_APPWeb.Appraisal
             }
         }
 
-        TableCell GetConfirmInputCell(string num,int colNum, string fieldName, string permission, string dataText,Table tempTable)
+        TableCell GetConfirmInputCell(string rowNumber,int colNum, string fieldName, string permission, string dataText,Table tempTable)
         {
             TableCell input = new TableCell();
             input.BorderWidth = new Unit("1px");
@@ -1296,7 +1296,7 @@ namespace HR_APPWeb.Appraisal
             {
 
                 CheckBox field = new CheckBox();
-                field.ID = fieldName + "_" + num;
+                field.ID = fieldName + "_" + rowNumber;
                 if (dataText == "1")
                 {
                     field.Checked = true;
@@ -1322,7 +1322,7 @@ namespace HR_APPWeb.Appraisal
             }
             System.Web.UI.WebControls.TextBox textBox = new System.Web.UI.WebControls.TextBox();
             textBox.CssClass = "textArea";
-            textBox.ID = fieldName + "_" + num;
+            textBox.ID = fieldName + "_" + rowNumber;
             textBox.TextMode = TextBoxMode.MultiLine;
             textBox.Text = dataText;
             textBox.Width = Unit.Percentage(99);
