@@ -262,11 +262,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.ATSSystemDB
 			string marks = "";
 			foreach (string id in empIDs)
 			{
-				Guid guid;
-				if (!Guid.TryParse((id ?? "").Trim().Trim('\''), out guid))
+				Guid employeeId;
+				if (!Guid.TryParse((id ?? "").Trim().Trim('\''), out employeeId))
 					continue;
 				marks += marks.Length == 0 ? "?" : ", ?";
-				prams.Add(DbUtils.MakeGuidInParam("E" + prams.Count, guid));
+				prams.Add(DbUtils.MakeGuidInParam("E" + prams.Count, employeeId));
 			}
 			prams.Add(DbUtils.MakeDateTimeInParam("End", endDate));
 			prams.Add(DbUtils.MakeDateTimeInParam("Start", startDate));
