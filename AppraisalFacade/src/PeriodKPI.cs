@@ -223,8 +223,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         /// </summary>
         public static void Update(Guid id, string weight)
         {
-            string text = (weight ?? string.Empty).Trim().TrimEnd('%').Trim();
-            PeriodKPIDB.UpdateField(id, "Weight", text.Length == 0 ? NoWeight : decimal.Parse(text));
+            string weightText = (weight ?? string.Empty).Trim().TrimEnd('%').Trim();
+            PeriodKPIDB.UpdateField(id, "Weight", weightText.Length == 0 ? NoWeight : decimal.Parse(weightText));
         }
 
         /// <summary>
