@@ -115,27 +115,27 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
 
         private static object ToFieldValue(SqlDbType type, object value)
         {
-            string text = Convert.ToString(value).Trim();
+            string valueText = Convert.ToString(value).Trim();
             switch (type)
             {
                 case SqlDbType.Bit:
-                    return text == "1" || text == HRResource.GetResource("是", "009036039565") || text.ToLower() == "true";
+                    return valueText == "1" || valueText == HRResource.GetResource("是", "009036039565") || valueText.ToLower() == "true";
                 case SqlDbType.Int:
                 case SqlDbType.SmallInt:
                 case SqlDbType.TinyInt:
-                    return int.Parse(text);
+                    return int.Parse(valueText);
                 case SqlDbType.Decimal:
                 case SqlDbType.Money:
                 case SqlDbType.SmallMoney:
                 case SqlDbType.Float:
                 case SqlDbType.Real:
-                    return decimal.Parse(text);
+                    return decimal.Parse(valueText);
                 case SqlDbType.DateTime:
                 case SqlDbType.SmallDateTime:
                 case SqlDbType.Date:
-                    return value is DateTime ? value : DateTime.Parse(text);
+                    return value is DateTime ? value : DateTime.Parse(valueText);
                 default:
-                    return text;
+                    return valueText;
             }
         }
 
