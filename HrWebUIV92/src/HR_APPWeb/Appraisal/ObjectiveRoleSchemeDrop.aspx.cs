@@ -112,8 +112,8 @@ namespace HR_APPWeb.Appraisal
 				}
 				ids += "?";
 			}
-			Guid guid = Guid.NewGuid();
-			string cmd =@"update APD_ObjectiveActivities set FObjectiveRoleID = '" + guid + @"' where FObjectiveRoleID in
+			Guid orphanRoleId = Guid.NewGuid();
+			string cmd =@"update APD_ObjectiveActivities set FObjectiveRoleID = '" + orphanRoleId + @"' where FObjectiveRoleID in
 								(select FID from APD_Objective_Role where FRoleSchemaID in (" + ids + @") )"; 
 			DbUtils.RunCommand(cmd, MakeIdParams(idArr));
 			cmd = "delete APD_Objective_Role where FRoleSchemaID in (" + ids + ")";
