@@ -52,9 +52,9 @@ namespace HrWebUIV92.Appraisal
         private void Page_Load(object sender, System.EventArgs e)
         {
             PrepareResources(typeof(PerformerList)); 
-            string str = Request["examtype"];
+            string examType = Request["examtype"];
 
-            if ("1" != str)
+            if ("1" != examType)
             {
                 this._examType = ExamTypeEnum.Monomer;
             }
