@@ -101,9 +101,9 @@ namespace HrWebUIV92.Appraisal
             {
                 if (this.selectedIds.Value != "")
                 {
-                    string[] strArray = this.selectedIds.Value.Split(new char[] { ',' });
+                    string[] checkedIds = this.selectedIds.Value.Split(new char[] { ',' });
                     SurveyEmployee employee = SurveyEmployee.GetSurveyEmployee(new Guid(this.itemid.Value));
-                    employee.CancelRight(1, strArray);
+                    employee.CancelRight(1, checkedIds);
                     this.dgItemList.DataBind();
                 }
             }
