@@ -64,8 +64,8 @@ namespace HrWebUIV92.Attendance
                     foreach (DataRow row in rows)
                     {
                         string vid = row["vocationtypeid"].ToString();
-                        string text = row["Name"].ToString();
-                        lt = new ListItem(text, vid);
+                        string vocationName = row["Name"].ToString();
+                        lt = new ListItem(vocationName, vid);
                         this.drpDisplayItems.Items.Add(lt);
                     }
                     return;
