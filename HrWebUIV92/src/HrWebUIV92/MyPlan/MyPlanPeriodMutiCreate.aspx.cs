@@ -85,7 +85,7 @@ namespace HrWebUIV92.MyPlan
 
                 if (starttimestr != "" && endtimestr != "" && intervalId != "")
                 {
-                    Guid guid = new Guid(intervalId); 
+                    Guid intervalGuid = new Guid(intervalId); 
 
                     DateTime starttime = DateTime.Parse(starttimestr);
                     DateTime endtime = DateTime.Parse(endtimestr);  
@@ -96,7 +96,7 @@ namespace HrWebUIV92.MyPlan
                     while (starttime <= endtime)
                     {
 
-                        hzdaterange = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetPeriodEndTime(guid, starttime);
+                        hzdaterange = Kingdee.ERP.HRMS.BusinessFacade.MyPlan.MyPlanPeriod.GetPeriodEndTime(intervalGuid, starttime);
 
                         DateTime FStartTime = DateTime.Parse(hzdaterange.Split(',')[0]);
 
