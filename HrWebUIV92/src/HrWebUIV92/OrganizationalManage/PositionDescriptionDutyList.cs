@@ -130,8 +130,8 @@ namespace HrWebUIV92.OrganizationalManage
         {
             string strSql = @"SELECT count(*)  FROM AP_Objective A left join AP_Periods B ON A.PeriodID=B.ID 
                         WHERE DutyID = '" + id.ToString().Replace("'", "''") + "' AND IsAppraisal = 0 AND (status=1 OR status=2)";
-            object obj = DbUtils.RunScalarCommand(strSql, new IDbDataParameter[0]);
-            if (DbUtils.GetInt32Value(obj) > 0)
+            object referenceCount = DbUtils.RunScalarCommand(strSql, new IDbDataParameter[0]);
+            if (DbUtils.GetInt32Value(referenceCount) > 0)
             {
                 return HRResource.GetResource("直接引用为绩效考核目标", "009019030474");
             }
