@@ -84,9 +84,9 @@ namespace HrWebUIV92.SysManage
                 //如果此类别或类别的子类别已应用于方案，则不可删除
                 if (CurrendSchemeTypeTree.CheckIsRef())
                 {
-                    string str = Kingdee.ERP.HRMS.Common.HRResource.GetResource(
+                    string message = Kingdee.ERP.HRMS.Common.HRResource.GetResource(
                         "该类别或该类别的子类别中存在方案数据，不能删除！", "009019028482");
-                    this.RedirecErrorPage(str, str);
+                    this.RedirecErrorPage(message, message);
                     return;
                 }
 
