@@ -152,7 +152,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 										 string CompanyCode)
 		{
 			RecruitInstrumentDBUpdate record = new RecruitInstrumentDBUpdate();
-			Guid guid =record.Create(InstrumentName, 
+			Guid instrumentId =record.Create(InstrumentName, 
 									 UsingAt, 
 									 Province, 
 									 City, 
@@ -161,7 +161,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 									 Remark,
 									 CompanyCode);
 
-			return guid;
+			return instrumentId;
 		}
 
 		/// <summary>
