@@ -47,10 +47,10 @@ namespace Kingdee.ERP.HRMS.DataAccess.AppraisalDB
             List<Guid> list = new List<Guid>();
             foreach (string id in (ids ?? string.Empty).Split(','))
             {
-                Guid guid;
-                if (Guid.TryParse(id.Trim().Trim('\'').Trim(), out guid))
+                Guid parsedId;
+                if (Guid.TryParse(id.Trim().Trim('\'').Trim(), out parsedId))
                 {
-                    list.Add(guid);
+                    list.Add(parsedId);
                 }
             }
             return list;
