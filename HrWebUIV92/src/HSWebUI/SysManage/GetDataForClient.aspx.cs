@@ -81,10 +81,10 @@ namespace HSWebUI.SysManage
                 new System.Data.SqlClient.SqlParameter("@UnitCode", Unitid)
             };
 
-            object num = DbUtils.RunScalarCommand(sql, parameters);
-            if (num != null && num.ToString() != string.Empty)
+            object bindCount = DbUtils.RunScalarCommand(sql, parameters);
+            if (bindCount != null && bindCount.ToString() != string.Empty)
             {
-                result = int.Parse(num.ToString()) > 0 ? HRResource.GetResource("同一组织单元下不能添加重复的指标！", "009019028084") : "";
+                result = int.Parse(bindCount.ToString()) > 0 ? HRResource.GetResource("同一组织单元下不能添加重复的指标！", "009019028084") : "";
             }
             return result;
         }
