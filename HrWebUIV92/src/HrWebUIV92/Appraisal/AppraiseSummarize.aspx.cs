@@ -632,11 +632,11 @@ namespace HrWebUIV92.Appraisal
                     //得到value
                     string value = dr["ID"].ToString();
                     //得到文本
-                    string text = dr["Name"].ToString();
+                    string periodName = dr["Name"].ToString();
                     DateTime dtFrom = (DateTime)dr["Valid_From"];
                     DateTime dtTo = (DateTime)dr["Valid_To"];
                     string DateStr = string.Format(HRResource.GetResource("从[{0}]至[{1}]", "009036041567"), dtFrom.ToShortDateString(), dtTo.ToShortDateString());
-                    ListItem listItem = new ListItem(text + DateStr, value);
+                    ListItem listItem = new ListItem(periodName + DateStr, value);
                     //添加
                     ddlAppraisalPeriod.Items.Add(listItem);
                 }
