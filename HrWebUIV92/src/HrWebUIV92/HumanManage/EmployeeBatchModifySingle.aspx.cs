@@ -726,19 +726,19 @@ namespace HrWebUIV92.HumanManage
         /// <returns>字段集合中是否包含在编类别字段</returns>
         private bool IsContaintEmField()
         {
-            bool flag = false;
+            bool found = false;
 
             Guid emFieldId = new Guid("CB25FACB-5849-47AB-8142-CDD91F1FA3A3");
             for (int index = 0; index < this.DataSourceSchema.Count; index++)
             {
                 if (this.DataSourceSchema[index].ID.Equals(emFieldId))
                 {
-                    flag = true;
+                    found = true;
                     break;
                 }
             }
 
-            return flag;
+            return found;
         }
         #endregion
         #region 数据保存相关
