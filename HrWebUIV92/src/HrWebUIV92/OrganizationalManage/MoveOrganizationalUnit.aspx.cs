@@ -234,7 +234,7 @@ namespace HrWebUIV92.OrganizationalManage
 
         private void changp_Click(object sender, EventArgs e)
         {
-            bool flag = false;
+            bool hasSameName = false;
             string OrgUnitMsg = "";
 
             string nodeindex = treeveiw.SelectedNodeIndex;
@@ -260,7 +260,7 @@ namespace HrWebUIV92.OrganizationalManage
                 {
                     if (ou.Name == ouparent.Name)
                     {
-                        flag = true;
+                        hasSameName = true;
                         OrgUnitMsg = ouparent.Name;
                         break;
                     }
@@ -268,7 +268,7 @@ namespace HrWebUIV92.OrganizationalManage
 
                 }
 
-                if (flag)
+                if (hasSameName)
                 {
                     ltscript2.Text = "if(confirm('" + HRResource.GetResource("该组织单元下已设有", "009019030157") + OrgUnitMsg.Replace("\\", "\\\\").Replace("'", "\\'") + HRResource.GetResource("，您确定要移动吗？ ", "009019029460") + "'))" + "\n";
                     ltscript2.Text += "__doPostBack('btnConfirm','');";
