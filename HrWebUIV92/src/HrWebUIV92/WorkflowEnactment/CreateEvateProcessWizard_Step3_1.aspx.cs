@@ -50,9 +50,9 @@ namespace HrWebUIV92.WorkflowEnactment
 			{
 				// With concurrentNum 3 the repeater binds to [1, 2, 3], one block per participant
 				// numbered from one; 0 binds nothing.
-				int num = int.Parse(htWorkflowInfo["concurrentNum"].ToString());
-				int[] startWithOne = new int[num];
-				for(int i = 0; i < num; i ++)
+				int participantCount = int.Parse(htWorkflowInfo["concurrentNum"].ToString());
+				int[] startWithOne = new int[participantCount];
+				for(int i = 0; i < participantCount; i ++)
 					startWithOne[i] = i + 1;
 				this.myRepeater.DataSource = startWithOne;
 				this.myRepeater.DataBind();
