@@ -206,9 +206,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HRStaticTarget
 			Hashtable parameters = new Hashtable();
 			foreach (DictionaryEntry de in parameterTable)
 			{
-				string text = de.Value as string;
-				if (text != null && de.Key.ToString().EndsWith("_TIME"))
-					parameters[de.Key] = DateTime.Parse(text);
+				string stringValue = de.Value as string;
+				if (stringValue != null && de.Key.ToString().EndsWith("_TIME"))
+					parameters[de.Key] = DateTime.Parse(stringValue);
 				else
 					parameters[de.Key] = de.Value;
 			}
