@@ -709,11 +709,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public static bool IsEmpInPermissionRange(Guid employeeId,string rangeCode)
         {
             string rangCodeString = "";
-            string[] str = rangeCode.Split(',');
+            string[] rangeCodes = rangeCode.Split(',');
             ArrayList paramList = new ArrayList();
             paramList.Add(DbUtils.MakeGuidInParam("", employeeId));
 
-            for (int i = 0; i < str.Length; i++)
+            for (int i = 0; i < rangeCodes.Length; i++)
             {
                 if (rangCodeString == "")
                 {
@@ -723,7 +723,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                 {
                     rangCodeString = rangCodeString + " OR (ou.Code Like ? + '%')";
                 }
-                paramList.Add(DbUtils.MakeVarCharInParam("", str[i], 80));
+                paramList.Add(DbUtils.MakeVarCharInParam("", rangeCodes[i], 80));
             }
             if (rangCodeString != "")
             {
