@@ -234,7 +234,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
 
         public static bool IsHasPosition(string planid)
         {
-            bool flag = false;
+            bool hasPosition = false;
             // Doubling single quotes keeps the ID inside the SQL literal; a null ID gives an empty
             // literal.
             string safePlanId = planid == null ? null : planid.Replace("'", "''");
@@ -245,9 +245,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             // count(*) always returns one row, so reading row 0 is safe while the query succeeds.
             if (int.Parse(dt.Rows[0][0].ToString()) > 0)
             {
-                flag = true;
+                hasPosition = true;
             }
-            return flag;
+            return hasPosition;
         }
 
         /// <summary>
