@@ -55,13 +55,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
             // The list is presized to the row count, so adding the rows does not regrow it.
             this._arrayList = new ArrayList(dataTable.Rows.Count);
 
-            Guid guid;
+            Guid logId;
             for (int i = 0; i < dataTable.Rows.Count; i++)
             {
                 // This unboxing cast needs a Guid in column 0. A DBNull or any other type there
                 // throws InvalidCastException.
-                guid = (Guid)dataTable.Rows[i][0];
-                this.Add(new QuestionnaireLog(guid));
+                logId = (Guid)dataTable.Rows[i][0];
+                this.Add(new QuestionnaireLog(logId));
             }
         }
 
