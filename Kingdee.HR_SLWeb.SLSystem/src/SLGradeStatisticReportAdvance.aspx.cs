@@ -38,12 +38,12 @@ namespace Kingdee.HR_SLWeb.SLSystem
         {
             get
             {
-                object obj = ViewState["RangesCode"];
-                if (obj == null)
+                object storedValue = ViewState["RangesCode"];
+                if (storedValue == null)
                 {
                     return string.Empty;
                 }
-                return obj.ToString();
+                return storedValue.ToString();
             }
             set
             {
