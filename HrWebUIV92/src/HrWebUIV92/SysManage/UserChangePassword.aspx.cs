@@ -257,7 +257,7 @@ namespace HrWebUIV92.SysManage
 				}
 				if(u == null) continue;
 				Employee emp = u.Owner;
-				bool flag = false;
+				bool passwordChanged = false;
 				#endregion
 				try
 				{
@@ -295,7 +295,7 @@ namespace HrWebUIV92.SysManage
 						}
 						//修改密码
 						u.SetPassword(txtpwd.Text.ToString().Trim());
-						flag = true;
+						passwordChanged = true;
 
 						//修复用户首次登陆后修改密码显示不正确
 						u.setLoginMustEditPWD(false);
@@ -376,7 +376,7 @@ namespace HrWebUIV92.SysManage
 						// 手机密码验证方式
 					
 						u.SetMobileQueryPassword(txtMobilePassword.Text);
-						flag = true;
+						passwordChanged = true;
 						//发信
 						if(emp !=null)
 						{
@@ -411,7 +411,7 @@ namespace HrWebUIV92.SysManage
 				}
 				
 				#region 录入日志
-				if(flag && u.UserType == UserTypeEnum.GeneralUser)
+				if(passwordChanged && u.UserType == UserTypeEnum.GeneralUser)
 				{
 				
 					LogApp _log = new LogApp(LogType.UserOperate);
