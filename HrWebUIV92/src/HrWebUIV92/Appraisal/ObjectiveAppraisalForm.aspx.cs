@@ -395,14 +395,14 @@ namespace HrWebUIV92.Appraisal
 
             // 批量评估表的场合
             bool bIsBatch = false;
-            string flag = Request["isBatch"];
-            if (flag == null || "" == flag)
+            string isBatchParam = Request["isBatch"];
+            if (isBatchParam == null || "" == isBatchParam)
             {
                 bIsBatch = false;
             }
             else
             {
-                bIsBatch = (flag.ToLower() == "true") ? true : false;
+                bIsBatch = (isBatchParam.ToLower() == "true") ? true : false;
             }
 
             appraiseProcessFormControl.isBatch = bIsBatch;
