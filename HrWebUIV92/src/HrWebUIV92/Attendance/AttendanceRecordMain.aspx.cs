@@ -351,8 +351,8 @@ namespace HrWebUIV92.Attendance
                     string[] permissioncodes = conditions[4].Split('!');
                     if (permissioncodes[1] != string.Empty)
                     {
-                        string[] str = permissioncodes[1].Split(',');
-                        for (int i = 0; i < str.Length; i++)
+                        string[] rangeCodes = permissioncodes[1].Split(',');
+                        for (int i = 0; i < rangeCodes.Length; i++)
                         {
                             if (i == 0)
                             {
@@ -362,7 +362,7 @@ namespace HrWebUIV92.Attendance
                             {
                                 strOrg += " OR ";
                             }
-                            strOrg = strOrg + " ( ORG_Unit.Code Like '" + str[i].Replace("'", "''") + "%') ";
+                            strOrg = strOrg + " ( ORG_Unit.Code Like '" + rangeCodes[i].Replace("'", "''") + "%') ";
                         }
                         if (strOrg != "")
                         {
