@@ -163,13 +163,13 @@ namespace HrWebUIV92.CMPManage
                 }
 
                 // FLevel is the segment count, so "01.02.03" has level 3.
-                string[] str = code.Split('.');
+                string[] codeSegments = code.Split('.');
                 CompetencyCategory dCompetencyCategory = new CompetencyCategory();
                 dCompetencyCategory.ID = Guid.NewGuid();
                 dCompetencyCategory.Code = code;
                 dCompetencyCategory.Comment = txtComment.Text;
                 dCompetencyCategory.Name = name;
-                dCompetencyCategory.FLevel = str.Length;
+                dCompetencyCategory.FLevel = codeSegments.Length;
                 if (parentId != Guid.Empty)
                 {
                     CompetencyCategory dc = new CompetencyCategory(parentId);
