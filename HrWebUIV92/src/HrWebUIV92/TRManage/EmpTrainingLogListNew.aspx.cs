@@ -64,9 +64,9 @@ namespace HrWebUIV92.TRManage
 
 			if(e1 == null as Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee)
 			{
-				string str = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
-				str += Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource( "此员工ID有误，操作无效！","009039044428"));
-				Response.Redirect(str);
+				string errorUrl = "../ErrHandle/ErrorInfo.aspx?ErrorText=";
+				errorUrl += Server.UrlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource( "此员工ID有误，操作无效！","009039044428"));
+				Response.Redirect(errorUrl);
 			}
 		
 			if (!IsPostBack)
