@@ -39,8 +39,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Library
             }
 
             SetVersionInfo();
-            string str = DbUtils.GetStringValue(dtbl.Rows[0][0]);
-            string[] strValue=str.Split('.');
+            string storedVersion = DbUtils.GetStringValue(dtbl.Rows[0][0]);
+            string[] strValue=storedVersion.Split('.');
             // Compares parts 0, 1 and 3 and skips part 2; a value with fewer than four parts
             // throws IndexOutOfRangeException.
             if (strValue[0].Trim() == MaxVersion && strValue[1].Trim() == MidVersion && strValue[3].Trim() == MinVersion)
