@@ -91,14 +91,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
         {
             get
             {
-                DateTime time=this.PublishTime;
+                DateTime publishTime=this.PublishTime;
                 // A date of 1900-01-01 is treated as "not published" and shown as an empty string.
-                if (time.Date == DateTime.Parse("1900-01-01"))
+                if (publishTime.Date == DateTime.Parse("1900-01-01"))
                 {
                     return "";
                 }
                 // The time of day is dropped.
-                return time.Date.ToString("yyyy年MM月dd日");
+                return publishTime.Date.ToString("yyyy年MM月dd日");
             }
         }
         /// <summary>
