@@ -597,17 +597,17 @@ namespace Kingdee.ERP.HRMS.WebControls
             
 			CheckBox cb = new CheckBox();
 
-			object obj = fieldvalue.Value;
-			if (obj is bool)
+			object rawValue = fieldvalue.Value;
+			if (rawValue is bool)
 			{
-				cb.Checked = (bool)obj;
+				cb.Checked = (bool)rawValue;
 			}
 			else
 			{
 		            
 				try
 				{
-					cb.Checked = bool.Parse(obj.ToString().ToLower());
+					cb.Checked = bool.Parse(rawValue.ToString().ToLower());
 				}
 				catch
 				{
