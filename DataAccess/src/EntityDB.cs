@@ -171,9 +171,9 @@ namespace Kingdee.ERP.HRMS.DataAccess
 
 		private IDbDataParameter MakeKeyParam(string id)
 		{
-			Guid guid;
-			if (id != null && Guid.TryParse(id, out guid))
-				return DbUtils.MakeGuidInParam(m_primaryKey, guid);
+			Guid parsedId;
+			if (id != null && Guid.TryParse(id, out parsedId))
+				return DbUtils.MakeGuidInParam(m_primaryKey, parsedId);
 			return DbUtils.MakeNVarCharInParam(m_primaryKey, id, 255);
 		}
 
@@ -204,8 +204,8 @@ namespace Kingdee.ERP.HRMS.DataAccess
 				return isNull ? DbUtils.MakeDecimalInParam(name) : DbUtils.MakeDecimalInParam(name, Convert.ToDecimal(value));
 			if (type == typeof(byte[]))
 				return DbUtils.MakeLongVarBinaryInParam(name, isNull ? null : (byte[])value);
-			string text = isNull ? null : Convert.ToString(value);
-			return DbUtils.MakeNVarCharInParam(name, text, text == null || text.Length < 1 ? 1 : text.Length);
+			string stringValue = isNull ? null : Convert.ToString(value);
+			return DbUtils.MakeNVarCharInParam(name, stringValue, stringValue == null || stringValue.Length < 1 ? 1 : stringValue.Length);
 		}
 
 		#endregion
