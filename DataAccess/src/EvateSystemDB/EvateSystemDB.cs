@@ -180,9 +180,9 @@ namespace Kingdee.ERP.HRMS.DataAccess.EvateSystemDB
 		public Guid AddEvalScore(Guid unitid)
 		{
 			Guid id = Guid.NewGuid();
-			int num = Count("SELECT COALESCE(MAX(SelectNum), 0) FROM BM_Ev_ScoreSet WHERE UnitID = ?", P("UnitID", unitid)) + 1;
+			int nextSelectNum = Count("SELECT COALESCE(MAX(SelectNum), 0) FROM BM_Ev_ScoreSet WHERE UnitID = ?", P("UnitID", unitid)) + 1;
 			DbUtils.RunCommand("INSERT INTO BM_Ev_ScoreSet (ID, UnitID, SelectName, SelectPercent, SelectNum) VALUES (?, ?, ?, ?, ?)",
-				P("ID", id), P("UnitID", unitid), P("SelectName", ""), P("SelectPercent", 0m), P("SelectNum", num));
+				P("ID", id), P("UnitID", unitid), P("SelectName", ""), P("SelectPercent", 0m), P("SelectNum", nextSelectNum));
 			return id;
 		}
 
