@@ -21,7 +21,7 @@ namespace HrWebUIV92.Appraisal
             {
                 Guid periodId = new Guid(Request["PeriodId"]);
                 HistoryPeriod period = HistoryPeriod.GetHistoryPeriod(periodId);
-                bool flag = true;
+                bool targetNotFound = true;
                 ViewState["ExamType"] = period.ExamType.ToString();
                 if (period.ExamType == 1)
                 {
@@ -83,7 +83,7 @@ namespace HrWebUIV92.Appraisal
                     Employee emp = Employee.GetEmployee(new Guid(Request["EmployeeId"]));
                     if (emp != null)
                     {
-                        flag = false;
+                        targetNotFound = false;
                     }
                 }
                 else
@@ -91,15 +91,15 @@ namespace HrWebUIV92.Appraisal
                     try
                     {
                         OrganizationalUnit.GetOrganizationalUnit(new Guid(Request["EmployeeId"]));
-                        flag = false;
+                        targetNotFound = false;
                     }
                     catch
                     {
-                        flag = true;
+                        targetNotFound = true;
                     }
                 }
                 SurveyEmployee surveyEmp = SurveyEmployee.GetSurveyEmployee(new Guid(Request["EmployeeId"]), periodId, period.ExamType);
-                if (flag || surveyEmp == null)
+                if (targetNotFound || surveyEmp == null)
                 {
                     ltscript.Text = "alert('" + HRResource.GetResource("没有采用360度考核，无法查看！", "009036041245") + "');m_dictReturn=null;window.close();";
                     return;
