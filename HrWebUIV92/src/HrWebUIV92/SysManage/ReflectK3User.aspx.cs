@@ -74,7 +74,7 @@ namespace HrWebUIV92.SysManage
             string connString = Session.Contents["ConnectionString"].ToString();
             string dbName = "ConnectString={" + connString + "};UserName=Administrator;UserID=16394;DBMS Name=Microsoft SQL Server;DBMS Version=7.0/2000;SubID=super;AcctType=gy;Setuptype=rlzy;Language=";
 
-            string str = "chs";
+            string languageSuffix = "chs";
 
             if (Session["CurrentLanguage"] != null)
             {
@@ -82,15 +82,15 @@ namespace HrWebUIV92.SysManage
                 switch (currentLanageNow)
                 {
                     case "zh-cht":
-                        str = "cht"; break;
+                        languageSuffix = "cht"; break;
                     case "en":
-                        str = "en"; break;
+                        languageSuffix = "en"; break;
                     default:
-                        str = "chs"; break;
+                        languageSuffix = "chs"; break;
                 }
             }
 
-            dbName += str;
+            dbName += languageSuffix;
 
             //用来存放操作返回结果的字符数组
             string[] UserIDList = Request.QueryString["UserIDs"].Split(',');
