@@ -28,8 +28,8 @@ namespace Kingdee.HR.Base
 				{
 					string name = item.Trim();
 					int dot = name.IndexOf('.');
-					string text = dot > 0 ? this.Resources[name] : null;
-					if (text == null)
+					string resourceText = dot > 0 ? this.Resources[name] : null;
+					if (resourceText == null)
 					{
 						continue;
 					}
@@ -43,13 +43,13 @@ namespace Kingdee.HR.Base
 					FieldInfo member = control.GetType().GetField(memberName, flags);
 					if (member != null)
 					{
-						member.SetValue(control, text);
+						member.SetValue(control, resourceText);
 						continue;
 					}
 					PropertyInfo property = control.GetType().GetProperty(memberName, flags);
 					if (property != null && property.CanWrite)
 					{
-						property.SetValue(control, text, null);
+						property.SetValue(control, resourceText, null);
 					}
 				}
 			}
