@@ -69,12 +69,12 @@ namespace Kingdee.HR_SLWeb.SLSystem
 			DataTable dt;
 			string strSort;
 			Pair pairSortExp = (Pair)ViewState["dgSortExpress"];
-			string str = dgItemList.SearchKeyword == "" ? "" : dgItemList.SearchKeyword;
-			str = str.Replace("'", "''");
+			string keyword = dgItemList.SearchKeyword == "" ? "" : dgItemList.SearchKeyword;
+			keyword = keyword.Replace("'", "''");
 			string strFilter;
-			if (str.Trim() != "")
+			if (keyword.Trim() != "")
 			{
-				strFilter = "((Z.Name like '%" + str + "%')  OR (Z.EmpCode like '%" + str + "%'))";
+				strFilter = "((Z.Name like '%" + keyword + "%')  OR (Z.EmpCode like '%" + keyword + "%'))";
 			}
 			else
 			{
