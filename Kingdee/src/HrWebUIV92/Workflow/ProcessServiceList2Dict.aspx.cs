@@ -136,10 +136,10 @@ namespace HrWebUIV92.Workflow
         {
             string typeString = "";
             string temp = Convert.ToString(obj);
-            string str = temp as string;
+            string typeCode = temp;
             if (obj != null)
             {
-                switch (str)
+                switch (typeCode)
                 {
                     case "13":
                         typeString = HRResource.GetResource("员工", "009001024319");
