@@ -274,9 +274,9 @@ namespace HrWebUIV92.HumanManage
                 // ended. Nothing after this point runs.
                 if (this.Session.Contents["ConnectionString"] == null)
                 {
-                    string str;
-                    str = "<script>alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("数据库连接已断开,请重新连接!", "009019031928") + "');</script>";
-                    this.Response.Write(str);
+                    string alertScript;
+                    alertScript = "<script>alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("数据库连接已断开,请重新连接!", "009019031928") + "');</script>";
+                    this.Response.Write(alertScript);
                     this.Response.End();
                 }
                 else
