@@ -227,8 +227,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 		/// <returns>选择字段的头部分</returns>
 		private string GetSelectIniString()
 		{
-			string str="select ID ";
-			return str;
+			return "select ID ";
 		}
 
 		/// <summary>
@@ -237,8 +236,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 		/// <returns>from头部分</returns>
 		private string GetFromIniString()
 		{
-			string str=" from HR_SMS_OuterLinkman ";
-			return str;
+			return " from HR_SMS_OuterLinkman ";
 		}
 
 		/// <summary>
@@ -246,8 +244,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.F7Search
 		/// </summary>
 		private string GetOrderString()
 		{
-			string str=" order by Name ";
-			return str;
+			return " order by Name ";
 		}
 
 
