@@ -21,14 +21,14 @@ namespace Kingdee.K3.HR.BusinessFacade
         }
 	public bool CheckUserNameValid(string userName)
 	{
-		bool flag = true;
+		bool isValid = true;
 		if (((userName == null) || (userName.Length == 0)))
 		{
-			flag = false;
+			isValid = false;
 		}
 		UserDB userDB = new UserDB();
-		flag = userDB.CheckUserNameValid(userName);
-		return flag;
+		isValid = userDB.CheckUserNameValid(userName);
+		return isValid;
 	}
 	
 	public bool CheckUserUsed(string userName)
