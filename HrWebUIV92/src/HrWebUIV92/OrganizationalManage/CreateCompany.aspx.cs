@@ -560,8 +560,8 @@ namespace HrWebUIV92.OrganizationalManage
                 }
                 // The begin date must be strictly earlier than the end date. Equal dates are
                 // rejected.
-                int flag = DateTime.Compare(beginTime, endDate);
-                if (flag >= 0)
+                int dateOrder = DateTime.Compare(beginTime, endDate);
+                if (dateOrder >= 0)
                 {
                     this.ShowMessage(HRResource.GetResource("职位有效期的开始时间必须小于截止时间!", "009019029517"));
                     return;
