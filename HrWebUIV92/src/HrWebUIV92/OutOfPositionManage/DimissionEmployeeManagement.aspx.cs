@@ -329,13 +329,13 @@ namespace HrWebUIV92.OutOfPositionManage
             }
             if (findType[3].Trim() != string.Empty)
             {
-                string str = EscapeSql(findType[3].Trim()).Replace("\r\n", "','");
-                strb.Append(" And HR_V_Wf_Dimission.DimissionType in ('"+ str +"') ");
+                string dimissionTypes = EscapeSql(findType[3].Trim()).Replace("\r\n", "','");
+                strb.Append(" And HR_V_Wf_Dimission.DimissionType in ('"+ dimissionTypes +"') ");
             }
             if (findType[4].Trim() != string.Empty)
             {
-                string str = EscapeSql(findType[4].Trim()).Replace(",", "','");
-                strb.Append(" And HECD.id in ('" + str + "')");
+                string reasonIds = EscapeSql(findType[4].Trim()).Replace(",", "','");
+                strb.Append(" And HECD.id in ('" + reasonIds + "')");
             }
             if (findType[6].ToLower().Trim() == "true")
             {
@@ -395,7 +395,7 @@ namespace HrWebUIV92.OutOfPositionManage
             bool IsExistedOrderBy = (m_sql.IndexOf("ORDER", 0) == -1 ? false : true);
 
             //显示原所在职位
-            string str = string.Format(@"HR_V_OutOfPosition_Relation.EM_ID,HR_V_Wf_Dimission.OutOfPositionType as Type,
+            string positionColumns = string.Format(@"HR_V_OutOfPosition_Relation.EM_ID,HR_V_Wf_Dimission.OutOfPositionType as Type,
                                         HR_V_OutOfPosition_Relation.CompanyCode,
                                         HR_V_OutOfPosition_Relation.DepartmentCode,
                                         HR_V_OutOfPosition_Relation.CompanyOrderCode,
@@ -403,7 +403,7 @@ namespace HrWebUIV92.OutOfPositionManage
                                         HR_V_OutOfPosition_Relation.PositionCode,
                                         HR_V_OutOfPosition_Relation.PositionName as '{0}',", HRResource.GetResource("原所在职位", "009019056043"));
 
-            string tmpSQLOrg = m_sql.Insert(m_sql.IndexOf("SELECT") + 7, str);
+            string tmpSQLOrg = m_sql.Insert(m_sql.IndexOf("SELECT") + 7, positionColumns);
             string fromsql =
                     "Left join HM_EM_OutOfPositionManageUnit ON HR_V_OutOfPosition_Relation.EM_ID" +
                     " = HM_EM_OutOfPositionManageUnit.EM_ID  AND HM_EM_OutOfPositionManageUnit.IsCurStatus = 1\n";
