@@ -28,7 +28,7 @@ namespace HrWebUIV92.RCManage
                 string selectedIds = Request.Params["itemsid"];
                 string[] bankIds = selectedIds.Split(',');
 				string strItemInfo = "";
-                int num = 0;
+                int deletableCount = 0;
                 flag="true";
 				foreach (string itemId in bankIds)
 				{
@@ -36,10 +36,10 @@ namespace HrWebUIV92.RCManage
                     {
                         Applicant SalaryObj = new Applicant(new Guid(itemId));
                         strItemInfo += HttpUtility.HtmlEncode(SalaryObj.AppName) + ",";
-                        num++;
+                        deletableCount++;
                     }
 				}
-                if (num == 0)
+                if (deletableCount == 0)
                 {
                     doflag.Value = "false";
                     lbShowText.Text = HRResource.GetResource("只能删除未发生业务的数据!您选择的应聘人正在业务流程中!", "009039046697");
@@ -49,7 +49,7 @@ namespace HrWebUIV92.RCManage
                 }
                 strItemInfo = strItemInfo.Substring(0, strItemInfo.LastIndexOf(","));
 				ltDeleteItemInfo.Text = strItemInfo;
-                lbShowText.Text = string.Format(HRResource.GetResource("您真的要删除所选的{0}条内容吗？这将删除应聘人员的所有信息!", "009039054038"), num);
+                lbShowText.Text = string.Format(HRResource.GetResource("您真的要删除所选的{0}条内容吗？这将删除应聘人员的所有信息!", "009039054038"), deletableCount);
                 this.ViewState["SelectedIDs"] = selectedIds;
 
 			}
