@@ -91,12 +91,12 @@ namespace HrWebUIV92.RCManage
             string[] temp = sql.Split('|');
             string[] position = temp[0].Split(',');		  //组织单元
             string fisson = temp[2];
-            bool flag = true; 
+            bool isShowAll = true; 
             if (fisson.Trim() == "0")
             {
-                flag = false;					
+                isShowAll = false;					
             }
-            DataTable dt =RecruitPosition.GetReqPositionList(position,flag);
+            DataTable dt =RecruitPosition.GetReqPositionList(position,isShowAll);
             return dt;
         }
 
@@ -131,16 +131,16 @@ namespace HrWebUIV92.RCManage
                 {
                     string[] tids = s.Split('|');
                     string tempId = tids[0];
-                    bool flag = false;
+                    bool alreadyImported = false;
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         if (tempId.ToLower() == dt.Rows[i]["PositionID"].ToString().ToLower())
                         {
-                            flag = true;
+                            alreadyImported = true;
                             break;
                         }
                     }
-                    if (!flag)
+                    if (!alreadyImported)
                     {
                         this.Import(activityId, new Guid(tids[0]), Int32.Parse(tids[1]), Guid.Empty);
                     }
