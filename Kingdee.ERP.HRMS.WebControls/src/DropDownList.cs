@@ -67,9 +67,9 @@ namespace Kingdee.ERP.HRMS.WebControls
             string k = "Kingdee.ERP.HRMS.WebControls.ItemImage." + itemindex.ToString();
             // This returns null when no image was stored for that index, and Render then omits the
             // imageurl attribute.
-            string obj = (string)this.ViewState[k];
+            string imageUrl = (string)this.ViewState[k];
 
-            return obj;
+            return imageUrl;
         }
 
         #endregion
@@ -82,10 +82,10 @@ namespace Kingdee.ERP.HRMS.WebControls
             get
             {
                 string k = "Kingdee.ERP.HRMS.WebControls.ShowImage";
-                string obj = (string)this.ViewState[k];
+                string storedText = (string)this.ViewState[k];
 
                 bool b = false;
-                if (obj == "")
+                if (storedText == "")
                 {
                     b = false;
                 }
@@ -93,7 +93,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                 {
                     try
                     {
-                        b = bool.Parse(obj.ToLower());
+                        b = bool.Parse(storedText.ToLower());
                     }
                     catch
                     {
