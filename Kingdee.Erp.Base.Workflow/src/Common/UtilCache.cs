@@ -163,17 +163,17 @@ namespace Kingdee.Erp.Base.Workflow.Common
 			if (_expire == TimeSpan.Zero) return false;
 			if (key == null) return false;
 
-			object obj = _expireTable[key];
+			object addedTime = _expireTable[key];
 			// While expiry is on, a key without a timestamp counts as expired. This includes keys
 			// never added.
-			if (obj == null) 
+			if (addedTime == null) 
 			{
 				return true;
 			}
 			DateTime now = DateTime.Now;
 			// Example: an entry added at time t with a 300-second expiry counts as expired once
 			// now passes t + 300 s.
-			if (((DateTime)obj).Add(_expire) < now) 
+			if (((DateTime)addedTime).Add(_expire) < now) 
 			{
 				return true;
 			}
@@ -230,11 +230,11 @@ namespace Kingdee.Erp.Base.Workflow.Common
 		{
 			if (key != null && _valueTable.ContainsKey(key))
 			{
-				object obj = _valueTable[key];
+				object removedValue = _valueTable[key];
 				_valueTable.Remove(key);
 				_expireTable.Remove(key);
 				_keyLRUList.Remove(key);
-				return obj;
+				return removedValue;
 			} 
 			else 
 			{
