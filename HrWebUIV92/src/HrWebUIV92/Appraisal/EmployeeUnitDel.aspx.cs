@@ -53,7 +53,7 @@ namespace HrWebUIV92.Appraisal
 					//员工or组织单元
 					string objectType=deleteId[1].Trim();
 					//删除、禁用、启用
-					string flag=deleteId[2].Trim();
+					string actionType=deleteId[2].Trim();
 					//业务事件ID
 					string busiTypeId=deleteId[3].Trim();
 
@@ -67,7 +67,7 @@ namespace HrWebUIV92.Appraisal
 						this.ViewState["objTypeId"]="1";
 					}
 					this.ViewState["deleteIds"]=idString;
-					this.ViewState["delFlag"]=flag;
+					this.ViewState["delFlag"]=actionType;
 
 					if(busiTypeId!="")
 					{
@@ -117,16 +117,16 @@ namespace HrWebUIV92.Appraisal
 		private void imgBtnSure_Click(object sender, System.EventArgs e)
 		{
 			// delFlag is only set when parsing succeeded.
-			string flag=this.ViewState["delFlag"].ToString();//删除:1、禁用:2、启用:3
+			string actionType=this.ViewState["delFlag"].ToString();//删除:1、禁用:2、启用:3
 			string itemsString=this.ViewState["deleteIds"].ToString();
 			string[] delItemsId=itemsString.Split(',');
 			string msgOfReference="";
 			string IDs="";
-			if(flag=="1")          //删除
+			if(actionType=="1")          //删除
 			{
 				Kingdee.ERP.HRMS.Common.HRResource.GetResource("项目删除失败！", "009036041725");
 			}
-			else if(flag=="2")  //禁用
+			else if(actionType=="2")  //禁用
 			{
 				Kingdee.ERP.HRMS.Common.HRResource.GetResource("项目禁用失败！", "009036041726");
 			}
@@ -144,7 +144,7 @@ namespace HrWebUIV92.Appraisal
 				}
 				if(IDs=="")
 				{
-					Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject.DelBusiTypeObjectByIds(delItemsId[i],flag,BusiTypeID);
+					Kingdee.ERP.HRMS.BusinessFacade.Appraisal.BusiTypeObject.DelBusiTypeObjectByIds(delItemsId[i],actionType,BusiTypeID);
 				}
 				else
 				{
