@@ -26,12 +26,12 @@ namespace HrWebUIV92.HumanManage
         private void imgBtnSure_Click(object sender, EventArgs e)
         {
             WebUtils.AssertExist(this.hdContractIDs.Value, HRResource.GetResource("参数ItemsID不应该为空!", "009019030984"));
-            string[] strArray = this.hdContractIDs.Value.Split(new char[] { ',' });
-            for (int i = 0; i < strArray.Length; i++)
+            string[] contractIds = this.hdContractIDs.Value.Split(new char[] { ',' });
+            for (int i = 0; i < contractIds.Length; i++)
             {
-                if (strArray[i].Trim() != string.Empty)
+                if (contractIds[i].Trim() != string.Empty)
                 {
-                    Guid id = new Guid(strArray[i]);
+                    Guid id = new Guid(contractIds[i]);
 
                     try
                     {
@@ -69,15 +69,15 @@ namespace HrWebUIV92.HumanManage
             //判空
             WebUtils.AssertExist(this.hdContractIDs.Value, HRResource.GetResource("参数ItemsID不应该为空!", "009019030984"));
             //合同ID信息，字符串形式。
-            string[] strArray = this.hdContractIDs.Value.Split(new char[] { ',' }); //转换成数组
+            string[] contractIds = this.hdContractIDs.Value.Split(new char[] { ',' }); //转换成数组
             Contract ct;
             this.ltDeleteItemInfo.Text = string.Empty;
             //循环显示每一个合同信息
-            for (int i = 0; i < strArray.Length; i++)
+            for (int i = 0; i < contractIds.Length; i++)
             {
-                if (strArray[i].Trim() != string.Empty)
+                if (contractIds[i].Trim() != string.Empty)
                 {
-                    ct = Contract.GetInstance(new Guid(strArray[i]));//按照合同id获取合同信息
+                    ct = Contract.GetInstance(new Guid(contractIds[i]));//按照合同id获取合同信息
                     if (ct != null)
                     {
                         this.ltDeleteItemInfo.Text = this.ltDeleteItemInfo.Text +
