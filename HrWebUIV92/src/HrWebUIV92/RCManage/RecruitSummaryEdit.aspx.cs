@@ -211,7 +211,7 @@ namespace HrWebUIV92.RCManage
         {
             DataTable itemList = RecruitActivity.GetItemList(new Guid(this.planid.ToString()));
             string dataXml = "<DATA>\r\n\t\t\t\t<ROWGROUP>\r\n\t\t\t\t\t@@rows\r\n   \t\t\t\t</ROWGROUP>\r\n\t\t\t\t<FUNCGROUP>\t\t\r\n\t\t\t\t</FUNCGROUP>\r\n\t\t\t</DATA>\r\n\t\t\t";
-            StringBuilder builder = new StringBuilder();
+            StringBuilder rowsXml = new StringBuilder();
             decimal realCost = 0M;
             for (int i = 0; i < itemList.Rows.Count; i++)
             {
@@ -225,12 +225,12 @@ namespace HrWebUIV92.RCManage
                 {
                     realCost = decimal.Parse(itemList.Rows[i]["realcost"].ToString());
                 }
-                builder.Append("<ROW><CELL text='" + (i + 1) + "' value='" + i + "' tag='" + activityId + "'></CELL>");
-                builder.Append("<CELL text='" + activityName + "' value='' tag=''></CELL>");
-                builder.Append("<CELL text='" + realCost + "' value='" + realCost + "' tag=''></CELL>");
-                builder.Append("</ROW>");
+                rowsXml.Append("<ROW><CELL text='" + (i + 1) + "' value='" + i + "' tag='" + activityId + "'></CELL>");
+                rowsXml.Append("<CELL text='" + activityName + "' value='' tag=''></CELL>");
+                rowsXml.Append("<CELL text='" + realCost + "' value='" + realCost + "' tag=''></CELL>");
+                rowsXml.Append("</ROW>");
             }
-            dataXml = dataXml.Replace("@@rows", builder.ToString());
+            dataXml = dataXml.Replace("@@rows", rowsXml.ToString());
             this.KDXGrid1.Headers[0].Columns[0].Caption = HRResource.GetResource("序号", "009039045601");
             this.KDXGrid1.Headers[0].Columns[1].Caption = HRResource.GetResource("招聘活动名称", "009039047443");
             this.KDXGrid1.Headers[0].Columns[2].Caption = HRResource.GetResource("实际费用", "009039047444") + "(" + HRResource.GetResource("元", "009039047445") + ")";
