@@ -269,12 +269,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 
 			if (this._size == this._array.Length)   
 			{   
-				int num = this._array.Length * 2;   
-				if (num < (this._array.Length + 4))   
+				int newCapacity = this._array.Length * 2;   
+				if (newCapacity < (this._array.Length + 4))   
 				{   
-					num = this._array.Length + 4;   
+					newCapacity = this._array.Length + 4;   
 				}   
-				this.SetCapacity(num);   
+				this.SetCapacity(newCapacity);   
 			}   
 			this._array[this._capacity] = value;   
 			this._capacity = (this._capacity + 1) % this._array.Length;   
@@ -418,12 +418,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			this._size--;   
 			if (this._size == (this._array.Length / 2))   
 			{   
-				int num = this._array.Length / 2;   
-				if (num < 4)   
+				int newCapacity = this._array.Length / 2;   
+				if (newCapacity < 4)   
 				{   
-					num = 4;   
+					newCapacity = 4;   
 				}   
-				this.SetCapacity(num);   
+				this.SetCapacity(newCapacity);   
 			}
 		}   
 		#endregion
