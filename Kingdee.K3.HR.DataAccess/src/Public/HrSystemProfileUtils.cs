@@ -80,11 +80,11 @@ namespace Kingdee.K3.HR.DataAccess.Public
         /// </summary>
         public static void SaveFormulaParamsForSysProfile(string profileKey, int formulaID, Hashtable parameters)
         {
-            StringBuilder builder = new StringBuilder();
+            StringBuilder sqlBuilder = new StringBuilder();
             List<IDbDataParameter> paramList = new List<IDbDataParameter>();
             paramList.Add(DbUtils.MakeNVarCharInParam("@FProfilekey", profileKey, 30));
             int index = 0;
-            builder.Append("Delete HR_Base_SysFormulaParam Where FProfilekey = @FProfilekey ");
+            sqlBuilder.Append("Delete HR_Base_SysFormulaParam Where FProfilekey = @FProfilekey ");
             foreach (DictionaryEntry entry in parameters)
             {
                 // Keys must convert to Int32, and values must be non-null because of ToString;
@@ -95,15 +95,15 @@ namespace Kingdee.K3.HR.DataAccess.Public
                 // @FParameterValue1, because they share one command.
                 string valueName = "@FParameterValue" + index;
                 index++;
-                builder.Append(" Insert Into HR_Base_SysFormulaParam ");
-                builder.Append("    (FProfilekey,FFormulaID,FParameterID,FParameterValue)");
-                builder.Append(" Values ");
+                sqlBuilder.Append(" Insert Into HR_Base_SysFormulaParam ");
+                sqlBuilder.Append("    (FProfilekey,FFormulaID,FParameterID,FParameterValue)");
+                sqlBuilder.Append(" Values ");
                 // formulaID and the parameter ID are integers written straight into the SQL; only
                 // the profile key and values are bound.
-                builder.Append(string.Concat(new object[] { "    (@FProfilekey,", formulaID, ",", parameterId, ",", valueName, ")" }));
+                sqlBuilder.Append(string.Concat(new object[] { "    (@FProfilekey,", formulaID, ",", parameterId, ",", valueName, ")" }));
                 paramList.Add(DbUtils.MakeNVarCharInParam(valueName, parameterValue, 4000));
             }
-            string sql = builder.ToString();
+            string sql = sqlBuilder.ToString();
             DbUtils.ExecuteNonQuery(sql, paramList.ToArray());
         }
 
