@@ -42,17 +42,17 @@ namespace HSWebUI.ATSFlows
             ATSSubjectInfo info = new ATSSubjectInfo();
             if (!info.IsExistSubject(this.ServiceType, new Guid(base.UserID), new Guid(this.ProcessID)))
             {
-                string str = string.Empty;
+                string targetUrl = string.Empty;
                 if (base.Request.QueryString["Back"] != "Yes")
                 {
-                    str = (!(this.ServiceType == "3") && !(this.ServiceType == "4")) ? "WfATSHolidayExt.aspx" : "WfATSHoliday.aspx";
-                    str = str + "?serviceType=" + this.ServiceType + "&rankcode=" + this.PermissionString + "&ProcessID=" + this.ProcessID + "&PositionID=" + this.PositionID + "&Source=New";
+                    targetUrl = (!(this.ServiceType == "3") && !(this.ServiceType == "4")) ? "WfATSHolidayExt.aspx" : "WfATSHoliday.aspx";
+                    targetUrl = targetUrl + "?serviceType=" + this.ServiceType + "&rankcode=" + this.PermissionString + "&ProcessID=" + this.ProcessID + "&PositionID=" + this.PositionID + "&Source=New";
                 }
                 else
                 {
-                    str = "../MessageCenter/EmployeeAssistant.aspx";
+                    targetUrl = "../MessageCenter/EmployeeAssistant.aspx";
                 }
-                base.Page.Response.Redirect(str);
+                base.Page.Response.Redirect(targetUrl);
             }
         }
 
