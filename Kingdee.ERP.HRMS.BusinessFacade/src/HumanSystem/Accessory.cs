@@ -132,13 +132,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// <returns></returns>
         public static string GetPhotoFileName(Guid empid)
         {
-            string str = @"SELECT FileName
+            string sql = @"SELECT FileName
 						FROM HM_EM_Photos where EM_ID= ? ";
 			
-			object obj = new DbInfo().RunScalarCommand(str, 
+			object photoFileName = new DbInfo().RunScalarCommand(sql, 
 							DbUtils.MakeGuidInParam("ID",empid));
 
-			return  DbUtils.GetStringValue(obj);
+			return  DbUtils.GetStringValue(photoFileName);
         }
         /// <summary>
         /// 获取企业员工照片内容
@@ -147,13 +147,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// <returns></returns>
         public static byte[] GetPhotoContent(Guid empid)
         {
-            string str = @"SELECT Content
+            string sql = @"SELECT Content
 						FROM HM_EM_Photos where EM_ID= ? ";
 			
-			object obj = new DbInfo().RunScalarCommand(str, 
+			object photoContent = new DbInfo().RunScalarCommand(sql, 
 							DbUtils.MakeGuidInParam("ID",empid));
 
-			return  DbUtils.GetBinaryValue(obj);
+			return  DbUtils.GetBinaryValue(photoContent);
         }
         /// <summary>
         /// 获取企业员工附件类型
@@ -162,13 +162,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// <returns></returns>
         public static string GetPhotoContentType(Guid empid)
         {
-            string str = @"SELECT ContentType
+            string sql = @"SELECT ContentType
 						FROM HM_EM_Photos where EM_ID= ? ";
 
-            object obj = new DbInfo().RunScalarCommand(str,
+            object photoContentType = new DbInfo().RunScalarCommand(sql,
                             DbUtils.MakeGuidInParam("ID", empid));
 
-            return DbUtils.GetStringValue(obj);
+            return DbUtils.GetStringValue(photoContentType);
         }
 
         public static Guid Create(string name, Guid categoryID, string contentType, byte[] content,
