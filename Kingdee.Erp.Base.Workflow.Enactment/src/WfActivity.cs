@@ -488,16 +488,16 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				}
 				else //不同时完成
 				{
-					object obj = null;
+					object storedInstanceInfo = null;
 					if(System.Web.HttpContext.Current != null)
 					{
-						obj = System.Web.HttpContext.Current.Session["workflowacitivityassignment"];
+						storedInstanceInfo = System.Web.HttpContext.Current.Session["workflowacitivityassignment"];
 					}
 					else
 					{
-						obj = wfProcess.ProcessContext["workflowacitivityassignment"];
+						storedInstanceInfo = wfProcess.ProcessContext["workflowacitivityassignment"];
 					}
-					if( obj != null)
+					if( storedInstanceInfo != null)
 					{
 						Hashtable h = new Hashtable();
 						foreach (WfResource resource in resourceList)
