@@ -18,9 +18,9 @@ namespace Kingdee.Erp.Base.Workflow
         [AutoComplete]
         public void Add (KDConnectionInfo connInfo,ListDictionary list)
         {
-            string str = @"insert into t_wf_Method(fid,fname,falias,fdescription,freturntype,fsequence,FIsStatic) 
+            string sql = @"insert into t_wf_Method(fid,fname,falias,fdescription,freturntype,fsequence,FIsStatic) 
 							values(@Id,@Name,@Alias,@Description,0," + Convert.ToInt32(list["Sequence"]) + @"," + Convert.ToInt32(list["Static"]) + @")";
-            KDDataAccess.ExecuteSQL(connInfo, str,
+            KDDataAccess.ExecuteSQL(connInfo, sql,
                 MakeStringParam(connInfo, "@Id", list["Id"]),
                 MakeStringParam(connInfo, "@Name", list["Name"]),
                 MakeStringParam(connInfo, "@Alias", list["Alias"]),
@@ -29,9 +29,9 @@ namespace Kingdee.Erp.Base.Workflow
         [AutoComplete]
         public void Update (KDConnectionInfo connInfo,ListDictionary list)
         {
-            string str = @"update t_wf_Method set fname =@Name,fdescription=@Description,falias=@Alias,fsequence="
+            string sql = @"update t_wf_Method set fname =@Name,fdescription=@Description,falias=@Alias,fsequence="
                 + Convert.ToInt32(list["Sequence"]) + @",FIsStatic=" + Convert.ToInt32(list["Static"]) + @" where fid=@Id";
-            KDDataAccess.ExecuteSQL(connInfo, str,
+            KDDataAccess.ExecuteSQL(connInfo, sql,
                 MakeStringParam(connInfo, "@Name", list["Name"]),
                 MakeStringParam(connInfo, "@Description", list["Description"]),
                 MakeStringParam(connInfo, "@Alias", list["Alias"]),
@@ -40,15 +40,15 @@ namespace Kingdee.Erp.Base.Workflow
         [AutoComplete]
         public void Delete (KDConnectionInfo connInfo,string id)
         {
-            string str = "delete from t_wf_Method where fid=@Id";
-            KDDataAccess.ExecuteSQL(connInfo, str, MakeStringParam(connInfo, "@Id", id));
+            string sql = "delete from t_wf_Method where fid=@Id";
+            KDDataAccess.ExecuteSQL(connInfo, sql, MakeStringParam(connInfo, "@Id", id));
         }
 
         private static KDParameter MakeStringParam (KDConnectionInfo connInfo, string name, object value)
         {
-            string text = Convert.ToString(value);
-            KDParameter para = new KDParameter(name, KDDataType.KDString, Math.Max(text.Length, 1), connInfo.DataBaseType);
-            para.Value = text;
+            string stringValue = Convert.ToString(value);
+            KDParameter para = new KDParameter(name, KDDataType.KDString, Math.Max(stringValue.Length, 1), connInfo.DataBaseType);
+            para.Value = stringValue;
             return para;
         }
     }
