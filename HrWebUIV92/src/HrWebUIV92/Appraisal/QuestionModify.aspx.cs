@@ -376,8 +376,8 @@ namespace HrWebUIV92.Appraisal
                     // remaining weight is read again after the append.
                     if (cbContinue.Checked)
                     {
-                        int num = int.Parse(txtNumber.Text) + 1;
-                        txtNumber.Text = num.ToString();
+                        int nextNumber = int.Parse(txtNumber.Text) + 1;
+                        txtNumber.Text = nextNumber.ToString();
                         txtContent.Text = "";
                         txtAnswer.Text = "";
                         txtPercent.Text = "0";
@@ -500,7 +500,7 @@ namespace HrWebUIV92.Appraisal
         private void searchLevel()
         {
             string itemId = ddlLevel.SelectedValue.Trim();
-            string text = "";
+            string answerText = "";
             DataTable dt = new DataTable();
             if (itemId != "")
             {
@@ -512,15 +512,15 @@ namespace HrWebUIV92.Appraisal
                     // The score is formatted with four decimals, and ".0000" is then removed, so 5
                     // shows as "5" while 2.5 stays "2.5000". Each level becomes one line of the
                     // form "name.(score)description".
-                    text += dt.Rows[i]["name"] + ".(" + decimal.Parse(dt.Rows[i]["fvalue"].ToString()).ToString("0.0000").Replace(".0000", "") + HRResource.GetResource("分","009036041352") + ")" + dt.Rows[i]["Description"] + "\n";
+                    answerText += dt.Rows[i]["name"] + ".(" + decimal.Parse(dt.Rows[i]["fvalue"].ToString()).ToString("0.0000").Replace(".0000", "") + HRResource.GetResource("分","009036041352") + ")" + dt.Rows[i]["Description"] + "\n";
                 }
                 ddlFixLevel.Items.Insert(0, "");
-                if (text != "")
+                if (answerText != "")
                 {
                     // This removes the trailing newline after the last level.
-                    text = text.Substring(0, text.Length - 1);
+                    answerText = answerText.Substring(0, answerText.Length - 1);
                 }
-                txtAnswer.Text = text;
+                txtAnswer.Text = answerText;
             }
             // Loading the levels of a group always switches the question to graded mode, even when
             // no group is selected.
