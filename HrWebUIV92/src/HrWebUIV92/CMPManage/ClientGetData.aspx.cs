@@ -170,19 +170,19 @@ namespace HrWebUIV92.CMPManage
 
             System.Collections.ArrayList list = CompetencyStandard.List(new Guid(comID));
 
-            string str = "";
+            string strname = "";
             string strid = "";
             foreach (CompetencyStandard std in list)
             {
-                if (str != "")
-                    str += "|,";
-                str += std.LevelName;
+                if (strname != "")
+                    strname += "|,";
+                strname += std.LevelName;
                 if (strid != "")
                     strid += "|,";
                 strid += std.LevelID;
             }
 
-            return str + "$," + strid;
+            return strname + "$," + strid;
         }
         #endregion
 
@@ -193,19 +193,19 @@ namespace HrWebUIV92.CMPManage
             DataTable dt;
             DbUtils.RunSelectCommand(sql, out dt);
 
-            string str = "";
+            string strname = "";
             string strid = "";
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                if (str != "")
-                    str += "|,";
-                str += dt.Rows[i]["Name"].ToString();
+                if (strname != "")
+                    strname += "|,";
+                strname += dt.Rows[i]["Name"].ToString();
                 if (strid != "")
                     strid += "|,";
                 strid += dt.Rows[i]["ID"].ToString();
             }
 
-            return str + "$," + strid;
+            return strname + "$," + strid;
         }
         #endregion
 
