@@ -268,12 +268,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                             and HR_F7_Item.FItemOwnerID= ?  and HR_F7_Item.FNumber = ?                            
                             ";
 			DbInfo dbInfo = new DbInfo();
-            object obj =dbInfo.RunScalarCommand(strSql,
+            object count =dbInfo.RunScalarCommand(strSql,
                 DbUtils.MakeNVarCharInParam("FItemClassKey", fItemClassKey, 80),
                 DbUtils.MakeGuidInParam("FItemOwnerID", ownerID),
                 DbUtils.MakeNVarCharInParam("FNumber", number, 80));
 
-            if (DbUtils.GetInt32Value(obj) <= 0)
+            if (DbUtils.GetInt32Value(count) <= 0)
             {
                 return false;
             }
@@ -289,12 +289,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                             and HR_F7_Item.FItemOwnerID= ?  and HR_F7_Item.Fname = ?                            
                             ";
 			DbInfo dbInfo = new DbInfo();
-			object obj =dbInfo.RunScalarCommand(strSql, 
+			object count =dbInfo.RunScalarCommand(strSql, 
                 DbUtils.MakeNVarCharInParam("FItemClassKey", fItemClassKey, 80),
                 DbUtils.MakeGuidInParam("FItemOwnerID", ownerID),
                 DbUtils.MakeNVarCharInParam("Fname", name, 80));
 
-            if (DbUtils.GetInt32Value(obj) <= 0)
+            if (DbUtils.GetInt32Value(count) <= 0)
             {
                 return false;
             }
@@ -350,11 +350,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
         {
             string sql = "Select FItemClassID from HR_F7_ItemClass WHERE FItemClassKey = ?";
 			DbInfo dbInfo = new DbInfo();
-            object obj =dbInfo.RunScalarCommand(sql,
+            object itemClassId =dbInfo.RunScalarCommand(sql,
                 DbUtils.MakeNVarCharInParam("FItemClassKey", fItemClassKey, 80));
-            if (obj != null && obj.ToString() != "")
+            if (itemClassId != null && itemClassId.ToString() != "")
             {
-                return obj.ToString();
+                return itemClassId.ToString();
             }
             return "";
         }
@@ -468,8 +468,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.BaseSystem
                 + ".%'  AND FItemClassID = '" + SqlText(itemClassID) + "'" +
                     "AND FItemOwnerID = '" + SqlText(itemOwnerID) + "'";
 			DbInfo dbInfo = new DbInfo();
-			object obj =dbInfo.RunScalarCommand(strSql);
-            if ( 0 >= DbUtils.GetInt32Value(obj))
+			object count =dbInfo.RunScalarCommand(strSql);
+            if ( 0 >= DbUtils.GetInt32Value(count))
             {
                 return false;
             }
