@@ -114,27 +114,27 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
         /// <summary>排序语句：来源表.字段 ASC|DESC，以逗号分隔</summary>
         public string GetSortSql()
         {
-            StringBuilder builder = new StringBuilder();
+            StringBuilder sortSql = new StringBuilder();
             foreach (SortData sortData in sortDatas)
             {
-                if (builder.Length > 0)
-                    builder.Append(",");
-                builder.Append(sortData.sourceTable + "." + sortData.field + " " + sortData.sort);
+                if (sortSql.Length > 0)
+                    sortSql.Append(",");
+                sortSql.Append(sortData.sourceTable + "." + sortData.field + " " + sortData.sort);
             }
-            return builder.ToString();
+            return sortSql.ToString();
         }
 
         /// <summary>保存到方案的排序串</summary>
         public string GetSorts()
         {
-            StringBuilder builder = new StringBuilder();
+            StringBuilder sorts = new StringBuilder();
             foreach (SortData sortData in sortDatas)
             {
-                if (builder.Length > 0)
-                    builder.Append("~");
-                builder.Append(sortData.sortName + "," + sortData.sourceTable + "," + sortData.field + "," + sortData.fieldName + "," + sortData.sort);
+                if (sorts.Length > 0)
+                    sorts.Append("~");
+                sorts.Append(sortData.sortName + "," + sortData.sourceTable + "," + sortData.field + "," + sortData.fieldName + "," + sortData.sort);
             }
-            return builder.ToString();
+            return sorts.ToString();
         }
 
         private SortData GetAvailableSort(string fieldName)
