@@ -82,22 +82,22 @@ namespace Kingdee.ERP.HRMS.DataAccess.ATSSystemDB
 		{
 			if (value == null || value is DBNull)
 				return DBNull.Value;
-			string text = value as string;
-			if (text == null)
+			string stringValue = value as string;
+			if (stringValue == null)
 			{
 				if (type == typeof(bool) && !(value is bool))
 					return Convert.ToInt32(value) != 0;
 				return value;
 			}
-			if (text.Trim().Length == 0)
-				return type == typeof(string) ? (object)text : DBNull.Value;
-			if (type == typeof(Guid)) return new Guid(text);
-			if (type == typeof(DateTime)) return Convert.ToDateTime(text);
-			if (type == typeof(decimal)) return Convert.ToDecimal(text);
-			if (type == typeof(int)) return Convert.ToInt32(text);
-			if (type == typeof(short)) return Convert.ToInt16(text);
-			if (type == typeof(bool)) return text == "1" || string.Compare(text, "true", true) == 0;
-			return text;
+			if (stringValue.Trim().Length == 0)
+				return type == typeof(string) ? (object)stringValue : DBNull.Value;
+			if (type == typeof(Guid)) return new Guid(stringValue);
+			if (type == typeof(DateTime)) return Convert.ToDateTime(stringValue);
+			if (type == typeof(decimal)) return Convert.ToDecimal(stringValue);
+			if (type == typeof(int)) return Convert.ToInt32(stringValue);
+			if (type == typeof(short)) return Convert.ToInt16(stringValue);
+			if (type == typeof(bool)) return stringValue == "1" || string.Compare(stringValue, "true", true) == 0;
+			return stringValue;
 		}
 
 		static IDbDataParameter Param(DataColumn target, object value)
