@@ -1014,20 +1014,20 @@ namespace HrWebUIV92.MyPlan
         private string Init_DDLCompare()
         {
             DataTable dt = BasePublicCode.GetBasePublicCodeList(new Guid("9CACED83-986B-46C0-BD1F-B804DE4AD7B4"));
-            string str = "";
+            string comboXml = "";
             switch (this.CultureName)
             {
                 case "zh-cht":
-                    str = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName_CHT", "CodeId");
+                    comboXml = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName_CHT", "CodeId");
                     break;
                 case "en":
-                    str = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName_EN", "CodeId");
+                    comboXml = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName_EN", "CodeId");
                     break;
                 default:
-                    str = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName", "CodeId");
+                    comboXml = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName", "CodeId");
                     break;
             }
-            return str;
+            return comboXml;
         }
 
         /// <summary>
@@ -1037,20 +1037,20 @@ namespace HrWebUIV92.MyPlan
         private string Init_DDLScheduleState()
         {
             DataTable dt = BasePublicCode.GetBasePublicCodeList(new Guid("BC6D1B2E-BA7A-4752-ACC5-A343DA2AD4A8"));
-            string str = "";
+            string comboXml = "";
             switch (this.CultureName)
             {
                 case "zh-cht":
-                    str = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName_CHT", "CodeId");
+                    comboXml = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName_CHT", "CodeId");
                     break;
                 case "en":
-                    str = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName_EN", "CodeId");
+                    comboXml = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName_EN", "CodeId");
                     break;
                 default:
-                    str = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName", "CodeId");
+                    comboXml = Kingdee.Web.UI.WebControls.KDSpread.GetXMLByComboxData(dt, "FName", "CodeId");
                     break;
             }
-            return str;
+            return comboXml;
         }
 
         #region 取得工作项数据
