@@ -537,8 +537,7 @@ namespace HrWebUIV92.TRManage
             try
             {
                 Questionnaire questionnaire = new Questionnaire(new Guid(qid.Value.ToString()));
-                string str = selectedids.Value;
-                string[] strArr = str.Split(',');
+                string[] strArr = selectedids.Value.Split(',');
                 for (int i = 0; i < strArr.Length; i++)
                 {
                     QuestionnaireItem item;
