@@ -730,17 +730,17 @@ namespace HrWebUIV92.Appraisal
                 return;
             }
 
-            string str = chks.Value;
+            string checkStates = chks.Value;
             if (solution == null)
             {
                 return;
             }
             this.solution.CustomSequence = int.Parse(hdCustomSequence.Value);
-            if (str.Trim() == "false,true,true,false")
+            if (checkStates.Trim() == "false,true,true,false")
             {
                 sm = SendSurveyModeEnum.summaryInform;
             }
-            else if (str.Trim() == "false,true,false,true")
+            else if (checkStates.Trim() == "false,true,false,true")
             {
                 sm = SendSurveyModeEnum.approvalAfterwardInform;
             }
@@ -2442,12 +2442,12 @@ namespace HrWebUIV92.Appraisal
             {
                 return;
             }
-            string str = arraySerializeText.Value;
-            if (str == null || str.Length == 0)
+            string serializedUnits = arraySerializeText.Value;
+            if (serializedUnits == null || serializedUnits.Length == 0)
             {
                 return;
             }
-            ArrayList organiziList = UnitArrayDeserialize(str);
+            ArrayList organiziList = UnitArrayDeserialize(serializedUnits);
             for (int i = 0; i < organiziList.Count; i++)
             {
                 OrganizationalUnit organiz = (OrganizationalUnit)organiziList[i];
@@ -3481,8 +3481,7 @@ namespace HrWebUIV92.Appraisal
         /// <returns></returns>
         protected string GetEmpName(object name)
         {
-            string str = name.ToString();
-            return str.Replace(",", ", ");
+            return name.ToString().Replace(",", ", ");
         }
         #endregion
 
