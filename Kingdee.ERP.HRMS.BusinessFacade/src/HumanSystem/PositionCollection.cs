@@ -160,14 +160,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			}
 			if(_size == _array.Length)
 			{
-				int num = this._array.Length * 2;
+				int newCapacity = this._array.Length * 2;
 				// Example: a 16-slot array grows to 32; doubling beats the minimum step of 4 for
 				// any length above 4.
-				if(num < this._array.Length + 4)
+				if(newCapacity < this._array.Length + 4)
 				{
-					num = this._array.Length + 4;
+					newCapacity = this._array.Length + 4;
 				}
-				this.SetCapacity(num);
+				this.SetCapacity(newCapacity);
 			}
 			// After SetCapacity, _capacity equals _size, so the new item is written right after
 			// the existing ones.
@@ -247,12 +247,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 	
             if(_size == _array.Length)
             {
-                    int num = this._array.Length * 2;
-                    if(num < this._array.Length + 4)
+                    int newCapacity = this._array.Length * 2;
+                    if(newCapacity < this._array.Length + 4)
                     {
-                            num = this._array.Length + 4;
+                            newCapacity = this._array.Length + 4;
                     }
-                    this.SetCapacity(num);
+                    this.SetCapacity(newCapacity);
             }
 			// Shifting runs from the end of the array down to index, so value ends up at index.
 			for(int i=this._array.Length-1;i>=index;i--)
@@ -321,12 +321,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             // slots; SetCapacity then sets the write slot to _size.
             if (this._size == this._array.Length / 2)
             {
-                int num = this._array.Length / 2;
-                if (num < 4)
+                int newCapacity = this._array.Length / 2;
+                if (newCapacity < 4)
                 {
-					num = 4;
+					newCapacity = 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }		
 		}
 
