@@ -499,12 +499,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
             // + 4 floor matters only for very small arrays.
             if (_size == _array.Length)
             {
-                int num = _array.Length * 2;
-                if (num < (_array.Length + 4))
+                int newCapacity = _array.Length * 2;
+                if (newCapacity < (_array.Length + 4))
                 {
-                    num = _array.Length + 4;
+                    newCapacity = _array.Length + 4;
                 }
-                SetCapacity(num);
+                SetCapacity(newCapacity);
             }
             _array[_capacity] = value;
             _capacity = (_capacity + 1) % _array.Length;
@@ -595,12 +595,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
             }
             if (_size == _array.Length)
             {
-                int num = _array.Length * 2;
-                if (num < (_array.Length + 4))
+                int newCapacity = _array.Length * 2;
+                if (newCapacity < (_array.Length + 4))
                 {
-                    num = _array.Length + 4;
+                    newCapacity = _array.Length + 4;
                 }
-                SetCapacity(num);
+                SetCapacity(newCapacity);
             }
             for (int i = _array.Length - 1; i >= index; i--)
             {
@@ -651,12 +651,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
             // below 4. For example, 16 slots holding 9 items shrink to 8 slots after one removal.
             if (_size == _array.Length / 2)
             {
-                int num = _array.Length / 2;
-                if (num < 4)
+                int newCapacity = _array.Length / 2;
+                if (newCapacity < 4)
                 {
-                    num = 4;
+                    newCapacity = 4;
                 }
-                SetCapacity(num);
+                SetCapacity(newCapacity);
             }
 
         }
