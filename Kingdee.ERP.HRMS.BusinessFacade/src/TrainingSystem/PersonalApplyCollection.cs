@@ -129,11 +129,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
             }
             if (this._size == this._array.Length) {
                 // Grows to double the length and by at least 4, so 16 slots become 32.
-                int num = this._array.Length * 2;
-                if (num < this._array.Length + 4) {
-                    num = this._array.Length + 4;
+                int newCapacity = this._array.Length * 2;
+                if (newCapacity < this._array.Length + 4) {
+                    newCapacity = this._array.Length + 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
             this._array[this._capacity] = value;
             // Advances the write slot, wrapping to 0 at the end of the array.
@@ -201,11 +201,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
                 }
             }
             if (this._size == this._array.Length) {
-                int num = this._array.Length * 2;
-                if (num < this._array.Length + 4) {
-                    num = this._array.Length + 4;
+                int newCapacity = this._array.Length * 2;
+                if (newCapacity < this._array.Length + 4) {
+                    newCapacity = this._array.Length + 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
             for (int i = this._array.Length - 1; i >= index; i--) {
                 if (i != index) {
@@ -248,11 +248,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem {
             // Shrinks the array to half when the count falls to half its length, but never below 4
             // slots.
             if (this._size == this._array.Length / 2) {
-                int num = this._array.Length / 2;
-                if (num < 4) {
-                    num = 4;
+                int newCapacity = this._array.Length / 2;
+                if (newCapacity < 4) {
+                    newCapacity = 4;
                 }
-                this.SetCapacity(num);
+                this.SetCapacity(newCapacity);
             }
         }
 
