@@ -273,8 +273,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
                 if (OrganizingDeptId == Guid.Empty)
                     return "";
 
-                Department obj = Department.GetDepartment(OrganizingDeptId);
-                return obj.Name;
+                Department department = Department.GetDepartment(OrganizingDeptId);
+                return department.Name;
             }
         }
 
@@ -289,8 +289,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
                 if (OrganizingPrincipalId == Guid.Empty)
                     return "";
 
-                Employee obj = new Employee(OrganizingPrincipalId);
-                return obj.Name;
+                Employee principal = new Employee(OrganizingPrincipalId);
+                return principal.Name;
                 
             }
         }
@@ -474,35 +474,35 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TRSystem
         /// </summary>
         public static string GetTeacherName(Guid activityClassId)
         {
-            StringBuilder str = new StringBuilder(100);
+            StringBuilder teacherNames = new StringBuilder(100);
            DataTable tblResult= TrainActivityClassDB.GetTeacher(activityClassId);
            for (int i = 0; i < tblResult.Rows.Count; i++)
            {
 
                if (i > 0)
                {
-                   str.Append(",");
+                   teacherNames.Append(",");
 
                }
-                str.Append(tblResult.Rows[i]["name"].ToString());
+                teacherNames.Append(tblResult.Rows[i]["name"].ToString());
            }
-           return str.ToString();
+           return teacherNames.ToString();
         }
         public static string GetChannelName(Guid activityClassId)
         {
-            StringBuilder str = new StringBuilder(1000);
+            StringBuilder channelNames = new StringBuilder(1000);
             DataTable tblResult = TrainActivityClassDB.GetChannel(activityClassId);
             for (int i = 0; i < tblResult.Rows.Count; i++)
             {
 
                 if (i > 0)
                 {
-                    str.Append(",");
+                    channelNames.Append(",");
 
                 }
-                str.Append(tblResult.Rows[i]["name"].ToString());
+                channelNames.Append(tblResult.Rows[i]["name"].ToString());
             }
-            return str.ToString();
+            return channelNames.ToString();
         }
        
 
