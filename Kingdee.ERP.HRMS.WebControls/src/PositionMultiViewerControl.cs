@@ -319,7 +319,7 @@ namespace Kingdee.ERP.HRMS.WebControls
             {
                 // The row ID was set to the record's ID text when the table was built. The Guid
                 // constructor throws if that text is not in GUID form.
-                Guid guid = new Guid(tbInfo.Rows[i].ID);
+                Guid rowId = new Guid(tbInfo.Rows[i].ID);
                 // The checkbox sits in the last cell of each data row, after all the field
                 // columns.
                 TableCell tc = tbInfo.Rows[i].Cells[this.tbInfo.Rows[i].Cells.Count - 1];
@@ -330,7 +330,7 @@ namespace Kingdee.ERP.HRMS.WebControls
                     // This is the same fixed table identifier used when building the rows, so the
                     // delete hits the table the rows came from.
                     Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table t = new Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.Table(tableID);
-                    t.DeleteRow(guid);
+                    t.DeleteRow(rowId);
                     // Remove the row from the page as well, so the rendered table matches the
                     // deletion without a rebuild.
                     tbInfo.Rows.RemoveAt(i);
