@@ -59,23 +59,23 @@ namespace Kingdee.K3.HR.ClientCommon.UserControls
         public string GetAdvanceTabValue()
         {
             StringBuilder sb = new StringBuilder();
-            string str = chkOnPosition.Checked ? "1," : "0,";
-            sb.Append(str);
-            str = chkResignation.Checked ? "1," : "0,";
-            sb.Append(str);
-            str = chkRetirement.Checked ? "1," : "0,";
-            sb.Append(str);
-            str = chkOutPosition.Checked ? "1," : "0,";
-            sb.Append(str);
+            string field = chkOnPosition.Checked ? "1," : "0,";
+            sb.Append(field);
+            field = chkResignation.Checked ? "1," : "0,";
+            sb.Append(field);
+            field = chkRetirement.Checked ? "1," : "0,";
+            sb.Append(field);
+            field = chkOutPosition.Checked ? "1," : "0,";
+            sb.Append(field);
             try
             {
-                str = Convert.ToInt32(txtTimeSpan.Text.Trim()).ToString();
+                field = Convert.ToInt32(txtTimeSpan.Text.Trim()).ToString();
             }
             catch
             {
-                str = string.Empty;
+                field = string.Empty;
             }
-            sb.Append(str + ",");
+            sb.Append(field + ",");
             sb.Append(cmbTimeUnit.SelectedIndex);
             return sb.ToString();
         }
