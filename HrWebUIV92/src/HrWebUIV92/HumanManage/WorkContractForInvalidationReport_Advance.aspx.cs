@@ -119,43 +119,43 @@ namespace HrWebUIV92.HumanManage
 					//编辑情况
 					FilterSchema filterSchema = new FilterSchema(new Guid(Request["SchemaId"]));
 					string highLevels = filterSchema.HighLevels;
-					string[] str=highLevels.Split(new char[]{'~'});
+					string[] highLevelParts=highLevels.Split(new char[]{'~'});
 					//条件
-					if(str[0]!="")
+					if(highLevelParts[0]!="")
 					{
-						string[] filter=str[0].Split(new char[]{','});
+						string[] filter=highLevelParts[0].Split(new char[]{','});
 						txtContractName.Text = filter[0];
 						hdContractId.Value=filter[1];
 					}
-					if(str[1]!="")
+					if(highLevelParts[1]!="")
 					{
-						string[] filter=str[1].Split(new char[]{','});
+						string[] filter=highLevelParts[1].Split(new char[]{','});
 						txtEmpType.Text = filter[0];
 						hdEmpType.Value=filter[1];
 					}
-					if(str[2]!="")
+					if(highLevelParts[2]!="")
 					{
-						string[] filter=str[2].Split(new char[]{','});
+						string[] filter=highLevelParts[2].Split(new char[]{','});
 						txtUnitName.Text = filter[0];
 						hdUnitId.Value=filter[1];
 					}
-					if(str[3]!="")
+					if(highLevelParts[3]!="")
 					{
-						string[] filter=str[3].Split(new char[]{','});
+						string[] filter=highLevelParts[3].Split(new char[]{','});
 						txtEmpName.Text = filter[0];
 						hdEmployeeId.Value=filter[1];
 					}
 					//日期
-					if(str[4]!="")
+					if(highLevelParts[4]!="")
 					{
-						this.hdEndDate.Value=str[4];
+						this.hdEndDate.Value=highLevelParts[4];
 					}
 					//服务时间
-					if(str[5]!="")
+					if(highLevelParts[5]!="")
 					{
-						this.kddlServiceTime.Value=str[5];
-						this.kddlTimeCompare.Value=str[6];
-						this.kudTimeValue.Value=int.Parse(str[7]);
+						this.kddlServiceTime.Value=highLevelParts[5];
+						this.kddlTimeCompare.Value=highLevelParts[6];
+						this.kudTimeValue.Value=int.Parse(highLevelParts[7]);
 					}
 					
 
