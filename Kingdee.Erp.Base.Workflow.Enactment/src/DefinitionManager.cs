@@ -138,9 +138,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 								FROM T_WF_RunXpdlDocument
 									WHERE (FHashCode = ?)
 						";
-            object obj = DbUtils.RunScalarCommand(cmdText,
+            object documentId = DbUtils.RunScalarCommand(cmdText,
                 DbUtils.MakeInt32InParam("", docHashCode));
-            return DbUtils.GetStringValue(obj);
+            return DbUtils.GetStringValue(documentId);
         }
 
 
@@ -163,9 +163,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 								FROM T_WF_RunXpdlDocument
 									WHERE (FId = ?)
 						";
-            object obj = DbUtils.RunScalarCommand(cmdText,
+            object content = DbUtils.RunScalarCommand(cmdText,
                 DbUtils.MakeVarCharInParam("", docId, 36));
-            return DbUtils.GetStringValue(obj);
+            return DbUtils.GetStringValue(content);
         }
 
         public static string GetXpdlDocumentContent(int docHashCode)
@@ -175,9 +175,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 								FROM T_WF_RunXpdlDocument
 									WHERE (FHashCode = ?)
 						";
-            object obj = DbUtils.RunScalarCommand(cmdText,
+            object content = DbUtils.RunScalarCommand(cmdText,
                 DbUtils.MakeInt32InParam("", docHashCode));
-            return DbUtils.GetStringValue(obj);
+            return DbUtils.GetStringValue(content);
         }
 
 		private static void GetProcObjInfo(Process procDef, out string objId, out string operation)
@@ -213,10 +213,10 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 						SELECT MAX(FProcessVersion) FROM T_WF_RunProcessDef 
 							WHERE (FPackageId = ?) AND (FProcessId = ?)
 						";
-		    object obj = DbUtils.RunScalarCommand(cmdText,
+		    object maxVersion = DbUtils.RunScalarCommand(cmdText,
                 DbUtils.MakeVarCharInParam("FPackageId", packageId, 36),
                 DbUtils.MakeVarCharInParam("FProcessId", processId, 36));
-            int innversion = (obj != null && !Convert.IsDBNull(obj)) ? DbUtils.GetInt32Value(obj) + 1 : 0;
+            int innversion = (maxVersion != null && !Convert.IsDBNull(maxVersion)) ? DbUtils.GetInt32Value(maxVersion) + 1 : 0;
 
 		    cmdText = @"
 						INSERT INTO T_WF_RunProcessDef
@@ -328,9 +328,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 								FROM T_WF_RunXpdlDocument
 									WHERE (FHashCode = ?)
 						";
-		    object obj = DbUtils.RunScalarCommand(cmdText,
+		    object packageId = DbUtils.RunScalarCommand(cmdText,
                 DbUtils.MakeInt32InParam("FHashCode", code));
-            return DbUtils.GetStringValue(obj, null);
+            return DbUtils.GetStringValue(packageId, null);
         }
         public static ProcessCollection GeProcessCollectionByDocumentHashoCode(int code)
         {
@@ -341,9 +341,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 								FROM T_WF_RunXpdlDocument
 									WHERE (FHashCode = ?)
 						";
-                object obj = DbUtils.RunScalarCommand(cmdText,
+                object xmlValue = DbUtils.RunScalarCommand(cmdText,
                     DbUtils.MakeInt32InParam("FHashCode", code));
-                string packageXml = DbUtils.GetStringValue(obj, null);
+                string packageXml = DbUtils.GetStringValue(xmlValue, null);
                 if ((packageXml != null) && (packageXml.Length>0))
                 {
                     XmlDocument packageXmlDoc = new XmlDocument();
@@ -361,9 +361,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 								FROM T_WF_RunPackageDef
 									WHERE (FPackageId = ?)
 						";
-		    object obj = DbUtils.RunScalarCommand(cmdText,
+		    object count = DbUtils.RunScalarCommand(cmdText,
                 DbUtils.MakeVarCharInParam("", packageId, 50));
-            return DbUtils.GetInt32Value(obj, 0) > 0;
+            return DbUtils.GetInt32Value(count, 0) > 0;
         }
 
         private static bool ExistsDocument(int hashCode)
@@ -373,9 +373,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 								FROM T_WF_RunXpdlDocument
 									WHERE (FHashCode = ?)
 						";
-		    object obj = DbUtils.RunScalarCommand(cmdText,
+		    object count = DbUtils.RunScalarCommand(cmdText,
                 DbUtils.MakeInt32InParam("", hashCode));
-            return DbUtils.GetInt32Value(obj, 0) > 0;
+            return DbUtils.GetInt32Value(count, 0) > 0;
         }
 
 		internal static Hashtable GetPackageCollection()
@@ -578,8 +578,8 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 				cmdText +="WHERE " + filter;
             }
 
-		    object obj = DbUtils.RunScalarCommand(cmdText);
-            return DbUtils.GetInt32Value(obj);
+		    object count = DbUtils.RunScalarCommand(cmdText);
+            return DbUtils.GetInt32Value(count);
         }
 
         public static int GetProcessDefinitionInfoListCount(string procDefModeType)
@@ -594,9 +594,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 						FROM T_WF_RunProcessDef
 							WHERE FProcessType = ?
 					";
-		    object obj = DbUtils.RunScalarCommand(cmdText,
+		    object count = DbUtils.RunScalarCommand(cmdText,
                 DbUtils.MakeNVarCharInParam("FProcessType",procDefModeType,50));
-            return DbUtils.GetInt32Value(obj);
+            return DbUtils.GetInt32Value(count);
         }
 
         public static DataTable GetProcessDefinitionInfoList(
@@ -682,9 +682,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 							WHERE (FHashCode = ?)
 					";
 
-                object obj = DbUtils.RunScalarCommand(cmdText,
+                object contentValue = DbUtils.RunScalarCommand(cmdText,
                     DbUtils.MakeInt32InParam("", hashCode));
-                string content = DbUtils.GetStringValue(obj);
+                string content = DbUtils.GetStringValue(contentValue);
                 if (content != null && content.Length>0)
                 {
                     XmlDocument packageXmlDoc = new XmlDocument();
@@ -851,9 +851,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
 						FROM T_WF_RunProcessDef
 							WHERE (FDocumentId = ?)
 					";
-		    object obj = DbUtils.RunScalarCommand(cmdText,
+		    object maxInstCount = DbUtils.RunScalarCommand(cmdText,
                             DbUtils.MakeVarCharInParam("FDocumentId",docId,36));
-            bool isUsed = DbUtils.GetInt32Value(obj,0)>0;
+            bool isUsed = DbUtils.GetInt32Value(maxInstCount,0)>0;
             if (isUsed)
             {
                 errorMessage = WorkflowRuntime.FormatResourceString("流程实例已经创建，不能被删除。", "011002024228");
