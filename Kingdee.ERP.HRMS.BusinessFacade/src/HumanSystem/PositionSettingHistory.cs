@@ -981,50 +981,50 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// </summary>
         private string GetMonthField(int month)
         {
-            string str = "Jan";
+            string monthField = "Jan";
             int ss = month;
             switch (ss)
             {
                 case 1:
-                    str = "Jan";
+                    monthField = "Jan";
                     break;
                 case 2:
-                    str = "Feb";
+                    monthField = "Feb";
                     break;
                 case 3:
-                    str = "Mar";
+                    monthField = "Mar";
                     break;
                 case 4:
-                    str = "Apr";
+                    monthField = "Apr";
                     break;
                 case 5:
-                    str = "May";
+                    monthField = "May";
                     break;
                 case 6:
-                    str = "Jun";
+                    monthField = "Jun";
                     break;
                 case 7:
-                    str = "Jul";
+                    monthField = "Jul";
                     break;
                 case 8:
-                    str = "Aug";
+                    monthField = "Aug";
                     break;
                 case 9:
-                    str = "Sep";
+                    monthField = "Sep";
                     break;
                 case 10:
-                    str = "Oct";
+                    monthField = "Oct";
                     break;
                 case 11:
-                    str = "Nov";
+                    monthField = "Nov";
                     break;
                 case 12:
-                    str = "Dec";
+                    monthField = "Dec";
                     break;
 
 
             }
-            return str; 
+            return monthField; 
         }
     }
 
