@@ -28,12 +28,12 @@ namespace HrWebUIV92.RCManage
 
         private void KDGrid1_GetDataSource(object sender, EventArgs e)
         {
-            string str = this.conditions.Value;
-            if (str == "")
+            string conditionValue = this.conditions.Value;
+            if (conditionValue == "")
             {
-                str = "|";
+                conditionValue = "|";
             }
-            string[] strArray = str.Split(new char[] { '|' });
+            string[] conditionParts = conditionValue.Split(new char[] { '|' });
             KDGrid grid = (KDGrid) sender;
             grid.Columns[1].HeaderText = HRResource.GetResource("计划名称", "009039046683");
             grid.Columns[2].HeaderText = HRResource.GetResource("成功率", "009039047460") + "(%)";
@@ -42,7 +42,7 @@ namespace HrWebUIV92.RCManage
             grid.Columns[5].HeaderText = HRResource.GetResource("实际开始时间", "009039047462");
             grid.Columns[6].HeaderText = HRResource.GetResource("实际结束时间", "009039047463");
             grid.Columns[7].HeaderText = HRResource.GetResource("审批状态", "009039046844");
-            grid.DataSource = this.dgItemList_GetDatasource(strArray[0], strArray[1]);
+            grid.DataSource = this.dgItemList_GetDatasource(conditionParts[0], conditionParts[1]);
             grid.DataKeyField = "ID";
         }
 
@@ -85,64 +85,63 @@ namespace HrWebUIV92.RCManage
 
         protected string GetEndDate(Guid planid)
         {
-            string str = "";
+            string endDate = "";
             if (RecruitPlan.IsHasSummary(planid.ToString()))
             {
                 RecruitSummary summary = RecruitPlan.GetSummary(planid.ToString());
-                str = summary.RealEndDate.ToShortDateString();
+                endDate = summary.RealEndDate.ToShortDateString();
             }
             else
             {
                 RecruitPlan plan = new RecruitPlan(planid);
-                str = plan.EndDate.ToShortDateString();
+                endDate = plan.EndDate.ToShortDateString();
             }
-            return str;
+            return endDate;
         }
 
         protected string GetRealCost(Guid planid)
         {
-            string str = "";
+            string realCost = "";
             if (RecruitPlan.IsHasSummary(planid.ToString()))
             {
                 RecruitSummary summary = RecruitPlan.GetSummary(planid.ToString());
-                str = summary.RealCost.ToString();
+                realCost = summary.RealCost.ToString();
             }
-            return str;
+            return realCost;
         }
 
         protected string GetRealNum(Guid planid)
         {
-            string str = RecruitPlan.GetRealNumber(planid.ToString()).ToString();
-            return str;
+            return RecruitPlan.GetRealNumber(planid.ToString()).ToString();
         }
 
         protected string GetStartDate(Guid planid)
         {
-            string str = "";
+            string startDate = "";
             if (RecruitPlan.IsHasSummary(planid.ToString()))
             {
                 RecruitSummary summary = RecruitPlan.GetSummary(planid.ToString());
-                str = summary.RealStartDate.ToShortDateString();
+                startDate = summary.RealStartDate.ToShortDateString();
             }
             else
             {
                 RecruitPlan plan = new RecruitPlan(planid);
-                str = plan.StartDate.ToShortDateString();
+                startDate = plan.StartDate.ToShortDateString();
             }
-            return str;
+            return startDate;
         }
 
         protected string GetSuccessRate(Guid planid)
         {
-            string str = "";
+            string rateText = "";
             if (RecruitPlan.IsHasSummary(planid.ToString()))
             {
                 RecruitSummary summary = RecruitPlan.GetSummary(planid.ToString());
                 decimal successRate = summary.SuccessRate;
                 successRate *= new decimal(100);
-                str = successRate.ToString("F");
+                rateText = successRate.ToString("F");
             }
-            return str;
+            return rateText;
         }
 
         protected override void OnInit(EventArgs e)
