@@ -405,9 +405,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
         /// 功能描述：检查单据每行明细中的数据，检查是否符合业务规范，检查是否重复导入工作流中
         ///</summary>
         ///<param name="dtTrip">存储模型数据</param>
-        ///<param name="flag">工作流通过单据提交方法名</param>
+        ///<param name="submitMethod">工作流通过单据提交方法名</param>
         ///<param name="billStatus">单据对应的状态</param>
-        private string ChkTripBill(DataTable dtTrip, string flag, int billStatus)
+        private string ChkTripBill(DataTable dtTrip, string submitMethod, int billStatus)
         {
             string msg = "OK@";
             string myMsg = "";
@@ -416,11 +416,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
             #region 提交过程中检查
 
             // Checks run only for submit or resubmit, or for a save whose bill status is 1. Any
-            // other flag or status skips every check and returns "OK@", which callers read as
+            // other submitMethod or status skips every check and returns "OK@", which callers read as
             // passed.
-            if (flag == "SubmitATSFlowData"
-                || flag == "ReSubmitATSData"
-                || (flag == "SaveATSFlowData" && billStatus == 1))
+            if (submitMethod == "SubmitATSFlowData"
+                || submitMethod == "ReSubmitATSData"
+                || (submitMethod == "SaveATSFlowData" && billStatus == 1))
             {
                 if (dtTrip != null && dtTrip.Rows.Count > 0)
                 {
@@ -578,12 +578,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
         ///<param name="billID">单据ID</param>
         ///<param name="userID">当前操作人</param>
         ///<param name="status">单据状态</param>
-        ///<param name="flag">工作流通过单据提交方法名</param>
+        ///<param name="submitMethod">工作流通过单据提交方法名</param>
         private void SaveTripBillInfo(params object[] list)
         {
             DataTable dtTrip = (DataTable)list[0]; string subject = (string)(list[1]);
             string billID = (string)list[2]; string userID = (string)list[3];
-            int status = (int)list[4]; string flag = (string)(list[5]);
+            int status = (int)list[4]; string submitMethod = (string)(list[5]);
             string isChangedDetail = string.Empty; 
             ATSSubjectInfo atssubject = new ATSSubjectInfo();
             #region 保存至出差单头信息
@@ -645,8 +645,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                         WfATSTripsDB.UpdateTripBillInfo(dtTrip.Rows[i]);
                         // Per-trip status is written only on submit or resubmit. Plain saves leave
                         // it as it is.
-                        if (flag == "SubmitATSFlowData"
-                            || flag == "ReSubmitATSData")
+                        if (submitMethod == "SubmitATSFlowData"
+                            || submitMethod == "ReSubmitATSData")
                         {
                             int tripID = Convert.ToInt32(dtTrip.Rows[i]["FTripID"].ToString());
                             WfATSTripsDB.SetBillStatus(tripID, new Guid(billID), (int)dtTrip.Rows[i]["FStatus"]);
