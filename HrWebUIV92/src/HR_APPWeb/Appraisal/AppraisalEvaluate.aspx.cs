@@ -878,7 +878,7 @@ namespace HR_APPWeb.Appraisal
         {
             string culture = base.CultureName;
 
-            int num = 1;
+            int rowNumber = 1;
             foreach (XmlNode node in periodSummaryNodes)
             {
                 TableRow tr = new TableRow();
@@ -901,7 +901,7 @@ namespace HR_APPWeb.Appraisal
                     string backupValue="";
                     if (rowsBNode != null)
                     {
-                        XmlNode cellNode = GetCellNodeInfo(rowsBNode, num, i);
+                        XmlNode cellNode = GetCellNodeInfo(rowsBNode, rowNumber, i);
                         if (cellNode != null)
                         {
                             XmlNode saveMode = GetElementInfo(cellNode, "SaveMode");
@@ -927,16 +927,16 @@ namespace HR_APPWeb.Appraisal
                     }
                     if (permissionInfo[0] == "")
                     {
-                        tr.Cells.Add(GetInputCell(num.ToString(), sHeader[i], "", cellNames[i], canBeView, backupValue));
+                        tr.Cells.Add(GetInputCell(rowNumber.ToString(), sHeader[i], "", cellNames[i], canBeView, backupValue));
                     }
                     else
                     {
-                        tr.Cells.Add(GetInputCell(num.ToString(), sHeader[i], permissionInfo[i], cellNames[i], canBeView, backupValue));
+                        tr.Cells.Add(GetInputCell(rowNumber.ToString(), sHeader[i], permissionInfo[i], cellNames[i], canBeView, backupValue));
                     }
 
                 }
                 periodSummaryTable.Rows.Add(tr);
-                num += 1;
+                rowNumber += 1;
             }
         }
 
@@ -977,13 +977,13 @@ namespace HR_APPWeb.Appraisal
         /// <param name="canBeView"></param>
         /// <param name="backupValue"></param>
         /// <returns></returns>
-        private TableCell GetInputCell(string num, string fieldName, string permission, string dataText, string canBeView, string backupValue)
+        private TableCell GetInputCell(string rowNumber, string fieldName, string permission, string dataText, string canBeView, string backupValue)
         {
             TableCell cell = new TableCell();
             cell.BorderWidth = new Unit("1px");
             TextBox tb = new TextBox();
             tb.CssClass = "textArea";
-            tb.ID = fieldName + "_" + num;
+            tb.ID = fieldName + "_" + rowNumber;
             tb.TextMode = TextBoxMode.MultiLine;
             if (canBeView == "0")
             {
@@ -1307,7 +1307,7 @@ namespace HR_APPWeb.Appraisal
         /// <param name="cellNames"></param>
         private void AddCellsViewConfirm(System.Web.UI.WebControls.Table tempTable, TableRow tbRow, XmlNodeList cellNames)
         {
-            int num = 0;//用来区分列，前两列为“综合评议同意本次绩效考核评语及等级评估结果”这两列，为了区分样式
+            int columnNumber = 0;//用来区分列，前两列为“综合评议同意本次绩效考核评语及等级评估结果”这两列，为了区分样式
             foreach (XmlNode name in cellNames)
             {
                 TableCell cell = new TableCell();
@@ -1322,19 +1322,19 @@ namespace HR_APPWeb.Appraisal
                 {
                     cell.Width = Unit.Percentage(80 / (cellNames.Count - 2));// -2是因为减去和多了两列，这两列是“统一性评议”那两列
                 }
-                if (num == 1)//“综合评议同意本次绩效考核评语及等级评估结果”这列定长
+                if (columnNumber == 1)//“综合评议同意本次绩效考核评语及等级评估结果”这列定长
                 {
                     cell.Width = Unit.Parse("5%");
                 }
                 cell.Text = name.InnerText;
                 if (tempTable.Attributes["IsUseConfirm"] == "false")
                 {
-                    if ((num == 1) || (num == 2))
+                    if ((columnNumber == 1) || (columnNumber == 2))
                     {
                         cell.Style.Add("display", "none");
                     }
                 }
-                num = num + 1;
+                columnNumber = columnNumber + 1;
 
                 tbRow.Cells.Add(cell);
             }
@@ -1351,7 +1351,7 @@ namespace HR_APPWeb.Appraisal
         {
             string culture = base.CultureName;
 
-            int num = 1;
+            int rowNumber = 1;
             foreach (XmlNode node in viewConfirmNodes)
             {
                 TableRow tr = new TableRow();
@@ -1365,10 +1365,10 @@ namespace HR_APPWeb.Appraisal
 
                 for (int i = 1; i < innerContent.Count; i++)
                 {
-                    tr.Cells.Add(GetConfirmInputCell(num.ToString(), i, sHeader[i].InnerText, permissionNode[i].InnerText, innerContent[i].FirstChild.InnerText, tempTable));
+                    tr.Cells.Add(GetConfirmInputCell(rowNumber.ToString(), i, sHeader[i].InnerText, permissionNode[i].InnerText, innerContent[i].FirstChild.InnerText, tempTable));
                 }
                 tempTable.Rows.Add(tr);
-                num += 1;
+                rowNumber += 1;
             }
         }
 
@@ -1381,7 +1381,7 @@ namespace HR_APPWeb.Appraisal
         /// <param name="permission"></param>
         /// <param name="dataText"></param>
         /// <returns></returns>
-        private TableCell GetConfirmInputCell(string num, int colNum, string fieldName, string permission, string dataText, Table tempTable)
+        private TableCell GetConfirmInputCell(string rowNumber, int colNum, string fieldName, string permission, string dataText, Table tempTable)
         {
             TableCell cell = new TableCell();
             cell.BorderWidth = new Unit("1px");
@@ -1394,7 +1394,7 @@ namespace HR_APPWeb.Appraisal
             if (colNum == 1)
             {
                 CheckBox cb = new CheckBox();
-                cb.ID = fieldName + "_" + num;
+                cb.ID = fieldName + "_" + rowNumber;
                 if (dataText == "1")
                 {
                     cb.Checked = true;
@@ -1427,7 +1427,7 @@ namespace HR_APPWeb.Appraisal
 
             TextBox tb = new TextBox();
             tb.CssClass = "textArea";
-            tb.ID = fieldName + "_" + num;
+            tb.ID = fieldName + "_" + rowNumber;
             tb.TextMode = TextBoxMode.MultiLine;
             tb.Text = dataText;
             tb.Width = Unit.Percentage(99);
