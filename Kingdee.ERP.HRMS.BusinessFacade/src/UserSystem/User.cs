@@ -1424,9 +1424,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                         DbUtils.MakeNVarCharInParam("Account", account, 50),
                         DbUtils.MakeBinaryInParam("password", hashValue));
 
-                    int num;
-                    num = DbUtils.GetInt32Value(obj);
-                    if (num == 0)
+                    int matchCount;
+                    matchCount = DbUtils.GetInt32Value(obj);
+                    if (matchCount == 0)
                     {
                         if ((int)user.EntryType == 0)
                         {
@@ -1623,8 +1623,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 					WHERE ID = ?
 				";
             DbInfo dbinfo = new DbInfo();
-            object obj = dbinfo.RunScalarCommand(sql, DbUtils.MakeGuidInParam("payuserid",this.ID));
-            return DbUtils.GetInt32Value(obj, 0);
+            object payUserId = dbinfo.RunScalarCommand(sql, DbUtils.MakeGuidInParam("payuserid",this.ID));
+            return DbUtils.GetInt32Value(payUserId, 0);
         }
 
 
@@ -1635,9 +1635,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 					WHERE ID = ?
 				";
             DbInfo dbinfo = new DbInfo();
-            object obj = dbinfo.RunScalarCommand(sql, DbUtils.MakeGuidInParam("payuserid", this.ID));
-            if (obj != null)
-                return obj.ToString();
+            object payUserName = dbinfo.RunScalarCommand(sql, DbUtils.MakeGuidInParam("payuserid", this.ID));
+            if (payUserName != null)
+                return payUserName.ToString();
             else
                 return null;
         }
