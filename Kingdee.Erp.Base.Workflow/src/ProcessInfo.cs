@@ -23,17 +23,17 @@ namespace Kingdee.Erp.Base.Workflow
         public static DataTable GetProcessDef(KDConnectionInfo ConnInfo, string processDefId)
         {
             DataTable dt = null;
-            string str = "select * from t_wf_DefProcess where FProcessID = ?";
+            string sql = "select * from t_wf_DefProcess where FProcessID = ?";
             //参数定义
             KDParameter def_Para = new KDParameter("", KDDataType.KDString, 36, ConnInfo.DataBaseType);
             def_Para.Value = processDefId;
-            dt = KDDataAccess.GetTable(ConnInfo, str, def_Para);
+            dt = KDDataAccess.GetTable(ConnInfo, sql, def_Para);
             return dt;
         }
 
         public static DataSet GetList(KDConnectionInfo ConnInfo, string sFilter, string sSort)
         {
-            string str = @"select FProcessID,FCode,FName,
+            string sql = @"select FProcessID,FCode,FName,
 								 FDescription,FCreateDate,FPublishStatus,FUseStatus,
 								 case FPublishStatus when 1 then '" + HRResource.GetResource("已发布", "009002025335") + @"' 
 									else '" + HRResource.GetResource("未发布", "009002025336") + @"' end as Status,
@@ -44,30 +44,30 @@ namespace Kingdee.Erp.Base.Workflow
 							where BuiltIn <> 1";
             if (sFilter != "")
             {
-                str = str + " and " + sFilter;
+                sql = sql + " and " + sFilter;
             }
             if (sSort == "")
             {
                 sSort = "FCode,FName";
             }
 
-            str = str + " order by " + sSort;
-            return KDDataAccess.GetDataSet(ConnInfo, str);
+            sql = sql + " order by " + sSort;
+            return KDDataAccess.GetDataSet(ConnInfo, sql);
         }
         //获取记录行数
         public int GetRows(KDConnectionInfo ConnInfo, string sFilter, string sSort)
         {
-            string str = "select FProcessID from t_wf_DefProcess ";
+            string sql = "select FProcessID from t_wf_DefProcess ";
             if (sFilter != "")
             {
-                str = str + " where " + sFilter;
+                sql = sql + " where " + sFilter;
             }
             if (sSort == "")
             {
                 sSort = "FProcessID";
             }
-            str = str + " order by " + sSort;
-            return KDDataAccess.GetTable(ConnInfo, str).Rows.Count;   //最简单的方式
+            sql = sql + " order by " + sSort;
+            return KDDataAccess.GetTable(ConnInfo, sql).Rows.Count;   //最简单的方式
         }
 
         public string GetProcDefXml(KDConnectionInfo ConnInfo, string sID)
@@ -100,11 +100,11 @@ namespace Kingdee.Erp.Base.Workflow
         public DataSet GetList(KDConnectionInfo connInfo, string sBusiTypeId)
         {
             DataSet ds = null;
-            string str = @"select FProcessID,FName from t_wf_DefProcess where FBusinessTypeID=@BusiTypeID";
+            string sql = @"select FProcessID,FName from t_wf_DefProcess where FBusinessTypeID=@BusiTypeID";
             //参数定义
             KDParameter def_Para = new KDParameter("@BusiTypeID", KDDataType.KDString, 36, connInfo.DataBaseType);
             def_Para.Value = sBusiTypeId;
-            ds = KDDataAccess.GetDataSet(connInfo, str, def_Para);
+            ds = KDDataAccess.GetDataSet(connInfo, sql, def_Para);
             return ds;
         }
 
@@ -121,7 +121,7 @@ namespace Kingdee.Erp.Base.Workflow
         public string GetProcessID(KDConnectionInfo connInfo, string serverID, string userID)
         {
             DataSet ds = null;
-            string str = @"select ProcessID
+            string sql = @"select ProcessID
 							from HRMS_ServiceProcesses 
 							where ServiceId=@serverid and OwnerId=@userid";
             KDParameter serverId = new KDParameter("@serverid", KDDataType.KDString, 36, connInfo.DataBaseType);
@@ -129,7 +129,7 @@ namespace Kingdee.Erp.Base.Workflow
 
             serverId.Value = serverID;
             userId.Value = userID;
-            ds = KDDataAccess.GetDataSet(connInfo, str, serverId, userId);
+            ds = KDDataAccess.GetDataSet(connInfo, sql, serverId, userId);
 
             if (ds.Tables[0].Rows.Count > 0)
             {
@@ -200,17 +200,17 @@ namespace Kingdee.Erp.Base.Workflow
         {
             string strSQL = @"select fvalue from t_systemprofile where FCategory = 'HRMS' AND FKey = 'WorkFlowVersionNO'";
             DataTable tblTemp = KDDataAccess.GetTable(connInfo, strSQL);
-            bool flag = false;
+            bool needsUpdate = false;
             if (tblTemp != null && tblTemp.Rows.Count > 0)
             {
                 int currentWorkFlowVersionNO = int.Parse(tblTemp.Rows[0]["FValue"].ToString());
 
                 if (currentWorkFlowVersionNO < workFlowVersionNO)
                 {
-                    flag = true;
+                    needsUpdate = true;
                 }
             }
-            return flag;
+            return needsUpdate;
         }
 
         public int GetDataBaseWorkFlowVersionNO(KDConnectionInfo connInfo)
