@@ -372,13 +372,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		public static int GetInUnitPrincipalCount(Guid pid)
 		{
 			string sql;
-			object obj;
+			object principalCount;
 			sql = "select count(*) from org_position where isdelete=0 and isPrincipal=1 and unitid=(select unitid from org_position where id=?)";
-			obj = DbUtils.RunScalarCommand(sql
+			principalCount = DbUtils.RunScalarCommand(sql
 				, Isolation.Default,DbUtils.MakeGuidInParam("",pid));
 			// Counts live principal positions in the same unit as pid. The subquery returns null
 			// for an unknown pid, and the count is then 0.
-			return int.Parse(obj.ToString());
+			return int.Parse(principalCount.ToString());
 		}
 
 		/// <summary>
@@ -1309,9 +1309,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 							FROM Org_PositionPlan
 						";
 			DbInfo db = new DbInfo();
-			object obj = db.RunScalarCommand(sql);
+			object planCount = db.RunScalarCommand(sql);
 			// An empty plan table returns false.
-			if (DbUtils.GetInt32Value(obj) <= 0)
+			if (DbUtils.GetInt32Value(planCount) <= 0)
 			{
 				return false;
 			}
@@ -1327,8 +1327,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		public static bool IsExist(Guid positionId)
 		{
 			string sql = "Select Count(*) From ORG_Position Where ID = ? And IsDelete = 0";
-			object obj = DbUtils.RunScalarCommand(sql, DbUtils.MakeGuidInParam("", positionId));
-			return DbUtils.GetInt32Value(obj, 0) > 0;
+			object positionCount = DbUtils.RunScalarCommand(sql, DbUtils.MakeGuidInParam("", positionId));
+			return DbUtils.GetInt32Value(positionCount, 0) > 0;
 		}
 
 		/// <summary>
@@ -1401,7 +1401,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			//获取今年最后一天
 			DateTime end = DateTime.Parse(curYear.ToString() + "-12-31");
 
-			int num;
+			int neededNumber;
 			try
 			{
 				// Reads the plan for the current system year. Before Jan 1 of that year the stored
@@ -1409,7 +1409,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 				// M1..M12 matching today's month is used, e.g. in March column "M3".
 				if (DateTime.Compare(first, DateTime.Now.Date) > 0)
 				{
-					num = positionDB.GetNumber(positionId);
+					neededNumber = positionDB.GetNumber(positionId);
 				}
 				else
 				{
@@ -1418,12 +1418,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					//如果当前时间大于今年年底
 					if (DateTime.Compare(now.Date, end) > 0)
 					{
-						num = int.Parse(dt.Rows[0]["M0"].ToString());
+						neededNumber = int.Parse(dt.Rows[0]["M0"].ToString());
 					}
 					else
 					{
 						int month = DateTime.Now.Month;
-						num = int.Parse(dt.Rows[0]["M" + month.ToString()].ToString());
+						neededNumber = int.Parse(dt.Rows[0]["M" + month.ToString()].ToString());
 					}
 				}
 			}
@@ -1431,10 +1431,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			{
 				//兼容处理，正常情况下无需运行该代码
 				PositionDB db1 = new PositionDB(positionId);
-				num = db1.Number;
+				neededNumber = db1.Number;
 			}
 
-			return num;
+			return neededNumber;
 		}
 
 		/// <summary>
@@ -1567,9 +1567,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 						SELECT COUNT(*)
 							FROM HM_EmployeePool
 					";
-			object obj = db.RunScalarCommand(sql);
+			object poolCount = db.RunScalarCommand(sql);
 			// Returns true when the pool has no rows.
-			if (DbUtils.GetInt32Value(obj) <= 0)
+			if (DbUtils.GetInt32Value(poolCount) <= 0)
 			{
 				return true;
 			}
