@@ -216,8 +216,8 @@ namespace HrWebUIV92.Attendance
         private void GenerateTableRow()
         {
             DataTable dt;
-            string str = "select * from HRMS_VocationTypes";
-            DbUtils.RunSelectCommand(str, out dt);
+            string sql = "select * from HRMS_VocationTypes";
+            DbUtils.RunSelectCommand(sql, out dt);
             this.MainTable.Rows.Clear();
             this.CreateTableHeader();
             int count = 1;
@@ -299,16 +299,16 @@ namespace HrWebUIV92.Attendance
                 && f.DataType != SqlDbType.Binary && f.DataType != SqlDbType.Bit && f.DataType != SqlDbType.NChar
                  && f.DataType != SqlDbType.NVarChar)
                 {
-                    bool flag = true;
+                    bool shouldDisplay = true;
                     foreach (Guid id in itemsNotToDisplay)
                     {
                         if (id == f.ID)
                         {
-                            flag = false;
+                            shouldDisplay = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (shouldDisplay)
                     {
                         ddl.Items.Add(new ListItem(f.Name, f.ID.ToString()));
                     }
@@ -320,8 +320,8 @@ namespace HrWebUIV92.Attendance
         private void FillList()
         {
             DataTable dt;
-            string str = "select * from HRMS_SyncAttendanceSolution";
-            DbUtils.RunSelectCommand(str, out dt);
+            string sql = "select * from HRMS_SyncAttendanceSolution";
+            DbUtils.RunSelectCommand(sql, out dt);
             list.Items.Add(new ListItem("", Guid.Empty.ToString()));
             foreach (DataRow dr in dt.Rows)
             {
