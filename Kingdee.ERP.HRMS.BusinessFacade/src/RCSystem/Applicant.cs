@@ -229,9 +229,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
        
         public static bool IsHigh( string applicantid )
         {
-            bool flag = false;
-            flag = ApplicantDB.IsHigh( applicantid );
-            return flag;
+            bool isHigh = false;
+            isHigh = ApplicantDB.IsHigh( applicantid );
+            return isHigh;
         }
         public static void DeleteApplicant( string applicantid )
         {
@@ -257,16 +257,16 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         public static bool IsHasOperation( string applicantid )
         {
             string strSql;
-            bool flag = false;
+            bool hasOperation = false;
             DbInfo dbinfo = new DbInfo();
             strSql = "select * from rec_interview where applicantid='" + EscapeSqlLiteral( applicantid ) + "' and status !='0'";
             DataTable dt;
             dbinfo.RunSelectCommand( strSql, out dt );
             if ( dt.Rows.Count > 0 )
             {
-                flag = true;
+                hasOperation = true;
             }
-            return flag;
+            return hasOperation;
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         public static bool IsHasOperationMult( string applicantid )
         {
             string strSql;
-            bool flag = false;
+            bool hasOperation = false;
             DbInfo dbinfo = new DbInfo();
             strSql = "select * from rec_interview where applicantid='" + EscapeSqlLiteral( applicantid ) + "' and status !='0'"
                      + "and status!='5' and status!='8' and status!='12'";
@@ -299,9 +299,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             dbinfo.RunSelectCommand( strSql, out dt );
             if ( dt.Rows.Count > 0 )
             {
-                flag = true;
+                hasOperation = true;
             }
-            return flag;
+            return hasOperation;
         }
 
         public static void ApplicantSaveJobWill( string applicantid, Object[] fields )
@@ -1389,7 +1389,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
             DataTable dataTable = tableFactory.GetTableData( fUsePageID, fMainModuleID, applicantId );
             DataRowCollection rowCollection = dataTable.Rows;
             int rowCollectionCount = rowCollection.Count;
-            System.Text.StringBuilder builder = new System.Text.StringBuilder( "" );
+            System.Text.StringBuilder linksHtml = new System.Text.StringBuilder( "" );
             string displayName = "";
 
             for ( int i = 0; i < rowCollectionCount; i++ )
@@ -1400,12 +1400,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
                 {
                     displayName = rowCollection[i]["Name"].ToString();
 
-                    builder.Append( "<a id=\"" );
+                    linksHtml.Append( "<a id=\"" );
                     // The id and the display name are HTML-encoded because both come from stored
                     // data and are written straight into markup.
-                    builder.Append( HttpUtility.HtmlEncode( rowCollection[i]["ID"].ToString() ) );
-                    builder.Append( "\" onclick=\"hrefClick()\" title=\"" );
-                    builder.Append( HRResource.GetResource( "点击此处查看", "009004027155" ) );
+                    linksHtml.Append( HttpUtility.HtmlEncode( rowCollection[i]["ID"].ToString() ) );
+                    linksHtml.Append( "\" onclick=\"hrefClick()\" title=\"" );
+                    linksHtml.Append( HRResource.GetResource( "点击此处查看", "009004027155" ) );
 
                     // Layout letters match in either case. Any other value, including null, falls
                     // through to the plain inline style with no separator.
@@ -1421,39 +1421,39 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
                                 displayName = displayName.Substring( 0, 18 ) + "...";
                             }
 
-                            builder.Append( "\" style=\" CURSOR: hand; COLOR: #201B72; TEXT-DECORATION: underline\">" );
-                            builder.Append( HttpUtility.HtmlEncode( displayName ) );
-                            builder.Append( "</a>&nbsp;&nbsp;" );
+                            linksHtml.Append( "\" style=\" CURSOR: hand; COLOR: #201B72; TEXT-DECORATION: underline\">" );
+                            linksHtml.Append( HttpUtility.HtmlEncode( displayName ) );
+                            linksHtml.Append( "</a>&nbsp;&nbsp;" );
                             break;
                         case "v":
                         case "V":
                             // The vertical layout puts an icon before each name and a line break
                             // after it, giving one attachment per line.
-                            builder.Append( "\" class=\"wrapline\" style=\" CURSOR: hand; COLOR: #0000FF; TEXT-DECORATION: underline\">" );
-                            builder.Append( "<IMG src=\"../images/menu_button.gif\" align=\"absMiddle\" border=\"0\" name=\"pic11\">" );
-                            builder.Append( HttpUtility.HtmlEncode( displayName ) );
-                            builder.Append( "</a><br>" );
+                            linksHtml.Append( "\" class=\"wrapline\" style=\" CURSOR: hand; COLOR: #0000FF; TEXT-DECORATION: underline\">" );
+                            linksHtml.Append( "<IMG src=\"../images/menu_button.gif\" align=\"absMiddle\" border=\"0\" name=\"pic11\">" );
+                            linksHtml.Append( HttpUtility.HtmlEncode( displayName ) );
+                            linksHtml.Append( "</a><br>" );
                             break;
                         default:
-                            builder.Append( "\" style=\" CURSOR: hand; COLOR: #201B72; TEXT-DECORATION: underline\">" );
-                            builder.Append( HttpUtility.HtmlEncode( displayName ) );
-                            builder.Append( "</a>" );
+                            linksHtml.Append( "\" style=\" CURSOR: hand; COLOR: #201B72; TEXT-DECORATION: underline\">" );
+                            linksHtml.Append( HttpUtility.HtmlEncode( displayName ) );
+                            linksHtml.Append( "</a>" );
                             break;
                     }
                 }
                 else if ( i == itemCount )
                 {
-                    builder.Append( "<a onclick=\"getResumeAccessory()\" title='" );
-                    builder.Append( HRResource.GetResource( "点击此处查看", "009004027155" ) );
-                    builder.Append( "' style=\"CURSOR: hand; COLOR: #201B72; TEXT-DECORATION: underline\">" );
-                    builder.Append( HRResource.GetResource( "更多", "009004027156" ) );
-                    builder.Append( ">></a>" );
+                    linksHtml.Append( "<a onclick=\"getResumeAccessory()\" title='" );
+                    linksHtml.Append( HRResource.GetResource( "点击此处查看", "009004027155" ) );
+                    linksHtml.Append( "' style=\"CURSOR: hand; COLOR: #201B72; TEXT-DECORATION: underline\">" );
+                    linksHtml.Append( HRResource.GetResource( "更多", "009004027156" ) );
+                    linksHtml.Append( ">></a>" );
                     // Nothing after the "more" link is rendered, so the loop can stop here.
                     break;
                 }
             }
 
-            return builder.ToString();
+            return linksHtml.ToString();
         }
 
 
