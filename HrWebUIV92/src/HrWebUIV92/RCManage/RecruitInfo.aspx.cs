@@ -40,12 +40,12 @@ namespace HrWebUIV92.RCManage
 
         public string GetStatusDate(RecruitPosition unit)
         {
-            string str = "--";
+            string statusDate = "--";
             if (unit.AnnouceStatus >= 2)
             {
-                str = unit.AnnouceDate.ToString();
+                statusDate = unit.AnnouceDate.ToString();
             }
-            return str;
+            return statusDate;
         }
 
         protected override void OnInit(EventArgs e)
@@ -60,14 +60,14 @@ namespace HrWebUIV92.RCManage
             {
                 return new ArrayList();
             }
-            string str = this.hdCondition.Value;
-            if (str == "")
+            string conditionValue = this.hdCondition.Value;
+            if (conditionValue == "")
             {
-                str = "|";
+                conditionValue = "|";
             }
-            string[] strArray = str.Split(new char[] { '|' });
+            string[] conditionParts = conditionValue.Split(new char[] { '|' });
             string[] userPermissionRanges = new string[] { "KD01" };
-            return RecruitPosition.GetList(userPermissionRanges, strArray[0], strArray[1]);
+            return RecruitPosition.GetList(userPermissionRanges, conditionParts[0], conditionParts[1]);
         }
 
         private void InitializeComponent()
@@ -97,12 +97,12 @@ namespace HrWebUIV92.RCManage
 
         private void lbSubmit_Click(object sender, EventArgs e)
         {
-            string str = this.hdSelectIds.Value;
+            string selectedId = this.hdSelectIds.Value;
             try
             {
                 User currentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
                 Employee owner = currentUser.Owner;
-                RecruitPosition unit = new RecruitPosition(new Guid(str));
+                RecruitPosition unit = new RecruitPosition(new Guid(selectedId));
                 if (unit != null)
                 {
                     unit.AppPosition(owner.ID, owner.Name, owner.Sex, owner.EMail, owner.Birthday);
