@@ -487,7 +487,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		/// </summary>
 		internal void Adjust()
 		{
-			string str="";
+			string labelText="";
 			Entity id;
 			float w=0,h=0;
 			Font f=this.BaseFont;
@@ -504,8 +504,8 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				id=Entities[0,ii];
 				if(id.ShowInfo)
 				{
-					str=id.DFlag.GetInfo();
-					CommentSize cs=UseTool.GetCS(str,f,sz,sf);
+					labelText=id.DFlag.GetInfo();
+					CommentSize cs=UseTool.GetCS(labelText,f,sz,sf);
 					if(cs.Height>h)
 						h=cs.Height;
 					if(cs.Width>w)
@@ -710,7 +710,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		/// Stacks series per category. Positive and negative values keep separate running totals so
 		/// each grows away from the zero line. flag selects the percentage form.
 		/// </summary>
-		private void InitCube_Pile(bool flag)
+		private void InitCube_Pile(bool isPercent)
 		{
 			//内部数据
 			float dx,fbasex,fbasez,fbasef;
@@ -757,7 +757,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					// In percentage mode the whole column (sum of absolute values, carrMax) fills
 					// the axis height, and the done part is scaled as a share of cur. Example: cur
 					// 8, carrMax 10, axis 200 gives ht 160; with 4 already stacked, ph is 80.
-					if(flag && cur!=0)
+					if(isPercent && cur!=0)
 					{
 						ht=GetHByNum(cur,carrMax[ii],fbasez);
 						if(d>=0)
@@ -850,7 +850,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					float nh=pzero.Y-GetHByNum(d,fmax,fbasez)/2-ph;
 					if(isbar)
 						nh=(float)(pzero.X+ht-ne.Height+(cur!=0?d/cur*ht/2:0));
-					if(flag && cur!=0)
+					if(isPercent && cur!=0)
 					{
 						nh=(float)(pzero.Y-ph-d/cur*ht/2);
 						if(isbar)
@@ -961,9 +961,9 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			InitCube();
 		}
 
-		private void InitBar_Pile(bool flag)
+		private void InitBar_Pile(bool isPercent)
 		{
-			InitCube_Pile(flag);
+			InitCube_Pile(isPercent);
 		}
 
 		private void InitColumn()
@@ -976,9 +976,9 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			InitCube_Layer();
 		}
 
-		private void InitColumn_Pile(bool flag)
+		private void InitColumn_Pile(bool isPercent)
 		{
-			InitCube_Pile(flag);
+			InitCube_Pile(isPercent);
 		}
 
 		private void InitPyramid()
@@ -995,7 +995,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		/// Stacked pyramid and taper: like InitCube_Pile, but each segment narrows with what
 		/// remains of the stack, so the stack forms one tapering shape.
 		/// </summary>
-		private void InitPyramid_Pile(bool flag)
+		private void InitPyramid_Pile(bool isPercent)
 		{
 			//内部数据
 			float dx,fbasex,fbasez,fbasef;
@@ -1049,7 +1049,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 						cwid=mwid*wid/2;
 					}
 
-					if(flag && cur!=0)
+					if(isPercent && cur!=0)
 					{
 						ht=GetHByNum(cur,carrMax[ii],fbasez);
 						if(d>=0)
@@ -1127,7 +1127,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					float nh=pzero.Y-GetHByNum(d,fmax,fbasez)/2-ph;
 					if(isbar)
 						nh=(float)(pzero.X+ht-ne.Height+d/cur*ht/2);
-					if(flag && cur!=0)
+					if(isPercent && cur!=0)
 					{
 						nh=(float)(pzero.Y-ph-d/cur*ht/2);
 						if(isbar)
@@ -1166,9 +1166,9 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			InitCube_Layer();
 		}
 
-		private void InitTaper_Pile(bool flag)
+		private void InitTaper_Pile(bool isPercent)
 		{
-			InitPyramid_Pile(flag);
+			InitPyramid_Pile(isPercent);
 		}
 
 		/// <summary>
@@ -1243,7 +1243,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		/// Stacked area. prevalue holds the signed sum of earlier series per category so each
 		/// series is drawn on top of the one before.
 		/// </summary>
-		private void InitArea_Pile(bool flag)
+		private void InitArea_Pile(bool isPercent)
 		{
 			//内部数据
 			float dx,fbasex,fbasez,fbasef;
@@ -1291,7 +1291,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 
 					// Percentage mode places the point at the running sum as a share of the
 					// column's absolute total, so the last series reaches the full axis height.
-					if(flag && carrMax[ii]!=0)
+					if(isPercent && carrMax[ii]!=0)
 					{
 						double tp=prevalue[ii]+d;
 						float hi=(float)(tp/carrMax[ii]*fbasez);
@@ -1382,7 +1382,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 			}
 		}
 
-		private void InitBreak_Pile(bool flag)
+		private void InitBreak_Pile(bool isPercent)
 		{
 			//内部数据
 			float dx,fbasex,fbasez,fbasef;
@@ -1424,7 +1424,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					float px=pzero.X+zm;
 					float py=pzero.Y-(float)(prevalue[ii]/fmax)*fbasez-ne.Height;
 
-					if(flag && carrMax[ii]!=0)
+					if(isPercent && carrMax[ii]!=0)
 					{
 						double tp=prevalue[ii]+d;
 						float hi=(float)(tp/carrMax[ii]*fbasez);
@@ -1726,14 +1726,14 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		//基础计算
 		private void Calculate()
 		{
-			string str=BaseChartType.ToString();
+			string chartTypeName=BaseChartType.ToString();
 			// iRows is reset to the base series count once extension series have been moved out.
 			iRows=arrs.Count;
-			if(str.IndexOf("Bleb")==-1)
+			if(chartTypeName.IndexOf("Bleb")==-1)
 			{
 				//普通图形
 				//如果是splot,则特殊
-				if(str.IndexOf("Splot")!=-1)
+				if(chartTypeName.IndexOf("Splot")!=-1)
 				{
 					// fXMin and fXMax start at 0, so the x range always includes 0.
 					for(int jj=0;jj<iCols;jj++)
@@ -1777,7 +1777,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				}
 
 				//判断堆积型的纵坐标最大值
-				if(str.IndexOf("Pile")!=-1)
+				if(chartTypeName.IndexOf("Pile")!=-1)
 				{
 					fMax=0;
 					for(int fi=0;fi<iCols;fi++)
@@ -1787,7 +1787,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 					}
 				}
 				//判断负数
-				if(fMin<0 && str.IndexOf("Pile")!=-1)
+				if(fMin<0 && chartTypeName.IndexOf("Pile")!=-1)
 				{
 					// Percentage types record the largest negative share of a column in _permax.
 					// Example: -2 of 10 gives 0.2.
@@ -1821,8 +1821,8 @@ namespace Kingdee.Web.UI.WebControls.Chart
 		/// </summary>
 		private void CalculateExten()
 		{
-			string str=ExtenType.ToString();
-			if(str.IndexOf("Splot")!=-1)
+			string extenTypeName=ExtenType.ToString();
+			if(extenTypeName.IndexOf("Splot")!=-1)
 			{
 				// An extension scatter uses column numbers for x, so its x range is 0..iCols.
 				efXMax=iCols;
@@ -1857,7 +1857,7 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				((Series)o).TotalCount=total;
 			}
 			//判断堆积型的纵坐标最大值
-			if(str.IndexOf("Pile")!=-1)
+			if(extenTypeName.IndexOf("Pile")!=-1)
 			{
 				efMax=0;
 				for(int fi=0;fi<iCols;fi++)
@@ -1867,9 +1867,9 @@ namespace Kingdee.Web.UI.WebControls.Chart
 				}
 			}
 
-			if(efMin<0 && str.IndexOf("Pile")!=-1)
+			if(efMin<0 && extenTypeName.IndexOf("Pile")!=-1)
 			{
-				if(str.IndexOf("Per")!=-1)
+				if(extenTypeName.IndexOf("Per")!=-1)
 				{
 					for(int i=0;i<arrEMaxF.Length;i++)
 					{
