@@ -813,7 +813,7 @@ namespace Kingdee.HR_SLWeb.SLSystem {
         //批量添加员工薪酬记录
         public string AddEmpsSLHistoryRecord() {
             StringBuilder addInfo = new StringBuilder();
-            string flag = "0";
+            string anyAdded = "0";
             XmlDocument resultDoc = new XmlDocument();
             resultDoc.XmlResolver = null;
             resultDoc.Load(Request.InputStream);
@@ -893,13 +893,13 @@ namespace Kingdee.HR_SLWeb.SLSystem {
                     dsig.UpdateEmpSalaryProp(BillID, Ids1, sqlTableNames, sqlFieldNames);
                     DefSLItemGrade.UpdateEmpSalaryBeforeItem(empHistoryID, Ids1, versionID, serviceType);
                     addInfo.Append("[" + EmpName[i].ToString() + "]\t" + HRResource.GetResource("添加成功！", "009024037194") + "\n");
-                    flag = "1";
+                    anyAdded = "1";
                 }
             }
             // The reply has the form "messages~~flag~~billID". The flag is "1" if at least one
             // employee was added, and the returned id lets the client keep editing a bill that was
             // just created.
-            return addInfo.ToString() + "~~" + flag + "~~" + BillID;
+            return addInfo.ToString() + "~~" + anyAdded + "~~" + BillID;
         }
         /// <summary>
         /// 获取数据来源
@@ -938,7 +938,7 @@ namespace Kingdee.HR_SLWeb.SLSystem {
             string FFieldName;
             StringBuilder ItemInfo = new StringBuilder();
             string IsSave;
-            string flag = "0";
+            string anySaved = "0";
             // Without a SchemeID in the query string, the body is never read and the reply is
             // "~~0".
             if (Request["SchemeID"] != null && Request["SchemeID"] != "") {
@@ -981,14 +981,14 @@ namespace Kingdee.HR_SLWeb.SLSystem {
                     if (IsSave == "1")
                     {
                         ItemInfo.Append("[" + FTableName + "  " + FFieldName + "]  " + HRResource.GetResource("保存成功！", "009024037191") + "\r\n");
-                        flag = "1";
+                        anySaved = "1";
                     }
                     else {
                         ItemInfo.Append("[" + FTableName + "  " + FFieldName + "]  " +HRResource.GetResource("保存失败！", "009024037192") + "\r\n");
                     }
                 }
             }
-            return ItemInfo.ToString() + "~~" + flag;
+            return ItemInfo.ToString() + "~~" + anySaved;
         }
 
 
@@ -1005,7 +1005,7 @@ namespace Kingdee.HR_SLWeb.SLSystem {
             string FItemName;
             StringBuilder ItemInfo = new StringBuilder();
             string IsSave;
-            string flag = "0";
+            string anySaved = "0";
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
             xmlDoc.Load(Request.InputStream);
@@ -1026,13 +1026,13 @@ namespace Kingdee.HR_SLWeb.SLSystem {
                 IsSave = SalaryPointstandard.UpdateSalaryItem(ID, FIsAdjust, FIsWage, FSequence);
                 if (IsSave == "1") {
                     ItemInfo.Append("[" + FItemName + "]  " + HRResource.GetResource("保存成功！", "009024037191") + "\r\n");
-                    flag = "1";
+                    anySaved = "1";
                 }
                 else {
                     ItemInfo.Append("[" + FItemName  + "]  " + HRResource.GetResource("保存失败！", "009024037192") + "\r\n");
                 }
             }
-            return ItemInfo.ToString() + "~~" + flag;
+            return ItemInfo.ToString() + "~~" + anySaved;
         }
 
         #region Web Form Designer generated code
