@@ -1675,20 +1675,20 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
 
         #region 变量过滤
         /// <summary>
-        /// Returns a fragment of filter &lt;Variable&gt; entries. When flag is true, only the
+        /// Returns a fragment of filter &lt;Variable&gt; entries. When isLeadingPart is true, only the
         /// identity and change fields are returned; when false, only the record-status entry. The
         /// two sets are never joined here, because each branch returns at once.
         /// </summary>
-        private string GetVariableString(string language, bool flag)
+        private string GetVariableString(string language, bool isLeadingPart)
         {
             // Holds the lowercased language only for the switch. A null language throws before any
             // case is matched.
-            string text;
+            string lowerLanguage;
             // Language keys are matched after ToLower, so "EN" and "zh-CHT" work too. Any other
             // value, including "zh-chs", falls to the Simplified Chinese default.
-            if (flag)
+            if (isLeadingPart)
             {
-                switch ((text = language.ToLower()))
+                switch ((lowerLanguage = language.ToLower()))
                 {
                     case "en":
                         // The first entry has every attribute empty, so it lists a blank choice
@@ -1728,9 +1728,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
                         break;
                 }
             }
-            // Reached only when flag is false. It gives the status filter, a Select whose options
+            // Reached only when isLeadingPart is false. It gives the status filter, a Select whose options
             // come from "Select_SLStatus".
-            switch ((text = language.ToLower()))
+            switch ((lowerLanguage = language.ToLower()))
             {
                 case "zh-cht":
                     return @"
@@ -1752,15 +1752,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
         #region 项目
         /// <summary>
         /// Returns a fragment of display-column &lt;Variable&gt; entries, all checked by default.
-        /// flag picks between the employee and change columns and the status, remark and
+        /// isLeadingPart picks between the employee and change columns and the status, remark and
         /// schema-name columns. Each branch returns alone.
         /// </summary>
-        private string GetProjectString(string language, bool flag)
+        private string GetProjectString(string language, bool isLeadingPart)
         {
-            string text;
-            if (flag)
+            string lowerLanguage;
+            if (isLeadingPart)
             {
-                switch ((text = language.ToLower()))
+                switch ((lowerLanguage = language.ToLower()))
                 {
                     case "en":
                         // Coded columns resolve their stored ID through hr_base_publiccode.FID.
@@ -1797,8 +1797,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
                         break;
                 }
             }
-            // Reached only when flag is false.
-            switch ((text = language.ToLower()))
+            // Reached only when isLeadingPart is false.
+            switch ((lowerLanguage = language.ToLower()))
             {
                 case "en":
                     // In every language, the status column joins on FEnum rather than FID and
@@ -1837,12 +1837,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
         /// in the order they are returned: effect date, then employee code, name, unit and change
         /// fields. displayStatistic and statistic are true only for date, code and unit.
         /// </summary>
-        private string GetSortString(string language, bool flag)
+        private string GetSortString(string language, bool isLeadingPart)
         {
-            string text;
-            if (flag)
+            string lowerLanguage;
+            if (isLeadingPart)
             {
-                switch ((text = language.ToLower()))
+                switch ((lowerLanguage = language.ToLower()))
                 {
                     case "en":
                         // The unit is sorted on OrderCode rather than UnitName, while keeping the
@@ -1878,9 +1878,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
                         break;
                 }
             }
-            // Reached only when flag is false. It gives the status and schema-name sorts, with no
+            // Reached only when isLeadingPart is false. It gives the status and schema-name sorts, with no
             // statistics.
-            switch ((text = language.ToLower()))
+            switch ((lowerLanguage = language.ToLower()))
             {
                 case "zh-cht":
                     return @"
