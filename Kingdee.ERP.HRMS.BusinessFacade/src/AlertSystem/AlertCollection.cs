@@ -132,9 +132,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AlertSystem
 		public int Add(Alert value)
 		{
 			// Rejects a reference already in the collection and returns -1 without adding.
-			foreach(object obj in this._array)
+			foreach(object existing in this._array)
 			{
-                if (obj != null && value == obj)
+                if (existing != null && value == existing)
 				{
 					return -1;
 				}
@@ -142,12 +142,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AlertSystem
 			// Full: double the size, and grow by at least _MinimumGrow. Example: 16 becomes 32.
 			if (this._size == this._array.Length)
 			{
-				int num = this._array.Length * 2;
-				if (num < (this._array.Length + _MinimumGrow))
+				int newCapacity = this._array.Length * 2;
+				if (newCapacity < (this._array.Length + _MinimumGrow))
 				{
-					num = this._array.Length + _MinimumGrow;
+					newCapacity = this._array.Length + _MinimumGrow;
 				}
-				this.SetCapacity(num);
+				this.SetCapacity(newCapacity);
 			}
 			this._array[this._capacity] = value;
 			// Wraps to 0 when the last slot is filled.
@@ -195,9 +195,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AlertSystem
 
 		public bool Contains(Alert value)
 		{
-			foreach(object obj in this._array)
+			foreach(object existing in this._array)
 			{
-                if (obj != null && value == obj)
+                if (existing != null && value == existing)
 				{
 					return true;
 				}
@@ -219,21 +219,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AlertSystem
 		{
 			if(value == null)
 				throw new Exception("插入对象不能为空");
-			foreach(object obj in this._array)
+			foreach(object existing in this._array)
 			{
-                if (obj != null && value == obj)
+                if (existing != null && value == existing)
 				{
 					throw new Exception("目标在集合中");
 				}
 			}
 			if (this._size == this._array.Length)
 			{
-				int num = this._array.Length * 2;
-				if (num < (this._array.Length + _MinimumGrow))
+				int newCapacity = this._array.Length * 2;
+				if (newCapacity < (this._array.Length + _MinimumGrow))
 				{
-					num = this._array.Length + _MinimumGrow;
+					newCapacity = this._array.Length + _MinimumGrow;
 				}
-				this.SetCapacity(num);
+				this.SetCapacity(newCapacity);
 			}
 			// Shifts later elements right by one and puts value at index.
 			for(int i=this._size;i>=index;i--)
@@ -275,12 +275,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AlertSystem
 			this._size--;		
 			if (this._size == this._array.Length / 2)
 			{
-				int num = this._array.Length / 2;
-				if (num <_MinimumGrow)
+				int newCapacity = this._array.Length / 2;
+				if (newCapacity <_MinimumGrow)
 				{
-					num = _MinimumGrow;
+					newCapacity = _MinimumGrow;
 				}
-				this.SetCapacity(num);
+				this.SetCapacity(newCapacity);
 			}		
 		}
 		#endregion

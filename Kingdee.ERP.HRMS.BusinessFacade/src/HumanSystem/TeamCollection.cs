@@ -121,10 +121,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			}
 			if(_size==_array.Length)
 			{
-				int num=_array.Length*2;
-				if(num<_array.Length+ 4)
-					num=_array.Length+ 4;
-				SetCapacity(num);
+				int newCapacity=_array.Length*2;
+				if(newCapacity<_array.Length+ 4)
+					newCapacity=_array.Length+ 4;
+				SetCapacity(newCapacity);
 			}
 			_array[_capacity]=value;
 			_capacity = ((_capacity + 1) % _array.Length);
@@ -206,13 +206,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 					throw new Exception("目标在集合中");
 			}
 			//如果队列已满,则增加数组容量
-			int num;
+			int newCapacity;
 			if(_size==_array.Length)
 			{
-				num=_array.Length*2;
-				if(num<_array.Length+4)
-					num=_array.Length+4;
-				SetCapacity(num);
+				newCapacity=_array.Length*2;
+				if(newCapacity<_array.Length+4)
+					newCapacity=_array.Length+4;
+				SetCapacity(newCapacity);
 			}
 			//找到原来数组中与新的对象相同的位置index插入
 			//重新排列
@@ -268,9 +268,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			//负载低，进行POP	
 			if(_size==_array.Length/2)
 			{
-				int num=_array.Length/2;//元素总数/2.
-				if(num<4) num=4;
-				SetCapacity(num);
+				int newCapacity=_array.Length/2;//元素总数/2.
+				if(newCapacity<4) newCapacity=4;
+				SetCapacity(newCapacity);
 
 			}
 		}
