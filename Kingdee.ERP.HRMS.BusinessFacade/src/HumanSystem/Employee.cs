@@ -527,10 +527,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         {
             get
             {
-                DateTime time;
-                if (!DateTime.TryParse(Birthday, out time)) return 0;
-                int age = DateTime.Today.Year - time.Year;
-                if (time.Date > DateTime.Today.AddYears(-age)) age--;
+                DateTime birthDate;
+                if (!DateTime.TryParse(Birthday, out birthDate)) return 0;
+                int age = DateTime.Today.Year - birthDate.Year;
+                if (birthDate.Date > DateTime.Today.AddYears(-age)) age--;
                 return (byte)age;
             }
         }
@@ -3318,11 +3318,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
             string sql = "select ProcessStatus from hm_employees where em_id=?";
             try
             {
-                object obj = DbUtils.RunScalarCommand(sql, new IDbDataParameter[] { DbUtils.MakeGuidInParam("emid", empId) });
-                if (obj == null)
+                object processStatus = DbUtils.RunScalarCommand(sql, new IDbDataParameter[] { DbUtils.MakeGuidInParam("emid", empId) });
+                if (processStatus == null)
                     flowStatus = "0";
                 else
-                    flowStatus = obj.ToString();
+                    flowStatus = processStatus.ToString();
             }
             catch (Exception ex)
             {
@@ -3602,8 +3602,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         public static bool IsTransfering(Guid emid)
         {
             string sql = "select temptransfertype from org_position_employee where isprimary=1 and emid=?";
-            object obj = DbUtils.RunScalarCommand(sql, Isolation.ReadCommitted, new IDbDataParameter[] { DbUtils.MakeGuidInParam("", emid) });
-            if (obj != null && obj != DBNull.Value)
+            object tempTransferType = DbUtils.RunScalarCommand(sql, Isolation.ReadCommitted, new IDbDataParameter[] { DbUtils.MakeGuidInParam("", emid) });
+            if (tempTransferType != null && tempTransferType != DBNull.Value)
             {
                 return true;
             }
