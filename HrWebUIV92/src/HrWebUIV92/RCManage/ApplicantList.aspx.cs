@@ -66,15 +66,15 @@ namespace HrWebUIV92.RCManage
 		#region dgItemList_GetDatasource
 		protected System.Collections.ICollection dgItemList_GetDatasource()
 		{
-			int flag = int.Parse(appstatus.Value);
-			if(flag != 3)
+			int applicantStatus = int.Parse(appstatus.Value);
+			if(applicantStatus != 3)
 			{	//条件
 				string sConditionWhere = "";
 				string companyCode = CompanyCode.Value == null ? null : CompanyCode.Value.Replace("'", "''");
 				//公司 && 状态
 				if(m_flag==0)
 				{
-					sConditionWhere = @"Select ID AS ApplicantID From vRC_Applicant WHERE (CompanyCode = '"+companyCode+"' And Status = "+flag+") ORDER BY Name ASC";
+					sConditionWhere = @"Select ID AS ApplicantID From vRC_Applicant WHERE (CompanyCode = '"+companyCode+"' And Status = "+applicantStatus+") ORDER BY Name ASC";
 				}
 				else
 				//如果用户设置了查询条件
@@ -82,7 +82,7 @@ namespace HrWebUIV92.RCManage
 					string sCondition = Condition.Value.Replace("*","'");
 					if(sCondition.Trim() != "")
 					{
-						sConditionWhere = @"Select ID AS ApplicantID From vRC_Applicant WHERE (CompanyCode = '"+companyCode+"' And Status = "+flag+") And "+sCondition.Trim();
+						sConditionWhere = @"Select ID AS ApplicantID From vRC_Applicant WHERE (CompanyCode = '"+companyCode+"' And Status = "+applicantStatus+") And "+sCondition.Trim();
 					}
 				}
 				
@@ -93,7 +93,7 @@ namespace HrWebUIV92.RCManage
             }
             else
 			{
-				ICollection list = Applicant.List(flag);
+				ICollection list = Applicant.List(applicantStatus);
 				return list;
 			}
 		}
@@ -143,12 +143,12 @@ namespace HrWebUIV92.RCManage
 		/// <returns></returns>
 		protected string GetSexName(Applicant app)
 		{
-			string str = HRResource.GetResource("未说明","009039046602");
+			string sexName = HRResource.GetResource("未说明","009039046602");
 			if (app.Sex == 1)
-				str = HRResource.GetResource("男","009039046603");
+				sexName = HRResource.GetResource("男","009039046603");
 			if (app.Sex == 2)
-				str = HRResource.GetResource("女","009039046604");
-			return str;
+				sexName = HRResource.GetResource("女","009039046604");
+			return sexName;
 		}
 		/// <summary>
 		/// 获取职位名称
@@ -177,18 +177,18 @@ namespace HrWebUIV92.RCManage
 		/// <returns></returns>
 		protected string GetCompanyName(Applicant app)
 		{
-			string str = "";
+			string companyName = "";
 			OrganizationalUnit orgUnit = app.Position.OrganizationalUnit;
 			if (orgUnit.Category == OrganizationalUnitCategory.Company)
-				str = orgUnit.Name;
+				companyName = orgUnit.Name;
 			else if (app.Position.Company == null)
-				str = app.Position.OrganizationalUnit.Name;
+				companyName = app.Position.OrganizationalUnit.Name;
 			else if (orgUnit.Category == OrganizationalUnitCategory.Department)
 			{
 				Department dept = (Department)orgUnit;
-				str = ((OrganizationalUnit)dept.Company).Name;
+				companyName = ((OrganizationalUnit)dept.Company).Name;
 			}
-			return str;
+			return companyName;
 		}
 
 		/// <summary>
