@@ -316,18 +316,18 @@ namespace HrWebUIV92.HumanManage
                 unitCode = position.OrganizationalUnit.Code;
             }
 
-            bool flag = false;
+            bool isInPermissionRange = false;
             foreach (string tempRange in perRanges)
             {
                 if (unitCode.StartsWith(tempRange))
                 {
                     this.IsReadOnly = "true";
-                    flag = true;
+                    isInPermissionRange = true;
                     break;
                 }
             }
 
-            if (!flag)
+            if (!isInPermissionRange)
             {
                 this.IsReadOnly = "false";
             }
@@ -499,11 +499,11 @@ namespace HrWebUIV92.HumanManage
 
             TableFactory tableFactory = new TableFactory();
             DataTable dtMainTables;
-            bool flag = false;
+            bool needsDataRight = false;
             DataTable dtTemp = Kingdee.ERP.HRMS.BusinessFacade.BaseSystem.BaseInfo.GetSysParamValue("EmpDataRight");
             if (dtTemp != null && dtTemp.Rows.Count > 0)
             {
-                flag = dtTemp.Rows[0]["FValue"].ToString().ToLower().Trim() == "1" ? true : false;
+                needsDataRight = dtTemp.Rows[0]["FValue"].ToString().ToLower().Trim() == "1" ? true : false;
             }
 
             bool isAdminGroup = false;
@@ -513,7 +513,7 @@ namespace HrWebUIV92.HumanManage
             }
 
             //如果数据库参数设定员工查看数据需要权限，但是用户所在的用户组是管理员类型的，则忽略数据权限设置
-            if (flag && !isAdminGroup)
+            if (needsDataRight && !isAdminGroup)
             {
                 dtMainTables = tableFactory.GetRightTables(this._user.Owner.ID);
             }
@@ -610,7 +610,7 @@ namespace HrWebUIV92.HumanManage
                 }
             }
 
-            if (flag && !isAdminGroup)
+            if (needsDataRight && !isAdminGroup)
             {
                 DataTable dtAlternateTables = new DataTable();
                 dtAlternateTables = tableFactory.GetAlterateRightTables(this._user.Owner.ID);
