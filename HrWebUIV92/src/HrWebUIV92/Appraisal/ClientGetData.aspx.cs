@@ -934,11 +934,11 @@ namespace HrWebUIV92.Appraisal
 
                             ArrayList list = CompetencyStandard.List(new Guid(drKPI["TargetID"].ToString()));
                             StringBuilder s = new StringBuilder();
-                            int num = 0, count = list.Count;
+                            int itemNo = 0, count = list.Count;
                             foreach (CompetencyStandard cpt in list)
                             {
-                                num++;
-                                if (num != count)
+                                itemNo++;
+                                if (itemNo != count)
                                 {
                                     s.Append(cpt.LevelName + "(" + cpt.LevelDescription + ")" + "\r\n" + "\r\n");
                                 }
@@ -1171,11 +1171,11 @@ namespace HrWebUIV92.Appraisal
 
                             ArrayList list = CompetencyStandard.List(new Guid(drKPI["TargetID"].ToString()));
                             StringBuilder s = new StringBuilder();
-                            int num = 0, count = list.Count;
+                            int itemNo = 0, count = list.Count;
                             foreach (CompetencyStandard cpt in list)
                             {
-                                num++;
-                                if (num != count)
+                                itemNo++;
+                                if (itemNo != count)
                                 {
                                     s.Append(cpt.LevelName + "(" + cpt.LevelDescription + ")" + "\r\n" + "\r\n");
                                 }
@@ -2800,9 +2800,9 @@ namespace HrWebUIV92.Appraisal
             {
                 return "";
             }
-            string str = "";
-            str = dt.Rows[0]["FProcessDefId"].ToString() + "!" + dt.Rows[0]["WfProcInstId"].ToString();
-            return str;
+            string processIds = "";
+            processIds = dt.Rows[0]["FProcessDefId"].ToString() + "!" + dt.Rows[0]["WfProcInstId"].ToString();
+            return processIds;
         }
         /// <summary>
         /// 判断是否进升级工作流process表
@@ -3757,11 +3757,11 @@ namespace HrWebUIV92.Appraisal
                     int index = 0;
                     string key = string.Empty; string val = string.Empty;
                     bool isKeyExist = false, isValExist = false;
-                    foreach (string str in tempUserfields)
+                    foreach (string part in tempUserfields)
                     {
                         if (index % 2 == 0)
                         {
-                            key = str;
+                            key = part;
                             if (string.IsNullOrEmpty(key))
                             {
                                 break;
@@ -3773,7 +3773,7 @@ namespace HrWebUIV92.Appraisal
                         }
                         else
                         {
-                            val = str;
+                            val = part;
                             isValExist = true;
                         }
                         if (isKeyExist)
@@ -3913,11 +3913,11 @@ namespace HrWebUIV92.Appraisal
                     int index = 0;
                     string key = string.Empty; string val = string.Empty;
                     bool isKeyExist = false, isValExist = false;
-                    foreach (string str in temp)
+                    foreach (string part in temp)
                     {
                         if (index % 2 == 0)
                         {
-                            key = str;
+                            key = part;
                             if (string.IsNullOrEmpty(key))
                             {
                                 break;
@@ -3929,7 +3929,7 @@ namespace HrWebUIV92.Appraisal
                         }
                         else
                         {
-                            val = str;
+                            val = part;
                             isValExist = true;
                         }
                         if (isKeyExist)
