@@ -1281,18 +1281,18 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                     {
                         if (handle >= 0)
                         {
-                            bool flag = false;
+                            bool cellFound = false;
                             DevExpress.XtraGrid.Views.Base.GridCell DefaultCell = null;
                             foreach (DevExpress.XtraGrid.Views.Base.GridCell cell in cells)
                             {
                                 if (cell.RowHandle == handle && cell.Column.FieldName.ToUpper() == fieldName)
                                 {
-                                    flag = true;
+                                    cellFound = true;
                                     DefaultCell = cell;
                                     break;
                                 }
                             }
-                            if (flag)
+                            if (cellFound)
                             {
                                 defaultRowHandle.Add(handle);
                                 Guid keyValue = new Guid(view.GetDataRow(handle)[key].ToString());
@@ -1925,8 +1925,8 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                     ctrl = timeEdit;
                     break;
                 default:
-                    TextEdit text = new TextEdit();
-                    ctrl = text;
+                    TextEdit textEdit = new TextEdit();
+                    ctrl = textEdit;
                     break;
             }
 
@@ -2145,8 +2145,8 @@ namespace Kingdee.K3.HR.ClientCommon.Public
                     ctrl = timeEdit;
                     break;
                 default:
-                    TextEdit text = new TextEdit();
-                    ctrl = text;
+                    TextEdit textEdit = new TextEdit();
+                    ctrl = textEdit;
                     break;
             }
 
@@ -3317,17 +3317,17 @@ namespace Kingdee.K3.HR.ClientCommon.Public
         /// <returns></returns>
         private bool HasError()
         {
-            bool flag = false;
+            bool hasError = false;
             foreach (HrTable item in HrTableList)
             {
                 int len = item.GetRowError(HrFormInfoType.Error).Length;
                 if (len > 0)
                 {
-                    flag = true;
+                    hasError = true;
                     break;
                 }
             }
-            return flag;
+            return hasError;
         }
         private HrTable[] GetNotSuccessHrTable()
         {
