@@ -131,10 +131,10 @@ namespace HrWebUIV92.RCManage
 
         private void Bind_XGrid2()
         {
-            int flag = 0;
+            int isCommon = 0;
             try
             {
-                if (flag == 0)
+                if (isCommon == 0)
                 {
                     string xml = @"<DATA>
 											<ROWGROUP>
@@ -179,11 +179,11 @@ namespace HrWebUIV92.RCManage
                         DataTable pos = new DataTable();
                         if (this.listallposition == "false")
                         {
-                            pos = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant.GetApplicantPos(ApplicantID, flag, this.poistionid);
+                            pos = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant.GetApplicantPos(ApplicantID, isCommon, this.poistionid);
                         }
                         else
                         {
-                            pos = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant.GetApplicantPos(ApplicantID, flag);
+                            pos = Kingdee.ERP.HRMS.BusinessFacade.RCSystem.Applicant.GetApplicantPos(ApplicantID, isCommon);
                         }
                         //遍历所有的应聘职位信息
                         for (int i = 0; i < pos.Rows.Count; i++)
