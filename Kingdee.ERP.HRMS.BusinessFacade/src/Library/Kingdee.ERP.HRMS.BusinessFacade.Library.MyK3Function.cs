@@ -67,12 +67,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Library
 		{
 			DataTable dataTable = new DataTable();
 			dataTable = MyK3FunctionFactory.Instance.GetSubFunctionList(functionID);
-			string str = "";
+			string rowsHtml = "";
 
 			for(int i=0;i<dataTable.Rows.Count;i++)
-				str=str+"<tr><td align='left' onclick='showInfo();' class='MenuUnSelected' onmouseout='OffSpan();' onmouseover='OnSpan();' FunctionID=\"" + HttpUtility.HtmlEncode(Convert.ToString(dataTable.Rows[i]["FFunctionID"]))+ 
+				rowsHtml=rowsHtml+"<tr><td align='left' onclick='showInfo();' class='MenuUnSelected' onmouseout='OffSpan();' onmouseover='OnSpan();' FunctionID=\"" + HttpUtility.HtmlEncode(Convert.ToString(dataTable.Rows[i]["FFunctionID"]))+ 
 				   "\" Icon=\"" + HttpUtility.HtmlEncode(Convert.ToString(dataTable.Rows[i]["FDefaultIcon"])) + "\" Name=\"" + HttpUtility.HtmlEncode(Convert.ToString(dataTable.Rows[i]["FName"])) + "\" Code=\"" + HttpUtility.HtmlEncode(Convert.ToString(dataTable.Rows[i]["FCode"])) + "\">&nbsp;&nbsp;&nbsp;&nbsp;" + HttpUtility.HtmlEncode(Convert.ToString(dataTable.Rows[i]["FName"])) + "</td></tr>";
-			return str;
+			return rowsHtml;
 		}
 		#endregion
 		#region 桌面功能部分的方法
@@ -178,15 +178,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Library
         public static Guid getPermIDByFunctionID(string FunctionID)
         {
             Guid permId = Guid.Empty;
-            object obj = new object();
+            object permIdValue = new object();
             try
             {
                 FunctionID = FunctionID.Trim();
                 // long.Parse limits the input to a number before it goes into the SQL text.
                 string strSql = "select ID from hrms_permissions where sequence =" + long.Parse(FunctionID);
-                obj = DbUtils.RunScalarCommand(strSql);
+                permIdValue = DbUtils.RunScalarCommand(strSql);
 
-                permId = new Guid(obj.ToString());
+                permId = new Guid(permIdValue.ToString());
             }
             catch
             {
