@@ -383,14 +383,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
                                 AND VacationType =?                            
                                 AND (BeginTime >=?                                 
                                 AND EndTime <=?)";
-                object obj;
-                obj = DbUtils.RunScalarCommand(strSql,
+                object vocationDays;
+                vocationDays = DbUtils.RunScalarCommand(strSql,
                     DbUtils.MakeNVarCharInParam("", vacationType ?? string.Empty, 500),
                     DbUtils.MakeNVarCharInParam("", BeginDate ?? string.Empty, 500),
                     DbUtils.MakeNVarCharInParam("", EndDate ?? string.Empty, 500));
-                if (obj != DBNull.Value && obj != null)
+                if (vocationDays != DBNull.Value && vocationDays != null)
                 {
-                    return decimal.Parse(obj.ToString());
+                    return decimal.Parse(vocationDays.ToString());
                 }
                 else
                 {
@@ -418,11 +418,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 							AND A.BeginTime >= B.BeginDate
 							AND A.EndTime <= B.EndDate
 						";
-			object obj=DbUtils.RunScalarCommand(strSql,
+			object vocationDays=DbUtils.RunScalarCommand(strSql,
 				DbUtils.MakeNVarCharInParam("", vocationTypeId, 500),
 				DbUtils.MakeNVarCharInParam("", emid, 500),
 				DbUtils.MakeNVarCharInParam("", periodId, 500));
-			return DbUtils.GetDecimalValue(obj);
+			return DbUtils.GetDecimalValue(vocationDays);
         }
 
         /// <summary>
