@@ -441,8 +441,8 @@ namespace Kingdee.ERP.HRMS.WebControls
                                 if (dataRow[sysName] != System.DBNull.Value)
                                 {
                                     bool boolValue = Data.DbUtils.GetBooleanValue(dataRow[sysName].ToString());
-                                    string str = boolValue.ToString().ToLower();
-                                    cell.Text = str == "true" ? HRResource.GetResource("是", "009008048827") : HRResource.GetResource("否", "009008048828");
+                                    string boolText = boolValue.ToString().ToLower();
+                                    cell.Text = boolText == "true" ? HRResource.GetResource("是", "009008048827") : HRResource.GetResource("否", "009008048828");
                                 }
                                 else
                                 {
@@ -464,8 +464,8 @@ namespace Kingdee.ERP.HRMS.WebControls
                                 case SqlDbType.Bit:
                                     if (dataRow[sysName] != System.DBNull.Value)
                                     {
-                                        string str = Data.DbUtils.GetBooleanValue(dataRow[sysName].ToString()).ToString().ToLower();
-                                        cell.Text = str == "true" ? HRResource.GetResource("是", "009008048829") : HRResource.GetResource("否", "009008048830");
+                                        string boolText = Data.DbUtils.GetBooleanValue(dataRow[sysName].ToString()).ToString().ToLower();
+                                        cell.Text = boolText == "true" ? HRResource.GetResource("是", "009008048829") : HRResource.GetResource("否", "009008048830");
                                     }
                                     else
                                     {
