@@ -52,8 +52,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 			{
 				// Each row must have a Guid in column "ID". Every item is loaded separately
 				// through TrainingProgram.GetTrainingProgram.
-				Guid guid = (Guid)dt.Rows[i]["ID"];
-				this.Add(TrainingProgram.GetTrainingProgram(guid));
+				Guid programId = (Guid)dt.Rows[i]["ID"];
+				this.Add(TrainingProgram.GetTrainingProgram(programId));
 			}
 		}
         /// <summary>
@@ -69,8 +69,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 			while (dr.Read())
 			{
 				// This reader is not closed here, so closing it is left to the caller.
-				Guid guid = dr.GetGuid(0);
-				this.Add(TrainingProgram.GetTrainingProgram(guid));
+				Guid programId = dr.GetGuid(0);
+				this.Add(TrainingProgram.GetTrainingProgram(programId));
 			}
 		}
 
