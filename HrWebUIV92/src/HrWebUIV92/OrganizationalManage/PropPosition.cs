@@ -173,8 +173,8 @@ namespace HrWebUIV92.OrganizationalManage
                 {
                     IsAllowExceed = true;
                     PositionSettingProperty.Text = HRResource.GetResource("允许在编人数超过职位编制", "009019030871");
-                    int num = _Position.InNumberOwnersCount - _Position.Number;
-                    ExceedPositionSettingNum.Text = num >= 0 ? num.ToString() : "0";
+                    int exceedCount = _Position.InNumberOwnersCount - _Position.Number;
+                    ExceedPositionSettingNum.Text = exceedCount >= 0 ? exceedCount.ToString() : "0";
                 }
                 else
                 {
@@ -397,14 +397,14 @@ namespace HrWebUIV92.OrganizationalManage
         //实例化DataList,
         protected string DisplayEmployees(object id)
         {
-            Guid guid = new Guid();
+            Guid positionId = new Guid();
             if (id is Guid)
             {
-                guid = new Guid(id.ToString());
+                positionId = new Guid(id.ToString());
             }
             else
             {
-                guid = Guid.Empty;
+                positionId = Guid.Empty;
                 return "";
             }
             System.Text.StringBuilder sb1 = new System.Text.StringBuilder();
@@ -417,7 +417,7 @@ namespace HrWebUIV92.OrganizationalManage
             {
                 hide = (bool)Session["IsDisplayBusinessGroup"];
             }
-            DataTable dt = Position.GetEmpByPositionId(guid);
+            DataTable dt = Position.GetEmpByPositionId(positionId);
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
