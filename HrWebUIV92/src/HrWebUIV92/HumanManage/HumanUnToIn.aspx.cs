@@ -444,8 +444,8 @@ namespace HrWebUIV92.HumanManage
             {
                 newSaraly = decimal.Parse(this.txtNewCompensation.Text);
             }
-            int num = 0;
-            StringBuilder builder = new StringBuilder();
+            int submittedCount = 0;
+            StringBuilder messages = new StringBuilder();
             try
             {
                 for (int i = 0; i < newSource.Rows.Count; i++)
@@ -471,7 +471,7 @@ namespace HrWebUIV92.HumanManage
                     // reported and skipped, and the loop goes on to the rest.
                     if ((strMsg != null) && (strMsg != ""))
                     {
-                        builder.Append(String.Format(HRResource.GetResource("职员[{0}]提交失败！转在职后职位超出编制，请删除职员或选择其它职位", "009019032442"), currentRowMessage) + ":" + strMsg + "\n");
+                        messages.Append(String.Format(HRResource.GetResource("职员[{0}]提交失败！转在职后职位超出编制，请删除职员或选择其它职位", "009019032442"), currentRowMessage) + ":" + strMsg + "\n");
                     }
                     else
                     {
@@ -488,7 +488,7 @@ namespace HrWebUIV92.HumanManage
                             // employee.
                             if (effDate < enterDate)
                             {
-                                builder.Append(String.Format(HRResource.GetResource("职员[{0}]提交失败！生效日期不能在入司日期之前！", "009019032444"), currentRowMessage) + "\n");
+                                messages.Append(String.Format(HRResource.GetResource("职员[{0}]提交失败！生效日期不能在入司日期之前！", "009019032444"), currentRowMessage) + "\n");
                                 continue;
                             }
                         }
@@ -513,7 +513,7 @@ namespace HrWebUIV92.HumanManage
                                 }
                                 else
                                 {
-                                    builder.Append(String.Format(HRResource.GetResource("职员[{0}]提交失败！同步工资生效日期必须大于等于生效日期！", "009019053824"), currentRowMessage) + "\n");
+                                    messages.Append(String.Format(HRResource.GetResource("职员[{0}]提交失败！同步工资生效日期必须大于等于生效日期！", "009019053824"), currentRowMessage) + "\n");
                                     continue;
                                 }
 
@@ -589,8 +589,8 @@ namespace HrWebUIV92.HumanManage
                         // employees already submitted and reports only a general failure, and the
                         // form is not reset.
                         op.Submit();
-                        builder.Append(String.Format(HRResource.GetResource("职员[{0}]提交成功，将在内部转在职开始日期正式生效！", "009019032445"), currentRowMessage) + "\n");
-                        num++;
+                        messages.Append(String.Format(HRResource.GetResource("职员[{0}]提交成功，将在内部转在职开始日期正式生效！", "009019032445"), currentRowMessage) + "\n");
+                        submittedCount++;
                     }
 
                 }
@@ -617,14 +617,14 @@ namespace HrWebUIV92.HumanManage
             this.hdPositionId.Value = "";
             this.hdSpecialityId.Value = "";
             this.ddlJobLevel.Items.Clear();
-            string content = builder.ToString();
+            string content = messages.ToString();
             string strTitle = HRResource.GetResource("员工不在职转在职对话框", "009019032446");
             string msg = "";
             // The same dialog is shown in both branches, with the per-employee details in content.
             // Only the headline differs, depending on whether at least one employee was submitted.
-            if (num > 0)
+            if (submittedCount > 0)
             {
-                msg = String.Format(HRResource.GetResource("{0}个职员提交成功！", "009019032415"), num.ToString());
+                msg = String.Format(HRResource.GetResource("{0}个职员提交成功！", "009019032415"), submittedCount.ToString());
                 this.Page.RegisterClientScriptBlock(Guid.NewGuid().ToString(), ShowMessage.ShowMsg("../Public/", "notice", strTitle, msg, content));
             }
             else
