@@ -96,8 +96,8 @@ namespace HrWebUIV92.CMPManage
 
             string[] orgCodes = WebUtils.GetPermissionCode(new Guid("F24FD5DB-E5E2-43B3-B263-CFA5F802918A"));
             SchemaSession schemaSession = SchemaSessionFactory.Instance.GetSchemaSession(this.Request["Type"]);
-            string str = schemaSession.SqlWhereAdvance;
-            string[] tempAdvance = str.Split('~');
+            string advanceWhere = schemaSession.SqlWhereAdvance;
+            string[] tempAdvance = advanceWhere.Split('~');
             // SqlWhereAdvance is split on '~'. Part 0 holds the selected units and part 1 holds
             // the competency, each as "name;value". Fewer than two parts, or a part without a ';',
             // throws IndexOutOfRange.
@@ -214,8 +214,8 @@ namespace HrWebUIV92.CMPManage
         {
             string CompetencyID = "";           
             SchemaSession schemaSession = SchemaSessionFactory.Instance.GetSchemaSession(this.Request["Type"]);
-            string str = schemaSession.SqlWhereAdvance;
-            string[] tempAdvance = str.Split('~');
+            string advanceWhere = schemaSession.SqlWhereAdvance;
+            string[] tempAdvance = advanceWhere.Split('~');
             // This parses the competency the same way GetDataSource does; the two must stay in
             // step.
             if ( tempAdvance[1] != "" )
