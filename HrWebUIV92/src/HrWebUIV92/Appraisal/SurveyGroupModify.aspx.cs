@@ -486,8 +486,7 @@ namespace HrWebUIV92.Appraisal
         /// </summary>
         private System.Collections.ArrayList EmployeeListDeserialize(string pram_value)
         {
-            string str = pram_value;
-            string[] strList = str.Split('|');
+            string[] strList = pram_value.Split('|');
             System.Collections.ArrayList al = new System.Collections.ArrayList(strList.Length);
             for (int i = 0; i < strList.Length; i++)
             {
@@ -763,15 +762,15 @@ namespace HrWebUIV92.Appraisal
         /// <returns></returns>
         public string EmployeeListSerialize(System.Collections.ICollection employees)
         {
-            string str = "";
+            string serialized = "";
             foreach (Employee employee in employees)
             {
-                if (str != "")
-                    str += "|";
+                if (serialized != "")
+                    serialized += "|";
 
-                str += employee.ID.ToString() + "~" + employee.Name;
+                serialized += employee.ID.ToString() + "~" + employee.Name;
             }
-            return str;
+            return serialized;
         }
 
     }
