@@ -408,14 +408,14 @@ namespace HrWebUIV92.Appraisal
             if (this.Request["PeriodID"] != null && this.Request.QueryString["employeeID"] != string.Empty)
             {
                 //指定了考核周期
-                bool flag = false;
+                bool initialized = false;
                 bool isEmployeeEqCreater = false;
                 if (employee.ID == creater.ID)
                 {
                     isEmployeeEqCreater = true;
                 }
-                flag = Init_PeriodAndWeight(isEmployeeEqCreater);
-                if (!flag)
+                initialized = Init_PeriodAndWeight(isEmployeeEqCreater);
+                if (!initialized)
                 {
                     return;
                 }
@@ -490,8 +490,8 @@ namespace HrWebUIV92.Appraisal
                 }
             }
 
-            bool flag = Init_PeriodAndWeight(isEmployeeEqCreater);
-            if (!flag)
+            bool initialized = Init_PeriodAndWeight(isEmployeeEqCreater);
+            if (!initialized)
             {
                 return;
             }
