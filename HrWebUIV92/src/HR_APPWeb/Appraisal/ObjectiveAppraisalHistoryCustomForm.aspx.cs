@@ -1142,7 +1142,7 @@ namespace HR_APPWeb.Appraisal
         private void ShowPeriodSummaryData(XmlNodeList periodSummaryNodes, string sHeader, Table periodSummaryTable)
         {
             string cultureName = this.CultureName;// 获取当前语言环境            
-            int num = 1;
+            int rowNo = 1;
             foreach (XmlNode tempNode in periodSummaryNodes)
             {
                 TableRow tbRow = new TableRow();
@@ -1156,10 +1156,10 @@ namespace HR_APPWeb.Appraisal
                 tbRow.Cells.Add(cell0);
                 for (int i = 1; i < cellInfo.Length; i++)
                 {
-                    tbRow.Cells.Add(GetInputCell(num.ToString(), cellNames[i], cellInfo[i]));
+                    tbRow.Cells.Add(GetInputCell(rowNo.ToString(), cellNames[i], cellInfo[i]));
                 }
                 periodSummaryTable.Rows.Add(tbRow);
-                num++;
+                rowNo++;
             }
 
         }
@@ -1169,17 +1169,17 @@ namespace HR_APPWeb.Appraisal
         /// <summary>
         /// 动态创建一个可编辑单元格（TextBox）
         /// </summary>
-        /// <param name="num">行索引</param>
+        /// <param name="rowNo">行索引</param>
         /// <param name="fieldName">列名</param>
         /// <param name="dataText">单元格的文字</param>
         /// <returns></returns>
-        private TableCell GetInputCell(string num, string fieldName, string dataText)
+        private TableCell GetInputCell(string rowNo, string fieldName, string dataText)
         {
             TableCell tempCell = new TableCell();
             tempCell.BorderWidth = new Unit("1px"); // 给单元格一个边框，弄个表格样式
             TextBox tempTextBox = new TextBox();
             tempTextBox.CssClass = "textArea";
-            tempTextBox.ID = fieldName + "_" + num;
+            tempTextBox.ID = fieldName + "_" + rowNo;
             tempTextBox.TextMode = TextBoxMode.MultiLine;
             tempTextBox.Text = dataText;
             tempTextBox.Width = Unit.Percentage(99);
@@ -1495,7 +1495,7 @@ namespace HR_APPWeb.Appraisal
             XmlNodeList permissionNode, Table tempTable)
         {
             string cultureName = this.CultureName;// 获取当前语言环境
-            int num = 1;
+            int rowNo = 1;
             foreach (XmlNode tempNode in viewConfirmNodes)
             {
                 int i = 0;
@@ -1508,22 +1508,22 @@ namespace HR_APPWeb.Appraisal
                 tbRow.Cells.Add(cell0);
                 for (i = 1; i < cellInfo.Count; i++)
                 {
-                    tbRow.Cells.Add(GetConfirmInputCell(num.ToString(), i, sHeader[i].InnerText, permissionNode[i].InnerText,
+                    tbRow.Cells.Add(GetConfirmInputCell(rowNo.ToString(), i, sHeader[i].InnerText, permissionNode[i].InnerText,
                         cellInfo[i].FirstChild.InnerText, tempTable));
                 }
                 tempTable.Rows.Add(tbRow);
-                num++;
+                rowNo++;
             }
 
         }
         /// <summary>
         /// 绩效反馈表格动态创建一个可编辑单元格（TextBox）
         /// </summary>
-        /// <param name="num">行索引</param>
+        /// <param name="rowNo">行索引</param>
         /// <param name="fieldName">列名</param>
         /// <param name="dataText">单元格的文字</param>
         /// <returns></returns>
-        private TableCell GetConfirmInputCell(string num, int colNum, string fieldName,
+        private TableCell GetConfirmInputCell(string rowNo, int colNum, string fieldName,
             string permission, string dataText, Table tempTable)
         {
             TableCell tempCell = new TableCell();
@@ -1540,7 +1540,7 @@ namespace HR_APPWeb.Appraisal
             {
 
                 CheckBox tempCheckBox = new CheckBox();
-                tempCheckBox.ID = fieldName + "_" + num;
+                tempCheckBox.ID = fieldName + "_" + rowNo;
                 if (dataText == "1")
                 {
                     tempCheckBox.Checked = true;
@@ -1563,7 +1563,7 @@ namespace HR_APPWeb.Appraisal
             {
                 TextBox tempTextBox = new TextBox();
                 tempTextBox.CssClass = "textArea";
-                tempTextBox.ID = fieldName + "_" + num;
+                tempTextBox.ID = fieldName + "_" + rowNo;
                 tempTextBox.TextMode = TextBoxMode.MultiLine;
 
                 tempTextBox.Text = dataText;
