@@ -402,16 +402,16 @@ namespace Kingdee.Erp.Base.Workflow.workflow
 
         private string GetRangeCodesString(string[] rangeCodes)
         {
-            string str = string.Empty;
+            string joinedCodes = string.Empty;
             for (int i = 0; i < rangeCodes.Length; i++)
             {
                 if (i != 0)
                 {
-                    str += ",";
+                    joinedCodes += ",";
                 }
-                str += rangeCodes[i];
+                joinedCodes += rangeCodes[i];
             }
-            return str;
+            return joinedCodes;
         }
 
         #region Properties
