@@ -608,15 +608,15 @@ namespace Kingdee.Erp.Base.Workflow
         {
             string retValue = "";
             Hashtable ht = (Hashtable)Session["workFlowWizardInfo"];
-            System.Text.StringBuilder str = new System.Text.StringBuilder();
-            str.Append("?");
+            System.Text.StringBuilder queryString = new System.Text.StringBuilder();
+            queryString.Append("?");
 
             foreach (DictionaryEntry item in ht)
             {
-                str.Append(item.Key.ToString() + "=");
-                str.Append(item.Value.ToString().Replace("\r\n", "<BR>") + "&");
+                queryString.Append(item.Key.ToString() + "=");
+                queryString.Append(item.Value.ToString().Replace("\r\n", "<BR>") + "&");
             }
-            retValue = str.ToString();
+            retValue = queryString.ToString();
             return retValue;
         }
 
