@@ -80,10 +80,10 @@ namespace Kingdee.K3.HR.DataAccess
                                        {
                                            DbUtils.MakeGuidInParam("@EM_ID", new System.Guid(id))
                                        };
-            object obj = DbUtils.ExecuteScalar(sql, p);
-            if (obj != null)
+            object unitCode = DbUtils.ExecuteScalar(sql, p);
+            if (unitCode != null)
             {
-                return obj.ToString();
+                return unitCode.ToString();
             }
             return string.Empty;
         }

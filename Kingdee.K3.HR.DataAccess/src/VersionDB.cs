@@ -22,11 +22,11 @@ namespace Kingdee.K3.HR.DataAccess
 
             string sql = @"Select FValue From t_SystemProfile Where FCategory='Base' And FKey ='ServicePack'";
 
-            object obj = DbUtils.ExecuteScalar(sql);
+            object servicePack = DbUtils.ExecuteScalar(sql);
 
-            if (obj != null)
+            if (servicePack != null)
             {
-                string[] arrayVersion = obj.ToString().Split('.');
+                string[] arrayVersion = servicePack.ToString().Split('.');
                 if (arrayVersion[0].Trim() == maxVer && arrayVersion[1].Trim() == midVer && arrayVersion[3].Trim() == minVer)
                 {
                     result = true;
