@@ -72,12 +72,12 @@ namespace Kingdee.K3.HR.ClientCommon
         {
             get
             {
-                object obj = _hashTable[key];
-                if (obj == null)
+                object entry = _hashTable[key];
+                if (entry == null)
                 {
                     return string.Empty;
                 }
-                return obj.ToString();
+                return entry.ToString();
             }
         }
 
