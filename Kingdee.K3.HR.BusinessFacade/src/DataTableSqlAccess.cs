@@ -644,8 +644,8 @@ namespace Kingdee.K3.HR.BusinessFacade
                     // normally. A non-numeric message makes int.Parse throw, and an unknown code
                     // throws in the default branch; both land in the inner catch, which rethrows
                     // with the original message.
-                    int flag = int.Parse(ex.Message);
-                    switch (flag)
+                    int outcomeCode = int.Parse(ex.Message);
+                    switch (outcomeCode)
                     {
                         case (int)SetPwdFlag.NoSendEmailWhilePasswordIsUsed:
                             {
@@ -675,7 +675,7 @@ namespace Kingdee.K3.HR.BusinessFacade
                             }
                         default:
                             {
-                                throw new Exception(string.Format("not catch flag[{0}] at Employee Save", flag.ToString()));
+                                throw new Exception(string.Format("not catch flag[{0}] at Employee Save", outcomeCode.ToString()));
                             }
                     }
                     // 写入描述，返回到前台
