@@ -163,7 +163,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
             // The appended flag is "N", so the extra trailing entry is never locked.
             arr[3] = arr[3] + "|N";
             string[] lockedCol = arr[3].Split('|');
-            StringBuilder str = new StringBuilder();
+            StringBuilder lockColList = new StringBuilder();
             // This collects 1-based positions of flags that contain Y. For example, "N|Y|N|Y|N"
             // gives "2,4".
             for (int i = 0; i < lockedCol.Length; i++)
@@ -171,13 +171,13 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 if (lockedCol[i].IndexOf("Y") >= 0)
                 {
                     int j = i + 1;
-                    str.Append(j.ToString());
-                    str.Append(",");
+                    lockColList.Append(j.ToString());
+                    lockColList.Append(",");
                 }
             }
             // The trailing comma is dropped. When no column is locked, the result is an empty
             // string.
-            _lockCols = str.Length > 0 ? str.Remove(str.Length - 1, 1).ToString() : "";
+            _lockCols = lockColList.Length > 0 ? lockColList.Remove(lockColList.Length - 1, 1).ToString() : "";
             // Client script reads the field list from this variable, so it must match FieldText
             // exactly.
             Response.Write("<script language=javascript>var KDspreadFieldText = '" + KDSpread1.FieldText + "'</script>");//解决了当调薪添加多列数据后查询报错的问题

@@ -31,12 +31,12 @@ public class SLHistoryRpt : Kingdee.HR.Base.KDBasePage
     {
         get
         {
-            object obj = ViewState["RangesCode"];
-            if (obj == null)
+            object savedRangesCode = ViewState["RangesCode"];
+            if (savedRangesCode == null)
             {
                 return string.Empty;
             }
-            return obj.ToString();
+            return savedRangesCode.ToString();
         }
         set
         {
