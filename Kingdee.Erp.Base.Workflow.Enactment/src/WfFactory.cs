@@ -1298,9 +1298,9 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
                 }
             }
 
-            foreach (Object obj in tool.ActualParameters.Values)
+            foreach (Object parameterValue in tool.ActualParameters.Values)
             {
-                ActualParameter parameter = (ActualParameter)obj;
+                ActualParameter parameter = (ActualParameter)parameterValue;
                 foreach (FormalParameter formal in application.FormalParameters.Values)
                 {
                     if (formal.Index == parameter.Index
@@ -1388,20 +1388,20 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
                 String toolId = tool.Id;
                 if (tool.Type == ToolType.APP)
                 {
-                    bool flag = false;
+                    bool found = false;
                     Application app = null;
                     //app 都是在definition中注册的？根据tool找到app
-                    foreach (Application obj in activity.Container.Definition.Applications.Values)
+                    foreach (Application candidate in activity.Container.Definition.Applications.Values)
                     {
-                        if (obj.Id == tool.Id)
+                        if (candidate.Id == tool.Id)
                         {
-                            app = obj;
-                            flag = true;
+                            app = candidate;
+                            found = true;
                             break;
                         }
                     }
 
-                    if (!flag)
+                    if (!found)
                     {
                         throw new Exception("Can't find Application");
                     }
