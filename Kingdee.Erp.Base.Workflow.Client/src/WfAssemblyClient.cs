@@ -1459,10 +1459,10 @@ namespace Kingdee.Erp.Base.Workflow.Client
         {
             string sql = "select FState from T_WF_RunObject " +
                                                    " a inner join T_WF_RunAssignment b on a.FKey=b.FProcessInstID where b.FID=?";
-            object obj = DbUtils.RunScalarCommand(sql, DbUtils.MakeVarCharInParam("id", assignmentId, 36));
-            if (obj != null)
+            object processState = DbUtils.RunScalarCommand(sql, DbUtils.MakeVarCharInParam("id", assignmentId, 36));
+            if (processState != null)
             {
-                return obj.ToString();
+                return processState.ToString();
             }
             else
             {
