@@ -205,10 +205,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             System.Data.DataTable dtPeriodNum = BaseInfo.GetSysParamValue("PsdNotRepetitionPeriodNum");
             // Blank PsdNotRepetitionPeriodNum means one period. A non-numeric value throws
             // FormatException.
-            int num = 1;
+            int periodNum = 1;
             if (dtPeriodNum.Rows[0]["FValue"].ToString() != "")
             {
-                num = Int32.Parse(dtPeriodNum.Rows[0]["FValue"].ToString().Trim());
+                periodNum = Int32.Parse(dtPeriodNum.Rows[0]["FValue"].ToString().Trim());
             }
             System.Data.DataTable dtPeriodUnit = BaseInfo.GetSysParamValue("PsdNotRepetitionPeriodUnit");
             string periodUnit = dtPeriodUnit.Rows[0]["FValue"].ToString().Trim();
@@ -219,15 +219,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             // 3 with "month" on 31 May starts the window on 28 Feb or 29 Feb.
             if (periodUnit == "day")
             {
-                fromDt = dtNow.AddDays(-num);
+                fromDt = dtNow.AddDays(-periodNum);
             }
             else if (periodUnit == "month")
             {
-                fromDt = dtNow.AddMonths(-num);
+                fromDt = dtNow.AddMonths(-periodNum);
             }
             else if (periodUnit == "year")
             {
-                fromDt = dtNow.AddYears(-num);
+                fromDt = dtNow.AddYears(-periodNum);
             }
             dt = Kingdee.ERP.HRMS.DataAccess.UserSystemDB.PasswordLogDB.GetPasswordLogList(userId, fromDt, dtNow, passwordHashValue);
             if (dt.Rows.Count > 0)
