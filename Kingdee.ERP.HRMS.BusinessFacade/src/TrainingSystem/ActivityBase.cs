@@ -450,7 +450,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             {
                 throw new Exception("请先执行业务副本复制，谢谢！");
             }
-            string strPreunite,str, strItemEnd;
+            string strPreunite,insertSql, strItemEnd;
             //先删除主副本表中的数据
             strItemEnd = "Delete TR_TrainingProgramActivity Where TrainingProgramID = N'" + dataid.ToString() + "'";
             strPreunite = "Delete TR_TrainingProgram Where ID = N'" + dataid.ToString()  + "'";
@@ -460,7 +460,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 
             //插入主记录表和从纪录表，其中主记录表状态变为已审批，从纪录表中删除已删除的数据
 
-            str = "Insert Into TR_TrainingProgram Select N'" + dataid.ToString()
+            insertSql = "Insert Into TR_TrainingProgram Select N'" + dataid.ToString()
                 +
                 "' AS ID,StartTime,EndTime,2 AS Status,AcceptTime,CompanyCode,0 As IsCopy From TR_TrainingProgram Where ID = N'"
                 + rowid.ToString() + "'";
@@ -469,7 +469,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
                 +
                 "' AS TrainingProgramID,ActivityBaseID,StartTime,PlanHours,AlertTime,Status,FromSource,Memo,0 As UpdateLog,0 As IsCopy From TR_TrainingProgramActivity Where UpdateLog < 3 AND TrainingProgramID = N'"
                 + rowid.ToString() + "'";
-            UpdateDataTable(str);
+            UpdateDataTable(insertSql);
             UpdateDataTable(strItemEnd);
 
             TrainingProgram program = TrainingProgram.GetTrainingProgram( dataid );
@@ -650,21 +650,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
                 throw new Exception("请先执行业务副本复制，谢谢！");
             }
 
-            string str;
+            string sql;
 
             //先删除主副本表中的数据
-            str = "Delete TR_PersonalApply Where ID = N'" + dataid.ToString() + "'";
+            sql = "Delete TR_PersonalApply Where ID = N'" + dataid.ToString() + "'";
             //删除原业务主记录表和从记录表
 
-            UpdateDataTable(str);
+            UpdateDataTable(sql);
 
             //插入主记录表和从纪录表，其中主记录表状态变为已审批，从纪录表中删除已删除的数据
-            str = "Insert Into TR_PersonalApply Select N'" + dataid.ToString()
+            sql = "Insert Into TR_PersonalApply Select N'" + dataid.ToString()
                 +
                 "' AS ID,ActivityBaseID,StartTime,EndTime,PlanHours,Cost,Address,Organ,ContactMode,Applicant,ApplyTime,Memo,4 As Status,UpdateLog,0 As IsCopy From TR_PersonalApply Where ID = '"
                 + rowid.ToString() + "'";
 
-            UpdateDataTable(str);
+            UpdateDataTable(sql);
 
             PersonalApply apply = PersonalApply.GetPersonalApply(dataid);
             Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee emp = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.Employee(apply.ApplicantID);
@@ -831,7 +831,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             {
                 throw new Exception("请先执行业务副本复制，谢谢！");
             }
-            string strPreunite, strItemEnd, str;
+            string strPreunite, strItemEnd, insertSql;
             //先删除主副本表中的数据            
             strItemEnd = "DELETE RC_ComPositionRm WHERE CApp_ID = N'" + dataid.ToString() + "'";
             strPreunite = "Delete RC_ComRmApp Where ID = N'" + dataid.ToString() + "'";
@@ -841,7 +841,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
 
             //插入主记录表和从纪录表，其中主记录表状态变为已审批，从纪录表中删除已删除的数据
 
-            str = "Insert Into RC_ComRmApp Select N'" + dataid.ToString()
+            insertSql = "Insert Into RC_ComRmApp Select N'" + dataid.ToString()
                 +
                 "' AS ID,CompanyCode, CAppName, PassDate, RemindDate, SubmitDate, Remark, 2 As Status, CreateDate, 0 As IsCopy From RC_ComRmApp Where ID = N'"
                 + rowid.ToString() + "'";
@@ -850,7 +850,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
                 +
                 "' AS CApp_ID, Dept_ID ,Position_ID, Position_Name, Reason, PositionDescription, NeedingPersonNumber, EnableDate, 1 AS Status, RequirementType, ComeFrom, ConfirmStatus, CreateDate, 0 AS UpdateLog, 0 As IsCopy From RC_ComPositionRm Where UpdateLog < 3 AND CApp_ID = N'"
                 + rowid.ToString() + "'";
-            UpdateDataTable(str);
+            UpdateDataTable(insertSql);
             UpdateDataTable(strItemEnd);
 
         }
@@ -901,17 +901,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             {
                 throw new Exception("请先执行业务副本复制，谢谢！");
             }
-            string strPreunite, str;
+            string strPreunite, insertSql;
             //先删除主副本表中的数据
             strPreunite = "DELETE RC_DeptPositonRequirementUnit Where ID = N'" + dataid.ToString() + "'";
             UpdateDataTable(strPreunite);
             //插入主记录表和从纪录表，其中主记录表状态变为已审批，从纪录表中删除已删除的数据
-            str = "Insert Into RC_DeptPositonRequirementUnit Select N'" + dataid.ToString()
+            insertSql = "Insert Into RC_DeptPositonRequirementUnit Select N'" + dataid.ToString()
                 +
                 "' AS ID, App_ID, Dept_ID ,Position_ID, Position_Name, Reason, PositionDescription, NeedingPersonNumber, EnableDate, Status, RequirementType, 2 AS ConfirmStatus, CreateDate, 0 AS UpdateLog, 0 As IsCopy From RC_DeptPositonRequirementUnit Where UpdateLog < 3 AND ID = '"
                 + rowid.ToString() + "'";
 
-            UpdateDataTable(str);
+            UpdateDataTable(insertSql);
         }
 
         /// <summary>
@@ -1009,7 +1009,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             {
                 throw new Exception("请先执行业务副本复制，谢谢！");
             }
-            string strData, strItemEnd, str;
+            string strData, strItemEnd, insertSql;
             //先删除主副本表中的数据
             DataTable activityCopy = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.RecruitActivity.GetRecruitActivity(dataid);
             DataTable UnitCopy;
@@ -1039,12 +1039,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.TrainingSystem
             UpdateDataTable(strItemEnd);
 
             //插入主记录表和从纪录表，其中主记录表状态变为已审批，从纪录表中删除已删除的数据
-            str = "Insert Into RC_RecruitPlan Select N'" + dataid.ToString()
+            insertSql = "Insert Into RC_RecruitPlan Select N'" + dataid.ToString()
                 +
                 "' AS ID,CompanyCode, PlanName, RecruitTarget, RecruitType, Budget, CoverArea, ExecuteDeptID, ExecutePersonID, PlanStartDate, PlanEndDate, PassDate, 2 AS SubmitStatus, Remark, RealCost, RealStartTime, RealEndTime, SummaryMemo, UpMean, CreateDate, 0 AS IsCopy From RC_RecruitPlan Where ID = N'"
                 + rowid.ToString() + "'";
 
-            UpdateDataTable(str);
+            UpdateDataTable(insertSql);
             DataTable RecAct = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.RecruitActivity.GetRecruitActivityCopy(rowid);
             for (int z = 0; z < RecAct.Rows.Count; z++)
             {
