@@ -370,12 +370,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem
 								FROM RC_RecruitUnit
 									WHERE ID = ?
 						";
-			object obj = new DbInfo().RunScalarCommand(sql,
+			object activityId = new DbInfo().RunScalarCommand(sql,
 				DbUtils.MakeGuidInParam("@ID", id)
 				);
 			// The return value for a missing row depends on what DbUtils.GetGuidValue does with a
 			// null scalar.
-			return DbUtils.GetGuidValue(obj);
+			return DbUtils.GetGuidValue(activityId);
 		}
 
 		/// <summary>
