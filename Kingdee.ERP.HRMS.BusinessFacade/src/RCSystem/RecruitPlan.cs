@@ -389,9 +389,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.RCSystem
         {
             // The plan id is embedded in the SQL text with single quotes doubled, so a value
             // containing a quote is still read as one literal.
-            string str = "select id from rec_recruitsummary where recruitplanid='" + (planid ?? "").Replace("'", "''") + "'";
+            string sql = "select id from rec_recruitsummary where recruitplanid='" + (planid ?? "").Replace("'", "''") + "'";
             DataTable dt;
-            Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand(str, out dt);
+            Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand(sql, out dt);
             // Expects at least one summary row; when the plan has none, Rows[0] throws. Only the
             // first row's id is used.
             RecruitSummary returnValue = new RecruitSummary(new Guid(dt.Rows[0][0].ToString()));
