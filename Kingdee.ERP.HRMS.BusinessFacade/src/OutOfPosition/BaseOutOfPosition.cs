@@ -1197,11 +1197,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.OutOfPosition
 
         protected virtual string GetProjectString(string language, string reportName)
         {
-            string str = "";
+            string projectXml = "";
             switch (language.ToLower())
             {
                 case "en":
-                    str = @"
+                    projectXml = @"
                             <Variable table=""OU"" field=""Name"" fieldName=""Affiliated organization"" ></Variable>	
                             <Variable table=""HR_V_OutOfPosition_Relation"" field=""CompanyName"" fieldName=""Previous Company"" ></Variable>	
                             <Variable table=""HR_V_OutOfPosition_Relation"" field=""DepartmentName"" fieldName=""Original Dept."" ></Variable>";
@@ -1210,22 +1210,22 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.OutOfPosition
                     switch (reportName)
                     {
                         case "InUnactivatedServiceEmployeeReport":
-                            str += @"
+                            projectXml += @"
                                 <Variable table=""WBIT"" field=""Name"" fieldName=""Inactivity Type"" ></Variable>
                                 <Variable table=""HECI"" field=""Name"" fieldName=""Reason for being inactive"" ></Variable>";
                             break;
                         case "RetireEmployeeReport":
-                            str += @"
+                            projectXml += @"
                                 <Variable table=""wbr"" field=""Name"" fieldName=""Retirement Category"" ></Variable>
                                 <Variable table=""hecd"" field=""Name"" fieldName=""Reason for Retirement"" ></Variable>";
                             break;
                         case "DimissionEmployeeReport":
-                            str += @"
+                            projectXml += @"
                                 <Variable table=""HR_V_Wf_Dimission"" field=""DimissionType"" fieldName=""Dimission Category"" ></Variable>
                                 <Variable table=""HECD"" field=""Name"" fieldName=""Reason for Demission"" ></Variable>";
                             break;          
                     }
-                    str += @"
+                    projectXml += @"
 							<Variable table=""v_Report_StatInfo"" field=""EmployeeName"" fieldName=""Name"" checked=""true"" ></Variable>			
 							<Variable table=""v_Report_StatInfo"" field=""JobName"" fieldName=""Job"" checked=""true"" ></Variable>
 							<Variable table=""v_Report_StatInfo"" field=""JobCatergory"" fieldName=""Job Type"" checked=""false"" ></Variable>
@@ -1239,29 +1239,29 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.OutOfPosition
                     break;
 
                 case "zh-cht":
-                    str = @"
+                    projectXml = @"
                             <Variable table=""OU"" field=""Name"" fieldName=""掛靠組織單元"" ></Variable>	
                             <Variable table=""HR_V_OutOfPosition_Relation"" field=""CompanyName"" fieldName=""原所在公司"" ></Variable>	
                             <Variable table=""HR_V_OutOfPosition_Relation"" field=""DepartmentName"" fieldName=""原所在部門"" ></Variable>";
                     switch (reportName)
                     {
                         case "InUnactivatedServiceEmployeeReport":
-                            str += @"
+                            projectXml += @"
                                 <Variable table=""WBIT"" field=""Name"" fieldName=""不在職類別"" ></Variable>
                                 <Variable table=""HECI"" field=""Name"" fieldName=""不在職原因"" ></Variable>";
                             break;
                         case "RetireEmployeeReport":
-                            str += @"
+                            projectXml += @"
                                 <Variable table=""wbr"" field=""Name"" fieldName=""離退休類別"" ></Variable>
                                 <Variable table=""hecd"" field=""Name"" fieldName=""離退休原因"" ></Variable>";
                             break;
                         case "DimissionEmployeeReport":
-                            str += @"
+                            projectXml += @"
                                 <Variable table=""HR_V_Wf_Dimission"" field=""DimissionType"" fieldName=""離職類別"" ></Variable>
                                 <Variable table=""HECD"" field=""Name"" fieldName=""離職原因"" ></Variable>";
                             break;
                     }
-                    str += @"
+                    projectXml += @"
 							<Variable table=""v_Report_StatInfo"" field=""EmployeeName"" fieldName=""姓名"" checked=""true"" ></Variable>			
 							<Variable table=""v_Report_StatInfo"" field=""JobName"" fieldName=""職務"" checked=""true"" ></Variable>
 							<Variable table=""v_Report_StatInfo"" field=""JobCatergory"" fieldName=""職務類型"" checked=""false"" ></Variable>
@@ -1276,29 +1276,29 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.OutOfPosition
                     break;
 
                 default:
-                    str = @"
+                    projectXml = @"
                             <Variable table=""OU"" field=""Name"" fieldName=""挂靠组织单元"" ></Variable>	
                             <Variable table=""HR_V_OutOfPosition_Relation"" field=""CompanyName"" fieldName=""原所在公司"" ></Variable>	
                             <Variable table=""HR_V_OutOfPosition_Relation"" field=""DepartmentName"" fieldName=""原所在部门"" ></Variable>";
                     switch (reportName)
                     {
                         case "InUnactivatedServiceEmployeeReport":
-                            str += @"
+                            projectXml += @"
                                 <Variable table=""WBIT"" field=""Name"" fieldName=""不在职类别"" ></Variable>
                                 <Variable table=""HECI"" field=""Name"" fieldName=""不在职原因"" ></Variable>";
                             break;
                         case "RetireEmployeeReport":
-                            str += @"
+                            projectXml += @"
                                 <Variable table=""wbr"" field=""Name"" fieldName=""离退休类别"" ></Variable>
                                 <Variable table=""hecd"" field=""Name"" fieldName=""离退休原因"" ></Variable>";
                             break;
                         case "DimissionEmployeeReport":
-                            str += @"
+                            projectXml += @"
                                 <Variable table=""HR_V_Wf_Dimission"" field=""DimissionType"" fieldName=""离职类别"" ></Variable>
                                 <Variable table=""HECD"" field=""Name"" fieldName=""离职原因"" ></Variable>";
                             break;
                     }
-                    str += @"
+                    projectXml += @"
 							<Variable table=""v_Report_StatInfo"" field=""EmployeeName"" fieldName=""姓名"" checked=""true"" ></Variable>			
 							<Variable table=""v_Report_StatInfo"" field=""JobName"" fieldName=""职务"" checked=""true"" ></Variable>
 							<Variable table=""v_Report_StatInfo"" field=""JobCatergory"" fieldName=""职务类型"" checked=""false"" ></Variable>
@@ -1312,7 +1312,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.OutOfPosition
 							";
                     break;
             }
-            return str;
+            return projectXml;
         }
 
         /// <summary>
