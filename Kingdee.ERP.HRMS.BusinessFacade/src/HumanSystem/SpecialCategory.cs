@@ -174,15 +174,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// </summary>
         public bool Delete()
         {
-            string str = @"SELECT *
+            string sql = @"SELECT *
 				         FROM HM_EM_Speciality 
                               WHERE CategoryID = '" + this.ID.ToString() + @"'";
             DataTable dt;
-            DbUtils.RunSelectCommand(str, out dt);
+            DbUtils.RunSelectCommand(sql, out dt);
             if (dt.Rows.Count <= 0)
             {
-                str = "DELETE HM_EM_Speciality_Category Where ID = '" + this.ID.ToString() + "'";
-                DbUtils.RunCommand(str);
+                sql = "DELETE HM_EM_Speciality_Category Where ID = '" + this.ID.ToString() + "'";
+                DbUtils.RunCommand(sql);
                 return true;
             }
 
@@ -197,26 +197,26 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     strGuid += "'" + DbUtils.GetGuidValue(dr["ID"]).ToString() + "',";
                 }
                 string strIn=strGuid.Remove(strGuid.Length-1,1);
-                str = @"SELECT *
+                sql = @"SELECT *
 				              FROM HM_EM_Speciality_Employee 
                                    WHERE SpecialityID in ("+ strIn+ ")";
                 dt=null;
-                DbUtils.RunSelectCommand(str, out dt);
+                DbUtils.RunSelectCommand(sql, out dt);
                 if (dt.Rows.Count > 0)
                 {
                     return false;
                 }
                 else
                 {
-                    str = null;
+                    sql = null;
                     // Specialities are removed before the category so no speciality is left
                     // pointing at a deleted category.
-                    str = "DELETE HM_EM_Speciality Where CategoryID= '" + this.ID + "'";
-                    DbUtils.RunCommand(str);
+                    sql = "DELETE HM_EM_Speciality Where CategoryID= '" + this.ID + "'";
+                    DbUtils.RunCommand(sql);
 
-                    str = null;
-                    str = "DELETE HM_EM_Speciality_Category Where ID= '" + this.ID + "'";
-                    DbUtils.RunCommand(str);
+                    sql = null;
+                    sql = "DELETE HM_EM_Speciality_Category Where ID= '" + this.ID + "'";
+                    DbUtils.RunCommand(sql);
                     return true;
                 }
             }
