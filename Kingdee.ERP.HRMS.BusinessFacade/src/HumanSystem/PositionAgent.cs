@@ -206,15 +206,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 			// returned and the given dates are ignored.
 			if (Object == null)
 			{
-				Guid guid = Guid.NewGuid();
+				Guid recordId = Guid.NewGuid();
 				Sql = @"Insert Into HRMS_PositionAgent(ID,PositionID,Agentor,BeginTime,EndTime) 
-					  Values('"+guid.ToString()+"','"+pID.ToString()+"','"+empID.ToString()+"',?,?)";
+					  Values('"+recordId.ToString()+"','"+pID.ToString()+"','"+empID.ToString()+"',?,?)";
 				System.Data.IDbDataParameter[] myParam = new System.Data.IDbDataParameter[] {
 				DbUtils.MakeDateTimeInParam("",beginTime),
 				DbUtils.MakeDateTimeInParam("",endTime)} ;
 				
 				DbUtils.RunCommand(Sql, myParam);
-				return guid;
+				return recordId;
 			}
 			else
 			{
