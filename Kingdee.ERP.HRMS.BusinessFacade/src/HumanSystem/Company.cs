@@ -638,17 +638,17 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
 		{
 			// The database count includes sub-companies; each sub-company's own net count is
 			// subtracted, for example 50 minus 12 and 8 gives 30.
-			int num = m_compdb.GetCompanyAllSubMembersCnt(jobcategoryid);
+			int memberCount = m_compdb.GetCompanyAllSubMembersCnt(jobcategoryid);
 			CompanyCollection compcol = this.SubCompanies;
 			if(compcol.Count > 0)
 			{
 				foreach(Company comp in compcol)
 				{
 					int cnt = comp.GetCompanyAllSubMembersCnt(jobcategoryid);
-					num = num - cnt;
+					memberCount = memberCount - cnt;
 				}
 			}
-			return num;
+			return memberCount;
 		}
 
 		/// <summary>
