@@ -431,7 +431,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
         /// <summary>
         /// 检查补签卡申请单
         /// </summary>
-        private string ChkEditAttendBill(DataTable dtEditAttend, string flag, int billStatus)
+        private string ChkEditAttendBill(DataTable dtEditAttend, string action, int billStatus)
         {
             // The result has the form "OK@" followed by any error text. An empty tail means the
             // rows may be saved.
@@ -446,7 +446,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
             // The database duplicate check runs only on submit or resubmit, or on a save while the
             // bill is still New. It also runs only when every row passed the row checks, so at
             // most one kind of message is reported at a time.
-            if (flag == "SubmitATSFlowData" || flag == "ReSubmitATSData" || (flag == "SaveATSFlowData" && billStatus == (int)DataAccess.ATSSystemDB.ATSVariableDB.BillStatus.New) )
+            if (action == "SubmitATSFlowData" || action == "ReSubmitATSData" || (action == "SaveATSFlowData" && billStatus == (int)DataAccess.ATSSystemDB.ATSVariableDB.BillStatus.New) )
             {
                 if (resultStr == "")
                 {
@@ -514,14 +514,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ATSSystem
                 int allEditNullTimeAmount = 0;
                 for (int j = 0; j < dtDutyTimeList.Length; j++)
                 {
-                    DateTime time = dtDutyTimeList[j];
+                    DateTime dutyTime = dtDutyTimeList[j];
                     if (dtDutyTimeList[j] == DateTime.MinValue)
                     {
                         allEditNullTimeAmount++;
                     }
-                    if (time != DateTime.MinValue)
+                    if (dutyTime != DateTime.MinValue)
                     {
-                        if (index != -1 && dtDutyTimeList[index] >= time)
+                        if (index != -1 && dtDutyTimeList[index] >= dutyTime)
                         {
                             retStr = HRResource.GetResource("第{0}行{1}必须大于{2}", "009018056466");
                             retStr = string.Format(retStr, (i + 1).ToString(), GetTimeName(j), GetTimeName(index));
