@@ -163,15 +163,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 			// database row. Each database field may also add its own option elements just before
 			// its Variable.
 			XmlElement nodeCondition = doc.CreateElement("Condition");
-			System.Text.StringBuilder builder = new System.Text.StringBuilder();
+			System.Text.StringBuilder conditionXml = new System.Text.StringBuilder();
 			// This placeholder Variable has every attribute empty. It always comes first, ahead of
 			// any real field.
-			builder.Append("<Variable table=\"\" field=\"\" fieldName=\"\" valueType=\"\" displayType=\"\" valueRef=\"\"></Variable>");
-			builder.Append(this.GetVariableString(language));
-			builder.Append(this.GetConditionString(language));
+			conditionXml.Append("<Variable table=\"\" field=\"\" fieldName=\"\" valueType=\"\" displayType=\"\" valueRef=\"\"></Variable>");
+			conditionXml.Append(this.GetVariableString(language));
+			conditionXml.Append(this.GetConditionString(language));
 			// Setting InnerXml parses the concatenated strings as a fragment, so each fixed string
 			// must be well-formed XML on its own.
-			nodeCondition.InnerXml = builder.ToString();
+			nodeCondition.InnerXml = conditionXml.ToString();
 
 			foreach(DataRow dr in dt.Rows) 
 			{
