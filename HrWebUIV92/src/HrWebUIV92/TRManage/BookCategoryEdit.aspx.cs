@@ -40,16 +40,16 @@ namespace HrWebUIV92.TRManage
         /// </summary>
         protected string GetRangeCodesString()
         {
-            string str = string.Empty;
+            string joinedCodes = string.Empty;
 
             for (int i = 0; i < _rangs.Length; i++)
             {
                 if (i != 0)
-                    str += ",";
-                str += _rangs[i];
+                    joinedCodes += ",";
+                joinedCodes += _rangs[i];
             }
 
-            return str;
+            return joinedCodes;
         }
 
         public BookCategoryEdit()

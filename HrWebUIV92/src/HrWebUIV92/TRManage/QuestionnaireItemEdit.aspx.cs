@@ -154,8 +154,8 @@ namespace HrWebUIV92.TRManage
 
 					Status.ForeColor = System.Drawing.Color.Green;			
 					Status.Text =HRResource.GetResource("保存成功!","009039044708");
-					int num = int.Parse(txtNumber.Text.Trim()) + 1;//保存后序号自动加1
-					txtNumber.Text = num.ToString();
+					int nextNumber = int.Parse(txtNumber.Text.Trim()) + 1;//保存后序号自动加1
+					txtNumber.Text = nextNumber.ToString();
 					txtContent.Text ="";
 					txtTitle.Text ="";
 					txtPoint.Text ="";

@@ -99,12 +99,12 @@ namespace HrWebUIV92.TRManage
         private string GetAttachFiles(string materialId)
         {
             DataTable dt = AttachmentFile.GetListByMaterial(materialId);
-            string text = "";
+            string linksHtml = "";
             foreach (DataRow dr in dt.Rows)
             {
-                text = text + "<a style=\"COLOR: blue;cursor:hand; TEXT-DECORATION: underline\" onclick=\"hrefclick('" + dr["ID"].ToString() + "')\">" + HttpUtility.HtmlEncode(dr["Name"].ToString()) + "</a>&nbsp;";
+                linksHtml = linksHtml + "<a style=\"COLOR: blue;cursor:hand; TEXT-DECORATION: underline\" onclick=\"hrefclick('" + dr["ID"].ToString() + "')\">" + HttpUtility.HtmlEncode(dr["Name"].ToString()) + "</a>&nbsp;";
             }
-            return text;
+            return linksHtml;
         }
 
         private void lbQuery_Click(object sender, System.EventArgs e)
