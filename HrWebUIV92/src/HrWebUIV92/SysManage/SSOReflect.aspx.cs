@@ -99,20 +99,20 @@ namespace HrWebUIV92.SysManage
                 }
 
                 {
-                    string str = HRResource.GetResource("选择的用户包括：", "009019028459") + "<br>&nbsp;&nbsp;&nbsp;&nbsp;" + msg;
+                    string itemInfo = HRResource.GetResource("选择的用户包括：", "009019028459") + "<br>&nbsp;&nbsp;&nbsp;&nbsp;" + msg;
                     // Both sections are shown if either list is non-empty, so one of them may
                     // print with no names.
                     if (msgSSO1 != "" || msgSSO != "")
                     {
                        
-                        str += HRResource.GetResource("其中：1、SSO Server不存在的用户包括：", "009019028518");
-                        str += msgSSO1;
-                        str += HRResource.GetResource("2、已经被绑定为SSO用户的包括：", "009019028519");
-                        str += msgSSO;
+                        itemInfo += HRResource.GetResource("其中：1、SSO Server不存在的用户包括：", "009019028518");
+                        itemInfo += msgSSO1;
+                        itemInfo += HRResource.GetResource("2、已经被绑定为SSO用户的包括：", "009019028519");
+                        itemInfo += msgSSO;
                     }
 
                     DeleteDialogBox1.ltQuestionInfo.Text = HRResource.GetResource("您确认要对以下用户进行SSO绑定吗？", "009019028520");
-                    DeleteDialogBox1.ltDeleteItemInfo.Text = str;
+                    DeleteDialogBox1.ltDeleteItemInfo.Text = itemInfo;
                 }
                 
             }

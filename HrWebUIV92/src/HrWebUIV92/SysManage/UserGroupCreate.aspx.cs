@@ -109,12 +109,12 @@ namespace HrWebUIV92.SysManage
 			Guid id;
 			string Name = this.txtGroupName.Text.Trim();
 			string description = this.txtDescription.Text.Trim ();
-			string str;
+			string errorUrl;
             int iClass = Int32.Parse(ddlClass.SelectedItem.Value);  
 			if(Kingdee.ERP.HRMS.BusinessFacade.UserSystem.RightGroup.ExistName(Name))
 			{
-				str = "UserGroupCreateExistErr.aspx" + "?GroupName=" + HttpUtility.UrlEncode(Name);
-				Response.Redirect(str);
+				errorUrl = "UserGroupCreateExistErr.aspx" + "?GroupName=" + HttpUtility.UrlEncode(Name);
+				Response.Redirect(errorUrl);
 			}
 			else
 			{
