@@ -336,8 +336,8 @@ namespace HrWebUIV92.RCManage
             {
                 string employeeID = employeeIDs[i].Replace("'", "''");
                 string strSql = "Select count(*) From REC_TRM_Jury Where EM_ID = '" + employeeID + "' AND FType =2";
-                object obj = Kingdee.ERP.HRMS.Data.DbUtils.RunScalarCommand(strSql);
-                if (Kingdee.ERP.HRMS.Data.DbUtils.GetInt32Value(obj, 0) <= 0)
+                object juryCount = Kingdee.ERP.HRMS.Data.DbUtils.RunScalarCommand(strSql);
+                if (Kingdee.ERP.HRMS.Data.DbUtils.GetInt32Value(juryCount, 0) <= 0)
                 {
                     strSql = "Insert Into REC_TRM_Jury(EM_ID,FType) Values('" + employeeID + "',2)";
                     Kingdee.ERP.HRMS.Data.DbUtils.RunCommand(strSql);

@@ -354,7 +354,7 @@ namespace HrWebUIV92.RCManage
             
             int oldNumber = 0;      // 老的拟定名额
             int pNumber = pos.Number;
-            DateTime time = DateTime.Now.Date;
+            DateTime historyTime = DateTime.Now.Date;
             bool isUpdatePosNumber = false;
 
             DateTime reqEnableTime = unit.EnableDate;
@@ -366,7 +366,7 @@ namespace HrWebUIV92.RCManage
                 {
                     //只有当编制申请的生效时间大于等于职位说明创建时间，写入历史用
                     //编制生效时间为历史最新时间
-                    time = reqEnableTime;
+                    historyTime = reqEnableTime;
                 }
             }
 
@@ -403,7 +403,7 @@ namespace HrWebUIV92.RCManage
             {
                 // 写历史
                 Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.PositionSettingHistory his = new Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.PositionSettingHistory();
-                his.SetPosSetttingHistory(posID, pNumber, oldNumber, time);
+                his.SetPosSetttingHistory(posID, pNumber, oldNumber, historyTime);
             }
 
         }
