@@ -101,11 +101,11 @@ namespace HrWebUIV92.OrganizationalManage
 				return;
 			}
 
-			bool flag;
-			flag = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.SpecialCategory.Create(newName, description);
+			bool created;
+			created = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.SpecialCategory.Create(newName, description);
 
 			// A false result from Create means the name already exists.
-			if(! flag)
+			if(! created)
 			{
 				Response.Redirect("../ErrHandle/HumanSystemError.aspx?ErrMsg=" + 
 					Server.HtmlEncode(Kingdee.ERP.HRMS.Common.HRResource.GetResource("该类别名称已经存在，添加失败！", "009019029635")));

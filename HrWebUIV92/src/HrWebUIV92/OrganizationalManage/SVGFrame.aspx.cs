@@ -90,8 +90,8 @@ namespace HrWebUIV92.OrganizationalManage
                     {
                         try
                         {
-                            int num = WebUtils.CurrentEmployee.OrganizationalUnit.Code.Replace(".", "").Length / 4 + 1;
-                            Level = num.ToString();
+                            int unitLevel = WebUtils.CurrentEmployee.OrganizationalUnit.Code.Replace(".", "").Length / 4 + 1;
+                            Level = unitLevel.ToString();
                         }
                         catch
                         {
