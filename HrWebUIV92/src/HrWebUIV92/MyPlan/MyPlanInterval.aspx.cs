@@ -148,16 +148,16 @@ namespace HrWebUIV92.MyPlan
 		}
         private bool Ishasitem(System.Web.UI.WebControls.ListItem li)
         {
-            bool flag = false;
+            bool hasItem = false;
             for (int i = 0; i < this.ddlInterval.Items.Count; i++)
             {
                 if (this.ddlInterval.Items[i].Value == li.Value)
                 {
-                    flag = true;
+                    hasItem = true;
                     break;
                 }
             }
-            return flag;
+            return hasItem;
         }
         /// <summary>
         /// 获取频度的名称

@@ -101,12 +101,12 @@ namespace HrWebUIV92.MyPlan
         /// <returns></returns>
         protected string GetCheckStatus(int status)
         {
-            string str = HRResource.GetResource("否", "009036039564");//否
+            string checkStatus = HRResource.GetResource("否", "009036039564");//否
             if (status == 1)
             {
-                str = HRResource.GetResource("是", "009036039565");//是
+                checkStatus = HRResource.GetResource("是", "009036039565");//是
             }
-            return str;
+            return checkStatus;
         }
         #endregion
         #region 获得参数设置是否启用审核机制
