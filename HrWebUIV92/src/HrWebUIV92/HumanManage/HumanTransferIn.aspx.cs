@@ -193,10 +193,10 @@ namespace  HrWebUIV92.HumanManage
                 InitialGrid();
                 rvNewCompensation.ErrorMessage = HRResource.GetResource("请输入数值(0-999999999)！", "009019032142");
                 //获取功能权限点
-                string guid = new Guid( "8239c77e-1c2d-4114-a5c0-25199428f072").ToString();
+                string permissionId = new Guid( "8239c77e-1c2d-4114-a5c0-25199428f072").ToString();
                 // The permission codes for this function are computed once and kept in ViewState
                 // for the later postbacks.
-                RangesCode = WebUtils.GetPermissionCodeString(new Guid( guid));
+                RangesCode = WebUtils.GetPermissionCodeString(new Guid( permissionId));
 
                 IsAutoSynPa = BaseInfo.GetBooleanValue("SynEmployeeInvokedToPay", false);
                 
