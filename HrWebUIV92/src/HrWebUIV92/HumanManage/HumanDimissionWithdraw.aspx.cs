@@ -285,19 +285,19 @@ namespace HrWebUIV92.HumanManage
             string errMessage = "";	//错误信息
             string notValue = "";	//错误值
             //撤消
-            int flag;
+            int validStatus;
             Guid gDimId;
             string reason = txtReason.Text;
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                flag = int.Parse(dt.Rows[i]["IsValidStatus"].ToString());
+                validStatus = int.Parse(dt.Rows[i]["IsValidStatus"].ToString());
                 gDimId = new Guid(dt.Rows[i]["ID"].ToString());
                 bool isValidate = true;
-                if (flag == 0)
+                if (validStatus == 0)
                 {
                     isValidate = WithdrawCheckUnEfficent(gDimId, ref notValue, ref errMessage);
                 }
-                if (flag == 1)
+                if (validStatus == 1)
                 {
                     isValidate = WithdrawCheckEfficent(gDimId, ref notValue, ref errMessage);
                 }
@@ -309,7 +309,7 @@ namespace HrWebUIV92.HumanManage
                 else//已经通过合法性检查，开始撤消
                 {
                     //撤消合法，记录主表记录――辞职撤消记录
-                    DimissionWithdraw withdraw = new DimissionWithdraw(gDimId, flag, reason);
+                    DimissionWithdraw withdraw = new DimissionWithdraw(gDimId, validStatus, reason);
 
                     //事务
                     try
