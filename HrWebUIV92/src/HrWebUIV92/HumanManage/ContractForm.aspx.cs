@@ -958,8 +958,8 @@ namespace HrWebUIV92.HumanManage
             }
             else
             {
-                TableFactory obj = new TableFactory();
-                DataTable dt = obj.GetDataWithoutFilter(field);
+                TableFactory tableFactory = new TableFactory();
+                DataTable dt = tableFactory.GetDataWithoutFilter(field);
                 foreach (DataRow r in dt.Rows)
                 {
                     item = new ListItem();
@@ -1062,8 +1062,8 @@ namespace HrWebUIV92.HumanManage
             }
             else
             {
-                TableFactory obj = new TableFactory();
-                DataTable dt = obj.GetOptions(field.ID);
+                TableFactory tableFactory = new TableFactory();
+                DataTable dt = tableFactory.GetOptions(field.ID);
                 foreach (DataRow r in dt.Rows)
                 {
                     item = new ListItem();
@@ -1140,8 +1140,8 @@ namespace HrWebUIV92.HumanManage
             control.ID = field.SysName;
 
             ListItem item;
-            TableFactory obj = new TableFactory();
-            DataTable dt = obj.GetOptions(field.ID);
+            TableFactory tableFactory = new TableFactory();
+            DataTable dt = tableFactory.GetOptions(field.ID);
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 item = new ListItem();
