@@ -105,10 +105,10 @@ namespace HrWebUIV92.Attendance
 
 		private void LinkButton1_Click(object sender, System.EventArgs e)
 		{
-			string str=this.changetype.Value;
+			string changeTypeValue=this.changetype.Value;
 
 			//对得到的操作类型和操作类型所涉及的数据进行分割
-			string []strTemp=str.Split('!');
+			string []strTemp=changeTypeValue.Split('!');
 			string []strPeriodID=strTemp[1].Split(',');
 
 			try

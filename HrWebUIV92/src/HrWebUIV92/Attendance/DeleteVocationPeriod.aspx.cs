@@ -86,7 +86,7 @@ namespace HrWebUIV92.Attendance
             System.Data.DataTable dt;
             string haveDatapersonNames = "";
             dt = VocationPeriod.HasDataVocationPeriods(tids);
-            string flag = "false";
+            string deleted = "false";
             if (dt != null && dt.Rows.Count > 0)
             {
                 string ids = RecordIds;
@@ -120,9 +120,9 @@ namespace HrWebUIV92.Attendance
                         tid = tid.Substring(1);
                         VocationPeriod.DeleteVocationPeriod(tid);
                         Session["DeleteVocationPeriod"] = "true";
-                        if (flag == "false")
+                        if (deleted == "false")
                         {
-                            flag = "true";
+                            deleted = "true";
                         }
                     }
                 }
@@ -131,10 +131,10 @@ namespace HrWebUIV92.Attendance
             {
                 //直接删除并返回
                 VocationPeriod.DeleteVocationPeriod(tids);
-                flag = "true";
+                deleted = "true";
                 haveDatapersonNames = "";
             }
-            ltscript.Text = string.Format("objRet.flag='{0}';objRet.msg='{1}';pageReturnValue=objRet;window.close();", flag , HttpUtility.JavaScriptStringEncode(haveDatapersonNames));
+            ltscript.Text = string.Format("objRet.flag='{0}';objRet.msg='{1}';pageReturnValue=objRet;window.close();", deleted , HttpUtility.JavaScriptStringEncode(haveDatapersonNames));
         }
 
         private static string ToQuotedIdList(string ids)
