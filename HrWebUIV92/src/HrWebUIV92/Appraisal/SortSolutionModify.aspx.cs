@@ -343,12 +343,12 @@ namespace HrWebUIV92.Appraisal
         {
             if (hdSelectedObjectIds.Value.Trim() != "")
             {
-                string str = SortResult.DoAuditing(this.hdSelectedObjectIds.Value, this.hdSelectedObjectNames.Value, false);
+                string auditResult = SortResult.DoAuditing(this.hdSelectedObjectIds.Value, this.hdSelectedObjectNames.Value, false);
                 BindObjDatasource();
 
-                if (str != "")
+                if (auditResult != "")
                 {
-                    ltscript.Text = "alert('" + HRResource.GetResource("你选择排序结果", "009036044178") + HRResource.GetResource("【", "009036044135") + str + HRResource.GetResource("】", "009036041531") + HRResource.GetJSResource("已经被考核结果数据引用，不能反审核！如要反审核必须先在考核结果数据报表中取消引用排序结果数据。", "009036044179") + "');";
+                    ltscript.Text = "alert('" + HRResource.GetResource("你选择排序结果", "009036044178") + HRResource.GetResource("【", "009036044135") + auditResult + HRResource.GetResource("】", "009036041531") + HRResource.GetJSResource("已经被考核结果数据引用，不能反审核！如要反审核必须先在考核结果数据报表中取消引用排序结果数据。", "009036044179") + "');";
 
                 }
             }
