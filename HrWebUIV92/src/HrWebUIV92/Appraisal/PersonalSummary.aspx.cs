@@ -79,17 +79,17 @@ namespace HrWebUIV92.Appraisal
                     return;
                 }
                 string rpStr = dt.Rows[0]["empName"].ToString();
-                string[] str = rpStr.Split(',');
-                EmployeeName.Value = str[0];
+                string[] summaryParts = rpStr.Split(',');
+                EmployeeName.Value = summaryParts[0];
                 //显示考核方案
                 this.lbSolution.Text = dt.Rows[0]["solutionName"].ToString();
                 //显示考核周期
                 this.lbPeriod.Text = System.DateTime.Parse(dt.Rows[0]["valid_from"].ToString()).ToString("yyyy-MM-dd") + HRResource.GetResource("  到  ", "009036043237") + System.DateTime.Parse(dt.Rows[0]["valid_to"].ToString()).ToString("yyyy-MM-dd");
                 //员工信息
-                this.lbName.Text = str[0];
-                this.lbUnit.Text = str[1];
-                this.lbPosition.Text = str[2];
-                this.lbTitle.Text = HRResource.GetResource("（", "009036043233") + str[0] + HRResource.GetResource("）的个人绩效总结", "009036043232");
+                this.lbName.Text = summaryParts[0];
+                this.lbUnit.Text = summaryParts[1];
+                this.lbPosition.Text = summaryParts[2];
+                this.lbTitle.Text = HRResource.GetResource("（", "009036043233") + summaryParts[0] + HRResource.GetResource("）的个人绩效总结", "009036043232");
                 this.ViewState["FWorkPlanSummaryID"] = dt.Rows[0]["FWorkPlanSummaryID"].ToString();
                 this.ViewState["GatherID"] = dt.Rows[0]["GatherID"].ToString();
                 this.ViewState["SolutionID"] = dt.Rows[0]["SolutionID"].ToString();
