@@ -282,29 +282,29 @@ namespace HrWebUIV92.Appraisal
         {
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                string str = "";
+                string cellText = "";
                 for (int i = 1; i < e.Item.Cells.Count; i++)
                 {
-                    str = e.Item.Cells[i].Text;
+                    cellText = e.Item.Cells[i].Text;
                     BoundColumn bc = (BoundColumn)dgItemList.Columns[i];
                     switch (bc.DataField.ToUpper())
                     {
                         case "VALIDFROM":
                         case "VALIDTO":
-                            e.Item.Cells[i].Text = Convert.ToDateTime(str).ToShortDateString();
+                            e.Item.Cells[i].Text = Convert.ToDateTime(cellText).ToShortDateString();
                             break;
                         case "CONTENT":
                         case "COMMENT":
-                            e.Item.Cells[i].Text = str == "&nbsp;" ? str : HttpUtility.HtmlEncode(str).Replace("\n", "<br>");
+                            e.Item.Cells[i].Text = cellText == "&nbsp;" ? cellText : HttpUtility.HtmlEncode(cellText).Replace("\n", "<br>");
                             break;
                         case "WEIGHT":
                             if (ObjectiveWeightType==ObjectiveWeightEnum.MaxScore)
                             {
-                                e.Item.Cells[i].Text = decimal.Parse(str).ToString("0.00");
+                                e.Item.Cells[i].Text = decimal.Parse(cellText).ToString("0.00");
                             }
                             else
                             {
-                                e.Item.Cells[i].Text = decimal.Parse(str).ToString("0.00")+"%";
+                                e.Item.Cells[i].Text = decimal.Parse(cellText).ToString("0.00")+"%";
                             }
                             break;
                     }
