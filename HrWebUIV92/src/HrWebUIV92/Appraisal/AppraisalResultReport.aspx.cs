@@ -112,13 +112,13 @@ namespace HrWebUIV92.Appraisal
                 bl = true;
             }
             //设置表标题
-            string str = "";
+            string columnNames = "";
             string strEmployee = "";            //员工IDs
             string hideCell = "";
             for ( int i = 0 ; i < dt.Columns.Count ; i++ )
             {
-                str += dt.Columns[ i ].ColumnName;
-                str += "|";
+                columnNames += dt.Columns[ i ].ColumnName;
+                columnNames += "|";
                 if ( bl )
                 {
                     hideCell += ( dt.Columns[ i ].ColumnName.Length * 10 ).ToString();
@@ -143,8 +143,8 @@ namespace HrWebUIV92.Appraisal
             print1.HideColsCount = 3;           //隐藏列数
             print1.ShowOrder = true;           //显示序列
             print1.Tag = HRResource.GetResource( "录入目标结果", "009036041416" );
-            print1.HeaderText = str;
-            print1.FieldText = str.Substring( 0, str.Length - 1 );
+            print1.HeaderText = columnNames;
+            print1.FieldText = columnNames.Substring( 0, columnNames.Length - 1 );
             print1.ItemWidthText = hideCell.Substring( 0, hideCell.Length - 1 );
         }
 
@@ -228,9 +228,9 @@ namespace HrWebUIV92.Appraisal
                 if ( strManageOrg[ 1 ] != "" )
                 {
                     string[] strMorg = strManageOrg[ 1 ].Split( ';' );
-                    foreach ( string str in strMorg )
+                    foreach ( string unitId in strMorg )
                     {
-                        OrganizationalUnit unit = OrganizationalUnit.GetOrganizationalUnit( new Guid( str ) );
+                        OrganizationalUnit unit = OrganizationalUnit.GetOrganizationalUnit( new Guid( unitId ) );
 
                         if ( strSqlAdvanceWhere == "" )
                         {
