@@ -93,7 +93,7 @@ namespace HSWebUI.ATSManage
             {
                 whereClause = " hae.FEmpID = '" + empId + "' and hae.FDate >= '" + DateTime.Now.AddMonths(-12).ToShortDateString() + "' and hae.FDate <='" + DateTime.Now.ToShortDateString() + "' ";
             }
-            StringBuilder builder = new StringBuilder();
+            StringBuilder sqlBuilder = new StringBuilder();
             string name = HRResource.GetCultureInfo().Name.ToLower();
             string shiftNameColumn;
             switch (name)
@@ -108,14 +108,14 @@ namespace HSWebUI.ATSManage
                     shiftNameColumn = "FName";
                     break;
             }
-            builder.Append(" Select EmpCode,EmpName,FDate,ShiftCode,ShiftName,isnull(iu1,'')+'  '+isnull(iu2,'')+'  '+isnull(iu3,'')+'  '+isnull(iu4,'')+'  '+isnull(iu5,'') as InOutTime,\r\n\t\t\t\t\t\t\tFLaborHour,FOperator,FOPerateTime,FOperatorIP,FOperatorHost \r\n\t\t\t\t\t\tFrom (\r\n\t\t\t\t\t\t\tSelect hm.Code as EmpCode,hm.Name as EmpName,\r\n\t\t\t\t\t\t\t\tcast(year(FDate) as nvarchar(4))+'-'+right('0'+cast(month(FDate) as nvarchar(2)),2)+'-'+right('0'+cast(day(FDate) as nvarchar(2)),2)  as FDate,\r\n\t\t\t\t\t\t\t\ths.FCode as ShiftCode,hs.");
-            builder.Append(shiftNameColumn);
-            builder.Append("   as ShiftName,\r\n\t\t\t\t\t\t\t\tcase when fcheckin1 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin1 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout1 , 108), '') end as iu1, \r\n\t\t\t\t\t\t\t\tcase when fcheckin2 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin2 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout2 , 108), '') end as iu2 ,\r\n\t\t\t\t\t\t\t\tcase when fcheckin3 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin3 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout3 , 108), '') end as iu3,\r\n\t\t\t\t\t\t\t\tcase when fcheckin4 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin4 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout4 , 108), '')  end as iu4 ,\r\n\t\t\t\t\t\t\t\tcase when fcheckin5 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin5 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout5 , 108), '') end  as iu5,\r\n\t\t\t\t\t\t\t\ths.FLaborHour,");
-            builder.Append("    hm1.Name as FOperator,hae.FOPerateTime,hae.FOperatorIP,hae.FOperatorHost\r\n\t\t\t\t\t\t  From HR_ATS_EmpRoster hae\r\n\t\t\t\t\t\t  left join hm_employees hm on hae.FEmpID=hm.EM_ID\r\n\t\t\t\t\t\t  left join hm_employees hm1 on hae.FEmpID = hm1.EM_ID\r\n\t\t\t\t\t\t  left join HR_ATS_ShiftInfo hs on hs.FShiftID=hae.FShiftID\r\n\t\t\t\t\t\t  left join hr_ats_capacityshift hac on hae.FEmpID = hac.FEmpID and hae.FDate >= FApplicationStartDate and (hae.FDate <=FApplicationEndDate or FApplicationEndDate is null)\r\n\t\t\t\t\t\t  Where  ");
-            builder.Append(whereClause);
-            builder.Append("  ) as result order by FDate ASC ");
-            this.SqlString = builder.ToString();
-            return builder.ToString();
+            sqlBuilder.Append(" Select EmpCode,EmpName,FDate,ShiftCode,ShiftName,isnull(iu1,'')+'  '+isnull(iu2,'')+'  '+isnull(iu3,'')+'  '+isnull(iu4,'')+'  '+isnull(iu5,'') as InOutTime,\r\n\t\t\t\t\t\t\tFLaborHour,FOperator,FOPerateTime,FOperatorIP,FOperatorHost \r\n\t\t\t\t\t\tFrom (\r\n\t\t\t\t\t\t\tSelect hm.Code as EmpCode,hm.Name as EmpName,\r\n\t\t\t\t\t\t\t\tcast(year(FDate) as nvarchar(4))+'-'+right('0'+cast(month(FDate) as nvarchar(2)),2)+'-'+right('0'+cast(day(FDate) as nvarchar(2)),2)  as FDate,\r\n\t\t\t\t\t\t\t\ths.FCode as ShiftCode,hs.");
+            sqlBuilder.Append(shiftNameColumn);
+            sqlBuilder.Append("   as ShiftName,\r\n\t\t\t\t\t\t\t\tcase when fcheckin1 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin1 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout1 , 108), '') end as iu1, \r\n\t\t\t\t\t\t\t\tcase when fcheckin2 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin2 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout2 , 108), '') end as iu2 ,\r\n\t\t\t\t\t\t\t\tcase when fcheckin3 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin3 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout3 , 108), '') end as iu3,\r\n\t\t\t\t\t\t\t\tcase when fcheckin4 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin4 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout4 , 108), '')  end as iu4 ,\r\n\t\t\t\t\t\t\t\tcase when fcheckin5 is not null then \r\n\t\t\t\t\t\t\t\tisnull(convert(nvarchar(30), fcheckin5 , 108), '')+'--'+isnull(convert(nvarchar(30), fcheckout5 , 108), '') end  as iu5,\r\n\t\t\t\t\t\t\t\ths.FLaborHour,");
+            sqlBuilder.Append("    hm1.Name as FOperator,hae.FOPerateTime,hae.FOperatorIP,hae.FOperatorHost\r\n\t\t\t\t\t\t  From HR_ATS_EmpRoster hae\r\n\t\t\t\t\t\t  left join hm_employees hm on hae.FEmpID=hm.EM_ID\r\n\t\t\t\t\t\t  left join hm_employees hm1 on hae.FEmpID = hm1.EM_ID\r\n\t\t\t\t\t\t  left join HR_ATS_ShiftInfo hs on hs.FShiftID=hae.FShiftID\r\n\t\t\t\t\t\t  left join hr_ats_capacityshift hac on hae.FEmpID = hac.FEmpID and hae.FDate >= FApplicationStartDate and (hae.FDate <=FApplicationEndDate or FApplicationEndDate is null)\r\n\t\t\t\t\t\t  Where  ");
+            sqlBuilder.Append(whereClause);
+            sqlBuilder.Append("  ) as result order by FDate ASC ");
+            this.SqlString = sqlBuilder.ToString();
+            return sqlBuilder.ToString();
         }
 
         private void dgItemList_GetDataSource(object sender, EventArgs e)
