@@ -210,8 +210,8 @@ namespace HR_APPWeb.Appraisal
                         string fullFile = file.FileName;
                         if (fullFile.IndexOf("\\") != -1)
                         {
-                            string[] strArray = fullFile.Split('\\');
-                            fullFile = strArray[strArray.Length - 1];
+                            string[] pathParts = fullFile.Split('\\');
+                            fullFile = pathParts[pathParts.Length - 1];
                         }
 
                         if (fullFile.Length > 255)
