@@ -20,11 +20,11 @@ namespace Kingdee.ERP.HRMS.DataAccess.ATSSystemDB
 			foreach (string part in empIDs.Split(new string[] { "','" }, StringSplitOptions.None))
 			{
 				string id = part.Trim().Trim('\'').Replace("''", "'");
-				Guid guid;
-				if (!Guid.TryParse(id, out guid))
+				Guid empId;
+				if (!Guid.TryParse(id, out empId))
 					continue;
 				marks += (marks.Length == 0 ? "?" : ", ?");
-				prams.Add(DbUtils.MakeGuidInParam("EM_ID" + prams.Count, guid));
+				prams.Add(DbUtils.MakeGuidInParam("EM_ID" + prams.Count, empId));
 			}
 			if (prams.Count == 0)
 				marks = "NULL";

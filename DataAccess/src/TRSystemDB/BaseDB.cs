@@ -73,8 +73,8 @@ namespace Kingdee.ERP.HRMS.DataAccess.TRSystemDB
 
 		protected static Guid ToGuid(string id)
 		{
-			Guid guid;
-			return id != null && Guid.TryParse(id, out guid) ? guid : Guid.Empty;
+			Guid parsed;
+			return id != null && Guid.TryParse(id, out parsed) ? parsed : Guid.Empty;
 		}
 
 		/// <summary>
