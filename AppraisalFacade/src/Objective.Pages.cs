@@ -737,14 +737,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
             table.Columns.Add("Flag", typeof(int));
             table.Columns.Add("rowkey", typeof(string));
             table.Columns.Add("num", typeof(int));
-            int num = 0;
+            int rowNo = 0;
             foreach (DataRow row in table.Rows)
             {
                 int level = DbUtils.GetInt32Value(row["FLevel"], 1);
                 row["IsParent"] = level == 1 ? 1 : 0;
                 row["Flag"] = level;
                 row["rowkey"] = row["ID"].ToString();
-                row["num"] = ++num;
+                row["num"] = ++rowNo;
             }
             return table;
         }
