@@ -1424,9 +1424,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
                         DbUtils.MakeNVarCharInParam("Account", account, 50),
                         DbUtils.MakeBinaryInParam("password", hashValue));
 
-                    int matchCount;
-                    matchCount = DbUtils.GetInt32Value(obj);
-                    if (matchCount == 0)
+                    int num;
+                    num = DbUtils.GetInt32Value(obj);
+                    if (num == 0)
                     {
                         if ((int)user.EntryType == 0)
                         {
