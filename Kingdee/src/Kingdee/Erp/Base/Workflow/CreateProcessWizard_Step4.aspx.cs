@@ -1070,9 +1070,9 @@ namespace Kingdee.Erp.Base.Workflow
         /// <param name="sFrom"></param>
         /// <param name="sTo"></param>
         /// <param name="sdisplay" />
-        /// <param name="flag" />
+        /// <param name="resultCode" />
         /// <returns></returns>
-        private XmlElement AddHasCondition(XmlDocument xmlDoc, string transId, string sFrom, string sTo, string sdisplay, int flag, string operate, int layoutType)
+        private XmlElement AddHasCondition(XmlDocument xmlDoc, string transId, string sFrom, string sTo, string sdisplay, int resultCode, string operate, int layoutType)
         {
             string attributes;
             string values;
@@ -1082,7 +1082,7 @@ namespace Kingdee.Erp.Base.Workflow
             // down for the same case.
             if (!ServiceID.ToString().ToUpper().Trim().Equals("149AD230-9097-4428-B344-C830E8F0734F"))
             {
-                if (-1 == flag || 2 == flag)
+                if (-1 == resultCode || 2 == resultCode)
                 {
                     sdisplay = sdisplay + Kingdee.ERP.HRMS.Common.HRResource.GetResource("或", "009001024488") + Kingdee.ERP.HRMS.Common.HRResource.GetResource("同意并结束审批", "009001024489");
                 }
@@ -1101,21 +1101,21 @@ namespace Kingdee.Erp.Base.Workflow
             // which ties the condition to that data field.
             extendedAttributesNode.AppendChild(CreateXmlElement(xmlDoc, "ExtendedAttribute", attributes, values, Kingdee.ERP.HRMS.Common.HRResource.GetResource("审批结果", "009001024477")));
             transitionNode.AppendChild(extendedAttributesNode);
-            // ApproveResult is compared against a number picked by flag: 1 for agree, 0 for send
-            // back, -1 for disagree. Example: flag 0 with "!=" gives "ApproveResult!=0". For the
+            // ApproveResult is compared against a number picked by resultCode: 1 for agree, 0 for send
+            // back, -1 for disagree. Example: resultCode 0 with "!=" gives "ApproveResult!=0". For the
             // non-published services, -1 or 2 gives "(ApproveResult==-1) || (ApproveResult==2)".
-            if (1 == flag)
+            if (1 == resultCode)
             {
                 transitionNode.AppendChild(CreateXmlElement(xmlDoc, "Condition", null, null, "ApproveResult" + operate + "1"));
                 // ConditionText is the label text followed by a back-quote terminator.
                 transitionNode.AppendChild(CreateXmlElement(xmlDoc, "ConditionText", null, null, base.Resources["508062"] + "`"));
             }
-            else if (0 == flag)
+            else if (0 == resultCode)
             {
                 transitionNode.AppendChild(CreateXmlElement(xmlDoc, "Condition", null, null, "ApproveResult" + operate + "0"));
                 transitionNode.AppendChild(CreateXmlElement(xmlDoc, "ConditionText", null, null, base.Resources["508061"] + "`"));
             }
-            else if (-1 == flag || 2 == flag)
+            else if (-1 == resultCode || 2 == resultCode)
             {
                 if (ServiceID.ToString().ToUpper().Trim() == "149AD230-9097-4428-B344-C830E8F0734F")
                 {
@@ -1620,13 +1620,13 @@ namespace Kingdee.Erp.Base.Workflow
             string values, display;
             // Only levels 2 to iStep have a back route. It goes through an empty router node to
             // the previous level's activity, at _activityIds[index - 2].
-            int flag = PriorActivityInfo(currentLevel);
-            if (0 != flag)
+            int backRouteKind = PriorActivityInfo(currentLevel);
+            if (0 != backRouteKind)
             {
                 _backRouteIds.Push(Guid.NewGuid().ToString());
                 string joinType = "Xor";
                 string splitType = "Xor";
-                if (2 == flag)
+                if (2 == backRouteKind)
                 {
                     splitType = "And";
                 }
@@ -1707,8 +1707,8 @@ namespace Kingdee.Erp.Base.Workflow
             XmlElement transitionNode;
             string values, display;
             // Every level below iStep gets a forward route to _activityIds[index], the next level.
-            int flag = NextActivityInfo(currentLevel);
-            if (0 != flag)
+            int nextRouteKind = NextActivityInfo(currentLevel);
+            if (0 != nextRouteKind)
             {
                 _aheadRouteIds.Push(Guid.NewGuid().ToString());
                 string joinType = "Xor";
@@ -1821,9 +1821,9 @@ namespace Kingdee.Erp.Base.Workflow
         /// 构造转向 Activity Name
         /// </summary>
         /// <param name="sdisplay"></param>
-        /// <param name="flag"></param>
+        /// <param name="resultCode"></param>
         /// <returns></returns>
-        private string GetTransitionDisplay(string sdisplay, int flag)
+        private string GetTransitionDisplay(string sdisplay, int resultCode)
         {
             // CurrentLanguage must be in Session. For "en", a space is put between the words of a
             // label, and other languages join them directly.
@@ -1831,7 +1831,7 @@ namespace Kingdee.Erp.Base.Workflow
             string wordSeparator = "";
             if (language == "en")
                 wordSeparator = " ";
-            switch (flag)
+            switch (resultCode)
             {
                 case 0:				//Route = 打回
                     sdisplay = sdisplay + wordSeparator + Kingdee.ERP.HRMS.Common.HRResource.GetResource("打回", "009001024474");
