@@ -557,53 +557,53 @@ namespace HrWebUIV92.TRManage
 			DataTable table = ClassParticipator.GetEmployeeListByRequirement(applicationId);
 			if(table != null)
 			{
-				StringBuilder builder = new StringBuilder("<DATA><ROWGROUP>");
+				StringBuilder employeeXml = new StringBuilder("<DATA><ROWGROUP>");
 				foreach(DataRow row in table.Rows)
 				{
-					builder.Append("<ROW><CELL text='" + XmlUtils.ConvertXmlTag(row["UnitName"].ToString()) + "' value='' tag=''></CELL>");
-					builder.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["PositionName"].ToString()) + "' value='' tag=''></CELL>");
-					builder.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["EmployeeName"].ToString()) + "' value='" + row["EmployeeID"].ToString() + "' tag=''></CELL>");
-					builder.Append("<CELL text='' value='" + row["IsRequired"].ToString() + "' tag=''></CELL></ROW>");
+					employeeXml.Append("<ROW><CELL text='" + XmlUtils.ConvertXmlTag(row["UnitName"].ToString()) + "' value='' tag=''></CELL>");
+					employeeXml.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["PositionName"].ToString()) + "' value='' tag=''></CELL>");
+					employeeXml.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["EmployeeName"].ToString()) + "' value='" + row["EmployeeID"].ToString() + "' tag=''></CELL>");
+					employeeXml.Append("<CELL text='' value='" + row["IsRequired"].ToString() + "' tag=''></CELL></ROW>");
 				}
-				builder.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
-				xgEmployee.DataXml = builder.ToString();
+				employeeXml.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
+				xgEmployee.DataXml = employeeXml.ToString();
 			}
 			table = ClassParticipator.GetPositionListByRequirement(applicationId);
 			if(table != null)
 			{
-				StringBuilder builder = new StringBuilder("<DATA><ROWGROUP>");
+				StringBuilder positionXml = new StringBuilder("<DATA><ROWGROUP>");
 				foreach(DataRow row in table.Rows)
 				{
-					builder.Append("<ROW><CELL text='" + XmlUtils.ConvertXmlTag(row["UnitName"].ToString()) + "' value='' tag=''></CELL>");
-					builder.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["PositionName"].ToString()) + "' value='" + row["PositionID"].ToString() + "' tag=''></CELL>");
-					builder.Append("<CELL text='' value='" + row["IsRequired"].ToString() + "' tag=''></CELL></ROW>");
+					positionXml.Append("<ROW><CELL text='" + XmlUtils.ConvertXmlTag(row["UnitName"].ToString()) + "' value='' tag=''></CELL>");
+					positionXml.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["PositionName"].ToString()) + "' value='" + row["PositionID"].ToString() + "' tag=''></CELL>");
+					positionXml.Append("<CELL text='' value='" + row["IsRequired"].ToString() + "' tag=''></CELL></ROW>");
 				}
-				builder.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
-				xgPosition.DataXml = builder.ToString();
+				positionXml.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
+				xgPosition.DataXml = positionXml.ToString();
 			}
 			table = RequirementClass.GetClassListByRequirement(applicationId);
 			if(table != null)
 			{
-				StringBuilder builder = new StringBuilder("<DATA><ROWGROUP>");
+				StringBuilder classXml = new StringBuilder("<DATA><ROWGROUP>");
 				foreach(DataRow row in table.Rows)
 				{
-					builder.Append("<ROW><CELL text='" + XmlUtils.ConvertXmlTag(row["ClassCode"].ToString()) + "' value='" + row["ID"].ToString() + "' tag=''></CELL>");
-					builder.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["ClassName"].ToString()) + "' value='" + row["ClassID"].ToString() + "' tag=''></CELL>");
-					builder.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["ClassTypeName"].ToString()) + "' value='' tag=''></CELL>");
-					builder.Append("<CELL text='" + row["PartNum"].ToString() + "' value='' tag=''></CELL>");
+					classXml.Append("<ROW><CELL text='" + XmlUtils.ConvertXmlTag(row["ClassCode"].ToString()) + "' value='" + row["ID"].ToString() + "' tag=''></CELL>");
+					classXml.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["ClassName"].ToString()) + "' value='" + row["ClassID"].ToString() + "' tag=''></CELL>");
+					classXml.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["ClassTypeName"].ToString()) + "' value='' tag=''></CELL>");
+					classXml.Append("<CELL text='" + row["PartNum"].ToString() + "' value='' tag=''></CELL>");
 					if (row["AdviceDate"].ToString()==""||DateTime.Parse(row["AdviceDate"].ToString())==DateTime.MinValue ||row["AdviceDate"].ToString()=="1900-1-1 0:00:00")
 					{
-						builder.Append("<CELL text='' value='' tag=''></CELL>");
+						classXml.Append("<CELL text='' value='' tag=''></CELL>");
 					}
 					else
 					{
-						builder.Append("<CELL text='" + DateTime.Parse(row["AdviceDate"].ToString()).ToShortDateString() + "' value='' tag=''></CELL>");
+						classXml.Append("<CELL text='" + DateTime.Parse(row["AdviceDate"].ToString()).ToShortDateString() + "' value='' tag=''></CELL>");
 					}
-					builder.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["AdvicePlanDate"].ToString()) + "' value='' tag=''></CELL>");
-					builder.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["Condition"].ToString()) + "' value='' tag=''></CELL></ROW>");
+					classXml.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["AdvicePlanDate"].ToString()) + "' value='' tag=''></CELL>");
+					classXml.Append("<CELL text='" + XmlUtils.ConvertXmlTag(row["Condition"].ToString()) + "' value='' tag=''></CELL></ROW>");
 				}
-				builder.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
-				xgClass.DataXml = builder.ToString();
+				classXml.Append("</ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>");
+				xgClass.DataXml = classXml.ToString();
 			}
 		}
 		#region Web 窗体设计器生成的代码
