@@ -132,26 +132,26 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
             int myLen = queryNames.Length / 14;
             for (int i = 0; i < myLen; i++)
             {
-                int num = i * 14;
+                int rowStart = i * 14;
                 FiltrateColoumn FCole = new FiltrateColoumn();
                 // Always 0 here, so every rebuilt column gets the same schemaID.
                 FCole.schemaID = schemaID;
-                FCole.leftBracket = queryNames[num];
-                FCole.SourceTable = queryNames[num + 1];
-                FCole.Field = queryNames[num + 2];
-                FCole.FieldName = queryNames[num + 3];
-                FCole.ValueType = queryNames[num + 4];
-                FCole.compareOperation = queryNames[num + 5];
+                FCole.leftBracket = queryNames[rowStart];
+                FCole.SourceTable = queryNames[rowStart + 1];
+                FCole.Field = queryNames[rowStart + 2];
+                FCole.FieldName = queryNames[rowStart + 3];
+                FCole.ValueType = queryNames[rowStart + 4];
+                FCole.compareOperation = queryNames[rowStart + 5];
                 // Index 7 is the stored key value and index 8 is the displayed text; the order
                 // matches the concatenation in GetCurConditions.
-                FCole.FieldValue = queryNames[num + 7];
-                FCole.compareValue = queryNames[num + 8];
-                FCole.FRefTableName = queryNames[num + 9];
+                FCole.FieldValue = queryNames[rowStart + 7];
+                FCole.compareValue = queryNames[rowStart + 8];
+                FCole.FRefTableName = queryNames[rowStart + 9];
                 // Assumes F7FieldInfo is already non-null on a new FiltrateColoumn.
-                FCole.F7FieldInfo.F7DisplayMember = queryNames[num + 10];
-                FCole.rightBracket = queryNames[num + 11];
-                FCole.logicOperation = queryNames[num + 12];
-                FCole.FRefTableNameAS = queryNames[num+13]; 
+                FCole.F7FieldInfo.F7DisplayMember = queryNames[rowStart + 10];
+                FCole.rightBracket = queryNames[rowStart + 11];
+                FCole.logicOperation = queryNames[rowStart + 12];
+                FCole.FRefTableNameAS = queryNames[rowStart+13]; 
                 FiltrateColoumn UpFCole=null;
                 // Lookup must use the same key style as the grid's ProjectName column, which is
                 // the field name or "table#field" depending on _UseFilterGrid.
@@ -734,17 +734,17 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
             int myLen = queryNames.Length / 14;
             for (int i = 0; i < myLen; i++)
             {
-                int num = i * 14;
+                int rowStart = i * 14;
                 string strProjectName = "";
                 if (!_UseFilterGrid)
                 {
-                    strProjectName = queryNames[num + 3];
+                    strProjectName = queryNames[rowStart + 3];
                 }
                 else
                 {
                     // In filter-grid mode the lookup key is rebuilt as "table#field" from indexes
                     // 1 and 2.
-                    strProjectName = queryNames[num + 1] + "#" + queryNames[num + 2];
+                    strProjectName = queryNames[rowStart + 1] + "#" + queryNames[rowStart + 2];
                 }
 
                 object objFilterRow = this.repositoryItemLookUpEdit1.GetDataSourceRowByKeyValue(strProjectName);
@@ -754,27 +754,27 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                 {
                     DataRow newRow = dt.NewRow();
                     newRow["SchemaID"] = schemaID.ToString();
-                    newRow["LeftBracket"] = queryNames[num];
-                    newRow["ProjectTable"] = queryNames[num + 1];
-                    newRow["ProjectFiled"] = queryNames[num + 2];
+                    newRow["LeftBracket"] = queryNames[rowStart];
+                    newRow["ProjectTable"] = queryNames[rowStart + 1];
+                    newRow["ProjectFiled"] = queryNames[rowStart + 2];
                     if (!_UseFilterGrid)
                     {
-                        newRow["ProjectName"] = queryNames[num + 3];
+                        newRow["ProjectName"] = queryNames[rowStart + 3];
                     }
                     else
                     {
-                        newRow["ProjectName"] = queryNames[num + 1] + "#" + queryNames[num + 2];
+                        newRow["ProjectName"] = queryNames[rowStart + 1] + "#" + queryNames[rowStart + 2];
                     }
-                    newRow["ProjectFiledType"] = queryNames[num + 4];
-                    newRow["CompareOperation"] = queryNames[num + 5];
-                    newRow["CompareFieldValue"] = queryNames[num + 7];
-                    newRow["CompareValue"] = queryNames[num + 8];
+                    newRow["ProjectFiledType"] = queryNames[rowStart + 4];
+                    newRow["CompareOperation"] = queryNames[rowStart + 5];
+                    newRow["CompareFieldValue"] = queryNames[rowStart + 7];
+                    newRow["CompareValue"] = queryNames[rowStart + 8];
 
-                    newRow["F7DisplayFieldTable"] = queryNames[num + 9];
-                    newRow["Comparef7DiaplyFiled"] = queryNames[num + 10];
-                    newRow["RightBracket"] = queryNames[num + 11];
-                    newRow["LogicOperation"] = queryNames[num + 12];
-                    newRow["F7DisplayFieldTableAs"] = queryNames[num + 13];
+                    newRow["F7DisplayFieldTable"] = queryNames[rowStart + 9];
+                    newRow["Comparef7DiaplyFiled"] = queryNames[rowStart + 10];
+                    newRow["RightBracket"] = queryNames[rowStart + 11];
+                    newRow["LogicOperation"] = queryNames[rowStart + 12];
+                    newRow["F7DisplayFieldTableAs"] = queryNames[rowStart + 13];
                     schemaID++;
                     dt.Rows.Add(newRow);
                 }
@@ -811,25 +811,25 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                         int myLen = queryNames.Length / 14;
                         for (int i = 0; i < myLen; i++)
                         {
-                            int num = i * 14;
+                            int rowStart = i * 14;
                             DataRow newRow = dt.NewRow();
                             //如果是基层运算符号字段则为系统字段，无需考虑方案问题
-                            if (queryNames[3 + num] != "")
+                            if (queryNames[3 + rowStart] != "")
                             {
                                 newRow["SchemaID"] = schemaID.ToString();
-                                newRow["LeftBracket"] = queryNames[num];
-                                newRow["ProjectFiled"] = queryNames[2 + num];
-                                newRow["ProjectName"] = queryNames[3 + num];
-                                newRow["CompareOperation"] = queryNames[5 + num];
-                                newRow["CompareFieldValue"] = queryNames[7 + num];
-                                newRow["CompareValue"] = queryNames[8 + num];
+                                newRow["LeftBracket"] = queryNames[rowStart];
+                                newRow["ProjectFiled"] = queryNames[2 + rowStart];
+                                newRow["ProjectName"] = queryNames[3 + rowStart];
+                                newRow["CompareOperation"] = queryNames[5 + rowStart];
+                                newRow["CompareFieldValue"] = queryNames[7 + rowStart];
+                                newRow["CompareValue"] = queryNames[8 + rowStart];
 
-                                newRow["F7DisplayFieldTable"] = queryNames[9 + num];
-                                newRow["Comparef7DiaplyFiled"] = queryNames[10 + num];
-                                newRow["RightBracket"] = queryNames[11 + num];
+                                newRow["F7DisplayFieldTable"] = queryNames[9 + rowStart];
+                                newRow["Comparef7DiaplyFiled"] = queryNames[10 + rowStart];
+                                newRow["RightBracket"] = queryNames[11 + rowStart];
 
-                                newRow["LogicOperation"] = queryNames[12 + num];
-                                newRow["F7DisplayFieldTableAs"] = queryNames[13 + num];
+                                newRow["LogicOperation"] = queryNames[12 + rowStart];
+                                newRow["F7DisplayFieldTableAs"] = queryNames[13 + rowStart];
                             }
                             schemaID++;
                             dt.Rows.Add(newRow);
