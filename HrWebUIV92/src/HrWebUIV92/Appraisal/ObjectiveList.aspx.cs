@@ -901,11 +901,11 @@ namespace HrWebUIV92.Appraisal
                 if (period.Status == PeriodStatus.SENDDOWN && ddlObjectiveStatus.SelectedIndex == 0)
                 {
                     decimal sendDownTotal = 0;
-                    foreach (Objective obj in objectives)
+                    foreach (Objective objective in objectives)
                     {
-                        if (obj.IsSendDown && obj.Level == 1)
+                        if (objective.IsSendDown && objective.Level == 1)
                         {
-                            sendDownTotal += obj.Weight;
+                            sendDownTotal += objective.Weight;
                         }
                     }
 
@@ -1096,8 +1096,8 @@ namespace HrWebUIV92.Appraisal
                 Guid currentid = WebUtils.CurrentEmployee.ID;
                 int countSucceed = 0;
                 int countFailed = 0;
-                string str = hdSelectedObjectiveID.Value;
-                string[] strDownIds = str.Split(new Char[] { ',' });
+                string selectedIds = hdSelectedObjectiveID.Value;
+                string[] strDownIds = selectedIds.Split(new Char[] { ',' });
                 foreach (string strDownId in strDownIds)
                 {
                     if (strDownId.Length == 0)
@@ -1105,62 +1105,62 @@ namespace HrWebUIV92.Appraisal
                         continue;
                     }
 
-                    Objective obj = Objective.GetObjective(new Guid(strDownId));
+                    Objective objective = Objective.GetObjective(new Guid(strDownId));
                     if (this.ExamType == ExamTypeEnum.PersonMethod)
                     {
-                        if (obj.Performer.ID == currentid)
+                        if (objective.Performer.ID == currentid)
                         {
-                            strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为本人不可以下达目标，只有直接上级或指定人可以下达！", "009036042755"), obj.Content) + "\n");
+                            strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为本人不可以下达目标，只有直接上级或指定人可以下达！", "009036042755"), objective.Content) + "\n");
                             countFailed++;
                             continue;
                         }
                     }
                     else
                     {
-                        Guid principalid = Objective.GetPrincipalId(obj.Id);
-                        Period p = Period.GetPeriod(obj.PeriodID);
+                        Guid principalid = Objective.GetPrincipalId(objective.Id);
+                        Period p = Period.GetPeriod(objective.PeriodID);
                         Guid currentEmployeeId = WebUtils.CurrentEmployee.ID;
-                        bool isAssignSender = Objective.IsAssignSender(obj.performerID.ToString(), p.Solution.Id.ToString(), currentEmployeeId.ToString());
+                        bool isAssignSender = Objective.IsAssignSender(objective.performerID.ToString(), p.Solution.Id.ToString(), currentEmployeeId.ToString());
 
                         if (principalid == currentEmployeeId && !isAssignSender)
                         {
-                            strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为部门负责人不可以下达目标，只有直接上级或指定人可以下达！", "009036042771"), obj.Content) + "\n");
+                            strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为部门负责人不可以下达目标，只有直接上级或指定人可以下达！", "009036042771"), objective.Content) + "\n");
                             countFailed++;
                             continue;
                         }
                     }
-                    if (Period.GetPeriod(obj.PeriodID).Status != PeriodStatus.SENDDOWN)
+                    if (Period.GetPeriod(objective.PeriodID).Status != PeriodStatus.SENDDOWN)
                     {
-                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为该目标所在考核周期正在考核，或者考核完成，不可以下达该目标！", "009036042772"), obj.Content) + "\n");
+                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为该目标所在考核周期正在考核，或者考核完成，不可以下达该目标！", "009036042772"), objective.Content) + "\n");
                         countFailed++;
                         continue;
                     }
-                    if (obj.Level == 1)
+                    if (objective.Level == 1)
                     {
                         //考核目标的下达
-                        obj.SendDownObjective(WebUtils.CurrentEmployee);
+                        objective.SendDownObjective(WebUtils.CurrentEmployee);
                         //生成目标的下达日志
-                        ObjectiveChangeEventAudit.SendDownObjective(obj.Id, WebUtils.CurrentEmployee.ID);
-                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达成功。", "009036042756"), obj.Content) + "\n");
+                        ObjectiveChangeEventAudit.SendDownObjective(objective.Id, WebUtils.CurrentEmployee.ID);
+                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达成功。", "009036042756"), objective.Content) + "\n");
                         countSucceed++;
                     }
-                    else if (obj.Level == 2)
+                    else if (objective.Level == 2)
                     {
-                        Objective parentObj = Objective.GetObjective(obj.ParentID);
+                        Objective parentObj = Objective.GetObjective(objective.ParentID);
                         if (!parentObj.IsSendDown)
                         {
-                            if (hdSelectedObjectiveID.Value.IndexOf(obj.ParentID.ToString()) == -1)
+                            if (hdSelectedObjectiveID.Value.IndexOf(objective.ParentID.ToString()) == -1)
                             {
-                                strMessage.Append(string.Format(HRResource.GetResource("子目标“{0}”的父目标“{1}”还没有下达，请先下达对应的父目标或父子目标同时下达。", "009036042773"), obj.Content, parentObj.Content) + "\n");
+                                strMessage.Append(string.Format(HRResource.GetResource("子目标“{0}”的父目标“{1}”还没有下达，请先下达对应的父目标或父子目标同时下达。", "009036042773"), objective.Content, parentObj.Content) + "\n");
                                 countFailed++;
                                 continue;
                             }
                         }
                         //考核目标的下达
-                        obj.SendDownObjective(WebUtils.CurrentEmployee);
+                        objective.SendDownObjective(WebUtils.CurrentEmployee);
                         //生成目标的下达日志
-                        ObjectiveChangeEventAudit.SendDownObjective(obj.Id, WebUtils.CurrentEmployee.ID);
-                        strMessage.Append(string.Format(HRResource.GetResource("子目标“{0}”下达成功。", "009036042774"), obj.Content) + "\n");
+                        ObjectiveChangeEventAudit.SendDownObjective(objective.Id, WebUtils.CurrentEmployee.ID);
+                        strMessage.Append(string.Format(HRResource.GetResource("子目标“{0}”下达成功。", "009036042774"), objective.Content) + "\n");
                         countSucceed++;
                     }
                 }
@@ -1199,37 +1199,37 @@ namespace HrWebUIV92.Appraisal
             int countSucceed = 0;
             int countFailed = 0;
             int countAlreadySendDown = 0;
-            string str = hdSelectedObjectiveID.Value;
-            string[] strDownIds = str.Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string selectedIds = hdSelectedObjectiveID.Value;
+            string[] strDownIds = selectedIds.Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             foreach (string strDownId in strDownIds)
             {
-                Objective obj = Objective.GetObjective(new Guid(strDownId));
-                if (Period.GetPeriod(obj.PeriodID).Status != PeriodStatus.SENDDOWN)
+                Objective objective = Objective.GetObjective(new Guid(strDownId));
+                if (Period.GetPeriod(objective.PeriodID).Status != PeriodStatus.SENDDOWN)
                 {
-                    strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为该目标所在考核周期正在考核，或者考核完成，不可以下达该目标！", "009036042772"), obj.Content) + "\n");
+                    strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为该目标所在考核周期正在考核，或者考核完成，不可以下达该目标！", "009036042772"), objective.Content) + "\n");
                     countFailed++;
                     continue;
                 }
 
                 if (this.ExamType == ExamTypeEnum.PersonMethod)
                 {
-                    if (obj.Performer.ID == currentid)
+                    if (objective.Performer.ID == currentid)
                     {
-                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为本人不可以下达目标，只有直接上级或指定人可以下达！", "009036042755"), obj.Content) + "\n");
+                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为本人不可以下达目标，只有直接上级或指定人可以下达！", "009036042755"), objective.Content) + "\n");
                         countFailed++;
                         continue;
                     }
 
-                    if (obj.Level == 1)
+                    if (objective.Level == 1)
                     {
-                        if (!obj.IsSendDown)
+                        if (!objective.IsSendDown)
                         {
                             //考核目标的下达
-                            obj.SendDownObjective(WebUtils.CurrentEmployee);
+                            objective.SendDownObjective(WebUtils.CurrentEmployee);
                             //生成目标的下达日志
-                            ObjectiveChangeEventAudit.SendDownObjective(obj.Id, WebUtils.CurrentEmployee.ID);
-                            strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达成功。", "009036042756"), obj.Content) + "\n");
+                            ObjectiveChangeEventAudit.SendDownObjective(objective.Id, WebUtils.CurrentEmployee.ID);
+                            strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达成功。", "009036042756"), objective.Content) + "\n");
                             countSucceed++;
                         }
                         else
@@ -1237,26 +1237,26 @@ namespace HrWebUIV92.Appraisal
                             countAlreadySendDown++;
                         }
                     }
-                    else if (obj.Level == 2)
+                    else if (objective.Level == 2)
                     {
-                        if (!obj.IsSendDown)
+                        if (!objective.IsSendDown)
                         {
                             Objective parentObj;
-                            parentObj = Objective.GetObjective(obj.ParentID);
+                            parentObj = Objective.GetObjective(objective.ParentID);
                             if (!parentObj.IsSendDown)
                             {
-                                if (hdSelectedObjectiveID.Value.IndexOf(obj.ParentID.ToString()) == -1)
+                                if (hdSelectedObjectiveID.Value.IndexOf(objective.ParentID.ToString()) == -1)
                                 {
-                                    strMessage.Append(string.Format(HRResource.GetResource("子目标“{0}”的父目标“{1}”还没有下达，请先下达对应的父目标或父子目标同时下达。", "009036042773"), obj.Content, parentObj.Content) + "\n");
+                                    strMessage.Append(string.Format(HRResource.GetResource("子目标“{0}”的父目标“{1}”还没有下达，请先下达对应的父目标或父子目标同时下达。", "009036042773"), objective.Content, parentObj.Content) + "\n");
                                     countFailed++;
                                     continue;
                                 }
                             }
                             //考核目标的下达
-                            obj.SendDownObjective(WebUtils.CurrentEmployee);
+                            objective.SendDownObjective(WebUtils.CurrentEmployee);
                             //生成目标的下达日志
-                            ObjectiveChangeEventAudit.SendDownObjective(obj.Id, WebUtils.CurrentEmployee.ID);
-                            strMessage.Append(string.Format(HRResource.GetResource("子目标“{0}”下达成功。", "009036042774"), obj.Content) + "\n");
+                            ObjectiveChangeEventAudit.SendDownObjective(objective.Id, WebUtils.CurrentEmployee.ID);
+                            strMessage.Append(string.Format(HRResource.GetResource("子目标“{0}”下达成功。", "009036042774"), objective.Content) + "\n");
                             countSucceed++;
                         }
                         else
@@ -1267,24 +1267,24 @@ namespace HrWebUIV92.Appraisal
                 }
                 else
                 {
-                    Guid principalid = Objective.GetPrincipalId(obj.Id);
-                    Period p = Period.GetPeriod(obj.PeriodID);
+                    Guid principalid = Objective.GetPrincipalId(objective.Id);
+                    Period p = Period.GetPeriod(objective.PeriodID);
                     Guid currentEmployeeId = WebUtils.CurrentEmployee.ID;
-                    bool isAssignSender = Objective.IsAssignSender(obj.performerID.ToString(), p.Solution.Id.ToString(), currentEmployeeId.ToString());
+                    bool isAssignSender = Objective.IsAssignSender(objective.performerID.ToString(), p.Solution.Id.ToString(), currentEmployeeId.ToString());
 
                     if (principalid == currentEmployeeId && !isAssignSender)
                     {
-                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为部门负责人不可以下达目标，只有直接上级或指定人可以下达！", "009036042771"), obj.Content) + "\n");
+                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达不成功，因为部门负责人不可以下达目标，只有直接上级或指定人可以下达！", "009036042771"), objective.Content) + "\n");
                         countFailed++;
                         continue;
                     }
-                    else if (!obj.IsSendDown)
+                    else if (!objective.IsSendDown)
                     {
                         //考核目标的下达
-                        obj.SendDownObjective(WebUtils.CurrentEmployee);
+                        objective.SendDownObjective(WebUtils.CurrentEmployee);
                         //生成目标的下达日志
-                        ObjectiveChangeEventAudit.SendDownObjective(obj.Id, WebUtils.CurrentEmployee.ID);
-                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达成功。", "009036042756"), obj.Content) + "\n");
+                        ObjectiveChangeEventAudit.SendDownObjective(objective.Id, WebUtils.CurrentEmployee.ID);
+                        strMessage.Append(string.Format(HRResource.GetResource("目标“{0}”下达成功。", "009036042756"), objective.Content) + "\n");
                         countSucceed++;
                     }
                     else
@@ -1322,16 +1322,16 @@ namespace HrWebUIV92.Appraisal
         {
             #region 获取目标列表语句
             string searchId = "";
-            bool flag = true;
+            bool isFirst = true;
             for (int i = 0; i < objectiveIds.Length; i++)
             {
                 Guid objectiveId;
                 if (objectiveIds[i] != "" && Guid.TryParse(objectiveIds[i], out objectiveId))
                 {
-                    if (flag == true)
+                    if (isFirst == true)
                     {
                         searchId = "'" + objectiveId.ToString() + "'";
-                        flag = false;
+                        isFirst = false;
                     }
                     else
                     {
@@ -1364,8 +1364,8 @@ namespace HrWebUIV92.Appraisal
                 Guid currentid = WebUtils.CurrentEmployee.ID;
                 int countSucceed = 0;
                 int countFailed = 0;
-                string str = hdSelectedObjectiveID.Value;
-                string[] strCancelIds = str.Split(new Char[] { ',' });
+                string selectedIds = hdSelectedObjectiveID.Value;
+                string[] strCancelIds = selectedIds.Split(new Char[] { ',' });
                 //以objectives表为主,根据strCancelIds值判断strCancelIds是否为空，不为空则查询该目标时，objectives值存在
                 DataTable objectives = new DataTable();
                 objectives = GetObjtiveList(strCancelIds);
