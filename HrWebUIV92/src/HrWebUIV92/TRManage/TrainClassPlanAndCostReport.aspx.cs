@@ -85,7 +85,7 @@ namespace HrWebUIV92.TRManage
         /// <returns></returns>
         private string GetJavascriptStringStatForDept(DataTable dt)
         {
-            System.Text.StringBuilder builder = new System.Text.StringBuilder();
+            System.Text.StringBuilder jsBuilder = new System.Text.StringBuilder();
             System.Text.StringBuilder vbBuilder = new System.Text.StringBuilder();
             //得到各单位的统计数据
             DataTable dtUnit = GetUnitDataSource();
@@ -116,13 +116,13 @@ namespace HrWebUIV92.TRManage
                 {
                     if (displayMethod.IndexOf("EmployeeDisplay")>-1)
                     {
-                        builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '");
-                        builder.Append((i + 1).ToString() + "|");
-                        builder.Append(GetRowData(drArrayResult[i]));
-                        builder.Append("';");
-                        builder.Append("\n");
-                        builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                        builder.Append("\n");
+                        jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '");
+                        jsBuilder.Append((i + 1).ToString() + "|");
+                        jsBuilder.Append(GetRowData(drArrayResult[i]));
+                        jsBuilder.Append("';");
+                        jsBuilder.Append("\n");
+                        jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                        jsBuilder.Append("\n");
                         rows = rows + 1;
                     }
                     continue;
@@ -137,13 +137,13 @@ namespace HrWebUIV92.TRManage
                 {
                     if (displayMethod.IndexOf("EmployeeDisplay")>-1)
                     {
-                        builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '");
-                        builder.Append((i + 1).ToString() + "|");
-                        builder.Append(GetRowData(drArrayResult[i]));
-                        builder.Append("';");
-                        builder.Append("\n");
-                        builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                        builder.Append("\n");
+                        jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '");
+                        jsBuilder.Append((i + 1).ToString() + "|");
+                        jsBuilder.Append(GetRowData(drArrayResult[i]));
+                        jsBuilder.Append("';");
+                        jsBuilder.Append("\n");
+                        jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                        jsBuilder.Append("\n");
                         rows = rows + 1;
                     }                    
                     continue;
@@ -170,13 +170,13 @@ namespace HrWebUIV92.TRManage
                 listUseCode.Add(strKMSUnitCode);
                 if (displayMethod.IndexOf("UnitDisplay") > -1)
                 {
-                    builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                    builder.Append(GetCodeSpaceString(strKMSUnitCode) + "* " + GetUnitNameForDept(OrgDt, strKMSUnitCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
-                    builder.Append(lSumEmpRealHours.ToString("0.00") + "|" + lSumRealCost.ToString("0.00") + "|");
-                    builder.Append("';");
-                    builder.Append("\n");
-                    builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                    builder.Append("\n");
+                    jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                    jsBuilder.Append(GetCodeSpaceString(strKMSUnitCode) + "* " + GetUnitNameForDept(OrgDt, strKMSUnitCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
+                    jsBuilder.Append(lSumEmpRealHours.ToString("0.00") + "|" + lSumRealCost.ToString("0.00") + "|");
+                    jsBuilder.Append("';");
+                    jsBuilder.Append("\n");
+                    jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                    jsBuilder.Append("\n");
                     vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() +") then");
                     vbBuilder.Append("\n");
                     vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -187,13 +187,13 @@ namespace HrWebUIV92.TRManage
                 }
                 //运行统计行
 
-                    builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                    builder.Append(GetCodeSpaceString(strKMSUnitCode) + "* " + GetUnitNameForDept(OrgDt, strKMSUnitCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
-                    builder.Append(lAvgEmpRealHours.ToString("0.00") + "|" + lAvgEmpRealCosts.ToString("0.00") + "|");
-                    builder.Append("';");
-                    builder.Append("\n");
-                    builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                    builder.Append("\n");
+                    jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                    jsBuilder.Append(GetCodeSpaceString(strKMSUnitCode) + "* " + GetUnitNameForDept(OrgDt, strKMSUnitCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
+                    jsBuilder.Append(lAvgEmpRealHours.ToString("0.00") + "|" + lAvgEmpRealCosts.ToString("0.00") + "|");
+                    jsBuilder.Append("';");
+                    jsBuilder.Append("\n");
+                    jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                    jsBuilder.Append("\n");
                     vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() +") then");
                     vbBuilder.Append("\n");
                     vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -231,13 +231,13 @@ namespace HrWebUIV92.TRManage
                                     }
                                     if (displayMethod.IndexOf("UnitDisplay") > -1)
                                     {
-                                        builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                                        builder.Append(GetCodeSpaceString(code) + GetUnitNameForDept(OrgDt, code) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
-                                        builder.Append(sumEmp.ToString("0.00") + "|" + sumCost.ToString("0.00") + "|");
-                                        builder.Append("';");
-                                        builder.Append("\n");
-                                        builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                                        builder.Append("\n");
+                                        jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                                        jsBuilder.Append(GetCodeSpaceString(code) + GetUnitNameForDept(OrgDt, code) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
+                                        jsBuilder.Append(sumEmp.ToString("0.00") + "|" + sumCost.ToString("0.00") + "|");
+                                        jsBuilder.Append("';");
+                                        jsBuilder.Append("\n");
+                                        jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                                        jsBuilder.Append("\n");
                                         vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
                                         vbBuilder.Append("\n");
                                         vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -246,13 +246,13 @@ namespace HrWebUIV92.TRManage
                                         vbBuilder.Append("\n");
                                         rows = rows + 1;
                                     }
-                                    builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                                    builder.Append(GetCodeSpaceString(code) + GetUnitNameForDept(OrgDt, code) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
-                                    builder.Append(avgEmp.ToString("0.00") + "|" + avgCost.ToString("0.00") + "|");
-                                    builder.Append("';");
-                                    builder.Append("\n");
-                                    builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                                    builder.Append("\n");
+                                    jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                                    jsBuilder.Append(GetCodeSpaceString(code) + GetUnitNameForDept(OrgDt, code) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
+                                    jsBuilder.Append(avgEmp.ToString("0.00") + "|" + avgCost.ToString("0.00") + "|");
+                                    jsBuilder.Append("';");
+                                    jsBuilder.Append("\n");
+                                    jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                                    jsBuilder.Append("\n");
                                     vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
                                     vbBuilder.Append("\n");
                                     vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -269,13 +269,13 @@ namespace HrWebUIV92.TRManage
                 }
                 if (displayMethod.IndexOf("EmployeeDisplay") > -1)
                 {
-                    builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '");
-                    builder.Append((i + 1).ToString() + "|");
-                    builder.Append(GetRowData(drArrayResult[i]));
-                    builder.Append("';");
-                    builder.Append("\n");
-                    builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                    builder.Append("\n");
+                    jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '");
+                    jsBuilder.Append((i + 1).ToString() + "|");
+                    jsBuilder.Append(GetRowData(drArrayResult[i]));
+                    jsBuilder.Append("';");
+                    jsBuilder.Append("\n");
+                    jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                    jsBuilder.Append("\n");
                     rows = rows + 1;
                 }                
             }
@@ -312,13 +312,13 @@ namespace HrWebUIV92.TRManage
 
             if (displayMethod.IndexOf("UnitDisplay") > -1)
             {
-                builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                builder.Append(GetCodeSpaceString(newOrgCode) + "* " + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
-                builder.Append(lSumP.ToString("0.00") + "|" + lSumRealCostP.ToString("0.00") + "|");
-                builder.Append("';");
-                builder.Append("\n");
-                builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                builder.Append("\n");
+                jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                jsBuilder.Append(GetCodeSpaceString(newOrgCode) + "* " + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
+                jsBuilder.Append(lSumP.ToString("0.00") + "|" + lSumRealCostP.ToString("0.00") + "|");
+                jsBuilder.Append("';");
+                jsBuilder.Append("\n");
+                jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                jsBuilder.Append("\n");
                 vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
                 vbBuilder.Append("\n");
                 vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -328,13 +328,13 @@ namespace HrWebUIV92.TRManage
                 rows = rows + 1;
             }
 
-                builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                builder.Append(GetCodeSpaceString(newOrgCode) + "* " + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
-                builder.Append(lAvgEmpRealHoursP.ToString("0.00") + "|" + lAvgEmpRealCostsP.ToString("0.00") + "|");
-                builder.Append("';");
-                builder.Append("\n");
-                builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                builder.Append("\n");
+                jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                jsBuilder.Append(GetCodeSpaceString(newOrgCode) + "* " + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
+                jsBuilder.Append(lAvgEmpRealHoursP.ToString("0.00") + "|" + lAvgEmpRealCostsP.ToString("0.00") + "|");
+                jsBuilder.Append("';");
+                jsBuilder.Append("\n");
+                jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                jsBuilder.Append("\n");
                 vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
                 vbBuilder.Append("\n");
                 vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -347,22 +347,22 @@ namespace HrWebUIV92.TRManage
             if (displayMethod.IndexOf("UnitDisplay") > -1)
             {
                 
-                builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
                 if (newOrgCode != "" && newOrgCode != null)
                 {
-                    builder.Append(GetCodeSpaceString(newOrgCode) + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
-                    builder.Append(lSumP1+"|"+lSumRealCostP1+"|");
+                    jsBuilder.Append(GetCodeSpaceString(newOrgCode) + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
+                    jsBuilder.Append(lSumP1+"|"+lSumRealCostP1+"|");
                 }
                 else
                 {
-                    builder.Append(GetCodeSpaceString(newOrgCode) + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
-                    builder.Append("** " + lSumP + "|" + lSumRealCostP + "|");
+                    jsBuilder.Append(GetCodeSpaceString(newOrgCode) + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
+                    jsBuilder.Append("** " + lSumP + "|" + lSumRealCostP + "|");
                 }
 
-                builder.Append("';");
-                builder.Append("\n");
-                builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                builder.Append("\n");
+                jsBuilder.Append("';");
+                jsBuilder.Append("\n");
+                jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                jsBuilder.Append("\n");
                 vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
                 vbBuilder.Append("\n");
                 vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -371,21 +371,21 @@ namespace HrWebUIV92.TRManage
                 vbBuilder.Append("\n");
                 rows = rows + 1;
             }
-            builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+            jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
             if (newOrgCode != "" && newOrgCode != null)
             {
-                builder.Append(GetCodeSpaceString(newOrgCode) + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
-                builder.Append(lAvgEmpRealHoursP1.ToString("0.00") + "|" + lAvgEmpRealCostsP1.ToString("0.00") + "|");
+                jsBuilder.Append(GetCodeSpaceString(newOrgCode) + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
+                jsBuilder.Append(lAvgEmpRealHoursP1.ToString("0.00") + "|" + lAvgEmpRealCostsP1.ToString("0.00") + "|");
             }
             else
             {
-                builder.Append(GetCodeSpaceString(newOrgCode) + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
-                builder.Append("** " + lAvgEmpRealHoursP.ToString("0.00") + "|" + lAvgEmpRealCostsP.ToString("0.00") + "|");
+                jsBuilder.Append(GetCodeSpaceString(newOrgCode) + GetUnitNameForDept(OrgDt, newOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
+                jsBuilder.Append("** " + lAvgEmpRealHoursP.ToString("0.00") + "|" + lAvgEmpRealCostsP.ToString("0.00") + "|");
             }
-            builder.Append("';");
-            builder.Append("\n");
-            builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-            builder.Append("\n");
+            jsBuilder.Append("';");
+            jsBuilder.Append("\n");
+            jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+            jsBuilder.Append("\n");
             vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
             vbBuilder.Append("\n");
             vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -448,13 +448,13 @@ namespace HrWebUIV92.TRManage
                         }
                         if (displayMethod.IndexOf("UnitDisplay") > -1)
                         {
-                            builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                            builder.Append(GetCodeSpaceString(code) + GetUnitNameForDept(OrgDt, code) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
-                            builder.Append(sumEmp + "|" + sumCost + "|");
-                            builder.Append("';");
-                            builder.Append("\n");
-                            builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                            builder.Append("\n");
+                            jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                            jsBuilder.Append(GetCodeSpaceString(code) + GetUnitNameForDept(OrgDt, code) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("合计", "009039045594") + "|||");
+                            jsBuilder.Append(sumEmp + "|" + sumCost + "|");
+                            jsBuilder.Append("';");
+                            jsBuilder.Append("\n");
+                            jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                            jsBuilder.Append("\n");
                             vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
                             vbBuilder.Append("\n");
                             vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -463,13 +463,13 @@ namespace HrWebUIV92.TRManage
                             vbBuilder.Append("\n");
                             rows = rows + 1;
                         }
-                        builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                        builder.Append(GetCodeSpaceString(code) + GetUnitNameForDept(OrgDt, code) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
-                        builder.Append(avgEmp.ToString("0.00") + "|" + avgCost.ToString("0.00") + "|");
-                        builder.Append("';");
-                        builder.Append("\n");
-                        builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                        builder.Append("\n");
+                        jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                        jsBuilder.Append(GetCodeSpaceString(code) + GetUnitNameForDept(OrgDt, code) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
+                        jsBuilder.Append(avgEmp.ToString("0.00") + "|" + avgCost.ToString("0.00") + "|");
+                        jsBuilder.Append("';");
+                        jsBuilder.Append("\n");
+                        jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                        jsBuilder.Append("\n");
                         vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
                         vbBuilder.Append("\n");
                         vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -484,7 +484,7 @@ namespace HrWebUIV92.TRManage
             }
             this.m_rows = rows + 1;
             this.m_vbscript = vbBuilder.ToString();
-            return builder.ToString();
+            return jsBuilder.ToString();
         }
         private int GetCodeLevel(string code)
         {
@@ -676,7 +676,7 @@ namespace HrWebUIV92.TRManage
         /// <returns></returns>
         private string GetJavascriptStringWithoutStat(DataTable dt)
         {
-            System.Text.StringBuilder builder = new System.Text.StringBuilder();
+            System.Text.StringBuilder jsBuilder = new System.Text.StringBuilder();
             System.Text.StringBuilder vbBuilder = new System.Text.StringBuilder();
             int rows = 0;
 
@@ -709,13 +709,13 @@ namespace HrWebUIV92.TRManage
                     lavgEmpRealHours1 = Convert.ToDecimal(powerList[6].ToString());
                     lavgEmpRealCosts1 = Convert.ToDecimal(powerList[7].ToString());
                 }
-                builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                builder.Append(GetCodeSpaceString(specialOrgCode) + "* " + GetUnitNameForDept(OrgDt, specialOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
-                builder.Append(lavgEmpRealHours.ToString("0.00") + "|" + lavgEmpRealCostss.ToString("0.00") + "|");
-                builder.Append("';");
-                builder.Append("\n");
-                builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                builder.Append("\n");
+                jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                jsBuilder.Append(GetCodeSpaceString(specialOrgCode) + "* " + GetUnitNameForDept(OrgDt, specialOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
+                jsBuilder.Append(lavgEmpRealHours.ToString("0.00") + "|" + lavgEmpRealCostss.ToString("0.00") + "|");
+                jsBuilder.Append("';");
+                jsBuilder.Append("\n");
+                jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                jsBuilder.Append("\n");
                 vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
                 vbBuilder.Append("\n");
                 vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -724,13 +724,13 @@ namespace HrWebUIV92.TRManage
                 vbBuilder.Append("\n");
                 rows = rows + 1;
 
-                builder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
-                builder.Append(GetCodeSpaceString(specialOrgCode) + GetUnitNameForDept(OrgDt, specialOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
-                builder.Append(lavgEmpRealHours1.ToString("0.00") + "|" + lavgEmpRealCosts1.ToString("0.00") + "|");
-                builder.Append("';");
-                builder.Append("\n");
-                builder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
-                builder.Append("\n");
+                jsBuilder.Append("document.dict.rowdata[" + rows.ToString() + "] = '||");
+                jsBuilder.Append(GetCodeSpaceString(specialOrgCode) + GetUnitNameForDept(OrgDt, specialOrgCode) + Kingdee.ERP.HRMS.Common.HRResource.GetResource("人均", "009039045595") + "|||");
+                jsBuilder.Append(lavgEmpRealHours1.ToString("0.00") + "|" + lavgEmpRealCosts1.ToString("0.00") + "|");
+                jsBuilder.Append("';");
+                jsBuilder.Append("\n");
+                jsBuilder.Append("document.dict.rowid[" + rows.ToString() + "] = " + rows.ToString() + ";");
+                jsBuilder.Append("\n");
                 vbBuilder.Append("elseif (lRow = " + (rows + 2).ToString() + ") then");
                 vbBuilder.Append("\n");
                 vbBuilder.Append("strMsg = GetRowData(lRow -1)");
@@ -741,7 +741,7 @@ namespace HrWebUIV92.TRManage
             }
             this.m_rows = rows + 1;
             this.m_vbscript = vbBuilder.ToString();
-            return builder.ToString();
+            return jsBuilder.ToString();
         }
         /// <summary>
         /// 获得页面的列对齐方式
@@ -750,20 +750,20 @@ namespace HrWebUIV92.TRManage
         /// <returns></returns>
         private string GetColAlignString(DataTable dt)
         {
-            System.Text.StringBuilder builder = new System.Text.StringBuilder();
+            System.Text.StringBuilder alignScript = new System.Text.StringBuilder();
             for (int i = 1; i <= dt.Columns.Count + 1; i++)
             {
                 if (i == 3)
                 {
-                    builder.Append(".col(" + i.ToString() + ").Align = E_LDG_AlignLeft");
+                    alignScript.Append(".col(" + i.ToString() + ").Align = E_LDG_AlignLeft");
                 }
                 else
                 {
-                    builder.Append(".col(" + i.ToString() + ").Align = E_LDG_AlignCenter");
+                    alignScript.Append(".col(" + i.ToString() + ").Align = E_LDG_AlignCenter");
                 }
-                builder.Append("\n");
+                alignScript.Append("\n");
             }
-            return builder.ToString();
+            return alignScript.ToString();
         }
         /// <summary>
         /// 用table的记录得到汇报需要的字符串，通常可直接作为msg参数传入showmessage
@@ -777,14 +777,14 @@ namespace HrWebUIV92.TRManage
 
             for (int i = 0; i < row.Table.Columns.Count; i++)
             {
-                object obj = row[i];
-                if (obj.GetType().ToString() == "System.DateTime")
+                object cellValue = row[i];
+                if (cellValue.GetType().ToString() == "System.DateTime")
                 {
-                    strCode = strCode + ((DateTime)obj).ToShortDateString();
+                    strCode = strCode + ((DateTime)cellValue).ToShortDateString();
                 }
                 else
                 {
-                    string strColCode = obj.ToString().Trim();
+                    string strColCode = cellValue.ToString().Trim();
                     if (i == 1)
                     {
                         strColCode = this.GetCodeSpaceString(row[0].ToString()) + strColCode;
@@ -816,14 +816,14 @@ namespace HrWebUIV92.TRManage
 
             for (int i = 0; i < m_dtSource.Columns.Count; i++)
             {
-                object obj = m_dtSource.Rows[nRow][i];
-                if (obj.GetType().ToString() == "System.DateTime")
+                object cellValue = m_dtSource.Rows[nRow][i];
+                if (cellValue.GetType().ToString() == "System.DateTime")
                 {
-                    strMsg = strMsg + ((DateTime)obj).ToShortDateString();
+                    strMsg = strMsg + ((DateTime)cellValue).ToShortDateString();
                 }
                 else
                 {
-                    string strCol = obj.ToString().Trim();
+                    string strCol = cellValue.ToString().Trim();
                     if (strCol.IndexOf("\n") != -1)
                     {
                         strCol = strCol.Replace("\n", "");
