@@ -51,7 +51,7 @@ namespace HSWebUI.ATSManage
             //从查询设置界面返回
             if (hdFilter.Value != null && hdFilter.Value != "")
             {
-                Session["ATSCollectQuery"] = hdFilter.Value;                              
+                Session["ATSCollectQuery"] = Session["ReportFilter:ATSCollectQuery"];                              
             }
 
             if (!IsPostBack)

@@ -774,9 +774,11 @@ namespace HrWebUIV92.Public
 			if (path == null || path == "")
 			{
 				//员工批查询：把"条件$排序$修改字段$范围"交给打开本页的批修改页面（f_filter）；其他报表（我的考勤汇总、明细记录，我的薪资）：
-				//把 SchemaSession 的"显示字段$条件$排序$高级条件"交给打开本页的列表（f_filter，推断：列表的 hdFilter 按此解析），然后关闭本页
+				//把 SchemaSession 的"显示字段$条件$排序$高级条件"交给打开本页的列表（f_filter，推断：列表按此解析），然后关闭本页；
+				//该串留在 Session["ReportFilter:" + Type] 中，列表由 f_filter 回发时读这里的，不读回发的隐藏字段
 				string filter = ProjectUrl != "" ? schemaSession.SqlWhere.Trim() + "$" + schemaSession.SqlOrder + "$" + hdProject.Value + "$" + hdHighLevels.Value
 					: schemaSession.SqlSelect + "$" + schemaSession.SqlWhere.Trim() + "$" + schemaSession.SqlOrder + "$" + schemaSession.SqlWhereAdvance;
+				Session["ReportFilter:" + ReportType] = filter;
 				ltScript.Text = "opener.f_filter(" + JsString(filter) + "); window.close();";
 				return;
 			}
