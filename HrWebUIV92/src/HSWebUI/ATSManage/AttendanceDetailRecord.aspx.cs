@@ -69,7 +69,7 @@ namespace HSWebUI.ATSManage
             this._currentUser = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(this.User.Identity.Name);
 
             //加载个人更新的查询方案
-            this.Session["PersinalCalcAttendQuery"] = hdFilter.Value;
+            this.Session["PersinalCalcAttendQuery"] = hdFilter.Value == "" ? "" : Session["ReportFilter:PersinalCalcAttendQuery"];
             this.hdEmpId.Value = this._currentUser.Owner.ID.ToString();
             if (!this.IsPostBack)
             {
