@@ -175,7 +175,8 @@ namespace HrWebUIV92.HumanManage
             {
                 return;
             }
-            //赋值
+            //赋值（过滤页留在服务器上的条件，不用回发的隐藏字段）
+            this.hdSql.Value = Convert.ToString(Session["ReportFilter:YGPCX"]);
             Session["BatchSql"] = this.hdSql.Value;
 
             if (this.Session["BatchSelectedMultiTable"] != null && this.Session["BatchSelectedMultiTable"].ToString() != string.Empty)
