@@ -902,6 +902,7 @@ namespace HrWebUIV92.HumanManage
         private void lbFilter_OnClick(object sender, System.EventArgs e)
         {
             if (this.hdSql.Value == null || this.hdSql.Value == string.Empty) return;
+            this.hdSql.Value = Convert.ToString(this.Session["ReportFilter:YGPCX"]);
             this.Session["BatchSql"] = this.hdSql.Value;
 
             if (this.Session["BatchSelectedMultiTable"] != null && this.Session["BatchSelectedMultiTable"].ToString() != string.Empty)
