@@ -1015,6 +1015,7 @@ namespace HrWebUIV92.HumanManage
                 return;
             }
 
+            hdSql.Value = Convert.ToString(Session["ReportFilter:YGPCX"]);
             Session["BatchSql"] = hdSql.Value;
 
             //高级过滤sql，带有组织层级的过滤sql
