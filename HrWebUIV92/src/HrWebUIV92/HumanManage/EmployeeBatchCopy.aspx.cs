@@ -416,6 +416,7 @@ namespace HrWebUIV92.HumanManage
                 return;
             }
 
+            hdSql.Value = Convert.ToString(Session["ReportFilter:YGPCX"]);
             Session["BatchSql"] = hdSql.Value;
             if(Session["BatchSelectedMultiTable"] != null
                 && Session["BatchSelectedMultiTable"].ToString() != string.Empty)
