@@ -96,7 +96,7 @@ namespace HrWebUIV92.HrPay
                 PageUrl = "PersonalPayHistoryInfo.aspx?tabType=fund";
                 // The current filter is stored in session under a key for each tab, for the frame
                 // page to read.
-                Session["PersonalFundFilter"] = this.hdFilter.Value;
+                Session["PersonalFundFilter"] = this.hdFilter.Value == "" ? "" : Session["ReportFilter:PersonalFundQuery"];
 
             }
             else if (type == 2)
@@ -109,7 +109,7 @@ namespace HrWebUIV92.HrPay
             {
                 this.MyBanner1.text = Common.HRResource.GetResource("我的薪资记录表", "009019032790");
                 PageUrl = "PersonalPayHistoryInfo.aspx?tabType=pay";
-                Session["PersonalPayFilter"] = this.hdFilter.Value;
+                Session["PersonalPayFilter"] = this.hdFilter.Value == "" ? "" : Session["ReportFilter:PersonalPayQuery"];
             }
         }
 
