@@ -151,9 +151,30 @@ namespace Kingdee.Erp.Base.Workflow.Enactment
         public static object DeserializedData(byte[] value)
         {
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new ContextDataBinder();
             MemoryStream mem = new MemoryStream(value);
 
             return formatter.Deserialize(mem);
+        }
+
+        /// <summary>
+        /// 只还原上下文数据所存的类型（基本类型、字符串、日期、Guid、DBNull、Hashtable、ArrayList 与本程序集的类型），其余类型拒绝还原
+        /// </summary>
+        private sealed class ContextDataBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            // DBNull 经 UnitySerializationHolder 还原
+            private static readonly Type[] _systemTypes = { typeof(string), typeof(decimal), typeof(DateTime), typeof(TimeSpan),
+                typeof(Guid), Type.GetType("System.UnitySerializationHolder"), typeof(Hashtable), typeof(ArrayList) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                string name = new System.Reflection.AssemblyName(assemblyName).Name;
+                System.Reflection.Assembly own = typeof(ContextDataBinder).Assembly;
+                Type type = name == "mscorlib" ? typeof(object).Assembly.GetType(typeName) : name == own.GetName().Name ? own.GetType(typeName) : null;
+                if (type == null || (type.Assembly != own && !type.IsPrimitive && !type.IsInterface && Array.IndexOf(_systemTypes, type) < 0))
+                    throw new System.Runtime.Serialization.SerializationException("不允许还原的类型：" + typeName);
+                return type;
+            }
         }
 
         /// <summary>
