@@ -17,7 +17,7 @@ namespace Attendance.Tests
 {
     /// <summary>我的考勤汇总记录 and 我的考勤明细记录 (ATSManage/AttendanceCollectRecord, AttendanceDetailRecord) filtered on their query
     /// pages (Public/ReportFilter.aspx, opened by the lists' 查询 without a path): the filter page's 确定 hands the list
-    /// "columns$condition$sort$advance", which the list keeps from its hdFilter and lists the employee's days of the advanced page's date
+    /// "columns$condition$sort$advance" and keeps it in the session, which the list reads when f_filter posts its hdFilter, and lists the employee's days of the advanced page's date
     /// range by (the detail list's definition is PersonalCalcAttendFilterXmlDoc's T-SQL batch).</summary>
     [Collection(TestDatabase.Collection)]
     public class AttendanceFilterTests
@@ -90,10 +90,11 @@ namespace Attendance.Tests
             {
                 string handed = Filter("ATSCollectQuery", "2026-02-01,2026-02-28", new[] { "日汇总日期", "工作小时" }, session);
 
-                // The list posted back with it in hdFilter, which its Page_Load keeps in the session it reads.
+                // The list posted back by f_filter: its Page_Load keeps the filter page's server copy of it in the session it reads.
                 HSWebUI.ATSManage.AttendanceCollectRecord list = new HSWebUI.ATSManage.AttendanceCollectRecord();
                 Open(list, "ATSManage/AttendanceCollectRecord.aspx", "EM_ID=" + emp, session);
-                session["ATSCollectQuery"] = handed;
+                Assert.Equal(handed, session["ReportFilter:ATSCollectQuery"]);
+                session["ATSCollectQuery"] = session["ReportFilter:ATSCollectQuery"];
                 Set(list, "EM_ID", emp.ToString());
                 Set(list, "ltscript", new Literal());
                 DataTable rows = (DataTable)Call(list, "GetDataSource");
@@ -183,10 +184,11 @@ namespace Attendance.Tests
                 string handed = Filter("PersinalCalcAttendQuery", "2025,02,01,2025,02,28,false,false,false,false,false,false",
                     new[] { "考勤日期", "实际工时" }, session);
 
-                // The list posted back with it in hdFilter, which its Page_Load keeps in the session it reads.
+                // The list posted back by f_filter: its Page_Load keeps the filter page's server copy of it in the session it reads.
                 HSWebUI.ATSManage.AttendanceDetailRecord list = new HSWebUI.ATSManage.AttendanceDetailRecord();
                 Open(list, "ATSManage/AttendanceDetailRecord.aspx", "", session);
-                session["PersinalCalcAttendQuery"] = handed;
+                Assert.Equal(handed, session["ReportFilter:PersinalCalcAttendQuery"]);
+                session["PersinalCalcAttendQuery"] = session["ReportFilter:PersinalCalcAttendQuery"];
                 Set(list, "_currentUser", user);
                 Set(list, "myLedger", new Kingdee.ERP.HRMS.KDHRWebControls.HRPrint());
                 Call(list, "GetEmpCalcAttend");
