@@ -191,6 +191,7 @@ namespace HSWebUI.ATSManage
 
                         if (datatype == "string" || datatype == "text")
                         {
+                            conditionValue = conditionValue.Replace("'", "''");
                             condition.Append("'");
                         }
                         condition.Append(conditionValue);
