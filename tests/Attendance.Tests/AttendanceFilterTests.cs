@@ -163,6 +163,41 @@ namespace Attendance.Tests
             }
         }
 
+        // The detail list without a query of the session takes the user's default scheme of PersinalCalcAttendQuery, here with a
+        // typed value holding an apostrophe: 考勤卡号 不等于 O'Neil.
+        [Fact]
+        public void The_default_scheme_with_an_apostrophe_in_its_value_lists_the_detail_days()
+        {
+            User user = User.GetUser("employee");
+            Guid emp = user.Owner.ID, schema = Guid.NewGuid();
+            int y = new Random().Next(2200, 2900);
+            DbUtils.RunCommand("INSERT INTO HR_ATS_BaseInfo (FEmpID, FCardID) SELECT ?, '0301' WHERE NOT EXISTS (SELECT 1 FROM HR_ATS_BaseInfo WHERE FEmpID = ?)",
+                DbUtils.MakeGuidInParam("FEmpID", emp), DbUtils.MakeGuidInParam("FEmpID2", emp));
+            DbUtils.RunCommand("INSERT INTO HR_ATS_EmpRoster (FEmpID, FDate, FShiftID) VALUES (?, ?, '1000')", DbUtils.MakeGuidInParam("FEmpID", emp),
+                DbUtils.MakeDateTimeInParam("FDate", new DateTime(y, 2, 5)));
+            DbUtils.RunCommand("INSERT INTO HR_ATS_EmpCalcAttend (FEmpID, FAttendDay, FFactLabor) VALUES (?, ?, 5)", DbUtils.MakeGuidInParam("FEmpID", emp),
+                DbUtils.MakeDateTimeInParam("FAttendDay", new DateTime(y, 2, 5)));
+            FilterSchema.CreateSchema(schema, user.ID, TestDatabase.Unique("撇号"), "PersinalCalcAttendQuery", false, false, false,
+                "<Schema><Advance>" + y + ",02,01," + y + ",02,28,false,false,false,false,false,false</Advance></Schema>",
+                ",HR_ATS_BaseInfo,FCardID,考勤卡号,string,<>,不等于,O'Neil,O'Neil,,,,,", "", "HR_ATS_EmpCalcAttend,FFactLabor,实际工时,1");
+            FilterSchema.SetAsPersonalDefault(schema.ToString(), user.ID.ToString(), "PersinalCalcAttendQuery");
+            try
+            {
+                HSWebUI.ATSManage.AttendanceDetailRecord list = new HSWebUI.ATSManage.AttendanceDetailRecord();
+                Open(list, "ATSManage/AttendanceDetailRecord.aspx", "", new SessionStateItemCollection());
+                Set(list, "_currentUser", user);
+                Set(list, "myLedger", new Kingdee.ERP.HRMS.KDHRWebControls.HRPrint());
+                Call(list, "GetEmpCalcAttend");
+
+                Assert.Equal(1, ((DataTable)Get(list, "_queryResult")).Rows.Count);
+            }
+            finally
+            {
+                HttpContext.Current = null;
+                FilterSchema.Drop(schema);
+            }
+        }
+
         [Fact]
         public void The_date_range_chosen_on_the_query_page_narrows_the_detail_list()
         {
