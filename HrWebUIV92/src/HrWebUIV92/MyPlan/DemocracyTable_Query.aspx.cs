@@ -173,6 +173,8 @@ namespace HrWebUIV92.MyPlan
             {
                 condExpression = condExpression + " Order by " + sortgroup.Trim() ;
             }
+            // 条件留在服务器上：查看页（MarkView）按此列出，页面回传的 Condition 只作为已查询的标记
+            Session["DemocracyTable_Query"] = condExpression;
             ltscript.Text = "m_dictReturn = '" + HttpUtility.JavaScriptStringEncode(condExpression) + "';";
             ltscript.Text += "window.close();";
         }

@@ -328,7 +328,8 @@ namespace HrWebUIV92.MyPlan
 			EmployeeCollection eCollection = pow.GetUnderling(WebUtils.GetCurrentUserName());
 		    string es_ID = eCollection[0].ID.ToString();
             // 模糊查询
-            strCondition = Condition.Value.Replace("*", "'");
+            // 条件取查询页（DemocracyTable_Query）留在服务器上的，回传的 Condition 只表示已查询
+            strCondition = Condition.Value.Trim() != "" ? Convert.ToString(Session["DemocracyTable_Query"]).Replace("*", "'") : "";
 
             if (strCondition.Trim() != "")
             {
