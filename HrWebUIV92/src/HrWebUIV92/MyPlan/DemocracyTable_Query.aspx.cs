@@ -113,7 +113,7 @@ namespace HrWebUIV92.MyPlan
                 }                
                 if (filedName != "EmpName")
                 {
-                    condExpression = filedName + " " + conChoice + " '" + keyWord + "'";
+                    condExpression = filedName + " " + conChoice + " '" + keyWord.Replace("'", "''") + "'";
 
                 }
                 string logicChoice,filedName2, conChoice2,keyWord2;
@@ -134,7 +134,7 @@ namespace HrWebUIV92.MyPlan
                             }
                             if (filedName2 != "EmpName")
                             {
-                                condExpression += (condExpression == "" ? "" : " " + logicChoice) + " " + filedName2 + " " + conChoice2 + " '" + keyWord2 + "'";
+                                condExpression += (condExpression == "" ? "" : " " + logicChoice) + " " + filedName2 + " " + conChoice2 + " '" + keyWord2.Replace("'", "''") + "'";
                             }
                         }                            
                     }
