@@ -194,6 +194,8 @@ namespace HrWebUIV92.MyPlan
             {
                 conStr = conStr + " Order by " + sorttype.Trim();
             }
+            // 条件留在服务器上：评分查看页（MyPlan_MarkView）按此列出，页面回传的 Condition 只作为已查询的标记
+            Session["MarkView_Query"] = conStr;
             ltscript.Text = "m_dictReturn = '" + System.Web.HttpUtility.JavaScriptStringEncode(conStr) + "';window.close();";
         }
 

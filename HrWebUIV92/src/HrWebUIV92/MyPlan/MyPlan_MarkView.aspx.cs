@@ -306,7 +306,8 @@ namespace HrWebUIV92.MyPlan
             //不加执行人使用
             strSqlTime = "Select top 100 percent HM_EM_ProcessManage.StartTime " + strFromTable;
             strSqlExeID = "Select top 100 percent HM_EM_ProcessManage.ExecutorID " + strFromTable;
-            string strWhere = Condition.Value.Replace("*", "'");
+            // 条件取查询页（MarkView_Query）留在服务器上的，回传的 Condition 只表示已查询
+            string strWhere = Condition.Value.Trim() != "" ? Convert.ToString(Session["MarkView_Query"]).Replace("*", "'") : "";
             string strSql = "";
             if (strWhere.Trim() != "")	//根据条件查询
             {
