@@ -126,7 +126,7 @@ namespace HrWebUIV92.MyPlan
                 {
                     keyword = "%" + keyword + "%";
                 }
-                conStr = sname + " " + con + " '" + keyword + "'";
+                conStr = sname + " " + con + " '" + keyword.Replace("'", "''") + "'";
                 string relation;
                 string new_sname;
                 string new_con;
@@ -158,7 +158,7 @@ namespace HrWebUIV92.MyPlan
                             {
                                 new_keyword = "%" + new_keyword + "%";
                             }
-                            conStr = conStr + " " + relation + " " + new_sname + " " + new_con + " '" + new_keyword + "'";
+                            conStr = conStr + " " + relation + " " + new_sname + " " + new_con + " '" + new_keyword.Replace("'", "''") + "'";
                         }
                     }
                 }
