@@ -83,9 +83,10 @@ namespace HrWebUIV92.Appraisal
 		protected System.Data.DataTable GetDatasource()
 		{
 			DataTable dt=new DataTable();
-			string strSelect=hdSelect.Value;
-			string strWhere=hdWhere.Value;
-			string strSort=hdSort.Value;
+			//选择列、条件、排序不取请求带来的 SQL 文本：过滤页（BusiAdvance）只给出高级条件，前三项为空，即全部列、无附加条件、按编码
+			string strSelect="";
+			string strWhere="";
+			string strSort="";
 			string hdPost=hdAdvance.Value;
 			if(hdPost!="")
 			{
