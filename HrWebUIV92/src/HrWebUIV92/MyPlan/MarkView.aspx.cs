@@ -430,7 +430,7 @@ namespace HrWebUIV92.MyPlan
 
                 else
                 {
-                    return null;
+                    return new WeekPlanCollection();//查询结果为空时列表为空（表格不收 null）
                 }
 			}
                 //点击全部选择
