@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Security.Principal;
 using System.Threading;
 using System.Web;
+using System.Web.SessionState;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.Appraisal;
@@ -243,9 +244,21 @@ namespace MyPlan.Tests
             Assert.Equal("70 70.00", MarkViewList(executor, "2031/04/28", "2031/05/26", true));
         }
 
+        // MarkView's 查询 (DemocracyTable_Query's condition, kept as that page keeps it) for a mark no week has lists no week.
+        [Fact]
+        public void The_mark_view_query_that_finds_no_week_lists_none()
+        {
+            Guid executor = Guid.NewGuid();
+            WeekPlan plan = new WeekPlan(executor, new DateTime(2031, 7, 16));
+            plan.Mark = 60m;
+            plan.Save();
+
+            Assert.Equal(" 60.00", MarkViewList(executor, "2031/06/30", "2031/07/28", query: "(Mark >= *90*)"));
+        }
+
         // MarkView's grid source (dgItemList_DataSource) and average (dgItemList_DataBind) for ExecutorID and its dates
         // hdDate, hdDate1, signed in as employee.
-        private static string MarkViewList(Guid executor, string from, string to, bool blankPeriodChosen = false)
+        private static string MarkViewList(Guid executor, string from, string to, bool blankPeriodChosen = false, string query = null)
         {
             // The application's paths, which the web host sets and the page's web settings read.
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
@@ -253,16 +266,20 @@ namespace MyPlan.Tests
             HttpContext.Current = new HttpContext(new HttpRequest("MarkView.aspx", "http://127.0.0.1/MyPlan/MarkView.aspx", "ExecutorID=" + executor),
                 new HttpResponse(TextWriter.Null));
             HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current.Session["DemocracyTable_Query"] = query;
             try
             {
                 HrWebUIV92.MyPlan.MarkView page = new HrWebUIV92.MyPlan.MarkView();
                 typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
                 DropDownList employees = new DropDownList();
                 employees.Items.Add(executor.ToString());
-                object[] controls = { "drpEmp", employees, "Condition", new HtmlInputHidden(), "hdDate", new HtmlInputHidden { Value = from },
+                object[] controls = { "drpEmp", employees, "Condition", new HtmlInputHidden { Value = query ?? "" }, "hdDate", new HtmlInputHidden { Value = from },
                     "hdDate1", new HtmlInputHidden { Value = to }, "lbAverage_mark", new Label() };
                 for (int i = 0; i < controls.Length; i += 2)
                     page.GetType().GetField((string)controls[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, controls[i + 1]);
+                page.GetType().GetField("m_flag_Query", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, query == null ? 0 : 1);
                 if (blankPeriodChosen)
                 {
                     DropDownList periods = new DropDownList();
