@@ -430,7 +430,15 @@ namespace HrWebUIV92.HumanManage
         private DataTable GetDataSource()
         {
             DataTable dt;
-            DbUtils.RunSelectCommand(GetSqlString(), out dt);
+            string[] codes = RangesCode.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            IDbDataParameter[] prams = new IDbDataParameter[codes.Length];
+            string rangeSql = " and (1=2";
+            for (int i = 0; i < codes.Length; i++)
+            {
+                rangeSql += " or e.code like ?";
+                prams[i] = DbUtils.MakeNVarCharInParam("Code" + i.ToString(), codes[i] + "%", 255);
+            }
+            DbUtils.RunSelectCommand(GetSqlString() + rangeSql + ")", out dt, prams);
             return dt;
         }
 
