@@ -203,10 +203,11 @@ namespace HrWebUIV92.RCManage
 
         private void LbNoNeed_Click(object sender, System.EventArgs e)
         {
-            Message.UpdateDealStatus(new Guid(messageid.Value));
+            if (new Message(new Guid(AppId)).RecieverID != WebUtils.CurrentUser.ID) return;//申请ID即发给部门负责人的任务消息ID（ReqNoticeInfo），只处理当前用户的任务
+            Message.UpdateDealStatus(new Guid(AppId));
             Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
-            Guid userid = new Guid(uid.Value);
-            ReqRecruitNotice.SetReplyStatus(new Guid(noticeid.Value), userid, 2);
+            Guid userid = new ReqApplication(new Guid(AppId)).UnitID;
+            ReqRecruitNotice.SetReplyStatus(new ReqApplication(new Guid(AppId)).NoticeID, userid, 2);
             ReqApplication app = new ReqApplication(new Guid(AppId));
             app.Delete();
             closewindow();
