@@ -215,10 +215,11 @@ namespace HrWebUIV92.RCManage
 
 		private void LbApprove_Click(object sender, System.EventArgs e)
 		{
-            Message.UpdateDealStatus(new Guid(messageid.Value));
+            if (new Message(new Guid(AppId)).RecieverID != WebUtils.CurrentUser.ID) return;//同 LbNoNeed_Click：只处理当前用户的任务
+            Message.UpdateDealStatus(new Guid(AppId));
             Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
-            Guid userid = new Guid(uid.Value);
-            ReqRecruitNotice.SetReplyStatus(new Guid(noticeid.Value), userid, 1);
+            Guid userid = new ReqApplication(new Guid(AppId)).UnitID;
+            ReqRecruitNotice.SetReplyStatus(new ReqApplication(new Guid(AppId)).NoticeID, userid, 1);
             System.Collections.ArrayList list = ReqPosition.GetRelatedList(AppId, "", "");
             foreach (ReqPosition pos in list)
             {
