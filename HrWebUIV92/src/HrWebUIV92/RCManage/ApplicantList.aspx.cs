@@ -72,7 +72,7 @@ namespace HrWebUIV92.RCManage
 				string sConditionWhere = "";
 				string companyCode = CompanyCode.Value == null ? null : CompanyCode.Value.Replace("'", "''");
 				//公司 && 状态
-				if(m_flag==0)
+				if(m_flag==0 || Condition.Value.Trim() == "")//没有查询条件时同不使用条件（否则返回 null，KDGrid 报 DataSource is null）
 				{
 					sConditionWhere = @"Select ID AS ApplicantID From vRC_Applicant WHERE (CompanyCode = '"+companyCode+"' And Status = "+applicantStatus+") ORDER BY Name ASC";
 				}
