@@ -206,9 +206,9 @@ namespace HrWebUIV92.RCManage
             if (new Message(new Guid(AppId)).RecieverID != WebUtils.CurrentUser.ID) return;//申请ID即发给部门负责人的任务消息ID（ReqNoticeInfo），只处理当前用户的任务
             Message.UpdateDealStatus(new Guid(AppId));
             Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
-            Guid userid = new ReqApplication(new Guid(AppId)).UnitID;
-            ReqRecruitNotice.SetReplyStatus(new ReqApplication(new Guid(AppId)).NoticeID, userid, 2);
             ReqApplication app = new ReqApplication(new Guid(AppId));
+            Guid userid = app.UnitID;
+            ReqRecruitNotice.SetReplyStatus(app.NoticeID, userid, 2);
             app.Delete();
             closewindow();
         }
@@ -218,15 +218,15 @@ namespace HrWebUIV92.RCManage
             if (new Message(new Guid(AppId)).RecieverID != WebUtils.CurrentUser.ID) return;//同 LbNoNeed_Click：只处理当前用户的任务
             Message.UpdateDealStatus(new Guid(AppId));
             Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName());
-            Guid userid = new ReqApplication(new Guid(AppId)).UnitID;
-            ReqRecruitNotice.SetReplyStatus(new ReqApplication(new Guid(AppId)).NoticeID, userid, 1);
+            ReqApplication app = new ReqApplication(new Guid(AppId));
+            Guid userid = app.UnitID;
+            ReqRecruitNotice.SetReplyStatus(app.NoticeID, userid, 1);
             System.Collections.ArrayList list = ReqPosition.GetRelatedList(AppId, "", "");
             foreach (ReqPosition pos in list)
             {
                 pos.ApproveStatus = 1;
                 pos.Save();
             }
-            ReqApplication app = new ReqApplication(new Guid(AppId));
 
             app.Status = 1;
             app.Save();

@@ -166,7 +166,7 @@ namespace HrWebUIV92.TRManage
                     string billid = Request["appid"];
                     string classid = Request["classid"];
                     string flag = Request["flag"];
-                    string curempid = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser.Owner?.ID.ToString();
+                    string curempid = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser.Owner == null ? "" : Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentUser.Owner.ID.ToString();
 
                     try
                     {
