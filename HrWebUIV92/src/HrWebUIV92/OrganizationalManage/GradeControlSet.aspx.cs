@@ -78,6 +78,11 @@ namespace HrWebUIV92.OrganizationalManage
                     unitIDstr = Request["unitID"];
                 }
                 Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl gradeControl = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.GetGradeControl(new Guid(unitIDstr));
+                //校验的是要修改的那条职等控制规则的范围
+                if (Request["GradeControlID"] != null && Request["GradeControlID"] != string.Empty)
+                {
+                    gradeControl = Kingdee.ERP.HRMS.BusinessFacade.HumanSystem.GradeControl.GetGradeControlByGradeControlID(new Guid(Request["GradeControlID"]));
+                }
                 OrganizationalUnit prmOU = OrganizationalUnit.GetOrganizationalUnit(gradeControl.Range);
                 string orderCode = prmOU.Code;
                 string subSupPermissionOrgIDs = "64384594-B5F7-444A-96FE-7A6C53624186";
