@@ -152,6 +152,23 @@ namespace HrWebUIV92.HumanManage
                 DimissionWithdraw withdraw = new DimissionWithdraw();
                 string sEmpId = hdEmpId.Value;
                 dtEmp = withdraw.GetEmpLastRecord(new Guid(sEmpId));
+                //辞职前部门不在权限范围内的职员，不予列出和撤消
+                if (dtEmp.Rows.Count > 0)
+                {
+                    string sDeptCode = OrganizationalUnit.GetCode(new Dimission(new Guid(dtEmp.Rows[0]["ID"].ToString())).DepartmentID);
+                    bool isInRange = false;
+                    foreach (string sCode in RangesCode.Split(','))
+                    {
+                        if (sCode != String.Empty && sDeptCode.StartsWith(sCode))
+                        {
+                            isInRange = true;
+                        }
+                    }
+                    if (!isInRange)
+                    {
+                        dtEmp.Rows.Clear();
+                    }
+                }
                 recordCount = dtEmp.Rows.Count;
             }
             dataSource = dtEmp;
