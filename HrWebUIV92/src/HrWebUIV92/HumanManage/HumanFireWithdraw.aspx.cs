@@ -171,6 +171,23 @@ namespace HrWebUIV92.HumanManage
                 FireWithdraw fireWithdraw = new FireWithdraw();
 				string sEmpId = this.hdEmpId.Value;
 				dtReturn = fireWithdraw.GetEmpLastRecord(new Guid(sEmpId));
+				//辞退前组织单元不在权限范围内的职员，不予列出和撤消
+				if(dtReturn.Rows.Count > 0)
+				{
+					string sUnitCode = OrganizationalUnit.GetCode(new Fire(new Guid(dtReturn.Rows[0]["ID"].ToString())).UnitID);
+					bool isInRange = false;
+					foreach(string sCode in this.RangesCode.Split(','))
+					{
+						if(sCode != string.Empty && sUnitCode.StartsWith(sCode))
+						{
+							isInRange = true;
+						}
+					}
+					if(!isInRange)
+					{
+						dtReturn.Rows.Clear();
+					}
+				}
 
 				recordCount = dtReturn.Rows.Count;
 			}

@@ -139,6 +139,23 @@ namespace HrWebUIV92.HumanManage
                 em_id = new Guid(hdEmpId.Value);
                 Kingdee.ERP.HRMS.Base.Workflow.RedeployWithdraw obj = new Kingdee.ERP.HRMS.Base.Workflow.RedeployWithdraw();
                 dt = obj.GetEmpLastRecord(em_id);
+                //异动前组织单元不在权限范围内的职员，不予列出和撤消
+                if (dt.Rows.Count > 0)
+                {
+                    string sUnitCode = OrganizationalUnit.GetCode(new Redeploy(new Guid(dt.Rows[0]["ID"].ToString())).B_OrgUnitID);
+                    bool isInRange = false;
+                    foreach (string sCode in this.RangesCode.Split(','))
+                    {
+                        if (sCode != string.Empty && sUnitCode.StartsWith(sCode))
+                        {
+                            isInRange = true;
+                        }
+                    }
+                    if (!isInRange)
+                    {
+                        dt.Rows.Clear();
+                    }
+                }
             }
             dataSource = dt;
             return dt;
