@@ -53,13 +53,19 @@ namespace HrWebUIV92.OrganizationalManage
 					}
 				}
 
-				// 来自统计模块 - 门户中的查看,直接查看详细
+				// 来自统计模块 - 门户中的查看,直接查看详细（须在员工管理权限范围内）
 				if(Request.QueryString["urlSource"] != null)
 				{
 					string strUrlSource = Request.QueryString["urlSource"].ToString().Trim();
 					if(strUrlSource.ToLower() == "myhrstatistic")
 					{
-						rightcode = true;
+						foreach(string range in Kingdee.ERP.HRMS.WebUI.WebUtils.GetUserPermissionRanges(new Guid("7A55A6CB-FCDE-46A4-A98E-E8C53FEC9D33")))
+						{
+							if(code.StartsWith(range))
+							{
+								rightcode = true;
+							}
+						}
 					}
 				}
 				if(rightcode)
