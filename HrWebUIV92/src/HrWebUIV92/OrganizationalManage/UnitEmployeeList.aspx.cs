@@ -76,12 +76,19 @@ namespace HrWebUIV92.OrganizationalManage
 							IsCompany = true;
 						}
 					}
+                    //来自统计模块的查看，须在员工管理权限范围内
                     if (Request.QueryString["urlSource"] != null)
                     {
                         string temValue = Request.QueryString["urlSource"].ToString().Trim();
                         if (temValue.ToLower() == "myhrstatistic")
                         {
-                            IsCompany = true;
+                            foreach (string range in WebUtils.GetUserPermissionRanges(new Guid("7A55A6CB-FCDE-46A4-A98E-E8C53FEC9D33")))
+                            {
+                                if (strUnitCode.StartsWith(range))
+                                {
+                                    IsCompany = true;
+                                }
+                            }
                         }
                     }
 				    
