@@ -73,7 +73,14 @@ namespace HrWebUIV92.OrganizationalManage
 						string urlsource=Request.QueryString["urlSource"].ToString().Trim();
 						if(urlsource.ToLower()=="myhrstatistic")
 						{
-							hasRight=true;
+							//来自统计模块的查看，须在员工管理权限范围内
+							foreach(string range in WebUtils.GetUserPermissionRanges(new Guid("7A55A6CB-FCDE-46A4-A98E-E8C53FEC9D33")))
+							{
+								if(newou.StartsWith(range))
+								{
+									hasRight=true;
+								}
+							}
 						}
 					}
                     if (hasRight)
