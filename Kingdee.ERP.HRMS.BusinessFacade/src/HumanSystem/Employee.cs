@@ -2263,6 +2263,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
         /// <returns>Null or DataTable</returns>
         public static DataTable GetUserList(string fieldname, string keywork)
         {
+            //字段名只能是用户名或真实姓名，不拼入其他文字
+            if (fieldname != "name" && fieldname != "realname")
+            {
+                throw new ArgumentException("fieldname");
+            }
             //准备查询语句
             string strSql = "select name as username,realname,id as UserID from users where "
                             + fieldname + " like '%" + EscapeSqlValue(keywork) + "%' order by " + fieldname;
