@@ -963,6 +963,11 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 				if (options[start + i] != "null")
 				{
 					condition = options[start + i].Split('*');
+					//运算符与逻辑连接来自页面，只取其所列的，不拼入其他文字
+					if (Array.IndexOf(new string[] { "=", ">", "<", ">=", "<=", "<>" }, condition[0]) < 0 || condition[2] != "AND" && condition[2] != "OR")
+					{
+						throw new ArgumentException(options[start + i]);
+					}
 					where = where + " " + columns[i] + condition[0] + "'" + EscapeSqlValue(condition[1]) + "' " + condition[2] + " ";
 				}
 			}
