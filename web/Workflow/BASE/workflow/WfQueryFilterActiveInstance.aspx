@@ -27,14 +27,12 @@
     <erp:KDErpButton id="KDButtonQuery" runat="server" OnClientClick="return f_query();" />
     <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
-      // 所填条件组成 QueryFilterCondition，交给打开本页的表重新查询
+      // 所填各项交给打开本页的表（仍是原流程的实例），由它组成条件重新查询
       function f_query() {
-        var c = [], v;
-        v = document.getElementById("KDTextBoxName").value.replace(/'/g, "''"); if (v) c.push("a.FProcessInstName like N'%" + v + "%'");
-        v = document.getElementById("KDDropDownListState").value.replace(/'/g, "''"); if (v) c.push("a.FState = '" + v + "'");
-        v = document.getElementById("KDDatePickerCreationTimeStart").value.replace(/'/g, "''"); if (v) c.push("a.FCreationTime >= '" + v + "'");
-        v = document.getElementById("KDDatePickerCreationTimeEnd").value.replace(/'/g, "''"); if (v) c.push("a.FCreationTime <= '" + v + "'");
-        opener.location.href = "../../WfTableActiveInstance.aspx?QueryFilterCondition=" + encodeURIComponent(c.join(" and "));
+        var q = ["processid=" + encodeURIComponent(new URLSearchParams(opener.location.search).get("processid") || "")],
+          f = { Name: "KDTextBoxName", State: "KDDropDownListState", CreationTimeStart: "KDDatePickerCreationTimeStart", CreationTimeEnd: "KDDatePickerCreationTimeEnd" };
+        for (var n in f) q.push(n + "=" + encodeURIComponent(document.getElementById(f[n]).value));
+        opener.location.href = "../../WfTableActiveInstance.aspx?" + q.join("&");
         close();
         return false;
       }

@@ -18,6 +18,7 @@ namespace Kingdee.Erp.Base.Workflow
         protected string IfDeleteProcessInstance;
         protected string IfDeleteRunningProcessInstance;
         private string QueryFilterCondition;
+        private System.Collections.Generic.List<IDbDataParameter> QueryParams = new System.Collections.Generic.List<IDbDataParameter>();
 
         private void Page_Load(object sender, System.EventArgs e)
         {
@@ -54,7 +55,7 @@ namespace Kingdee.Erp.Base.Workflow
 							WHERE (a.FObjectType = N'WfProcess') and {0}
 							order by a.FCreationTime desc";
             strSQL = string.Format(strSQL, QueryFilterCondition);
-            Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand(strSQL, out dt);
+            Kingdee.ERP.HRMS.Data.DbUtils.RunSelectCommand(strSQL, out dt, QueryParams.ToArray());
             myLedger.DataSource = dt;
             myLedger.HideColsCount = 0;
             myLedger.ShowOrder = true;
@@ -116,7 +117,20 @@ namespace Kingdee.Erp.Base.Workflow
         /// </summary>
         private void GetTransferParameter()
         {
-            this.QueryFilterCondition = Request["QueryFilterCondition"];
+            // 过滤页交来所填的各项，条件在此组成，所填的值作参数
+            string[] names = { "Name", "State", "CreationTimeStart", "CreationTimeEnd" };
+            string[] conditions = { "a.FProcessInstName like ?", "a.FState = ?", "a.FCreationTime >= ?", "a.FCreationTime <= ?" };
+            this.QueryFilterCondition = "";
+            for (int i = 0; i < names.Length; i++)
+            {
+                string value = Request[names[i]];
+                if (!PublicFunction.CheckStringIsEmpty(value))
+                {
+                    this.QueryFilterCondition += (this.QueryFilterCondition == "" ? "" : " and ") + conditions[i];
+                    QueryParams.Add(i < 2 ? Kingdee.ERP.HRMS.Data.DbUtils.MakeNVarCharInParam("@" + names[i], i == 0 ? "%" + value + "%" : value, 255)
+                        : Kingdee.ERP.HRMS.Data.DbUtils.MakeDateTimeInParam("@" + names[i], Convert.ToDateTime(value)));
+                }
+            }
             if (PublicFunction.CheckStringIsEmpty(this.QueryFilterCondition))
             {
                 this.QueryFilterCondition = "";
