@@ -23,16 +23,12 @@
     <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="window.close(); return false;" />
     <erp:KDDatePicker id="KDDatePickerCreationTimeStart" runat="server" />
     <script type="text/javascript">
-      // 所填条件组成 QueryFilterCondition，交给打开本页的表重新查询
+      // 所填各项交给打开本页的表，由它组成条件重新查询
       function f_query() {
-        var c = [], v;
-        v = document.getElementById("KDTextBoxActivityDefName").value.replace(/'/g, "''"); if (v) c.push("FName like N'%" + v + "%'");
-        v = document.getElementById("KDTextBoxProcessDefName").value.replace(/'/g, "''"); if (v) c.push("FProcessDefName like N'%" + v + "%'");
-        v = document.getElementById("KDTextBoxProcessInitiator").value.replace(/'/g, "''"); if (v) c.push("FInitiatorName like N'%" + v + "%'");
-        v = document.getElementById("KDDropDownListActivityState").value.replace(/'/g, "''"); if (v) c.push("FState = '" + v + "'");
-        v = document.getElementById("KDDatePickerCreationTimeStart").value.replace(/'/g, "''"); if (v) c.push("FCreationTime >= '" + v + "'");
-        v = document.getElementById("KDDatePickerCreationTimeEnd").value.replace(/'/g, "''"); if (v) c.push("FCreationTime <= '" + v + "'");
-        opener.location.href = "WfTableProcessInstance.aspx?QueryFilterCondition=" + encodeURIComponent(c.join(" and "));
+        var q = [], f = { ActivityDefName: "KDTextBoxActivityDefName", ProcessDefName: "KDTextBoxProcessDefName", ProcessInitiator: "KDTextBoxProcessInitiator",
+          ActivityState: "KDDropDownListActivityState", CreationTimeStart: "KDDatePickerCreationTimeStart", CreationTimeEnd: "KDDatePickerCreationTimeEnd" };
+        for (var n in f) q.push(n + "=" + encodeURIComponent(document.getElementById(f[n]).value));
+        opener.location.href = "WfTableProcessInstance.aspx?" + q.join("&");
         close();
         return false;
       }

@@ -43,7 +43,17 @@ namespace Kingdee.Erp.Base.Workflow
 
 		private void GetTransferParameter()
 		{
-			QueryFilterCondition = Request["QueryFilterCondition"];
+			// 过滤页交来所填的各项，条件在此组成（引擎只收条件文本：值在引号内，其中的引号加倍）
+			string[] names = { "ActivityDefName", "ProcessDefName", "ProcessInitiator", "ActivityState", "CreationTimeStart", "CreationTimeEnd" };
+			string[] conditions = { "A.FName like N'%{0}%'", "A.FProcessDefName like N'%{0}%'", "B.FInitiatorName like N'%{0}%'", "A.FState = '{0}'", "A.FCreationTime >= '{0}'", "A.FCreationTime <= '{0}'" };
+			QueryFilterCondition = "";
+			for (int i = 0; i < names.Length; i++)
+			{
+				if (!PublicFunction.CheckStringIsEmpty(Request[names[i]]))
+				{
+					QueryFilterCondition += (QueryFilterCondition == "" ? "" : " and ") + string.Format(conditions[i], Request[names[i]].Replace("'", "''"));
+				}
+			}
 			if(PublicFunction.CheckStringIsEmpty(QueryFilterCondition))
 			{
 				// 默认情况下只取流程实例，不取会签实例
