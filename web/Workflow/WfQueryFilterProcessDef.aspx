@@ -19,14 +19,11 @@
     <erp:KDErpButton id="KDButtonQuery" runat="server" OnClientClick="return f_query();" />
     <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
-      // 所填条件组成 QueryFilterCondition，交给打开本页的表重新查询
+      // 所填各项交给打开本页的表，由它组成条件重新查询
       function f_query() {
-        var c = [], v;
-        v = document.getElementById("KDTextBoxProcessName").value.replace(/'/g, "''"); if (v) c.push("FProcessName like N'%" + v + "%'");
-        v = document.getElementById("KDTextBoxProcessDesc").value.replace(/'/g, "''"); if (v) c.push("FProcessVerDesc like N'%" + v + "%'");
-        v = document.getElementById("KDDatePickerCreationDateStart").value.replace(/'/g, "''"); if (v) c.push("FCreationDate >= '" + v + "'");
-        v = document.getElementById("KDDatePickerCreationDateEnd").value.replace(/'/g, "''"); if (v) c.push("FCreationDate <= '" + v + "'");
-        opener.location.href = "WfTableProcessDef.aspx?QueryFilterCondition=" + encodeURIComponent(c.join(" and "));
+        var q = [], f = { ProcessName: "KDTextBoxProcessName", ProcessDesc: "KDTextBoxProcessDesc", CreationDateStart: "KDDatePickerCreationDateStart", CreationDateEnd: "KDDatePickerCreationDateEnd" };
+        for (var n in f) q.push(n + "=" + encodeURIComponent(document.getElementById(f[n]).value));
+        opener.location.href = "WfTableProcessDef.aspx?" + q.join("&");
         close();
         return false;
       }

@@ -31,14 +31,11 @@
     <erp:KDErpButton id="KDButtonQuery" runat="server" OnClientClick="return f_query();" />
     <erp:KDErpButton id="KDButtonQuit" runat="server" OnClientClick="window.close(); return false;" />
     <script type="text/javascript">
-      // 所填条件组成 QueryFilterCondition，交给打开本页的表重新查询
+      // 所填各项交给打开本页的表，由它组成条件重新查询
       function f_query() {
-        var c = [], v;
-        v = document.getElementById("KDTextBoxResource").value.replace(/'/g, "''"); if (v) c.push("FResourceName like N'%" + v + "%'");
-        v = document.getElementById("KDTextBoxActivityDef").value.replace(/'/g, "''"); if (v) c.push("FActivityDefName like N'%" + v + "%'");
-        v = document.getElementById("KDTextBoxProcessDef").value.replace(/'/g, "''"); if (v) c.push("FProcessDefName like N'%" + v + "%'");
-        v = document.getElementById("KDDropDownListStatus").value.replace(/'/g, "''"); if (v) c.push("FStatus = '" + v + "'");
-        opener.location.href = "../../WfTableRole.aspx?QueryFilterCondition=" + encodeURIComponent(c.join(" and "));
+        var q = [], f = { Resource: "KDTextBoxResource", ActivityDef: "KDTextBoxActivityDef", ProcessDef: "KDTextBoxProcessDef", Status: "KDDropDownListStatus" };
+        for (var n in f) q.push(n + "=" + encodeURIComponent(document.getElementById(f[n]).value));
+        opener.location.href = "../../WfTableRole.aspx?" + q.join("&");
         close();
         return false;
       }

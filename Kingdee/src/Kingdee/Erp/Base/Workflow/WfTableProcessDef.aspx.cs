@@ -126,7 +126,17 @@ namespace Kingdee.Erp.Base.Workflow
 
         protected void GetTransferParameter()
         {
-            QueryFilterCondition = Request["QueryFilterCondition"];
+            // 过滤页交来所填的各项，条件在此组成（引擎只收条件文本：值在引号内，其中的引号加倍）
+            string[] names = { "ProcessName", "ProcessDesc", "CreationDateStart", "CreationDateEnd" };
+            string[] conditions = { "FProcessName like N'%{0}%'", "FProcessVerDesc like N'%{0}%'", "FCreationDate >= '{0}'", "FCreationDate <= '{0}'" };
+            QueryFilterCondition = "";
+            for (int i = 0; i < names.Length; i++)
+            {
+                if (!PublicFunction.CheckStringIsEmpty(Request[names[i]]))
+                {
+                    QueryFilterCondition += (QueryFilterCondition == "" ? "" : " and ") + string.Format(conditions[i], Request[names[i]].Replace("'", "''"));
+                }
+            }
 
             if (PublicFunction.CheckStringIsEmpty(QueryFilterCondition))
             {

@@ -39,10 +39,16 @@ namespace Kingdee.Erp.Base.Workflow
         private void Page_Load(object sender, System.EventArgs e)
         {
             Kingdee.Erp.Base.Workflow.Client.WfClientManager BOSLCR = new Kingdee.Erp.Base.Workflow.Client.WfClientManager();
-            string param = Request["QueryFilterCondition"];
-            if (param == null)
+            // 过滤页交来所填的各项，条件在此组成（引擎只收条件文本：值在引号内，其中的引号加倍）
+            string[] names = { "Resource", "ActivityDef", "ProcessDef", "Status" };
+            string[] conditions = { "FResourceName like N'%{0}%'", "FActivityDefName like N'%{0}%'", "FProcessDefName like N'%{0}%'", "FStatus = '{0}'" };
+            string param = "";
+            for (int i = 0; i < names.Length; i++)
             {
-                param = "";
+                if (!string.IsNullOrEmpty(Request[names[i]]))
+                {
+                    param += (param == "" ? "" : " and ") + string.Format(conditions[i], Request[names[i]].Replace("'", "''"));
+                }
             }
 
             IList WorkItemList = BOSLCR.Client.GetWorkItemListByFilter(param);
