@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Web;
 using Kingdee.BOS.SystemFramework;
 using Kingdee.Erp.Base.Workflow;
 using Kingdee.Erp.Base.Workflow.Common;
@@ -158,6 +160,50 @@ namespace Workflow.Tests
             DataRow row = PubAttachmentFile.GetListBySourceId("SLWageAttachFile", bill.ToString()).Rows.Cast<DataRow>().Single();
 
             Assert.Equal("Uploader", row["FCreatorName"]);
+        }
+
+        // 流程实例表 → 过滤 with a 流程名称: the table builds the engine's condition from what the filter page hands over and
+        // lists only the activities of the processes of that name (the column named by its table, as the engine's join needs).
+        [Fact]
+        public void TheInstanceTableFilteredByAProcessNameListsOnlyItsActivities()
+        {
+            KDConnectionInfo connInfo = WorkflowDatabase.ConnectAs(Guid.NewGuid().ToString(), "administrator");
+            string leave = "请假" + Guid.NewGuid().ToString("N"), expense = "报销" + Guid.NewGuid().ToString("N");
+            foreach (string name in new[] { leave, expense })
+            {
+                string def = Guid.NewGuid().ToString(), inst = Guid.NewGuid().ToString();
+                DbUtils.RunCommand("INSERT INTO T_WF_RunProcessDef (FUniqueId, FDocumentHashCode, FPackageId, FProcessId, FProcessName) VALUES (?, 7, ?, ?, ?)",
+                    DbUtils.MakeVarCharInParam("u", def, 36), DbUtils.MakeVarCharInParam("k", def, 36), DbUtils.MakeVarCharInParam("p", def, 36),
+                    DbUtils.MakeNVarCharInParam("n", name, 50));
+                foreach (string type in new[] { "WfProcess", "WfActivity" })
+                    DbUtils.RunCommand("INSERT INTO T_WF_RunObject (FKey, FName, FObjectType, FState, FCreationTime, FPackageId, FProcessDefId, FProcessDefName, " +
+                        "FProcessUniqueId, FProcessDefType, FDocHashCode, FProcessInstId, FInitiatorName) VALUES (?, ?, ?, 'open.running', getdate(), ?, ?, ?, ?, 'Wf', 7, ?, 'Clerk')",
+                        DbUtils.MakeVarCharInParam("key", type == "WfProcess" ? inst : Guid.NewGuid().ToString(), 36), DbUtils.MakeNVarCharInParam("name", name, 50),
+                        DbUtils.MakeVarCharInParam("type", type, 50), DbUtils.MakeVarCharInParam("k", def, 36), DbUtils.MakeVarCharInParam("p", def, 36),
+                        DbUtils.MakeNVarCharInParam("n", name, 50), DbUtils.MakeVarCharInParam("u", def, 36), DbUtils.MakeVarCharInParam("i", inst, 36));
+            }
+
+            Kingdee.Erp.Base.Workflow.WfTableProcessInstance page = new Kingdee.Erp.Base.Workflow.WfTableProcessInstance();
+            System.Reflection.FieldInfo ledger = page.GetType().GetField("myLedger", BindingFlags.NonPublic | BindingFlags.Instance);
+            ledger.SetValue(page, Activator.CreateInstance(ledger.FieldType));
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("WfTableProcessInstance.aspx", "http://127.0.0.1/Workflow/WfTableProcessInstance.aspx",
+                "ProcessDefName=" + Uri.EscapeDataString(leave) + "&ActivityState=open.running"), new HttpResponse(TextWriter.Null));
+            System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new System.Web.SessionState.HttpSessionStateContainer(
+                Guid.NewGuid().ToString("N"), new System.Web.SessionState.SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true,
+                HttpCookieMode.UseCookies, System.Web.SessionState.SessionStateMode.InProc, false));
+            HttpContext.Current.Session["ConnectionInfo"] = connInfo;
+            try
+            {
+                typeof(System.Web.UI.Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+                foreach (string step in new[] { "GetTransferParameter", "InitailizeInterface" })
+                    page.GetType().GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+            }
+            finally { HttpContext.Current = null; }
+
+            DataTable listed = (DataTable)ledger.FieldType.GetProperty("DataSource").GetValue(ledger.GetValue(page));
+            Assert.Equal(new object[] { leave }, listed.Rows.Cast<DataRow>().Select(r => r["FProcessDefName"]).ToArray());
         }
     }
 }
