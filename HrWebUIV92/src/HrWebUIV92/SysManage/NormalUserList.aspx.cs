@@ -100,6 +100,9 @@ namespace HrWebUIV92.SysManage
                         hdWhereAdvance.Value = SchemaConvert.GetSqlAdvance(_xmlDoc);
                         hdWhere.Value = SchemaConvert.GetSqlWhere(_xmlDoc);
                         hdSort.Value = SchemaConvert.GetSqlOrder(_xmlDoc);
+                        //方案的条件与排序留在 ViewState 中，列表读这里的，不读回发的隐藏字段
+                        ViewState["SchemeWhere"] = hdWhere.Value;
+                        ViewState["SchemeSort"] = hdSort.Value;
                     }
                 }
 
@@ -284,9 +287,9 @@ namespace HrWebUIV92.SysManage
             Pair dgSortExpress = (Pair)ViewState["dgSortExpress"];
             string strWhere = "";
             string sqlSort = "";
-            string wherevalue = hdWhere.Value;
+            string wherevalue = Convert.ToString(ViewState["SchemeWhere"]);
             string wherevalue_advance = hdWhereAdvance.Value;
-            string sortvalue=hdSort.Value;
+            string sortvalue=Convert.ToString(ViewState["SchemeSort"]);
             int intMaxReturn;
             try
             {
