@@ -88,8 +88,13 @@ namespace HrWebUIV92.SysManage
             DataRow tempRow = dtPLength.Rows[0];
             _passwordLength = tempRow["FValue"].ToString().Trim();
 
-            //如果是从登录页面转过来的，那么密码编辑状态为可编辑状态
-            if (Request["source"] != null && (Request["source"] == "login" || Request["source"] == "expiredandnotallowlogin"))
+            //如果是从登录页面转过来的（登录须改密码，或密码过期且不允许登录），那么密码编辑状态为可编辑状态
+            if (Request["source"] == "expiredandnotallowlogin")
+            {
+                user.ConfirmPasswordDead();
+            }
+            if (Request["source"] != null && (Request["source"] == "login" && user.LoginMustEditPWD == Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.LoginMustEditPWDType.WEB_LoginMustEditPWD
+                || Request["source"] == "expiredandnotallowlogin" && user.PWDDeadStatus == PWDDeadEnum.ExpiredAndNotAllowLogin))
             {
                 isPasswordEditable = true;
             }
