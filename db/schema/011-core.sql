@@ -203,6 +203,7 @@ create table if not exists HRMS_Users (
   NTAccount varchar(100),
   PasswordHashValue bytea,
   FOpenPwd varchar(255),
+  FinfoPwd varchar(255),
   LastLoginDateTime timestamp,
   Built_In boolean not null default false,
   SysUser boolean not null default false,
