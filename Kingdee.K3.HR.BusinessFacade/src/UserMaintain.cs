@@ -193,7 +193,7 @@ namespace Kingdee.K3.HR.BusinessFacade
 			if ((Convert.ToBase64String(hashValues) != encryptPasswordString))
 			{
 				string encryptK3Password = Cryptography.Encode(userPassword);
-				if ((encryptK3Password != row["FSID"].ToString()))
+				if ((row["FSID"] == DBNull.Value || encryptK3Password != row["FSID"].ToString()))
 				{
 					isPass = false;
 				}
