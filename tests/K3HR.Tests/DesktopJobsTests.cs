@@ -72,6 +72,18 @@ namespace K3HR.Tests
             Assert.Equal("测试岗甲", rows.Rows[0]["POSITIONNAME"]);
         }
 
+        // The desktop sign-in of a user with a password and no K3 password: the password passes, an empty one does not.
+        [Fact]
+        public void SignInOfAUserWithoutK3PasswordRefusesAnEmptyPassword()
+        {
+            Run("delete from HRMS_Users where Account = 'k3pwtest'");
+            Run(@"insert into HRMS_Users (ID, Account, PasswordHashValue, IsAdmin, IsStop) values
+                    ('a0403172-4182-4387-9e92-0000000000c1', 'k3pwtest', decode('c36725de6a71af4a302b55c0ab4fabcc', 'hex'), 0, 0)");
+
+            new UserMaintain().CheckUserPwdAvailabled("k3pwtest", "admin123");
+            Assert.ThrowsAny<Exception>(() => new UserMaintain().CheckUserPwdAvailabled("k3pwtest", ""));
+        }
+
         [Fact]
         public void UsersDefaultSchemeLoadsWithItsGroupsAndFields()
         {
