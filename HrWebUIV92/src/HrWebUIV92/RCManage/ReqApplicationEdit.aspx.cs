@@ -212,6 +212,13 @@ namespace HrWebUIV92.RCManage
 			if(aID != null)
 			{
 				app = new ReqApplication(new Guid(aID));
+				//只能修改权限范围内未提交或未通过的申请（CanBeModify）
+				if(((app.Status != 0)&&(app.Status != 3)) || LimitToUserRanges(app.UnitCode, KDWebUtils.GetUserPermissionRanges(new Guid("1958D588-2B10-4251-8029-D6D7B4663DB3"))) == "")
+				{
+					Status.ForeColor = Color.Red;
+					Status.Text = KDCommon.HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009039047174");
+					return;
+				}
 				if(this.hdDepId.Value.Length > 0)
 				{
 					app.UnitID = new Guid(this.hdDepId.Value);
