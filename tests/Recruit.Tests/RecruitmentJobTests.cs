@@ -1,6 +1,14 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.IO;
+using System.Reflection;
+using System.Security.Principal;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
 using Kingdee.ERP.HRMS.BusinessFacade.RCSystem;
 using Xunit;
 
@@ -60,6 +68,48 @@ namespace Recruit.Tests
             }
             Assert.Equal(1, new ReqApplication(app.ID).Status);
             Assert.Equal(2, ((ReqPosition)new ReqApplication(app.ID).Positions[0]).ApproveStatus);
+        }
+
+        // 部门用工申请 → 修改 of an approved application, then 确定 (ReqApplicationEdit btnOK_Click as administrator): the
+        // approved application stays as it was (before: it was saved over).
+        [Fact]
+        public void The_edit_page_does_not_save_over_an_approved_application()
+        {
+            ReqApplication app = new ReqApplication();
+            app.ID = Guid.NewGuid();
+            app.UnitID = Department;
+            app.Name = "Approved staff";
+            app.ApproveDate = new DateTime(2026, 12, 1);
+            app.CreateDate = DateTime.Now;
+            app.AppType = 1;
+            app.Status = 1;
+            app.Save();
+
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HrWebUIV92.RCManage.ReqApplicationEdit page = new HrWebUIV92.RCManage.ReqApplicationEdit();
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/RCManage/ReqApplicationEdit.aspx", "id=" + app.ID), new HttpResponse(TextWriter.Null));
+            try
+            {
+                HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("administrator"), new string[0]);
+                SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                    new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+                HttpContext.Current.Session["User"] = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser("administrator");
+                typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+                object[] controls = { "hdDepId", new HtmlInputHidden { Value = Department.ToString() }, "hdAppEmpId", new HtmlInputHidden(),
+                    "hdAppDate", new HtmlInputHidden { Value = "2026-12-01" }, "AppName", new TextBox { Text = "Changed staff" }, "txtAppCode", new TextBox(),
+                    "txtEnrollDate", new TextBox(), "txtAppReason", new TextBox(), "txtAppEmployeeName", new TextBox(), "Remark", new TextBox(),
+                    "ContinueChk", new CheckBox(), "Status", new Label(), "ltscript", new Literal() };
+                for (int i = 0; i < controls.Length; i += 2)
+                    page.GetType().GetField((string)controls[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, controls[i + 1]);
+                page.GetType().GetMethod("btnOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+
+            Assert.Equal("Approved staff", new ReqApplication(app.ID).Name);
         }
 
         [Fact]
