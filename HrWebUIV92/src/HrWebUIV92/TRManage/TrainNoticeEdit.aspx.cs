@@ -180,6 +180,19 @@ namespace HrWebUIV92.TRManage
                     notice.ID = Guid.NewGuid();
                 }
 
+                //拟定部门、拟定人须是打开时所给的（修改时为原通知的，新增时为当前员工的），且拟定部门在权限范围内
+                Employee owner = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(WebUtils.GetCurrentUserName()).Owner;
+                Guid unitId = Id != null ? notice.FromOrgUnit : (owner == null ? Guid.Empty : owner.OrganizationalUnit.ID);
+                Guid empId = Id != null ? notice.Sender : (owner == null ? Guid.Empty : owner.ID);
+                Code = string.Join(",", WebUtils.GetUserPermissionRanges(new Guid("ffc89eac-7c94-49ee-bbdf-b23c1e6489cc")));
+                OrganizationalUnit unit = OrganizationalUnit.GetOrganizationalUnit(unitId);
+                if (new Guid(hdUnitId.Value) != unitId || new Guid(hdEmpId.Value) != empId || unit == null || !CheckPermission(unit.Code))
+                {
+                    lblStatus.ForeColor = System.Drawing.Color.Red;
+                    lblStatus.Text = HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009039047174");
+                    return;
+                }
+
                 notice.Content = txtContent.Text;
                 notice.Particularize = txtParticularize.Text;
                 notice.FromOrgUnit = new Guid(hdUnitId.Value);//上层传过来的隐藏域
