@@ -26,6 +26,7 @@ namespace HrWebUIV92.MyPlan
         private void Page_Load(object sender, System.EventArgs e)
         {
             PrepareResources(typeof(MyPlanPeriodDrop));//获取多语言
+            this.ValidatePermission(new Guid("431a6554-dfec-4e7d-9a82-fd379d20dfae"));//与期间设置列表同一权限
             if (!IsPostBack)
             {
                 try
