@@ -290,7 +290,8 @@ namespace Stubs.OleDb
 
         /// <summary>
         /// The ORDER BY of a UNION names result columns; T-SQL lets it write them as alias.column
-        /// of the first query, PostgreSQL does not: the alias is dropped there.
+        /// of the first query, PostgreSQL does not: the alias is dropped there, and where the first query
+        /// names that column with AS (B.Name As EName), the ORDER BY takes that name.
         /// </summary>
         static void UnqualifyUnionOrderBy(List<Token> t)
         {
@@ -307,7 +308,20 @@ namespace Stubs.OleDb
                 else if (tok.Is("order") && union) order = true;
                 else if (order && (tok.Kind == TokenKind.Word || tok.Kind == TokenKind.Name) && i + 2 < t.Count && t[i + 1].IsPunct(".")
                     && (t[i + 2].Kind == TokenKind.Word || t[i + 2].Kind == TokenKind.Name))
+                {
+                    for (int k = 0, d = 0; k + 2 < i && !(d == 0 && t[k].Is("union")); k++)
+                    {
+                        if (t[k].IsPunct("(")) d++;
+                        else if (t[k].IsPunct(")")) d--;
+                        else if (d == 0 && string.Equals(t[k].Value, t[i].Value, StringComparison.OrdinalIgnoreCase) && t[k + 1].IsPunct(".")
+                            && string.Equals(t[k + 2].Value, t[i + 2].Value, StringComparison.OrdinalIgnoreCase))
+                        {
+                            int a = NextSignificant(t, k + 2), n = a < 0 ? -1 : NextSignificant(t, a);
+                            if (n >= 0 && t[a].Is("as")) t[i + 2] = new Token(t[n].Kind, t[n].Value);
+                        }
+                    }
                     t.RemoveRange(i, 2);
+                }
             }
         }
 
