@@ -211,6 +211,15 @@ namespace Appraisal.Tests
             DbUtils.RunCommand("UPDATE AP_Objective SET IsSendDown = true WHERE ID = ?", DbUtils.MakeGuidInParam("ID", objective.Id));
         }
 
+        // APSummarizeGatherList (个人绩效总结): its performer list holds the signed-in employee himself, by name (the union's
+        // order by B.Name is the first query's EName).
+        [Fact]
+        public void SummaryListPerformersHoldTheEmployeeHimself()
+        {
+            DataTable performers = Objective.GetEmpPerformer("6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0301");
+            Assert.Equal("张三", Assert.Single(performers.Select("EID = '6c1e4a53-0b7e-4c2b-9d37-2b1f8e0a0301'"))["EName"]);
+        }
+
         // ObjectiveSearchList: the employee's unit is the root, every unit below it follows by code, and its tree
         // shows each unit once, under its own parent.
         [Fact]
