@@ -41,6 +41,7 @@ namespace HrWebUIV92.MyPlan
         private void Page_Load(object sender, System.EventArgs e)
         {
             base.PrepareResources(typeof(MyPlanPeriodModify));
+            this.ValidatePermission(new Guid("431a6554-dfec-4e7d-9a82-fd379d20dfae"));//与期间设置列表同一权限
             cbContinue.Text = HRResource.GetResource("连续添加", "009036039699");
             //清空提示
             lbError.Text = "";

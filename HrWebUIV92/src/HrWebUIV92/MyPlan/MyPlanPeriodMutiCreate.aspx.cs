@@ -31,6 +31,7 @@ namespace HrWebUIV92.MyPlan
         private void Page_Load(object sender, System.EventArgs e)
         {
             PrepareResources(typeof(HrWebUIV92.MyPlan.MyPlanPeriodModify));
+            this.ValidatePermission(new Guid("431a6554-dfec-4e7d-9a82-fd379d20dfae"));//与期间设置列表同一权限
 
             lbError.Text = "";
 
