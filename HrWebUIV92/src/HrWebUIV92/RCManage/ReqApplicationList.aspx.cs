@@ -277,6 +277,12 @@ namespace HrWebUIV92.RCManage
 			try
 			{
 				Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqApplication app = new Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqApplication(new Guid(this.AppId.Value));
+				//只能删除权限范围内未提交或未通过的申请（同修改页的CanBeModify）
+				bool inRange = false;
+				foreach(string rang in rangs)
+					inRange |= rang != null && rang != "" && app.UnitCode.StartsWith(rang);
+				if(((app.Status != 0)&&(app.Status != 3)) || !inRange)
+					throw new Exception(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009039047174"));
 				app.Delete();
 			}
 			catch(System.Exception ex)
