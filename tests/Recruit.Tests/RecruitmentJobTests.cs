@@ -112,6 +112,60 @@ namespace Recruit.Tests
             Assert.Equal("Approved staff", new ReqApplication(app.ID).Name);
         }
 
+        // 部门用工申请 → a row, then 删除 (ReqApplicationList LbDelete_Click as employee, whose post has the page's right over
+        // 总公司): an unsubmitted application is deleted, an approved one stays (before: it was deleted too).
+        [Fact]
+        public void The_list_deletes_an_unsubmitted_application_but_not_an_approved_one()
+        {
+            Guid[] ids = new Guid[2];
+            for (int status = 0; status < 2; status++)
+            {
+                ReqApplication app = new ReqApplication();
+                app.ID = ids[status] = Guid.NewGuid();
+                app.UnitID = Department;
+                app.Name = "Staff to delete " + ids[status];
+                app.ApproveDate = new DateTime(2026, 12, 1);
+                app.CreateDate = DateTime.Now;
+                app.AppType = 1;
+                app.Status = status;
+                app.Save();
+            }
+
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HrWebUIV92.RCManage.ReqApplicationList page = new HrWebUIV92.RCManage.ReqApplicationList();
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/RCManage/ReqApplicationList.aspx", ""), new HttpResponse(TextWriter.Null));
+            try
+            {
+                HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
+                SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                    new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+                HttpContext.Current.Session["User"] = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser("employee");
+                HttpContext.Current.Session["Permissions"] = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.Right.GetEmpRightRange(
+                    Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser("employee").Owner.ID);
+                typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+                // as Page_Load: the user's ranges of the page's right
+                page.GetType().GetField("rangs", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page,
+                    Kingdee.ERP.HRMS.WebUI.WebUtils.GetUserPermissionRanges(new Guid("1958D588-2B10-4251-8029-D6D7B4663DB3")));
+                Kingdee.Web.UI.WebControls.KDGrid grid = new Kingdee.Web.UI.WebControls.KDGrid { Page = page };
+                grid.GetDataSource += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), page, "KDGrid1_GetDataSource");
+                page.GetType().GetField("KDGrid1", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, grid);
+                page.GetType().GetField("hdCondition", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden());
+                foreach (Guid id in ids)
+                {
+                    page.GetType().GetField("AppId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden { Value = id.ToString() });
+                    page.GetType().GetMethod("LbDelete_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
+                }
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+
+            Assert.Throws<ArgumentNullException>(() => new ReqApplication(ids[0]));
+            Assert.Equal(1, new ReqApplication(ids[1]).Status);
+        }
+
         [Fact]
         public void A_plans_activity_lists_its_positions_with_their_unit_and_position_names_and_starts()
         {
