@@ -31,7 +31,9 @@
     <a href="javascript:window.open('MyPlanPeriodModify.aspx')">新增</a>
     <a href="javascript:window.open('MyPlanPeriodMutiCreate.aspx')">批量新增</a>
     <a href="javascript:window.open('MyPlanPeriodModify.aspx?logid=' + selectedid)">修改</a>
-    <a href="javascript:window.open('MyPlanPeriodDrop.aspx?DeleteItemsID=' + selectedid)">删除</a>
+    <a href="javascript:window.open('MyPlanPeriodDrop.aspx?DeleteItemsID=' + selectedid + '|1')">删除</a>
+    <a href="javascript:window.open('MyPlanPeriodDrop.aspx?DeleteItemsID=' + selectedid + '|2')">禁止</a>
+    <a href="javascript:window.open('MyPlanPeriodDrop.aspx?DeleteItemsID=' + selectedid + '|3')">启用</a>
   </form>
 </body>
 </html>
