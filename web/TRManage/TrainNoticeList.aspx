@@ -24,7 +24,7 @@
     <asp:LinkButton id="lbQuery" runat="server" />
     <asp:LinkButton id="lbApprove" runat="server" Text="批准" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; } };</script>
-    <a href="TrainNoticeEdit.aspx" target="_blank">新增</a>
+    <a href="TrainNoticeEdit.aspx?code=<%= Code %>" target="_blank">新增</a>
     <a href="#" onclick="window.open('TrainNoticeEdit.aspx?id=' + itemid)">修改</a>
     <a href="#" onclick="window.open('TrainNoticeEdit.aspx?view=1&amp;id=' + itemid)">查看</a>
     <a href="#" onclick="window.open('SendTrainNotice.aspx?notice=' + itemid)">发送</a>
