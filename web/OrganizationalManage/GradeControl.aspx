@@ -7,9 +7,10 @@
   <meta charset="utf-8" />
   <title>GradeControl</title>
   <script type="text/javascript">
-    // The rows carry their key as itemid; a button takes the row last clicked as its last parameter.
-    var itemid = "";
-    document.onclick = function (e) { var row = e.target.closest("[itemid]"); if (row) itemid = row.getAttribute("itemid"); };
+    // The rows carry their key as itemid, their company and grades as attributes; 删除 takes the row last clicked as its last
+    // parameter, 修改 all four.
+    var itemid = "", row;
+    document.onclick = function (e) { var r = e.target.closest("[itemid]"); if (r) { row = r; itemid = r.getAttribute("itemid"); } };
     function go(a) { a.href = a.href.replace(/=[^=]*$/, "=" + itemid); }
   </script>
 </head>
@@ -24,7 +25,7 @@
       </Columns>
     </kd:KDGrid>
     <a href="GradeControlSet.aspx" target="_blank">新建</a>
-    <a href="GradeControlSet.aspx?mode=modify&amp;unitID=" target="_blank" onclick="go(this)">修改</a>
+    <a href="GradeControlSet.aspx?mode=modify" target="_blank" onclick="this.href = 'GradeControlSet.aspx?mode=modify&amp;unitID=' + row.getAttribute('Companyid') + '&amp;GradeControlID=' + itemid + '&amp;FirstGradeID=' + row.getAttribute('FirstGradeID') + '&amp;lastGradeID=' + row.getAttribute('lastGradeID')">修改</a>
     <a href="DropGradeControl.aspx?GradeControlid=" target="_blank" onclick="go(this)">删除</a>
   </form>
 </body>
