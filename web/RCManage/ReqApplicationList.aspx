@@ -26,7 +26,7 @@
     <uc1:framebase id="MyBanner1" runat="server" />
     <input type="hidden" id="hdUseWorkFlow" runat="server" />
     <script>var itemid = '', row; document.onclick = function (e) { var id = e.target.getAttribute('itemid'); if (id) { itemid = id; row = e.target.parentNode.parentNode; AppId.value = id; } };</script>
-    <a href="ReqApplicationEdit.aspx" target="_blank">新增</a>
+    <a href="ReqApplicationEdit.aspx?code=<%= Code %>" target="_blank">新增</a>
     <a href="#" onclick="window.open('ReqApplicationEdit.aspx?id=' + itemid)">修改</a>
     <a href="#" onclick="window.open('ReqPositionList.aspx?appid=' + itemid + '&amp;apptype=' + row.getAttribute('AppType'))">申请职位</a>
   </form>
