@@ -83,6 +83,23 @@ namespace HR_APPWeb.Appraisal
                 PerformerId = new Guid(Request["performerId"]);
                 PeriodId = new Guid(Request["periodId"]);
 
+                //只有被考核人本人和其考核人（考核流程评分节点的参与人）可以查看和修改
+                Guid loginId = WebUtils.CurrentUser.Owner.ID;
+                bool isAppraiser = false;
+                ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(PerformerId, PeriodId);
+                if (procInsts != null)
+                {
+                    foreach (ObjectiveActivityInsts activity in ObjectiveActivityInsts.GetObjectiveActivityList(procInsts, loginId))
+                    {
+                        isAppraiser = isAppraiser || activity.ActivityParticipantEmId == loginId;
+                    }
+                }
+                if (PerformerId != loginId && !isAppraiser)
+                {
+                    ltscript.Text = "alert('" + HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009039047174") + "');window.close();";
+                    return;
+                }
+
                 Init_ViewConfirm();
 
                 //获取原始工作信息
