@@ -87,6 +87,26 @@ namespace HrWebUIV92.Appraisal
 				{
 					this.txtSummarize.ReadOnly = true;
 				}
+
+				//只有被考核人本人、其考核人（阶段组内各考核流程评分节点的参与人）和直接主管（个人绩效总结列出的被考核人）可以查看和修改
+				bool isAppraiser = false;
+				foreach(System.Data.DataRow row in Period.GetPeriodInfoByGatherAndPerformer(this.GatherPeriodId, this.PerformerId).Rows)
+				{
+					ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(this.PerformerId, new Guid(row["ID"].ToString()));
+					if(procInsts != null)
+					{
+						foreach(ObjectiveActivityInsts activity in ObjectiveActivityInsts.GetObjectiveActivityList(procInsts, curPerformerId))
+						{
+							isAppraiser = isAppraiser || activity.ActivityParticipantEmId == curPerformerId;
+						}
+					}
+				}
+				if(this.PerformerId != curPerformerId && !isAppraiser && Objective.GetEmpPerformer(curPerformerId.ToString()).Select("EID = '" + this.PerformerId.ToString() + "'").Length == 0)
+				{
+					this.PerformerId = Guid.Empty;//不留他人的ID，保存时不会写到他人名下
+					ltscript.Text = "alert('"+HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）","009039047174")+"');window.close();";
+					return;
+				}
 				
 				if("true" ==Request["readonly"])
 					this.txtSummarize.ReadOnly = true;
