@@ -165,6 +165,27 @@ namespace HrWebUIV92.Appraisal
 
             this.GatherPeriodId = new Guid(gatherperiodid);
 
+            //只有被考核人本人、其考核人（阶段组内各考核流程评分节点的参与人）和直接主管（个人绩效总结列出的被考核人）可以查看和修改
+            Guid loginId = new Guid(this.EmployeeID);
+            bool isAppraiser = false;
+            foreach (System.Data.DataRow row in Period.GetPeriodInfoByGatherAndPerformer(GatherPeriodId, PerformerId).Rows)
+            {
+                ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(PerformerId, new Guid(row["ID"].ToString()));
+                if (procInsts != null)
+                {
+                    foreach (ObjectiveActivityInsts activity in ObjectiveActivityInsts.GetObjectiveActivityList(procInsts, loginId))
+                    {
+                        isAppraiser = isAppraiser || activity.ActivityParticipantEmId == loginId;
+                    }
+                }
+            }
+            if (PerformerId != loginId && !isAppraiser && Objective.GetEmpPerformer(this.EmployeeID).Select("EID = '" + PerformerId.ToString() + "'").Length == 0)
+            {
+                this.PerformerId = Guid.Empty;//不留他人的ID，保存时不会写到他人名下
+                this.ltscript.Text = "alert('" + HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009039047174") + "');window.close();";
+                return;
+            }
+
             Employee employee = new Employee(PerformerId);
             hdEmployeeCode.Value = employee.Code;
 
