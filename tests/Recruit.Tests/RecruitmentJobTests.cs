@@ -113,12 +113,13 @@ namespace Recruit.Tests
         }
 
         // 部门用工申请 → a row, then 删除 (ReqApplicationList LbDelete_Click as employee, whose post has the page's right over
-        // 总公司): an unsubmitted application is deleted, an approved one stays (before: it was deleted too).
+        // 总公司): an unsubmitted application is deleted, an approved one stays (before: it was deleted too); 提交 of one in
+        // approval (审批中) leaves it there (before: without workflow it was approved).
         [Fact]
-        public void The_list_deletes_an_unsubmitted_application_but_not_an_approved_one()
+        public void The_list_deletes_an_unsubmitted_application_but_not_an_approved_one_and_submits_none_in_approval()
         {
-            Guid[] ids = new Guid[2];
-            for (int status = 0; status < 2; status++)
+            Guid[] ids = new Guid[3];
+            for (int status = 0; status < 3; status++)
             {
                 ReqApplication app = new ReqApplication();
                 app.ID = ids[status] = Guid.NewGuid();
@@ -130,6 +131,16 @@ namespace Recruit.Tests
                 app.Status = status;
                 app.Save();
             }
+            ReqPosition position = new ReqPosition();
+            position.ID = Guid.NewGuid();
+            position.ReqAppID = ids[2];
+            position.PositionID = HRPosition;
+            position.UnitID = Department;
+            position.ReqType = 0;
+            position.ReqNumber = 2;
+            position.EnableDate = new DateTime(2027, 1, 1);
+            position.CreateDate = DateTime.Now;
+            position.Save();
 
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
@@ -151,10 +162,10 @@ namespace Recruit.Tests
                 grid.GetDataSource += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), page, "KDGrid1_GetDataSource");
                 page.GetType().GetField("KDGrid1", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, grid);
                 page.GetType().GetField("hdCondition", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden());
-                foreach (Guid id in ids)
+                for (int i = 0; i < ids.Length; i++)
                 {
-                    page.GetType().GetField("AppId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden { Value = id.ToString() });
-                    page.GetType().GetMethod("LbDelete_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
+                    page.GetType().GetField("AppId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, new HtmlInputHidden { Value = ids[i].ToString() });
+                    page.GetType().GetMethod(i < 2 ? "LbDelete_Click" : "LbApprove_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { page, EventArgs.Empty });
                 }
             }
             finally
@@ -164,6 +175,7 @@ namespace Recruit.Tests
 
             Assert.Throws<ArgumentNullException>(() => new ReqApplication(ids[0]));
             Assert.Equal(1, new ReqApplication(ids[1]).Status);
+            Assert.Equal(2, new ReqApplication(ids[2]).Status);
         }
 
         [Fact]
