@@ -107,6 +107,25 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 员工 employeeId 是否为被考核人 performerId 在期间 periodId 的考核流程中某一评分节点的参与人（其考核人）。
+        /// </summary>
+        public static bool IsParticipant(Guid performerId, Guid periodId, Guid employeeId)
+        {
+            ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(performerId, periodId);
+            if (procInsts != null)
+            {
+                foreach (ObjectiveActivityInsts activity in GetObjectiveActivityList(procInsts, employeeId))
+                {
+                    if (activity.ActivityParticipantEmId == employeeId)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// 自定义考核表（ObjectiveAppraisalCustomForm）各评分节点的显示项：方案的节点显示项设置
         /// （ProcessActivitySet.GetFinalActivitySet）按节点的活动定义分给流程实例的每个评分节点；
         /// FActivityID 为评分节点的 ID，FActivityDefID 为其活动定义，其余列同节点显示项设置。

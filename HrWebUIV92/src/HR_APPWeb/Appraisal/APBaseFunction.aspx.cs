@@ -58,14 +58,7 @@ namespace HR_APPWeb.Appraisal
                 bool isAppraiser = false;
                 foreach (System.Data.DataRow row in Period.GetPeriodInfoByGatherAndPerformer(GatherPeriodId, PerformerId).Rows)
                 {
-                    ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(PerformerId, new Guid(row["ID"].ToString()));
-                    if (procInsts != null)
-                    {
-                        foreach (ObjectiveActivityInsts activity in ObjectiveActivityInsts.GetObjectiveActivityList(procInsts, CurrentID))
-                        {
-                            isAppraiser = isAppraiser || activity.ActivityParticipantEmId == CurrentID;
-                        }
-                    }
+                    isAppraiser = isAppraiser || ObjectiveActivityInsts.IsParticipant(PerformerId, new Guid(row["ID"].ToString()), CurrentID);
                 }
                 if (PerformerId != CurrentID && !isAppraiser && Objective.GetEmpPerformer(CurrentID.ToString()).Select("EID = '" + PerformerId.ToString() + "'").Length == 0)
                 {

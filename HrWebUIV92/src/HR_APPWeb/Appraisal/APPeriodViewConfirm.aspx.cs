@@ -85,16 +85,7 @@ namespace HR_APPWeb.Appraisal
 
                 //只有被考核人本人和其考核人（考核流程评分节点的参与人）可以查看和修改
                 Guid loginId = WebUtils.CurrentUser.Owner.ID;
-                bool isAppraiser = false;
-                ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(PerformerId, PeriodId);
-                if (procInsts != null)
-                {
-                    foreach (ObjectiveActivityInsts activity in ObjectiveActivityInsts.GetObjectiveActivityList(procInsts, loginId))
-                    {
-                        isAppraiser = isAppraiser || activity.ActivityParticipantEmId == loginId;
-                    }
-                }
-                if (PerformerId != loginId && !isAppraiser)
+                if (PerformerId != loginId && !ObjectiveActivityInsts.IsParticipant(PerformerId, PeriodId, loginId))
                 {
                     ltscript.Text = "alert('" + HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009039047174") + "');window.close();";
                     return;

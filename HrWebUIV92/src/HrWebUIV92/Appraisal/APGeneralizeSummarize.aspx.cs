@@ -92,14 +92,7 @@ namespace HrWebUIV92.Appraisal
 				bool isAppraiser = false;
 				foreach(System.Data.DataRow row in Period.GetPeriodInfoByGatherAndPerformer(this.GatherPeriodId, this.PerformerId).Rows)
 				{
-					ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(this.PerformerId, new Guid(row["ID"].ToString()));
-					if(procInsts != null)
-					{
-						foreach(ObjectiveActivityInsts activity in ObjectiveActivityInsts.GetObjectiveActivityList(procInsts, curPerformerId))
-						{
-							isAppraiser = isAppraiser || activity.ActivityParticipantEmId == curPerformerId;
-						}
-					}
+					isAppraiser = isAppraiser || ObjectiveActivityInsts.IsParticipant(this.PerformerId, new Guid(row["ID"].ToString()), curPerformerId);
 				}
 				if(this.PerformerId != curPerformerId && !isAppraiser && Objective.GetEmpPerformer(curPerformerId.ToString()).Select("EID = '" + this.PerformerId.ToString() + "'").Length == 0)
 				{

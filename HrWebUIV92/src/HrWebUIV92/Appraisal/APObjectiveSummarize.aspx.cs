@@ -112,16 +112,7 @@ namespace HrWebUIV92.Appraisal
 
                 //只有被考核人本人和其考核人（考核流程评分节点的参与人）可以查看和修改
                 Guid loginId = this.CurrentEmployee.ID;
-                bool isAppraiser = false;
-                ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(this.PerformerId, this.PeriodId);
-                if (procInsts != null)
-                {
-                    foreach (ObjectiveActivityInsts activity in ObjectiveActivityInsts.GetObjectiveActivityList(procInsts, loginId))
-                    {
-                        isAppraiser = isAppraiser || activity.ActivityParticipantEmId == loginId;
-                    }
-                }
-                if (this.PerformerId != loginId && !isAppraiser)
+                if (this.PerformerId != loginId && !ObjectiveActivityInsts.IsParticipant(this.PerformerId, this.PeriodId, loginId))
                 {
                     ltscript.Text = "alert('" + HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009039047174") + "');window.close();";
                     Init_Spread(true);

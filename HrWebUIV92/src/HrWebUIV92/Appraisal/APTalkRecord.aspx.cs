@@ -170,14 +170,7 @@ namespace HrWebUIV92.Appraisal
             bool isAppraiser = false;
             foreach (System.Data.DataRow row in Period.GetPeriodInfoByGatherAndPerformer(GatherPeriodId, PerformerId).Rows)
             {
-                ObjectiveProcInsts procInsts = ObjectiveProcInsts.GetObjectiveProcInsts(PerformerId, new Guid(row["ID"].ToString()));
-                if (procInsts != null)
-                {
-                    foreach (ObjectiveActivityInsts activity in ObjectiveActivityInsts.GetObjectiveActivityList(procInsts, loginId))
-                    {
-                        isAppraiser = isAppraiser || activity.ActivityParticipantEmId == loginId;
-                    }
-                }
+                isAppraiser = isAppraiser || ObjectiveActivityInsts.IsParticipant(PerformerId, new Guid(row["ID"].ToString()), loginId);
             }
             if (PerformerId != loginId && !isAppraiser && Objective.GetEmpPerformer(this.EmployeeID).Select("EID = '" + PerformerId.ToString() + "'").Length == 0)
             {
