@@ -30,6 +30,36 @@ namespace Recruit.Tests
             TestDatabase.Connect();
         }
 
+        // An application of 人事部 in the given status.
+        private static ReqApplication SaveApplication(string name, int status)
+        {
+            ReqApplication app = new ReqApplication();
+            app.ID = Guid.NewGuid();
+            app.UnitID = Department;
+            app.Name = name;
+            app.ApproveDate = new DateTime(2026, 12, 1);
+            app.CreateDate = DateTime.Now;
+            app.AppType = 1;
+            app.Status = status;
+            app.Save();
+            return app;
+        }
+
+        // A page of RCManage as the request of the signed-in user reaches it; the caller clears HttpContext.Current.
+        private static T SignedInPage<T>(string user, string query) where T : Page, new()
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            T page = new T();
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/RCManage/" + typeof(T).Name + ".aspx", query), new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(user), new string[0]);
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
+                new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current.Session["User"] = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser(user);
+            typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
+            return page;
+        }
+
         [Fact]
         public void A_units_requisition_with_a_position_is_approved_without_workflow()
         {
@@ -75,27 +105,11 @@ namespace Recruit.Tests
         [Fact]
         public void The_edit_page_does_not_save_over_an_approved_application()
         {
-            ReqApplication app = new ReqApplication();
-            app.ID = Guid.NewGuid();
-            app.UnitID = Department;
-            app.Name = "Approved staff";
-            app.ApproveDate = new DateTime(2026, 12, 1);
-            app.CreateDate = DateTime.Now;
-            app.AppType = 1;
-            app.Status = 1;
-            app.Save();
+            ReqApplication app = SaveApplication("Approved staff", 1);
 
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-            HrWebUIV92.RCManage.ReqApplicationEdit page = new HrWebUIV92.RCManage.ReqApplicationEdit();
-            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/RCManage/ReqApplicationEdit.aspx", "id=" + app.ID), new HttpResponse(TextWriter.Null));
+            HrWebUIV92.RCManage.ReqApplicationEdit page = SignedInPage<HrWebUIV92.RCManage.ReqApplicationEdit>("administrator", "id=" + app.ID);
             try
             {
-                HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("administrator"), new string[0]);
-                SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
-                    new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-                HttpContext.Current.Session["User"] = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser("administrator");
-                typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
                 object[] controls = { "hdDepId", new HtmlInputHidden { Value = Department.ToString() }, "hdAppEmpId", new HtmlInputHidden(),
                     "hdAppDate", new HtmlInputHidden { Value = "2026-12-01" }, "AppName", new TextBox { Text = "Changed staff" }, "txtAppCode", new TextBox(),
                     "txtEnrollDate", new TextBox(), "txtAppReason", new TextBox(), "txtAppEmployeeName", new TextBox(), "Remark", new TextBox(),
@@ -120,17 +134,7 @@ namespace Recruit.Tests
         {
             Guid[] ids = new Guid[3];
             for (int status = 0; status < 3; status++)
-            {
-                ReqApplication app = new ReqApplication();
-                app.ID = ids[status] = Guid.NewGuid();
-                app.UnitID = Department;
-                app.Name = "Staff to delete " + ids[status];
-                app.ApproveDate = new DateTime(2026, 12, 1);
-                app.CreateDate = DateTime.Now;
-                app.AppType = 1;
-                app.Status = status;
-                app.Save();
-            }
+                ids[status] = SaveApplication("Staff to delete " + Guid.NewGuid(), status).ID;
             ReqPosition position = new ReqPosition();
             position.ID = Guid.NewGuid();
             position.ReqAppID = ids[2];
@@ -142,19 +146,11 @@ namespace Recruit.Tests
             position.CreateDate = DateTime.Now;
             position.Save();
 
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-            HrWebUIV92.RCManage.ReqApplicationList page = new HrWebUIV92.RCManage.ReqApplicationList();
-            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/RCManage/ReqApplicationList.aspx", ""), new HttpResponse(TextWriter.Null));
+            HrWebUIV92.RCManage.ReqApplicationList page = SignedInPage<HrWebUIV92.RCManage.ReqApplicationList>("employee", "");
             try
             {
-                HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), new string[0]);
-                SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"),
-                    new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-                HttpContext.Current.Session["User"] = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser("employee");
                 HttpContext.Current.Session["Permissions"] = Kingdee.ERP.HRMS.BusinessFacade.UserSystem.Right.GetEmpRightRange(
                     Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.GetUser("employee").Owner.ID);
-                typeof(Page).GetMethod("SetContext", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, new object[] { HttpContext.Current });
                 // as Page_Load: the user's ranges of the page's right
                 page.GetType().GetField("rangs", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page,
                     Kingdee.ERP.HRMS.WebUI.WebUtils.GetUserPermissionRanges(new Guid("1958D588-2B10-4251-8029-D6D7B4663DB3")));
