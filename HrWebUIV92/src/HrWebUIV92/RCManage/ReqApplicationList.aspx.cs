@@ -277,11 +277,7 @@ namespace HrWebUIV92.RCManage
 			try
 			{
 				Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqApplication app = new Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqApplication(new Guid(this.AppId.Value));
-				//只能删除权限范围内未提交或未通过的申请（同修改页的CanBeModify）
-				bool inRange = false;
-				foreach(string rang in rangs)
-					inRange |= rang != null && rang != "" && app.UnitCode.StartsWith(rang);
-				if(((app.Status != 0)&&(app.Status != 3)) || !inRange)
+				if(!CanBeModify(app))
 					throw new Exception(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009039047174"));
 				app.Delete();
 			}
@@ -292,6 +288,18 @@ namespace HrWebUIV92.RCManage
 
 			KDGrid1.DataBind();
 		}
+
+		/// <summary>
+		/// 只能删除、提交权限范围内未提交或未通过的申请（同修改页的CanBeModify）
+		/// </summary>
+		private bool CanBeModify(Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqApplication app)
+		{
+			bool inRange = false;
+			foreach(string rang in rangs)
+				inRange |= rang != null && rang != "" && app.UnitCode.StartsWith(rang);
+			return ((app.Status == 0)||(app.Status == 3)) && inRange;
+		}
+
 		// 提交
 		private void LbApprove_Click(object sender, System.EventArgs e)
 		{
@@ -300,11 +308,7 @@ namespace HrWebUIV92.RCManage
                 string title = HRResource.GetResource("提示信息", @"009039044808");
 
 				Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqApplication app = new Kingdee.ERP.HRMS.BusinessFacade.RCSystem.ReqApplication(new Guid(AppId.Value));
-				//只能提交权限范围内未提交或未通过的申请（同删除）
-				bool inRange = false;
-				foreach(string rang in rangs)
-					inRange |= rang != null && rang != "" && app.UnitCode.StartsWith(rang);
-				if(((app.Status != 0)&&(app.Status != 3)) || !inRange)
+				if(!CanBeModify(app))
 					throw new Exception(HRResource.GetResource("对不起，您不能进行此项操作！（原因可能是没有此项权限或范围）", "009039047174"));
 				ArrayList postions=app.Positions;
 
