@@ -74,9 +74,11 @@ namespace HrWebUIV92.MyPlan
                 this.Status = "failure";
                 return;
             }
-            if ((base.Request["senderId"] != null) && (base.Request["senderId"] != string.Empty))
+            //发件人为当前职员，不取请求中的 senderId
+            Employee currentEmployee = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee;
+            if (currentEmployee != null)
             {
-                senderId = base.Request["senderId"];
+                senderId = currentEmployee.ID.ToString();
             }
             else
             {
