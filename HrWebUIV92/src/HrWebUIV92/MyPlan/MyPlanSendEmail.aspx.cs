@@ -103,6 +103,12 @@ namespace HrWebUIV92.MyPlan
             Guid employeeID = new Guid(selEmpId);
             Employee employee = Employee.GetEmployee(empID);
             Employee planOwner = Employee.GetEmployee(employeeID);
+            //所发的须是当前职员下属的计划（计划页职员列表中的人）
+            if (ProcessManager.GetUnderling(currentEmployee).Select("EM_ID = '" + employeeID + "'").Length == 0)
+            {
+                this.Status = "failure";
+                return;
+            }
             if (employee == null)
             {
                 this.Status = "noSenderEmail";
