@@ -92,6 +92,13 @@ namespace HrWebUIV92.MyPlan
 				Status = "failure";
 				return;
 			}
+			//所发的须是当前职员下属的计划（计划页职员列表中的人）
+			Employee currentEmployee = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee;
+			if (currentEmployee == null || ProcessManager.GetUnderling(currentEmployee).Select("EM_ID = '" + new Guid(senderId) + "'").Length == 0)
+			{
+				Status = "failure";
+				return;
+			}
 			DateTime beginTime;
 			if (Request["beginTime"] != null && Request["beginTime"] != string.Empty)
 				beginTime = DateTime.Parse(Request["beginTime"]);
