@@ -299,6 +299,14 @@ namespace HrWebUIV92.OrganizationalManage
                     isInWorkflow.Value = "True";
                     unitCode.Value = Request.QueryString["UnitCode"];
                 }
+                //所给单位须在用户管理的组织单元范围内
+                if (!this.IsInRanges(unitCode.Value))
+                {
+                    string msg = "<script>alert('" + HRResource.GetResource("您的权限不够，请与管理员联系！", "009019029300") + "');window.history.back();</script>";
+                    Response.Write(msg);
+                    Response.End();
+                    return;
+                }
 
                 this.InitData(ranges);
                 
@@ -340,6 +348,14 @@ namespace HrWebUIV92.OrganizationalManage
             }
             else
             {
+                //回发的单位与审批链接所给的单位须在用户管理的组织单元范围内
+                if (!this.IsInRanges(unitCode.Value) || (Request.QueryString["UnitCode"] != null && !this.IsInRanges(Request.QueryString["UnitCode"])))
+                {
+                    string msg = "<script>alert('" + HRResource.GetResource("您的权限不够，请与管理员联系！", "009019029300") + "');window.history.back();</script>";
+                    Response.Write(msg);
+                    Response.End();
+                    return;
+                }
                 string requestQueryString = Request.Form["__EVENTTARGET"];
                 switch (requestQueryString)
                 {
@@ -796,6 +812,26 @@ namespace HrWebUIV92.OrganizationalManage
         {
             string unitCode = ranges[0];
             return unitCode;
+        }
+        #endregion
+
+        #region IsInRanges
+        /// <summary>
+        /// 单位是否在登录用户管理的组织单元范围内
+        /// </summary>
+        /// <param name="code">The code.单位代码</param>
+        /// <returns>true if in the ranges.在范围内</returns>
+        private bool IsInRanges(string code)
+        {
+            Guid menuId = new Guid("1037690e-e424-4017-8d19-b86876b31161");
+            foreach (string range in WebUtils.GetUserPermissionRanges(menuId))
+            {
+                if (code != null && code.StartsWith(range))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
         #endregion
 
