@@ -84,9 +84,11 @@ namespace HrWebUIV92.MyPlan
 
             string strItems = Request.Params["DeleteItemsID"];
             Guid senderId;
-            if (Request["senderId"] != null && Request["senderId"] != string.Empty)
+            //发件人为当前职员，不取请求中的 senderId
+            Employee currentEmployee = Kingdee.ERP.HRMS.WebUI.WebUtils.CurrentEmployee;
+            if (currentEmployee != null)
             {
-                senderId = new Guid(Request["senderId"].ToString());
+                senderId = currentEmployee.ID;
             }
             else
             {
