@@ -2083,11 +2083,8 @@ namespace Kingdee.Erp.Base.Workflow.Client
             {
                 throw new ArgumentNullException("value");
             }
-            BinaryFormatter binFormatter = new BinaryFormatter();
-
-            MemoryStream stream = new MemoryStream(value);
-
-            return binFormatter.Deserialize(stream);
+            // 只还原变量数据所存的类型（见 WfRelevantDataManager.DeserializedData）
+            return WfRelevantDataManager.DeserializedData(value);
         }
 
         #endregion
