@@ -87,7 +87,8 @@ namespace Kingdee.Erp.Base.Workflow
 
             if (actInsState.IndexOf("closed") == -1)
             {
-                if (this.Request["managerproc"] == null)
+                // 管理入口(managerproc)的全部权限也只给系统管理员，其他用户按执行人判断
+                if (this.Request["managerproc"] == null || WebUtils.CurrentUser.UserType != UserTypeEnum.System_Administrator)
                 {
                     if (WebUtils.CurrentUser.UserType == UserTypeEnum.System_Administrator)
                     {
