@@ -46,7 +46,8 @@ namespace Kingdee.Erp.Base.Workflow
                 {
                     //终止掉的流程不用再终止一次,避免更多内存操作
 
-                    if (Request["managerproc"] == null)
+                    // 管理入口(managerproc)也只许管理员终止
+                    if (Request["managerproc"] == null || WebUtils.CurrentUser.UserType != Kingdee.ERP.HRMS.BusinessFacade.UserSystem.UserTypeEnum.ADMiniStrator)
                     {
 
                         if (WebUtils.CurrentUser.UserType == Kingdee.ERP.HRMS.BusinessFacade.UserSystem.UserTypeEnum.ADMiniStrator)
