@@ -2819,8 +2819,8 @@ namespace Kingdee.ERP.HRMS.WebControls
                     txTemp.Text = encodingValue;
                     break;
             }
+            // 密码不写入页面（Password 模式不输出 Text）；未输入时保存不改原值
             txTemp.TextMode = TextBoxMode.Password;
-            txTemp.Attributes.Add("value", encodingValue);
             return txTemp;
         }
         #endregion
@@ -2925,6 +2925,14 @@ namespace Kingdee.ERP.HRMS.WebControls
                             {
                                 return;
                             }
+                        }
+
+                        //密码：未输入时不改原值，输入时编码保存（显示时解码）
+                        if (fields.Rows[i]["InputType"].ToString().ToLower().Trim() == "password")
+                        {
+                            if (fieldValue == null || fieldValue.ToString() == "NULL")
+                                continue;
+                            fieldValue = new Security.Cryptography().Encrypto(fieldValue.ToString());
                         }
 
                         if (updateSQL.ToString().PadRight(1) != "," && updateSQL.ToString() != "")
