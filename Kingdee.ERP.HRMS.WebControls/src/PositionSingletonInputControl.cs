@@ -572,8 +572,8 @@ namespace Kingdee.ERP.HRMS.WebControls
 						break;
 					case InputControlType.PasswordBox:
 						TextBox pwdBox = this.BuildTextBox(field);
+						//密码不写入页面；未输入时保存不改原值
 						pwdBox.TextMode = TextBoxMode.Password;
-						pwdBox.Attributes.Add("value", fieldvalue.Value.ToString());
 						ctrl = pwdBox;
 						break;
 					default:
@@ -933,6 +933,9 @@ namespace Kingdee.ERP.HRMS.WebControls
 			{
 				TableField field = positionfields[i];
 				object strvalue = this.GetValue(field);
+				//密码：未输入时不改原值
+				if (field.InputControlType == InputControlType.PasswordBox && System.Convert.ToString(strvalue) == "")
+					continue;
 				FieldValue fieldvalue = new FieldValue(field, strvalue);
 				values.Add(fieldvalue);
 			}
