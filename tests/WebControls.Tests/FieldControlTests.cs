@@ -234,6 +234,68 @@ namespace WebControls.Tests
             Assert.Equal("新", rows.Rows[0]["Remark"].ToString());
         }
 
+        /// <summary>The page that holds the single-row input control; a typed text is saved as a page's save button does.</summary>
+        class SingletonInputPage : Page
+        {
+            public OrganizationalSingletonInputControl Input = new OrganizationalSingletonInputControl();
+            public string FieldID, Typed;
+            protected override void OnInit(EventArgs e)
+            {
+                Controls.Add(Input);
+                base.OnInit(e);
+            }
+            protected override void OnLoad(EventArgs e)
+            {
+                base.OnLoad(e);
+                if (Typed == null)
+                    return;
+                ((TextBox)Input.FindControl(FieldID)).Text = Typed;
+                Input.Save();
+            }
+            public override void VerifyRenderingInServerForm(Control control)
+            {
+            }
+        }
+
+        static string OpenUnitInput(Guid table, Guid unit, Guid field, string typed)
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            StringWriter output = new StringWriter();
+            HttpContext context = new HttpContext(new HttpRequest("UnitAttach.aspx", "http://127.0.0.1/UnitAttach.aspx", "DisplayAll=true"), new HttpResponse(output));
+            context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity("administrator"), new string[0]);
+            HttpContext.Current = context;
+            SingletonInputPage page = new SingletonInputPage { FieldID = field.ToString(), Typed = typed };
+            page.Input.TableID = table;
+            page.Input.keyItemName = "UnitID";
+            page.Input.OID = unit;
+            page.ProcessRequest(context);
+            return output.ToString();
+        }
+
+        // A unit's password field (kept encoded, as the client save GetDataForClient writes it): its edit page carries no
+        // password, and a typed one is saved encoded, so that the record opens again with it.
+        [Fact]
+        public void A_password_field_is_not_written_into_the_page_and_a_typed_one_is_saved_encoded()
+        {
+            Guid table = Guid.NewGuid(), unit = Guid.NewGuid(), password = Guid.NewGuid();
+            Kingdee.ERP.HRMS.SystemFrameworks.Security.Cryptography crypto = new Kingdee.ERP.HRMS.SystemFrameworks.Security.Cryptography();
+            DbUtils.RunCommand("create table if not exists hm_ctltest_pwd (ID uuid primary key, UnitID uuid, Pwd varchar(200))");
+            Exec("insert into hm_ctltest_pwd (ID, UnitID, Pwd) values (?, ?, ?)", Guid.NewGuid(), unit, crypto.Encrypto("old-secret"));
+            Exec("insert into hrms_tables (ID, Name, Sys_Table_Name) values (?, ?, ?)", table, "组织口令", "hm_ctltest_pwd");
+            Field(Guid.NewGuid(), table, "ID", "ID", "UniqueIdentifier", "", null, null, 1);
+            Field(Guid.NewGuid(), table, "组织单元", "UnitID", "UniqueIdentifier", "TextBox", null, null, 2);
+            Field(password, table, "口令", "Pwd", "NVarChar", "password", null, null, 3);
+
+            string html = OpenUnitInput(table, unit, password, null);
+            Assert.Contains(password.ToString(), html);
+            Assert.DoesNotContain("old-secret", html);
+
+            OpenUnitInput(table, unit, password, "new-secret");
+            object stored = DbUtils.RunScalarCommand("select Pwd from hm_ctltest_pwd where UnitID = ?", DbUtils.MakeGuidInParam("UnitID", unit));
+            Assert.Equal("new-secret", crypto.Decrypto(stored.ToString()));
+        }
+
         static void Right(Guid employee, Guid field, int right)
         {
             DbUtils.RunCommand("insert into HRMS_EmployeeRight_Field (ID, EM_ID, FieldID, rightType) values (?, ?, ?, ?)",
