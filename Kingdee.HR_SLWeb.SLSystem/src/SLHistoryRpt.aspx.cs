@@ -118,7 +118,9 @@ public class SLHistoryRpt : Kingdee.HR.Base.KDBasePage
             {
                 Source = Request["source"].ToString();
             }
-            if (Request["SourceType"] != null)
+            //从职员维护打开（isFromEmployeeManage）须所查职员都在当前用户职员维护的权限范围内（同 InfoMain.HasRight），否则按本人查看过滤
+            if (Request["SourceType"] != null && (Request["SourceType"].ToLower() != "isfromemployeemanage" || EmpIds != "" && EmpIds.Split(',').All(id =>
+                WebUtils.GetUserPermissionRanges(new Guid("D6388136-CC5E-43D9-B5A2-393FF0D2D10C")).Any(code => code != "" && EmployeeWorkInfo.IsEmpInPermissionRange(new Guid(id), code)))))
             {
                 sourceType = Request["SourceType"];
             }
