@@ -310,8 +310,8 @@ namespace Kingdee.ERP.HRMS.WebUI.TrainingManage
                 itemReply.Save();
             }
 
-            // Every selected participant gets the survey task. The training-notes task and the
-            // QuestionnaireLog row are created only when the participant has an EmpTrainNote for
+            // Every selected participant gets the survey task and its QuestionnaireLog row. The
+            // training-notes task is created only when the participant has an EmpTrainNote for
             // this activity and course.
             foreach (ListItem li in lbMemberSelected.Items)
             {
@@ -319,6 +319,14 @@ namespace Kingdee.ERP.HRMS.WebUI.TrainingManage
                 Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User user2 = emp.User;
                 string url = "../TRManage/QuestionnaireCheck.aspx?qiid=" + qiID.ToString() + "&tq=true";
                 Message.SendTaskForSingle(user2.ID, user.ID, theme, strContent, url, qiID);
+
+                //问卷的答卷记录随问卷任务写入（QuestionnaireCheck 提交时按它记录回复），与有无培训心得无关
+                QuestionnaireLog qLog = new QuestionnaireLog();
+                qLog.ID = Guid.NewGuid();
+                qLog.QInstanceID = qiID;
+                qLog.EmpID = new Guid(li.Value.ToString());
+                qLog.Status = 0;
+                qLog.Save();
 
                 //向员工填写培训心得反馈界面发送消息
                 EmpTrainNote note = EmpTrainNote.GetEmpTrainNote(activityID, classID, new Guid(li.Value.ToString()));
@@ -328,13 +336,6 @@ namespace Kingdee.ERP.HRMS.WebUI.TrainingManage
                     // This second task carries Guid.Empty instead of the instance ID because its
                     // link points at the training note, not at the survey instance.
                     Message.SendTaskForSingle(user2.ID, user.ID, theme1, strContent1, url, Guid.Empty);
-
-                    QuestionnaireLog qLog = new QuestionnaireLog();
-                    qLog.ID = Guid.NewGuid();
-                    qLog.QInstanceID = qiID;
-                    qLog.EmpID = new Guid(li.Value.ToString());
-                    qLog.Status = 0;
-                    qLog.Save();
                 }
             }
 
