@@ -186,6 +186,37 @@ namespace Training.Tests
             finally { HttpContext.Current = null; }
         }
 
+        // 培训调查 (TrainQuestionnaireSend) to a member without a training record of the course: he gets the survey task and its
+        // answer sheet (QuestionnaireLog), in which 问卷调查 (QuestionnaireCheck) records his reply.
+        [Fact]
+        public void A_member_without_a_training_record_gets_the_surveys_answer_sheet()
+        {
+            TrainClass course = new TrainClass();
+            course.ID = Guid.NewGuid();
+            course.Code = TestDatabase.Unique("C");
+            course.Name = "Excel";
+            course.SaveClass();
+            Questionnaire survey = new Questionnaire();
+            survey.ID = Guid.NewGuid();
+            survey.Name = TestDatabase.Unique("Survey");
+            survey.CreateDate = DateTime.Now;
+            survey.Save();
+            Guid activity = Guid.NewGuid();
+            DropDownList activities = new DropDownList(), courses = new DropDownList(), surveys = new DropDownList();
+            activities.Items.Add(new ListItem("入职培训", activity.ToString()));
+            courses.Items.Add(new ListItem(course.Name, course.ID.ToString()));
+            surveys.Items.Add(new ListItem(survey.Name, survey.ID.ToString()));
+            try
+            {
+                Kingdee.ERP.HRMS.WebUI.TrainingManage.TrainQuestionnaireSend send = Page<Kingdee.ERP.HRMS.WebUI.TrainingManage.TrainQuestionnaireSend>("",
+                    "drpActivity", activities, "drpClass", courses, "drpQuestionnaire", surveys, "hdStopTime", Hidden(DateTime.Today),
+                    "lbMemberSelected", Members(Zhang));
+                send.GetType().GetMethod("send", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(send, null);
+                Assert.True(QuestionnaireLog.IsEmployeeExistQuestionnaire(activity, course.ID, Zhang.ToString()));
+            }
+            finally { HttpContext.Current = null; }
+        }
+
         // 发送培训通知 (SendTrainNotice): lbEmpAdd adds the picked employees ("id*name|…") to the receivers once, and 确定 assigns
         // the notice to each of them in his unit and marks it sent.
         [Fact]
