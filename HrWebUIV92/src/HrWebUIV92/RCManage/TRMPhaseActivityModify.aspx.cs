@@ -142,7 +142,7 @@ namespace HrWebUIV92.RCManage
                         }
                     }
 
-                    this.hdHappenDate.Value = DateTime.Now.ToShortDateString();
+                    this.hdHappenDate.Value = item.HappenDate.ToShortDateString();//记录原有的评价日期
                     this.txtRecorderName.Text = item.RecorderName;
                     this.txtActorName.Text = item.ActorName;
                     this.txtActorPosition.Text = item.ActorPosition;
