@@ -123,7 +123,7 @@ namespace Recruit.Tests
 
         // The evaluator's task opened from his message (TRMPhaseFeedback): it names the phase and offers the conclusions of their fixed
         // sets; 保存并提交 without an evaluation date is refused and changes nothing, with one it records his conclusion and remark and
-        // marks the message handled.
+        // marks the message handled; his 修改 (TRMPhaseActivityModify) of the submitted record opens with its evaluation date.
         [Fact]
         public void The_evaluator_submits_his_conclusion_on_the_phase_and_the_message_is_handled()
         {
@@ -168,11 +168,23 @@ namespace Recruit.Tests
                 DbUtils.RunSelectCommand(task, out row);
                 Assert.Equal(new object[] { 0, DBNull.Value, DBNull.Value, DBNull.Value }, row.Rows[0].ItemArray);
 
-                date.Value = DateTime.Today.ToShortDateString();
+                date.Value = DateTime.Today.AddDays(-3).ToShortDateString();
                 Click(feedback, "imgBtnSure_Click", EventArgs.Empty);
                 DbUtils.RunSelectCommand(task, out row);
                 Assert.Equal(new object[] { 2, 2, "专业扎实", "张三" }, row.Rows[0].ItemArray);
                 Assert.Equal(true, DbUtils.RunScalarCommand("SELECT IsDeal FROM MS_Message WHERE ID = '" + message.Rows[0]["ID"] + "'"));
+
+                HtmlInputHidden happen = new HtmlInputHidden();
+                HrWebUIV92.RCManage.TRMPhaseActivityModify modify = Page<HrWebUIV92.RCManage.TRMPhaseActivityModify>("ID=" + message.Rows[0]["SourceID"],
+                    "hdHappenDate", happen, "ltscript", new Literal(), "txtApplicantName", new TextBox(), "txtPhase", new TextBox(), "txtPosition", new TextBox(),
+                    "txtRecorderName", new TextBox(), "txtActorName", new TextBox(), "txtActorPosition", new TextBox(), "txtRemark", new TextBox(),
+                    "ddlConclusion", new DropDownList());
+                SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("modify", new SessionStateItemCollection(),
+                    new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+                HttpContext.Current.Session["ConnectionString"] = Environment.GetEnvironmentVariable("HR_DB_CONNECTION");
+                HttpContext.Current.User = new GenericPrincipal(new GenericIdentity("employee"), null);
+                Click(modify, "Page_Load", EventArgs.Empty);
+                Assert.Equal(DateTime.Today.AddDays(-3).ToShortDateString(), happen.Value);
             }
             finally
             {
