@@ -77,16 +77,6 @@ namespace HrWebUIV92.CMPManage
             
             if (!IsPostBack)
             {
-                // The radio choice travels through Session across the parent reload done by
-                // rbtChangeChecked1/2. It is cleared once read, so it applies to one load only.
-                if (Session["SelectedShowCompetentcyMatchType"] != null && Session["SelectedShowCompetentcyMatchType"].ToString() != "")
-                {
-                    spStyle1.Checked = (Session["SelectedShowCompetentcyMatchType"].ToString() == "0" ? true : false);
-                    spStyle2.Checked = (Session["SelectedShowCompetentcyMatchType"].ToString() == "1" ? true : false);
-                    hdStyleValue.Value = Session["SelectedShowCompetentcyMatchType"].ToString();
-                    Session["SelectedShowCompetentcyMatchType"] = null;
-                }
-
                 Guid[] permID = new Guid[1];
                 permID[0] = new Guid("F24FD5DB-E5E2-43B3-B263-CFA5F802918A");
                 // Opening from the menu (advance=menu) first passes the "sz" license check and
@@ -110,6 +100,16 @@ namespace HrWebUIV92.CMPManage
                 // The scheme must be loaded before the spread is built, because GetDataSources
                 // reads the hidden fields it fills.
                 LoadScheme();
+                //在读取方案之后：用户所选的显示方式优先于方案中保存的
+                // The radio choice travels through Session across the parent reload done by
+                // rbtChangeChecked1/2. It is cleared once read, so it applies to one load only.
+                if (Session["SelectedShowCompetentcyMatchType"] != null && Session["SelectedShowCompetentcyMatchType"].ToString() != "")
+                {
+                    spStyle1.Checked = (Session["SelectedShowCompetentcyMatchType"].ToString() == "0" ? true : false);
+                    spStyle2.Checked = (Session["SelectedShowCompetentcyMatchType"].ToString() == "1" ? true : false);
+                    hdStyleValue.Value = Session["SelectedShowCompetentcyMatchType"].ToString();
+                    Session["SelectedShowCompetentcyMatchType"] = null;
+                }
                 Init_Spread();
             }
         }
