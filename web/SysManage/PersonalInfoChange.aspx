@@ -17,12 +17,9 @@
       __doPostBack("imgBtnChangePassword", "");
     }
     // No new password typed: asked, the account and description are saved and the password stays the old one
-    // (kept by the code in hdOldPwd); hdStatus "true" tells the code so.
+    // (kept by the code on the server, not in the page); hdStatus "true" tells the code so.
     function f_Confirm() {
       if (!confirm("没有输入新密码，是否保留原密码，只修改用户名和描述？")) return;
-      var old = document.getElementById("hdOldPwd").value, mobile = document.getElementById("txtPassword").disabled;
-      document.getElementById(mobile ? "txtMobilePassword" : "txtPassword").value = old;
-      document.getElementById(mobile ? "txtMobilePwdConfirm" : "txtPwdConfirm").value = old;
       document.getElementById("hdStatus").value = "true";
       __doPostBack("imgBtnChangePassword", "");
     }

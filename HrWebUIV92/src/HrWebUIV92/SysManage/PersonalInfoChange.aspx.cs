@@ -228,21 +228,30 @@ namespace HrWebUIV92.SysManage
             }
 
             bool bPass;
+            //旧密码存在服务器端（Session），不回传到页面；保留原密码时新密码即此旧密码
             if (isWebEntry)
             {
                 if (hdStatus.Value != "true")
                 {
-                    hdOldPwd.Value = this.txtOldPassword.Text.ToString().Trim();
+                    Session["PersonalInfoChangeOldPwd"] = this.txtOldPassword.Text.ToString().Trim();
                 }                        
-                bPass = user.isCurrentPassword(hdOldPwd.Value);
+                else
+                {
+                    this.txtPassword.Text = Convert.ToString(Session["PersonalInfoChangeOldPwd"]);
+                }
+                bPass = user.isCurrentPassword(Convert.ToString(Session["PersonalInfoChangeOldPwd"]));
             }
             else
             {
                 if (hdStatus.Value != "true")
                 {
-                    hdOldPwd.Value= txtMobileOldPassword.Text;
+                    Session["PersonalInfoChangeOldPwd"] = txtMobileOldPassword.Text;
                 }
-                bPass = user.IsCurrentMobileQueryPassword(hdOldPwd.Value);
+                else
+                {
+                    this.txtMobilePassword.Text = Convert.ToString(Session["PersonalInfoChangeOldPwd"]);
+                }
+                bPass = user.IsCurrentMobileQueryPassword(Convert.ToString(Session["PersonalInfoChangeOldPwd"]));
             }
 
             if (!bPass)
