@@ -35,13 +35,14 @@ namespace HSWebUI.SysManage
 
         private void InitMsgSystem()
         {
-            Message.m_stmp = Request["m_stmp"];
-            Message.m_account = Request["m_account"];
-            Message.m_password = Request["m_password"];
-            Message.m_authenType = bool.Parse(Request["m_authenType"]);
+            //邮件服务器、账号和密码取系统保存的邮件设置，不取请求中的参数
+            Message.m_stmp = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTPADDRESS;
+            Message.m_account = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTP_Account;
+            Message.m_password = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTP_Password;
+            Message.m_authenType = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTP_AuthenType;
             Message.m_sendemai = true;
             Message.m_sendsms = true;
-            Message.m_adminEmail = Request.QueryString["m_adminMail"];
+            Message.m_adminEmail = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.AdminEmail;
         }
         private void send_Click(object sender, EventArgs e)
         {
