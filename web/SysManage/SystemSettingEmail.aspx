@@ -8,7 +8,7 @@
 </head>
 <body>
   <form id="Form1" runat="server">
-    <erp:KDErpButton id="btn_sendemail_1" runat="server" OnClientClick="window.open('../OrganizationalManage/ShowSendTestMail.aspx?m_stmp=' + encodeURIComponent(txtmailaddr.value) + '&m_authenType=' + ckIsAuthen.checked + '&m_senderauthen=' + chkIsSenderAuthen.checked + '&m_isotitle=' + chkIsISO.checked + '&m_account=' + encodeURIComponent(txtAuthenAccount.value) + '&m_password=' + encodeURIComponent(txtAuthenPassword.value) + '&m_adminMail=' + encodeURIComponent(txtAdminEmail.value)); return false;" />
+    <erp:KDErpButton id="btn_sendemail_1" runat="server" OnClientClick="window.open('../OrganizationalManage/ShowSendTestMail.aspx'); return false;" />
     <asp:LinkButton id="lbtsave" runat="server" />
     <asp:TextBox id="txtmailaddr" runat="server" />
     <asp:CheckBox id="ckIsAuthen" runat="server" />

@@ -105,19 +105,20 @@ namespace HrWebUIV92.OrganizationalManage
         private void send_Click(object sender, EventArgs e)
         {
             Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.SynSendToEmailTask mailTask = new Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.SynSendToEmailTask();
-            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_authenType = bool.Parse(Request.QueryString["m_authenType"]);
-            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_stmp = Request.QueryString["m_stmp"];
-            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_senderAuthen = bool.Parse(Request["m_senderauthen"]);
-            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_isotitle = bool.Parse(Request["m_isotitle"]);
+            //邮件设置取系统保存的设置，不取地址中的参数（密码不经地址传递）
+            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_authenType = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTP_AuthenType;
+            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_stmp = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTPADDRESS;
+            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_senderAuthen = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTP_SenderAuthen;
+            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_isotitle = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTP_ISOTitle;
             Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_sendemai = true;
 
-            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_account = Request.QueryString["m_account"];
-            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_password = Request.QueryString["m_password"];
-            mailTask.Sender = Request.QueryString["m_adminMail"];
-            mailTask.SenderAccount = Request.QueryString["m_account"];
+            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_account = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTP_Account;
+            Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_password = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.SMTP_Password;
+            mailTask.Sender = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings.AdminEmail;
+            mailTask.SenderAccount = Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_account;
             mailTask.SenderIsAdmin = true;
             mailTask.IsInterruptWhenError = true;
-            mailTask.SenderPassword = Request.QueryString["m_password"];
+            mailTask.SenderPassword = Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message.m_password;
             mailTask.SenderName = Kingdee.ERP.HRMS.Common.HRResource.GetResource("人力资源系统", "009019028501");
             mailTask.Reciever = this.txtName.Text;
             mailTask.Subject = this.txtSubject.Text;
