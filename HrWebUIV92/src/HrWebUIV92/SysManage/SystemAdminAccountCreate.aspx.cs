@@ -215,12 +215,10 @@ namespace HrWebUIV92.SysManage
 				}
 			}
 
-			// hdFlag is "1" only when the client-side password check has passed. That check
-			// applies only while safe passwords are switched on.
-			// The minimum length is also checked against the submitted password.
+			//启用安全密码时，在服务器端校验密码：至少minLength位的字母和数字组合
 			int minLength;
 			int.TryParse(_passwordLength, out minLength);
-			if (_isSecurityCtrl && (hdFlag.Value!="1" || strUserPwd.Length < minLength))
+			if (_isSecurityCtrl && (strUserPwd.Length < minLength || !System.Text.RegularExpressions.Regex.IsMatch(strUserPwd, "[A-Za-z]") || !System.Text.RegularExpressions.Regex.IsMatch(strUserPwd, "[0-9]")))
 			{
                 ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("密码设置不符合系统要求，请确认新密码是否符合使用安全密码的系统条件.","009019028553") + "');";
 				this.txtpwd.Text="";
