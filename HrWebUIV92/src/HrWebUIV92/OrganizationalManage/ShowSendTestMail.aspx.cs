@@ -177,7 +177,7 @@ namespace HrWebUIV92.OrganizationalManage
             catch (Exception ex)
             {
                 ltscript.Text = 
-                       "f_sendUnsuccessful('" + ex.Message + "');";
+                       "f_sendUnsuccessful('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');";
             }
             
         }
