@@ -5,6 +5,12 @@ using Kingdee.ERP.HRMS.BusinessFacade.EventLogSystem;
 using Kingdee.ERP.HRMS.BusinessFacade.UserSystem;
 using Kingdee.ERP.HRMS.Data;
 using Xunit;
+using HttpContext = System.Web.HttpContext;
+using Mail = Kingdee.ERP.HRMS.BusinessFacade.MessageSystem.Message;
+using Notice = Kingdee.ERP.HRMS.BusinessFacade.RecruitSystem.NoticeSettings;
+using TextBox = System.Web.UI.WebControls.TextBox;
+using Hidden = System.Web.UI.HtmlControls.HtmlInputHidden;
+using Literal = System.Web.UI.WebControls.Literal;
 
 namespace BusinessFacade.Tests
 {
@@ -329,6 +335,128 @@ namespace BusinessFacade.Tests
             DataTable rows;
             DbUtils.RunSelectCommand((string)page.GetType().GetMethod("GetSqlDataTable", Own).Invoke(page, null), out rows);
             Assert.Equal(new[] { prefix + "a" }, rows.Rows.Cast<DataRow>().Select(r => (string)r["Account"]).ToArray());
+        }
+
+        // A request of the signed-in account with a session of its own.
+        private static void SignedIn(string account, string query)
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new System.Web.HttpRequest("x.aspx", "http://127.0.0.1/SysManage/x.aspx", query),
+                new System.Web.HttpResponse(System.IO.TextWriter.Null));
+            HttpContext.Current.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(account), null);
+            System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new System.Web.SessionState.HttpSessionStateContainer(
+                Guid.NewGuid().ToString("N"), new System.Web.SessionState.SessionStateItemCollection(), new System.Web.HttpStaticObjectsCollection(), 20, true,
+                System.Web.HttpCookieMode.UseCookies, System.Web.SessionState.SessionStateMode.InProc, false));
+        }
+
+        // Out of the request; the message settings as before any message (read again, nothing sent).
+        private static void SignedOut()
+        {
+            HttpContext.Current = null;
+            Mail.m_stmp = null;
+            Mail.m_sendemai = Mail.m_sendsms = false;
+        }
+
+        private const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+        // A page in the request, its controls new as the markup gives them.
+        private static T NewPage<T>() where T : System.Web.UI.Page, new()
+        {
+            T page = new T();
+            typeof(System.Web.UI.Page).GetMethod("SetContext", Own).Invoke(page, new object[] { HttpContext.Current });
+            foreach (System.Reflection.FieldInfo field in typeof(T).GetFields(Own))
+                if (typeof(System.Web.UI.Control).IsAssignableFrom(field.FieldType) && field.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                    field.SetValue(page, Activator.CreateInstance(field.FieldType));
+            return page;
+        }
+
+        private static T Control<T>(object page, string name)
+        {
+            return (T)page.GetType().GetField(name, Own).GetValue(page);
+        }
+
+        private static void Click(object page, string handler)
+        {
+            page.GetType().GetMethod(handler, Own).Invoke(page, new object[] { null, EventArgs.Empty });
+        }
+
+        // PersonalInfoChange.aspx's 保存 with the old password typed and no new one, then f_Confirm's 是 (keep the old password,
+        // save the description): the page between the two posts does not hold the old password, which stays the user's.
+        [Fact]
+        public void Keeping_the_old_password_on_the_personal_page_keeps_it_out_of_the_page()
+        {
+            string account = "u" + Code();
+            User user = User.CreateUser(account, "old1pw");
+            SignedIn(account, "");
+            try
+            {
+                Func<string, string, HrWebUIV92.SysManage.PersonalInfoChange> save = (oldPassword, status) =>
+                {
+                    var page = NewPage<HrWebUIV92.SysManage.PersonalInfoChange>();
+                    page.GetType().GetField("isPasswordEditable", Own).SetValue(page, true);
+                    Control<TextBox>(page, "txtAccount").Text = account;
+                    Control<TextBox>(page, "txtDescription").Text = "kept";
+                    Control<TextBox>(page, "txtOldPassword").Text = oldPassword;
+                    Control<Hidden>(page, "hdStatus").Value = status;
+                    Click(page, "imgBtnChangePassword_Click");
+                    return page;
+                };
+                var asked = save("old1pw", "");
+                Assert.Equal("f_Confirm();", Control<Literal>(asked, "ltPwdChangeInfo").Text);
+                Assert.NotEqual("old1pw", Control<Hidden>(asked, "hdOldPwd").Value);
+
+                save("", "true");
+                User read = User.GetUser(user.ID);
+                Assert.True(read.isCurrentPassword("old1pw"));
+                Assert.Equal("kept", read.Description);
+            }
+            finally
+            {
+                SignedOut();
+            }
+        }
+
+        // TestMessageSend.aspx opened by SystemSettingSms.aspx's 测试消息发送 (mode=tosms&m_authenType=false): the messages go out
+        // through the saved mail server.
+        [Fact]
+        public void The_message_test_send_keeps_the_saved_mail_server()
+        {
+            string host = "smtp" + Code();
+            Notice.SMTPADDRESS = host;
+            SignedIn("administrator", "mode=tosms&m_authenType=false");
+            try
+            {
+                var page = NewPage<HSWebUI.SysManage.TestMessageSend>();
+                page.GetType().GetMethod("InitMsgSystem", Own).Invoke(page, null);
+                Assert.Equal(host, Mail.m_stmp);
+            }
+            finally
+            {
+                SignedOut();
+            }
+        }
+
+        // ShowSendTestMail.aspx's 确定 while no administrator mailbox is saved: the send fails, and the page's script that shows
+        // why stays one line with the message as one string.
+        [Fact]
+        public void A_failed_test_mail_is_shown_by_the_page_script()
+        {
+            string admin = Notice.AdminEmail;
+            Notice.AdminEmail = "";
+            SignedIn("administrator", "");
+            try
+            {
+                var page = NewPage<HrWebUIV92.OrganizationalManage.ShowSendTestMail>();
+                Control<TextBox>(page, "txtName").Text = "someone@example.test";
+                Click(page, "send_Click");
+                Assert.Matches(@"^f_sendUnsuccessful\('([^'\\\r\n]|\\.)+'\);$", Control<Literal>(page, "ltscript").Text);
+            }
+            finally
+            {
+                Notice.AdminEmail = admin;
+                SignedOut();
+            }
         }
 
         // As NormalUserList.aspx's grid pages its query (KDGrid.GetDataSourceByExeSql): p_HR_SplitPage
