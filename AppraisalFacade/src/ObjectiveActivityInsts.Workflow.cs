@@ -126,6 +126,21 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.Appraisal
         }
 
         /// <summary>
+        /// 员工 employeeId 是否为被考核人 performerId 在阶段组 gatherPeriodId 内某一期间的考核人。
+        /// </summary>
+        public static bool IsParticipantInGather(Guid performerId, Guid gatherPeriodId, Guid employeeId)
+        {
+            foreach (DataRow row in Period.GetPeriodInfoByGatherAndPerformer(gatherPeriodId, performerId).Rows)
+            {
+                if (IsParticipant(performerId, new Guid(row["ID"].ToString()), employeeId))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// 自定义考核表（ObjectiveAppraisalCustomForm）各评分节点的显示项：方案的节点显示项设置
         /// （ProcessActivitySet.GetFinalActivitySet）按节点的活动定义分给流程实例的每个评分节点；
         /// FActivityID 为评分节点的 ID，FActivityDefID 为其活动定义，其余列同节点显示项设置。

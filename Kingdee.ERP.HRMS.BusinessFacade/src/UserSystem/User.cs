@@ -2126,6 +2126,14 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
             }
         }
 
+        /// <summary>
+        /// 是否符合安全密码：至少minLength位的字母和数字组合
+        /// </summary>
+        public static bool IsSafePassword(string password, int minLength)
+        {
+            return password.Length >= minLength && System.Text.RegularExpressions.Regex.IsMatch(password, "[A-Za-z]") && System.Text.RegularExpressions.Regex.IsMatch(password, "[0-9]");
+        }
+
         /// <param name="isUseSafePassword"></param>
         /// <param name="len"></param>
         /// <returns></returns>

@@ -55,11 +55,7 @@ namespace HR_APPWeb.Appraisal
                 }
 
                 //只有被考核人本人、其考核人（阶段组内各考核流程评分节点的参与人）和直接主管（个人绩效总结列出的被考核人）可以查看和修改
-                bool isAppraiser = false;
-                foreach (System.Data.DataRow row in Period.GetPeriodInfoByGatherAndPerformer(GatherPeriodId, PerformerId).Rows)
-                {
-                    isAppraiser = isAppraiser || ObjectiveActivityInsts.IsParticipant(PerformerId, new Guid(row["ID"].ToString()), CurrentID);
-                }
+                bool isAppraiser = ObjectiveActivityInsts.IsParticipantInGather(PerformerId, GatherPeriodId, CurrentID);
                 if (PerformerId != CurrentID && !isAppraiser && Objective.GetEmpPerformer(CurrentID.ToString()).Select("EID = '" + PerformerId.ToString() + "'").Length == 0)
                 {
                     PerformerId = Guid.Empty;//不留他人的ID，保存时不会写到他人名下

@@ -89,11 +89,7 @@ namespace HrWebUIV92.Appraisal
 				}
 
 				//只有被考核人本人、其考核人（阶段组内各考核流程评分节点的参与人）和直接主管（个人绩效总结列出的被考核人）可以查看和修改
-				bool isAppraiser = false;
-				foreach(System.Data.DataRow row in Period.GetPeriodInfoByGatherAndPerformer(this.GatherPeriodId, this.PerformerId).Rows)
-				{
-					isAppraiser = isAppraiser || ObjectiveActivityInsts.IsParticipant(this.PerformerId, new Guid(row["ID"].ToString()), curPerformerId);
-				}
+				bool isAppraiser = ObjectiveActivityInsts.IsParticipantInGather(this.PerformerId, this.GatherPeriodId, curPerformerId);
 				if(this.PerformerId != curPerformerId && !isAppraiser && Objective.GetEmpPerformer(curPerformerId.ToString()).Select("EID = '" + this.PerformerId.ToString() + "'").Length == 0)
 				{
 					this.PerformerId = Guid.Empty;//不留他人的ID，保存时不会写到他人名下

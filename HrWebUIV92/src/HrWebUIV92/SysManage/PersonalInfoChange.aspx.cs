@@ -270,7 +270,7 @@ namespace HrWebUIV92.SysManage
                     int.TryParse(_passwordLength, out minLength);
                     //在服务器端校验新密码：至少minLength位的字母和数字组合
                     string newPwd = isWebEntry ? this.txtPassword.Text.Trim() : this.txtMobilePassword.Text;
-                    if (newPwd.Length < minLength || !System.Text.RegularExpressions.Regex.IsMatch(newPwd, "[A-Za-z]") || !System.Text.RegularExpressions.Regex.IsMatch(newPwd, "[0-9]"))
+                    if (!Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.IsSafePassword(newPwd, minLength))
                     {
                         ltPwdChangeInfo.Text = "alert('" + HRResource.GetResource("密码设置不符合系统要求，请确认新密码是否符合使用安全密码、定期不重复的系统条件.", "009019028379") + "');" + "f_redirectPersonalInfoChangePage();";
                         return;

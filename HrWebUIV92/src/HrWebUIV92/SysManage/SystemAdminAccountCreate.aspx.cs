@@ -218,7 +218,7 @@ namespace HrWebUIV92.SysManage
 			//启用安全密码时，在服务器端校验密码：至少minLength位的字母和数字组合
 			int minLength;
 			int.TryParse(_passwordLength, out minLength);
-			if (_isSecurityCtrl && (strUserPwd.Length < minLength || !System.Text.RegularExpressions.Regex.IsMatch(strUserPwd, "[A-Za-z]") || !System.Text.RegularExpressions.Regex.IsMatch(strUserPwd, "[0-9]")))
+			if (_isSecurityCtrl && !Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.IsSafePassword(strUserPwd, minLength))
 			{
                 ltscript.Text = "alert('" + Kingdee.ERP.HRMS.Common.HRResource.GetResource("密码设置不符合系统要求，请确认新密码是否符合使用安全密码的系统条件.","009019028553") + "');";
 				this.txtpwd.Text="";

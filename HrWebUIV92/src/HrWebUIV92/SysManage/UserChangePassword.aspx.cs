@@ -224,7 +224,7 @@ namespace HrWebUIV92.SysManage
 			int.TryParse(_passwordLength, out minLength);
 			//在服务器端校验新密码：至少minLength位的字母和数字组合
 			string newPwd = txtpwd.Enabled ? txtpwd.Text.Trim() : txtMobilePassword.Text;
-			if(_isSecurityCtrl && (newPwd.Length < minLength || !System.Text.RegularExpressions.Regex.IsMatch(newPwd, "[A-Za-z]") || !System.Text.RegularExpressions.Regex.IsMatch(newPwd, "[0-9]")))
+			if(_isSecurityCtrl && !Kingdee.ERP.HRMS.BusinessFacade.UserSystem.User.IsSafePassword(newPwd, minLength))
 			{
 				//弹出安全性工具提示 
 				ltscript.Text = string.Format("alert('{0}');",HRResource.GetResource("密码设置不符合系统要求，请确认新密码是否符合使用安全密码、定期不重复的系统条件.","009019028379"));
