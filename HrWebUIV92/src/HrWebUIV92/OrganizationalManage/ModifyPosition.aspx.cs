@@ -334,10 +334,6 @@ namespace HrWebUIV92.OrganizationalManage
                 Position oldPos = Position.GetPosition(this.m_positionid);//记录原职位信息
                 string orgOldPosName = oldPos.Name;
                 string oldPositionTypeID = oldPos.PositionTypeID;
-                if (pos.HigherUp == null)
-                    Position.Update(this.m_positionid, name, number, jobid, this.txtPositionSelfCode.Text.Trim(),this.hdPositionType.Value);
-                else
-                    Position.Update(this.m_positionid, name, number, jobid, new Guid(this.hdUpPositionId.Value), this.txtPositionSelfCode.Text.Trim(), this.hdPositionType.Value);
 
 
                 #region 职位有效期判断
@@ -402,6 +398,12 @@ namespace HrWebUIV92.OrganizationalManage
                     endTime = DateTime.MinValue;
                 }
                 #endregion
+
+                //有效期通过检查后才保存职位
+                if (pos.HigherUp == null)
+                    Position.Update(this.m_positionid, name, number, jobid, this.txtPositionSelfCode.Text.Trim(),this.hdPositionType.Value);
+                else
+                    Position.Update(this.m_positionid, name, number, jobid, new Guid(this.hdUpPositionId.Value), this.txtPositionSelfCode.Text.Trim(), this.hdPositionType.Value);
 
                 //职位描述
                 PositionDescription desc = oldPos.Description;
