@@ -164,6 +164,19 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
 		}
 
 		/// <summary>
+		/// 以本期间的名称、起止日期与说明保存（编辑时）
+		/// </summary>
+		public void Update()
+		{
+			DbUtils.RunCommand("UPDATE HRMS_VocationPeriod SET PeriodName = ?, BeginDate = ?, EndDate = ?, Content = ? WHERE ID = ?",
+				Text("PeriodName", _name),
+				DbUtils.MakeDateTimeInParam("BeginDate", DateTime.Parse(_beginDate)),
+				DbUtils.MakeDateTimeInParam("EndDate", DateTime.Parse(_endDate)),
+				Text("Content", _content),
+				DbUtils.MakeGuidInParam("ID", _id));
+		}
+
+		/// <summary>
 		/// 删除期间；ids 为逗号分隔的 ID 串（可带引号）
 		/// </summary>
 		public static void DeleteVocationPeriod(string ids)

@@ -153,8 +153,7 @@ namespace HrWebUIV92.Attendance
                 vp.BeginDate = this.hdDate.Value;
                 vp.EndDate = this.hdDate1.Value;
                 vp.Content = this.txtContent.Text;
-                // The new values are only copied onto vp here; no save call is made before the
-                // dialog closes.
+                vp.Update();//保存修改后再关闭对话框
                 this.ltscript.Text = "pageReturnValue=true;window.close()";
                 return;
             }
