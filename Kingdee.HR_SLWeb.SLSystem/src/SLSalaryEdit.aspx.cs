@@ -57,8 +57,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
             //修订薪酬定薪数据的权限ID
             Guid gdPermissionItemID = new Guid("20876032-8759-4ceb-babb-32125309b776");
 
-            // Schema SQL is read only on first load; on postback the fields keep their empty
-            // initial values, so InitData and remarkLockColumn then run with empty SQL.
+            // 权限只在首次加载时检查；方案SQL每次请求都读取，回发时表格仍按方案取数
             if(!IsPostBack)
             {
                 //检查当前用户是否具有修订薪酬定薪数据的权限
@@ -69,6 +68,7 @@ namespace Kingdee.HR_SLWeb.SLSystem
                     this.Response.Redirect(sRedirURL);
                     return;
                 }
+            }
                 
                 try
                 {
@@ -85,7 +85,6 @@ namespace Kingdee.HR_SLWeb.SLSystem
                 catch
                 {
                 }
-            }
             //修订薪酬定薪数据范围权限
             string[] rangs = WebUtils.GetUserPermissionRanges(gdPermissionItemID);
             //初始化数据
