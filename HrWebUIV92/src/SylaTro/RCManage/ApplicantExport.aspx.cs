@@ -102,6 +102,9 @@ namespace SylaTro.RCManage
                     foreach (XmlNode row in rowList)
                     {
                         XmlNodeList cellList = row.ChildNodes;
+                        // 只取“选择”列选了“是”（该列的第一项）的职位
+                        if (cellList[3].Attributes["text"].Value != xgPosition.Headers[0].Columns[3].Param.Split('|')[0])
+                            continue;
                         dt.Rows.Add(new object[6] { null, null, cellList[0].Attributes["text"].Value, null, cellList[1].Attributes["text"].Value, cellList[2].Attributes["text"].Value });
 
                     }
