@@ -126,5 +126,27 @@ namespace Recruit.Tests
             DbUtils.RunSelectCommand("SELECT Status FROM V_RECReport_Type0 WHERE InterviewID = '" + view.ID + "'", out joined);
             Assert.Equal(11, Convert.ToInt32(joined.Rows[0]["Status"]));
         }
+
+        // ApplicantExport's 导出 (the applicant import's template) lists the posts whose 选择 is 是, not those set to 否.
+        [Fact]
+        public void The_applicant_template_lists_only_the_chosen_posts()
+        {
+            SylaTro.RCManage.ApplicantExport page = new SylaTro.RCManage.ApplicantExport();
+            Kingdee.ERP.Web.UI.WebControls.KDXGrid grid = new Kingdee.ERP.Web.UI.WebControls.KDXGrid();
+            for (int i = 0; i < 3; i++)
+                grid.Headers[0].Columns.Add(new Kingdee.ERP.Web.UI.WebControls.HeaderColumn(""));
+            grid.Headers[0].Columns.Add(new Kingdee.ERP.Web.UI.WebControls.HeaderColumn("选择", Kingdee.ERP.Web.UI.WebControls.ColumnType.dropdownlist, "是|,否", "", "", ""));
+            grid.DataXml = "<DATA><ROWGROUP><ROW><CELL text='人事专员' value='' tag=''></CELL><CELL text='人事部' value='' tag=''></CELL><CELL text='总公司_人事部' value='' tag=''></CELL><CELL text='是' value='是' tag=''></CELL></ROW>"
+                + "<ROW><CELL text='会计' value='' tag=''></CELL><CELL text='财务部' value='' tag=''></CELL><CELL text='总公司_财务部' value='' tag=''></CELL><CELL text='否' value='否' tag=''></CELL></ROW></ROWGROUP><FUNCGROUP></FUNCGROUP></DATA>";
+            Kingdee.ERP.HRMS.KDHRWebControls.HRPrint ledger = new Kingdee.ERP.HRMS.KDHRWebControls.HRPrint();
+            foreach (object[] field in new object[][] { new object[] { "xgPosition", grid }, new object[] { "myLedger", ledger }, new object[] { "ltscript", new System.Web.UI.WebControls.Literal() } })
+                typeof(SylaTro.RCManage.ApplicantExport).GetField((string)field[0], System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(page, field[1]);
+
+            typeof(SylaTro.RCManage.ApplicantExport).GetMethod("lbExport_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(page, new object[] { page, EventArgs.Empty });
+
+            DataTable rows = (DataTable)ledger.DataSource;
+            Assert.Equal(new[] { "人事专员" }, rows.Rows.Cast<DataRow>().Select(r => r[2].ToString()).ToArray());
+        }
     }
 }
