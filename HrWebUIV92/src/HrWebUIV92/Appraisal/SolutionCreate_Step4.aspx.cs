@@ -228,6 +228,9 @@ namespace HrWebUIV92.Appraisal
 					case "period_id":
 						this.str_period_id = rglstr1_current[1];
 						break;
+					case "interval": //推断：与其他项一样取第一步的字段名（SolutionCreate 的 interval）
+						this.str_interval = rglstr1_current[1];
+						break;
 					case "period_description":
 						this.str_period_description = rglstr1_current[1];
 						break;
