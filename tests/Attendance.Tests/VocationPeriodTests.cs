@@ -73,5 +73,37 @@ namespace Attendance.Tests
                 VocationPeriod.DeleteVocationPeriod(a.ID + "," + b.ID);
             }
         }
+
+        // VocationPeriodSet.aspx's save of an edited period (lbRefresh_Click) with a new name and an end inside its own span:
+        // the new name, end and description are stored.
+        [Fact]
+        public void An_edited_leave_period_is_saved()
+        {
+            string name = TestDatabase.Unique("E");
+            int y = new Random().Next(2200, 2900);
+            VocationPeriod.CreateVocationPeriod(name, y + "-01-01", y + "-03-31", "");
+            VocationPeriod period = Find(name);
+            var page = new HrWebUIV92.Attendance.VocationPeriodSet();
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(System.Web.UI.Page).GetMethod("SetContext", Own).Invoke(page, new object[] { new System.Web.HttpContext(new System.Web.HttpRequest("VocationPeriodSet.aspx",
+                "http://127.0.0.1/Attendance/VocationPeriodSet.aspx", "recordID=" + period.ID), new System.Web.HttpResponse(System.IO.TextWriter.Null)) });
+            foreach (System.Reflection.FieldInfo field in page.GetType().GetFields(Own))
+                if (typeof(System.Web.UI.Control).IsAssignableFrom(field.FieldType))
+                    field.SetValue(page, Activator.CreateInstance(field.FieldType));
+            ((System.Web.UI.WebControls.TextBox)page.GetType().GetField("txtPeriodName", Own).GetValue(page)).Text = name + "x";
+            ((System.Web.UI.WebControls.TextBox)page.GetType().GetField("txtContent", Own).GetValue(page)).Text = "edited";
+            ((System.Web.UI.HtmlControls.HtmlInputHidden)page.GetType().GetField("hdDate", Own).GetValue(page)).Value = y + "-01-01";
+            ((System.Web.UI.HtmlControls.HtmlInputHidden)page.GetType().GetField("hdDate1", Own).GetValue(page)).Value = y + "-02-28";
+            try
+            {
+                page.GetType().GetMethod("lbRefresh_Click", Own).Invoke(page, new object[] { null, EventArgs.Empty });
+                VocationPeriod saved = VocationPeriod.GetVocationPeriod(period.ID);
+                Assert.Equal(new[] { name + "x", new DateTime(y, 2, 28).ToShortDateString(), "edited" }, new[] { saved.Name, saved.EndDate, saved.Content });
+            }
+            finally
+            {
+                VocationPeriod.DeleteVocationPeriod(period.ID.ToString());
+            }
+        }
     }
 }
