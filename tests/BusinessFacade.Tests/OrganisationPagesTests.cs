@@ -179,5 +179,25 @@ namespace BusinessFacade.Tests
             DataRow row = tables.GetTableData(table, tables.GetTableFieldBySysName(table, "UnitID"), unit).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { DBNull.Value, 10, new DateTime(2010, 7, 1) }, new[] { row["FAddress"], row["FStaffNumber"], row["FFoundDate"] });
         }
+
+        // ModifyPosition's 确定 with a new name but no start of validity: the page refuses it and the position keeps its name.
+        [Fact]
+        public void A_position_refused_for_its_missing_start_date_keeps_its_name()
+        {
+            Guid company = Company.Create(Guid.Empty, "公司" + suffix, Today, "M" + suffix, Guid.Empty, Guid.Empty, "", "", "", Guid.Empty, Guid.Empty,
+                "", "", "", "", "", "", Guid.Empty, "", Guid.Empty, Today, Today, Guid.Empty);
+            Guid position = Position.CreateWithDescription("专员" + suffix, company, Guid.Empty, 1, Guid.Empty);
+            var page = new HrWebUIV92.OrganizationalManage.ModifyPosition();
+            const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            foreach (System.Reflection.FieldInfo field in page.GetType().GetFields(Own))
+                if (typeof(System.Web.UI.Control).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract)
+                    field.SetValue(page, Activator.CreateInstance(field.FieldType));
+            page.GetType().GetField("m_positionid", Own).SetValue(page, position);
+            ((System.Web.UI.WebControls.TextBox)page.GetType().GetField("txtPositionName", Own).GetValue(page)).Text = "改名" + suffix;
+            ((System.Web.UI.WebControls.TextBox)page.GetType().GetField("txtNumber", Own).GetValue(page)).Text = "1";
+            page.GetType().GetMethod("imgBtnSure_Click", Own).Invoke(page, new object[] { null, EventArgs.Empty });
+            Assert.Contains("alert(", ((System.Web.UI.WebControls.Literal)page.GetType().GetField("lbscript", Own).GetValue(page)).Text);
+            Assert.Equal("专员" + suffix, Position.GetPosition(position).Name);
+        }
     }
 }
