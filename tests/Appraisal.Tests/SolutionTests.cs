@@ -148,5 +148,27 @@ namespace Appraisal.Tests
             PeriodDB.UpdateStatus(period.Id, (int)PeriodStatus.Started);
             Assert.False(solution.ExistsPeriodsUseChangedForm());
         }
+
+        // SolutionCreate_Step4's 保存 keeps the scoring interval (算分周期) chosen on the wizard's first page.
+        [Fact]
+        public void A_new_scheme_keeps_the_chosen_scoring_interval()
+        {
+            string name = "区间方案 " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Guid month = new Guid("BCDB85DC-B784-409B-998B-FBA8B506F9C4");
+            var page = F7GatherPeriodTests.Page<HrWebUIV92.Appraisal.SolutionCreate_Step4>("", "ltScript", new System.Web.UI.WebControls.Literal(),
+                "hdShareInfo", new System.Web.UI.HtmlControls.HtmlInputHidden { Value = "sequence=1&solutionName=" + name + "&description=&company_id=&valid_from=2026-01-01&valid_to="
+                    + "&hdIsEditTotalScore=0&score_mini=0&score_max=100&appraiseMethod_1=on&appraiseMethod_1_weight=100&appraiseMethod_2_weight=0"
+                    + "&period_from=2026-01-01&period_to=2026-03-31&period_operate_from=2026-03-20&period_operate_to=2026-04-10&period_id=&period_description="
+                    + "&hdExamType=0&hdappLevelInputMode=0&interval=" + month });
+            System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new System.Web.SessionState.HttpSessionStateContainer("step4",
+                new System.Web.SessionState.SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies,
+                System.Web.SessionState.SessionStateMode.InProc, false));
+            try
+            {
+                F7GatherPeriodTests.Click(page, "btn_save_1_Click");
+                Assert.Equal(month, DbUtils.RunScalarCommand("SELECT FWeekPlanIntervalID FROM AP_Solutions WHERE Name = ?", DbUtils.MakeNVarCharInParam("Name", name, 100)));
+            }
+            finally { HttpContext.Current = null; }
+        }
     }
 }
