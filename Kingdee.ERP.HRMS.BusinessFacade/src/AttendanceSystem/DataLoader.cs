@@ -132,13 +132,12 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.AttendanceSystem
                         {
                             DataRow oldRow;
                             // CheckToSave may delete the existing record for the same employee and
-                            // dates before this row is added, so a later failure leaves that
-                            // record deleted.
+                            // dates before this row is added.
+                            // 先填入本行数据：格式错误的行在删除原记录之前就被拒绝，原记录不丢。
+                            PutEmployeeData(newRow, emid);
+                            PutData(newRow, row, mappings, fields);
                             if (CheckToSave(row, rangeCodes, out message, sameRecordHandleMode, out oldRow))
                             {
-                                PutEmployeeData(newRow, emid);
-                                PutData(newRow, row, mappings, fields);
-
                                 newRow["PeriodID"] = periodID;
                                 newRow["RecorderID"] = emp.ID;
                                 newRow["RecorderName"] = emp.Name;
