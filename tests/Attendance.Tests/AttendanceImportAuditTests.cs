@@ -68,6 +68,42 @@ namespace Attendance.Tests
                 DbUtils.MakeGuidInParam("ID", record))));
         }
 
+        // 考勤导入以覆盖方式再导入同一员工同一日期的一行，其出勤天数格式有误：该行被拒绝，原记录仍在。
+        [Fact]
+        public void A_rejected_row_in_overwrite_mode_keeps_the_stored_record()
+        {
+            AttBizPeriod period = AttendancePeriodTests.NewPeriod(AttendancePeriodTests.NewType(new DateTime(2028, 3, 1), new DateTime(2028, 3, 31)).ID, 1,
+                new DateTime(2028, 3, 1), new DateTime(2028, 3, 31));
+            DbUtils.RunCommand("DELETE FROM hrms_fields WHERE TableID = '60213196-D56F-45D6-AA1D-74BDD595977F' AND lower(sys_field_name_) NOT IN "
+                + "(SELECT column_name FROM information_schema.columns WHERE table_name = 'hm_em_attendance_records')");
+            DataTable sheet = new DataTable();
+            foreach (string column in new[] { "职员代码", "开始日期", "结束日期", "出勤天数" })
+                sheet.Columns.Add(column);
+            sheet.Rows.Add("E0001", "2028-03-01", "2028-03-31", "21");
+            XmlDocument mapping = new XmlDocument();
+            mapping.LoadXml("<root/>");
+            foreach (TableField field in new Table(new Guid("60213196-D56F-45D6-AA1D-74BDD595977F")).Fields)
+            {
+                if (sheet.Columns.Contains(field.Name))
+                {
+                    XmlElement map = mapping.CreateElement("mapping");
+                    map.SetAttribute("sourceid", field.Name);
+                    map.SetAttribute("destid", field.ID.ToString());
+                    mapping.DocumentElement.AppendChild(map);
+                }
+            }
+            foreach (string days in new[] { "21", "二十" })
+            {
+                sheet.Rows[0]["出勤天数"] = days;
+                DataLoader loader = new DataLoader(sheet, mapping.DocumentElement, "职员代码", period.ID.ToString());
+                loader.LoadFromSource(new[] { "KD01" }, sheet, period.ID, new Employee(new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301")), "overcome");
+                loader.SaveToDB();
+            }
+
+            Assert.Equal(21m, Convert.ToDecimal(DbUtils.RunScalarCommand("SELECT AttendDays FROM HM_EM_Attendance_Records WHERE PeriodID = ?",
+                DbUtils.MakeGuidInParam("PeriodID", period.ID))));
+        }
+
         // 全部审核 on a list whose filter names no period: nothing is audited and the page says that the period is needed.
         [Fact]
         public void Auditing_all_without_a_period_audits_nothing()
