@@ -89,8 +89,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
                 // clause is rewritten to match.
                 codeSql = codeSql.Replace("D.Code", "ORG_Unit.Code");
 
-                // The returned text keeps the two '?' placeholders only when rule.IsWorkFlow is
-                // true; otherwise the caller's bound dates have no placeholder to fill.
+                // The returned text keeps the two '?' placeholders for the caller's bound dates.
                 string strSQL = getCondition(rule, codeSql);
                 return strSQL;
             }
@@ -179,15 +178,13 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 
             strSQL += rangeCode;
 
-            if (rule.IsWorkFlow)
-            {
-                // This text starts with AND and no leading space, so the preceding fragment must
-                // end in whitespace for the SQL to stay valid.
-                strSQL += @"AND Wf_biz_TransferOutInfo.IsvalidStatus = 1
+            // 状态与日期区间每条规则都加：流程标志只关乎离退休预警，作业总会绑定这两个日期。
+            // This text starts with AND and no leading space, so the preceding fragment must
+            // end in whitespace for the SQL to stay valid.
+            strSQL += @"AND Wf_biz_TransferOutInfo.IsvalidStatus = 1
 								AND Wf_biz_TransferOutInfo.IsTransferIn = 0
 									AND Wf_biz_TransferOutInfo.LeaveDate >= ? 
 									 AND Wf_biz_TransferOutInfo.LeaveDate <= ? ";                
-            }
             return strSQL;
 
         }
