@@ -122,6 +122,31 @@ namespace Message.Tests
             PreviseRule.GetPreviseRule(ruleId).Delete();
         }
 
+        // 带筛选方案、流程标志为否的规则（流程标志只对离退休预警有意义）。
+        private static PreviseRule NonWorkflowSchemaRule()
+        {
+            Guid schema = Guid.NewGuid(), rule = Guid.NewGuid();
+            Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.FilterSchema.CreateSchema(schema, Guid.NewGuid(), "S" + schema.ToString("N").Substring(0, 8), "Previse",
+                false, false, false, "<Schema><Where><Field left=\"\" tableName=\"HM_Employees\" sysName=\"Status\" compare=\"=\" valueType=\"int\" value=\"1\""
+                + " right=\"\" link=\"\" /></Where></Schema>", "", "", "");
+            Run("insert into MS_Previse (ID, SchemaID, IsWorkFlow) values (?, ?, ?)", rule, schema, false);
+            return PreviseRule.GetPreviseRule(rule);
+        }
+
+        // 离退休人员生日：查询仍限于作业填入的提醒区间（@minDate 至 @maxDate）。
+        [Fact]
+        public void A_retiree_birthday_rule_with_a_filter_schema_keeps_its_window()
+        {
+            Assert.Contains("@minDate", new PreviseJobBirthdayOfRetireEmp().GetSearchSql(NonWorkflowSchemaRule()));
+        }
+
+        // 借调到期：查询为作业绑定的两个日期（区间起止）各留一个 ? 标记。
+        [Fact]
+        public void A_secondment_rule_with_a_filter_schema_has_a_marker_for_each_bound_date()
+        {
+            Assert.Equal(2, new PreviseJobTempTransfer().GetSearchSql(NonWorkflowSchemaRule()).Split('?').Length - 1);
+        }
+
         // The period units of a rule: 1 week, 2 month, 3 quarter, 4 year, anything else days.
         [Fact]
         public void The_next_alert_date_counts_in_the_rule_unit()
