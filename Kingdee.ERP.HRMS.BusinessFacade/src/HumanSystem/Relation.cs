@@ -302,7 +302,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.HumanSystem
                     TeamCollection ts = employee.ManageTeams;
                     for (int i = 0; i < ts.Count; i++)
                     {
-                        EmployeeCollection colmps = new EmployeeCollection();
+                        EmployeeCollection colmps = ts[i].Members;
                         for (int j = 0; j < colmps.Count; j++)
                         {
                             emps.Add(colmps[j]);
