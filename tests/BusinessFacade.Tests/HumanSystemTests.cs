@@ -16,6 +16,19 @@ namespace BusinessFacade.Tests
             TestDatabase.Connect();
         }
 
+        // 内置关系"项目组成员"：员工负责的团队的成员。
+        [Fact]
+        public void Project_members_are_the_members_of_the_teams_the_employee_leads()
+        {
+            Guid leader = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Employees (EM_ID, Name, Status) VALUES (?, '组长', 1)", DbUtils.MakeGuidInParam("EM_ID", leader));
+            new Team(Team.Create(Guid.Empty, "项目组", DateTime.Now, leader, "", "", "")).AddMember(new Guid("6C1E4A53-0B7E-4C2B-9D37-2B1F8E0A0301"));
+            Guid relation = Guid.NewGuid();
+            DbUtils.RunCommand("INSERT INTO HM_Relations (ID, Name, Built_In) VALUES (?, '项目组成员', 1)", DbUtils.MakeGuidInParam("ID", relation));
+
+            Assert.Equal(1, new Relation(relation).GetTargets(new Employee(leader)).Count);
+        }
+
         // As ViewGuide.aspx lists them: the guides of the user's companies only; a title is unique per company.
         [Fact]
         public void Guides_are_kept_per_company()
