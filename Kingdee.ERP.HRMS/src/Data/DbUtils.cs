@@ -2283,8 +2283,9 @@ namespace Kingdee.ERP.HRMS.Data
                 // ToString uses the current culture, so the padded path is taken only when the
                 // decimal separator shows as '.'. Otherwise, and when the padded string fails to
                 // parse, the value goes to Math.Round alone, with halves rounding to even.
+                // 小数位数不多于 index 时不补 1：补上的 1 会留在结果里（2.3 取两位会得 2.31）。
                 string strValue = oldValue.ToString();
-                if (strValue.IndexOf(".") >= 0)
+                if (strValue.IndexOf(".") >= 0 && strValue.Length - strValue.IndexOf(".") - 1 > index)
                 {
                     // Appending a 1 after the last digit lifts an exact midpoint just above half,
                     // so Math.Round, which otherwise rounds halves to even, rounds it away from
