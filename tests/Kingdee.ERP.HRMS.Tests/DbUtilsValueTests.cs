@@ -29,5 +29,12 @@ namespace Kingdee.ERP.HRMS.Tests
             Assert.Throws<FormatException>(() => DbUtils.GetInt32Value("12.0"));
             Assert.Throws<Exception>(() => DbUtils.GetInt32Value(1.5d));
         }
+
+        // 职责权重（PositionDescDutyAdd）取两位：一位小数的 0.3 原样返回，不多出末尾的 1。
+        [Fact]
+        public void Rounding_a_value_with_fewer_decimals_returns_it_unchanged()
+        {
+            Assert.Equal(0.3m, DbUtils.KDRound(0.3m, 2));
+        }
     }
 }
