@@ -467,8 +467,6 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.ReportSystem
 							<Variable table=""v_HR_EmpTrainNoteReport"" field=""IsCertificate"" fieldName=""ClassCertificate"" checked=""true"" ></Variable>
 							<Variable table=""v_HR_EmpTrainNoteReport"" field=""emphascontract"" fieldName=""Employee Contract"" checked=""true"" ></Variable>
 							<Variable table=""v_HR_EmpTrainNoteReport"" field=""emphascertificate"" fieldName=""Employee Certificate"" checked=""true"" ></Variable>
-							<Variable table=""v_HR_EmpTrainNoteReport"" field=""IsContract"" fieldName=""Contract"" checked=""true"" ></Variable>
-							<Variable table=""v_HR_EmpTrainNoteReport"" field=""IsCertificate"" fieldName=""Certificate"" checked=""true"" ></Variable>
 							<Variable table=""v_HR_EmpTrainNoteReport"" field=""TeacherCost"" fieldName=""Trainer Expense"" checked=""true"" ></Variable>
 							<Variable table=""v_HR_EmpTrainNoteReport"" field=""MaterialCost"" fieldName=""Textbook Expense"" checked=""true"" ></Variable>
 							<Variable table=""v_HR_EmpTrainNoteReport"" field=""PlaceCost"" fieldName=""Site Expense"" checked=""true"" ></Variable>
