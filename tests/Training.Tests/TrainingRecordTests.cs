@@ -122,5 +122,14 @@ namespace Training.Tests
             Assert.Equal(8.5m, Convert.ToDecimal(row["EmpRealHours"]));
             Assert.Equal(420m, Convert.ToDecimal(row["RealCost"]));
         }
+
+        // 培训记录报表的显示项目：英文与中文列出同样多的列。
+        [Fact]
+        public void The_English_record_report_offers_the_same_columns_as_the_Chinese()
+        {
+            Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.ReportXmlDoc report = new Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.ReportXmlDoc();
+            Assert.Equal(report.MakeTrainNoteProjectElement(new System.Xml.XmlDocument(), "TrainningNoteReport", "zh-chs").ChildNodes.Count,
+                report.MakeTrainNoteProjectElement(new System.Xml.XmlDocument(), "TrainningNoteReport", "en").ChildNodes.Count);
+        }
     }
 }
