@@ -289,13 +289,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 
 			sql += SchemaContentParser.MakeWherewSql(doc);
 			sql += rangeCode;
-			// Without the workflow flag there is no birthday filter and no ORDER BY.
-			if (rule.IsWorkFlow)
-			{
-				sql += @" And (DATEADD (yyyy, YEAR(@minDate)-YEAR(HM_Employees.Birthday), HM_Employees.Birthday) between @minDate and @maxDate
+			// 生日区间与排序每条规则都加：流程标志只关乎离退休预警，作业总会填入 @minDate、@maxDate。
+			sql += @" And (DATEADD (yyyy, YEAR(@minDate)-YEAR(HM_Employees.Birthday), HM_Employees.Birthday) between @minDate and @maxDate
 									OR  DATEADD (yyyy, YEAR(@maxDate)-YEAR(HM_Employees.Birthday), HM_Employees.Birthday) between @minDate and @maxDate)
 								order by Birthday_Date ,ORG_Unit.OrderCode,ORG_Position.Code Asc ";
-			}
 			return sql;
 		}
     }
