@@ -149,14 +149,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 
             sql += rangeCode;
 
-            // Only the workflow path adds the date window and the ordering. Otherwise every
-            // employee the schema matches is returned, in no set order.
-            if (isWorkFlow)
-            {
-                sql += " AND (DATEADD (yyyy, YEAR(@minDate)-YEAR(HM_Employees.Birthday), HM_Employees.Birthday) between @minDate and @maxDate"
+            // 生日区间与排序每条规则都加：流程标志只关乎离退休预警，作业总会填入 @minDate、@maxDate。
+            sql += " AND (DATEADD (yyyy, YEAR(@minDate)-YEAR(HM_Employees.Birthday), HM_Employees.Birthday) between @minDate and @maxDate"
                     + "	OR  DATEADD (yyyy, YEAR(@maxDate)-YEAR(HM_Employees.Birthday), HM_Employees.Birthday) between @minDate and @maxDate)"
                     + "order by Birthday_Date ,ORG_Unit.OrderCode,ORG_Unit.Code Asc ";
-            }
 
             return sql;
         }
