@@ -162,14 +162,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             //添加组织单元过滤条件
             strSql += rangeCode;
 
-            // The birthday window and the order are added only for workflow rules; without them
-            // the query returns every former employee matching the schema, in no set order.
-            if (rule.IsWorkFlow)
-            {
-                strSql += @" AND (DATEADD (yyyy, YEAR(@minDate)-YEAR(HM_Employees.Birthday), HM_Employees.Birthday) between @minDate and @maxDate
+            // 生日区间与排序每条规则都加：流程标志只关乎离退休预警，作业总会填入 @minDate、@maxDate。
+            strSql += @" AND (DATEADD (yyyy, YEAR(@minDate)-YEAR(HM_Employees.Birthday), HM_Employees.Birthday) between @minDate and @maxDate
 									OR  DATEADD (yyyy, YEAR(@maxDate)-YEAR(HM_Employees.Birthday), HM_Employees.Birthday) between @minDate and @maxDate)
 								order by Birthday_Date ,ORG_Unit.OrderCode,ORG_Unit.Code Asc ";
-            }
 
             return strSql;
 
