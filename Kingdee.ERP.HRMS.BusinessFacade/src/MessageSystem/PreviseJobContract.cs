@@ -188,14 +188,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
             // empty when no units were given.
             Sql += rangeCode;
 
-            // The date placeholders are added only for workflow rules. Otherwise the query has no
-            // ? parameters, and none should be bound.
-            if (rule.IsWorkFlow)
-            {
-                Sql += @" AND HM_EM_Contracts.IsCurrentStatus =1
+            // 这些条件与日期区间（两个 ?）每条规则都加：流程标志只关乎离退休预警，作业总会绑定这两个日期。
+            Sql += @" AND HM_EM_Contracts.IsCurrentStatus =1
 									AND HM_EM_Contracts.EndDate >= ? 
 										AND HM_EM_Contracts.EndDate <= ? ";
-            }
 
             return Sql;
         }
