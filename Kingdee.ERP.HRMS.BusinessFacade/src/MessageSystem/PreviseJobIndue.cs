@@ -153,14 +153,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			sql += Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.SchemaContentParser.MakeJoinSql(doc, "v_Report_Relation", sql);
 			sql += Kingdee.ERP.HRMS.BusinessFacade.ReportSystem.SchemaContentParser.MakeWherewSql(doc);
 			sql += rangeCode;
-			// The probation and date-range filters, with their two ? parameters, are added only
-			// for workflow rules; otherwise the query takes no parameters.
-			if (rule.IsWorkFlow)
-			{
-				sql += @" AND (HM_Em_WorkInfo.Type_ = 2) 
+			// 这些条件与日期区间（两个 ?）每条规则都加：流程标志只关乎离退休预警，作业总会绑定这两个日期。
+			sql += @" AND (HM_Em_WorkInfo.Type_ = 2) 
 											AND (DATEADD(Month, HM_Em_WorkInfo.ProbationTerm, HM_Em_WorkInfo.EnterDate) >= ?) 
 											AND (DATEADD(Month, HM_Em_WorkInfo.ProbationTerm, HM_Em_WorkInfo.EnterDate) <= ?)";
-			}
 			return sql;
 		}
 		#endregion Methods
