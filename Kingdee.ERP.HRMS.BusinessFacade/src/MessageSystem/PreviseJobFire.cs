@@ -153,12 +153,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			strSelect += SchemaContentParser.MakeJoinSql(schemaContent,"v_Report_Relation",strSelect);
 			strSelect += SchemaContentParser.MakeWherewSql(schemaContent);
 			strSelect += rangeCode;
-			// Only workflow rules add the FireDate window, so the parameter count varies with
-			// IsWorkFlow.
-			if(rule.IsWorkFlow)
-			{
+			// 这些条件与日期区间（两个 ?）每条规则都加：流程标志只关乎离退休预警，作业总会绑定这两个日期。
                 strSelect += " AND Wf_biz_FireInfo.IsvalidStatus = 0\r\n\t\t\t\t\t\t\t\t\tAND Wf_biz_FireInfo.FireDate >= ? \r\n\t\t\t\t\t\t\t\t\t\tAND Wf_biz_FireInfo.FireDate <= ?";
-			}
 			return strSelect;
 		}
 	 #endregion
