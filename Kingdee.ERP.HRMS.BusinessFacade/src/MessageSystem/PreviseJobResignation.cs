@@ -158,12 +158,8 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			strSelect += SchemaContentParser.MakeJoinSql(schemaContent,"v_Report_Relation",strSelect);
 			strSelect += SchemaContentParser.MakeWherewSql(schemaContent);
 			strSelect += rangeCode;
-			// The date window and its two ? parameters are added only for workflow rules, so
-			// callers must bind a different number of parameters depending on IsWorkFlow.
-			if(rule.IsWorkFlow)
-			{
+			// 这些条件与日期区间（两个 ?）每条规则都加：流程标志只关乎离退休预警，作业总会绑定这两个日期。
                 strSelect += " AND Wf_biz_DimissionInfo.IsvalidStatus = 0\r\n\t\t\t\t\t\t\t\t  AND Wf_biz_DimissionInfo.DimissionDate >= ? \r\n\t\t\t\t\t\t\t\t\tAND Wf_biz_DimissionInfo.DimissionDate <= ?"; 
-			}
 			return strSelect;
 		}
 	 #endregion
