@@ -229,13 +229,9 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.MessageSystem
 			sql += SchemaContentParser.MakeWherewSql(doc);
 			sql += rangeCode;
 
-			// The end date placeholders are added only for workflow rules, so non-workflow callers
-			// must bind no date parameters.
-			if (rule.IsWorkFlow)
-			{
+			// 这些条件与日期区间（两个 ?）每条规则都加：流程标志只关乎离退休预警，作业总会绑定这两个日期。
                 sql += @" AND HM_EM_Certificate.EndDate >= ? 
                                   AND HM_EM_Certificate.EndDate <= ?";
-			}
 			return sql;
 		}
 	}
