@@ -160,9 +160,10 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.UserSystem
 				" Union"+
 				" "+
 				" Select RightID From HRMS_RightGroup_Right" +
-				" Where GroupID='{FD700B48-F4D7-4807-9EF0-1F1F80688410}'" +
+				" Where (GroupID='{FD700B48-F4D7-4807-9EF0-1F1F80688410}'" +
 				" Or (GroupID='{FD700B48-F4D7-4807-9EF0-1F1F80688411}'" +
-				"     And "+ endStr +")"+
+				"     And "+ endStr +"))"+
+				" And RightID='"+rID.ToString()+"'"+
 				")  As C";
 			count = DbUtils.GetInt32Value(DbUtils.RunScalarCommand(cmdTxt),0);
 			return count;
