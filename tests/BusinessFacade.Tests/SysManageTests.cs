@@ -113,6 +113,25 @@ namespace BusinessFacade.Tests
             Assert.False(RightGroup.ExistName(name));
         }
 
+        // As RightGroup.DeleteRight asks (Right.HowRights): a right the position lacks is not held
+        // because the workbench group, which every position has, holds another.
+        [Fact]
+        public void A_right_the_position_lacks_is_not_held_while_the_workbench_group_holds_another()
+        {
+            Guid held = NewRight("r" + Code()), asked = NewRight("r" + Code());
+            DbUtils.RunCommand("INSERT INTO HRMS_RightGroup_Right (GroupID, RightID) VALUES ('FD700B48-F4D7-4807-9EF0-1F1F80688410', ?)",
+                DbUtils.MakeGuidInParam("@ID", held));
+            try
+            {
+                Assert.Equal(0, Right.HowRights(Position, asked));
+                Assert.Equal(1, Right.HowRights(Position, held));
+            }
+            finally
+            {
+                DbUtils.RunCommand("DELETE FROM HRMS_RightGroup_Right WHERE RightID = ?", DbUtils.MakeGuidInParam("@ID", held));
+            }
+        }
+
         // As LogList.aspx?ID=Application does with the filter of EventLogFilterOption.aspx: operator,
         // dates (style 111, yyyy/mm/dd) and entry types.
         [Fact]
