@@ -1014,15 +1014,15 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
                     // The culture name is compared exactly and case-sensitively here. Any other
                     // name, including a different casing, falls to the FName column.
                     if (HRResource.GetCultureInfo().Name.Equals("zh-CHT"))
-                        sVar += @"<Variable table=""" + dt.Rows[i]["FSPointFieldName"] + @""" field=""FName_Cht"" fieldName=""" + dt.Rows[i]["FName"] + @"""  valueType=""string"" displayType="""" valueRef="""" ></Variable> ";
+                        sVar += @"<Variable table=""" + dt.Rows[i]["FSPointFieldName"] + @""" field=""FName_Cht"" fieldName=""" + System.Security.SecurityElement.Escape(dt.Rows[i]["FName"].ToString()) + @"""  valueType=""string"" displayType="""" valueRef="""" ></Variable> ";
                     else if (HRResource.GetCultureInfo().Name.Equals("en"))
-                        sVar += @"<Variable table=""" + dt.Rows[i]["FSPointFieldName"] + @""" field=""FName_En"" fieldName=""" + dt.Rows[i]["FName"] + @"""  valueType=""string"" displayType="""" valueRef="""" ></Variable> ";
+                        sVar += @"<Variable table=""" + dt.Rows[i]["FSPointFieldName"] + @""" field=""FName_En"" fieldName=""" + System.Security.SecurityElement.Escape(dt.Rows[i]["FName"].ToString()) + @"""  valueType=""string"" displayType="""" valueRef="""" ></Variable> ";
                     else
-                        sVar += @"<Variable table=""" + dt.Rows[i]["FSPointFieldName"] + @""" field=""FName"" fieldName=""" + dt.Rows[i]["FName"] + @"""  valueType=""string"" displayType="""" valueRef="""" ></Variable> ";
+                        sVar += @"<Variable table=""" + dt.Rows[i]["FSPointFieldName"] + @""" field=""FName"" fieldName=""" + System.Security.SecurityElement.Escape(dt.Rows[i]["FName"].ToString()) + @"""  valueType=""string"" displayType="""" valueRef="""" ></Variable> ";
                 }
             }
-            // The fragment is parsed as XML, and database names are concatenated without escaping.
-            // A name containing a quote, "<" or "&" makes this assignment throw.
+            // The fragment is parsed as XML. Pay-point names are escaped, so a quote, "<" or "&" in
+            // a name stays text; the field names go in as they are.
             ConditionElement.InnerXml = sVar;
             reportElement.AppendChild(ConditionElement);
             XmlElement OrderElement = doc.CreateElement("Sort");
@@ -1036,7 +1036,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     //非定制映射薪酬项目表
-                    sPoint += @"<Variable table=""HR_PL_SalaryPointItem"" field=""" + dt.Rows[i]["FSPointFieldName"] + @""" fieldName=""" + dt.Rows[i]["FName"] + @"""  sort=""ASC"" displayStatistic=""false"" statistic=""false"" ></Variable> ";
+                    sPoint += @"<Variable table=""HR_PL_SalaryPointItem"" field=""" + dt.Rows[i]["FSPointFieldName"] + @""" fieldName=""" + System.Security.SecurityElement.Escape(dt.Rows[i]["FName"].ToString()) + @"""  sort=""ASC"" displayStatistic=""false"" statistic=""false"" ></Variable> ";
                 }
             }
             // The amount sort column is always appended last, after the fixed item column and
@@ -1053,7 +1053,7 @@ namespace Kingdee.ERP.HRMS.BusinessFacade.SLSystem
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     //非定制映射薪酬项目表
-                    sProject += @"<Variable table=""HR_PL_SalaryPointItem"" field=""" + dt.Rows[i]["FSPointFieldName"] + @""" fieldName=""" + dt.Rows[i]["FName"] + @"""  checked=""true"" ></Variable> ";
+                    sProject += @"<Variable table=""HR_PL_SalaryPointItem"" field=""" + dt.Rows[i]["FSPointFieldName"] + @""" fieldName=""" + System.Security.SecurityElement.Escape(dt.Rows[i]["FName"].ToString()) + @"""  checked=""true"" ></Variable> ";
                 }
             }
             NewProjectElement.InnerXml = sProject;
