@@ -83,6 +83,26 @@ namespace Salary.Tests
             Assert.Equal(new[] { first, second }, new[] { (Guid)dt.Rows[0]["FID"], (Guid)dt.Rows[1]["FID"] });
         }
 
+        // The filter of the point standard detail report (SLFilterXml "SLPointSTDetail") offers a point item named with an "&".
+        [Fact]
+        public void Point_item_named_with_an_ampersand_is_offered_by_the_detail_report_filter()
+        {
+            string name = TestDatabase.Unique("R&D");
+            Guid id = Guid.NewGuid();
+            DbUtils.RunCommand("insert into HR_PL_SalaryPointItem (FID, FCode, FName, FType, FSPointFieldName) values (?, ?, ?, 1, ?)",
+                DbUtils.MakeGuidInParam("FID", id), DbUtils.MakeNVarCharInParam("FCode", name, 80),
+                DbUtils.MakeNVarCharInParam("FName", name, 80), DbUtils.MakeNVarCharInParam("FSPointFieldName", "FPoint1", 80));
+            try
+            {
+                System.Xml.XmlDocument doc = new Kingdee.ERP.HRMS.BusinessFacade.SLSystem.SLFilterXml().GetXmlDoc("SLPointSTDetail");
+                Assert.NotNull(doc.SelectSingleNode("//Condition/Variable[@fieldName='" + name + "']"));
+            }
+            finally
+            {
+                DbUtils.RunCommand("delete from HR_PL_SalaryPointItem where FID = ?", DbUtils.MakeGuidInParam("FID", id));
+            }
+        }
+
         private static Guid NewPointItem()
         {
             Guid id = Guid.NewGuid();
