@@ -151,9 +151,9 @@ namespace Kingdee.K3.HR.ClientCommon.UserControls
         {
             set
             {
-                // Setting null gives DateTime.MinValue through Convert.ToDateTime, so the day
-                // offsets are then measured from that date.
-                _standardDateTime = Convert.ToDateTime(value);
+                // Setting null returns to the fixed base day the control starts with, so the
+                // previous-day choice still has a day before it.
+                _standardDateTime = value ?? Convert.ToDateTime("1900-01-10 ");
             }
         }
 
