@@ -438,12 +438,13 @@ namespace Kingdee.ERP.Web.UI.WebControls
             HtmlTextWriter output = new HtmlTextWriter(sw);
 
             System.Web.UI.WebControls.Label validator = new System.Web.UI.WebControls.Label();
-            // An empty ErrorMessage leaves the label with no text.
+            // An empty ErrorMessage shows the fixed text; the control's own message is left as set.
             if (!(regulator.ErrorMessage == string.Empty))
             {
                 validator.Text = regulator.ErrorMessage;
             }
-            regulator.ErrorMessage = "输入项输入不规范.";
+            else
+                validator.Text = "输入项输入不规范.";
             validator.ForeColor = regulator.ForeColor;
             // The Label is never added to a page; RenderControl only writes its markup into the
             // StringWriter.
