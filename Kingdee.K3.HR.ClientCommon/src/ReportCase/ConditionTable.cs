@@ -479,8 +479,9 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                 {
                     if (this.txtGroup.EditValue.ToString() != "")
                     {
-                        strGroupSql1 = " Org_Unit," + new Guid(this.txtGroup.EditValue.ToString())
-                            + "," + this.txtGroup.Text;
+                        // 手输的字符串是组织编码（GetConditionsSql 按编码过滤），记在第4段编码处，不当作组织ID解析
+                        strGroupSql1 = " Org_Unit,," + this.txtGroup.Text
+                            + "," + this.txtGroup.EditValue.ToString();
                     }
                 }
                 else
@@ -510,7 +511,7 @@ namespace Kingdee.K3.HR.ClientCommon.ReportCase
                         }
                     }
                     // The unit section is tagged "Org_Unit.Code" and has four fields. The
-                    // single-string branch above writes only three fields, with no code.
+                    // single-string branch above writes the typed code in the fourth field, with no id.
                     strGroupSql1 = "Org_Unit.Code," + strEmid + "," + this.txtGroup.Text.Replace(',', '|') + "," + strGroupSql2;
                 }
             }
