@@ -138,17 +138,15 @@ namespace Kingdee.K3.HR.ClientCommon.Public
         {
             DialogResult ret = DialogResult.None;
 
-            // In status bar mode no dialog is shown and the result stays DialogResult.None.
-            // Callers that test for DialogResult.Yes will read this as a "No" without the user
-            // being asked.
+            // In status bar mode the message is shown in the status bar too, and the question is
+            // still asked in a dialog: a confirmation needs an answer.
             if (type ==  TipMessageShowType.StatusBar)
             {
-                // With no subscriber the message is dropped silently and None is returned. Nothing
-                // falls back to a dialog.
                 if (OnShowMessageInStatus != null)
                 {
                     OnShowMessageInStatus(message);
                 }
+                ret = ShowConfirmMessage(message, TipMessageShowType.MessageBox);//确认框须有回答，仍弹出询问
             }
             else
             {
